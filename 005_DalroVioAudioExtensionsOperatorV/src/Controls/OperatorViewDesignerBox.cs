@@ -1,0 +1,14 @@
+using DalroVio.Controls.Designer;
+using DalroVio.Extensions;
+using DalroVio.MVVM.ViewModels;
+
+namespace DalroVio.Audio.Extensions.OperatorView.Controls
+{
+    public class OperatorViewDesignerBox : DesignerBox
+    {
+        /// <summary>
+        /// Selecting a tool in the operator view never toggles its lock.
+        /// </summary>
+        protected override bool CanToggleLockOnSelection() => false;
+    }
+}

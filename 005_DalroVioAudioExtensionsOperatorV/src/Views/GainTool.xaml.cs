@@ -1,0 +1,35 @@
+using System.ComponentModel.Composition;
+using System.Windows;
+using System.Windows.Controls;
+using DalroVio.Controls.Designer;
+using DalroVio.Windows;
+
+namespace DalroVio.Audio.Extensions.OperatorView.Views {
+	/// <summary>
+	///   Logica di interazione per GainTool.xaml
+	/// </summary>
+	[Export]
+	[PartCreationPolicy(CreationPolicy.NonShared)]
+	public partial class GainTool : Grid {
+
+		public GainTool() {
+			InitializeComponent();
+		}
+
+		private void NumericEditor_OnLoaded(object sender, RoutedEventArgs e) {
+
+			DesignerBoxItem designerBoxItem = VisualTreeHelper.FindParent<DesignerBoxItem>(sender as DependencyObject);
+
+			// Equals is used because NaN == NaN is false; a box with either side already set keeps
+			// its size.
+			if(designerBoxItem != null &&
+				double.NaN.Equals(designerBoxItem.Height) &&
+				double.NaN.Equals(designerBoxItem.Width)) {
+
+				// Takes the editor's declared size, not its measured one.
+				designerBoxItem.Height = NumericEditor.Height;
+				designerBoxItem.Width = NumericEditor.Width;
+			}
+		}
+	}
+}

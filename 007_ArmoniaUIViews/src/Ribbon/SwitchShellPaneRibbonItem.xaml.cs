@@ -1,0 +1,21 @@
+using Caliburn.Micro;
+using Armonia.UI.Core;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Armonia.UI.Views.Ribbon
+{
+    /// <summary>
+    /// Logica di interazione per SwitchShellPaneRibbonItem.xaml
+    /// </summary>
+    public partial class SwitchShellPaneRibbonItem : Divelements.SandRibbon.Button
+    {
+        /// <summary>
+        /// An empty SandRibbon Button subclass, with no Armonia.UI.Core member used here.
+        /// </summary>
+        public SwitchShellPaneRibbonItem()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System.Windows;
+using System.Windows.Media.Animation;
+using Armonia.UI.ViewModels.Classes;
+
+namespace Armonia.UI.Views.StatusBar;
+/// <summary>
+/// Interaction logic for OnlineStatusBarItem.xaml
+/// </summary>
+public partial class OnlineStatusBarItem
+{
+    public OnlineStatusBarItem()
+    {
+        // Loads the XAML; its x:Name values drive Caliburn.Micro binding by name.
+        InitializeComponent();
+    }
+}

@@ -1,0 +1,81 @@
+namespace DalroVio.Audio.Models.KDSPSeries
+{
+
+    using DalroVio.Entities.Components;
+    using DalroVio.Audio.Components.Details;
+    using DalroVio.Audio.Components.Descriptors;
+    using DalroVio.Audio.Models.Components.Descriptors;
+    using System.Collections.Generic;
+    using DalroVio.Audio.Common.Equalizers;
+    using DalroVio.Audio.Models.Components.Details;
+    using DalroVio.Globalization;
+
+    /// <summary>
+    /// Represents a <see cref="K20DSPModel"/>.
+    /// </summary>
+    public class K20DSPModel : BaseKDSPModel   
+    {
+
+        /// <summary>
+        /// Holds the details that defines the behavior of each component of an amplifier.
+        /// </summary>
+        private static readonly Dictionary<StateDescriptor, IStateDetails> m_StateDetailsRegister;
+
+
+        /// <summary>
+        /// Initializes the <see cref="K20DSPModel"/> class.
+        /// </summary>
+        static K20DSPModel()
+        {
+
+            // K20DSP
+            m_StateDetailsRegister = new Dictionary<StateDescriptor, IStateDetails>();
+            // This register is filled once per type by the static constructor. All K20DSPModel
+            // instances share it.
+            m_StateDetailsRegister.Add(MaxOutputVoltageStateDescriptor.Instance,
+                new NumericalChangeableStateDetails(MaxOutputVoltageStateDescriptor.Instance, 225, 40, 225, 1, 10, UnitMeasure.Volt));
+            m_StateDetailsRegister.Add(MaxMainsCurrentStateDescriptor.Instance,
+                new NumericalChangeableStateDetails(MaxMainsCurrentStateDescriptor.Instance, 32, 15, 32, 1, 5, UnitMeasure.Ampere));
+            // The figure 225 matches the max output voltage entry above. Keep the two in step when
+            // either one changes.
+            m_StateDetailsRegister.Add(PeakLimiterThresholdStateDescriptor.Instance,
+                new NumericalChangeableStateDetails(PeakLimiterThresholdStateDescriptor.Instance, 225, 10, 225, 1, 5, UnitMeasure.Volt));
+            // The top figure here is 124. K10DSP and K6DSP use 127, K2DSP and K3DSP use 106, and
+            // K4DSP uses 128.
+            m_StateDetailsRegister.Add(OutputVoltageLevelStateDescriptor.Instance,
+                new DiscreteStateDetails(OutputVoltageLevelStateDescriptor.Instance, 0, 0, 124));
+            m_StateDetailsRegister.Add(OutputVoltageStateDescriptor.Instance,
+                new NumericalStateDetailsWithConversionFactor(OutputVoltageStateDescriptor.Instance, 0, 0, 225, 1, UnitMeasure.Volt));
+            // Insertion order has no effect on lookup. Only uniqueness of each descriptor matters.
+            m_StateDetailsRegister.Add(OutputCurrentStateDescriptor.Instance,
+                new NumericalStateDetailsWithConversionFactor(OutputCurrentStateDescriptor.Instance, 0, 0, 125, 1, UnitMeasure.Ampere));
+
+        }
+
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="K20DSPModel"/> class.
+        /// </summary>
+        public K20DSPModel() :
+            base("20")
+        {
+        }
+        
+
+        /// <summary>
+        /// Retrieves the <see cref="IStateDetails"/>, if any, that is shared between all instances of the same component.
+        /// </summary>
+        /// <param name="descriptor">The <see cref="StateDescriptor"/> of the component.</param>
+        /// <param name="details">The <see cref="IStateDetails"/> related to a component.</param>
+        /// <returns><c>True</c> if details were found; <c>false</c> otherwise.</returns>
+        protected override bool TryExtractStateDetails(StateDescriptor descriptor, out IStateDetails details)
+        {
+            // The model's own register is checked first, and || stops at the first hit, so an
+            // entry here hides the series default for the same descriptor. The base is asked only
+            // when this model has no entry.
+            return m_StateDetailsRegister.TryGetValue(descriptor, out details) || base.TryExtractStateDetails(descriptor, out details);
+        }
+
+    }
+
+}

@@ -1,0 +1,42 @@
+using Caliburn.Micro;
+using DalroVio.Audio.Extensions.InstallationViews.Interfaces;
+using DalroVio.Audio.Extensions.InstallationViews.Models.AppsMessages;
+using DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls;
+using DalroVio.Audio.Extensions.InstallationViews.Views.AppViews;
+using DalroVio.Logging;
+using DalroVio.MVVM.Windows;
+using DalroVio.PackageManager;
+using DalroVio.WebSDK.PackageManager;
+
+namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels
+{
+    /// <summary>
+    /// Base conductor for the installation view sections: it keeps one active item and belongs to
+    /// an InstallationViews parent.
+    /// </summary>
+    public class BaseInstalViewsSectionConductor<T> : LocalizableConductor<T>.Collection.OneActive, IInstallationViewsSection
+    {
+        /// <summary>
+        /// Typed view of the conductor parent. The getter throws if the parent was set to a
+        /// different type.
+        /// </summary>
+        public new InstallationViews Parent
+        {
+            get => (InstallationViews)base.Parent;
+            set => base.Parent = (object)value;
+        }
+        public new BindableCollection<T> Items => base.Items;
+
+        public BaseInstalViewsSectionConductor(InstallationViews parent)
+        {
+            this.Parent = parent;
+        }
+
+        public virtual void Reset()
+        {
+            this.Items.Clear();
+            // Clears the selection as well, so no removed item stays active.
+            this.ActiveItem = default(T);
+        }
+    }
+}

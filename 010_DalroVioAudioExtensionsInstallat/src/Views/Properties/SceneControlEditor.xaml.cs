@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace DalroVio.Audio.Extensions.InstallationViews.Views.Properties
+{
+    public partial class SceneControlEditor : UserControl
+    {
+        /// <summary>
+        /// Builds the XAML-defined content; the view holds no logic of its own.
+        /// </summary>
+        public SceneControlEditor()
+        {
+            InitializeComponent();
+        }
+    }
+}

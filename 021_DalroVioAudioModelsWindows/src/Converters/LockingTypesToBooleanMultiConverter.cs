@@ -1,0 +1,45 @@
+namespace DalroVio.Audio.Models.Windows.Converters
+{
+    using global::System;
+    using global::System.Globalization;
+    using global::System.Windows.Data;
+    using System.Linq;
+
+    using Entities.Components;
+
+    public class LockingTypesToBooleanMultiConverter : IMultiValueConverter
+    {
+        #region Instancer
+
+        private static class Instancer
+        {
+            internal static readonly LockingTypesToBooleanMultiConverter _Instance = new LockingTypesToBooleanMultiConverter();
+        }
+
+        public static LockingTypesToBooleanMultiConverter Default
+        {
+            get { return Instancer._Instance; }
+        }
+
+        #endregion
+
+        #region Implementation of IMultiValueConverter
+
+        public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
+        {
+            // Null or empty input leaves the target unchanged. Entries that aren't a LockingType
+            // are skipped.
+            if (values != null && values.Length > 0)
+                return !values.OfType<LockingType>().Any(lockingType => lockingType != LockingType.FullyEnabled && lockingType != LockingType.DisabledByTensioner);
+
+            return Binding.DoNothing;
+        }
+
+        public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException("Unable to convert back from boolean to a set of locking types");
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,22 @@
+using DalroVio.Audio.Common.Components;
+using DalroVio.Entities;
+using DalroVio.Entities.Components.Generic;
+
+namespace DalroVio.Audio.Models.Flexa.Components
+{
+	public class FlexaMeter : Meter
+	{
+		/// <summary>
+		/// Uses the default component name "Meter".
+		/// </summary>
+		public FlexaMeter(IComponentContainer container, IStateDetails<double> stateDetails)
+			: this(container, stateDetails, "Meter")
+		{
+		}
+
+		public FlexaMeter(IComponentContainer container, IStateDetails<double> stateDetails, string name)
+			: base(container, stateDetails, name)
+		{
+		}
+	}
+}

@@ -1,0 +1,14 @@
+namespace DalroVio.Audio.Models.Torvaza.ThresholdEnum
+{
+    /// <summary>
+    /// Values are explicit, so reordering members leaves their numbers unchanged.
+    /// </summary>
+    public enum StateDetailsMaxSupportedThresholdEnum
+    {
+        PeakLimiter = 0,
+        RmsLimiter = 1,
+        PowerLimiter = 2,
+        CurrentLimiter = 3,
+        ClipLimiter = 4,
+    }
+}

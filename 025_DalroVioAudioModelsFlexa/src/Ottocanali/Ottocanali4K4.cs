@@ -1,0 +1,74 @@
+using DalroVio.Audio.Components.Details;
+using DalroVio.Audio.Contracts.Events.Argument;
+using DalroVio.Audio.Enums;
+using DalroVio.Audio.Models.Flexa.Enums;
+using DalroVio.Entities.Components;
+using DalroVio.Globalization;
+using System;
+using System.Collections.Generic;
+
+namespace DalroVio.Audio.Models.Flexa.Ottocanali
+{
+    /// <summary>
+    /// A 4 Channel Flexa amplifier with onboard Dante interfaces available for controlling and musicalize environmental sounds in 4 areas.
+    /// </summary>
+    public class Ottocanali4K4 : OttocanaliDanteHGT
+    {
+        #region STATE DETAILS REGISTERS
+        /// <summary>
+        /// Shared by every instance of this model and filled once by the static constructor, so
+        /// per-device changes must not be written into these entries.
+        /// </summary>
+        private static readonly Dictionary<Enum, IStateDetails> m_stateDetailsRegister;
+
+        /// <summary>
+        /// Runs once before the type is first used; only the PowerLimiter entry (500) differs from
+        /// the 8- and 12-channel models.
+        /// </summary>
+        static Ottocanali4K4()
+        {
+            m_stateDetailsRegister = new Dictionary<Enum, IStateDetails>()
+            {
+                { StateDetailsMaxSupportedThresholdEnum.RmsLimiter, new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, UnitMeasure.Watt)  },
+                { StateDetailsMaxSupportedThresholdEnum.PeakLimiter, new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, UnitMeasure.Ampere)  },
+                { StateDetailsMaxSupportedThresholdEnum.ClipLimiter, new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, UnitMeasure.Volt) },
+                { StateDetailsMaxSupportedThresholdEnum.PowerLimiter, new NumericalChangeableStateDetails(0, 0, 500, 0.1, 1, UnitMeasure.Celsius)  },
+                { StateDetailsMaxSupportedThresholdEnum.CurrentLimiter, new NumericalChangeableStateDetails(0, 0, 30, 0.1, 1, UnitMeasure.Volt)  },
+            };
+        }
+        #endregion
+
+        #region PUBLIC PROPERTIES
+        /// <summary>
+        /// Orders the models among their siblings: -498 8K4, -497 this model, -496 12K4_ND, -495
+        /// 8K4_ND, -494 4K4_ND. Keep the values distinct.
+        /// </summary>
+        public override int SortingIndex => -497;
+        #endregion
+
+        #region CTOR
+        /// <summary>
+        /// The model code passed to the base identifies this variant.
+        /// </summary>
+        public Ottocanali4K4() : base("4K4")
+        {
+           
+        }
+        #endregion
+
+        #region FLEXA ONLINE
+        /// <summary>
+        /// The model's own register is checked first, so its limiter entries win over any the base
+        /// defines for the same id.
+        /// </summary>
+        protected override bool TryExtractStateDetails(Enum stateDetailsId, out IStateDetails details)
+        {
+            if (m_stateDetailsRegister.TryGetValue(stateDetailsId, out details))
+                return true;
+
+            // Ids the register does not hold fall through to the base lookup.
+            return base.TryExtractStateDetails(stateDetailsId, out details);
+        }
+        #endregion
+    }
+}

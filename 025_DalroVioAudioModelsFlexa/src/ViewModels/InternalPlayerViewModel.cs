@@ -1,0 +1,26 @@
+namespace DalroVio.Audio.Models.Flexa.ViewModels
+{
+	using System.ComponentModel.Composition;
+
+	using DalroVio.Entities;
+	using DalroVio.Audio;
+	using DalroVio.Audio.Common;
+	using DalroVio.Audio.Common.ViewModels;
+	using DalroVio.MVVM;
+	
+	/// <summary>
+	/// All behaviour comes from the generic processing-block base for InternalPlayer.
+	/// </summary>
+	[Export]
+	public class InternalPlayerViewModel : GenericProcessingBlockViewModel<InternalPlayer>
+	{
+		#region Constructors
+		/// <summary>
+		/// InternalPlayerViewModel.
+		/// </summary>
+		public InternalPlayerViewModel()
+		{
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,25 @@
+namespace DalroVio.Audio.Models.Flexa.ViewModels
+{
+	using System.ComponentModel.Composition;
+
+	using DalroVio.Entities;
+	using DalroVio.Audio;
+	using DalroVio.Audio.Common;
+	using DalroVio.Audio.Common.ViewModels;
+	
+	/// <summary>
+	/// All behaviour comes from the generic processing-block base for PilotToneGenerator.
+	/// </summary>
+	[Export]
+	public class PilotToneGeneratorViewModel : GenericProcessingBlockViewModel<PilotToneGenerator>
+	{
+		#region Constructors
+		/// <summary>
+		/// PilotToneGeneratorViewModel.
+		/// </summary>
+		public PilotToneGeneratorViewModel()
+		{
+		}
+		#endregion
+	}
+}

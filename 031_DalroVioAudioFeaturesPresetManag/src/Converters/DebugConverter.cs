@@ -1,0 +1,43 @@
+using System;
+using System.Windows.Data;
+using System.Globalization;
+
+namespace DalroVio.Audio.Features.PresetManagement.Converters
+{
+
+    internal class DebugConverter : IValueConverter
+    {
+
+        private static class Instancer
+        {
+            internal static readonly DebugConverter _Instance = new DebugConverter();
+        }
+
+        public static DebugConverter Default
+        {
+            get { return Instancer._Instance; }
+        }
+
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // A null value leaves the source untouched instead of writing true.
+            if (value != null)
+            {
+                // Only a boxed true gives false; false or any non-bool value gives true.
+                if ((value as bool?).GetValueOrDefault() == true)
+                {
+                    return false;
+                }
+                return true;
+            }
+            return Binding.DoNothing;
+        }
+
+    }
+
+}

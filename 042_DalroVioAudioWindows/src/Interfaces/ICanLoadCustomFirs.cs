@@ -1,0 +1,31 @@
+using DalroVio.Audio.Common.Equalizers.Filters;
+using DalroVio.Audio.Common.Interfaces;
+using DalroVio.Audio.Windows.InputEntities;
+using DalroVio.Tasks;
+
+namespace DalroVio.Audio.Windows.Interfaces
+{
+    /// <summary>
+    /// Describes something that supports loading custom firs
+    /// </summary>
+    public interface ICanLoadCustomFirs
+    {
+        /// <summary>
+        /// Tells whether custom FIR files can be loaded at all.
+        /// </summary>
+        bool CanLoadCustomFirs();
+        /// <summary>
+        /// Passed by ref, so an implementation may replace the limitations object as well as change
+        /// it.
+        /// </summary>
+        bool IntegrateCustomFirLimitations(ref IProvideCustomFirLimitations limitations);
+        /// <summary>
+        /// Checks one specific set of files, each paired with its source file type, before loading.
+        /// </summary>
+        bool CanLoadCustomFirs(Pair<string,CustomFirHelper.SourceFileType>[] files);
+        /// <summary>
+        /// Files use the same pairing as the check above, which is expected to be called first.
+        /// </summary>
+        void LoadCustomFirs(Pair<string, CustomFirHelper.SourceFileType>[]files);
+    }
+}

@@ -1,0 +1,24 @@
+using DalroVio.Audio.Common.Filters.Enums;
+
+namespace DalroVio.Audio.Common.Adau.Commands.DSP;
+
+/// <summary>
+/// One input EQ band. Index is part of the command id, so each band gets its own id.
+/// </summary>
+public class SetInputEqFilterDspParameters : BaseSetDspFilterParameters
+{
+    public SetInputEqFilterDspParameters(
+        uint moduleId,
+        byte index,
+        ChannelIdentifier channelIdentifier,
+        bool enable,
+        ParametricFilterType type,
+        double frequency,
+        double q,
+        double slope,
+        double gain,
+        IDictionary<DSPProcessingBlocks, IDictionary<ChannelIdentifier, DefinitionTableParameter>> definitionTable) :
+        base(moduleId, index, channelIdentifier, enable, type, frequency, q, slope, gain, definitionTable)
+    {
+    }
+}

@@ -1,0 +1,13 @@
+namespace DalroVio.Audio.Common.Adau.Commands
+{
+    /// <summary>
+    /// This request uses module 0.
+    /// </summary>
+    public class GetDeviceNameCommand : BaseCommand
+    {
+        public GetDeviceNameCommand()
+            : base(0)
+        {
+        }
+    }
+}

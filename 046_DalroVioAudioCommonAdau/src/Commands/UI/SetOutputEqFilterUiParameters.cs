@@ -1,0 +1,16 @@
+using DalroVio.Audio.Common.Adau.Commands.Base;
+using DalroVio.Audio.Common.Filters.Enums;
+using DalroVio.Audio.Entities;
+
+namespace DalroVio.Audio.Common.Adau.Commands.UI
+{
+    /// <summary>
+    /// Output EQ band, chosen by index, on one channel.
+    /// </summary>
+    public class SetOutputEqFilterUiParameters : BaseSetUiFilterParameters
+    {
+        public SetOutputEqFilterUiParameters(uint moduleId, byte index, ChannelIdentifier channelIdentifier, bool enable, ParametricFilterType type, double frequency, double q, double slope, double gain, int parameterOffset) : base(moduleId, index, channelIdentifier, enable, type, frequency, q, slope, gain, parameterOffset)
+        {
+        }
+    }
+}

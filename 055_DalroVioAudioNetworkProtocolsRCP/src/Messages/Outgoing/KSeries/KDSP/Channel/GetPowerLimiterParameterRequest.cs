@@ -1,0 +1,51 @@
+using System.IO;
+using DalroVio.Audio.Common.KDSP;
+using DalroVio.Audio.Network.Protocols.RCP.Messages.Outgoing.KSeries.KDSP;
+using DalroVio.Extensions;
+
+namespace DalroVio.Audio.Network.Protocols.RCP.Messages.Outgoing.KSeries.KDSP.Channel;
+
+/// <summary>
+/// Reads one power limiter parameter of a single channel. The enum value becomes the parameter id.
+/// </summary>
+public sealed class GetPowerLimiterParameterRequest : GetParameterCommandRequest
+{
+    #region Fields
+
+    private readonly DSPChannelIdentifier m_Channel;
+
+    #endregion
+
+    #region Properties
+
+    public DSPChannelIdentifier Channel => m_Channel;
+
+    #endregion
+
+    #region Constructors
+
+    public
+        GetPowerLimiterParameterRequest(string destinationId, PowerLimiterParameter parameter,
+            DSPChannelIdentifier channel) : base(destinationId, (byte)parameter, 3, 3)
+    {
+        m_Channel = channel;
+    }
+
+    #endregion
+
+    #region Protected methods
+
+    protected override void EncodePayload(Stream stream)
+    {
+        base.EncodePayload(stream);
+        // The payload ends with the channel byte as two hex digits.
+        stream.WriteAsHexASCII((byte)m_Channel);
+    }
+
+    protected override string GetPayloadString()
+    {
+        return base.GetPayloadString() + ((byte)m_Channel).ToHexString();
+    }
+
+    #endregion
+}

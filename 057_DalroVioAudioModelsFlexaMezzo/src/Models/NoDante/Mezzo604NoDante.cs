@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+using DalroVio.Audio.Common.Flexa.Enums;
+using DalroVio.Entities.Components;
+using DalroVio.Audio.Models.Flexa.Enums;
+using DalroVio.Audio.Models.Valentine.Enums;
+using DalroVio.Audio.Components.Details;
+
+namespace DalroVio.Audio.Models.Flexa.Mezzo.Models.NoDante
+{
+    /// <summary>
+    /// Analog-only 604, sharing the 75 threshold with the 324 models.
+    /// </summary>
+    public class Mezzo604NoDante : MezzoNoDanteModel
+    {
+        private static readonly Dictionary<Enum, IStateDetails> m_stateDetailsRegister = new Dictionary<Enum, IStateDetails>
+        {
+            [StateDetailsMaxSupportedThresholdEnum.MaxSupportedThreshold] = new NumericalChangeableStateDetails(0, 0, 75, 0.1, 1, Globalization.UnitMeasure.Watt)
+        };
+
+        public Mezzo604NoDante() : base("604")
+        {
+        }
+
+        /// <summary>
+        /// Local register first, base lookup on a miss.
+        /// </summary>
+        protected override bool TryExtractStateDetails(Enum stateDetailsId, out IStateDetails details)
+        {
+            return m_stateDetailsRegister.TryGetValue(stateDetailsId, out details) || base.TryExtractStateDetails(stateDetailsId, out details);
+        }
+    }
+}

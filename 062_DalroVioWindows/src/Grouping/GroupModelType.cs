@@ -1,0 +1,15 @@
+namespace DalroVio.Windows.Grouping
+{
+    /// <summary>
+    /// Describes the group type the UI will model when creating a Group
+    /// </summary>
+    public enum GroupModelType
+    {
+        /// <summary>
+        /// The UI uses these values to choose which group model to create.
+        /// </summary>
+        BasicGroup,
+        AdvancedGroup,
+        ArrayGroup
+    }
+}

@@ -1,0 +1,19 @@
+using DalroVio.Audio.Common.Windows.Zones.SubZones;
+using DalroVio.Collections.ObjectModel;
+using System.Collections.Generic;
+
+namespace DalroVio.Audio.Common.Windows.PhysicalEntities
+{
+    public interface ICanControlSubZones
+    {
+        /// <summary>
+        /// Read-only to callers; it changes only through the add, remove and clear methods below.
+        /// </summary>
+        IReadOnlyObservableList<ISubZone> ControlledSubZones { get; }
+
+        void AddControlledSubZone(ISubZone subZone);
+        void AddControlledSubZone(IEnumerable<ISubZone> subZones);
+        void RemoveControlledSubZone(ISubZone subZone);
+        void ClearControlledSubZones();
+    }
+}

@@ -1,0 +1,29 @@
+using Caliburn.Micro;
+using DalroVio.Audio.Common.Components;
+
+namespace DalroVio.Audio.Common.Windows.ViewModels; 
+
+/// <summary>
+/// On/off flag; IsUsable is passed through to the model in both directions.
+/// </summary>
+public class OnOffViewModel : StandardComponentViewModel<OnOff> {
+  
+    public new bool Value {
+        get {
+            return Model.EditableState;
+        }
+        set {
+            Model.EditableState = value;
+        }
+    }
+
+    public bool IsUsable {
+        get {
+            return Model.IsUsable;
+        }
+        set {
+            Model.IsUsable = value;
+        }
+    }
+
+}

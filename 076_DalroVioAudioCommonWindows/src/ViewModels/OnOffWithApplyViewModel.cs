@@ -1,0 +1,16 @@
+using DalroVio.Audio.Common.Components;
+
+namespace DalroVio.Audio.Common.Windows.ViewModels
+{
+	public class OnOffWithApplyViewModel : BooleanComponentWithApplyViewModel<OnOff>
+	{
+		/// <summary>
+		/// IsUsable passes straight to the model, outside the apply step.
+		/// </summary>
+		public bool IsUsable
+		{
+			get => Model.IsUsable;
+			set => Model.IsUsable = value;
+		}
+	}
+}

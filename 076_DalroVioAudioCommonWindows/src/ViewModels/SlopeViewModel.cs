@@ -1,0 +1,10 @@
+using Caliburn.Micro;
+using DalroVio.MVVM;
+using DalroVio.Audio.Common.Equalizers.Filters.Components;
+
+namespace DalroVio.Audio.Common.Windows.ViewModels; 
+
+/// <summary>
+/// Slope component of type double using the generic base unchanged.
+/// </summary>
+public class SlopeViewModel : StandardComponentViewModel<Slope, double> { }

@@ -1,0 +1,20 @@
+#region
+
+using System.Windows.Controls;
+using DalroVio.Audio.Entities.RoutingLayout;
+
+#endregion
+
+namespace DalroVio.Audio.Extensions.HealthPlus.Views.DiagnosticsPart;
+
+/// <summary>
+///     Interaction logic for SpeakerMateLine.xaml
+/// </summary>
+public partial class SpeakerMateLine : System.Windows.Controls.UserControl
+{
+    public SpeakerMateLine()
+    {
+        // Loads the speaker line layout from XAML. All content is declared there.
+        InitializeComponent();
+    }
+}

@@ -1,0 +1,12 @@
+namespace DalroVio.Audio.Common.Equalizers.Views
+{
+    using System.Windows.Controls;
+
+    public partial class DynamicEqualizerView : UserControl
+    {
+        public DynamicEqualizerView()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace DalroVio.Audio.Common.Views.Alarm
+{
+    using System.Windows;
+    using System.Windows.Controls;
+
+    public partial class Edit : UserControl
+    {
+        public Edit()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace DalroVio.Audio.Common.Views
+{
+    using System.Windows.Controls;
+
+    public partial class AlarmView : UserControl
+    {
+        public AlarmView()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

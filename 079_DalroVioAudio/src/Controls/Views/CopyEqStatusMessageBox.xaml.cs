@@ -1,0 +1,17 @@
+using System.Windows;
+using Syncfusion.Windows.Shared;
+
+namespace DalroVio.Audio.Controls.Views
+{
+    /// <summary>
+    /// Interaction logic for CopyEqStatusMessageBox.xaml
+    /// </summary>
+    public partial class CopyEqStatusMessageBox : Window
+    {
+        public CopyEqStatusMessageBox()
+        {
+            InitializeComponent();
+        }
+
+    }
+}

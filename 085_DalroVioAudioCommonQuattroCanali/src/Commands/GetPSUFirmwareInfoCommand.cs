@@ -1,0 +1,9 @@
+namespace DalroVio.Audio.Common.QuattroCanaliNonDSP.Commands
+{
+	public class GetPSUFirmwareInfoCommand : BaseCommand
+    {
+        public GetPSUFirmwareInfoCommand()
+        {
+        }
+	}
+}

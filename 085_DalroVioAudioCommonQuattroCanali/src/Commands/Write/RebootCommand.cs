@@ -1,0 +1,12 @@
+namespace DalroVio.Audio.Common.QuattroCanaliNonDSP.Commands.Write
+{
+    /// <summary>
+    /// Reboot request. It takes no parameters.
+    /// </summary>
+    public class RebootCommand : BaseCommand
+    {
+        public RebootCommand()
+        {
+        }
+    }
+}

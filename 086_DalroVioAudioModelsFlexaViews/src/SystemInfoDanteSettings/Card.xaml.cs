@@ -1,0 +1,13 @@
+namespace DalroVio.Audio.Models.Flexa.Views.SystemInfoDanteSettings
+{
+	public partial class Card
+	{
+		/// <summary>
+		/// Only loads the XAML; the card binds to whatever DataContext it is given.
+		/// </summary>
+		public Card()
+		{
+			InitializeComponent();
+		}
+	}
+}

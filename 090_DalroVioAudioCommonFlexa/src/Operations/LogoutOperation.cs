@@ -1,0 +1,6 @@
+namespace DalroVio.Audio.Common.Flexa.Operations
+{
+    public class LogoutOperation : BaseOperation
+    {
+    }
+}

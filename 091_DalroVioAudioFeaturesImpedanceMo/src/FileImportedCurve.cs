@@ -1,0 +1,451 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Media;
+using System.Xml;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+using DalroVio.Audio.Windows;
+using DalroVio.Graphics;
+using DalroVio.Serialization;
+using DalroVio.Windows.Globalization;
+
+namespace DalroVio.Audio.Features.ImpedanceMonitor
+{
+	public class FileImportedCurve : IFilterCurve , INotifyPropertyChanged , IXmlSerializable , ITextSerializable
+	{
+		private static readonly CultureInfo m_CultureInfo = new CultureInfo("en-US");
+
+		private static NumberStyles m_NumberStyle = NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands | NumberStyles.AllowExponent;
+
+		public class InnerPointGenerator : IPointGenerator , INotifyPropertyChanged , IXmlSerializable
+		{
+			private double m_Offset;
+
+			private List<Point> m_Points;
+
+			public double Offset
+			{
+				get
+				{
+					return m_Offset;
+				}
+				set
+				{
+					if (m_Offset != value)
+					{
+						m_Offset = value;
+						OnPropertyChanged("Offset");
+						OnPropertyChanged("Points");
+					}
+				}
+			}
+
+			public IEnumerable<Point> Points
+			{
+				get
+				{
+					foreach (Point point in m_Points)
+					{
+						// Only samples from 10 Hz to 25 kHz inclusive are yielded, each shifted by
+						// Offset. For example, with Offset 2, (5, 8) is dropped and (1000, 8)
+						// becomes (1000, 10). m_Points itself keeps every sample.
+						if (point.X >= 10.0 && point.X <= 25000.0)
+						{
+							yield return new Point(point.X, m_Offset + point.Y);
+						}
+					}
+				}
+				set
+				{
+					m_Points = new List<Point>(value);
+					// Replacing the points resets Offset to 0. The Offset setter already raises
+					// "Points", so "Points" is raised directly only when Offset was already 0.
+					// Either way it is raised once.
+					if (m_Offset != 0.0)
+					{
+						Offset = 0.0;
+					}
+					else
+					{
+						OnPropertyChanged("Points");
+					}
+				}
+			}
+			public InnerPointGenerator()
+			{
+				m_Points = new List<Point>();
+			}
+
+			public XmlSchema GetSchema()
+			{
+				return null;
+			}
+
+			public void ReadXml(XmlReader reader)
+			{
+				List<Point> list = new List<Point>();
+				double result = 0.0;
+				try
+				{
+					while (reader.Read())
+					{
+						if (reader.NodeType == XmlNodeType.Element)
+						{
+							if (reader.Name == "Points")
+							{
+								if (reader.IsEmptyElement)
+								{
+									// An empty <Points/> returns before the assignments below, so
+									// the current points and offset stay unchanged.
+									return;
+								}
+								// Offset is parsed with the current culture, while x and y use the
+								// fixed en-US culture.
+								if (!double.TryParse(reader["Offset"], out result))
+								{
+									result = 0.0;
+								}
+							}
+							else if (reader.Name.Equals("Point"))
+							{
+								// A value that fails to parse becomes 0, and the point is still
+								// added. An x of 0 is later hidden by the 10 Hz lower bound.
+								double.TryParse(reader["x"], m_NumberStyle, m_CultureInfo, out var result2);
+								double.TryParse(reader["y"], m_NumberStyle, m_CultureInfo, out var result3);
+								list.Add(new Point(result2, result3));
+							}
+						}
+						else if (reader.NodeType == XmlNodeType.EndElement && reader.Name.Equals("Points"))
+						{
+							break;
+						}
+					}
+				}
+				catch (Exception)
+				{
+				}
+				// Exceptions are swallowed above, so the points read before a failure are still
+				// applied. The list is stored before Offset is set so that the "Points"
+				// notification raised by the Offset setter already sees the new list.
+				if (m_Offset != result)
+				{
+					m_Points = list;
+					Offset = result;
+				}
+				else
+				{
+					m_Offset = result;
+					Points = list;
+				}
+			}
+
+			public void WriteXml(XmlWriter writer)
+			{
+				writer.WriteStartElement("Points");
+				// The raw list is written, including samples outside 10 Hz to 25 kHz and without
+				// the offset applied.
+				writer.WriteAttributeString("Count", m_Points.Count.ToString());
+				writer.WriteAttributeString("Offset", m_Offset.ToString());
+				foreach (Point m_Point in m_Points)
+				{
+					writer.WriteStartElement("Point");
+					writer.WriteAttributeString("x", m_Point.X.ToString(m_CultureInfo));
+					writer.WriteAttributeString("y", m_Point.Y.ToString(m_CultureInfo));
+					writer.WriteEndElement();
+				}
+				writer.WriteEndElement();
+			}
+
+			public bool Update()
+			{
+				return false;
+			}
+
+			public event PropertyChangedEventHandler PropertyChanged;
+
+			protected virtual void OnPropertyChanged(string propertyName)
+			{
+				this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+
+		private readonly InnerPointGenerator m_MagnitudeGenerator;
+
+		private readonly InnerPointGenerator m_PhaseGenerator;
+
+		private bool m_IsMagnitudeVisible;
+
+		private bool m_IsPhaseVisible;
+
+		private Color m_MagnitudeColor;
+
+		private string m_Name;
+
+		private Color m_PhaseColor;
+
+		public IPointGenerator Magnitude
+		{
+			get
+			{
+				return m_MagnitudeGenerator;
+			}
+		}
+
+		public IPointGenerator Phase
+		{
+			get
+			{
+				return m_PhaseGenerator;
+			}
+		}
+
+		public bool IsMagnitudeVisible
+		{
+			get
+			{
+				return m_IsMagnitudeVisible;
+			}
+			set
+			{
+				if (m_IsMagnitudeVisible != value)
+				{
+					m_IsMagnitudeVisible = value;
+					OnPropertyChanged("IsMagnitudeVisible");
+				}
+			}
+		}
+
+		public bool IsPhaseVisible
+		{
+			get
+			{
+				return m_IsPhaseVisible;
+			}
+			set
+			{
+				if (m_IsPhaseVisible != value)
+				{
+					m_IsPhaseVisible = value;
+					OnPropertyChanged("IsPhaseVisible");
+				}
+			}
+		}
+
+		public Color MagnitudeColor
+		{
+			get
+			{
+				return m_MagnitudeColor;
+			}
+			set
+			{
+				if (m_MagnitudeColor != value)
+				{
+					m_MagnitudeColor = value;
+					OnPropertyChanged("MagnitudeColor");
+				}
+			}
+		}
+
+		public Color PhaseColor
+		{
+			get
+			{
+				return m_PhaseColor;
+			}
+			set
+			{
+				if (m_PhaseColor != value)
+				{
+					m_PhaseColor = value;
+					OnPropertyChanged("PhaseColor");
+				}
+			}
+		}
+
+		public string Name
+		{
+			get
+			{
+				return m_Name;
+			}
+			set
+			{
+				if (m_Name != value)
+				{
+					m_Name = value;
+					OnPropertyChanged("Name");
+				}
+			}
+		}
+
+		public event PropertyChangedEventHandler PropertyChanged;
+
+		public FileImportedCurve()
+		{
+			// A new curve shows magnitude only, and both colours start as white.
+			m_Name = LocalizationManager.GetResource<string>(Localization.Helper.LocalizationSource, Localization.TextKeys.NewCurve);
+			m_IsMagnitudeVisible = true;
+			m_IsPhaseVisible = false;
+			m_MagnitudeColor = Colors.White;
+			m_PhaseColor = Colors.White;
+			m_MagnitudeGenerator = new InnerPointGenerator();
+			m_PhaseGenerator = new InnerPointGenerator();
+		}
+
+		public void ReadText(TextReader reader)
+		{
+			string text;
+			char[] separator = new char[2] { ' ', '\t' };
+			List<Point> list = new List<Point>();
+			List<Point> list2 = new List<Point>();
+			// Reading stops at the first empty line or at the end of the text. Any line that is
+			// not exactly three numbers, such as a '#' header, is skipped. Each line gives
+			// frequency, magnitude and phase, and both curves share the frequency.
+			while (!string.IsNullOrEmpty(text = reader.ReadLine()))
+			{
+				string[] array = text.Split(separator, StringSplitOptions.RemoveEmptyEntries);
+				if (array.Length == 3 && double.TryParse(array[0], m_NumberStyle, m_CultureInfo, out var result) && double.TryParse(array[1], m_NumberStyle, m_CultureInfo, out var result2) && double.TryParse(array[2], m_NumberStyle, m_CultureInfo, out var result3))
+				{
+					list.Add(new Point(result, result2));
+					list2.Add(new Point(result, result3));
+				}
+			}
+			m_MagnitudeGenerator.Points = list;
+			m_PhaseGenerator.Points = list2;
+		}
+
+		public void WriteText(TextWriter writer)
+		{
+			writer.WriteLine("#Magnitude samples");
+			// The points written here come from the Points getter, so they are range-filtered and
+			// shifted by the offset, with two columns per line.
+			foreach (Point point in m_MagnitudeGenerator.Points)
+			{
+				writer.WriteLine(point.X.ToString(m_CultureInfo) + "\t" + point.Y.ToString(m_CultureInfo));
+			}
+			writer.WriteLine("#Phase samples");
+			foreach (Point point2 in m_PhaseGenerator.Points)
+			{
+				writer.WriteLine(point2.X.ToString(m_CultureInfo) + "\t" + point2.Y.ToString(m_CultureInfo));
+			}
+		}
+
+		public XmlSchema GetSchema()
+		{
+			return null;
+		}
+
+		public void ReadXml(XmlReader reader)
+		{
+			new List<Point>();
+			bool flag = false;
+			bool flag2 = false;
+			try
+			{
+				while (reader.Read())
+				{
+					if (reader.NodeType == XmlNodeType.Element)
+					{
+						if (reader.Name.Equals("Curve"))
+						{
+							// The name is set without a change notification. If the attribute is
+							// missing, the name becomes null.
+							m_Name = reader.GetAttribute("Name");
+							if (!bool.TryParse(reader["IsMagnitudeVisible"], out var result))
+							{
+								result = true;
+							}
+							IsMagnitudeVisible = result;
+							if (!bool.TryParse(reader["IsPhaseVisible"], out result))
+							{
+								result = false;
+							}
+							IsPhaseVisible = result;
+							string attribute = reader.GetAttribute("MagnitudeColor");
+							// A missing or unparsable colour keeps the current colour.
+							if (!string.IsNullOrEmpty(attribute))
+							{
+								try
+								{
+									MagnitudeColor = (Color)ColorConverter.ConvertFromString(attribute);
+								}
+								catch
+								{
+								}
+							}
+							attribute = reader.GetAttribute("PhaseColor");
+							if (!string.IsNullOrEmpty(attribute))
+							{
+								try
+								{
+									PhaseColor = (Color)ColorConverter.ConvertFromString(attribute);
+								}
+								catch
+								{
+								}
+							}
+						}
+						else if (reader.Name.Equals("Magnitude"))
+						{
+							// The inner reader moves forward to the nested Points element and
+							// stops at its end tag.
+							m_MagnitudeGenerator.ReadXml(reader);
+							flag = true;
+						}
+						else if (reader.Name.Equals("Phase"))
+						{
+							m_PhaseGenerator.ReadXml(reader);
+							flag2 = true;
+						}
+					}
+				}
+			}
+			catch (Exception)
+			{
+			}
+			// A curve whose element is absent from the XML is cleared, not left with the old
+			// points.
+			if (!flag)
+			{
+				m_MagnitudeGenerator.Points = new List<Point>();
+			}
+			if (!flag2)
+			{
+				m_PhaseGenerator.Points = new List<Point>();
+			}
+		}
+
+		public void WriteXml(XmlWriter writer)
+		{
+			ColorConverter colorConverter = new ColorConverter();
+			writer.WriteStartElement("Curve");
+			// An empty name is omitted here, so it is read back as null.
+			if (!string.IsNullOrEmpty(m_Name))
+			{
+				writer.WriteAttributeString("Name", m_Name);
+			}
+			writer.WriteAttributeString("IsMagnitudeVisible", m_IsMagnitudeVisible.ToString());
+			writer.WriteAttributeString("IsPhaseVisible", m_IsPhaseVisible.ToString());
+			writer.WriteAttributeString("MagnitudeColor", colorConverter.ConvertToString(m_MagnitudeColor));
+			writer.WriteAttributeString("PhaseColor", colorConverter.ConvertToString(m_PhaseColor));
+			writer.WriteStartElement("Magnitude");
+			m_MagnitudeGenerator.WriteXml(writer);
+			writer.WriteEndElement();
+			writer.WriteStartElement("Phase");
+			m_PhaseGenerator.WriteXml(writer);
+			writer.WriteEndElement();
+			writer.WriteEndElement();
+		}
+
+		protected virtual void OnPropertyChanged(string propertyName)
+		{
+			this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+		}
+	}
+}

@@ -1,0 +1,25 @@
+using System.ComponentModel;
+
+namespace DalroVio.MVVM.Enums {
+    /// <summary>
+    /// Specifies the action to perform when a conflict is detected between a persisted value and
+    /// the one in memory.
+    /// </summary>
+    public enum DesynchHandlingMode {
+        /// <summary>
+        /// Asks to the user to decide what to do.
+        /// </summary>
+        [Description("AskUser")]
+        AskUser = 0,
+        /// <summary>
+        /// Automatically overwrite the inline value with that one persisted.
+        /// </summary>
+        [Description("ForceRead")]
+        ForceRead,
+        /// <summary>
+        /// Automatically overwrite the persisted value with that one inline.
+        /// </summary>
+        [Description("ForceSend")]
+        ForceSend,
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+
+namespace DalroVio.MVVM.Enums {
+    /// <summary>
+    /// Specifies the <see cref="IDockable"/> allowed UI behaviors.
+    /// </summary>
+    [Flags]
+    public enum DockingRules {
+        /// <summary>
+        /// Specifies that the receiver can be showed in a docked UI-behavior.
+        /// </summary>
+        Docked = 0x1,
+
+        /// <summary>
+        /// Specifies that the receiver can be showed in a tabbed UI-behavior.
+        /// </summary>
+        Tabbed = 0x2,
+
+        /// <summary>
+        /// Specifies that the receiver can be showed in a floating UI-behavior.
+        /// </summary>
+        Floating = 0x4,
+
+        /// <summary>
+        /// Specifies that the receiver can be showed by any of the available UI-behavior.
+        /// </summary>
+        All = Docked | Tabbed | Floating,
+    }
+}

@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+
+namespace DalroVio.MVVM
+{
+	public enum EntitySourceFinderMode
+	{
+		Source,
+		Channel,
+	}
+
+	public delegate IEntitySourceFinder CreateEntitySourceFinder();
+
+	/// <summary>
+	/// Result holds the chosen name after the dialog; Init must be called before showing it.
+	/// </summary>
+	public interface IEntitySourceFinder
+	{
+		string Result { get; }
+
+		void Init(EntitySourceFinderMode mode, IEnumerable<string> excludedItems, string selectedName, string selectedParentName);
+	}
+}

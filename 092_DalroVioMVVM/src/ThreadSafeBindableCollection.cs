@@ -1,0 +1,69 @@
+using Caliburn.Micro;
+using DalroVio.Collections.Threading;
+using DalroVio.Enumerators;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Linq;
+using System.Threading;
+
+namespace DalroVio.MVVM
+{
+    public class ThreadSafeBindableCollection<T> : ThreadSafeObservableCollection<T>
+    {
+        public ThreadSafeBindableCollection()
+            : this(new ReaderWriterLockSlim())
+        { }
+
+        public ThreadSafeBindableCollection(IEnumerable<T> items)
+            : this(items, new ReaderWriterLockSlim())
+        { }
+
+        public ThreadSafeBindableCollection(ReaderWriterLockSlim readWriteLock)
+            : base(new List<T>(), readWriteLock)
+        { }
+
+        /// <summary>
+        /// The items are copied into a new list, so later changes to the source sequence are not
+        /// seen.
+        /// </summary>
+        public ThreadSafeBindableCollection(IEnumerable<T> items, ReaderWriterLockSlim readWriteLock)
+            : base(items.ToList(), readWriteLock)
+        { }
+
+        /// <summary>
+        /// A range add is reported as Reset, not Add, because WPF list views reject change events
+        /// carrying more than one item.
+        /// </summary>
+        protected override void AfterAddItemsRange(IList<T> items)
+        {
+            // Count and the indexer are raised before the Reset so bindings re-read them along
+            // with the list.
+            OnPropertyChanged(m_countArgs);
+            OnPropertyChanged(m_indexerArgs);
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+        }
+
+        /// <summary>
+        /// A range removal is reported as Reset for the same reason as range adds.
+        /// </summary>
+        protected override void AfterRemoveItemsRange(IList<T> removedItems)
+        {
+            OnPropertyChanged(m_countArgs);
+            OnPropertyChanged(m_indexerArgs);
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+        }
+
+        protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
+        {
+            Execute.OnUIThread(() => base.OnCollectionChanged(e));
+        }
+
+        /// <summary>
+        /// Property names are also sent to the UI thread, so Count bindings update there.
+        /// </summary>
+        protected override void OnPropertyChanged(string propertyName)
+        {
+            Execute.OnUIThread(() => base.OnPropertyChanged(propertyName));
+        }
+    }
+}

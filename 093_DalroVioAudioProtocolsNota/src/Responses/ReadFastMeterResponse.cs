@@ -1,0 +1,18 @@
+using DalroVio.Audio.Protocols.Nota.Helpers;
+using DalroVio.Audio.Protocols.PBusX.Messages.Responses;
+using DalroVio.Audio.Protocols.PBusX.Messages;
+using DalroVio.Network.Interfaces;
+
+namespace DalroVio.Audio.Protocols.Nota.Responses
+{
+    /// <summary>
+    /// Contains the response related to the ReadFastMeterRequest class.
+    /// </summary>
+    public class ReadFastMeterResponse : PBusXIncomingMessage, IMeterMessage
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ReadFastMeterResponse"/> class.
+        /// </summary>
+        public ReadFastMeterResponse(byte[] buffer, int offset, int count) : base(buffer, offset, count) { }
+    }
+}

@@ -1,0 +1,163 @@
+using System;
+using System.Globalization;
+using System.Windows;
+using System.Windows.Data;
+using DalroVio.Entities;
+using DalroVio.Audio.Common.Filters;
+using DalroVio.Audio.Models.DSP4.OutputEqualizer;
+using DalroVio.Audio.Common.Filters.Enums;
+using DalroVio.Audio.Models.DSP4.PreOutputEqualizer;
+
+namespace DalroVio.Audio.Models.DSP4.Converters
+{
+    /// <summary>
+    /// Converts X, Y NUD's values in to a coordinate (PivotPoint of specific AdvancedEditings) and viceversa.
+    /// </summary>
+    public class ParametricFilterPivotPointMultiConverter : IMultiValueConverter
+    {
+        /// <summary>
+        /// Only one of these two fields is set per Convert, but neither is cleared. ConvertBack
+        /// prefers m_Filter whenever it has ever been set, even if the last Convert received a
+        /// pre-output filter.
+        /// </summary>
+        private OutputEqualizer.ParametricFilter m_Filter;
+        private PreOutputEqualizer.PreOutputParametricFilter m_PreOutputFilter; 
+
+        #region IMultiValueConverter
+
+        /// <summary>
+        /// (<see cref="IMultiValueConverter.Convert(object[], Type, object, CultureInfo)"/>) 
+        /// Takes in input a list of values (from bounded elements) and converts them in to a <see cref="Point"/>
+        /// </summary>
+        public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
+        {
+            // Expected order: type, frequency (x), Q (y), gain (z), slope (v), filter. Any unset
+            // source gives the origin point.
+            if (values.Length == 6 && (values[0] != DependencyProperty.UnsetValue) && (values[1] != DependencyProperty.UnsetValue)
+                && (values[2] != DependencyProperty.UnsetValue) && (values[3] != DependencyProperty.UnsetValue) && (values[4] != DependencyProperty.UnsetValue) && (values[5] != DependencyProperty.UnsetValue))
+            {
+                ParametricFilterType alignment = (ParametricFilterType)values[0];
+                double x = (double)values[1];
+                double y = (double)values[2];
+                double z = (double)values[3];
+                double v = (double)values[4];
+
+                if (values[5] is OutputEqualizer.ParametricFilter)
+                {
+                    m_Filter = (OutputEqualizer.ParametricFilter)values[5];
+                }
+                else
+                {
+                    // Any sixth value that is not an output filter is cast as a pre-output filter
+                    // and throws if it is something else.
+                    m_PreOutputFilter = (PreOutputEqualizer.PreOutputParametricFilter)values[5];
+                }
+
+                PivotType pivotKind = (PivotType)parameter;
+
+                return Parametric.TryGetPivotFromParams(pivotKind, alignment, x, y, z, v, out Point pivot)
+                    ? pivot
+                    : new Point();
+            }
+
+            return new Point();
+        }
+
+        /// <summary>
+        /// (<see cref="IMultiValueConverter.ConvertBack(Object, Type[], Object, CultureInfo)"/>) 
+        /// Takes in input a <see cref="Point"/> and converts it in to a list of values (for bounded elements)
+        /// </summary>
+        public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
+        {
+            Point point = (Point)value;
+            PivotType pivotKind = (PivotType)parameter;
+
+            if (m_Filter != null)
+            {
+                // Starts from the filter's current values, so a parameter the pivot does not move
+                // is reported as unchanged.
+                double
+                    oldX,
+                    newX = oldX = m_Filter.Frequency.EditableState;
+
+                double
+                    oldY,
+                    newY = oldY = m_Filter.Q.EditableState;
+
+                double
+                    oldZ,
+                    newZ = oldZ = m_Filter.Gain.EditableState;
+
+                double
+                    oldV,
+                    newV = oldV = m_Filter.Slope.EditableState;
+
+                // Slots 1 to 4 get only changed values; type and filter slots are never written
+                // back.
+                return (Parametric.TryGetParamsFromPivot(pivotKind, m_Filter.Type.EditableState, point, ref newX, ref newY, ref newZ, ref newV))
+                    ? new object[]
+                    {
+                        Binding.DoNothing,
+                        (newX != oldX) ? newX : Binding.DoNothing,
+                        (newY != oldY) ? newY : Binding.DoNothing,
+                        (newZ != oldZ) ? newZ : Binding.DoNothing,
+                        (newV != oldV) ? newV : Binding.DoNothing,
+                        Binding.DoNothing
+                    }
+                    : new object[]
+                    {
+                        Binding.DoNothing,
+                        Binding.DoNothing,
+                        Binding.DoNothing,
+                        Binding.DoNothing, 
+                        Binding.DoNothing,
+                        Binding.DoNothing
+                    };
+
+            }
+            else
+            {
+                // Reached only while m_Filter is null; this fails if no pre-output filter was
+                // bound either.
+                double
+                      oldX,
+                      newX = oldX = m_PreOutputFilter.Frequency.EditableState;
+
+                double
+                    oldY,
+                    newY = oldY = m_PreOutputFilter.Q.EditableState;
+
+                double
+                    oldZ,
+                    newZ = oldZ = m_PreOutputFilter.Gain.EditableState;
+
+                double
+                    oldV,
+                    newV = oldV = m_PreOutputFilter.Slope.EditableState;
+
+                return (Parametric.TryGetParamsFromPivot(pivotKind, m_PreOutputFilter.Type.EditableState, point, ref newX, ref newY, ref newZ, ref newV))
+                        ? new object[]
+                        {
+                        Binding.DoNothing,
+                        (newX != oldX) ? newX : Binding.DoNothing,
+                        (newY != oldY) ? newY : Binding.DoNothing,
+                        (newZ != oldZ) ? newZ : Binding.DoNothing,
+                        (newV != oldV) ? newV : Binding.DoNothing,
+                        Binding.DoNothing
+                        }
+                        : new object[]
+                        {
+                        Binding.DoNothing,
+                        Binding.DoNothing,
+                        Binding.DoNothing,
+                        Binding.DoNothing,
+                        Binding.DoNothing,
+                        Binding.DoNothing
+                        };
+            }
+        }
+
+        #endregion
+    }
+
+}

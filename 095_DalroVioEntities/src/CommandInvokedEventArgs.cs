@@ -1,0 +1,17 @@
+using System;
+
+namespace DalroVio.Entities
+{
+  /// <summary>
+  /// Carries the command that was sent.
+  /// </summary>
+  public class CommandInvokedEventArgs : EventArgs
+  {
+    public Command Command { get; private set; }
+
+    internal CommandInvokedEventArgs(Command command)
+    {
+      Command = command;
+    }
+  }
+}

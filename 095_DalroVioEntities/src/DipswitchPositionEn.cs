@@ -1,0 +1,11 @@
+namespace DalroVio.Entities
+{
+  /// <summary>
+  /// FrontPanel is 0 and is therefore the default value.
+  /// </summary>
+  public enum DipswitchPositionEn
+  {
+    FrontPanel,
+    RearPanel
+  }
+}

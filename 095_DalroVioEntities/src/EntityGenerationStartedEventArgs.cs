@@ -1,0 +1,17 @@
+using System;
+
+namespace DalroVio.Entities
+{
+    /// <summary>
+    /// Type is a string name, not a System.Type.
+    /// </summary>
+    public class EntityGenerationStartedEventArgs : EventArgs
+    {
+        public string Type { get; private set; }
+
+        public EntityGenerationStartedEventArgs(string type)
+        {
+            Type = type;
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+
+namespace DalroVio.Entities
+{
+  /// <summary>
+  /// GeneratorToUse is settable so a handler can supply the generator. It stays null if no handler
+  /// does.
+  /// </summary>
+  public class EntityGeneratorNeededEventArgs : EventArgs
+  {
+    public IEntityGenerator? GeneratorToUse { get; set; }
+    public System.Type EntityType { get; private set; }
+    public object? Tag { get; private set; }
+
+    public EntityGeneratorNeededEventArgs(Type entityType, object? tag = null)
+    {
+      EntityType = entityType;
+      Tag = tag;
+    }
+  }
+}

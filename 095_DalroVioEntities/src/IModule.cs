@@ -1,0 +1,13 @@
+namespace DalroVio.Entities
+{
+    public interface IModule
+    {
+        /// <summary>
+        /// Index of this module within its parent device.
+        /// </summary>
+        int Index
+        {
+            get;
+        }
+    }
+}

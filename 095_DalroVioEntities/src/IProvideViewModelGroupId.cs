@@ -1,0 +1,10 @@
+namespace DalroVio.Entities
+{
+    public interface IProvideViewModelGroupId
+    {
+        /// <summary>
+        /// Guid that groups components sharing one view model.
+        /// </summary>
+        Guid ViewModelGroupId { get; }
+    }
+}

@@ -1,0 +1,8 @@
+using DalroVio.Entities.EventArgs;
+
+namespace DalroVio.Entities;
+
+/// <summary>
+/// Raised when device initialization is aborted.
+/// </summary>
+public delegate void InitializationAbortedEventHandler(object sender, InitializationAbortedEventArgs args);

@@ -1,0 +1,9 @@
+using DalroVio.Entities.Components.Commands;
+using DalroVio.Entities.EventArgs;
+
+namespace DalroVio.Entities;
+
+/// <summary>
+/// Raised when device initialization fails.
+/// </summary>
+public delegate void InitializationFailedEventHandler(object sender, InitializationFailedEventArgs args);

@@ -1,0 +1,9 @@
+using DalroVio.Entities.Components.Commands;
+using DalroVio.Entities.EventArgs;
+
+namespace DalroVio.Entities;
+
+/// <summary>
+/// Raised when device initialization starts.
+/// </summary>
+public delegate void InitializationStartedEventHandler(object sender, InitializationStartedEventArgs args);

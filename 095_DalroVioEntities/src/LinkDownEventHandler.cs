@@ -1,0 +1,8 @@
+using DalroVio.Entities.EventArgs;
+
+namespace DalroVio.Entities;
+
+/// <summary>
+/// Raised when the link goes down.
+/// </summary>
+public delegate void LinkDownEventHandler(object sender, LinkDownEventArgs args);

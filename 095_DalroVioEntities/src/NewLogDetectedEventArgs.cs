@@ -1,0 +1,14 @@
+using System;
+
+namespace DalroVio.Entities
+{
+    /// <summary>
+    /// The alarm passed in is not stored, so handlers get no alarm data.
+    /// </summary>
+    public class NewLogDetectedEventArgs : EventArgs
+    {
+        public NewLogDetectedEventArgs(CollectedAlarm alarm) 
+        {
+        }
+    }     
+}

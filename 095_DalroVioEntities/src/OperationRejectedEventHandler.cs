@@ -1,0 +1,8 @@
+using DalroVio.Entities.EventArgs;
+
+namespace DalroVio.Entities;
+
+/// <summary>
+/// Raised when a remoteable entity rejected an operation.
+/// </summary>
+public delegate void OperationRejectedEventHandler(RemoteableEntity sender, OperationRejectedEventArgs args);

@@ -1,0 +1,8 @@
+using DalroVio.Entities.EventArgs;
+
+namespace DalroVio.Entities;
+
+/// <summary>
+/// Raised when no handler accepted the operation.
+/// </summary>
+public delegate void OperationUnhandledEventHandler(RemoteableEntity sender, OperationUnhandledEventArgs args);

@@ -1,0 +1,9 @@
+using DalroVio.Entities.Components.Commands;
+using DalroVio.Entities.EventArgs;
+
+namespace DalroVio.Entities;
+
+/// <summary>
+/// Raised when a realign fails.
+/// </summary>
+public delegate void RealignFailedEventHandler(object sender, RealignFailedEventArgs args);

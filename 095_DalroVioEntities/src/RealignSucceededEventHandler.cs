@@ -1,0 +1,8 @@
+using DalroVio.Entities.EventArgs;
+
+namespace DalroVio.Entities;
+
+/// <summary>
+/// Raised when a realign succeeds.
+/// </summary>
+public delegate void RealignSucceededEventHandler(object sender, RealignSucceededEventArgs args);

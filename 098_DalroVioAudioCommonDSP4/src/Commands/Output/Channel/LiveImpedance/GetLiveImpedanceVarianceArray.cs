@@ -1,0 +1,14 @@
+using DalroVio.Audio.Common.KDSP;
+
+namespace DalroVio.Audio.Common.DSP4.Commands.Output.Channel.LiveImpedance
+{
+    /// <summary>
+    /// Reads a number of variance samples of the live impedance for one channel.
+    /// </summary>
+    public class GetLiveImpedanceVarianceArray : ReadSampleCommand
+    {
+        public GetLiveImpedanceVarianceArray(int samples, DSPChannelIdentifier channel) : base(samples, channel)
+        {
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using DalroVio.Audio.Common.KDSP;
+
+namespace DalroVio.Audio.Common.DSP4.Commands.Output.Channel.PeakLimiter
+{
+    /// <summary>
+    /// Adds the preset to the shared peak limiter threshold command, whose base keeps the channel
+    /// and value.
+    /// </summary>
+    public class SetThreshold : DalroVio.Audio.Common.Commands.KDSP.Channel.PeakLimiter.SetThreshold
+    {
+        public readonly PresetNumberEnum Preset;
+
+        public SetThreshold(PresetNumberEnum preset, KDSP.DSPChannelIdentifier channel, double threshold)
+            : base(channel, threshold)
+        {
+            this.Preset = preset;
+        }
+    }
+}

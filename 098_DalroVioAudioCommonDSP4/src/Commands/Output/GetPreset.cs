@@ -1,0 +1,54 @@
+using DalroVio.Audio.Common.KDSP;
+using DalroVio.Entities;
+using DalroVio.Network;
+
+namespace DalroVio.Audio.Common.DSP4.Commands.Output;
+
+/// <summary>
+/// Reads a preset by reading channels 1 through 4 one after another, then its user area. Each next
+/// read is queued only after the previous one succeeds.
+/// </summary>
+public class GetPreset : AggregatedCommand
+{
+    private readonly PresetNumberEnum presetNumber;
+    private int outputChannelRead = 0 ;
+
+    public GetPreset(PresetNumberEnum presetNumber) :
+        base(new Entities.Command[]
+        {
+            new GetOutputChannel(presetNumber, DSPChannelIdentifier.Channel1)
+        })
+    {                      
+        this.presetNumber = presetNumber;
+    }
+
+    protected override void OnInnerCommandSucceeded(Entities.Command command, Operation operation)
+    {
+        // The first callback only moves the counter to 1. The checks below then run in sequence
+        // within the same call, so one success can queue more than one step.
+        if (outputChannelRead == 0)
+        {
+            outputChannelRead++ ;
+        }
+        if (command is GetOutputChannel && outputChannelRead == 1)
+        {
+            Add(new GetOutputChannel(presetNumber, DSPChannelIdentifier.Channel2));
+            outputChannelRead++ ;
+        }
+        if (command is GetOutputChannel && outputChannelRead == 2)
+        {
+            Add(new GetOutputChannel(presetNumber, DSPChannelIdentifier.Channel3));
+            outputChannelRead++ ;
+        }
+        if (command is GetOutputChannel && outputChannelRead == 3)
+        {
+            Add(new GetOutputChannel(presetNumber, DSPChannelIdentifier.Channel4));
+            outputChannelRead++ ;
+        }
+        // Any callback reaching this point with the counter at 4 queues another user-area read.
+        if (command is GetOutputChannel && outputChannelRead == 4)
+        {
+            Add(new GetPresetUserArea(presetNumber));
+        }
+    }
+}

@@ -1,0 +1,73 @@
+using DalroVio.Entities;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+#pragma warning disable 1591
+
+namespace DalroVio.Network
+{
+   /// <summary>
+   /// Combined operation; unlike the command, it may start empty and grows through _Add.
+   /// </summary>
+   public class AggregatedOperation : BaseAggregatedOperation
+   {
+      readonly List<Operation> m_Operations;
+
+      public override IEnumerable<Operation> Operations
+      {
+         get { return m_Operations.AsReadOnly(); }
+      }
+
+      internal AggregatedOperation(params Operation[] operations)
+      {
+         m_Operations = new List<Operation>();
+         if (operations != null && operations.Length > 0)
+         {
+            for (int i = 0; i < operations.Length; i++)
+            {
+               Operation operation = operations[i];
+               // Null entries are rejected with the index in the parameter name, but a null
+               // operations array is allowed.
+               if (operation != null)
+               {
+                  m_Operations.Add(operation);
+               }
+               else
+               {
+                  throw new ArgumentNullException($"{nameof(operations)}[{i}]");
+               }
+            }
+         }
+      }
+
+      internal void _Add(Operation operation)
+      {
+         // No null or duplicate check here, unlike the constructor.
+         m_Operations.Add(operation);
+      }
+
+      public Operation[] GetAllSubOperations(bool keepAggregated = true)
+      {
+         List<Operation> r = new List<Operation>();
+         foreach (Operation c in m_Operations)
+         {
+            if (c is AggregatedOperation aggregated)
+            {
+               if (keepAggregated)
+               {
+                  r.Add(c);
+               }
+               // Inner levels always pass true, so nested aggregates below the first level appear
+               // even when keepAggregated is false.
+               r.AddRange(aggregated.GetAllSubOperations(true));
+            }
+            else
+            {
+               r.Add(c);
+            }
+         }
+         return r.ToArray();
+      }
+   }
+}

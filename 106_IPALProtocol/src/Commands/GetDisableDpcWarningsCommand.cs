@@ -1,0 +1,14 @@
+using IPALCommon.ProtocolData;
+
+namespace IPALProtocol.Commands
+{
+    public class GetDisableDpcWarningsCommand : BaseGetSpareAreaCommand
+    {
+        /// <summary>
+        /// Size comes from IPALSpareAreaSizes for this slot.
+        /// </summary>
+        public GetDisableDpcWarningsCommand() :
+            base(IPALParameters.SpareArea.DISABLE_DPC_WARNINGS)
+        { }
+    }
+}

@@ -1,0 +1,32 @@
+using IPALCommon.ProtocolData;
+using IPALCommon.ProtocolData.IPALParameters;
+using IPALProtocol.Interfaces;
+
+namespace IPALProtocol.Commands
+{
+    /// <summary>
+    /// Sets the channel over-current protection threshold and marks the preset modified.
+    /// </summary>
+    public class SetChannelOverCurrentProtectionThresholdCommand : SetDSPParamChannelCommand, IModifyPresetCommand
+    {
+        private readonly ushort m_Value;
+        public ushort Value
+        {
+            get { return m_Value; }
+        }
+        public SetChannelOverCurrentProtectionThresholdCommand(ushort setvalue) :
+            base(Channel.OverCurrentProtectionThreshold)
+        {
+            m_Value = setvalue;
+        }
+
+        /// <summary>
+        /// The ushort overload fixes the wire size, so changing the field type changes the payload
+        /// size.
+        /// </summary>
+        public override byte[] GetByteValue()
+        {
+            return DataToByteArrayMap.Convert(m_Value);
+        }
+    }
+}

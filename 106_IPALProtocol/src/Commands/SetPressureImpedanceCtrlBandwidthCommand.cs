@@ -1,0 +1,27 @@
+using IPALCommon.ProtocolData;
+using System;
+using System.Text;
+
+namespace IPALProtocol.Commands
+{
+    /// <summary>
+    /// Impedance control bandwidth, sent as a float in the pressure block.
+    /// </summary>
+    public class SetPressureImpedanceCtrlBandwidthCommand : SetDSPParamPressureCommand
+    {
+        private readonly float m_Value;
+
+        public float Value => m_Value;
+
+        public SetPressureImpedanceCtrlBandwidthCommand(float setvalue) : base(IPALParameters.Pressure.ImpedanceCtrlBandwidth)
+        {
+            this.m_Value = setvalue;
+        }
+
+        public override byte[] GetByteValue()
+        {
+            // Float encoding.
+            return DataToByteArrayMap.Convert(this.m_Value);
+        }
+    }
+}

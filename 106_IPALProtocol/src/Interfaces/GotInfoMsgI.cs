@@ -1,0 +1,15 @@
+namespace IPALProtocol.Interfaces
+{
+    /// <summary>
+    /// Contract for a device information message; every field is exposed as a string, including the
+    /// firmware version and serial number.
+    /// </summary>
+    public interface GotInfoMsgI
+    {
+        string ModelId { get; }
+        string UniqueId { get; }
+        string FwVersion { get; }
+        string Model { get; }
+        string SerialNumber { get; }
+    }
+}

@@ -1,0 +1,15 @@
+using DalroVio.Entities;
+using DalroVio.Entities.Protocol;
+using IPALCommon.ProtocolData;
+
+namespace IPALProtocol.Operations
+{
+    /// <summary>
+    /// Inherits the string decoding of the spare area and adds no behaviour.
+    /// </summary>
+    public class GetCurrentPresetNameOperation : GetSpareAreaStringOperation
+    {
+        public GetCurrentPresetNameOperation() { }
+
+    }
+}

@@ -1,0 +1,28 @@
+using DalroVio.Entities;
+
+namespace IPALProtocol.Operations
+{
+    public class GetLimiterDecayTimeOperation : Operation
+    {
+        private readonly ushort _value;
+        public  ushort Value => _value;
+        
+        // If true Assert / False Deassert of the status or value
+        public bool Nack { get ; private set; }
+
+        public GetLimiterDecayTimeOperation(ushort value, bool nack)
+        {
+            _value = value;
+            Nack = nack;
+        }
+
+        /// <summary>
+        /// Decodes the payload as an unsigned 16-bit decay time.
+        /// </summary>
+        public GetLimiterDecayTimeOperation(byte[] bvalue, bool nack)
+        {
+            _value = IPALCommon.ProtocolData.ByteArrayToDataMap.CastTo(_value, bvalue);
+            Nack = nack;
+        }
+    }
+}

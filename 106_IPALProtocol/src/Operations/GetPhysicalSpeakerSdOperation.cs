@@ -1,0 +1,51 @@
+using DalroVio.Entities;
+using IPALProtocol.Parameters;
+
+namespace IPALProtocol.Operations
+{
+    /// <summary>
+    /// Reply wrapper for a physical speaker Sd read; Value holds meaning only when Nack is false.
+    /// </summary>
+    public class GetPhysicalSpeakerSdOperation : Operation
+    {
+        private readonly float _value;
+
+        /// <summary>
+        /// The returned value.
+        /// </summary>
+        public float Value
+        {
+            get => _value;
+        }
+
+        /// <summary>
+        /// Is NACK or Data?
+        /// (If NACK is false this has value, otherwise no)
+        /// </summary>
+        public bool Nack { get; private set; }
+
+        /// <summary>
+        /// Initializes a new instance of the Operation class.
+        /// </summary>
+        public GetPhysicalSpeakerSdOperation(float value, bool nack)
+        {
+            _value = value;
+            Nack = nack;
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the Operation class.
+        /// </summary>
+        public GetPhysicalSpeakerSdOperation(byte[] bvalue, bool nack)
+        {
+            // The reply bytes are converted to float through CastTo, with the field's default 0
+            // passed in.
+            _value =
+                IPALCommon.ProtocolData.ByteArrayToDataMap.CastTo
+                    <float>(_value, bvalue);
+
+            Nack = nack;
+        }
+
+    }
+}

@@ -1,0 +1,54 @@
+using DalroVio.Entities;
+using IPALProtocol.Parameters;
+
+namespace IPALProtocol.Operations
+{
+    /// <summary>
+    /// Actuall implemenatation for "Get Gain" operation.
+    /// </summary>
+    public class GetPressureCtrlGainOperation : Operation
+    {
+        /// <summary>
+        /// Decoded gain; keeps the default 0 whenever the device answered with a NACK.
+        /// </summary>
+        private readonly float _value;
+
+        /// <summary>
+        /// The returned value.
+        /// </summary>
+        public float Value
+        {
+            get => _value;
+        }
+
+        /// <summary>
+        /// Is NACK or Data? 
+        /// (If NACK is false this has value, otherwise no)
+        /// </summary>
+        public bool Nack { get; private set; }
+
+        /// <summary>
+        /// Initializes a new instance of the Operation class.
+        /// </summary>
+        public GetPressureCtrlGainOperation(float value, bool nack)
+        {
+            _value = value;
+            Nack = nack;
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the Operation class.
+        /// </summary>
+        public GetPressureCtrlGainOperation(byte[] bvalue, bool nack)
+        {
+            // CastTo is given the still-zero field and the reply bytes, and its float result
+            // becomes the stored value.
+            _value =
+                IPALCommon.ProtocolData.ByteArrayToDataMap.CastTo
+                    <float>(_value, bvalue);
+
+            Nack = nack;
+        }
+
+    }
+}

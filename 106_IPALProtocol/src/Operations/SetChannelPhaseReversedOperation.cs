@@ -1,0 +1,27 @@
+using DalroVio.Entities;
+
+namespace IPALProtocol.Operations
+{
+    /// <summary>
+    /// Result of a channel phase reversal set request; it records only whether the amplifier
+    /// refused it, set once at construction.
+    /// </summary>
+    public class SetChannelPhaseReversedOperation : Operation
+    {
+        /// <summary>
+		/// Gets the amplifier nack.
+		/// </summary>
+		/// <value>The amplifier nack.</value>
+		public bool Nack { get; private set; }
+
+        /// <summary>
+		/// Initializes a new instance of the <see cref="SetChannelPhaseReversedOperation"/> class.
+		/// </summary>
+		/// <param name="nack">Nack.</param>
+		public SetChannelPhaseReversedOperation(bool nack)
+			:base()
+		{
+			Nack = nack;
+		}
+    }
+}

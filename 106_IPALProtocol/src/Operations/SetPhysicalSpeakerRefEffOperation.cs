@@ -1,0 +1,27 @@
+using DalroVio.Entities;
+
+namespace IPALProtocol.Operations
+{
+    /// <summary>
+    /// Result of a physical speaker RefEff set request; it records only whether the amplifier
+    /// refused it, set once at construction.
+    /// </summary>
+    public class SetPhysicalSpeakerRefEffOperation : Operation
+    {
+        /// <summary>
+		/// Gets the amplifier nack.
+		/// </summary>
+		/// <value>The amplifier nack.</value>
+		public bool Nack { get; private set; }
+
+        /// <summary>
+		/// Initializes a new instance of the <see cref="SetPhysicalSpeakerRefEffOperation"/> class.
+		/// </summary>
+		/// <param name="nack">Nack.</param>
+		public SetPhysicalSpeakerRefEffOperation(bool nack)
+			:base()
+		{
+			Nack = nack;
+		}
+    }
+}

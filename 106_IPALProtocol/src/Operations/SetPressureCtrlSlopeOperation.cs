@@ -1,0 +1,27 @@
+using DalroVio.Entities;
+
+namespace IPALProtocol.Operations
+{
+    /// <summary>
+    /// Result of a pressure control slope set request; it records only whether the amplifier
+    /// refused it, set once at construction.
+    /// </summary>
+    public class SetPressureCtrlSlopeOperation : Operation
+    {
+        /// <summary>
+		/// Gets the amplifier nack.
+		/// </summary>
+		/// <value>The amplifier nack.</value>
+		public bool Nack { get; private set; }
+
+        /// <summary>
+		/// Initializes a new instance of the <see cref="SetPressureCtrlSlopeOperation"/> class.
+		/// </summary>
+		/// <param name="nack">Nack.</param>
+		public SetPressureCtrlSlopeOperation(bool nack)
+			:base()
+		{
+			Nack = nack;
+		}
+    }
+}

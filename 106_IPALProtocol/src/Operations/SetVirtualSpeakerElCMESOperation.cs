@@ -1,0 +1,27 @@
+using DalroVio.Entities;
+
+namespace IPALProtocol.Operations
+{
+    /// <summary>
+    /// Result of a virtual speaker ElCMES set request; the refusal flag is the only state and
+    /// cannot change after construction.
+    /// </summary>
+    public class SetVirtualSpeakerElCMESOperation : Operation
+    {
+        /// <summary>
+		/// Gets the amplifier nack.
+		/// </summary>
+		/// <value>The amplifier nack.</value>
+		public bool Nack { get; private set; }
+
+        /// <summary>
+		/// Initializes a new instance of the <see cref="SetVirtualSpeakerElCMESOperation"/> class.
+		/// </summary>
+		/// <param name="nack">Nack.</param>
+		public SetVirtualSpeakerElCMESOperation(bool nack)
+			:base()
+		{
+			Nack = nack;
+		}
+    }
+}

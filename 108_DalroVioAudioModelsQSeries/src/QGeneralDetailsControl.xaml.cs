@@ -1,0 +1,82 @@
+using System.Windows;
+using System.Windows.Controls;
+using DalroVio.Audio.Common.Commands;
+using DalroVio.Audio.Components.Details;
+using DalroVio.Audio.Controls;
+using DalroVio.Audio.Models.Components.Descriptors;
+using DalroVio.Audio.Models.DSeries;
+using DalroVio.Entities;
+using DalroVio.Entities.Components.Base;
+using DalroVio.Generic;
+using DalroVio.Windows.Extensions;
+using DalroVio.Windows.Utils;
+
+namespace DalroVio.Audio.Models.QSeries
+{
+    /// <summary>
+    /// Logica di interazione per QGeneralDetailsControl.xaml
+    /// </summary>
+    public partial class QGeneralDetailsControl : UserControl
+    {
+        #region Members
+        bool m_PropagateOutputAttenuationChange1 = true;
+        bool m_PropagateOutputAttenuationChange2 = true;
+        #endregion
+
+        public QGeneralDetailsControl()
+        {
+            InitializeComponent();
+
+            Loaded += OnLoaded;
+            Unloaded += OnUnloaded;
+        }
+
+        /// <summary>
+        /// Works from the current DataContext, so handlers attached to an earlier amplifier are not
+        /// removed here. It expects at least two modules.
+        /// </summary>
+        void OnUnloaded(object sender, RoutedEventArgs e)
+        {
+            DetachEvents(0);
+            DetachEvents(1);
+        }
+        void OnLoaded(object sender, RoutedEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// A non-Amplifier context does nothing. The module needs at least two channels, and both
+        /// must be DChannel, or the index or cast throws.
+        /// </summary>
+        private void AttachEvents(int module)
+        {
+            Amplifier amp = DataContext as Amplifier;
+
+            if (amp != null)
+            {
+                DChannel ch1 = (DChannel)amp.Modules[module].Channels[0];
+                DChannel ch2 = (DChannel)amp.Modules[module].Channels[1];
+
+                ch1.OutputAttenuation.PropertyChanged += OnOutputAttenuationPropertyChanged;
+                ch2.OutputAttenuation.PropertyChanged += OnOutputAttenuationPropertyChanged;
+            }
+        }
+        /// <summary>
+        /// Removing a handler that was never added has no effect, so this can run whether or not
+        /// AttachEvents did.
+        /// </summary>
+        private void DetachEvents(int module)
+        {
+            Amplifier amp = DataContext as Amplifier;
+
+            if (amp != null)
+            {
+                DChannel ch1 = (DChannel)amp.Modules[module].Channels[0];
+                DChannel ch2 = (DChannel)amp.Modules[module].Channels[1];
+
+                ch1.OutputAttenuation.PropertyChanged -= OnOutputAttenuationPropertyChanged;
+                ch2.OutputAttenuation.PropertyChanged -= OnOutputAttenuationPropertyChanged;
+            }
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using DalroVio.Audio.Entities.PhysicalEntities;
+using DalroVio.Audio.Resources;
+using Armonia.Workspace.States;
+using DalroVio.Globalization;
+
+namespace Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls
+{
+    /// <summary>
+    /// Accepts any physical entity, so it follows whatever physical item is selected first.
+    /// </summary>
+    public class BasicGpi : BaseGpiRubberBand<IPhysicalEntity>
+    {
+        public BasicGpi(BaseWorkspaceState parent)
+            : base(parent)
+        {
+        }
+    }
+}

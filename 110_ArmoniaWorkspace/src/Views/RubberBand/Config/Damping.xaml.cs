@@ -1,0 +1,19 @@
+using System.Windows;
+using System.Windows.Controls;
+using Armonia.Workspace.ViewModels.Device.Config;
+using Armonia.Workspace.ViewModels.RubberBand.Config.AutoSetupSub;
+using DalroVio.Controls;
+
+namespace Armonia.Workspace.Views.RubberBand.Config
+{
+    public partial class Damping : UserControl
+    {
+        /// <summary>
+        /// Builds the view from Damping.xaml. The code-behind adds no behaviour of its own.
+        /// </summary>
+        public Damping()
+        {
+            InitializeComponent();
+        }
+    }
+}

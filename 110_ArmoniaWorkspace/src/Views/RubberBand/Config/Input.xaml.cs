@@ -1,0 +1,23 @@
+using System.Windows;
+using System.Windows.Controls;
+using Armonia.UI.ViewModels;
+using Armonia.Workspace.Controls.Interfaces;
+using Armonia.Workspace.Models.Core;
+using Armonia.Workspace.ViewModels.RubberBand.Config;
+using DalroVio.Audio.Entities.Collections.HDMI;
+using DalroVio.Controls;
+using DalroVio.Controls.Base;
+using DalroVio.Controls.Events;
+using DalroVio.Entities.Collections;
+
+namespace Armonia.Workspace.Views.RubberBand.Config;
+
+public partial class Input : UserControl
+{
+    public Input()
+    {
+        // Loads Input.xaml, whose root element is named UserControl; no other setup happens in
+        // code.
+        InitializeComponent();
+    }
+}

@@ -1,0 +1,16 @@
+using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap;
+using DalroVio.Network.Interfaces;
+using DalroVio.Audio.Common.Interfaces.RCP;
+using DalroVio.Network.Messages;
+
+namespace DalroVio.Audio.Protocols.Mezzo.Responses
+{
+    /// <summary>
+    /// Reply to a slow meter read, marked as a meter message.
+    /// </summary>
+    public class ReadSlowMeterResponse : BaseIncomingMessage, IMeterMessage
+    {
+        public ReadSlowMeterResponse(byte[] buffer, int offset, int count) :
+            base(buffer, offset, count) { }
+    }
+}

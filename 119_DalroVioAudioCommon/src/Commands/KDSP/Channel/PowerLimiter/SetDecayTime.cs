@@ -1,0 +1,21 @@
+#region Using Directives
+
+using DalroVio.Audio.Common.KDSP;
+
+#endregion Using Directives
+
+namespace DalroVio.Audio.Common.Commands.KDSP.Channel.PowerLimiter
+{
+    /// <summary>
+    /// Sets the power limiter decay time of one channel.
+    /// </summary>
+    public class SetDecayTime : SetChannelParameter
+    {
+        public double Value { get; private set; }
+
+        public SetDecayTime(DSPChannelIdentifier channel, double value) : base(channel)
+        {
+            Value = value;
+        }
+    }
+}

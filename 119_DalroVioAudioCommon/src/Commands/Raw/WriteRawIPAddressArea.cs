@@ -1,0 +1,23 @@
+using System.Net;
+using DalroVio.Entities;
+
+namespace DalroVio.Audio.Common.Commands.Raw
+{
+    /// <summary>
+    /// Command to write an ip address value to a key defined in a memory area
+    /// </summary>
+    /// <seealso cref="DalroVio.Entities.Command{T}" />
+    /// <seealso cref="DalroVio.Audio.Common.Commands.IBaseSetCommand" />
+    /// <seealso cref="DalroVio.Audio.Common.Interfaces.IRawAreaCommand" />
+    public class WriteRawIPAddressArea : WriteRawAreaCommand<IPAddress?>
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="WriteRawIPAddressArea" /> class.
+        /// </summary>
+        /// <param name="value">The value.</param>
+        /// <param name="area">The area.</param>
+        public WriteRawIPAddressArea(IPAddress? value, MemoryAreaDetailed area) : base(value, area)
+        {
+        }
+    }
+}

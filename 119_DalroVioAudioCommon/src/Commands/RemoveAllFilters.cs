@@ -1,0 +1,18 @@
+namespace DalroVio.Audio.Common.Commands
+{
+    /// <summary>
+    /// Remove all the filters
+    /// </summary>
+    public class RemoveAllFilters : BaseSetCommand<object>
+    {
+        /// <summary>
+        /// Constructor of RemoveAllFilters
+        /// </summary>
+        /// <param name="o">out</param>
+        /// <param name="oo">list</param>
+        /// <param name="path">Remove All Filters Path</param>
+        public RemoveAllFilters(object o, string path, params object[] oo) : base(o, path, oo)
+        {
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using DalroVio.Audio.Common._Amplifier.Interfaces;
+
+namespace DalroVio.Audio.Common.Commands
+{
+    /// <summary>
+    /// Command to set a raw double value
+    /// </summary>
+    /// <seealso cref="DalroVio.Audio.Common.Commands.SetDoubleValue" />
+    /// <seealso cref="DalroVio.Audio.Common._Amplifier.Interfaces.IRawCommand" />
+    public class SetDoubleRawValue : SetDoubleValue, IRawCommand
+    {
+        /// <summary>
+        /// Constructor of SetDoubleRawValue
+        /// </summary>
+        /// <param name="value">Value to set</param>
+        /// <param name="oo">list</param>
+        /// <param name="path"> Set Double Raw Value path</param>
+        public SetDoubleRawValue(double value, string path, params object[] oo) : base(value, path, oo)
+        {
+        }
+    }
+}

@@ -1,0 +1,37 @@
+namespace DalroVio.Audio.Common.Commands
+{
+    /// <summary>
+    /// Set the DSP On/Off
+    /// </summary>
+    public class SetOnOff : BaseSetCommand<bool>
+    {
+        /// <summary>
+        /// Constructor of SetOnOff
+        /// </summary>
+        /// <param name="setOn">setOn or setOff?</param>
+        /// <param name="oo">list</param>
+        public SetOnOff(bool setOn, params object[] oo):this(setOn, "", oo)
+        {
+        }
+
+        /// <summary>
+        /// Constructor of SetOnOff
+        /// </summary>
+        /// <param name="setOn">setOn or setOff?</param>
+        /// <param name="oo">list</param>
+        /// <param name="path">Set DSP path</param>
+        public SetOnOff(bool setOn, string path, params object[] oo) : base(setOn, path, oo)
+        {
+        }
+
+        /// <summary>
+        /// Get the Device on/off state
+        /// </summary>
+        public bool SetOn
+        {
+            // This reads the value given to the constructor. The one-argument constructor passes
+            // an empty path, so the base CommandId is used.
+            get { return Value; }
+        }
+    }
+}

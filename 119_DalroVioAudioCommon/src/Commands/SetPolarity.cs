@@ -1,0 +1,18 @@
+namespace DalroVio.Audio.Common.Commands
+{
+    /// <summary>
+    /// Set the Polarity of a Device
+    /// </summary>
+    public class SetPolarity : BaseSetCommand<bool>
+    {
+        /// <summary>
+        /// Constructor of SetPolarity
+        /// </summary>
+        /// <param name="value">Value to set</param>
+        /// <param name="oo">list</param>
+        /// <param name="path">Set the the device polarity</param>
+        public SetPolarity(bool value, string path, params object[] oo) : base(value, path, oo)
+        {
+        }
+    }
+}

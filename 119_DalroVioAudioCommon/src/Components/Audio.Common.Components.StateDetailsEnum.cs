@@ -1,0 +1,101 @@
+namespace DalroVio.Audio.Common.Components;
+
+/// <summary>
+/// This enum defines a possible detail of the object state
+/// </summary>
+public enum StateDetailsEnum {
+    /// <summary>
+    /// Object enable/disable state
+    /// </summary>
+    Enable,
+
+    /// <summary>
+    /// Object eq enable/disable state, Manipulator
+    /// </summary>
+    EqEnable,
+
+    /// <summary>
+    /// Object mute state
+    /// </summary>
+    Mute,
+
+    /// <summary>
+    /// Object gain
+    /// </summary>
+    Gain,
+
+    /// <summary>
+    /// Object Identity Node
+    /// </summary>
+    IdentityNode,
+
+    /// <summary>
+    /// Object Delay
+    /// </summary>
+    Delay,
+
+    /// <summary>
+    /// Object Polarity
+    /// </summary>
+    Polarity,
+
+    /// <summary>
+    /// Object Flags
+    /// </summary>
+    Flags,
+
+    /// <summary>
+    /// Object Frequency
+    /// </summary>
+    Frequency,
+
+    /// <summary>
+    /// Object Slope
+    /// </summary>
+    Slope,
+
+    /// <summary>
+    /// Object Name
+    /// </summary>
+    Name,
+
+    /// <summary>
+    /// Object Locking
+    /// </summary>
+    Locking,
+
+    /// <summary>
+    /// Object Locking Area
+    /// </summary>
+    LockingArea,
+
+    /// <summary>
+    /// Object Locking Code
+    /// </summary>
+    LockingCode,
+
+    /// <summary>
+    /// Graph On/Off
+    /// </summary>
+    OnOff,
+
+    /// <summary>
+    /// Object String
+    /// </summary>
+    String,
+
+    /// <summary>
+    /// Serial number
+    /// </summary>
+    SerialNumber,
+
+    /// <summary>
+    /// Number of input channels
+    /// </summary>
+    NumberOfChannels,
+
+    /// <summary>
+    /// Destination shading
+    /// </summary>
+    Shading,
+}

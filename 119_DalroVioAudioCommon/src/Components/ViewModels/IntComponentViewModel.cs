@@ -1,0 +1,16 @@
+using DalroVio.Audio.Common.Components;
+
+namespace DalroVio.Audio.Common.Components.ViewModels
+{
+  /// <summary>
+  /// Writes go straight to the model with no apply step.
+  /// </summary>
+  public class IntComponentViewModel : DalroVio.Audio.Common.ViewModels.StandardComponentViewModel<IntComponent>
+  {
+    public int Value
+    {
+      get { return Model.EditableState; }
+      set { Model.EditableState = value; }
+    }
+  }
+}

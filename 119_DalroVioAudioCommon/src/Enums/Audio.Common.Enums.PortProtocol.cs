@@ -1,0 +1,26 @@
+namespace DalroVio.Audio.Common.Enums;
+
+/// <summary>
+/// The value selects the protocol and network each port carries.
+/// </summary>
+public enum PortProtocol {
+    /// <summary>
+    /// Uizzy protocol going directly to A network
+    /// </summary>
+    Control = 0,
+
+    /// <summary>
+    /// Dante protocol going directly to A network (Primary)
+    /// </summary>
+    Dante = 1,
+
+    /// <summary>
+    /// Dante protocol going directly to S network (Secondary)
+    /// </summary>
+    DanteSecondary = 2,
+
+    /// <summary>
+    /// Aes 67 protocol going directly to A network
+    /// </summary>
+    Aes67 = 3,
+}

@@ -1,0 +1,16 @@
+using System.ComponentModel;
+
+namespace DalroVio.Audio.Common.Enums
+{
+    public enum TouchPanelLogoType
+    {
+        [Description("pack://application:,,,/Armonia.Workspace;component/Resources/EmptyLogo.png")]
+        None = 0,
+        [Description("pack://application:,,,/Armonia.Workspace;component/Resources/GarsalinLogo.png")]
+        Default = 1,
+        /// <summary>
+        /// Has no Description, so no built-in pack resource image is attached.
+        /// </summary>
+        Custom = 2
+    }
+}

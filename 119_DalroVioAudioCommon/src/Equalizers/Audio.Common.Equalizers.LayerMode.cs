@@ -1,0 +1,23 @@
+using System.ComponentModel;
+using DalroVio.Serialization;
+
+namespace DalroVio.Audio.Common.Equalizers;
+
+/// <summary>
+/// The type was renamed, and the migration attribute lets data saved under the old name still load.
+/// </summary>
+[VersionAgnosticSerializable]
+[TypeMigratedFrom("DalroVio.Audio.Common", "DalroVio.Audio.Common.InputEqualizer.InputEqualizegrLayerMode")]
+public enum LayerMode : byte {
+    /// <summary>
+    /// Input equalizer parameter layer mode
+    /// </summary>
+    [Description("Parametric")]
+    Parametric = 0,
+
+    /// <summary>
+    /// Input equalizer graphical layer mode
+    /// </summary>
+    [Description("Graphical")]
+    Graphical = 1,
+}

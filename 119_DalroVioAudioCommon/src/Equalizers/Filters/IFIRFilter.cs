@@ -1,0 +1,14 @@
+using DalroVio.Entities;
+
+namespace DalroVio.Audio.Common.Equalizers.Filters
+{
+    /// <summary>
+    /// FIR filter contract: exposes its tap count and the tap values together.
+    /// </summary>
+    public interface IFIRFilter : IEqualizerFilter
+    {
+        Components.TapsNumber TapsNumber { get; }
+
+        Components.Taps Taps { get; }
+    }
+}

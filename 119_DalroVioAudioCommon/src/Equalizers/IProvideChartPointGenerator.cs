@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace DalroVio.Audio.Common.Equalizers {
+    /// <summary>
+    /// Chart point generators keyed by an integer.
+    /// </summary>
+    public interface IProvideChartPointGenerator {
+        Dictionary<int, EqualizerChartPointGenerator> EqPointGenerator { get; }
+    }
+}

@@ -1,0 +1,42 @@
+using System.ComponentModel;
+using DalroVio.Serialization;
+
+namespace DalroVio.Audio.Common.Filters.Enums;
+
+/// <summary>
+/// No explicit values are given, so members are numbered from 0 by position. Inserting or
+/// reordering members shifts the stored numbers.
+/// </summary>
+[VersionAgnosticSerializable]
+[TypeMigratedFrom("DalroVio.Audio.Common", "DalroVio.Audio.Common.Equalizers.Filters.CrossoverFilterAlignment")]
+public enum CrossoverFilterAlignment {
+    /// <summary>
+    /// Butterworth alignment selection.
+    /// </summary>
+    [Description("Butterworth")]
+    Butterworth,
+
+    /// <summary>
+    /// Bessel alignment selection.
+    /// </summary>
+    [Description("Bessel")]
+    Bessel,
+
+    /// <summary>
+    /// Linkwitz-Riley alignment selection.
+    /// </summary>
+    [Description("Linkwitz-Riley")]
+    LinkwitzRiley,
+
+    /// <summary>
+    /// FIR alignment selection.
+    /// </summary>
+    [Description("FIR")]
+    FIR,
+
+    /// <summary>
+    /// Hybrid FIR alignment selection
+    /// </summary>
+    [Description("Hybrid FIR")]
+    HybridFIR,
+}

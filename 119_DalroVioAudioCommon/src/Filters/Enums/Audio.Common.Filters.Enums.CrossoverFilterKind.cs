@@ -1,0 +1,24 @@
+using System.ComponentModel;
+using DalroVio.Serialization;
+
+namespace DalroVio.Audio.Common.Filters.Enums;
+
+/// <summary>
+/// Implicit numbering makes HighPass 0 and LowPass 1. Adding members anywhere but the end changes
+/// serialized values.
+/// </summary>
+[VersionAgnosticSerializable]
+[TypeMigratedFrom("DalroVio.Audio.Common", "DalroVio.Audio.Common.Equalizers.Filters.CrossoverFilterKind")]
+public enum CrossoverFilterKind {
+    /// <summary>
+    /// High-pass crossover filter selection.
+    /// </summary>
+    [Description("High-pass")]
+    HighPass,
+    
+    /// <summary>
+    /// Low-pass crossover filter selection.
+    /// </summary>
+    [Description("Low-pass")]
+    LowPass
+}

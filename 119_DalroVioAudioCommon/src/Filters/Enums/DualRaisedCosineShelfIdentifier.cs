@@ -1,0 +1,15 @@
+using System.ComponentModel;
+
+namespace DalroVio.Audio.Common.Filters.Enums
+{
+    /// <summary>
+    /// Names the two shelves of a dual raised-cosine filter; stored as a byte.
+    /// </summary>
+    public enum DualRaisedCosineShelfIdentifier : byte
+    {
+        [Description("The A shelf")]
+        A,
+        [Description("The B shelf")]
+        B
+    }
+}

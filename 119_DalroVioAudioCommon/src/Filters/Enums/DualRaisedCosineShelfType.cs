@@ -1,0 +1,68 @@
+using System;
+using System.ComponentModel;
+using DalroVio.Serialization;
+
+namespace DalroVio.Audio.Common.Filters.Enums
+{
+    /// <summary>
+    /// Every non-empty value carries the top bit 0x80000000, so only Empty is zero. Test single
+    /// flags with a mask that drops that bit, or Flat matches every value.
+    /// </summary>
+    [Flags]
+    [VersionAgnosticSerializable]
+    [TypeMigratedFrom("DalroVio.Audio.Common", "DalroVio.Audio.Common.Equalizers.Filters.DualRaisedCosineShelfType")]
+    public enum DualRaisedCosineShelfType : uint
+    {
+        [Description("Filter is empty")]
+        Empty = 0x00000000,
+        [Description("Filter is flat")]
+        Flat = 0x80000000,
+
+        // BitMap
+        [Description("Shelf A is enabled")]
+        ShelfAEnabled = 0x80000001,
+        [Description("Shelf A is low shelf")]
+        ShelfAIsLowShelf = 0x80000002,
+        [Description("Shelf B is enabled")]
+        ShelfBEnabled = 0x80000004,
+        [Description("Shelf B is low shelf")]
+        ShelfBIsLowShelf = 0x80000008,
+        // Link Control
+        [Description("Shelf B type value linked to shelf A type value")]
+        ShelfTypeLinked = 0x80000010,
+        [Description("Gain B is linked to gain A")]
+        GainLinked = 0x80000020,
+        [Description("Gain B is linked to the opposite of gain A")]
+        GainLinkedToOpposite = 0x80000060,
+        [Description("Slope B is linked to slope A")]
+        SlopeLinked = 0x80000080,
+        // Optimize filter control
+        [Description("Frequency B is computed using shelf A parameters")]
+        ComputeFrequencyB = 0x80000100,
+
+        /// <summary>
+        /// MesaFilter works out to 0x80000075: both shelves on, type linked, gain B mirrored from
+        /// A.
+        /// </summary>
+        [Description("MESA filter")]
+        MesaFilter = ShelfAEnabled | ShelfBEnabled | ShelfTypeLinked | GainLinkedToOpposite,
+        /// <summary>
+        /// RaisedCosineFilter adds SlopeLinked and ComputeFrequencyB to the MESA bits, giving
+        /// 0x800001F5.
+        /// </summary>
+        [Description("Raised-cosine filter")]
+        RaisedCosineFilter = ShelfAEnabled | ShelfBEnabled | ShelfTypeLinked | GainLinkedToOpposite | SlopeLinked | ComputeFrequencyB,
+        [Description("Raised-cosine high-shelf filter")]
+        HighShelfFilter = ShelfAEnabled,
+        [Description("Raised-cosine low-shelf filter")]
+        LowShelfFilter = ShelfAEnabled | ShelfAIsLowShelf,
+        /// <summary>
+        /// The boundary values set bit 0x10000, which no named flag covers; the low variant is the
+        /// high variant plus ShelfAIsLowShelf.
+        /// </summary>
+        [Description("Raised-cosine high-shelf boundary filter")]
+        HighBoundaryShelfFilter = 0x80010001,
+        [Description("Raised-cosine low-shelf boundary filter")]
+        LowBoundaryShelfFilter = 0x80010003
+    }
+}

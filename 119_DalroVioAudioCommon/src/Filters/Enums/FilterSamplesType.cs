@@ -1,0 +1,15 @@
+using System.ComponentModel;
+
+namespace DalroVio.Audio.Common.Filters.Enums
+{
+    /// <summary>
+    /// Selects whether filter samples hold magnitude or phase values.
+    /// </summary>
+    public enum FilterSamplesType : byte
+    {
+        [Description("Magnitude")]
+        Magnitude,
+        [Description("Phase")]
+        Phase
+    }
+}

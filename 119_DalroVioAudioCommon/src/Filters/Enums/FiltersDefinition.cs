@@ -1,0 +1,38 @@
+using System.ComponentModel;
+
+namespace DalroVio.Audio.Common.Filters.Enums
+{
+    /// <summary>
+    /// Stored as a short; the explicit numbers are the persisted values, so existing members must
+    /// not be renumbered.
+    /// </summary>
+    public enum FiltersDefinition : short
+    {
+        [Description("Undefined")]
+        Undefined=0,
+
+        [Description("Garsalin")]
+        Garsalin =1,
+
+        [Description("XTA")]
+        XTA = 2,
+
+        [Description("Symmetric BSS")]
+        SymmetricBSS = 3,
+
+        [Description("Asymmetric BSS")]
+        AsymmetricBSS = 4,
+
+        [Description("Constant DBX")]
+        ConstantDBX = 5,
+
+        [Description("Adaptive DBX")]
+        AdaptiveDBX = 6,
+
+        [Description("Lake")]
+        Lake = 7,
+
+        [Description("Crown")]
+        Crown = 8
+    }
+}

@@ -1,0 +1,18 @@
+using System.ComponentModel;
+using DalroVio.Serialization;
+
+namespace DalroVio.Audio.Common.Filters.Enums
+{
+    /// <summary>
+    /// Low is 1 and High is 0 explicitly, so the default value of this enum is High, not Low.
+    /// </summary>
+    [VersionAgnosticSerializable]
+    [TypeMigratedFrom("DalroVio.Audio.Common", "DalroVio.Audio.Common.Equalizers.Filters.RaisedCosineShelfType")]
+    public enum RaisedCosineShelfType : byte
+    {
+        [Description("Low-shelf")]
+        Low = 1,
+        [Description("High-shelf")]
+        High = 0
+    }
+}

@@ -1,0 +1,12 @@
+using DalroVio.Audio.Common.Interfaces;
+using DalroVio.Entities.Components.Generic;
+using DalroVio.Windows.Grouping;
+
+namespace DalroVio.Audio.Common.Groups {
+    /// <summary>
+    /// Minimal group: gain plus an editable mute.
+    /// </summary>
+    public interface IBasicGroup : IGroup, IProvideGain {
+        IEditableComponent<bool> Mute { get; }
+    }
+}

@@ -1,0 +1,18 @@
+using DalroVio.Audio.Common.Equalizers;
+using DalroVio.Audio.Common.Interfaces;
+using DalroVio.Entities;
+using DalroVio.Entities.Components.Generic;
+using DalroVio.Windows.Grouping;
+
+namespace DalroVio.Audio.Common.Groups {
+    /// <summary>
+    /// Group equalizer exposing the owning group with its editable gain, delay and polarity.
+    /// </summary>
+    public interface IGroupEqualizer : IEqualizer, IProvideCompositePointGenerator {
+        IGroup Group { get; }
+       
+        IEditableComponent<double> Gain { get; }
+        IEditableComponent<double> Delay { get; }
+        IEditableComponent<bool> Polarity { get; }
+    }
+}

@@ -1,0 +1,13 @@
+using DalroVio.Audio.Common.InstallSys.Statuses;
+using DalroVio.Entities.Interfaces;
+
+namespace DalroVio.Audio.Common.InstallSys
+{
+    /// <summary>
+    /// A views host that can be preferred and reports its redundancy priority.
+    /// </summary>
+    public interface IViewsHost : ICanBePreferred
+    {
+        RedundancyPriorityStatus GetRedundancyPriorityStatus();
+    }
+}

@@ -1,0 +1,15 @@
+namespace DalroVio.Audio.Common.Interfaces
+{
+    /// <summary>
+    /// Values named Warning still allow the paste; values named Error block it.
+    /// </summary>
+    public enum CanPasteResult
+    {
+        PasteOk,
+        ErrorGeneric,
+        ErrorModelMismatch,
+        ErrorGroups,
+        WarningLockingWillStorePreset,
+        ErrorPresetCantBeStored
+    }
+}

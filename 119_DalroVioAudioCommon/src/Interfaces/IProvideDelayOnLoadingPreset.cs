@@ -1,0 +1,10 @@
+namespace DalroVio.Audio.Common.Interfaces
+{
+    /// <summary>
+    /// Set while a preset is loading.
+    /// </summary>
+    public interface IProvideDelayOnLoadingPreset
+    {
+        bool IsLoadingPreset { get; set; }
+    }
+}

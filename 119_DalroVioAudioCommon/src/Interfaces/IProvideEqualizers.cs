@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace DalroVio.Audio.Common.Interfaces {
+    /// <summary>
+    /// Every equalizer a component exposes.
+    /// </summary>
+    public interface IProvideEqualizers {
+        IEnumerable<IEqualizer> Equalizers { get; }
+    }
+}

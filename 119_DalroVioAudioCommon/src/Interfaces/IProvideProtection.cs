@@ -1,0 +1,12 @@
+using DalroVio.Entities.Components.Generic;
+
+namespace DalroVio.Audio.Common.Interfaces
+{
+    /// <summary>
+    /// Protection state of the device.
+    /// </summary>
+    public interface IProvideProtection
+    {
+        IRemoteableComponent<Interfaces.ProtectionType> ProvideProtection { get; }
+    }
+}

@@ -1,0 +1,24 @@
+using DalroVio.Audio.Common.Components;
+using DalroVio.Entities;
+
+namespace DalroVio.Audio.Common.Interfaces
+{
+    /// <summary>
+    /// Specify a signal processing entity which receives one or more signal sources in input.
+    /// </summary>
+    public interface ISignalInput : ISignalLinkable, ISignalTermination, IBlock
+    {
+        #region ISignalInput.Metering
+
+        /// <summary>
+        /// Get a meter that measure volts peak over the output bus. 
+        /// </summary>
+        Meter VPeak { get; set; }
+        /// <summary>
+        /// Get a meter that measure volts rms over the output bus. 
+        /// </summary>
+        Meter VRms { get; set; }
+
+        #endregion ISignalInput.Metering
+    }
+}

@@ -1,0 +1,22 @@
+using DalroVio.Audio.Common.Wrappers;
+using System;
+using System.Collections.Generic;
+
+namespace DalroVio.Audio.Common.Interfaces
+{
+    /// <summary>
+    /// Speaker routing matrix: selectable matrix cells, input names per channel and the signal
+    /// links feeding each speaker.
+    /// </summary>
+    public interface ISupportSpeakerMatrix
+    {
+        IReadOnlyList<BaseSelectableComponentWrapper> MatrixComponents { get; }
+        int MatrixComponentsCount { get; }
+        /// <summary>
+        /// Raised when consumers should rebuild the matrix from the current links.
+        /// </summary>
+        event EventHandler RequestMatrixRefresh;
+        string GetInputName(int channel);
+        List<SignalLink> GetSpeakerLinks(int speakerIndex);
+    }
+}

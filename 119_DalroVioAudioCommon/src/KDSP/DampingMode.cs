@@ -1,0 +1,18 @@
+using System.ComponentModel;
+
+namespace DalroVio.Audio.Common.KDSP
+{
+    /// <summary>
+    /// Combo box options for damping mode.
+    /// </summary>
+    public enum DampingMode : short
+    {
+        /// <summary>
+        /// Values 0 and 1.
+        /// </summary>
+        [Description("Off")]
+        Off = 0,
+        [Description("Manual")]
+        Manual = 1,
+    }
+}

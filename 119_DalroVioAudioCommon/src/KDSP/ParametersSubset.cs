@@ -1,0 +1,28 @@
+using System.ComponentModel;
+
+namespace DalroVio.Audio.Common.KDSP
+{
+    /// <summary>
+    /// KDSP parameters subsets.
+    /// </summary>
+    public enum ParametersSubset : byte
+    {
+        /// <summary>
+        /// Channel 1 parameters
+        /// </summary>
+        [Description("Channel 1 parameters")]
+        Channel1,
+
+        /// <summary>
+        /// Channel 2 parameters
+        /// </summary>
+        [Description("Channel 2 parameters")]
+        Channel2,
+
+        /// <summary>
+        ///  Common parameters
+        /// </summary>
+        [Description("Common parameters")]
+        Common,
+    }
+}

@@ -1,0 +1,35 @@
+using DalroVio.Audio.Common.Commands;
+using DalroVio.Audio.Common.Components;
+using DalroVio.Audio.Common.Interfaces;
+using DalroVio.Audio.Components.Details;
+using DalroVio.Entities;
+using DalroVio.Entities.Components;
+using DalroVio.Entities.Components.Generic;
+
+namespace DalroVio.Audio.Common
+{
+	public class SoftKnee : BlockBase
+	{
+		public enum StateDetailsEnum { Threshold, Enable }
+		
+		/// <summary>
+		/// Settable properties, but the command lambdas read this.Threshold on every send, so
+		/// replacing the instance changes what gets normalized.
+		/// </summary>
+		public Gain Threshold { get; set; }
+		public Enable Enable { get; set; }
+
+		public SoftKnee(string blockId, IComponentContainer parent) : base(blockId, parent)
+		{
+			// The threshold is sent as a normalized gain value, not in dB.
+			this.Threshold = new Common.Components.Gain(this, this.GetStateDetails<double>(StateDetailsEnum.Threshold), (x =>
+					InvokeCommand(new Commands.SetGain(((NumericalChangeableStateDetails)this.Threshold.StateDetails).GetNormalizedValue(x), GetBlockPath() + ".Threshold"))), IsNotInitializing, "Threshold");
+
+			AddComponent(this.Threshold);
+			
+			this.Enable = new Audio.Common.Components.Enable(this, this.GetStateDetails<bool>(StateDetailsEnum.Enable),
+				(x => InvokeCommand(new Commands.SetEnable(x, GetBlockPath() + ".Enable"))), IsNotInitializing, "Enable");
+			AddComponent(this.Enable);
+		}
+	}
+}

@@ -1,0 +1,26 @@
+namespace DalroVio.Audio.Common.SourceEntities
+{
+    using Entities;
+    using Entities.Components.Generic;
+    using Interfaces;
+
+    /// <summary>
+    /// Definition of a source equalizer
+    /// </summary>
+    public interface ISourceEqualizer : IEqualizer
+    {
+        /// <summary>
+        /// Gets the source owner of this equalizer
+        /// </summary>
+        ISourceEntity Source { get; }
+
+        #region " Components "
+
+        /// <summary>
+        /// Gets the Gain
+        /// </summary>
+        IEditableComponent<double> Gain { get; }
+
+        #endregion
+    }
+}

@@ -1,0 +1,18 @@
+namespace DalroVio.Audio.Common.Wrappers
+{
+	using DalroVio.Windows.Speakers;
+
+	/// <summary>
+	/// Pairs a speaker container with the selection state of its base wrapper; the container
+	/// reference cannot be replaced after construction.
+	/// </summary>
+	public class SpeakerableContainerComponentWrapper : BaseSelectableComponentWrapper
+	{
+		public ISpeakerableContainer SpeakerableContainer { get; private set; }
+
+		public SpeakerableContainerComponentWrapper(ISpeakerableContainer container, int globalIndex, bool isVisible, int size) : base(globalIndex, isVisible, size)
+		{
+			this.SpeakerableContainer = container;
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using DalroVio.Audio.Common;
+using DalroVio.Audio.Common.DSP4;
+using DalroVio.Audio.Common.DSP4.MemoryMap;
+
+namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Crc
+{
+    /// <summary>
+    /// Asks the device for a CRC over the network parameters area.
+    /// </summary>
+    public class NetworkParametersCrcRequest : BaseOutgoingMessage
+    {
+        private const ushort insertSize = 0;
+        public NetworkParametersCrcRequest(int tag32) :
+            base(tag32, new[]
+            {
+                new RCPReadCRCParametersCollection(new NetworkParametersAddresses())
+            })
+        { }
+    }
+}

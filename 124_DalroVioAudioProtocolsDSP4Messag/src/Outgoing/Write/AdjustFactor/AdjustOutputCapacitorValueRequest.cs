@@ -1,0 +1,26 @@
+using DalroVio.Audio.Common.DSP4.MemoryMap;
+using DalroVio.Audio.Common;
+using DalroVio.Audio.Common.KDSP;
+using System;
+
+namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.AdjustFactor
+{
+    /// <summary>
+    /// Writes the output capacitor calibration value of one channel as a 4-byte float; it is
+    /// exposed as ScaleFactor.
+    /// </summary>
+    public class AdjustOutputCapacitorValueRequest : BaseOutgoingMessage
+    {
+        public AdjustOutputCapacitorValueRequest(int tag32, DSPChannelIdentifier channel, float value)
+            : base(tag32, new RCPWriteParametersCollection(
+                                                new AdjustOutputCapacitorValue(channel).AbsoluteAddress, 
+                                                BitConverter.GetBytes(value))) 
+        {
+            Channel = channel;
+            ScaleFactor = value;
+        }
+
+        public float ScaleFactor { get; private set; }
+        public DSPChannelIdentifier Channel { get; private set; }
+    }
+}

@@ -1,0 +1,25 @@
+using DalroVio.Audio.Common.DSP4.MemoryMap;
+using DalroVio.Audio.Common;
+using DalroVio.Audio.Common.KDSP;
+using System;
+
+namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.AdjustFactor
+{
+    /// <summary>
+    /// Writes the output voltage scale calibration factor of one channel as a 4-byte float.
+    /// </summary>
+    public class AdjustOutputVoltageScaleFactorRequest : BaseOutgoingMessage
+    {
+        public AdjustOutputVoltageScaleFactorRequest(int tag32, DSPChannelIdentifier channel, float value)
+            : base(tag32, new RCPWriteParametersCollection(
+                                                new AdjustOutputVoltageScaleFactor(channel).AbsoluteAddress, 
+                                                BitConverter.GetBytes(value))) 
+        {
+            Channel = channel;
+            ScaleFactor = value;
+        }
+
+        public float ScaleFactor { get; private set; }
+        public DSPChannelIdentifier Channel { get; private set; }
+    }
+}

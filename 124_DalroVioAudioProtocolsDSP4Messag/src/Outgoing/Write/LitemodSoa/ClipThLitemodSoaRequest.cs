@@ -1,0 +1,28 @@
+using DalroVio.Audio.Common;
+using DalroVio.Audio.Common.DSP4.MemoryMap;
+using System;
+using System.Text;
+
+namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.LitemodSoa
+{
+    /// <summary>
+    /// Writes the clip threshold as a 4-byte float to a single fixed address that takes no preset
+    /// or channel.
+    /// </summary>
+    public class ClipThLitemodSoaRequest : BaseOutgoingMessage
+    {
+        public float Value { get; private set; }
+
+        public ClipThLitemodSoaRequest(int tag32, float value) : base(tag32, 
+            new RCPWriteParametersCollection(new ClipThLitemodSoaAddresses(), 
+            ComputeValue(value)))
+        {
+            Value = value;
+        }
+
+        private static byte[] ComputeValue(float value)
+        {
+            return BitConverter.GetBytes(value);
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using DalroVio.Audio.Common;
+using DalroVio.Audio.Common.DSP4.MemoryMap;
+using System;
+using System.Text;
+
+namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.LitemodSoa
+{
+    /// <summary>
+    /// Writes the current limit threshold as a 4-byte float to a single fixed address that takes no
+    /// preset or channel.
+    /// </summary>
+    public class CurrentLimitThLitemodSoaRequest : BaseOutgoingMessage
+    {
+        public float Value { get; private set; }
+
+        public CurrentLimitThLitemodSoaRequest(int tag32, float value) : base(tag32, 
+            new RCPWriteParametersCollection(new CurrentLimitThLitemodSoaAddresses(), 
+            ComputeValue(value)))
+        {
+            Value = value;
+        }
+
+        private static byte[] ComputeValue(float value)
+        {
+            return BitConverter.GetBytes(value);
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using DalroVio.Audio.Common;
+using DalroVio.Audio.Common.DSP4;
+using DalroVio.Audio.Common.DSP4.MemoryMap;
+using DalroVio.Audio.Common.KDSP;
+
+namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.OutputEqualizerStruct
+{
+    /// <summary>
+    /// Sends caller-supplied bytes unchanged to the filters area of the output equalizer structure
+    /// for this preset and channel.
+    /// </summary>
+    public class SetOutputFiltersRequest : BaseOutgoingMessage
+    {
+        public PresetNumberEnum Preset { get; private set; }
+        public DSPChannelIdentifier Channel { get; private set; }
+        public byte[] Data { get; private set; }
+
+        public SetOutputFiltersRequest(int tag32, PresetNumberEnum preset, DSPChannelIdentifier channel, byte[] data)
+            : base(tag32, new RCPWriteParametersCollection(new OutputEqualizerFiltersStruct(preset, channel), data))
+        {
+            Preset = preset;
+            Channel = channel;
+            Data = data;
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using DalroVio.Audio.Models.Adau.Base;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace DalroVio.Audio.Models.Adau.UI.Base;
+
+/// <summary>
+/// Interaction logic for LimitersControl.xaml
+/// </summary>
+public partial class LimitersControl : UserControl
+{
+    #region Constructors
+
+    /// <summary>
+    /// This control has no logic of its own beyond building its XAML content.
+    /// </summary>
+    public LimitersControl()
+    {
+        InitializeComponent();
+    }
+
+    #endregion Constructors
+}

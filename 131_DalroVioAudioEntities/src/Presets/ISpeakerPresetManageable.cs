@@ -1,0 +1,30 @@
+using DalroVio.Audio.Presets;
+using DalroVio.Entities;
+using System.Collections.Generic;
+
+namespace DalroVio.Audio.Entities.Presets
+{
+  /// <summary>
+  /// Speaker preset management returns aggregated commands for import, delete, lock and list, split
+  /// by speaker memory type.
+  /// </summary>
+  public interface ISpeakerPresetManageable
+  {
+    BaseAggregatedCommand GetSpeakerPresetImportCommand(SpeakerPresetLibraryItem speakerPreset);
+
+    BaseAggregatedCommand GetSpeakerPresetDeleteCommand(SpMemoryTypeEnum memoryType, SpeakerPreset speakerPreset);
+
+    BaseAggregatedCommand GetSpeakerPresetLockCommand(string password, SpeakerPresetLibraryItem speakerPreset);
+
+    BaseAggregatedCommand GetSpeakerPresetListCommand(SpMemoryTypeEnum memoryType);
+
+    bool SpeakerPresetIsLocked(SpeakerPreset speakerPreset);
+
+    bool CheckSpeakerPresetLockingPassword(string password, SpeakerPreset speakerPreset);
+
+    /// <summary>
+    /// Speaker presets already stored on the device.
+    /// </summary>
+    List<SpeakerPresetResponseItem> GetOnBoardSpeakerPresets();
+  }
+}

@@ -1,0 +1,7 @@
+namespace DalroVio.Audio.Entities.Presets
+{
+  public interface ISupportPresetManagement
+  {
+    bool IsPresetManagementAvailable { get; }
+  }
+}

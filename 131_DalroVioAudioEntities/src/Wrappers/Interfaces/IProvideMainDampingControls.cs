@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace DalroVio.Audio.Entities.Wrappers.Interfaces;
+
+/// <summary>
+/// Main damping controls and their count.
+/// </summary>
+public interface IProvideMainDampingControls
+{
+    IReadOnlyList<DampingControlComponentWrapper> MainDampingControls { get; }
+
+    int MainDampingControlsCount { get; }
+}

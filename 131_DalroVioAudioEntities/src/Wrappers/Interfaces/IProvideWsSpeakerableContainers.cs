@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace DalroVio.Audio.Entities.Wrappers.Interfaces;
+
+/// <summary>
+/// Speakerable container wrappers and their count.
+/// </summary>
+public interface IProvideWsSpeakerableContainers
+{
+    IReadOnlyList<SpeakerableContainerComponentWrapper> SpeakerableContainerComponents { get; }
+
+    int SpeakerableContainerComponentsCount { get; }
+}

@@ -1,0 +1,71 @@
+using DalroVio.Controls.Designer;
+using System;
+using System.Windows;
+
+namespace DalroVio.Controls.Designer.Events.DesignerBox
+{
+    /// <summary>
+    /// WeakEventManager for DesignerBox.ItemClicked, so listeners held only by the box can still be
+    /// collected.
+    /// </summary>
+    public class ItemClickedWeakEventManager : WeakEventManager
+    {
+        public static ItemClickedWeakEventManager CurrentManager
+        {
+            // One manager instance is created lazily and registered per manager type; later calls
+            // get that same instance.
+            get
+            {
+                ItemClickedWeakEventManager manager = (ItemClickedWeakEventManager)GetCurrentManager(typeof(ItemClickedWeakEventManager));
+
+                if (manager == null)
+                {
+                    manager = new ItemClickedWeakEventManager();
+
+                    SetCurrentManager(typeof(ItemClickedWeakEventManager), manager);
+                }
+
+                return manager;
+            }
+        }
+
+        /// <summary>
+        /// Listeners must implement IWeakEventListener; events arrive through ReceiveWeakEvent.
+        /// </summary>
+        public static void AddListener(DalroVio.Controls.Designer.DesignerBox source, IWeakEventListener listener)
+        {
+            ItemClickedWeakEventManager.CurrentManager.ProtectedAddListener(source, listener);
+        }
+
+        public static void RemoveListener(DalroVio.Controls.Designer.DesignerBox source, IWeakEventListener listener)
+        {
+            ItemClickedWeakEventManager.CurrentManager.ProtectedRemoveListener(source, listener);
+        }
+
+        protected ItemClickedWeakEventManager()
+            : base()
+        {
+        }
+
+        /// <summary>
+        /// Called by the base class when the first listener for this source is added.
+        /// </summary>
+        protected override void StartListening(Object source)
+        {
+            ((DalroVio.Controls.Designer.DesignerBox)(source)).ItemClicked += this.OnEventFired;
+        }
+
+        protected virtual void OnEventFired(Object sender, System.EventArgs e)
+        {
+            base.DeliverEvent(sender, e);
+        }
+
+        /// <summary>
+        /// Called by the base class when no listeners remain for this source.
+        /// </summary>
+        protected override void StopListening(Object source)
+        {
+            ((DalroVio.Controls.Designer.DesignerBox)(source)).ItemClicked -= this.OnEventFired;
+        }
+    }
+}

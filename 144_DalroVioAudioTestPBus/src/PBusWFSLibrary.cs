@@ -1,0 +1,44 @@
+using System.Net.Sockets;
+// To use thread functions
+
+namespace DalroVio.Audio.Test.PBus
+{
+    /// <summary>
+    /// PBus operation codes
+    /// </summary>
+    public enum OpCodes
+    {
+        /// <summary>
+        /// The opcode values are the ASCII codes of 'R', 'W', 'E' and 'C', so each one is a
+        /// readable letter on the wire.
+        /// </summary>
+        PBusRead = 82,
+        PBusWrite = 87,
+        PBusErase = 69,
+        PBusCrc = 67
+    };
+
+    /// <summary>
+    /// PBus transfer mode
+    /// </summary>
+    public enum PBusMode
+    {
+        Client = 0,
+        Server
+    };
+
+    /// <summary>
+    /// Internal private enum
+    /// </summary>
+    enum ParserState
+    {
+        /// <summary>
+        /// These are the states for parsing framed bytes: waiting for the start byte, handling an
+        /// escaped byte, and collecting data until the end byte.
+        /// </summary>
+        WAITSTX,
+        ESCAPE,
+        WAITETX
+    };
+
+}

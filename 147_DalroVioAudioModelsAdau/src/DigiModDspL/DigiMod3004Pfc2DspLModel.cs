@@ -1,0 +1,88 @@
+using System;
+
+using DalroVio.Entities;
+using DalroVio.Entities.ActiveSpeakers;
+
+namespace DalroVio.Audio.Models.Adau.DigiModDspL
+{
+    /// <summary>
+    /// Defines an algorithm for the DigiMod 3004PFC2 DSP-L.
+    /// </summary>
+    public class DigiMod3004Pfc2DspLModel : BaseDigiMod3004Pfc2DspLModel, IActiveSpeakerModel
+    {
+        #region Public methods
+
+        /// <summary>
+        /// Gets the orientation.
+        /// </summary>
+        public virtual Graphics.Enums.Orientation Orientation => Graphics.Enums.Orientation.Horizontal;
+
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of the class.
+        /// </summary>
+        public DigiMod3004Pfc2DspLModel()
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the class.
+        /// </summary>
+        /// <param name="defaultPresets">The default presets.</param>
+        public DigiMod3004Pfc2DspLModel(params Audio.Entities.Presets.PresetEntry[] defaultPresets) : base(defaultPresets)
+        {
+        }
+
+        #endregion
+    }
+
+    /// <summary>
+    /// Defines an algorithm for the DigiMod 3004PFC2 DSP-L.
+    /// </summary>
+    public class DigiMod3004Pfc2DspLAmplifierModel : BaseDigiMod3004Pfc2DspLModel
+    {
+        #region Public methods
+
+        /// <summary>
+        /// Gets the unique identifier.
+        /// </summary>
+        public override String UniqueId => base.UniqueId + "_AMPLIFIER";
+
+        /// <summary>
+        /// Gets the type of the model.
+        /// </summary>
+        /// <returns>The model type.</returns>
+        public override Type GetCreateEntityType() => typeof(Audio.Models.Adau.DigiMod.DigiModAmplifier);
+
+        /// <summary>
+        /// Creates the internal entity.
+        /// </summary>
+        /// <param name="id">The identity.</param>
+        /// <returns>The instance of the entity.</returns>
+        protected override IEntity InternalCreateEntity(Guid? id) => new Audio.Models.Adau.DigiMod.DigiModAmplifier(this, id);
+
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of the class.
+        /// </summary>
+        public DigiMod3004Pfc2DspLAmplifierModel()
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the class.
+        /// </summary>
+        /// <param name="defaultPresets">The default presets.</param>
+        public DigiMod3004Pfc2DspLAmplifierModel(params Audio.Entities.Presets.PresetEntry[] defaultPresets) : base(defaultPresets)
+        {
+        }
+
+        #endregion
+    }
+}

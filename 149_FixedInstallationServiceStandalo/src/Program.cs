@@ -1,0 +1,25 @@
+using Common.Logger;
+using System.ServiceProcess;
+using System.Threading.Tasks;
+
+namespace FixedInstallationServiceStandalone
+{
+    class FixedInstallationManager
+    {
+        static void Main()
+        {
+            Logger.Log("------------ VIEWS HOST MAIN ------------");
+
+            // The constructor loads settings, so the port is known before the server task starts.
+            FixedInstallationServiceStandalone myServ = new FixedInstallationServiceStandalone();
+
+            // ServiceBase.Run blocks until the service stops, so the server runs on a pool thread.
+            var serviceTask = Task.Run(() =>
+            {
+                ServiceServer.Startup.Start(myServ.AppSettings.ServiceServerPort);
+            });
+
+            ServiceBase.Run(myServ);
+        }
+    }
+}

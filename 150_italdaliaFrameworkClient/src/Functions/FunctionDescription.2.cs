@@ -1,0 +1,39 @@
+using it.aldalia.Framework.Client.Actions;
+using System.Collections.Generic;
+
+namespace it.aldalia.Framework.Client.Functions
+{
+    /// <summary>
+    /// Singleton presumably reuses one instance while Standard loads anew; the enum alone does not
+    /// say.
+    /// </summary>
+    public enum FunctionLoadMethod
+    {
+        Standard,
+        Singleton
+    };
+
+    /// <summary>
+    /// Where a function's view is placed; None for no placement.
+    /// </summary>
+    public enum FunctionLocation
+    {
+        None,
+        Body,
+        Left,
+        Right,
+        Bottom,
+        Dialog
+    }
+
+    public interface IFunction
+    {
+        FunctionDescription FunctionDescription { get; set; }
+        List<IAction> Actions { get; set; }
+        event FunctionCallDelegate FunctionCall;
+        /// <summary>
+        /// Write-only, so the function receives the callback but callers cannot read it back.
+        /// </summary>
+        FunctionCallbackDelegate FunctionCallback { set; }
+    }
+}

@@ -1,0 +1,14 @@
+namespace it.aldalia.Framework.Commons.Search
+{
+    public enum FilterOperator
+    {
+        Equal,
+        Greater,
+        Less,
+        GreaterOrEqual,
+        LessOrEqual,
+        NotEqual,
+        NotGreater,
+        NotLess
+    }
+}

@@ -1,0 +1,6 @@
+namespace it.aldalia.Framework.Commons.Search
+{
+    public interface IDynamicSearch
+    {
+    }
+}
