@@ -175,13 +175,15 @@ public class MacroTests
         Assert.False(amp.IsCommunicationLinkPaused);
     }
 
-    [Fact(Skip = "intermittent: about one run in five the resumed delay completes at once; the cause (pause and resume of the current token) is still to find")]
+    [Fact]
     public void PausedDelay_WaitsOnlyTheRestAfterResume()
     {
         var macro = new Macro(new TestAmp(new TestModel()));
-        macro.Import(new DelayMacroAction(TimeSpan.FromMilliseconds(2000)));
+        // the token runs from the thread pool: wait until it has started, not only the macro
+        using var started = new ManualResetEventSlim();
+        macro.Import(new DelayMacroAction(TimeSpan.FromMilliseconds(2000), (MacroActionArgs a, out bool skip) => { skip = false; started.Set(); return true; }));
         macro.Play();
-        Assert.True(SpinWait.SpinUntil(() => macro.GetActionState(0) == MacroActionState.Running, 5000));
+        Assert.True(started.Wait(5000));
         Thread.Sleep(300);
         macro.Pause();
         Assert.Equal(MacroState.Paused, macro.OverallState);
