@@ -128,7 +128,7 @@ namespace DalroVio.Audio.Protocols.QuattroCanaliNonDSP
 
                 // The CRC covers the raw payload, before escaping.
                 ushort crc = CRC16.Compute((ushort)0x00, payloadBuffer);
-                byte[] escapedPayloadBuffer = Utilities.GetEscapedBuffer(payloadBuffer, 0, payloadBuffer.Length);
+                byte[] escapedPayloadBuffer = Utilities.GetEscapedBuffer(payloadBuffer);
 
                 //Encode STX-PAYLOAD-CRC-ETX
                 temporaryStream.Seek(0, SeekOrigin.Begin);
@@ -136,7 +136,7 @@ namespace DalroVio.Audio.Protocols.QuattroCanaliNonDSP
                 temporaryStream.Write(escapedPayloadBuffer);
                 // BitConverter uses the machine's byte order for the CRC. The CRC bytes are
                 // escaped like the payload, so they cannot be read as framing bytes.
-                temporaryStream.Write(Utilities.GetEscapedBuffer(BitConverter.GetBytes(crc), 0, 2));
+                temporaryStream.Write(Utilities.GetEscapedBuffer(BitConverter.GetBytes(crc)));
 
                 temporaryStream.WriteByte(0x03);
                 return temporaryStream.ToArray();

@@ -659,7 +659,7 @@ namespace DalroVio.Audio.Protocols.QuattroCanaliNonDSP
                         for (var j = 0; j < Math.Min(5, size - 1); ++j)
                             array[j] = buffer[start + 1 + j];
 
-                        if (size >= 12 && array.IsQuattroCanaliNonDSPSeriesData(0, 5))
+                        if (size >= 12 && DalroVio.Audio.Network.Protocols.RCP.Utilities.IsQuattroCanaliNonDSPSeriesData(array, 0, 5))
                         {
                             // The escaped payload between the markers is undone before the
                             // checksum is read, so the checksum is taken over the decoded bytes
@@ -687,12 +687,12 @@ namespace DalroVio.Audio.Protocols.QuattroCanaliNonDSP
 
             return parts.ToArray();
         }
-        public ConversionContext CreateConversionContext(RemoteEntity entity)
+        public DalroVio.Network.ConversionContext CreateConversionContext(RemoteEntity entity)
         {
             return new ConversionContext(entity);
         }
 
-        public IEnumerable<DalroVio.Network.Messages.OutgoingMessage> Convert(ConversionContext context, Command command)
+        public IEnumerable<DalroVio.Network.Messages.OutgoingMessage> Convert(DalroVio.Network.ConversionContext context, Command command)
         {
             // An unregistered command type yields null rather than an empty sequence. A null
             // command throws when GetType is called.
@@ -700,10 +700,10 @@ namespace DalroVio.Audio.Protocols.QuattroCanaliNonDSP
                 return null;
             // The handlers are iterators, so their casts and parsing run only when the result is
             // enumerated, not when Convert returns.
-            return callback(context, command);
+            return callback((ConversionContext)context, command);
         }
 
-        public IEnumerable<Operation> Convert(ConversionContext context, OutgoingMessage outgoingMessage, IncomingMessage incomingMessage)
+        public IEnumerable<Operation> Convert(DalroVio.Network.ConversionContext context, OutgoingMessage outgoingMessage, IncomingMessage incomingMessage)
         {
             BaseOutgoingMessage sentMessage = outgoingMessage as BaseOutgoingMessage;
             // An incoming message that is not a BaseIncomingMessage yields no operations at all,
@@ -760,7 +760,7 @@ namespace DalroVio.Audio.Protocols.QuattroCanaliNonDSP
             }
         }
 
-        public IEnumerable<Operation> Convert(ConversionContext context, params ConversionEntry[] entries)
+        public IEnumerable<Operation> Convert(DalroVio.Network.ConversionContext context, params ConversionEntry[] entries)
         {
             // A null entries array yields nothing. The entries are converted in order, and their
             // operations are joined into one sequence.

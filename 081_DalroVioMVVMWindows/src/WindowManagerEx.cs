@@ -514,7 +514,7 @@ namespace DalroVio.MVVM.Windows
             // work from the first frame.
             ViewModelBinder.Bind(viewModel, popupable, null);
 
-            Caliburn.Micro.Action.SetTargetWithoutContext(popupable, viewModel);
+            Caliburn.Micro.Message.SetHandler(popupable, viewModel);
 
             ShowPopupable(viewModel, popupable, settings);
 

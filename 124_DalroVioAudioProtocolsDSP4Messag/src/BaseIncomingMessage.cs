@@ -82,12 +82,12 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages
 				sourceId = "00";
 				// Drops the first byte and the last three bytes of the frame before unescaping, so
 				// only the inner payload is scanned.
-				byte[] unescapedBuffer = Utilities.GetUnescapedBuffer(buffer, offset + 1, count - 4);
+				byte[] unescapedBuffer = DalroVio.Audio.Network.Protocols.RCP.Utilities.GetUnescapedBuffer(buffer, offset + 1, count - 4);
 				// The first three unescaped bytes are skipped, then a 16-bit value is read and
 				// discarded, then the 32-bit tag.
 				int index = 3;
-				index += Utilities.ReadBinary(unescapedBuffer, index, out ushort _);
-				index += Utilities.ReadBinary(unescapedBuffer, index, out m_Tag);
+				index += DalroVio.Audio.Network.Protocols.RCP.Utilities.ReadBinary(unescapedBuffer, index, out ushort _);
+				index += DalroVio.Audio.Network.Protocols.RCP.Utilities.ReadBinary(unescapedBuffer, index, out m_Tag);
 				var length = unescapedBuffer.Length - index;
 				var retValue = this.DecodePayload(unescapedBuffer, index, length, out var decodedCount);
 				// A payload reader claiming more bytes than it was given means it ran past this
@@ -196,13 +196,13 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages
 			var presetNumber = (uint)GetPresetNumber(address);
 			var addressToSearch = address - 0x4810000u * (presetNumber + 1);
 			if (addressToSearch.IsInsideRange(0x0000u, 0x27FFu))
-				return DSPChannelIdentifier.CHANNEL1;
+				return DSPChannelIdentifier.Channel1;
 			if (addressToSearch.IsInsideRange(0x2800u, 0x4FFFu))
-				return DSPChannelIdentifier.CHANNEL2;
+				return DSPChannelIdentifier.Channel2;
 			if (addressToSearch.IsInsideRange(0x5000u, 0x77FFu))
-				return DSPChannelIdentifier.CHANNEL3;
+				return DSPChannelIdentifier.Channel3;
 			if (addressToSearch.IsInsideRange(0x7800u, 0x9FFFu))
-				return DSPChannelIdentifier.CHANNEL4;
+				return DSPChannelIdentifier.Channel4;
 			// Offsets from 0xA000 upward fit no channel and throw.
 			throw new ArgumentException("Address not valid");
 		}

@@ -2,7 +2,6 @@ using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.DSP4;
 using DalroVio.Audio.Common.DSP4.MemoryMap;
 using DalroVio.Audio.Common.KDSP;
-using DalroVio.Audio.Network.Messages;
 using DalroVio.Audio.Network.Protocols.RCP;
 using DalroVio.Extensions;
 using DalroVio.Mathematics;
@@ -158,7 +157,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages
 			var payload = ms.ToArray();
 			// The CRC covers the unescaped payload; only the bytes sent on the wire are escaped.
 			var crc = CRC16.Compute(0, payload);
-			var escapedPayload = Utilities.GetEscapedBuffer(payload, 0, payload.Length);
+			var escapedPayload = DalroVio.Audio.Network.Protocols.RCP.Utilities.GetEscapedBuffer(payload, 0, payload.Length);
 
 			// Rewinding overwrites the payload in place; the frame is never shorter than the
 			// payload, so no stale bytes survive in ToArray.
@@ -167,7 +166,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages
 			ms.Write(escapedPayload);
 			// CRC bytes use host byte order and are escaped separately, since they may equal a
 			// control character.
-			ms.Write(Utilities.GetEscapedBuffer(BitConverter.GetBytes(crc), 0, 2));
+			ms.Write(DalroVio.Audio.Network.Protocols.RCP.Utilities.GetEscapedBuffer(BitConverter.GetBytes(crc), 0, 2));
 			ms.WriteByte((byte)ControlCharacter.ETX);
 			return ms.ToArray();
 		}

@@ -1,4 +1,3 @@
-using DalroVio.Audio.Common.DSP4.ParameterClasses.OutputChannelParameters.Stereo;
 using DalroVio.Audio.Common.DSP4.ParameterClasses;
 using DalroVio.Audio.Common.DSP4.MemoryMap;
 using DalroVio.Audio.Common.KDSP;
@@ -31,7 +30,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages
 				}
 			}
 
-			return DSPChannelIdentifier.CHANNEL1;
+			return DSPChannelIdentifier.Channel1;
 		}
 	}
 }

@@ -2,7 +2,6 @@ using DalroVio.Audio.Common.DSP4.ParameterClasses;
 using DalroVio.Audio.Common.DSP4.MemoryMap;
 using DalroVio.Extensions;
 using DalroVio.Audio.Common;
-using DalroVio.Audio.Protocols.Adau;
 using DalroVio.Audio.Common.DSP4;
 using DalroVio.Audio.Common.KDSP;
 

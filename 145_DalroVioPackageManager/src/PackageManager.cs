@@ -12,7 +12,6 @@ using DalroVio.Diagnostics.Logging;
 using DalroVio.Extensions;
 using DalroVio.MVVM;
 using DalroVio.MVVM.Interfaces;
-using DalroVio.Package.Interfaces;
 using DalroVio.PackageManager.Helpers;
 using DalroVio.PackageManager.Package;
 using DalroVio.PackageManager.Package.InstallActions;

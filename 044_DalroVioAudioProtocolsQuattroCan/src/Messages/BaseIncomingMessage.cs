@@ -82,7 +82,7 @@ namespace DalroVio.Audio.Protocols.QuattroCanaliNonDSP.Messages
                 var length = count - start - 2;
 
                 var result = DecodePayload(unescapedBuffer,
-                    offset + start,
+                    start,
                     length,
                     out _);
                 return result;
@@ -111,19 +111,19 @@ namespace DalroVio.Audio.Protocols.QuattroCanaliNonDSP.Messages
                 if (operation == 'R')
                 {
                     section = new RCPAdvReadParametersCollection();
-                    section.Decode(buffer, offset, count, ref decodedSectionCount);
+                    section.Decode(buffer, offset, count, out decodedSectionCount);
                 }
                 else if (operation == 'W')
                 {
                     section = new RCPAdvWriteParametersCollection();
-                    section.Decode(buffer, offset, count, ref decodedSectionCount);
+                    section.Decode(buffer, offset, count, out decodedSectionCount);
                 }
 
                 if (section != null)
                 {
                     this.m_Collections.Add(section);
                 }
-                else if (decodedSectionCount == 0)
+                if (decodedSectionCount == 0)
                 {
                     break;
                 }

@@ -1,6 +1,5 @@
 using System;
 using DalroVio.Audio.Common.DSP4.Operations;
-using DalroVio.Audio.Common.DSP4.Parameters;
 using DalroVio.Audio.Presets;
 using DalroVio.Entities;
 using DalroVio.Network;

@@ -132,5 +132,46 @@ namespace DalroVio.Audio.Common.DSP4.Locking
 			bytes.AddRange(System.BitConverter.GetBytes(this.OutputEqLockCode));
 			return bytes.ToArray();
 		}
+
+		public override void Encode(System.IO.Stream stream)
+		{
+			var bytes = GetBytes(this);
+			stream.Write(bytes, 0, bytes.Length);
+		}
+
+		/// <summary>
+		/// Reads the frame GetBytes writes: 37 flags, the channel and pre-output filter flags, then
+		/// the 2-byte lock code.
+		/// </summary>
+		public override bool Decode(byte[] buffer, int offset, int count, out int decodedCount)
+		{
+			decodedCount = 0;
+			int size = 37 + ChannelParametricFilters.Length + PreOutputParametricFilters.Length + 2;
+			if (count < size)
+				return false;
+			var flags = new System.Action<LockingType>[]
+			{
+				v => Channel1Gain = v, v => Channel2Gain = v, v => Channel3Gain = v, v => Channel4Gain = v,
+				v => Channel1Delay = v, v => Channel2Delay = v, v => Channel3Delay = v, v => Channel4Delay = v,
+				v => Channel1PhaseReverse = v, v => Channel2PhaseReverse = v, v => Channel3PhaseReverse = v, v => Channel4PhaseReverse = v,
+				v => Channel1XOver1 = v, v => Channel1XOver2 = v, v => Channel2XOver1 = v, v => Channel2XOver2 = v,
+				v => Channel3XOver1 = v, v => Channel3XOver2 = v, v => Channel4XOver1 = v, v => Channel4XOver2 = v,
+				v => Channel1CustomFir = v, v => Channel2CustomFir = v, v => Channel3CustomFir = v, v => Channel4CustomFir = v,
+				v => Channel1DampingControl = v, v => Channel2DampingControl = v, v => Channel3DampingControl = v, v => Channel4DampingControl = v,
+				v => Channel1PowerLimiter = v, v => Channel2PowerLimiter = v, v => Channel3PowerLimiter = v, v => Channel4PowerLimiter = v,
+				v => Channel1PeakLimiter = v, v => Channel2PeakLimiter = v, v => Channel3PeakLimiter = v, v => Channel4PeakLimiter = v,
+				v => PreOutputCustomFir = v
+			};
+			int pos = offset;
+			foreach (var set in flags)
+				set((LockingType)buffer[pos++]);
+			for (int i = 0; i < ChannelParametricFilters.Length; i++)
+				ChannelParametricFilters[i] = (LockingType)buffer[pos++];
+			for (int i = 0; i < PreOutputParametricFilters.Length; i++)
+				PreOutputParametricFilters[i] = (LockingType)buffer[pos++];
+			OutputEqLockCode = System.BitConverter.ToUInt16(buffer, pos);
+			decodedCount = size;
+			return true;
+		}
 	}
 }

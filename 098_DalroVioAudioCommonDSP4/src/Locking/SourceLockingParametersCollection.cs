@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using DalroVio.Entities.Components;
 
 namespace DalroVio.Audio.Common.DSP4.Locking
@@ -54,6 +55,29 @@ namespace DalroVio.Audio.Common.DSP4.Locking
                 InputPhaseReverse = (LockingType) collection[5],
                 SourceLockCode = (ushort) System.BitConverter.ToInt16(collection, 6),
             };
+        }
+
+        public override void Encode(System.IO.Stream stream)
+        {
+            var bytes = GetBytes(this);
+            stream.Write(bytes, 0, bytes.Length);
+        }
+
+        public override bool Decode(byte[] buffer, int offset, int count, out int decodedCount)
+        {
+            decodedCount = 0;
+            if (count < PASSWORD_LENGTH)
+                return false;
+            var decoded = DecodeBytes(buffer.Skip(offset).Take(PASSWORD_LENGTH).ToArray());
+            InputRouting = decoded.InputRouting;
+            DigitalBackup = decoded.DigitalBackup;
+            DigitalMode = decoded.DigitalMode;
+            DigitalGainTrim = decoded.DigitalGainTrim;
+            ARoutingMode = decoded.ARoutingMode;
+            InputPhaseReverse = decoded.InputPhaseReverse;
+            SourceLockCode = decoded.SourceLockCode;
+            decodedCount = PASSWORD_LENGTH;
+            return true;
         }
     }
 }

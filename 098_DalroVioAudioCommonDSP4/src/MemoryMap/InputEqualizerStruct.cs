@@ -1,4 +1,3 @@
-using DalroVio.Audio.Common.DSP4.Models;
 
 namespace DalroVio.Audio.Common.DSP4.MemoryMap
 {

@@ -5,7 +5,6 @@ using CloudMonitorGateway.Model.CloudBridge;
 using CloudMonitorGateway.Model.Data;
 using CloudMonitorGateway.Model.Messages;
 using Microsoft.Azure.Devices.Client;
-using Microsoft.Azure.Devices.Client.Transport;
 using Microsoft.Azure.Devices.Provisioning.Client;
 using Microsoft.Azure.Devices.Provisioning.Client.Transport;
 using Microsoft.Azure.Devices.Shared;

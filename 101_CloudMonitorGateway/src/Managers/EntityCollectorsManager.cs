@@ -10,9 +10,9 @@ using CloudMonitorGateway.Extensions;
 using CloudMonitorGateway.Helpers;
 using CloudMonitorGateway.Managers.Collectors;
 using CloudMonitorGateway.Model;
-using CloudMonitorGateway.Model.AppSettings;
+using static CloudMonitorGateway.Model.AppSettings;
 using CloudMonitorGateway.Model.Data;
-using CloudMonitorGateway.Model.Data.EntityData;
+using static CloudMonitorGateway.Model.Data.EntityData;
 using DalroVio.BaseImplementations;
 using DalroVio.Collections.Threading;
 using DalroVio.Extensions;
@@ -23,21 +23,8 @@ using DalroVio.Diagnostics.Logging;
 
 namespace CloudMonitorGateway.Managers
 {
-    public class EntityCollectorsManager : ManagerBase
+    public partial class EntityCollectorsManager : ManagerBase
     {
-        public enum PollStrategy
-        {
-            Default,
-            PerEntity
-        }
- 
-        public enum ZmqPubEventStrategy
-        {
-            Default,
-            IgnoreWhileNotPolling,
-            OpenCloseWhilePolling
-        }
-
         private readonly CloudBridge                                                     m_cloudBridge;
         private readonly int                                                             m_collectionInterval;
         private readonly Timer                                                           m_collectionTimer;

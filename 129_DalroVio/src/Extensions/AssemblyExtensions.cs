@@ -75,4 +75,11 @@ public static class AssemblyExtensions
 			return null;
 		}
 	}
+
+	/// <summary>
+	/// True when the assembly carries an attribute of type T (or derived from it).
+	/// </summary>
+	public static bool HasCustomAttribute<T>(this Assembly assembly) where T : Attribute {
+		return assembly.IsDefined(typeof(T), false);
+	}
 }

@@ -149,4 +149,69 @@ public static class IEnumerableExtensions
 
 		return (T)Convert.ChangeType(value, typeof(T).IsEnum ? Enum.GetUnderlyingType(typeof(T)) : typeof(T));
 	}
+
+	/// <summary>
+	/// The items that are not null, in order.
+	/// </summary>
+	public static IEnumerable<T> WhereNotNull<T>(this IEnumerable<T> current) where T : class {
+		return current.Where(item => item != null);
+	}
+
+	/// <summary>
+	/// Runs the action on every item, in order.
+	/// </summary>
+	public static void ForEach<T>(this IEnumerable<T> current, Action<T> action) {
+		foreach (var item in current) {
+			action(item);
+		}
+	}
+
+	/// <summary>
+	/// The sequence as a list sorted ascending with the default comparer.
+	/// </summary>
+	public static IList<T> AsSortedList<T>(this IEnumerable<T> current) {
+		return current.AsList().AsSortedList();
+	}
+
+	/// <summary>
+	/// The items of a non-generic sequence, cast to T, in a new array.
+	/// </summary>
+	public static T[] ToArray<T>(this IEnumerable current) {
+		return current.Cast<T>().ToArray();
+	}
+
+	/// <summary>
+	/// True when any item of a non-generic sequence satisfies the predicate.
+	/// </summary>
+	public static bool Any(this IEnumerable current, Func<object, bool> predicate) {
+		return current.Cast<object>().Any(predicate);
+	}
+
+	/// <summary>
+	/// The projections of the items of a non-generic sequence.
+	/// </summary>
+	public static IEnumerable<TResult> Select<TResult>(this IEnumerable current, Func<object, TResult> selector) {
+		return current.Cast<object>().Select(selector);
+	}
+
+	/// <summary>
+	/// The items that are instances of the type, as a sequence of that type (an IEnumerable&lt;type&gt;).
+	/// </summary>
+	public static IEnumerable OfType(this IEnumerable current, Type type) {
+		var items = current.Cast<object>().Where(type.IsInstanceOfType);
+		return (IEnumerable)castMethod.MakeGenericMethod(type).Invoke(null, new object[] { items });
+	}
+
+	/// <summary>
+	/// The items, cast to the type, in a new List&lt;type&gt;.
+	/// </summary>
+	public static IList ToList(this IEnumerable current, Type type) {
+		var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(type));
+		foreach (var item in current) {
+			list.Add(item);
+		}
+		return list;
+	}
+
+	private static readonly System.Reflection.MethodInfo castMethod = typeof(Enumerable).GetMethod(nameof(Enumerable.Cast));
 }

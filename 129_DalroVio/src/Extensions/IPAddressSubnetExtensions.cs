@@ -79,5 +79,27 @@ namespace DalroVio.Extensions
 
             return true;
         }
-    }
+    
+        /// <summary>
+        /// The broadcast address of the subnet the address lies in: its network bits kept, every
+        /// host bit of the mask set.
+        /// </summary>
+        public static IPAddress GetSubnetBroadcast(this IPAddress address, IPAddress mask)
+        {
+            byte[] a = address.GetAddressBytes();
+            byte[] m = mask.GetAddressBytes();
+            if (a.Length != m.Length)
+            {
+                throw new ArgumentException("The address and the mask must be of the same family.", nameof(mask));
+            }
+
+            var broadcast = new byte[a.Length];
+            for (int i = 0; i < a.Length; i++)
+            {
+                broadcast[i] = (byte)(a[i] | ~m[i]);
+            }
+
+            return new IPAddress(broadcast);
+        }
+}
 }

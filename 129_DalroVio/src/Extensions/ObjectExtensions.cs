@@ -106,4 +106,11 @@ public static class ObjectExtensions
 		}
 		return false;
 	}
+
+	/// <summary>
+	/// True when the value equals any of the values given.
+	/// </summary>
+	public static bool IsAny<T>(this T value, params T[] values) {
+		return values != null && values.Contains(value);
+	}
 }

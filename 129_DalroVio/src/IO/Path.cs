@@ -65,5 +65,14 @@ namespace DalroVio.IO
 				return false;
 			}
 		}
-	}
+	
+		/// <summary>
+		/// The path with every '\\' and '/' turned into this system's directory separator, so a
+		/// path written on another OS can be split and combined here.
+		/// </summary>
+		public static string NormalizeSeparators(string path)
+		{
+			return path?.Replace('\\', System.IO.Path.DirectorySeparatorChar).Replace('/', System.IO.Path.DirectorySeparatorChar);
+		}
+}
 }

@@ -38,6 +38,15 @@ namespace DalroVio.Mathematics
         }
 
         /// <summary>
+        /// Checksum of the text's bytes in the given encoding.
+        /// </summary>
+        public static ushort Compute(ushort seed, string text, System.Text.Encoding encoding)
+        {
+            if (text == null) throw new ArgumentNullException(nameof(text));
+            return Compute(seed, encoding.GetBytes(text));
+        }
+
+        /// <summary>
         /// Checksum of the values' IEEE 754 bytes (little endian).
         /// </summary>
         public static ushort Compute(ushort seed, float[] data)

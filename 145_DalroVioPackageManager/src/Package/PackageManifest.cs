@@ -177,6 +177,7 @@ namespace DalroVio.PackageManager.Package
             PackageManifest manifest = new PackageManifest(id, version, type, name, publisher, publisherId, minClientVersion)
             {
                 Description = obj.description,
+                MaxClientVersion = obj.maxClientVersion,
                 ManifestVersion = manifestVersion,
                 IsGhost = obj.isGhost
             };

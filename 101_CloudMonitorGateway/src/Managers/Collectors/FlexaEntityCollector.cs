@@ -146,13 +146,13 @@ namespace CloudMonitorGateway.Managers.Collectors
 					// The per-channel flags are bitmasks in which bit i is output channel i. Bits
 					// are only ever set here, so a flag stays on until the peaks object is
 					// replaced.
-					fastMetersPeaks.DampingCH = fastMetersPeaks.DampingCH.WithBit(i, on: true);
+					fastMetersPeaks.DampingCH = fastMetersPeaks.DampingCH.WithBit(i, value: true);
 				}
 				// The limiter readings are linear gain factors where 1 means no reduction. Any
 				// value under 0.99 (about -0.09 dB) marks the channel as limiting.
 				if (outputProcessValue != null && (outputProcessValue.UserGainReductionVoltageLimiterRms < 0.99 || outputProcessValue.UserGainReductionVoltageLimiterPeak < 0.99 || outputProcessValue.UserGainReductionThermalLimiter < 0.99 || outputProcessValue.UserGainReductionCurrentClamp < 0.99 || outputProcessValue.UserGainReductionVoltageClampLimiter < 0.99 || outputProcessValue.UserGainReductionCurrentLimiterRms < 0.99 || outputProcessValue.UserGainReductionPowerLimiter < 0.99 || outputProcessValue.UserGainReductionClipLimiter < 0.99))
 				{
-					fastMetersPeaks.LimitingCH = fastMetersPeaks.LimitingCH.WithBit(i, on: true);
+					fastMetersPeaks.LimitingCH = fastMetersPeaks.LimitingCH.WithBit(i, value: true);
 				}
 			}
 		}
@@ -186,7 +186,7 @@ namespace CloudMonitorGateway.Managers.Collectors
 			{
 				if (readKeys.Values.TryGetValue($"flexa.ways.{i}.mute.mute", out bool value) && value)
 				{
-					readKeyPeaks.MuteCH = readKeyPeaks.MuteCH.WithBit(i, on: true);
+					readKeyPeaks.MuteCH = readKeyPeaks.MuteCH.WithBit(i, value: true);
 				}
 			}
 		}
@@ -240,7 +240,7 @@ namespace CloudMonitorGateway.Managers.Collectors
 				// non-zero mute code still counts as protection.
 				if (channelAlarmStatus?.IAux == true || channelAlarmStatus?.VRail == true || channelAlarmStatus?.ProtectionUnrecoverable == true || ((int)muteCode & 0x1E6EDF) != 0)
 				{
-					slowMetersPeaks.HwFaultCH = slowMetersPeaks.HwFaultCH.WithBit(i, on: true);
+					slowMetersPeaks.HwFaultCH = slowMetersPeaks.HwFaultCH.WithBit(i, value: true);
 				}
 				bool flag = channelAlarmStatus?.Other == true || muteCode != MuteCode.NO_MUTE || (base.ModelInfo.ModelOsType != ModelOsType.Unica && slowMeter.AlarmStatus.GenericHwFault) || channelAlarmStatus?.IAux == true || channelAlarmStatus?.VRail == true || slowMeter.AlarmStatus.GlobalAd || slowMeter.AlarmStatus.GlobalDa || slowMeter.AlarmStatus.VAuxAlarmStatus;
 				bool flag2 = slowMeter.Ali.MainsStatus == MainsStatus.InputVoltageTooHigh || slowMeter.Ali.MainsStatus == MainsStatus.Error || slowMeter.Ali.MainsStatus == MainsStatus.Disabled;
@@ -248,24 +248,24 @@ namespace CloudMonitorGateway.Managers.Collectors
 				bool flag4 = base.ModelInfo.ModelOsType != ModelOsType.Unica && (slowMeter.Ali.FanStatus == FanStatus.OverTemp || slowMeter.Ali.FanStatus == FanStatus.Faulty);
 				if (flag || flag2 || flag3 || flag4)
 				{
-					slowMetersPeaks.ProtectionCH = slowMetersPeaks.ProtectionCH.WithBit(i, on: true);
+					slowMetersPeaks.ProtectionCH = slowMetersPeaks.ProtectionCH.WithBit(i, value: true);
 				}
 				bool flag5 = false;
 				if (channelAlarmStatus?.LowLoadProt == true || muteCode.HasFlag(MuteCode.MUTE_CODE_NO_LOAD))
 				{
 					flag5 = true;
-					slowMetersPeaks.ShortCircuitCH = slowMetersPeaks.ShortCircuitCH.WithBit(i, on: true);
+					slowMetersPeaks.ShortCircuitCH = slowMetersPeaks.ShortCircuitCH.WithBit(i, value: true);
 				}
 				ReadingsSlowOperation.OutputProcessValue outputProcessValue = ((slowMeter.OutputProcess.Count > i) ? slowMeter.OutputProcess[i] : null);
 				if (outputProcessValue != null && (!outputProcessValue.PilotToneDetectedRms || !outputProcessValue.PilotToneDetectedImpedanceRms))
 				{
 					flag5 = true;
-					slowMetersPeaks.PilotToneCH = slowMetersPeaks.PilotToneCH.WithBit(i, on: true);
+					slowMetersPeaks.PilotToneCH = slowMetersPeaks.PilotToneCH.WithBit(i, value: true);
 				}
 				if (outputProcessValue != null && !outputProcessValue.DetectedNominalImpedanceRms)
 				{
 					flag5 = true;
-					slowMetersPeaks.NominalImpedanceCH = slowMetersPeaks.NominalImpedanceCH.WithBit(i, on: true);
+					slowMetersPeaks.NominalImpedanceCH = slowMetersPeaks.NominalImpedanceCH.WithBit(i, value: true);
 				}
 				// A load alarm is raised when the channel has a short or no load, a missing pilot
 				// tone, a wrong nominal impedance, unstable damping from the fast meters, or a
@@ -275,7 +275,7 @@ namespace CloudMonitorGateway.Managers.Collectors
 				{
 					continue;
 				}
-				slowMetersPeaks.LoadAlarmCH = slowMetersPeaks.LoadAlarmCH.WithBit(i, on: true);
+				slowMetersPeaks.LoadAlarmCH = slowMetersPeaks.LoadAlarmCH.WithBit(i, value: true);
 			}
 		}
 

@@ -1,5 +1,4 @@
 using IPALCommon.ProtocolData;
-using DalroVio.Audio.Common.Entities;
 using DalroVio.Network.Messages;
 using System;
 using System.Linq;

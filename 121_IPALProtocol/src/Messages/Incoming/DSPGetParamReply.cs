@@ -1,5 +1,4 @@
 using System.Text;
-using DalroVio.Audio.Common.Entities;
 using DalroVio.Network.Messages;
 
 namespace IPALProtocol.Messages.Incoming

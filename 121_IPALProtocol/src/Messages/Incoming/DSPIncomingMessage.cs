@@ -21,7 +21,7 @@ namespace IPALProtocol.Messages.Incoming
             {
                 var lenid = 2;
                 var res = System.Text.Encoding.ASCII.GetString(buffer, offset, lenid);
-                if (res.CompareTo(IPALBoardID.DSPAddress) != 0)
+                if (res.CompareTo(Constants.IPAL_DSP_BOARD) != 0)
                 {
                     decoded = 0;
                     return false;
@@ -44,7 +44,7 @@ namespace IPALProtocol.Messages.Incoming
 
         protected sealed override string GetMessageReferenceDetail()
         {
-            return "|"+IPALBoardID.DSPAddress + GetDSPMessageReferenceDetail();
+            return "|"+Constants.IPAL_DSP_BOARD + GetDSPMessageReferenceDetail();
         }
 
         protected sealed override void AppendMessageDetails(StringBuilder sb)

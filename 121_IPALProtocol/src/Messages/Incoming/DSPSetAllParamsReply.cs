@@ -1,4 +1,3 @@
-using DalroVio.Audio.Common.Entities;
 using DalroVio.Network.Messages;
 using System.Linq;
 using System.Text;

@@ -1,6 +1,5 @@
 using IPALCommon.ProtocolData;
 using IPALProtocol.Interfaces;
-using DalroVio.Audio.Common.Entities;
 using DalroVio.Audio.Common.Helper;
 using DalroVio.Entities;
 using DalroVio.Entities.Firmware;

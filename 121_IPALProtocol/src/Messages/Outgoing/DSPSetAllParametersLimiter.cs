@@ -32,7 +32,7 @@ namespace IPALProtocol.Messages.Outgoing
         /// </summary>
         private void encodeGenericLimiter(GenericLimiter limiter,Stream stream) 
         {
-            stream.Write((byte)(limiter.Enabled ? 1 : 0));
+            stream.Write((byte)(limiter.Enabled == IPALParameters.EnableDisableType.Enabled ? 1 : 0));
             stream.Write((UInt16)limiter.Threshold);
             // Two zero bytes sit between threshold and gain factor, so the later fields stay at
             // their offsets.

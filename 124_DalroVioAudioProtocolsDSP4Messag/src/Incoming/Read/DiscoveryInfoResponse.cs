@@ -1,6 +1,5 @@
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Helper;
-using DalroVio.Audio.Common.Interfaces.DSP4;
 using DalroVio.Audio.Common.Interfaces.RCP;
 using DalroVio.Entities;
 using DalroVio.Network;

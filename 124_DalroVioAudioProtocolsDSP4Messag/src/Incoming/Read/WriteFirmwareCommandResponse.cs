@@ -1,5 +1,4 @@
 using DalroVio.Audio.Common;
-using DalroVio.Audio.Protocols.Networking;
 
 namespace DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read;
 

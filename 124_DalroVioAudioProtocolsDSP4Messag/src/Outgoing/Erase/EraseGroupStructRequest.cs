@@ -1,5 +1,4 @@
 using DalroVio.Audio.Common;
-using DalroVio.Audio.Common.DSP4.Interfaces;
 using DalroVio.Audio.Common.DSP4.MemoryMap;
 
 namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Erase

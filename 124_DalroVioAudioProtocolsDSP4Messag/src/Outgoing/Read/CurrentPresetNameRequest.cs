@@ -1,7 +1,6 @@
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.DSP4;
 using DalroVio.Audio.Common.DSP4.MemoryMap;
-using DalroVio.Audio.Protocols.Messages.Outgoing;
 
 namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read
 {

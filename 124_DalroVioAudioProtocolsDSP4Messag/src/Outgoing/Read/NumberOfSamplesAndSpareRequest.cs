@@ -1,6 +1,5 @@
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.DSP4.MemoryMap;
-using DalroVio.Audio.Protocols.Messages.Outgoing;
 
 namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read
 {

@@ -1,10 +1,5 @@
 using DalroVio.Audio.Common;
-using DalroVio.Audio.Common.Byte;
 using DalroVio.Audio.Common.DSP4.MemoryMap;
-using DalroVio.Audio.Protocols.DSP4.RCP;
-using DalroVio.Audio.Protocols.RCP.Messages.Outgoing;
-using DalroVio.Network.KRCP.Messages;
-using DalroVio.Network.RCP.Messages;
 
 namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read;
 

@@ -1,8 +1,6 @@
 using System;
 using DalroVio.Audio.Common.DSP4.MemoryMap;
-using DalroVio.Audio.Network.Messages;
 using DalroVio.Audio.Common.DSP4;
-using DalroVio.Audio.Protocols.Common;
 using DalroVio.Audio.Network.Protocols.RCP;
 using DalroVio.Extensions;
 using DalroVio.Audio.Common;

@@ -1,10 +1,7 @@
 using System;
 using DalroVio.Audio.Common.DSP4.MemoryMap;
-using DalroVio.Audio.Network.Messages;
 using DalroVio.Audio.Common.DSP4;
 using DalroVio.Audio.Common.KDSP;
-using DalroVio.Audio.Protocols.Common;
-using DalroVio.Audio.Presets;
 using DalroVio.Audio.Common;
 
 namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write

@@ -64,7 +64,7 @@ public class DiscoveryInfoResponse : BaseIncomingMessage, IDSPModelAwareMessage,
         this.SerialNumber = string.Empty;
         this.MACAddress = string.Empty;
         this.IPAddress = string.Empty;
-        this.DspModel = DspType.NonDsp;
+        this.DspModel = DspType.DSP_4CHNDSP;
 
         this.VendorModel = string.Empty;
         this.VendorString = string.Empty;

@@ -87,7 +87,7 @@ public sealed class GetInformationResponse : BaseKSeriesResponse, IInitializatio
                     Dictionary<String, String> firmwareVersions = new Dictionary<String, String>();
 
                     FirmwareVersionString = parts[0];
-                    if (KSeriesHelper.TryGetFirmwareVersions(parts[0], ref firmwareVersions))
+                    if (KSeriesHelper.TryGetFirmwareVersions(parts[0], out firmwareVersions))
                     {
                         Boolean isDSPVersion = false;
 

@@ -12,6 +12,11 @@ namespace DalroVio.Audio.Network.Protocols.RCP.Messages.Incoming.QDSeries
 	{
 		#region Member Data
 
+		/// <summary>
+		/// 6 hex digits of minutes, then 2 each for channel and event id and 4 for the next id.
+		/// </summary>
+		private const int DecodedLength = 14;
+
 		private RCEvent m_Event;
 
 		#endregion

@@ -1,6 +1,5 @@
 using System.IO;
 using DalroVio.Extensions;
-using DalroVio.Audio.Network.Protocols.RCP.Messages.Internal;
 using DalroVio.Audio.Network.Protocols.RCP.Rules;
 
 namespace DalroVio.Audio.Network.Protocols.RCP.Messages.Outgoing.KSeries;

@@ -1,4 +1,5 @@
 using System.IO;
+using DalroVio.Extensions;
 
 namespace DalroVio.Audio.Network.Protocols.RCP.Messages.Outgoing.QDSeries;
 

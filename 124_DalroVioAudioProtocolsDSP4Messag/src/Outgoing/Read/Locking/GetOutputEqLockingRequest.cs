@@ -2,7 +2,6 @@ using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.DSP4;
 using DalroVio.Audio.Common.DSP4.MemoryMap;
 using DalroVio.Audio.Common.KDSP;
-using DalroVio.Audio.Network.KRCP.Messages;
 
 
 namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Locking;

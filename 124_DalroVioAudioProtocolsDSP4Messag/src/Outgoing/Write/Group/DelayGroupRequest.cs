@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using DalroVio.Audio.Common.DSP4.MemoryMap;
 using DalroVio.Audio.Common;
-using MathF = DalroVio.Extensions.MathFExtensions;
 
 namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Group
 {

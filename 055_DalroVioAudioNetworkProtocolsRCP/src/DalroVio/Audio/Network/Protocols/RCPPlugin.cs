@@ -1,6 +1,5 @@
 using DalroVio;
 using DalroVio.Plugins;
-using DalroVio.Plugins.Contracts;
 using DalroVio.Network;
 using DalroVio.Audio.Network.Protocols.RCP;
 using System;

@@ -1,10 +1,8 @@
 using System.IO;
 using DalroVio.Audio.Common.KFRONT;
 using DalroVio.Audio.Network.Protocols.RCP.Messages.Outgoing.KSeries;
-using DalroVio.Core.Languages;
 using DalroVio.Entities;
 using DalroVio.Extensions;
-using DalroVio.Network.Services;
 
 namespace DalroVio.Audio.Network.Protocols.RCP.Messages.Outgoing.KSeries.KFRONT;
 

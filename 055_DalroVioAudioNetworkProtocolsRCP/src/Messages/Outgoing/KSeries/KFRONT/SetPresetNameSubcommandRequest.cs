@@ -3,10 +3,8 @@ using System.Globalization;
 using System.IO;
 using DalroVio.Audio.Common.KFRONT;
 using DalroVio.Audio.Network.Protocols.RCP.Messages.Outgoing.KSeries;
-using DalroVio.Core.Languages;
 using DalroVio.Entities;
 using DalroVio.Extensions;
-using DalroVio.Network.Services;
 
 namespace DalroVio.Audio.Network.Protocols.RCP.Messages.Outgoing.KSeries.KFRONT;
 
@@ -39,7 +37,7 @@ public sealed class SetPresetNameSubcommandRequest : GeneralPurposeCommandReques
     /// <summary>
     /// Writes to non-RAM memory get twice as long to answer (20 s) as RAM writes (10 s).
     /// </summary>
-    public override TimeSpan Timeout => m_MemoryType == MemoryTypeEnum.Ram ? TimeSpan.FromSeconds(10) : TimeSpan.FromSeconds(20);
+    public override TimeSpan Timeout => m_MemoryType == MemoryTypeEnum.VOLATILE ? TimeSpan.FromSeconds(10) : TimeSpan.FromSeconds(20);
 
     #endregion
 

@@ -1,5 +1,4 @@
 using DalroVio.Audio.Common;
-using DalroVio.Audio.Common.Byte;
 using DalroVio.Audio.Common.DSP4;
 using DalroVio.Audio.Common.DSP4.MemoryMap;
 using DalroVio.Audio.Common.KDSP;

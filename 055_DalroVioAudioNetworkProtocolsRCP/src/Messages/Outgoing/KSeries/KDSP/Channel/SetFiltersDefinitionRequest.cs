@@ -4,6 +4,7 @@ using DalroVio.Audio.Common.Filters.Enums;
 using DalroVio.Audio.Common.KDSP;
 using DalroVio.Audio.Network.Protocols.RCP.Messages.Outgoing.KSeries.KDSP;
 using DalroVio.Extensions;
+using FiltersDefinition = DalroVio.Audio.Common.Filters.Enums.FiltersDefinition;
 
 namespace DalroVio.Audio.Network.Protocols.RCP.Messages.Outgoing.KSeries.KDSP.Channel;
 

@@ -1,7 +1,5 @@
 using DalroVio.Audio.Common.DSP4.MemoryMap;
 using DalroVio.Audio.Common;
-using DalroVio.Audio.Protocols.RCP.Messages.Outgoing;
-using DalroVio.Network.RCP.Messages;
 using DalroVio.Audio.Common.KDSP;
 
 

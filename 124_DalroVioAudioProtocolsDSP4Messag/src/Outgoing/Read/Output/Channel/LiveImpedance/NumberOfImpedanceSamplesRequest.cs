@@ -1,9 +1,6 @@
 using DalroVio.Audio.Common.DSP4.MemoryMap;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.KDSP;
-using DalroVio.Network.RCP.Messages;
-using DalroVio.Audio.Protocols.RCP.Messages.Outgoing;
-using DalroVio.Network.KRCP.Messages;
 
 
 namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Output.Channel.LiveImpedance;

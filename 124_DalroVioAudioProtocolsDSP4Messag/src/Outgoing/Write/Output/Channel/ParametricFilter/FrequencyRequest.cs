@@ -2,6 +2,7 @@ using System;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.DSP4;
 using DalroVio.Audio.Common.KDSP;
+using MemoryMap = DalroVio.Audio.Common.DSP4.MemoryMap;
 
 namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Output.Channel.ParametricFilter
 {

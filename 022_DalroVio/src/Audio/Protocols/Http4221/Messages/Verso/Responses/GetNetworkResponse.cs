@@ -31,7 +31,7 @@ public record GetNetworkResponse(
                 IPAddress.TryParse(Ip, out var ipAddress) ? ipAddress : null,
                 IPAddress.TryParse(Netmask, out var netmask) ? netmask : null,
                 Gateway == string.Empty ? IPAddress.Any : IPAddress.TryParse(Gateway, out var gateway) ? gateway : null,
-                dns
+                dns?.FirstOrDefault()
             );
         }
     }

@@ -14,7 +14,7 @@ public sealed class SetEnableRequest : SetParametricFilterParameterRequest
 
     public bool Enabled => m_Enable;
 
-    public SetEnableRequest(string destinationId, DSPChannelIdentifier channel, byte index, bool enable) : base(destinationId, ParametricFilterParameter.Enable, channel, index, CommandInfo.SetPriority, CommandInfo.SetMaxRetries)
+    public SetEnableRequest(string destinationId, DSPChannelIdentifier channel, byte index, bool enable) : base(destinationId, ParametricFilterParameter.Enabled, channel, index, CommandInfo.SetPriority, CommandInfo.SetMaxRetries)
     {
         m_Enable = enable;
     }

@@ -20,7 +20,7 @@ public sealed class SetEnableRequest : SetPeakLimiterParameterRequest
         }
     }
 
-    public SetEnableRequest(string destinationId, DSPChannelIdentifier channel, bool enable) : base(destinationId, PeakLimiterParameter.Enable, channel, CommandInfo.SetPriority, CommandInfo.SetMaxRetries)
+    public SetEnableRequest(string destinationId, DSPChannelIdentifier channel, bool enable) : base(destinationId, PeakLimiterParameter.Enabled, channel, CommandInfo.SetPriority, CommandInfo.SetMaxRetries)
     {
         m_Enable = enable;
     }

@@ -20,7 +20,7 @@ public sealed class SetEnableRequest : SetPowerLimiterParameterRequest
         }
     }
 
-    public SetEnableRequest(string destinationId, DSPChannelIdentifier channel, bool enable) : base(destinationId, PowerLimiterParameter.Enable, channel, CommandInfo.SetPriority, CommandInfo.SetMaxRetries)
+    public SetEnableRequest(string destinationId, DSPChannelIdentifier channel, bool enable) : base(destinationId, PowerLimiterParameter.Enabled, channel, CommandInfo.SetPriority, CommandInfo.SetMaxRetries)
     {
         m_Enable = enable;
     }

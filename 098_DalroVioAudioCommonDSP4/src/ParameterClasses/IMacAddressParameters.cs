@@ -1,0 +1,10 @@
+namespace DalroVio.Audio.Common.DSP4.ParameterClasses
+{
+    /// <summary>
+    /// MAC address a device reports or is given.
+    /// </summary>
+    public interface IMacAddressParameters
+    {
+        string MacAddress { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace DalroVio.Audio.Common.DSP4.ParameterClasses
+{
+    /// <summary>
+    /// Device settings block.
+    /// </summary>
+    public interface ISettingsParameters
+    {
+        bool PowerLedOn { get; set; }
+    }
+}

@@ -1,0 +1,88 @@
+using DalroVio.Audio.Common.DSP4;
+using DalroVio.Audio.Common.DSP4.Enum;
+using DalroVio.Audio.Common.KDSP;
+using DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.Output.Channel;
+using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Output.Channel.CrossoverFilter;
+using Xunit;
+
+namespace Armonia.Tests.Dsp4Messages;
+
+public class Dsp4MessageTests
+{
+    // Channel 2 of the working preset starts at 0x04812800; the second crossover block is 0x220 in.
+    [Theory]
+    [InlineData(7, new byte[] { 0x07, 0x00, 0x00, 0x00 })]
+    [InlineData(0x1B, new byte[] { 0x1B, 0x5B, 0x00, 0x00, 0x00 })] // a reserved byte goes out escaped
+    public void CrossoverRead_IsFramedAndAddressed(int tag, byte[] tagOnWire)
+    {
+        var frame = new CrossoverFilterRequest(tag, PresetNumberEnum.Current, DSPChannelIdentifier.Channel2, XOverFilterEnum.Filter2).Encode();
+
+        byte[] body = [.. tagOnWire, (byte)'R', 0x20, 0x2A, 0x81, 0x04, 0x0C, 0x00];
+        Assert.Equal(0x02, frame[0]);
+        Assert.Equal(body, frame[1..(1 + body.Length)]);
+        Assert.Equal(0x03, frame[^1]);
+    }
+
+    private static byte[] Reply(uint address, byte[] data, int dataBytesSent)
+    {
+        var body = new List<byte> { 0x30, 0x30, 0x52, 0x00, 0x00 };
+        body.AddRange(BitConverter.GetBytes(42));
+        body.Add((byte)'R');
+        body.AddRange(BitConverter.GetBytes(address));
+        body.AddRange(BitConverter.GetBytes((ushort)data.Length));
+        body.AddRange(data.Take(dataBytesSent));
+        var frame = new List<byte> { 0x02 };
+        frame.AddRange(DalroVio.Audio.Network.Protocols.RCP.Utilities.GetEscapedBuffer(body.ToArray(), 0, body.Count));
+        frame.AddRange(new byte[] { 0x11, 0x22, 0x03 });
+        return frame.ToArray();
+    }
+
+    private static byte[] PowerLimiterData(ushort code)
+    {
+        var d = new List<byte>();
+        d.AddRange(BitConverter.GetBytes(code));
+        d.AddRange(BitConverter.GetBytes((ushort)1));
+        d.AddRange(BitConverter.GetBytes(20.5f));
+        d.AddRange(BitConverter.GetBytes(0.01f));
+        d.AddRange(BitConverter.GetBytes(0.5f));
+        d.AddRange(new byte[] { 1, 0, 0, 0, 0, 0, 0, 0 });
+        return d.ToArray();
+    }
+
+    [Theory]
+    [InlineData(1, Dsp4PowerLimiterMode.Soft_Compressor)]
+    [InlineData(3, Dsp4PowerLimiterMode.Two_Step_Compressor)]
+    [InlineData(4, Dsp4PowerLimiterMode.Limit)]
+    public void PowerLimiterReply_IsReadBack(ushort code, Dsp4PowerLimiterMode mode)
+    {
+        var data = PowerLimiterData(code);
+        var reply = new PowerLimiterResponse(Reply(0x04815000, data, data.Length), 0, Reply(0x04815000, data, data.Length).Length);
+
+        Assert.True(reply.IsValid);
+        Assert.Equal(42, reply.Tag32);
+        Assert.Equal(DSPChannelIdentifier.Channel3, reply.Channel);
+        Assert.Equal(PresetNumberEnum.Current, reply.Preset);
+        Assert.Equal(mode, reply.Mode);
+        Assert.True(reply.IsEnabled);
+        Assert.Equal(20.5, reply.Threshold);
+        Assert.True(reply.SoftEnable);
+        Assert.False(reply.CrossLimEnable);
+    }
+
+    [Fact]
+    public void ShortPowerLimiterReply_IsInvalid()
+    {
+        var frame = Reply(0x04815000, PowerLimiterData(2), 10);
+
+        Assert.False(new PowerLimiterResponse(frame, 0, frame.Length).IsValid);
+    }
+
+    [Fact]
+    public void ReplyOutsideThePresetBlocks_IsInvalid()
+    {
+        var data = PowerLimiterData(2);
+        var frame = Reply(0x04900000, data, data.Length);
+
+        Assert.False(new PowerLimiterResponse(frame, 0, frame.Length).IsValid);
+    }
+}

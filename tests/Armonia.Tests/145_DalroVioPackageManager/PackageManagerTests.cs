@@ -1,0 +1,74 @@
+using System.IO.Compression;
+using PM = DalroVio.PackageManager.PackageManager;
+using DalroVio.PackageManager.Package;
+using DalroVio.PackageManager.Package.InstallActions;
+using DalroVio.WebSDK.PackageManager.Enums;
+using Xunit;
+
+namespace Armonia.Tests.PackageManagement
+{
+    public class PackageManagerTests
+    {
+        private static readonly PM Manager = PM.Instance;
+
+        // A working directory of its own (root/PackageManager) and an .apkg built with the program's manifest export.
+        private static (string root, string workingDir, string apkg) MakePackage(string id, Version minClient, Version maxClient = null, params (string from, string to)[] copies)
+        {
+            var root = Directory.CreateTempSubdirectory().FullName;
+            Manager.AddWorkingDirectory(root, false);
+            var content = Directory.CreateTempSubdirectory().FullName;
+            var manifest = new PackageManifest(id, new Version(1, 0), PackageType.Package, "Test", "Tester", Guid.NewGuid(), minClient) { MaxClientVersion = maxClient };
+            foreach (var (from, to) in copies)
+            {
+                manifest.InstallActions.Add(new CopyAction(from, to));
+                if (from.StartsWith("data"))
+                {
+                    Directory.CreateDirectory(Path.Combine(content, "data"));
+                    File.WriteAllText(Path.Combine(content, from), from);
+                }
+            }
+            Assert.True(PackageManifest.Export(manifest, Path.Combine(content, "manifest.json")));
+            var apkg = Path.Combine(root, "p.apkg");
+            ZipFile.CreateFromDirectory(content, apkg);
+            return (root, Path.Combine(root, PM.DIRECTORY_NAME), apkg);
+        }
+
+        [Fact]
+        public void InstallPackage_RunsCopyActions_RecordsPackage_AndUninstallRemovesFiles()
+        {
+            var (root, workingDir, apkg) = MakePackage("pkg.install", new Version(0, 1), null, ("data/a.txt", "Plugins/a.txt"));
+
+            Assert.True(Manager.InstallPackage(apkg, workingDir).Result);
+            Assert.Equal("data/a.txt", File.ReadAllText(Path.Combine(root, "Plugins", "a.txt")));
+            Assert.True(File.Exists(Path.Combine(workingDir, PM.INSTALLED_DIRECTORY_NAME, "pkg.install.apkg")));
+            Assert.Contains(Manager.InstalledPackages, p => p.Id == "pkg.install");
+
+            Assert.True(Manager.UninstallPackage("pkg.install").Result);
+            Assert.False(File.Exists(Path.Combine(root, "Plugins", "a.txt")));
+            Assert.Null(Manager.FindPackage("pkg.install", true));
+        }
+
+        [Theory]
+        [InlineData("pkg.tooNew", "9.0", null)]   // needs a newer client
+        [InlineData("pkg.tooOld", "0.1", "0.5")]  // made for older clients only
+        [InlineData("../escape", "0.1", null)]    // id would be stored outside the installed folder
+        public void InstallPackage_RefusesClientVersionOutOfBoundsAndBadIds(string id, string min, string max)
+        {
+            var (root, workingDir, apkg) = MakePackage(id, Version.Parse(min), max == null ? null : Version.Parse(max), ("data/b.txt", "b.txt"));
+
+            Assert.False(Manager.InstallPackage(apkg, workingDir).Result);
+            Assert.False(File.Exists(Path.Combine(root, "b.txt")));
+            Assert.Null(Manager.FindPackage(id, true));
+        }
+
+        [Fact]
+        public void InstallPackage_FailingAction_RevertsTheEarlierOnes()
+        {
+            var (root, workingDir, apkg) = MakePackage("pkg.revert", new Version(0, 1), null, ("data/c.txt", "c.txt"), ("missing.txt", "d.txt"));
+
+            Assert.False(Manager.InstallPackage(apkg, workingDir).Result);
+            Assert.False(File.Exists(Path.Combine(root, "c.txt")));
+            Assert.Null(Manager.FindPackage("pkg.revert", true));
+        }
+    }
+}
