@@ -11,7 +11,7 @@ using DalroVio.Audio.Common.Flexa.Commands;
 using DalroVio.Audio.Common.Flexa.Commands.PBusCommands;
 using DalroVio.Audio.Common.Flexa.Commands.PbusFwUpdate;
 using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap;
-using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.InfoArea.ReadWriteClientAreaArea.ClientSpareArea.LockingArea;
+using static DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.InfoArea.ReadWriteClientAreaArea.ClientSpareArea.LockingArea;
 using DalroVio.Audio.Common.Operations;
 using DalroVio.Audio.Network.Protocols;
 using DalroVio.Audio.Protocols.Mezzo.Handlers;

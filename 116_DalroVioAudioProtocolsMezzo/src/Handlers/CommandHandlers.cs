@@ -5,20 +5,20 @@ using DalroVio.Audio.Common.Flexa.Commands;
 using DalroVio.Audio.Common.Flexa.Commands.PbusFwUpdate;
 using DalroVio.Audio.Common.Flexa.Commands.PBusCommands;
 using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap;
-using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.DanteSettingsArea;
-using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.DanteSettingsArea.AoIPSetPtpDomainArea;
-using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.DanteSettingsArea.AoIPSetPtpPriority1Area;
-using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.DanteSettingsArea.AoIPSetPtpPriority2Area;
-using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.DanteSettingsArea.DanteRebootArea;
-using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.DanteSettingsArea.DanteSetAes67Area;
-using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.DanteSettingsArea.DanteSetLatencyArea;
-using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.DanteSettingsArea.DanteSetVlanConfigArea;
-using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.DanteSettingsArea.SetDanteIDArea;
-using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.InfoArea.ReadWriteClientAreaArea;
-using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.InfoArea.ReadWriteClientAreaArea.ClientSpareArea.LockingArea;
-using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.LoadDefaultParametersArea;
-using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.NetworkArea.NetworkSettingsArea;
-using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.SystemRebootArea;
+using static DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.DanteSettingsArea;
+using static DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.DanteSettingsArea.AoIPSetPtpDomainArea;
+using static DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.DanteSettingsArea.AoIPSetPtpPriority1Area;
+using static DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.DanteSettingsArea.AoIPSetPtpPriority2Area;
+using static DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.DanteSettingsArea.DanteRebootArea;
+using static DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.DanteSettingsArea.DanteSetAes67Area;
+using static DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.DanteSettingsArea.DanteSetLatencyArea;
+using static DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.DanteSettingsArea.DanteSetVlanConfigArea;
+using static DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.DanteSettingsArea.SetDanteIDArea;
+using static DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.InfoArea.ReadWriteClientAreaArea;
+using static DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.InfoArea.ReadWriteClientAreaArea.ClientSpareArea.LockingArea;
+using static DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.LoadDefaultParametersArea;
+using static DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.NetworkArea.NetworkSettingsArea;
+using static DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.SystemRebootArea;
 using DalroVio.Audio.Protocols.Mezzo.Helpers;
 using DalroVio.Audio.Protocols.Mezzo.Requests;
 using DalroVio.Entities;
@@ -141,8 +141,8 @@ public static class CommandHandlers
             var encoding = rawTappingArea.Encoding.GetBytes(
                 patchDanteChannelCommand.PatchData.RawData.Value.EncodingType switch
                 {
-                    EncodingType.EncodingInt24_32 => 24,
-                    EncodingType.EncodingInt16 => 16,
+                    EncodingType.L24 => 24,
+                    EncodingType.L16 => 16,
                     _ => throw new ArgumentOutOfRangeException()
                 });
 

@@ -72,19 +72,19 @@ namespace DalroVio.Audio.Protocols.Mezzo.Handlers
 			yield return new GetAutoSetupResultOperation(response.Channel)
 			{
 				Sensitivity = (double)response.Collections[1].GetSingle(),
-				ImpMeasChannelDone = response.Collections[0].GetInt32(offset, ref offset),
-				StateResult = (AutoSetupState)response.Collections[0].GetInt32(offset, ref offset),
-				Gain = (double)response.Collections[0].GetSingle(offset, ref offset),
-				HiPassFreq = (double)response.Collections[0].GetSingle(offset, ref offset),
-				HiPassSlope = (double)response.Collections[0].GetInt32(offset, ref offset),
-				HiPassAlignment = (CrossoverFilterAlignment)response.Collections[0].GetInt32(offset, ref offset),
-				NominalImpedance = (double)response.Collections[0].GetSingle(offset, ref offset),
-				PeakLimiterThr = (double)response.Collections[0].GetSingle(offset, ref offset),
-				PeakLimiterAttack = (double)response.Collections[0].GetSingle(offset, ref offset),
-				PeakLimiterRelease = (double)response.Collections[0].GetSingle(offset, ref offset),
-				RmsLimiterThr = (double)response.Collections[0].GetSingle(offset, ref offset),
-				RmsLimiterAttack = (double)response.Collections[0].GetSingle(offset, ref offset),
-				RmsLimiterRelease = (double)response.Collections[0].GetSingle(offset, ref offset),
+				ImpMeasChannelDone = response.Collections[0].GetInt32(offset, out offset),
+				StateResult = (AutoSetupState)response.Collections[0].GetInt32(offset, out offset),
+				Gain = (double)response.Collections[0].GetSingle(offset, out offset),
+				HiPassFreq = (double)response.Collections[0].GetSingle(offset, out offset),
+				HiPassSlope = (double)response.Collections[0].GetInt32(offset, out offset),
+				HiPassAlignment = (CrossoverFilterAlignment)response.Collections[0].GetInt32(offset, out offset),
+				NominalImpedance = (double)response.Collections[0].GetSingle(offset, out offset),
+				PeakLimiterThr = (double)response.Collections[0].GetSingle(offset, out offset),
+				PeakLimiterAttack = (double)response.Collections[0].GetSingle(offset, out offset),
+				PeakLimiterRelease = (double)response.Collections[0].GetSingle(offset, out offset),
+				RmsLimiterThr = (double)response.Collections[0].GetSingle(offset, out offset),
+				RmsLimiterAttack = (double)response.Collections[0].GetSingle(offset, out offset),
+				RmsLimiterRelease = (double)response.Collections[0].GetSingle(offset, out offset),
 			};
 		}
 

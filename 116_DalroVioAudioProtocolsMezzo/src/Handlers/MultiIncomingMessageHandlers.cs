@@ -118,7 +118,7 @@ namespace DalroVio.Audio.Protocols.Mezzo.Handlers
                 // its phase is converted from radians to degrees. The actual frequencies are the
                 // third argument below.
                 frequencies.Add(komplex.Magnitude);
-                phases.Add(komplex.Phase.RadiantToDegree());
+                phases.Add(ConversionHelper.RadiantToDegree(komplex.Phase));
             }
 
             var fc = new GetAutoSetupImpedanceResultOperation(channel, frequencies, phases,
@@ -314,8 +314,8 @@ namespace DalroVio.Audio.Protocols.Mezzo.Handlers
                     // Only an encoding value of exactly 16 maps to Audio16. Every other value is
                     // treated as Audio24.
                     var encoding = rxRawChannelsSettingsArea.Encoding.GetUInt16(collections[i++]) == 16
-                        ? EncodingType.Audio16
-                        : EncodingType.Audio24;
+                        ? EncodingType.L16
+                        : EncodingType.L24;
 
                     var sampleRate = (uint) rxRawChannelsSettingsArea.SampleRate.GetUInt32(collections[i++]);
                     var offset = (uint)rxRawChannelsSettingsArea.MediaClockOffset.GetUInt32(collections[i++]);

@@ -153,8 +153,8 @@ namespace DalroVio.Audio.Protocols.Mezzo.Requests
                 // The checksum is computed over the unescaped payload, before escaping.
                 var checksum = CRC16.Compute(0, localBuffer);
 
-                var checksumRaw = Utilities.GetEscapedBuffer(localBuffer, 0, localBuffer.Length);
-                var checksumEscaped = Utilities.GetEscapedBuffer(BitConverter.GetBytes(checksum), 0, sizeof(ushort));
+                var checksumRaw = DalroVio.Audio.Network.Protocols.RCP.Utilities.GetEscapedBuffer(localBuffer, 0, localBuffer.Length);
+                var checksumEscaped = DalroVio.Audio.Network.Protocols.RCP.Utilities.GetEscapedBuffer(BitConverter.GetBytes(checksum), 0, sizeof(ushort));
 
                 // The stream is rewound and overwritten, and the framed output is never shorter
                 // than the raw payload, so nothing raw is left at the end.

@@ -2,9 +2,9 @@ using System.Collections.Generic;
 using DalroVio.Network;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap;
-using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.DanteSettingsArea.RoutingRXChannelsSettingsArea;
-using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.DanteSettingsArea.RoutingRXRawChannelsSettingsArea;
-using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.DanteSettingsArea.RoutingTXChannelsSettingsArea;
+using static DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.DanteSettingsArea.RoutingRXChannelsSettingsArea;
+using static DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.DanteSettingsArea.RoutingRXRawChannelsSettingsArea;
+using static DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.DanteSettingsArea.RoutingTXChannelsSettingsArea;
 using DalroVio.Audio.Common.Extensions;
 
 using static DalroVio.Extensions.ObjectExtensions;

@@ -1,5 +1,5 @@
 using DalroVio.Audio.Common;
-using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.InfoArea.ReadWriteClientAreaArea.ClientSpareArea.LockingArea;
+using static DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.InfoArea.ReadWriteClientAreaArea.ClientSpareArea.LockingArea;
 
 namespace DalroVio.Audio.Protocols.Mezzo.Requests
 {

@@ -98,19 +98,19 @@ namespace DalroVio.Audio.Protocols.Mezzo.Responses
                 if (tag == (byte)'R')
                 {
                     collection = new RCPAdvReadParametersCollection();
-                    collection.Decode(buffer, offset, count, ref localDecodedCount);
+                    collection.Decode(buffer, offset, count, out localDecodedCount);
                 }
 
                 else if (tag == (byte)'W')
                 {
                     collection = new RCPAdvWriteParametersCollection();
-                    collection.Decode(buffer, offset, count, ref localDecodedCount);
+                    collection.Decode(buffer, offset, count, out localDecodedCount);
                 }
 
                 else if (tag == (byte)'C')
                 {
                     collection = new RCPAdvReadCRCParametersCollection();
-                    collection.Decode(buffer, offset, count, ref localDecodedCount);
+                    collection.Decode(buffer, offset, count, out localDecodedCount);
                 }
 
                 // An unknown tag that consumed nothing ends the loop, since the offset would
@@ -162,7 +162,7 @@ namespace DalroVio.Audio.Protocols.Mezzo.Responses
                 return false;
             }
 
-            var localBuffer = Utilities.GetUnescapedBuffer(buffer, offset + 1, count - 1);
+            var localBuffer = DalroVio.Audio.Network.Protocols.RCP.Utilities.GetUnescapedBuffer(buffer, offset + 1, count - 1);
 
             count = localBuffer.Length;
 

@@ -46,7 +46,7 @@ namespace DalroVio.Audio.Protocols.Mezzo.Responses
             UniqueId = string.Empty;
             SerialNumber = string.Empty;
             FirmwareVersionString = string.Empty;
-            DspModel = DspType.Undefined;
+            DspModel = DspType.Unknown;
             VendorModel = string.Empty;
             VendorString = string.Empty;
             DiscoveryString = string.Empty;

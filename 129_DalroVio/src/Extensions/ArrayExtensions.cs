@@ -1,3 +1,4 @@
+using System.Collections.ObjectModel;
 using System.Text;
 
 namespace DalroVio.Extensions;
@@ -84,5 +85,12 @@ public static class ArrayExtensions
 		}
 
 		return builder.ToString();
+	}
+
+	/// <summary>
+	/// A read-only view of the array; later changes to the array show through it.
+	/// </summary>
+	public static ReadOnlyCollection<T> AsReadOnly<T>(this T[] current) {
+		return Array.AsReadOnly(current);
 	}
 }

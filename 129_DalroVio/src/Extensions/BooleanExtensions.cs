@@ -12,4 +12,15 @@ public static class BooleanExtensions
 	public static string ToHexString(this bool value) {
 		return value.ToByte().ToHexString();
 	}
+
+	/// <summary>
+	/// 1 for true, 0 for false.
+	/// </summary>
+	public static ushort ToUInt16(this bool value) {
+		return value ? (ushort)1 : (ushort)0;
+	}
+
+	public static string ToHexString(this bool value, int count) {
+		return value.ToByte().ToHexString(count);
+	}
 }

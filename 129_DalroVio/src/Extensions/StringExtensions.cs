@@ -345,6 +345,14 @@ namespace DalroVio.Extensions{
         }
 
         /// <summary>
+        /// The characters of the string as ASCII bytes, one byte each (characters outside ASCII become '?').
+        /// </summary>
+        public static byte[] ToByteArray(this string s)
+        {
+            return System.Text.Encoding.ASCII.GetBytes(s);
+        }
+
+        /// <summary>
         /// Parses a string as a hex value
         /// </summary>
         /// <param name="s">The string to be parsed</param>

@@ -74,5 +74,84 @@ namespace DalroVio.IO
 		{
 			return path?.Replace('\\', System.IO.Path.DirectorySeparatorChar).Replace('/', System.IO.Path.DirectorySeparatorChar);
 		}
+
+		/// <summary>
+		/// True when the name is not blank and has no character that a file name cannot hold
+		/// (directory separators included).
+		/// </summary>
+		public static bool IsValidFileName(this string fileName)
+		{
+			return !string.IsNullOrWhiteSpace(fileName) && fileName.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) < 0;
+		}
+
+		/// <summary>
+		/// The name with every character a file name cannot hold replaced by the replacement text.
+		/// </summary>
+		public static string EnsureValidFileName(string fileName, string replacement = "_")
+		{
+			var invalid = System.IO.Path.GetInvalidFileNameChars();
+			var builder = new System.Text.StringBuilder(fileName.Length);
+
+			foreach (var c in fileName)
+			{
+				if (Array.IndexOf(invalid, c) >= 0)
+				{
+					builder.Append(replacement);
+				}
+				else
+				{
+					builder.Append(c);
+				}
+			}
+
+			return builder.ToString();
+		}
+
+		/// <summary>
+		/// A full path in the directory, with a new random name and the given extension (".tmp"
+		/// or "" as well), of a file that does not exist yet.
+		/// </summary>
+		public static string GetUniqueFileName(string directory, string extension)
+		{
+			string path;
+
+			do
+			{
+				path = System.IO.Path.Combine(directory, Guid.NewGuid().ToString("N") + extension);
+			}
+			while (System.IO.File.Exists(path) || System.IO.Directory.Exists(path));
+
+			return path;
+		}
+
+		/// <summary>
+		/// The path itself when nothing exists there, else the first free "name (n).ext" beside
+		/// it; null when none of the numbered names is free.
+		/// </summary>
+		public static string FindFreeFilePath(string filePath)
+		{
+			var directory = System.IO.Path.GetDirectoryName(filePath) ?? string.Empty;
+
+			return FindFreeFilePath(directory, System.IO.Path.GetFileNameWithoutExtension(filePath), System.IO.Path.GetExtension(filePath));
+		}
+
+		/// <summary>
+		/// The first free path among "name.ext", "name (1).ext", "name (2).ext"... in the
+		/// directory; null when none of them is free.
+		/// </summary>
+		public static string FindFreeFilePath(string directory, string name, string extension)
+		{
+			for (var i = 0; i < 10000; i++)
+			{
+				var path = System.IO.Path.Combine(directory, (i == 0 ? name : name + " (" + i + ")") + extension);
+
+				if (!System.IO.File.Exists(path) && !System.IO.Directory.Exists(path))
+				{
+					return path;
+				}
+			}
+
+			return null;
+		}
 }
 }

@@ -1,3 +1,4 @@
+using KeyValuePair = Flexa.Protocol.KeyValuePair;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -13,12 +13,12 @@ using FlexaDevice = DalroVio.Audio.Common.Flexa.FlexaDevice;
 using FlexaDeviceInfo = DalroVio.Audio.Common.Flexa.FlexaDeviceInfo;
 using DalroVio.Entities.Firmware;
 using DalroVio.Audio.Common.Operations;
-using Flexa.Protocol.Readings.Slows;
+using static Flexa.Protocol.Readings.Slows;
 using Flexa.Protocol.Networking;
 using DalroVio.Audio.Protocols.Flexa.protobuf.v1;
 using Envelope = Flexa.Protocol.Envelope;
 using Result = Flexa.Protocol.Result;
-using Flexa.Protocol.SpecialAction;
+using static Flexa.Protocol.SpecialAction;
 using Flexa.Protocol.EventMask;
 using Flexa.Protocol.SystemInfo;
 

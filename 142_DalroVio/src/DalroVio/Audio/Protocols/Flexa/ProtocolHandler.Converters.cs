@@ -27,7 +27,7 @@ using DalroVio.Network.Messages.Exceptions;
 using DalroVio.Versioning;
 using Flexa.Protocol;
 using Flexa.Protocol.Payloads.Configurations.AudioPath;
-using Flexa.Protocol.Readings.Meters;
+using static Flexa.Protocol.Readings.Meters;
 using DalroVio.Audio.Common.Flexa.Entities.Enums;
 
 namespace DalroVio.Audio.Protocols.Flexa

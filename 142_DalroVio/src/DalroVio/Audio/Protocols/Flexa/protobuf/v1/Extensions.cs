@@ -16,6 +16,7 @@ using DalroVio.Wrapper.Audinate.Enums;
 using DalroVio.Wrapper.Audinate.Models;
 using Action = Flexa.Protocol.Action;
 using Envelope = Flexa.Protocol.Envelope;
+using KeyValuePair = Flexa.Protocol.KeyValuePair;
 using Ethernet = Flexa.Protocol.SpecialAction.NetworkingManagement.Ethernet;
 using ExtStateSlow = Flexa.Protocol.Readings.Slows.ExtStateSlow;
 
@@ -105,7 +106,7 @@ public static class Extensions
                 ip = settings.Ip.ToString(),
                 netmask = settings.SubnetMask.ToString(),
                 gateway = settings.Gateway?.ToString() ?? "0.0.0.0",
-                dns = settings.Dns?.FirstOrDefault()?.ToString() ?? "0.0.0.0"
+                dns = settings.Dns?.ToString() ?? "0.0.0.0"
             };
         }
 
@@ -367,9 +368,9 @@ public static class Extensions
     /// </summary>
     public static PatchingData ToPatchingData(this DantePatchingValue data) =>
         new PatchingData(
-            channel: data.chName ?? string.Empty,
-            device: data.device ?? string.Empty,
-            rawData: data.rawData?.ToRawPatchingData()
+            Channel: data.chName ?? string.Empty,
+            Device: data.device ?? string.Empty,
+            RawData: data.rawData?.ToRawPatchingData()
         );
     #endregion
 
@@ -440,12 +441,12 @@ public static class Extensions
     /// </summary>
     public static RawPatchingData ToRawPatchingData(this DanteRawPatchingValue data) =>
         new RawPatchingData(
-            numTx: data.numTx,
-            sampleRate: data.sampleRate,
-            ip: data.ip,
-            port: data.port,
-            mediaClockOffset: data.mediaClockOffset,
-            encodingType: data.encoding.ToArmoniaEncodingType()
+            NumTx: data.numTx,
+            SampleRate: data.sampleRate,
+            Ip: data.ip,
+            Port: data.port,
+            MediaClockOffset: data.mediaClockOffset,
+            EncodingType: data.encoding.ToArmoniaEncodingType()
         );
     #endregion
 
@@ -967,8 +968,8 @@ public static class Extensions
         sb.AppendTag(presetManagement.type);
         switch (presetManagement.type)
         {
-            case PresetManagement.Types.PresetPlay:
-            case PresetManagement.Types.PresetSave:
+            case PresetManagement.Types.Action:
+            case PresetManagement.Types.ActionResponse:
                 // Play and save share one layout. Optional fields are added only when
                 // ShouldSerialize reports them as set.
                 var pa = presetManagement.presetAction;
@@ -1013,8 +1014,8 @@ public static class Extensions
                     sb.AppendTag(presetManagement.presetActionResponse.result, "result");
                 }
                 break;
-            case PresetManagement.Types.PresetListRequest:
-            case PresetManagement.Types.PresetListResponse:
+            case PresetManagement.Types.List:
+            case PresetManagement.Types.ListResponse:
                 if (presetManagement.presetList != null)
                 {
                     if (presetManagement.presetList.ShouldSerializekind())
@@ -1063,7 +1064,7 @@ public static class Extensions
         // The security sub-message and staticip are dereferenced without null checks, so a Wifi
         // message needs both.
         sb.AppendTag(wifi.security.type, "security type");
-        if (wifi.security.type != NetworkingManagement.Wifi.Security.Type.None)
+        if (wifi.security.type != NetworkingManagement.Wifi.Security.Type.Open)
         {
             sb.Append(TAG_SEPARATOR);
             // Only the presence of a password is logged; a fixed mask stands in for it so the
