@@ -47,7 +47,7 @@ namespace DalroVio.Windows
         /// <paramref name="element"/> and its ancestors, nearest first, that are of type
         /// <typeparamref name="T"/> and match the predicate.
         /// </summary>
-        public static IEnumerable<T> FindUp<T>(DependencyObject element, Predicate<T> predicate = null) where T : DependencyObject
+        public static IEnumerable<T> FindUp<T>(this DependencyObject element, Predicate<T> predicate = null) where T : DependencyObject
         {
             for (var current = element; current != null; current = getParent(current))
             {

@@ -11,6 +11,12 @@ namespace DalroVio.Entities
         Warning,
         Alarm,
         Error,
-        Critical
+        Critical,
+
+        /// <summary>
+        /// Name another version gives to <see cref="Normal"/> (a state to notify, no alarm); declared
+        /// last so <see cref="Normal"/> keeps its name in text.
+        /// </summary>
+        Notify = Normal
     }
 }

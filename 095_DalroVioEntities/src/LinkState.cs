@@ -8,6 +8,11 @@ namespace DalroVio.Entities
     {
         NotLinked,
         NotActive,
-        Active
+        Active,
+
+        /// <summary>
+        /// Name another version gives to <see cref="NotActive"/>.
+        /// </summary>
+        Inactive = NotActive
     }
 }

@@ -7,6 +7,12 @@ namespace DalroVio.Wrapper.Audinate.Enums
     {
         Ok,
         Warning,
-        Error
+        Error,
+
+        /// <summary>
+        /// Name the callers give to <see cref="Ok"/> (a status with no severity attribute); declared
+        /// last so <see cref="Ok"/> keeps its name in text.
+        /// </summary>
+        Normal = Ok
     }
 }

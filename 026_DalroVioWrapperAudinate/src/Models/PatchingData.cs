@@ -8,7 +8,7 @@ public record struct PatchingData
 {
     #region Constructors and Members
 
-    public PatchingData(string Channel, string Device, RawPatchingData? RawData)
+    public PatchingData(string Channel, string Device, RawPatchingData? RawData = null)
     {
         this.Channel = Channel;
         this.Device = Device;

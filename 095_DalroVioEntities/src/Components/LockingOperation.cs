@@ -11,5 +11,10 @@ public enum LockingOperation
     Get,
 
     [Description( "Set" )]
-    Set
+    Set,
+
+    /// <summary>
+    /// Name another version gives to <see cref="Set"/> when it sends a new locking state.
+    /// </summary>
+    Lock = Set
 }

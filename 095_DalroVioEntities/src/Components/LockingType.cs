@@ -12,6 +12,14 @@ namespace DalroVio.Entities.Components
         Hidden = 2,
         Partial_IO = 3,
         LockedByChild,
-        LockedChildrensWaitScanningEvent
+        LockedChildrensWaitScanningEvent,
+
+        // Names another version gives to the four device values (declared last, so the names
+        // above stay the ones shown in text): not locked; locked but shown; locked and hidden;
+        // only a protected area locked, the rest editable.
+        NONE = Unlocked,
+        Total = Locked,
+        Blocked = Hidden,
+        ProtectedArea = Partial_IO
     }
 }

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace DalroVio.Entities.Grouping
 {
     /// <summary>
@@ -7,7 +5,21 @@ namespace DalroVio.Entities.Grouping
     /// </summary>
     public interface IGroup
     {
-        ICollection<IGroupable> Members { get; }
+        /// <summary>
+        /// The members; adding or removing one also adds or removes this group in its
+        /// <see cref="IGroupable.Groups"/>.
+        /// </summary>
+        GroupableCollection Members { get; }
+
+        /// <summary>
+        /// True while the members are being removed and added again by <see cref="Relink"/>.
+        /// </summary>
+        bool IsRelinking { get; }
+
+        /// <summary>
+        /// Whether the member may join this group; when not, <paramref name="errorType"/> tells why.
+        /// </summary>
+        bool CanGroup(IGroupable groupable, out CanGroupErrors errorType);
 
         /// <summary>
         /// Links the member again to the group after its links were dropped.

@@ -75,7 +75,7 @@ namespace DalroVio.Audio.Projects.Cloud
         {
             UniversoDevices = new Dictionary<Guid, IReadOnlyList<GetDeviceResponse>>().AsReadOnly();
             RootFolder = new RootFolder();
-            RootFolder.SetName("MyGarsalin Cloud");
+            RootFolder.SetName("MyGarsalin Cloud", false);
             BinFolder = new BinFolder(null);
             m_allCollaborators = new ThreadSafeDictionary<Guid, Collaborator>();
             AllCollaborators = m_allCollaborators.AsReadOnly();
@@ -1428,7 +1428,7 @@ namespace DalroVio.Audio.Projects.Cloud
                     filePath = newLocalFile;
                     request.FilePath = newLocalFile;
                     localCloudFile = newLocalFile;
-                    if (fileFormat == ProjectVersionFileFormat.PAW_4)
+                    if (fileFormat == ProjectVersionFileFormat.Paw4)
                         AudioSystemV4Helper.UpdatePawVersionId(filePath, request.VersionId);
                     else
                         AudioSystemV3Helper.UpdatePawVersionId(filePath, request.VersionId);

@@ -9,8 +9,8 @@ public static class ProjectVersionFileFormatExtensions
     public static string ToFileExtension(this ProjectVersionFileFormat fileFormat) =>
         fileFormat switch
         {
-            ProjectVersionFileFormat.Armonia1 => ".paw3",
-            ProjectVersionFileFormat.Armonia1V2 => ".paw4",
+            ProjectVersionFileFormat.Paw3 => ".paw3",
+            ProjectVersionFileFormat.Paw4 => ".paw4",
             _ => throw new Exception($"Unknown file format {fileFormat}"),
         };
 }

@@ -1,5 +1,4 @@
 using DalroVio.FastSerialization;
-using DalroVio.FastSerialization.OwnedDataSerializationAttributes;
 using DalroVio.Serialization;
 using System;
 using System.Diagnostics.CodeAnalysis;

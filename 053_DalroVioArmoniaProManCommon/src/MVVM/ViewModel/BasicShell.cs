@@ -13,7 +13,7 @@ namespace DalroVio.ArmoniaProMan.Common.MVVM.ViewModel
         /// <summary>
         /// Plugin container
         /// </summary>
-        private ArmoniaProMan.Common.MVVM.View.PluginContainer m_pluginContainer;
+        private PluginContainer m_pluginContainer;
 
         /// <summary>
         /// Interface text
@@ -31,9 +31,9 @@ namespace DalroVio.ArmoniaProMan.Common.MVVM.ViewModel
         [ImportingConstructor]
         public BasicShell()
         {
-            // The container view is resolved from IoC and used directly as a conductor item, so it
-            // must be registered before the shell is built.
-            m_pluginContainer = IoC.Get<ArmoniaProMan.Common.MVVM.View.PluginContainer>();
+            // The container (exported through MEF) is resolved from IoC and activated as a conductor
+            // item; its view is found by convention.
+            m_pluginContainer = IoC.Get<PluginContainer>();
             // The shell starts on the plugin container.
             LoadHome();
         }

@@ -43,7 +43,11 @@ namespace DalroVio.Entities.Components.Base
         /// </summary>
         public T RawRemoteState { get; private set; }
 
-        public bool IsRemoteStateValid => m_IsRemoteStateValid;
+        public bool IsRemoteStateValid
+        {
+            get => m_IsRemoteStateValid;
+            protected set => SetIsRemoteStateValid(value);
+        }
 
         public bool IsValueCoerced
         {

@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Linq;
 
 using DalroVio.BaseImplementations;
-using DalroVio.Collections.Extensions;
 using DalroVio.Extensions;
 using DalroVio.WebSDK.CloudProjects.Enums;
 using DalroVio.WebSDK.CloudProjects.Models;

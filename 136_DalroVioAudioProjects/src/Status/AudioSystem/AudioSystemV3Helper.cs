@@ -10,6 +10,7 @@ using DalroVio.PrivateSecurity;
 using DalroVio.Serialization;
 using DalroVio.Versioning;
 using File = System.IO.File;
+using Path = System.IO.Path;
 
 namespace DalroVio.Audio.Projects.Status.AudioSystem;
 
@@ -264,7 +265,7 @@ public static class AudioSystemV3Helper
             File.SetLastWriteTimeUtc(filePath, UTC0);
 
 			string unEncryptedPaw = TempManager.GetUniqueTempFileName(".tmp");
-			SevenZipHelper.CompressFolder(unpackFolder, unEncryptedPaw);
+			SevenZipHelper.CompressFolder(unpackFolder, unEncryptedPaw, false);
 			DalroVio.IO.Directory.TryDelete(unpackFolder, true);
 			
 			return CreateAudioSystemStatus(unEncryptedPaw, filePath, projectInfo);

@@ -11,6 +11,7 @@ using System.Diagnostics.CodeAnalysis;
 using DalroVio.Audio.Projects.Cloud;
 using DalroVio.Serialization;
 using File = System.IO.File;
+using Path = System.IO.Path;
 
 
 namespace DalroVio.Audio.Projects.Status.AudioSystem;
