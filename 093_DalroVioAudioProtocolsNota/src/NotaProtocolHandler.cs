@@ -1,5 +1,4 @@
 using System;
-using DalroVio.Cryptography;
 using DalroVio.Network;
 using DalroVio.Audio.Protocols;
 using DalroVio.Audio.Protocols.Nota.Helpers;
@@ -13,7 +12,7 @@ using DalroVio.Network.Abstraction;
 using DalroVio.Network.Abstraction.Http;
 using DalroVio.Network.Interfaces;
 using DalroVio.Audio.Common.Flexa.Nota.MemoryMap;
-using DalroVio.Audio.Common.Flexa.Nota.MemoryMap.NotaArea;
+using static DalroVio.Audio.Common.Flexa.Nota.MemoryMap.NotaArea;
 using DalroVio.Audio.Common.Flexa.Commands;
 using DalroVio.Audio.Common.Flexa.Commands.PBusCommands;
 
@@ -59,37 +58,37 @@ namespace DalroVio.Audio.Protocols.Nota
 
             // The handler is keyed by the untagged reference id of a freshly built request, so a
             // response can be matched however its request was tagged.
-            RegisterDataHandler(new ReadNetworkSettingsRequest().UntaggedReferenceId, IncomingDataHandlers.GetReadNetworkSettingsResponse);
+            RegisterDataHandler(new ReadNetworkSettingsRequest(null).UntaggedReferenceId, IncomingDataHandlers.GetReadNetworkSettingsResponse);
             // Each locking area produces its own request layout and so its own reference id, which
             // is why every area needs a separate registration.
             foreach (var area in NotaMemoryMap.GetLockingAreas())
             {
                 // All areas share one response handler, which must tell the areas apart from the
                 // response contents.
-                RegisterDataHandler(new ReadLockingAreaRequest(public_area: area).UntaggedReferenceId, IncomingDataHandlers.GetReadLockingAreaResponse);
+                RegisterDataHandler(new ReadLockingAreaRequest(null, area).UntaggedReferenceId, IncomingDataHandlers.GetReadLockingAreaResponse);
             }
             // Fast and slow meters use the same registration, with a default request plus handlers
             // for single and multi-part replies.
             RegisterMetersMessage<ReadFastMeterResponse>(
-                defaultRequest: ReadFastMeterRequest.Default,
-                responseHandler: IncomingDataHandlers.GetReadFastMeterResponse,
-                incomingMessageHandler: IncomingMessageHandlers.HandleReadFastMeters,
-                multiIncomingMessageHandler: MultiIncomingMessageHandlers.HandleReadFastMeters
+                meterMessage: ReadFastMeterRequest.Default,
+                dataHandler: IncomingDataHandlers.GetReadFastMeterResponse,
+                messageHandler: IncomingMessageHandlers.HandleReadFastMeters,
+                multiMessageHandler: MultiIncomingMessageHandlers.HandleReadFastMeters
             );
             RegisterMetersMessage<ReadSlowMeterResponse>(
-                defaultRequest: ReadSlowMeterRequest.Default,
-                responseHandler: IncomingDataHandlers.GetReadSlowMeterResponse,
-                incomingMessageHandler: IncomingMessageHandlers.HandleReadSlowMeters,
-                multiIncomingMessageHandler: MultiIncomingMessageHandlers.HandleReadSlowMeters
+                meterMessage: ReadSlowMeterRequest.Default,
+                dataHandler: IncomingDataHandlers.GetReadSlowMeterResponse,
+                messageHandler: IncomingMessageHandlers.HandleReadSlowMeters,
+                multiMessageHandler: MultiIncomingMessageHandlers.HandleReadSlowMeters
             );
             // Audio-network info is registered as a dynamic multi-message because its request
             // spans many parameter collections; no extra data handler is attached.
             RegisterDynamicMultiMessage<ReadDanteInfoResponse>(
-                defaultRequest: ReadDanteInfoRequest.Default,
-                responseHandler: IncomingDataHandlers.GetReadDanteInfoResponse,
-                incomingMessageHandler: IncomingMessageHandlers.HandleReadDanteInfo,
-                multiIncomingMessageHandler: MultiIncomingMessageHandlers.HandleReadDanteInfo,
-                incomingDataHandler: null
+                multiMessage: ReadDanteInfoRequest.Default,
+                dataHandler: IncomingDataHandlers.GetReadDanteInfoResponse,
+                messageHandler: IncomingMessageHandlers.HandleReadDanteInfo,
+                multiMessageHandler: MultiIncomingMessageHandlers.HandleReadDanteInfo,
+                messagePartHandler: null
             );
             // These message handlers map a response type to the handler that processes it once it
             // arrives.

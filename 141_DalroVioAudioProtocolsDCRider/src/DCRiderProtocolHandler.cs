@@ -15,12 +15,9 @@ using DalroVio.Audio.Common.Flexa.Commands;
 using DalroVio.Audio.Common.Flexa.Commands.PBusCommands;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Commands;
-using DalroVio.Audio.Protocols.PBusX.Requests;
-using DalroVio.Audio.Common.Flexa.API;
 using DalroVio.Audio.Protocols.PBusX.Messages.Requests;
-using DalroVio.Audio.Common.Flexa.DCRider.MemoryMap.DCRiderArea.AES67Area.AES67ReadingsArea;
-using DalroVio.Audio.Common.Flexa.DCRider.MemoryMap.DCRiderArea.AES67Area.AES67ReadingsArea.RoutingRXChannelsSettingsArea;
-using DalroVio.Audio.Protocols.PBusX.Responses.DanteAudio;
+using static DalroVio.Audio.Common.Flexa.DCRider.MemoryMap.DCRiderArea.AES67Area.AES67ReadingsArea;
+using static DalroVio.Audio.Common.Flexa.DCRider.MemoryMap.DCRiderArea.AES67Area.AES67ReadingsArea.RoutingRXChannelsSettingsArea;
 
 namespace DalroVio.Audio.Protocols.DCRider
 {
@@ -43,12 +40,12 @@ namespace DalroVio.Audio.Protocols.DCRider
             initializeCommandsRegistry();
 
             //Register data handlers
-            RegisterDataHandler(new ReadNetworkSettingsRequest().UntaggedReferenceId, Handlers.IncomingDataHandlers.GetReadNetworkSettingsResponse);
+            RegisterDataHandler(new ReadNetworkSettingsRequest(null).UntaggedReferenceId, Handlers.IncomingDataHandlers.GetReadNetworkSettingsResponse);
             // One data handler per locking area, since each area's read request carries its own
             // untagged reference id and all of them share the same parser.
             foreach (var lockingArea in DCRiderMemoryMap.GetLockingAreas())
             {
-                RegisterDataHandler(new ReadLockingAreaRequest(lockingArea: lockingArea).UntaggedReferenceId, Handlers.IncomingDataHandlers.GetReadLockingAreaResponse);
+                RegisterDataHandler(new ReadLockingAreaRequest(null, lockingArea: lockingArea).UntaggedReferenceId, Handlers.IncomingDataHandlers.GetReadLockingAreaResponse);
             }
 
             //Register metering messages

@@ -2,7 +2,6 @@ using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Flexa;
 using DalroVio.Audio.Common.Flexa.Commands;
 using DalroVio.Audio.Common.Flexa.Nota.MemoryMap;
-using DalroVio.Audio.Common.Options;
 using DalroVio.Audio.Common.Commands;
 using DalroVio.Audio.Protocols.Nota.Helpers;
 using DalroVio.Audio.Protocols.Nota.Requests;
@@ -16,10 +15,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using DalroVio.Audio.Common.Flexa.Constants;
+using static DalroVio.Audio.Common.Flexa.Constants;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
-using DalroVio.Network.Exceptions;
 using DalroVio.Wrapper.Audinate.Enums;
 
 namespace DalroVio.Audio.Protocols.Nota.Handlers;
@@ -35,7 +33,7 @@ public static class CommandHandlers
         // The cast throws InvalidCastException if the dispatcher routes any other command type
         // here.
         GetDanteInfoCommand _command = (GetDanteInfoCommand)command;
-        return [new ReadDanteInfoRequest(context)];
+        return new ReadDanteInfoRequest(context);
     }
 
     internal static IEnumerable<OutgoingMessage> HandleGetNetworkStatusCommand(ConversionContext context, Command command)
@@ -89,8 +87,8 @@ public static class CommandHandlers
             // anything is sent.
             var encodingType = map.Encoding.GetBytes(_command.PatchData.RawData.Value.EncodingType switch
             {
-                EncodingType.Bit24 => 24,
-                EncodingType.Bit16 => 16,
+                EncodingType.L24 => 24,
+                EncodingType.L16 => 16,
                 _ => throw new ArgumentOutOfRangeException()
             });
 
@@ -110,12 +108,12 @@ public static class CommandHandlers
 
     internal static IEnumerable<OutgoingMessage> HandleReadFastMeterCommand(ConversionContext context, Command command)
     {
-        return [new ReadFastMeterRequest(context)];
+        return new ReadFastMeterRequest(context);
     }
 
     internal static IEnumerable<OutgoingMessage> HandleReadSlowMeterCommand(ConversionContext context, Command command)
     {
-        return [new ReadSlowMeterRequest(context)];
+        return new ReadSlowMeterRequest(context);
     }
 
     internal static IEnumerable<OutgoingMessage> HandleRebootCommand(ConversionContext context, Command command)

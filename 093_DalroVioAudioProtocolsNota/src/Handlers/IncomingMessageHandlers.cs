@@ -6,15 +6,12 @@ using DalroVio.Audio.Common.Flexa.Nota.MemoryMap;
 using DalroVio.Audio.Common.Flexa.Operations;
 using DalroVio.Audio.Common.Operations;
 using DalroVio.Audio.Protocols.Nota.Helpers;
-using DalroVio.Audio.Protocols.Nota.Operations;
 using DalroVio.Audio.Protocols.Nota.Requests;
 using DalroVio.Audio.Protocols.Nota.Responses;
 using DalroVio.Audio.Protocols.PBusX.Messages.Requests;
 using DalroVio.Audio.Protocols.PBusX.Messages.Responses;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
-using DalroVio.Entities.Operations;
-using DalroVio.Entities.Params;
 using DalroVio.Network;
 using DalroVio.Wrapper.Audinate;
 using DalroVio.Wrapper.Audinate.Enums;
@@ -78,9 +75,9 @@ namespace DalroVio.Audio.Protocols.Nota.Handlers
                     //Encoding
                     EncodingType encType = enc switch
                     {
-                        16 => EncodingType.Encoding16Bits,
-                        24 => EncodingType.Encoding24Bits,
-                        _ => EncodingType.Encoding24Bits
+                        16 => EncodingType.L16,
+                        24 => EncodingType.L24,
+                        _ => EncodingType.L24
                     };
 
                     patchingRule = new RawPatchingData((uint)txFlowChannelNumber, sampleRate, address.ToString(), port, mediaClockOffset, encType);

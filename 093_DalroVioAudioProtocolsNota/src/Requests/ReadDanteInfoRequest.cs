@@ -7,8 +7,7 @@ using DalroVio.Audio.Protocols.PBusX.Messages.Responses;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using DalroVio.Resources;
-using DalroVio.Audio.Common.Flexa.Nota.MemoryMap.NotaArea.AES67Area;
+using static DalroVio.Audio.Common.Flexa.Nota.MemoryMap.NotaArea.AES67Area.AES67ReadingsArea.RoutingRXChannelsSettingsArea;
 using DalroVio.Audio.Common;
 
 namespace DalroVio.Audio.Protocols.Nota.Requests

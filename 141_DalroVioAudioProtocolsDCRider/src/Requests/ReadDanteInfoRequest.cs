@@ -1,8 +1,8 @@
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Flexa.DCRider.MemoryMap;
-using DalroVio.Audio.Common.Flexa.DCRider.MemoryMap.DCRiderArea.AES67Area;
-using DalroVio.Audio.Common.Flexa.DCRider.MemoryMap.DCRiderArea.AES67Area.AES67ReadingsArea;
-using DalroVio.Audio.Common.Flexa.DCRider.MemoryMap.DCRiderArea.AES67Area.AES67ReadingsArea.RoutingRXChannelsSettingsArea;
+using static DalroVio.Audio.Common.Flexa.DCRider.MemoryMap.DCRiderArea.AES67Area;
+using static DalroVio.Audio.Common.Flexa.DCRider.MemoryMap.DCRiderArea.AES67Area.AES67ReadingsArea;
+using static DalroVio.Audio.Common.Flexa.DCRider.MemoryMap.DCRiderArea.AES67Area.AES67ReadingsArea.RoutingRXChannelsSettingsArea;
 using DalroVio.Audio.Protocols.DCRider.Helpers;
 using DalroVio.Audio.Protocols.PBusX.Messages.Requests;
 using DalroVio.Network;
@@ -31,7 +31,7 @@ namespace DalroVio.Audio.Protocols.DCRider.Requests
         {
             var m_advParametersList = new List<BaseRCPAdvParametersCollection>();
 
-            DCRiderMemoryMap map = DCRiderMemoryMap.Map;
+            DCRiderArea map = DCRiderMemoryMap.Map;
 
             // Every address read here comes from the readings sub-area of the AES67 part of the
             // map.

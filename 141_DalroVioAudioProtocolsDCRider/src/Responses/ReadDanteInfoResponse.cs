@@ -1,6 +1,5 @@
 using DalroVio.Audio.Protocols.PBusX.Messages.Responses;
 using DalroVio.Network;
-using DalroVio.Network.Messages.Responses;
 
 namespace DalroVio.Audio.Protocols.DCRider.Responses
 {

@@ -1,11 +1,9 @@
 using DalroVio.Audio.Protocols.PBusX.Messages.Responses;
 using DalroVio.Network;
-using DalroVio.Network.Messages.Responses;
 using DalroVio.Audio.Common.Flexa.DCRider.MemoryMap;
-using DalroVio.Common.Extensions;
-using DalroVio.Audio.Common.Flexa.DCRider.MemoryMap.DCRiderArea;
-using DalroVio.Audio.Common.Flexa.DCRider.MemoryMap.DCRiderArea.ClientAreaArea;
-using DalroVio.Audio.Common.Flexa.DCRider.MemoryMap.DCRiderArea.ClientAreaArea.ClientSpareArea;
+using static DalroVio.Audio.Common.Flexa.DCRider.MemoryMap.DCRiderArea;
+using static DalroVio.Audio.Common.Flexa.DCRider.MemoryMap.DCRiderArea.ClientAreaArea;
+using static DalroVio.Audio.Common.Flexa.DCRider.MemoryMap.DCRiderArea.ClientAreaArea.ClientSpareArea;
 
 namespace DalroVio.Audio.Protocols.DCRider.Responses
 {
