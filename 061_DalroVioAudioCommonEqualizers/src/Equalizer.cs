@@ -13,6 +13,7 @@ using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Extensions;
+using IComponent = DalroVio.Entities.Components.IComponent;
 
 namespace DalroVio.Audio.Common.Equalizers
 {

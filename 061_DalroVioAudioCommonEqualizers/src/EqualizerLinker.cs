@@ -79,7 +79,7 @@ namespace DalroVio.Audio.Common.Equalizers
 		/// <param name="e"></param>
 		private void filter_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			if (e.PropertyName == nameof(IFilter.Kind))
+			if (e.PropertyName == nameof(ICrossoverFilter.Kind))
 			{
 				SyncEqualizers(getEqualizer(sender));
 			}

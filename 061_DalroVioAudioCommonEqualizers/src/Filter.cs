@@ -201,7 +201,14 @@ namespace DalroVio.Audio.Common.Equalizers
 
 		#region Public Methods
 
-		public abstract ReadOnlyFilter AsReadOnly(IComponentContainer parent);
+		/// <summary>
+		/// A read-only view of this filter under another parent; kinds with no read-only view
+		/// (crossover, custom FIR) refuse.
+		/// </summary>
+		public virtual ReadOnlyFilter AsReadOnly(IComponentContainer parent)
+		{
+			throw new System.NotSupportedException(GetType().Name + " has no read-only view");
+		}
 
 
 		/// <summary>

@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using DalroVio.Audio.Common.Equalizers.Filters;
-using DalroVio.Collections.Extensions.Generic;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Generic;
-using DalroVio.Entities.Components.HintsFactories;
-using DalroVio.Entities.Components.HintsFactories.Rules;
 
 namespace DalroVio.Audio.Common.Equalizers
 {

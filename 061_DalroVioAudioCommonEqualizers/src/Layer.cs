@@ -18,6 +18,7 @@ using System.Linq;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Extensions;
+using IComponent = DalroVio.Entities.Components.IComponent;
 
 namespace DalroVio.Audio.Common.Equalizers
 {

@@ -19,7 +19,7 @@ namespace DalroVio.Audio.Common
         private readonly string m_BlockId;
         private readonly string m_Name;
         private readonly string m_Description;
-        private readonly IComponentContainer m_Parent;
+        private IComponentContainer m_Parent;
         private readonly List<IComponent> m_Components = new List<IComponent>();
         private readonly List<IBlock> m_Blocks = new List<IBlock>();
         private IRemoteableEntity m_SubscribedEntity;
@@ -111,6 +111,7 @@ namespace DalroVio.Audio.Common
 
             InnerInitialize();
             m_IsInitialized = true;
+            AfterInnerInitialize();
 
             m_SubscribedEntity = RootEntity as IRemoteableEntity;
             if (m_SubscribedEntity is RemoteableEntity remoteable)
@@ -128,6 +129,13 @@ namespace DalroVio.Audio.Common
         {
             foreach (var block in m_Blocks.OfType<BlockBase>().ToList())
                 block.Initialize();
+        }
+
+        /// <summary>
+        /// Runs once InnerInitialize has built the block.
+        /// </summary>
+        protected virtual void AfterInnerInitialize()
+        {
         }
 
         public virtual bool IsInitializing()
@@ -154,11 +162,22 @@ namespace DalroVio.Audio.Common
 
         private void OnRootInitializationStarted(object sender, InitializationStartedEventArgs args) => OnInitializationStarted(args);
 
-        private void OnRootInitializationSucceeded(object sender, InitializationSucceededEventArgs args) => OnInitializationSucceeded(args);
+        private void OnRootInitializationSucceeded(object sender, InitializationSucceededEventArgs args)
+        {
+            OnInitializationSucceeding(args.Operation);
+            OnInitializationSucceeded(args);
+        }
 
         private void OnRootInitializationFailed(object sender, InitializationFailedEventArgs args) => OnInitializationFailed(args);
 
         public virtual void OnInitializationStarted(InitializationStartedEventArgs args)
+        {
+        }
+
+        /// <summary>
+        /// Runs when the root entity's initialization has answered, before OnInitializationSucceeded.
+        /// </summary>
+        public virtual void OnInitializationSucceeding(Operation operation)
         {
         }
 
@@ -198,13 +217,32 @@ namespace DalroVio.Audio.Common
         /// </summary>
         public void AddBlock(IBlock block)
         {
-            if (block == null || m_Blocks.Contains(block))
+            if (!CanAddBlock(block))
                 return;
             m_Blocks.Add(block);
             if (m_IsInitialized && block is BlockBase blockBase)
                 blockBase.Initialize();
             OnBlockAdded(block);
             OnPropertyChanged(nameof(Blocks));
+        }
+
+        protected virtual bool CanAddBlock(IBlock block) => block != null && !m_Blocks.Contains(block);
+
+        /// <summary>
+        /// Moves the block under another parent block.
+        /// </summary>
+        public virtual void SetParent(IBlock parent)
+        {
+            m_Parent = parent;
+        }
+
+        /// <summary>
+        /// The child block whose BlockId, or the component whose Name, is the given path; null when none.
+        /// </summary>
+        public virtual object GetDefaultSubItem(string subItemPath, params object[] pp)
+        {
+            return (object)m_Blocks.OfType<BlockBase>().FirstOrDefault(b => b.BlockId == subItemPath)
+                ?? m_Components.FirstOrDefault(c => c.Name == subItemPath);
         }
 
         public void RemoveBlock(IBlock block)

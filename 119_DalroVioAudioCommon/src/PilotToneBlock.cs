@@ -2,15 +2,15 @@ namespace DalroVio.Audio.Common
 {
 	using Commands;
 	using Components;
-	using Entities;
+	using DalroVio.Entities;
 	using DalroVio.Audio.Components.Details;
-	using Entities.Components;
+	using DalroVio.Entities.Components;
 	using Globalization;
 	using Common.Equalizers.Commands;
 	using Common.Equalizers.Filters.Components;
 	using System;
 	using System.Collections.Generic;
-	using Entities.Components.Base;
+	using DalroVio.Entities.Components.Base;
 	using DalroVio.Entities.Components.Generic;
 
 	public class PilotToneBlock : SimplePilotToneBlock

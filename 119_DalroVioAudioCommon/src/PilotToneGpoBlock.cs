@@ -2,9 +2,9 @@ namespace DalroVio.Audio.Common
 {
 	using Commands;
 	using Components;
-	using Entities;
+	using DalroVio.Entities;
 	using DalroVio.Audio.Components.Details;
-	using Entities.Components;
+	using DalroVio.Entities.Components;
 	using Globalization;
 	using Mathematics;
 	using DalroVio.Extensions;

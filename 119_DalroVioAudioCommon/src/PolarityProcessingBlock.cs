@@ -2,9 +2,9 @@ namespace DalroVio.Audio.Common
 {
 	using Commands;
 	using Components;
-	using Entities;
-	using Entities.Components;
-	using Entities.Components.Generic;
+	using DalroVio.Entities;
+	using DalroVio.Entities.Components;
+	using DalroVio.Entities.Components.Generic;
 	using System.Collections.Generic;
 
 	public class PolarityProcessingBlock : LockableBlockBase

@@ -2,8 +2,8 @@ namespace DalroVio.Audio.Common
 {
 	using Commands;
 	using Components;
-	using Entities;
-	using Entities.Components;
+	using DalroVio.Entities;
+	using DalroVio.Entities.Components;
 
 	public class PriorityBlock : BlockBase
 	{

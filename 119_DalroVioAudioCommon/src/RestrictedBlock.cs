@@ -1,8 +1,8 @@
 namespace DalroVio.Audio.Common
 {
-	using Entities.Components.Generic;
-	using Entities;
-	using Entities.Components;
+	using DalroVio.Entities.Components.Generic;
+	using DalroVio.Entities;
+	using DalroVio.Entities.Components;
 	using System;
 	using System.Collections.Generic;
 

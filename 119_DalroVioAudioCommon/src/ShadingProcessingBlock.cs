@@ -2,10 +2,10 @@ namespace DalroVio.Audio.Common
 {
 	using Commands;
 	using Components;
-	using Entities;
+	using DalroVio.Entities;
 	using DalroVio.Audio.Components.Details;
-	using Entities.Components;
-	using Entities.Components.Generic;
+	using DalroVio.Entities.Components;
+	using DalroVio.Entities.Components.Generic;
 	using System.Collections.Generic;
 
 	public class ShadingProcessingBlock : LockableBlockBase

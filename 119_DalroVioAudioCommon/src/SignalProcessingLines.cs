@@ -1,7 +1,7 @@
 namespace DalroVio.Audio.Common
 {
 	using Components;
-	using Entities;
+	using DalroVio.Entities;
 	using System.Collections.Generic;
 	using DalroVio.Entities.Components;
 

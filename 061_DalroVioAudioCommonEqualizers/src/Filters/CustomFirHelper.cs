@@ -12,7 +12,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 	using DalroVio.Globalization;
 	using DalroVio.Graphics.Extensions;
 	using DalroVio.Windows.Dialogs;
-	using DalroVio.Windows.Dialogs.Compatibility;
+
 	using DalroVio.Extensions;
 	using DalroVio.Audio.Common.Filters.Enums;
 	using DalroVio.Audio.Common.Localization;

@@ -19,6 +19,7 @@ using DalroVio.Extensions;
 using DalroVio.Audio.Common.Commands;
 using DalroVio.Audio.Common.Equalizers.Commands;
 using StreamExtensions = DalroVio.Extensions.StreamExtensions;
+using IComponent = DalroVio.Entities.Components.IComponent;
 
 namespace DalroVio.Audio.Common.Equalizers.Filters
 {

@@ -6,7 +6,6 @@ using DalroVio.Audio.Common.Filters.Enums;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Extensions;
-using DalroVio.Entities.Payloads;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,5 @@
+using DalroVio.Audio.Common.Filters.Enums;
+
 namespace DalroVio.Audio.Common.Equalizers.Filters
 {
     /// <summary>

@@ -6,6 +6,7 @@ using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;
 using System.Collections.Generic;
 using System.ComponentModel;
+using IComponent = DalroVio.Entities.Components.IComponent;
 
 namespace DalroVio.Audio.Common.Equalizers.Filters;
 

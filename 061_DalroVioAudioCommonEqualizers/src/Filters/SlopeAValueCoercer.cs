@@ -1,4 +1,4 @@
-using DalroVio.Audio.Common.Equalizers.Filters.Helpers.DualRaisedCosineShelf;
+using static DalroVio.Audio.Common.Equalizers.Filters.Helpers.DualRaisedCosineShelf;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Extensions;
 using DalroVio.Audio.Common.Filters.Enums;

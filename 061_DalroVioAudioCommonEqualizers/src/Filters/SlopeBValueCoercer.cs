@@ -1,5 +1,5 @@
 using System;
-using DalroVio.Audio.Common.Equalizers.Filters.Helpers.DualRaisedCosineShelf;
+using static DalroVio.Audio.Common.Equalizers.Filters.Helpers.DualRaisedCosineShelf;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Entities.Components;

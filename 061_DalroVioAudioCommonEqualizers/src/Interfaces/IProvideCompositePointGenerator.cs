@@ -1,13 +1,12 @@
 using System;
+using DalroVio.Audio.Common.Equalizers.PointGenerators;
 
-namespace DalroVio.Audio.Common.Equalizers {
+namespace DalroVio.Audio.Common.Equalizers.Interfaces {
     /// <summary>
     /// Supplies a composite frequency response plus functions that modify magnitude and phase, each
     /// taking two doubles.
     /// </summary>
     public interface IProvideCompositePointGenerator {
-        IProvideChartPointGenerator CustomChartPointProvider { get; set; }
-
         CompositeFrequencyResponseGenerator FrequencyResponseGenerator { get; }
 
         CompositeFrequencyResponseGenerator CreateCompositeResponseGenerator();

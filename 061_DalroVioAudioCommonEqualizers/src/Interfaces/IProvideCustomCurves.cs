@@ -1,4 +1,4 @@
-namespace DalroVio.Audio.Common.Interfaces
+namespace DalroVio.Audio.Common.Equalizers.Interfaces
 {
     using System.Collections.Generic;
     using System.ComponentModel;

@@ -1,3 +1,4 @@
+using System;
 using DalroVio.Audio.Common.Equalizers.Filters.Helpers;
 using DalroVio.Generic;
 
@@ -34,8 +35,8 @@ namespace DalroVio.Audio.Common.Equalizers.PointGenerators
         /// </summary>
         protected override void DisposeManagedResources()
         {
-            Magnitude.Dispose();
-            Phase.Dispose();
+            (Magnitude as IDisposable)?.Dispose();
+            (Phase as IDisposable)?.Dispose();
             
             base.DisposeManagedResources();
         }

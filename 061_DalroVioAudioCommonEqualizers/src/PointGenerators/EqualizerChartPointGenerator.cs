@@ -49,9 +49,9 @@ public class EqualizerChartPointGenerator : DisposableBase
     {
         // Only the three contribute flags matter here; any other property change is ignored.
         // PropertyName is assumed non-null and would throw if it were null.
-        if (e.PropertyName!.Equals(nameof(IProvideGain.IsGainContributeApplied)) ||
-            e.PropertyName.Equals(nameof(IProvideDelay.IsDelayContributeApplied)) ||
-            e.PropertyName.Equals(nameof(IProvidePolarity.IsPhaseReverseContributeApplied)))
+        if (e.PropertyName!.Equals(nameof(IEqualizer.IsGainContributeApplied)) ||
+            e.PropertyName.Equals(nameof(IEqualizer.IsDelayContributeApplied)) ||
+            e.PropertyName.Equals(nameof(IEqualizer.IsPhaseReverseContributeApplied)))
         {
             UpdateEqResponse();
         }

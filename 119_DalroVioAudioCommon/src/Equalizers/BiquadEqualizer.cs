@@ -11,9 +11,9 @@ namespace DalroVio.Audio.Common.Equalizers
     using Audio.Common.Equalizers.Filters;
     using Audio.Common.Filters.Enums;
     using Audio.XMLImport;
-    using Entities;
-    using Entities.Components;
-    using Entities.Components.Generic;
+    using DalroVio.Entities;
+    using DalroVio.Entities.Components;
+    using DalroVio.Entities.Components.Generic;
     using Localization;
     using Windows.Globalization;
 

@@ -8,9 +8,9 @@ namespace DalroVio.Audio.Common.Equalizers
     using Audio.Common.Commands;
     using Audio.Common.Components;
     using Audio.Common.Interfaces;
-    using Entities;
-    using Entities.Components;
-    using Entities.Components.Base;
+    using DalroVio.Entities;
+    using DalroVio.Entities.Components;
+    using DalroVio.Entities.Components.Base;
 
     /// <summary>
     /// Base for one switchable filter in a layer; owns the Enable component and raises IsActive

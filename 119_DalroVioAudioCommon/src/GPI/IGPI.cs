@@ -3,7 +3,7 @@ namespace DalroVio.Audio.Common.GPI
     using System;
 
     using PhysicalEntities;
-    using Entities;
+    using DalroVio.Entities;
 
     /// <summary>
     /// Represents a GPI

@@ -2,7 +2,7 @@ namespace DalroVio.Audio.Common.PhysicalEntities
 {
     using System.Collections.Generic;
     using Collections.ObjectModel;
-    using Entities;
+    using DalroVio.Entities;
     using Events.Interfaces;
     using GPI;
     using DalroVio.Interfaces;

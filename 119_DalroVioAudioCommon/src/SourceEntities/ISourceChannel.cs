@@ -2,7 +2,7 @@ namespace DalroVio.Audio.Common.SourceEntities
 {
     using System;
     using System.Collections.ObjectModel;
-    using Entities;
+    using DalroVio.Entities;
 
     /// <summary>
     /// Represents a source channel

@@ -2,9 +2,9 @@ namespace DalroVio.Audio.Common.SourceEntities
 {
     using System.Collections.Generic;
     using Collections.ObjectModel;
-    using Entities.Components.Generic;
-    using Entities.Enums;
-    using Entities;
+    using DalroVio.Entities.Components.Generic;
+    using DalroVio.Entities.Enums;
+    using DalroVio.Entities;
     using InstallSys;
     using InstallSys.Statuses;
     using Interfaces;

@@ -1,7 +1,7 @@
 namespace DalroVio.Audio.Common.SourceEntities
 {
-    using Entities;
-    using Entities.Components.Generic;
+    using DalroVio.Entities;
+    using DalroVio.Entities.Components.Generic;
     using Interfaces;
 
     /// <summary>

@@ -1,7 +1,7 @@
 namespace DalroVio.Audio.Common.Zones
 {
     using System;
-    using Entities;
+    using DalroVio.Entities;
     using SourceEntities;
     using InstallSys;
     using InstallSys.Statuses;

@@ -1,7 +1,7 @@
 namespace DalroVio.Audio.Common.Zones
 {
     using System.ComponentModel;
-    using Entities.Interfaces;
+    using DalroVio.Entities.Interfaces;
 
     /// <summary>
     /// Represents a static binable zone holder.

@@ -2,7 +2,7 @@ namespace DalroVio.Audio.Common.Zones
 {
     using System.Collections.Generic;
     using Audio.Common.Zones;
-    using Entities;
+    using DalroVio.Entities;
     using DalroVio.Interfaces;
 
     /// <summary>

@@ -1,4 +1,4 @@
-using DalroVio.Audio.Presets;
+using DalroVio.Audio.Common;
 using DalroVio.Entities;
 using System.Collections.Generic;
 

@@ -2,19 +2,15 @@ using System;
 using System.Linq;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Filters.Enums;
-using DalroVio.Generic.ValueCoercion;
-using DalroVio.Entities.Components.Collections;
 using DalroVio.Generic;
 using DalroVio.Entities.Components;
-using DalroVio.Entities.Components.Specialized;
 using System.Numerics;
 using DalroVio.Graphics;
 using DalroVio.Entities;
 using DalroVio.Wrapper.Audio.RCosFilter;
 using DalroVio.Entities.Components.Base;
-using DalroVio.Audio.Common.Equalizers.Filters.Helpers.DualRaisedCosineShelf;
+using static DalroVio.Audio.Common.Equalizers.Filters.Helpers.DualRaisedCosineShelf;
 using DalroVio.Extensions;
-using DalroVio.Structures.Collections;
 
 namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
 {

@@ -1,4 +1,3 @@
-using DalroVio.Entities.SpecialTypes;
 using DalroVio.Extensions;
 using DalroVio.Generic;
 using DalroVio.Graphics;
@@ -17,7 +16,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
     /// Converts between dual raised-cosine shelf parameters and curve-editor pivot points, and
     /// limits frequency, gain and slope to the ranges below.
     /// </summary>
-    public static class DualRaisedCosineShelf
+    public static partial class DualRaisedCosineShelf
     {
 
         #region Private Constants
@@ -749,8 +748,8 @@ namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
             {
                 m_coefficients.GetOutputSamples(frequency, out var mag, out var ph);
                 // The library output is linear magnitude and radians; callers get dB and degrees.
-                magnitude = mag.LinearToDB();
-                phase = ph.RadiantToDegree();
+                magnitude = Common.ConvertToDecibels(mag);
+                phase = Common.ConvertToDegrees(ph);
             }
             #endregion
 

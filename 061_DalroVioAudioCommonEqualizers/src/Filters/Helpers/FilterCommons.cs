@@ -60,7 +60,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
 
         #region Public Methods
 
-        public static double GenerateX(int index) => Common.CoerceFrequency(BasePointGenerator.GetLogarithmicSampleInput(10, SamplesPass, index));
+        public static double GenerateX(int index) => Common.CoerceFrequency(Log10.GenerateValue(10, index, SamplesPass));
         #endregion
     }
 }

@@ -39,4 +39,14 @@ public enum CrossoverFilterAlignment {
     /// </summary>
     [Description("Hybrid FIR")]
     HybridFIR,
+
+        // Members the newer equalizer version (061 DalroVio.Audio.Common.Equalizers) names; an alias where it names an existing value.
+    Linkwitz = LinkwitzRiley,
+    [Description("Linear phase")]
+    LinearPhase = 5,
+    [Description("Compound linear")]
+    CompoundLinear,
+    [Description("Class D")]
+    ClassD
+
 }

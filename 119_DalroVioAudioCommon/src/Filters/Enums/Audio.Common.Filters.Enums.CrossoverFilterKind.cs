@@ -20,5 +20,9 @@ public enum CrossoverFilterKind {
     /// Low-pass crossover filter selection.
     /// </summary>
     [Description("Low-pass")]
-    LowPass
+    LowPass,
+
+        // Members the newer equalizer version (061 DalroVio.Audio.Common.Equalizers) names; an alias where it names an existing value.
+    HP = HighPass
+
 }

@@ -10,6 +10,11 @@ namespace DalroVio.Audio.Common.Filters.Enums
         [Description("The A shelf")]
         A,
         [Description("The B shelf")]
-        B
+        B,
+
+        // Members the newer equalizer version (061 DalroVio.Audio.Common.Equalizers) names; an alias where it names an existing value.
+        FilterA = A,
+        FilterB = B
+
     }
 }

@@ -63,6 +63,27 @@ namespace DalroVio.Audio.Common.Filters.Enums
         [Description("Raised-cosine high-shelf boundary filter")]
         HighBoundaryShelfFilter = 0x80010001,
         [Description("Raised-cosine low-shelf boundary filter")]
-        LowBoundaryShelfFilter = 0x80010003
+        LowBoundaryShelfFilter = 0x80010003,
+
+        // Members the newer equalizer version (061 DalroVio.Audio.Common.Equalizers) names; an alias where it names an existing value.
+        [Description("Raised-cosine low-shelf filter, gain up")]
+        LowShelfUp = LowShelfFilter | 0x00020000,
+        [Description("Raised-cosine low-shelf filter, gain down")]
+        LowShelfDown = LowShelfFilter | 0x00040000,
+        [Description("Shelf A alone, raw")]
+        RawA = ShelfAEnabled | 0x00080000,
+        [Description("Low cut on shelf A")]
+        LowCutA = ShelfAEnabled | ShelfAIsLowShelf | 0x00100000,
+        [Description("Optimized raised-cosine filter")]
+        Optimized = RaisedCosineFilter | 0x00200000,
+        [Description("Raised-cosine band filter with linked shelves")]
+        DRCS_RBBB = MesaFilter | 0x00400000,
+        [Description("Band filter")]
+        Band = ShelfAEnabled | ShelfBEnabled | 0x00800000,
+        [Description("Dual low-shelf boundary filter")]
+        DualLowShelfBoundary = LowBoundaryShelfFilter | ShelfBEnabled | ShelfBIsLowShelf,
+        [Description("Dual high-shelf boundary filter")]
+        DualHighShelfBoundary = HighBoundaryShelfFilter | ShelfBEnabled
+
     }
 }

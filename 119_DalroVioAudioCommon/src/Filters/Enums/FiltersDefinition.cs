@@ -33,6 +33,13 @@ namespace DalroVio.Audio.Common.Filters.Enums
         Lake = 7,
 
         [Description("Crown")]
-        Crown = 8
+        Crown = 8,
+
+        // Members the newer equalizer version (061 DalroVio.Audio.Common.Equalizers) names; an alias where it names an existing value.
+        [Description("Biquadratic")]
+        BIQUADRATIC = 9,
+        [Description("D64")]
+        D64 = 10
+
     }
 }

@@ -63,6 +63,38 @@ namespace DalroVio.Audio.Common.Filters.Enums
         BandStop,
 
         [Description("All-pass")]
-        AllPass
+        AllPass,
+
+        // Members the newer equalizer version (061 DalroVio.Audio.Common.Equalizers) names; an alias where it names an existing value.
+        Parametric = Peaking,
+        LowShelf6 = LowShelving6,
+        HighShelf6 = HighShelving6,
+        LowShelf9 = LowShelving9,
+        HighShelf9 = HighShelving9,
+        LowShelf12 = LowShelving12,
+        HighShelf12 = HighShelving12,
+        LOW_SHELF = LowShelving,
+        HIGH_SHELF = HighShelving,
+        Lowpass = LowPass,
+        Highpass = HighPass,
+        Bandpass = BandPass,
+        Notch = BandStop,
+        [Description("Low Shelving 18")]
+        LowShelf18 = 18,
+        [Description("High Shelving 18")]
+        HighShelf18,
+        [Description("Low Shelving 24")]
+        LowShelf24,
+        [Description("High Shelving 24")]
+        HighShelf24,
+        [Description("Low Shelving 36")]
+        LowShelf36,
+        [Description("High Shelving 36")]
+        HighShelf36,
+        [Description("Low-pass first order")]
+        LowpassFirstOrder,
+        [Description("High-pass first order")]
+        HighpassFirstOrder
+
     }
 }

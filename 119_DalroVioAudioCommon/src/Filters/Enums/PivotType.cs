@@ -16,6 +16,33 @@ namespace DalroVio.Audio.Common.Filters.Enums
         [Description("Free")]
         Free,
         [Description("Special 2")]
-        Special2
+        Special2,
+
+        // Members the newer equalizer version (061 DalroVio.Audio.Common.Equalizers) names; an alias where it names an existing value.
+        [Description("None")]
+        None,
+        [Description("Clean")]
+        CLEAN,
+        [Description("Shifted")]
+        SHIFTED,
+        [Description("Column")]
+        COLUMN,
+        [Description("Q")]
+        Q,
+        [Description("Reverse Q")]
+        REVERSE_Q,
+        [Description("Frequency")]
+        Frequency,
+        [Description("Frequency, no gain")]
+        FrequencyNoGain,
+        [Description("Gain")]
+        Gain,
+        [Description("Left slope")]
+        SlopeLeft,
+        [Description("Right slope")]
+        SlopeRight,
+        [Description("Corner")]
+        Corner
+
     }
 }

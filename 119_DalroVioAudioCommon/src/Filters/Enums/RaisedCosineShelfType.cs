@@ -13,6 +13,11 @@ namespace DalroVio.Audio.Common.Filters.Enums
         [Description("Low-shelf")]
         Low = 1,
         [Description("High-shelf")]
-        High = 0
+        High = 0,
+
+        // Members the newer equalizer version (061 DalroVio.Audio.Common.Equalizers) names; an alias where it names an existing value.
+        [Description("Cut")]
+        Cut = 2
+
     }
 }

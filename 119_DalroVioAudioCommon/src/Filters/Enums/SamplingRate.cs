@@ -10,6 +10,13 @@ namespace DalroVio.Audio.Common.Filters.Enums
     public enum SamplingRate : uint
     {
         At96kHz,
-        At48kHz
+        At48kHz,
+
+        // Members the newer equalizer version (061 DalroVio.Audio.Common.Equalizers) names; an alias where it names an existing value.
+        KHz96 = At96kHz,
+        KHz48 = At48kHz,
+        Hz_44100,
+        Hz_8000
+
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using DalroVio.Audio.Common.Wrappers;
 
 namespace DalroVio.Audio.Entities.Wrappers.Interfaces;
 

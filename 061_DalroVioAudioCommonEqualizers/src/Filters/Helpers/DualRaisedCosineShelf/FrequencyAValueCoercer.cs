@@ -5,8 +5,10 @@ using DalroVio.Audio.Common.Extensions;
 using DalroVio.Audio.Common.Filters.Enums;
 using System;
 
-namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers.DualRaisedCosineShelf
+namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
 {
+    public static partial class DualRaisedCosineShelf
+    {
     /// <summary>
     /// Define the FrequencyAValueCoercer. It returns the coerced value (i.e FrequencyA) of this DualRaisedCosineShelfFilter
     /// </summary>
@@ -89,4 +91,5 @@ namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers.DualRaisedCosineShelf
 
         #endregion
     }
+}
 }

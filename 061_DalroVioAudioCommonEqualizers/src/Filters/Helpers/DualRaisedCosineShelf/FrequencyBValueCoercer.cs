@@ -5,8 +5,10 @@ using DalroVio.Audio.Common.Extensions;
 using DalroVio.Audio.Common.Filters.Enums;
 using System;
 
-namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers.DualRaisedCosineShelf
+namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
 {
+    public static partial class DualRaisedCosineShelf
+    {
     /// <summary>
     /// Define the FrequencyBValueCoercer. It returns the coerced value (i.e FrequencyB) of this DualRaisedCosineShelfFilter
     /// </summary>
@@ -96,4 +98,5 @@ namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers.DualRaisedCosineShelf
 
         #endregion
     }
+}
 }

@@ -1,0 +1,10 @@
+namespace DalroVio.Audio.Common.Equalizers.Interfaces
+{
+    /// <summary>
+    /// A filter that mirrors another filter.
+    /// </summary>
+    public interface IReadOnlyFilter : IFilter
+    {
+        IFilter ReferenceFilter { get; }
+    }
+}
