@@ -201,17 +201,6 @@ public partial class AdauProtocolHandler : IProtocolHandler
         }
     }
 
-    private static IEnumerable<OutgoingMessage> HandleGetSlotLockingCommand(AdauConversionContext context, Command command)
-    {
-        GetSlotLockingCommand getSlotLockingCommand = command as GetSlotLockingCommand;
-        if (getSlotLockingCommand != null && context != null)
-        {
-            // This must match the constant used by HandleSetSlotLockingCommand so that reads
-            // return what was written.
-            yield return new GetSlotLockingRequest(context.RemoteEntity.ProtocolId, context.GetUniqueMessageId(),
-                                                    1);
-        }
-    }
     private static IEnumerable<OutgoingMessage> HandleGetDeviceInfoCommand(AdauConversionContext context, Command command)
     {
         GetDeviceInfoCommand getDeviceInfoCommand = command as GetDeviceInfoCommand;
@@ -274,38 +263,6 @@ public partial class AdauProtocolHandler : IProtocolHandler
     /// and ParameterOffset is narrowed to ushort, so any offset above 65535 wraps silently instead
     /// of failing.
     /// </summary>
-    private static IEnumerable<OutgoingMessage> HandleSetXOverUiParameters(AdauConversionContext context, Command command)
-    {
-        SetXOverUiParameters setXOverUiParameters = command as SetXOverUiParameters;
-
-        if (setXOverUiParameters != null && context != null)
-        {
-            // The byte layout comes entirely from the command type, so this handler stays the same
-            // when a parameter's encoding changes.
-            byte[] moduleSpecific = setXOverUiParameters.ConvertToCommandSpecificByte();
-
-            yield return new SetUiParameterRequest(context.RemoteEntity.ProtocolId, context.GetUniqueMessageId(),
-                                                    setXOverUiParameters.ModuleId,
-                                                    moduleSpecific,
-                                                    (ushort)setXOverUiParameters.ParameterOffset);
-        }
-    }
-
-    private static IEnumerable<OutgoingMessage> HandleSetRmsLimiterUiParameters(AdauConversionContext context, Command command)
-    {
-        SetRmsLimiterUiParameters setRmsLimiterUiParameters = command as SetRmsLimiterUiParameters;
-
-        if (setRmsLimiterUiParameters != null && context != null)
-        {
-            byte[] moduleSpecific = setRmsLimiterUiParameters.ConvertToCommandSpecificByte();
-
-            yield return new SetUiParameterRequest(context.RemoteEntity.ProtocolId,  context.GetUniqueMessageId(),
-                                                    setRmsLimiterUiParameters.ModuleId,
-                                                    moduleSpecific,
-                                                    (ushort)setRmsLimiterUiParameters.ParameterOffset);
-        }
-    }
-
     private static IEnumerable<OutgoingMessage> HandleSetFdLimiterUiParameters(AdauConversionContext context, Command command)
     {
         SetFdLimiterUiParameters setFdLimiterUiParameters = command as SetFdLimiterUiParameters;

@@ -36,6 +36,12 @@ namespace DalroVio.Audio.Protocols.Adau
                 this.Address = (5 << 24) | partialAddress;
                 this.Size = size;
             }
+
+            // The registry names the collection kind by its letter ('R', 'W', 'C').
+            public KeyFields(char id, uint partialAddress, ushort size)
+                : this((byte)id, partialAddress, size)
+            {
+            }
         }
 
         #region Handle Messages

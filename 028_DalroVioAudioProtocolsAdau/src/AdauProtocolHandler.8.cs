@@ -27,7 +27,7 @@ namespace DalroVio.Audio.Protocols.Adau
         /// Builds one parameter-write request from an RMS limiter command; yields nothing when the
         /// command is another type or the context is null.
         /// </summary>
-        private IEnumerable<OutgoingMessage> HandleSetRmsLimiterUiParameters(AdauConversionContext context, Command command)
+        private static IEnumerable<OutgoingMessage> HandleSetRmsLimiterUiParameters(AdauConversionContext context, Command command)
         {
             SetRmsLimiterUiParameters rmsParameters;
             FdLimiterParameters limiterParameters;
@@ -60,7 +60,7 @@ namespace DalroVio.Audio.Protocols.Adau
         /// Builds one parameter-write request from a crossover command; yields nothing when the
         /// command is another type or the context is null.
         /// </summary>
-        private IEnumerable<OutgoingMessage> HandleSetXOverUiParameters(AdauConversionContext context, Command command)
+        private static IEnumerable<OutgoingMessage> HandleSetXOverUiParameters(AdauConversionContext context, Command command)
         {
             if (command is SetXOverUiParameters xoverParameters && context != null)
             {
@@ -121,57 +121,6 @@ namespace DalroVio.Audio.Protocols.Adau
         protected AdauProtocolHandlerPlugin(IProtocolHandlerPluginHost host)
             : base(host)
         {
-        }
-    }
-
-    public static class Address
-    {
-        /// <summary>
-        /// Sets the fixed high bits, puts the module number at bit 20 and ORs in the map address;
-        /// for example module 1 and map address 4096 give 0x05101000. Module or map bits that
-        /// overlap each other are merged by OR, not added.
-        /// </summary>
-        public static uint Compute(uint moduleAddress, uint memoryMapAddress)
-        {
-            return 83886080u | moduleAddress << 20 | memoryMapAddress;
-        }
-
-        /// <summary>
-        /// Reduces a full address to the base of the memory region it falls in, using only the low
-        /// 20 bits; any address inside a preset region also reports that preset's number.
-        /// </summary>
-        public static uint ToMapAddress(byte[] completeAddress, out int? presetNum)
-        {
-            uint num = (1048575u & BitConverter.ToUInt32(completeAddress, 0));
-            // Any address in this range maps to the start of the UI parameter block.
-            if ((num >= 65536u) && (num <= 96255u))
-                num = 65536u;
-            presetNum = null;
-            // Presets 0 to 3 each span 9303 addresses from their base; an address in a gap between
-            // regions is returned unchanged with no preset number.
-            if ((num >= 4096u) && (num <= 13398u))
-            {
-                presetNum = 0;
-                num = 4096u;
-            }
-            else if ((num >= 16384u) && (num <= 25686u))
-            {
-                presetNum = 1;
-                num = 16384u;
-            }
-            else if ((num >= 28672u) && (num <= 37974u))
-            {
-                presetNum = 2;
-                num = 28672u;
-            }
-            else if ((num >= 40960u) && (num <= 50262u))
-            {
-                presetNum = 3;
-                num = 40960u;
-            }
-            else if ((num >= 53248u) && (num <= 62550u))
-                num = 53248u;
-            return num;
         }
     }
 }

@@ -211,6 +211,48 @@ namespace DalroVio.Audio.Common.Adau
         /// </summary>
         public const uint DataCapture0OFFS = 0x00000082;
         #endregion
+
+        #region Request field names
+        // The names the Adau requests (DalroVio.Audio.Protocols.Adau.Messages) use for the areas
+        // above, with the read lengths the protocol handler's reply registry expects.
+        public const uint DISCOVERY_STRING = DiscoveryStringADDR;
+        public const ushort DISCOVERY_STRING_LENGTH = 50;
+        public const uint VENDOR_STRING = VendorStringADDR;
+        public const ushort VENDOR_STRING_LENGTH = 50;
+        public const uint NAME = PresetLoadProtectionADDR;
+        public const ushort NAME_LENGTH = 16;
+        public const uint FIRMWARE_INFO_OFFSET = FirmwareInfoADDR;
+        public const ushort FIRMWARE_INFO_OFFSET_LENGTH = 128;
+        public const uint PARAMETER = ParamOper_AllStatusParamADDR;
+        public const uint PRESET_ID = CurrentPresetADDR;
+        public const ushort PRESET_ID_LENGTH = 1;
+        public const uint MuteSw = MuteSwADDR;
+        public const ushort MuteSw_LENGTH = 1;
+        public const uint FIRMWARE_SERIAL_NUMBER = BoardSerialADDR;
+        public const uint CUSTOM_PARAMS = CustomParamADDR;
+        public const uint PRESET_0 = Preset0ADDR;
+        public const uint PRESET_1 = Preset1ADDR;
+        public const uint PRESET_2 = Preset2ADDR;
+        public const uint PRESET_3 = Preset3ADDR;
+        public const uint PRESET_NAME = PresetAuxHeaderADDR + PresetAuxHeaderNameOFFS;
+        public const uint GUI_PARAMS = UiParametersADDR;
+        public const uint FIRMWARE_BASE_ADDRESS = FirmwareADDR;
+        public const uint CMD_SCRIVI_PRESET = CmdScriviPresetADDR;
+        public const uint CMD_SCRIVI_FIRMWARE_OFFSET = CmdScriviFirmwareADDR;
+        public const uint CMD_CAMBIA_PRESET = CmdCambiaPresetADDR;
+        public const uint CMD_LED_BLINK = CmdLedBlinkADDR;
+        public const uint CMD_PRESET_STORE = CmdPresetStoreADDR;
+        /// <summary>
+        /// DSP parameter writes go to the safeload area; the register area is for readbacks.
+        /// </summary>
+        public const uint DSP_PARAMS = DspSafeloadAreaADDR;
+        /// <summary>
+        /// The GPIO readback register, 0x82 into the DSP register area.
+        /// </summary>
+        public const uint DSP_GPIO = DspRegisterAreaADDR + 0x82;
+        public const ushort DSP_GPIO_LENGTH = 3;
+        public const uint HIGH_DSP_INPUT_DELAY_INMEM_PARAMS = HighDspInputDelayADDR;
+        #endregion
         #region Helper methods / functions
         /// <summary>
         /// Gets the preset address by number.

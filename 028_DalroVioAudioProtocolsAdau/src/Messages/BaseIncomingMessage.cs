@@ -94,19 +94,19 @@ namespace DalroVio.Audio.Protocols.Adau.Messages
                 {
                     case 82:
                         baseRCPParametersCollection = new RCPReadParametersCollection();
-                        ((ParametersCollection)baseRCPParametersCollection).Decode(buffer, offset, count, ref num);
+                        ((ParametersCollection)baseRCPParametersCollection).Decode(buffer, offset, count, out num);
                         break;
                     case 87:
                         baseRCPParametersCollection = new RCPWriteParametersCollection();
-                        ((ParametersCollection)baseRCPParametersCollection).Decode(buffer, offset, count, ref num);
+                        ((ParametersCollection)baseRCPParametersCollection).Decode(buffer, offset, count, out num);
                         break;
                     case 67:
                         baseRCPParametersCollection = new RCPReadCRCParametersCollection();
-                        ((ParametersCollection)baseRCPParametersCollection).Decode(buffer, offset, count, ref num);
+                        ((ParametersCollection)baseRCPParametersCollection).Decode(buffer, offset, count, out num);
                         break;
                     case 69:
                         baseRCPParametersCollection = new RCPEraseParametersCollection();
-                        ((ParametersCollection)baseRCPParametersCollection).Decode(buffer, offset, count, ref num);
+                        ((ParametersCollection)baseRCPParametersCollection).Decode(buffer, offset, count, out num);
                         break;
                     default:
                         return false;

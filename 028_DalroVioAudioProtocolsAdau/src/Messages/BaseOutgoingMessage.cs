@@ -21,6 +21,12 @@ namespace DalroVio.Audio.Protocols.Adau.Messages
         public uint ModuleId { get; private set; }
 
         /// <summary>
+        /// Module number of the fields every module shares (name, slot locking); the handler's
+        /// reply registry keys them on module 0.
+        /// </summary>
+        protected const uint ModuleBroadcastAddress = 0;
+
+        /// <summary>
         /// Uses the same layout as the incoming reference id so a reply can be paired with this
         /// request; DestinationId must parse as a byte.
         /// </summary>

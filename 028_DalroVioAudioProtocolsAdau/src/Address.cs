@@ -1,0 +1,55 @@
+using System;
+
+namespace DalroVio.Audio.Protocols.Adau
+{
+    public static class Address
+    {
+        /// <summary>
+        /// Sets the fixed high bits, puts the module number at bit 20 and ORs in the map address;
+        /// for example module 1 and map address 4096 give 0x05101000. Module or map bits that
+        /// overlap each other are merged by OR, not added.
+        /// </summary>
+        public static uint Compute(uint moduleAddress, uint memoryMapAddress)
+        {
+            return 83886080u | moduleAddress << 20 | memoryMapAddress;
+        }
+
+        /// <summary>
+        /// Reduces a full address to the base of the memory region it falls in, using only the low
+        /// 20 bits; any address inside a preset region also reports that preset's number.
+        /// </summary>
+        public static uint ToMapAddress(byte[] completeAddress, out int? presetNum)
+        {
+            uint num = (1048575u & BitConverter.ToUInt32(completeAddress, 0));
+            // Any address in this range maps to the start of the UI parameter block.
+            if ((num >= 65536u) && (num <= 96255u))
+                num = 65536u;
+            presetNum = null;
+            // Presets 0 to 3 each span 9303 addresses from their base; an address in a gap between
+            // regions is returned unchanged with no preset number.
+            if ((num >= 4096u) && (num <= 13398u))
+            {
+                presetNum = 0;
+                num = 4096u;
+            }
+            else if ((num >= 16384u) && (num <= 25686u))
+            {
+                presetNum = 1;
+                num = 16384u;
+            }
+            else if ((num >= 28672u) && (num <= 37974u))
+            {
+                presetNum = 2;
+                num = 28672u;
+            }
+            else if ((num >= 40960u) && (num <= 50262u))
+            {
+                presetNum = 3;
+                num = 40960u;
+            }
+            else if ((num >= 53248u) && (num <= 62550u))
+                num = 53248u;
+            return num;
+        }
+    }
+}
