@@ -213,5 +213,19 @@ public static class IEnumerableExtensions
 		return list;
 	}
 
+	/// <summary>
+	/// Starts the selector on every item at once and gives the results, in the items' order, when all have ended.
+	/// </summary>
+	public static Task<TResult[]> SelectAsync<TSource, TResult>(this IEnumerable<TSource> current, Func<TSource, Task<TResult>> selector) {
+		return Task.WhenAll(current.Select(selector));
+	}
+
+	/// <summary>
+	/// As <see cref="SelectAsync{TSource, TResult}(IEnumerable{TSource}, Func{TSource, Task{TResult}})" />, with the item's index.
+	/// </summary>
+	public static Task<TResult[]> SelectAsync<TSource, TResult>(this IEnumerable<TSource> current, Func<TSource, int, Task<TResult>> selector) {
+		return Task.WhenAll(current.Select(selector));
+	}
+
 	private static readonly System.Reflection.MethodInfo castMethod = typeof(Enumerable).GetMethod(nameof(Enumerable.Cast));
 }

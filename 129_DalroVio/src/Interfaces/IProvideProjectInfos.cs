@@ -1,4 +1,5 @@
 using System;
+using DalroVio.ComponentModel;
 
 namespace DalroVio.Interfaces
 {
@@ -7,8 +8,45 @@ namespace DalroVio.Interfaces
     /// </summary>
     public interface IProvideProjectInfos
     {
+        event EventHandler<ValueChangedEventArgs<Guid>> ProjectIdChanged;
+
         string ProjectName { get; }
 
         Guid ProjectId { get; }
+
+        Guid ProjectVersionId { get; }
+
+        /// <summary>
+        /// The cloud folder that holds the project.
+        /// </summary>
+        Guid ProjectFolderId { get; }
+
+        bool IsCloudProject { get; }
+
+        string ProjectCompany { get; }
+
+        string ProjectLocation { get; }
+
+        string ProjectLatLon { get; }
+
+        string ProjectNotes { get; }
+
+        /// <summary>
+        /// The vertical market of the project.
+        /// </summary>
+        string ProjectType { get; }
+
+        string ContactCompany { get; }
+
+        string ContactEmail { get; }
+
+        string ContactName { get; }
+
+        string ContactPhone { get; }
+
+        /// <summary>
+        /// The cloud's time of the last change of the open version, as the project was loaded or last saved.
+        /// </summary>
+        DateTime LastModifiedDateTime { get; set; }
     }
 }

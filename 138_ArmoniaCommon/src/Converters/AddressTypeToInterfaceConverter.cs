@@ -36,8 +36,8 @@ namespace Armonia.Common.Converters
             // DoNothing.
             switch (value as CommunicationAddressType?)
             {
-                case CommunicationAddressType.Ethernet: return LocalizationManager.GetResource<string>(AudioCommonTextKeys.Ethernet, culture);
-                case CommunicationAddressType.Serial: return LocalizationManager.GetResource<string>(AudioCommonTextKeys.Serial, culture);
+                case CommunicationAddressType.IpAddress: return LocalizationManager.GetResource<string>(AudioCommonTextKeys.Ethernet, culture);
+                case CommunicationAddressType.SerialPort: return LocalizationManager.GetResource<string>(AudioCommonTextKeys.Serial, culture);
             }
 
             // DoNothing leaves the binding target unchanged instead of clearing it, for any other

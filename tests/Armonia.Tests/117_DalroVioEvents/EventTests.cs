@@ -32,8 +32,22 @@ namespace Armonia.Tests.Events
     [Export(typeof(IProvideProjectInfos))]
     public class ProjectInfos : IProvideProjectInfos
     {
+        public event EventHandler<DalroVio.ComponentModel.ValueChangedEventArgs<Guid>> ProjectIdChanged { add { } remove { } }
         public string ProjectName => "Project";
         public Guid ProjectId => Guid.Empty;
+        public Guid ProjectVersionId => Guid.Empty;
+        public Guid ProjectFolderId => Guid.Empty;
+        public bool IsCloudProject => false;
+        public string ProjectCompany => null;
+        public string ProjectLocation => null;
+        public string ProjectLatLon => null;
+        public string ProjectNotes => null;
+        public string ProjectType => null;
+        public string ContactCompany => null;
+        public string ContactEmail => null;
+        public string ContactName => null;
+        public string ContactPhone => null;
+        public DateTime LastModifiedDateTime { get; set; }
     }
 
     [Export(typeof(IProvideSessionId))]
@@ -43,9 +57,11 @@ namespace Armonia.Tests.Events
         public Guid SessionId => Id;
     }
 
+    // the service provider is global: the classes that set their own share one collection and set it per test
+    [Collection("identity")]
     public class EventTests
     {
-        static EventTests() => new PIoCServiceProvider(new[] { new TypeCatalog(typeof(ProjectInfos), typeof(Session)) });
+        public EventTests() => new PIoCServiceProvider(new[] { new TypeCatalog(typeof(ProjectInfos), typeof(Session)) });
 
         // Out of [0..100] turns on; back inside (5..90) turns off.
         static EventDefinition OutOfRange(string id, Severity severity = Severity.Warning) => new EventDefinition(id, "G", new ComparableObservableCondition<Level, double>(

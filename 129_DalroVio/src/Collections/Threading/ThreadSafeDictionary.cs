@@ -331,6 +331,14 @@ namespace DalroVio.Collections.Threading
             return this.Items.GetUnsafeEnumerator();
         }
 
+        /// <summary>
+        /// Creates a read only thread safe wrapper for the existing object
+        /// </summary>
+        public ThreadSafeReadOnlyDictionary<TKey, TValue> AsReadOnly()
+        {
+            return new ThreadSafeReadOnlyDictionary<TKey, TValue>((IThreadSafeDictionary<TKey, TValue>)this);
+        }
+
         /// <summary>A thread-safe collection of either the keys or values from the dictionary.</summary>
         [Serializable]
         [DebuggerDisplay("Count = {Count}")]

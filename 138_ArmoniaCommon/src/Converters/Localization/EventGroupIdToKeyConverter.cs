@@ -2,7 +2,8 @@ using System;
 using System.Windows.Data;
 using System.Globalization;
 using DalroVio.Events.Logging;
-using DalroVio.Audio.Events.Localization;
+using DalroVio.Events.Enums;
+using Armonia.Common.Events.Localization;
 
 namespace Armonia.Common.Converters.Localization
 {
