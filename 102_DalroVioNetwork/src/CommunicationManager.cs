@@ -9,6 +9,7 @@ using DalroVio.Extensions;
 using DalroVio.Network.Abstraction;
 using DalroVio.Network.Abstraction.Serial;
 using DalroVio.Network.Abstraction.Udp;
+using DalroVio.Network.Enums;
 using DalroVio.Network.EventArguments;
 using DalroVio.Network.Messages;
 
@@ -79,6 +80,11 @@ namespace DalroVio.Network
         public string Name { get; }
 
         public ProtocolManager ProtocolManager { get; }
+
+        /// <summary>
+        /// How the public event socket of the devices runs; in one-way publish mode the protocol handlers probe the devices.
+        /// </summary>
+        public PublicEventSocketRunMode PublicEventSocketMode { get; set; }
 
         public bool IsRunning => m_isRunning;
 

@@ -11,5 +11,18 @@ namespace DalroVio.Audio.Common.Operations
         {
             return $"Accepted: {Command?.CommandId}";
         }
+
+        /// <summary>
+        /// The device accepted the command but with warnings (Warnings).
+        /// </summary>
+        public class WithWarnings : ReportAccept
+        {
+            public string Warnings { get; set; }
+
+            public override string ToString()
+            {
+                return $"Accepted: {Command?.CommandId} ({Warnings})";
+            }
+        }
     }
 }
