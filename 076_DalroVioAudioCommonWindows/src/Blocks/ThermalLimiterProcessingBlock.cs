@@ -3,7 +3,6 @@ using DalroVio.Audio.Components.Details;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
-using DalroVio.Entities.Locking;
 using DalroVio.Globalization;
 using System;
 using System.Collections.Generic;

@@ -7,7 +7,6 @@ using DalroVio.Globalization;
 using System;
 using System.Collections.Generic;
 using DalroVio.Audio.Common.Components;
-using DalroVio.Entities.Locking;
 
 namespace DalroVio.Audio.Common.Windows.Blocks
 {

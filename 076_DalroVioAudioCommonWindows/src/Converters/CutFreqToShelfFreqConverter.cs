@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
 using DalroVio.Audio.Common.Equalizers.Filters.Helpers;
-using DalroVio.Audio.Common.Equalizers.Filters.Helpers.Common;
+using static DalroVio.Audio.Common.Equalizers.Filters.Helpers.Common;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Filters.Enums;
 

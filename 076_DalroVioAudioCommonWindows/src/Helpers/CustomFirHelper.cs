@@ -9,7 +9,7 @@ using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Filters.Enums;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Enums;
+using DalroVio.Audio.Entities.Enums;
 using DalroVio.Extensions;
 using DalroVio.Globalization;
 using DalroVio.Graphics.Extensions;

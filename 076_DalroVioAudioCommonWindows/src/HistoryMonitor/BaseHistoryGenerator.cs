@@ -11,6 +11,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Windows;
 using Point = DalroVio.Graphics.Point;
+using Rect = DalroVio.Graphics.Rect;
 
 namespace DalroVio.Audio.Common.Windows.HistoryMonitor
 {

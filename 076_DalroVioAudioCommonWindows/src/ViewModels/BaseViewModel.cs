@@ -178,6 +178,14 @@ namespace DalroVio.Audio.Common.Windows.ViewModels
 
                 return x.GlobalIndex;
             }
+            set
+            {
+                // A model with no global index keeps none.
+                if (Model is ISupportGlobalIndex x)
+                {
+                    x.GlobalIndex = value;
+                }
+            }
         }
 
         #endregion //Properties
@@ -319,6 +327,8 @@ namespace DalroVio.Audio.Common.Windows.ViewModels
     /// <typeparam name="T"></typeparam>
     public abstract class BaseBlockViewModel<T> : BaseViewModel<T>, IHaveRootEntity where T : IBlock
     {
+        public IEntity RootEntity => Model.RootEntity;
+
         #region Constructor
 
         protected BaseBlockViewModel()

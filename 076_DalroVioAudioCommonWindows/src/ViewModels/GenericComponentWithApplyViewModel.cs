@@ -1,4 +1,5 @@
 using DalroVio.Entities.Components.Generic;
+using DalroVio.Audio.Common.ViewModels;
 
 namespace DalroVio.Audio.Common.Windows.ViewModels
 {
@@ -23,6 +24,22 @@ namespace DalroVio.Audio.Common.Windows.ViewModels
 				m_Value = value;
 				OnPropertyChanged(nameof(Value));
 			}
+		}
+
+		/// <summary>
+		/// A pending change is a local value that differs from the model's editable state.
+		/// </summary>
+		public virtual bool ShouldApply()
+		{
+			return !Model.EditableState.Equals(m_Value);
+		}
+
+		/// <summary>
+		/// Writes the local value to the model.
+		/// </summary>
+		public void Apply()
+		{
+			Model.EditableState = m_Value;
 		}
 	}
 }

@@ -8,7 +8,6 @@ using DalroVio.MVVM;
 using DalroVio.MVVM.Interfaces;
 using DalroVio.Windows.Data;
 using DalroVio.BaseImplementations; 
-using DalroVio.MVVM.Attributes;
 using DalroVio.Audio.Common._Amplifier.Interfaces;
 
 namespace DalroVio.Audio.Common.Windows.ViewModels; 

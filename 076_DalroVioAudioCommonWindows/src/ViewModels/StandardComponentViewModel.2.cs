@@ -4,6 +4,7 @@ using Caliburn.Micro;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Globalization;
 using DalroVio.Entities.Components;
+using DalroVio.Audio.Common.ViewModels;
 
 namespace DalroVio.Audio.Common.Windows.ViewModels; 
 

@@ -55,7 +55,7 @@ public abstract class StandardComponentViewModel<T> : BaseViewModel<T> where T :
         } else if (Model is IRemoteComponent && e.PropertyName == nameof(IRemoteComponent.RemoteState)) {
             OnPropertyChanged("Value");
         }
-        if (e.PropertyName == nameof(IComponent.Restricted)) {
+        if (e.PropertyName == nameof(DalroVio.Entities.IRestricted.Restricted)) {
             OnPropertyChanged(nameof(IsRestricted));
         }
     }

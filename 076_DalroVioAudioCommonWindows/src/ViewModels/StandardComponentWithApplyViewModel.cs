@@ -2,6 +2,7 @@ using System;
 
 using DalroVio.MVVM.Interfaces;
 using DalroVio.Entities.Components.Generic;
+using DalroVio.Audio.Common.ViewModels;
 
 namespace DalroVio.Audio.Common.Windows.ViewModels; 
 
@@ -23,6 +24,20 @@ where T : IRemoteableComponent<V> where V : struct, IComparable, IFormattable, I
         if (m_Value.Equals(value)) { return; }
         m_Value = value;
         OnPropertyChanged(nameof(Value));
+    }
+
+    /// <summary>
+    /// A pending change is a local value that differs from the model's editable state.
+    /// </summary>
+    public virtual bool ShouldApply() {
+        return !m_Value.Equals(Model.EditableState);
+    }
+
+    /// <summary>
+    /// Writes the local value to the model.
+    /// </summary>
+    public virtual void Apply() {
+        Model.EditableState = m_Value;
     }
 
 }

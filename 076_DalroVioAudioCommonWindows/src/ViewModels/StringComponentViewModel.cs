@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.ComponentModel.Composition;
 using DalroVio.Audio.Common.Components;
-using DalroVio.Entities.ValueTypes;
 
 namespace DalroVio.Audio.Common.Windows.ViewModels;
 

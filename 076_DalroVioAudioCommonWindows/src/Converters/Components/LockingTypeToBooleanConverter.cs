@@ -41,7 +41,7 @@ namespace DalroVio.Audio.Common.Windows.Converters.Components
 				case LockingType.LockedByChild:
 					b = false;
 					break;
-				case LockingType.UnLocked:
+				case LockingType.Unlocked:
 				case LockingType.LockedChildrensWaitScanningEvent:
 					b = true;
 					break;
@@ -62,7 +62,7 @@ namespace DalroVio.Audio.Common.Windows.Converters.Components
 			// The inversion is undone first, so true with the default instance gives Locked, and
 			// with NotBoolean gives UnLocked.
 			var b = m_isNot ? !((bool)value) : ((bool)value);
-			return Equals(b, true) ? LockingType.Locked : LockingType.UnLocked;
+			return Equals(b, true) ? LockingType.Locked : LockingType.Unlocked;
 		}
 	}
 }

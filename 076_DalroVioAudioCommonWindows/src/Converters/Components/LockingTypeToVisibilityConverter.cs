@@ -44,7 +44,7 @@ namespace DalroVio.Audio.Common.Windows.Converters.Components
 				case LockingType.Locked:
 					b = false;
 					break;
-				case LockingType.UnLocked:
+				case LockingType.Unlocked:
 				case LockingType.LockedByChild:
 				case LockingType.LockedChildrensWaitScanningEvent:
 					b = true;

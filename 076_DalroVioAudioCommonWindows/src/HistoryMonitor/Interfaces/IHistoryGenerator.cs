@@ -4,6 +4,8 @@ using DalroVio.Graphics;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
+using DalroVio.Audio.Common.HistoryMonitor.Interfaces;
+using Rect = DalroVio.Graphics.Rect;
 
 namespace DalroVio.Audio.Common.Windows.HistoryMonitor.Interfaces
 {

@@ -202,7 +202,9 @@ namespace DalroVio.Network.Abstraction.Udp
                     Buffer.BlockCopy(data, offset, datagram, 0, count);
                 }
 
-                bucket.Client.Send(datagram, count, link.EndPoint);
+                // A message with its own port goes to that port of the device.
+                IPEndPoint endPoint = message is DalroVio.Override.IOverrideRemotePortMessage port ? new IPEndPoint(link.EndPoint.Address, port.RemotePort) : link.EndPoint;
+                bucket.Client.Send(datagram, count, endPoint);
                 link._OnSent();
                 return true;
             }
