@@ -1,5 +1,6 @@
 using DalroVio.Controls.Extensions;
 using DalroVio.Network;
+using DalroVio.USB;
 using System;
 using System.Windows;
 

@@ -26,6 +26,16 @@ namespace DalroVio.Audio.Common.Equalizers
 
         #endregion
 
+        #region Constructors
+
+        protected ActivableEqualizer(string blockId, IComponentContainer parent, Gain gain, Delay delay, Enable delayEnable, Polarity polarity)
+            : base(blockId, parent, gain, delay, delayEnable, polarity)
+        {
+            m_Enable = new Enable(this, GetStateDetails<bool>(StateDetailsEnum.EqEnable), InvokeSetEnable, IsNotInitializing, "Enable");
+        }
+
+        #endregion
+
         #region Private Methods
 
         private void InvokeSetEnable(bool enable) => base.InvokeCommand(new SetEnable(enable, base.GetBlockPath() + ".Enable"));

@@ -51,9 +51,9 @@ namespace DalroVio.Audio.Common
         /// A register entry takes precedence over the base class; a type mismatch on a registered
         /// key returns null, not the base result.
         /// </summary>
-        protected override StateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
+        protected override DalroVio.Entities.Components.Generic.IStateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
         {
-            StateDetails<T> res;
+            DalroVio.Entities.Components.Generic.IStateDetails<T> res;
             if (m_StateDetailsRegister.ContainsKey(objectId))
                 res = m_StateDetailsRegister[objectId] as StateDetails<T>;
             else

@@ -146,7 +146,7 @@ namespace DalroVio.Audio.Common.Equalizers
         {
             // Only EditableState changes invalidate the cache. Other property notifications are
             // ignored.
-            if (e.PropertyName == nameof(DalroVio.Entities.Components.Generic.IEditableComponent.EditableState))
+            if (e.PropertyName == nameof(DalroVio.Entities.Components.Generic.IEditableComponent<object>.EditableState))
             {
                 this.InvalidateCoefficients();
             }

@@ -324,6 +324,17 @@ namespace DalroVio.Audio.Common.Equalizers
 
         #region Methods
 
+        /// <summary>
+        /// What the equalizer can do for the given capability (<see cref="CapabilitiesEnum"/> or a
+        /// model's own): here it has filters when a layer holds any; every other capability is
+        /// unavailable until a model's equalizer declares it in an override.
+        /// </summary>
+        public virtual ICapabilityBag GetCapabilityInfo(Enum capabilityType)
+        {
+            var available = capabilityType is CapabilitiesEnum.Filters && Layers.Any(layer => layer.Filters.Count > 0);
+            return new CapabilityBag { Type = capabilityType, Available = available };
+        }
+
         protected string GenerateLayerIdentifier(string suffix)
         {
             var ids = new List<string>();
@@ -410,7 +421,7 @@ namespace DalroVio.Audio.Common.Equalizers
 
         /// <summary>
         /// Builds name.channel. and then walks up the parents, appending each container name. It
-        /// stops at the first IEntity and appends that entity's UniqueId. If no IEntity is found,
+        /// stops at the first IEntity and appends that entity's Id. If no IEntity is found,
         /// the id ends with a trailing dot.
         /// </summary>
         protected string GenerateEqualizerUniqueId()
@@ -423,7 +434,7 @@ namespace DalroVio.Audio.Common.Equalizers
                 var container = unihpuParent as IEntity;
                 if (container != null)
                 {
-                    tmp += container.UniqueId;
+                    tmp += container.Id;
                     break;
                 }
                 unihpuParent = unihpuParent.Parent;

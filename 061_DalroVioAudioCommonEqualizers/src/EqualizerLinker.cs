@@ -92,7 +92,7 @@ namespace DalroVio.Audio.Common.Equalizers
 		/// <param name="e"></param>
 		private void FilterProperty_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			if (e.PropertyName == nameof(IEditableProperty.EditableState))
+			if (e.PropertyName == nameof(DalroVio.Entities.Components.Generic.IEditableComponent<object>.EditableState))
 			{
 				SyncEqualizers(getEqualizer(sender));
 			}
@@ -186,7 +186,7 @@ namespace DalroVio.Audio.Common.Equalizers
 				return;
 			}
 
-			if (e.PropertyName == nameof(IEditableProperty.EditableState))
+			if (e.PropertyName == nameof(DalroVio.Entities.Components.Generic.IEditableComponent<object>.EditableState))
 			{
 				SyncEqualizers(getEqualizer(sender));
 			}

@@ -1,6 +1,11 @@
 using System;
 using System.Collections.Generic;
 using DalroVio.Audio.Common.Equalizers.Filters;
+using DalroVio.Audio.Common.Equalizers.Filters.Helpers;
+using DalroVio.Audio.Common.Filters.Enums;
+using DalroVio.Audio.Components.Details;
+using DalroVio.Generic;
+using DalroVio.Globalization;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
@@ -13,7 +18,17 @@ namespace DalroVio.Audio.Common.Equalizers
 		#region private & Internal fields
 
 		private const int FILTER_NUM = 2;
-		private static readonly Dictionary<Enum, IStateDetails> m_StateDetailsRegister;
+		// Shared by every instance: each filter starts at 0 dB, 1000 Hz, Q 1.4, 0.5 dB/octave, with
+		// the type limited to peaking, low shelf or high shelf.
+		private static readonly Dictionary<Enum, IStateDetails> m_StateDetailsRegister = new Dictionary<Enum, IStateDetails>
+		{
+			{ IIRFilter.StateDetailsEnum.Gain, new NumericalChangeableStateDetails(0.0, Parametric.GainCoercer, UnitMeasure.Decibel) },
+			{ IIRFilter.StateDetailsEnum.Frequency, new NumericalChangeableStateDetails(1000.0, Parametric.FrequencyCoercer, DalroVio.Audio.Common.Filters.Common.FrequencyChanger, UnitMeasure.Hertz) },
+			{ IIRFilter.StateDetailsEnum.Q, new NumericalChangeableStateDetails(1.4, Parametric.QCoercer, UnitMeasure.None) },
+			{ IIRFilter.StateDetailsEnum.Slope, new NumericalChangeableStateDetails(0.5, Parametric.SlopeCoercer, UnitMeasure.DecibelPerOctave) },
+			{ IIRFilter.StateDetailsEnum.Type, new EnumerableStateDetails<ParametricFilterType>(ParametricFilterType.Peaking,
+				new EnumerableValueCoercer<ParametricFilterType>(ParametricFilterType.Peaking, ParametricFilterType.LowShelving, ParametricFilterType.HighShelving)) }
+		};
 		#endregion
 
 		#region Constructors

@@ -47,9 +47,9 @@ namespace DalroVio.Audio.Common
         /// Looks up the register first; a value type that does not match a registered key gives
         /// null and does not fall back to the base class.
         /// </summary>
-        protected override StateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
+        protected override DalroVio.Entities.Components.Generic.IStateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
         {
-            StateDetails<T> res;
+            DalroVio.Entities.Components.Generic.IStateDetails<T> res;
             if (m_StateDetailsRegister.ContainsKey(objectId))
                 res = m_StateDetailsRegister[objectId] as StateDetails<T>;
             else

@@ -23,7 +23,7 @@ namespace DalroVio.Audio.Common.Equalizers
 
         #region Constructors
         protected ReadOnlyFilter(Filter referenceFilter, IComponentContainer parent) 
-            : base(referenceFilter.Id, referenceFilter.Components, parent)
+            : base(referenceFilter.Id, ((IComponentContainer)referenceFilter).Components, parent)
         {
             if(referenceFilter == null)
             {

@@ -88,7 +88,7 @@ namespace DalroVio.Audio.Common.Equalizers
                 // On Reset the copies are cleared but not rebuilt from the reference layer.
                 foreach (var filter in Filters.ToArray())
                 {
-                    Remove(filter);
+                    Remove((Filter)filter);
                 }
             }
         }

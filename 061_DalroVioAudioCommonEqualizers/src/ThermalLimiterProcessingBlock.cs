@@ -56,9 +56,9 @@ namespace DalroVio.Audio.Common
             m_StateDetailsRegister.Add(StateDetailsEnum.LockingArea, new StateDetails<bool>(false));
         }
 
-        protected override StateDetails<T> GetStateDetailsInternal<T>(System.Enum objectId)
+        protected override DalroVio.Entities.Components.Generic.IStateDetails<T> GetStateDetailsInternal<T>(System.Enum objectId)
         {
-            StateDetails<T> returnValue;
+            DalroVio.Entities.Components.Generic.IStateDetails<T> returnValue;
             if (m_StateDetailsRegister.ContainsKey(objectId))
             {
                 // The "as" yields null when T does not match the registered details, for example

@@ -60,9 +60,9 @@ namespace DalroVio.Audio.Common
         /// Keys found here win over the base lookup. A key registered with a different value type
         /// yields null from the "as" cast rather than falling through to the base.
         /// </summary>
-        protected override StateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
+        protected override DalroVio.Entities.Components.Generic.IStateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
         {
-            StateDetails<T> res;
+            DalroVio.Entities.Components.Generic.IStateDetails<T> res;
             if (m_StateDetailsRegister.ContainsKey(objectId))
                 res = m_StateDetailsRegister[objectId] as StateDetails<T>;
             else

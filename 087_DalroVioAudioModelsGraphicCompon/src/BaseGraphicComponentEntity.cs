@@ -1,5 +1,5 @@
 using System;
-using DalroVio.Controls.Designer.DesignerBoxItem;
+using static DalroVio.Controls.Designer.DesignerBoxItem;
 using DalroVio.Entities;
 using DalroVio.Entities.Interfaces;
 using DalroVio.Extensions;

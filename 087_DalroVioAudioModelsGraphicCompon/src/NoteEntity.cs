@@ -12,8 +12,8 @@ using DalroVio.Audio.Components.Details;
 using DalroVio.Extensions;
 using System.Collections.Generic;
 using System.ComponentModel;
-using DalroVio.Entities.Components.Implementations.Power;
-using DalroVio.Entities.Components.Implementations;
+using DalroVio.Entities.Interfaces;
+using IComponent = DalroVio.Entities.Components.IComponent;
 
 namespace DalroVio.Audio.Models.GraphicComponents
 {

@@ -6,6 +6,11 @@ namespace DalroVio.Entities
     /// </summary>
     public interface IBlock : IComponentContainer, IHaveRootEntity, IViewModelable
     {
+        /// <summary>
+        /// The block's id within its parent (the last part of its block path).
+        /// </summary>
+        string Id { get; }
+
         string GetBlockPath();
 
         /// <summary>

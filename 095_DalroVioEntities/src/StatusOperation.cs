@@ -13,5 +13,20 @@ public enum StatusOperation
     ImportExportSpk2,
     ImportPawTemplate,
     Copy,
-    Export
+    Export,
+
+    /// <summary>
+    /// The spare A/B setting of a layer being exchanged with the one in use (LayerHelper).
+    /// </summary>
+    Future,
+
+    // Names other versions give to the default operation: their GetStatus/SetStatus overrides
+    // take them as the default argument, where IStatusAware takes Undefined, and no code
+    // tells them apart from it (declared last, so Undefined stays the name shown in text).
+    NONE = Undefined,
+    Full = Undefined,
+    Set = Undefined,
+    Get = Undefined,
+    Init = Undefined,
+    Initialize = Undefined
 }

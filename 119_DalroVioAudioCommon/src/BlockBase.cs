@@ -54,7 +54,7 @@ namespace DalroVio.Audio.Common
 
         #region Properties
 
-        public string BlockId => m_BlockId;
+        public string Id => m_BlockId;
 
         public string Name => m_Name;
 
@@ -237,11 +237,11 @@ namespace DalroVio.Audio.Common
         }
 
         /// <summary>
-        /// The child block whose BlockId, or the component whose Name, is the given path; null when none.
+        /// The child block whose Id, or the component whose Name, is the given path; null when none.
         /// </summary>
         public virtual object GetDefaultSubItem(string subItemPath, params object[] pp)
         {
-            return (object)m_Blocks.OfType<BlockBase>().FirstOrDefault(b => b.BlockId == subItemPath)
+            return (object)m_Blocks.OfType<BlockBase>().FirstOrDefault(b => b.Id == subItemPath)
                 ?? m_Components.FirstOrDefault(c => c.Name == subItemPath);
         }
 

@@ -7,9 +7,9 @@ using DalroVio.BaseImplementations;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Entities.Grouping;
-using Component = DalroVio.Entities.Components.Base.Component;
 using IComponent = DalroVio.Entities.Components.IComponent;
 using DalroVio.Entities.Interfaces;
+using DalroVio.Entities.Windows;
 
 namespace DalroVio.Audio.Rack
 {

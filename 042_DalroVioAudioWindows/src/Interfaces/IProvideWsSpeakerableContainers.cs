@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using DalroVio.Audio.Windows.Wrappers;
+using DalroVio.Audio.Common.Wrappers;
 
 namespace DalroVio.Audio.Windows.Interfaces
 {

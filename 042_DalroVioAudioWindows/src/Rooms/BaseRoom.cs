@@ -36,9 +36,9 @@ namespace DalroVio.Audio.Windows.Rooms
             m_name = name;
         }
 
-        public event EventHandler<BaseRoom, EventArgsWrapper<Tuple<BaseRoom, object>>> SubChildAdded;
+        public event DalroVio.Events.EventHandler<BaseRoom, EventArgsWrapper<Tuple<BaseRoom, object>>> SubChildAdded;
 
-        public event EventHandler<BaseRoom, EventArgsWrapper<Tuple<BaseRoom, object>>> SubChildRemoved;
+        public event DalroVio.Events.EventHandler<BaseRoom, EventArgsWrapper<Tuple<BaseRoom, object>>> SubChildRemoved;
 
         public      abstract void                AddItem(object    item);
         public      abstract IEnumerable         GetItems();

@@ -182,7 +182,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
         {
             // With only one allowed rate there is nothing to change on the device, so no command
             // is sent.
-            if (((EnumerableStateDetails<SamplingRate>)SampleRate.StateDetails).AllowedValues.Count == 1)
+            if (((EnumerableStateDetails<SamplingRate>)SampleRate.StateDetails).AllowedValues.Count() == 1)
             {
                 return;
             }

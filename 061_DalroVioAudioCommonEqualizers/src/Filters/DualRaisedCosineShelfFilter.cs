@@ -181,7 +181,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
                 // the GainBoundary details are ranged numeric details, or it throws
                 // InvalidCastException.
                 GainA.EditableState =
-                    ((RangedStateDetails<double>)((NumericalChangeableStateDetails)GainA.StateDetails)).Maximum;
+                    ((IRangedStateDetails<double>)((NumericalChangeableStateDetails)GainA.StateDetails)).Maximum;
 
                 // Slope must come from the enumerable slope list just installed, so this read has
                 // to follow the UpdateStateDetails call above.
@@ -196,7 +196,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
                 // High boundary pins GainA to the bottom of the boundary gain range instead,
                 // mirroring the low case.
                 GainA.EditableState =
-                    ((RangedStateDetails<double>)((NumericalChangeableStateDetails)GainA.StateDetails)).Minimum;
+                    ((IRangedStateDetails<double>)((NumericalChangeableStateDetails)GainA.StateDetails)).Minimum;
 
                 SlopeA.EditableState =
                     ((EnumerableStateDetails<double>)SlopeA.StateDetails).Default;

@@ -1,5 +1,5 @@
 using DalroVio.Audio.Common.Equalizers;
-using DalroVio.Audio.Common.Interfaces;
+using DalroVio.Audio.Common.Equalizers.Interfaces;
 using System;
 using System.Linq;
 using System.Windows;

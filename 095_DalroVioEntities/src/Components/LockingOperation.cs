@@ -16,5 +16,15 @@ public enum LockingOperation
     /// <summary>
     /// Name another version gives to <see cref="Set"/> when it sends a new locking state.
     /// </summary>
-    Lock = Set
+    Lock = Set,
+
+    /// <summary>
+    /// Name another version gives to <see cref="Set"/> when a lock switch sends the new state.
+    /// </summary>
+    Toggle = Set,
+
+    /// <summary>
+    /// Name another version gives to <see cref="Get"/> when it only reads the locking state.
+    /// </summary>
+    Check = Get
 }

@@ -20,6 +20,8 @@ namespace DalroVio.Entities.Components
         NONE = Unlocked,
         Total = Locked,
         Blocked = Hidden,
-        ProtectedArea = Partial_IO
+        ProtectedArea = Partial_IO,
+        // Locked and shown, with every edit dropped without a message.
+        SilentDrop = Locked
     }
 }

@@ -9,6 +9,9 @@ namespace DalroVio.Entities.Components
     {
         Synchronized,
         Updating,
-        NotSynchronized
+        NotSynchronized,
+
+        // Name another version gives to Updating when a local edit is sent to the device again.
+        Resynchronizing = Updating
     }
 }

@@ -39,7 +39,7 @@ namespace DalroVio.Audio.Common.Components
         protected override double BeforeDecoding(double encodedValue)
         {
             var range = base.StateDetails as IRangedStateDetails<double>;
-            var minimumIsNegativeInfinity = range as IProvideMinimumIsNegativeInfinity;
+            var minimumIsNegativeInfinity = range as DalroVio.Audio.Components.Details.NumericalChangeableStateDetails;
             // Short-circuit ordering keeps range from being dereferenced when the details are not
             // ranged, since the cast then yields null.
             if (minimumIsNegativeInfinity != null && minimumIsNegativeInfinity.MinimumIsNegativeInfinity &&

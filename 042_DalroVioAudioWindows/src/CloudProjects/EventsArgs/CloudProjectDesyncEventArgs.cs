@@ -1,4 +1,5 @@
 using DalroVio.Audio.Windows.Enums;
+using DalroVio.Audio.Projects.Enums;
 using DalroVio.Audio.Windows.CloudProjects.Models;
 using System;
 

@@ -1,6 +1,7 @@
 using DalroVio.Entities;
 using DalroVio.Events.Interfaces;
 using DalroVio.Interfaces;
+using DalroVio.Audio.Common.InstallSys.Discovery;
 
 namespace DalroVio.Audio.Windows.InstallSys.Discovery
 {

@@ -10,6 +10,7 @@ using DalroVio.Versioning;
 using DalroVio.PrivateSecurity;
 using DalroVio.Compressing.SevenZip;
 using DalroVio.IO;
+using Path = System.IO.Path;
 
 
 namespace DalroVio.Audio.Windows.Status.AudioSystem;
@@ -258,7 +259,7 @@ public static class AudioSystemV3Helper
                     {
                         // Waits synchronously on the async permission check, which blocks the
                         // calling thread until it completes.
-                        if (Windows.CloudProjects.CloudProjectsManager.Istance.CanOpenProject(Guid.Parse(projectInfo.ProjectId)).GetAwaiter().GetResult() == false)
+                        if (Projects.Cloud.CloudProjectsManager.Istance.CanOpenProject(Guid.Parse(projectInfo.ProjectId)).GetAwaiter().GetResult() == false)
                         {
                             LogManager.WriteError($"User not allowed to open cloud project {projectInfo.ProjectId} v({projectInfo.ProjectVersionId})");
                             return false;

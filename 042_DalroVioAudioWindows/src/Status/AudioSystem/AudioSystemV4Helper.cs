@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 
 using DalroVio.IO;
+using Path = System.IO.Path;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Extensions;
 using DalroVio.PrivateSecurity;
@@ -50,7 +51,7 @@ public static class AudioSystemV4Helper
         try
         {
             //EncryptedFile has the software info even if is extractOnlyProjectInfo and in that case it does not extract the unencrypted data
-            if (EncryptedFile.Deserialize(path, extractOnlyProjectInfo, out softwareInfo, out String header, out byte[] filesData, out byte[] unencryptedData, out isFileLastVersion) == false)
+            if (EncryptedFile.Deserialize(path, extractOnlyProjectInfo, out softwareInfo, out String header, out byte[] unencryptedData, out byte[] filesData, out isFileLastVersion) == false)
                 return false;
 
             if (header != HEADER)
@@ -104,7 +105,7 @@ public static class AudioSystemV4Helper
             {
                 // Blocks on the async check. Guid.Parse throws on a missing or malformed
                 // ProjectId, and the catch turns that into false.
-                if (Windows.CloudProjects.CloudProjectsManager.Istance.CanOpenProject(Guid.Parse(projectInfo.ProjectId)).GetAwaiter().GetResult() == false)
+                if (Projects.Cloud.CloudProjectsManager.Istance.CanOpenProject(Guid.Parse(projectInfo.ProjectId)).GetAwaiter().GetResult() == false)
                 {
                     LogManager.WriteError($"User not allowed to open cloud project {projectInfo.ProjectId} v({projectInfo.ProjectVersionId})");
                     return false;
