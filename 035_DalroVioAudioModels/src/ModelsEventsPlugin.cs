@@ -8,8 +8,6 @@ namespace DalroVio.Audio.Models
   using System.Xml.Schema;
   using System.Xml.Serialization;
 
-  using DalroVio.Audio.Events;
-  using DalroVio.Audio.Events.Localization;
   using DalroVio.Audio.Models.Components.Descriptors;
   using DalroVio.Audio.Models.Localization;
   using DalroVio.Entities;

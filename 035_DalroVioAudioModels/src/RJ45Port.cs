@@ -6,7 +6,6 @@ using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
-using DalroVio.Entities.Events;
 using System;
 using System.Collections.Generic;
 

@@ -38,7 +38,7 @@ namespace DalroVio.Audio.Features.Events
 			{
 				// Reaches through Token.Sentry.Target, so a null link anywhere in that chain
 				// throws when read.
-				return Armonia.Common.Events.Helper.FormatEventSource(this.Token.Sentry.Target);
+				return DalroVio.Events.Helper.Helper.FormatEventSource(this.Token.Sentry.Target);
             }
 		}
 		/// <summary>

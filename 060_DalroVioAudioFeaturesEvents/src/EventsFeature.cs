@@ -5,6 +5,7 @@ using DalroVio.Audio.Features.Events.Definitions;
 using DalroVio.Audio.Features.Events.Notification;
 using DalroVio.Audio.Windows;
 using DalroVio.Collections;
+using DalroVio.Collections.Threading;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Entities;
 using DalroVio.Events;

@@ -250,7 +250,7 @@ namespace DalroVio.Audio.Features.Events
 
             // The overlay is hidden only after a successful apply. An early return leaves the form
             // open for correction.
-            Overlay.TryHideOverlay(this, null);
+            Overlay.TryHideOverlay(this, (string)null);
         }
 
         private bool HasErrors()

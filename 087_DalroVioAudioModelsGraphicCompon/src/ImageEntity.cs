@@ -65,11 +65,11 @@ namespace DalroVio.Audio.Models.GraphicComponents
 			m_imageSource = "cannot be empty or null";
 			ImageOpacity = new EditableComponent<double>(this,
 				new NumericalChangeableStateDetails(
-					value: 1,
+					defaultValue: 1,
 					minimum: 0,
 					maximum: 1,
-					stepValue: 0.01,
-					largeStepValue: 0.5,
+					smallChange: 0.01,
+					largeChange: 0.5,
 					unitMeasure: UnitMeasure.None))
 			{
 				Name = nameof(ImageOpacity)

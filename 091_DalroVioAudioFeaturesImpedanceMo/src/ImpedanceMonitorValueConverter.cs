@@ -32,7 +32,7 @@ namespace DalroVio.Audio.Features.ImpedanceMonitor
 			if(double.IsNaN(valueDouble))
 			{
 				return LocalizationManager.GetResource<string>(Armonia.Common.Localization.Helper.LocalizationSource,
-				                                               ((AudioCommonTextKeys)TextKeys.Instance).Unknown.Key); 
+				                                               AudioCommonTextKeys.Unknown.Key); 
 			}
 			
 			return valueDouble.ToString(culture);

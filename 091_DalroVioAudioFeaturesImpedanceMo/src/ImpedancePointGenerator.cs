@@ -3,6 +3,7 @@ using System.Windows;
 using System.Collections.Generic;
 using System.ComponentModel;
 using DalroVio.Graphics;
+using Point = DalroVio.Graphics.Point;
 
 namespace DalroVio.Audio.Features.ImpedanceMonitor
 {

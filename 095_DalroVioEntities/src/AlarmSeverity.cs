@@ -17,6 +17,12 @@ namespace DalroVio.Entities
         /// Name another version gives to <see cref="Normal"/> (a state to notify, no alarm); declared
         /// last so <see cref="Normal"/> keeps its name in text.
         /// </summary>
-        Notify = Normal
+        Notify = Normal,
+
+        /// <summary>
+        /// Name the Flexa alarm reply gives to <see cref="Alarm"/> (the worst of its normal, warning
+        /// and danger levels); declared last so <see cref="Alarm"/> keeps its name in text.
+        /// </summary>
+        Danger = Alarm
     }
 }

@@ -32,6 +32,11 @@ namespace DalroVio.Entities
 
         public virtual bool AreEntitiesDetailed => false;
 
+        /// <summary>
+        /// Whether the entities' details are opened from their workspace widget.
+        /// </summary>
+        public virtual bool AreEntitiesDetailedFromWidget => false;
+
         public virtual bool IsHidden => false;
 
         /// <summary>

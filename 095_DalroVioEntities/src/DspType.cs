@@ -18,6 +18,22 @@ namespace DalroVio.Entities
         DSP_LotoRk,
         DSP_Mezzo,
         DSP_4CHNDSP,
-        DSP_TTM
+        DSP_TTM,
+
+        // Platforms of the custom (third-party module) models and of the IPAL discovery reply;
+        // they travel by name only (custom-model XML, model folders, vendor strings).
+        DIGIMOD,
+        DIGIMOD_DSP_D,
+        DIGIMOD_PLUS,
+        DSP_LITE,
+        DSP_LITE_PLUS,
+        ICEPOWER,
+        ICEPOWER_MONO,
+        ICEPOWER_STEREO,
+        FDI,
+        I_SERIES,
+        MPS_MM,
+        RUBIKON_TWO,
+        INTERNAL
     }
 }

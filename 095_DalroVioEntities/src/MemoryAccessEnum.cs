@@ -6,6 +6,11 @@ namespace DalroVio.Entities
     public enum MemoryAccessEnum
     {
         ReadWrite,
-        READ_ONLY
+        READ_ONLY,
+
+        // Short names the custom-model families give to the same accesses.
+        RW = ReadWrite,
+        RO = READ_ONLY,
+        R = READ_ONLY
     }
 }

@@ -10,6 +10,10 @@ namespace DalroVio.Entities
         VOLATILE,
         User,
         SmartCard0,
-        Both
+        Both,
+        PRESET,
+        Usb,
+        ControllerFlash,
+        AmplifierFlash
     }
 }

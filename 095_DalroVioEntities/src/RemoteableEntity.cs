@@ -19,7 +19,7 @@ namespace DalroVio.Entities
     /// command; the answer completes the initialization. Realign pushes the local values to the
     /// device.
     /// </summary>
-    public abstract class RemoteableEntity : Entity, IRemoteableEntity, ICommandProducer, IOperationConsumer, ICommandHandler
+    public abstract class RemoteableEntity : Entity, IRemoteableEntity, ICommandProducer, IOperationConsumer, ICommandHandler, IGlobalAlarmable
     {
         /// <summary>
         /// Predicate for periodic commands: they are sent only while the producer can send commands.

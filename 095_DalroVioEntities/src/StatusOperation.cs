@@ -20,6 +20,22 @@ public enum StatusOperation
     /// </summary>
     Future,
 
+    /// <summary>
+    /// Rack statuses: User and Other keep which entities sit at which position, Structure keeps
+    /// the racked entities' own statuses with their positions (BaseRack).
+    /// </summary>
+    User,
+    Other,
+    Structure,
+
+    /// <summary>
+    /// Installation-system statuses (Zone): a scene being loaded, an export being restored, and a
+    /// restore that gives the zone a new unique id and number.
+    /// </summary>
+    SceneLoad,
+    ExportRestore,
+    OverwriteId,
+
     // Names other versions give to the default operation: their GetStatus/SetStatus overrides
     // take them as the default argument, where IStatusAware takes Undefined, and no code
     // tells them apart from it (declared last, so Undefined stays the name shown in text).
@@ -28,5 +44,8 @@ public enum StatusOperation
     Set = Undefined,
     Get = Undefined,
     Init = Undefined,
-    Initialize = Undefined
+    Initialize = Undefined,
+    None = Undefined,
+    Default = Undefined,
+    SAVE = Undefined
 }

@@ -15,7 +15,6 @@ using DalroVio.Audio.Common.Operations.CustomFilter;
 using DalroVio.Audio.Common.Operations.Grouping;
 using DalroVio.Audio.Common.Operations.InputEqualizer;
 using DalroVio.Audio.Entities.Groups;
-using DalroVio.Audio.Models.Groups;
 using DalroVio.Audio.Models.KSeries;
 using DalroVio.Entities;
 using DalroVio.Entities.Firmware;

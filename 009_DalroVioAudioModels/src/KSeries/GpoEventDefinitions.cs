@@ -1,4 +1,3 @@
-using DalroVio.Audio.Events;
 using DalroVio.Audio.Models.KDSPSeries;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Events;

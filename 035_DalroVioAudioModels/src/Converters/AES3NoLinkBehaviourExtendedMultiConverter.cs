@@ -7,8 +7,6 @@ namespace DalroVio.Audio.Models.Converters
     using DalroVio.Audio.Common.KDSP;
     using DalroVio.Audio.Models.KDSPSeries;
     using DalroVio.Audio.Models.Localization;
-    using DalroVio.Audio.Models.NetworkIdentification;
-    using DalroVio.Audio.Models.NetworkIdentification.Power;
     using DalroVio.Entities;
     using DalroVio.Windows.Extensions;
     using DalroVio.Windows.Markup.Localization;

@@ -7,7 +7,6 @@ namespace DalroVio.Audio.Models.Converters
 	using DalroVio.Audio.Common;
 	using DalroVio.Extensions;
 	using DalroVio.Collections.ObjectModel;
-	using DalroVio.Extensions.Linq;
 
 	/// <summary>
 	/// Converts the specified boardcode to a firmware version.<br />

@@ -19,6 +19,8 @@ namespace DalroVio.Audio.Models.DIGAMSeries
     /// </summary>
     public string Name { get { return "DIGAM " + m_Version; } }
     public string UniqueId { get { return "DIGAM " + m_Version; } }
+    public string ShortName { get { return Name; } }
+    public string CompatibilityId { get { return UniqueId; } }
     public bool AreEntitiesDetailed { get { return false; } }
     public bool AreEntitiesDetailedFromWidget { get { return false; } }
     public int EntitiesNumber { get { return 1; } }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Windows;
 using DalroVio.Graphics;
 
 namespace DalroVio.Audio.Models.KDSPSeries

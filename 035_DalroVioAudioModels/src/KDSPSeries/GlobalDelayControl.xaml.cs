@@ -1,8 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using DalroVio.Traits;
-using DalroVio.Audio.Models.KDSPSeries.Traits;
-using DalroVio.Audio.Models.Traits;
 
 namespace DalroVio.Audio.Models.KDSPSeries
 {

@@ -1,7 +1,5 @@
 using DalroVio.Audio.Common;
-using DalroVio.Audio.Common.Entities.KAESOP;
 using DalroVio.Audio.Common.KAESOP;
-using DalroVio.Audio.Common.Routing.Base;
 using DalroVio.Audio.Controls;
 using DalroVio.Audio.Windows;
 using System.Windows;

@@ -1,16 +1,11 @@
 using DalroVio.Audio.Common.KAESOP;
-using DalroVio.Audio.Common.Routing.Base;
 using DalroVio.Audio.Controls;
 using DalroVio.Audio.Windows;
 using System.Windows;
 using System.Windows.Controls;
 using DalroVio.Entities.Components;
 using DalroVio.Audio.Common;
-using DalroVio.Audio.Common.Routing;
-using DalroVio.Audio.Common.Presets;
 using DalroVio.Audio.Common.Operations.KAESOP;
-using DalroVio.Audio.Common.Presets.KAESOP;
-using DalroVio.Audio.Common.KAESOP.Enums;
 
 namespace DalroVio.Audio.Models.KDSPSeries
 {

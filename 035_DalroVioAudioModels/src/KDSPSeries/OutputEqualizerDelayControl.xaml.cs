@@ -1,9 +1,6 @@
 using DalroVio.Audio.Components.Details;
 using DalroVio.BaseImplementations;
-using DalroVio.Components.Notifiers;
 using DalroVio.Entities;
-using DalroVio.Entities.Events;
-using DalroVio.Resources;
 using System.Windows;
 
 namespace DalroVio.Audio.Models.KDSPSeries

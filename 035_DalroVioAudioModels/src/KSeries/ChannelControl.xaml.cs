@@ -1,7 +1,4 @@
 using DalroVio.Entities.Components;
-using DalroVio.Entities.Components.Descriptors;
-using DalroVio.Entities.Components.Interfaces;
-using DalroVio.Entities.Components.WPF;
 using System.Windows.Controls;
 
 

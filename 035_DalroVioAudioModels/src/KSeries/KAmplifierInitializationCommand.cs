@@ -14,7 +14,6 @@ using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.Operations;
 using DalroVio.Audio.Common.Operations.Grouping;
 using DalroVio.Audio.Common.Windows.Groups;
-using DalroVio.Audio.Models.Groups;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Entities.Firmware;

@@ -12,7 +12,6 @@ namespace DalroVio.Audio.Models.KSeries
     using DalroVio.Entities;
     using DalroVio.Entities.Components;
     using DalroVio.Entities.Components.Base;
-    using DalroVio.Entities.Storage;
 
     /// <summary>
     /// Module of the K series version of an <see cref="Amplifier"/>.

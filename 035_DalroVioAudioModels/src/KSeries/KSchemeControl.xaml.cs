@@ -2,12 +2,7 @@ namespace DalroVio.Audio.Models.KSeries
 {
     using System.Windows;
     using System.Windows.Controls;
-    using Armonia.Common.Convergence45;
-    using Armonia.Common.Features;
     using Armonia.Common.Localization;
-    using DalroVio.Audio.Common.Features.Eco;
-    using DalroVio.Audio.Common.Features.ImpedanceDetection;
-    using DalroVio.Audio.Common.Features.KAutomaticControlOfLimitersWithProtectionOfLimitedSpeakers;
     using DalroVio.Audio.Common.Localization;
 
     /// <summary>

@@ -1,4 +1,5 @@
 using DalroVio.Audio.Projects.Cloud.Models;
+using DalroVio.Audio.Projects.Cloud.Extensions;
 using DalroVio.BaseImplementations;
 using DalroVio.Extensions;
 using System;

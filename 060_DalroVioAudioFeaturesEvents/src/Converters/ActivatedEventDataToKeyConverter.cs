@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows.Data;
 using Armonia.Common.Events.Localization;
+using DalroVio.Events.Enums;
 using DalroVio.Events.Logging;
 using DalroVio.Extensions;
 

@@ -36,6 +36,11 @@ namespace DalroVio.Audio.Features.Events.Definitions
         }
 		private class IsDisconnectedCondition : MultiValueObservableCondition<RemoteableEntity>
 		{
+			public IsDisconnectedCondition()
+				: base(IsRemoteable, TryExtractEntity, IsLinkPropertyChanged, ExtractLinkValues, EvaluateSnapshot, TimeSpan.Zero, TimeSpan.Zero, AutoEvaluationMode.Forced)
+			{
+			}
+
 			private static Boolean IsRemoteable(Object target)
 			{
 				return target is RemoteableEntity;

@@ -11,6 +11,7 @@ using System.Xml.Serialization;
 using Armonia.Common.Converters.Localization;
 using DalroVio;
 using DalroVio.Collections;
+using DalroVio.Collections.Threading;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Events.Logging;
 using DalroVio.Extensions;

@@ -15,7 +15,7 @@ namespace DalroVio.Audio.Controls
     using DalroVio.Collections.ObjectModel;
     using DalroVio.Controls.Charting;
     using DalroVio.Controls.DragDrop;
-    using DalroVio.Graphics.ZoomEntry;
+    using DalroVio.Graphics.Windows;
     using DalroVio.Windows.Extensions;
     using DalroVio.Windows.Globalization;
 

@@ -8,7 +8,7 @@ namespace DalroVio.MVVM.Windows.Collections
 	/// <summary>
 	/// A specialized <see cref="FilteredReadOnlyObservableCollection{TSource,TResult}"/> that is synchronized with the UI thread.
 	/// </summary>
-	public class FilteredReadOnlyBindableCollection<TSource, TResult> : FilteredReadOnlyObservableCollection<TSource, TResult>, IBindableList<TResult>
+	public class FilteredReadOnlyBindableCollection<TSource, TResult> : FilteredReadOnlyObservableCollection<TSource, TResult>, IBindableList<TResult>, IReadOnlyBindableList<TResult>
 	{
 		#region Constructors (3)
 

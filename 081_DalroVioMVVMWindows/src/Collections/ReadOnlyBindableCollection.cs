@@ -9,7 +9,7 @@ namespace DalroVio.MVVM.Windows.Collections
 	/// Gets are faster than CaliburnBindableCollection, has indexof and contains (it's a version of ObservableCollection<T> after all)<br /> 
 	/// and supports all of CaliburnBindableCollection features: refresh, notifyofpropertychange
 	/// </summary>
-	public class ReadOnlyBindableCollection<T> : SimpleReadOnlyObservableCollection<T>, IBindableList<T>
+	public class ReadOnlyBindableCollection<T> : SimpleReadOnlyObservableCollection<T>, IBindableList<T>, IReadOnlyBindableList<T>
 	{
 		/// <summary>
 		/// Its enumerator walks the items through BindableEnumerator, so enumeration happens on the

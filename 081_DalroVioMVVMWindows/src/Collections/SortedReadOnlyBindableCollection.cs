@@ -8,7 +8,7 @@ namespace DalroVio.MVVM.Windows.Collections
 	/// <summary>
 	/// A specialized <see cref="SortedReadOnlyObservableCollection{TSource}"/> that's synced with UI thread.
 	/// </summary>
-	public class SortedReadOnlyBindableCollection<TSource> : SortedReadOnlyObservableCollection<TSource>, IBindableList<TSource>
+	public class SortedReadOnlyBindableCollection<TSource> : SortedReadOnlyObservableCollection<TSource>, IBindableList<TSource>, IReadOnlyBindableList<TSource>
 	{
 		#region Constructors (3)
 

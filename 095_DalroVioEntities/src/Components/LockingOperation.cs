@@ -26,5 +26,11 @@ public enum LockingOperation
     /// <summary>
     /// Name another version gives to <see cref="Get"/> when it only reads the locking state.
     /// </summary>
-    Check = Get
+    Check = Get,
+
+    /// <summary>
+    /// Name another version gives to <see cref="Get"/> when it reads the locking areas back to
+    /// unlock them.
+    /// </summary>
+    Unlock = Get
 }

@@ -16,6 +16,20 @@ public static class ArrayExtensions
 	}
 
 	/// <summary>
+	/// Sets every item of the array to the value.
+	/// </summary>
+	public static void Fill<T>(this T[] current, T value) {
+		Array.Fill(current, value);
+	}
+
+	/// <summary>
+	/// Copies count items from sourceIndex of this array into destination at destinationIndex; both ranges must hold count items.
+	/// </summary>
+	public static void CopyTo<T>(this T[] current, int sourceIndex, T[] destination, int destinationIndex, int count) {
+		Array.Copy(current, sourceIndex, destination, destinationIndex, count);
+	}
+
+	/// <summary>
 	/// Compares two byte arrays as big-endian unsigned numbers (a shorter array counts as padded
 	/// with leading zeros): negative, zero or positive like <see cref="IComparable.CompareTo" />.
 	/// </summary>

@@ -104,6 +104,20 @@ public static class IEnumerableExtensions
 	}
 
 	/// <summary>
+	/// The items of this sequence followed by the given items, in order.
+	/// </summary>
+	public static IEnumerable<T> Merge<T>(this IEnumerable<T> current, params T[] items) {
+		return current.Concat(items);
+	}
+
+	/// <summary>
+	/// The count items of this sequence that start at the start position (fewer when the sequence ends first).
+	/// </summary>
+	public static IEnumerable<T> ToSubEnumerable<T>(this IEnumerable<T> current, int start, int count) {
+		return current.Skip(start).Take(count);
+	}
+
+	/// <summary>
 	/// A sequence holding just this item.
 	/// </summary>
 	public static IEnumerable<T> ToEnumerable<T>(this T item) {

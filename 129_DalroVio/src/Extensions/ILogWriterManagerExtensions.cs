@@ -15,4 +15,11 @@ public static class ILogWriterManagerExtensions
 			CompressionThreshold = compressionThreshold
 		});
 	}
+
+	/// <summary>
+	/// Writes an error message through the writer manager, which applies its global filter.
+	/// </summary>
+	public static void WriteError(this ILogWriterManager current, string logMessage) {
+		current.Write(LogMessageType.Error, logMessage);
+	}
 }

@@ -70,6 +70,19 @@ namespace DalroVio.Extensions
         }
 
         /// <summary>
+        /// Reads up to count bytes into buffer at offset, in the given byte order: when the stored
+        /// order differs from the machine's, the bytes read are reversed.
+        /// </summary>
+        /// <returns>The number of bytes read.</returns>
+        public static int ReadEndianess(this Stream stream, byte[] buffer, int offset, int count, bool bigEndian)
+        {
+            int read = stream.Read(buffer, offset, count);
+            if (bigEndian == BitConverter.IsLittleEndian)
+                Array.Reverse(buffer, offset, read);
+            return read;
+        }
+
+        /// <summary>
         /// Writes a <see cref="byte"/> value to the stream.
         /// </summary>
         /// <param name="stream">The stream to write to.</param>

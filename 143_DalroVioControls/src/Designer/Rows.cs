@@ -5,15 +5,15 @@ namespace DalroVio.Controls.Designer
     /// </summary>
     public enum Rows
     {
-        Three = 3,
-        Four = 4,
-        Five = 5,
-        Six = 6,
-        Seven = 7,
-        Eight = 8,
-        Nine = 9,
-        Ten = 10,
-        Eleven = 11,
-        Twelve = 12
+        row3 = 3,
+        row4 = 4,
+        row5 = 5,
+        row6 = 6,
+        row7 = 7,
+        row8 = 8,
+        row9 = 9,
+        row10 = 10,
+        row11 = 11,
+        row12 = 12
     }
 }

@@ -1,5 +1,4 @@
 using System.Windows;
-using Syncfusion.Windows.Shared;
 
 namespace DalroVio.Audio.Controls.Views
 {

@@ -19,7 +19,7 @@ namespace DalroVio.MVVM.Windows.Collections.Advanced
     /// and applied by Dequeue, run at once on the UI thread or scheduled otherwise. Move is not
     /// supported.
     /// </summary>
-    public class WrappedBindableCollection<TSource, TWrapper> : SimpleReadOnlyObservableCollection<TWrapper>
+    public class WrappedBindableCollection<TSource, TWrapper> : SimpleReadOnlyObservableCollection<TWrapper>, IReadOnlyBindableList<TWrapper>
     {
         private enum queueableOperation
         {

@@ -29,6 +29,12 @@ public static class LogManager
 	/// </summary>
 	public static int BootstrapCapacity { get; set; } = 200;
 
+	/// <summary>
+	/// The log service behind this log manager: the configured writer manager, whose global filter
+	/// applies to everything written through it.
+	/// </summary>
+	public static ILogWriterManager LogService => WriterManager;
+
 	#endregion
 
 	#region Public Properties ***************************************************

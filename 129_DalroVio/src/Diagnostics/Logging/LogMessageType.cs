@@ -7,6 +7,9 @@ namespace DalroVio.Diagnostics.Logging;
 /// </summary>
 public enum LogMessageType : ushort
 {
+    [Description("No message type")]
+    None = 0,
+
     /// <summary>
     /// Each type is a single bit tested against a LogMessageFilter mask. For example, Trace 128
     /// &amp; Warnings 15 = 0, so it is filtered out.
@@ -20,8 +23,14 @@ public enum LogMessageType : ushort
     [Description("Information message")]
     Information = 32,
 
+    [Description("Debug message")]
+    Debug = 64,
+
     [Description("Tracing message")]
     Trace = 128,
+
+    [Description("SDK debug message")]
+    DebugSdk = 512,
 
     [Description("Network trace message")]
     NetworkTrace = 1024,

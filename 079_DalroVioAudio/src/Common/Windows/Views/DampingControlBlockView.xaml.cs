@@ -12,6 +12,8 @@ namespace DalroVio.Audio.Common.Windows.Views
 
     using Extensions;
 
+    using DalroVio.Extensions;
+
     /// <summary>
     /// Represents the UserControl that allows the user to have an amplifier damping control.
     /// </summary>

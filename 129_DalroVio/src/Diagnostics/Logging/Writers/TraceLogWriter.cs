@@ -26,7 +26,9 @@ namespace DalroVio.Diagnostics.Logging.Writers
                     break;
 
                 // These types have no matching Trace level, so they go out as plain lines.
+                case LogMessageType.Debug:
                 case LogMessageType.Trace:
+                case LogMessageType.DebugSdk:
                 case LogMessageType.NetworkTrace:
                 case LogMessageType.Measurement:
                     Trace.WriteLine(text);

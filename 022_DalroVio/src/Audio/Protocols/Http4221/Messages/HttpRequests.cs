@@ -1,4 +1,4 @@
-using DalroVio.Network.Abstraction.IP;
+using DalroVio.Network.Abstraction.Http;
 using System.Net.Http;
 
 namespace DalroVio.Audio.Protocols.Http4221.Messages;
