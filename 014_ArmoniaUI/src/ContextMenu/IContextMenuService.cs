@@ -1,16 +1,10 @@
 using P = DalroVio;
-using PL = DalroVio.Logging;
-using PLR = DalroVio.Resources;
 using System;
-using DalroVio.Commands;
 using DalroVio.MVVM;
-using DalroVio.MVVM.ExtensionMethods;
 using System.Windows;
 using DalroVio.MVVM.Interfaces;
 using DalroVio.Extensions;
-using DalroVio.MVVM.Windows.Controls;
 using System.Windows.Controls;
-using DalroVio.MVVM.Windows.ExtensionMethods;
 using DalroVio.MVVM.Windows.Interfaces;
 using DalroVio.MVVM.Windows;
 

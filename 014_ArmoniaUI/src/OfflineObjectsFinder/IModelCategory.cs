@@ -1,9 +1,7 @@
 using Caliburn.Micro;
 using DalroVio.ComponentModel;
 using DalroVio.Entities;
-using DalroVio.ExtensionMethods;
 using DalroVio.Globalization;
-using DalroVio.Resources;
 using DalroVio.Collections;
 using System;
 using System.Linq;
@@ -12,9 +10,7 @@ using DalroVio.Graphics;
 using DalroVio.Collections.Threading;
 using DalroVio.Audio.Entities;
 using DalroVio.Entities.Grouping;
-using DalroVio.Definitions;
 using DalroVio.Entities.Interfaces;
-using DalroVio.Serializers;
 
 namespace Armonia.UI.OfflineObjectsFinder
 {

@@ -1,18 +1,14 @@
 using Caliburn.Micro;
 using DalroVio.ComponentModel;
 using DalroVio.Entities;
-using DalroVio.ExtensionMethods;
 using DalroVio.Globalization;
-using DalroVio.Resources;
 using DalroVio.Collections;
 using System.Windows;
 using DalroVio.Graphics;
 using DalroVio.Collections.Threading;
 using DalroVio.Audio.Entities;
 using DalroVio.Entities.Grouping;
-using DalroVio.Definitions;
 using DalroVio.Entities.Interfaces;
-using DalroVio.Serializers;
 
 namespace Armonia.UI.OfflineObjectsFinder
 {

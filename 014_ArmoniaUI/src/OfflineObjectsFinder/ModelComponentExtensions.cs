@@ -1,6 +1,5 @@
 using Caliburn.Micro;
 using P = DalroVio;
-using PLM = DalroVio.Resources;
 using DalroVio.Audio.Entities;
 using DalroVio.Collections;
 using DalroVio.ComponentModel;
@@ -9,13 +8,9 @@ using DalroVio.Entities.Grouping;
 using DalroVio.Entities.Interfaces;
 using DalroVio.Globalization;
 using DalroVio.Graphics;
-using DalroVio.Serializers;
-using DalroVio.Resources;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows;
-using DalroVio.AdvancedProperties;
-using DalroVio.Definitions;
 using DalroVio.Collections.Threading;
 
 namespace Armonia.UI.OfflineObjectsFinder

@@ -1,4 +1,5 @@
 using DalroVio.MVVM;
+using DalroVio.MVVM.Interfaces;
 using System;
 
 namespace Armonia.UI.Ribbon

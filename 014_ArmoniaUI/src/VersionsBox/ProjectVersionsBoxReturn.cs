@@ -1,4 +1,3 @@
-using DalroVio.AutoUpdate.Management;
 
 namespace Armonia.UI.VersionsBox
 {

@@ -1,4 +1,4 @@
-using DalroVio.Windows.Globalization;
+using DalroVio.Globalization;
 
 namespace DalroVio.Audio.Features.ImportedCurves.Localization
 {
