@@ -1,6 +1,5 @@
 using DalroVio.Audio.Common.DSP4.Operations;
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Contracts;
 using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Entities;

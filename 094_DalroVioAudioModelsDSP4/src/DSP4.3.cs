@@ -3,7 +3,6 @@ namespace DalroVio.Audio.Models.DSP4
 	using DalroVio.Audio.Common;
 	using DalroVio.Audio.Common.DSP4;
 	using DalroVio.Audio.Common.DSP4.Commands;
-	using DalroVio.Audio.Common.DSP4.Commands.Input;
 	using DalroVio.Audio.Common.DSP4.Commands.PresetLocking;
 	using DalroVio.Audio.Common.DSP4.Locking;
 	using DalroVio.Audio.Common.Interfaces;
@@ -22,9 +21,7 @@ namespace DalroVio.Audio.Models.DSP4
 	using DalroVio.Entities.Components.Generic;
 	using DalroVio.Entities.Extensions;
 	using DalroVio.Entities.Grouping;
-	using DalroVio.Enumerations;
 	using DalroVio.Events;
-	using DalroVio.Events.Enumerations;
 	using DalroVio.Mathematics;
 
 	public partial class DSP4 : SynchronizableEntity, IPresetManageable, ISupportOutputVoltageLevel, IProvideGainReduction, IProvideMainsPresence, IProvideCurrentPresetInfo, ISupportPresetModified, ISupportInputProcessing, IActiveSpeaker

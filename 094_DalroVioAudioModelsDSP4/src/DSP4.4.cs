@@ -1,7 +1,6 @@
 using DalroVio.Audio.Common.DSP4;
 using DalroVio.Audio.Common.DSP4.Commands;
 using DalroVio.Audio.Common.DSP4.Commands.Group;
-using DalroVio.Audio.Common.DSP4.Commands.Input;
 using DalroVio.Audio.Common.DSP4.Commands.Output;
 using DalroVio.Audio.Common.DSP4.Commands.PreOutput;
 using DalroVio.Audio.Common.KDSP;

@@ -18,8 +18,6 @@ using DalroVio.Audio.Models.Groups;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Entities;
 using DalroVio.Entities.ActiveSpeakers;
-using DalroVio.Entities.Commands;
-using DalroVio.Entities.Commands.Converters;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Entities.Grouping;

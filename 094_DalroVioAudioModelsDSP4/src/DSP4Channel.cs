@@ -15,7 +15,6 @@ using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Models.Components.Descriptors;
-using DalroVio.Audio.Models.DSP4.Interfaces;
 using DalroVio.Audio.Models.DSP4.Components.Descriptors;
 using DalroVio.Audio.Models.DSP4.OutputEqualizer;
 using DalroVio.Entities.Components.Base;
@@ -25,6 +24,7 @@ using DalroVio.Extensions;
 using DalroVio.Globalization;
 using DalroVio.Mathematics;
 using DalroVio.Entities.Components;
+using IComponent = DalroVio.Entities.Components.IComponent;
 using DalroVio.Entities.Interfaces;
 using DalroVio.Entities;
 

@@ -1,6 +1,5 @@
 using DalroVio.Audio.Common.DSP4.Commands;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Models.DSP4.Interfaces;
 using DalroVio.CurvesOperations;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;

@@ -9,7 +9,6 @@ using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Generic;
 using System.Collections.Generic;
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Exceptions;
 using DalroVio.Audio.Entities.Status;
 using System.Linq;
 using DalroVio.Audio.Common.Commands.KDSP.Channel;

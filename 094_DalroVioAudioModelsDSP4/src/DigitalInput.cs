@@ -8,7 +8,6 @@ using DalroVio.Entities.Extensions;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Models.DSP4.Components.Descriptors;
-using DalroVio.Audio.Models.DSP4.Components.Entities;
 
 namespace DalroVio.Audio.Models.DSP4
 {

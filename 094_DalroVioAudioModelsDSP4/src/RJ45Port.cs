@@ -45,7 +45,7 @@ public sealed class RJ45Port : ComponentContainer
     {
         // The search starts from this container itself, so the lookup fails with an exception when
         // no ancestor implements IEntity.
-        var entity = (this as IComponentContainer).ParentOrDefault(x => x is IEntity) as IEntity;
+        var entity = (this as IComponentContainer).ParentOrDefault<IComponentContainer>(x => x is IEntity) as IEntity;
         if (entity is null)
             throw new InvalidOperationException("Unable to retrieve a proper parent entity");
 

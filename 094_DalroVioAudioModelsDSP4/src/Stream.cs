@@ -1,9 +1,6 @@
 namespace DalroVio.Audio.Models.DSP4;
 
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Entities.Channelling;
-using DalroVio.Audio.Graphics;
-using DalroVio.Audio.Graphics.Rendering;
 using DalroVio.Audio.Models.DSP4.Components.Descriptors;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
@@ -92,7 +89,7 @@ public class Stream : ComponentContainer
     {
         // The search starts at the parent, not at this stream, so the stream itself is never
         // matched as the entity.
-        var entity = this.Parent.ParentOrDefault(p => p is IEntity) as IEntity;
+        var entity = this.Parent.ParentOrDefault<IComponentContainer>(p => p is IEntity) as IEntity;
         if (entity is null)
             throw new InvalidOperationException("Unable to retrieve a proper entity hosting the component container");
 

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
 using DalroVio.Extensions;
-using DalroVio.Audio.Common.Utils;
 
 namespace DalroVio.Audio.Models.DSP4.Converters
 {

@@ -8,7 +8,6 @@ using DalroVio.Entities;
 using DalroVio.Extensions;
 using DalroVio.MVVM;
 using DalroVio.Entities.Interfaces;
-using DalroVio.Entities.Utils;
 using DalroVio.Audio.Common.Filters;
 using DalroVio.Audio.Models.DSP4.OutputEqualizer;
 using DalroVio.Audio.Common.Filters.Enums;

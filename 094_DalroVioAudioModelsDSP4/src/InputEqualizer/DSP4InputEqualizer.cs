@@ -11,7 +11,6 @@ using DalroVio.Audio.Common.Equalizers.PointGenerators;
 using DalroVio.Audio.Common.DSP4;
 using DalroVio.Audio.Common.DSP4.Locking;
 using DalroVio.Audio.Common.DSP4.Commands.Group;
-using DalroVio.Audio.Common.DSP4.Commands.Input;
 using DalroVio.Audio.Common.DSP4.Commands.PresetLocking;
 using DalroVio.Audio.Common.DSP4.Operations.Input;
 using DalroVio.Audio.Common.Operations;

@@ -1,5 +1,4 @@
 using DalroVio.Audio.Common.Commands.InputEqualizer;
-using DalroVio.Audio.Common.DSP4.Commands.Input;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.KDSP;
 using DalroVio.Audio.Entities.Groups;

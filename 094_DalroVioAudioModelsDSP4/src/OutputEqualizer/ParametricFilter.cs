@@ -29,7 +29,6 @@ using CommandsSetEnable = DalroVio.Audio.Common.Commands.KDSP.Channel.Parametric
 using CommandsSetFrequency = DalroVio.Audio.Common.Commands.KDSP.Channel.ParametricFilter.SetFrequency;
 using CommandsSetGain = DalroVio.Audio.Common.Commands.KDSP.Channel.ParametricFilter.SetGain;
 using DalroVio.Audio.Common.Operations.KDSP;
-using DalroVio.Audio.Common.KDSP.Channel.Range;
 
 /// <summary>
 /// Parametric filter

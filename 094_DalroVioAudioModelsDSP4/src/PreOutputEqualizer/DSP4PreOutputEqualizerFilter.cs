@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using DalroVio.Audio.Common.Operations.KDSP;
 
-using DalroVio.Audio.Entities.Components;
 using DalroVio.Audio.Models.Equalizers;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;

@@ -11,7 +11,6 @@ using DalroVio.Audio.Entities.Status;
 using DalroVio.ComponentModel;
 
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.Components;
 using DalroVio.Audio.Common.Filters.Enums;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Models.Equalizers;

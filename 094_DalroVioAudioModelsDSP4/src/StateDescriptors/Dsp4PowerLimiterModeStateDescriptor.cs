@@ -1,7 +1,6 @@
 namespace DalroVio.Audio.Models.DSP4.StateDescriptors;
 
 using DalroVio.Audio.Components.Descriptors;
-using DalroVio.Audio.Entities.Limiting.Powers;
 using DalroVio.Entities.Components;
 
 /// <summary>
