@@ -170,16 +170,16 @@ namespace Armonia.UI.ViewModels.MessageBox
 				case AdvancedMessageBoxButton.YesNo:
 					SignalNo();
 					break;
-				case AdvancedMessageBoxButton.OKToAllCancelToAll:
+				case AdvancedMessageBoxButton.OkOkToAllCancelCancelToAll:
 					SignalCancelToAll();
 					break;
-				case AdvancedMessageBoxButton.OKToAll:
+				case AdvancedMessageBoxButton.OKtoAll:
 					SignalOkToAll();
 					break;
-				case AdvancedMessageBoxButton.YesToAllNoToAll:
+				case AdvancedMessageBoxButton.YesYesToAllNoNoToAll:
 					SignalNoToAll();
 					break;
-				case AdvancedMessageBoxButton.YesToAllNoToAllCancelToAll:
+				case AdvancedMessageBoxButton.YesYesToAllNoNoToAllCancelCancelToAll:
 					SignalCancelToAll();
 					break;
 			}

@@ -123,7 +123,7 @@ namespace Armonia.UI.ViewModels.TemplateRecent
             {
                 // Loads into the current system without resetting it and without a confirmation
                 // prompt.
-                Caliburn.Micro.IoC.Get<IAudioSystemManagementService>().LoadAudioSystemStatus(FilePath, new DalroVio.Audio.Projects.Status.AudioSystem.LoadAudioSystemOptions() { SkipConfirmation = true, ResetActualSystem = false });
+                Caliburn.Micro.IoC.Get<IAudioSystemManagementService>().LoadAudioSystemStatus(FilePath, new LoadAudioSystemOptions() { SkipConfirmation = true, ResetActualSystem = false });
             }
         }
         #endregion
