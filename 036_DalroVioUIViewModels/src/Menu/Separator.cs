@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Caliburn.Micro;
 using DalroVio.MVVM;
+using DalroVio.MVVM.Interfaces;
 using DalroVio.UI.Menu;
 
 namespace DalroVio.UI.ViewModels.Menu

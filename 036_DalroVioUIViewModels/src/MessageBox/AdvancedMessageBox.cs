@@ -4,6 +4,9 @@ using System.Globalization;
 using System.Windows;
 using Caliburn.Micro;
 using DalroVio.MVVM;
+using DalroVio.MVVM.Windows;
+using DalroVio.MVVM.Windows.Extensions;
+using DalroVio.MVVM.Windows.MessageBoxes;
 
 namespace DalroVio.UI.ViewModels.MessageBox
 {
@@ -35,7 +38,7 @@ namespace DalroVio.UI.ViewModels.MessageBox
         /// </summary>
         public new IViewAware Parent { get => (IViewAware)base.GetParent(); set => SetParent(value); }        
         public AdvancedMessageBoxResult DefaultResult { get; private set; }
-        public CultureInfo Culture => base.GetCurrentCulture();
+        public CultureInfo Culture => this.GetCurrentCulture();
 
         public AdvancedMessageBox(string message, string title = null, AdvancedMessageBoxButton buttons = AdvancedMessageBoxButton.OK, MessageBoxImage image = MessageBoxImage.Information, AdvancedMessageBoxResult defaultResult = AdvancedMessageBoxResult.OK)
         {
@@ -50,7 +53,7 @@ namespace DalroVio.UI.ViewModels.MessageBox
         /// The flag is OR-ed into the answer, so callers must test DoNotAskMeAgain as a flag, for
         /// example Yes | DoNotAskMeAgain, rather than compare for equality.
         /// </summary>
-        public AdvancedMessageBoxResult GetResult() => m_Result | (m_DoNotAskMeAgain ? AdvancedMessageBoxResult.DoNotAskMeAgain : AdvancedMessageBoxResult.Undefined);
+        public AdvancedMessageBoxResult GetResult() => m_Result | (m_DoNotAskMeAgain ? AdvancedMessageBoxResult.DoNotAskMeAgain : AdvancedMessageBoxResult.None);
 
         /// <summary>
         /// Closing is refused until a button has been chosen, so the window cannot be dismissed
@@ -102,7 +105,7 @@ namespace DalroVio.UI.ViewModels.MessageBox
         public void SignalCancel() => SetResult(AdvancedMessageBoxResult.Cancel);
         public void SignalYesToAll() => SetResult(AdvancedMessageBoxResult.YesToAll);
         public void SignalNoToAll() => SetResult(AdvancedMessageBoxResult.NoToAll);
-        public void SignalOkToAll() => SetResult(AdvancedMessageBoxResult.OkToAll);
+        public void SignalOkToAll() => SetResult(AdvancedMessageBoxResult.OKToAll);
         public void SignalCancelToAll() => SetResult(AdvancedMessageBoxResult.CancelToAll);
 
         protected override bool SetParent(object value)

@@ -4,6 +4,9 @@ using System.Globalization;
 using System.Windows;
 using Caliburn.Micro;
 using DalroVio.MVVM;
+using DalroVio.MVVM.Windows;
+using DalroVio.MVVM.Windows.Extensions;
+using DalroVio.MVVM.Windows.MessageBoxes;
 using DalroVio.Windows.Extensions;
 
 namespace DalroVio.UI.ViewModels.MessageBox
@@ -30,7 +33,7 @@ namespace DalroVio.UI.ViewModels.MessageBox
         public MessageBoxButton Buttons { get; private set; }
         public new IViewAware Parent { get => (IViewAware)base.GetParent(); set => SetParent(value); }        
         public MessageBoxResult DefaultResult { get; private set; }
-        public CultureInfo Culture => base.GetCurrentCulture();
+        public CultureInfo Culture => this.GetCurrentCulture();
 
         public MessageBox(string message, string title = null, MessageBoxButton buttons = MessageBoxButton.OK, MessageBoxImage image = MessageBoxImage.Information, MessageBoxResult defaultResult = MessageBoxResult.OK)
         {

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using DalroVio.WebSDK.OAuth;
-using SelfTest;
 using System;
 using System.Threading.Tasks;
 
