@@ -27,7 +27,7 @@ using DalroVio.Audio.Models.QuattroCanaliNonDSP.Models;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
-using DalroVio.Entities.Components.Base.RemoteableComponent;
+using static DalroVio.Entities.Components.Base.RemoteableComponent;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Entities.Firmware;
 using DalroVio.Entities.Interfaces;
@@ -35,6 +35,7 @@ using DalroVio.Extensions;
 using DalroVio.Globalization;
 using DalroVio.Network;
 using DalroVio.Network.Abstraction;
+using IComponent = DalroVio.Entities.Components.IComponent;
 
 namespace DalroVio.Audio.Models.QuattroCanaliNonDSP
 {

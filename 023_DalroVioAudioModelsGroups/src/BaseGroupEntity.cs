@@ -10,7 +10,7 @@ using DalroVio.Entities;
 using DalroVio.Entities.Extensions;
 using DalroVio.Entities.Grouping;
 using DalroVio.Entities.Interfaces;
-using DalroVio.Entities.NotRemoteableEntity;
+using static DalroVio.Entities.NotRemoteableEntity;
 using DalroVio.Entities.ViewModeling;
 using DalroVio.Extensions;
 using DalroVio.Interfaces;

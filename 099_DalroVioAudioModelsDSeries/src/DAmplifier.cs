@@ -4,7 +4,7 @@ using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;
-using DalroVio.Entities.Components.Base.RemoteableComponent;
+using static DalroVio.Entities.Components.Base.RemoteableComponent;
 
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Entities;

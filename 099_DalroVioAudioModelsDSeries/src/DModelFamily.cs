@@ -1,5 +1,4 @@
 using DalroVio.Entities;
-using DalroVio.Audio.Common.Operations.K3;
 
 namespace DalroVio.Audio.Models.DSeries
 {

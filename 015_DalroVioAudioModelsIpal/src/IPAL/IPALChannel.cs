@@ -19,7 +19,7 @@ using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Entities.Extensions;
 using DalroVio.Entities.Grouping;
-using DalroVio.Mathematics.ConversionHelper;
+using static DalroVio.Mathematics.ConversionHelper;
 using IPALProtocol.Commands;
 using IPALProtocol.Operations;
 

@@ -9,7 +9,7 @@ using DalroVio.Audio.Components.Details;
 using DalroVio.Entities.Components;
 using DalroVio.Globalization;
 using DalroVio.Hal;
-using DalroVio.Mathematics.ConversionHelper;
+using static DalroVio.Mathematics.ConversionHelper;
 using DalroVio.Security.Enumeration;
 using DalroVio.WebSDK.OEM.Ipal;
 using DalroVio.Entities.Components.Generic;

@@ -5,7 +5,7 @@ using DalroVio.Audio.Components.Details;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Globalization;
-using DalroVio.Mathematics.ConversionHelper;
+using static DalroVio.Mathematics.ConversionHelper;
 using System;
 using System.Collections.Generic;
 

@@ -6,7 +6,7 @@ using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Firmware;
 using DalroVio.Globalization;
-using DalroVio.Mathematics.ConversionHelper;
+using static DalroVio.Mathematics.ConversionHelper;
 using System;
 using System.Collections.Generic;
 

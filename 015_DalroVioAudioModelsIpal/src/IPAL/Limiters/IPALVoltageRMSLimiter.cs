@@ -8,7 +8,7 @@ using DalroVio.Entities.Components.Generic;
 using DalroVio.Entities.Firmware;
 using DalroVio.Globalization;
 using DalroVio.Mathematics;
-using DalroVio.Mathematics.ConversionHelper;
+using static DalroVio.Mathematics.ConversionHelper;
 using System;
 using System.Collections.Generic;
 

@@ -1,3 +1,4 @@
+using DalroVio.Audio.Common.ViewModels;
 using DalroVio.Audio.Common.Components;
 using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.Audio.Models.Ipal.IPAL.Childs;

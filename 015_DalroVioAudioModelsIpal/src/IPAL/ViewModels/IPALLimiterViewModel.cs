@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using DalroVio.Audio.Common.ViewModels;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Components;
 using DalroVio.Audio.Common.Windows.ViewModels;

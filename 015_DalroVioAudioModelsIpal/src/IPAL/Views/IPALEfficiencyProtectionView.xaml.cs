@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using DalroVio.Audio.Models.Ipal.Resources;
 
 namespace DalroVio.Audio.Models.Ipal.IPAL.Views
 {
