@@ -4,7 +4,7 @@ using System.Windows.Data;
 using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Equalizers.Filters;
 using DalroVio.Audio.Common.Equalizers.Filters.Helpers;
-using DalroVio.Audio.Common.Equalizers.Filters.Helpers.Common;
+using static DalroVio.Audio.Common.Equalizers.Filters.Helpers.Common;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 
 namespace DalroVio.Audio.Models.Windows.Converters

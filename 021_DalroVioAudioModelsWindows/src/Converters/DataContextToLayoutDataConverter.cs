@@ -4,9 +4,9 @@ namespace DalroVio.Audio.Models.Windows.Converters
     using global::System.Globalization;
     using global::System.Windows.Data;
 
-    using Controls.Layout;
-    using Entities;
-    using Entities.Components;
+    using DalroVio.Controls.Layout;
+    using DalroVio.Entities;
+    using DalroVio.Entities.Components;
 
     public class DataContextToLayoutDataConverter : IValueConverter
     {

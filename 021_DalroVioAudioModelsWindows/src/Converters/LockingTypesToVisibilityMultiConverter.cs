@@ -6,7 +6,7 @@ namespace DalroVio.Audio.Models.Windows.Converters
     using global::System.Windows.Data;
     using System.Linq;
 
-    using Entities.Components;
+    using DalroVio.Entities.Components;
 
     public class LockingTypesToVisibilityMultiConverter : IMultiValueConverter
     {

@@ -6,7 +6,7 @@ namespace DalroVio.Audio.Models.Windows.Converters
 
     using DalroVio.Audio.Common;
     using DalroVio.Entities.Firmware;
-    using Entities.Components;
+    using DalroVio.Entities.Components;
 
     [ValueConversion(typeof(IComponent), typeof(bool), ParameterType=typeof(String))]
     public class MinFirmwareVersionToBooleanConverter : IValueConverter
