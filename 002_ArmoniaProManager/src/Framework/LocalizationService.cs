@@ -1,7 +1,10 @@
 using System.ComponentModel.Composition;
 using System.Globalization;
 using DalroVio.MVVM;
+using DalroVio.Globalization;
+using DalroVio.MVVM.Interfaces;
 using DalroVio.Windows.Globalization;
+using LocalizationManager = DalroVio.Windows.Globalization.LocalizationManager;
 using System.Threading;
 
 namespace ArmoniaProManager.Framework
@@ -14,6 +17,12 @@ namespace ArmoniaProManager.Framework
             // A null culture means the calling thread's current culture, so results can differ
             // between threads with different cultures.
             return LocalizationManager.GetResource<T>(source, key, culture ?? Thread.CurrentThread.CurrentCulture);
+        }
+
+        public T GetResource<T>(TextKey key, CultureInfo culture = null)
+        {
+            // Same rule as above: a null culture means the calling thread's current culture.
+            return LocalizationManager.GetResource<T>(key, culture ?? Thread.CurrentThread.CurrentCulture);
         }
     }
 }

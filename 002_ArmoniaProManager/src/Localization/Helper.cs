@@ -1,4 +1,5 @@
 using DalroVio.IO;
+using DalroVio.Globalization;
 using DalroVio.Windows.Globalization;
 using System.Windows;
 using System.Windows.Threading;

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Armonia.UI.Login;
 using DalroVio.MVVM;
-using DalroVio.Entities.Models;
 using Caliburn.Micro;
 
 namespace Armonia.UI.Views.CheckLicense

@@ -7,7 +7,7 @@ namespace Armonia.UI.Views.Converters
 {
     public class BoolToEvidenceForegroundConverter: IValueConverter
     {
-        public static StringToCollapsedVisibilityConverter Default => Instancer._Instance;
+        public static BoolToEvidenceForegroundConverter Default => Instancer._Instance;
 
         #region IValueConverter Members
 
@@ -33,7 +33,7 @@ namespace Armonia.UI.Views.Converters
 
         static class Instancer
         {
-            internal static readonly StringToCollapsedVisibilityConverter _Instance = new StringToCollapsedVisibilityConverter();
+            internal static readonly BoolToEvidenceForegroundConverter _Instance = new BoolToEvidenceForegroundConverter();
         }
 
         #endregion

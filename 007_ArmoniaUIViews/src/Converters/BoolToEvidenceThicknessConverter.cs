@@ -6,7 +6,7 @@ namespace Armonia.UI.Views.Converters
 {
     public class BoolToEvidenceThicknessConverter : IValueConverter
     {
-        public static StringToCollapsedVisibilityConverter Default => Instancer._Instance;
+        public static BoolToEvidenceThicknessConverter Default => Instancer._Instance;
 
         #region IValueConverter Members
 
@@ -32,7 +32,7 @@ namespace Armonia.UI.Views.Converters
 
         static class Instancer
         {
-            internal static readonly StringToCollapsedVisibilityConverter _Instance = new StringToCollapsedVisibilityConverter();
+            internal static readonly BoolToEvidenceThicknessConverter _Instance = new BoolToEvidenceThicknessConverter();
         }
 
         #endregion

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Windows.Data;
-using DalroVio.Audio.Projects.Cloud.Enums;
 using DalroVio.WebSDK.CloudProjects.Enums;
 
 namespace Armonia.UI.Views.Converters

@@ -1,4 +1,3 @@
-using Armonia.UI.ViewModels.Enum;
 using DalroVio.Audio.Windows.ViewModels;
 using DalroVio.Audio.Projects.Cloud.Models;
 using DalroVio.Extensions;

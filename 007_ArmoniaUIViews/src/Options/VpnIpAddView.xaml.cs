@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Armonia.Common.Network.Interrogation.VpnMng;
 using DalroVio.Controls;
 
 namespace Armonia.UI.Views.Options

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Armonia.UI.ViewModels.Cloud;
 using DalroVio.Audio.Windows.ViewModels;
 using DalroVio.Windows.Extensions;
 

@@ -1,7 +1,5 @@
 using System.Windows.Controls;
 using System.Windows;
-using Armonia.UI.ViewModels.Audio.ArmoniaSpeakerManager.Options;
-using Armonia.UI.Views.Dialog;
 
 namespace Armonia.UI.Views.Shell
 {

@@ -1,9 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using DalroVio.Common.Extensions;
-using Armonia.UI.Views.Entity;
-using Armonia.UI.ViewModels.Base;
-using Armonia.UI.ViewModels.Class;
 
 namespace Armonia.UI.Views.Shell
 {

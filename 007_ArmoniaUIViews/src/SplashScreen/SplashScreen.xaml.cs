@@ -1,8 +1,5 @@
 using System.Windows;
-using DalroVio.Common;
 using Armonia.UI.ViewModels;
-using Armonia.UI.ViewModels.Class;
-using Armonia.Common.Log;
 using Application = System.Windows.Application;
 
 namespace Armonia.UI.Views.SplashScreen

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using Armonia.UI.Resources;
 
 namespace Armonia.UI.Views.StatusBar
 {

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Media.Animation;
-using Armonia.UI.ViewModels.Classes;
 
 namespace Armonia.UI.Views.StatusBar;
 /// <summary>

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 
 namespace Armonia.UI.Views.Menu.ContextMenu
 {
-    public partial class ActionMenuItem : MenuItem
+    public partial class ActionMenuItem : System.Windows.Controls.MenuItem
     {
         #region Constructors
 

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 
 namespace Armonia.UI.Views.Menu.ContextMenu
 {
-    public partial class CheckableMenuItem : MenuItem
+    public partial class CheckableMenuItem : System.Windows.Controls.MenuItem
     {
         #region Constructors
 

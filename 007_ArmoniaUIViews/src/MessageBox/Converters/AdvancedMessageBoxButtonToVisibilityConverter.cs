@@ -22,7 +22,7 @@ namespace Armonia.UI.Views.MessageBox.Converters
                 // A missing or unconvertible parameter falls back to Ok, so the button shows
                 // whenever the set supports Ok.
                 if (!parameter.TryConvertTo(out AdvancedMessageBoxResult result))
-                    result = AdvancedMessageBoxResult.Ok;
+                    result = AdvancedMessageBoxResult.OK;
 
                 return source.Supports(result) ? Visibility.Visible : Visibility.Collapsed;
             }
