@@ -1,4 +1,3 @@
-using DalroVio.Audio.Common.Severities;
 using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.MVVM.Windows;
 using DalroVio.Entities.Components.Base;

@@ -8,6 +8,7 @@ using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Extensions;
+using IComponent = DalroVio.Entities.Components.IComponent;
 
 namespace DalroVio.Audio.Extensions.OperatorView.Services.ServiceObj
 {

@@ -4,7 +4,7 @@ using Armonia.UI.Views.Documents.Tags;
 using Armonia.UI.Views.Toolbar;
 using DalroVio.Audio.Extensions.OperatorView.Localization;
 using Caliburn.Micro;
-using DalroVio.Extensions.DoubleExtensions;
+using static DalroVio.Extensions.DoubleExtensions;
 using DalroVio.MVVM;
 using DalroVio.Windows.Dialogs;
 
