@@ -26,7 +26,7 @@ using System.CodeDom;
 using System.Xml.XPath;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json;
-using DalroVio.Entities.Components.Base.LockableRemoteableComponent;
+using static DalroVio.Entities.Components.Base.LockableRemoteableComponent;
 using DalroVio.Audio.Constants;
 
 namespace DalroVio.Audio.Models.Flexa

@@ -12,7 +12,7 @@ using DalroVio.Collections.ObjectModel;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
-using DalroVio.Entities.Components.Base.LockableRemoteableComponent;
+using static DalroVio.Entities.Components.Base.LockableRemoteableComponent;
 using DalroVio.Entities.Components.Generic;
 using System;
 using System.Collections.Generic;

@@ -83,7 +83,7 @@ namespace DalroVio.Audio.Features.PresetManagement
 		/// </summary>
 		private static TextKey getKey(string keyName)
 		{
-			return BaseTextKeys.GetKey(keyName, Helper.LocalizationSource);
+			return BaseTextKeys.GetKey(keyName, Localization.Helper.LocalizationSource);
 		}
 
 		#endregion

@@ -1,10 +1,8 @@
 using Caliburn.Micro;
 using DalroVio.Audio.Common.Equalizers.Filters;
-using DalroVio.Audio.Common.Equalizers.Filters.Enums;
 using DalroVio.Audio.Common.Equalizers.Filters.Helpers;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Filters.Enums;
-using DalroVio.Audio.Common.Tools;
 using DalroVio.Audio.Common.Windows.Helpers;
 using DalroVio.Audio.Models.DSP4.OutputEqualizer;
 using DalroVio.Audio.Models.DSP4.PreOutputEqualizer;

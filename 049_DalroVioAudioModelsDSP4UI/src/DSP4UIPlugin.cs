@@ -17,9 +17,9 @@ namespace DalroVio.Audio.Models.DSP4.UI
     /// plugins.
     /// </summary>
     [PluginInformation(
-        id: "ACA92652-127C-4B01-A1E0-5798EC724198",
+        guid: "ACA92652-127C-4B01-A1E0-5798EC724198",
         name: "DSP4 UI",
-        pluginType: typeof(WpfResourcesPlugin),
+        baseType: typeof(WpfResourcesPlugin),
         Author = "Example Author",
         Description = "Plugin used to store DSP4 UI",
         Version = "1.0.1.16",

@@ -1,7 +1,6 @@
 using Armonia.Common.Localization;
 using DalroVio.Audio.Common.DSP4;
 using DalroVio.Controls.Decorators;
-using DalroVio.Controls.Decorators.Windows;
 using DalroVio.Extensions;
 using System;
 using System.Linq;

@@ -1,9 +1,7 @@
-using Armonia.Common.Extensions;
 using DalroVio;
 using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Controls;
-using DalroVio.Audio.Entities.Charting;
 using DalroVio.Audio.Models.DSP4.PreOutputEqualizer;
 using DalroVio.Audio.Models.Equalizers;
 using DalroVio.Collections.ObjectModel;

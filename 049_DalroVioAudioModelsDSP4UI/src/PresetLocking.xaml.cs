@@ -3,10 +3,8 @@ using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.DSP4;
 using DalroVio.Audio.Common.DSP4.Commands.PresetLocking;
 using DalroVio.Audio.Common.DSP4.Locking;
-using DalroVio.Audio.Controls.ItemViews;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Generic;
-using DalroVio.MVVM.Bindings;
 using DalroVio.Protection;
 using DalroVio.Windows;
 

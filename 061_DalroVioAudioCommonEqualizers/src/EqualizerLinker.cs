@@ -1,4 +1,8 @@
 using DalroVio.Audio.Common.Equalizers.Interfaces;
+using IDualRaisedCosineShelfFilter = DalroVio.Audio.Common.Equalizers.Interfaces.IDualRaisedCosineShelfFilter;
+using ILayer = DalroVio.Audio.Common.Equalizers.Interfaces.ILayer;
+using IFilter = DalroVio.Audio.Common.Equalizers.Interfaces.IFilter;
+using IEqualizer = DalroVio.Audio.Common.Equalizers.Interfaces.IEqualizer;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.BaseImplementations;
 using DalroVio.Entities.Components;

@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
+using IEqualizer = DalroVio.Audio.Common.Equalizers.Interfaces.IEqualizer;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.BaseImplementations;
 using DalroVio.Entities.Components;

@@ -9,7 +9,7 @@ using System.Windows.Data;
 using System.Windows.Media;
 using DalroVio.Plugins;
 using DalroVio.Windows.Extensions;
-using DalroVio.Audio.Models.PhysicalControls.UI.ViewModels.Enums;
+using DalroVio.Audio.Models.PhysicalControls.ViewModels.Enums;
 
 namespace DalroVio.Audio.Models.PhysicalControls
 {

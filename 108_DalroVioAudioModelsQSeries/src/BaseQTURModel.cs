@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DalroVio.Audio;
 using DalroVio.Audio.Common.Commands;
-using DalroVio.Audio.Common.Methods;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Models.Components.Descriptors;

@@ -9,7 +9,6 @@ using DalroVio.Entities;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Generic;
 using DalroVio.Windows.Extensions;
-using DalroVio.Windows.Utils;
 
 namespace DalroVio.Audio.Models.QSeries
 {

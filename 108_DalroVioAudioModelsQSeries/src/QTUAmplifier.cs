@@ -1,12 +1,9 @@
-using DalroVio.Audio.Models.DSeries.Factories.GenericDevice;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
 using System;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Models.Components.Descriptors;
-using DalroVio.Entities.Components.Captions;
 using DalroVio.Audio.Common.Localization;
-using DalroVio.Entities.Components.Grids;
 using DalroVio.Audio.Entities.Features;
 using DalroVio.Entities;
 

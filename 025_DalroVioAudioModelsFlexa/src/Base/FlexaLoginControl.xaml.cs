@@ -1,5 +1,3 @@
-using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Editors;
 using System.ComponentModel;
 using System.Security;
 using System.Windows;

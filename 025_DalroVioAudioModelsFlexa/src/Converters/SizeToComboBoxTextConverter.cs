@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Windows.Data;
 using DalroVio.Controls.Converters;
-using DalroVio.Controls.Wrapper.Syncfusion.SfGrid;
 using DalroVio.Globalization;
 
 namespace DalroVio.Audio.Models.Flexa.Converters

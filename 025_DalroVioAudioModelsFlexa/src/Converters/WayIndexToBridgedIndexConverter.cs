@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Data;
 using DalroVio.Globalization;
 using DalroVio.Audio.Windows.ViewModels;
-using DalroVio.Audio.Common.Flexa.ViewModels;
 
 namespace DalroVio.Audio.Models.Flexa.Converters
 {

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using DalroVio.Audio.ViewModels;
 using DalroVio.Windows;
 using DalroVio;
 

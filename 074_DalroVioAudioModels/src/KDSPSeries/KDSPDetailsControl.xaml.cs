@@ -10,7 +10,6 @@ using Armonia.Common.Features.Localization;
 using Armonia.Common.TemplateSelectors;
 using Caliburn.Micro;
 using DalroVio.Audio.Common.Localization;
-using DalroVio.Audio.Common.Windows.Controls;
 using DalroVio.Audio.Common.Windows.Resources;
 using DalroVio.Audio.Controls;
 using DalroVio.Audio.Models.Localization;

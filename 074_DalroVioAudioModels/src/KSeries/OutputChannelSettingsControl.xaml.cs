@@ -1,16 +1,11 @@
 using System;
 using System.ComponentModel;
 using DalroVio.Audio.Models;
-using DalroVio.Audio.Common.Properties;
 using System.Windows;
 using System.Windows.Threading;
 using DalroVio.Graphics.PointGenerators;
 using DalroVio.Graphics;
-using DalroVio.Audio.DynamicProcessing;
-using DalroVio.Graphics.PointGenerators.Ksd2EmulationReferences;
 using System.Windows.Controls;
-using DalroVio.Graphics.ValueConverters;
-using DalroVio.Graphics.Routed;
 
 namespace DalroVio.Audio.Models.KSeries
 {

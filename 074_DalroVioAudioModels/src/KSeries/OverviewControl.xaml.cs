@@ -1,6 +1,4 @@
-using DalroVio.Audio.Entities.Components.KSeries.Aggregates;
 using System.Windows;
-using DalroVio.Audio.Entities.Components;
 
 namespace DalroVio.Audio.Models.KSeries
 {

@@ -1,9 +1,7 @@
-using DalroVio.Audio.Entities.Components;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
 using DalroVio.Audio.Common.Commands.PresetLocking;
-using DalroVio.Audio.Entities.Components.KSeries;
 using DalroVio.Audio.Common;
 using DalroVio.Protection;
 using DalroVio.Protection.Generic;

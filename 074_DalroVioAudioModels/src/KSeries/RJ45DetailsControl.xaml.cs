@@ -1,4 +1,3 @@
-using DalroVio.Audio.Entities.Components.KSeries.Components.Digital.RJ45;
 
 namespace DalroVio.Audio.Models.KSeries
 {

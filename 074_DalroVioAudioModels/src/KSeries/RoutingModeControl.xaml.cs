@@ -1,5 +1,3 @@
-using DalroVio.Audio.Entities.Components.KSeries.Aggregates;
-using DalroVio.Audio.Entities.Components.KSeries.Components;
 
 namespace DalroVio.Audio.Models.KSeries
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 
-using DalroVio.Audio.Models.KSeries.OutputEqualizer;
 using DalroVio.Graphics.PointGenerators;
 
 namespace DalroVio.Audio.Models.KSeries

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 
 using DalroVio.Audio.Models.Windows;
-using DalroVio.Audio.Models.Windows.Interfaces;
 
 namespace DalroVio.Audio.Models.KSeries
 {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using DalroVio.Audio.Common.Equalizers.PointGenerators;
 
 namespace DalroVio.Audio.Common.Equalizers {
     /// <summary>

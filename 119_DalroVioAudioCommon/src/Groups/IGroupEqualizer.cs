@@ -1,4 +1,5 @@
 using DalroVio.Audio.Common.Equalizers;
+using IProvideCompositePointGenerator = DalroVio.Audio.Common.Equalizers.Interfaces.IProvideCompositePointGenerator;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Generic;

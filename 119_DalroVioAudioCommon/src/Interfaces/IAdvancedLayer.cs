@@ -1,4 +1,5 @@
 using DalroVio.Audio.Common.Equalizers;
+using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Entities.Components.Generic;
 
 namespace DalroVio.Audio.Common.Interfaces {

@@ -1,3 +1,4 @@
+using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Entities;
 
 namespace DalroVio.Audio.Common.Interfaces {

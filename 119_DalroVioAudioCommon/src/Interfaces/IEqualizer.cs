@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using DalroVio.Audio.Common.Equalizers;
+using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Entities;
 

@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using DalroVio.Audio.Common.Equalizers;
+using DalroVio.Audio.Common.Equalizers.PointGenerators;
 using DalroVio.Entities;
 
 namespace DalroVio.Audio.Common.Interfaces {

@@ -1,4 +1,3 @@
-using DalroVio.Audio.Entities.Components.KSeries.Components.Routing;
 using System.Windows;
 using System.Windows.Controls;
 

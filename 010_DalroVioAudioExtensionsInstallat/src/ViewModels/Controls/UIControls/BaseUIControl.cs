@@ -1,6 +1,6 @@
 using Caliburn.Micro;
 using DalroVio.Audio.Extensions.InstallationViews.Enums;
-using DalroVio.Controls.Designer.DesignerCanvas;
+using static DalroVio.Controls.Designer.DesignerCanvas;
 using DalroVio.Entities;
 using DalroVio.Extensions;
 

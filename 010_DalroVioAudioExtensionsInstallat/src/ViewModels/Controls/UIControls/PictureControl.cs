@@ -5,7 +5,7 @@ using DalroVio.Audio.Extensions.InstallationViews.Models.Json.Generics;
 using DalroVio.Audio.Extensions.InstallationViews.Enums;
 using DalroVio.Audio.Extensions.InstallationViews.Models.Json.WebViews;
 using DalroVio.Controls.Interfaces;
-using DalroVio.Controls.Designer.DesignerBoxItem;
+using static DalroVio.Controls.Designer.DesignerBoxItem;
 using DalroVio.Entities;
 using Caliburn.Micro;
 

@@ -9,7 +9,7 @@ using DalroVio.Audio.Extensions.InstallationViews.Enums;
 using DalroVio.Audio.Extensions.InstallationViews.Models.Json.Generics;
 using DalroVio.Audio.Extensions.InstallationViews.Models.Json.UIControls;
 using DalroVio.Audio.Extensions.InstallationViews.Resources;
-using DalroVio.Controls.Designer.DesignerBoxItem;
+using static DalroVio.Controls.Designer.DesignerBoxItem;
 using DalroVio.Entities;
 using DalroVio.Extensions;
 using DalroVio.MVVM.Windows.Collections;

@@ -7,9 +7,7 @@ using DalroVio.Entities.Components;
 using System.Numerics;
 using DalroVio.Graphics;
 using DalroVio.Entities;
-using DalroVio.Wrapper.Audio.RCosFilter;
 using DalroVio.Entities.Components.Base;
-using static DalroVio.Audio.Common.Equalizers.Filters.Helpers.DualRaisedCosineShelf;
 using DalroVio.Extensions;
 
 namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers

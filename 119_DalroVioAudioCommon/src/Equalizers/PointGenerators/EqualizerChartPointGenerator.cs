@@ -1,6 +1,9 @@
 #region Using Directives
 
 using DalroVio.Audio.Common.Equalizers.Interfaces;
+using ILayer = DalroVio.Audio.Common.Equalizers.Interfaces.ILayer;
+using IFilter = DalroVio.Audio.Common.Equalizers.Interfaces.IFilter;
+using IEqualizer = DalroVio.Audio.Common.Equalizers.Interfaces.IEqualizer;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.BaseImplementations;
 using DalroVio.Collections.ObjectModel;
