@@ -1,3 +1,4 @@
+using DalroVio.Globalization;
 using DalroVio.Windows.Globalization;
 
 namespace DalroVio.Audio.Features.PresetManager.Localization

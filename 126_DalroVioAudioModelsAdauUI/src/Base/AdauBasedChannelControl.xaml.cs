@@ -1,19 +1,13 @@
 using System.Windows;
 using System.Windows.Controls;
 using DalroVio.Audio.Common.Adau;
-using DalroVio.Audio.Controls.Audio;
-using DalroVio.Audio.Controls.Base;
-using DalroVio.Audio.Controls.Measurement;
 using DalroVio.Audio.Entities.Extensions;
 using DalroVio.Audio.Models.Adau.UI.Base;
 using DalroVio.Audio.Models.Adau.UI.Converters;
-using DalroVio.Audio.Models.Base.UI;
-using DalroVio.Audio.Services;
 using DalroVio.Controls.Layout;
 using DalroVio.Entities;
 using DalroVio.Graphics;
 using DalroVio.Windows;
-using DalroVio.Windows.Controls.Base.Layout.Properties;
 using DalroVio.Audio.Models.Adau.Localization;
 
 namespace DalroVio.Audio.Models.Adau.UI.Base

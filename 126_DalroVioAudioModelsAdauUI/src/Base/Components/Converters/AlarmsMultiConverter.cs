@@ -31,7 +31,7 @@ namespace DalroVio.Audio.Models.Adau.UI.Base.Components.Converters
       if (values != null)
       {
         string toRet = String.Empty;
-        if (((LinkState)values[0]) != LinkState.Connected)
+        if (((LinkState)values[0]) != LinkState.Active)
         {
           for (int i = 0; i < (int)values[6]; i++)
           {
