@@ -1,4 +1,3 @@
-using DalroVio.Events.Attributes;
 using DalroVio.Events.Manager;
 using DalroVio.Globalization;
 using DalroVio.Events;

@@ -7,7 +7,7 @@ using System.Windows.Input;
 using DalroVio.Audio.Extensions.Events.Localization;
 using DalroVio.Audio.Extensions.Events.Notification;
 using DalroVio.Collections.ObjectModel;
-using DalroVio.Controls.Decorators.Overlay;
+using static DalroVio.Controls.Decorators.Overlay;
 using DalroVio.Extensions;
 using DalroVio.Windows.Globalization;
 using System.IO.Ports;

@@ -181,7 +181,7 @@ namespace DalroVio.Audio.Extensions.Events
                 {
                     UICommands.AddRecipient.Execute(recipient, this);
                 }
-                Overlay.TryHideOverlay(this, null);
+                Overlay.TryHideOverlay(this, (string)null);
             }
         }
 

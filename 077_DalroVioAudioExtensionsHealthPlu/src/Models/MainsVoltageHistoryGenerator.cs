@@ -2,7 +2,6 @@ using DalroVio.Audio.Common.HistoryMonitor;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Generic;
-using DalroVio.Entities.Monitoring;
 using System;
 
 namespace DalroVio.Audio.Extensions.HealthPlus.Models

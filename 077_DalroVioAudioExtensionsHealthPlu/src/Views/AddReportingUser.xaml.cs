@@ -1,6 +1,4 @@
-using DalroVio.Audio.Extensions.HealthPlus.Commands.ParameterObject;
 using Armonia.Common;
-using DalroVio.Utility;
 
 using DalroVio.Windows.Extensions;
 using System.Windows;
