@@ -15,8 +15,8 @@ namespace Armonia.Framework
         {
             if (VersionHandler.Type == VersionType.Beta)
             {
-                request.Headers.Add(System.Net.HttpRequestHeader.Authorization.ToString(), "Bearer " + PowersoftIdentityTokenManager.Istance.Token);
-                request.Headers.Add("X-Authorization", "Bearer " + PowersoftIdentityTokenManager.Istance.Token);
+                request.Headers.Add(System.Net.HttpRequestHeader.Authorization.ToString(), "Bearer " + GarsalinIdentityTokenManager.Istance.Token);
+                request.Headers.Add("X-Authorization", "Bearer " + GarsalinIdentityTokenManager.Istance.Token);
             }
 
             base.OnDownloadRequestCreated(request);

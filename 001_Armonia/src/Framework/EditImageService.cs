@@ -7,12 +7,12 @@ using PSDKMVVM = DalroVio.MVVM;
 
 namespace Armonia.Framework
 {
-	[Export(typeof(PSDKMVVM.IEditImageService))]
-	public class EditImageService : PSDKMVVM.IEditImageService
+	[Export(typeof(PSDKMVVM.Interfaces.IEditImageService))]
+	public class EditImageService : PSDKMVVM.Interfaces.IEditImageService
 	{
 		#region IEditImageService Members
 
-		void DalroVio.MVVM.IEditImageService.EditImage(string path)
+		void DalroVio.MVVM.Interfaces.IEditImageService.EditImage(string path)
 		{
 			PSDKMVVM.ILogService logService = IoC.Get<PSDKMVVM.ILogService>();
 			if (String.IsNullOrEmpty(path))

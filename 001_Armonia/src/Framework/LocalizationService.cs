@@ -5,7 +5,8 @@ namespace Armonia.Framework
     using Armonia.UI;
     using Caliburn.Micro;
     using DalroVio.MVVM;
-    using DalroVio.Windows.Globalization;
+    using DalroVio.Globalization;
+    using DalroVio.MVVM.Interfaces;
 
     /// <summary>
     /// Allow to get the localized resource according with the current culture.
@@ -39,12 +40,11 @@ namespace Armonia.Framework
         /// </summary>
         /// <typeparam name="T">The requested type of localized resource to get.</typeparam>
         /// <param name="k">The target text key on which retrieve the localized resource.</param>
-        public T GetResource<T>(TextKey k)
+        /// <param name="culture">The specific culture, or <c>null</c> to use the culture of the current <see cref="ICultureHost"/>.</param>
+        public T GetResource<T>(TextKey k, CultureInfo culture = null)
         {
             var cultureHost = IoC.Get<ICultureHost>();
-            // Unlike the overload above, there is no culture override here: the host culture is
-            // always used.
-            return LocalizationManager.GetResource<T>(k.LocalizationSource, k.Key, cultureHost.Culture);
+            return LocalizationManager.GetResource<T>(k.LocalizationSource, k.Key, culture ?? cultureHost.Culture);
         }
     }
 }

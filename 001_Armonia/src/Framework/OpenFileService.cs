@@ -4,6 +4,7 @@ namespace Armonia.Framework
     using System.ComponentModel.Composition;
     using Caliburn.Micro;
     using DalroVio.MVVM;
+    using DalroVio.MVVM.Interfaces;
 
     /// <summary>
     /// An implementation of <see cref="IOpenFileService"/> which dispatch the request to the OS.

@@ -1,4 +1,4 @@
-using DalroVio.Windows.Globalization;
+using DalroVio.Globalization;
 using System.Reflection;
 
 namespace Armonia.Localization

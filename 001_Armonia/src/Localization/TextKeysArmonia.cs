@@ -1,5 +1,4 @@
 using DalroVio.Globalization;
-using DalroVio.Localization;
 
 namespace Armonia.Localization
 {

@@ -1,5 +1,7 @@
 namespace Armonia.TaskbarNotification.Interop
 {
+	using System.Drawing;
+
 	public static class TrayInfo
 	{
 		/// <summary>

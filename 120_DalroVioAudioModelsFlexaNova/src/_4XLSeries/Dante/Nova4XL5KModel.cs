@@ -7,7 +7,7 @@ using DalroVio.Audio.Models.Properties;
 using DalroVio.Entities;
 using DalroVio.Audio.Models.Components.Descriptors;
 
-using static DalroVio.Audio.Models.Flexa.Enums;
+using DalroVio.Audio.Models.Flexa.Enums;
 using DalroVio.Globalization;
 using DalroVio.Audio.Models.Flexa.Nova._4XLSeries._5K;
 using DalroVio.Entities.Components;

@@ -1,7 +1,6 @@
 using DalroVio.Audio.Common;
-using DalroVio.Audio.Common.Constants;
+using static DalroVio.Audio.Common.Constants;
 using DalroVio.Audio.Common.Flexa.Nota;
-using DalroVio.Audio.Common.Generic;
 using DalroVio.Audio.Common.Operations;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Flexa.Nota.Models;

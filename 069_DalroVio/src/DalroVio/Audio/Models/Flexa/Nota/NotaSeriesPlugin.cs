@@ -8,9 +8,9 @@ using System.Collections.Generic;
 namespace DalroVio.Audio.Models.Flexa.Nota
 {
 	[PluginInformation(
-		id: "AC7AA4F2-5D1C-4172-8DB1-9E6B05A26089",
+		guid: "AC7AA4F2-5D1C-4172-8DB1-9E6B05A26089",
 		name: "Nota series models",
-		type: typeof(EntityModelPlugin),
+		baseType: typeof(EntityModelPlugin),
 		Author = "Sample Developer",
 		Description = "Plugin used to store Nota series models",
 		LoadPriority = 90,
