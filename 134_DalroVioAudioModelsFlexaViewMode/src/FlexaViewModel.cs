@@ -23,6 +23,7 @@ using System.ComponentModel;
 using System.Linq;
 
 using TextKeys = DalroVio.Audio.Models.Flexa.Localization.TextKeysFlexa;
+using IEqualizer = DalroVio.Audio.Common.Equalizers.Interfaces.IEqualizer;
 
 namespace DalroVio.Audio.Models.Flexa.ViewModels
 {

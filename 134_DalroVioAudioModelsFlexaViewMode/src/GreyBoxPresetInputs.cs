@@ -40,7 +40,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
         {
             // Only one gain value, 32, is offered. This matches the gain that ResetToDefault and
             // ApplyPreset always set.
-            var sg = new BindableCollection<float> { 32 }.AsReadOnly();
+            var sg = BindableCollectionExtensions.AsReadOnly(new BindableCollection<float> { 32 });
 
             SupportedAmpGain = sg;
 

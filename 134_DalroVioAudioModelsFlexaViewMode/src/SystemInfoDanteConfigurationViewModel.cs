@@ -25,7 +25,6 @@ using DalroVio.Globalization.Extensions;
 using DalroVio.MVVM.Windows;
 using DalroVio.MVVM.Windows.Interfaces;
 using DalroVio.Utilities;
-using PropertyChangedEventArgs = DalroVio.ComponentModel.PropertyChangedEventArgs;
 using DalroVio.Audio.Common.Localization;
 
 

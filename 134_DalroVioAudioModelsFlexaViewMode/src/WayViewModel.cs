@@ -10,7 +10,7 @@ using DalroVio.Entities.Interfaces;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Windows.ViewModels;
-using DalroVio.Audio.Common.Windows.ViewModels.BaseViewModel;
+using static DalroVio.Audio.Common.Windows.ViewModels.BaseViewModel;
 using DalroVio.Audio.Models.Flexa.Blocks;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Audio.Models.Flexa.ViewModels.Components;

@@ -16,6 +16,7 @@ using DalroVio.Images;
 using DalroVio.IO;
 using DalroVio.Windows;
 using System.IO;
+using Path = System.IO.Path;
 using DalroVio.MVVM;
 using DalroVio.MVVM.Windows.Interfaces;
 

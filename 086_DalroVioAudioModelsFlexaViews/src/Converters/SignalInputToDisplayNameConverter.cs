@@ -1,4 +1,5 @@
 using System;
+using DalroVio.Audio.Models.Flexa.Helpers;
 using System.Globalization;
 using System.Windows.Data;
 
