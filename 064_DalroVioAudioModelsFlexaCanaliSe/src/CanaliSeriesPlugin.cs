@@ -12,9 +12,9 @@ namespace DalroVio.Audio.Models.Flexa.CanaliSeries
     /// Plugin used to store Canali Series models.
     /// </summary>
     [PluginInformation(
-        pluginGUID: "CAE83513-DC79-493A-905A-3C8D35D8D1F8",
-        pluginName: "CanaliSeries models",
-        pluginType: typeof(EntityModelPlugin),
+        guid: "CAE83513-DC79-493A-905A-3C8D35D8D1F8",
+        name: "CanaliSeries models",
+        baseType: typeof(EntityModelPlugin),
         Version = "1.0.3.16",
         Description = "Plugin used to store Canali Series models",
         LoadPriority = 90,

@@ -7,7 +7,7 @@ using System.Text;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap;
-using DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.InfoArea.ReadWriteClientAreaArea.ClientSpareArea.LockingArea;
+using static DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.MezzoArea.InfoArea.ReadWriteClientAreaArea.ClientSpareArea.LockingArea;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.Processors;
 using DalroVio.Audio.Models.Flexa.Enums;
@@ -17,7 +17,7 @@ using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Extensions;
-using DalroVio.Mathematics.ConversionHelper;
+using static DalroVio.Mathematics.ConversionHelper;
 using Project4221.Proto.MezzoPreset;
 
 namespace DalroVio.Audio.Models.Flexa.Mezzo.Helpers;
