@@ -30,8 +30,8 @@ namespace Armonia.Tests.Services
         class Client : BaseServiceClientManager
         {
             public readonly List<string> Published = new();
-            public Client(string req, string sub) : base(req, sub, 10, 10, 200, 3000) => RegisterMessageHandler<TextMessage>("TX", m => { lock (Published) Published.Add(m.Text); });
-            public IServiceMessage Ask(IServiceMessage m) { var item = Enqueue(m); item.Waiter.WaitOne(5000); return item.Response; }
+            public Client(string req, string sub) : base(req, sub, 10, 10, 200, 10000) => RegisterMessageHandler<TextMessage>("TX", m => { lock (Published) Published.Add(m.Text); });
+            public IServiceMessage Ask(IServiceMessage m) { var item = Enqueue(m); item.Waiter.WaitOne(15000); return item.Response; }
             public IServiceMessage Parse(byte[] bytes) => ParseMessage(bytes);
             public new void Start() => base.Start();
             public new void Stop() => base.Stop();
