@@ -257,9 +257,9 @@ namespace DalroVio.Audio.Features.Events
         {
             // Only the three text boxes carry validation. The language and notification choices
             // never block Apply.
-            return Validation.GetHasError(textBoxName) ||
-                   Validation.GetHasError(textBoxMail) ||
-                   Validation.GetHasError(textBoxPhone);
+            return System.Windows.Controls.Validation.GetHasError(textBoxName) ||
+                   System.Windows.Controls.Validation.GetHasError(textBoxMail) ||
+                   System.Windows.Controls.Validation.GetHasError(textBoxPhone);
         }
 
     }

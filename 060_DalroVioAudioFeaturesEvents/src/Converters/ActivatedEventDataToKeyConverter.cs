@@ -22,7 +22,7 @@ namespace DalroVio.Audio.Features.Events.Converters
             ActivatedEventData eventData = value as ActivatedEventData;
             string suffix = parameter as string;
             if (eventData != null)
-                return LocalizationRegister.Events.ExtractKey(eventData.Definition.EventId) + "_" + ((eventData.Evaluation.IsActive) ? EventState.Activated : EventState.Renewed) + (string.IsNullOrEmpty(suffix) ? string.Empty : "_" + suffix);
+                return LocalizationRegister.Events.ExtractKey(eventData.Definition.EventId) + "_" + ((eventData.Evaluation.IsActive) ? EventState.Activated : EventState.Deactivated) + (string.IsNullOrEmpty(suffix) ? string.Empty : "_" + suffix);
             // Values that are not ActivatedEventData leave the target unchanged.
             return Binding.DoNothing;
         }

@@ -535,7 +535,7 @@ namespace DalroVio.Audio.Features.Events.Notification
 
 			public void CopyTo(NotificationSetting[] array, int arrayIndex)
 			{
-				m_Items.Values.CopyTo(array, arrayIndex);
+				((ICollection<NotificationSetting>)m_Items.Values).CopyTo(array, arrayIndex);
 			}
 
 			/// <summary>
