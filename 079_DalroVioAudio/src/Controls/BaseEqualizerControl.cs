@@ -6,6 +6,7 @@ using DalroVio.Audio.Common.Localization;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.CurvesAnalyzer.Enums;
 using DalroVio.CurvesOperations.Enums;
+using AverageEnum = DalroVio.CurvesAnalyzer.Enums.AverageEnum;
 using DalroVio.CurvesOperations.Interfaces;
 using DalroVio.Extensions;
 using DalroVio.Graphics;
@@ -79,20 +80,20 @@ namespace DalroVio.Audio.Controls
     private static readonly KeyValuePair<AverageEnum, string>[] m_averagingItems = new[]
               {
          new KeyValuePair<AverageEnum, string>(AverageEnum.None, "None"),
-        new KeyValuePair<AverageEnum, string>(AverageEnum.FifoTwo, "FIFO 2"),
-        new KeyValuePair<AverageEnum, string>(AverageEnum.FifoFour, "FIFO 4"),
-        new KeyValuePair<AverageEnum, string>(AverageEnum.FifoEight, "FIFO 8"),
-        new KeyValuePair<AverageEnum, string>(AverageEnum.FifoSixteen, "FIFO 16"),
-        new KeyValuePair<AverageEnum, string>(AverageEnum.OneS, "1s"),
-        new KeyValuePair<AverageEnum, string>(AverageEnum.TwoS, "2s"),
-        new KeyValuePair<AverageEnum, string>(AverageEnum.ThreeS, "3s"),
-        new KeyValuePair<AverageEnum, string>(AverageEnum.FourS, "4s"),
-        new KeyValuePair<AverageEnum, string>(AverageEnum.FiveS, "5s"),
-        new KeyValuePair<AverageEnum, string>(AverageEnum.SixS, "6s"),
-        new KeyValuePair<AverageEnum, string>(AverageEnum.SevenS, "7s"),
-        new KeyValuePair<AverageEnum, string>(AverageEnum.EightS, "8s"),
-        new KeyValuePair<AverageEnum, string>(AverageEnum.NineS, "9s"),
-        new KeyValuePair<AverageEnum, string>(AverageEnum.TenS, "10s"),
+        new KeyValuePair<AverageEnum, string>(AverageEnum.FIFO2, "FIFO 2"),
+        new KeyValuePair<AverageEnum, string>(AverageEnum.FIFO4, "FIFO 4"),
+        new KeyValuePair<AverageEnum, string>(AverageEnum.FIFO8, "FIFO 8"),
+        new KeyValuePair<AverageEnum, string>(AverageEnum.FIFO16, "FIFO 16"),
+        new KeyValuePair<AverageEnum, string>(AverageEnum.Var1, "1s"),
+        new KeyValuePair<AverageEnum, string>(AverageEnum.Var2, "2s"),
+        new KeyValuePair<AverageEnum, string>(AverageEnum.Var3, "3s"),
+        new KeyValuePair<AverageEnum, string>(AverageEnum.Var4, "4s"),
+        new KeyValuePair<AverageEnum, string>(AverageEnum.Var5, "5s"),
+        new KeyValuePair<AverageEnum, string>(AverageEnum.Var6, "6s"),
+        new KeyValuePair<AverageEnum, string>(AverageEnum.Var7, "7s"),
+        new KeyValuePair<AverageEnum, string>(AverageEnum.Var8, "8s"),
+        new KeyValuePair<AverageEnum, string>(AverageEnum.Var9, "9s"),
+        new KeyValuePair<AverageEnum, string>(AverageEnum.Var10, "10s"),
         new KeyValuePair<AverageEnum, string>(AverageEnum.Fast, "Fast"),
         new KeyValuePair<AverageEnum, string>(AverageEnum.Slow, "Slow"),
         new KeyValuePair<AverageEnum, string>(AverageEnum.Infinite, "Infinite"),
@@ -422,8 +423,8 @@ namespace DalroVio.Audio.Controls
 
     protected virtual void equalizer_PropertyChanged(object sender, PropertyChangedEventArgs e)
     {
-      if (e.PropertyName == nameof(IEqualizer.MonitorStopped) ||
-          e.PropertyName == nameof(IEqualizer.MonitorStarted))
+      if (e.PropertyName == "MonitorStopped" ||
+          e.PropertyName == "MonitorStarted")
       {
         // The generator comes from the current DataContext, which may differ from the sender.
         var generator = (GetEqualizer() as IProvideCompositePointGenerator)?.FrequencyResponseGenerator;
@@ -436,7 +437,7 @@ namespace DalroVio.Audio.Controls
         // stopped.
         UnloadGeneratorEvents(generator);
 
-        if (e.PropertyName == nameof(IEqualizer.MonitorStarted))
+        if (e.PropertyName == "MonitorStarted")
           LoadGeneratorEvents(generator);
       }
     }
@@ -469,7 +470,7 @@ namespace DalroVio.Audio.Controls
     protected virtual void ResponseGenerator_PropertyChanged(object sender, PropertyChangedEventArgs e)
     {
       // A null PropertyName is ignored here. Only Points changes are acted on.
-      if (e.PropertyName?.Equals(nameof(FrequencyResponseGenerator.Points)) ?? false)
+      if (e.PropertyName?.Equals("Points") ?? false)
         // We got an update in points so we refresh the LastEquValues
         SetLastEqPoints(false);
     }
@@ -527,15 +528,15 @@ namespace DalroVio.Audio.Controls
     protected virtual bool CanDisableAllFilters()
     {
       // A null DataContext equalizer makes `== true` false, so the command is disabled.
-      return CanDisable && this.GetEqualizer()?.IsWriteable == true;
+      return CanDisable && (this.GetEqualizer() as Equalizer)?.IsWriteable == true;
     }
     protected virtual bool CanResetAllLayers()
     {
-      return CanReset && this.GetEqualizer()?.IsWriteable == true;
+      return CanReset && (this.GetEqualizer() as Equalizer)?.IsWriteable == true;
     }
     protected virtual bool CanResetEqualizer()
     {
-      return CanReset && this.GetEqualizer()?.IsWriteable == true;
+      return CanReset && (this.GetEqualizer() as Equalizer)?.IsWriteable == true;
     }
     protected virtual bool CanSetLastEqPoints(IEqualizer equalizer, bool needLoadEvents, bool needUnloadEvents)
     {

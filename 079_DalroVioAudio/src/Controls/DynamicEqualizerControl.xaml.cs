@@ -19,7 +19,7 @@ namespace DalroVio.Audio.Controls
     /// <summary>
     /// Interaction logic for DynamicEqualizerControl.xaml
     /// </summary>
-    public partial class DynamicEqualizerControl : BaseEqualizerControl
+    public partial class DynamicEqualizerControl : Controls.BaseEqualizerControl
     {
         #region Layers
 

@@ -10,7 +10,7 @@ namespace DalroVio.Audio.Controls
     using Audio.Common.Windows.ViewModels;
     using Collections.ObjectModel;
     using DalroVio.Extensions;
-    using Windows.Extensions;
+    using DalroVio.Windows.Input;
 
     /// <summary>
     /// Interaction logic for EqualizerControl.xaml
@@ -106,7 +106,7 @@ namespace DalroVio.Audio.Controls
 
             updateMonitor();
 
-            OtherEqualizersCollection = equalizerViewModel.OtherEqualizersCollection;
+            OtherEqualizersCollection = equalizerViewModel.OtherEqualizersCollection.AsReadOnlyObservable();
             {
                 var equalizer = equalizerViewModel.Model;
 

@@ -235,7 +235,7 @@ public partial class EqualizerFiltersControl
     {
         // The range dialog edits bounds owned by the enclosing equalizer control. If this control
         // is placed outside one, a click on a scale does nothing.
-        var equalizer = this.FindParent<BaseEqualizerControl>();
+        var equalizer = VisualTreeHelper.FindParent<BaseEqualizerControl>(this);
         if (equalizer == null)
         {
             return;
@@ -261,7 +261,7 @@ public partial class EqualizerFiltersControl
         {
             // {{X}} is filled from the octave ruler's horizontal axis. Frequency and magnitude
             // readouts therefore come from different rulers.
-            ChartInfoTooltip.RegisterChartInfoProvider(RulerOctavesScale, "Freq.: {{X}}Hz");
+            ChartInfoTooltip.RegisterChartInfoProvider(RulerOctavesScale, "Freq.: {{X}}Hz", 0);
         }
         else
         {
@@ -279,8 +279,8 @@ public partial class EqualizerFiltersControl
     {
         if (showTooltip)
         {
-            // Unlike the frequency and phase readouts, this registration passes an extra argument
-            // of 1.
+            // Unlike the frequency and phase readouts (0 decimals), magnitude is shown with 1
+            // decimal.
             ChartInfoTooltip.RegisterChartInfoProvider(RulerMagnitudeScale, "Mag.: {{Y}}dB", 1);
         }
         else
@@ -299,7 +299,7 @@ public partial class EqualizerFiltersControl
         {
             // Phase reads the vertical axis of the right-hand ruler. That ruler shares its grid
             // cell with the coherence threshold slider.
-            ChartInfoTooltip.RegisterChartInfoProvider(RulerPhaseScale, "Phase: {{Y}}°");
+            ChartInfoTooltip.RegisterChartInfoProvider(RulerPhaseScale, "Phase: {{Y}}°", 0);
         }
         else
         {

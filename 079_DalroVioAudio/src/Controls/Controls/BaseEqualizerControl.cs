@@ -4,6 +4,7 @@ using DalroVio.Audio.Common.Equalizers.PointGenerators;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.CurvesAnalyzer.Enums;
 using DalroVio.CurvesOperations.Enums;
+using AverageEnum = DalroVio.CurvesAnalyzer.Enums.AverageEnum;
 using DalroVio.CurvesOperations.Interfaces;
 using DalroVio.Globalization;
 using DalroVio.Graphics.Windows;
@@ -34,20 +35,20 @@ namespace DalroVio.Audio.Controls.Controls
     private static readonly KeyValuePair<AverageEnum, string>[] m_averagingItems = new[]
     {
       new KeyValuePair<AverageEnum, string>(AverageEnum.None, "None"),
-      new KeyValuePair<AverageEnum, string>(AverageEnum.Window2, "FIFO 2"),
-      new KeyValuePair<AverageEnum, string>(AverageEnum.Window4, "FIFO 4"),
-      new KeyValuePair<AverageEnum, string>(AverageEnum.Window8, "FIFO 8"),
-      new KeyValuePair<AverageEnum, string>(AverageEnum.Window16, "FIFO 16"),
-      new KeyValuePair<AverageEnum, string>(AverageEnum.Second1, "1s"),
-      new KeyValuePair<AverageEnum, string>(AverageEnum.Second2, "2s"),
-      new KeyValuePair<AverageEnum, string>(AverageEnum.Second3, "3s"),
-      new KeyValuePair<AverageEnum, string>(AverageEnum.Second4, "4s"),
-      new KeyValuePair<AverageEnum, string>(AverageEnum.Second5, "5s"),
-      new KeyValuePair<AverageEnum, string>(AverageEnum.Second6, "6s"),
-      new KeyValuePair<AverageEnum, string>(AverageEnum.Second7, "7s"),
-      new KeyValuePair<AverageEnum, string>(AverageEnum.Second8, "8s"),
-      new KeyValuePair<AverageEnum, string>(AverageEnum.Second9, "9s"),
-      new KeyValuePair<AverageEnum, string>(AverageEnum.Second10, "10s"),
+      new KeyValuePair<AverageEnum, string>(AverageEnum.FIFO2, "FIFO 2"),
+      new KeyValuePair<AverageEnum, string>(AverageEnum.FIFO4, "FIFO 4"),
+      new KeyValuePair<AverageEnum, string>(AverageEnum.FIFO8, "FIFO 8"),
+      new KeyValuePair<AverageEnum, string>(AverageEnum.FIFO16, "FIFO 16"),
+      new KeyValuePair<AverageEnum, string>(AverageEnum.Var1, "1s"),
+      new KeyValuePair<AverageEnum, string>(AverageEnum.Var2, "2s"),
+      new KeyValuePair<AverageEnum, string>(AverageEnum.Var3, "3s"),
+      new KeyValuePair<AverageEnum, string>(AverageEnum.Var4, "4s"),
+      new KeyValuePair<AverageEnum, string>(AverageEnum.Var5, "5s"),
+      new KeyValuePair<AverageEnum, string>(AverageEnum.Var6, "6s"),
+      new KeyValuePair<AverageEnum, string>(AverageEnum.Var7, "7s"),
+      new KeyValuePair<AverageEnum, string>(AverageEnum.Var8, "8s"),
+      new KeyValuePair<AverageEnum, string>(AverageEnum.Var9, "9s"),
+      new KeyValuePair<AverageEnum, string>(AverageEnum.Var10, "10s"),
       new KeyValuePair<AverageEnum, string>(AverageEnum.Fast, "Fast"),
       new KeyValuePair<AverageEnum, string>(AverageEnum.Slow, "Slow"),
       new KeyValuePair<AverageEnum, string>(AverageEnum.Infinite, "Infinite"),
@@ -56,11 +57,11 @@ namespace DalroVio.Audio.Controls.Controls
     private static readonly KeyValuePair<SmoothingEnum, string>[] m_smoothingItems = new[]
     {
       new KeyValuePair<SmoothingEnum, string>(SmoothingEnum.None, "None"),
-      new KeyValuePair<SmoothingEnum, string>(SmoothingEnum.OneFortyEighth, "1/48th"),
-      new KeyValuePair<SmoothingEnum, string>(SmoothingEnum.OneTwentyForth, "1/24th"),
-      new KeyValuePair<SmoothingEnum, string>(SmoothingEnum.OneTwelfth, "1/12th"),
-      new KeyValuePair<SmoothingEnum, string>(SmoothingEnum.OneSixth, "1/6th"),
-      new KeyValuePair<SmoothingEnum, string>(SmoothingEnum.OneThird, "1/3th"),
+      new KeyValuePair<SmoothingEnum, string>(SmoothingEnum.OctaveOver48, "1/48th"),
+      new KeyValuePair<SmoothingEnum, string>(SmoothingEnum.OctaveOver24, "1/24th"),
+      new KeyValuePair<SmoothingEnum, string>(SmoothingEnum.OctaveOver12, "1/12th"),
+      new KeyValuePair<SmoothingEnum, string>(SmoothingEnum.OctaveOver6, "1/6th"),
+      new KeyValuePair<SmoothingEnum, string>(SmoothingEnum.OctaveOver3, "1/3th"),
       new KeyValuePair<SmoothingEnum, string>(SmoothingEnum.Octave, "Octave"),
     };
     public const int IEQ_SPACES = 8;
@@ -70,17 +71,17 @@ namespace DalroVio.Audio.Controls.Controls
     /// <summary>
     /// Rect spans x from 10 to 10 + 24990 = 25000 and y from -24 to -24 + 48 = 24.
     /// </summary>
-    private static readonly ZoomEntry m_magnitudeBounds = new ZoomEntry("[-24, 24]", new Rect(10, -24.0, 24990, 48),
+    private static readonly ZoomEntry m_magnitudeBounds = new ZoomEntry("[-24, 24]", new DalroVio.Graphics.Rect(10, -24.0, 24990, 48),
         BaseEqualizerControl.IEQ_SPACES, BaseEqualizerControl.IEQ_MAG_SPACES);
 
     /// <summary>
     /// y spans -180 to -180 + 360 = 180 over the same x range.
     /// </summary>
-    private static readonly ZoomEntry m_phaseBounds = new ZoomEntry("[-180, 180]", new Rect(10, -180.0, 24990, 360),
+    private static readonly ZoomEntry m_phaseBounds = new ZoomEntry("[-180, 180]", new DalroVio.Graphics.Rect(10, -180.0, 24990, 360),
         BaseEqualizerControl.IEQ_SPACES, BaseEqualizerControl.IEQ_PHASE_SPACES);
 
     // Coherence
-    private static readonly ZoomEntry m_coherenceBounds = new ZoomEntry("[-3, 1]", new Rect(10, -3.0, 24990, 4),
+    private static readonly ZoomEntry m_coherenceBounds = new ZoomEntry("[-3, 1]", new DalroVio.Graphics.Rect(10, -3.0, 24990, 4),
         BaseEqualizerControl.IEQ_SPACES, 1);
 
     private static BaseEqualizerControl.CommonProperties m_sharedProperties;

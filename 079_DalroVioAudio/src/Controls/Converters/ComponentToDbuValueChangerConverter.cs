@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Windows.Data;
+using DalroVio.Audio.Common.ViewModels;
 using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.Extensions;
 using DalroVio.Generic;

@@ -1,4 +1,3 @@
-using DalroVio.Audio.Common.ViewModels.Component;
 using System.Windows;
 
 namespace DalroVio.Audio.Common.Views.Gain

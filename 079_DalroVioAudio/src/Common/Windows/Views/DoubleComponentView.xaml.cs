@@ -1,6 +1,6 @@
 namespace DalroVio.Audio.Common.Windows.Views
 {
-    using Controls;
+    using DalroVio.Controls;
 
     /// <summary>
     /// Represents the UserControl that allows the user to handle a double value.
