@@ -72,7 +72,7 @@ namespace DalroVio.Audio.Common
 		/// <summary>
 		/// Gets the collection of counters.
 		/// </summary>
-		public DalroVio.Collections.ObjectModel.ReadOnlyDictionary<byte, ushort> Counters => ((IDictionary<byte, ushort>)m_Counters).AsReadOnly();
+		public DalroVio.Collections.ObjectModel.ReadOnlyDictionary<byte, ushort> Counters => m_Counters.AsReadOnly();
 
 		/// <summary>
 		/// Gets the collection of components.
@@ -82,11 +82,31 @@ namespace DalroVio.Audio.Common
 		/// <summary>
 		/// Gets the collection of CRCs.
 		/// </summary>
-		public DalroVio.Collections.ObjectModel.ReadOnlyDictionary<byte, ushort> CRCs => ((IDictionary<byte, ushort>)m_CRCs).AsReadOnly();
+		public DalroVio.Collections.ObjectModel.ReadOnlyDictionary<byte, ushort> CRCs => m_CRCs.AsReadOnly();
 
 		/// <summary>
 		/// Gets a collection of advanced module statuses.
 		/// </summary>
 		public new ReadOnlyCollection<AdvancedModuleStatus> Modules => base.Modules.OfType<AdvancedModuleStatus>().AsList().AsReadOnly();
+
+		/// <summary>
+		/// Initializes a new instance of the <see cref="AdvancedAudioDeviceStatus"/> class.
+		/// </summary>
+		public AdvancedAudioDeviceStatus(bool isHardwareOn, bool isOn, bool mains, InputRouting inputRouting, bool isDSPEnabled,
+			byte maxMainsCurrent, bool isKDSPBackupSignalNeeded, bool isKAESOPBackupSignalNeeded, bool hasBeenTouched,
+			Dictionary<byte, ushort> counters, List<byte> components, Dictionary<byte, ushort> crcs, params AdvancedModuleStatus[] modules)
+			: base(isOn, mains, modules)
+		{
+			m_IsHardwareOn = isHardwareOn;
+			m_InputRouting = inputRouting;
+			m_IsDSPEnabled = isDSPEnabled;
+			m_MaxMainsCurrent = maxMainsCurrent;
+			m_IsKDSPBackupSignalNeeded = isKDSPBackupSignalNeeded;
+			m_IsKAESOPBackupSignalNeeded = isKAESOPBackupSignalNeeded;
+			m_HasBeenTouched = hasBeenTouched;
+			m_Counters = counters;
+			m_Components = components;
+			m_CRCs = crcs;
+		}
 	}
 }

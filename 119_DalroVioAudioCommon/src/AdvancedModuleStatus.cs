@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using DalroVio.Extensions;
@@ -23,5 +24,14 @@ namespace DalroVio.Audio.Common
 		/// Gets a collection of advanced channel statuses.
 		/// </summary>
 		public new ReadOnlyCollection<AdvancedChannelStatus> Channels => base.Channels.OfType<AdvancedChannelStatus>().AsList().AsReadOnly();
+
+		/// <summary>
+		/// Initializes a new instance of the <see cref="AdvancedModuleStatus"/> class.
+		/// </summary>
+		public AdvancedModuleStatus(bool ready, byte temperature, ushort idleTime, params AdvancedChannelStatus[] channels)
+			: base(ready, temperature, channels)
+		{
+			m_IdleTime = idleTime;
+		}
 	}
 }

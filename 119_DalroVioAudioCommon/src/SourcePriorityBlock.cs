@@ -6,6 +6,7 @@ using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
+using DalroVio.Entities.Components.Generic;
 
 namespace DalroVio.Audio.Common
 {
@@ -30,12 +31,12 @@ namespace DalroVio.Audio.Common
 
         #region Private Methods
 
-        protected override StateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
+        protected override IStateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
         {
             // If an entry exists but holds another T, the `as` cast yields null rather than the
             // base result.
             if (m_StateDetailsRegister.ContainsKey(objectId))
-                return m_StateDetailsRegister[objectId] as StateDetails<T>;
+                return m_StateDetailsRegister[objectId] as IStateDetails<T>;
             return base.GetStateDetailsInternal<T>(objectId);
         }
 

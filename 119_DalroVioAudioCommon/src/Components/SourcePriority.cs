@@ -3,6 +3,7 @@ using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components;
+using DalroVio.Entities.Components.Generic;
 
 namespace DalroVio.Audio.Common.Components
 {
@@ -13,7 +14,7 @@ namespace DalroVio.Audio.Common.Components
     {
         #region Constructor
 
-        public SourcePriority(IComponentContainer container, StateDetails<ISignalSource> stateDetails,
+        public SourcePriority(IComponentContainer container, IStateDetails<ISignalSource> stateDetails,
             InvokeCommandCallback<ISignalSource> setValueCallback) : this(container, stateDetails, setValueCallback, null)
         {
         }
@@ -22,12 +23,12 @@ namespace DalroVio.Audio.Common.Components
         /// Default name "SourcePriority"; the block lowercases it to "sourcepriority" as its status
         /// key.
         /// </summary>
-        public SourcePriority(IComponentContainer container, StateDetails<ISignalSource> stateDetails, InvokeCommandCallback<ISignalSource> setValueCallback, Func<bool> conditionForSynchronizeOnEditableStateChanging) : this(
+        public SourcePriority(IComponentContainer container, IStateDetails<ISignalSource> stateDetails, InvokeCommandCallback<ISignalSource> setValueCallback, Func<bool> conditionForSynchronizeOnEditableStateChanging) : this(
             container, stateDetails, setValueCallback, conditionForSynchronizeOnEditableStateChanging, "SourcePriority")
         {
         }
 
-        public SourcePriority(IComponentContainer container, StateDetails<ISignalSource> stateDetails, InvokeCommandCallback<ISignalSource> setValueCallback, Func<bool> conditionForSynchronizeOnEditableStateChanging, string name) : base(container, stateDetails, setValueCallback, conditionForSynchronizeOnEditableStateChanging, name, true)
+        public SourcePriority(IComponentContainer container, IStateDetails<ISignalSource> stateDetails, InvokeCommandCallback<ISignalSource> setValueCallback, Func<bool> conditionForSynchronizeOnEditableStateChanging, string name) : base(container, stateDetails, setValueCallback, conditionForSynchronizeOnEditableStateChanging, name, true)
         {
         }
 

@@ -8,6 +8,11 @@ namespace DalroVio.Audio.Common.Interfaces
     /// </summary>
     public interface ISignalOutput : ISignalLinkable, ISignalTermination, IBlock
     {
+        /// <summary>
+        /// Builds the block once (the signal processing block that owns it initializes it).
+        /// </summary>
+        void Initialize();
+
         #region ISignalOutput.Metering
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace DalroVio.Audio.Common.Interfaces
     /// <summary>
     /// Specify an entity which represent a generic signal source.
     /// </summary>
-    public interface ISignalSource : IBlock
+    public interface ISignalSource : IBlock, ISupportGlobalIndex
     {
         /// <summary>
         /// Id root number of the relative source: is the sign of hardware slot order.

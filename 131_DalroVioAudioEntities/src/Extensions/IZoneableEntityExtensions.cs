@@ -1,4 +1,5 @@
 using DalroVio.Audio.Common.Zones;
+using DalroVio.Audio.Common.Extensions;
 
 namespace DalroVio.Audio.Entities.Extensions
 {

@@ -1,4 +1,3 @@
-using DalroVio.Audio.Common.LogManagement.Interfaces;
 using DalroVio.Collections.Threading;
 using DalroVio.Entities;
 using System;

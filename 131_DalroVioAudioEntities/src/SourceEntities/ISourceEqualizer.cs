@@ -1,7 +1,6 @@
 using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Equalizers.PointGenerators;
-using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Generic;
 

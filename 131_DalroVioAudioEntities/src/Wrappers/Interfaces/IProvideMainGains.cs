@@ -1,3 +1,4 @@
+using DalroVio.Audio.Common.Wrappers;
 using DalroVio.Audio.Common.Components;
 using System.Collections.Generic;
 

@@ -1,3 +1,4 @@
+using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Equalizers.PointGenerators;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using DalroVio.Audio.Common;
 using System.Collections.Generic;
 
 namespace DalroVio.Audio.Entities.Wrappers.Interfaces;

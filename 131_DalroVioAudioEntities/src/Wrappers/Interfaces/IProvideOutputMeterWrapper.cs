@@ -1,3 +1,4 @@
+using DalroVio.Audio.Common;
 using DalroVio.Entities.Components.Generic;
 
 namespace DalroVio.Audio.Entities.Wrappers.Interfaces
