@@ -2,21 +2,7 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Security.Principal;
 using System.Windows;
-using Armonia.UI.Client;
-using Armonia.UI.DesignTime;
 using Caliburn.Micro;
-using Garsalin.Audio.Common;
-using Garsalin.Audio.Common.Equalizers;
-using Garsalin.Audio.Entities;
-using Garsalin.Common.Client.Udp;
-using Garsalin.Common.Config;
-using Garsalin.Common.Entities.Interfaces;
-using Garsalin.Common.Entities.Interfaces.Configuration;
-using Garsalin.Common.MVVM;
-using Garsalin.Common.MVVM.Accelerators;
-using Garsalin.Common.MVVM.Dialogs;
-using Garsalin.Common.MVVM.Localization;
-using GarsalinCommon.MVVM.Accelerators;
 
 namespace Armonia.UI
 {

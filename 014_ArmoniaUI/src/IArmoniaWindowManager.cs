@@ -1,6 +1,4 @@
 using Caliburn.Micro;
-using PL = DalroVio.Logging;
-using PLR = DalroVio.Resources;
 using PM = DalroVio.MVVM;
 using PMW = DalroVio.MVVM.Windows;
 using PSW = DalroVio.Windows;
@@ -8,7 +6,6 @@ using System.Windows;
 using DalroVio.MVVM.Interfaces;
 using System.Collections.Generic;
 using DalroVio.AutoUpdate.Interfaces;
-using DalroVio.AutoUpdate.Management;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Globalization;
 

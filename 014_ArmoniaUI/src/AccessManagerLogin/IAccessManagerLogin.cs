@@ -1,19 +1,5 @@
 using Caliburn.Micro;
-using DalroVio.AccessControl;
-using DalroVio.AccessControl.ServerSide.Enums;
-using DalroVio.AccessControl.ServerSide.GRPC.Common;
-using DalroVio.AccessControl.ServerSide.GRPC.Common.Entities;
-using DalroVio.AccessControl.ServerSide.GRPC.V4.GrpcServices;
-using DalroVio.Audio.Common.Cultures;
-using DalroVio.Cloud.Common.Cultures;
-using DalroVio.Cloud.Contracts.Enums;
-using DalroVio.Cloud.Contracts.Response;
-using DalroVio.Cloud.Interfaces;
-using DalroVio.Globalization.Resources;
-using DalroVio.MVVM.Windows.Controls;
-using Privavel.GrpcProxy.Definitions.PrivavelGrpcServices.Enums;
 using System.Net.NetworkInformation;
-using static Armonia.UI.AccessManagerLogin.AccessManagerLogin;
 
 namespace Armonia.UI.AccessManagerLogin
 {

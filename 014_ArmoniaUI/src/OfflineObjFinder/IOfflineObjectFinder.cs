@@ -8,8 +8,7 @@ using DalroVio.Entities;
 using DalroVio.Entities.Grouping;
 using System;
 using DalroVio.ComponentModel;
-using DalroVio.Carousel;
-using DalroVio.Controls.NumBox;
+using DalroVio.Windows.Grouping;
 using DalroVio.Entities.Interfaces;
 
 namespace Armonia.UI.OfflineObjFinder

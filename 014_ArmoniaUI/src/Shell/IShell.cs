@@ -17,12 +17,9 @@ using System.Windows;
 using DalroVio.Entities.Interfaces;
 using DalroVio.MVVM.Enums;
 using DalroVio.Audio.Entities.Interfaces;
-using DalroVio.Cores.Audio;
 using System.Threading.Tasks;
-using Armonia.UI.EntityModelPreview;
 using DalroVio.ComponentModel;
 using DalroVio.Interfaces;
-using Armonia.UI.AudioViewer;
 
 namespace Armonia.UI.Shell
 {
