@@ -1,3 +1,4 @@
+using DalroVio.Audio.Entities.Status;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;

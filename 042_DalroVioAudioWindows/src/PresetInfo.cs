@@ -1,4 +1,5 @@
-using DalroVio.Audio.Windows.Presets;
+using DalroVio.Audio.Presets.Interfaces;
+using DalroVio.Audio.Common.Flexa.Enums;
 using DalroVio.Entities;
 
 namespace DalroVio.Audio.Windows

@@ -1,3 +1,4 @@
+using DalroVio.Audio.Entities.Status;
 using System.Collections.Generic;
 using System.Linq;
 using Caliburn.Micro;

@@ -1,3 +1,4 @@
+using DalroVio.Audio.Entities.Status;
 using Caliburn.Micro;
 using DalroVio.Audio.Windows;
 using DalroVio.Entities.Windows.AudioProcessors;

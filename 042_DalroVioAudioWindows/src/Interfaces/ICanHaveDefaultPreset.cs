@@ -1,3 +1,4 @@
+using DalroVio.Audio.Entities.Status;
 using DalroVio.Entities;
 
 namespace DalroVio.Audio.Windows.Interfaces

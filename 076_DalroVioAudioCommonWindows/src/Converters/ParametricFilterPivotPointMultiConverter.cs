@@ -46,7 +46,7 @@ namespace DalroVio.Audio.Common.Windows.Converters
                     q,
                     gain,
                     slope,
-                    ref pivot))
+                    out pivot))
                 {
                     return pivot.ToWpfPoint();
                 }

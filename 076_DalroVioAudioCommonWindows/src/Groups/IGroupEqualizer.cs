@@ -1,5 +1,4 @@
 using DalroVio.Audio.Common.Equalizers.Interfaces;
-using DalroVio.Audio.Common.Equalizers.Presets;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Entities;
 using DalroVio.Entities.Grouping;

@@ -7,6 +7,7 @@ using DalroVio.MVVM;
 using DalroVio.MVVM.Interfaces;
 using DalroVio.Windows.Data;
 using DalroVio.Audio.Common.Interfaces;
+using DalroVio.Audio.Common.ViewModels;
 
 namespace DalroVio.Audio.Common.Windows.ViewModels; 
 

@@ -3,11 +3,10 @@ using System.ComponentModel.Composition;
 using Caliburn.Micro;
 
 using DalroVio.Entities;
-using DalroVio.Audio.Entities.Blocks;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Audio.Common.Components;
-using DalroVio.Audio.Common.Processing;
 using DalroVio.BaseImplementations;
+using DalroVio.MVVM;
 
 namespace DalroVio.Audio.Common.Windows.ViewModels {
     /// <summary>

@@ -134,7 +134,7 @@ namespace DalroVio.Audio.Windows.Status.Converters
                     case 0:
                         taps = new double[384];
                         status.Registry.Add("enable", reader.ReadBoolean());
-                        status.Registry.Add("samplingrate", SamplingRate.SR_48KHz);
+                        status.Registry.Add("samplingrate", SamplingRate.At48kHz);
 
                         var count = reader.ReadInt32();
 
@@ -345,9 +345,9 @@ namespace DalroVio.Audio.Windows.Status.Converters
                 var slope = (double)xoverStatus.Registry["Slope"];
                 var enable = (bool)xoverStatus.Registry["Enable"];
 
-                // Linear-phase FIR crossovers cannot be carried over, so conversion is aborted
+                // Hybrid FIR crossovers cannot be carried over, so conversion is aborted
                 // with an exception instead of writing a partial filter.
-                if (alignment == CrossoverFilterAlignment.FIR_LINEAR_PHASE)
+                if (alignment == CrossoverFilterAlignment.HybridFIR)
                     throw new HybridFirMissingException();
 
                 status.Registry.Add("enable", enable);
@@ -389,7 +389,7 @@ namespace DalroVio.Audio.Windows.Status.Converters
                     slp = reader.ReadDouble();
                 }
 
-                if (align == CrossoverFilterAlignment.FIR_LINEAR_PHASE)
+                if (align == CrossoverFilterAlignment.HybridFIR)
                     throw new HybridFirMissingException();
 
                 status.Registry.Add("enable", enable);

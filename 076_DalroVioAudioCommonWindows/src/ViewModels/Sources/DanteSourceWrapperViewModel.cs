@@ -1,5 +1,5 @@
 using DalroVio.Audio.Common.Wrappers;
-using DalroVio.Audio.Entities.Sources;
+using DalroVio.Audio.Common.ViewModels.Sources;
 using System;
 
 namespace DalroVio.Audio.Common.Windows.ViewModels.Sources

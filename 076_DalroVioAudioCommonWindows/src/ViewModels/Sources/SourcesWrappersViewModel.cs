@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using DalroVio.Audio.Common.Interfaces;
+using DalroVio.Audio.Common.ViewModels.Sources;
 using DalroVio.Audio.Common.Wrappers;
 
 namespace DalroVio.Audio.Common.Windows.ViewModels.Sources

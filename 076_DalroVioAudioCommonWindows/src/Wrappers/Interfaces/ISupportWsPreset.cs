@@ -1,3 +1,4 @@
+using DalroVio.Audio.Common.Wrappers;
 using System.Collections.Generic;
 
 namespace DalroVio.Audio.Common.Windows.Wrappers.Interfaces
