@@ -236,7 +236,7 @@ namespace DalroVio.Controls.Charting
             ChartInfoPopup.VerticalOffset = mousePosition.Y + 2;
         }
 
-        public void RegisterChartInfoProvider(IProvideChartInfo provider, string format, int decimals)
+        public void RegisterChartInfoProvider(IProvideChartInfo provider, string format, int decimals = 0)
         {
             RegisterChartInfoProvider(provider, format, decimals, null);
         }
