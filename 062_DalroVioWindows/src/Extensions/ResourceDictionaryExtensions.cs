@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows;
@@ -29,6 +30,23 @@ namespace DalroVio.Windows.Extensions
                 }
             }
             return dictionary;
+        }
+
+        /// <summary>
+        /// Sets the <see cref="ResourceDictionary.Source"/> of <paramref name="current"/> to
+        /// <paramref name="uri"/>; a missing or unreadable dictionary leaves it as it was and gives false.
+        /// </summary>
+        public static bool TrySetSource(this ResourceDictionary current, string uri)
+        {
+            try
+            {
+                current.Source = new Uri(uri, UriKind.RelativeOrAbsolute);
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
 
         private static void deepFreeze(object value)
