@@ -193,7 +193,7 @@ namespace DalroVio.Audio.Extensions.Events
         {
             // Only the three text boxes carry validation; the check boxes and the language choice
             // never block Apply.
-            return Validation.GetHasError(textBoxName) || Validation.GetHasError(textBoxMail) || Validation.GetHasError(textBoxPhone);
+            return System.Windows.Controls.Validation.GetHasError(textBoxName) || System.Windows.Controls.Validation.GetHasError(textBoxMail) || System.Windows.Controls.Validation.GetHasError(textBoxPhone);
         }
 
     }
