@@ -1,4 +1,4 @@
-namespace DalroVio.Audio.Models.Torvaza.ThresholdEnum
+namespace DalroVio.Audio.Models.Flexa.Enums
 {
     /// <summary>
     /// Values are explicit, so reordering members leaves their numbers unchanged.

@@ -1,0 +1,7 @@
+namespace DalroVio.Audio.Models.Flexa.Interfaces
+{
+    public interface ISupportAudioPlayer
+    {
+        int PlayerProcessingLineId { get; }
+    }
+}

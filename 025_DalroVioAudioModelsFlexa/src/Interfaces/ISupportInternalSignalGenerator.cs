@@ -1,0 +1,7 @@
+namespace DalroVio.Audio.Models.Flexa.Interfaces
+{
+    public interface ISupportInternalSignalGenerator
+    {
+        int InternalGeneratorProcessingLineId { get; }
+    }
+}
