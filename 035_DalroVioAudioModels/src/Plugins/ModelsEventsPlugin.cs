@@ -7,6 +7,7 @@ using Armonia.Common.Events.Localization;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Generic;
+using DalroVio.Entities.Interfaces;
 using DalroVio.Entities.Windows;
 using DalroVio.Events;
 using DalroVio.Events.Declarations;

@@ -4,6 +4,9 @@ using System.Collections.Generic;
 
 namespace DalroVio.Audio.Entities.Presets
 {
+  // 122 (reached through 090) holds a namespace DalroVio.SpeakerPreset, which would hide the type below
+  using SpeakerPreset = DalroVio.Audio.Common.SpeakerPreset;
+
   /// <summary>
   /// Speaker preset management returns aggregated commands for import, delete, lock and list, split
   /// by speaker memory type.
