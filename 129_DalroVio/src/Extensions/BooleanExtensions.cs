@@ -20,6 +20,13 @@ public static class BooleanExtensions
 		return value ? (ushort)1 : (ushort)0;
 	}
 
+	/// <summary>
+	/// 1 for true, 0 for false.
+	/// </summary>
+	public static short ToInt16(this bool value) {
+		return value ? (short)1 : (short)0;
+	}
+
 	public static string ToHexString(this bool value, int count) {
 		return value.ToByte().ToHexString(count);
 	}

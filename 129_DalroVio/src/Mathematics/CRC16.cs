@@ -61,5 +61,21 @@ namespace DalroVio.Mathematics
             }
             return crc;
         }
+
+        /// <summary>
+        /// Checksum of the value's 4 bytes in machine byte order, as Stream.Write(int) writes them.
+        /// </summary>
+        public static ushort Compute(ushort seed, int value)
+        {
+            return Compute(seed, BitConverter.GetBytes(value));
+        }
+
+        /// <summary>
+        /// Checksum of the value's 2 bytes in machine byte order, as Stream.Write(short) writes them.
+        /// </summary>
+        public static ushort Compute(ushort seed, short value)
+        {
+            return Compute(seed, BitConverter.GetBytes(value));
+        }
     }
 }

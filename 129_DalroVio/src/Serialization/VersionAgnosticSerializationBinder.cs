@@ -81,6 +81,11 @@ namespace DalroVio.Serialization {
       m_validTypes.Add(type);
     }
     public override void BindToName(Type serializedType, out string? assemblyName, out string? typeName) {
+      // .NET writes a string-keyed dictionary's default comparer as StringEqualityComparer, which
+      // it cannot read back; it is written as the comparer .NET Framework wrote, which both read.
+      if (serializedType.FullName == "System.Collections.Generic.StringEqualityComparer") {
+        serializedType = typeof(EqualityComparer<>).Assembly.GetType("System.Collections.Generic.GenericEqualityComparer`1").MakeGenericType(typeof(string));
+      }
       if(!canBeSerialized(serializedType)) {
         throw new SerializationException($"The type {serializedType} can't be serialized");
       }
