@@ -146,7 +146,7 @@ namespace Armonia.UI.ViewModels.AutoUpdateMessageBox
 
         public void SignalAskMeNextVersion()
         {
-            SetResult(AutoUpdateMessageBoxResult.AskMeNextTime);
+            SetResult(AutoUpdateMessageBoxResult.AskMeNextVersion);
         }
 
         protected override bool SetParent(object value)

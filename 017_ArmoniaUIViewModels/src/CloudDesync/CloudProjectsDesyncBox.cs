@@ -5,22 +5,15 @@ using System.Windows;
 
 using Caliburn.Micro;
 
-using DalroVio.Audio.Messages;
 using DalroVio.Audio.Projects.Cloud.EventsArgs;
 using DalroVio.Audio.Projects.Enums;
 using DalroVio.Globalization;
 using DalroVio.Globalization.Interfaces;
 using DalroVio.Interfaces;
-using DalroVio.Logging;
 using DalroVio.MVVM.Windows;
 using DalroVio.Windows;
-using DalroVio.Windows.Controls;
-using DalroVio.Windows.Resources.Strings;
-using DalroVio.Windows.Windows;
 
-using Armonia.UI.Messages;
 using Armonia.UI.ViewModels;
-using Armonia.UI.Windows;
 
 namespace Armonia.UI.ViewModels.CloudDesync
 {

@@ -863,7 +863,7 @@ namespace Armonia.UI.ViewModels.License
         /// MEF export of a static factory, so the licence box can be created through the
         /// CreateAcceptNewLicenseBox delegate without a direct reference to this class.
         /// </summary>
-        [System.ComponentModel.Composition.Export(typeof(Armonia.UI.AcceptLicenseBox.CreateAcceptNewLicenseBox))]
+        [System.ComponentModel.Composition.Export(typeof(Armonia.UI.CreateAcceptNewLicenseBox))]
         private static Armonia.UI.AcceptLicenseBox.IAcceptLicenseBox CreateLicenseBox()
         {
             return new Armonia.UI.ViewModels.License.AcceptNewLicenseBox();

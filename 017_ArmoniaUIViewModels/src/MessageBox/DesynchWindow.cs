@@ -9,6 +9,7 @@ using Armonia.Common;
 using Armonia.Core.ViewModels.MessageBox;
 using Caliburn.Micro;
 using DalroVio.Entities;
+using DalroVio.Extensions;
 using DalroVio.MVVM.Interfaces;
 using DalroVio.MVVM.Windows;
 using DalroVio.MVVM.Windows.Extensions;

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.Composition;
 using System.Windows.Input;
-using Armonia.Common.Audio.Core.Entities;
 using Armonia.Core.ViewModels.MessageBox;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Entities;

@@ -6,6 +6,7 @@ using Armonia.UI.SavingProjBox;
 using Caliburn.Micro;
 using DalroVio.Audio.Projects;
 using DalroVio.Audio.Projects.Interfaces;
+using DalroVio.Audio.Projects.Status;
 using DalroVio.Audio.Projects.Status.AudioSystem;
 using DalroVio.Audio.Windows.ViewModels;
 using DalroVio.BaseImplementations;
@@ -177,6 +178,14 @@ public partial class SavingProjectViewModel : LocalizableScreen, ISavingProjectB
   }
  }
  
+ /// <summary>
+ /// The local button: the project is saved to a local file, not to the cloud.
+ /// </summary>
+ private void Local()
+ {
+  doSave(new SaveAudioSystemOptions { ForceLocation = SaveAudioSystemOptions.Location.Local });
+ }
+
  public void Cancel()
  {
   Result.Canceled = true;

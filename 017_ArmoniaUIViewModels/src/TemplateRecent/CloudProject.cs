@@ -1,7 +1,6 @@
 using DalroVio.Audio.Projects.Cloud;
 using DalroVio.Audio.Projects.Cloud.Models;
 using DalroVio.Audio.Projects.Interfaces;
-using DalroVio.Audio.Projects.Serialization;
 using DalroVio.Audio.Projects.Status;
 using DalroVio.Audio.Projects.Status.AudioSystem;
 using DalroVio.Diagnostics.Logging;
