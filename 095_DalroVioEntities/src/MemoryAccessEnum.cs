@@ -11,6 +11,11 @@ namespace DalroVio.Entities
         // Short names the custom-model families give to the same accesses.
         RW = ReadWrite,
         RO = READ_ONLY,
-        R = READ_ONLY
+        R = READ_ONLY,
+
+        // Names other model families give to read-only access. The enum is only set and compared
+        // in code (never stored or sent), so these are aliases of READ_ONLY, like R above.
+        Read = READ_ONLY,
+        ReadOnly = READ_ONLY
     }
 }
