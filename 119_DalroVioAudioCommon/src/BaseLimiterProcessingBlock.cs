@@ -29,7 +29,8 @@ namespace DalroVio.Audio.Common
             Threshold,
             AttackTime,
             ReleaseTime,
-            Hold
+            Hold,
+            Knee
         }
 		#endregion
 

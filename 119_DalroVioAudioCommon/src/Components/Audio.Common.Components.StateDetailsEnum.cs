@@ -98,4 +98,9 @@ public enum StateDetailsEnum {
     /// Destination shading
     /// </summary>
     Shading,
+
+    /// <summary>
+    /// Absolute range of a measured value
+    /// </summary>
+    AbsoluteRange,
 }

@@ -51,11 +51,11 @@ namespace DalroVio.Audio.Common.Converters
             // above 100, would be shown as "High".
             if (impValue.Equals(IMPEDANCE_INVALID_VALUE))
             {
-                return LocalizationManager.GetResource<string>(TextKeys.Instance.Unknown);
+                return LocalizationManager.GetResource<string>(AudioCommonTextKeys.Unknown);
             }
             if (impValue.Equals(IMPEDANCE_LEARNING_THRESHOLD))
             {
-                return LocalizationManager.GetResource<string>(TextKeys.Instance.Learning);
+                return LocalizationManager.GetResource<string>(AudioCommonTextKeys.Learning);
             }
 
             if (parameter != null)
@@ -65,19 +65,19 @@ namespace DalroVio.Audio.Common.Converters
                 // A numeric parameter, given as a number or a string, is parsed with the current
                 // culture, so "1,5" and "1.5" may parse differently across locales.
                 if (Double.TryParse(parameter.ToString(), out impHighThreshold) && impValue >= impHighThreshold)
-                    return LocalizationManager.GetResource<string>(TextKeys.Instance.High);
+                    return LocalizationManager.GetResource<string>(AudioCommonTextKeys.High);
 
                 // The parameter may also be an object exposing its own threshold; if neither form
                 // applies, no "High" check is made at all, not even against the default of 100.
                 var impInst = parameter as IProvideImpedenceHizThreshold;
 
                 if (impInst != null && impValue >= impInst.ImpedanceHizThreshold)
-                    return LocalizationManager.GetResource<string>(TextKeys.Instance.High);
+                    return LocalizationManager.GetResource<string>(AudioCommonTextKeys.High);
             }
             else
             {
                 if (impValue >= IMPEDANCE_THRESHOLD)
-                    return LocalizationManager.GetResource<string>(TextKeys.Instance.High);
+                    return LocalizationManager.GetResource<string>(AudioCommonTextKeys.High);
             }
 
             // From 10 ohm up the fraction is dropped, not rounded: 12.9 shows as "12 Ω". Below 10

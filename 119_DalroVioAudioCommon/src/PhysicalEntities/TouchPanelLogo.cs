@@ -28,8 +28,8 @@ namespace DalroVio.Audio.Common.PhysicalEntities
         /// </summary>
         static TouchPanelLogo()
         {
-            NoLogo = new TouchPanelLogo(LocalizationManager.GetResource<string>(TextKeys.Instance.None), TouchPanelLogoType.None.GetDescription(), TouchPanelLogoType.None);
-            DefaultLogo = new TouchPanelLogo(LocalizationManager.GetResource<string>(TextKeys.Instance.Default), TouchPanelLogoType.Default.GetDescription(), TouchPanelLogoType.Default);
+            NoLogo = new TouchPanelLogo(LocalizationManager.GetResource<string>(AudioCommonTextKeys.None), TouchPanelLogoType.None.GetDescription(), TouchPanelLogoType.None);
+            DefaultLogo = new TouchPanelLogo(LocalizationManager.GetResource<string>(AudioCommonTextKeys.Default), TouchPanelLogoType.Default.GetDescription(), TouchPanelLogoType.Default);
         }
 
         public TouchPanelLogo() {}

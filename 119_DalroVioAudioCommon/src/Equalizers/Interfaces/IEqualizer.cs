@@ -17,6 +17,8 @@ namespace DalroVio.Audio.Common.Equalizers.Interfaces
 
         string UniqueId { get; }
 
+        bool IsWriteable { get; }
+
         bool IsGainContributeApplied { get; set; }
 
         bool IsDelayContributeApplied { get; set; }

@@ -1,0 +1,42 @@
+using System.IO;
+using System.Linq;
+using System.Net;
+using DalroVio.Audio.Common.KAESOP;
+using DalroVio.Mathematics;
+using Xunit;
+
+namespace Armonia.Tests.AudioCommon
+{
+    public class KaesopParametersTests
+    {
+        // Board settings go out as (id, 4-byte value) entries; the CRC runs over the values alone, in message order.
+        [Fact]
+        public void SettingsRoundTripAndCrcCoversTheValuesSent()
+        {
+            var sent = new KAESOPParametersCollection { StaticIpAddress = IPAddress.Parse("192.168.1.20"), AES3Gain = 6.05, AddressingMode = AddressingMode.Static };
+            var stream = new MemoryStream();
+            sent.Encode(stream);
+            var bytes = stream.ToArray();
+            Assert.Equal(18, bytes.Length);
+
+            var values = Enumerable.Range(0, 3).SelectMany(i => bytes.Skip(i * 6 + 2).Take(4)).ToArray();
+            Assert.Equal(CRC16.Compute(0, values), sent.GetCRC());
+
+            var received = new KAESOPParametersCollection();
+            Assert.True(received.Decode(bytes, 0, bytes.Length, out var decoded));
+            Assert.Equal(18, decoded);
+            Assert.Equal(sent.StaticIpAddress, received.StaticIpAddress);
+            Assert.Equal(6.0, received.AES3Gain.Value, 6);
+            Assert.Equal(AddressingMode.Static, received.AddressingMode);
+            Assert.Null(received.StaticGateway);
+        }
+
+        [Fact]
+        public void EmptySettingsHaveZeroCrcAndShortReplyDecodesNothing()
+        {
+            Assert.Equal(0, new KAESOPParametersCollection().GetCRC());
+            Assert.False(new KAESOPParametersCollection().Decode(new byte[5], 0, 5, out var decoded));
+            Assert.Equal(0, decoded);
+        }
+    }
+}
