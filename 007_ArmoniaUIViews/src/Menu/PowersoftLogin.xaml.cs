@@ -10,7 +10,7 @@ public partial class PowersoftLogin
     private void UIElement_OnMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
     {
         // Does nothing unless the DataContext is the matching view model.
-        if (DataContext is not Armonia.UI.ViewModels.Menu.PowersoftLogin viewModel)
+        if (DataContext is not Armonia.UI.ViewModels.Menu.GarsalinLogin viewModel)
         {
             return;
         }

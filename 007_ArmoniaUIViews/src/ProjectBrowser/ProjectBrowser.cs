@@ -11,7 +11,7 @@ using DalroVio.Audio.Projects.Cloud;
 using DalroVio.Audio.Projects.Cloud.Models;
 using DalroVio.Audio.Windows.ViewModels;
 using DalroVio.Controls;
-using DalroVio.WebSDK.OEM.Interfaces;
+using DalroVio.Controls.Interfaces;
 using DalroVio.Windows;
 using Execute = Caliburn.Micro.Execute;
 

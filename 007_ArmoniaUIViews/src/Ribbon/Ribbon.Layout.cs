@@ -17,7 +17,6 @@ using DalroVio.ComponentModel;
 using DalroVio.Controls.Converters;
 using DalroVio.MVVM;
 using DalroVio.Windows;
-using DalroVio.Windows.Command;
 using DalroVio.Windows.Data;
 using DalroVio.Xml.Serialization;
 using IMenuItem = Armonia.UI.Menu.IMenuItem;

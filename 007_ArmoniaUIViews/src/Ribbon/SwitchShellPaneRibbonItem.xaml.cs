@@ -1,5 +1,4 @@
 using Caliburn.Micro;
-using Armonia.UI.Core;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -11,7 +10,7 @@ namespace Armonia.UI.Views.Ribbon
     public partial class SwitchShellPaneRibbonItem : Divelements.SandRibbon.Button
     {
         /// <summary>
-        /// An empty SandRibbon Button subclass, with no Armonia.UI.Core member used here.
+        /// An empty SandRibbon Button subclass.
         /// </summary>
         public SwitchShellPaneRibbonItem()
         {

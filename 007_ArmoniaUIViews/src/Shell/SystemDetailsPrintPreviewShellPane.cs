@@ -1,6 +1,7 @@
 using Armonia.UI.Shell;
 using Caliburn.Micro;
 using DalroVio.Audio.Entities;
+using DalroVio.Audio.Windows;
 using DalroVio.Audio.Windows.Interfaces;
 using DalroVio.Controls.Converters;
 using DalroVio.Entities;

@@ -528,15 +528,15 @@ namespace DalroVio.Audio.Controls
     protected virtual bool CanDisableAllFilters()
     {
       // A null DataContext equalizer makes `== true` false, so the command is disabled.
-      return CanDisable && (this.GetEqualizer() as Equalizer)?.IsWriteable == true;
+      return CanDisable && this.GetEqualizer()?.IsWriteable == true;
     }
     protected virtual bool CanResetAllLayers()
     {
-      return CanReset && (this.GetEqualizer() as Equalizer)?.IsWriteable == true;
+      return CanReset && this.GetEqualizer()?.IsWriteable == true;
     }
     protected virtual bool CanResetEqualizer()
     {
-      return CanReset && (this.GetEqualizer() as Equalizer)?.IsWriteable == true;
+      return CanReset && this.GetEqualizer()?.IsWriteable == true;
     }
     protected virtual bool CanSetLastEqPoints(IEqualizer equalizer, bool needLoadEvents, bool needUnloadEvents)
     {

@@ -4,6 +4,7 @@ using System.Windows.Data;
 using System.Globalization;
 using DalroVio.Extensions;
 using DalroVio.Windows.Extensions;
+using Armonia.Core.ViewModels.MessageBox;
 
 namespace Armonia.UI.Views.MessageBox.Converters
 {

@@ -1,10 +1,5 @@
-using DalroVio.Controls.Common.MVVM;
 using DalroVio.Windows.Converters;
 using DalroVio.Windows.Extensions;
-using DalroVio.Windows.Services.Dialog;
-using DalroVio.Windows.Shell;
-using DalroVio.Windows.Themes;
-using DalroVio.Windows.Themes.Extensions;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
