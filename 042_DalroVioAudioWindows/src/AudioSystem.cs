@@ -9,6 +9,9 @@ using System.Threading;
 using Caliburn.Micro;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Interfaces;
+using DalroVio.Audio.Entities;
+using DalroVio.Audio.Entities.Features;
+using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Common.Windows.Extensions;
 using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Audio.Common.Windows.Zones.SubZones;
@@ -28,11 +31,10 @@ using DalroVio.Entities.Interfaces;
 using DalroVio.Events;
 using DalroVio.Extensions;
 using DalroVio.FirmwareUpdate;
-using DalroVio.MVVM.Commands;
+using DalroVio.MVVM;
 using DalroVio.Network;
 using DalroVio.Network.EventArguments;
 using DalroVio.Network.Abstraction;
-using DalroVio.Network.File;
 using DalroVio.Network.Helpers.WIZnet;
 using DalroVio.Network.Helpers.WIZnet.Models;
 using DalroVio.Network.Interfaces;
@@ -1421,9 +1423,9 @@ namespace DalroVio.Audio.Windows
             }
         }
 
-        protected override void addLog(String message)
+        protected override void AddLog(String message)
         {
-            base.addLog(message);
+            base.AddLog(message);
             // Messages go to the base log and also to ILogService as warnings.
             IoC.Get<ILogService>().Write(LogMessageType.Warning, message);
         }
@@ -1858,7 +1860,7 @@ namespace DalroVio.Audio.Windows
             }
             else
             {
-                LogManager.WriteWarning($"Command invoked on entity '{entity}' but can't find any entry with the link id '{linkId}'");
+                DalroVio.Diagnostics.Logging.LogManager.WriteWarning($"Command invoked on entity '{entity}' but can't find any entry with the link id '{linkId}'");
                 // With no link entry, the handler detaches itself and the entity stops forwarding.
                 // LinkEvents subscribes again on the next Link.
                 entity.CommandInvoked -= OnCommandInvoked;

@@ -1,7 +1,7 @@
 namespace DalroVio.Audio.Windows
 {
-	using Entities;
-	using Entities.Components;
+	using DalroVio.Entities;
+	using DalroVio.Entities.Components;
 	using System.Linq;
 
 	/// <summary>

@@ -1,4 +1,5 @@
 using System;
+using DalroVio.Entities;
 
 namespace DalroVio.Audio.Entities.Features
 {
@@ -6,7 +7,7 @@ namespace DalroVio.Audio.Entities.Features
     /// A feature a <see cref="FeatureFactory"/> generates for one <see cref="IFeatureable"/> item and attaches to
     /// its <see cref="IFeatureable.Features"/>. Name, description and id are the generating factory's.
     /// </summary>
-    public abstract class Feature : IDisposable
+    public abstract class Feature : IDisposable, IViewModelable
     {
         private readonly FeatureFactory m_factory;
         private IFeatureable m_target;
@@ -30,7 +31,7 @@ namespace DalroVio.Audio.Entities.Features
         /// <summary>
         /// Gets the feature id (the id of its factory)
         /// </summary>
-        public Guid Id => m_factory.Id;
+        public Guid Id => m_factory.Guid;
 
         public string Name => m_factory.Name;
 

@@ -21,7 +21,7 @@ namespace DalroVio.Audio.Entities.Features
         /// <summary>
         /// Gets the id of this factory and of the features it generates
         /// </summary>
-        public Guid Id => m_id;
+        public Guid Guid => m_id;
 
         /// <summary>
         /// Gets the guid of the plug-in this factory comes from

@@ -51,7 +51,7 @@ namespace Armonia.Tests.AudioEntities
             Assert.Empty(mid.Features);
             Assert.Single(leaf.Features);
             Assert.Same(root, feature.Target);
-            Assert.Equal(factory.Id, feature.Id);
+            Assert.Equal(factory.Guid, feature.Id);
             Assert.Equal(new[] { "attached:True" }, feature.Log);
         }
 

@@ -1,6 +1,6 @@
-namespace DalroVio.Audio.Windows
+namespace DalroVio.Audio.Entities.Features
 {
-	using Entities;
+	using DalroVio.Entities;
 	using System.Collections.Generic;
 	using System.Linq;
 
