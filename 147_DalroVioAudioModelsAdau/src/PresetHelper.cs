@@ -10,6 +10,7 @@ using DalroVio.Extensions;
 using DalroVio.IO;
 using DalroVio.Plugins;
 using DalroVio.Utilities;
+using Path = System.IO.Path;
 
 namespace DalroVio.Audio.Models.Adau
 {

@@ -1,3 +1,5 @@
+using DalroVio.Entities;
+
 namespace DalroVio.Audio.Models.Adau.Ipal;
 
 /// <summary>
