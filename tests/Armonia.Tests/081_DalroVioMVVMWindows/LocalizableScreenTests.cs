@@ -21,7 +21,7 @@ namespace Armonia.Tests.MvvmWindows
             protected override void OnCultureChanged(CultureInfo oldCulture, CultureInfo newCulture) => Changes++;
         }
 
-        private sealed class CultureHost : ICultureHost
+        internal sealed class CultureHost : ICultureHost
         {
             private CultureInfo m_culture = CultureInfo.InvariantCulture;
             public event EventHandler<ValueChangedEventArgs<CultureInfo>> CultureChanged;

@@ -28,6 +28,9 @@ public class MvvmCollectionAndDockingTests
     [InlineData(DockingMode.Floating, DockingRules.Docked | DockingRules.Tabbed, DockingMode.Docked)]
     [InlineData(DockingMode.Docked, DockingRules.Tabbed | DockingRules.Floating, DockingMode.Tabbed)]
     [InlineData(DockingMode.Tabbed, DockingRules.Floating, DockingMode.Floating)]
+    // Document is the tabbed mode; AutoHideDock has no rule bit of its own and falls back to the first allowed mode.
+    [InlineData(DockingMode.Document, DockingRules.Tabbed, DockingMode.Tabbed)]
+    [InlineData(DockingMode.AutoHideDock, DockingRules.All, DockingMode.Docked)]
     public void DockingMode_IsCoercedToTheFirstModeTheRulesAllow(DockingMode mode, DockingRules rules, DockingMode expected)
     {
         Assert.Equal(expected, mode.Coerce(rules));
