@@ -1,5 +1,5 @@
 using Caliburn.Micro;
-using DalroVio.Audio.Windows;
+using DalroVio.Audio.Entities.Status;
 using DalroVio.Plugins;
 using System.IO;
 

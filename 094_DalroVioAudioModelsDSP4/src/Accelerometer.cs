@@ -67,7 +67,7 @@ namespace DalroVio.Audio.Models.DSP4
 
         private void InitializeComponents()
         {
-            IEntity entity = this.ParentOrDefault(x => x is IEntity) as IEntity;
+            IEntity entity = this.ParentOrDefault<IComponentContainer>(x => x is IEntity) as IEntity;
             if (entity == null)
                 throw new InvalidOperationException("The Accelerometer requires a parent entity");
 
@@ -101,7 +101,7 @@ namespace DalroVio.Audio.Models.DSP4
            Y.UpdateRemoteState(action.YAxisAccelerometers);
            Z.UpdateRemoteState(action.ZAxisAccelerometers);
 
-            IEntity entity = this.ParentOrDefault(x => x is IEntity) as IEntity;
+            IEntity entity = this.ParentOrDefault<IComponentContainer>(x => x is IEntity) as IEntity;
             if (entity == null)
                 throw new InvalidOperationException("The Accelerometer requires a parent entity");
 

@@ -63,7 +63,7 @@ namespace DalroVio.Audio.Models.DSP4
 
         private void InitializeComponents()
         {
-            IEntity entity = this.ParentOrDefault(x => x is IEntity) as IEntity;
+            IEntity entity = this.ParentOrDefault<IComponentContainer>(x => x is IEntity) as IEntity;
             if (entity == null)
                 throw new InvalidOperationException("The AnalogInput requires a parent entity");
 

@@ -6,7 +6,7 @@ namespace DalroVio.Audio.Models.DSP4
 	using DalroVio.Audio.Components.Details;
 	using DalroVio.Audio.Models.DSP4.Components.Descriptors;
 	using DalroVio.Audio.Models.DSP4.Components.Details;
-	using DalroVio.Audio.Windows;
+	using DalroVio.Audio.Entities.Features;
 	using DalroVio.Entities;
 	using DalroVio.Entities.Components;
 	using DalroVio.Entities.Components.Base;

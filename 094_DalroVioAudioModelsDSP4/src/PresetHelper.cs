@@ -2,7 +2,7 @@ using Caliburn.Micro;
 using DalroVio.Plugins;
 using System.IO;
 
-using DalroVio.Audio.Windows;
+using DalroVio.Audio.Entities.Status;
 
 namespace DalroVio.Audio.Models.DSP4
 {

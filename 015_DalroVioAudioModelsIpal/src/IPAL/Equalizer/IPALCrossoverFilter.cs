@@ -32,7 +32,7 @@ namespace DalroVio.Audio.Models.Ipal.IPAL.Equalizer
             }
         }
 
-        public IPALCrossoverFilter(string blockId, IComponentContainer parent, int amplifierIndex, StateDetailsEnum kind = StateDetailsEnum.HPF)
+        public IPALCrossoverFilter(string blockId, IComponentContainer parent, int amplifierIndex, StateDetailsEnum kind = StateDetailsEnum.KindHighPass)
             : base(blockId, null, parent, kind)
         {
             // Sent as a byte in every command, so it must fit 0 to 255. The cast is unchecked by

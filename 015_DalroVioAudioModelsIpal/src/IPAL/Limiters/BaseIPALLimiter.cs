@@ -1,6 +1,5 @@
 using IPALCommon.ProtocolData;
 using IPALProtocol.Commands;
-using IPALProtocol.Data;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Components;
 using DalroVio.Audio.Components.Details;
