@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 
 using DalroVio.Audio.Entities;
+using DalroVio.Audio.Windows;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Entities.Interfaces;
 using DalroVio.Plugins;

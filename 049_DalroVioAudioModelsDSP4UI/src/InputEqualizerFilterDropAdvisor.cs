@@ -139,7 +139,7 @@ namespace DalroVio.Audio.Models.DSP4.UI
 					// The drag position is in panel pixels and is converted to plot coordinates.
 					// If there is no plot panel or no recorded position, the filter is placed at
 					// (1000, 0).
-					Point pt = (panel != null && DragDropManager.TryGetLastDragPosition(panel, ref position)) ? panel.TransformToPlotSpace(position) : new Point(1000, 0);
+					Point pt = (panel != null && DragDropManager.TryGetLastDragPosition(panel, out position)) ? panel.TransformToPlotSpace(position) : new Point(1000, 0);
 
 					layerControl.AddFilter((DualRaisedCosineShelfType)element.DataContext, pt);
 				}

@@ -168,7 +168,7 @@ namespace DalroVio.Audio.Models.DSP4.UI
 
                 // The overlay is hidden straight after the request is queued, before the device
                 // has applied it.
-                Overlay.TryHideOverlay(this, null);
+                Overlay.TryHideOverlay(this, (string)null);
             }
             else
             {
@@ -178,7 +178,7 @@ namespace DalroVio.Audio.Models.DSP4.UI
                     dsp4.Network.SetAutoAddressingMode();;
                 });
 
-                Overlay.TryHideOverlay(this, null);
+                Overlay.TryHideOverlay(this, (string)null);
             }
         }
     }
