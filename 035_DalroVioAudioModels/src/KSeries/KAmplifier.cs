@@ -29,7 +29,7 @@ using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.Windows.HistoryMonitor;
 using DalroVio.Audio.Common.Windows.HistoryMonitor.Interfaces;
 using DalroVio.Audio.Common.Windows.Wrappers;
-using DalroVio.Audio.Common.Windows.Wrappers.Interfaces;
+using DalroVio.Audio.Entities.Wrappers.Interfaces;
 using DalroVio.Collections;
 using DalroVio.Collections.Threading;
 using DalroVio.Audio.Common.Commands.KFRONT;

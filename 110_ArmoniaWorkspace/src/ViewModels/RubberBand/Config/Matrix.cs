@@ -18,6 +18,7 @@ using Armonia.Workspace.ViewModels.RubberBand.Config.Matrixes;
 using DalroVio.Audio.Entities.Entities.MatrixApplicationStrategy;
 using DalroVio.Audio.Entities.Entities.MatrixWeightConversionStrategy;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;
+using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Extensions;

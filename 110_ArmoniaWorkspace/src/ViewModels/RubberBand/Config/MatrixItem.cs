@@ -7,6 +7,7 @@ using DalroVio.Audio;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Entities.Base;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;
+using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Extensions;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Config
