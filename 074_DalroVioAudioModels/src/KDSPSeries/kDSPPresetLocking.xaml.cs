@@ -9,7 +9,6 @@ using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Commands.PresetLocking;
 using DalroVio.Audio.Common.Commands;
 using DalroVio.Entities.Components.Generic;
-using DalroVio.Audio.Common.Entities;
 
 namespace DalroVio.Audio.Models.KDSPSeries
 {

@@ -12,6 +12,8 @@ using System.Net;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
+using Helper = Armonia.Common.Localization.Helper;
+using UICommands = Armonia.Common.UICommands;
 
 namespace DalroVio.Audio.Models.KSeries
 {

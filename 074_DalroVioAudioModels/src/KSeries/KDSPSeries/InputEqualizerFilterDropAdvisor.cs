@@ -80,7 +80,7 @@ namespace DalroVio.Audio.Models.KSeries.KDSPSeries
                     System.Windows.Point dragPoint = default;
                     // Uses the last drag position in plot coordinates; without a plot or a
                     // recorded position, the point (1000, 0) is used.
-                    var clickPoint = plot != null && DragDropManager.TryGetLastDragPosition(plot, ref dragPoint) ? plot.TransformToPlotSpace(dragPoint) : new System.Windows.Point(1000, 0);
+                    var clickPoint = plot != null && DragDropManager.TryGetLastDragPosition(plot, out dragPoint) ? plot.TransformToPlotSpace(dragPoint) : new System.Windows.Point(1000, 0);
 
                     layer.AddFilter((DualRaisedCosineShelfType)fe.DataContext, clickPoint);
                 }
