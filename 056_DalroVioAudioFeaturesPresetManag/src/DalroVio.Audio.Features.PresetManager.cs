@@ -9,18 +9,17 @@ using DalroVio.Audio.Common.Commands.KFRONT;
 using DalroVio.Audio.Models;
 using DalroVio.Audio.Models.KSeries;
 using DalroVio.Audio.Windows;
+using DalroVio.Audio.Entities.Features;
+using DalroVio.Audio.Entities.Status;
 using DalroVio.Extensions;
 using DalroVio.Plugins;
-using DalroVio.Audio.Windows.Presets;
+using DalroVio.Audio.Entities.Presets;
 using DalroVio.Audio.Common.Operations.KFRONT;
 using DalroVio.Macroing;
 using DalroVio.Network;
 using DalroVio.Audio.Models.Adau.Base;
-using DalroVio.Audio.Common.Commands.Adau;
 using System.Xml;
-using DalroVio.Audio.Windows.Controllers;
 using System.Windows;
-using DalroVio.Audio.Common.Operations.Adau;
 using DalroVio.Windows.Extensions;
 
 namespace DalroVio.Audio.Features.PresetManager

@@ -2,6 +2,8 @@ namespace DalroVio.Audio.Features.PresetManager
 {
     using global::DalroVio.Audio.Features.PresetManager;
     using global::DalroVio.Audio.Windows;
+    using global::DalroVio.Audio.Entities.Features;
+    using global::DalroVio.Audio.Entities.Presets;
     using global::DalroVio.Collections;
     using global::DalroVio.Collections.ObjectModel;
     using global::DalroVio.Entities;

@@ -1,6 +1,7 @@
 namespace DalroVio.Audio.Features.PresetManager
 {
     using global::DalroVio.Audio.Windows;
+    using global::DalroVio.Audio.Entities.Features;
     using System.ComponentModel;
 
     public partial class PresetManagerFeature : Feature, INotifyPropertyChanged

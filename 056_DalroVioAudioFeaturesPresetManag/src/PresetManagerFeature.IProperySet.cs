@@ -1,6 +1,8 @@
 namespace DalroVio.Audio.Features.PresetManager
 {
     using global::DalroVio.Audio.Windows;
+    using global::DalroVio.Audio.Entities.Features;
+    using global::DalroVio.Audio.Entities.Presets;
     using global::DalroVio.Windows.Globalization;
 
     public partial class PresetManagerFeature : Feature

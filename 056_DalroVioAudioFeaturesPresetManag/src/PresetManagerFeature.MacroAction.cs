@@ -4,7 +4,8 @@ namespace DalroVio.Audio.Features.PresetManager
     using global::DalroVio.Audio.Features.PresetManager.Actions;
     using global::DalroVio.Audio.Common.Adau.Commands;
     using global::DalroVio.Audio.Windows;
-    using global::DalroVio.Audio.Windows.Presets;
+    using global::DalroVio.Audio.Entities.Features;
+    using global::DalroVio.Audio.Entities.Presets;
     using global::DalroVio.Collections;
     using global::DalroVio.Entities;
     using global::DalroVio.Extensions;

@@ -1,7 +1,6 @@
 using DalroVio.Audio.Common.Commands.KFRONT;
 using DalroVio.Entities;
 using DalroVio.Macroing;
-using DalroVio.Macroing.IO.Entities;
 
 namespace DalroVio.Audio.Features.PresetManager.Actions
 {

@@ -8,10 +8,11 @@ using DalroVio.Audio.Models.Adau.Base;
 using DalroVio.Audio.Models.DSP4;
 using DalroVio.Audio.Models.KSeries;
 using DalroVio.Audio.Windows;
+using DalroVio.Audio.Entities.Status;
+using DalroVio.Audio.Entities.Presets;
 using DalroVio.Entities;
 using DalroVio.Extensions;
 using DalroVio.Macroing;
-using DalroVio.Macroing.IO.Entities;
 
 namespace DalroVio.Audio.Features.PresetManager.Actions
 {

@@ -1,5 +1,7 @@
 using DalroVio.Macroing;
 using DalroVio.Audio.Common.Commands;
+using DalroVio.Audio.Common.Commands.KFRONT;
+using DalroVio.Entities;
 
 using Caliburn.Micro;
 
@@ -10,11 +12,19 @@ namespace DalroVio.Audio.Features.PresetManager.Actions
 	/// </summary>
 	public class ErasePresetMacroAction :  InvokeCommandMacroAction
 	{
-		/// <summary>
-		/// Name and Description are exposed read-only and nothing in this class assigns them.
-		/// </summary>
 		private readonly string m_Description;
 		private readonly string m_Name;
+
+		/// <summary>
+		/// Deletes the preset in the given storage slot (0 based); a rejected reply counts as failure.
+		/// </summary>
+		public ErasePresetMacroAction(MemoryTypeEnum storage, byte presetId)
+			: base(new DeletePreset(storage, presetId), null, true, true, null, null, _Helper.HasSucceededIfNotRejected)
+		{
+			m_Name = "Erase preset from " + storage;
+			// Slot is shown 1-based: presetId 0 displays as "slot 1".
+			m_Description = "Erase preset from " + storage + " @ slot " + (presetId + 1);
+		}
 
 		public override string Name
 		{

@@ -1,4 +1,5 @@
 using DalroVio.Audio.Windows;
+using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Windows.Extensions;
 using DalroVio.Entities;
 using DalroVio.Macroing;

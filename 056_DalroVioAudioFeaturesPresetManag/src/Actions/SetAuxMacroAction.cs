@@ -1,13 +1,12 @@
 using System;
 using DalroVio.Audio.Common;
-using DalroVio.Audio.Common.Codecs.Adapters;
 using DalroVio.Audio.Common.Commands;
 using DalroVio.Audio.Windows;
-using DalroVio.Audio.Windows.Presets;
+using DalroVio.Audio.Entities.Status;
+using DalroVio.Audio.Entities.Presets;
 using DalroVio.Audio.Windows.Status;
 using DalroVio.Entities;
 using DalroVio.Macroing;
-using DalroVio.Macroing.IO.Entities;
 
 namespace DalroVio.Audio.Features.PresetManager.Actions
 {

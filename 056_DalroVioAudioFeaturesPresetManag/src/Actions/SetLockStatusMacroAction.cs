@@ -5,7 +5,6 @@ using DalroVio.Audio.Windows;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Macroing;
-using DalroVio.Macroing.IO.Entities;
 using DalroVio.MVVM;
 
 namespace DalroVio.Audio.Features.PresetManager.Actions

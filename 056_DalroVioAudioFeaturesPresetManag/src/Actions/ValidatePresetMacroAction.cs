@@ -171,7 +171,7 @@ namespace DalroVio.Audio.Features.PresetManager.Actions
 																							global::System.Environment.NewLine + " -");
 
 				var logger = IoC.Get<ILogWriterManager>();
-				logger.Write(LogMessageType.Informational, message);
+				logger.Write(LogMessageType.Information, message);
 
 				DetachEvents();
 				SignalFailure();
@@ -196,7 +196,7 @@ namespace DalroVio.Audio.Features.PresetManager.Actions
 				: base(
 					name: "Validate preset",
 					description: "Check if the preset has been properly uploaded",
-					callback: ValidatePreset)
+					function: ValidatePreset)
 			{
 			}
 		}

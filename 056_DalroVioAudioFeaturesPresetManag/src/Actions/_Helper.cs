@@ -8,7 +8,7 @@ using DalroVio.Audio.Models.Adau.Base;
 using DalroVio.Audio.Models.DSP4;
 using DalroVio.Audio.Models.KSeries;
 using DalroVio.Audio.Windows;
-using DalroVio.Audio.Windows.Presets;
+using DalroVio.Audio.Entities.Presets;
 using DalroVio.Entities;
 using DalroVio.Macroing;
 using DalroVio.Network;

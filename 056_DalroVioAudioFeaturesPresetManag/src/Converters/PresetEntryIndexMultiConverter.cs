@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Data;
 using DalroVio.Audio.Windows;
+using DalroVio.Audio.Entities.Presets;
 using DalroVio.Extensions;
 
 namespace DalroVio.Audio.Features.PresetManager.Converters

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Data;
 using DalroVio.Audio.Windows;
+using DalroVio.Audio.Entities.Features;
 
 namespace DalroVio.Audio.Features.PresetManager.Converters
 {

@@ -1,4 +1,5 @@
 using DalroVio.Audio.Windows;
+using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Windows.ViewModels;
 using System;
 
