@@ -30,19 +30,18 @@ namespace Armonia.Common.Features.Localization
         /// The table name is the factory's runtime type name plus "_LocalizationTable", so renaming
         /// a factory class changes which table it reads.
         /// </summary>
-        public static string ExtractTableName(FeatureFactory factory)
+        public static string ExtractTableName(this FeatureFactory factory)
         {
             return String.Concat(factory.GetType().Name, "_LocalizationTable");
         }
 
         /// <summary>
-        /// The key is the upper-cased type name plus "_" and the suffix. A null or empty suffix
-        /// appends "Name" with no underscore, so a feature type Gain gives "GAINName" but
-        /// "GAIN_Description" for the Description suffix.
+        /// The key is the upper-cased type name plus "_" and the suffix; a null or empty suffix
+        /// stands for "Name", so a feature type Gain gives "GAIN_Name" and "GAIN_Description".
         /// </summary>
-        public static string ExtractKey(Feature feature, string suffix)
+        public static string ExtractKey(this Feature feature, string suffix)
         {
-            return feature.GetType().Name.ToUpper() + (String.IsNullOrEmpty(suffix) ? Suffixes.Name : String.Concat("_", suffix));
+            return feature.GetType().Name.ToUpper() + String.Concat("_", String.IsNullOrEmpty(suffix) ? Suffixes.Name : suffix);
         }
     }
 }
