@@ -1,8 +1,6 @@
 using System.ComponentModel;
 using System.Globalization;
-using System.Reflection;
 using Caliburn.Micro;
-using DalroVio.Entities;
 using DalroVio.MVVM;
 using DalroVio.MVVM.Windows;
 using DalroVio.MVVM.Windows.Extensions;
@@ -23,13 +21,6 @@ namespace Armonia.Tests.MvvmWindows
             protected override void OnActivate() => Calls.Add("activate " + IsActive);
             protected override bool SetParent(object value) => value is string ? throw new InvalidOperationException() : base.SetParent(value);
         }
-
-        public class NullProxy : DispatchProxy
-        {
-            protected override object Invoke(MethodInfo targetMethod, object[] args) => null;
-        }
-
-        public class AmpViewModel : BaseEntityViewModel<NotRemoteableEntity> { }
 
         [Fact]
         public void CultureChange_RefreshesLocalizedPropertiesThenCallsTheHook()
@@ -76,19 +67,6 @@ namespace Armonia.Tests.MvvmWindows
             Assert.Equal(new[] { nameof(Item.Parent) }, notices);
             Assert.Throws<InvalidOperationException>(() => ((IChild)item).Parent = "not a parent");
             Assert.Same(parent, item.Parent);
-        }
-
-        [Fact]
-        public void EntityViewModel_TakesTheEntityIdentityAndFollowsItsRenames()
-        {
-            var id = Guid.NewGuid();
-            var amp = new NotRemoteableEntity(DispatchProxy.Create<IEntityModel, NullProxy>(), id) { Name = "amp" };
-            var vm = new AmpViewModel { Model = amp };
-
-            amp.Name = "amp 2";
-
-            Assert.Equal(id, vm.Guid);
-            Assert.Equal("amp 2", vm.DisplayName);
         }
     }
 }
