@@ -1,4 +1,6 @@
 using DalroVio.MVVM;
+using DalroVio.MVVM.SelectPathDialog;
+using DalroVio.MVVM.Windows;
 using Caliburn.Micro;
 using System;
 using System.Diagnostics.CodeAnalysis;

@@ -1,4 +1,6 @@
 using DalroVio.MVVM;
+using DalroVio.MVVM.Windows;
+using DalroVio.MVVM.Windows.Extensions;
 using DalroVio.UI.Menu;
 using Caliburn.Micro;
 using System;

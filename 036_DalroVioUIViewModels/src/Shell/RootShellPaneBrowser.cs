@@ -1,5 +1,6 @@
 using Caliburn.Micro;
 using DalroVio.ArmoniaProMan.Common;
+using DalroVio.Network;
 using DalroVio.ComponentModel;
 using DalroVio.MVVM.Windows.Extensions;
 namespace DalroVio.UI.ViewModels.Shell;

@@ -18,6 +18,7 @@ using DalroVio.UI.StatusBar;
 using DalroVio.UI.WizardShell;
 using System.Windows;
 using DalroVio.MVVM.Windows.Interfaces;
+using DalroVio.Controls.Interfaces;
 using DalroVio.WebSDK.OEM.Interfaces;
 
 namespace DalroVio.UI.ViewModels.Shell
