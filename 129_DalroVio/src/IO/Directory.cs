@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Extensions;
 
@@ -47,6 +49,75 @@ namespace DalroVio.IO
 				// As in File.TryDelete, every exception becomes a logged warning and a false result.
 				LogManager.WriteWarning(exc.GetLogMessage("Handled exception in tryDelete"));
 				return false;
+			}
+		}
+
+		/// <summary>
+		/// Creates the directory, and any missing parent, when it does not exist yet.
+		/// </summary>
+		/// <returns>True if the directory exists afterwards. False if it could not be created.</returns>
+		public static bool TryEnsure(string path)
+		{
+			try
+			{
+				Ensure(path);
+				return true;
+			}
+			catch (Exception exc)
+			{
+				LogManager.WriteWarning(exc.GetLogMessage("Handled exception in TryEnsure"));
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Returns the files of the directory (not of its subfolders) whose names match any of the
+		/// wildcards; a file matching more than one wildcard is returned once.
+		/// </summary>
+		/// <param name="path">Path of the directory.</param>
+		/// <param name="wildcards">Search patterns, e.g. "*.pam".</param>
+		public static IEnumerable<string> EnumerateFiles(string path, string[] wildcards)
+		{
+			return wildcards.SelectMany(w => System.IO.Directory.EnumerateFiles(path, w)).Distinct();
+		}
+
+		/// <summary>
+		/// Tries to copy the files of a directory into another one, which is created if missing.
+		/// </summary>
+		/// <param name="sourcePath">Path of the existing directory.</param>
+		/// <param name="destPath">Path of the directory that receives the copies.</param>
+		/// <param name="recursive">True to copy the subfolders and their contents too.</param>
+		/// <param name="overwrite">True to overwrite files already present. False to fail on them.</param>
+		/// <returns>True if every file was copied. False if not.</returns>
+		public static bool TryCopy(string sourcePath, string destPath, bool recursive = true, bool overwrite = false)
+		{
+			try
+			{
+				copy(new System.IO.DirectoryInfo(sourcePath), destPath, recursive, overwrite);
+				return true;
+			}
+			catch (Exception exc)
+			{
+				// As in File.TryCopy, every exception becomes a logged warning and a false result.
+				LogManager.WriteWarning(exc.GetLogMessage("Handled exception in TryCopy"));
+				return false;
+			}
+		}
+
+		private static void copy(System.IO.DirectoryInfo source, string destPath, bool recursive, bool overwrite)
+		{
+			if (!source.Exists)
+				throw new System.IO.DirectoryNotFoundException($"Directory not found: '{source.FullName}'");
+
+			Ensure(destPath);
+
+			foreach (var file in source.GetFiles())
+				file.CopyTo(System.IO.Path.Combine(destPath, file.Name), overwrite);
+
+			if (recursive)
+			{
+				foreach (var dir in source.GetDirectories())
+					copy(dir, System.IO.Path.Combine(destPath, dir.Name), true, overwrite);
 			}
 		}
 	}
