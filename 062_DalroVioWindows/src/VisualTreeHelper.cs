@@ -30,7 +30,7 @@ namespace DalroVio.Windows
         /// The closest ancestor of type <typeparamref name="T"/> that matches the predicate, not
         /// counting <paramref name="child"/> itself; null when there is none within maxDepth levels.
         /// </summary>
-        public static T FindParent<T>(DependencyObject child, Predicate<T> predicate = null, int maxDepth = -1) where T : DependencyObject
+        public static T FindParent<T>(this DependencyObject child, Predicate<T> predicate = null, int maxDepth = -1) where T : DependencyObject
         {
             var depth = 0;
             for (var parent = getParent(child); parent != null && (maxDepth < 0 || depth < maxDepth); parent = getParent(parent), depth++)
@@ -62,7 +62,7 @@ namespace DalroVio.Windows
         /// The nearest descendant (breadth first) of type <typeparamref name="T"/> that matches
         /// the predicate; null when there is none within maxDepth levels.
         /// </summary>
-        public static T FindChild<T>(DependencyObject parent, Predicate<T> predicate = null, int maxDepth = -1) where T : DependencyObject
+        public static T FindChild<T>(this DependencyObject parent, Predicate<T> predicate = null, int maxDepth = -1) where T : DependencyObject
         {
             return FindChildren(parent, predicate, maxDepth).FirstOrDefault();
         }

@@ -116,13 +116,13 @@ namespace DalroVio.Windows.IO
         /// </returns>
         private static bool isTrashNameTaken(string filesDirectory, string? infoDirectory, string name)
         {
-            if (File.Exists(Path.Combine(filesDirectory, name)) || Directory.Exists(Path.Combine(filesDirectory, name)))
+            if (System.IO.File.Exists(Path.Combine(filesDirectory, name)) || Directory.Exists(Path.Combine(filesDirectory, name)))
             {
                 return true;
             }
 
             return infoDirectory is not null &&
-                File.Exists(Path.Combine(infoDirectory, name + TRASH_INFO_EXTENSION));
+                System.IO.File.Exists(Path.Combine(infoDirectory, name + TRASH_INFO_EXTENSION));
         }
 
 
@@ -264,7 +264,7 @@ namespace DalroVio.Windows.IO
 
                     createdInfoPath = Path.Combine(infoDirectory, availableName + TRASH_INFO_EXTENSION);
 
-                    File.WriteAllText(createdInfoPath, getTrashInfoContent(Path.GetFullPath(path)));
+                    System.IO.File.WriteAllText(createdInfoPath, getTrashInfoContent(Path.GetFullPath(path)));
                 }
 
                 string sourcePath = Path.Combine(filesDirectory, availableName);
@@ -275,7 +275,7 @@ namespace DalroVio.Windows.IO
                 }
                 else
                 {
-                    File.Move(path, sourcePath);
+                    System.IO.File.Move(path, sourcePath);
                 }
 
                 return true;
@@ -317,7 +317,7 @@ namespace DalroVio.Windows.IO
 
             bool isDirectory = Directory.Exists(path);
 
-            if (!isDirectory && !File.Exists(path))
+            if (!isDirectory && !System.IO.File.Exists(path))
             {
                 // The path does not exist, so there is nothing to delete
                 return true;

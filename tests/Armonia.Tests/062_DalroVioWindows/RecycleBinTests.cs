@@ -1,3 +1,4 @@
+using File = System.IO.File;
 using DalroVio.Windows.IO;
 using Xunit;
 
