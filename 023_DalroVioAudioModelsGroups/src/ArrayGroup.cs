@@ -7,7 +7,7 @@ using DalroVio.Audio.Entities.Extensions;
 using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Entities.Speakers;
 using DalroVio.Audio.Entities.Status;
-using DalroVio.Audio.Enums;
+using DalroVio.Audio.Entities.Enums;
 using DalroVio.Audio.Models.Groups.Blocks;
 using DalroVio.Audio.Models.Groups.Models;
 using DalroVio.Collections.Threading;

@@ -4,14 +4,13 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
 using DalroVio.Audio.Entities.Groups;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Audio.Models.Groups.Blocks;
 using DalroVio.Entities;
 using DalroVio.Entities.Extensions;
 using DalroVio.Entities.Grouping;
 using DalroVio.Entities.Interfaces;
 using static DalroVio.Entities.NotRemoteableEntity;
-using DalroVio.Entities.ViewModeling;
 using DalroVio.Extensions;
 using DalroVio.Interfaces;
 

@@ -5,10 +5,9 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using DalroVio.Collections.ObjectModel;
-using DalroVio.Controls.Meters;
 using DalroVio.Entities;
-using DalroVio.Entities.Webservices;
 using DalroVio.Windows.Grouping;
+using DalroVio.Entities.Grouping;
 using DalroVio.Windows.Extensions;
 using Armonia.Common;
 

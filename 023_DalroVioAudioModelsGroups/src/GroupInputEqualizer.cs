@@ -1,9 +1,6 @@
 using System;
 using System.Windows;
-using DalroVio.Audio.Graphs;
 using DalroVio.Entities;
-using DalroVio.Entities.Webservices;
-using DalroVio.Web;
 using DalroVio.Audio.Models.KDSPSeries.Equalizers;
 using DalroVio.Audio.Models.KDSPSeries.InputEqualizer;
 using DalroVio.Entities.Components;

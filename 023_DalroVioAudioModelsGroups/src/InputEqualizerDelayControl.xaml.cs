@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using DalroVio.Audio.Models.KDSPSeries.Equalizers;
 using DalroVio.Audio.Models.KDSPSeries;
-using DalroVio.Entities.Webservices;
 using DalroVio.Controls;
 using DalroVio.Windows.Extensions;
 

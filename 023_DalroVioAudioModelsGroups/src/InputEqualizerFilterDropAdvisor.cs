@@ -6,6 +6,7 @@ using DalroVio.Controls.Charting;
 using DalroVio.Controls.DragDrop;
 using DalroVio.Windows;
 using DalroVio.Windows.Input;
+using System.Windows.Input;
 using VisualTreeHelper = DalroVio.Windows.VisualTreeHelper;
 
 namespace DalroVio.Audio.Models.Groups
@@ -46,6 +47,14 @@ namespace DalroVio.Audio.Models.Groups
                         return DragDropEffects.Copy;
             return DragDropEffects.None;
         }
+
+        // The drag manager takes the effect from GetCurrentEffects after each of these events;
+        // this advisor keeps no drag state, so they leave the event as it is.
+        public void OnDragEnter(UIElement dropTarget, DragEventArgs e) { }
+
+        public void OnDragOver(UIElement dropTarget, DragEventArgs e) { }
+
+        public void OnDragLeave(UIElement dropTarget, DragEventArgs e) { }
 
         public void OnDropCompleted(IDataObject obj, UIElement dropTarget, Point point)
         {

@@ -19,6 +19,7 @@ using DalroVio.Audio.Models.Localization;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Controls.Charting;
 using DalroVio.Graphics;
+using Point = System.Windows.Point;
 using DalroVio.Extensions;
 using DalroVio.Windows.Extensions;
 using DalroVio.Windows.Globalization;

@@ -75,7 +75,7 @@ namespace DalroVio.Audio.Models.Groups
             }
         }
 
-        private void audioSystemOnEntityAdded(object sender, Entities.EntityAddedEventArgs e)
+        private void audioSystemOnEntityAdded(object sender, EntityAddedEventArgs e)
         {
             var source = e.Entity as ISourceEntity;
             if (source == null || source.Id != m_selectedSourceId)
@@ -87,7 +87,7 @@ namespace DalroVio.Audio.Models.Groups
             IoC.Get<IAudioPluginHost>().AudioSystem.EntityAdded -= audioSystemOnEntityAdded;
         }
 
-        private void audioSystemOnEntityRemoved(object sender, Entities.EntityRemovedEventArgs e)
+        private void audioSystemOnEntityRemoved(object sender, EntityRemovedEventArgs e)
 
         {
             var source = e.Entity as ISourceEntity;

@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Data;
 using System.Windows.Media;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Audio.Extensions.InstallationViews.Resources;
 
 namespace DalroVio.Audio.Extensions.InstallationViews.Converter

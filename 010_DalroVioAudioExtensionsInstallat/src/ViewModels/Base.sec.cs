@@ -1,9 +1,7 @@
 using Caliburn.Micro;
 using DalroVio.Audio.Extensions.InstallationViews.Interfaces;
-using DalroVio.Audio.Extensions.InstallationViews.Models.AppsMessages;
 using DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls;
 using DalroVio.Audio.Extensions.InstallationViews.Views.AppViews;
-using DalroVio.Logging;
 using DalroVio.MVVM.Windows;
 using DalroVio.PackageManager;
 using DalroVio.WebSDK.PackageManager;

@@ -1,4 +1,4 @@
-using DalroVio.Audio.Entities.Zones.SubZones;
+using DalroVio.Audio.Common.Windows.Zones.SubZones;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Mathematics;
 using DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UIControls;

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using DalroVio.Audio.Entities.PhysicalEntities;
-using DalroVio.Audio.Entities.Zones;
-using DalroVio.Audio.Entities.Zones.SubZones;
+using DalroVio.Audio.Common.Windows.Zones;
+using DalroVio.Audio.Common.Windows.Zones.SubZones;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Mathematics;
 using DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UIControls;

@@ -30,7 +30,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UICont
                 m_background = value;
                 OnPropertyChanged(nameof(Background));
 
-                IoC.Get<IModificationManager>().SetIsModified();
+                IoC.Get<IModificationManager>().SetIsModified(true, false);
             }
         }
 
@@ -50,7 +50,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UICont
                 m_orientation = value;
                 OnPropertyChanged(nameof(Orientation));
 
-                IoC.Get<IModificationManager>().SetIsModified();
+                IoC.Get<IModificationManager>().SetIsModified(true, false);
             }
         }
 

@@ -48,7 +48,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UICont
                 m_size = value;
                 OnPropertyChanged(nameof(Size));
 
-                IoC.Get<IModificationManager>().SetIsModified();
+                IoC.Get<IModificationManager>().SetIsModified(true, false);
             }
         }
 

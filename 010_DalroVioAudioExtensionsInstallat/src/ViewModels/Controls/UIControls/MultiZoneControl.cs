@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Media;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Audio.Extensions.InstallationViews.Resources;
 using DalroVio.Audio.Extensions.InstallationViews.Models.Json.UIControls;
 using DalroVio.Audio.Extensions.InstallationViews.Enums;

@@ -1,7 +1,7 @@
 using Caliburn.Micro;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.Zones;
-using DalroVio.Audio.Entities.Zones.SubZones;
+using DalroVio.Audio.Common.Windows.Zones;
+using DalroVio.Audio.Common.Windows.Zones.SubZones;
 using DalroVio.Audio.Extensions.InstallationViews.Enums;
 using DalroVio.Audio.Extensions.InstallationViews.Models.Json.Generics;
 using DalroVio.Audio.Extensions.InstallationViews.Models.Json.UIControls;
@@ -69,7 +69,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UICont
                 OnPropertyChanged(nameof(SubZone));
                 // Any real change marks the page as modified; the equality check above keeps no-op
                 // assignments from doing so.
-                IoC.Get<IModificationManager>().SetIsModified();
+                IoC.Get<IModificationManager>().SetIsModified(true, false);
             }
         }
 
@@ -85,7 +85,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UICont
 
                 m_textLabelVisible = value;
                 OnPropertyChanged(nameof(TextLabelVisible));
-                IoC.Get<IModificationManager>().SetIsModified();
+                IoC.Get<IModificationManager>().SetIsModified(true, false);
             }
         }
 
@@ -101,7 +101,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UICont
 
                 m_gainVisible = value;
                 OnPropertyChanged(nameof(GainVisible));
-                IoC.Get<IModificationManager>().SetIsModified();
+                IoC.Get<IModificationManager>().SetIsModified(true, false);
             }
         }
 

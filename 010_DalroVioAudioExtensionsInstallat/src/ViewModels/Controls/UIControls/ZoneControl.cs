@@ -82,7 +82,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UICont
 
                 m_zone = value;
                 OnPropertyChanged(nameof(Zone));
-                IoC.Get<IModificationManager>().SetIsModified();
+                IoC.Get<IModificationManager>().SetIsModified(true, false);
             }
         }
 
@@ -98,7 +98,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UICont
 
                 m_textLabelVisible = value;
                 OnPropertyChanged(nameof(TextLabelVisible));
-                IoC.Get<IModificationManager>().SetIsModified();
+                IoC.Get<IModificationManager>().SetIsModified(true, false);
             }
         }
 
@@ -114,7 +114,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UICont
 
                 m_gainVisible = value;
                 OnPropertyChanged(nameof(GainVisible));
-                IoC.Get<IModificationManager>().SetIsModified();
+                IoC.Get<IModificationManager>().SetIsModified(true, false);
             }
         }
 
@@ -130,7 +130,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UICont
 
                 m_muteVisible = value;
                 OnPropertyChanged(nameof(MuteVisible));
-                IoC.Get<IModificationManager>().SetIsModified();
+                IoC.Get<IModificationManager>().SetIsModified(true, false);
             }
         }
 
@@ -146,7 +146,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UICont
 
                 m_sourceVisible = value;
                 OnPropertyChanged(nameof(SourceVisible));
-                IoC.Get<IModificationManager>().SetIsModified();
+                IoC.Get<IModificationManager>().SetIsModified(true, false);
             }
         }
 
