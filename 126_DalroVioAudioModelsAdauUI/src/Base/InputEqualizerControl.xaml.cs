@@ -15,6 +15,7 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using Caliburn.Micro;
 using DalroVio.Audio.Common.Equalizers;
+using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Controls;
 using DalroVio.Audio.Models.Adau.Base;
 using DalroVio.Audio.Models.Adau.Base.InputEqualizer;

@@ -1,5 +1,4 @@
 using DalroVio.Audio.Models.Adau.Base;
-using DalroVio.Audio.Models.Adau.UI.Wizards;
 using System.Windows;
 using System.Windows.Controls;
 
