@@ -5,10 +5,10 @@ using System.Windows.Data;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Controls;
 using DalroVio.Audio.Entities.Features;
-using DalroVio.Audio.Features.Localization;
 using DalroVio.Windows.Extensions;
 using Armonia.Common.Features.Localization;
 using Armonia.Common.TemplateSelectors;
+using Helper = Armonia.Common.Features.Localization.Helper;
 
 namespace DalroVio.Audio.Models.QSeries
 {

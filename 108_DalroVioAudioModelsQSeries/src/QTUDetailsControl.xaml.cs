@@ -9,6 +9,7 @@ using DalroVio.Audio.Entities.Features;
 using DalroVio.Windows.Extensions;
 using System.Collections.Generic;
 using Armonia.Common.TemplateSelectors;
+using Helper = Armonia.Common.Features.Localization.Helper;
 
 namespace DalroVio.Audio.Models.QSeries
 {
