@@ -36,6 +36,19 @@ public enum StatusOperation
     ExportRestore,
     OverwriteId,
 
+    /// <summary>
+    /// Operations callers test apart from the default (none is stored or sent; values are only
+    /// passed between GetStatus/SetStatus calls): All takes the children's statuses too (ArrayGroup);
+    /// Save adds fields kept only in saved files (Adau output equalizer, Verso); Load restores
+    /// saved positions (BaseRack, OperatorView tools); Undo and Template re-apply a system status
+    /// (AudioSystem, BasePhysicalControlEntity).
+    /// </summary>
+    All,
+    Save,
+    Load,
+    Undo,
+    Template,
+
     // Names other versions give to the default operation: their GetStatus/SetStatus overrides
     // take them as the default argument, where IStatusAware takes Undefined, and no code
     // tells them apart from it (declared last, so Undefined stays the name shown in text).
@@ -47,5 +60,14 @@ public enum StatusOperation
     Initialize = Undefined,
     None = Undefined,
     Default = Undefined,
-    SAVE = Undefined
+    SAVE = Undefined,
+    DoNotCare = Undefined,
+    ActualSystem = Undefined,
+    ApplyElseRecord = Undefined,
+    Auto = Undefined,
+    ReadStatus = Undefined,
+    Detailed = Undefined,
+    DeviceRegister = Undefined,
+    SetPropertyFromStatus = Undefined,
+    REALIGN = Undefined
 }

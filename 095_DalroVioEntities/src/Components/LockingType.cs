@@ -22,6 +22,8 @@ namespace DalroVio.Entities.Components
         Blocked = Hidden,
         ProtectedArea = Partial_IO,
         // Locked and shown, with every edit dropped without a message.
-        SilentDrop = Locked
+        SilentDrop = Locked,
+        // Another version's name for Unlocked (no new device value).
+        NotLocked = Unlocked
     }
 }

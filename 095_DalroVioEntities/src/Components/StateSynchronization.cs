@@ -12,6 +12,10 @@ namespace DalroVio.Entities.Components
         NotSynchronized,
 
         // Name another version gives to Updating when a local edit is sent to the device again.
-        Resynchronizing = Updating
+        Resynchronizing = Updating,
+
+        // Name another version gives to Synchronized: no difference left between the editable and
+        // the remote state (a preset upload is valid when every component stands so).
+        None = Synchronized
     }
 }
