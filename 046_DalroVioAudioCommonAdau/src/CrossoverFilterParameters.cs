@@ -111,7 +111,7 @@ namespace DalroVio.Audio.Common.Adau
                     // with one of a different length, the stream no longer matches MaxIndices.
                     for (int i = 0; i < Indexes.Length; ++i)
                     {
-                        offset += Utilities.ReadBinary(buffer, offset, ref index);
+                        offset += Utilities.ReadBinary(buffer, offset, out index);
                         Indexes[i] = index;
 
                     }
