@@ -37,7 +37,7 @@ namespace DalroVio.Windows.Extensions
         /// Binds <paramref name="property"/> of <paramref name="target"/> to
         /// <paramref name="path"/> on <paramref name="source"/>.
         /// </summary>
-        public static BindingExpressionBase SetBinding(this DependencyObject target, DependencyProperty property, object source, PropertyPath path, IValueConverter converter, object converterParameter, BindingMode mode)
+        public static BindingExpressionBase SetBinding(this DependencyObject target, DependencyProperty property, object source, PropertyPath path = null, IValueConverter converter = null, object converterParameter = null, BindingMode mode = BindingMode.Default)
         {
             var binding = new Binding
             {
