@@ -19,10 +19,11 @@ using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Entities.Features;
 using DalroVio.Entities.Interfaces;
 using DalroVio.Audio.Entities;
+using DalroVio.Entities.Extensions;
 
 namespace DalroVio.Audio.Models
 {
-    public partial class Channel : FeatureableComponentContainer, IGroupable, IProvideOverallMute, IProvideOverallPolarity, IProvideOverallGain,
+    public partial class Channel : FeatureableComponentContainer, IGroupable, Common.Interfaces.IProvideOverallMute, IProvideOverallPolarity, IProvideOverallGain,
 									IProvideOverallDelay, IAccessManagedObject, ISupportGlobalIndex, IProvideRbMute
 	{
         #region Constants
@@ -286,6 +287,24 @@ namespace DalroVio.Audio.Models
 		}
 
         protected virtual void Initialize() {  }
+
+        /// <summary>
+        /// Builds the channel's components from the amplifier model's state details; mute edits are
+        /// sent to the device once the amplifier is not initializing.
+        /// </summary>
+        protected virtual void InitializeComponents()
+        {
+            var model = (IComponentAwareEntityModel)this.Module.Amplifier.Model;
+
+            this.Mute = new RemoteableMultiComponent.WithCommand<bool>(this, model.GetStateDetails<IStateDetails<bool>>(Audio.Models.Components.Descriptors.ChannelMuteStateDescriptor.Instance), (a, b) => a || b, null, this.OnResynchronizeMute, nameof(Mute));
+            this.Mute.RequestSynchronizeOnEditableStateChanging(() => IsNotInitializing());
+            this.Mute.PropertyChanged += this.Mute_PropertyChanged;
+            this.Protection = new RemoteComponent<ProtectionType>(this, model.GetStateDetails<IStateDetails<ProtectionType>>(Audio.Models.Components.Descriptors.ProtectionStateDescriptor.Instance), nameof(Protection));
+            this.SignalPresence = new RemoteComponent<bool>(this, model.GetStateDetails<IStateDetails<bool>>(Audio.Models.Components.Descriptors.SignalPresenceStateDescriptor.Instance), nameof(SignalPresence));
+            this.OutputVoltageLevel = new RemoteComponent<int>(this, model.GetStateDetails<IStateDetails<int>>(Audio.Models.Components.Descriptors.OutputVoltageLevelStateDescriptor.Instance), nameof(OutputVoltageLevel));
+
+            this.Module.Amplifier.PropertyChanged += this.Amplifier_PropertyChanged;
+        }
 
         private void Amplifier_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {

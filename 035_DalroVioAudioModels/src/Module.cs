@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Operations;
 using DalroVio.Audio.Entities.Features;
-using DalroVio.Audio.Entities.Features.Components;
-using DalroVio.Audio.Entities.Serialization.Normalization;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;
-using DalroVio.Entities.Helpers;
 using DalroVio.Audio.Models.Components;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Audio.Models.Localization;
@@ -79,18 +76,18 @@ namespace DalroVio.Audio.Models
             {
                 // The alarm test comes first because the alarm threshold is meant to be the higher
                 // one. If both thresholds were 80, a reading of 85 would give Alarm and never
-                // Warning.
+                // Med (the warning band).
                 if (Temperature.RemoteState >= Amplifier.TemperatureHighThreshold)
                 {
                     return TemperatureState.Alarm;
                 }
                 else if (Temperature.RemoteState >= Amplifier.TemperatureLowThreshold)
                 {
-                    return TemperatureState.Warning;
+                    return TemperatureState.Med;
                 }
                 else
                 {
-                    return TemperatureState.Ok;
+                    return TemperatureState.Low;
                 }
             }
         }

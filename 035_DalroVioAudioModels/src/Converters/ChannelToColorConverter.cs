@@ -31,7 +31,7 @@ namespace DalroVio.Audio.Models.Converters
       {
         // Wrap keeps the index inside the palette bounds, so channels beyond the palette size
         // reuse its colours.
-        int customPaletteId = Int32Extensions.Wrap(channel.GlobalIndex, 0, customPalette.Count() - 1);
+        int customPaletteId = Int32Extensions.Wrap(channel.GlobalIndex, 0, customPalette.Count() - 1, true);
         return customPalette.ElementAt(customPaletteId);
       }
       // Red whenever the value is not a Channel or the parameter is not a colour sequence.
