@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using DalroVio.Audio.Common;
 using DalroVio.Controls.DragDrop;
-using DalroVio.Audio.Common.ViewModels;
+using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.Audio.Common.Interfaces;
 
 namespace DalroVio.Audio.Controls.DragAndDrop

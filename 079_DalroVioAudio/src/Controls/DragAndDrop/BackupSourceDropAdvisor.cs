@@ -3,7 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using DalroVio.Audio.Common;
-using DalroVio.Audio.Common.ViewModels;
+using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Controls.DragDrop;
 
