@@ -14,6 +14,7 @@ using DalroVio.Audio.Components.Descriptors;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Models.Components.Descriptors;
+using DalroVio.Audio.Common.Components.Descriptors;
 using Descriptors = DalroVio.Audio.Models.Components.Descriptors;
 
 namespace DalroVio.Audio.Models.DSeries
@@ -73,8 +74,8 @@ namespace DalroVio.Audio.Models.DSeries
             // meter values that DChannel writes into InputVoltageLevel.
             m_StateDetailsRegister.Add(OutputVoltageLevelStateDescriptor.Instance, new DiscreteStateDetails(OutputVoltageLevelStateDescriptor.Instance, 0, 0, 15));
             m_StateDetailsRegister.Add(InputVoltageLevelStateDescriptor.Instance, new DiscreteStateDetails(InputVoltageLevelStateDescriptor.Instance, 0, 0, 15));
-            // Every ProtectionType value is accepted by the coercer, and None is the default.
-            m_StateDetailsRegister.Add(ProtectionStateDescriptor.Instance, new EnumerableStateDetails<ProtectionType>(ProtectionStateDescriptor.Instance, ProtectionType.None, new EnumerableValueCoercer<ProtectionType>(((ProtectionType[])Enum.GetValues(typeof(ProtectionType))).OfType<ProtectionType>())));
+            // Every ProtectionType value is accepted by the coercer, and NoProtection is the default.
+            m_StateDetailsRegister.Add(ProtectionStateDescriptor.Instance, new EnumerableStateDetails<ProtectionType>(ProtectionStateDescriptor.Instance, ProtectionType.NoProtection, new EnumerableValueCoercer<ProtectionType>(((ProtectionType[])Enum.GetValues(typeof(ProtectionType))).OfType<ProtectionType>())));
             m_StateDetailsRegister.Add(SignalPresenceStateDescriptor.Instance, new BooleanStateDetails(SignalPresenceStateDescriptor.Instance));
             m_StateDetailsRegister.Add(ChannelMuteStateDescriptor.Instance, new BooleanStateDetails(ChannelMuteStateDescriptor.Instance));
             // Attenuation runs from -30 dB to 0 dB and defaults to 0 dB; the two further numeric

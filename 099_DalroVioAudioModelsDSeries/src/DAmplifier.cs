@@ -10,6 +10,7 @@ using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Common.Commands;
 using DalroVio.Audio.Models.Components.Descriptors;
+using DalroVio.Audio.Common.Components.Descriptors;
 
 namespace DalroVio.Audio.Models.DSeries
 {
@@ -30,6 +31,11 @@ namespace DalroVio.Audio.Models.DSeries
         /// <param name="id">The unique identifier of the entity, if any; otherwise null</param>
         public DAmplifier(BaseDRModel model, Guid? id) :
             this(model, id, new DModule[] { new DModule(new DChannel[] { new DChannel(), new DChannel() }) })
+        {
+        }
+
+        protected DAmplifier(BaseDRModel model, Guid? id, DModule[] modules)
+            : base(model, id, modules)
         {
         }
 

@@ -12,6 +12,8 @@ using Armonia.Common;
 using Armonia.Common.Features.Localization;
 using Armonia.Common.Localization;
 using Armonia.Common.TemplateSelectors;
+using DalroVio.Audio.Entities.Features;
+using Helper = Armonia.Common.Features.Localization.Helper;
 
 namespace DalroVio.Audio.Models.DSeries
 {
@@ -52,7 +54,7 @@ namespace DalroVio.Audio.Models.DSeries
 			binding.Source = this;
 			TabItem element = new TabItem();
 			element.SetBinding(FrameworkElement.DataContextProperty, DAmplifier2, null, null, null, BindingMode.Default);
-			element.SetLocalized<string>(HeaderedContentControl.HeaderProperty, ((AudioCommonTextKeys)TextKeys.Instance).General.LocalizationSource, ((AudioCommonTextKeys)TextKeys.Instance).General.Key);
+			element.SetLocalized<string>(HeaderedContentControl.HeaderProperty, AudioCommonTextKeys.General.LocalizationSource, AudioCommonTextKeys.General.Key);
 			DGeneralDetailsControl dGeneralDetailsControl = new DGeneralDetailsControl();
 			dGeneralDetailsControl.SetBinding(Control.ForegroundProperty, binding);
 			element.Content = dGeneralDetailsControl;

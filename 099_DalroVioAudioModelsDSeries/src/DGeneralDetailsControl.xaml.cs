@@ -3,6 +3,7 @@ using System.Windows.Controls;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Entities.Components.Base;
+using DalroVio.Entities.Extensions;
 
 namespace DalroVio.Audio.Models.DSeries;
 
@@ -83,6 +84,31 @@ public partial class DGeneralDetailsControl : UserControl
 
          channel1.OutputAttenuation.PropertyChanged -= OnOutputAttenuationPropertyChanged;
          channel2.OutputAttenuation.PropertyChanged -= OnOutputAttenuationPropertyChanged;
+      }
+   }
+
+   /// <summary>
+   /// While the channels are linked, a new output attenuation on one channel of module 0 is copied
+   /// to the other; the flag keeps the copy from bouncing back.
+   /// </summary>
+   private void OnOutputAttenuationPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+   {
+      if (!m_PropagateOutputAttenuationChange || e.PropertyName != "EditableState" || !(DataContext is DAmplifier amplifier))
+         return;
+
+      var channel1 = amplifier.Modules[0].Channels[0];
+      var channel2 = amplifier.Modules[0].Channels[1];
+      var source = ReferenceEquals(sender, channel1.OutputAttenuation) ? channel1 : channel2;
+      var target = ReferenceEquals(source, channel1) ? channel2 : channel1;
+
+      m_PropagateOutputAttenuationChange = false;
+      try
+      {
+         target.OutputAttenuation.SafeSetEditableState(source.OutputAttenuation.BaseEditableState);
+      }
+      finally
+      {
+         m_PropagateOutputAttenuationChange = true;
       }
    }
 

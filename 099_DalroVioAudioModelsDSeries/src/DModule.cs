@@ -12,6 +12,15 @@ namespace DalroVio.Audio.Models.DSeries;
 
 public class DModule : Module
 {
+   #region CONSTRUCTORS
+
+   internal DModule(DChannel[] channels)
+      : base(channels)
+   {
+   }
+
+   #endregion
+
    #region PROPERTIES
 
    public RemoteComponent<double> NegativeBusVoltage { get; private set; }
@@ -52,9 +61,8 @@ public class DModule : Module
    {
       base.InitializeComponents();
 
-      // Runs after base initialization; Amplifier must be a BaseEntity whose Model is an
-      // IComponentAwareEntityModel.
-      var model = (IComponentAwareEntityModel)((BaseEntity)Amplifier).Model;
+      // Runs after base initialization; the Amplifier's Model must be an IComponentAwareEntityModel.
+      var model = (IComponentAwareEntityModel)Amplifier.Model;
 
       NegativeBusVoltage = new RemoteComponent<double>(this, model.GetStateDetails<NumericalStateDetails>(NegativeBusVoltageStateDescriptor.Instance));
       PositiveBusVoltage = new RemoteComponent<double>(this, model.GetStateDetails<NumericalStateDetails>(PositiveBusVoltageStateDescriptor.Instance));
