@@ -6,7 +6,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Armonia.Common;
-using Armonia.Core.ViewModels.MessageBox;
+using DalroVio.MVVM.Windows.MessageBoxes;
 using Caliburn.Micro;
 using DalroVio.Entities;
 using DalroVio.Extensions;

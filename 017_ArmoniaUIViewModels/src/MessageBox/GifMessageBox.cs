@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel.Composition;
 using System.Windows.Input;
-using Armonia.Core.ViewModels.MessageBox;
+using DalroVio.MVVM.Windows.MessageBoxes;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Entities;
 using DalroVio.Globalization;

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.Windows.Input;
 using System.Windows.Media;
-using Armonia.Core.ViewModels.MessageBox;
+using DalroVio.MVVM.Windows.MessageBoxes;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Globalization;
 using DalroVio.MVVM.ImageMessageBox;

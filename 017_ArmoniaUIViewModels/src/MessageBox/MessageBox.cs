@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Windows;
 using Armonia.Common;
-using Armonia.Core.ViewModels.MessageBox;
 using Caliburn.Micro;
 using DalroVio.MVVM.Interfaces;
 using DalroVio.MVVM.Windows;

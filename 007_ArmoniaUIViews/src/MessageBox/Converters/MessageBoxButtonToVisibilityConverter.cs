@@ -4,7 +4,7 @@ using System.Windows.Data;
 using System.Globalization;
 using DalroVio.Extensions;
 using DalroVio.Windows.Extensions;
-using Armonia.Core.ViewModels.MessageBox;
+using DalroVio.MVVM.Windows.MessageBoxes;
 
 namespace Armonia.UI.Views.MessageBox.Converters
 {

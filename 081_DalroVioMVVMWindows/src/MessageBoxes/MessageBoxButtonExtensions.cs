@@ -1,6 +1,6 @@
 using System.Windows;
 
-namespace DalroVio.UI.ViewModels.MessageBox
+namespace DalroVio.MVVM.Windows.MessageBoxes
 {
     /// <summary>
     /// Extends a <see cref="MessageBoxButton"/>
