@@ -191,6 +191,25 @@ namespace DalroVio.Audio.Models
 
         #endregion
 
+        #region Invoke predicates
+
+        /// <summary>
+        /// The periodic status, meter and voltage reads go out only while the amplifier can send
+        /// commands and is neither initializing nor realigning (those send their own reads).
+        /// </summary>
+        public static bool CanInvokeGetStatus(Command command, ICommandProducer producer) => CanInvokePeriodicRead(producer);
+
+        public static bool CanInvokeGetMeters(Command command, ICommandProducer producer) => CanInvokePeriodicRead(producer);
+
+        public static bool CanInvokeGetVoltages(Command command, ICommandProducer producer) => CanInvokePeriodicRead(producer);
+
+        private static bool CanInvokePeriodicRead(ICommandProducer producer)
+        {
+            return producer is Amplifier amplifier && amplifier.CanInvokeCommands() && !amplifier.IsInitializing && !amplifier.IsRealigning;
+        }
+
+        #endregion
+
         #region Operation handlers
 
         /// <summary>
