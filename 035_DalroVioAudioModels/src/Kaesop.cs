@@ -10,6 +10,7 @@ using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.KAESOP;
 using DalroVio.Audio.Common.KDSP;
 using DalroVio.Audio.Common.Network;
+using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Common.Operations.KAESOP;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Components.Descriptors;

@@ -18,6 +18,8 @@ namespace DalroVio.Audio.Models
   using DalroVio.Events.Declarations;
   using DalroVio.Plugins;
   using DalroVio.Xml.Serialization;
+  using Armonia.Common.Events;
+  using Armonia.Common.Events.Localization;
 
   /// <summary>
   ///   Model plugin that provide events for this assembly.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using DalroVio.Entities;
 using DalroVio.Events;
 using DalroVio.Audio.Common.Commands.KFRONT;
+using DalroVio.Audio.Models.Plugins;
 
 namespace DalroVio.Audio.Models.DSeries
 {

@@ -14,7 +14,7 @@ public class DModule : Module
 {
    #region CONSTRUCTORS
 
-   internal DModule(DChannel[] channels)
+   protected internal DModule(DChannel[] channels)
       : base(channels)
    {
    }

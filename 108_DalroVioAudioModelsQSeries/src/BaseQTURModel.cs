@@ -5,6 +5,7 @@ using DalroVio.Audio;
 using DalroVio.Audio.Common.Commands;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Entities.Features;
+using DalroVio.Audio.Common.Components.Descriptors;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Entities;
@@ -54,7 +55,7 @@ namespace DalroVio.Audio.Models.QSeries
             m_StateDetailsRegister.Add(InputVoltageLevelStateDescriptor.Instance, new DiscreteStateDetails(InputVoltageLevelStateDescriptor.Instance, 0, 0, 15));
             // The coercer accepts every value that ProtectionType declares, so a new enum member
             // becomes valid with no change here.
-            m_StateDetailsRegister.Add(ProtectionStateDescriptor.Instance, new EnumerableStateDetails<ProtectionType>(ProtectionStateDescriptor.Instance, ProtectionType.None, new EnumerableValueCoercer<ProtectionType>(Enum.GetValues(typeof(ProtectionType)).OfType<ProtectionType>())));
+            m_StateDetailsRegister.Add(ProtectionStateDescriptor.Instance, new EnumerableStateDetails<ProtectionType>(ProtectionStateDescriptor.Instance, ProtectionType.NoProtection, new EnumerableValueCoercer<ProtectionType>(Enum.GetValues(typeof(ProtectionType)).OfType<ProtectionType>())));
             m_StateDetailsRegister.Add(SignalPresenceStateDescriptor.Instance, new BooleanStateDetails(SignalPresenceStateDescriptor.Instance));
             m_StateDetailsRegister.Add(ChannelMuteStateDescriptor.Instance, new BooleanStateDetails(ChannelMuteStateDescriptor.Instance));
             // Attenuation runs from -30 dB to 0 dB and starts at 0 dB.

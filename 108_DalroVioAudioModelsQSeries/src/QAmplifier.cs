@@ -1,5 +1,6 @@
 using System;
 using DalroVio.Audio.Common.Localization;
+using DalroVio.Audio.Common.Components.Descriptors;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Base;
@@ -29,6 +30,11 @@ namespace DalroVio.Audio.Models.QSeries
                         new QModule(new[] {new QChannel(), new QChannel()}),
                         new QModule(new[] {new QChannel(), new QChannel()})
                     })
+        {
+        }
+
+        protected QAmplifier(BaseQRModel model, Guid? id, QModule[] modules)
+            : base(model, id, modules)
         {
         }
 

@@ -7,6 +7,7 @@ using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Audio.Models.DSeries;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Base;
+using DalroVio.Entities.Extensions;
 using DalroVio.Generic;
 using DalroVio.Windows.Extensions;
 
@@ -75,6 +76,61 @@ namespace DalroVio.Audio.Models.QSeries
 
                 ch1.OutputAttenuation.PropertyChanged -= OnOutputAttenuationPropertyChanged;
                 ch2.OutputAttenuation.PropertyChanged -= OnOutputAttenuationPropertyChanged;
+            }
+        }
+
+        /// <summary>
+        /// A new output attenuation on one channel of a module is copied to the other channel of
+        /// the same module; the module's flag keeps the copy from bouncing back.
+        /// </summary>
+        private void OnOutputAttenuationPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            Amplifier amp = DataContext as Amplifier;
+
+            if (e.PropertyName != "EditableState" || amp == null)
+            {
+                return;
+            }
+
+            for (int module = 0; module < 2; module++)
+            {
+                DChannel ch1 = (DChannel)amp.Modules[module].Channels[0];
+                DChannel ch2 = (DChannel)amp.Modules[module].Channels[1];
+
+                if (!ReferenceEquals(sender, ch1.OutputAttenuation) && !ReferenceEquals(sender, ch2.OutputAttenuation))
+                {
+                    continue;
+                }
+                if (!(module == 0 ? m_PropagateOutputAttenuationChange1 : m_PropagateOutputAttenuationChange2))
+                {
+                    return;
+                }
+
+                DChannel source = ReferenceEquals(sender, ch1.OutputAttenuation) ? ch1 : ch2;
+                DChannel target = ReferenceEquals(source, ch1) ? ch2 : ch1;
+
+                SetPropagate(module, false);
+                try
+                {
+                    target.OutputAttenuation.SafeSetEditableState(source.OutputAttenuation.BaseEditableState);
+                }
+                finally
+                {
+                    SetPropagate(module, true);
+                }
+                return;
+            }
+        }
+
+        private void SetPropagate(int module, bool value)
+        {
+            if (module == 0)
+            {
+                m_PropagateOutputAttenuationChange1 = value;
+            }
+            else
+            {
+                m_PropagateOutputAttenuationChange2 = value;
             }
         }
     }

@@ -4,6 +4,11 @@ namespace DalroVio.Audio.Models.QSeries
 {
     public class QModule : DModule
     {
+        internal QModule(QChannel[] channels)
+            : base(channels)
+        {
+        }
+
         /// <summary>
         /// The cast holds only while base holds a QChannel[] array, as QAmplifier's constructor
         /// supplies.

@@ -2,6 +2,7 @@ using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
 using System;
 using DalroVio.Audio.Entities;
+using DalroVio.Audio.Common.Components.Descriptors;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Entities.Features;
@@ -31,6 +32,11 @@ namespace DalroVio.Audio.Models.QSeries
             new QModule(new[] { new QChannel(), new QChannel() }),
             new QModule(new[] { new QChannel(), new QChannel() })
         })
+        {
+        }
+
+        protected QTUAmplifier(BaseQTURModel model, Guid? id, QModule[] modules)
+            : base(model, id, modules)
         {
         }
         #endregion

@@ -15,7 +15,7 @@ using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Windows;
-using DalroVio.Audio.Windows.Presets;
+using DalroVio.Audio.Entities.Presets;
 using DalroVio.Globalization;
 using DalroVio.Audio.Models.Localization;
 using DalroVio.Diagnostics;
@@ -908,7 +908,7 @@ namespace DalroVio.Audio.Models.KSeries
 
 		#region Operation handlers
 
-		private Boolean UpdateNameOperationHandler(Entities.Operation operation)
+		private Boolean UpdateNameOperationHandler(DalroVio.Entities.Operation operation)
 		{
 			UpdateName updateName = (UpdateName)operation;
 
@@ -932,7 +932,7 @@ namespace DalroVio.Audio.Models.KSeries
 
 			return true;
 		}
-		private Boolean UpdateKAESOPStatusOperationHandler(Entities.Operation operation)
+		private Boolean UpdateKAESOPStatusOperationHandler(DalroVio.Entities.Operation operation)
 		{
 			var updateStatus = (Common.Operations.KAESOP.UpdateStatus)operation;
 
@@ -944,7 +944,7 @@ namespace DalroVio.Audio.Models.KSeries
 			return true;
 		}
 
-		private Boolean UpdateKAESOPParametersOperationHandler(Entities.Operation operation)
+		private Boolean UpdateKAESOPParametersOperationHandler(DalroVio.Entities.Operation operation)
 		{
 			var updateParameters = (Common.Operations.KAESOP.UpdateParameters)operation;
 
@@ -985,7 +985,7 @@ namespace DalroVio.Audio.Models.KSeries
 
 			return false;
 		}
-		private Boolean UpdateGeneralLockingOperationHandler(Entities.Operation operation)
+		private Boolean UpdateGeneralLockingOperationHandler(DalroVio.Entities.Operation operation)
 		{
 			var updateGeneralLockingOperation = (UpdateGeneralLocking)operation;
 
@@ -1022,7 +1022,7 @@ namespace DalroVio.Audio.Models.KSeries
 			return true;
 		}
 
-		private Boolean UpdateLockStatusOperationHandler(Entities.Operation operation)
+		private Boolean UpdateLockStatusOperationHandler(DalroVio.Entities.Operation operation)
 		{
 			var getLockStatus = (DalroVio.Audio.Common.Operations.KFRONT.GetLockStatus)operation;
 			if (getLockStatus != null)
@@ -1035,7 +1035,7 @@ namespace DalroVio.Audio.Models.KSeries
 			return false;
 		}
 
-		private Boolean UpdateGroupsDataOperationHandler(Entities.Operation operation)
+		private Boolean UpdateGroupsDataOperationHandler(DalroVio.Entities.Operation operation)
 		{
 			var updateGroupsDataOperation = (DalroVio.Audio.Common.Operations.Grouping.UpdateGroupsData)operation;
 
@@ -1047,7 +1047,7 @@ namespace DalroVio.Audio.Models.KSeries
 			return true;
 		}
 
-		private Boolean UpdateBaseGroupDataOperationHandler(Entities.Operation operation)
+		private Boolean UpdateBaseGroupDataOperationHandler(DalroVio.Entities.Operation operation)
 		{
 			var updateBaseGroupDataOperation = (DalroVio.Audio.Common.Operations.Grouping.UpdateBaseGroupData)operation;
 
@@ -1060,7 +1060,7 @@ namespace DalroVio.Audio.Models.KSeries
 		}
 
 		//KFront currentPresetNameUpdate
-		private Boolean UpdatePresetNameOperationHandler(Entities.Operation operation)
+		private Boolean UpdatePresetNameOperationHandler(DalroVio.Entities.Operation operation)
 		{
 			var updatePresetNameOperation = (DalroVio.Audio.Common.Operations.KFRONT.UpdatePresetName)operation;
 

@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using DalroVio.Audio.Models.KDSPSeries;
+using DalroVio.Audio.Common.Windows;
 using DalroVio.Entities;
+using DalroVio.Entities.Interfaces;
 using DalroVio.Entities.Windows;
 using DalroVio.Plugins;
 using DalroVio.Windows.Extensions;
@@ -13,7 +15,7 @@ namespace DalroVio.Audio.Models.Plugins
     /// Supplies the KDSP series amplifier models along with their data and plot templates.
     /// </summary>
     [PluginInformation("881AA2A0-6E44-4308-8D13-AFCA46BDB6A1", "KDSP models", typeof(EntityModelPlugin), Author = "Alex Rivers", Description = "Plugin used to store K series models", Version = "1.1.1.0", LoadPriority = 90, Signature = "26996D40AB04B60C890179657F7638017631AAB6887D91AB3ECF4C75CFFE1AD148537ACC6FEA77994823DD98BA3CE5A1BABCD0AE26545C06B997A62AB4A4B2E74572BB26E445232E4B7063F76600D432AEB9ACE446389439BD421F069837BD0C432D7E83F372E74A62DFA1ABA82179F2EEDF9E42858DBCB18DD45F8B5F83F598")]
-    public class KDSPSeriesPlugin: EntityModelPlugin
+    public class KDSPSeriesPlugin: WpfEntityModelPlugin
     {
         private readonly static IEntityModel[] m_Models;
 

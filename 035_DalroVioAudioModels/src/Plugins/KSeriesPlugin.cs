@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using DalroVio.Audio.Models.KSeries;
+using DalroVio.Audio.Common.Windows;
 using DalroVio.Entities;
+using DalroVio.Entities.Interfaces;
 using DalroVio.Entities.Windows;
 using DalroVio.Plugins;
 using DalroVio.Windows.Extensions;
@@ -13,7 +15,7 @@ namespace DalroVio.Audio.Models.Plugins
     /// Supplies the K series amplifier models along with their data template.
     /// </summary>
     [PluginInformation("C8E8CAAD-9491-4209-A131-21D0F4396B28", "K models", typeof(EntityModelPlugin), Author = "Alex Rivers", Description = "Plugin used to store K series models", Version = "1.0.1.0", LoadPriority = 90, Signature = "BD67F8E7FC1104193990BD5118BF236303DC7D2EBD8C321CDA7F0CF889BE8E821B39E23CFC6890B1F072111DDCB225BB9EA5BFBBBAB9E1084925CD5938FACCBC530DC4DBA85EEDA5E486E7836E86306A28279DEC7E55E4CA7E756F1DE2C491AC6C153213B7E37E2193FB9AC3E5E7A17AB75090A91C3F972343ED458D6BDA3E5D")]
-    public class KSeriesPlugin: EntityModelPlugin
+    public class KSeriesPlugin: WpfEntityModelPlugin
     {
         private readonly static IEntityModel[] m_Models;
 

@@ -1,17 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
+using DalroVio.Audio.Common.Windows;
 using DalroVio.Entities;
+using DalroVio.Entities.Interfaces;
 using DalroVio.Entities.Windows;
 using DalroVio.Plugins;
 using DalroVio.Audio.Windows;
 using DalroVio.Windows.Extensions;
-using DalroVio.Messages;
 using DalroVio.Diagnostics.Logging;
 
 using DalroVio.Audio.Common.Commands;
 using DalroVio.Audio.Common.Commands.KFRONT;
-using DalroVio.Entities.Tracking;
 
 
 namespace DalroVio.Audio.Models.Plugins
@@ -21,7 +21,7 @@ namespace DalroVio.Audio.Models.Plugins
         Description = "Dummy plugin used add periodic invocations",
         Version = "1.0.0.0",
         Signature = "0654900CF409A85C29914F2836D4C5B858399858D4113809CC55002A44BEDF0619859A3FC7AA533612CD23C57EBB27C2E9534DAE1F9FB9DDCE947A5BD0B159D2D128CF069983FD463F7130C5E7896AF780A145D6DA1680C5402272FE666A5343E2E990BA4BCE8BEE22BCB38A152E72C7D6358A5795E9C8E9B06772A50A5F1E3D")]
-	public class PeriodicInvocationsPlugin : EntityModelPlugin
+	public class PeriodicInvocationsPlugin : WpfEntityModelPlugin
 	{
 		/// <summary>
 		/// This plugin contributes no resources or models; it exists only to register periodic

@@ -27,5 +27,17 @@ namespace DalroVio.Entities.Windows.Speakers
         Ceiling,
         [Order(9)]
         Mover,
+
+        // Types the speaker configurations name (the reset default and the image-size mapping);
+        // they follow the types above so the numbers stored for those stay as they were.
+        Other,
+        ColumnTall,
+        DoubleColumn,
+        DoubleColumnExtraTall,
+        DoubleColumnSlim,
+        DoubleColumnTall,
+        FullLine,
+        Subwoofer,
+        TallWedge,
     }
 }

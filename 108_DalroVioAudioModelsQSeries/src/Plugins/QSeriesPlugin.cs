@@ -1,33 +1,11 @@
-using System;
-using System.Windows;
-using DalroVio.Entities.Windows;
-using DalroVio.Plugins;
-using DalroVio.Window.Model.Quadrora;
-using DalroVio.Audio.Models.QSeries;
-using DalroVio.Audio.Models.FSeries;
-using DalroVio.Audio.Windows;
-using DalroVio.Entities;
-using DalroVio.Audio.Models.Quadrora;
-using DalroVio.Windows.Extensions;
-using DalroVio.Entities.Arrays;
 using System.Collections.Generic;
-using DalroVio.Audio.Common.Communication.StatusParser;
-using DalroVio.Audio.Common;
-using DalroVio.Audio.Common.Commands;
-using DalroVio.Audio.Common.Commands.KFRONT;
-using DalroVio.Audio.Common.Commands.IBOARD;
-using DalroVio.Audio.Common.Commands.ICODE;
-using DalroVio.Audio.Common.Commands.QSPECIFIC;
-using DalroVio.Audio.Common.Commands.KDSP;
-using DalroVio.Audio.Common.Configuration.Preset;
-using DalroVio.Audio.Common.Configuration.Widget;
-using System.Collections;
-using DalroVio.Audio.Common.Configuration.Widget.Widget4icode;
-using DalroVio.Audio.Common.Configuration.Widget.Widget21kfront;
-using DalroVio.Audio.Common.Configuration.Preset.Presetkfront;
-using Armonia.V2012.Common;
-
-using DalroVio.Audio.Common.Configuration;
+using System.Windows;
+using DalroVio.Audio.Common.Windows;
+using DalroVio.Audio.Models.QSeries;
+using DalroVio.Entities;
+using DalroVio.Entities.Interfaces;
+using DalroVio.Plugins;
+using DalroVio.Windows.Extensions;
 
 namespace DalroVio.Audio.Models.Plugins
 {
@@ -36,7 +14,7 @@ namespace DalroVio.Audio.Models.Plugins
         Description = "Plugin used to store Q series models",
         Version = "1.1.0.0",
         Signature = "C63C4D0226CD120614186E41E47FC49114E02A73DE1BD4E51EB07FAFE05A3ED43F61F959C19C8357884B6E05EC3F942A0FA3D134FD096BC0AB6F5DBCD3DE8C74E3835480AAC21774897886033C2AA0600EF844A5FB2FC1DE94BCD58F0428C0EF81558238E57400F22398AAFD641A9DF3E3556802FA1C438887ECCD76DBA42989")]
-	public class QSeriesPlugin : EntityModelPlugin
+	public class QSeriesPlugin : WpfEntityModelPlugin
 	{
 		/// <summary>
 		/// Shared across all plugin instances; built once in the static constructor.
@@ -45,13 +23,13 @@ namespace DalroVio.Audio.Models.Plugins
 		private static readonly ResourceDictionary m_Resources;
 
 		/// <summary>
-		/// The data templates are loaded from this assembly's QSeries folder as a pack URI;
+		/// The data templates are loaded from this assembly's root as a pack URI;
 		/// TrySetSource is used so a missing dictionary does not stop model registration.
 		/// </summary>
 		static QSeriesPlugin()
         {
 			m_Resources = new ResourceDictionary();
-			m_Resources.TrySetSource("pack://application:,,,/" + _Utilities.AssemblyName + ";component/QSeries/DataTemplates.xaml");
+			m_Resources.TrySetSource("pack://application:,,,/" + typeof(QSeriesPlugin).Assembly.GetName().Name + ";component/DataTemplates.xaml");
 
 			// Each model below is exposed through Models in this order.
 			m_Models = new IEntityModel[]

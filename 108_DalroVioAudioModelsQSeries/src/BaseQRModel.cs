@@ -3,7 +3,7 @@ namespace DalroVio.Audio.Models.QSeries
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using DalroVio.Audio.Common.Models;
+    using DalroVio.Audio.Common.Components.Descriptors;
     using DalroVio.Audio.Models.Components.Descriptors;
     using DalroVio.Audio.Components.Details;
     using DalroVio.Audio.Common.Commands;
@@ -19,7 +19,7 @@ namespace DalroVio.Audio.Models.QSeries
     /// Remote-controllable Q Series model: adds a static table of reportable device states and a
     /// per-instance table of status commands the entity may invoke.
     /// </summary>
-    public abstract class BaseQRModel : BaseQModel, IRemoteableEntityModel, IProvideStateDetails
+    public abstract class BaseQRModel : BaseQModel, IRemoteableEntityModel, IComponentAwareEntityModel, IProvideStateDetails
     {
         #region Fields
 
@@ -85,7 +85,7 @@ namespace DalroVio.Audio.Models.QSeries
             m_StateDetailsRegister.Add(InputVoltageLevelStateDescriptor.Instance, new DiscreteStateDetails(InputVoltageLevelStateDescriptor.Instance, 0, 0, 15));
             // The coercer accepts every value declared in ProtectionType, so adding an enum member
             // extends the accepted set with no change here.
-            m_StateDetailsRegister.Add(ProtectionStateDescriptor.Instance, new EnumerableStateDetails<ProtectionType>(ProtectionStateDescriptor.Instance, ProtectionType.None, new EnumerableValueCoercer<ProtectionType>(Enum.GetValues(typeof(ProtectionType)).OfType<ProtectionType>())));
+            m_StateDetailsRegister.Add(ProtectionStateDescriptor.Instance, new EnumerableStateDetails<ProtectionType>(ProtectionStateDescriptor.Instance, ProtectionType.NoProtection, new EnumerableValueCoercer<ProtectionType>(Enum.GetValues(typeof(ProtectionType)).OfType<ProtectionType>())));
             m_StateDetailsRegister.Add(SignalPresenceStateDescriptor.Instance, new BooleanStateDetails(SignalPresenceStateDescriptor.Instance));
             m_StateDetailsRegister.Add(ChannelMuteStateDescriptor.Instance, new BooleanStateDetails(ChannelMuteStateDescriptor.Instance));
             // Attenuation runs from -30 to 0 dB with a default of 0; the extra 2 and 5 are passed

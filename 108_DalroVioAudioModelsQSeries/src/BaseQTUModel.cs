@@ -1,6 +1,5 @@
 namespace DalroVio.Audio.Models.QSeries
 {
-    using DalroVio.Audio.Common.Models;
     using DalroVio.Audio.Models.Components.Descriptors;
     using DalroVio.Audio.Components.Details;
     using DalroVio.Audio.Common.Commands;

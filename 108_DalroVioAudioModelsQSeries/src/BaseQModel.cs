@@ -1,32 +1,9 @@
 using System;
 using System.Collections.Generic;
-using DalroVio.Entities.Events;
 using DalroVio.Entities;
-using DalroVio.Messages;
-using DalroVio.Windows;
-using DalroVio.Audio.Windows;
-using DalroVio.Audio.Common;
-using DalroVio.Diagnostics.Logging;
 using DalroVio.Audio.Common.Commands.KFRONT;
-using DalroVio.Audio.Common.Communication;
 using DalroVio.Events;
-using Armonia.V2012.Common;
 using DalroVio.Audio.Models.Plugins;
-using DalroVio.Audio.Common.Configuration;
-using DalroVio.Audio.Common.Communication.StatusParser;
-using DalroVio.Entities.Arrays;
-using DalroVio.Audio.Common.Commands.KDSP;
-using DalroVio.Audio.Common.Commands.KGAIN;
-using DalroVio.Audio.Common.Commands.KLPBK;
-using DalroVio.Audio.Common.Commands.KOUTCONF;
-using DalroVio.Audio.Common.Commands.KALTER;
-using DalroVio.Audio.Common.Commands.KPROT;
-using DalroVio.Audio.Common.Commands.KVXSN;
-using DalroVio.Audio.Common.Commands.KEMU;
-using DalroVio.Audio.Common.Commands.KBEAM;
-using DalroVio.Audio.Common.Commands.KUTIL;
-using DalroVio.Audio.Common.Commands.ICODE;
-using DalroVio.Audio.Common.Commands.IBOARD;
 
 
 
@@ -55,6 +32,16 @@ namespace DalroVio.Audio.Models.QSeries
         {
             // For a version of "3002" this gives "Q3002".
             get { return "Q" + m_Version; }
+        }
+
+        public string ShortName
+        {
+            get { return Name; }
+        }
+
+        public string CompatibilityId
+        {
+            get { return "QSERIES"; }
         }
 
         public virtual string UniqueId
