@@ -28,7 +28,7 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
             //Declare all the StateDetails of the blockbase here. The declared one will have precedence on the one declared in the blockbase.
             m_StateDetailsRegister = new StateDetailsRegister()
             {
-                {StateDetailsEnum.GainValue, new NumericalChangeableStateDetails(0, -60f, 0f, 0.1,3.0, UnitMeasure.Decibel)},
+                {StateDetailsEnum.Gain, new NumericalChangeableStateDetails(0, -60f, 0f, 0.1,3.0, UnitMeasure.Decibel)},
             };
         }
         

@@ -12,7 +12,7 @@ using DalroVio.Globalization;
 namespace DalroVio.Audio.Models.Flexa.Blocks
 {
    /// <summary>
-   /// Input delay stage. Its own registry supplies the Value and IsEnabled details, and every other
+   /// Input delay stage. Its own registry supplies the Delay and Enable details, and every other
    /// key falls through to the base delay stage.
    /// </summary>
    public class FlexaInputDelayProcessingBlock :
@@ -34,14 +34,14 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
       {
          m_StateDetailsReg = new Dictionary<Enum, IStateDetails>();
 
-         // Value is the delay in seconds, held to 0 to 2 s for this stage.
+         // Delay is the delay in seconds, held to 0 to 2 s for this stage.
          m_StateDetailsReg.Add(
-         StateDetailsEnum.Value,
+         StateDetailsEnum.Delay,
          new NumericalChangeableStateDetails(0.0, 0, 2.0, 0.00001, 0.005, UnitMeasure.Second)
          );
 
          m_StateDetailsReg.Add(
-               StateDetailsEnum.IsEnabled,
+               StateDetailsEnum.Enable,
                new BooleanStateDetails(true)
                );
       }

@@ -12,7 +12,7 @@ using DalroVio.Globalization;
 namespace DalroVio.Audio.Models.Flexa.Blocks
 {
    /// <summary>
-   /// Output delay stage. Only Value and IsEnabled are overridden here, and any other key is
+   /// Output delay stage. Only Delay and Enable are overridden here, and any other key is
    /// answered by the base delay stage.
    /// </summary>
    public class FlexaOutputDelayProcessingBlock :
@@ -32,13 +32,13 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
 
          // The output delay is capped far lower than the other stages, at 0 to 0.1 s.
          m_StateDetailsReg.Add(
-         StateDetailsEnum.Value,
+         StateDetailsEnum.Delay,
          new NumericalChangeableStateDetails(0.0, 0, 0.1, 0.00001, 0.005, UnitMeasure.Second)
          );
 
-         // IsEnabled details are fixed at true, as the stage can't be switched off.
+         // Enable details are fixed at true, as the stage can't be switched off.
          m_StateDetailsReg.Add(
-               StateDetailsEnum.IsEnabled,
+               StateDetailsEnum.Enable,
                new BooleanStateDetails(true)
                );
       }

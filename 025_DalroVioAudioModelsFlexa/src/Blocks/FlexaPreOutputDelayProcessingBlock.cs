@@ -12,7 +12,7 @@ using DalroVio.Globalization;
 namespace DalroVio.Audio.Models.Flexa.Blocks
 {
    /// <summary>
-   /// Pre-output delay stage. Value and IsEnabled come from this registry, and anything else comes
+   /// Pre-output delay stage. Delay and Enable come from this registry, and anything else comes
    /// from the base delay stage.
    /// </summary>
    public class FlexaPreOutputDelayProcessingBlock :
@@ -32,13 +32,13 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
 
          // Same 0 to 2 s range in seconds as the input delay.
          m_StateDetailsReg.Add(
-         StateDetailsEnum.Value,
+         StateDetailsEnum.Delay,
          new NumericalChangeableStateDetails(0.0, 0, 2, 0.00001, 0.005, UnitMeasure.Second)
          );
 
-         // Details keep IsEnabled at true, in line with the always-enabled base.
+         // Details keep Enable at true, in line with the always-enabled base.
          m_StateDetailsReg.Add(
-               StateDetailsEnum.IsEnabled,
+               StateDetailsEnum.Enable,
                new BooleanStateDetails(true)
                );
       }

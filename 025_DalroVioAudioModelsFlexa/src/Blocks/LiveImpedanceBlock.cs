@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Flexa.Helpers;
-using DalroVio.Audio.Entities.LiveImpedance;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
+using DalroVio.Audio.Windows;
 
 namespace DalroVio.Audio.Models.Flexa.Blocks
 {

@@ -1,6 +1,7 @@
 using DalroVio.Audio.Common.Flexa.Commands;
 using DalroVio.Audio.Entities.Presets;
 using DalroVio.Entities;
+using DalroVio.Audio.Common;
 
 namespace DalroVio.Audio.Models.Flexa.Commands
 {

@@ -4,6 +4,7 @@ using DalroVio.Entities;
 using DalroVio.Entities.Components.Base;
 
 using System;
+using DalroVio.Entities.Components;
 
 using StateDetails = DalroVio.Entities.Components.Generic.IStateDetails<DalroVio.Audio.Entities.RoutingLayout.Enums.WayState>;
 

@@ -1,6 +1,5 @@
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
-using DalroVio.StateMachine;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Xml;
 using DalroVio.Audio.Models.Flexa;

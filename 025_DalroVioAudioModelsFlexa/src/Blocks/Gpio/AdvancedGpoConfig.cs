@@ -6,9 +6,9 @@ using DalroVio.Audio.Common.Components;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Entities;
 using DalroVio.Entities;
-using DalroVio.Entities.Commands;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
+using DalroVio.Entities.Components.Generic;
 
 namespace DalroVio.Audio.Models.Flexa.Blocks.Gpio
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Equalizers.Filters;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Entities;
 
 namespace DalroVio.Audio.Models.Flexa.Blocks.Zones;
