@@ -2,7 +2,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using DalroVio.Audio.Entities.Zones.SubZones;
+using DalroVio.Audio.Common.Windows.Zones.SubZones;
 using DalroVio.Windows.Input;
 
 namespace Armonia.Workspace.Controls

@@ -1,4 +1,4 @@
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using System;
 using System.Linq;
 using System.Windows.Data;

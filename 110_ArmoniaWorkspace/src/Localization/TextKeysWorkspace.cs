@@ -369,6 +369,8 @@ namespace Armonia.Workspace.Localization {
 
         public static TextKey Show_Mains => getKey(nameof(Show_Mains));
 
+        public static TextKey Show_Impedance => getKey(nameof(Show_Impedance));
+
         public static TextKey Tune_Impedance => getKey(nameof(Tune_Impedance));
 
         public static TextKey Tune_TestSys => getKey(nameof(Tune_TestSys));

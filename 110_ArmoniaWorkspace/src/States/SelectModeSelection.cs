@@ -6,7 +6,7 @@ using Armonia.Workspace.Enums;
 using Armonia.Workspace.Localization;
 using Armonia.Workspace.ViewModels;
 using Armonia.Workspace.ViewModels.RubberBand;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Entities;
 using DalroVio.Globalization;
 
@@ -49,7 +49,7 @@ namespace Armonia.Workspace.States
 		}
 
 		/// <summary>
-		/// Only if <see cref="P:Armonia.Workspace.States.SelectModeSelection.TypeToSelect" /> is <see cref="T:DalroVio.Audio.Entities.Speakers.ISpeakerCluster" />, gets or sets the section title to filter the results only in that section.
+		/// Only if <see cref="P:Armonia.Workspace.States.SelectModeSelection.TypeToSelect" /> is <see cref="T:DalroVio.Audio.Windows.Speakers.ISpeakerCluster" />, gets or sets the section title to filter the results only in that section.
 		/// </summary>
 		public string SectionTitle
 		{
@@ -60,7 +60,7 @@ namespace Armonia.Workspace.States
 		}
 
 		/// <summary>
-		/// Only if <see cref="P:Armonia.Workspace.States.SelectModeSelection.TypeToSelect" /> is <see cref="T:DalroVio.Audio.Entities.Speakers.ISpeakerCluster" />, gets or sets the item name to filter the results only in that section.
+		/// Only if <see cref="P:Armonia.Workspace.States.SelectModeSelection.TypeToSelect" /> is <see cref="T:DalroVio.Audio.Windows.Speakers.ISpeakerCluster" />, gets or sets the item name to filter the results only in that section.
 		/// </summary>
 		public string ItemName
 		{

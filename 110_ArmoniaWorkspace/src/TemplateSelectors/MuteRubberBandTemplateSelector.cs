@@ -8,8 +8,8 @@ using DalroVio.Audio.Entities.Wrappers;
 using DalroVio.Entities.Grouping;
 using DalroVio.Extensions;
 using DalroVio.Entities;
-using DalroVio.Audio.Entities.Zones;
-using DalroVio.Audio.Entities.Zones.SubZones;
+using DalroVio.Audio.Common.Windows.Zones;
+using DalroVio.Audio.Common.Windows.Zones.SubZones;
 
 namespace Armonia.Workspace.TemplateSelectors
 {

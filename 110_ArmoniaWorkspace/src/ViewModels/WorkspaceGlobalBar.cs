@@ -7,7 +7,7 @@ using DalroVio.Audio.Commands;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.InstallSys;
 using DalroVio.Audio.Entities.Scenes;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Collections.Threading;
 using DalroVio.Controls;

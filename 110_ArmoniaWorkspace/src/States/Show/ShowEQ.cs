@@ -83,7 +83,7 @@ using Armonia.Workspace.ViewModels.RubberBand.Tune;
       {
       // Same details rule as TuneEQ: equaliser groups or zones only.
       return (entity is IProvideMainInputEqualizers && entity is IGroup) ||
-            entity is DalroVio.Audio.Entities.Zones.IZone;     
+            entity is DalroVio.Audio.Common.Windows.Zones.IZone;     
       }
       /// <summary>
       /// Determines whether Right Mouse Down is enabled.

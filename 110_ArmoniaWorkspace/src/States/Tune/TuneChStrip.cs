@@ -11,7 +11,7 @@ using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Entities.Wrappers;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Entities;
 using DalroVio.Entities.Grouping;
 using DalroVio.Extensions;

@@ -75,7 +75,7 @@ using Armonia.Workspace.ViewModels.RubberBand.Tune;
         public override bool CanShowDetails(DalroVio.Entities.IEntity entity)
         {
             // Details are shown only for groups that provide main input equalisers, or for zones.
-            return (entity is IProvideMainInputEqualizers && entity is IGroup) || entity is DalroVio.Audio.Entities.Zones.IZone;
+            return (entity is IProvideMainInputEqualizers && entity is IGroup) || entity is DalroVio.Audio.Common.Windows.Zones.IZone;
         }
 
         /// <summary>Determines whether Right Mouse Down is enabled.</summary>

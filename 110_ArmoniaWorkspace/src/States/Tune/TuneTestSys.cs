@@ -10,7 +10,7 @@ using DalroVio.Globalization;
 namespace Armonia.Workspace.States.Tune
 {
 	/// <summary>
-	/// <see cref="T:Armonia.Workspace.States.BaseWorkspaceState" /> used to put the <see cref="T:DalroVio.Audio.Entities.Wrappers.TestSysComponentWrapper" /> enabled <see cref="T:DalroVio.Audio.Entities.Speakers.ISpeakerCluster" /> in TestSys mode, showing its <see cref="P:DalroVio.Audio.Entities.Wrappers.TestSysComponentWrapper.TestSys" />.
+	/// <see cref="T:Armonia.Workspace.States.BaseWorkspaceState" /> used to put the <see cref="T:DalroVio.Audio.Entities.Wrappers.TestSysComponentWrapper" /> enabled <see cref="T:DalroVio.Audio.Windows.Speakers.ISpeakerCluster" /> in TestSys mode, showing its <see cref="P:DalroVio.Audio.Entities.Wrappers.TestSysComponentWrapper.TestSys" />.
 	/// </summary>
 	public sealed class TuneTestSys : BaseWorkspaceState
 	{

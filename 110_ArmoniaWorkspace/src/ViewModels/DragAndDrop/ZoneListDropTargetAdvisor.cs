@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using DalroVio.Audio.Common.Windows;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Controls.DragDrop;
 using DalroVio.Entities.Grouping;
 using Armonia.UI;

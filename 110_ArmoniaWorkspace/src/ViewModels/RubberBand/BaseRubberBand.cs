@@ -10,7 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using DalroVio.Globalization;
 using DalroVio.MVVM.Windows;
-using static DalroVio.MVVM.Windows.MessageBoxes;
+using DalroVio.MVVM.Windows.MessageBoxes;
 using Caliburn.Micro;
 using DalroVio.Extensions;
 
@@ -331,7 +331,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand
             var title = LocalizationManager.GetResource<string>(TextKeysWorkspace.TEXT_TitlePasteConfirm);
 
             var uiService = IoC.Get<ShowAdvancedMessageBox>();
-            var result = uiService(message, title, AdvancedMessageBoxButton.Yes | AdvancedMessageBoxButton.No, System.Windows.MessageBoxImage.Information, AdvancedMessageBoxResult.No);
+            var result = uiService(message, title, AdvancedMessageBoxButton.YesNo, System.Windows.MessageBoxImage.Information, AdvancedMessageBoxResult.No);
 
             if (!result.Equals(AdvancedMessageBoxResult.Yes))
                 return;

@@ -6,7 +6,7 @@ using DalroVio.Audio.Projects.Interfaces;
 using DalroVio.Globalization;
 using DalroVio.MVVM.Windows;
 using System.Windows;
-using static DalroVio.MVVM.Windows.MessageBoxes;
+using DalroVio.MVVM.Windows.MessageBoxes;
 
 namespace Armonia.Workspace.ViewModels.RubberBand
 {

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows;
 using DalroVio.Audio.Entities.PhysicalEntities;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Entities.Grouping;
 using DalroVio.Entities.Interfaces;
 

@@ -8,7 +8,7 @@ using DalroVio.Audio.Common._Amplifier.Interfaces;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Entities.InstallSys;
 using DalroVio.Audio.Entities.SourceEntities;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Collections.Threading;
 using DalroVio.Entities;

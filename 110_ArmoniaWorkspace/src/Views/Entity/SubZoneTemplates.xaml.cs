@@ -37,7 +37,7 @@ namespace Armonia.Workspace.Views.Entity
             // CanShowDetails then receives null.
             DalroVio.Entities.IEntity entity = null;
 
-            if (sender is FrameworkElement { DataContext: DalroVio.Audio.Entities.Zones.SubZones.ISubZone subZone })
+            if (sender is FrameworkElement { DataContext: DalroVio.Audio.Common.Windows.Zones.SubZones.ISubZone subZone })
             {
                 entity = subZone.RootEntity;
             }

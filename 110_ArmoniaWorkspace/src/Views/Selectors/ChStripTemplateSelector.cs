@@ -102,7 +102,7 @@ public sealed class ChStripTemplateSelector : DataTemplateSelector
         // fits, and anything unmatched is treated as an amplifier.
         switch (_entityC.EntityObject)
         {
-            case DalroVio.Audio.Entities.Speakers.ISpeaker _speaker:
+            case DalroVio.Audio.Windows.Speakers.ISpeaker _speaker:
                 _module = SPEAKER;
                 break;
             case DalroVio.Entities.Grouping.IGroup _group:
@@ -120,7 +120,7 @@ public sealed class ChStripTemplateSelector : DataTemplateSelector
             case DalroVio.Audio.Entities.SourceEntities.ISourceEntity _source:
                 _module = SOURCE;
                 break;
-            case DalroVio.Audio.Entities.Zones.IZone _zone:
+            case DalroVio.Audio.Common.Windows.Zones.IZone _zone:
                 _module = ZONE;
                 break;
             case DalroVio.Audio.Entities.PhysicalEntities.ILevelEntity _level:
@@ -138,7 +138,7 @@ public sealed class ChStripTemplateSelector : DataTemplateSelector
             case DalroVio.Audio.Entities.PhysicalEntities.ISysStandbyGpiEntity _sysStandby:
                 _module = SYSSTANDBY;
                 break;
-            case DalroVio.Audio.Entities.Zones.SubZones.ISubZone _subzone:
+            case DalroVio.Audio.Common.Windows.Zones.SubZones.ISubZone _subzone:
                 _module = SUBZONE;
                 break;
             default:

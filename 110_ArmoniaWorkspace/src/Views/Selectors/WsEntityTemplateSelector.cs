@@ -5,12 +5,12 @@ namespace Armonia.Workspace.Views.Selectors
     using DalroVio.Entities;
     using DalroVio.Entities.Grouping;
     using DalroVio.Entities.Interfaces;
-    using DalroVio.Audio.Entities.Speakers;
+    using DalroVio.Audio.Windows.Speakers;
     using DalroVio.Entities.ActiveSpeakers;
     using DalroVio.Audio.Entities.SourceEntities;
-    using DalroVio.Audio.Entities.Zones;
+    using DalroVio.Audio.Common.Windows.Zones;
     using DalroVio.Audio.Entities.PhysicalEntities;
-    using DalroVio.Audio.Entities.Zones.SubZones;
+    using DalroVio.Audio.Common.Windows.Zones.SubZones;
     using Armonia.Workspace.ViewModels;
     using Armonia.Workspace.Themes;
     using Armonia.Workspace.Views.Entity;

@@ -1,6 +1,6 @@
 using Armonia.Workspace.States;
 using Armonia.Workspace.States.Config;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Entities.Attributes;
 using DalroVio.Entities.Enums;
 using System.Collections.Generic;

@@ -6,7 +6,7 @@ using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Extensions;
 using DalroVio.Audio.Entities.SpeakerMates;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Projects;
 using DalroVio.Controls;
 using DalroVio.Controls.Designer;

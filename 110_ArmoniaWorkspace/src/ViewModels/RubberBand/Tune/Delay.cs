@@ -12,7 +12,7 @@ using Armonia.Workspace.States;
 using Armonia.Common.Status;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Events;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Tune
 {

@@ -4,7 +4,7 @@ using Armonia.Workspace.States.Tune;
 using Armonia.Workspace.ViewModels.RubberBand.Common;
 using Caliburn.Micro;
 using DalroVio.Audio.Common.Interfaces;
-using DalroVio.Audio.Entities.Zones.SubZones;
+using DalroVio.Audio.Common.Windows.Zones.SubZones;
 using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Entities;
 using DalroVio.MVVM.Windows;
@@ -65,10 +65,10 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Tune
         /// </summary>
         private bool isValidWhileDeployed(object item)
         {
-            if (item is DalroVio.Audio.Entities.Speakers.ISpeaker ||
+            if (item is DalroVio.Audio.Windows.Speakers.ISpeaker ||
                 item is DalroVio.Audio.Entities.SourceEntities.ISourceEntity ||
-                item is DalroVio.Audio.Entities.Zones.IZone ||
-                item is DalroVio.Audio.Entities.Zones.SubZones.ISubZone)
+                item is DalroVio.Audio.Common.Windows.Zones.IZone ||
+                item is DalroVio.Audio.Common.Windows.Zones.SubZones.ISubZone)
                 return true;
             return false;
         }

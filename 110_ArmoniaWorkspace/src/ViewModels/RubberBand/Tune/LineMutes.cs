@@ -9,7 +9,7 @@ using Armonia.Workspace.ViewModels.RubberBand.Common;
 using Armonia.Workspace.ViewModels.RubberBand.Tune.Enums;
 using Caliburn.Micro;
 using DalroVio.Audio.Entities.InstallSys;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Entities.Wrappers;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;
 using DalroVio.Entities.Interfaces;

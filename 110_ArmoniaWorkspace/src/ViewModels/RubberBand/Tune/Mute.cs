@@ -16,7 +16,7 @@ using System.Collections.Specialized;
 using Armonia.Workspace.States;
 using Armonia.Common.Status;
 using DalroVio.Audio.Windows;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Network;
 using Armonia.UI.Services;
 using Armonia.Workspace.States.Show;

@@ -177,7 +177,7 @@ using Armonia.Workspace.States.Tune;
         // When deployed only speakers are read; otherwise only items providing IProvideRbPolarity.
         if (DalroVio.Audio.Windows.InstallSys.InstallationSystemManager.Instance.IsDeployed)
           {
-           wrappers = this.Parent.SelectedItems.OfType<DalroVio.Audio.Entities.Speakers.ISpeaker>().ToList();
+           wrappers = this.Parent.SelectedItems.OfType<DalroVio.Audio.Windows.Speakers.ISpeaker>().ToList();
           }
         else
           {
@@ -265,7 +265,7 @@ using Armonia.Workspace.States.Tune;
         // read.
         if (DalroVio.Audio.Windows.InstallSys.InstallationSystemManager.Instance.IsDeployed)
            {
-           foreach (DalroVio.Audio.Entities.Speakers.ISpeaker wrapper in this.Parent.SelectedItems.OfType<DalroVio.Audio.Entities.Speakers.ISpeaker>())
+           foreach (DalroVio.Audio.Windows.Speakers.ISpeaker wrapper in this.Parent.SelectedItems.OfType<DalroVio.Audio.Windows.Speakers.ISpeaker>())
            {
              ((IProvidePolarity)wrapper).Polarity.EditableState = this.Value;
            }

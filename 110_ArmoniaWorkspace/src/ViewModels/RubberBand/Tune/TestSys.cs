@@ -15,7 +15,7 @@ using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Enums;
 using DalroVio.Audio.Entities.Equalizers;
 using DalroVio.Audio.Entities.Interfaces;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Entities.Wrappers;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;
 using DalroVio.Audio.Extensions;

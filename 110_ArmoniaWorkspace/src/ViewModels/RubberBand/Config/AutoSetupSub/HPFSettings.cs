@@ -5,7 +5,7 @@ using Armonia.Workspace.ViewModels.RubberBand.Common;
 using Caliburn.Micro;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Events.Interfaces;
 using DalroVio.Generic;
 using DalroVio.Globalization;

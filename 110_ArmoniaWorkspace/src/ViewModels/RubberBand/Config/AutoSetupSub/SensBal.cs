@@ -10,7 +10,7 @@ using Armonia.Workspace.Localization;
 using Armonia.Workspace.States.Config;
 using Armonia.Workspace.ViewModels.RubberBand.Common;
 using DalroVio.Audio.Common.Interfaces;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Extensions;
 using DalroVio.Globalization;
 using DalroVio.MVVM.Windows.Extensions;

@@ -1,6 +1,6 @@
 using Armonia.Workspace.Localization;
 using DalroVio.Audio.Entities.Interfaces;
-using DalroVio.Audio.Entities.RoutingLayout;
+using DalroVio.Audio.Windows.RoutingLayout;
 using DalroVio.Audio.Entities.Status;
 using DalroVio.Entities.ActiveSpeakers;
 using DalroVio.Globalization;

@@ -1,6 +1,6 @@
 using Caliburn.Micro;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.RoutingLayout;
+using DalroVio.Audio.Windows.RoutingLayout;
 using DalroVio.BaseImplementations;
 using DalroVio.Extensions;
 using System;

@@ -1,8 +1,8 @@
 using Caliburn.Micro;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Interfaces;
-using DalroVio.Audio.Entities.RoutingLayout;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.RoutingLayout;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Entities.Status;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Entities;

@@ -7,7 +7,7 @@ using System.ComponentModel;
 using Caliburn.Micro;
 using DalroVio;
 using DalroVio.Audio.Entities.PhysicalEntities;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.MVVM.Windows.Interfaces;
 using DalroVio.Audio.Controls.ViewModels;
 using DalroVio.MVVM;

@@ -13,9 +13,9 @@ using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Entities.InstallSys;
 using DalroVio.Audio.Entities.RackModules;
 using DalroVio.Audio.Entities.SourceEntities;
-using DalroVio.Audio.Entities.Speakers;
-using DalroVio.Audio.Entities.Zones;
-using DalroVio.Audio.Entities.Zones.SubZones;
+using DalroVio.Audio.Windows.Speakers;
+using DalroVio.Audio.Common.Windows.Zones;
+using DalroVio.Audio.Common.Windows.Zones.SubZones;
 using DalroVio.Entities.Components.Generic;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Tune.Controllers;

@@ -6,7 +6,7 @@ using System.Linq;
 using Armonia.Workspace.States;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Entities.InstallSys;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Entities.Wrappers;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;
 using DalroVio.Entities;

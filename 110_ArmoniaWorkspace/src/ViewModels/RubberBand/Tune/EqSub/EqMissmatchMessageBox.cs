@@ -2,7 +2,7 @@ using Caliburn.Micro;
 using Armonia.Workspace.Localization;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Entities;
 using DalroVio.Globalization;
 using DalroVio.MVVM.Windows;

@@ -6,7 +6,7 @@ using System.Windows.Input;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.PhysicalEntities;
 using DalroVio.Audio.Entities.SourceEntities;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Audio.Windows.Controls.PhysicalEntityControls;
 using Armonia.UI.ExtensionClass;
 using Armonia.UI.ViewModels.PhysicalControls;

@@ -1,7 +1,7 @@
 using System.Windows.Input;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.PhysicalEntities;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Entities.EntityModels;
 

@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Armonia.Workspace.Views.RubberBand.Design.PhysicalControls.Popups.Themes;
 using DalroVio.Audio.Entities.PhysicalEntities;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using Armonia.Workspace.ViewModels.Wrappers;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls.Popups.Selectors

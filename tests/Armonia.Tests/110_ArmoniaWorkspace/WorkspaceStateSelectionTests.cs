@@ -1,0 +1,27 @@
+using Armonia.Workspace.States;
+using Xunit;
+
+namespace Armonia.Tests.Workspace;
+
+public class WorkspaceStateSelectionTests
+{
+    [Fact]
+    public void SelectAndDeselect_TakeTheItemsListenersAdd_OnceEach()
+    {
+        var state = new SelectMode(null);
+        // an amplifier selected brings its channel with it, on select and on deselect
+        state.EnsureSelectionItems += (s, e) => { if (e.Items.Contains("amp")) e.AddItems(new[] { "channel" }); };
+        int changes = 0;
+        state.SelectionChanged += (s, e) => changes++;
+
+        state.SelectRange(new object[] { "amp", null, "amp" });
+        state.SelectItem("channel"); // already in: no change
+        Assert.Equal(new object[] { "amp", "channel" }, state.SelectedItems);
+        Assert.Equal(1, changes);
+
+        state.DeselectItem("amp");
+        Assert.Empty(state.SelectedItems);
+        state.DeselectItem("other"); // not selected: no change
+        Assert.Equal(2, changes);
+    }
+}
