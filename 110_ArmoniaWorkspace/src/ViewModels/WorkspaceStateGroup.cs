@@ -44,7 +44,7 @@ namespace Armonia.Workspace.ViewModels
         {
             this.Name = name;
             this.m_workspaceStates = new BindableCollection<BaseWorkspaceState>();
-            this.WorkspaceStates = this.m_workspaceStates.AsReadOnly();
+            this.WorkspaceStates = BindableCollectionExtensions.AsReadOnly(this.m_workspaceStates);
 
             // Notification suspension for bulk add.
             this.m_workspaceStates.IsNotifying = false;
