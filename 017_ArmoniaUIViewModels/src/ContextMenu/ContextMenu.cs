@@ -4,7 +4,6 @@ using System.Globalization;
 using Caliburn.Micro;
 
 using Armonia.UI.ContextMenu;
-using Armonia.UI.DocumentManager;
 using Armonia.UI.Menu;
 using Armonia.UI.ViewModels.Menu;
 
@@ -20,6 +19,8 @@ namespace Armonia.UI.ViewModels.ContextMenu
     /// </summary>
     public class ContextMenu : Menu.Menu, IContextMenu
     {
+
+        private static readonly ILog Log = Caliburn.Micro.LogManager.GetLog(typeof(ContextMenu));
 
         #region events
 

@@ -6,7 +6,6 @@ using DalroVio.Extensions;
 using DalroVio.MVVM.Interfaces;
 using DalroVio.MVVM.Windows;
 using DalroVio.MVVM.Windows.Extensions;
-using DalroVio.WebSDK.OEM.Interfaces;
 using System;
 using System.Collections.Generic;
 
@@ -77,7 +76,7 @@ namespace Armonia.UI.ViewModels.Menu
 			Items = new BindableCollection<IMenuItem>();
 
 			// Keeps each child's parent pointed at this item as the collection changes.
-			Items.SyncParent(this);
+			this.SyncParent(Items);
 		}
 
 		#region IParent implementation

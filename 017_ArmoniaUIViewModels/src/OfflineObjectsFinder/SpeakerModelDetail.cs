@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using Armonia.UI.OfflineObjectsFinder;
-using DalroVio.Audio.Entities.RoutingLayout;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.RoutingLayout;
+using DalroVio.Audio.Windows.Speakers;
 
 namespace Armonia.UI.ViewModels.OfflineObjectsFinder
 {

@@ -4,7 +4,7 @@ using System.Linq;
 using Armonia.UI.OfflineObjectsFinder;
 using Armonia.UI.ViewModels.Localization;
 using Caliburn.Micro;
-using DalroVio.Audio.Entities.RoutingLayout;
+using DalroVio.Audio.Windows.RoutingLayout;
 using DalroVio.Extensions;
 using DalroVio.Globalization.Extensions;
 using DalroVio.MVVM.Windows;

@@ -1,5 +1,4 @@
 using System;
-using DalroVio.MVVM.Payloads;
 
 namespace Armonia.UI.ViewModels.StatusBar
 {

@@ -1,4 +1,3 @@
-using DalroVio.Audio.Projects.Serialization;
 using DalroVio.Audio.Projects.Status;
 using DalroVio.Audio.Projects.Status.AudioSystem;
 using DalroVio.Compressing.SevenZip;
