@@ -1,5 +1,6 @@
 using System.Collections.Generic;
-using DalroVio.Audio.Common.GPI;
+using DalroVio.Audio.Entities.PhysicalEntities;
+using DalroVio.Entities;
 
 namespace DalroVio.Audio.Entities.GPI
 {
@@ -10,6 +11,17 @@ namespace DalroVio.Audio.Entities.GPI
         /// Count of general-purpose inputs the device offers.
         /// </summary>
         int NumberOfGpi { get; }
+    }
+
+    /// <summary>
+    /// A general-purpose input block that holds at most one assigned physical entity.
+    /// </summary>
+    public interface IGpi : IBlock
+    {
+        bool IsAssigned { get; }
+
+        bool TryAssign(IPhysicalEntity control);
+        IPhysicalEntity GetAssignedEntity();
     }
 
     public interface IProvideGPI

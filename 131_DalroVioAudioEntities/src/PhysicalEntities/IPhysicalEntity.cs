@@ -1,4 +1,3 @@
-using DalroVio.Audio.Common.GPI;
 using DalroVio.Audio.Entities.GPI;
 using DalroVio.Entities;
 using DalroVio.Events.Interfaces;
