@@ -8,6 +8,11 @@ namespace DalroVio.Entities
         ReadWrite,
         READ_ONLY,
 
+        // Accesses only the ADAU model families (and the preset manager's slot filter) use. They are only set
+        // and compared in code (never cast, stored or sent), so they are new members after the others.
+        Write,
+        Internal,
+
         // Short names the custom-model families give to the same accesses.
         RW = ReadWrite,
         RO = READ_ONLY,
@@ -16,6 +21,9 @@ namespace DalroVio.Entities
         // Names other model families give to read-only access. The enum is only set and compared
         // in code (never stored or sent), so these are aliases of READ_ONLY, like R above.
         Read = READ_ONLY,
-        ReadOnly = READ_ONLY
+        ReadOnly = READ_ONLY,
+
+        // Name the ADAU model families give to read-write access.
+        ReadAndWrite = ReadWrite
     }
 }

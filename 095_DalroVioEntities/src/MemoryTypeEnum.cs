@@ -14,6 +14,19 @@ namespace DalroVio.Entities
         PRESET,
         Usb,
         ControllerFlash,
-        AmplifierFlash
+        AmplifierFlash,
+
+        // Memories only the ADAU model families have. They are only set and compared in code (never cast,
+        // stored or sent), so they are new members after the others, which keep their values.
+        List,
+        ListFile,
+        NoMemory,
+        PSeq,
+        Persistent,
+        SPIFlash,
+
+        // Names the ADAU model families give to the same memories.
+        Eeprom = EEPROM,
+        PresetMemory = PRESET
     }
 }

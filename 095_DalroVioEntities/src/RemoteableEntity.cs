@@ -87,6 +87,16 @@ namespace DalroVio.Entities
             RemoteableName = CreateNameComponent();
         }
 
+        /// <summary>
+        /// Builds the entity's components; derived entities call it from their constructor once their
+        /// own fields are set, and build their components after the base ones. The base component is
+        /// the device name, which the later components may hook.
+        /// </summary>
+        protected virtual void InitializeComponents()
+        {
+            RemoteableName ??= CreateNameComponent();
+        }
+
         #region Identity and link data
 
         /// <summary>
@@ -275,6 +285,42 @@ namespace DalroVio.Entities
         protected virtual bool CheckInitializationAbortion()
         {
             return !IsLinkActive;
+        }
+
+        /// <summary>
+        /// Asked when the device answered the initialization command and its handler took the answer:
+        /// false makes the initialization fail. The base accepts every handled answer.
+        /// </summary>
+        protected virtual bool ValidateInitializeCommandResult(Operation operation)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Asked when the device answered the realign command and its handler took the answer: false
+        /// makes the realign fail. The base accepts every handled answer.
+        /// </summary>
+        protected virtual bool ValidateRealignCommandResult(Operation operation)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// True when the entity can be reset now: a reset is sent to the device, so it needs the link
+        /// to take commands.
+        /// </summary>
+        public virtual bool CanReset()
+        {
+            return CanInvokeCommands();
+        }
+
+        /// <summary>
+        /// Compares the entity with another one (a device, or a status to apply): 0 when it is an entity
+        /// of the same model, -1 otherwise.
+        /// </summary>
+        public virtual int CompareTo(object obj)
+        {
+            return obj is IEntity other && Equals(other.Model, Model) ? 0 : -1;
         }
 
         protected virtual void OnLinked(string entityId, string communicationId, string protocolId, bool linkActive)
@@ -706,7 +752,7 @@ namespace DalroVio.Entities
         /// <summary>
         /// Stops sending commands (except those that need the link paused).
         /// </summary>
-        public void PauseCommunicationLink()
+        public virtual void PauseCommunicationLink()
         {
             if (!m_IsCommunicationLinkPaused)
             {
@@ -719,7 +765,7 @@ namespace DalroVio.Entities
         /// Sends commands again; with forceInitialization the entity initializes again as after a
         /// link-up.
         /// </summary>
-        public void ResumeCommunicationLink(bool ignoreNextDesynchronization, bool forceInitialization)
+        public virtual void ResumeCommunicationLink(bool ignoreNextDesynchronization, bool forceInitialization)
         {
             if (!m_IsCommunicationLinkPaused)
             {
@@ -746,24 +792,38 @@ namespace DalroVio.Entities
             return IsLinkActive && !m_IsCommunicationLinkPaused && !IsDisposedOrDisposing();
         }
 
+        public bool CanInvokeCommand(Command command)
+        {
+            return CanInvokeCommand(command, out _);
+        }
+
         /// <summary>
         /// A command can be sent when the link is active and not paused (or the command needs it
-        /// paused) and the model's predicate for its type, if any, allows it.
+        /// paused) and the model's predicate for its type, if any, allows it; reason tells why not.
         /// </summary>
-        public bool CanInvokeCommand(Command command)
+        public virtual bool CanInvokeCommand(Command command, out string reason)
         {
             if (command == null || !IsLinkActive || IsDisposedOrDisposing())
             {
+                reason = command == null ? "No command" : !IsLinkActive ? "Link not active" : "Entity disposed";
                 return false;
             }
 
             if (m_IsCommunicationLinkPaused && !command.NeedsCommunicationLinkPaused)
             {
+                reason = "Communication link paused";
                 return false;
             }
 
             var predicate = (Model as IRemoteableEntityModel)?.GetInvokePredicate(command.GetType());
-            return predicate == null || predicate(command, this);
+            if (predicate != null && !predicate(command, this))
+            {
+                reason = "Refused by the model's predicate";
+                return false;
+            }
+
+            reason = null;
+            return true;
         }
 
         public bool InvokeCommand(Command command)
@@ -1032,16 +1092,16 @@ namespace DalroVio.Entities
 
             if (command != null && ReferenceEquals(command, m_InitializationCommand))
             {
-                if (result == true)
+                if (result == true && ValidateInitializeCommandResult(operation))
                     ReportInitializationEnded(operation);
-                else if (result == false)
+                else if (result != null)
                     _CommandFailed(command);
             }
             else if (command != null && ReferenceEquals(command, m_RealignCommand))
             {
-                if (result == true)
+                if (result == true && ValidateRealignCommandResult(operation))
                     ReportRealignEnded(operation);
-                else if (result == false)
+                else if (result != null)
                     _CommandFailed(command);
             }
 

@@ -94,8 +94,8 @@ namespace DalroVio.Audio.Models.Adau
 
             var entityWildCardExtensions = supportedFileExtensions.Select(x => $"*{x}").ToArray();
 
-            // Each TryImport call receives this same variable by reference, so the registry read
-            // below reflects the most recent import.
+            // Each TryImport call writes this same variable, so the registry read below reflects
+            // the most recent import.
             AudioSystemStatusEntity originalStatus = default;
 
             foreach (var path in presetDesc.PresetsDirectories)
@@ -114,18 +114,10 @@ namespace DalroVio.Audio.Models.Adau
 
                     foreach (var presetFile in allFactoryPresets)
                     {
-                        // The index restarts at 0 for each file, so every entry is built with
-                        // index 0.
+                        // The index restarts at 0 for each file and counts its modules.
                         uint i = 0;
                         PIoC.Get<IFileTypeManager>()
-                            .TryImport("Entity", presetFile, ref originalStatus);
-
-
-
-                        // A single PresetEntry is reused for up to four modules. Each pass
-                        // overwrites Data and adds the same object again, so every added reference
-                        // holds the last module's data.
-                        var presetEntry = new PresetEntry(DalroVio.Entities.MemoryTypeEnum.PresetMemory, (byte)i, "");
+                            .TryImport("Entity", presetFile, out originalStatus);
 
                         for (var m = 0; m < 4; m++)
                         {
@@ -137,6 +129,7 @@ namespace DalroVio.Audio.Models.Adau
                             if (originalStatus.Status.Registry.TryGetValue($"Module_{m}", out var data))
                             {
                                 var byteValue = (byte[])data;
+                                var presetEntry = new PresetEntry(DalroVio.Entities.MemoryTypeEnum.PresetMemory, (byte)i, "");
                                 presetEntry.Name = Path.GetFileNameWithoutExtension(presetFile);
                                 presetEntry.Data = new byte[byteValue.Length];
                                 byteValue.CopyTo(presetEntry.Data, 0);

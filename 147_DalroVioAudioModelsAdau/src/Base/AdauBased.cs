@@ -16,6 +16,7 @@ using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.KAESOP;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Common.Operations;
+using DalroVio.Audio.Common.Wrappers;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Entities.Extensions;
 using DalroVio.Audio.Entities.Features;
@@ -199,19 +200,19 @@ namespace DalroVio.Audio.Models.Adau.Base
         public static bool CanInvokeGetStatus(Command command, ICommandProducer producer)
         {
             var adauBased = producer as AdauBased;
-            return adauBased != null && !adauBased.IsInitializing && !adauBased.IsRealigning && adauBased.CanInvokeCommand(command);
+            return adauBased != null && !adauBased.IsInitializing && !adauBased.IsRealigning && adauBased.CanInvokeCommands();
         }
 
         public static bool CanInvokeGetMeters(Command command, ICommandProducer producer)
         {
             var adauBased = producer as AdauBased;
-            return adauBased != null && !adauBased.IsInitializing && !adauBased.IsRealigning && adauBased.CanInvokeCommand(command);
+            return adauBased != null && !adauBased.IsInitializing && !adauBased.IsRealigning && adauBased.CanInvokeCommands();
         }
 
         public static bool CanInvokeGetPowerSupplyStatus(Command command, ICommandProducer producer)
         {
             var adauBased = producer as AdauBased;
-            return adauBased != null && !adauBased.IsInitializing && !adauBased.IsRealigning && adauBased.CanInvokeCommand(command);
+            return adauBased != null && !adauBased.IsInitializing && !adauBased.IsRealigning && adauBased.CanInvokeCommands();
         }
 
         public static bool AvoidProbeDuringPresetMgmt(IEntity entity, bool probe)

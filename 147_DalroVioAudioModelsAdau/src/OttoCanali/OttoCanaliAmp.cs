@@ -25,7 +25,7 @@ namespace DalroVio.Audio.Models.Adau.OttoCanali
         public static bool CanInvokeGetGpio(Command command, ICommandProducer producer)
         {
             var amp = producer as OttoCanaliAmp;
-            return amp != null && !amp.IsInitializing && !amp.IsRealigning && amp.CanInvokeCommand(command);
+            return amp != null && !amp.IsInitializing && !amp.IsRealigning && amp.CanInvokeCommands();
         }
 
         /// <summary>
