@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using DalroVio.Audio.Common.DSP4.Commands;
 using DalroVio.Audio.Entities;
 using DalroVio.CurvesOperations;

@@ -32,7 +32,7 @@ namespace DalroVio.Audio.Models.DSP4
                 {
                     Description = "ListFile",
                     MemoryAccess = MemoryAccessEnum.READ_ONLY,
-                    MemoryType = MemoryTypeEnum.PERSONAL_USER_FILE,
+                    MemoryType = MemoryTypeEnum.ListFile,
                     NumberOfPresets = 10
                 },
                 new DeviceFamilyMemorySlot

@@ -6,7 +6,6 @@ using DalroVio.Audio.Windows.Enums;
 using DalroVio.Audio.Windows.Interfaces;
 using DalroVio.Entities;
 using DalroVio.Events;
-using DalroVio.Events.Diagnostic;
 using DalroVio.Events.Identifiers;
 using DalroVio.Events.Interfaces;
 

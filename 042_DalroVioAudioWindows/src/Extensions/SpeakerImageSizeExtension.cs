@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Controls;
 using DalroVio.Audio.Windows.Enums;
+using DalroVio.Audio.Entities.RoutingLayout.Enums;
 
 namespace DalroVio.Audio.Windows.Extensions
 {

@@ -1,5 +1,6 @@
 using System;
 using DalroVio.Audio.Windows.Enums;
+using DalroVio.Audio.Entities.RoutingLayout.Enums;
 using DalroVio.Entities.Windows.Speakers;
 
 namespace DalroVio.Audio.Windows.Extensions

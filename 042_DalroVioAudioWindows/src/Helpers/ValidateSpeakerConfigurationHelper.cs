@@ -1,5 +1,4 @@
 using DalroVio.Audio.Common.Filters.Enums;
-using DalroVio.Audio.Common.Speaker2;
 using DalroVio.Audio.Windows.RoutingLayout;
 using DalroVio.Entities.Windows.Speakers;
 using System;

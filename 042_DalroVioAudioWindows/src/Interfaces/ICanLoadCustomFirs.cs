@@ -1,7 +1,5 @@
 using DalroVio.Audio.Common.Equalizers.Filters;
 using DalroVio.Audio.Common.Interfaces;
-using DalroVio.Audio.Windows.InputEntities;
-using DalroVio.Tasks;
 
 namespace DalroVio.Audio.Windows.Interfaces
 {

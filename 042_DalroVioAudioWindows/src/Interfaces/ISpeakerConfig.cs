@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using System.Windows.Controls;
-using DalroVio.Audio.Common.Windows.RoutingLayout.PowerTap;
-using DalroVio.Audio.Equalizers;
 using DalroVio.Audio.Windows.Enums;
+using DalroVio.Audio.Entities.RoutingLayout.Enums;
 using DalroVio.Audio.Windows.RoutingLayout;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Windows.ActiveSpeakers;
-using DalroVio.Audio.Windows.Equalizers;
 
 namespace DalroVio.Audio.Windows.Interfaces
 {

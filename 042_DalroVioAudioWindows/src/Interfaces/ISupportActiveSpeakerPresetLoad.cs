@@ -1,3 +1,4 @@
+using DalroVio.Audio.Entities.Status;
 using DalroVio.Entities;
 using DalroVio.Entities.Windows.ActiveSpeakers;
 using DalroVio.Audio.Windows.RoutingLayout;

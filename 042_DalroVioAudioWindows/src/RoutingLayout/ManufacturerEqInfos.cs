@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DalroVio.Audio.Entities.Status;
+using DalroVio.Audio.Entities.RoutingLayout.Enums;
 using DalroVio.Audio.Windows.Interfaces;
 using DalroVio.BaseImplementations;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Entities;
+using DalroVio.Extensions;
 using DalroVio.Windows.Extensions;
 
 namespace DalroVio.Audio.Windows.RoutingLayout
@@ -343,9 +346,9 @@ namespace DalroVio.Audio.Windows.RoutingLayout
     public class RatedPowerTapsConfiguration : ChildBase<RatedPowerConfiguration>, IHaveRatedPowerTapsInfo, IStatusAware
     {
         private IReadOnlyList<double> m_taps;
-        private Enums.RatedPowerTapsVoltage m_voltage;
+        private RatedPowerTapsVoltage m_voltage;
 
-        public Enums.RatedPowerTapsVoltage Voltage
+        public RatedPowerTapsVoltage Voltage
         {
             get { return m_voltage; }
             set
@@ -395,7 +398,7 @@ namespace DalroVio.Audio.Windows.RoutingLayout
 
         public void SetStatus(BaseStatus status, StatusOperation operation = StatusOperation.None)
         {
-            status.RestoreProperty<int>("Voltage", v => Voltage = (Enums.RatedPowerTapsVoltage)v);
+            status.RestoreProperty<int>("Voltage", v => Voltage = (RatedPowerTapsVoltage)v);
             status.RestoreProperty<IReadOnlyList<double>>("Taps", v => Taps = v);
         }
     }

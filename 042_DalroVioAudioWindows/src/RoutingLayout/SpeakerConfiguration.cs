@@ -1,6 +1,8 @@
 using Caliburn.Micro;
 using DalroVio.Audio.Windows.Enums;
+using DalroVio.Audio.Entities.RoutingLayout.Enums;
 using DalroVio.Audio.Windows.Extensions;
+using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Windows.Interfaces;
 using DalroVio.Audio.Windows.Status;
 using DalroVio.BaseImplementations;
@@ -661,7 +663,7 @@ namespace DalroVio.Audio.Windows.RoutingLayout
       {
         // Any I/O failure is logged as a warning and reported as false, and the current image
         // stays unchanged.
-        IoC.Get<Diagnostics.Logging.ILogService>().WriteWarning(ex.GetLogMessage());
+        IoC.Get<DalroVio.MVVM.ILogService>().WriteWarning(ex.GetLogMessage());
         return false;
       }
 

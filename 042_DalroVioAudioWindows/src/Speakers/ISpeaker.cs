@@ -15,6 +15,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using DalroVio.Audio.Common.Windows.Zones.SubZones;
+using DalroVio.Windows.Grouping;
 
 namespace DalroVio.Audio.Windows.Speakers
 {
@@ -34,7 +35,7 @@ namespace DalroVio.Audio.Windows.Speakers
         IProvideName,
         ISupportEventDrivenCondition,
         IProvideEventSourceType,
-        IProvideOverallMute,
+        DalroVio.Entities.Interfaces.IProvideOverallMute,
         IProvideOverallPolarity,
         IProvideOverallGain,
         IProvideOverallDelay,

@@ -1,6 +1,7 @@
 using Caliburn.Micro;
 using ICSharpCode.SharpZipLib.Zip;
 using DalroVio.Audio.Windows.Enums;
+using DalroVio.Audio.Entities.RoutingLayout.Enums;
 using DalroVio.Audio.Windows.Extensions;
 using DalroVio.Audio.Windows.RoutingLayout;
 using DalroVio.BaseImplementations;
