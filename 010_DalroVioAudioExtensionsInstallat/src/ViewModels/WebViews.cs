@@ -12,7 +12,7 @@ using Armonia.UI;
 using Caliburn.Micro;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Controls;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Audio.Extensions.InstallationViews.Enums;
 using DalroVio.Audio.Extensions.InstallationViews.Localization;
 using DalroVio.Audio.Extensions.InstallationViews.Models.Json.WebViews;

@@ -1,10 +1,10 @@
 using Caliburn.Micro;
 using Microsoft.AspNetCore.Mvc;
 using DalroVio.Audio.Common.Interfaces;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Entities.SourceEntities;
-using DalroVio.Audio.Entities.Zones;
-using DalroVio.Audio.Entities.Zones.SubZones;
+using DalroVio.Audio.Common.Windows.Zones;
+using DalroVio.Audio.Common.Windows.Zones.SubZones;
 using DalroVio.Audio.Extensions.InstallationViews.Models.Json.WebViews;
 using DalroVio.Audio.Extensions.InstallationViews.Server.Models;
 using DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls;

@@ -1,5 +1,5 @@
 using DalroVio.Audio.Common.Interfaces;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Mathematics;
 using DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UIControls;

@@ -1,8 +1,8 @@
 using Caliburn.Micro;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.InstallSys;
-using DalroVio.Audio.Entities.Zones;
-using DalroVio.Audio.Entities.Zones.SubZones;
+using DalroVio.Audio.Common.Windows.Zones;
+using DalroVio.Audio.Common.Windows.Zones.SubZones;
 using DalroVio.Audio.Extensions.InstallationViews.Interfaces;
 using DalroVio.Audio.Extensions.InstallationViews.Models.Json.AppViews;
 using DalroVio.BaseImplementations;

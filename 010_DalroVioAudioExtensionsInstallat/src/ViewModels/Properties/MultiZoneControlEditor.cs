@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using DalroVio.Audio.Controls.ViewModels;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UIControls;
 using DalroVio.Collections;
 using DalroVio.Collections.ObjectModel;

@@ -2,7 +2,7 @@ using Armonia.UI.Workspace;
 using Armonia.UI.Workspace.Extensions;
 using Caliburn.Micro;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Extensions.InstallationViews.Enums;
 using DalroVio.Audio.Extensions.InstallationViews.Localization;
 using DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UIControls;

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Controls.ViewModels;
-using DalroVio.Audio.Entities.Zones.SubZones;
+using DalroVio.Audio.Common.Windows.Zones.SubZones;
 using DalroVio.Audio.Extensions.InstallationViews.Enums;
 using DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UIControls;
 using DalroVio.MVVM.Patching;

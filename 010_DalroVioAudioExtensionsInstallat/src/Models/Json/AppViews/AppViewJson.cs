@@ -47,7 +47,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.Models.Json.AppViews
 			{
 				// Zones are matched by id against the current audio system. Saved ids with no
 				// matching zone are skipped.
-				var zones = IoC.Get<IAudioPluginHost>().AudioSystem.Entities.OfType<DalroVio.Audio.Entities.Zones.IZone>().ToList();
+				var zones = IoC.Get<IAudioPluginHost>().AudioSystem.Entities.OfType<DalroVio.Audio.Common.Windows.Zones.IZone>().ToList();
 				vmAppView.SelectedZones.AddRange(zones.Where(x => json.Zones.Any(y => y.Id == x.ZoneId)));
 			}
 
@@ -55,7 +55,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.Models.Json.AppViews
 			// precedence.
 			if (json.SubZones != null && vmAppView.SelectedZones.Count == 0)
 			{
-				var subZones = IoC.Get<IAudioPluginHost>().AudioSystem.Entities.OfType<DalroVio.Audio.Entities.Zones.IZone>()
+				var subZones = IoC.Get<IAudioPluginHost>().AudioSystem.Entities.OfType<DalroVio.Audio.Common.Windows.Zones.IZone>()
 					.SelectMany(x => x.SubZones).ToList();
 				vmAppView.SelectedSubZones.AddRange(subZones.Where(x => json.SubZones.Any(y => y.Id == x.SubZoneId)));
 			}
