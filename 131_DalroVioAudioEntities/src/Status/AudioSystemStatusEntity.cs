@@ -156,6 +156,41 @@ namespace DalroVio.Audio.Entities.Status
             }
         }
 
+        /// <summary>
+        /// Reads a status tree saved by <see cref="Export"/> (preset .pam files). False when the file
+        /// can't be read as a status tree; a tree of another device family than
+        /// <paramref name="validFamily"/> throws <see cref="InvalidFileFormatException"/>.
+        /// </summary>
+        public static bool Import(string path, int? validFamily, out AudioSystemStatusEntity status)
+        {
+            try
+            {
+#pragma warning disable CS0618
+                status = Serializer<AudioSystemStatusEntity>.LoadBinary(path);
+#pragma warning restore CS0618
+            }
+            catch (Exception e) when (e is System.IO.IOException || e is UnauthorizedAccessException || e is SerializationException || e is InvalidCastException)
+            {
+                status = null;
+            }
+
+            if (status == null)
+            {
+                return false;
+            }
+
+            status.ValidateWithFamily(validFamily);
+            return true;
+        }
+
+        /// <summary>
+        /// Saves the status tree to a file with the version-agnostic binder, so later versions read it.
+        /// </summary>
+        public static void Export(AudioSystemStatusEntity status, string path)
+        {
+            Serializer<AudioSystemStatusEntity>.SaveBinary(status, path, VersionAgnosticSerializationBinder.Default);
+        }
+
         private static BaseStatus cloneStatus(BaseStatus status)
         {
             if (status == null)

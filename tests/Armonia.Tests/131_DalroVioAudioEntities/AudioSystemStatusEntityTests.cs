@@ -22,21 +22,24 @@ namespace Armonia.Tests.AudioEntities
         }
 
         [Fact]
-        public void StatusTreeRoundTripsThroughTheBinaryStatusSerializer()
+        public void PresetFileExportThenImportKeepsTheTreeAndChecksItsFamily()
         {
-            // The program saves entity trees as rack files with Serializer<AudioSystemStatusEntity>.SaveBinary/LoadBinary.
             AppContext.SetSwitch("System.Runtime.Serialization.EnableUnsafeBinaryFormatterSerialization", true);
-            using var stream = new MemoryStream();
-            Serializer<AudioSystemStatusEntity>.SaveBinary(Tree(12), stream);
-            stream.Position = 0;
-            var read = Serializer<AudioSystemStatusEntity>.LoadBinary(stream);
+            var path = Path.GetTempFileName();
+            AudioSystemStatusEntity.Export(Tree(12), path);
 
+            Assert.True(AudioSystemStatusEntity.Import(path, 12, out var read));
             Assert.Equal(("7", "Amp", "M1"), (read.Id, read.Name, read.ModelId));
             Assert.Equal("u1", Assert.IsType<BlockStatus>(read.Status).UniqueId);
-            Assert.Equal(12, read.Status.Registry["DeviceFamilyId"]);
             Assert.Equal("child", Assert.Single(read.ChildrenStatus).Id);
             Assert.Equal("Group1", Assert.Single(read.Groups).Second);
             Assert.Empty(read.SubZones);
+            Assert.Throws<InvalidFileFormatException>(() => AudioSystemStatusEntity.Import(path, 30, out _));
+
+            File.WriteAllText(path, "not a preset");
+            Assert.False(AudioSystemStatusEntity.Import(path, null, out var none));
+            Assert.Null(none);
+            File.Delete(path);
         }
 
         [Fact]

@@ -165,7 +165,7 @@ namespace DalroVio.Audio.Models.Ipal.IPAL.Limiters {
                     ReleaseTime.InvokeCommand(ReleaseTime.DecodedEditableState);
                 Hold.InvokeCommand(Hold.DecodedEditableState);
             }
-            base.InvokeCommand(new SetLimiterEnabledCommand(value ? EnableDisableType.Enable : EnableDisableType.Disable, LimiterIndex));
+            base.InvokeCommand(new SetLimiterEnabledCommand(value ? EnableDisableType.Enabled : EnableDisableType.Disabled, LimiterIndex));
         }
 
         public override void GainInvokeCommand(double value)
@@ -188,7 +188,7 @@ namespace DalroVio.Audio.Models.Ipal.IPAL.Limiters {
             if (UseGain)
                 handleUpdateGain(data.GainFactor);
             handleUpdateThreshold(data.Threshold);
-            Enable.UpdateRemoteState(data.Enabled == EnableDisableType.Enable);
+            Enable.UpdateRemoteState(data.Enabled == EnableDisableType.Enabled);
             SpareArea.UpdateRemoteState(data.Spare);
         }
 
@@ -300,7 +300,7 @@ namespace DalroVio.Audio.Models.Ipal.IPAL.Limiters {
         public IPALClipLimiter(IComponentContainer parent) :this("Brownout", parent) { }
 
         public IPALClipLimiter(string blockId, IComponentContainer parent)
-            :base(blockId, parent, LimiterIndex.Brownout, false)
+            :base(blockId, parent, LimiterIndex.ClipLimiter, false)
         {
             UseAttack = false;
             UseRelease = false;
@@ -399,7 +399,7 @@ namespace DalroVio.Audio.Models.Ipal.IPAL.Limiters {
         {}
 
         public IPALCurrentLimiter(string blockId, IComponentContainer parent)
-            : base(blockId, parent, LimiterIndex.Current, false)
+            : base(blockId, parent, LimiterIndex.CurrentLimiter, false)
         {
             UseAttack = true;
             UseRelease = true;

@@ -25,15 +25,15 @@ namespace DalroVio.Audio.Models.Ipal.IPAL.Limiters
 
         static IPALPowerLimiter()
         {
-            m_stateDetailsRegister.Add(StateDetailsEnum.Level, new NumericalChangeableStateDetails(500, 10, 700, 1, 5, UnitMeasure.Watt));
+            m_stateDetailsRegister.Add(StateDetailsEnum.Threshold, new NumericalChangeableStateDetails(500, 10, 700, 1, 5, UnitMeasure.Watt));
             // Attack runs from 10 to 3000 ms. The normalized bounds are the same span in seconds:
             // 3000 ms gives 3 and 10 ms gives 0.01.
-            m_stateDetailsRegister.Add(StateDetailsEnum.Attack, new NumericalChangeableStateDetails(3000, 10, 3000, 1, 100, UnitMeasure.Millisecond)
+            m_stateDetailsRegister.Add(StateDetailsEnum.AttackTime, new NumericalChangeableStateDetails(3000, 10, 3000, 1, 100, UnitMeasure.Millisecond)
             {
                 NormalizedMaximum = 3,
                 NormalizedMinimum = 0.01d
             });
-            m_stateDetailsRegister.Add(StateDetailsEnum.Release, new NumericalChangeableStateDetails(10, 10, 3000, 1, 100, UnitMeasure.Millisecond)
+            m_stateDetailsRegister.Add(StateDetailsEnum.ReleaseTime, new NumericalChangeableStateDetails(10, 10, 3000, 1, 100, UnitMeasure.Millisecond)
             {
                 NormalizedMaximum = 3,
                 NormalizedMinimum = 0.01d
@@ -47,7 +47,7 @@ namespace DalroVio.Audio.Models.Ipal.IPAL.Limiters
         }
 
         public IPALPowerLimiter(string blockId, IComponentContainer parent)
-            : base(blockId, parent, IPALParameters.LimiterIndex.Power, false)
+            : base(blockId, parent, IPALParameters.LimiterIndex.PowerLimiter, false)
         {
             UseAttack = true;
             UseRelease = true;

@@ -20,7 +20,7 @@ namespace DalroVio.Audio.Models.Ipal.IPAL.Limiters
         {
             // Threshold runs from 40 to 70 degrees Celsius, which is why DisplayThUnitMeasure uses
             // the Celsius symbol.
-            m_stateDetailsRegister.Add(StateDetailsEnum.Level, new NumericalChangeableStateDetails(70, 40, 70, 1, 5, UnitMeasure.Celsius));
+            m_stateDetailsRegister.Add(StateDetailsEnum.Threshold, new NumericalChangeableStateDetails(70, 40, 70, 1, 5, UnitMeasure.Celsius));
             // Thermal modulation slope in dB per degree Celsius, from 0.01 to 3 in steps of 0.01.
             m_stateDetailsRegister.Add(DalroVio.Audio.Common.Components.StateDetailsEnum.ThermalModMinMax, new NumericalChangeableStateDetails(1, 0.01, 3, .01, 1, UnitMeasure.DecibelPerCelsius));
         }
@@ -32,7 +32,7 @@ namespace DalroVio.Audio.Models.Ipal.IPAL.Limiters
         }
 
         public IPALThermalLimiter(string blockId, IComponentContainer parent)
-            : base(blockId, parent, IPALParameters.LimiterIndex.Thermal, true)
+            : base(blockId, parent, IPALParameters.LimiterIndex.ThermalLimiter, true)
         {
             // This limiter registers no Attack or Release details, so those lookups go to the
             // base.

@@ -22,16 +22,16 @@ namespace DalroVio.Audio.Models.Ipal.IPAL.Limiters
         {
             // Level is in dBFS from -20 to 3, so thresholds slightly above full scale are
             // accepted.
-            m_stateDetailsRegister.Add(StateDetailsEnum.Level, new NumericalChangeableStateDetails(0, -20, 3, 1f, 2, UnitMeasure.DecibelToFS));
+            m_stateDetailsRegister.Add(StateDetailsEnum.Threshold, new NumericalChangeableStateDetails(0, -20, 3, 1f, 2, UnitMeasure.DecibelToFS));
             // Attack can go down to 0 ms. The normalized span of 0 to 0.01 is the same 0 to 10 ms
             // expressed in seconds.
-            m_stateDetailsRegister.Add(StateDetailsEnum.Attack, new NumericalChangeableStateDetails(0, 0, 10, 1, 5, UnitMeasure.Millisecond)
+            m_stateDetailsRegister.Add(StateDetailsEnum.AttackTime, new NumericalChangeableStateDetails(0, 0, 10, 1, 5, UnitMeasure.Millisecond)
             {
                 NormalizedMaximum = 0.01,
                 NormalizedMinimum = 0
             });
             // Release from 10 to 1000 ms maps to 0.01 to 1 in seconds.
-            m_stateDetailsRegister.Add(StateDetailsEnum.Release, new NumericalChangeableStateDetails(50, 10, 1000, 1, 10, UnitMeasure.Millisecond)
+            m_stateDetailsRegister.Add(StateDetailsEnum.ReleaseTime, new NumericalChangeableStateDetails(50, 10, 1000, 1, 10, UnitMeasure.Millisecond)
             {
                 NormalizedMaximum = 1,
                 NormalizedMinimum = 0.01d
@@ -45,7 +45,7 @@ namespace DalroVio.Audio.Models.Ipal.IPAL.Limiters
         }
 
         public IPALVoltagePeakLimiter(string blockId, IComponentContainer parent)
-            : base(blockId, parent, IPALParameters.LimiterIndex.VoltagePeak, false)
+            : base(blockId, parent, IPALParameters.LimiterIndex.PeakVoltageLimiter, false)
         {
             UseAttack = true;
             UseRelease = true;

@@ -40,13 +40,13 @@ namespace DalroVio.Audio.Models.Ipal.IPAL.Limiters
 
         static IPALVoltageRMSLimiter()
         {
-            m_stateDetailsRegister.Add(StateDetailsEnum.Level, new NumericalChangeableStateDetails(50, 10, 150, 1, 3, UnitMeasure.Volt));
-            m_stateDetailsRegister.Add(StateDetailsEnum.Attack, new NumericalChangeableStateDetails(1000, 10, 1000, 1, 10, UnitMeasure.Millisecond)
+            m_stateDetailsRegister.Add(StateDetailsEnum.Threshold, new NumericalChangeableStateDetails(50, 10, 150, 1, 3, UnitMeasure.Volt));
+            m_stateDetailsRegister.Add(StateDetailsEnum.AttackTime, new NumericalChangeableStateDetails(1000, 10, 1000, 1, 10, UnitMeasure.Millisecond)
             {
                 NormalizedMaximum = 1,
                 NormalizedMinimum = 0.01d
             });
-            m_stateDetailsRegister.Add(StateDetailsEnum.Release, new NumericalChangeableStateDetails(1000, 10, 1000, 1, 10, UnitMeasure.Millisecond)
+            m_stateDetailsRegister.Add(StateDetailsEnum.ReleaseTime, new NumericalChangeableStateDetails(1000, 10, 1000, 1, 10, UnitMeasure.Millisecond)
             {
                 NormalizedMaximum = 1,
                 NormalizedMinimum = 0.01d
@@ -60,7 +60,7 @@ namespace DalroVio.Audio.Models.Ipal.IPAL.Limiters
         }
 
         public IPALVoltageRMSLimiter(string blockId, IComponentContainer parent)
-            : base(blockId, parent, IPALParameters.LimiterIndex.VoltageRMS, false)
+            : base(blockId, parent, IPALParameters.LimiterIndex.RmsVoltageLimiter, false)
         {
             UseAttack = true;
             UseRelease = true;
@@ -78,8 +78,8 @@ namespace DalroVio.Audio.Models.Ipal.IPAL.Limiters
 
             // Turning input mode off restores the registered details. Release is never swapped and
             // keeps 10 to 1000 ms in both modes.
-            AttackTime.UpdateStateDetails(Enable0 ? InputModeAttacktimeSd : this.GetStateDetails<double>(StateDetailsEnum.Attack));
-            Threshold.UpdateStateDetails(Enable0 ? InputModeThresholdSd : this.GetStateDetails<double>(StateDetailsEnum.Level));
+            AttackTime.UpdateStateDetails(Enable0 ? InputModeAttacktimeSd : this.GetStateDetails<double>(StateDetailsEnum.AttackTime));
+            Threshold.UpdateStateDetails(Enable0 ? InputModeThresholdSd : this.GetStateDetails<double>(StateDetailsEnum.Threshold));
         }
 
         protected override DalroVio.Entities.Components.Generic.IStateDetails<T> GetStateDetailsInternal<T>(Enum objectId)

@@ -32,11 +32,11 @@ namespace DalroVio.Audio.Models.Ipal.MDrive.Limiters
             // The normalized bounds are the second and third numbers divided by 1000: 10 and 1000
             // give 0.01 and 1. Change them together.
             m_stateDetailsRegister
-                .Add(BaseLimiterProcessingBlock.StateDetailsEnum.Attack, 
+                .Add(BaseLimiterProcessingBlock.StateDetailsEnum.AttackTime, 
                      new NumericalChangeableStateDetails(100, 10, 1000, 1, 100, UnitMeasure.Millisecond) { NormalizedMaximum = 1, NormalizedMinimum = 0.01 });
 
             m_stateDetailsRegister
-                .Add(BaseLimiterProcessingBlock.StateDetailsEnum.Release, 
+                .Add(BaseLimiterProcessingBlock.StateDetailsEnum.ReleaseTime, 
                      new NumericalChangeableStateDetails(100, 10, 1000, 1, 100, UnitMeasure.Millisecond) { NormalizedMaximum = 1, NormalizedMinimum = 0.01 });
         }
 
@@ -44,9 +44,9 @@ namespace DalroVio.Audio.Models.Ipal.MDrive.Limiters
             : base(parent)
         { }
 
-        protected override StateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
+        protected override DalroVio.Entities.Components.Generic.IStateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
         {
-            StateDetails<T> result;
+            DalroVio.Entities.Components.Generic.IStateDetails<T> result;
 
             if (m_stateDetailsRegister.ContainsKey(objectId))
             {

@@ -30,11 +30,11 @@ namespace DalroVio.Audio.Models.Ipal.MDrive.Limiters
             // The normalized bounds track the millisecond range: 10 and 5000 divided by 1000 give
             // 0.01 and 5.
             m_stateDetailsRegister
-                .Add(BaseLimiterProcessingBlock.StateDetailsEnum.Attack,
+                .Add(BaseLimiterProcessingBlock.StateDetailsEnum.AttackTime,
                      new NumericalChangeableStateDetails(3000, 10, 5000, 1, 100, UnitMeasure.Millisecond) { NormalizedMaximum = 5, NormalizedMinimum = 0.01 });
 
             m_stateDetailsRegister
-                .Add(BaseLimiterProcessingBlock.StateDetailsEnum.Release,
+                .Add(BaseLimiterProcessingBlock.StateDetailsEnum.ReleaseTime,
                      new NumericalChangeableStateDetails(3000, 10, 5000, 1, 100, UnitMeasure.Millisecond) { NormalizedMaximum = 5, NormalizedMinimum = 0.01 });
         }
 
@@ -42,9 +42,9 @@ namespace DalroVio.Audio.Models.Ipal.MDrive.Limiters
             : base(parent)
         { }
 
-        protected override StateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
+        protected override DalroVio.Entities.Components.Generic.IStateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
         {
-            StateDetails<T> result;
+            DalroVio.Entities.Components.Generic.IStateDetails<T> result;
 
             // Only registered ids are overridden. Any other id goes to the base, including a value
             // of another enum type with the same number.

@@ -33,7 +33,7 @@ namespace DalroVio.Audio.Models.Ipal.MDrive.Limiters
                      new NumericalChangeableStateDetails(5, 0, 5, 0.1, 1, UnitMeasure.OhmPerCentimeter));
             // Here the range is 1 to 500, so the normalized bounds are 0.001 and 0.5.
             m_stateDetailsRegister
-                .Add(BaseLimiterProcessingBlock.StateDetailsEnum.Release,
+                .Add(BaseLimiterProcessingBlock.StateDetailsEnum.ReleaseTime,
                      new NumericalChangeableStateDetails(250, 1, 500, 1, 5, UnitMeasure.Millisecond) { NormalizedMaximum = 0.5, NormalizedMinimum = 0.001 });
         }
 
@@ -41,9 +41,9 @@ namespace DalroVio.Audio.Models.Ipal.MDrive.Limiters
             : base(parent)
         { }
 
-        protected override StateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
+        protected override DalroVio.Entities.Components.Generic.IStateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
         {
-            StateDetails<T> result;
+            DalroVio.Entities.Components.Generic.IStateDetails<T> result;
 
             if (m_stateDetailsRegister.ContainsKey(objectId))
             {

@@ -35,9 +35,9 @@ namespace DalroVio.Audio.Models.Ipal.MDrive.Limiters
             : base(parent)
         { }
 
-        protected override StateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
+        protected override DalroVio.Entities.Components.Generic.IStateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
         {
-            StateDetails<T> result;
+            DalroVio.Entities.Components.Generic.IStateDetails<T> result;
 
             if (m_stateDetailsRegister.ContainsKey(objectId))
             {

@@ -31,11 +31,11 @@ namespace DalroVio.Audio.Models.Ipal.MDrive.Limiters
             // A minimum of 0 gives NormalizedMinimum 0, and the maximum of 10 gives 0.01: the
             // millisecond bounds divided by 1000.
             m_stateDetailsRegister
-                .Add(BaseLimiterProcessingBlock.StateDetailsEnum.Attack,
+                .Add(BaseLimiterProcessingBlock.StateDetailsEnum.AttackTime,
                      new NumericalChangeableStateDetails(10, 0, 10, 1, 5, UnitMeasure.Millisecond) { NormalizedMaximum = 0.01, NormalizedMinimum = 0 });
 
             m_stateDetailsRegister
-                .Add(BaseLimiterProcessingBlock.StateDetailsEnum.Release,
+                .Add(BaseLimiterProcessingBlock.StateDetailsEnum.ReleaseTime,
                      new NumericalChangeableStateDetails(250, 10, 1000, 1, 10, UnitMeasure.Millisecond) { NormalizedMaximum = 1, NormalizedMinimum = 0.01 });
         }
 
@@ -43,9 +43,9 @@ namespace DalroVio.Audio.Models.Ipal.MDrive.Limiters
             : base(parent)
         { }
 
-        protected override StateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
+        protected override DalroVio.Entities.Components.Generic.IStateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
         {
-            StateDetails<T> result;
+            DalroVio.Entities.Components.Generic.IStateDetails<T> result;
 
             if (m_stateDetailsRegister.ContainsKey(objectId))
             {

@@ -30,11 +30,11 @@ namespace DalroVio.Audio.Models.Ipal.MDrive.Limiters
 
             // The normalized bounds 0.01 and 1 are the range 10 to 1000 divided by 1000.
             m_stateDetailsRegister
-                .Add(BaseLimiterProcessingBlock.StateDetailsEnum.Attack,
+                .Add(BaseLimiterProcessingBlock.StateDetailsEnum.AttackTime,
                      new NumericalChangeableStateDetails(250, 10, 1000, 1, 10, UnitMeasure.Millisecond) { NormalizedMaximum = 1, NormalizedMinimum = 0.01 });
 
             m_stateDetailsRegister
-                .Add(BaseLimiterProcessingBlock.StateDetailsEnum.Release,
+                .Add(BaseLimiterProcessingBlock.StateDetailsEnum.ReleaseTime,
                      new NumericalChangeableStateDetails(500, 10, 1000, 1, 10, UnitMeasure.Millisecond) { NormalizedMaximum = 1, NormalizedMinimum = 0.01 });
         }
 
@@ -42,9 +42,9 @@ namespace DalroVio.Audio.Models.Ipal.MDrive.Limiters
             : base(parent)
         { }
 
-        protected override StateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
+        protected override DalroVio.Entities.Components.Generic.IStateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
         {
-            StateDetails<T> result;
+            DalroVio.Entities.Components.Generic.IStateDetails<T> result;
 
             // The key is looked up twice, but the register is only filled in the static
             // constructor, so both lookups see the same entries.
