@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Armonia.Tests.UIViewModels
 {
-    public class MenuTests
+    public class ArmoniaMenuTests
     {
         // 017-blocks menu: items added under a menu or item get it as parent, removed ones lose it,
         // and a parent that is neither a menu nor an item is refused.
