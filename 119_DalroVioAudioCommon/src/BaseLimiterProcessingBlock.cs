@@ -30,7 +30,12 @@ namespace DalroVio.Audio.Common
             AttackTime,
             ReleaseTime,
             Hold,
-            Knee
+            Knee,
+            TimeReleaseMain,
+            TimeReleaseAux,
+            TimeReleasePfc,
+            Attack,
+            Recover
         }
 		#endregion
 

@@ -1,4 +1,4 @@
-using DalroVio.Audio.Windows.Enums;
+using WayState = DalroVio.Audio.Windows.Enums.WayState;
 using DalroVio.Audio.Entities.RoutingLayout.Enums;
 using DalroVio.Audio.Windows.Extensions;
 using DalroVio.Audio.Windows.RoutingLayout;

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using DalroVio.Audio.Components.Descriptors;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Generic;
@@ -16,6 +18,18 @@ namespace DalroVio.Audio.Components.Details
 
 		public EnumerableStateDetails(T defaultValue, EnumerableValueCoercer<T> coercer)
 			: base(null, defaultValue, coercer) { }
+
+		/// <summary>
+		/// Every value of the enum <typeparamref name="T" /> is allowed; <paramref name="defaultValue" /> is listed first.
+		/// </summary>
+		public EnumerableStateDetails(T defaultValue)
+			: this(defaultValue, new[] { defaultValue }.Concat(Enum.GetValues(typeof(T)).Cast<T>()).ToArray()) { }
+
+		/// <summary>
+		/// Only <paramref name="allowedValues" /> are allowed; a value outside them becomes the first one.
+		/// </summary>
+		public EnumerableStateDetails(T defaultValue, params T[] allowedValues)
+			: base(defaultValue, new EnumerableValueCoercer<T>(allowedValues)) { }
 
 		public new EnumerableValueCoercer<T> Coercer => (EnumerableValueCoercer<T>)base.Coercer;
 
