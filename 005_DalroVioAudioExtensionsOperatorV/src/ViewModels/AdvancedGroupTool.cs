@@ -2,7 +2,7 @@ using Newtonsoft.Json;
 using DalroVio.Audio.Extensions.OperatorView.Converters;
 using DalroVio.Audio.Extensions.OperatorView.Web.Dto;
 using DalroVio.Audio.Extensions.OperatorView.Models;
-using DalroVio.Audio.Entities.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Extensions.OperatorView.Views.Marker;
 using DalroVio.Entities;

@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Caliburn.Micro;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Extensions.OperatorView.Models;
 using DalroVio.Audio.Extensions.OperatorView.Services;
 using DalroVio.Audio.Extensions.OperatorView.Views.Marker;

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.Linq;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Extensions.OperatorView.Services.ServiceObj;
 using DalroVio.Audio.Extensions.OperatorView.Views.Marker;
 using DalroVio.Entities;

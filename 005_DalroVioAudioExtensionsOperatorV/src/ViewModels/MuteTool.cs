@@ -1,5 +1,5 @@
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Extensions.OperatorView.Localization;
 using DalroVio.Audio.Extensions.OperatorView.Views.Marker;
 using DalroVio.Entities;

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Media;
 using Caliburn.Micro;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Extensions.OperatorView.Localization;
 using DalroVio.Audio.Extensions.OperatorView.Views.Marker;
 using DalroVio.Audio.Extensions.OperatorView.Web;

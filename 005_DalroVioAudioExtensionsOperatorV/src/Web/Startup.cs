@@ -14,6 +14,7 @@ using Caliburn.Micro;
 using DalroVio.Interfaces;
 using DalroVio.Utilities;
 using DalroVio.Diagnostics.Logging;
+using LogManager = DalroVio.Diagnostics.Logging.LogManager;
 using System.IO;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.FileProviders;

@@ -2,7 +2,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using DalroVio.Audio.Common;
 using Caliburn.Micro;
-using DalroVio.Audio.Entities.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Entities;
 using DalroVio.Entities;
 using System.Linq;

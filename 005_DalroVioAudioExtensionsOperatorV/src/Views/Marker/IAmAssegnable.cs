@@ -1,5 +1,5 @@
 using System.ComponentModel;
-using DalroVio.Audio.Entities.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Extensions.OperatorView.Services;
 
 namespace DalroVio.Audio.Extensions.OperatorView.Views.Marker

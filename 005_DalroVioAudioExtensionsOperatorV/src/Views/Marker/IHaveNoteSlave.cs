@@ -8,7 +8,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.Views.Marker
     /// </summary>
     public interface IHaveNoteSlave
     {
-        NoteTool NoteTool { get; }
+        ViewModels.NoteTool NoteTool { get; }
 
         Guid SlaveGuid { get; set; }
 
@@ -16,6 +16,6 @@ namespace DalroVio.Audio.Extensions.OperatorView.Views.Marker
 
         bool IsHiddenSaved { get; set; }
 
-        void SetNoteTool(NoteTool noteTool);
+        void SetNoteTool(ViewModels.NoteTool noteTool);
     }
 }

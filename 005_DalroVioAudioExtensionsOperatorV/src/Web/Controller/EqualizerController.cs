@@ -20,7 +20,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.Web.Controller
             m_operatorViewWebService = IoC.Get<IOperatorViewWebService>();
         }
 
-        private DualRaisedCosineShelfFilter getFilterFromId(ref Entities.Groups.IAdvancedGroup m_assignedGroup, int filterId)
+        private DualRaisedCosineShelfFilter getFilterFromId(ref Common.Groups.IAdvancedGroup m_assignedGroup, int filterId)
         {
             int layer = (int)(filterId / 32);
             string filterBlockId = $"filters.{filterId - layer * 32}";

@@ -1,5 +1,5 @@
 using System;
-using DalroVio.Audio.Entities.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Extensions.OperatorView.Web.Dto;
 
 namespace DalroVio.Audio.Extensions.OperatorView.Web.Service

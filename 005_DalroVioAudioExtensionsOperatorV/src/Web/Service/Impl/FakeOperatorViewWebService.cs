@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using DalroVio.Audio.Extensions.OperatorView.Web.Dto;
-using DalroVio.Audio.Entities.Groups;
+using DalroVio.Audio.Common.Groups;
 
 namespace DalroVio.Audio.Extensions.OperatorView.Web.Service.Impl
 {

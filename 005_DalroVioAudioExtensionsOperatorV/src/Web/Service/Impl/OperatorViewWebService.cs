@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows;
 
 using Caliburn.Micro;
-using DalroVio.Audio.Entities.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Extensions.OperatorView.Web.Dto;
 using DalroVio.Audio.Extensions.OperatorView.ViewModels;
 
