@@ -25,7 +25,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
     /// Editable FIR filter block whose sample rate, coefficients and coefficient count are pushed
     /// to the device as commands addressed by this block's path.
     /// </summary>
-    public class CustomFIRFilter : EditableFilter, ICustomFirFilter, ISupportDynamicTapsNumber
+    public class CustomFIRFilter : EditableFilter, ICustomFirFilter, ISupportDynamicTapsNumber, IProvideCustomFirLimitations
     {
         #region Fields
 
@@ -51,6 +51,18 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
         /// default coefficient set before the base class applies them.
         /// </summary>
         public bool DiscardExtraTapsOverMaximum { get; set; }
+
+        /// <summary>
+        /// Import limits the device puts on custom FIR files (read by CustomFirHelper when taps are
+        /// imported): a maximum number of taps and a fixed sample rate. Off until the device sets them.
+        /// </summary>
+        public bool LimitImportableTaps { get; set; }
+
+        public int MaximumImportableTaps { get; set; }
+
+        public bool ForceSampleRate { get; set; }
+
+        public SamplingRate ForcedSampleRate { get; set; }
 
         /// <summary>
         /// Gets the sample rate.

@@ -9,9 +9,12 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 	using System.Windows;
 	using DalroVio.Audio.Common.Equalizers.Filters.Helpers;
 	using DalroVio.Audio.Common.Interfaces;
+	using DalroVio.Audio.Common.Equalizers.Interfaces;
+	using DalroVio.Audio.Components.Details;
 	using DalroVio.Globalization;
 	using DalroVio.Graphics.Extensions;
 	using DalroVio.Windows.Dialogs;
+	using DalroVio.Windows.Dialogs.Compatibility;
 
 	using DalroVio.Extensions;
 	using DalroVio.Audio.Common.Filters.Enums;
@@ -40,24 +43,24 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 		/// </summary>
 		private readonly static Random m_random = new Random(0);
 
-		private static string UnsupportedFIRFileFormat => DalroVio.Globalization.LocalizationManager.GetResource<string>(TextKeys.Instance.UnsupportedFIRFileFormat.LocalizationSource, TextKeys.Instance.UnsupportedFIRFileFormat.Key);
-		private static string UnknownTapsSamplingWarning => DalroVio.Globalization.LocalizationManager.GetResource<string>(TextKeys.Instance.UnknownTapsSamplingWarning.LocalizationSource, TextKeys.Instance.UnknownTapsSamplingWarning.Key);
-		private static string SelectTapsSamplingRate => DalroVio.Globalization.LocalizationManager.GetResource<string>(TextKeys.Instance.ChooseTapsSampleRate.LocalizationSource, TextKeys.Instance.ChooseTapsSampleRate.Key);
-		private static string FilterCouldBeHarmfulFormat => DalroVio.Globalization.LocalizationManager.GetResource<string>(TextKeys.Instance.WarningFilterCouldBeHarmfulFormat.LocalizationSource, TextKeys.Instance.WarningFilterCouldBeHarmfulFormat.Key);
-		private static string ImportTapsQuestion => DalroVio.Globalization.LocalizationManager.GetResource<string>(TextKeys.Instance.ImportTapsQuestion.LocalizationSource, TextKeys.Instance.ImportTapsQuestion.Key);
-		private static string ImportTapsRequirements => DalroVio.Globalization.LocalizationManager.GetResource<string>(Localization.Helper.LocalizationSource, TextKeys.Instance.ImportTapsRequirements.Key);
-		private static string ImportTapsMaxTaps => DalroVio.Globalization.LocalizationManager.GetResource<string>(Localization.Helper.LocalizationSource, TextKeys.Instance.ImportTapsLimitNTaps.Key);
-		private static string ImportTapsSampleRate => DalroVio.Globalization.LocalizationManager.GetResource<string>(Localization.Helper.LocalizationSource, TextKeys.Instance.ImportTapsSampleRate.Key);
-		private static string WrongTapsCountFormat => DalroVio.Globalization.LocalizationManager.GetResource<string>(TextKeys.Instance.WrongTapsCountFormat.LocalizationSource, TextKeys.Instance.WrongTapsCountFormat.Key);
-		private static string InvalidTapsWarning => DalroVio.Globalization.LocalizationManager.GetResource<string>(TextKeys.Instance.InvalidTapsWarning.LocalizationSource, TextKeys.Instance.InvalidTapsWarning.Key);
-		private static string WrongTapsSamplingFormat => DalroVio.Globalization.LocalizationManager.GetResource<string>(TextKeys.Instance.WrongTapsSamplingFormat.LocalizationSource, TextKeys.Instance.WrongTapsSamplingFormat.Key);
-		private static string SamplingFrequencyFormat => DalroVio.Globalization.LocalizationManager.GetResource<string>(TextKeys.Instance.SamplingFrequencyFormat.LocalizationSource, TextKeys.Instance.SamplingFrequencyFormat.Key);
+		private static string UnsupportedFIRFileFormat => DalroVio.Globalization.LocalizationManager.GetResource<string>(AudioCommonTextKeys.UnsupportedFIRFileFormat.LocalizationSource, AudioCommonTextKeys.UnsupportedFIRFileFormat.Key);
+		private static string UnknownTapsSamplingWarning => DalroVio.Globalization.LocalizationManager.GetResource<string>(AudioCommonTextKeys.UnknownTapsSamplingWarning.LocalizationSource, AudioCommonTextKeys.UnknownTapsSamplingWarning.Key);
+		private static string SelectTapsSamplingRate => DalroVio.Globalization.LocalizationManager.GetResource<string>(AudioCommonTextKeys.ChooseTapsSampleRate.LocalizationSource, AudioCommonTextKeys.ChooseTapsSampleRate.Key);
+		private static string FilterCouldBeHarmfulFormat => DalroVio.Globalization.LocalizationManager.GetResource<string>(AudioCommonTextKeys.WarningFilterCouldBeHarmfulFormat.LocalizationSource, AudioCommonTextKeys.WarningFilterCouldBeHarmfulFormat.Key);
+		private static string ImportTapsQuestion => DalroVio.Globalization.LocalizationManager.GetResource<string>(AudioCommonTextKeys.ImportTapsQuestion.LocalizationSource, AudioCommonTextKeys.ImportTapsQuestion.Key);
+		private static string ImportTapsRequirements => DalroVio.Globalization.LocalizationManager.GetResource<string>(Helper.LocalizationSource, AudioCommonTextKeys.ImportTapsRequirements.Key);
+		private static string ImportTapsMaxTaps => DalroVio.Globalization.LocalizationManager.GetResource<string>(Helper.LocalizationSource, AudioCommonTextKeys.ImportTapsLimitNTaps.Key);
+		private static string ImportTapsSampleRate => DalroVio.Globalization.LocalizationManager.GetResource<string>(Helper.LocalizationSource, AudioCommonTextKeys.ImportTapsSampleRate.Key);
+		private static string WrongTapsCountFormat => DalroVio.Globalization.LocalizationManager.GetResource<string>(AudioCommonTextKeys.WrongTapsCountFormat.LocalizationSource, AudioCommonTextKeys.WrongTapsCountFormat.Key);
+		private static string InvalidTapsWarning => DalroVio.Globalization.LocalizationManager.GetResource<string>(AudioCommonTextKeys.InvalidTapsWarning.LocalizationSource, AudioCommonTextKeys.InvalidTapsWarning.Key);
+		private static string WrongTapsSamplingFormat => DalroVio.Globalization.LocalizationManager.GetResource<string>(AudioCommonTextKeys.WrongTapsSamplingFormat.LocalizationSource, AudioCommonTextKeys.WrongTapsSamplingFormat.Key);
+		private static string SamplingFrequencyFormat => DalroVio.Globalization.LocalizationManager.GetResource<string>(AudioCommonTextKeys.SamplingFrequencyFormat.LocalizationSource, AudioCommonTextKeys.SamplingFrequencyFormat.Key);
 
 		private static IEnumerable<double> getAllowedSamplingFrequencies(CustomFIRFilter filter)
 		{
 			// A null filter yields no allowed rates.
 			if (filter == null) return Array.Empty<double>();
-			return filter.SampleRate.StateDetails.AllowedValues.Select((sample, frequency) => Helpers.CustomFIR.GetSamplingFrequency(sample));
+			return ((EnumerableStateDetails<SamplingRate>)filter.SampleRate.StateDetails).AllowedValues.Select((sample, frequency) => Helpers.CustomFIR.GetSamplingFrequency(sample));
 		}
 		private static bool isTapsCountValid(CustomFIRFilter filter, int count, out int requiredTapsCount)
 		{
@@ -121,9 +124,9 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 					UnknownTapsSamplingWarning,
 					string.Empty,
 					SelectTapsSamplingRate,
-					filter.SampleRate.StateDetails.AllowedValues.Aggregate(string.Empty, (previous, current) =>
+					((EnumerableStateDetails<SamplingRate>)filter.SampleRate.StateDetails).AllowedValues.Aggregate(string.Empty, (previous, current) =>
 					{
-						string label = DalroVio.Globalization.LocalizationManager.GetResource<string>(Localization.Helper.LocalizationSource, DalroVio.Globalization.LocalizationManager.GetEnumLocalizationKey((Enum)current, "label"));
+						string label = DalroVio.Globalization.LocalizationManager.GetResource<string>(Helper.LocalizationSource, DalroVio.Globalization.LocalizationManager.GetEnumLocalizationKey((Enum)current, "label"));
 						if (!string.IsNullOrEmpty(previous)) return $"{previous}|{label}";
 						return label;
 					}),
@@ -133,7 +136,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 				// AllowedValues, in the same order as the '|'-joined labels.
 				if (choice >= 0)
 				{
-					sampleRate = filter.SampleRate.StateDetails.AllowedValues.ElementAt(choice);
+					sampleRate = ((EnumerableStateDetails<SamplingRate>)filter.SampleRate.StateDetails).AllowedValues.ElementAt(choice);
 					return true;
 				}
 			}
@@ -177,7 +180,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 										{
 											// The file's rate must map to a SamplingRate and also
 											// be one this filter allows.
-											if (!Helpers.CustomFIR.TryGetSampleRate(extractedFrequencySampling.Value, out sampleRate) || !filter.SampleRate.StateDetails.AllowedValues.Contains(sampleRate))
+											if (!Helpers.CustomFIR.TryGetSampleRate(extractedFrequencySampling.Value, out sampleRate) || !((EnumerableStateDetails<SamplingRate>)filter.SampleRate.StateDetails).AllowedValues.Contains(sampleRate))
 											{
 												reportWrongTapsSamplingFrequency(extractedFrequencySampling.Value, getAllowedSamplingFrequencies(filter));
 												return false;
@@ -362,7 +365,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 				if (customFirLimitations.ForceSampleRate)
 					message += "\r\n" + string.Format(
 						ImportTapsSampleRate,
-						DalroVio.Globalization.LocalizationManager.GetResource<string>(Localization.Helper.LocalizationSource, DalroVio.Globalization.LocalizationManager.GetEnumLocalizationKey((Enum)customFirLimitations.ForcedSampleRate, "label"))
+						DalroVio.Globalization.LocalizationManager.GetResource<string>(Helper.LocalizationSource, DalroVio.Globalization.LocalizationManager.GetEnumLocalizationKey((Enum)customFirLimitations.ForcedSampleRate, "label"))
 					);
 				if (MessageBox.Show(
 					message,
@@ -404,7 +407,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 			wrapper = null;
 			// Counted before the import so the new wrapper is named after the existing ones, for
 			// example "Taps 3" when three exist.
-			int count = filter.Layer.Equalizer.GetCustomFIRWrappersLibrary().Count();
+			int count = ((IProvideCustomFirLibrary)filter.Layer.Equalizer).GetCustomFIRWrappersLibrary().Count();
 			if (file == null)
 			{
 				// The filter itself supplies the limitations shown before the file dialog.
