@@ -9,6 +9,11 @@ namespace Armonia.UI.AcceptLicenseBox
     {
         Rejected,
         Accepted,
+
+        // Names the licence box buttons and the window managers give to the same two outcomes.
+        Cancel = Rejected,
+        No = Rejected,
+        Confirm = Accepted,
     }
 
     public interface IAcceptLicenseBox

@@ -6,7 +6,7 @@ namespace Armonia.UI.ViewModels.StatusBar;
 /// Status bar entry that draws only a divider. It carries the placement and ordering data of an
 /// item and tracks its own activation state without a base class doing it.
 /// </summary>
-public class Separator : Caliburn.Micro.PropertyChangedBase, Armonia.UI.StatusBar.IStatusBarItem, Caliburn.Micro.IChild<Armonia.UI.StatusBar.IStatusBarItemGroup>, Caliburn.Micro.IChild, DalroVio.MVVM.Interfaces.IHaveDescription, DalroVio.MVVM.Interfaces.IUnique, DalroVio.MVVM.Interfaces.IHavePriority, Caliburn.Micro.IActivate, ISeparator
+public class Separator : Caliburn.Micro.PropertyChangedBase, Armonia.UI.StatusBar.IStatusBarItem, Caliburn.Micro.IChild<Armonia.UI.StatusBar.IStatusBarItemGroup>, Caliburn.Micro.IChild, DalroVio.MVVM.Interfaces.IHaveDescription, DalroVio.MVVM.Interfaces.IUnique, DalroVio.MVVM.Interfaces.IHavePriority, Caliburn.Micro.IActivate, Armonia.UI.StatusBar.ISeparator
 {
 	private DalroVio.MVVM.Enums.DockSide m_dockSide;
 

@@ -20,7 +20,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 	using DalroVio.Audio.Common.Filters.Enums;
 	using DalroVio.Audio.Common.Localization;
 
-	public static class CustomFirHelper
+	public static partial class CustomFirHelper
 	{
 		public class CustomFirLimitations : IProvideCustomFirLimitations
 		{
@@ -145,11 +145,6 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 			return false;
 		}
 
-		public enum SourceFileType
-		{
-			FilterShop = 1,
-			CSV = 2
-		}
 		private static bool tryParseTaps(CustomFIRFilter filter, string file, SourceFileType fileType, out SamplingRate sampleRate, out double[] taps)
 		{
 			sampleRate = SamplingRate.Hz_8000;

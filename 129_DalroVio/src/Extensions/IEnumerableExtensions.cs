@@ -172,6 +172,16 @@ public static class IEnumerableExtensions
 	}
 
 	/// <summary>
+	/// The items that are also <typeparamref name="TResult" /> and, seen as one, satisfy the predicate (all of them when none is given), in order.
+	/// </summary>
+	public static IEnumerable<TSource> WhereOfType<TSource, TResult>(this IEnumerable<TSource> current, Func<TResult, bool> predicate = null) {
+		foreach (var item in current) {
+			if (item is TResult result && (predicate == null || predicate(result)))
+				yield return item;
+		}
+	}
+
+	/// <summary>
 	/// Runs the action on every item, in order.
 	/// </summary>
 	public static void ForEach<T>(this IEnumerable<T> current, Action<T> action) {

@@ -1,0 +1,9 @@
+namespace Armonia.UI.Menu
+{
+    /// <summary>
+    /// A menu item drawn as a divider line between the items beside it; it has no sub-items of its own.
+    /// </summary>
+    public interface ISeparator : IMenuItem
+    {
+    }
+}
