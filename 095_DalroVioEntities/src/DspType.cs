@@ -34,6 +34,14 @@ namespace DalroVio.Entities
         I_SERIES,
         MPS_MM,
         RUBIKON_TWO,
-        INTERNAL
+        INTERNAL,
+
+        // Platforms named by other versions' models: the Adau 1452 base of the Adau models, its
+        // Mr2 and WIZnet-bridged variants, and the second DSP4 generation of custom models
+        // (appended, so no earlier name moves; stored by name like the others).
+        Adau1452,
+        Mr2,
+        Wiznet,
+        DSP4v2
     }
 }

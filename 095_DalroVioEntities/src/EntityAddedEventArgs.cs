@@ -5,13 +5,11 @@ namespace DalroVio.Entities
   /// <summary>
   /// Carries the entity added to the container.
   /// </summary>
-  public class EntityAddedEventArgs : EventArgs
+  public class EntityAddedEventArgs : EntityEventArgs
   {
-    public IEntity Entity{ get; private set;}
-
     public EntityAddedEventArgs(IEntity entity)
+      : base(entity)
     {
-      Entity = entity;
     }
   }
 }

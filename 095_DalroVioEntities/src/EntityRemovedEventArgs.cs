@@ -5,13 +5,11 @@ namespace DalroVio.Entities
   /// <summary>
   /// Carries the entity removed from the container.
   /// </summary>
-  public class EntityRemovedEventArgs : EventArgs
+  public class EntityRemovedEventArgs : EntityEventArgs
   {
-    public IEntity Entity{ get; private set; }
-
     public EntityRemovedEventArgs(IEntity entity)
+      : base(entity)
     {
-      Entity = entity;
     }
   }
 }

@@ -158,6 +158,17 @@ namespace DalroVio.Entities
 
         public bool IsLinkActive => m_LinkState == LinkState.Active;
 
+        /// <summary>
+        /// The name other callers give to LinkId: the unique id of the remote entity this entity
+        /// is linked to (null while unlinked).
+        /// </summary>
+        public string UniqueId => LinkId;
+
+        /// <summary>
+        /// The name other callers give to IsLinkActive.
+        /// </summary>
+        public bool IsConnected => IsLinkActive;
+
         #endregion
 
         #region State flags
@@ -327,18 +338,21 @@ namespace DalroVio.Entities
         {
             OnPropertyChanged(nameof(IsLinked));
             OnPropertyChanged(nameof(LinkId));
+            OnPropertyChanged(nameof(UniqueId));
         }
 
         protected virtual void OnUnlinked()
         {
             OnPropertyChanged(nameof(IsLinked));
             OnPropertyChanged(nameof(LinkId));
+            OnPropertyChanged(nameof(UniqueId));
         }
 
         protected virtual void OnLinkStateChanged()
         {
             OnPropertyChanged(nameof(LinkState));
             OnPropertyChanged(nameof(IsLinkActive));
+            OnPropertyChanged(nameof(IsConnected));
         }
 
         protected virtual void OnLinkUp()

@@ -51,7 +51,8 @@ public enum StatusOperation
 
     // Names other versions give to the default operation: their GetStatus/SetStatus overrides
     // take them as the default argument, where IStatusAware takes Undefined, and no code
-    // tells them apart from it (declared last, so Undefined stays the name shown in text).
+    // tells them apart from it (the default's ToString may give any of these names; no code
+    // prints one).
     NONE = Undefined,
     Full = Undefined,
     Set = Undefined,

@@ -7,6 +7,11 @@ namespace DalroVio.Entities.Enums
     {
         Info,
         Warning,
-        Error
+        Error,
+
+        // Kinds other versions show: a low-priority notice and a good-news one (never stored,
+        // sent or turned into a number; only shown and given a timeout).
+        Verbose,
+        Positive
     }
 }
