@@ -38,6 +38,7 @@ namespace DalroVio.Audio.Features.PresetManager
 		}
 
 		public SourceOrDestination(IMemorySlot ms)
+			: this()
 		{
 			MemorySlot = ms;
 			Description = ms.Description;
