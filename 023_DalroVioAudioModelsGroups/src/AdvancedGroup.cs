@@ -5,7 +5,7 @@ using System.Linq;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
-using DalroVio.Audio.Entities.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Entities.Wrappers;
 using DalroVio.Audio.Models.Groups.Blocks;
 using DalroVio.Entities;

@@ -5,7 +5,7 @@ using DalroVio.Audio.Common.Filters.Enums;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Extensions;
 using DalroVio.Audio.Entities.Interfaces;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Entities.Enums;
 using DalroVio.Audio.Models.Groups.Blocks;

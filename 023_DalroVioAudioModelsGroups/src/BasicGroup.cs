@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Models.Groups.Blocks;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Generic;
@@ -13,7 +13,7 @@ using DalroVio.Utilities;
 
 namespace DalroVio.Audio.Models.Groups;
 
-public class BasicGroup : BaseGroupEntity, IBasicGroup
+public class BasicGroup : BaseGroupEntity, IBasicGroup, IProvideId, IProvideOutputMute, IProvideRbMute, IProvideWsMutes, ISupportWsMute
 {
     private bool m_isGlobal;
     protected new BasicGroupWrapper Wrapper => (BasicGroupWrapper)base.Wrapper;

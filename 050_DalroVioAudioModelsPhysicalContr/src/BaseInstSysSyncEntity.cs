@@ -220,7 +220,7 @@ namespace DalroVio.Audio.Models.PhysicalControls
         /// You can override this method to extend the management of the entity name.
         /// </summary>
         /// <returns>An instance of the <see cref="RemoteableComponent{TComponent}.WithCommand{TState}"/> that manages the entity name.</returns>
-        protected override RemoteableComponent<string>.WithCommand<string> CreateNameComponent()
+        protected override RemoteableComponent.WithCommand<string> CreateNameComponent()
         {
             // Name edits are sent to the device as SetName commands; the predicate blocks edits
             // while the entity is initializing.

@@ -4,7 +4,7 @@ using System.Linq;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.PhysicalEntities;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.BaseImplementations;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Collections.Threading;

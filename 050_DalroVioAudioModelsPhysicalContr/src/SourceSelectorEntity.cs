@@ -6,7 +6,7 @@ using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Configurations.VersoAmplifiers;
 using DalroVio.Audio.Entities.PhysicalEntities;
 using DalroVio.Audio.Entities.SourceEntities;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Entities;
 using DalroVio.Extensions;

@@ -5,7 +5,7 @@ using DalroVio.Audio.Common;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.PhysicalEntities;
 using DalroVio.Audio.Entities.SourceEntities;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Collections.Threading;
 using DalroVio.Entities;

@@ -182,6 +182,14 @@ public static class IEnumerableExtensions
 	}
 
 	/// <summary>
+	/// True when every one of <paramref name="values" /> is among the items.
+	/// </summary>
+	public static bool ContainsAll<T>(this IEnumerable<T> current, IEnumerable<T> values) {
+		var items = new HashSet<T>(current);
+		return values.All(items.Contains);
+	}
+
+	/// <summary>
 	/// Runs the action on every item, in order.
 	/// </summary>
 	public static void ForEach<T>(this IEnumerable<T> current, Action<T> action) {

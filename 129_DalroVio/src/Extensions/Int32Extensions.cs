@@ -22,6 +22,13 @@ public static class Int32Extensions
 		return (me & mask) != 0;
 	}
 
+	/// <summary>
+	/// The number as a span of seconds.
+	/// </summary>
+	public static TimeSpan Seconds(this int seconds) {
+		return TimeSpan.FromSeconds(seconds);
+	}
+
 	public static bool IsEven(this int n) {
 		return !n.IsOdd();
 	}

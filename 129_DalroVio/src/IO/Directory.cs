@@ -82,6 +82,15 @@ namespace DalroVio.IO
 		}
 
 		/// <summary>
+		/// The files matching <paramref name="searchPattern" /> in each of the folders, folder by folder;
+		/// folders that do not exist are skipped.
+		/// </summary>
+		public static string[] GetFilesFromFolders(string searchPattern, string[] folders)
+		{
+			return folders.Where(System.IO.Directory.Exists).SelectMany(folder => System.IO.Directory.GetFiles(folder, searchPattern)).ToArray();
+		}
+
+		/// <summary>
 		/// Tries to copy the files of a directory into another one, which is created if missing.
 		/// </summary>
 		/// <param name="sourcePath">Path of the existing directory.</param>
