@@ -43,9 +43,9 @@ namespace DalroVio.Audio.Controls
         /// Weak references keep this tile from holding the box or the layer alive. If the target
         /// has been collected, it is looked up again.
         /// </summary>
-        private WeakReference<AdornerLayer> m_adornerLayer;
+        private System.WeakReference<AdornerLayer> m_adornerLayer;
 
-        private WeakReference<DesignerBox> m_container;
+        private System.WeakReference<DesignerBox> m_container;
 
         public bool IsAssigned
         {
@@ -71,7 +71,7 @@ namespace DalroVio.Audio.Controls
                 c = DalroVio.Windows.VisualTreeHelper.FindParent<DesignerBox>(this);
                 if (c == null)
                     return null;
-                m_container = new WeakReference<DesignerBox>(c);
+                m_container = new System.WeakReference<DesignerBox>(c);
                 return c;
             }
         }
@@ -89,7 +89,7 @@ namespace DalroVio.Audio.Controls
                 layer = AdornerLayer.GetAdornerLayer(box);
                 if (layer == null)
                     return null;
-                m_adornerLayer = new WeakReference<AdornerLayer>(layer);
+                m_adornerLayer = new System.WeakReference<AdornerLayer>(layer);
                 return layer;
             }
         }

@@ -4,7 +4,7 @@ using DalroVio.Audio.Common.EqualizersDesigner.Enums;
 using DalroVio.Audio.Common.EqualizersEditor;
 using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.Audio.Entities.SourceEntities;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Windows.Extensions;
 using System.Windows;
 using System.Windows.Controls;

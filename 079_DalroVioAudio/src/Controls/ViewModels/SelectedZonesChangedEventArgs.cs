@@ -1,4 +1,4 @@
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 
 namespace DalroVio.Audio.Controls.ViewModels
 {

@@ -1,4 +1,4 @@
-using DalroVio.Audio.Entities.Zones.SubZones;
+using DalroVio.Audio.Common.Windows.Zones.SubZones;
 
 namespace DalroVio.Audio.Controls.ViewModels
 {

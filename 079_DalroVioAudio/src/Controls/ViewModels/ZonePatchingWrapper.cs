@@ -3,8 +3,8 @@ using DalroVio.Collections.LinqOverrides;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Extensions;
 using DalroVio.MVVM.Windows.Collections;
-using DalroVio.Audio.Entities.Zones;
-using DalroVio.Audio.Entities.Zones.SubZones;
+using DalroVio.Audio.Common.Windows.Zones;
+using DalroVio.Audio.Common.Windows.Zones.SubZones;
 using System.Linq;
 
 namespace DalroVio.Audio.Controls.ViewModels
@@ -104,7 +104,7 @@ namespace DalroVio.Audio.Controls.ViewModels
             // do NOT dispose the parent, since we do NOT own it..,
 
             // dispose our child
-            SubZones.DisposeIfPossible();
+            SubZones.TryDisposeIfPossible();
             foreach (var zone in SubZones)
                 zone.Dispose();
             base.DisposeManagedResources();

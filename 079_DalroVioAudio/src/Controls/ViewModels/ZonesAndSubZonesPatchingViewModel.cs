@@ -3,9 +3,9 @@ using DalroVio.Extensions;
 using DalroVio.Collections.LinqOverrides;
 using DalroVio.Collections.Threading;
 using DalroVio.MVVM.Windows.Collections;
-using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.Zones;
-using DalroVio.Audio.Entities.Zones.SubZones;
+using DalroVio.Audio.Windows;
+using DalroVio.Audio.Common.Windows.Zones;
+using DalroVio.Audio.Common.Windows.Zones.SubZones;
 using System;
 using System.Collections.Specialized;
 using System.Linq;
@@ -196,9 +196,9 @@ namespace DalroVio.Audio.Controls.ViewModels
         {
             m_audioSystem.EntityAdded -= AudioSystem_EntityAdded;
             m_audioSystem.EntityRemoved -= AudioSystem_EntityRemoved;
-            SelectedSubZones.DisposeIfPossible();
-            SelectedZones.DisposeIfPossible();
-            Zones.DisposeIfPossible();
+            SelectedSubZones.TryDisposeIfPossible();
+            SelectedZones.TryDisposeIfPossible();
+            Zones.TryDisposeIfPossible();
             // Iterates a copy because the loop removes from m_zones.
             foreach (var zone in m_zones.ToList())
             {

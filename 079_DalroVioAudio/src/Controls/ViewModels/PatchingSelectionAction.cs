@@ -1,0 +1,12 @@
+namespace DalroVio.Audio.Controls.ViewModels
+{
+    /// <summary>
+    /// What happened to a zone or sub-zone selection: one item added, one item removed, or the whole selection cleared.
+    /// </summary>
+    public enum PatchingSelectionAction
+    {
+        Added,
+        Removed,
+        Cleared
+    }
+}

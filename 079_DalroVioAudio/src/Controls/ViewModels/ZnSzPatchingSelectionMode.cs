@@ -1,0 +1,18 @@
+using System;
+
+namespace DalroVio.Audio.Controls.ViewModels
+{
+    /// <summary>
+    /// Which zones and sub-zones the patching picker lets the user select: a single one or several of each kind,
+    /// and whether zones and sub-zones may be selected together.
+    /// </summary>
+    [Flags]
+    public enum ZnSzPatchingSelectionMode
+    {
+        SingleZone = 1,
+        MultipleZone = 2,
+        SingleSubZone = 4,
+        MultipleSubZone = 8,
+        AllowMixing = 16
+    }
+}
