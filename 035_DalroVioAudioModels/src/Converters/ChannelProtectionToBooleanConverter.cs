@@ -7,7 +7,7 @@ using System.Windows.Data;
 namespace DalroVio.Audio.Models.Converters
 {
   /// <summary>
-  /// Any protection state other than ProtectionType.None converts to true.
+  /// Any protection state other than ProtectionType.NoProtection converts to true.
   /// </summary>
   [ValueConversion(typeof(ProtectionType), typeof(Boolean))]
   public class ChannelProtectionToBooleanConverter : IValueConverter 
@@ -19,7 +19,7 @@ namespace DalroVio.Audio.Models.Converters
       // Unboxing cast: a null value or one that is not a ProtectionType throws here instead of
       // giving false.
       ProtectionType protectionType = (ProtectionType)value;
-      return protectionType == ProtectionType.None ? false : true;
+      return protectionType == ProtectionType.NoProtection ? false : true;
     }
 
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -60,11 +60,11 @@ namespace DalroVio.Audio.Models.Converters
         if (IPAddress.TryParse(value as string, out ip))
           return new object[] { AddressingMode.Static, ip, Binding.DoNothing };
         else
-          return new object[] { AddressingMode.Automatic, Binding.DoNothing, Binding.DoNothing };
+          return new object[] { AddressingMode.Auto, Binding.DoNothing, Binding.DoNothing };
       }
       catch
       {
-        return new object[] { AddressingMode.Automatic, Binding.DoNothing, Binding.DoNothing };
+        return new object[] { AddressingMode.Auto, Binding.DoNothing, Binding.DoNothing };
       }
     }
 

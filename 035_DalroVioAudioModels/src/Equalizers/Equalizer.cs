@@ -149,7 +149,7 @@ namespace DalroVio.Audio.Models.Equalizers
                 m_isGainContributeApplied = value;
                 OnPropertyChanged(nameof(IsGainContributeApplied), !value, value);
 
-                FrequencyResponseGenerator.Magnitude.ModifierFunction = CreateMagnitudeModifierFunction();
+                ((CompositePointGenerator)FrequencyResponseGenerator.Magnitude).ModifierFunction = CreateMagnitudeModifierFunction();
             }
         }
 
@@ -169,7 +169,7 @@ namespace DalroVio.Audio.Models.Equalizers
                 IsPhaseReverseContributeApplied = value;
                 OnPropertyChanged(nameof(IsDelayContributeApplied), !value, value);
 
-                FrequencyResponseGenerator.Phase.ModifierFunction = CreatePhaseModifierFunction();
+                ((CompositePointGenerator)FrequencyResponseGenerator.Phase).ModifierFunction = CreatePhaseModifierFunction();
             }
         }
 
@@ -189,7 +189,7 @@ namespace DalroVio.Audio.Models.Equalizers
                 IsDelayContributeApplied = value;
                 OnPropertyChanged(nameof(IsPhaseReverseContributeApplied), !value, value);
 
-                FrequencyResponseGenerator.Phase.ModifierFunction = CreatePhaseModifierFunction();
+                ((CompositePointGenerator)FrequencyResponseGenerator.Phase).ModifierFunction = CreatePhaseModifierFunction();
             }
         }
 
@@ -273,8 +273,8 @@ namespace DalroVio.Audio.Models.Equalizers
         private void RootEntity_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             // Keeps the id tied to the device: it is regenerated whenever the root entity's
-            // UniqueId changes.
-            if (e.PropertyName.Equals(nameof(IEntity.UniqueId)))
+            // Id changes.
+            if (e.PropertyName.Equals(nameof(IEntity.Id)))
             {
                 UpdateUniqueId();
             }
@@ -284,7 +284,7 @@ namespace DalroVio.Audio.Models.Equalizers
 
         protected virtual int GetChannelNumber()
         {
-            if (Parent is ISupportGlobalIndex indexableComponentContainer)
+            if (((IComponentContainer)this).Parent is ISupportGlobalIndex indexableComponentContainer)
             {
                 return indexableComponentContainer.GlobalIndexForUser;
             }
@@ -295,20 +295,20 @@ namespace DalroVio.Audio.Models.Equalizers
 
         /// <summary>
         /// Format is "Name.Channel." followed by each container name up to and including the first
-        /// IEntity, then that entity's UniqueId. Example: "Equalizer.1.Device.42" for a direct
+        /// IEntity, then that entity's Id. Example: "Equalizer.1.Device.42" for a direct
         /// entity parent with id 42. With no entity in the chain, the id ends with a dot.
         /// </summary>
         protected string GenerateEqualizerUniqueId()
         {
             var uniqueId = String.Format("{0}.{1}.", GetEqualizerName(), GetChannelNumber());
 
-            IComponentContainer parent = Parent; // get the device
+            IComponentContainer parent = ((IComponentContainer)this).Parent; // get the device
             while (parent != null)
             {
                 uniqueId += parent.ContainerName + ".";
                 if (parent is IEntity)
                 {
-                    uniqueId += (parent as IEntity).UniqueId;
+                    uniqueId += (parent as IEntity).Id;
                     break;
                 }
 
@@ -348,14 +348,14 @@ namespace DalroVio.Audio.Models.Equalizers
                 // pass-through function stays.
                 if (m_isGainContributeApplied)
                 {
-                    FrequencyResponseGenerator.Magnitude.ModifierFunction = CreateMagnitudeModifierFunction();
+                    ((CompositePointGenerator)FrequencyResponseGenerator.Magnitude).ModifierFunction = CreateMagnitudeModifierFunction();
                 }
             });
             Delay.ExecuteOnEditableStateChanged((s, e) =>
             {
                 if (m_isDelayContributeApplied)
                 {
-                    FrequencyResponseGenerator.Phase.ModifierFunction = CreatePhaseModifierFunction();
+                    ((CompositePointGenerator)FrequencyResponseGenerator.Phase).ModifierFunction = CreatePhaseModifierFunction();
                 }
             });
             AddComponent(Gain);
@@ -469,8 +469,8 @@ namespace DalroVio.Audio.Models.Equalizers
 
         private void MergeGenerators(Layer layer)
         {
-            FrequencyResponseGenerator.Magnitude.Add(layer.FrequencyResponseGenerator.Magnitude);
-            FrequencyResponseGenerator.Phase.Add(layer.FrequencyResponseGenerator.Phase);
+            ((CompositePointGenerator)FrequencyResponseGenerator.Magnitude).Add(layer.FrequencyResponseGenerator.Magnitude);
+            ((CompositePointGenerator)FrequencyResponseGenerator.Phase).Add(layer.FrequencyResponseGenerator.Phase);
         }
 
         [System.Diagnostics.CodeAnalysis.SuppressMessage(
@@ -511,9 +511,9 @@ namespace DalroVio.Audio.Models.Equalizers
 
         private void UnmergeGenerators(Layer layer)
         {
-            FrequencyResponseGenerator.Magnitude.Remove(
+            ((CompositePointGenerator)FrequencyResponseGenerator.Magnitude).Remove(
                 layer.FrequencyResponseGenerator.Magnitude);
-            FrequencyResponseGenerator.Phase.Remove(
+            ((CompositePointGenerator)FrequencyResponseGenerator.Phase).Remove(
                 layer.FrequencyResponseGenerator.Phase);
         }
 
@@ -620,9 +620,9 @@ namespace DalroVio.Audio.Models.Equalizers
 
         public string ObjectDescription => GetContainerName();
 
-        public IAccessManagedObject AclParent => this.Parent as IAccessManagedObject;
+        public IAccessManagedObject AclParent => ((IComponentContainer)this).Parent as IAccessManagedObject;
 
-        public bool IsEditable => ((IAccessManagedObject)this).Check(AccessLevels.Write);
+        public bool IsEditable => ((IAccessManagedObject)this).Check((int)AccessModes.Write);
 
         #endregion
 
@@ -669,6 +669,75 @@ namespace DalroVio.Audio.Models.Equalizers
             foreach (var layer in Layers)
             {
                 ResetLayer(layer);
+            }
+        }
+
+        /// <summary>
+        /// Gets if the processing of this equalizer is the same as the other one: gain and delay
+        /// (unless checkOnlyFilters), then the editable layers matched by position.
+        /// </summary>
+        public bool IsProcessingEqual(IEqualizer otherEqualizer, bool checkOnlyFilters)
+        {
+            if (otherEqualizer == null)
+            {
+                return false;
+            }
+            if (!checkOnlyFilters)
+            {
+                var other = otherEqualizer as Equalizer;
+                if (!Equals(Gain?.EditableState, other?.Gain?.EditableState) ||
+                    !Equals(Delay?.EditableState, other?.Delay?.EditableState))
+                {
+                    return false;
+                }
+            }
+            var ourLayers = Layers.Where(x => !(x is IReadOnlyLayer)).ToList();
+            var otherLayers = otherEqualizer.Layers.Where(x => !(x is IReadOnlyLayer)).ToList();
+            if (ourLayers.Count != otherLayers.Count)
+            {
+                return false;
+            }
+            for (int i = 0; i < ourLayers.Count; i++)
+            {
+                if (!ourLayers[i].IsProcessingEqual(otherLayers[i]))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Synchronizes this equalizer on the given one: gain and delay (unless synchOnlyFilters),
+        /// then the editable layers, only when their counts match.
+        /// </summary>
+        public void Sync(IEqualizer basedOn, bool synchOnlyFilters)
+        {
+            if (basedOn == null)
+            {
+                return;
+            }
+            var other = basedOn as Equalizer;
+            if (!synchOnlyFilters && other != null)
+            {
+                if (Gain != null && other.Gain != null)
+                {
+                    Gain.EditableState = other.Gain.EditableState;
+                }
+                if (Delay != null && other.Delay != null)
+                {
+                    Delay.EditableState = other.Delay.EditableState;
+                }
+            }
+            var ourLayers = Layers.Where(x => !(x is IReadOnlyLayer)).ToList();
+            var theirLayers = basedOn.Layers.Where(x => !(x is IReadOnlyLayer)).ToList();
+            if (ourLayers.Count != theirLayers.Count)
+            {
+                return;
+            }
+            for (int i = 0; i < ourLayers.Count; i++)
+            {
+                ourLayers[i].Sync(theirLayers[i]);
             }
         }
 

@@ -127,6 +127,44 @@ namespace DalroVio.Audio.Models.Equalizers
         {
         }
 
+        /// <summary>
+        /// Copies the processing settings of basedOn into this filter; a null source leaves the
+        /// filter unchanged.
+        /// </summary>
+        public void Sync(IFilter basedOn)
+        {
+            if (basedOn == null)
+            {
+                return;
+            }
+            InnerSync(basedOn);
+        }
+
+        /// <summary>
+        /// Checks whether this filter processes the signal as otherFilter does; null is not equal.
+        /// </summary>
+        public bool IsProcessingEqual(IFilter otherFilter)
+        {
+            if (otherFilter == null)
+            {
+                return false;
+            }
+            return InnerIsProcessingEqual(otherFilter);
+        }
+
+        /// <summary>
+        /// The base filter only knows its enable state; filters with parameters extend this.
+        /// </summary>
+        protected virtual void InnerSync(IFilter basedOn)
+        {
+            IsEnabled = basedOn.IsEnabled;
+        }
+
+        protected virtual bool InnerIsProcessingEqual(IFilter otherFilter)
+        {
+            return IsEnabled == otherFilter.IsEnabled;
+        }
+
         #region ComponentContainer members
 
         protected override string GetContainerName() => "Filter";

@@ -6,7 +6,6 @@ using DalroVio.Entities.Components.Generic;
 using DalroVio.Audio.Models.InputEqualizer;
 using System;
 using DalroVio.Extensions;
-using DalroVio.Audio.Common.Equalizers.Extensions;
 using DalroVio.Collections.LinqOverrides;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Collections.Threading;
@@ -68,7 +67,7 @@ namespace DalroVio.Audio.Models.Equalizers
         /// <summary>
         /// Gets the <see cref="IEqualizer"/> that owns the layer
         /// </summary>
-        public IEqualizer Equalizer => (Equalizer)Parent;
+        public IEqualizer Equalizer => (Equalizer)((IComponentContainer)this).Parent;
 		/// <summary>
 		/// Gets the maximum <see cref="IFilter"/>s number
 		/// </summary>
@@ -146,6 +145,7 @@ namespace DalroVio.Audio.Models.Equalizers
 		/// <param name="frequencyResponseGenerator">The frequency response generator</param>
 		/// <param name="maxFiltersNumber">The maximum number of filters this layer will contain</param>
 		protected Layer(CompositeFrequencyResponseGenerator frequencyResponseGenerator, int maxFiltersNumber)
+			: base(null, null, null) // the parent is set by _Initialize, name and description come from the overrides
 		{
 			FrequencyResponseGenerator = frequencyResponseGenerator;
 			MaxFiltersNumber = maxFiltersNumber;
@@ -282,8 +282,8 @@ namespace DalroVio.Audio.Models.Equalizers
             // raised cosine shelf.
             if (linkedFilter != null && filter is DualRaisedCosineShelfFilter)
             {
-                filter.LinksComponents(linkedFilter, external:false);
-                linkedFilter.LinksComponents(filter, external:false);
+                filter.LinksComponents(linkedFilter);
+                linkedFilter.LinksComponents(filter);
             }
 			m_filters.Add(filter);
 			
@@ -336,8 +336,8 @@ namespace DalroVio.Audio.Models.Equalizers
 		/// </summary>
 		protected virtual void MergeGenerators(IFilter filter)
 		{
-			FrequencyResponseGenerator.Magnitude.Add(filter.FrequencyResponseGenerator.Magnitude);
-			FrequencyResponseGenerator.Phase.Add(filter.FrequencyResponseGenerator.Phase);
+			((CompositePointGenerator)FrequencyResponseGenerator.Magnitude).Add(filter.FrequencyResponseGenerator.Magnitude);
+			((CompositePointGenerator)FrequencyResponseGenerator.Phase).Add(filter.FrequencyResponseGenerator.Phase);
 		}
 
 		/// <summary>
@@ -370,8 +370,8 @@ namespace DalroVio.Audio.Models.Equalizers
 
 		protected virtual void UnmergeGenerators(IFilter filter)
 		{
-			FrequencyResponseGenerator.Magnitude.Remove(filter.FrequencyResponseGenerator.Magnitude);
-			FrequencyResponseGenerator.Phase.Remove(filter.FrequencyResponseGenerator.Phase);
+			((CompositePointGenerator)FrequencyResponseGenerator.Magnitude).Remove(filter.FrequencyResponseGenerator.Magnitude);
+			((CompositePointGenerator)FrequencyResponseGenerator.Phase).Remove(filter.FrequencyResponseGenerator.Phase);
 		}
 
 		internal void _Added()
@@ -422,6 +422,34 @@ namespace DalroVio.Audio.Models.Equalizers
 		/// <inheritdoc />
 		protected override string GetContainerDescription() => "The equalizer layer";
 		
+		/// <summary>
+		/// Filters are compared by position, so the same filters in a different order count as
+		/// unequal.
+		/// </summary>
+		public bool IsProcessingEqual(ILayer otherLayer)
+		{
+			if (otherLayer == null || Filters.Count != otherLayer.Filters.Count) return false;
+
+			for (int filterInd = 0; filterInd < otherLayer.Filters.Count; filterInd++)
+			{
+				if (!Filters[filterInd].IsProcessingEqual(otherLayer.Filters[filterInd]))
+					return false;
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Syncs the filters position by position; layers with a different filter count are not
+		/// synced.
+		/// </summary>
+		public void Sync(ILayer basedOn)
+		{
+			if (basedOn == null || Filters.Count != basedOn.Filters.Count) return;
+
+			for (int filterInd = 0; filterInd < basedOn.Filters.Count; filterInd++)
+				Filters[filterInd].Sync(basedOn.Filters[filterInd]);
+		}
+
 		public virtual void Reset()
 		{
 			ResetAllFilters();

@@ -3,13 +3,12 @@ using DalroVio.Audio.Common.Equalizers.Filters;
 using DalroVio.Audio.Common.Equalizers.Filters.Helpers;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Equalizers.PointGenerators;
-using DalroVio.Audio.Common.Exceptions;
 using DalroVio.Audio.Common.Extensions;
 using DalroVio.Audio.Common.Filters.Enums;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Components.Descriptors;
+using DalroVio.Audio.Common.Components.Descriptors;
 using DalroVio.Audio.Models.Equalizers;
-using DalroVio.Audio.Models.HiddenLayer;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
@@ -22,7 +21,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
-using DalroVio.Audio.Common.Equalizers.Filters.Approximation;
 
 namespace DalroVio.Audio.Models.InputEqualizer
 {
@@ -132,23 +130,23 @@ namespace DalroVio.Audio.Models.InputEqualizer
             // details from Layer.Equalizer.
             base.InitializeComponents();
             Enable = new EditableComponent<bool>(this,
-                Layer.Equalizer.GetStateDetails<BooleanStateDetails>(DualRaisedCosineShelfEnableStateDescriptor.Instance));
+                ((Equalizer)Layer.Equalizer).GetStateDetails<BooleanStateDetails>(DualRaisedCosineShelfEnableStateDescriptor.Instance));
             FrequencyA = new EditableComponent<double>(this,
-                Layer.Equalizer
+                ((Equalizer)Layer.Equalizer)
                     .GetStateDetails<NumericalChangeableStateDetails>(DualRaisedCosineShelfFrequencyAStateDescriptor.Instance));
             FrequencyB = new EditableComponent<double>(this,
-                Layer.Equalizer
+                ((Equalizer)Layer.Equalizer)
                     .GetStateDetails<NumericalChangeableStateDetails>(DualRaisedCosineShelfFrequencyBStateDescriptor.Instance));
             GainA = new EditableComponent<double>(this,
-                Layer.Equalizer.GetStateDetails<NumericalChangeableStateDetails>(DualRaisedCosineShelfGainAStateDescriptor.Instance));
+                ((Equalizer)Layer.Equalizer).GetStateDetails<NumericalChangeableStateDetails>(DualRaisedCosineShelfGainAStateDescriptor.Instance));
             GainB = new EditableComponent<double>(this,
-                Layer.Equalizer.GetStateDetails<NumericalChangeableStateDetails>(DualRaisedCosineShelfGainBStateDescriptor.Instance));
+                ((Equalizer)Layer.Equalizer).GetStateDetails<NumericalChangeableStateDetails>(DualRaisedCosineShelfGainBStateDescriptor.Instance));
             Type = new EditableComponent<DualRaisedCosineShelfType>(this,
-                Layer.Equalizer.GetStateDetails<EnumerableStateDetails<DualRaisedCosineShelfType>>(DualRaisedCosineShelfTypeStateDescriptor.Instance));
+                ((Equalizer)Layer.Equalizer).GetStateDetails<EnumerableStateDetails<DualRaisedCosineShelfType>>(DualRaisedCosineShelfTypeStateDescriptor.Instance));
             SlopeA = new EditableComponent<double>(this,
-                Layer.Equalizer.GetStateDetails<NumericalChangeableStateDetails>(DualRaisedCosineShelfSlopeAStateDescriptor.Instance));
+                ((Equalizer)Layer.Equalizer).GetStateDetails<NumericalChangeableStateDetails>(DualRaisedCosineShelfSlopeAStateDescriptor.Instance));
             SlopeB = new EditableComponent<double>(this,
-                Layer.Equalizer.GetStateDetails<NumericalChangeableStateDetails>(DualRaisedCosineShelfSlopeBStateDescriptor.Instance));
+                ((Equalizer)Layer.Equalizer).GetStateDetails<NumericalChangeableStateDetails>(DualRaisedCosineShelfSlopeBStateDescriptor.Instance));
 
             // Disabling the filter switches the response generator to flat samples, so a disabled
             // filter draws a flat curve without touching its other parameters.
@@ -242,6 +240,46 @@ namespace DalroVio.Audio.Models.InputEqualizer
                 GainA.EditableState, GainB.EditableState,SlopeA.EditableState, SlopeB.EditableState);
         }
         #endregion
+        /// <summary>
+        /// Equal when the other is a dual raised-cosine shelf filter with the same eight editable
+        /// values.
+        /// </summary>
+        protected override bool InnerIsProcessingEqual(IFilter otherFilter)
+        {
+            if (!(otherFilter is IDualRaisedCosineShelfFilter filter))
+            {
+                return false;
+            }
+            return Enable.EditableState == filter.Enable.EditableState
+                   && FrequencyA.EditableState == filter.FrequencyA.EditableState
+                   && FrequencyB.EditableState == filter.FrequencyB.EditableState
+                   && SlopeA.EditableState == filter.SlopeA.EditableState
+                   && SlopeB.EditableState == filter.SlopeB.EditableState
+                   && GainA.EditableState == filter.GainA.EditableState
+                   && GainB.EditableState == filter.GainB.EditableState
+                   && Type.EditableState == filter.Type.EditableState;
+        }
+
+        /// <summary>
+        /// Copies the eight editable values from another dual raised-cosine shelf filter; type is
+        /// set last, so its change handlers see the synced gain and slope. Other filters are ignored.
+        /// </summary>
+        protected override void InnerSync(IFilter basedOn)
+        {
+            if (!(basedOn is IDualRaisedCosineShelfFilter filter))
+            {
+                return;
+            }
+            Enable.EditableState = filter.Enable.EditableState;
+            FrequencyA.EditableState = filter.FrequencyA.EditableState;
+            FrequencyB.EditableState = filter.FrequencyB.EditableState;
+            SlopeA.EditableState = filter.SlopeA.EditableState;
+            SlopeB.EditableState = filter.SlopeB.EditableState;
+            GainA.EditableState = filter.GainA.EditableState;
+            GainB.EditableState = filter.GainB.EditableState;
+            Type.EditableState = filter.Type.EditableState;
+        }
+
         #region ICacheable Members
         /// <summary>[Override from <see cref="ICacheable" />]</summary>
         public override CacheKey GetCacheKey() => new CacheKey(Type.EditableState, FrequencyA.EditableState, FrequencyB.EditableState,
@@ -256,7 +294,7 @@ namespace DalroVio.Audio.Models.InputEqualizer
             // SetStatus.
             return new BaseStatus
             {
-                Id = this.GetContainerFullName(),
+                Id = StatusHelper.GetContainerFullName(this),
                 Registry =
                 {                    
                     ["Type"] = (uint)Type.EditableState,
@@ -396,19 +434,19 @@ namespace DalroVio.Audio.Models.InputEqualizer
         private void OnTypePropertyChanging(object? sender, PropertyChangingEventArgs e)
         {
             // Only changes to EditableState matter; other property notifications are ignored.
-            if (e.PropertyName.Equals(nameof(Component<double>.EditableState)))
+            if (e.PropertyName.Equals(nameof(EditableComponent<double>.EditableState)))
             {
                 var args = (DalroVio.ComponentModel.PropertyChangingEventArgs<DualRaisedCosineShelfType>)e;
-                if ((int) args.NewValue == (int) DualRaisedCosineShelfType.BoundaryLow ||
-                    (int) args.NewValue == (int) DualRaisedCosineShelfType.BoundaryHigh)
+                if (args.NewValue == DualRaisedCosineShelfType.LowBoundaryShelfFilter ||
+                    args.NewValue == DualRaisedCosineShelfType.HighBoundaryShelfFilter)
                 {
                     // Both boundary types share the same gain range for shelf A.
-                    GainA.UpdateStateDetails(Layer.Equalizer.GetStateDetails<NumericalChangeableStateDetails>(
+                    GainA.UpdateStateDetails(((Equalizer)Layer.Equalizer).GetStateDetails<NumericalChangeableStateDetails>(
                         DualRaisedCosineShelfBoundaryGainStateDescriptor.Instance));
-                    if ((int) args.NewValue == (int) DualRaisedCosineShelfType.BoundaryLow)
+                    if (args.NewValue == DualRaisedCosineShelfType.LowBoundaryShelfFilter)
                     {
                         SlopeA.UpdateStateDetails(
-                            Layer.Equalizer.GetStateDetails<EnumerableStateDetails<double>>(
+                            ((Equalizer)Layer.Equalizer).GetStateDetails<EnumerableStateDetails<double>>(
                                 DualRaisedCosineShelfBoundaryLowSlopeStateDescriptor.Instance));
                         // With BoundaryLow, gain A is pinned to the top of its new range and slope
                         // A goes to its default.
@@ -418,7 +456,7 @@ namespace DalroVio.Audio.Models.InputEqualizer
                     else
                     {
                         SlopeA.UpdateStateDetails(
-                            Layer.Equalizer.GetStateDetails<EnumerableStateDetails<double>>(
+                            ((Equalizer)Layer.Equalizer).GetStateDetails<EnumerableStateDetails<double>>(
                                 DualRaisedCosineShelfBoundaryHighSlopeStateDescriptor.Instance));
                         // With BoundaryHigh, gain A is pinned to the bottom of its new range.
                         GainA.EditableState = ((RangedStateDetails<double>)GainA.StateDetails).Minimum;
@@ -434,7 +472,7 @@ namespace DalroVio.Audio.Models.InputEqualizer
         /// </summary>
         private void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName.Equals(nameof(Component<double>.EditableState)))
+            if (e.PropertyName.Equals(nameof(EditableComponent<double>.EditableState)))
             {
                 ReEvaluateEditableStates();
             }

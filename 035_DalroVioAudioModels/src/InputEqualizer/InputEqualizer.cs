@@ -4,6 +4,7 @@ using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Audio.Models.Equalizers;
+using Equalizer = DalroVio.Audio.Models.Equalizers.Equalizer;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;

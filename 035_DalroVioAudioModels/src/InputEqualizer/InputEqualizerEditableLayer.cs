@@ -4,12 +4,10 @@ using System.Linq;
 using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Equalizers.PointGenerators;
-using DalroVio.Audio.Common.Filters.Bases;
 using DalroVio.Audio.Common.Filters.Enums;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Entities.Groups;
 using DalroVio.Audio.Models.Components.Descriptors;
-using DalroVio.Audio.Models.Filters;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;
@@ -62,7 +60,7 @@ namespace DalroVio.Audio.Models.InputEqualizer
         {
             if (Mode.EditableState != value)
             {
-                if (value == LayerMode.GraphicalEqualizer && !CanBeGraphical())
+                if (value == LayerMode.Graphical && !CanBeGraphical())
                 {
                     return false;
                 }
@@ -108,7 +106,7 @@ namespace DalroVio.Audio.Models.InputEqualizer
         private void InitializeLayerByMode()
         {
             // The layer is graphical
-            if (Mode.EditableState == LayerMode.GraphicalEqualizer)
+            if (Mode.EditableState == LayerMode.Graphical)
             {
                 // Add all the filters from the graphical standard
                 foreach (var frequency in m_GraphicalEQFrequencies)
@@ -265,7 +263,7 @@ namespace DalroVio.Audio.Models.InputEqualizer
         {
             // The status is keyed by the container full name. The device family id is recorded
             // only when the equalizer's parent is an IAdvancedGroup.
-            var status = new BaseStatus { Id = this.GetContainerFullName() };
+            var status = new BaseStatus { Id = StatusHelper.GetContainerFullName(this) };
 
             if (Equalizer.Parent is IAdvancedGroup group)
             {

@@ -3,8 +3,8 @@ using System.Linq;
 using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Equalizers.PointGenerators;
-using DalroVio.Audio.Common.Filters.Bases;
 using DalroVio.Audio.Models.Equalizers;
+using Layer = DalroVio.Audio.Models.Equalizers.Layer;
 using DalroVio.Entities.Components.Generic;
 
 namespace DalroVio.Audio.Models.InputEqualizer
