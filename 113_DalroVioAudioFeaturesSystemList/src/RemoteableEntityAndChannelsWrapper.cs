@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using DalroVio.Entities.Components.Base;
-using DalroVio.Utilities.TypeSafe;
 
 namespace DalroVio.Audio.Features.SystemList
 {

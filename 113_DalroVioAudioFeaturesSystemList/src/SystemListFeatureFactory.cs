@@ -3,6 +3,7 @@ using DalroVio.Entities;
 using DalroVio.Extensions;
 using DalroVio.Audio.Features.SystemList.Scheduler;
 using DalroVio.Audio.Windows;
+using DalroVio.Audio.Entities.Features;
 
 namespace DalroVio.Audio.Features.SystemList
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Windows;
 using DalroVio.Audio.Windows;
-using DalroVio.Audio.Imaging;
+using DalroVio.Audio.Entities.Features;
 using DalroVio.Plugins;
 using DalroVio.Windows;
 using DalroVio.Windows.Globalization;
@@ -9,9 +9,7 @@ using DalroVio.Windows.Extensions;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Collections;
-using DalroVio.Plugins.Localization;
 using System.Xml.Serialization;
-using DalroVio.Pairs;
 
 namespace DalroVio.Audio.Features.SystemList
 {
