@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Enums;
 using DalroVio.Audio.Common.Interfaces;
+using DalroVio.Audio.Common.Wrappers;
 using DalroVio.Audio.Common.Operations;
 using DalroVio.Audio.Common.QuattroCanaliNonDSP;
 using DalroVio.Audio.Common.QuattroCanaliNonDSP.Commands;
@@ -17,6 +18,7 @@ using DalroVio.Audio.Common.QuattroCanaliNonDSP.Commands.Write;
 using DalroVio.Audio.Common.QuattroCanaliNonDSP.Operations;
 using DalroVio.Audio.Common.QuattroCanaliNonDSP.Operations.Input;
 using DalroVio.Audio.Common.QuattroCanaliNonDSP.Operations.Output;
+using DalroVio.Audio.Common.Components.Descriptors;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Entities.Wrappers;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;
@@ -36,6 +38,7 @@ using DalroVio.Globalization;
 using DalroVio.Network;
 using DalroVio.Network.Abstraction;
 using IComponent = DalroVio.Entities.Components.IComponent;
+using TextKeysQuattroNdsp = DalroVio.Audio.Models.QuattroCanaliNonDSP.Localization.TextKeys;
 
 namespace DalroVio.Audio.Models.QuattroCanaliNonDSP
 {
@@ -109,6 +112,12 @@ namespace DalroVio.Audio.Models.QuattroCanaliNonDSP
         /// The remote MAC Address.
         /// </value>
         public RemoteComponent<PhysicalAddress> MacAddress { get; private set; }
+
+        /// <summary>
+        /// The device's firmware version string, parsed by the model.
+        /// </summary>
+        FirmwareVersion IFirmwareVersionsAwareComponentContainer.FirmwareVersion =>
+            ((BaseNcanaliNoDspModel)Model).ParseFirmwareVersion(FirmwareVersion);
 
         /// <summary>
         /// Main mutes

@@ -33,7 +33,7 @@ namespace DalroVio.Audio.Models.QuattroCanaliNonDSP
    /// <seealso cref="DalroVio.Audio.Common.Interfaces.IProvideGainReduction" />
    /// <seealso cref="DalroVio.Audio.Common.Interfaces.IProvideSignalPresence" />
    /// <seealso cref="DalroVio.Audio.Common.Interfaces.IProvideOutputMute" />
-   public class QuattroCanaliNonDSPChannel : ComponentContainer, ISupportGlobalIndex, IProvideMeters, IProvideGainReduction, IProvideSignalPresence, IProvideOutputMute, IRackableChannel, ISupportWsMute, IProvideId, IProvideGain, IProvideOverallMute, IProvideRbMute, IProvideHeadroom
+   public class QuattroCanaliNonDSPChannel : ComponentContainer, ISupportGlobalIndex, IProvideMeters, IProvideGainReduction, IProvideSignalPresence, IProvideOutputMute, IRackableChannel, ISupportWsMute, IProvideId, IProvideGain, DalroVio.Audio.Common.Interfaces.IProvideOverallMute, DalroVio.Entities.Interfaces.IProvideOverallMute, IProvideRbMute, IProvideHeadroom
    {
       const double FLEXA_HEADROOM_MAX = 18;
       const double FLEXA_HEADROOM_MIN = -48;

@@ -575,7 +575,7 @@ namespace DalroVio.Audio.Windows
                 // A wrapper without a model passes an empty model id. The initializer sets the
                 // workspace side on the new entity before AddEntity returns, and it always accepts
                 // the entity.
-                var added = AddEntity(wrapInfo.Model != null ? wrapInfo.Model.UniqueId : string.Empty, out entity, StatusOperation.None, null,
+                var added = AddEntity(wrapInfo.Model != null ? wrapInfo.Model.UniqueId : string.Empty, null, out entity, StatusOperation.None, null,
                     e =>
                     {
 
@@ -1008,11 +1008,11 @@ namespace DalroVio.Audio.Windows
                                 }
 
                                 // Pending and Deadline are set while the upgradeable lock is held
-                                // and before anything is sent. Example: with a MinDelay of 1 s, a
+                                // and before anything is sent. Example: with an Interval of 1 s, a
                                 // command sent at 10:00:00.0 is not due before 10:00:01.0, and
                                 // even then only if its answer or failure has already arrived.
                                 currentState.Pending = true;
-                                currentState.Deadline = now + periodicCommand.MinDelay;
+                                currentState.Deadline = now + periodicCommand.Interval;
 
                                 canInvokePeriodic = true;
                             }
@@ -1039,7 +1039,7 @@ namespace DalroVio.Audio.Windows
             {
                 // The timer is one-shot and is rearmed only at the end of the callback, so passes
                 // never overlap. The real interval is MinPeriodicInvokeDelay plus the time the
-                // pass took. A command whose MinDelay is shorter than that still goes out at most
+                // pass took. A command whose Interval is shorter than that still goes out at most
                 // once per pass.
                 m_AutoInvokeTimer.Change((int)(m_MinPeriodicInvokeDelay.TotalMilliseconds), Timeout.Infinite);
             }
@@ -1255,7 +1255,8 @@ namespace DalroVio.Audio.Windows
                 remoteEntity.IsConnected,
                 remoteEntity.CommunicationAddress,
                 remoteEntity.DiscoveryString,
-                remoteEntity.FirmwareVersionString);
+                remoteEntity.FirmwareVersionString,
+                remoteEntity.UniversoProjectId);
 
             wrapEntry.Wrapper.EntitiesMgmt(entity,NotifyCollectionChangedAction.Add);
 
@@ -1747,7 +1748,7 @@ namespace DalroVio.Audio.Windows
                 if (wrapper.IsFirmwareSupported)
                 {
 
-                    SignalLinkStateChanged(linkEntry.Entity, entity.CommunicationId, entity.CommunicationAddress, entity.ProtocolId, entity.DiscoveryString, entity.FirmwareVersionString, entity.IsConnected);
+                    SignalLinkStateChanged(linkEntry.Entity, entity.CommunicationId, entity.CommunicationAddress, entity.ProtocolId, entity.DiscoveryString, entity.FirmwareVersionString, entity.UniversoProjectId, entity.IsConnected);
                 }
                 else
                 {
@@ -1777,7 +1778,7 @@ namespace DalroVio.Audio.Windows
                 return;
             }
 
-            SignalLinkStateChanged(linkEntry.Entity, entity.CommunicationId, entity.CommunicationAddress, entity.ProtocolId, entity.DiscoveryString, entity.FirmwareVersionString, entity.IsConnected);
+            SignalLinkStateChanged(linkEntry.Entity, entity.CommunicationId, entity.CommunicationAddress, entity.ProtocolId, entity.DiscoveryString, entity.FirmwareVersionString, entity.UniversoProjectId, entity.IsConnected);
 
             // Only entities implementing ISupportLazyPiratePattern report the disconnection back
             // to the communication manager.

@@ -28,7 +28,7 @@ namespace DalroVio.Audio.Models.QuattroCanaliNonDSP.Converters
             try
             {
                 // Retrieve input values
-                QuattroCanaliNonDSP.QuattroCanaliNonDSP quattroCanaliNonDSP = (QuattroCanaliNonDSP.QuattroCanaliNonDSP)((QuattroCanaliNonDSPChannel)values[0]).Parent;
+                QuattroCanaliNonDSP quattroCanaliNonDSP = (QuattroCanaliNonDSP)((QuattroCanaliNonDSPChannel)values[0]).Parent;
                 Common.QuattroCanaliNonDSP.ImpedanceLevel impedance = (Common.QuattroCanaliNonDSP.ImpedanceLevel)values[1];
                 Common.QuattroCanaliNonDSP.VoltageClipLevel voltageClip = (Common.QuattroCanaliNonDSP.VoltageClipLevel)values[2];
 

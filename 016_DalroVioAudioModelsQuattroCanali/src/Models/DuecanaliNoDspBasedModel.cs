@@ -1,7 +1,6 @@
 using DalroVio.Audio.Common.QuattroCanaliNonDSP.Commands;
 using DalroVio.Audio.Common.QuattroCanaliNonDSP.Commands.Read;
 using DalroVio.Audio.Common.QuattroCanaliNonDSP.Commands.Write;
-using DalroVio.Audio.Models.Interfaces;
 using DalroVio.Entities;
 using Command = DalroVio.Entities.Command;
 

@@ -1,14 +1,13 @@
 using DalroVio.Audio.Entities.Status;
 using Caliburn.Micro;
 using DalroVio.Audio.Windows;
-using DalroVio.Entities.Windows.AudioProcessors;
-using DalroVio.Tools;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Extensions;
 using DalroVio.Plugins;
+using LogManager = DalroVio.Diagnostics.Logging.LogManager;
 
 namespace DalroVio.Audio.Windows.Helpers
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using DalroVio.Audio.Entities.Status;
-using DalroVio.Audio.Entities.Status.Enums;
-using DalroVio.Audio.Entities.Status.Layout;
 
 namespace DalroVio.Audio.Windows.Status;
 

@@ -6,6 +6,7 @@ using Xunit;
 
 namespace Armonia.Tests.UIViewModels
 {
+    [Collection("Caliburn IoC")]
     public class TemplateRecentTests
     {
         public class Recorder : DispatchProxy

@@ -1,6 +1,5 @@
 using DalroVio.Audio.Common.QuattroCanaliNonDSP;
 using DalroVio.Audio.Components.Descriptors;
-using DalroVio.Audio.Components.Descriptors.Families;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.QuattroCanaliNonDSP.Descriptors;
 using DalroVio.Audio.Models.QuattroCanaliNonDSP.Models;
