@@ -6,7 +6,7 @@ using Armonia.UI.OfflineObjectsFinder;
 using Armonia.UI.ViewModels.Extensions;
 using Caliburn.Micro;
 using DalroVio.Audio.Entities.SpeakerMates;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.BaseImplementations;
 using DalroVio.Collections;
 using DalroVio.Entities;

@@ -162,7 +162,7 @@ namespace Armonia.UI.ViewModels.ProjectProperties
             if (string.IsNullOrEmpty(Email))
                 return;
 
-            var result = await OAuthLogin.Istance.CheckRegisteredEmail(Email);
+            var result = await GarsalinIdentityTokenManager.Istance.CheckRegisteredEmail(Email);
             // The invitation flag is set first, so Registered listeners already see the new
             // invitation state.
             InvitationInPending = result.InvitationInPending;

@@ -2,6 +2,7 @@ using System;
 using Armonia.UI.Ribbon;
 using Caliburn.Micro;
 using DalroVio.MVVM;
+using DalroVio.MVVM.Interfaces;
 
 namespace Armonia.UI.ViewModels.Ribbon
 {

@@ -21,6 +21,10 @@ namespace Armonia.UI.ViewModels.TemplateRecent
         /// </summary>
         public virtual bool CanBeOpened { get { return true; } }
         /// <summary>
+        /// Whether a section's name filter may hide this entry; derived types override it to stay listed.
+        /// </summary>
+        public virtual bool CanBeFiltered { get { return true; } }
+        /// <summary>
         /// Defines if the system must be cleaned or if just load the entities
         /// </summary>
         public bool ClearSystemByDefault { get; set; }
