@@ -17,6 +17,7 @@ using DalroVio.Audio.Models.Adau.Base.OutputEqualizer;
 using DalroVio.Audio.Models.Adau.Base.Components;
 using DalroVio.Extensions;
 using DalroVio.Entities.Interfaces;
+using IProvideOverallMute = DalroVio.Audio.Common.Interfaces.IProvideOverallMute;
 using DalroVio.Audio.Models.Adau.OttoCanali;
 using DalroVio.Security;
 

@@ -15,7 +15,7 @@ using DalroVio.Audio.Models.Components.Details;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
-using DalroVio.Entities.Components.Base.RemoteableComponent;
+using static DalroVio.Entities.Components.Base.RemoteableComponent;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Entities.Extensions;
 

@@ -1,36 +1,23 @@
 using DalroVio.Adau;
 using DalroVio.Audio.Common.Adau;
 using DalroVio.Audio.Common.Adau.Commands;
-using DalroVio.Audio.Common.Adau.Converters;
-using DalroVio.Audio.Common.Adau.Helpers;
-using DalroVio.Audio.Common.Adau.InReminders;
-using DalroVio.Audio.Common.Algorithms.Interfaces;
 using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Presets;
-using DalroVio.Audio.Models.Adau.Converters;
 using DalroVio.Audio.Models.Adau.Localization;
 using DalroVio.Audio.Models.Components.Descriptors;
-using DalroVio.Audio.Models.Plugins;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
-using DalroVio.Entities.Converters;
 using DalroVio.Entities.Firmware;
-using DalroVio.Entities.Identification;
-using DalroVio.Entities.Layering;
 using DalroVio.Events;
 using DalroVio.Globalization;
-using DalroVio.Globalization.Notifications;
 using DalroVio.Network;
 using DalroVio.Network.Extensions;
 using DalroVio.Network.Helpers.WIZnet;
 using DalroVio.Network.Interfaces;
-using DalroVio.Network.Models.Aggregators;
-using DalroVio.Network.Models.Aggregators.Specific;
 using DalroVio.PrivateSecurity;
 using DalroVio.Utilities;
-using DalroVio.Utilities.Logging;
 using DalroVio.WebSDK.OAuth;
 using System;
 using System.Collections.Generic;
@@ -146,13 +133,13 @@ public abstract class AdauBasedModel : BaseRemoteableEntityModel, IComponentAwar
 
     protected override void InitializePeriodicInvokes()
     {
-        AddPeriodicInvoke(new PeriodicInvokeCommandData(new GetDeviceStatusCommand(), DefaultCanInvokePredicate,
+        AddPeriodicInvoke(new PeriodicInvokeCommandData(new GetDeviceStatusCommand(), RemoteableEntity.DefaultCanInvokePredicate,
             m_minGetStatusDelay));
 
-        AddPeriodicInvoke(new PeriodicInvokeCommandData(new GetVUMeterCommand(), DefaultCanInvokePredicate,
+        AddPeriodicInvoke(new PeriodicInvokeCommandData(new GetVUMeterCommand(), RemoteableEntity.DefaultCanInvokePredicate,
             m_minGetMetersDelay));
 
-        AddPeriodicInvoke(new PeriodicInvokeCommandData(new GetPowerSupplyStatusCommand(), DefaultCanInvokePredicate,
+        AddPeriodicInvoke(new PeriodicInvokeCommandData(new GetPowerSupplyStatusCommand(), RemoteableEntity.DefaultCanInvokePredicate,
             m_minGetPowerSupplyDelay));
     }
 

@@ -15,7 +15,7 @@ using DalroVio.ComponentModel;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
-using DalroVio.Entities.Components.Base.RemoteableComponent;
+using static DalroVio.Entities.Components.Base.RemoteableComponent;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Entities.Extensions;
 using DalroVio.Extensions;

@@ -32,7 +32,7 @@ namespace DalroVio.Audio.Models.Adau.Base.OutputEqualizer
         /// </summary>
         public AdauBasedChannel Channel => (AdauBasedChannel)Parent;
 
-        public new RemoteableComponent<bool>.WithCommand PhaseReverse { get; private set; } 
+        public new RemoteableComponent.WithCommand<bool> PhaseReverse { get; private set; } 
         
         /// <summary>
         /// Assumes the first layer is the one added in InitializeChildren; reading this before that
@@ -66,7 +66,7 @@ namespace DalroVio.Audio.Models.Adau.Base.OutputEqualizer
             // The DSP gain command carries gain, phase and mute together, so a phase change
             // resends gain as well. While muted, only the UI command goes out, and the DSP keeps
             // the muted state.
-            PhaseReverse = new RemoteableComponent<bool>.WithCommand(this, GetStateDetails<BooleanStateDetails>(PhaseReverseStateDescriptor.Instance), value =>
+            PhaseReverse = new RemoteableComponent.WithCommand<bool>(this, GetStateDetails<BooleanStateDetails>(PhaseReverseStateDescriptor.Instance), value =>
             {
                 // Phase reverse is sent only when a gain component exists, because its DSP value
                 // is part of the gain command.
@@ -98,7 +98,7 @@ namespace DalroVio.Audio.Models.Adau.Base.OutputEqualizer
 
             // Mute always sends the DSP gain command, including when unmuting, so the stored gain
             // and phase are restored on the device.
-            Mute = new RemoteableComponent<bool>.WithCommand(this, GetStateDetails<StateDetails<bool>>(ChannelMuteStateDescriptor.Instance), value =>
+            Mute = new RemoteableComponent.WithCommand<bool>(this, GetStateDetails<StateDetails<bool>>(ChannelMuteStateDescriptor.Instance), value =>
             {
                 Channel.Module.InvokeUiDspSetCommands(
                     new SetOutputMuteUiParameters(
@@ -139,7 +139,7 @@ namespace DalroVio.Audio.Models.Adau.Base.OutputEqualizer
 
         protected sealed override IEditableComponent<double> CreateGainComponent()
         {
-            var gainComponent = new RemoteableComponent<double>.WithCommand(this, GetStateDetails<NumericalChangeableStateDetails>(OutputAttenuationStateDescriptor.Instance), OnGainValueChanged);
+            var gainComponent = new RemoteableComponent.WithCommand<double>(this, GetStateDetails<NumericalChangeableStateDetails>(OutputAttenuationStateDescriptor.Instance), OnGainValueChanged);
             
             gainComponent.RequestSynchronizeOnEditableStateChanging(IsNotInitializing);
             
@@ -174,7 +174,7 @@ namespace DalroVio.Audio.Models.Adau.Base.OutputEqualizer
 
         protected sealed override IEditableComponent<double> CreateDelayComponent()
         {
-            var delayCommnad = new RemoteableComponent<double>.WithCommand(this, GetStateDetails<NumericalChangeableStateDetails>(OutputEqualizerDelayStateDescriptor.Instance), value =>
+            var delayCommnad = new RemoteableComponent.WithCommand<double>(this, GetStateDetails<NumericalChangeableStateDetails>(OutputEqualizerDelayStateDescriptor.Instance), value =>
             {
                 Channel.Module.InvokeUiDspSetCommands(
                     new SetOutputDelayUiParameters(

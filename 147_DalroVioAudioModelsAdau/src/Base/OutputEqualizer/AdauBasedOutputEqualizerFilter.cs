@@ -11,7 +11,7 @@ namespace DalroVio.Audio.Models.Adau.Base.OutputEqualizer
     /// </summary>
     public abstract class AdauBasedOutputEqualizerFilter : EditableFilter
     {
-        protected abstract RemoteableComponent<bool>.WithCommand CreateEnableComponent();
+        protected abstract RemoteableComponent.WithCommand<bool> CreateEnableComponent();
         
         /// <summary>
         /// Leaves out the base component setup on purpose, so filters have no remote enable state.

@@ -1,6 +1,6 @@
 using DalroVio.Audio.Common.Adau;
 using DalroVio.Audio.Common.Equalizers.Filters;
-using DalroVio.Audio.Common.Equalizers.Filters.Helpers.Crossover;
+using static DalroVio.Audio.Common.Equalizers.Filters.Helpers.Crossover;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Filters.Enums;
 using DalroVio.Audio.Components.Descriptors;
