@@ -4,7 +4,7 @@ using DalroVio.Audio.Controls;
 using DalroVio.Audio.Models.Groups.UI.Views.Selectors;
 using DalroVio.Entities.Grouping;
 using DalroVio.Graphics;
-using static DalroVio.Entities.IEntityExtensions;
+using static DalroVio.Audio.Common.Extensions.IEntityExtensions;
 
 namespace DalroVio.Audio.Models.Groups.UI.ViewModels
 {

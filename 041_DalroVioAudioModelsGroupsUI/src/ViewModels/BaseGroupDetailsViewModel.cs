@@ -1,12 +1,14 @@
 using Caliburn.Micro;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Collections.Threading;
 using DalroVio.Entities;
 using DalroVio.Entities.ActiveSpeakers;
 using DalroVio.Entities.Grouping;
+using DalroVio.Windows.Grouping;
 using DalroVio.Entities.Interfaces;
 using DalroVio.Extensions;
 using DalroVio.Globalization;

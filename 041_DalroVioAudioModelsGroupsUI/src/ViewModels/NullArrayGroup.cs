@@ -1,6 +1,6 @@
 using DalroVio.Audio.Common.Enums;
 using DalroVio.Audio.Common.Filters.Enums;
-using DalroVio.Audio.Entities.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Grouping;
@@ -93,7 +93,7 @@ namespace DalroVio.Audio.Models.Groups.UI.ViewModels
         /// <summary>
         /// Never raised here, like PropertyChanged; the name never changes after creation.
         /// </summary>
-        public event GarsalinEventHandler RaiseEvent;
+        public event EventHandler<GarsalinEvent> RaiseEvent;
 
         public Guid ViewModelGroupId => throw new NotImplementedException();
 
@@ -117,7 +117,7 @@ namespace DalroVio.Audio.Models.Groups.UI.ViewModels
             throw new NotImplementedException();
         }
 
-        public bool CanLoadCustomFirs(Pair<string, Audio.Enums.CustomFirSourceFileType>[] files)
+        public bool CanLoadCustomFirs(Pair<string, Audio.Entities.Enums.CustomFirSourceFileType>[] files)
         {
             throw new NotImplementedException();
         }
@@ -127,7 +127,7 @@ namespace DalroVio.Audio.Models.Groups.UI.ViewModels
             throw new NotImplementedException();
         }
 
-        public void LoadCustomFirs(Pair<string, Audio.Enums.CustomFirSourceFileType>[] files)
+        public void LoadCustomFirs(Pair<string, Audio.Entities.Enums.CustomFirSourceFileType>[] files)
         {
             throw new NotImplementedException();
         }
@@ -177,12 +177,12 @@ namespace DalroVio.Audio.Models.Groups.UI.ViewModels
             throw new NotImplementedException();
         }
 
-        public BaseStatus GetStatus(StatusOperation operation = StatusOperation.Or)
+        public BaseStatus GetStatus(StatusOperation operation = StatusOperation.Undefined)
         {
             throw new NotImplementedException();
         }
 
-        public void SetStatus(BaseStatus status, StatusOperation operation = StatusOperation.Or)
+        public void SetStatus(BaseStatus status, StatusOperation operation = StatusOperation.Undefined)
         {
             throw new NotImplementedException();
         }

@@ -67,7 +67,7 @@ namespace DalroVio.Audio.Models.Groups.UI.ViewModels
 
         public EventType EventType => throw new NotImplementedException();
 
-        public event GarsalinEventHandler RaiseEvent;
+        public event EventHandler<GarsalinEvent> RaiseEvent;
 
         public string UniqueId => throw new NotImplementedException();
 
@@ -136,12 +136,12 @@ namespace DalroVio.Audio.Models.Groups.UI.ViewModels
             throw new NotImplementedException();
         }
 
-        public BaseStatus GetStatus(StatusOperation operation = StatusOperation.Or)
+        public BaseStatus GetStatus(StatusOperation operation = StatusOperation.Undefined)
         {
             throw new NotImplementedException();
         }
 
-        public void SetStatus(BaseStatus status, StatusOperation operation = StatusOperation.Or)
+        public void SetStatus(BaseStatus status, StatusOperation operation = StatusOperation.Undefined)
         {
             throw new NotImplementedException();
         }
