@@ -6,7 +6,7 @@ using DalroVio.Audio.Common.DSP4.Commands.Output.Channel.LiveImpedance;
 using DalroVio.Audio.Common.DSP4.Commands.Output.Channel.PeakLimiter;
 using DalroVio.Audio.Common.DSP4.Commands.Output.Channel.PowerLimiter;
 using DalroVio.Audio.Common.KDSP;
-using DalroVio.Audio.Entities.Helpers;
+using DalroVio.Audio.Windows.Helpers;
 using DalroVio.Audio.Entities.Status;
 using DalroVio.Entities;
 using DalroVio.Entities.ActiveSpeakers;

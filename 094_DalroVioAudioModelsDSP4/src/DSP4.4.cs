@@ -5,7 +5,7 @@ using DalroVio.Audio.Common.DSP4.Commands.Output;
 using DalroVio.Audio.Common.DSP4.Commands.PreOutput;
 using DalroVio.Audio.Common.KDSP;
 using DalroVio.Audio.Common.Operations;
-using DalroVio.Audio.Entities.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Models.DSP4.InputEqualizer;
 using DalroVio.Audio.Models.DSP4.PreOutputEqualizer;
 using DalroVio.Entities;

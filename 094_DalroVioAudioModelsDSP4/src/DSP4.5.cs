@@ -32,7 +32,7 @@ using DalroVio.Audio.Common.Filters.Enums;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.KDSP;
 using DalroVio.Audio.Entities.Features;
-using DalroVio.Audio.Entities.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Entities.Presets;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;

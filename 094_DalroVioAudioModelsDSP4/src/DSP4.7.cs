@@ -8,7 +8,7 @@ using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.Operations;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Features;
-using DalroVio.Audio.Entities.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Entities.Presets;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;
@@ -233,7 +233,7 @@ public partial class DSP4 : SynchronizableEntity, IFeatureable, IPresetManageabl
     /// </summary>
     protected AdvancedGroupGenerationToken CreatePendingGenerationToken(EntityGenerationEntry entry, EntityData data)
     {
-        if (entry.Entity is not Audio.Entities.Groups.IAdvancedGroup)
+        if (entry.Entity is not Audio.Common.Groups.IAdvancedGroup)
         {
             return null;
         }
@@ -326,7 +326,7 @@ public partial class DSP4 : SynchronizableEntity, IFeatureable, IPresetManageabl
     {
         if (BaseSetEntityData(entity, data, out isFullyGenerated))
         {
-            Audio.Entities.Groups.IAdvancedGroup advancedGroup = entity as Audio.Entities.Groups.IAdvancedGroup;
+            Audio.Common.Groups.IAdvancedGroup advancedGroup = entity as Audio.Common.Groups.IAdvancedGroup;
             if (advancedGroup != null)
             {
                 AdvancedGroupData advancedGroupData = data as AdvancedGroupData;
@@ -351,7 +351,7 @@ public partial class DSP4 : SynchronizableEntity, IFeatureable, IPresetManageabl
     /// </summary>
     protected virtual bool BaseSetEntityData(IEntity entity, EntityData data, out bool isFullyGenerated)
     {
-        Audio.Entities.Groups.IBasicGroup basicGroup = entity as Audio.Entities.Groups.IBasicGroup;
+        Audio.Common.Groups.IBasicGroup basicGroup = entity as Audio.Common.Groups.IBasicGroup;
         BasicGroupData basicGroupData = data as BasicGroupData;
 
         if (basicGroup is not null && basicGroupData is not null)
@@ -374,7 +374,7 @@ public partial class DSP4 : SynchronizableEntity, IFeatureable, IPresetManageabl
     /// </summary>
     protected virtual void OnEntityRetrieved(IEntity entity, EntityData data)
     {
-        Audio.Entities.Groups.IAdvancedGroup advancedGroup = entity as Audio.Entities.Groups.IAdvancedGroup;
+        Audio.Common.Groups.IAdvancedGroup advancedGroup = entity as Audio.Common.Groups.IAdvancedGroup;
         AdvancedGroupData advancedGroupData = data as AdvancedGroupData;
 
         if (advancedGroup != null && advancedGroupData != null)
@@ -384,7 +384,7 @@ public partial class DSP4 : SynchronizableEntity, IFeatureable, IPresetManageabl
 
         if (advancedGroup is null)
         {
-            Audio.Entities.Groups.IBasicGroup basicGroup = entity as Audio.Entities.Groups.IBasicGroup;
+            Audio.Common.Groups.IBasicGroup basicGroup = entity as Audio.Common.Groups.IBasicGroup;
             BasicGroupData basicGroupData = data as BasicGroupData;
 
             if (basicGroup != null && basicGroupData != null)
@@ -424,12 +424,12 @@ public partial class DSP4 : SynchronizableEntity, IFeatureable, IPresetManageabl
     /// </summary>
     protected virtual bool IsProperEntity(IEntity entity, EntityData data)
     {
-        if (entity is not Audio.Entities.Groups.IBasicGroup basicGroup || data is not BasicGroupData basicGroupData)
+        if (entity is not Audio.Common.Groups.IBasicGroup basicGroup || data is not BasicGroupData basicGroupData)
         {
             return false;
         }
         
-        if (entity is not Audio.Entities.Groups.IAdvancedGroup)
+        if (entity is not Audio.Common.Groups.IAdvancedGroup)
         {
             double gain = basicGroup.ProvideGain.StateDetails.Coercer.Coerce(basicGroupData.OutputAttenuation);
             if (!basicGroup.ProvideGain.EditableState.Equals(gain))
@@ -785,7 +785,7 @@ public partial class DSP4 : SynchronizableEntity, IFeatureable, IPresetManageabl
     /// </summary>
     public bool CanBeGroupedBy(IGroup group)
     {
-        return group is Audio.Entities.Groups.IBasicGroup;
+        return group is Audio.Common.Groups.IBasicGroup;
     }
 
     public bool UnassignFromGroup(IGroup group)

@@ -10,7 +10,7 @@ using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Grouping;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Entities.Features;
-using DalroVio.Audio.Entities.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Entities.Presets;
 using DalroVio.Audio.Models.DSP4.InputEqualizer;
 using DalroVio.Audio.Models.DSP4.OutputEqualizer;

@@ -24,7 +24,6 @@ using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Mathematics;
 using DalroVio.Network;
-using TimerComponent = DalroVio.Entities.Components.TimerComponent;
 
 // ReSharper disable SimplifyLinqExpression
 

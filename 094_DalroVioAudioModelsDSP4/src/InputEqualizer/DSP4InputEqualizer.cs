@@ -17,7 +17,7 @@ using DalroVio.Audio.Common.Operations;
 using DalroVio.Audio.Common.Operations.InputEqualizer;
 using DalroVio.Audio.Common.KDSP;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Models;
 using DalroVio.Audio.Models.Equalizers;
 using DalroVio.Audio.Models.Components;

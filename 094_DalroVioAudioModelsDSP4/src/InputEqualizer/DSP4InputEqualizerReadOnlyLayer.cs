@@ -1,7 +1,7 @@
 using DalroVio.Audio.Common.Commands.InputEqualizer;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.KDSP;
-using DalroVio.Audio.Entities.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Models.InputEqualizer;
 using DalroVio.Entities.Grouping;
 using System;

@@ -15,9 +15,9 @@ namespace DalroVio.Audio.Models.DSP4.PreOutputEqualizer
 	/// </summary>
 	public abstract class DSP4PreOutputEqualizerFilter : EditableFilter
 	{
-		public Entities.Components.Base.RemoteableComponent<LockingType> Locking { get; private set; }
+		public DalroVio.Entities.Components.Base.RemoteableComponent<LockingType> Locking { get; private set; }
 
-		protected abstract Entities.Components.Base.RemoteableComponent<LockingType> CreateLockingComponent();
+		protected abstract DalroVio.Entities.Components.Base.RemoteableComponent<LockingType> CreateLockingComponent();
 
 		public override BaseStatus GetStatus(StatusOperation operation)
 		{
