@@ -3,12 +3,15 @@ using Caliburn.Micro;
 using DalroVio;
 using DalroVio.Audio.Features.Events.Definitions;
 using DalroVio.Audio.Features.Events.Notification;
+using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Windows;
 using DalroVio.Collections;
 using DalroVio.Collections.Threading;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Entities;
+using DalroVio.Entities.Enums;
 using DalroVio.Events;
+using DalroVio.Events.Enums;
 using DalroVio.Events.Logging;
 using DalroVio.Extensions;
 using DalroVio.Security;
@@ -348,7 +351,7 @@ namespace DalroVio.Audio.Features.Events
 			{
 				AddRealtimeEvent(definition, evaluation);
 
-				var logEntry = definition.GetLogEntry(evaluation, Armonia.Common.Events.Helper.FormatEventSource);
+				var logEntry = definition.GetLogEntry(evaluation, DalroVio.Events.Helper.Helper.FormatEventSource, DalroVio.Events.Helper.Helper.FormatEventSourceDetails, DalroVio.Events.Helper.Helper.FormatEventSourceType);
 
 				m_Registry.Add(logEntry);
 
@@ -365,7 +368,7 @@ namespace DalroVio.Audio.Features.Events
 					var re = evaluation.Snapshot.Token.Sentry.Target as RemoteableEntity;
 					if (re != null)
 					{
-						np.ShowNotification(re.Name, "Event occurs on device.", true);
+						np.ShowNotification(re.Name, "Event occurs on device.", NotificationType.Warning, true);
 					}
 				}
 				catch (Exception)
@@ -401,7 +404,7 @@ namespace DalroVio.Audio.Features.Events
 			{
 				if (notification.IsEnabled)
 				{
-					var logEntry = definition.GetLogEntry(evaluation, Armonia.Common.Events.Helper.FormatEventSource);
+					var logEntry = definition.GetLogEntry(evaluation, DalroVio.Events.Helper.Helper.FormatEventSource, DalroVio.Events.Helper.Helper.FormatEventSourceDetails, DalroVio.Events.Helper.Helper.FormatEventSourceType);
 
 					m_Registry.Add(logEntry);
 
@@ -417,7 +420,7 @@ namespace DalroVio.Audio.Features.Events
 					if (evaluation.Snapshot.Token.Sentry.Target is IComponentContainer)
 					{
 						var cc = evaluation.Snapshot.Token.Sentry.Target as IComponentContainer;
-						np.ShowNotification(cc.Name, "", false);
+						np.ShowNotification(cc.ContainerName, "", NotificationType.Info, false);
 					}
 				}
 				catch (Exception)

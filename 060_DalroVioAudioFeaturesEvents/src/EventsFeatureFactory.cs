@@ -1,6 +1,7 @@
 using System;
 using DalroVio.Extensions;
 using DalroVio.Audio;
+using DalroVio.Audio.Entities.Features;
 
 namespace DalroVio.Audio.Features.Events
 {
@@ -8,7 +9,7 @@ namespace DalroVio.Audio.Features.Events
     /// Factory for the "Events" feature. It supplies a feature only to audio systems, and every
     /// feature it creates shares this one factory instance.
     /// </summary>
-    public class EventsFeatureFactory : Windows.FeatureFactory
+    public class EventsFeatureFactory : FeatureFactory
     {
 		/// <summary> EventsFeatureFactory singleton instance. </summary>
         public static EventsFeatureFactory Instance
@@ -43,7 +44,7 @@ namespace DalroVio.Audio.Features.Events
 		{
 		}
        
-        public override bool CanExtend(Windows.IFeatureable item)
+        public override bool CanExtend(IFeatureable item)
         {
             // Only audio systems get this feature; the factory declines every other featureable
             // item.
@@ -74,12 +75,17 @@ namespace DalroVio.Audio.Features.Events
         {
 			get { return typeof(EventsFeaturePlugin).GetAttributeValue<Plugins.PluginInformationAttribute,Guid>(attribute => attribute.Guid); }
 		}
+
+        public override string Description
+        {
+			get { return typeof(EventsFeaturePlugin).GetAttributeValue<Plugins.PluginInformationAttribute,string>(attribute => attribute.Description); }
+		}
 		
 		private string m_EventLogPath = @"EventsRegister.xaml" ;
 		private string m_NotificationSettingsPath = @"EventsSettings.xaml" ;
 		
 		
-        protected override Windows.Feature GenerateFeature(Windows.IFeatureable item)
+        protected override Feature GenerateFeature(IFeatureable item)
         {
             return new EventsFeature(this);
         }

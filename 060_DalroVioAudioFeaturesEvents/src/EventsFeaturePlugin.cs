@@ -5,12 +5,14 @@ using System.Linq;
 using System.Windows;
 using System.Xml.Serialization;
 using DalroVio.Audio.Features.Events.Localization;
+using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Windows;
 using DalroVio.Controls.Extensions;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Events.Logging;
 using DalroVio.Extensions;
 using DalroVio.MVVM;
+using DalroVio.MVVM.Interfaces;
 using DalroVio.Plugins;
 using DalroVio.Windows.Extensions;
 using DalroVio.Windows.Globalization;
@@ -198,8 +200,8 @@ namespace DalroVio.Audio.Features.Events
                 // Both files live in the host's AppDataDirectory; a rooted file name in
                 // configuration replaces that directory, since Path.Combine keeps the second path
                 // when it is rooted.
-                EventsFeatureFactory.Instance.EventLogPath = Path.Combine(((IHostApplication)(object)Host).AppDataDirectory, logFileName);
-                EventsFeatureFactory.Instance.NotificationSettingsPath = Path.Combine(((IHostApplication)(object)Host).AppDataDirectory, notificationSettingsFileName);
+                EventsFeatureFactory.Instance.EventLogPath = Path.Combine(((IHostApplication)(object)Host).Info.AppDataDirectory, logFileName);
+                EventsFeatureFactory.Instance.NotificationSettingsPath = Path.Combine(((IHostApplication)(object)Host).Info.AppDataDirectory, notificationSettingsFileName);
             }
             catch (Exception)
             {

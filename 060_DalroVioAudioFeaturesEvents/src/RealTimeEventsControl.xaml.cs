@@ -16,6 +16,7 @@ namespace DalroVio.Audio.Features.Events
     
     using DalroVio.Collections.ObjectModel;
     using DalroVio.Entities;
+    using DalroVio.Extensions;
     using DalroVio.Windows;
     using DalroVio.Windows.Extensions;
 

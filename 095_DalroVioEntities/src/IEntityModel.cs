@@ -34,5 +34,16 @@ namespace DalroVio.Entities
         bool AreEntitiesDetailed { get; }
 
         IEntity CreateEntity(Guid? id);
+
+        /// <summary>
+        /// Id of the manufacturer the model's device family belongs to.
+        /// </summary>
+        string ManufacturerId => DeviceFamily?.ManufacturerId;
+
+        /// <summary>
+        /// Whether entities of this model may be linked to devices reporting <paramref name="modelId"/>; by default only the
+        /// model's own id.
+        /// </summary>
+        bool IsCompatibleWith(string modelId) => UniqueId == modelId;
     }
 }

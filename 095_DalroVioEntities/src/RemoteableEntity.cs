@@ -8,6 +8,7 @@ using DalroVio.Entities.Communication;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Extensions;
+using DalroVio.Events;
 
 namespace DalroVio.Entities
 {
@@ -38,6 +39,8 @@ namespace DalroVio.Entities
         private bool m_IsBusy;
         private bool m_IsCommunicationLinkPaused;
         private bool m_IsDesynchronized;
+        private bool m_IdentificationRunning;
+        private bool m_IsValidForTheCurrentSystem = true;
         private string m_FirmwareVersion;
         private Command m_InitializationCommand;
         private Command m_RealignCommand;
@@ -69,6 +72,11 @@ namespace DalroVio.Entities
         public event LinkDownEventHandler LinkDown;
 
         public event DesynchronizedEventHandler Desynchronized;
+
+        /// <summary>
+        /// Raised before a forced link-up (a resume with initialization); a handler may cancel it.
+        /// </summary>
+        public event EventHandler<CancellableEventArgsWrapper<IRemoteableEntity>> ForcingLinkUp;
 
         #endregion
 
@@ -191,6 +199,43 @@ namespace DalroVio.Entities
         }
 
         public bool IsCommunicationLinkPaused => m_IsCommunicationLinkPaused;
+
+        /// <summary>
+        /// True while the linked device is being identified (made to blink).
+        /// </summary>
+        public bool IdentificationRunning
+        {
+            get => m_IdentificationRunning;
+            set
+            {
+                if (m_IdentificationRunning != value)
+                {
+                    m_IdentificationRunning = value;
+                    OnPropertyChanged(nameof(IdentificationRunning));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Whether the linked device may be used by the currently open system (copied from its wrapper; true when unlinked).
+        /// </summary>
+        public bool IsValidForTheCurrentSystem
+        {
+            get => m_IsValidForTheCurrentSystem;
+            set
+            {
+                if (m_IsValidForTheCurrentSystem != value)
+                {
+                    m_IsValidForTheCurrentSystem = value;
+                    OnPropertyChanged(nameof(IsValidForTheCurrentSystem));
+                }
+            }
+        }
+
+        /// <summary>
+        /// When true the periodic probe is sent even while the entity is connected.
+        /// </summary>
+        public virtual bool AlwaysProbe => false;
 
         /// <summary>
         /// When set, the next link-up takes the device values without reporting a desynchronization.
@@ -792,6 +837,13 @@ namespace DalroVio.Entities
 
             if (forceInitialization && IsLinkActive)
             {
+                var forcing = new CancellableEventArgsWrapper<IRemoteableEntity>(this);
+                ForcingLinkUp?.Invoke(this, forcing);
+                if (forcing.Cancel)
+                {
+                    return;
+                }
+
                 OnLinkUp();
                 StartInitialization();
             }

@@ -1,3 +1,5 @@
+using DalroVio.Audio.Entities.Interfaces;
+using IComponentContainerStatusConverter = DalroVio.Audio.Entities.Interfaces.IComponentContainerStatusConverter;
 using DalroVio.Audio.Entities.Status;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,6 +4,7 @@ using DalroVio.Entities;
 using DalroVio.Events;
 using DalroVio.Extensions;
 using Armonia.Common.Events;
+using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Windows;
 
 
@@ -43,6 +44,11 @@ namespace DalroVio.Audio.Features.Events.Definitions
         }
 		private class IsRunningCondition : SingleValueObservableCondition<EventsFeature, bool>
 		{
+			public IsRunningCondition()
+				: base(IsFeatureable, TryExtractFeature, IsRunningPropertyChanged, ExtractIsRunning, EvaluateSnapshot, TimeSpan.Zero, TimeSpan.Zero, AutoEvaluationMode.Forced)
+			{
+			}
+
             /// <summary>
             /// Creates the token for an observable condition.
             /// </summary>

@@ -12,6 +12,11 @@ namespace DalroVio.Entities.Grouping
         GroupableCollection Members { get; }
 
         /// <summary>
+        /// The group's id: the id of the entity that is the group.
+        /// </summary>
+        System.Guid Id => this is IEntity entity ? entity.Id : System.Guid.Empty;
+
+        /// <summary>
         /// True while the members are being removed and added again by <see cref="Relink"/>.
         /// </summary>
         bool IsRelinking { get; }

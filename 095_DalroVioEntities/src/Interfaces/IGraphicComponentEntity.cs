@@ -5,5 +5,9 @@ namespace DalroVio.Entities.Interfaces
     /// </summary>
     public interface IGraphicComponentEntity : IEntity
     {
+        /// <summary>
+        /// True when the entity stands on the speaker side of the workspace.
+        /// </summary>
+        bool IsSpeakerSide { get; set; }
     }
 }

@@ -7,9 +7,16 @@ namespace DalroVio.Network.EventArguments
     {
         public RemoteEntity Entity { get; }
 
-        public RemoteEntityRemovedEventArgs(RemoteEntity entity)
+        /// <summary>
+        /// True when the removed entity is one role of a device that holds several entities: listeners keyed by the
+        /// device then drop the device's shared entry.
+        /// </summary>
+        public bool MultipleEntities { get; }
+
+        public RemoteEntityRemovedEventArgs(RemoteEntity entity, bool multipleEntities = false)
         {
             Entity = entity;
+            MultipleEntities = multipleEntities;
         }
     }
 }
