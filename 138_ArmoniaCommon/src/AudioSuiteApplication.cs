@@ -1,9 +1,11 @@
 using System;
 using DalroVio.Audio.Entities;
+using DalroVio.Audio.Windows;
 using DalroVio.Entities;
 using DalroVio.Network;
 using DalroVio.Plugins;
 using DalroVio.Entities.Interfaces;
+using DalroVio.Diagnostics.Logging;
 using DalroVio.Windows.InstanceAware;
 
 namespace Armonia.Common
@@ -11,7 +13,8 @@ namespace Armonia.Common
     /// <summary>
     /// Defines a specialized application managing audio systems of the Armonia Universe
     /// </summary>
-    public abstract class AudioSuiteApplication : InstanceAwareApplication, IAudioPluginHost
+    public abstract class AudioSuiteApplication : InstanceAwareApplication, IAudioPluginHost, IEntityModelPluginHost,
+        IProtocolHandlerPluginHost, IEntitySystemProvider<AudioSystem>
     {
         /// <summary>
         /// Gets the current application
@@ -52,6 +55,11 @@ namespace Armonia.Common
         /// Provides the audio system of the application
         /// </summary>
         public abstract AudioSystem AudioSystem { get; }
+
+        /// <summary>
+        /// Provides the log writers the plugins write their messages to
+        /// </summary>
+        public abstract ILogWriterManager LogManager { get; }
 
         /// <summary>
         /// Provides the base path of the application

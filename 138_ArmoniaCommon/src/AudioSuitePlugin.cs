@@ -1,5 +1,6 @@
 using DalroVio.Windows.Plugins;
 using DalroVio.Audio.Entities;
+using DalroVio.Audio.Windows;
 
 namespace Armonia.Common
 {
