@@ -1,3 +1,4 @@
+using DalroVio.Audio.Windows;
 using System;
 using System.Linq;
 using System.Reflection;

@@ -4,6 +4,7 @@ using System.Linq;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Common.Groups;
+using DalroVio.Audio.Windows;
 using DalroVio.Audio.Models.Groups.Blocks;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Generic;
@@ -72,7 +73,7 @@ public class BasicGroup : BaseGroupEntity, IBasicGroup, IProvideId, IProvideOutp
             if (m_isGlobal && Index == 0)
             {
                 //Reset basic group Index with the last global index
-                List<IGroup> globalGroups = PIoC.Get<IAudioPluginHost>().AudioSystem.Entities.OfType<IGroup>()
+                List<BaseGroupEntity> globalGroups = PIoC.Get<IAudioPluginHost>().AudioSystem.Entities.OfType<BaseGroupEntity>()
                     .Where(g => g.Index != 0).ToList();
 
                 Index = globalGroups.Count > 0 ? globalGroups.Max(g => g.Index) + 1 : 1;

@@ -5,13 +5,14 @@ using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Globalization;
+using DalroVio.Windows.Grouping;
 
 namespace DalroVio.Audio.Models.Groups
 {
 	/// <summary>
 	/// Group model with two states: channel mute and output attenuation.
 	/// </summary>
-	public class BasicGroupModel : IComponentAwareEntityModel, IEntityModel, IProvideStateDetails
+	public class BasicGroupModel : IComponentAwareEntityModel, IEntityModel, IProvideStateDetails, IGroupModel
 	{
 		public const string UNIQUE_ID = "BASIC_GROUP";
 
@@ -25,6 +26,12 @@ namespace DalroVio.Audio.Models.Groups
 		public virtual string Category => string.Empty;
 
 		public virtual string Name => "Basic group";
+
+		public string ShortName => Name;
+
+		public string CompatibilityId => UniqueId;
+
+		public virtual GroupModelType GroupType => GroupModelType.BasicGroup;
 
 		public virtual string UniqueId => "BASIC_GROUP";
 

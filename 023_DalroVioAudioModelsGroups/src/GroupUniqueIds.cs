@@ -1,4 +1,5 @@
-using DalroVio.Audio.Entities;
+using DalroVio.Audio.Windows;
+using DalroVio.Windows.Grouping;
 using DalroVio.Entities.Grouping;
 using System.Linq;
 using DalroVio.Utilities;
@@ -23,7 +24,7 @@ public static class GroupUniqueIds
             // cached in that case, so the next call retries.
             return m_basicGroup ?? (m_basicGroup =
                 PIoC.Get<IAudioPluginHost>().AudioSystem.ModelManager.GetModels()
-                    .OfType<IGroupModel>().First(x => x.GroupType == GroupModelType.Basic).UniqueId);
+                    .OfType<IGroupModel>().First(x => x.GroupType == GroupModelType.BasicGroup).UniqueId);
         }
     }
 
@@ -33,7 +34,7 @@ public static class GroupUniqueIds
         {
             return m_advancedGroup ?? (m_advancedGroup =
                 PIoC.Get<IAudioPluginHost>().AudioSystem.ModelManager.GetModels()
-                    .OfType<IGroupModel>().First(x => x.GroupType == GroupModelType.Advanced).UniqueId);
+                    .OfType<IGroupModel>().First(x => x.GroupType == GroupModelType.AdvancedGroup).UniqueId);
         }
     }
 
@@ -43,7 +44,7 @@ public static class GroupUniqueIds
         {
             return m_arrayGroup ?? (m_arrayGroup =
                 PIoC.Get<IAudioPluginHost>().AudioSystem.ModelManager.GetModels()
-                    .OfType<IGroupModel>().First(x => x.GroupType == GroupModelType.Array).UniqueId);
+                    .OfType<IGroupModel>().First(x => x.GroupType == GroupModelType.ArrayGroup).UniqueId);
         }
     }
 

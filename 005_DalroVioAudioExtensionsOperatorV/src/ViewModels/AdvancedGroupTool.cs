@@ -1,3 +1,4 @@
+using DalroVio.Audio.Windows;
 using Newtonsoft.Json;
 using DalroVio.Audio.Extensions.OperatorView.Converters;
 using DalroVio.Audio.Extensions.OperatorView.Web.Dto;

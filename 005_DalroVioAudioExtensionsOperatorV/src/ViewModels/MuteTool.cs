@@ -1,3 +1,4 @@
+using DalroVio.Audio.Windows;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Extensions.OperatorView.Localization;

@@ -10,6 +10,7 @@ using DalroVio.Audio.Windows;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Entities;
 using DalroVio.Extensions;
+using DalroVio.MVVM;
 
 namespace Armonia.Workspace.Helpers
 {

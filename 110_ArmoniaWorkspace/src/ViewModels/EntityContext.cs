@@ -3,7 +3,7 @@ using Armonia.Workspace.States.Config;
 using Armonia.Workspace.States.Design;
 using Armonia.Workspace.States.Tune;
 using DalroVio.Audio.Common.Interfaces;
-using DalroVio.Audio.Entities.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Entities.PhysicalEntities;
 using DalroVio.Audio.Entities.SourceEntities;

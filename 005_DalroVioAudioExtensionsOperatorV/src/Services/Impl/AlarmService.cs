@@ -5,6 +5,7 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using System.Threading.Tasks;
 using DalroVio.Audio.Entities;
+using DalroVio.Audio.Windows;
 using DalroVio.Audio.Extensions.OperatorView.Services.ServiceObj;
 using DalroVio.Audio.Extensions.OperatorView.Services.ServiceObj.AlarmChain;
 using DalroVio.Entities;

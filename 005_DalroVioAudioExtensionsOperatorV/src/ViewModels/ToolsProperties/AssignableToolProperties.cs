@@ -1,3 +1,4 @@
+using DalroVio.Audio.Windows;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel.Composition;

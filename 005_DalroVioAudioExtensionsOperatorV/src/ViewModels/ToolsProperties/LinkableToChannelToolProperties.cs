@@ -1,3 +1,4 @@
+using DalroVio.Audio.Windows;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using DalroVio.Audio.Common;

@@ -5,6 +5,7 @@ using Armonia.Workspace.ViewModels.RubberBand.Design;
 using Caliburn.Micro;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.GPI;
+using DalroVio.Audio.Windows;
 using DalroVio.Audio.Entities.PhysicalEntities;
 using DalroVio.Controls.Designer;
 using DalroVio.Controls.Interfaces;

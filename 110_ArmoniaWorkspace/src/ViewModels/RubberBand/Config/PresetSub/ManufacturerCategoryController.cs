@@ -2,6 +2,7 @@ using Caliburn.Micro;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Windows.RoutingLayout;
 using DalroVio.BaseImplementations;
+using PropertyChangedBase = DalroVio.BaseImplementations.PropertyChangedBase;
 using DalroVio.Extensions;
 using System;
 using System.Collections.Generic;

@@ -13,7 +13,7 @@ using Caliburn.Micro;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Interfaces;
-using DalroVio.Audio.Entities.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Entities.InstallSys;
 using DalroVio.Audio.Entities.RackModules;
 using DalroVio.Audio.Entities.SourceEntities;

@@ -10,7 +10,7 @@ using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.InstallSys;
-using DalroVio.Audio.Entities.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Entities.SourceEntities;
 using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Audio.Common.Windows.Zones.SubZones;
