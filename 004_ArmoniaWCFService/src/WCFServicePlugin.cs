@@ -5,10 +5,7 @@ using Armonia.Common;
 using System.ServiceModel;
 using System.Net.Sockets;
 using System.Net.NetworkInformation;
-using DalroVio.Audio.DSP;
 using DalroVio.Entities;
-using DalroVio.Audio.DSP.Processing;
-using DalroVio.Audio.FileFormat;
 using System.ServiceModel.Description;
 using DalroVio.Audio.Common.WCFService;
 
