@@ -83,7 +83,7 @@ namespace Armonia.UI.Shell
         /// <summary>
         /// Gets the audio host
         /// </summary>
-        IAudioPluginHost AudioHost { get; }
+        PAW.IAudioPluginHost AudioHost { get; }
 
         /// <summary>
         /// Gets the menu
