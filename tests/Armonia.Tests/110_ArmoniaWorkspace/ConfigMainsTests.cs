@@ -53,5 +53,6 @@ public class ConfigMainsTests
 
         state.ClearSelectedItems();
         Assert.False(mains.IsEnabled);
+        mains.Dispose(); // detaches from the project service now, not in a finalizer after IoC has moved on
     }
 }
