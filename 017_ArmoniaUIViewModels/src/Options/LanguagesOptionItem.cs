@@ -1,3 +1,4 @@
+using DalroVio.MVVM.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

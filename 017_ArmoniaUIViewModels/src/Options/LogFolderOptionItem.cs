@@ -1,3 +1,4 @@
+using DalroVio.MVVM.Interfaces;
 using Caliburn.Micro;
 using DalroVio.MVVM;
 

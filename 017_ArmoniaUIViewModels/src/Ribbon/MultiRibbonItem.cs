@@ -4,8 +4,7 @@ namespace Armonia.UI.ViewModels.Ribbon
    using System.Collections;
    using System.Collections.Generic;
 
-   using Armonia.Security.Privileges;
-   using Armonia.UI.Extensions;
+   using DalroVio.MVVM.Windows.Extensions;
    using Armonia.UI.Ribbon;
 
    using Caliburn.Micro;

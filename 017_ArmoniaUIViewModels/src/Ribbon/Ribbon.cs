@@ -2,7 +2,6 @@ namespace Armonia.UI.ViewModels.Ribbon
 {
    using System;
 
-   using Armonia.UI.Extensions;
    using Armonia.UI.Menu;
    using Armonia.UI.Ribbon;
    using Armonia.UI.Shell;
@@ -10,6 +9,8 @@ namespace Armonia.UI.ViewModels.Ribbon
    using Caliburn.Micro;
 
    using DalroVio.MVVM;
+   using DalroVio.MVVM.Windows;
+   using DalroVio.MVVM.Windows.Extensions;
 
    /// <summary>
    /// Ribbon conductor whose sections are the conductor's own Items, with one section active at a

@@ -9,6 +9,8 @@ namespace Armonia.UI.ViewModels.Ribbon
    using Caliburn.Micro;
 
    using DalroVio.MVVM;
+   using DalroVio.MVVM.Windows;
+   using DalroVio.MVVM.Windows.Extensions;
 
    /// <summary>
    /// Group of ribbon items that belongs under a section and has a stable Guid and an ordering

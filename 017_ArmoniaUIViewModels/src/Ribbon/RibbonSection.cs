@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using Armonia.UI.Ribbon;
 using Caliburn.Micro;
 using DalroVio.MVVM;
+using DalroVio.MVVM.Windows;
+using DalroVio.MVVM.Windows.Extensions;
 
 namespace Armonia.UI.ViewModels.Ribbon
 {
@@ -65,7 +67,7 @@ namespace Armonia.UI.ViewModels.Ribbon
 
             Groups = new BindableCollection<IRibbonGroup>();
             // Keeps each group's Parent pointing at this section as groups are added or removed.
-            Groups.SyncParent(this);
+            this.SyncParent(Groups);
         }
 
         #endregion

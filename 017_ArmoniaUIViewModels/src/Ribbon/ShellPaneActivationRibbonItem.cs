@@ -3,6 +3,7 @@ using Armonia.UI.Shell;
 using Caliburn.Micro;
 using DalroVio;
 using DalroVio.MVVM;
+using DalroVio.MVVM.Windows.Interfaces;
 
 namespace Armonia.UI.ViewModels.Ribbon
 {

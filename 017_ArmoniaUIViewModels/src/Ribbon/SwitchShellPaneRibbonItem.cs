@@ -1,5 +1,5 @@
 using Armonia.UI.Shell;
-using DalroVio.MVVM;
+using DalroVio.MVVM.Windows.Collections;
 using System;
 
 namespace Armonia.UI.ViewModels.Ribbon
@@ -19,7 +19,7 @@ namespace Armonia.UI.ViewModels.Ribbon
             m_Shell = shell;
             // Read-only view over the shell's pane collection, so the list follows panes added or
             // removed later.
-            Panes = shell.Panes.AsReadOnly();
+            Panes = IObservableListExtensions.AsReadOnly(shell.Panes);
         }
 
         public void ActivatePane(IShellPane pane)

@@ -1,3 +1,4 @@
+using DalroVio.MVVM.Enums;
 using System.ComponentModel;
 using DalroVio.Entities;
 using DalroVio.MVVM;

@@ -1,3 +1,4 @@
+using DalroVio.MVVM.Enums;
 using DalroVio.Audio.Windows;
 using DalroVio.MVVM;
 

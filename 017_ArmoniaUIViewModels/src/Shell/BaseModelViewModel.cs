@@ -1,3 +1,4 @@
+using DalroVio.MVVM.Enums;
 using System;
 using DalroVio.MVVM;
 

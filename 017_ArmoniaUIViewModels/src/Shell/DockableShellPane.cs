@@ -1,3 +1,4 @@
+using DalroVio.MVVM.Enums;
 using Armonia.UI.Shell;
 using Caliburn.Micro;
 using DalroVio.ComponentModel;

@@ -1,3 +1,4 @@
+using DalroVio.MVVM.Enums;
 using Armonia.UI.Shell;
 using DalroVio.Extensions;
 using DalroVio.MVVM;

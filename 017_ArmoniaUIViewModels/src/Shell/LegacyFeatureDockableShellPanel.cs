@@ -1,3 +1,4 @@
+using DalroVio.MVVM.Enums;
 using DalroVio.MVVM;
 using DalroVio.Plugins;
 using System;

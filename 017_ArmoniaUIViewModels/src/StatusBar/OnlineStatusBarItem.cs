@@ -6,6 +6,7 @@ using Caliburn.Micro;
 using DalroVio.Audio.Entities;
 using DalroVio.Entities;
 using DalroVio.Extensions;
+using DalroVio.Audio.Windows;
 
 namespace Armonia.UI.ViewModels.StatusBar
 {
