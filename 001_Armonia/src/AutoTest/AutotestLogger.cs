@@ -57,7 +57,7 @@ namespace Armonia.AutoTest
             {
                 return;
             }
-                m_textLogWriter.WriteAsync(new LogMessage(DateTime.Now, type, message));
+                m_textLogWriter.Write(new LogMessage(DateTime.Now, type, message));
             // Flushing after every message keeps the file current even if the process stops
             // without disposing the writer.
             m_textLogWriter.Flush();

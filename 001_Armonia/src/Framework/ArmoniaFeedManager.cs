@@ -32,7 +32,7 @@ namespace Armonia.Framework
         protected override string GetLastSkippedVersionFile()
         {
             return Path.Combine(
-                IoC.Get<IHostApplication>().AppDataDirectory,
+                IoC.Get<IHostApplication>().Info.AppDataDirectory,
                 LAST_SKIP_VERSION);
         }
 

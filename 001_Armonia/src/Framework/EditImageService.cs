@@ -29,7 +29,7 @@ namespace Armonia.Framework
 			}
 			catch (Exception ex)
 			{
-				logService.Write(LogMessageType.Exception, "Could not open file '" + path + "'" + Environment.NewLine + ex);
+				logService.Write(LogMessageType.Error, "Could not open file '" + path + "'" + Environment.NewLine + ex);
 			}
 		}
 

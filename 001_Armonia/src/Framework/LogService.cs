@@ -211,7 +211,7 @@ namespace Armonia.Framework
         /// <param name="args">Additional parameters for the format string.</param>
         public void WriteInformation(string format, params object[] args)
         {
-            m_LogManager.WriteAsync(LogMessageType.Information, string.Format(format, args));
+            m_LogManager.Write(LogMessageType.Information, string.Format(format, args));
         }
 
         /// <summary>
@@ -221,7 +221,7 @@ namespace Armonia.Framework
         /// <param name="args">Additional parameters for the format string.</param>
         public void WriteError(string format, params object[] args)
         {
-            m_LogManager.WriteAsync(LogMessageType.Error, string.Format(format, args));
+            m_LogManager.Write(LogMessageType.Error, string.Format(format, args));
         }
 
         /// <summary>
@@ -231,7 +231,7 @@ namespace Armonia.Framework
         /// <param name="args">Additional parameters for the format string.</param>
         public void WriteTrace(string format, params object[] args)
         {
-            m_LogManager.WriteAsync(LogMessageType.Trace, string.Format(format, args));
+            m_LogManager.Write(LogMessageType.Trace, string.Format(format, args));
         }
 
         /// <summary>
@@ -241,27 +241,27 @@ namespace Armonia.Framework
         /// <param name="args">Additional parameters for the format string.</param>
         public void WriteWarning(string format, params object[] args)
         {
-            m_LogManager.WriteAsync(LogMessageType.Warning, string.Format(format, args));
+            m_LogManager.Write(LogMessageType.Warning, string.Format(format, args));
         }
 
         void ILogService.WriteInformationInGroup(object groupKey, string format, params object[] args)
         {
-            m_LogManager.WriteAsync(groupKey, LogMessageType.Information, string.Format(format, args));
+            m_LogManager.Write(groupKey, LogMessageType.Information, string.Format(format, args));
         }
 
         void ILogService.WriteErrorInGroup(object groupKey, string format, params object[] args)
         {
-            m_LogManager.WriteAsync(groupKey, LogMessageType.Error, string.Format(format, args));
+            m_LogManager.Write(groupKey, LogMessageType.Error, string.Format(format, args));
         }
 
         void ILogService.WriteTraceInGroup(object groupKey, string format, params object[] args)
         {
-            m_LogManager.WriteAsync(groupKey, LogMessageType.Trace, string.Format(format, args));
+            m_LogManager.Write(groupKey, LogMessageType.Trace, string.Format(format, args));
         }
 
         void ILogService.WriteWarningInGroup(object groupKey, string format, params object[] args)
         {
-            m_LogManager.WriteAsync(groupKey, LogMessageType.Warning, string.Format(format, args));
+            m_LogManager.Write(groupKey, LogMessageType.Warning, string.Format(format, args));
         }
 
         /// <summary>
@@ -270,7 +270,7 @@ namespace Armonia.Framework
         /// <param name="message"></param>
         public void Write(LogMessage message)
         {
-            m_LogManager.WriteAsync(message);
+            m_LogManager.Write(message);
         }
 
         /// <summary>
@@ -280,7 +280,7 @@ namespace Armonia.Framework
         /// <param name="message"></param>
         public void WriteInGroup(object groupKey, LogMessage message)
         {
-            m_LogManager.WriteAsync(groupKey, message);
+            m_LogManager.Write(groupKey, message);
         }
 
         /// <summary>
@@ -329,9 +329,9 @@ namespace Armonia.Framework
         public void Write(LogMessageType type, string format, params object[] args)
         {
             if (args != null && args.Length > 0)
-                m_LogManager.WriteAsync(type, string.Format(format, args));
+                m_LogManager.Write(type, string.Format(format, args));
             else
-                m_LogManager.WriteAsync(type, format);
+                m_LogManager.Write(type, format);
         }
 
         #region Private methods

@@ -7,6 +7,7 @@ using System.Xml;
 using Caliburn.Micro;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Status;
+using DalroVio.Audio.Windows;
 using DalroVio.Audio.Windows.Interfaces;
 using DalroVio.Controls.Layout;
 using DalroVio.Diagnostics.Logging;

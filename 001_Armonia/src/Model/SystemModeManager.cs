@@ -11,8 +11,8 @@ using DalroVio.Audio.Entities.InstallSys;
 using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Entities.PhysicalEntities;
 using DalroVio.Audio.Entities.SourceEntities;
-using DalroVio.Audio.Entities.Speakers;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Windows.Speakers;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Audio.Windows.InstallSys.Enums;
 using DalroVio.Audio.Windows.InstallSys.Interfaces;
@@ -220,7 +220,7 @@ public class SystemModeManager : PropertyChangedBase, IProvideSystemMode, IProvi
         }
 
         // elimina le patch sui canali
-        foreach (var zoneable in audio.Entities.OfType<DalroVio.Audio.Entities.Zones.IZoneableEntity>().ToList())
+        foreach (var zoneable in audio.Entities.OfType<DalroVio.Audio.Common.Windows.Zones.IZoneableEntity>().ToList())
         {
             zoneable.ClearActiveSourcesPatching();
         }

@@ -4,6 +4,7 @@ using Armonia.UI.Menu;
 using Armonia.UI.ViewModels.StatusBar;
 using global::Caliburn.Micro;
 using DalroVio.MVVM;
+using DalroVio.MVVM.Enums;
 
 namespace Armonia.Shell.StatusBar.LanguageStatus
 {

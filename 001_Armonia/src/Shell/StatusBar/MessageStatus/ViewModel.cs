@@ -6,6 +6,7 @@ namespace Armonia.Shell.StatusBar.MessageStatus
 	using Armonia.UI.ViewModels.StatusBar;
 
 	using DalroVio.MVVM;
+	using DalroVio.MVVM.Enums;
 
 	using global::Caliburn.Micro;
 	using Armonia.UI.Menu;
