@@ -1,3 +1,4 @@
+using DalroVio.Audio.Windows;
 using Armonia.Common;
 using Armonia.Common.Plugins.Localization;
 using Armonia.UI.Shell;

@@ -1,3 +1,4 @@
+using DalroVio.Audio.Windows;
 using System.Collections;
 using System;
 using System.Collections.Generic;

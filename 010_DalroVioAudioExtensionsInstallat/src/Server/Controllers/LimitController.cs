@@ -1,3 +1,4 @@
+using DalroVio.Audio.Windows;
 using Caliburn.Micro;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;

@@ -1,3 +1,4 @@
+using DalroVio.Audio.Windows;
 using Caliburn.Micro;
 using Microsoft.AspNetCore.Mvc;
 using DalroVio.Audio.Common.Interfaces;

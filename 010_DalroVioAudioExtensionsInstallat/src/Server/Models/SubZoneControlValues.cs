@@ -1,3 +1,4 @@
+using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.Windows.Zones.SubZones;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Mathematics;
@@ -18,7 +19,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.Server.Models
 
             //Usa il minimo e il massimo forniti dallo stato
             double maximum, minimum;
-            if (subZone.ProvideGain.StateDetails is IRangedStateDetails<double> stateDetails)
+            if (((IProvideGain)subZone).ProvideGain.StateDetails is IRangedStateDetails<double> stateDetails)
             {
                 minimum = stateDetails.Minimum;
                 maximum = stateDetails.Maximum;
@@ -31,12 +32,12 @@ namespace DalroVio.Audio.Extensions.InstallationViews.Server.Models
                 maximum = 0;
             }
 
-            double dbValue = subZone.ProvideGain.EditableState;
+            double dbValue = ((IProvideGain)subZone).ProvideGain.EditableState;
             return new SubZoneControlValues
             {
                 Gain = new OverflowValue<double>
                 {
-                    Value = dbValue.DbToLinear(),
+                    Value = ConversionHelper.DbToLinear(dbValue),
                     CanIncrease = !subZone.IsGainBlocked && dbValue < maximum,
                     CanDecrease = !subZone.IsGainBlocked && dbValue > minimum,
                     Mismatch = false

@@ -1,3 +1,4 @@
+using DalroVio.Audio.Windows;
 using Caliburn.Micro;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.InstallSys;

@@ -1,3 +1,4 @@
+using DalroVio.Audio.Windows;
 using Armonia.UI.Workspace;
 using Armonia.UI.Workspace.Extensions;
 using Caliburn.Micro;

@@ -1,3 +1,4 @@
+using DalroVio.Audio.Windows;
 using System.Collections.Generic;
 using System.Linq;
 using DalroVio.Audio.Entities;

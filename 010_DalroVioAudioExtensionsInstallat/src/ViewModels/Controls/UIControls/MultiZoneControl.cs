@@ -1,3 +1,4 @@
+using DalroVio.Audio.Windows;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,5 @@
+using DalroVio.Audio.Windows.InstallSys;
+using DalroVio.Audio.Windows;
 using DalroVio.Audio.Common.Components;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.InstallSys;

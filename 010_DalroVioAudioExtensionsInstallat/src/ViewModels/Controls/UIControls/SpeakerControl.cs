@@ -1,3 +1,4 @@
+using DalroVio.Audio.Windows;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,6 +20,7 @@ using DalroVio.Collections.Threading;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Diagnostics.Logging;
 using Caliburn.Micro;
+using LogManager = DalroVio.Diagnostics.Logging.LogManager;
 
 namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UIControls;
 
@@ -510,9 +512,9 @@ public class SpeakerControl : BaseAppearanceControl
         // speakers.
         ClearSpeakers();
 
-        BindableSpeakers.DisposeIfPossible();
+        BindableSpeakers.TryDisposeIfPossible();
 
-        Speakers.DisposeIfPossible();
+        Speakers.TryDisposeIfPossible();
 
         base.DisposeManagedResources();
     }

@@ -1,3 +1,5 @@
+using DalroVio.Audio.Common.Interfaces;
+using DalroVio.Audio.Windows;
 using Caliburn.Micro;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Common.Windows.Zones;
@@ -300,11 +302,11 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UICont
                 Size = (int)Size,
                 Gain = new ReadOnlyOverflowVisibleValueJson<double>()
                 {
-                    Value = SubZone != null ? SubZone.ProvideGain.EditableState.DbToLinear() : 0,
+                    Value = SubZone != null ? ConversionHelper.DbToLinear(((IProvideGain)SubZone).ProvideGain.EditableState) : 0,
                     IsReadOnly = SubZone != null && SubZone.IsGainBlocked,
                     Visible = GainVisible,
-                    CanIncrease = SubZone != null && !SubZone.IsGainBlocked && SubZone.ProvideGain.EditableState < 0d,
-                    CanDecrease = SubZone != null && !SubZone.IsGainBlocked && SubZone.ProvideGain.EditableState > -60d
+                    CanIncrease = SubZone != null && !SubZone.IsGainBlocked && ((IProvideGain)SubZone).ProvideGain.EditableState < 0d,
+                    CanDecrease = SubZone != null && !SubZone.IsGainBlocked && ((IProvideGain)SubZone).ProvideGain.EditableState > -60d
                 },
 
                 Type = "SubZoneControl",
