@@ -9,7 +9,6 @@ using DalroVio.ComponentModel;
 using DalroVio.Entities.Enums;
 using DalroVio.Entities.Interfaces;
 using DalroVio.Extensions;
-using DalroVio.Logger;
 using DalroVio.Wrapper.Audinate;
 using DalroVio.Wrapper.Audinate.Models;
 

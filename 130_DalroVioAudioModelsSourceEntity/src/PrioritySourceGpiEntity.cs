@@ -16,7 +16,7 @@ using DalroVio.Audio.Entities.GPI;
 using DalroVio.Audio.Entities.InstallSys;
 using DalroVio.Audio.Entities.PhysicalEntities;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Entities;
 using DalroVio.Entities.Enums;

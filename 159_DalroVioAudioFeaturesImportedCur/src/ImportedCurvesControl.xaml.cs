@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml;
+using DalroVio.Audio.Features.ImpedanceMonitor;
 using DalroVio.Windows;
 using DalroVio.Windows.Dialogs;
 

@@ -1,4 +1,5 @@
 using System;
+using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Windows;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Windows.Extensions;

@@ -1,5 +1,7 @@
 using System;
-using DalroVio.Audio.Windows;
+using DalroVio.Audio.Entities.Features;
+using DalroVio.Extensions;
+using DalroVio.Plugins;
 
 namespace DalroVio.Audio.Features.ImportedCurves
 {
@@ -31,6 +33,25 @@ namespace DalroVio.Audio.Features.ImportedCurves
             internal static readonly ImportedCurvesFeatureFactory _Instance = new ImportedCurvesFeatureFactory();
         }
 
+        #endregion
+
+
+        #region Properties
+        // The plugin's information attribute supplies the ids and texts the feature shows.
+        public override Guid PluginGuid
+        {
+            get { return typeof(ImportedCurvesPlugin).GetAttributeValue<PluginInformationAttribute, Guid>(attribute => attribute.Guid); }
+        }
+
+        public override string Name
+        {
+            get { return typeof(ImportedCurvesPlugin).GetAttributeValue<PluginInformationAttribute, string>(attribute => attribute.Name); }
+        }
+
+        public override string Description
+        {
+            get { return typeof(ImportedCurvesPlugin).GetAttributeValue<PluginInformationAttribute, string>(attribute => attribute.Description); }
+        }
         #endregion
 
 

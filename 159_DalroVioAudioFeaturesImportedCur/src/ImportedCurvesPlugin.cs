@@ -1,4 +1,5 @@
 using System.Windows;
+using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Windows;
 using DalroVio.Plugins;
 using DalroVio.Windows.Extensions;

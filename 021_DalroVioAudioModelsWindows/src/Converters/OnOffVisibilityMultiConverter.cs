@@ -5,7 +5,7 @@ namespace DalroVio.Audio.Models.Windows.Converters
     using global::System.Windows.Data;
     using global::System.Globalization;
 
-    using Entities;
+    using DalroVio.Entities;
 
     public class OnOffVisibilityMultiConverter : IMultiValueConverter
     {

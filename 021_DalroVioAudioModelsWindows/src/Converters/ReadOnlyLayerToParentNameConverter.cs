@@ -5,7 +5,7 @@ namespace DalroVio.Audio.Models.Windows.Converters
     using global::System.Globalization;
 
     using Models.InputEqualizer;
-    using Entities;
+    using DalroVio.Entities;
 
     [ValueConversion(typeof(InputEqualizerReadOnlyLayer), typeof(String))]
     public class ReadOnlyLayerToParentNameConverter : IValueConverter

@@ -6,7 +6,7 @@ namespace DalroVio.Audio.Models.Windows.Converters
     using global::System.Windows.Data;
     using global::System.Globalization;
 
-    using Entities.Enums;
+    using DalroVio.Entities.Enums;
 
     public class SourceChannelTypeAndIndexToLabelMultiConverter : IMultiValueConverter
     {

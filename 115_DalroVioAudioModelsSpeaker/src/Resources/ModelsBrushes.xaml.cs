@@ -1,5 +1,5 @@
 using Caliburn.Micro;
-using DalroVio.Entities.Windows.Helpers;
+using DalroVio.Windows.Extensions;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Windows;

@@ -5,7 +5,7 @@ using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Entities.SourceEntities;
 using DalroVio.Audio.Models.SourceEntity.Blocks;
 using DalroVio.Entities;
-using DalroVio.Entities.BaseEntityModel;
+using static DalroVio.Entities.BaseEntityModel;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Enums;

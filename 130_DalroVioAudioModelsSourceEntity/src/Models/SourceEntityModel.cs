@@ -1,7 +1,7 @@
 using System;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Entities;
-using DalroVio.Entities.BaseEntityModel;
+using static DalroVio.Entities.BaseEntityModel;
 using DalroVio.Entities.Components;
 
 namespace DalroVio.Audio.Models.SourceEntity.Models
