@@ -4,7 +4,7 @@ using DalroVio.Interfaces;
 using DalroVio.MVVM.Interfaces;
 using Xunit;
 
-namespace Armonia.Tests.Armonia;
+namespace Armonia.Tests.MainApp;
 
 [Collection("Caliburn IoC")]
 public class ArmoniaFeedManagerTests
