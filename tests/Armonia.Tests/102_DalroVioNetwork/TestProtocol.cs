@@ -149,4 +149,8 @@ namespace Armonia.Tests.Network
             return (manager, found.Task.Result);
         }
     }
+
+    // Tests that talk to a peer on the loopback run alone: their per-command timeouts are short.
+    [CollectionDefinition("Network", DisableParallelization = true)]
+    public class NetworkCollection { }
 }
