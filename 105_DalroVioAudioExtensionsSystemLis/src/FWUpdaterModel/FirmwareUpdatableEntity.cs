@@ -1,6 +1,6 @@
 using DalroVio.Audio.Extensions.SystemList.Localization;
 using DalroVio.Audio.Extensions.SystemList.Models;
-using DalroVio.Debug;
+using DalroVio.Entities.Firmware;
 using DalroVio.Entities;
 using DalroVio.FirmwareUpdate.Model;
 using DalroVio.Globalization;

@@ -6,6 +6,8 @@ using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Extensions.SystemList.FWUpdaterModel;
 using DalroVio.Audio.Windows.Wrappers;
+using DalroVio.Audio.Windows;
+using DalroVio.Entities.Communication;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Firmware;
@@ -574,7 +576,7 @@ public class SystemListBaseWrapper : BaseRemoteRemoteableEntityWrapper
 		}
 		if (!RemoteWrap.IsUpdateInProgress)
 		{
-			Version firmwareVersion = RemoteWrap.FirmwareVersion;
+			FirmwareVersion firmwareVersion = RemoteWrap.FirmwareVersion;
 			return firmwareVersion.ToString();
 		}
 		return RemoteWrap.UpdateStatus;

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using DalroVio.Audio.Entities.SpeakerMates;
+using DalroVio.Entities.Communication;
 using DalroVio.Entities;
 using DalroVio.Entities.Firmware;
 using DalroVio.Versioning;

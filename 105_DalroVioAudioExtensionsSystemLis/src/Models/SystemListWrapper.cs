@@ -14,6 +14,7 @@ using DalroVio.Audio.Extensions.SystemList.Enum;
 using DalroVio.Audio.Extensions.SystemList.Localization;
 using DalroVio.Audio.Extensions.SystemList.ViewModels;
 using DalroVio.Audio.TypeSupportAnalysis;
+using DalroVio.Audio.Windows;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Collections.Threading;
 using DalroVio.Entities;
@@ -91,7 +92,7 @@ public class SystemListWrapper : SystemListBaseWrapper
 
     #region Public Properties
 
-    public ReadOnlyBindableCollection<AudioChannelWrapper> Channels { get; private set; }
+    public DalroVio.MVVM.ReadOnlyBindableCollection<AudioChannelWrapper> Channels { get; private set; }
     private readonly ThreadSafeObservableCollection<AudioChannelWrapper> m_channels;
 
     /// <summary>
@@ -607,7 +608,7 @@ public class SystemListWrapper : SystemListBaseWrapper
     protected override void RemoteWrap_PropertyChanged(object sender, PropertyChangedEventArgs e)
     {
         base.RemoteWrap_PropertyChanged(sender, e);
-        if (e.PropertyName == nameof(RemotableWrapper.IsUpdateInProgress) && DanteName == "N/D" || DanteName == "")
+        if (e.PropertyName == nameof(RemoteWrap.IsUpdateInProgress) && DanteName == "N/D" || DanteName == "")
         {
             Task.Factory.StartNewRecursive(refreshDanteAsync, m_recursiveContextKey);
         }

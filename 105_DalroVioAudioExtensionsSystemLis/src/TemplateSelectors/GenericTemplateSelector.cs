@@ -1,4 +1,3 @@
-using DalroVio.Audio.Extensions.SystemList.Models;
 using DalroVio.Entities.Components;
 using System.Windows;
 using System.Windows.Controls;

@@ -10,6 +10,7 @@ using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.SpeakerMates;
 using DalroVio.Audio.Entities.Speakers;
 using DalroVio.Audio.Extensions.SystemList.Models;
+using DalroVio.Audio.Windows;
 using DalroVio.BaseImplementations;
 using DalroVio.Collections.Threading;
 using DalroVio.Entities;

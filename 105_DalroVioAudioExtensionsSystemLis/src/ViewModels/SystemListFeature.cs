@@ -8,6 +8,7 @@ using DalroVio.Audio.Entities;
 using DalroVio.Audio.Extensions.SystemList.Localization;
 using DalroVio.Audio.Extensions.SystemList.Models;
 using DalroVio.Audio.Windows.Wrappers;
+using DalroVio.Audio.Windows;
 using DalroVio.BaseImplementations;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Entities;
