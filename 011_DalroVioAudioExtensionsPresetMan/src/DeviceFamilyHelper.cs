@@ -1,4 +1,4 @@
-using DalroVio.Audio.CustomModels.CustomFamilies;
+using DalroVio.Audio.CustomModels;
 using DalroVio.Audio.Models.DSP4;
 using DalroVio.Entities;
 
@@ -21,7 +21,7 @@ namespace DalroVio.Audio.Extensions.PresetManager
             // Matches either the built-in DSP4 family or a custom model family whose DSP type is
             // DSP4; any other family, including null, yields false.
             return family is DSP4ModelFamily
-                || family is CustomModelDeviceFamily customModelDeviceFamily && customModelDeviceFamily.DspType == DspType.DSP4;
+                || family is CustomModelDeviceFamily customModelDeviceFamily && customModelDeviceFamily.DspType == DspType.DSP4v2;
         }
 
         #endregion

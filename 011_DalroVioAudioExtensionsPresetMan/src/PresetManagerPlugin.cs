@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows;
-using Armonia.Common.Extensions;
 using Armonia.Common.Plugins.Localization;
 using Armonia.UI.Menu;
 using Armonia.UI.Shell;

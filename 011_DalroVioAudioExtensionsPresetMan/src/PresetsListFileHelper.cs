@@ -8,6 +8,9 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using Caliburn.Micro;
+using DalroVio.Audio.Windows;
+using File = System.IO.File;
+using Path = System.IO.Path;
 
 namespace DalroVio.Audio.Extensions.PresetManager
 {

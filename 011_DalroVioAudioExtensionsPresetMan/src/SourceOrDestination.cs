@@ -79,8 +79,8 @@ namespace DalroVio.Audio.Extensions.PresetManager
         public IEnumerable<SourceOrDestination> getAvailableDestinations()
         {
             return allAvailableSlots
-                .Where(s => (s.MemorySlot.MemoryAccess == MemoryAccessEnum.WRITE 
-                              || s.MemorySlot.MemoryAccess == MemoryAccessEnum.READ_WRITE)
+                .Where(s => (s.MemorySlot.MemoryAccess == MemoryAccessEnum.Write 
+                              || s.MemorySlot.MemoryAccess == MemoryAccessEnum.ReadWrite)
                               && !ReferenceEquals(s, this));
 
         }
@@ -88,8 +88,8 @@ namespace DalroVio.Audio.Extensions.PresetManager
         public IEnumerable<SourceOrDestination> getAvailableSources()
         {
             return allAvailableSlots
-                .Where(s => (s.MemorySlot.MemoryAccess == MemoryAccessEnum.READ
-                              || s.MemorySlot.MemoryAccess == MemoryAccessEnum.READ_WRITE)
+                .Where(s => (s.MemorySlot.MemoryAccess == MemoryAccessEnum.Read
+                              || s.MemorySlot.MemoryAccess == MemoryAccessEnum.ReadWrite)
                               && !ReferenceEquals(s, this));
         }
     }

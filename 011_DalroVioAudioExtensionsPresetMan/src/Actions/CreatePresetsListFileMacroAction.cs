@@ -65,9 +65,9 @@ namespace DalroVio.Audio.Extensions.PresetManager.Actions
                                     String presetName = preset.Name;
                                     string presetFilePath = (string)((Object[])actionArgs.Results)[i + 3];
                                     presetFiles.Add(presetFilePath);
-                                    // currentStatus is reused across iterations and passed by ref,
+                                    // currentStatus is reused across iterations and passed out,
                                     // so each import overwrites the previous status.
-                                    ftm.TryImport("Entity", presetFilePath, ref currentStatus);
+                                    ftm.TryImport("Entity", presetFilePath, out currentStatus);
                                     currentStatus.ValidateWithFamily(target_kamp.Model.DeviceFamily.ID);
                                     current = new PresetEntry();
                                     current.Load(presetName, currentStatus);
@@ -107,7 +107,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.Actions
                                 }
                                 string presetFilePath = (string)((Object[])actionArgs.Results)[i + 1];
                                 presetFiles.Add(presetFilePath);
-                                ftm.TryImport("Entity", presetFilePath, ref currentStatus);
+                                ftm.TryImport("Entity", presetFilePath, out currentStatus);
                                 currentStatus.ValidateWithFamily(target_dsp4.Model.DeviceFamily.ID);
                                 var current = new PresetEntry();
                                 current.Load(presetName, currentStatus);
@@ -148,7 +148,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.Actions
                                         // after the name and the 8 data results.
                                         string presetFilePath = (string)((Object[])actionArgs.Results)[i + presetsInAmplifierPreset + 1];
                                         presetFiles.Add(presetFilePath);
-                                        ftm.TryImport("Entity", presetFilePath, ref currentStatus);
+                                        ftm.TryImport("Entity", presetFilePath, out currentStatus);
                                         currentStatus.ValidateWithFamily(target_adaubased.Model.DeviceFamily.ID);
                                         // Only the first module's imported status is loaded into
                                         // the entry, and later modules add only their registry
@@ -203,7 +203,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.Actions
                             if (presetFilePath != null)
                             {
                                 presetFiles.Add(presetFilePath);
-                                ftm.TryImport("Entity", presetFilePath, ref currentStatus);
+                                ftm.TryImport("Entity", presetFilePath, out currentStatus);
                                 currentStatus.ValidateWithFamily(target_deviceFamilyId.GetDeviceFamilyId());
                                 PresetEntry current = new PresetEntry();
                                 current.Load("Preset", currentStatus);
@@ -277,7 +277,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.Actions
             /// <summary>
             /// The path and the delete flag are captured in the closure when the action is built.
             /// </summary>
-            public CreatePresetsListFileMacroFunction(string path, bool deletePresetFiles) : base((MacroActionArgs args, ref object result) => CreatePresetsListFileMacroAction.CreatePresetsListFile(args, path, deletePresetFiles, ref result)) { }
+            public CreatePresetsListFileMacroFunction(string path, bool deletePresetFiles) : base("Create presets list file", "", (MacroActionArgs args, ref object result) => CreatePresetsListFileMacroAction.CreatePresetsListFile(args, path, deletePresetFiles, ref result)) { }
         }
     }
 }

@@ -1,4 +1,5 @@
 using DalroVio.Audio.Entities.Extensions;
+using DalroVio.Audio.Windows.Extensions;
 using DalroVio.Entities;
 using DalroVio.IO;
 using DalroVio.Macroing;

@@ -1,3 +1,5 @@
+using System;
+using DalroVio.Entities;
 using DalroVio.Macroing;
 
 namespace DalroVio.Audio.Extensions.PresetManager.Actions
@@ -10,6 +12,16 @@ namespace DalroVio.Audio.Extensions.PresetManager.Actions
     {
         private readonly string m_Description;
         private readonly string m_Name;
+
+        /// <summary>
+        /// Name and description are shown as given for the command this action invokes.
+        /// </summary>
+        public GenericMacroAction(Command command, string name, string description, MacroActionIsSupportedByCallback isSupportedBy, MacroActionCanExecuteCallback canExecute, InvokeCommandMacroActionHasSuccededCallback hasSucceded, bool requiresCommunicationPause, bool ignoreDesynchronization, int maxRetries = -1)
+            : base(command, (TimeSpan?)null, requiresCommunicationPause, ignoreDesynchronization, isSupportedBy, canExecute, hasSucceded, maxRetries)
+        {
+            m_Name = name;
+            m_Description = description;
+        }
 
         public override string Name
         {

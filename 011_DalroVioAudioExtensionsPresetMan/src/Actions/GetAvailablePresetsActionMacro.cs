@@ -1,3 +1,4 @@
+using System;
 using DalroVio.Entities;
 using DalroVio.Macroing;
 
@@ -10,6 +11,12 @@ namespace DalroVio.Audio.Extensions.PresetManager.Actions
     public class GetAvailablePresetsActionMacro : InvokeCommandMacroAction
     {
         private readonly string m_Description;
+
+        public GetAvailablePresetsActionMacro(Command command, MemoryTypeEnum storage, MacroActionIsSupportedByCallback isSupportedBy)
+            : base(command, (TimeSpan?)null, false, false, isSupportedBy, null, _Helper.HasSucceededIfNotRejected)
+        {
+            m_Description = "Get the list of available presets on " + storage;
+        }
 
         public override string Name
         {

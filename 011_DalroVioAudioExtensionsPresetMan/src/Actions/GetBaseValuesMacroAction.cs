@@ -1,3 +1,4 @@
+using System;
 using DalroVio.Audio.Common.Commands;
 using DalroVio.Audio.Models.DSP4;
 using DalroVio.Entities;
@@ -18,6 +19,11 @@ namespace DalroVio.Audio.Extensions.PresetManager.Actions
         public override string Description
         {
             get { return "Get base values for grouped measures"; }
+        }
+
+        public GetBaseValuesMacroAction(Command command, MacroActionIsSupportedByCallback isSupportedBy, MacroActionCanExecuteCallback canExecute)
+            : base(command, (TimeSpan?)null, true, true, isSupportedBy, canExecute, _Helper.HasSucceededIfNotRejected)
+        {
         }
     }
 }

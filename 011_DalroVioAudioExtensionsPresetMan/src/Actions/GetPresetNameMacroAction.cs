@@ -1,7 +1,7 @@
+using System;
 using DalroVio.Entities;
 using DalroVio.Macroing;
 using DalroVio.Audio.Common.Operations;
-using DalroVio.Audio.Common.Operations.Interfaces;
 
 namespace DalroVio.Audio.Extensions.PresetManager.Actions
 {
@@ -17,6 +17,15 @@ namespace DalroVio.Audio.Extensions.PresetManager.Actions
         /// when it sees it.
         /// </summary>
         public static readonly object Ignore = new object();
+
+        /// <summary>
+        /// No success callback: the token turns a rejected reply into Ignore. The slot is shown 1-based.
+        /// </summary>
+        public GetPresetNameMacroAction(Command command, MemoryTypeEnum storage, byte presetId, MacroActionIsSupportedByCallback isSupportedBy, MacroActionCanExecuteCallback canExecute)
+            : base(command, (TimeSpan?)null, false, false, isSupportedBy, canExecute, null)
+        {
+            m_Description = "Get preset name from " + storage + " @ slot " + (presetId + 1);
+        }
 
         public override string Name
         {

@@ -20,6 +20,16 @@ namespace DalroVio.Audio.Extensions.PresetManager.Actions
         private readonly string m_Description;
         private readonly MemoryTypeEnum m_Storage;
 
+        /// <summary>
+        /// Loads the preset in the given storage slot (0 based); a rejected reply counts as failure.
+        /// </summary>
+        public LoadPresetMacroAction(Command command, MemoryTypeEnum storage, byte presetId, MacroActionIsSupportedByCallback isSupportedBy, MacroActionCanExecuteCallback canExecute, bool requiresCommunicationPause = false)
+            : base(command, null, requiresCommunicationPause, true, isSupportedBy, canExecute, _Helper.HasSucceededIfNotRejected)
+        {
+            m_Storage = storage;
+            m_Description = "Load preset from " + storage + " @ slot " + (presetId + 1);
+        }
+
         public override string Name
         {
             get { return "Load preset from " + m_Storage; }

@@ -12,6 +12,27 @@ namespace DalroVio.Audio.Extensions.PresetManager.Actions
         private readonly string m_Description;
 
         /// <summary>
+        /// Changes only the password: lock state and locked section size come from the last
+        /// GetLockStatus result when the command is created.
+        /// </summary>
+        public SetLockStatusMacroAction(int password)
+            : base("SetLockStatus", actionArgs => SetLockStatusCreateCommandCallback(actionArgs, password), null, true, true, null,
+                  GetLockStatusMacroAction.GetLockStatusMacroActionCanExecute, _Helper.HasSucceededIfNotRejected)
+        {
+            m_Description = "Set lock status";
+        }
+
+        /// <summary>
+        /// Sets the lock state, the number of locked preset slots and the password.
+        /// </summary>
+        public SetLockStatusMacroAction(byte lockState, byte lockedSectionSize, int password)
+            : base(new SetLockStatus(lockState, lockedSectionSize, password), null, true, true, null,
+                  GetLockStatusMacroAction.GetLockStatusMacroActionCanExecute, _Helper.HasSucceededIfNotRejected)
+        {
+            m_Description = "Set lock status";
+        }
+
+        /// <summary>
         /// The current lock state and section size are taken from the last GetLockStatus result, so
         /// only the password changes; without such a result both are 0.
         /// </summary>

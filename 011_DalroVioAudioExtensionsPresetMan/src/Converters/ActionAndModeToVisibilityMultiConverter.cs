@@ -6,6 +6,8 @@ using System.Windows.Data;
 using DalroVio.Audio.Entities;
 using DalroVio.Entities;
 using DalroVio.Extensions;
+using FieldType = DalroVio.Audio.Features.PresetManager.FieldType;
+using PresetSlotLockingMode = DalroVio.Audio.Features.PresetManager.PresetSlotLockingMode;
 
 namespace DalroVio.Audio.Extensions.PresetManager.Converters
 {

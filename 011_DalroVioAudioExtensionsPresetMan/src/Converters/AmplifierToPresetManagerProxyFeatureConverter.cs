@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Data;
 using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Extensions.PresetManager.Localization;
-using DalroVio.Audio.Models.Adau.DCell;
 using DalroVio.Extensions;
 using DalroVio.Macroing;
 

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
-using DalroVio.Audio.CustomModels.DataStructures;
 using DalroVio.Entities;
 using DalroVio.Extensions;
 

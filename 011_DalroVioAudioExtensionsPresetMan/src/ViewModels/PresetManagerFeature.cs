@@ -7,7 +7,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.ViewModels
 	using Entities.Features;
 	using Entities.Interfaces;
 	using Entities.Presets;
-	using Entities.RoutingLayout;
+	using DalroVio.Audio.Windows.RoutingLayout;
 	using Globalization;
 	using Models.Adau.Base;
 	using Models.KSeries;
@@ -17,6 +17,8 @@ namespace DalroVio.Audio.Extensions.PresetManager.ViewModels
 	using DalroVio.Extensions;
 	using DalroVio.Macroing;
 	using DalroVio.Plugins;
+	using DalroVio.Audio.Windows;
+	using PresetSlotLockingMode = DalroVio.Audio.Features.PresetManager.PresetSlotLockingMode;
 	using System;
 	using System.Collections.Generic;
 	using System.Collections.Specialized;
