@@ -111,7 +111,7 @@ namespace DalroVio.Audio.Models.Flexa
         DalroVio.Audio.Common.Interfaces.IProvideActiveSourcesStatus,
         DalroVio.Audio.Common.InstallSys.IInstSysDevice,
         DalroVio.Audio.Common.InstallSys.IInstSysStatusAware<DalroVio.Audio.Common.InstallSys.Statuses.DeviceStatus>,
-        DalroVio.Audio.Entities.Zones.IZoneableEntity,
+        DalroVio.Audio.Common.Windows.Zones.IZoneableEntity,
         DalroVio.Audio.Entities.InstallSys.IRequireInternalZoneSceneUpdate,
         DalroVio.Audio.Entities.InstallSys.IRequireInternalSpeakerSceneUpdate,
         DalroVio.Entities.Interfaces.ICheckSupportForSources,
@@ -149,7 +149,7 @@ namespace DalroVio.Audio.Models.Flexa
         DalroVio.Audio.Common.Interfaces.IProvideMainsPhases,
         DalroVio.Audio.Common._Amplifier.Interfaces.IProvideInputInfo,
         DalroVio.Audio.Common.Interfaces.IProvideInputSourceLines,
-        DalroVio.Audio.Entities.Speakers.IBridgeableContainer
+        DalroVio.Audio.Windows.Speakers.IBridgeableContainer
     {
         // Clears source routing that zones have reserved. The work runs in order: zone sources on
         // the processing lines, reserved manual selectors, matrix links, and then the reserved

@@ -53,7 +53,7 @@ using ProcessingLine = DalroVio.Audio.Entities.Wrappers.ProcessingLine;
 
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Audio.Presets.Interfaces;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Audio.Entities.AutoTests;
 using System.Net.NetworkInformation;
 using DalroVio.Audio.Common.VAmpGreyBoxes;

@@ -20,7 +20,7 @@ namespace DalroVio.Audio.Models.Flexa
     using DalroVio.Audio.Entities.Interfaces;
     using DalroVio.Audio.Entities.Presets;
     using DalroVio.Audio.Entities.Wrappers;
-    using DalroVio.Audio.Entities.Zones;
+    using DalroVio.Audio.Common.Windows.Zones;
     using DalroVio.Audio.Entities.AutoTests;
     using DalroVio.Audio.Entities.InstallSys;
     using DalroVio.Audio.Entities.Wrappers.Interfaces;
@@ -38,7 +38,7 @@ namespace DalroVio.Audio.Models.Flexa
     using DalroVio.WebSDK.SpeakerMate;
     using DalroVio.Events.Interfaces;
     using DalroVio.Helpers;
-    using DalroVio.Audio.Entities.Speakers;
+    using DalroVio.Audio.Windows.Speakers;
     using DalroVio.Audio.Common.GreyBoxes;
     using DalroVio.Audio.Common._Amplifier.Interfaces;
     using DalroVio.Audio.Entities.GreyBoxes;

@@ -12,7 +12,7 @@ using DalroVio.Audio.Entities.Configurations;
 using DalroVio.Audio.Entities.Presets;
 using DalroVio.Audio.Entities.Wrappers;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Audio.Models.Flexa.Blocks;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Audio.Models.Flexa.Operations;
@@ -28,7 +28,7 @@ using DalroVio.Audio.Models.Entities;
 using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Entities;
 using DalroVio.Audio.Common.Attributes;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 
 namespace DalroVio.Audio.Models.Flexa
 {

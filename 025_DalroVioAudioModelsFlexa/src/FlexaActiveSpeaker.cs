@@ -6,7 +6,7 @@ using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Extensions;
 using DalroVio.Audio.Entities.Interfaces;
-using DalroVio.Audio.Entities.RoutingLayout;
+using DalroVio.Audio.Windows.RoutingLayout;
 using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Entities.Wrappers;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;
@@ -315,7 +315,7 @@ namespace DalroVio.Audio.Models.Flexa
             // Captures the current routing as the merge target; the incoming configuration is
             // merged into it and then applied, so the speaker is only changed if the merge
             // succeeds.
-            DalroVio.Audio.Entities.RoutingLayout.RoutingConfiguration currentConfiguration = SpeakersConfigurationHelper.GetRoutingConfiguration(this, false, false, false, false);
+            DalroVio.Audio.Windows.RoutingLayout.RoutingConfiguration currentConfiguration = SpeakersConfigurationHelper.GetRoutingConfiguration(this, false, false, false, false);
             if (!SpeakersConfigurationHelper.MergeConfiguration(currentConfiguration, this, configuration))
             {
                 return false;

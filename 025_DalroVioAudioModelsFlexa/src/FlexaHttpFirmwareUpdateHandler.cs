@@ -1,4 +1,5 @@
 using DalroVio.Entities;
+using DalroVio.Entities.Communication;
 using DalroVio.Entities.Firmware;
 using DalroVio.FirmwareUpdate.Handlers;
 using DalroVio.Network;
@@ -59,7 +60,7 @@ internal sealed class FlexaHttpFirmwareUpdateHandler : HttpFirmwareUpdateHandler
 
     #region backing fields
     private const string REBOOT_JSON_PAYLOAD = "{\"clientId\":\"x8-panel\",\"payload\":{\"type\":\"SPECIALACTION\",\"specialAction\":{\"type\":\"DEVICE_MANAGEMENT\",\"deviceManagement\":{\"type\":\"REBOOT\"}}}}";
-    private static readonly FirmwareVersion m_minVersionUpdateScript = new(1, 12, 1, 23, null);
+    private static readonly FirmwareVersion m_minVersionUpdateScript = new(new Version(1, 12, 1, 23), null);
     #endregion // backing fields
 }
 #endregion // Internal Classes

@@ -18,7 +18,7 @@ using DalroVio.Audio.Common.Flexa.Enums;
 using DalroVio.Audio.Common.Claims;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Interfaces;
-using DalroVio.Audio.Entities.RoutingLayout;
+using DalroVio.Audio.Windows.RoutingLayout;
 using DalroVio.Audio.Entities.SpeakerMates;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Diagnostics.Logging;

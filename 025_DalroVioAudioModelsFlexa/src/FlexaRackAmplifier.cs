@@ -9,7 +9,7 @@ using DalroVio.Audio.Common.Operations;
 using DalroVio.Audio.Entities.InstallSys;
 using DalroVio.Audio.Entities.Presets;
 using DalroVio.Audio.Entities.SpeakerMates;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Entities.Wrappers;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;
@@ -71,7 +71,7 @@ namespace DalroVio.Audio.Models.Flexa
 
         #region ISpeakerableEntity implementation
 
-        IEnumerable<Audio.Entities.Speakers.ISpeakerable> ISpeakerableEntity.Speakerables
+        IEnumerable<Audio.Windows.Speakers.ISpeakerable> ISpeakerableEntity.Speakerables
         {
             get
             {

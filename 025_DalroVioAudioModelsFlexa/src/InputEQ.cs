@@ -7,7 +7,7 @@ using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Equalizers.PointGenerators;
 using DalroVio.Audio.Entities.Groups;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Audio.Models.Flexa;
 using DalroVio.Audio.Models.Flexa.Blocks.Zones;
 using DalroVio.Audio.Models.Flexa.Interfaces;

@@ -22,7 +22,7 @@ using System.Linq;
 using System.Numerics;
 using System.Threading;
 using System.Threading.Tasks;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.WebSDK.SpeakerMate.Requests;
 using DalroVio.WebSDK.SpeakerMate.Responses;
 

@@ -8,7 +8,7 @@ using DalroVio.Audio.Common.Equalizers.Interfaces;
 
 using DalroVio.Audio.Common.Interfaces;
 
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 
 using DalroVio.Audio.Models.Flexa.Blocks.Zones;
 

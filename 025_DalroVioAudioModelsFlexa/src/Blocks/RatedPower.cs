@@ -1,5 +1,5 @@
 using DalroVio.Audio.Common;
-using DalroVio.Audio.Entities.RoutingLayout;
+using DalroVio.Audio.Windows.RoutingLayout;
 using DalroVio.Audio.Entities.RoutingLayout.Interfaces;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;

@@ -1,7 +1,7 @@
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Flexa.Enums;
 using DalroVio.Audio.Common.Interfaces;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Audio.Models.Flexa;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Entities;

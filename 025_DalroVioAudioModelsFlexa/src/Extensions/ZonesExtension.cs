@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Entities.InstallSys;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Audio.Models.Flexa;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Extensions;
