@@ -6,7 +6,7 @@ using System.Windows.Data;
 using DalroVio.Audio.Extensions.HealthPlus.Enums;
 using DalroVio.Audio.Extensions.HealthPlus.Models;
 using DalroVio.Controls.Charting.PieChart.Data;
-using Syncfusion.Data.Extensions;
+using DalroVio.Extensions;
 
 namespace DalroVio.Audio.Extensions.HealthPlus.Converter
 {

@@ -15,7 +15,7 @@ using Caliburn.Micro;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Entities.SpeakerMates;
 using DalroVio.Audio.Extensions.HealthPlus.Helpers;
 using DalroVio.Audio.Extensions.HealthPlus.Localization;

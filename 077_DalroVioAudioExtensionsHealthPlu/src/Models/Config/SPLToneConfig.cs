@@ -3,12 +3,12 @@ using DalroVio.Entities;
 
 namespace DalroVio.Audio.Extensions.HealthPlus.Models.Config
 {
-	public record SPLToneConfig(int Frequency, double Gain, double DeltaWarning, double DeltaError) : DalroVio.Audio.Entities.MeasureWithDelta(DeltaWarning, DeltaError)
+	public record SPLToneConfig(int Frequency, double Gain, double DeltaWarning, double DeltaError) : MeasureWithDelta(DeltaWarning, DeltaError)
 	{
 		public static DalroVio.Audio.Extensions.HealthPlus.Models.Config.SPLToneConfig FromStatus(DalroVio.Entities.BaseStatus status)
 		{
 			#region custom code here
-			DalroVio.Audio.Entities.MeasureWithDelta.GetInfoFromStatus(status, out double delta, out double deltaError);
+			MeasureWithDelta.GetInfoFromStatus(status, out double delta, out double deltaError);
 			// The casts unbox, so each registry value must be exactly the int or double that
 			// GetStatus stores; any other numeric type throws.
 			return new DalroVio.Audio.Extensions.HealthPlus.Models.Config.SPLToneConfig(

@@ -1,4 +1,4 @@
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Extensions.HealthPlus.Models.Config;
 using DalroVio.Entities;
 using System;

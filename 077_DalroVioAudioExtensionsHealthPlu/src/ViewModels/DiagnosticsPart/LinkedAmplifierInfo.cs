@@ -1,5 +1,5 @@
 using Caliburn.Micro;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.BaseImplementations;
 using System.ComponentModel;
 

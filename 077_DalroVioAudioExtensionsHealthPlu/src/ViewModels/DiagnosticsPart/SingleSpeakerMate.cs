@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Linq;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Entities.SpeakerMates;
 using DalroVio.Entities;
 

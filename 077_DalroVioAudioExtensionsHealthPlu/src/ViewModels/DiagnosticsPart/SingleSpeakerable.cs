@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using DalroVio.Audio.Entities.Devices;
 using DalroVio.Audio.Entities.Interfaces;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Extensions.HealthPlus.Helpers;
 using DalroVio.Audio.Extensions.HealthPlus.Localization;
 using DalroVio.Audio.Extensions.HealthPlus.Models.Config;

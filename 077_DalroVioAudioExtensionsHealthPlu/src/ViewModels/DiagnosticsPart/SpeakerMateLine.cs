@@ -1,4 +1,4 @@
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Graphics;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 #region
 
 using System.Windows.Controls;
-using DalroVio.Audio.Entities.RoutingLayout;
+using DalroVio.Audio.Windows.RoutingLayout;
 
 #endregion
 
