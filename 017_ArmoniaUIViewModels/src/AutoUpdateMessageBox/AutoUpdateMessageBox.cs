@@ -6,10 +6,8 @@ using DalroVio.Utilities;
 using DalroVio.Versioning;
 using DalroVio.Windows;
 using DalroVio.Windows.Input;
-using DalroVio.Windows.Windows;
 
 using Armonia.UI.AutoUpdateBox;
-using Armonia.UI.Messages;
 
 using System;
 using System.Collections.Generic;

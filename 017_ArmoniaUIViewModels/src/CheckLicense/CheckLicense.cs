@@ -4,6 +4,8 @@ using Armonia.UI.ViewModels.Localization;
 using Caliburn.Micro;
 using DalroVio.Audio.Common;
 using DalroVio.MVVM;
+using DalroVio.MVVM.Windows;
+using DalroVio.Windows;
 using DalroVio.Windows.Globalization;
 using Timer = System.Timers.Timer;
 using Armonia.Common.CheckLicense;

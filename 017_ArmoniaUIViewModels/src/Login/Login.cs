@@ -3,6 +3,8 @@ using Armonia.Common.Services;
 using Armonia.UI.ViewModels.Localization;
 using Armonia.UI.Login;
 using DalroVio.MVVM;
+using DalroVio.MVVM.Windows;
+using DalroVio.Audio.Projects.Interfaces;
 using DalroVio.Security;
 using System.Windows;
 using DalroVio.Windows.Globalization;

@@ -211,8 +211,8 @@ namespace Armonia.UI.ViewModels.OfflineObjectsFinder
 			}
 			else
 			{
-				// A known top sends its own cutoff, not ArbitraryFrequency.
-				m_onConfirm(ChosenTop, ChosenTop.CutOffFrequency);
+				// A known top sends its own cutoff (its high-pass filter), not ArbitraryFrequency.
+				m_onConfirm(ChosenTop, ChosenTop.HPFilter);
 			}
 		}
 	}

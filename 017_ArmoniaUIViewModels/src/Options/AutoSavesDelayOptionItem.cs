@@ -1,6 +1,7 @@
 using Armonia.Common.Services;
 using Caliburn.Micro;
 using DalroVio.MVVM;
+using DalroVio.Audio.Projects.Interfaces;
 
 namespace Armonia.UI.ViewModels.Options
 {

@@ -1,3 +1,4 @@
+using Armonia.Common.Services;
 using Caliburn.Micro;
 using DalroVio.MVVM;
 

@@ -1,4 +1,5 @@
 using DalroVio.MVVM.Interfaces;
+using IHostApplication = Armonia.Common.Services.IHostApplication;
 using Caliburn.Micro;
 using DalroVio.MVVM;
 

@@ -1,5 +1,6 @@
 using DalroVio.MVVM.Enums;
 using DalroVio.Audio.Windows;
+using DalroVio.Audio.Entities.Features;
 using DalroVio.MVVM;
 
 namespace Armonia.UI.ViewModels.Shell

@@ -1,6 +1,7 @@
 using DalroVio.MVVM.Enums;
 using System;
 using DalroVio.MVVM;
+using DalroVio.Entities;
 
 namespace Armonia.UI.ViewModels.Shell
 {
@@ -55,9 +56,9 @@ namespace Armonia.UI.ViewModels.Shell
         /// Same set-once rule as Model; the value is not checked against T here, so the cast in the
         /// getter of Model can fail.
         /// </summary>
-        object IViewModel.Model
+        IViewModelable IViewModel.Model
         {
-            get { return m_Model; }
+            get { return (IViewModelable)m_Model; }
             set
             {
                 if (m_Model == null)
@@ -74,10 +75,10 @@ namespace Armonia.UI.ViewModels.Shell
 
         /// <summary>
         /// The pane starts with no title and docks to the document side; the caller chooses the
-        /// mode.
+        /// mode. Rules allow every behaviour: the held DockingRules has no Top/Middle/Bottom positions.
         /// </summary>
         protected BaseModelViewModel(DockingMode dockingMode)
-            : base(null, DockingRules.Top | DockingRules.Middle | DockingRules.Bottom, DockSide.Document, false)
+            : base(null, DockingRules.All, DockSide.Document, false)
         {
             Mode = dockingMode;
             ImageUri = new Uri("pack://application:,,,/Resources/Images/16/Details.png");

@@ -4,6 +4,7 @@ using Armonia.UI.Shell;
 using DalroVio;
 using DalroVio.ComponentModel;
 using DalroVio.MVVM;
+using DalroVio.MVVM.Extensions;
 
 namespace Armonia.UI.ViewModels.Shell
 {

@@ -3,6 +3,7 @@ using Armonia.UI.Shell;
 using Caliburn.Micro;
 using DalroVio.ComponentModel;
 using DalroVio.MVVM;
+using DalroVio.MVVM.Extensions;
 using System;
 using System.Linq;
 
