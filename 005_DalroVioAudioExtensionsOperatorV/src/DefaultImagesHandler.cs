@@ -6,6 +6,7 @@ using System.Linq;
 using Caliburn.Micro;
 using DalroVio.Audio.Extensions.OperatorView.ViewModels.ToolsProperties;
 using DalroVio.Diagnostics.Logging;
+using LogManager = DalroVio.Diagnostics.Logging.LogManager;
 using DalroVio.Extensions;
 using DalroVio.Interfaces;
 using DalroVio.Plugins;

@@ -16,6 +16,7 @@ using DalroVio.Audio.Extensions.OperatorView.ViewModels.Options;
 using DalroVio.Audio.Extensions.OperatorView.Web;
 using DalroVio.DataMining.Interfaces;
 using DalroVio.Diagnostics.Logging;
+using LogManager = DalroVio.Diagnostics.Logging.LogManager;
 using DalroVio.Entities;
 using DalroVio.Events;
 using DalroVio.Globalization;

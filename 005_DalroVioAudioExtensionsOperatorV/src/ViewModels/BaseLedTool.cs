@@ -1,4 +1,3 @@
-using DalroVio.Audio.Extensions.OperatorView.Converters;
 using DalroVio.Audio.Extensions.OperatorView.Web.Dto;
 using DalroVio.Audio.Extensions.OperatorView.Services.ServiceObj;
 using DalroVio.Audio.Extensions.OperatorView.Views.Marker;

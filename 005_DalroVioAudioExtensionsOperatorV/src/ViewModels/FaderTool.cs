@@ -8,13 +8,11 @@ using System.Windows.Controls;
 using Caliburn.Micro;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Common.Groups;
-using DalroVio.Audio.Extensions.OperatorView.Models;
 using DalroVio.Audio.Extensions.OperatorView.Services;
 using DalroVio.Audio.Extensions.OperatorView.Views.Marker;
 using DalroVio.Audio.Extensions.OperatorView.Web;
 using DalroVio.Audio.Extensions.OperatorView.Web.Dto;
 using DalroVio.Entities;
-using DalroVio.Logging;
 using DalroVio.Mathematics;
 
 namespace DalroVio.Audio.Extensions.OperatorView.ViewModels
@@ -154,7 +152,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels
 		{
 			if (AssignedGroup == null)
 				return;
-			if (propertyChangedEventArgs.PropertyName != nameof(EqualizerBand.EditableState))
+			if (propertyChangedEventArgs.PropertyName != nameof(DalroVio.Entities.Components.Generic.IEditableComponent<double>.EditableState))
 				return;
 
 			FaderValue = AssignedGroup.Equalizer.Gain.EditableState;

@@ -10,11 +10,9 @@ using Caliburn.Micro;
 
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Common.Groups;
-using DalroVio.Audio.Extensions.OperatorView.Models;
 using DalroVio.Audio.Extensions.OperatorView.Views;
 using DalroVio.Audio.Extensions.OperatorView.Views.Marker;
 using DalroVio.Entities;
-using DalroVio.Logging;
 using DalroVio.Mathematics;
 using DalroVio.Audio.Extensions.OperatorView.Web;
 using DalroVio.Audio.Extensions.OperatorView.Web.Dto;
@@ -140,7 +138,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels
 		{
 			if (AssignedGroup == null)
 				return;
-			if (propertyChangedEventArgs.PropertyName != nameof(EqualizerBand.EditableState))
+			if (propertyChangedEventArgs.PropertyName != nameof(DalroVio.Entities.Components.Generic.IEditableComponent<double>.EditableState))
 				return;
 
 			GainValue = AssignedGroup.Equalizer.Gain.EditableState;

@@ -11,10 +11,10 @@ using DalroVio.Audio.Extensions.OperatorView.Web.Dto;
 using DalroVio.Audio.Extensions.OperatorView.Views.Marker;
 using DalroVio.Controls.Designer;
 using DalroVio.Diagnostics.Logging;
+using LogManager = DalroVio.Diagnostics.Logging.LogManager;
 using DalroVio.Entities;
 using DalroVio.Extensions;
 using Caliburn.Micro;
-using Armonia.UI.ViewModels.Entities.Configuration;
 
 namespace DalroVio.Audio.Extensions.OperatorView.ViewModels
 {

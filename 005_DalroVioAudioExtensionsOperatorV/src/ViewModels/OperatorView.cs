@@ -14,15 +14,14 @@ using Caliburn.Micro;
 using DalroVio.Audio.Entities.Enums;
 using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Extensions.OperatorView.Localization;
-using DalroVio.Audio.Extensions.OperatorView.Serializer;
 using DalroVio.Audio.Extensions.OperatorView.Views;
 using DalroVio.Audio.Extensions.OperatorView.Views.Marker;
 using DalroVio.Audio.Extensions.OperatorView.Web;
 using DalroVio.Audio.Projects;
-using DalroVio.Audio.Projects.Presets;
 using DalroVio.Controls.Designer;
 using DalroVio.Controls.Layout;
 using DalroVio.Diagnostics.Logging;
+using LogManager = DalroVio.Diagnostics.Logging.LogManager;
 using DalroVio.Entities;
 using DalroVio.Events;
 using DalroVio.Extensions;
@@ -270,7 +269,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels
 
         public bool HasBeenPlayed { get; private set; }
 
-        public BindableCollection<ToolItem> ToolItems { get; private set; }
+        public BindableCollection<Views.ToolItem> ToolItems { get; private set; }
 
         public bool ReceivedCallFromWebService { get; set; }
 
@@ -479,7 +478,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels
             var message = LocalizationManager.GetResource<string>(TextKeysOperatorView.DeleteConfirmMessage);
             var title = LocalizationManager.GetResource<string>(TextKeysOperatorView.DeleteConfirmTitle);
             var result = IoC.Get<IWindowManagerEx>().ShowMessageBox(null, message, title,
-                MessageBoxButton.YesNo, MessageBoxImage.Warning, MessageBoxResult.Yes);
+                MessageBoxButton.YesNo, MessageBoxImage.Warning, MessageBoxResult.Yes, context: null);
             if (result != MessageBoxResult.Yes) return;
             foreach (var designerBoxEntity in toBeRemovedList)
             {
@@ -497,7 +496,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels
             double zoomValue;
             // Zoom comes from the status first, then from the last loaded layout, and falls back
             // to 1.0.
-            if (!status.Registry.TryGetValue("Zoom", out zoomValue) && !LayoutManager.TryGetPropertyValueFromLastLoadedLayout("86EBD298-BC57-4B10-932B-1A8E8C4D269E", "Zoom", ref zoomValue))
+            if (!status.Registry.TryGetValue("Zoom", out zoomValue) && !LayoutManager.TryGetPropertyValueFromLastLoadedLayout("86EBD298-BC57-4B10-932B-1A8E8C4D269E", "Zoom", out zoomValue))
             {
                 zoomValue = 1.0;
             }

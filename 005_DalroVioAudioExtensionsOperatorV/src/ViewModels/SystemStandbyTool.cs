@@ -244,7 +244,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels
                     System.Windows.MessageBoxButton.YesNo,
                     System.Windows.MessageBoxImage.Question,
                     System.Windows.MessageBoxResult.No,
-                    null
+                    context: null
                     ) != System.Windows.MessageBoxResult.Yes)
                 return;
 

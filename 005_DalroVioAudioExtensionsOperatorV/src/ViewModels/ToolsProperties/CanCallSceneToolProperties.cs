@@ -64,7 +64,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels.ToolsProperties
             var filter = $"(*{paw4};*{paw3};*{pawx})|*{paw4};*{paw3};*{pawx}";
 
             var selectFile = IoC.Get<ShowSelectPathDialog>();
-            var result = selectFile(new SelectPathDialog.SelectPathDialogOptions(SelectPathDialog.SelectPathDialogMode.File){Filter = filter});
+            var result = selectFile(new DalroVio.MVVM.SelectPathDialog.SelectPathDialogOptions(DalroVio.MVVM.SelectPathDialog.SelectPathDialogMode.OpenFile){Filter = filter});
 
             // A cancelled dialog leaves the current scene link of every tool unchanged.
             if (!result.WasCanceled)

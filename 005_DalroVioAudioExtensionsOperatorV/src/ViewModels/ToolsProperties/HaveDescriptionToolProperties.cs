@@ -1,5 +1,4 @@
 using DalroVio.Extensions;
-using DalroVio.Services;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -416,7 +415,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels.ToolsProperties
         public void AddImage()
         {
             var fileDialog = Caliburn.Micro.IoC.Get<DalroVio.MVVM.ShowSelectPathDialog>()
-                .Invoke(new DalroVio.MVVM.SelectPathDialog.SelectPathDialogOptions(DalroVio.MVVM.SelectPathDialog.SelectPathDialogMode.OpenDialogFile)
+                .Invoke(new DalroVio.MVVM.SelectPathDialog.SelectPathDialogOptions(DalroVio.MVVM.SelectPathDialog.SelectPathDialogMode.OpenFile)
                 {
                     Filter = "JPG Files (*.jpg)|*.jpg|PNG Files (*.png)|*.png|Images Files|*.jpg;*.png"
                 });

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using DalroVio.Audio.Extensions.OperatorView.Views.Marker;
-using DalroVio.Audio.Projects.Models;
 using DalroVio.Extensions;
 using System;
 using System.ComponentModel;

@@ -76,7 +76,7 @@ public class HaveUriToolProperties : GenericToolProperties, IConfigure<IHaveUri>
     public void AddImage()
     {
         // The filter pairs are separated by '|'. The last entry offers both extensions together.
-        var res = IoC.Get<ShowSelectPathDialog>().Invoke(new SelectPathDialog.SelectPathDialogOptions
+        var res = IoC.Get<ShowSelectPathDialog>().Invoke(new DalroVio.MVVM.SelectPathDialog.SelectPathDialogOptions(DalroVio.MVVM.SelectPathDialog.SelectPathDialogMode.OpenFile)
         {
             Filter = @"JPG Files (*.jpg)|*.jpg|PNG Files (*.png)|*.png|Images Files|*.jpg;*.png"
         });

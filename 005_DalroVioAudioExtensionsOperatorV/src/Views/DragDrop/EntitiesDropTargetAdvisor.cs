@@ -1,4 +1,4 @@
-using DalroVio.Audio.Extensions.OperatorView.Commands.UICommands;
+using DalroVio.Audio.Extensions.OperatorView.Commands;
 using DalroVio.Controls.Designer;
 using DalroVio.Controls.DragDrop;
 using System.Windows;
@@ -12,6 +12,8 @@ using IDataObject = System.Windows.IDataObject;
 
 namespace DalroVio.Audio.Extensions.OperatorView.Views.DragDrop
 {
+    using ToolItem = DalroVio.Audio.Extensions.OperatorView.ViewModels.ToolItem;
+
     /// <summary>
     /// Accepts only drags whose "FrameworkElement" data carries a ToolItem as its DataContext, and
     /// turns a drop into a new custom tool.
@@ -95,7 +97,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.Views.DragDrop
             // The new tool is added to the operator view's top container, not to the element it
             // was dropped on.
             var topContainer = GetTopContainer();
-            AddCustomToolCommand.Execute(type, topContainer);
+            UICommands.AddCustomTool.Execute(type, topContainer);
         }
 
         public UIElement GetVisualFeedback(IDataObject obj)

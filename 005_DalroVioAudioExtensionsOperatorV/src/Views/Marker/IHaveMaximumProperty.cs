@@ -1,3 +1,4 @@
+using DalroVio.Mathematics;
 using DalroVio.Audio.Extensions.OperatorView.Services;
 
 namespace DalroVio.Audio.Extensions.OperatorView.Views.Marker
@@ -9,5 +10,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.Views.Marker
     public interface IHaveMaximumProperty : IAmToolProperty
     {
         double Maximum { get; set; }
+
+        Range<double> AllowedMaxRange { get; }
     }
 }

@@ -1,3 +1,4 @@
+using DalroVio.Mathematics;
 using DalroVio.Audio.Extensions.OperatorView.Services;
 
 namespace DalroVio.Audio.Extensions.OperatorView.Views.Marker
@@ -9,5 +10,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.Views.Marker
     public interface IHaveMinimumProperty : IAmToolProperty
     {
         double Minimum { get; set; }
+
+        Range<double> AllowedMinRange { get; }
     }
 }
