@@ -1,7 +1,7 @@
 using System.Windows.Controls;
 using DalroVio.Controls.Designer;
-using DalroVio.Controls.Designer.DesignerBoxItem;
-using DalroVio.Controls.Designer.DesignerCanvas;
+using static DalroVio.Controls.Designer.DesignerBoxItem;
+using static DalroVio.Controls.Designer.DesignerCanvas;
 
 namespace Armonia.Workspace.Controls
 {

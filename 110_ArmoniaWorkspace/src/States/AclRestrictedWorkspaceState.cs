@@ -2,9 +2,6 @@ using DalroVio.Events;
 using DalroVio.MVVM;
 using DalroVio.Security;
 using System;
-using DalroVio.MVVM.Commands;
-using DalroVio.Images.Providers;
-using DalroVio.Grouping;
 
 namespace Armonia.Workspace.States
 {
@@ -59,7 +56,7 @@ namespace Armonia.Workspace.States
 
         protected void UpdateAcl()
         {
-            IsAccessible = AccessManager.Instance.Check(AclId, (int)eSecurityPermissions.View);
+            IsAccessible = AccessManager.Instance.Check(AclId, (int)AccessModes.Read);
             InternalUpdateAcl();
         }
         #endregion

@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Entities.Wrappers;
+using DalroVio.Audio.Common.Wrappers;
 using DalroVio.Entities.Grouping;
 using DalroVio.Extensions;
 using DalroVio.Entities;

@@ -2,6 +2,7 @@ using Caliburn.Micro;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Projects.Interfaces;
+using DalroVio.Audio.Windows;
 using DalroVio.Audio.Windows.Dialogs.Presets.FlexData;
 using DalroVio.Audio.Windows.Enums;
 using DalroVio.Audio.Windows.Extensions;
@@ -100,7 +101,7 @@ namespace Armonia.Workspace.ViewModels
             get { return ContainsItemFiltered(RoomsManager, m_filter); }
         }
 
-        public WrappedBindableCollection<IEntity, DalroVio.Controls.PositionAwareContentControl> SelectedRoomItems { get; private set; }
+        public WrappedBindableCollection<IEntity, Armonia.Workspace.Controls.PositionAwareContentControl> SelectedRoomItems { get; private set; }
 
         public Workspace Parent { get; private set; }
 
@@ -161,7 +162,7 @@ namespace Armonia.Workspace.ViewModels
             RoomsManager = new RoomsManager(roomType);
             RoomsManager.Reset += RoomsManager_Reset;
 
-            SelectedRoomItems = new WrappedBindableCollection<IEntity, DalroVio.Controls.PositionAwareContentControl>(null, WorkspaceContentControlsWrapper.Instance);
+            SelectedRoomItems = new WrappedBindableCollection<IEntity, Armonia.Workspace.Controls.PositionAwareContentControl>(null, WorkspaceContentControlsWrapper.Instance);
 
             RoomsManager.SubChildAdded += RoomsManager_SubChildAdded;
             RoomsManager.SubChildRemoved += RoomsManager_SubChildRemoved;

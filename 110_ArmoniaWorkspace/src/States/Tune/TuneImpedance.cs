@@ -1,5 +1,4 @@
 using DalroVio.Globalization;
-using Armonia.Workspace.Interfaces.Components;
 using Armonia.Workspace.ViewModels;
 using Armonia.Workspace.ViewModels.RubberBand;
 using DalroVio.Entities;

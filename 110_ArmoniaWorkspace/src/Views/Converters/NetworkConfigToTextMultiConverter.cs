@@ -1,6 +1,7 @@
 using Armonia.Workspace.Localization;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Entities;
+using DalroVio.Entities.Communication;
 using DalroVio.Globalization;
 using DalroVio.Network.Abstraction;
 using System;

@@ -27,7 +27,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Tune
         /// delayed until 100 ms after the last change. Rapid toggles therefore raise a single
         /// notification.
         /// </summary>
-        public override bool IsMissmatch
+        public override bool IsMismatch
         {
             get => m_isMissmatch;
             set
@@ -41,7 +41,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Tune
                 m_mismatchUpdateTimer.Stop();
                 m_mismatchUpdateTimer.Start();
 
-                UpdateOverallMissmatch();
+                UpdateOverallMismatch();
             }
         }
 
@@ -57,7 +57,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Tune
 
         private void mismatchTimerElapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
-            NotifyOfPropertyChange(() => IsMissmatch);
+            NotifyOfPropertyChange(() => IsMismatch);
         }
 
         /// <summary>

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
 using Armonia.Workspace.States;
-using DalroVio.Audio.Common.Headrooms.Interfaces;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;
-using DalroVio.Collections.Extensions;
 using DalroVio.MVVM.Windows;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Tune.Controllers

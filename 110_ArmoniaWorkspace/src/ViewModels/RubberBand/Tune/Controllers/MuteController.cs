@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Linq;
 using Armonia.Workspace.States;
 using DalroVio.Audio.Common.Interfaces;
-using DalroVio.Collections.Extensions;
 using DalroVio.Collections.Threading;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Extensions;
