@@ -754,6 +754,15 @@ namespace DalroVio.Controls.Designer
             e.Handled = true;
         }
 
+        /// <summary>
+        /// Whether the lock of the selected items may be toggled; derived boxes that manage the lock themselves
+        /// return false.
+        /// </summary>
+        protected virtual bool CanToggleLockOnSelection()
+        {
+            return true;
+        }
+
         private void OnResizeBeginExecuted(ExecutedRoutedEventArgs e)
         {
             m_ResizeElements = ResizeHelper.Prepare(GetSelectedContainers().Cast<FrameworkElement>().ToList());
