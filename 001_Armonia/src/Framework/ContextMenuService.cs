@@ -90,7 +90,7 @@ namespace Armonia.Framework
 		#endregion
 
 		protected static readonly ILog Log = LogManager.GetLog(typeof(IContextMenuService));
-		private readonly DalroVio.MVVM.IWindowManagerEx m_WindowManager;
+		private readonly DalroVio.MVVM.Windows.Interfaces.IWindowManagerEx m_WindowManager;
 
 		/// <summary>
 		/// Replaceable hook run for every Caliburn.Micro view binding; view models that are not
@@ -125,7 +125,7 @@ namespace Armonia.Framework
 		public event EventHandler<ContextMenuDeactivatedEventArgs> ContextMenuDeactivated;
 
 		[ImportingConstructor]
-		public ContextMenuService(DalroVio.MVVM.IWindowManagerEx windowManager)
+		public ContextMenuService(DalroVio.MVVM.Windows.Interfaces.IWindowManagerEx windowManager)
 		{
 			if (windowManager == null)
 			{
@@ -205,7 +205,7 @@ namespace Armonia.Framework
 			{
 				// Shared items are gathered from ancestors walking upward; the first host with
 				// BreaksContextMenuItemsSharing adds its items and then stops the walk.
-				var hostsFilter = DalroVio.MVVM.IChildExtensions.FindUp<IHaveSharedContextMenuItems>(childProvider, null);
+				var hostsFilter = DalroVio.MVVM.Windows.Extensions.IChildExtensions.FindUp<IHaveSharedContextMenuItems>(childProvider, null);
 
 				foreach (var sharedContextMenuItems in hostsFilter)
 				{

@@ -4,6 +4,9 @@ namespace Armonia.Framework
     using DalroVio.Controls;
     using DalroVio.Controls.Decorators;
     using DalroVio.MVVM;
+    using DalroVio.MVVM.Windows;
+    using DalroVio.MVVM.Windows.Extensions;
+    using DalroVio.MVVM.Windows.MessageBoxes;
     using DalroVio.Windows.Extensions;
     using System;
     using System.ComponentModel;
@@ -135,7 +138,7 @@ namespace Armonia.Framework
             var viewModelAsHasDisplayName = viewModel as IHaveDisplayName;
             if (viewModelAsHasDisplayName != null)
             {
-                overlayWindow.SetBinding(HeaderedContentControl.HeaderProperty, viewModel, "DisplayName", null, null);
+                overlayWindow.SetBinding(HeaderedContentControl.HeaderProperty, viewModel, new PropertyPath("DisplayName"), null, null);
             }
 
             #pragma warning disable 0168

@@ -1,6 +1,8 @@
 using System;
 using DalroVio.Audio.Entities.Status;
+using DalroVio.Audio.Windows;
 using DalroVio.Audio.Windows.Status;
+using DalroVio.Audio.Projects.Status;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using DalroVio.Entities;

@@ -121,5 +121,50 @@ namespace Armonia.Properties
             get { return (System.Windows.Size)this["WindowMainSize"]; }
             set { this["WindowMainSize"] = value; }
         }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("False")]
+        public bool ShouldResetLogFilter
+        {
+            get { return (bool)this["ShouldResetLogFilter"]; }
+            set { this["ShouldResetLogFilter"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("0")]
+        public int AutoSaveDelay
+        {
+            get { return (int)this["AutoSaveDelay"]; }
+            set { this["AutoSaveDelay"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("0")]
+        public int AutoSaveMaxFiles
+        {
+            get { return (int)this["AutoSaveMaxFiles"]; }
+            set { this["AutoSaveMaxFiles"] = value; }
+        }
+
+        [UserScopedSetting]
+        public string DefaultSerialPort
+        {
+            get { return (string)this["DefaultSerialPort"]; }
+            set { this["DefaultSerialPort"] = value; }
+        }
+
+        [UserScopedSetting]
+        public System.TimeSpan MinInvokeDelay
+        {
+            get { return (System.TimeSpan)this["MinInvokeDelay"]; }
+            set { this["MinInvokeDelay"] = value; }
+        }
+
+        [UserScopedSetting]
+        public System.TimeSpan MinProbeDelay
+        {
+            get { return (System.TimeSpan)this["MinProbeDelay"]; }
+            set { this["MinProbeDelay"] = value; }
+        }
     }
 }

@@ -11,6 +11,7 @@ using Xunit;
 
 namespace Armonia.Tests.AutoUpdate
 {
+    [Collection("Application version")]
     public class AutoUpdateTests
     {
         private static int FreePort()

@@ -1,4 +1,5 @@
 using Caliburn.Micro;
+using DalroVio.Audio.Entities;
 using DalroVio.Audio.Windows;
 using DalroVio.Audio.Windows.Interfaces;
 using DalroVio.Diagnostics.Logging;

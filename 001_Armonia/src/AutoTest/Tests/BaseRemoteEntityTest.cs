@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Armonia.Model;
+using DalroVio.Audio.Entities;
 using DalroVio.Audio.Windows;
 using DalroVio.Diagnostics.Logging;
 

@@ -6,7 +6,7 @@ using Armonia.UI.ViewModels.StatusBar;
 namespace Armonia.Shell.StatusBar
 {
 	[Export(typeof(IStatusBar))]
-	public class ViewModel : StatusBar
+	public class ViewModel : Armonia.UI.ViewModels.StatusBar.StatusBar
 	{
 		[ImportingConstructor]
 		public ViewModel()

@@ -1,0 +1,393 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Armonia.Properties;
+using Caliburn.Micro;
+using DalroVio.Audio.Common.Equalizers.Interfaces;
+using DalroVio.Audio.Windows;
+using DalroVio.AutoUpdate.Interfaces;
+using DalroVio.Collections.Threading;
+using DalroVio.ComponentModel;
+using DalroVio.CurvesOperations.Interfaces;
+using DalroVio.Diagnostics;
+using DalroVio.Diagnostics.Exceptions;
+using DalroVio.Diagnostics.Logging;
+using DalroVio.Entities;
+using DalroVio.Extensions;
+using DalroVio.Interfaces;
+using DalroVio.IO;
+using DalroVio.MVVM;
+using DalroVio.MVVM.Enums;
+using DalroVio.MVVM.Interfaces;
+using DalroVio.MVVM.Windows.Collections;
+using DalroVio.Network;
+using DalroVio.Plugins;
+using DalroVio.SmaartProtocol;
+using DalroVio.SmaartProtocol.Interfaces;
+using StartupEventArgs = DalroVio.MVVM.StartupEventArgs;
+
+namespace Armonia.Model
+{
+	/// <summary>
+	/// The Armonia host application: owns the audio system and answers the host contracts the plugins,
+	/// the auto tests and the model managers ask the container for.
+	/// </summary>
+	public sealed class Host : IHostApplication, IAudioPluginHost, DalroVio.Entities.Interfaces.IEntityModelPluginHost,
+		IProvideSmaartCommunicationManager, IProvideCustomCurves, IProvidePresetsDirectory, IExceptionHandler, IHostAutoUpdater,
+		Armonia.Common.Services.IHostApplication
+	{
+		private const string LOWERCASE_WARNING_TAG = "warning:";
+		private const string LOWERCASE_ERROR_TAG = "error:";
+		private const string LOWERCASE_TRACE_TAG = "trace:";
+		private const string LOWERCASE_INFO_TAG = "info:";
+
+		private readonly ILogService m_LogService;
+		private readonly FileTypeManager m_FileTypeManager;
+		private readonly BindableCollection<ICustomCurve> m_CustomCurves = new BindableCollection<ICustomCurve>();
+		private readonly BindableCollection<ICustomCurve> m_SelectedCustomCurves = new BindableCollection<ICustomCurve>();
+		private readonly Lazy<SmaartCommunicationManager> m_SmaartCommunication = new Lazy<SmaartCommunicationManager>(() => new SmaartCommunicationManager());
+		private bool m_IsEqInteractionEnabled = true;
+		private string m_EqInteractionDisabledReason;
+		private string m_LastSelectedEqId;
+
+		public event EventHandler<StartupEventArgs> Startup;
+		public event EventHandler<EventArgs> StartupCompleted;
+		public event EventHandler<ShutdownEventArgs> Exit;
+		public event EventHandler<ValueChangedEventArgs<HostApplicationState>> StateChanged;
+		public event PropertyChangedEventHandler PropertyChanged;
+
+		public Host(ILogService logService, FileTypeManager fileTypeManager)
+		{
+			m_LogService = logService;
+			m_FileTypeManager = fileTypeManager;
+
+			State = HostApplicationState.Startup;
+
+			Info = new ArmoniaApplicationInfo();
+			BasePath = Info.BasePath;
+
+			AutoSavesDirectory = System.IO.Path.Combine(Info.AppDataDirectory, "AutoSaves");
+			DalroVio.IO.Directory.Ensure(AutoSavesDirectory);
+
+			PluginsDirectory = System.IO.Path.Combine(BasePath, "Plugins");
+			DalroVio.IO.Directory.Ensure(PluginsDirectory);
+			PresetsDirectories = new[] { System.IO.Path.Combine(PluginsDirectory, "Presets") };
+
+			CustomCurves = new ReadOnlyCaliburnBindableCollection<ICustomCurve>(m_CustomCurves);
+			SelectedCustomCurves = new ReadOnlyCaliburnBindableCollection<ICustomCurve>(m_SelectedCustomCurves);
+			LastEqCurves = new ThreadSafeObservableDictionary<string, IBaseCurve>();
+
+			// Plugins found from here on are activated against this host; AudioSystem stays null until OnStartup
+			PluginManager.AddResolvePath(PluginsDirectory);
+			PluginManager.PluginFound += OnPluginFound;
+		}
+
+		#region Application information
+
+		public IApplicationInfo Info { get; private set; }
+
+		public string Name { get { return Info.Name; } }
+
+		public string CompanyName { get { return Info.CompanyName; } }
+
+		public Version Version { get { return Info.Version; } }
+
+		public string VersionSuffix { get { return Info.VersionSuffix; } }
+
+		public string BasePath { get; private set; }
+
+		public string AppDataDirectory { get { return Info.AppDataDirectory; } }
+
+		public string PluginsDirectory { get; private set; }
+
+		public IEnumerable<string> PresetsDirectories { get; private set; }
+
+		public string AutoSavesDirectory { get; private set; }
+
+		public string LogDirectory
+		{
+			get { return m_LogService.LogDirectory; }
+		}
+
+		/// <summary>
+		/// Minutes between two auto-saves (0: auto-save off)
+		/// </summary>
+		public int AutoSavesDelay
+		{
+			get { return Settings.Default.AutoSaveDelay; }
+			set { Settings.Default.AutoSaveDelay = value; }
+		}
+
+		/// <summary>
+		/// Auto-save files kept (0: all)
+		/// </summary>
+		public int AutoSavesMaxFiles
+		{
+			get { return Settings.Default.AutoSaveMaxFiles; }
+			set { Settings.Default.AutoSaveMaxFiles = value; }
+		}
+
+		public string DefaultSerialPort
+		{
+			get { return Settings.Default.DefaultSerialPort; }
+			set { Settings.Default.DefaultSerialPort = value; }
+		}
+
+		#endregion
+
+		#region Life cycle
+
+		public HostApplicationState State { get; private set; }
+
+		/// <summary>
+		/// True once every Startup handler has run and the host is running
+		/// </summary>
+		public bool Started { get; private set; }
+
+		public AudioSystem AudioSystem { get; private set; }
+
+		public void OnStartup(params string[] args)
+		{
+			m_LogService.Write(LogMessageType.Information, "Session started ({0} {1} rev.{2}{3})", Name, Version.ToString(3), Version.Revision, VersionSuffix);
+
+			// Negative delays become zero
+			TimeSpan minInvokeDelay = Settings.Default.MinInvokeDelay.ClampMin(TimeSpan.Zero);
+			TimeSpan minProbeDelay = Settings.Default.MinProbeDelay.ClampMin(TimeSpan.Zero);
+			m_LogService.Write(LogMessageType.Information, "Creating audio system ({0}, {1})", minInvokeDelay, minProbeDelay);
+			AudioSystem = new AudioSystem(minInvokeDelay, minProbeDelay);
+
+			var startup = Startup;
+			if (startup != null)
+				startup(this, new StartupEventArgs(args));
+
+			SetState(HostApplicationState.Running);
+			Started = true;
+
+			var completed = StartupCompleted;
+			if (completed != null)
+				completed(this, EventArgs.Empty);
+		}
+
+		public void OnExit(int exitCode, bool isForceful)
+		{
+			SetState(isForceful ? HostApplicationState.ForcefulExit : HostApplicationState.GracefulExit);
+
+			var exit = Exit;
+			if (exit != null)
+				exit(this, new ShutdownEventArgs(exitCode, isForceful));
+		}
+
+		public void Shutdown(int exitCode, bool isForceful)
+		{
+			m_LogService.Write(LogMessageType.Information, "Shutdown requested (exit code {0}{1})", exitCode, isForceful ? ", forceful" : string.Empty);
+			Execute.OnUIThread(() => System.Windows.Application.Current.Shutdown(exitCode));
+		}
+
+		private void SetState(HostApplicationState value)
+		{
+			if (State == value)
+				return;
+
+			var oldValue = State;
+			State = value;
+
+			var handler = StateChanged;
+			if (handler != null)
+				handler(this, new ValueChangedEventArgs<HostApplicationState>(oldValue, value));
+		}
+
+		#endregion
+
+		#region Plugins
+
+		ILogWriterManager IPluginHost.LogManager
+		{
+			get { return IoC.Get<ILogWriterManager>(); }
+		}
+
+		EntityModelManager DalroVio.Entities.Interfaces.IEntityModelPluginHost.ModelManager
+		{
+			get { return AudioSystem.ModelManager; }
+		}
+
+		private static bool IsPluginTypeSupported(PluginToken token)
+		{
+			return typeof(ProtocolHandlerPlugin).IsAssignableFrom(token.BaseType)
+				|| typeof(EntityModelPlugin).IsAssignableFrom(token.BaseType)
+				|| typeof(FeaturePlugin).IsAssignableFrom(token.BaseType)
+				|| typeof(DalroVio.Windows.Skinning.SkinPlugin).IsAssignableFrom(token.BaseType)
+				|| typeof(DalroVio.Windows.Plugins.WPFPlugin).IsAssignableFrom(token.BaseType);
+		}
+
+		private void OnPluginFound(object sender, PluginFoundEventArgs args)
+		{
+			PluginToken token = args.Token;
+			m_LogService.Write(LogMessageType.Information, "Loaded plugin '{0}' ({1})", token.Name, token.Version);
+
+			if (!IsPluginTypeSupported(token))
+			{
+				m_LogService.Write(LogMessageType.Warning, "Plugin '{0}' ({1}) is not supported by the application and will not be activated", token.Name, token.Version);
+				return;
+			}
+
+			try
+			{
+				string[] messages;
+				token.Activate(this, out messages);
+
+				foreach (string message in messages ?? new string[0])
+					WritePluginMessage(message);
+			}
+			catch (Exception ex)
+			{
+				m_LogService.Write(LogMessageType.Error, "Plugin '{0}' ({1}) could not be activated{2}{3}", token.Name, token.Version, Environment.NewLine, ex);
+			}
+		}
+
+		/// <summary>
+		/// Logs a plugin message at the level its prefix names (warning:, error:, trace:, info:), Information otherwise
+		/// </summary>
+		private void WritePluginMessage(string message)
+		{
+			var tags = new[]
+			{
+				Tuple.Create(LOWERCASE_WARNING_TAG, LogMessageType.Warning),
+				Tuple.Create(LOWERCASE_ERROR_TAG, LogMessageType.Error),
+				Tuple.Create(LOWERCASE_TRACE_TAG, LogMessageType.Trace),
+				Tuple.Create(LOWERCASE_INFO_TAG, LogMessageType.Information),
+			};
+
+			var tag = tags.FirstOrDefault(t => message.ToLower().StartsWith(t.Item1));
+			if (tag != null)
+				m_LogService.Write(tag.Item2, message.Substring(tag.Item1.Length).Trim());
+			else
+				m_LogService.Write(LogMessageType.Information, message.Trim());
+		}
+
+		#endregion
+
+		#region Services
+
+		public SmaartCommunicationManager SmaartCommunication
+		{
+			get { return m_SmaartCommunication.Value; }
+		}
+
+		public IAutoUpdater SoftwareAutoUpdater
+		{
+			get { return IoC.Get<IAutoUpdater>(); }
+		}
+
+		public void SignalHandledException(Exception exception)
+		{
+			m_LogService.Write(LogMessageType.Warning, "Handled exception{0}{1}", Environment.NewLine, exception);
+		}
+
+		#endregion
+
+		#region Custom curves
+
+		public ReadOnlyCaliburnBindableCollection<ICustomCurve> CustomCurves { get; private set; }
+
+		public ReadOnlyCaliburnBindableCollection<ICustomCurve> SelectedCustomCurves { get; private set; }
+
+		/// <summary>
+		/// The last selected custom curve still in the selection
+		/// </summary>
+		public ICustomCurve SelectedCustomCurve
+		{
+			get { return m_SelectedCustomCurves.LastOrDefault(); }
+		}
+
+		public ThreadSafeObservableDictionary<string, IBaseCurve> LastEqCurves { get; private set; }
+
+		public string LastSelectedEqId
+		{
+			get { return m_LastSelectedEqId; }
+			set { SetProperty(ref m_LastSelectedEqId, value, "LastSelectedEqId"); }
+		}
+
+		public bool IsEqInteractionEnabled
+		{
+			get { return m_IsEqInteractionEnabled; }
+			set { SetProperty(ref m_IsEqInteractionEnabled, value, "IsEqInteractionEnabled"); }
+		}
+
+		public string EqInteractionDisabledReason
+		{
+			get { return m_EqInteractionDisabledReason; }
+			set { SetProperty(ref m_EqInteractionDisabledReason, value, "EqInteractionDisabledReason"); }
+		}
+
+		public void AddCustomCurve(ICustomCurve curve)
+		{
+			if (!m_CustomCurves.Contains(curve))
+				m_CustomCurves.Add(curve);
+		}
+
+		public void RemoveCustomCurve(ICustomCurve curve)
+		{
+			DeselectCustomCurve(curve);
+			m_CustomCurves.Remove(curve);
+		}
+
+		public void RemoveCustomCurve(IEnumerable<ICustomCurve> curves)
+		{
+			foreach (var curve in curves.ToArray())
+				RemoveCustomCurve(curve);
+		}
+
+		public void SelectCustomCurve(ICustomCurve curve)
+		{
+			if (m_CustomCurves.Contains(curve) && !m_SelectedCustomCurves.Contains(curve))
+			{
+				m_SelectedCustomCurves.Add(curve);
+				NotifyPropertyChanged("SelectedCustomCurve");
+			}
+		}
+
+		public void SelectCustomCurveRange(IEnumerable<ICustomCurve> curves)
+		{
+			foreach (var curve in curves.ToArray())
+				SelectCustomCurve(curve);
+		}
+
+		public void DeselectCustomCurve(ICustomCurve curve)
+		{
+			if (m_SelectedCustomCurves.Remove(curve))
+				NotifyPropertyChanged("SelectedCustomCurve");
+		}
+
+		public void DeselectCustomCurveRange(IEnumerable<ICustomCurve> curves)
+		{
+			foreach (var curve in curves.ToArray())
+				DeselectCustomCurve(curve);
+		}
+
+		public void DeselectAllCustomCurves()
+		{
+			DeselectCustomCurveRange(m_SelectedCustomCurves);
+		}
+
+		private void SetProperty<T>(ref T field, T value, string propertyName)
+		{
+			if (EqualityComparer<T>.Default.Equals(field, value))
+				return;
+
+			field = value;
+			NotifyPropertyChanged(propertyName);
+		}
+
+		private void NotifyPropertyChanged(string propertyName)
+		{
+			var handler = PropertyChanged;
+			if (handler != null)
+				handler(this, new PropertyChangedEventArgs(propertyName));
+		}
+
+		#endregion
+	}
+}

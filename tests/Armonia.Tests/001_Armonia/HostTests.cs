@@ -1,0 +1,39 @@
+using System.Reflection;
+using Armonia.Model;
+using DalroVio.CurvesOperations.Interfaces;
+using DalroVio.MVVM;
+using Xunit;
+
+namespace Armonia.Tests.MainApp;
+
+[Collection("Application version")]
+public class HostTests
+{
+    // Stands in for the log service and for curves: every call returns the default value.
+    public class Nothing : DispatchProxy
+    {
+        protected override object Invoke(MethodInfo m, object[] a) => m.ReturnType.IsValueType && m.ReturnType != typeof(void) ? Activator.CreateInstance(m.ReturnType) : null;
+    }
+
+    static Host NewHost() => new(DispatchProxy.Create<ILogService, Nothing>(), DalroVio.IO.FileTypeManager.Default);
+
+    [Fact]
+    public void CustomCurves_OnlyKnownCurvesAreSelected_AndRemovingDeselects()
+    {
+        var host = NewHost();
+        ICustomCurve a = DispatchProxy.Create<ICustomCurve, Nothing>(), b = DispatchProxy.Create<ICustomCurve, Nothing>(), unknown = DispatchProxy.Create<ICustomCurve, Nothing>();
+        host.AddCustomCurve(a);
+        host.AddCustomCurve(b);
+        host.AddCustomCurve(a);
+
+        host.SelectCustomCurveRange(new[] { a, unknown, b });
+        Assert.Equal(new[] { a, b }, host.SelectedCustomCurves);
+        Assert.Same(b, host.SelectedCustomCurve);
+
+        host.RemoveCustomCurve(b);
+        Assert.Equal(new[] { a }, host.CustomCurves);
+        Assert.Same(a, host.SelectedCustomCurve);
+        host.DeselectAllCustomCurves();
+        Assert.Null(host.SelectedCustomCurve);
+    }
+}
