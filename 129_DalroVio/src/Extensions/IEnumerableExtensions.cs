@@ -97,6 +97,53 @@ public static class IEnumerableExtensions
 	}
 
 	/// <summary>
+	/// True when every item equals the first one (by the type's default equality, so nulls match
+	/// each other and NaN matches NaN); an empty sequence counts as all the same.
+	/// </summary>
+	public static bool AllTheSame<T>(this IEnumerable<T> current) {
+		using var enumerator = current.GetEnumerator();
+
+		if (!enumerator.MoveNext())
+			return true;
+
+		var first = enumerator.Current;
+		var comparer = EqualityComparer<T>.Default;
+
+		while (enumerator.MoveNext()) {
+			if (!comparer.Equals(first, enumerator.Current))
+				return false;
+		}
+
+		return true;
+	}
+
+	/// <summary>
+	/// The first item after <paramref name="current" /> that satisfies the predicate; when
+	/// <paramref name="circular" /> the search goes on from the start up to (not including) the
+	/// current item. With the current item not in the sequence the search starts at the first item.
+	/// Default when no item fits.
+	/// </summary>
+	public static T NextOrDefault<T>(this IEnumerable<T> current, T item, Func<T, bool> predicate, bool circular) {
+		var list = current.ToList();
+		var index = list.IndexOf(item);
+		var count = circular ? list.Count - 1 : list.Count - 1 - index;
+
+		if (index < 0) {
+			index = -1;
+			count = list.Count;
+		}
+
+		for (var i = 1; i <= count; i++) {
+			var candidate = list[(index + i) % list.Count];
+
+			if (predicate(candidate))
+				return candidate;
+		}
+
+		return default;
+	}
+
+	/// <summary>
 	/// The items of this sequence followed by those of the others, in order.
 	/// </summary>
 	public static IEnumerable<T> Merge<T>(this IEnumerable<T> current, params IEnumerable<T>[] others) {

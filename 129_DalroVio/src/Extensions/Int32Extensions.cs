@@ -40,6 +40,13 @@ public static class Int32Extensions
 		return n % 2 != 0;
 	}
 
+	/// <summary>
+	/// The 32 bits of the value, bit 0 (least significant) at index 0.
+	/// </summary>
+	public static System.Collections.BitArray GetBits(this int value) {
+		return new System.Collections.BitArray(new[] { value });
+	}
+
 	public static bool ToBoolean(this int value) {
 		return value != 0;
 	}

@@ -19,4 +19,12 @@ public static class TaskFactoryExtensions
 	public static Task StartNewSingle(this TaskFactory factory, Func<Task> function) {
 		return factory.StartNew(function).Unwrap();
 	}
+
+	/// <summary>
+	/// Ends the recursive-start context of the key (see StartNewRecursive): a re-run asked while
+	/// its work runs is dropped. Owners call it when they are disposed.
+	/// </summary>
+	public static void RemoveInvokeContexts(object contextKey) {
+		TaskFactoryRecursiveExtensions.RemoveContext(contextKey);
+	}
 }

@@ -26,7 +26,40 @@ namespace DalroVio.Extensions
                 throw new ArgumentNullException(nameof(action));
             }
 
-            object key = contextKey ?? action;
+            return start(factory, () => { action(); return Task.CompletedTask; }, contextKey ?? action);
+        }
+
+        /// <summary>
+        /// The same for an asynchronous method: a run lasts until the task it returns completes.
+        /// </summary>
+        public static Task StartNewRecursive(this TaskFactory factory, Func<Task> function, object contextKey)
+        {
+            if (function == null)
+            {
+                throw new ArgumentNullException(nameof(function));
+            }
+
+            return start(factory, function, contextKey ?? function);
+        }
+
+        /// <summary>
+        /// Forgets the key's context: a run requested while the work runs is dropped, and the next
+        /// start with that key begins a new context.
+        /// </summary>
+        internal static void RemoveContext(object contextKey)
+        {
+            lock (m_states)
+            {
+                if (m_states.TryGetValue(contextKey, out State state))
+                {
+                    state.Pending = false;
+                    m_states.Remove(contextKey);
+                }
+            }
+        }
+
+        private static Task start(TaskFactory factory, Func<Task> function, object key)
+        {
             lock (m_states)
             {
                 if (m_states.TryGetValue(key, out State running))
@@ -37,7 +70,7 @@ namespace DalroVio.Extensions
 
                 var state = new State();
                 m_states.Add(key, state);
-                state.Task = factory.StartNew(() =>
+                state.Task = factory.StartNew(async () =>
                 {
                     try
                     {
@@ -49,7 +82,7 @@ namespace DalroVio.Extensions
                                 state.Pending = false;
                             }
 
-                            action();
+                            await function();
 
                             lock (m_states)
                             {
@@ -62,10 +95,13 @@ namespace DalroVio.Extensions
                     {
                         lock (m_states)
                         {
-                            m_states.Remove(key);
+                            if (m_states.TryGetValue(key, out State current) && current == state)
+                            {
+                                m_states.Remove(key);
+                            }
                         }
                     }
-                });
+                }).Unwrap();
                 return state.Task;
             }
         }

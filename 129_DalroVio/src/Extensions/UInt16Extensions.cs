@@ -9,6 +9,13 @@ public static class UInt16Extensions {
         return (me & mask) != 0;
     }
 
+    /// <summary>
+    /// The 16 bits of the value, bit 0 (least significant) at index 0.
+    /// </summary>
+    public static System.Collections.BitArray GetBits(this ushort value) {
+        return new System.Collections.BitArray(new[] { (int)value }) { Length = 16 };
+    }
+
     public static bool ToBoolean(this ushort value) {
         return value != 0;
     }

@@ -104,6 +104,17 @@ namespace DalroVio.Globalization
         }
 
 
+        // Text overloads: the resource as a string
+        public static string GetResource(string key)
+        {
+            return GetResource<string>(key);
+        }
+
+        public static string GetResource(TextKey k)
+        {
+            return GetResource<string>(k);
+        }
+
         public static T GetResource<T>(TextKey k)
         {
             return GetResource<T>(k.LocalizationSource, k.Key);

@@ -85,6 +85,15 @@ namespace DalroVio.IO
 		}
 
 		/// <summary>
+		/// The name itself when it can be used as a file name, else the fallback name (e.g. a blank
+		/// or path-like setting gives the default name instead).
+		/// </summary>
+		public static string EnsureFileName(this string name, string fallback)
+		{
+			return IsValidFileName(name) ? name : fallback;
+		}
+
+		/// <summary>
 		/// The name with every character a file name cannot hold replaced by the replacement text.
 		/// </summary>
 		public static string EnsureValidFileName(string fileName, string replacement = "_")

@@ -25,7 +25,7 @@ namespace DalroVio.Mathematics
         /// <summary>
         /// Amplitude ratio in dB to linear: 0 dB is 1, -6.02 dB is 0.5.
         /// </summary>
-        public static double DbToLinear(double db) => Math.Pow(10.0, db / 20.0);
+        public static double DbToLinear(this double db) => Math.Pow(10.0, db / 20.0);
 
         /// <summary>
         /// Linear amplitude ratio to dB: 1 is 0 dB, 0 is negative infinity.
