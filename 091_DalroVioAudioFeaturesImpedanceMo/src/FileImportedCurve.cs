@@ -13,6 +13,7 @@ using DalroVio.Audio.Windows;
 using DalroVio.Graphics;
 using DalroVio.Serialization;
 using DalroVio.Windows.Globalization;
+using Point = DalroVio.Graphics.Point;
 
 namespace DalroVio.Audio.Features.ImpedanceMonitor
 {

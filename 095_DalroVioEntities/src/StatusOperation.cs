@@ -41,13 +41,15 @@ public enum StatusOperation
     /// passed between GetStatus/SetStatus calls): All takes the children's statuses too (ArrayGroup);
     /// Save adds fields kept only in saved files (Adau output equalizer, Verso); Load restores
     /// saved positions (BaseRack, OperatorView tools); Undo and Template re-apply a system status
-    /// (AudioSystem, BasePhysicalControlEntity).
+    /// (AudioSystem, BasePhysicalControlEntity); OperationalMode restores positions like Load
+    /// (BaseRack).
     /// </summary>
     All,
     Save,
     Load,
     Undo,
     Template,
+    OperationalMode,
 
     // Names other versions give to the default operation: their GetStatus/SetStatus overrides
     // take them as the default argument, where IStatusAware takes Undefined, and no code

@@ -6,17 +6,13 @@ using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Extensions;
 using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Entities.Status;
-using DalroVio.Collections.Linq;
+using DalroVio.Audio.Windows;
+using DalroVio.Audio.Windows.Interfaces;
 using DalroVio.Collections.Threading;
 using DalroVio.Entities;
 using DalroVio.Extensions;
-using DalroVio.Lockers;
-using Extensions = DalroVio.Extensions.Extensions;
 using DalroVio.Entities.Interfaces;
-using DalroVio.MVVM;
 using DalroVio.MVVM.Windows.Collections;
-using DalroVio.Serializer;
-using DalroVio.Templates;
 
 namespace DalroVio.Audio.Rack
 {

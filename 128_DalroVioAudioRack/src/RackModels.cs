@@ -1,6 +1,5 @@
 using System;
 using DalroVio.Controls.Designer;
-using DalroVio.Audio.Controls;
 using DalroVio.Entities;
 namespace DalroVio.Audio.Rack
 {

@@ -14,6 +14,6 @@ namespace DalroVio.Audio.Windows.Interfaces
         /// newGuidsMap links each old identifier to the new one, so any stored reference can be
         /// remapped.
         /// </summary>
-        void HandleTemplatePostOperation(BaseStatus status, Dictionary<string, string> newGuidsMap);
+        void HandleTemplatePostOperation(BaseStatus status, IReadOnlyDictionary<string, string> newGuidsMap);
     }
 }
