@@ -4,6 +4,7 @@ using Armonia.UI.ViewModels.Options;
 using Armonia.UI.Workspace;
 using Caliburn.Micro;
 using DalroVio.Audio.Entities;
+using DalroVio.Audio.Windows;
 using DalroVio.Audio.Extensions.EQCurves.Localization;
 using DalroVio.Audio.Extensions.EQCurves.ViewModels;
 using DalroVio.Interfaces;

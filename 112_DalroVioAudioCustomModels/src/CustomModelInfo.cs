@@ -155,6 +155,13 @@ namespace DalroVio.Audio.CustomModels
         public bool UseCustomFirmwareFeed { get; set; }
 
         /// <summary>
+        /// Suffix for the firmware model identifier when UseCustomFirmwareFeed is set; empty
+        /// falls back to ManufacturerId.
+        /// </summary>
+        [XmlElement(IsNullable = true)]
+        public string CustomFirmwareId { get; set; }
+
+        /// <summary>
         /// Never serialized. It only controls whether Signature is written.
         /// </summary>
         [XmlIgnore]
@@ -232,6 +239,7 @@ namespace DalroVio.Audio.CustomModels
             this.ManufacturerId = info.ManufacturerId;
             this.Signature = info.Signature;
             this.UseCustomFirmwareFeed = info.UseCustomFirmwareFeed;
+            this.CustomFirmwareId = info.CustomFirmwareId;
             // Version must be assigned before the next call, because UpdateChildsVersions reads
             // it.
             this.Version = info.Version;

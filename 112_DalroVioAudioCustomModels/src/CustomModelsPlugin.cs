@@ -10,9 +10,9 @@ using System.Xml.Serialization;
 using DalroVio.Audio.CustomModels.Core;
 using DalroVio.Audio.CustomModels.Core.Extensions;
 using DalroVio.Audio.CustomModels.Core.Interfaces;
-using DalroVio.Audio.CustomModels.Core.Xml;
 using DalroVio.Audio.CustomModels.Helpers;
 using DalroVio.Audio.Common.Windows;
+using DalroVio.Audio.Windows;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Diagnostics.Logging;
@@ -96,6 +96,7 @@ namespace DalroVio.Audio.CustomModels
             m_createEntityCache = new Dictionary<Type, Type>();
 
             InstallActionManager.Instance.RegisterAction<LoadCustomModelAction>();
+            LoadCustomModelAction.Loader = this;
 
             // Registers this model only as a base that custom models can derive from, not as a
             // regular model.
@@ -320,7 +321,7 @@ namespace DalroVio.Audio.CustomModels
                 {
                     // Entries without a name are skipped. Values are passed through as objects
                     // without conversion.
-                    foreach (Core.Xml.PropertyInfo customProperty in modelInformation.CustomProperties.Where(x => !string.IsNullOrWhiteSpace(x.Name)))
+                    foreach (PropertyInfo customProperty in modelInformation.CustomProperties.Where(x => !string.IsNullOrWhiteSpace(x.Name)))
                     {
                         typeBuilder.OverrideGetProperty(modelType, customProperty.Name, (object)customProperty.Value);
                     }
@@ -338,7 +339,7 @@ namespace DalroVio.Audio.CustomModels
                             {
                                 if (customInterface.Properties != null)
                                 {
-                                    foreach (Core.Xml.PropertyInfo interfaceProperty in customInterface.Properties)
+                                    foreach (PropertyInfo interfaceProperty in customInterface.Properties)
                                     {
                                         // Each property is created as an explicit implementation
                                         // of the interface's getter.
@@ -522,7 +523,7 @@ namespace DalroVio.Audio.CustomModels
                 baseEntityType = customEntityModel?.GetCreateEntityType();
                 if (baseEntityType == null)
                 {
-                    IEntity baseEntity = baseModel.CreateEntity();
+                    IEntity baseEntity = baseModel.CreateEntity(null);
                     baseEntityType = baseEntity.GetType();
 
                     if (baseEntity is IDisposable disposable)

@@ -5,6 +5,7 @@ using System.Windows.Data;
 using Caliburn.Micro;
 using DalroVio.Entities;
 using DalroVio.Audio.Entities;
+using DalroVio.Audio.Windows;
 
 namespace DalroVio.Audio.Extensions.EQCurves.Converters
 {
