@@ -13,6 +13,11 @@ namespace DalroVio.Entities
         /// <summary>
         /// Name another version gives to <see cref="NotActive"/>.
         /// </summary>
-        Inactive = NotActive
+        Inactive = NotActive,
+
+        /// <summary>
+        /// Name another version gives to <see cref="Active"/>.
+        /// </summary>
+        CORRECT = Active
     }
 }

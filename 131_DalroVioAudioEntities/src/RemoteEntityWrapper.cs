@@ -6,6 +6,7 @@ using System.Threading;
 using DalroVio.BaseImplementations;
 using DalroVio.Entities;
 using DalroVio.Entities.Communication;
+using DalroVio.Entities.Firmware;
 using DalroVio.Network;
 
 namespace DalroVio.Audio.Entities
@@ -67,6 +68,18 @@ namespace DalroVio.Audio.Entities
         public string UniqueId { get; }
 
         public IEntityModel Model { get; }
+
+        /// <summary>
+        /// Gets the serial number: the second '|'-separated field of <see cref="UniqueId"/> ("model|serial|role"), or an empty string
+        /// </summary>
+        public string Serial
+        {
+            get
+            {
+                string[] fields = UniqueId?.Split('|') ?? Array.Empty<string>();
+                return fields.Length > 1 ? fields[1] : string.Empty;
+            }
+        }
 
         public string CommunicationId => m_communicationId;
 
@@ -157,9 +170,9 @@ namespace DalroVio.Audio.Entities
         }
 
         /// <summary>
-        /// Gets the firmware version parsed from <see cref="FirmwareVersionString"/>, or null
+        /// Gets the firmware version parsed from <see cref="FirmwareVersionString"/>, or <see cref="global::DalroVio.Entities.Firmware.FirmwareVersion.Empty"/>
         /// </summary>
-        public Version FirmwareVersion => Version.TryParse(m_firmwareVersionString, out var version) ? version : null;
+        public FirmwareVersion FirmwareVersion => global::DalroVio.Entities.Firmware.FirmwareVersion.TryParse(m_firmwareVersionString, out var version) ? version : global::DalroVio.Entities.Firmware.FirmwareVersion.Empty;
 
         public bool IsFirmwareSupported
         {
