@@ -170,9 +170,10 @@ namespace DalroVio.Audio.Common
         /// <inheritdoc cref="GenericBlockBase{T}.GetStateDetails{T}(Enum)"/>
         public override IStateDetails<T> GetStateDetails<T>(System.Enum objectId)
         {
-            // The block's own details win; the model is asked only when the base returns null, and
-            // a null Model yields null.
-            return base.GetStateDetails<T>(objectId) ?? Model?.GetStateDetails<T>(objectId);
+            // The block's own details win; the model (by its enum-keyed register) is asked only when
+            // the base returns null (it throws when it lacks the entry), and a model without that
+            // register yields null.
+            return base.GetStateDetails<T>(objectId) ?? (Model as BaseEntityModel.ComponentAware)?.GetStateDetails<IStateDetails<T>>(objectId);
         }
 
         /// <inheritdoc cref="GenericBlockBase{T}.TryGetStateDetails{T}(StateDescriptor,out T)"/>

@@ -17,5 +17,9 @@ namespace DalroVio.Audio.Common.Interfaces
         /// ISignalOutputGroup.
         /// </summary>
         ISignalOutput Output { get; }
+        /// <summary>
+        /// The line's index among the lines of all the unit's groups.
+        /// </summary>
+        int GlobalIndex { get; }
     }
 }

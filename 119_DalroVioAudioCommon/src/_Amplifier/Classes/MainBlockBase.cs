@@ -37,9 +37,9 @@ namespace DalroVio.Audio.Common._Amplifier.Classes
 
 		public sealed override IStateDetails<T> GetStateDetails<T>(Enum objectId)
 		{
-			// Block-level details win. The model is the fallback, and the result is null when
-			// neither has an entry.
-			return base.GetStateDetails<T>(objectId) ?? (this.Model != null ? this.Model.GetStateDetails<T>(objectId) : null);
+			// Block-level details win. The model's enum-keyed register is the fallback (it throws
+			// when it lacks the entry); a model without such a register gives null.
+			return base.GetStateDetails<T>(objectId) ?? (this.Model as BaseEntityModel.ComponentAware)?.GetStateDetails<IStateDetails<T>>(objectId);
 		}
 
 		public sealed override bool TryGetStateDetails<T>(StateDescriptor descriptor, out T details)
