@@ -11,7 +11,6 @@ using Armonia.Common;
 using Helper = Armonia.Common.Localization.Helper;
 
 using Xceed.Wpf.DataGrid;
-using Xceed.Wpf.DataGrid.FilterCriteria;
 
 using DalroVio.Extensions;
 using DalroVio.Windows;

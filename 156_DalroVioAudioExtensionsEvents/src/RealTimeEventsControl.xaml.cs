@@ -12,6 +12,7 @@ using Armonia.UI.ViewModels;
 using DalroVio.Audio.Extensions.Events.ViewModels;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Events;
+using DalroVio.Events.Models;
 using DalroVio.Windows;
 using DalroVio.Windows.Extensions;
 using Xceed.Wpf.DataGrid;
