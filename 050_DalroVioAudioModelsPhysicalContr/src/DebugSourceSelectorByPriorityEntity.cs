@@ -1,6 +1,7 @@
 using System;
 using DalroVio.Audio.Common.InstallSys.Statuses;
-using DalroVio.Audio.Entities.PhysicalEntities;
+using DalroVio.Audio.Common.Windows.PhysicalEntities;
+using DalroVio.Audio.Windows.PhysicalEntities;
 using DalroVio.Entities;
 
 namespace DalroVio.Audio.Models.PhysicalControls {

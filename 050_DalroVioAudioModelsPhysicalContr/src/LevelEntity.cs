@@ -179,9 +179,9 @@ namespace DalroVio.Audio.Models.PhysicalControls
             // keeps the default above it.
             if (VersionHandler.IsDebug)
             {
-                if (IO.File.Exists("4221Overrides.json"))
+                if (System.IO.File.Exists("4221Overrides.json"))
                 {
-                    dynamic theObj = JsonConvert.DeserializeObject(IO.File.ReadAllText("4221Overrides.json"));
+                    dynamic theObj = JsonConvert.DeserializeObject(System.IO.File.ReadAllText("4221Overrides.json"));
                     resendThreshold = (float?)theObj.fromdb.ResendThreshold ?? resendThreshold;
                     min = (float?)theObj.fromdb.Param0 ?? min;
                     param1 = (float?)theObj.fromdb.Param1 ?? param1;

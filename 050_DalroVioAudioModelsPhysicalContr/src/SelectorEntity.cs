@@ -1,11 +1,13 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
 using DalroVio.Audio.Common.InstallSys;
 using DalroVio.Audio.Common.InstallSys.Statuses;
-using DalroVio.Audio.Entities.GPI;
+using DalroVio.Audio.Common.Windows.GPI;
 using DalroVio.Audio.Entities.InstallSys;
-using DalroVio.Audio.Entities.PhysicalEntities;
+using DalroVio.Audio.Common.Windows.PhysicalEntities;
+using DalroVio.Audio.Windows.PhysicalEntities;
 using DalroVio.Entities;
 using DalroVio.Interfaces;
 using DalroVio.Utilities;
@@ -40,6 +42,21 @@ namespace DalroVio.Audio.Models.PhysicalControls
         }
 
         public IReadOnlyList<TPosition> Positions { get; }
+
+        protected SelectorEntity(IEntityModel model, Guid? id)
+            : base(model, id)
+        {
+            var temp = new List<TPosition>();
+
+            for (var i = 0; i < NUMBER_OF_POSITIONS; i++)
+            {
+                var newPosition = InitPosition(i);
+                ((INotifyPropertyChanged)newPosition).PropertyChanged += positionOnPropertyChanged;
+                temp.Add(newPosition);
+            }
+
+            Positions = temp.AsReadOnly();
+        }
 
         /// <summary>
         /// Only a position's IsPatched change triggers a recount; other position property changes

@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.PhysicalEntities;
-using DalroVio.Audio.Entities.SourceEntities;
+using DalroVio.Audio.Windows;
+using DalroVio.Audio.Common.Windows.PhysicalEntities;
+using DalroVio.Audio.Windows.PhysicalEntities;
+using DalroVio.Audio.Common.Windows.SourceEntities;
 using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Collections.Threading;
@@ -63,7 +65,7 @@ namespace DalroVio.Audio.Models.PhysicalControls {
             ClearAssociatedZones();
             AssociatedSource = null;
 
-            Entities.AudioSystem audio = PIoC.Get<IAudioPluginHost>().AudioSystem;
+            AudioSystem audio = PIoC.Get<IAudioPluginHost>().AudioSystem;
             audio.EntityAdded -= audioOnSourceAdded;
             audio.EntityAdded -= audioOnZoneAdded;
             base.DisposeReferences();
@@ -133,7 +135,7 @@ namespace DalroVio.Audio.Models.PhysicalControls {
         }
         public override void SetStatus(BaseStatus status, StatusOperation operation = StatusOperation.FILE) {
             base.SetStatus(status, operation);
-            Entities.AudioSystem audio = PIoC.Get<IAudioPluginHost>().AudioSystem;
+            AudioSystem audio = PIoC.Get<IAudioPluginHost>().AudioSystem;
             if (status.Registry.TryGetValue<string, object, Guid>(nameof(AssociatedSource), out var sourceId)) {
                 // If the source is not loaded yet, its id is kept and linked when EntityAdded
                 // reports it.

@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using DalroVio.Audio.Common.InstallSys;
 using DalroVio.Audio.Common.InstallSys.Statuses;
-using DalroVio.Audio.Entities.GPI;
+using DalroVio.Audio.Common.Windows.GPI;
 using DalroVio.Audio.Entities.InstallSys;
 using DalroVio.Audio.Entities.PhysicalEntities;
 using DalroVio.Entities;

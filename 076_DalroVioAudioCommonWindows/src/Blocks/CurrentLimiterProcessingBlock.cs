@@ -3,6 +3,7 @@ using DalroVio.Audio.Components.Details;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
+using DalroVio.Entities.Components.Generic;
 using DalroVio.Globalization;
 using System;
 using System.Collections.Generic;
@@ -60,13 +61,13 @@ namespace DalroVio.Audio.Common.Windows.Blocks
         /// Checks this class's register first, then defers to the base. A registered entry asked
         /// for with a different T comes back null instead of falling through.
         /// </summary>
-        protected override StateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
+        protected override IStateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
         {
-            StateDetails<T> result;
+            IStateDetails<T> result;
 
             if (m_StateDetailsRegister.ContainsKey(objectId))
             {
-                result = m_StateDetailsRegister[objectId] as StateDetails<T>;
+                result = m_StateDetailsRegister[objectId] as IStateDetails<T>;
             }
             else
             {

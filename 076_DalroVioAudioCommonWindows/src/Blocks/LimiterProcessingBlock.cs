@@ -6,6 +6,7 @@ using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;
+using DalroVio.Entities.Extensions;
 using System;
 using System.Collections.Generic;
 
@@ -88,7 +89,7 @@ namespace DalroVio.Audio.Common.Windows.Blocks
         /// </summary>
         public virtual void LockingStateInvokeCommand(bool value)
         {
-            InvokeCommand(new SetLockConfigCommand(LockingOperation.Set, GetBlockPath(), this.LockingState.EditableLocking, this.LockingState.GetValidCode()));
+            InvokeCommand(new SetLockConfigCommand(LockingOperation.Set, GetBlockPath(), this.LockingState.EditableLocking, this.LockingState.GetValidCode(this.LockingComponent)));
         }
 
         #endregion

@@ -4,6 +4,7 @@ using DalroVio.Entities.Components;
 using System;
 using System.Collections.Generic;
 using DalroVio.Entities.Components.Base;
+using DalroVio.Entities.Components.Generic;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Globalization;
 
@@ -59,13 +60,13 @@ namespace DalroVio.Audio.Common.Windows.Blocks
         /// Uses the power register first and falls back to the base for anything not registered
         /// there. A type mismatch on a registered key yields null.
         /// </summary>
-        protected override StateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
+        protected override IStateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
         {
-            StateDetails<T> result;
+            IStateDetails<T> result;
 
             if (m_StateDetailsRegister.ContainsKey(objectId))
             {
-                result = m_StateDetailsRegister[objectId] as StateDetails<T>;
+                result = m_StateDetailsRegister[objectId] as IStateDetails<T>;
             }
             else
             {

@@ -3,6 +3,7 @@ using DalroVio.Audio.Components.Details;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
+using DalroVio.Entities.Components.Generic;
 using DalroVio.Globalization;
 using System;
 using System.Collections.Generic;
@@ -72,13 +73,13 @@ namespace DalroVio.Audio.Common.Windows.Blocks
         /// Thermal entries win over the base ones. A registered key requested with the wrong T
         /// returns null.
         /// </summary>
-        protected override StateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
+        protected override IStateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
         {
-            StateDetails<T> result;
+            IStateDetails<T> result;
 
             if (m_StateDetailsRegister.ContainsKey(objectId))
             {
-                result = m_StateDetailsRegister[objectId] as StateDetails<T>;
+                result = m_StateDetailsRegister[objectId] as IStateDetails<T>;
             }
             else
             {

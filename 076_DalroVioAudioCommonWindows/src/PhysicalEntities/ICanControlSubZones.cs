@@ -11,8 +11,13 @@ namespace DalroVio.Audio.Common.Windows.PhysicalEntities
         /// </summary>
         IReadOnlyObservableList<ISubZone> ControlledSubZones { get; }
 
-        void AddControlledSubZone(ISubZone subZone);
-        void AddControlledSubZone(IEnumerable<ISubZone> subZones);
+        bool CanControlSubZone(ISubZone subZone);
+
+        /// <summary>
+        /// Returns whether the sub-zone was added.
+        /// </summary>
+        bool AddControlledSubZone(ISubZone subZone);
+        bool AddControlledSubZone(IEnumerable<ISubZone> subZones);
         void RemoveControlledSubZone(ISubZone subZone);
         void ClearControlledSubZones();
     }

@@ -11,8 +11,13 @@ namespace DalroVio.Audio.Common.Windows.PhysicalEntities
         /// </summary>
         IReadOnlyObservableList<IZone> ControlledZones { get; }
 
-        void AddControlledZone(IZone zone);
-        void AddControlledZone(IEnumerable<IZone> zones);
+        bool CanControlZone(IZone zone);
+
+        /// <summary>
+        /// Returns whether the zone was added.
+        /// </summary>
+        bool AddControlledZone(IZone zone);
+        bool AddControlledZone(IEnumerable<IZone> zones);
         void RemoveControlledZone(IZone zone);
         void ClearControlledZones();
     }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using DalroVio.Audio.Entities.Extensions;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Controls;
 
 namespace DalroVio.Audio.Controls

@@ -366,7 +366,7 @@ namespace DalroVio.Audio.Common.Windows.ViewModels.Sources
             
             // Unhooking from the singleton manager first stops add and remove events from reaching
             // a dictionary that is being cleared.
-            AoipDevices.DisposeIfPossible();
+            AoipDevices.TryDisposeIfPossible();
             m_aoipDevices.TryDisposeAllThenClear();
 
             base.DisposeManagedResources();

@@ -1,5 +1,5 @@
 using System.Linq;
-using DalroVio.Audio.Entities.PhysicalEntities;
+using DalroVio.Audio.Common.Windows.PhysicalEntities;
 using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Audio.Common.Windows.Zones.SubZones;
 
