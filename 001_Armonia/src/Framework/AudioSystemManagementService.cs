@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using System.ComponentModel.Composition;
 using System.Windows;
 
@@ -19,6 +20,12 @@ using DalroVio.MVVM;
 using DalroVio.Audio.Windows.Status.Converters;
 
 using Armonia.Common.Services;
+using DalroVio.Audio.Projects.Interfaces;
+using DalroVio.Audio.Projects.Status;
+using DalroVio.Audio.Projects.Cloud;
+using DalroVio.Entities.Grouping;
+using DalroVio.MVVM.Windows;
+using Armonia.UI;
 using Armonia.UI.Shell;
 using Armonia.Localization;
 using Armonia.Properties;
@@ -53,6 +60,11 @@ namespace Armonia.Framework
 
         #region Events
 
+        public event EventHandler AudioSystemLoading;
+        public event EventHandler AudioSystemLoaded;
+        public event EventHandler AudioSystemLoadFailed;
+        public event EventHandler AudioSystemReset;
+
         /// <summary>Raised when the current path is changed.</summary>
         public event EventHandler<ValueChangedEventArgs<string>> CurrentPathChanged
         {
@@ -74,6 +86,22 @@ namespace Armonia.Framework
         public string CurrentPath { get; private set; }
 
         public string AutoSavesDirectory { get { return m_Host.AutoSavesDirectory; } }
+
+        public string ProjectName { get; set; }
+        public string ProjectCompany { get; set; }
+        public string ProjectLocation { get; set; }
+        public string ProjectLatLon { get; set; }
+        public string ProjectNotes { get; set; }
+        public string ContactCompany { get; set; }
+        public string ContactEmail { get; set; }
+        public string ContactName { get; set; }
+        public string ContactPhone { get; set; }
+
+        /// <summary>Cloud id of the open project (empty for a local one).</summary>
+        public Guid ProjectId { get; private set; }
+        /// <summary>Cloud id of the open project version.</summary>
+        public Guid ProjectVersionId { get; private set; }
+        public bool IsCloudProject { get; private set; }
         #endregion
 
         #region Constructors
@@ -133,14 +161,15 @@ namespace Armonia.Framework
         #region IAudioSystemManagementService Members
 
         /// <summary>Resets the audio system.</summary>
-        public void ResetAudioSystem(bool prompt)
+        public bool ResetAudioSystem(bool prompt)
         {
-            if (!ManageAudioSystemTransition()) { return; }
+            if (!ManageAudioSystemTransition()) { return false; }
             // The confirmation defaults to No. With prompt false, the system is reset without
             // asking, once the save-before-change step has passed.
             bool l_Confirmed = !prompt || m_ShowMessageBox(LocalizationManager.GetResource<string>(Helper.LocalizationSource, TextKeys.ConfirmNewSystem), LocalizationManager.GetResource<string>(Helper.LocalizationSource, TextKeys.CreateNewSystemQuestion), MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes;
-            if (!l_Confirmed) { return; }
+            if (!l_Confirmed) { return false; }
             SetCurrentPath(string.Empty);
+            ClearInfo();
             AudioSystem.Reset();
             ResetAutoSaveTimer();
             m_ShowStatusMessage(LogMessageType.Information, Helper.LocalizationSource, TextKeys.StatusReady);
@@ -153,7 +182,14 @@ namespace Armonia.Framework
             // Clearing the modified flag is the last step, after the reset, so changes made by
             // Reset are not counted as user edits.
             IoC.Get<IModificationManager>().SetIsModified(false);
-            
+            AudioSystemReset?.Invoke(this, EventArgs.Empty);
+            return true;
+        }
+
+        /// <summary>Resets the audio system after asking the user, on the caller's thread (the prompts are dialogs).</summary>
+        public Task<bool> ResetAudioSystemAsync()
+        {
+            return Task.FromResult(ResetAudioSystem(true));
         }
          
 
@@ -189,33 +225,48 @@ namespace Armonia.Framework
         }
 
         /// <summary>Loads the status of the <see cref="AudioSystem" /> instance from the specified path.</summary>
-        public void LoadAudioSystemStatus(string path = null, bool skipConfirmation = false)
+        public void LoadAudioSystemStatus(string path = null, LoadAudioSystemOptions options = null)
         {
+            options = options ?? LoadAudioSystemOptions.Default;
             IShell shell = IoC.Get<IShell>();
             shell.DoAsyncBusyOperation(() =>
 
                 DoSystemBusyOperation(false, () => 
                 {
                 if (!m_FileTypeManager.CanImport("System") && !m_FileTypeManager.CanImport("SystemX"))
+                {
+                    options.OnLoadCanceled?.Invoke();
                     return false;
+                }
 
                 // Ask user to select a file
                 if (string.IsNullOrEmpty(path))
                 {
                     SelectedPathDialogResult l_Result = m_ShowSelectPathDialog(SelectPathDialogMode.PathMustExist, null, "Audio System file (*.paw, *.pawx)|*.pawx;*.paw");
                     if (l_Result.WasCanceled)
+                    {
+                        options.OnLoadCanceled?.Invoke();
                         return false;
+                    }
                     path = l_Result.Paths.First();
                 }
                 if (!File.Exists(path))
+                {
+                    options.OnLoadCanceled?.Invoke();
                     return false;
+                }
 
-                if (!skipConfirmation)
+                if (!options.SkipConfirmation)
                 {
                     bool l_Continue = ManageAudioSystemTransition();
                     if (!l_Continue)
+                    {
+                        options.OnLoadCanceled?.Invoke();
                         return false;
+                    }
                 }
+                options.OnLoadStarted?.Invoke();
+                AudioSystemLoading?.Invoke(this, EventArgs.Empty);
                 {
                     // The modification manager is locked while the reset and the import run, so
                     // the changes made by loading are not recorded as user edits. It is unlocked
@@ -223,8 +274,12 @@ namespace Armonia.Framework
                     IModificationManager l_ModificationManager = IoC.Get<IModificationManager>();
                     l_ModificationManager.SetIsModified(false);
                     l_ModificationManager.IsLocked = true;
-                    AudioSystem.Reset();
-                    LayoutManager.ClearAll();
+                    if (options.ResetActualSystem)
+                    {
+                        ClearInfo();
+                        AudioSystem.Reset();
+                        LayoutManager.ClearAll();
+                    }
                     ResetAutoSaveTimer();
                 }
 
@@ -269,9 +324,11 @@ namespace Armonia.Framework
                     INotificationProvider notifier = IoC.Get<INotificationProvider>();
                     if (notifier != null)
                         notifier.ResetNotification();
+                    AudioSystemLoaded?.Invoke(this, EventArgs.Empty);
                 }
                 else
                 {
+                    AudioSystemLoadFailed?.Invoke(this, EventArgs.Empty);
 
                     m_LogService.Write(LogMessageType.Error, "Unsuccessfully loaded audio system file ({0})", path);
 
@@ -282,6 +339,7 @@ namespace Armonia.Framework
                     });
                 }
                 IoC.Get<IModificationManager>().IsLocked = false;
+                options.OnLoadCompleted?.Invoke(l_Success == true);
                 return true;
             })); 
         }
@@ -316,7 +374,7 @@ namespace Armonia.Framework
                     MessageBoxResult l_Result = m_ShowMessageBox(LocalizationManager.GetResource<string>(Helper.LocalizationSource, TextKeys.CrashDumpFileExistsMessage), LocalizationManager.GetResource<string>(Helper.LocalizationSource, TextKeys.OpenFileQuestion), MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
                     if (l_Result == MessageBoxResult.Yes)
                     {
-                        LoadAudioSystemStatus(path: l_AutoSave, skipConfirmation: false);
+                        LoadAudioSystemStatus(path: l_AutoSave);
                     }
                 }
             }
@@ -326,9 +384,55 @@ namespace Armonia.Framework
             }
         }
         /// <summary>Saves the specified statusof the <see cref="AudioSystem" /> instance to the specified path.</summary>
-        public bool SaveAudioSystemStatus(string path = null, string sourcePath = null)
+        public bool SaveAudioSystemStatus(string path = null, SaveAudioSystemOptions options = null)
         {
-            return SaveAudioSystemStatus(path: path, suppressMessage: false, sourcePath: sourcePath);
+            options = options ?? SaveAudioSystemOptions.Default;
+            options.OnSaveStarted?.Invoke();
+            bool l_Saved = SaveAudioSystemStatus(path: path, suppressMessage: options.SuppressMessages);
+            options.OnSaveCompleted?.Invoke(l_Saved);
+            return l_Saved;
+        }
+
+        public Task<bool> SaveAudioSystemStatusAsync(string path = null, SaveAudioSystemOptions options = null)
+        {
+            return Task.Run(() => SaveAudioSystemStatus(path, options));
+        }
+
+        /// <summary>Saves the audio system over the file it was loaded from (an empty path asks for one).</summary>
+        public bool SaveAudioSystemStatusOverCurrent()
+        {
+            return SaveAudioSystemStatus(CurrentPath);
+        }
+
+        public Task<bool> SaveAudioSystemStatusOverCurrentAsync()
+        {
+            return Task.Run(() => SaveAudioSystemStatusOverCurrent());
+        }
+
+        /// <summary>Downloads the project version from the cloud and loads its file.</summary>
+        public void LoadAudioSystemFromCloud(Guid projectId, Guid? versionId = null, LoadAudioSystemOptions options = null)
+        {
+            var l_Data = CloudProjectsManager.Istance.GetProjectFile(projectId, versionId).GetAwaiter().GetResult();
+            if (l_Data.OperationResult != CloudProjectsManager.GetProjectFileResult.File || string.IsNullOrEmpty(l_Data.FilePath))
+            {
+                m_LogService.Write(LogMessageType.Error, "Could not get the cloud project {0} ({1})", projectId, l_Data.OperationResult);
+                options?.OnLoadCanceled?.Invoke();
+                return;
+            }
+            var l_Completed = options?.OnLoadCompleted;
+            LoadAudioSystemStatus(l_Data.FilePath, new LoadAudioSystemOptions(options ?? LoadAudioSystemOptions.Default)
+            {
+                OnLoadCompleted = success =>
+                {
+                    if (success)
+                    {
+                        SetProjectId(projectId);
+                        SetProjectVersionId(l_Data.CurrentVersion?.Id ?? versionId ?? Guid.Empty);
+                        SetIsCloudProject(true);
+                    }
+                    l_Completed?.Invoke(success);
+                }
+            });
         }
 
         /// <summary>
@@ -916,6 +1020,19 @@ namespace Armonia.Framework
         }
 
         
+
+        public void SetProjectId(Guid projectId) { ProjectId = projectId; }
+        public void SetProjectVersionId(Guid versionId) { ProjectVersionId = versionId; }
+        public void SetIsCloudProject(bool isCloudProject) { IsCloudProject = isCloudProject; }
+
+        /// <summary>Forgets the open project's details and cloud ids.</summary>
+        public void ClearInfo()
+        {
+            ProjectName = ProjectCompany = ProjectLocation = ProjectLatLon = ProjectNotes = null;
+            ContactCompany = ContactEmail = ContactName = ContactPhone = null;
+            ProjectId = ProjectVersionId = Guid.Empty;
+            IsCloudProject = false;
+        }
 
         /// <summary>Prints the content of the current <see cref="AudioSystem" /> instance.</summary>
         public void Print()

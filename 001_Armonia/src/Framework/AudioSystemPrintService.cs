@@ -1,4 +1,5 @@
 using Armonia.Common.Services;
+using DalroVio.Audio.Projects.Interfaces;
 using Armonia.UI;
 using System;
 using System.Collections.Generic;

@@ -7,6 +7,8 @@ namespace Armonia.Login
     using Caliburn.Micro;
     using DalroVio.Diagnostics;
     using DalroVio.MVVM;
+    using DalroVio.MVVM.Windows;
+    using DalroVio.Audio.Projects.Interfaces;
 
     /// <summary>
     /// Provides the type that interact and shows a view that allow to entering the login.

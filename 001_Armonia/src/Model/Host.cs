@@ -37,7 +37,7 @@ namespace Armonia.Model
 	/// </summary>
 	public sealed class Host : IHostApplication, IAudioPluginHost, DalroVio.Entities.Interfaces.IEntityModelPluginHost,
 		IProvideSmaartCommunicationManager, IProvideCustomCurves, IProvidePresetsDirectory, IExceptionHandler, IHostAutoUpdater,
-		Armonia.Common.Services.IHostApplication
+		Armonia.Common.Services.IHostApplication, Armonia.Common.Services.IAccessManagerHost
 	{
 		private const string LOWERCASE_WARNING_TAG = "warning:";
 		private const string LOWERCASE_ERROR_TAG = "error:";
@@ -106,6 +106,11 @@ namespace Armonia.Model
 		public IEnumerable<string> PresetsDirectories { get; private set; }
 
 		public string AutoSavesDirectory { get; private set; }
+
+		/// <summary>
+		/// The program's access manager (login and access control)
+		/// </summary>
+		public DalroVio.Security.IAccessManager AccessManager { get { return DalroVio.Security.AccessManager.Instance; } }
 
 		public string LogDirectory
 		{

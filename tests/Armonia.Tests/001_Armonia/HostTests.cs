@@ -15,7 +15,13 @@ public class HostTests
         protected override object Invoke(MethodInfo m, object[] a) => m.ReturnType.IsValueType && m.ReturnType != typeof(void) ? Activator.CreateInstance(m.ReturnType) : null;
     }
 
-    static Host NewHost() => new(DispatchProxy.Create<ILogService, Nothing>(), DalroVio.IO.FileTypeManager.Default);
+    // The host's application info sets the process-wide version from the entry assembly (here the test host's): put it back.
+    static Host NewHost()
+    {
+        var (version, global) = (DalroVio.Versioning.VersionHandler.Version, DalroVio.Versioning.VersionHandler.GlobalVersion);
+        try { return new(DispatchProxy.Create<ILogService, Nothing>(), DalroVio.IO.FileTypeManager.Default); }
+        finally { (DalroVio.Versioning.VersionHandler.Version, DalroVio.Versioning.VersionHandler.GlobalVersion) = (version, global); }
+    }
 
     [Fact]
     public void CustomCurves_OnlyKnownCurvesAreSelected_AndRemovingDeselects()

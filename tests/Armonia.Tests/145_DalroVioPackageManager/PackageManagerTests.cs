@@ -7,6 +7,7 @@ using Xunit;
 
 namespace Armonia.Tests.PackageManagement
 {
+    [Collection("Application version")]
     public class PackageManagerTests
     {
         private static readonly PM Manager = PM.Instance;

@@ -63,7 +63,7 @@ namespace Armonia.AutoTest.Tests
             }
             if (atLeastOne)
                 return true;
-            AutoTestLogger.GetInstance().AddLog("Some remote entities not found. Try to discover.", LogMessageType.Info);
+            AutoTestLogger.GetInstance().AddLog("Some remote entities not found. Try to discover.", LogMessageType.Information);
 
             // Discovery runs only once and then waits WaitAfterDiscovery seconds (10 by default).
             // Any id still missing afterwards fails the step with an empty list.
