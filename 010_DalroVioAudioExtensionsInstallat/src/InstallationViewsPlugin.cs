@@ -12,7 +12,7 @@ using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Enums;
-using DalroVio.Audio.Entities.InstallSys;
+using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Audio.Entities.InstallSys.Enums;
 using DalroVio.Audio.Entities.InstallSys.Interfaces;
 using DalroVio.Audio.Entities.Interfaces;

@@ -12,7 +12,7 @@ using DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls;
 using DalroVio.Audio.Extensions.InstallationViews.Enums;
 using DalroVio.Audio.Extensions.InstallationViews.Models;
 using System.Windows.Media;
-using DalroVio.Audio.Entities.InstallSys;
+using DalroVio.Audio.Windows.InstallSys;
 using System.Linq;
 using System.Threading.Tasks;
 using DalroVio.Audio.Entities;

@@ -1,7 +1,7 @@
 using DalroVio.Audio.Windows;
 using Caliburn.Micro;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.InstallSys;
+using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Audio.Common.Windows.Zones.SubZones;
 using DalroVio.Audio.Extensions.InstallationViews.Interfaces;

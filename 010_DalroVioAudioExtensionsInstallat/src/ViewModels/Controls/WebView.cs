@@ -8,7 +8,7 @@ using System.Windows;
 using Caliburn.Micro;
 using DalroVio.Audio.Common.InstallSys.Discovery;
 using DalroVio.Audio.Entities.Enums;
-using DalroVio.Audio.Entities.InstallSys;
+using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Audio.Extensions.InstallationViews.Converter;
 using DalroVio.Audio.Extensions.InstallationViews.Enums;
 using DalroVio.Audio.Extensions.InstallationViews.Models;

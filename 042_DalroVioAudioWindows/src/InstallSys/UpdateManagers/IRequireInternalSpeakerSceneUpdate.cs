@@ -1,6 +1,4 @@
 using DalroVio.Audio.Common.InstallSys.Statuses;
-using DalroVio.Audio.Common.Windows.Speakers;
-using DalroVio.Collections.Generic;
 
 namespace DalroVio.Audio.Windows.InstallSys.UpdateManagers
 {

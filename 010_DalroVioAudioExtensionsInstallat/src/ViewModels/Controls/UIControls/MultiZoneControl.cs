@@ -18,6 +18,7 @@ using DalroVio.MVVM.Windows.Collections;
 using DalroVio.Audio.Extensions.InstallationViews.Models.Json.Generics;
 using DalroVio.Audio.Extensions.InstallationViews.Models.Json.WebViews;
 using DalroVio.Diagnostics.Logging;
+using LogManager = DalroVio.Diagnostics.Logging.LogManager;
 using DalroVio.Audio.Common.Components;
 using DalroVio.Audio.Entities.SourceEntities;
 using DalroVio.Audio.Entities.PhysicalEntities;

@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
 using System.Windows.Media;
-using DalroVio.Audio.Entities.InstallSys;
-using DalroVio.Audio.Entities.Scenes;
+using DalroVio.Audio.Windows.InstallSys;
+using DalroVio.Audio.Windows.Scenes;
 using DalroVio.Audio.Extensions.InstallationViews.Enums;
 using DalroVio.Audio.Extensions.InstallationViews.Models.Json.Generics;
 using DalroVio.Audio.Extensions.InstallationViews.Models.Json.UIControls;
