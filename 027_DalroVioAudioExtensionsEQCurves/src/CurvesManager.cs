@@ -23,6 +23,7 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using Directory = System.IO.Directory;
+using File = System.IO.File;
 using Path = System.IO.Path;
 
 namespace DalroVio.Audio.Extensions.EQCurves
@@ -383,7 +384,7 @@ namespace DalroVio.Audio.Extensions.EQCurves
                 LogManager.WriteWarning(ex.GetLogMessage());
                 var message = LocalizationManager.GetResource<string>(TextKeysEqCurves.CurveExportErrorMsg);
                 var title = LocalizationManager.GetResource<string>(Audio.Common.Localization.AudioCommonTextKeys.Error);
-                Caliburn.Micro.IoC.Get<IWindowManagerEx>().ShowMessageBox(null, message, title, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Warning, System.Windows.MessageBoxResult.OK);
+                Caliburn.Micro.IoC.Get<IWindowManagerEx>().ShowMessageBox(null, message, title, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Warning, System.Windows.MessageBoxResult.OK, null);
                 return;
             }
             finally

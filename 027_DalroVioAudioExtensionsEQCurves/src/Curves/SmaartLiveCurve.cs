@@ -8,13 +8,10 @@ using DalroVio.Audio.Extensions.EQCurves.ViewModels;
 using DalroVio.Audio.Windows;
 using DalroVio.CurvesAnalyzer;
 using DalroVio.CurvesAnalyzer.Enums;
-using DalroVio.CurvesAnalyzer.Events;
 using DalroVio.CurvesAnalyzer.Interfaces;
 using DalroVio.CurvesAnalyzer.Models.Results;
 using DalroVio.CurvesOperations;
-using DalroVio.CurvesOperations.Helpers;
 using DalroVio.CurvesOperations.Interfaces;
-using DalroVio.CurvesOperations.Windows;
 using DalroVio.Extensions;
 using DalroVio.Graphics;
 using DalroVio.Graphics.Media;
@@ -400,7 +397,7 @@ namespace DalroVio.Audio.Extensions.EQCurves.Curves
             if (!string.IsNullOrWhiteSpace(statusResult.TraceColor))
             {
                 // A colour string that cannot be parsed falls back to white.
-                Color? color = ColorConverter.ConvertFromString(statusResult.TraceColor) as Color?;
+                Color? color = new ColorConverter().ConvertFromString(statusResult.TraceColor) as Color?;
                 CurveColor = (color.HasValue ? color.Value : Color.White);
             }
             return true;

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using DalroVio.BaseImplementations;
 using DalroVio.CurvesOperations.Interfaces;
+using DalroVio.CurvesOperations.PointsGenerators;
 using DalroVio.Graphics;
 
 namespace DalroVio.CurvesOperations;
@@ -14,7 +16,13 @@ namespace DalroVio.CurvesOperations;
 /// </summary>
 public class BaseCurve : DisposablePropertyChangedBase, IBaseCurve
 {
-    private readonly PointsHolder m_magnitude = new PointsHolder();
+    /// <summary>
+    /// Number style and culture of the numbers a curve file holds, whatever the user's culture.
+    /// </summary>
+    public const NumberStyles BaseNumberStyle = NumberStyles.Float;
+    public static readonly CultureInfo BaseCultureInfo = CultureInfo.InvariantCulture;
+
+    private readonly MagnitudePointGenerator m_magnitude = new MagnitudePointGenerator();
     private readonly PointsHolder m_phase = new PointsHolder();
     private readonly PointsHolder m_coherence = new PointsHolder();
     private bool m_isSpectrum;
@@ -60,7 +68,7 @@ public class BaseCurve : DisposablePropertyChangedBase, IBaseCurve
     public void SetPoints(IEnumerable<Point> magnitude, IEnumerable<Point> phase, IEnumerable<Point> coherence)
     {
         // Each series is copied, so later changes to the caller's collections do not reach the curve.
-        m_magnitude.Points = magnitude?.ToList() ?? new List<Point>();
+        m_magnitude.SetPoints(magnitude?.ToList() ?? new List<Point>());
         m_phase.Points = phase?.ToList() ?? new List<Point>();
         m_coherence.Points = coherence?.ToList() ?? new List<Point>();
 
@@ -84,7 +92,7 @@ public class BaseCurve : DisposablePropertyChangedBase, IBaseCurve
     protected override void DisposeManagedResources()
     {
         PointsChanged = null;
-        m_magnitude.Points = new List<Point>();
+        m_magnitude.SetPoints(new List<Point>());
         m_phase.Points = new List<Point>();
         m_coherence.Points = new List<Point>();
 
