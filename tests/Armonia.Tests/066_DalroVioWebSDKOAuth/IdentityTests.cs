@@ -63,7 +63,7 @@ namespace Armonia.Tests.WebSDKOAuth
                 : r.Headers["Authorization"] == "Bearer A2"
                     ? (200, "{\"UserName\":\"ann@example.org\",\"Id\":\"u1\",\"Claims\":[{\"ClaimType\":\"FLEXA\",\"ClaimValue\":\"exportsnapshot\"}]}")
                     : (401, ""));
-            Tokens.UpdateToken(new Login { access_token = "A1", refresh_token = "R1", expires_in = 3600 });
+            Tokens.UpdateToken(new DalroVio.WebSDK.OAuth.Responses.Login { access_token = "A1", refresh_token = "R1", expires_in = 3600 });
 
             var user = await Tokens.GetUserInfo();
 
