@@ -5,6 +5,7 @@ using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.InstallSys;
 using DalroVio.Audio.Common.InstallSys.Statuses;
 using DalroVio.Audio.Entities.InstallSys;
+using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Audio.Entities.PhysicalEntities;
 using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Audio.Common.Windows.Zones.SubZones;

@@ -2,8 +2,9 @@ using System.Collections.Specialized;
 using System.Linq;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Entities.InstallSys;
+using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Audio.Entities.PhysicalEntities;
-using DalroVio.Audio.Entities.Scenes;
+using DalroVio.Audio.Windows.Scenes;
 using DalroVio.Entities;
 namespace DalroVio.Audio.Models.PhysicalControls
 {

@@ -3,6 +3,7 @@ using DalroVio.Audio.Common.InstallSys;
 using DalroVio.Audio.Common.InstallSys.Statuses;
 using DalroVio.Audio.Common.Windows.GPI;
 using DalroVio.Audio.Entities.InstallSys;
+using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Audio.Entities.PhysicalEntities;
 using DalroVio.Entities;
 using DalroVio.Interfaces;

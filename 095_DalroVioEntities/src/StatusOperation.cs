@@ -42,7 +42,10 @@ public enum StatusOperation
     /// Save adds fields kept only in saved files (Adau output equalizer, Verso); Load restores
     /// saved positions (BaseRack, OperatorView tools); Undo and Template re-apply a system status
     /// (AudioSystem, BasePhysicalControlEntity); OperationalMode restores positions like Load
-    /// (BaseRack).
+    /// (BaseRack). Benchmark, Template and Config save a physical control's id, Config re-checking it
+    /// for uniqueness on load (BasePhysicalControlEntity); Configuration, Clone and UnClone do the same
+    /// for a touch panel, UnClone re-checking it (TouchPanelEntity); Send and ForTransport do so for a
+    /// Verso, ForTransport re-checking it (VersoEntity).
     /// </summary>
     All,
     Save,
@@ -50,6 +53,13 @@ public enum StatusOperation
     Undo,
     Template,
     OperationalMode,
+    Benchmark,
+    Config,
+    Configuration,
+    Clone,
+    UnClone,
+    ForTransport,
+    Send,
 
     // Names other versions give to the default operation: their GetStatus/SetStatus overrides
     // take them as the default argument, where IStatusAware takes Undefined, and no code
@@ -72,5 +82,9 @@ public enum StatusOperation
     Detailed = Undefined,
     DeviceRegister = Undefined,
     SetPropertyFromStatus = Undefined,
-    REALIGN = Undefined
+    REALIGN = Undefined,
+    Normal = Undefined,
+    FILE = Undefined,
+    Both = Undefined,
+    Partial = Undefined
 }
