@@ -5,8 +5,8 @@ using Armonia.UI.ViewModels.StatusBar;
 
 using DalroVio.Audio.Commands;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.InstallSys;
-using DalroVio.Audio.Entities.Scenes;
+using DalroVio.Audio.Windows.InstallSys;
+using DalroVio.Audio.Windows.Scenes;
 using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Collections.Threading;
@@ -29,7 +29,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 
 using Armonia.UI.Workspace;
-using DalroVio.Audio.Common.InstallSys.Commands;
+using Armonia.Workspace.Controls;
+using DalroVio.Audio.Windows.InstallSys.Commands;
 
 namespace Armonia.Workspace.ViewModels
 {

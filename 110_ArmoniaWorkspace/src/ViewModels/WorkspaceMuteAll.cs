@@ -6,7 +6,7 @@ using Armonia.UI.Workspace;
 using DalroVio.Audio.Common.InstallSys.Commands;
 using DalroVio.Audio.Controls.MixerPanel;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.InstallSys;
+using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.MVVM.Enums;
 using DalroVio.MVVM.Windows.Messaging;
 

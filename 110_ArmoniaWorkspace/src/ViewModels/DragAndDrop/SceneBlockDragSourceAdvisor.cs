@@ -4,7 +4,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using Caliburn.Micro;
-using DalroVio.Audio.Entities.Scenes;
+using DalroVio.Audio.Windows.Scenes;
 using DalroVio.Controls.DragDrop;
 using DalroVio.Controls.Extensions;
 using DalroVio.Windows;

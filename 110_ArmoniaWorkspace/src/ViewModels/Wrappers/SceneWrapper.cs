@@ -1,4 +1,4 @@
-using DalroVio.Audio.Entities.Scenes;
+using DalroVio.Audio.Windows.Scenes;
 using DalroVio.BaseImplementations;
 
 namespace Armonia.Workspace.ViewModels.Wrappers

@@ -6,7 +6,7 @@ using Armonia.Workspace.ViewModels;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common._Amplifier.Interfaces;
 using DalroVio.Audio.Common.Interfaces;
-using DalroVio.Audio.Entities.InstallSys;
+using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Audio.Entities.SourceEntities;
 using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Collections.ObjectModel;
@@ -14,6 +14,8 @@ using DalroVio.Collections.Threading;
 using DalroVio.Entities;
 using DalroVio.Entities.Enums;
 using DalroVio.Entities.Interfaces;
+using ISourceChannel = DalroVio.Audio.Entities.SourceEntities.ISourceChannel;
+using ISourceEntity = DalroVio.Audio.Entities.SourceEntities.ISourceEntity;
  
 namespace Armonia.Workspace.Views.Converters
 {

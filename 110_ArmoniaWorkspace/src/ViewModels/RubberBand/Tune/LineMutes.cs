@@ -8,7 +8,7 @@ using Armonia.Workspace.States.Tune;
 using Armonia.Workspace.ViewModels.RubberBand.Common;
 using Armonia.Workspace.ViewModels.RubberBand.Tune.Enums;
 using Caliburn.Micro;
-using DalroVio.Audio.Entities.InstallSys;
+using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Entities.Wrappers;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;

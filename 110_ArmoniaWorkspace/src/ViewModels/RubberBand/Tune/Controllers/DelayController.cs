@@ -10,7 +10,7 @@ using Armonia.Workspace.ViewModels.RubberBand.Common;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Enums;
 using DalroVio.Audio.Common.Interfaces;
-using DalroVio.Audio.Entities.InstallSys;
+using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Audio.Entities.RackModules;
 using DalroVio.Audio.Entities.SourceEntities;
 using DalroVio.Audio.Windows.Speakers;

@@ -14,7 +14,7 @@ using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.Groups;
-using DalroVio.Audio.Entities.InstallSys;
+using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Audio.Entities.RackModules;
 using DalroVio.Audio.Entities.SourceEntities;
 using DalroVio.Audio.Windows.Speakers;

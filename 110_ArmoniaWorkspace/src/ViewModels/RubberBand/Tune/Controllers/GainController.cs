@@ -9,7 +9,7 @@ using Armonia.Workspace.States;
 using Armonia.Workspace.States.Tune;
 using Armonia.Workspace.ViewModels.RubberBand.Common;
 using DalroVio.Audio.Common.Interfaces;
-using DalroVio.Audio.Entities.InstallSys;
+using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Audio.Entities.SourceEntities;
 using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Common.Windows.Zones;

@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Linq;
 using Armonia.Workspace.States;
 using DalroVio.Audio.Common.Interfaces;
-using DalroVio.Audio.Entities.InstallSys;
+using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Entities.Wrappers;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;

@@ -9,7 +9,7 @@ using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.InstallSys;
+using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Entities.SourceEntities;
 using DalroVio.Audio.Common.Windows.Zones;
