@@ -14,6 +14,7 @@ namespace DalroVio.Audio.Models.Flexa.Views
         /// </summary>
         public AlarmOverviewView()
         {
+            InitializeComponent();
         }
     }
 }

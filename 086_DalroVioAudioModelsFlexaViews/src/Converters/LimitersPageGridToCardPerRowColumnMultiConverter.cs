@@ -24,6 +24,12 @@ namespace DalroVio.Audio.Models.Flexa.Views.Converters
             internal static readonly LimitersPageGridToCardPerRowColumnMultiConverter ColumnInstance = new LimitersPageGridToCardPerRowColumnMultiConverter(ResultType.Rows);
             internal static readonly LimitersPageGridToCardPerRowColumnMultiConverter RowInstance = new LimitersPageGridToCardPerRowColumnMultiConverter(ResultType.Columns);
         }
+        private enum ResultType
+        {
+            Rows,
+            Columns
+        }
+
         private ResultType m_resultType;
         private LimitersPageGridToCardPerRowColumnMultiConverter(ResultType resultType)
         {

@@ -6,7 +6,7 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Data;
 using DalroVio.Audio.Common.Windows.ViewModels;
-using DalroVio.Audio.Entities.RoutingLayout;
+using DalroVio.Audio.Windows.RoutingLayout;
 using DalroVio.Audio.Entities.RoutingLayout.Enums;
 using DalroVio.Audio.Models.Flexa.ViewModels;
 using DalroVio.Audio.Models.Flexa.ViewModels.InternalRoutingModels;

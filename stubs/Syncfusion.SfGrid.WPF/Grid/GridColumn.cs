@@ -1,10 +1,14 @@
 // Stand-in for Syncfusion.UI.Xaml.Grid.GridColumn: a data grid column bound to one item property.
+using System.Collections.ObjectModel;
 using System.Windows;
+using Syncfusion.Data;
 
 namespace Syncfusion.UI.Xaml.Grid
 {
     public abstract class GridColumn
     {
+        private readonly ObservableCollection<FilterPredicate> m_FilterPredicates = new ObservableCollection<FilterPredicate>();
+
         /// <summary>
         /// Name of the item property the column shows.
         /// </summary>
@@ -15,5 +19,13 @@ namespace Syncfusion.UI.Xaml.Grid
         public DataTemplate HeaderTemplate { get; set; }
 
         public bool IsHidden { get; set; }
+
+        /// <summary>
+        /// Conditions on this column's value; a record shows only when it meets all of them.
+        /// </summary>
+        public ObservableCollection<FilterPredicate> FilterPredicates
+        {
+            get { return m_FilterPredicates; }
+        }
     }
 }

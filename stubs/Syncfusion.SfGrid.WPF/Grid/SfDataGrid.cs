@@ -1,9 +1,11 @@
 // Stand-in for Syncfusion.UI.Xaml.Grid.SfDataGrid: an items control over ItemsSource with columns, whose items
-// are kept sorted as its SortColumnDescriptions say.
+// are kept sorted as its SortColumnDescriptions say and filtered by its columns' FilterPredicates.
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Controls;
+using Syncfusion.Data;
 
 namespace Syncfusion.UI.Xaml.Grid
 {
@@ -17,6 +19,7 @@ namespace Syncfusion.UI.Xaml.Grid
             AutoGenerateColumns = true;
             ColumnSizer = GridLengthUnitType.None;
             m_SortColumnDescriptions.CollectionChanged += OnSortColumnDescriptionsChanged;
+            m_Columns.CollectionChanged += OnColumnsChanged;
         }
 
         public Columns Columns
@@ -36,6 +39,25 @@ namespace Syncfusion.UI.Xaml.Grid
         public ObservableCollection<SortColumnDescription> SortColumnDescriptions
         {
             get { return m_SortColumnDescriptions; }
+        }
+
+        private void OnColumnsChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (e.OldItems != null)
+                foreach (GridColumn column in e.OldItems)
+                    column.FilterPredicates.CollectionChanged -= OnFilterPredicatesChanged;
+            if (e.NewItems != null)
+                foreach (GridColumn column in e.NewItems)
+                    column.FilterPredicates.CollectionChanged += OnFilterPredicatesChanged;
+            OnFilterPredicatesChanged(sender, e);
+        }
+
+        private void OnFilterPredicatesChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            var accessor = new PropertyAccessProvider();
+            var filtered = m_Columns.Where(column => column.FilterPredicates.Count > 0).ToList();
+            Items.Filter = filtered.Count == 0 ? null : (System.Predicate<object>)(record => filtered.All(column =>
+                column.FilterPredicates.All(predicate => predicate.Matches(accessor.GetValue(record, column.MappingName)))));
         }
 
         private void OnSortColumnDescriptionsChanged(object sender, NotifyCollectionChangedEventArgs e)
