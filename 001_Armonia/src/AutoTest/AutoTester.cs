@@ -10,6 +10,7 @@ using Caliburn.Micro;
 using Newtonsoft.Json;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Extensions;
+using DalroVio.Audio.Projects.Interfaces;
 
 namespace Armonia.AutoTest
 {

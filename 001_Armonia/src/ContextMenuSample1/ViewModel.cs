@@ -5,6 +5,8 @@ using Armonia.UI.ViewModels.Menu;
 using Armonia.UI.ViewModels.ContextMenu;
 using Caliburn.Micro;
 using DalroVio.MVVM;
+using DalroVio.MVVM.Windows;
+using DalroVio.MVVM.Windows.Interfaces;
 
 
 namespace Armonia.ContextMenuSample1
@@ -29,14 +31,14 @@ namespace Armonia.ContextMenuSample1
 		{
 			// Every call builds a fresh menu tree, so check states set on these items are lost on
 			// the next call.
-			var contextMenu = new Armonia.UI.ViewModels.ContextMenu.ContextMenu(true)
+			var contextMenu = new Armonia.UI.ViewModels.ContextMenu.ContextMenu(acceptsSharedItems: true)
 			{
 				Items =
 				{
 					new ActionMenuItem(
 						() =>
 							IoC.Get<IWindowManagerEx>()
-								.ShowMessageBox(this, "Hello, I am a not shared context menu item from the child...")) { DisplayName = "Action item [^]" },
+								.ShowMessageBox(this, "Hello, I am a not shared context menu item from the child...", callback: null)) { DisplayName = "Action item [^]" },
 					new CheckableMenuItem { DisplayName = "Checkable item [^]" },
 					new MenuItem
 					{
@@ -46,7 +48,7 @@ namespace Armonia.ContextMenuSample1
 							new ActionMenuItem(
 								() =>
 									IoC.Get<IWindowManagerEx>()
-										.ShowMessageBox(this, "Hello, I am a not shared context menu item from a sub item...")) { DisplayName = "Action item [§]" },
+										.ShowMessageBox(this, "Hello, I am a not shared context menu item from a sub item...", callback: null)) { DisplayName = "Action item [§]" },
 							new CheckableMenuItem { DisplayName = "Checkable item [§]" },
 						}
 					}
@@ -70,7 +72,7 @@ namespace Armonia.ContextMenuSample1
 		private void ShowMessageBox()
 		{
 			IoC.Get<IWindowManagerEx>()
-				.ShowMessageBox(this, "Hello, I am a shared context menu item...");
+				.ShowMessageBox(this, "Hello, I am a shared context menu item...", callback: null);
 		}
 	}
 }

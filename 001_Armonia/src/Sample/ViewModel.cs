@@ -13,6 +13,8 @@ using Armonia.UI.StatusBar;
 using Armonia.UI.Shell;
 using Caliburn.Micro;
 using DalroVio.MVVM;
+using DalroVio.MVVM.Enums;
+using DalroVio.MVVM.Windows.MessageBoxes;
 
 namespace Armonia.Sample
 {

@@ -64,6 +64,11 @@ namespace Armonia.UI.ViewModels.Shell
 
 		#region Fields
 
+		/// <summary>
+		/// The docking rules a pane gets when none are given (the constructor's default).
+		/// </summary>
+		public const DockingRules DefaultDockingRules = DockingRules.All;
+
 		private DockingMode m_DockingMode;
 		private bool m_IsPinned;
 

@@ -31,6 +31,13 @@ public static class ExceptionExtensions
 	}
 
 	/// <summary>
+	/// The whole trace of the exception: type, message and stack trace of it and of each inner exception.
+	/// </summary>
+	public static string GetFullTraceString(this Exception exception) {
+		return exception.GetLogMessage();
+	}
+
+	/// <summary>
 	/// Writes the exception to the log as an error and returns the text written.
 	/// </summary>
 	public static string LogAsError(this Exception exception, string message = null) {

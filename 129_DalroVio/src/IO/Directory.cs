@@ -129,5 +129,26 @@ namespace DalroVio.IO
 					copy(dir, System.IO.Path.Combine(destPath, dir.Name), true, overwrite);
 			}
 		}
+
+		/// <summary>
+		/// The files of the directory matching <paramref name="searchPattern" />, as FileInfo objects.
+		/// </summary>
+		public static IEnumerable<System.IO.FileInfo> GetFileInfos(string path, string searchPattern, System.IO.SearchOption searchOption)
+		{
+			return new System.IO.DirectoryInfo(path).GetFiles(searchPattern, searchOption);
+		}
+
+		/// <summary>
+		/// Orders files by creation time, oldest first.
+		/// </summary>
+		public sealed class FileCreationTimeComparer : IComparer<System.IO.FileInfo>
+		{
+			public static readonly FileCreationTimeComparer Default = new FileCreationTimeComparer();
+
+			public int Compare(System.IO.FileInfo x, System.IO.FileInfo y)
+			{
+				return x.CreationTimeUtc.CompareTo(y.CreationTimeUtc);
+			}
+		}
 	}
 }

@@ -117,6 +117,15 @@ namespace DalroVio.IO
 		}
 
 		/// <summary>
+		/// A file name (no extension) made from the time, sortable and free of characters a file name
+		/// may not hold.
+		/// </summary>
+		public static string GetTimeBasedFileName(DateTime time)
+		{
+			return time.ToString("yyyyMMdd_HHmmss", System.Globalization.CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>
 		/// A full path in the directory, with a new random name and the given extension (".tmp"
 		/// or "" as well), of a file that does not exist yet.
 		/// </summary>

@@ -32,7 +32,7 @@ namespace Armonia.AutoTest.Tests
             var entity = e.Entity as RemoteableEntity;
             if (entity == null)
                 return;
-            AutoTestLogger.GetInstance().AddLog(string.Format("Entity {0} addedd!", entity.LinkId), LogMessageType.Info);
+            AutoTestLogger.GetInstance().AddLog(string.Format("Entity {0} addedd!", entity.LinkId), LogMessageType.Information);
             m_entitiesAddedd++;
             if (m_entitiesAddedd >= m_entitiesToAdd)
                 m_autoReset.Set();
@@ -64,7 +64,7 @@ namespace Armonia.AutoTest.Tests
             // rather than pending garbage.
             PGC.Collect();
             m_initialMemory = Process.GetCurrentProcess().GetUsedMemory();
-            AutoTestLogger.GetInstance().AddLog(string.Format("Initial memory used: {0}Mb", m_initialMemory), LogMessageType.Info);
+            AutoTestLogger.GetInstance().AddLog(string.Format("Initial memory used: {0}Mb", m_initialMemory), LogMessageType.Information);
 
             return true;
         }
@@ -73,7 +73,7 @@ namespace Armonia.AutoTest.Tests
         {
             m_entitiesToAdd = m_remoteEntities.Count;
             AutoTestLogger.GetInstance().AddLog(
-                string.Format("{0} Remote entity found! I'll try to add all.", m_entitiesToAdd), LogMessageType.Info);
+                string.Format("{0} Remote entity found! I'll try to add all.", m_entitiesToAdd), LogMessageType.Information);
             // Subscribed before adding so no EntityAdded event is missed. AfterExecuteTest
             // unsubscribes.
             host.AudioSystem.EntityAdded += AudioSystem_EntityAdded;
@@ -95,11 +95,11 @@ namespace Armonia.AutoTest.Tests
                 return false;
             PGC.Collect();
             var finalMem = Process.GetCurrentProcess().GetUsedMemory();
-            AutoTestLogger.GetInstance().AddLog(string.Format("End memory used: {0}Mb", finalMem), LogMessageType.Info);
+            AutoTestLogger.GetInstance().AddLog(string.Format("End memory used: {0}Mb", finalMem), LogMessageType.Information);
             var diff = finalMem - m_initialMemory;
             // For example, 120Mb at start and 135Mb at end with MaxMemoryDifference 10 gives a
             // diff of 15, which is logged as an error and fails the test.
-            AutoTestLogger.GetInstance().AddLog(string.Format("{0}Mb of memory not collected", diff), diff <= MaxMemoryDifference ? LogMessageType.Info : LogMessageType.Error);
+            AutoTestLogger.GetInstance().AddLog(string.Format("{0}Mb of memory not collected", diff), diff <= MaxMemoryDifference ? LogMessageType.Information : LogMessageType.Error);
             return diff <= MaxMemoryDifference;
         }
     }

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using Armonia.AutoTest.Models;
 using Armonia.Common.Services;
 using Armonia.Model;
 using Caliburn.Micro;
 using Newtonsoft.Json;
+using DalroVio.Audio.Projects.Interfaces;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 
@@ -53,6 +53,14 @@ namespace Armonia.AutoTest.Tests
 					break;
 				}
 			}
+		}
+
+		/// <summary>
+		/// Passes when every reset device came back initialised.
+		/// </summary>
+		public override bool ValidateTest(Host host)
+		{
+			return !m_failInitialize;
 		}
 	}
 }
