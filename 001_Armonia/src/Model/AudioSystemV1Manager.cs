@@ -14,6 +14,10 @@ using DalroVio.Diagnostics.Logging;
 using DalroVio.IO;
 using DalroVio.Serialization;
 using DalroVio.Windows;
+using DalroVio.Audio.Projects.Interfaces;
+using Path = System.IO.Path;
+using Directory = System.IO.Directory;
+using LogManager = DalroVio.Diagnostics.Logging.LogManager;
 
 namespace Armonia.Model;
 
