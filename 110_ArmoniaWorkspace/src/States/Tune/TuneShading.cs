@@ -1,4 +1,3 @@
-using Armonia.Workspace.Interfaces.Components;
 using Armonia.Workspace.Localization;
 using Armonia.Workspace.ViewModels;
 using Armonia.Workspace.ViewModels.RubberBand;

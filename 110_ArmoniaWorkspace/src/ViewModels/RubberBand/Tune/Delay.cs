@@ -1,7 +1,5 @@
-using DalroVio.Audio.Common.Entities;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Models;
-using DalroVio.Audio.Models.Interfaces;
 using DalroVio.Audio.Windows.InstallSys;
 using Armonia.Workspace.ViewModels.RubberBand.Common;
 using Armonia.Workspace.States.Tune;
@@ -9,7 +7,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Armonia.Workspace.States;
-using Armonia.Common.Status;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Events;
 using DalroVio.Audio.Windows.Speakers;
