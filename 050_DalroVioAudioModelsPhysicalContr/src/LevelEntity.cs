@@ -256,5 +256,15 @@ namespace DalroVio.Audio.Models.PhysicalControls
         }
 
         #endregion
+
+        /// <summary>
+        /// The knob only sends its records to the server; a status read back is never applied, so
+        /// these setters report false.
+        /// </summary>
+        bool IInstSysStatusAware<EventHandlerStatus>.SetInstallSysStatus(EventHandlerStatus status) => false;
+
+        bool IInstSysStatusAware<EventTriggerStatus>.SetInstallSysStatus(EventTriggerStatus status) => false;
+
+        bool IInstSysStatusAware<KnobStatus>.SetInstallSysStatus(KnobStatus status) => false;
     }
 }

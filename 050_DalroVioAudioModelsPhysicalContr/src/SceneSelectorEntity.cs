@@ -6,7 +6,6 @@ using DalroVio.Audio.Entities.InstallSys;
 using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Audio.Entities.PhysicalEntities;
 using DalroVio.Audio.Windows.Scenes;
-using DalroVio.Audio.Models.PhysicalControls.Models;
 using DalroVio.Entities;
 namespace DalroVio.Audio.Models.PhysicalControls
 {

@@ -6,6 +6,7 @@ using DalroVio.Audio.Common.InstallSys;
 using DalroVio.Audio.Common.InstallSys.Statuses;
 using DalroVio.Audio.Common.Windows.GPI;
 using DalroVio.Audio.Entities.InstallSys;
+using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Audio.Common.Windows.PhysicalEntities;
 using DalroVio.Audio.Windows.PhysicalEntities;
 using DalroVio.Entities;
@@ -213,5 +214,14 @@ namespace DalroVio.Audio.Models.PhysicalControls
             Name = Name,
         };
 
+        /// <summary>
+        /// The selector only sends its records to the server; a status read back is never applied,
+        /// so these setters report false.
+        /// </summary>
+        bool IInstSysStatusAware<EventTriggerStatus>.SetInstallSysStatus(EventTriggerStatus status) => false;
+
+        bool IInstSysStatusAware<EventHandlerStatus>.SetInstallSysStatus(EventHandlerStatus status) => false;
+
+        bool IInstSysStatusAware<KnobStatus>.SetInstallSysStatus(KnobStatus status) => false;
     }
 }

@@ -18,7 +18,7 @@ namespace DalroVio.Audio.Models.PhysicalControls {
     /// Selector whose positions each link one audio source to a set of zones; the zones it controls
     /// become the static parameters of its sound-routing event action.
     /// </summary>
-    public class SourceSelectorEntity : SelectorEntity<ISourceSelectorPosition>, ISourceSelectorEntity, ICanControlZones {
+    public class SourceSelectorEntity : SelectorEntity<ISourceSelectorPosition>, DalroVio.Audio.Entities.PhysicalEntities.ISourceSelectorEntity, ICanControlZones {
         private readonly CanControlZonesEntityHelper m_controlZonesHelper;
         public IReadOnlyObservableList<IZone> ControlledZones => m_controlZonesHelper.ControlledZones;
 

@@ -6,7 +6,7 @@ namespace DalroVio.Audio.Common.Windows.GPI
     /// <summary>
     /// A general-purpose input block that holds at most one assigned physical entity.
     /// </summary>
-    public interface IGpi : IBlock
+    public interface IGpi : IBlock, ISupportGlobalIndex
     {
         bool IsAssigned { get; }
 

@@ -1,4 +1,4 @@
-using DalroVio.Audio.Common.Wrappers;
+using DalroVio.Audio.Common.Windows.Wrappers;
 using System.Collections.Generic;
 
 namespace DalroVio.Audio.Common.Windows.GPI

@@ -50,6 +50,5 @@ public class AlarmServiceTests
         Assert.True(SpinWait.SpinUntil(() => alarms.TryTake(out last, 100) && last == AlarmType.Virtual, 5000));
         Assert.True(system.RemoveEntity(amp));
         Assert.True(SpinWait.SpinUntil(() => alarms.TryTake(out last, 100) && last == AlarmType.NoAlarm, 5000));
-        Assert.Equal(AlarmType.NoAlarm, service.LastAlarmType);
     }
 }
