@@ -12,6 +12,7 @@ using Xunit;
 
 namespace Armonia.Tests.UIViewModels
 {
+    [Collection("Caliburn IoC")]
     public class XOverMatchTests
     {
         // The dialog's title is localised in the culture of the program's culture host.

@@ -6,7 +6,7 @@ using Xunit;
 namespace Armonia.Tests.WebSDKCompanies
 {
     // Requests carry the shared token manager's bearer, so these run with the identity tests, one at a time.
-    [Collection("identity")]
+    [Collection("Caliburn IoC")]
     public class CompaniesClientTests
     {
         static LocalPeer CompaniesPeer(Func<PeerRequest, (int, string)> reply)

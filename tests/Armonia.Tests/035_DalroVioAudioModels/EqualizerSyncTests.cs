@@ -22,6 +22,7 @@ using Xunit;
 
 namespace Armonia.Tests.AudioModels
 {
+    [Collection("Caliburn IoC")]
     public class EqualizerSyncTests
     {
         // The concrete equalizers (DSP4, groups) live in other folders; these give the abstract

@@ -19,6 +19,7 @@ using Xunit;
 
 namespace Armonia.Tests.Equalizers
 {
+    [Collection("Caliburn IoC")]
     public class EqualizerFilterTests
     {
         // The host's custom-curve library, which every equalizer's monitor looks up: empty here.

@@ -9,7 +9,7 @@ using Xunit;
 namespace Armonia.Tests.WebSDKOAuth
 {
     // The token manager is one per process: every test that uses it runs in this collection, one at a time.
-    [Collection("identity")]
+    [Collection("Caliburn IoC")]
     public class IdentityTests
     {
         const string NewTokens = "{\"access_token\":\"A2\",\"refresh_token\":\"R2\",\"expires_in\":3600}";

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Armonia.Tests.WebSDKOAuth
 {
-    [Collection("identity")]
+    [Collection("Caliburn IoC")]
     public class LoginManagerTests
     {
         const string User = "{\"UserName\":\"ann@example.org\",\"Id\":\"u1\",\"Claims\":[{\"ClaimType\":\"FLEXA\",\"ClaimValue\":\"exportsnapshot\"}]}";

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Armonia.Tests.WebSDKCloudProjects
 {
-    [Collection("identity")]
+    [Collection("Caliburn IoC")]
     public class CloudProjectsClientTests
     {
         // CurrentApi is the clients' base-address setting; its Api is built on the peer's address.

@@ -58,7 +58,7 @@ namespace Armonia.Tests.Events
     }
 
     // the service provider is global: the classes that set their own share one collection and set it per test
-    [Collection("identity")]
+    [Collection("Caliburn IoC")]
     public class EventTests
     {
         public EventTests() => new PIoCServiceProvider(new[] { new TypeCatalog(typeof(ProjectInfos), typeof(Session)) });

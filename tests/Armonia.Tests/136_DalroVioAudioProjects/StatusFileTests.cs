@@ -17,7 +17,7 @@ using Xunit;
 
 namespace Armonia.Tests.AudioProjects;
 
-[Collection("identity")]
+[Collection("Caliburn IoC")]
 public class StatusFileTests
 {
     // The cloud tree's folder names are localised in the culture of the program's culture host.

@@ -10,6 +10,7 @@ using Xunit;
 
 namespace Armonia.Tests.ModelsAdau
 {
+    [Collection("Caliburn IoC")]
     public class PresetHelperTests
     {
         [Export(typeof(IProvidePresetsDirectory))]
