@@ -3,7 +3,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using DalroVio.BaseImplementations;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.Entities;
 using DalroVio.Audio.Common;

@@ -2,7 +2,6 @@ using DalroVio.Audio.Common.Interfaces;
 using DalroVio.BaseImplementations;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
-using DalroVio.MVVM.BaseClasses;
 using System.ComponentModel;
 
 namespace DalroVio.Audio.Models.Flexa.ViewModels
