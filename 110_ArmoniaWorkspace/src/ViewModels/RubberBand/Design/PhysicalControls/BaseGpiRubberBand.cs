@@ -1,5 +1,5 @@
 using Armonia.Workspace.States;
-using DalroVio.Audio.Entities.PhysicalEntities;
+using DalroVio.Audio.Common.Windows.PhysicalEntities;
 using System.Collections.Specialized;
 using System.Linq;
 

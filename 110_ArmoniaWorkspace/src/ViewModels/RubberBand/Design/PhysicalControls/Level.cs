@@ -1,7 +1,6 @@
 using Armonia.Workspace.States;
 using DalroVio.Audio.Controls.ViewModels;
 using DalroVio.Audio.Entities.PhysicalEntities;
-using DalroVio.Audio.Resources;
 using DalroVio.Globalization;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls

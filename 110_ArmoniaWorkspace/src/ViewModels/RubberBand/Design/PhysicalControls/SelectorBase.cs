@@ -1,6 +1,6 @@
 using Armonia.Workspace.States;
 using Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls.Popups.Bases;
-using DalroVio.Audio.Entities.PhysicalEntities;
+using DalroVio.Audio.Windows.PhysicalEntities;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls
 {
@@ -11,7 +11,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls
     public abstract class SelectorBase<TSelector, TPosition> : 
         BaseGpiRubberBand<TSelector>
         where TSelector : class, ISelectorEntity<TPosition>
-        where TPosition : class, DalroVio.Audio.Entities.PhysicalEntities.ISelectorPosition
+        where TPosition : class, DalroVio.Audio.Windows.PhysicalEntities.ISelectorPosition
     {
 
         public ISelectorPopupBase<TSelector, TPosition> PatchingPopup { get; set; }

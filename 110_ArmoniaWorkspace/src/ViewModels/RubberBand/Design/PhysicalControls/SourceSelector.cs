@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls
 {
-    public class SourceSelector : SelectorBase<ISourceSelectorEntity, ISourceSelectorPosition>
+    public class SourceSelector : SelectorBase<ISourceSelectorEntity, DalroVio.Audio.Windows.PhysicalEntities.ISourceSelectorPosition>
     {
         public SourceSelector(BaseWorkspaceState parent) :
             base(parent)

@@ -3,16 +3,13 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Armonia.Workspace.Threading;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.PhysicalEntities;
+using DalroVio.Audio.Common.Windows.PhysicalEntities;
 using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Collections.Threading;
-using DalroVio.Entities.EntityModels;
 using DalroVio.MVVM.Windows.Collections;
 using DalroVio.Network;
-using DalroVio.Threading.Handlers;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls.Popups.Bases
 {

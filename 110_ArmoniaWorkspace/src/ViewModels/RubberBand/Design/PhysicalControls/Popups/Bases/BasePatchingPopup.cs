@@ -3,7 +3,6 @@ using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.PhysicalEntities;
 using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Collections.ObjectModel;
-using DalroVio.Entities.EntityModels;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls.Popups.Bases
 {

@@ -1,4 +1,5 @@
-using DalroVio.Audio.Entities.PhysicalEntities;
+using DalroVio.Audio.Windows.PhysicalEntities;
+using DalroVio.Audio.Common.Windows.PhysicalEntities;
 using DalroVio.Collections.ObjectModel;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls.Popups.Bases
