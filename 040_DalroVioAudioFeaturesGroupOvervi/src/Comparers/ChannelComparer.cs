@@ -1,5 +1,6 @@
 using System.Collections;
 using DalroVio.Windows.Grouping;
+using DalroVio.Entities.Grouping;
 
 namespace DalroVio.Audio.Features.GroupOverview.Comparers
 {
