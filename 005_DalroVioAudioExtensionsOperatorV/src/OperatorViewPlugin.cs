@@ -12,6 +12,7 @@ using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Enums;
 using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Extensions.OperatorView.Localization;
+using DalroVio.Audio.Extensions.OperatorView.ViewModels;
 using DalroVio.Audio.Extensions.OperatorView.ViewModels.Options;
 using DalroVio.Audio.Extensions.OperatorView.Web;
 using DalroVio.DataMining.Interfaces;
@@ -23,7 +24,6 @@ using DalroVio.Globalization;
 using DalroVio.MVVM.Windows;
 using DalroVio.MVVM.Windows.Extensions;
 using DalroVio.Plugins;
-using DalroVio.Settings;
 using DalroVio.Xml.Serialization;
 using Caliburn.Micro;
 

@@ -66,6 +66,31 @@ namespace Armonia.UI
         void ShowDesynchWindow(object rootViewModel, object item, string title = null);
 
         /// <summary>
+        /// Shows the login box.
+        /// </summary>
+        MessageBoxResult ShowLoginBox();
+
+        /// <summary>
+        /// Shows the trial/licence check box at start; its result says whether a registered user logged in.
+        /// </summary>
+        PM.CheckLicenseBoxReturn ShowCheckLicenseBox();
+
+        /// <summary>
+        /// Shows the licence box; the unlock code entered, if any, is handed back.
+        /// </summary>
+        UI.LicenseBox.LicenseBoxReturn ShowLicenseBox(out string unlockCode);
+
+        /// <summary>
+        /// Shows the upgrade-to-3.0 prompt for the given releases.
+        /// </summary>
+        PM.UpgradeTo30MessageBoxResult ShowUpgradeTo30MessageBox(IEnumerable<DalroVio.AutoUpdate.VersionDetails> versions);
+
+        /// <summary>
+        /// Shows the desynchronization message box.
+        /// </summary>
+        DalroVio.MVVM.Windows.MessageBoxes.AdvancedMessageBoxResult ShowDesyncMessageBox(object rootViewModel, string message, string title = null, DalroVio.MVVM.Windows.MessageBoxes.AdvancedMessageBoxButton buttons = default(DalroVio.MVVM.Windows.MessageBoxes.AdvancedMessageBoxButton), MessageBoxImage image = MessageBoxImage.Asterisk, DalroVio.MVVM.Windows.MessageBoxes.AdvancedMessageBoxResult defaultResult = DalroVio.MVVM.Windows.MessageBoxes.AdvancedMessageBoxResult.OK, object context = null);
+
+        /// <summary>
         /// Opens the offline finder on the given tab.
         /// </summary>
         void ShowOfflineObjectsFinder(UI.OfflineObjFinder.OfflineObjFinderMode mode);
@@ -102,6 +127,8 @@ namespace Armonia.UI
     public delegate void ShowCurrentWindowTools(object viewModel);
 
     public delegate void ShowDesyncBehavior(bool show, LocalizationSource source, string key, params object[] args);
+
+    public delegate DalroVio.MVVM.Windows.MessageBoxes.AdvancedMessageBoxResult ShowDesyncMessageBox(string message, string title = null, MessageBoxImage image = MessageBoxImage.Asterisk, DalroVio.MVVM.Windows.MessageBoxes.AdvancedMessageBoxResult defaultResult = DalroVio.MVVM.Windows.MessageBoxes.AdvancedMessageBoxResult.OK);
 
     public interface ICloudProjectsDesyncBox
     {

@@ -32,5 +32,6 @@ namespace Armonia.UI
         InputEqualizer, //Sub page from [Equalizer] settings pane
         PreOutputEqualizer, //Sub page from [Equalizer] settings pane
         OutputEqualizer, //Sub page from [Equalizer] settings pane
+        Configuration,  //Sub page opened from an operator view widget
     }
 }

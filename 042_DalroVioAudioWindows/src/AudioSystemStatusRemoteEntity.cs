@@ -114,6 +114,21 @@ namespace DalroVio.Audio.Windows
         }
 
         /// <summary>
+        /// The easy-swap id the remote entity was added with (empty when none).
+        /// </summary>
+        public string EasySwapId
+        {
+            get
+            {
+                return m_EasySwapId;
+            }
+            set
+            {
+                m_EasySwapId = value;
+            }
+        }
+
+        /// <summary>
         /// Returns the second '|'-separated field of UniqueId, or an empty string when there is
         /// none. Example: "A|1234|x" gives "1234", "A" gives "".
         /// </summary>
@@ -139,6 +154,7 @@ namespace DalroVio.Audio.Windows
         /// </summary>
         private string m_CommunicationId = "";
         private string m_EntityGuid = "";
+        private string m_EasySwapId = "";
         private string m_Id = "";
         private string m_LinkId = "";
         private string m_ModelId = "";

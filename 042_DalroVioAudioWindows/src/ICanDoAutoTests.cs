@@ -36,7 +36,19 @@ namespace DalroVio.Audio.Windows
         /// <summary>
         /// Manages the state of the network interfaces.
         /// </summary>
-        NetworkInterfacesStateManage
+        NetworkInterfacesStateManage,
+        /// <summary>
+        /// Shows and hides the details of each entity.
+        /// </summary>
+        ShowHideDetails,
+        /// <summary>
+        /// Saves the entities' settings.
+        /// </summary>
+        SaveSettings,
+        /// <summary>
+        /// Restores the entities' default settings.
+        /// </summary>
+        RestoreDefault
     }
 }
 

@@ -9,7 +9,7 @@ namespace DalroVio.Audio.Common.Adau
     using Adau;
     using Audio.Common.Adau.Commands.Base;
     using Audio.Common.Adau.Commands.DSP;
-    using Extensions;
+    using DalroVio.Extensions;
 
     /// <summary>
     /// Collection of methods that helps to convert basic DSP parameters into stream data

@@ -1,11 +1,12 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Grouping;
 using DalroVio.Entities.Interfaces;
 
 namespace DalroVio.Entities.Windows
 {
-    public interface IGroupOverview : IGroupable, IProvideOverallMute, IProvideOverallPolarity, IProvideOverallGain, IProvideOverallDelay
+    public interface IGroupOverview : IGroupable, IProvideOverallMute, IProvideOverallPolarity, IProvideOverallGain, IProvideOverallDelay, INotifyPropertyChanged
     {
         /// <summary>
         /// Each Way value comes with Minimum and Maximum members giving the range to display it

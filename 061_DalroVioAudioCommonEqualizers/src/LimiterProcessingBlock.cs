@@ -41,6 +41,12 @@ namespace DalroVio.Audio.Common
         public LockerComponent LockingComponent { get; private set; }
         public LockableRemoteableComponent.FireableLockingComponent<string> LockingState { get; private set; }
 
+        /// <summary>
+        /// Whether the limiter is shown (kept in the status, not sent to the device); a derived
+        /// limiter turns it on when it is enabled.
+        /// </summary>
+        public EditableComponent<bool> IsVisible { get; private set; }
+
         #endregion
 
         #region Constructors
@@ -61,6 +67,9 @@ namespace DalroVio.Audio.Common
             // the constructor argument.
             UseGain = useGain;
             UseFreqShaping = useFreqShaping;
+
+            IsVisible = new EditableComponent<bool>(this, new StateDetails<bool>(false)) { Name = nameof(IsVisible) };
+            AddComponent(IsVisible);
 
             if (UseFreqShaping)
             {

@@ -47,9 +47,10 @@ namespace DalroVio.Windows
         /// <paramref name="element"/> and its ancestors, nearest first, that are of type
         /// <typeparamref name="T"/> and match the predicate.
         /// </summary>
-        public static IEnumerable<T> FindUp<T>(this DependencyObject element, Predicate<T> predicate = null) where T : DependencyObject
+        public static IEnumerable<T> FindUp<T>(this DependencyObject element, Predicate<T> predicate = null, int maxDepth = -1) where T : DependencyObject
         {
-            for (var current = element; current != null; current = getParent(current))
+            var depth = 0;
+            for (var current = element; current != null && (maxDepth < 0 || depth <= maxDepth); current = getParent(current), depth++)
             {
                 if (current is T match && (predicate == null || predicate(match)))
                 {

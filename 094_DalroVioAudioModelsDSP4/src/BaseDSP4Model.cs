@@ -22,6 +22,7 @@ using DalroVio.Graphics.Enums;
 using DalroVio.Network;
 using DalroVio.Versioning;
 
+using GetStatus = DalroVio.Audio.Common.DSP4.Commands.GetStatus;
 namespace DalroVio.Audio.Models.DSP4
 {
     public abstract class BaseDSP4Model : BaseRemoteableEntityModel, IComponentAwareEntityModel, IEventDefinitionProvider, IProvideFirmwareReferences, IProvideFwVersionParse, IActiveSpeakerModel, ICanHaveDefaultPreset

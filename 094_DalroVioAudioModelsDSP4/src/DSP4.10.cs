@@ -11,6 +11,9 @@ using DalroVio.Entities.ActiveSpeakers;
 using DalroVio.Entities;
 using DalroVio.Events.Interfaces;
 
+using DalroVio.Entities.Windows;
+using DalroVio.Windows.Grouping;
+using IProvideOverallMute = DalroVio.Entities.Interfaces.IProvideOverallMute;
 namespace DalroVio.Audio.Models.DSP4
 {
 #pragma warning disable

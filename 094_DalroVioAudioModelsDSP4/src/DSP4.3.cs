@@ -1,6 +1,8 @@
 namespace DalroVio.Audio.Models.DSP4
 {
 	using DalroVio.Audio.Common;
+	using DalroVio.Audio.Common.DSP4.Commands.Input;
+	using DalroVio.Audio.Components.Descriptors;
 	using DalroVio.Audio.Common.DSP4;
 	using DalroVio.Audio.Common.DSP4.Commands;
 	using DalroVio.Audio.Common.DSP4.Commands.PresetLocking;

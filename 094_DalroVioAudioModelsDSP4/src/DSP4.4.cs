@@ -3,6 +3,7 @@ using DalroVio.Audio.Common.DSP4.Commands;
 using DalroVio.Audio.Common.DSP4.Commands.Group;
 using DalroVio.Audio.Common.DSP4.Commands.Output;
 using DalroVio.Audio.Common.DSP4.Commands.PreOutput;
+using DalroVio.Audio.Common.DSP4.Operations;
 using DalroVio.Audio.Common.KDSP;
 using DalroVio.Audio.Common.Operations;
 using DalroVio.Audio.Common.Groups;

@@ -32,7 +32,6 @@ using DalroVio.Globalization;
 using DalroVio.Mathematics;
 using DalroVio.Network;
 using DalroVio.Audio.Common.Commands;
-using IDigitalInput = DalroVio.Audio.Models.DSP4.Interfaces.IDigitalInput;
 
 #pragma warning disable CS1591
 

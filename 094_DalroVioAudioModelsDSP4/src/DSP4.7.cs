@@ -14,7 +14,6 @@ using DalroVio.Audio.Entities.Presets;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;
 using DalroVio.Audio.Models.DSP4.Localization;
 using DalroVio.Audio.Models.Equalizers;
-using DalroVio.Audio.Models.Groups;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Entities;
 using DalroVio.Entities.ActiveSpeakers;
@@ -29,11 +28,15 @@ using DalroVio.Network;
 using DalroVio.Threading;
 using DalroVio.Utilities;
 
+using System;
+using System.Collections.Generic;
 using System.Text;
 using System.Threading;
 
 using DSP4 = DalroVio.Audio.Models.DSP4;
 
+using DalroVio.Entities.Windows;
+using IProvideOverallMute = DalroVio.Entities.Interfaces.IProvideOverallMute;
 namespace DalroVio.Audio.Models.DSP4;
 
 public partial class DSP4 : SynchronizableEntity, IFeatureable, IPresetManageable, ISupportPresetLoad, ISupportPresetSave, ISupportPresetLock, ISupportPresetImport, ISupportPresetManagement,

@@ -38,6 +38,7 @@ using DalroVio.Globalization;
 using DalroVio.Graphics.Media;
 using DalroVio.Network.Abstraction;
 
+using DalroVio.Audio.Common.Wrappers;
 namespace DalroVio.Audio.Models.DSP4
 {
     public partial class DSP4 : SynchronizableEntity, IFeatureable,

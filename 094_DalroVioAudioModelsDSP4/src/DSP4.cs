@@ -34,6 +34,11 @@ using System.Net;
 using System.Text;
 using System.Threading;
 
+using DalroVio.Audio.Common.Components.Descriptors;
+using DalroVio.Audio.Common.Wrappers;
+using DalroVio.Entities.Windows;
+using DalroVio.Windows.Grouping;
+using IProvideOverallMute = DalroVio.Entities.Interfaces.IProvideOverallMute;
 namespace DalroVio.Audio.Models.DSP4
 {
     public partial class DSP4 : SynchronizableEntity, IFeatureable, IPresetManageable, ISupportPresetLoad, ISupportPresetSave, ISupportPresetLock, ISupportPresetImport, ISupportPresetManagement, ISupportOutputVoltageLevel, IProvideGainReduction, IProvideMainsPresence, IProvideCurrentPresetInfo, ISupportPresetModified, ISupportInputProcessing, IFirmwareVersionsAwareComponentContainer, IGroupOverview, IProvideOverallMute, IProvideOverallPolarity, IProvideOverallGain, IProvideOverallDelay, IAdvancedGroupWrappable, IBasicGroupWrappable, ISupportAuxPresetCommand, IProvideRoleInfo, IMonitorable, ILogMeasures, ISupportChannelAvailability, IProvideMainMute, IProvideWaysCount, IHaveDspLoadLimitations, ISupportBypassInputEq, IProvideWsMutes, IArrayGroupableEntity, IProvideNetworkConfig, IProvideNetworkApplying, ISupportTuneSystemTest, IProvideRbMute, IProvideTemperature, IProvideTemperatureThresholds, IProvideDelayOnLoadingPreset
@@ -76,7 +81,6 @@ namespace DalroVio.Audio.Models.DSP4
         private string m_AdditionalDescription = string.Empty;
         private Timer m_FailedCommandsTimer;
         private Timer m_ErrorTimer;
-        private bool m_isImportingPaw;
         private AdvancedGroupGenerationToken m_PendingGenerationToken;
         private List<DSP4Channel> m_availableChannels = new List<DSP4Channel>();
 

@@ -27,6 +27,8 @@ using DalroVio.Entities.Components;
 using IComponent = DalroVio.Entities.Components.IComponent;
 using DalroVio.Entities.Interfaces;
 using DalroVio.Entities;
+using DalroVio.Audio.Models.KDSPSeries;
+using IProvideOverallMute = DalroVio.Audio.Common.Interfaces.IProvideOverallMute;
 
 #endregion
 
@@ -141,7 +143,7 @@ namespace DalroVio.Audio.Models.DSP4
         {
             // The channel must sit under an entity whose model supports components; otherwise
             // construction fails here.
-            var entity = this.ParentOrDefault(x => x is IEntity) as IEntity;
+            var entity = this.ParentOrDefault<IComponentContainer>(x => x is IEntity) as IEntity;
 
             if (entity == null)
                 throw new InvalidOperationException("The Channel requires a parent entity");

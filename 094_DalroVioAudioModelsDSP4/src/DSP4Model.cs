@@ -9,6 +9,7 @@ using DalroVio.Entities.Grouping;
 using DalroVio.FirmwareUpdate;
 using DalroVio.Network;
 
+using DalroVio.Windows.Grouping;
 namespace DalroVio.Audio.Models.DSP4
 {
     /// <summary>

@@ -10,6 +10,7 @@ namespace DalroVio.Audio.Models.DSP4
 	using DalroVio.Entities;
 	using DalroVio.Entities.Components;
 	using DalroVio.Entities.Components.Base;
+	using DalroVio.Entities.Extensions;
 
 	/// <summary>
 	/// Holds one channel's impedance readings, each filled only from device messages addressed to

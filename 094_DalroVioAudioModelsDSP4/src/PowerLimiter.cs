@@ -113,7 +113,7 @@ namespace DalroVio.Audio.Models.DSP4
         /// </summary>
         private void InitializeComponents()
         {
-            var parentEntity = this.ParentOrDefault(x => x is IEntity) as IEntity;
+            var parentEntity = this.ParentOrDefault<IComponentContainer>(x => x is IEntity) as IEntity;
             if (parentEntity == null) throw new InvalidOperationException("The PowerLimiter requires a parent entity");
 
             var model = parentEntity.Model as IComponentAwareEntityModel;

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using DalroVio.Entities.Components;
 
 namespace DalroVio.Entities
@@ -11,6 +12,8 @@ namespace DalroVio.Entities
     public class AlarmSentry : INotifyPropertyChanged, IDisposable
     {
         private readonly IRemoteComponent m_Component;
+        private readonly INotifyPropertyChanged[] m_Sources;
+        private readonly string[] m_Properties;
         private readonly AlarmEvaluator<object> m_Evaluator;
         private AlarmSeverity m_Severity;
 
@@ -22,6 +25,28 @@ namespace DalroVio.Entities
             m_Evaluator = evaluator ?? throw new ArgumentNullException(nameof(evaluator));
             Description = description;
             m_Component.PropertyChanged += OnComponentPropertyChanged;
+            m_Severity = Evaluate();
+        }
+
+        /// <summary>
+        /// A sentry over several sources: the evaluator gets an object[] holding, by position, the value of
+        /// each source's named property, and is asked again whenever one of them changes.
+        /// </summary>
+        public AlarmSentry(INotifyPropertyChanged[] sources, string[] properties, AlarmEvaluator<object> evaluator, string description)
+        {
+            m_Sources = sources ?? throw new ArgumentNullException(nameof(sources));
+            m_Properties = properties ?? throw new ArgumentNullException(nameof(properties));
+            if (sources.Length != properties.Length)
+            {
+                throw new ArgumentException("One property name is needed for each source", nameof(properties));
+            }
+            m_Evaluator = evaluator ?? throw new ArgumentNullException(nameof(evaluator));
+            m_Component = sources.OfType<IRemoteComponent>().FirstOrDefault();
+            Description = description;
+            foreach (var source in sources.Distinct())
+            {
+                source.PropertyChanged += OnSourcePropertyChanged;
+            }
             m_Severity = Evaluate();
         }
 
@@ -48,6 +73,16 @@ namespace DalroVio.Entities
 
         private AlarmSeverity Evaluate()
         {
+            if (m_Sources != null)
+            {
+                var values = new object[m_Sources.Length];
+                for (int i = 0; i < m_Sources.Length; i++)
+                {
+                    values[i] = m_Sources[i].GetType().GetProperty(m_Properties[i])?.GetValue(m_Sources[i]);
+                }
+                return m_Evaluator(values);
+            }
+
             return m_Component.IsRemoteStateValid ? m_Evaluator(m_Component.RemoteState) : AlarmSeverity.Blank;
         }
 
@@ -55,17 +90,38 @@ namespace DalroVio.Entities
         {
             if (e.PropertyName == nameof(IRemoteComponent.RemoteState) || e.PropertyName == nameof(IRemoteComponent.IsRemoteStateValid))
             {
-                var severity = Evaluate();
-                if (severity != m_Severity)
-                {
-                    m_Severity = severity;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Severity)));
-                }
+                UpdateSeverity();
+            }
+        }
+
+        private void OnSourcePropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (Array.IndexOf(m_Properties, e.PropertyName) >= 0)
+            {
+                UpdateSeverity();
+            }
+        }
+
+        private void UpdateSeverity()
+        {
+            var severity = Evaluate();
+            if (severity != m_Severity)
+            {
+                m_Severity = severity;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Severity)));
             }
         }
 
         public void Dispose()
         {
+            if (m_Sources != null)
+            {
+                foreach (var source in m_Sources.Distinct())
+                {
+                    source.PropertyChanged -= OnSourcePropertyChanged;
+                }
+                return;
+            }
             m_Component.PropertyChanged -= OnComponentPropertyChanged;
         }
     }

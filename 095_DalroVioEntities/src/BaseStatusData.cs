@@ -4,6 +4,8 @@ namespace DalroVio.Entities {
   /// </summary>
   public enum BaseStatusData {
     Supported = 0,
-    Unsupported = 1
+    Unsupported = 1,
+    DataNotValid,
+    Incompatible
   }
 }

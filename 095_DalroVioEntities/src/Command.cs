@@ -40,6 +40,17 @@ namespace DalroVio.Entities
     protected bool m_IgnoreDesynchronizationAfterCommandExecution;
     public object[] Parameters { get; set; }
 
+    /// <summary>
+    /// The answer a protocol handler read back for this command (null when none came).
+    /// </summary>
+    public object Response { get; private set; }
+
+    public void OnResponse(object response)
+    {
+      Response = response;
+    }
+
+
     protected Command()
     {
       // Null here, unlike the params constructor, which gets an empty array when called with no

@@ -14,7 +14,8 @@ namespace DalroVio.Entities
     Hid,
     WIZnet,
 
-    // The name other versions give to IpAddress.
-    IP = IpAddress
+    // The names other versions give to IpAddress.
+    IP = IpAddress,
+    Ethernet = IpAddress
   }
 }

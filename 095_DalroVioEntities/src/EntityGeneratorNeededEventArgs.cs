@@ -19,5 +19,11 @@ namespace DalroVio.Entities
       EntityType = entityType;
       Tag = tag;
     }
+
+    public EntityGeneratorNeededEventArgs()
+      : this(null)
+    {
+    }
+
   }
 }

@@ -18,6 +18,14 @@ namespace DalroVio.Entities
         /// <summary>
         /// Name another version gives to <see cref="Active"/>.
         /// </summary>
-        CORRECT = Active
+        CORRECT = Active,
+
+        /// <summary>
+        /// Name another version gives to <see cref="Active"/>.
+        /// </summary>
+        Up = Active,
+
+        Online = Active
     }
+
 }

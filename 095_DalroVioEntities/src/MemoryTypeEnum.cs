@@ -25,6 +25,11 @@ namespace DalroVio.Entities
         Persistent,
         SPIFlash,
 
+        // Memories 035's K amplifiers name (the product memory they poll the preset name from, the
+        // second user memory a preset load waits less for); values not given by the sources.
+        Product,
+        USER2,
+
         // Names the ADAU model families give to the same memories.
         Eeprom = EEPROM,
         PresetMemory = PRESET

@@ -217,6 +217,31 @@ namespace DalroVio.Entities
         }
 
         /// <summary>
+        /// Toggles the identification (blinking) of the linked device; with <paramref name="executeCommand"/>
+        /// the model's identification command is sent, told to turn off when the identification stops.
+        /// </summary>
+        public void IdentifyMySelf(bool executeCommand = true)
+        {
+            IdentificationRunning = !IdentificationRunning;
+
+            if (executeCommand && OwnerModel is IRemoteableEntityModel model && model.IdentificationCommand != null)
+            {
+                var commands = model.IdentificationCommand is BaseAggregatedCommand aggregated
+                    ? (IEnumerable<Command>)aggregated.Commands
+                    : new[] { model.IdentificationCommand };
+                foreach (var command in commands)
+                {
+                    if (command is IIdentificationCommand identification)
+                    {
+                        identification.TurnOff = !IdentificationRunning;
+                    }
+                    InvokeCommand(command, true);
+                }
+            }
+        }
+
+
+        /// <summary>
         /// Whether the linked device may be used by the currently open system (copied from its wrapper; true when unlinked).
         /// </summary>
         public bool IsValidForTheCurrentSystem

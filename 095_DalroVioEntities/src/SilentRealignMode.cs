@@ -7,6 +7,13 @@ namespace DalroVio.Entities
     public enum SilentRealignMode
     {
         None,
-        ForceRemoteValue
+        ForceRemoteValue,
+        ReadingOnly,
+
+        // Modes 035's K models and its periodic-invocations plug-in name (values not given by the
+        // sources; any mode other than None pushes silently, SynchronizableEntity tests only that).
+        Automatic,
+        StartupOnly
     }
+
 }

@@ -61,6 +61,38 @@ public enum StatusOperation
     ForTransport,
     Send,
 
+    /// <summary>
+    /// A status applied because the device is imported, moved or removed in a system (the DSP4
+    /// entity marks the PAW import as in progress on each).
+    /// </summary>
+    Import,
+    Move,
+    Remove,
+
+    Data,
+    EditorSaveFile,
+    Upload,
+    SetUserCache,
+    Writeable,
+
+    /// <summary>
+    /// Operations of 001's project files and management service (another version): a user import/export of an
+    /// entity tree, a template import, a restore from an undo point, an entity read from a project file, a
+    /// minimal merge (template), the fast-downloadable part of a status, a system clear before a load (with or
+    /// without re-applying dependencies), a status for the WCF service and a shallow (no children) status.
+    /// </summary>
+    UserImport,
+    UserExport,
+    TemplateImport,
+    Restore,
+    ReadFromFile,
+    MergeMinimal,
+    GetFastDownloadable,
+    Clearing,
+    ClearingApplyNoDependencies,
+    DeepAwareWCF,
+    Shallow,
+
     // Names other versions give to the default operation: their GetStatus/SetStatus overrides
     // take them as the default argument, where IStatusAware takes Undefined, and no code
     // tells them apart from it (the default's ToString may give any of these names; no code
@@ -86,5 +118,11 @@ public enum StatusOperation
     Normal = Undefined,
     FILE = Undefined,
     Both = Undefined,
-    Partial = Undefined
+    Partial = Undefined,
+    Process = Undefined,
+    Recall = Undefined,
+    SetStatusFromProperty = Undefined,
+
+    // The name 035's K amplifier gives to Copy.
+    SetCopy = Copy
 }

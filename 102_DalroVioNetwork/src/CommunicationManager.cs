@@ -698,7 +698,9 @@ namespace DalroVio.Network
             bool expected = connection != null && connection._OnMessageReceived(message, out reference, out reason);
             if (!expected && !(message is IInitializationMessage))
             {
+                entity.GetConversionContext()?._OnUnsubscribedMessage(message);
                 MessageIgnored?.Invoke(this, new MessageIgnoredEventArgs(link, entity, message, reason));
+
                 return;
             }
 

@@ -29,7 +29,24 @@ namespace DalroVio.Network
             return m_seed;
         }
 
+        /// <summary>
+        /// The last message received for the entity that answered no pending request, taken from the
+        /// context; null when none is waiting. Handlers read here the answer to a read they yielded.
+        /// </summary>
+        public Messages.IncomingMessage WaitNextUnsubscribed()
+        {
+            return System.Threading.Interlocked.Exchange(ref m_unsubscribed, null);
+        }
+
+        internal void _OnUnsubscribedMessage(Messages.IncomingMessage message)
+        {
+            m_unsubscribed = message;
+        }
+
+        private Messages.IncomingMessage m_unsubscribed;
+
         public static int GetUniqueMessageId(ConversionContext context)
+
         {
             // A null context yields 0.
             return context?.GetUniqueMessageId() ?? 0;

@@ -32,6 +32,14 @@ namespace DalroVio.Events
         }
 
         /// <summary>
+        /// As the full constructor, evaluated at once on each change (<see cref="AutoEvaluationMode.Forced"/>).
+        /// </summary>
+        public MultiValueObservableCondition(Predicate<object>? evaluableChecker, TryExtract<T>? extractor, Func<object, T, string, bool>? eventFilter, Extract<T, object[]> valuesExtractor, Evaluate<MultiValueObservableSnapshot<T>, MultiValueObservableEvaluation<T>> evaluator, TimeSpan activateDelay, TimeSpan deactivateDelay)
+            : this(evaluableChecker, extractor, eventFilter, valuesExtractor, evaluator, activateDelay, deactivateDelay, AutoEvaluationMode.Forced)
+        {
+        }
+
+        /// <summary>
         /// Gets a snapshot of the state of the target object
         /// </summary>
         /// <param name="target">The target</param>

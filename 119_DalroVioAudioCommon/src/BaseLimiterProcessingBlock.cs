@@ -35,7 +35,10 @@ namespace DalroVio.Audio.Common
             TimeReleaseAux,
             TimeReleasePfc,
             Attack,
-            Recover
+            Recover,
+            StandardThreshold,
+            InputFilterAttackTimeSec,
+            InputFilterReleaseTimeSec
         }
 		#endregion
 

@@ -245,12 +245,16 @@ namespace DalroVio.Audio.Common
                 ?? m_Components.FirstOrDefault(c => c.Name == subItemPath);
         }
 
-        public void RemoveBlock(IBlock block)
+        /// <summary>
+        /// Removes a child block; false when this block did not hold it.
+        /// </summary>
+        public bool RemoveBlock(IBlock block)
         {
             if (!m_Blocks.Remove(block))
-                return;
+                return false;
             OnBlockRemoved(block);
             OnPropertyChanged(nameof(Blocks));
+            return true;
         }
 
         protected virtual void OnBlockAdded(IBlock block)

@@ -111,6 +111,12 @@ namespace DalroVio.Adau
         /// DefinitionTableEntry.Write.
         /// </summary>
         public static readonly int DefinitionTableEntrySize = 6;
+        /// <summary>
+        /// Byte offsets of the channel id, the address and the size inside an entry (see DefinitionTableEntry.Write).
+        /// </summary>
+        public static readonly int DefinitionTableEntryChannelIdByte = 1;
+        public static readonly int DefinitionTableEntryStartByte = 2;
+        public static readonly int DefinitionTableEntryEndByte = 4;
 
         private const string PROGRAM_FILE_SUFFIX = "_IC_1";
         private const string PARAMETERS_FILE_SUFFIX = "_IC_1_PARAM";

@@ -2,7 +2,8 @@ namespace DalroVio.Adau
 {
     /// <summary>
     /// Power module fitted in an ADAU based amplifier; each model names its own. The code only names and
-    /// compares these members (it never casts, stores or sends them), so they carry no explicit numbers.
+    /// compares these members (it never casts, stores or sends them); PLDCELL_HP carries the number a model
+    /// comment gives, the others none.
     /// </summary>
     public enum PowerModuleType
     {
@@ -26,7 +27,7 @@ namespace DalroVio.Adau
         Malta,
         MiniMod4DSP_LITE_LINE_LEVEL,
         OttoCanali,
-        PLDCELL_HP,
+        PLDCELL_HP = 221,
         PSM400,
         Pfc800
     }

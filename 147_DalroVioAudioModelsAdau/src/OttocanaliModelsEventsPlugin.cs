@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DalroVio.Audio.Events;
-using DalroVio.Audio.Events.Localization;
+using Armonia.Common.Events;
+using Armonia.Common.Events.Localization;
 using DalroVio.Audio.Models.Adau;
 using DalroVio.Audio.Models.Adau.Localization;
 using DalroVio.Audio.Models.Adau.OttoCanali;

@@ -1,6 +1,5 @@
 using DalroVio.Controls.Designer;
 using DalroVio.Extensions;
-using DalroVio.MVVM.ViewModels;
 
 namespace DalroVio.Audio.Extensions.OperatorView.Controls
 {

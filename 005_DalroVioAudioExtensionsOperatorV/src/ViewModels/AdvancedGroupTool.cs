@@ -1,8 +1,6 @@
 using DalroVio.Audio.Windows;
 using Newtonsoft.Json;
-using DalroVio.Audio.Extensions.OperatorView.Converters;
 using DalroVio.Audio.Extensions.OperatorView.Web.Dto;
-using DalroVio.Audio.Extensions.OperatorView.Models;
 using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Extensions.OperatorView.Views.Marker;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using DalroVio.Audio.Common.Groups;
-using DalroVio.Audio.Common.Sources;
 using DalroVio;
 using System;
 using System.Windows.Controls;
@@ -11,7 +10,6 @@ using DalroVio.Audio.Windows;
 using DalroVio.Audio.Extensions.OperatorView.Web;
 using DalroVio.Entities;
 using DalroVio.Entities.Interfaces;
-using DalroVio.Audio.Windows.Hosts;
 using DalroVio.Audio.Extensions.OperatorView.Web.Dto;
 using DalroVio.Audio.Extensions.OperatorView.Views.Marker;
 

@@ -10,6 +10,7 @@ using DalroVio.Audio.Projects.Status.AudioSystem;
 using DalroVio.Entities;
 using DalroVio.Globalization;
 using DalroVio.Audio.Common.Localization;
+using DalroVio.Audio.Projects.Status;
 
 namespace DalroVio.Audio.Extensions.OperatorView.ViewModels
 {

@@ -1,11 +1,11 @@
 using System;
+using System.Linq;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Threading;
-using Armonia.Common.Resources;
 using Caliburn.Micro;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Extensions.OperatorView.Commands;
@@ -14,7 +14,6 @@ using DalroVio.Audio.Extensions.OperatorView.ViewModels;
 using DalroVio.Audio.Extensions.OperatorView.Views.Marker;
 using DalroVio.Controls.DragDrop;
 using DalroVio.Controls.Designer;
-using DalroVio.Extensions.Interfaces;
 using DalroVio.Windows;
 using MouseEventArgs = System.Windows.Input.MouseEventArgs;
 using MouseEventHandler = System.Windows.Input.MouseEventHandler;
@@ -32,6 +31,9 @@ namespace DalroVio.Audio.Extensions.OperatorView.Views
         {
             InitializeComponent();
             ToolsManager.SetManager(designerBoxEntities, ToolsManager.Default);
+            // Tools are dragged from the toolbox and dropped on the designer.
+            DragDropManager.SetDragSourceAdvisor(toolBox, new DalroVio.Audio.Extensions.OperatorView.Views.DragDrop.OperatorDragSourceAdvisor());
+            DragDropManager.SetDropTargetAdvisor(designerBoxEntities, new DalroVio.Audio.Extensions.OperatorView.Views.DragDrop.EntitiesDropTargetAdvisor());
 
             DataContextChanged += OnDataContextChanged;
             Loaded += OperatorView_Loaded;
@@ -251,11 +253,27 @@ namespace DalroVio.Audio.Extensions.OperatorView.Views
         private void ModeToggleButton_Checked(object sender, RoutedEventArgs e)
         {
             UpdateGrid(false);
+            (DataContext as ViewModels.OperatorView)?.ToggleEditMode();
         }
 
         private void ModeToggleButton_Unchecked(object sender, RoutedEventArgs e)
         {
             UpdateGrid(true);
+            (DataContext as ViewModels.OperatorView)?.ToggleRunMode();
+        }
+
+        /// <summary>
+        /// Hands the selection to the view model and shows the properties the selected tools share.
+        /// </summary>
+        private void designerBoxEntities_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            var model = DataContext as ViewModels.OperatorView;
+            // SelectionChanged bubbles: lists inside the tools are not the designer's selection.
+            if (model == null || e.OriginalSource != designerBoxEntities) return;
+            model.SelectedDesignerBoxEntities.Clear();
+            model.SelectedDesignerBoxEntities.AddRange(designerBoxEntities.SelectedItems.Cast<object>());
+            model.OnSelectedItem(sender, e);
+            toolProperties.Content = model.SelectedTools.Count > 0 ? CommonToolsPropertiesFactory.PrepareToolProperties(model.SelectedTools) : null;
         }
 
         /// <summary>

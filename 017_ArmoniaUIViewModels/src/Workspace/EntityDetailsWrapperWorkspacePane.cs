@@ -5,7 +5,6 @@ namespace Armonia.UI.ViewModels.Workspace
     using DalroVio;
     using DalroVio.Entities;
     using DalroVio.Entities.Components.Base;
-    using DalroVio.Entities.Components.Base.Interfaces;
 
     /// <summary>
     /// Right-side pane for an entity's details, titled with the entity name.

@@ -10,6 +10,9 @@ namespace DalroVio.Windows.Grouping
         /// </summary>
         BasicGroup,
         AdvancedGroup,
-        ArrayGroup
+        ArrayGroup,
+        None,
+        Processing,
+        Metering
     }
 }

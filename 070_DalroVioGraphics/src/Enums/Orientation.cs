@@ -6,6 +6,7 @@ namespace DalroVio.Graphics.Enums
 	public enum Orientation
 	{
 		Horizontal = 0,
-		Vertical = 1
+		Vertical = 1,
+		Rear = 2
 	}
 }

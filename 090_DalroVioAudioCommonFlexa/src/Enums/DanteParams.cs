@@ -34,6 +34,8 @@ namespace DalroVio.Audio.Common.Flexa.Enums
         CurrentSampleRate = SrCurrent,
         CurrentAes67 = Aes67Current,
         CurrentLatency = LatencyCurrent,
+        SupportedPortConfigs = PortAvailable,
+        CurrentPortConfig = PortCurrent,
 
         All = (1 << 17) - 1,
     }

@@ -21,5 +21,15 @@ namespace DalroVio.MVVM.Enums {
         /// </summary>
         [Description("ForceSend")]
         ForceSend,
+        /// <summary>
+        /// Keeps every device in step with the project without asking (the operator view's run mode).
+        /// </summary>
+        [Description("SynchronizeAll")]
+        SynchronizeAll,
+        /// <summary>
+        /// Leaves conflicts as they are (the operator view's edit mode).
+        /// </summary>
+        [Description("Ignore")]
+        Ignore,
     }
 }

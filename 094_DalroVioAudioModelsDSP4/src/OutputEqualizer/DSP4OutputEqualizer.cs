@@ -1,6 +1,7 @@
 using DalroVio.Audio.Common.Commands.KDSP.Channel;
 using DalroVio.Audio.Common.DSP4;
 using DalroVio.Audio.Common.DSP4.Commands.Output.Channel;
+using DalroVio.Audio.Common.DSP4.Commands.OutputStruct.Set;
 using DalroVio.Audio.Common.DSP4.Commands.PresetLocking;
 using DalroVio.Audio.Common.DSP4.Locking;
 using DalroVio.Audio.Common.DSP4.Operations.Output.Channel;
@@ -28,6 +29,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 
+using FiltersDefinition = DalroVio.Audio.Common.Filters.Enums.FiltersDefinition;
 namespace DalroVio.Audio.Models.DSP4.OutputEqualizer;
 
 public sealed class DSP4OutputEqualizer : Equalizer, IProvideCustomFirLibrary

@@ -13,6 +13,7 @@ namespace DalroVio.Entities.Components
 
         // Name another version gives to Updating when a local edit is sent to the device again.
         Resynchronizing = Updating,
+        Resync = Updating,
 
         // Name another version gives to Synchronized: no difference left between the editable and
         // the remote state (a preset upload is valid when every component stands so).

@@ -17,6 +17,11 @@ namespace DalroVio.Entities.Grouping
         System.Guid Id => this is IEntity entity ? entity.Id : System.Guid.Empty;
 
         /// <summary>
+        /// The group's name: the name of the entity that is the group.
+        /// </summary>
+        string Name => this is IEntity entity ? entity.Name : null;
+
+        /// <summary>
         /// True while the members are being removed and added again by <see cref="Relink"/>.
         /// </summary>
         bool IsRelinking { get; }

@@ -9,5 +9,11 @@ namespace DalroVio.Entities.Interfaces
         /// True when the entity stands on the speaker side of the workspace.
         /// </summary>
         bool IsSpeakerSide { get; set; }
+
+        /// <summary>
+        /// True when the workspace must not place the entity by itself (images, connection paths).
+        /// </summary>
+        bool IgnoreAutopositioning { get; }
     }
+
 }

@@ -57,5 +57,10 @@ namespace DalroVio.Entities.Interfaces
         /// state. The status of each channel is reported separately through its own Status.
         /// </summary>
         SourceChannelStatus Status { get; }
+
+        /// <summary>
+        /// The source's name; redeclared so IEntity.Name and IProvideName.Name read as one member.
+        /// </summary>
+        new string Name { get; set; }
     }
 }

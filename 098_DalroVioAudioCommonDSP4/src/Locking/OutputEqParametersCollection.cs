@@ -133,6 +133,16 @@ namespace DalroVio.Audio.Common.DSP4.Locking
 			return bytes.ToArray();
 		}
 
+		/// <summary>
+		/// Reads a frame GetBytes wrote (the status registry keeps it as bytes) into a new collection.
+		/// </summary>
+		public OutputEqParametersCollection DecodeBytes(byte[] collection)
+		{
+			var decoded = new OutputEqParametersCollection();
+			decoded.Decode(collection, 0, collection.Length, out _);
+			return decoded;
+		}
+
 		public override void Encode(System.IO.Stream stream)
 		{
 			var bytes = GetBytes(this);

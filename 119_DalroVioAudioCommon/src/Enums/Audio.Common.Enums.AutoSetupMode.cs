@@ -17,4 +17,8 @@ public enum AutoSetupMode {
 
     [Description("≤ 100 V")]
     _100 = 100,
+
+    mode70 = _70,
+
+    mode75 = 75,
 }

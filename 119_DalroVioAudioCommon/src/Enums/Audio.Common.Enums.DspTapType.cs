@@ -19,4 +19,7 @@ public enum DspTapType {
     CurrentOut = 5,
     VoltageOut = 6,
     SourceMonoMix = 7,
+    Fail,
+    Sine,
+    ShortCircuit,
 }

@@ -23,4 +23,10 @@ public enum PortProtocol {
     /// Aes 67 protocol going directly to A network
     /// </summary>
     Aes67 = 3,
+
+    /// <summary>
+    /// The AES3 (KAESOP) board's network port of a K amplifier (value not given by the sources).
+    /// </summary>
+    AES3 = 4,
 }
+

@@ -25,6 +25,9 @@ namespace DalroVio.Audio.Common.KDSP
         [Description("Channel 7")]
         Channel7,
         [Description("Channel 8")]
-        Channel8
+        Channel8,
+        [Description("Global")]
+        Global
+
     }
 }

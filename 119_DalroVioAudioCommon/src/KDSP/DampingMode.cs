@@ -14,5 +14,10 @@ namespace DalroVio.Audio.Common.KDSP
         Off = 0,
         [Description("Manual")]
         Manual = 1,
+        Enabled = Manual,
+        Disabled = Off,
+        [Description("Simulated damping")]
+        SimulatedDamping = 2,
     }
+
 }

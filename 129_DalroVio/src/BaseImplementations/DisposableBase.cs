@@ -104,5 +104,13 @@ public abstract class DisposableBase : IDisposable
         GC.SuppressFinalize(this);
     }
 
+    /// <summary>
+    /// The form derived finalizers call: false from a finalizer, true from an explicit dispose.
+    /// </summary>
+    protected void Dispose(bool disposing)
+    {
+        dispose(disposing);
+    }
+
     #endregion
 }

@@ -18,5 +18,15 @@ namespace DalroVio.Diagnostics
             stopwatch.Stop();
             return stopwatch.Elapsed;
         }
+
+        /// <summary>
+        /// Text for the log of an exception being reported: the title and the message (each when given), then the
+        /// exception with its inner exceptions and stack traces.
+        /// </summary>
+        public static string GetExceptionLogMessage(Exception exception, string title = null, string message = null)
+        {
+            var header = string.Join(Environment.NewLine, new[] { title, message }.Where(text => !string.IsNullOrEmpty(text)));
+            return DalroVio.Extensions.ExceptionExtensions.GetLogMessage(exception, header.Length == 0 ? null : header);
+        }
     }
 }

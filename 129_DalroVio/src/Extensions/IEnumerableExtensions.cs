@@ -6,6 +6,25 @@ namespace DalroVio.Extensions;
 
 public static class IEnumerableExtensions
 {
+	private static readonly Random s_ScrambleRandom = new Random();
+
+	/// <summary>
+	/// The items in a random order (each once), so repeated requests do not always start from the same item.
+	/// </summary>
+	public static IEnumerable<T> ToScrambled<T>(this IEnumerable<T> source)
+	{
+		var items = source.ToArray();
+		lock (s_ScrambleRandom)
+		{
+			for (int i = items.Length - 1; i > 0; i--)
+			{
+				int j = s_ScrambleRandom.Next(i + 1);
+				(items[i], items[j]) = (items[j], items[i]);
+			}
+		}
+		return items;
+	}
+
 	/// <summary>
 	/// Tells whether <paramref name="item" /> is taken and, when it is, gives its projection in <paramref name="result" />.
 	/// </summary>

@@ -7,5 +7,9 @@ namespace DalroVio.IO
 	{
 		Import,
 		Export,
+
+		// Names another version gives to the same dialogs (open a file to import, save a file to export)
+		Open = Import,
+		Save = Export,
 	}
 }

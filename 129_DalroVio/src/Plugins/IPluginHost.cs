@@ -12,5 +12,10 @@ namespace DalroVio.Plugins
         /// Gets the log writers of the host, which plugins write their messages to.
         /// </summary>
         ILogWriterManager LogManager { get; }
+
+        /// <summary>
+        /// Gets the folder the plugins are deployed in; plugins look for their deployed data there.
+        /// </summary>
+        string PluginsDirectory { get; }
     }
 }

@@ -40,6 +40,9 @@ namespace DalroVio.Audio.Entities.AutoTests
         /// Set Static IP to all NetworkInterfaces in an Amplifier
         /// </summary>
         NetworkInterfacesStateManage,
+        ShowHideDetails,
+        SaveSettings,
+        RestoreDefault,
     }
     public interface ICanDoAutoTests
     {

@@ -16,6 +16,11 @@ namespace DalroVio.Audio.Entities.Enums
     public enum ProjectMode : uint
     {
         Touring,
-        Installation
+        Installation,
+        Simulation,
+        MultimediaMode,
+        PA,
+        Performance
     }
+
 }

@@ -49,5 +49,18 @@ namespace Armonia.Common.Events
 		/// Gets the EventGroupIdentifier related to the <see cref="EventGroupType.PilotTone"/> group.
 		/// </summary>
 		public static string PilotTone { get { return "1001"; } }
+		/// <summary>
+		/// Gets the EventGroupIdentifier of the excessive-damping group (value not given by the sources).
+		/// </summary>
+		public static string ExcessiveDamping { get { return "10001"; } }
+		/// <summary>
+		/// Gets the EventGroupIdentifier of the power-redundancy group (value not given by the sources).
+		/// </summary>
+		public static string PowerRedundancy { get { return "11001"; } }
+		/// <summary>
+		/// Gets the EventGroupIdentifier of the easy-swap group (value not given by the sources).
+		/// </summary>
+		public static string EasySwap { get { return "12001"; } }
 	}
+
 }

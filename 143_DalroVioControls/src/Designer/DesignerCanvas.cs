@@ -38,9 +38,24 @@ namespace DalroVio.Controls.Designer
             remove { RemoveHandler(ChildrenLayoutChangedEvent, value); }
         }
 
+        /// <summary>
+        /// The largest room the children have taken so far; the canvas does not shrink below it until
+        /// <see cref="ResetManualBounds"/>.
+        /// </summary>
+        private Size m_manualBounds;
+
+        /// <summary>
+        /// Forgets the room the canvas was stretched to, so it measures its present children only.
+        /// </summary>
+        public void ResetManualBounds()
+        {
+            m_manualBounds = new Size();
+            InvalidateMeasure();
+        }
+
         protected override Size MeasureOverride(Size constraint)
         {
-            var size = new Size();
+            var size = m_manualBounds;
 
             foreach (UIElement child in InternalChildren)
             {
@@ -60,6 +75,7 @@ namespace DalroVio.Controls.Designer
                 size.Height = Math.Max(size.Height, top + child.DesiredSize.Height);
             }
 
+            m_manualBounds = size;
             return size;
         }
 

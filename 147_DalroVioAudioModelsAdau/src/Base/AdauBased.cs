@@ -56,7 +56,7 @@ using OperationCanceledException = System.Threading.Tasks.TaskCanceledException;
 namespace DalroVio.Audio.Models.Adau.Base
 {
     [SuppressMessage("ReSharper", "VirtualMemberCallInConstructor")]
-    public class AdauBased : SynchronizableEntity, IFeatureable, ICheckCanPaste, IReconfigurableEntity, ISupportStandby, IProvideMainsPresence, IPresetManageable, ISupportPresetLock, IRackableEntity, IProvideViewModelGroupId, IProvideEventSourceType, IProvideWsMutes, IProvideVExtPresence, IProvideNetworkConfig, IProvideNetworkApplying, ISupportTuneSystemTest, IProvideMainMute, IProvideWaysCount, ISupportBaseStatusValidation, IProvideMainGains, IProvideMainDelays, IProvideMainPolarity, IProvideTemperature, IProvideTemperatureThresholds, IProvideDelayOnLoadingPreset, IHaveAudioProcessing
+    public partial class AdauBased : SynchronizableEntity, IFeatureable, ICheckCanPaste, IReconfigurableEntity, ISupportStandby, IProvideMainsPresence, IPresetManageable, ISupportPresetLock, IRackableEntity, IProvideViewModelGroupId, IProvideEventSourceType, IProvideWsMutes, IProvideVExtPresence, IProvideNetworkConfig, IProvideNetworkApplying, ISupportTuneSystemTest, IProvideMainMute, IProvideWaysCount, ISupportBaseStatusValidation, IProvideMainGains, IProvideMainDelays, IProvideMainPolarity, IProvideTemperature, IProvideTemperatureThresholds, IProvideDelayOnLoadingPreset, IHaveAudioProcessing
     {
         #region Static Members
 

@@ -34,7 +34,7 @@ using System.Xml.Serialization;
 
 namespace DalroVio.Audio.Models.Adau.Base;
 
-public abstract class AdauBasedModel : BaseRemoteableEntityModel, IComponentAwareEntityModel, IEntityModel,
+public abstract partial class AdauBasedModel : BaseRemoteableEntityModel, IComponentAwareEntityModel, IEntityModel,
     IProvideUniqueId,
     IProvideStateDetails, IEventDefinitionProvider, IProvideExitReminder,
     IProvideFwVersionParse, IRemoteEntityRestricted

@@ -9,6 +9,7 @@ using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Firmware;
 using DalroVio.Security;
+using static DalroVio.Extensions.MemoryStreamExtension;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Adau;
 using DalroVio.Audio.Common.Equalizers;
@@ -16,7 +17,6 @@ using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Entities.Presets;
 using DalroVio.Audio.Models.Adau.Base.InputEqualizer;
-using static DalroVio.Extensions.MemoryStreamExtension;
 
 namespace DalroVio.Audio.Models.Adau.Base
 {

@@ -10,10 +10,8 @@ namespace DalroVio.Audio.Models.Adau.Base
     using DalroVio.Entities;
     using DalroVio.Entities.Components.Base;
     using DalroVio.Entities.Components.Multi;
-    using DalroVio.Events.Args;
     using System;
     using System.Xml.Serialization;
-    using DalroVio.Adau.Models;
     using DalroVio.Audio.Common.Interfaces;
     using DalroVio.Collections;
     using DalroVio.Extensions;
@@ -29,17 +27,12 @@ namespace DalroVio.Audio.Models.Adau.Base
     using Entities;
     using DalroVio.Audio.Common.Adau.Commands.Base;
     using Exceptions;
-    using DalroVio.Audio.Common.Exceptions;
     using System.Linq;
     using DalroVio.Audio.Common.Filters.Enums;
     using DalroVio.Audio.Common.Equalizers.Interfaces;
     using Components;
-    using Components.Dimmable;
-    using Components.Backlight;
     using DalroVio.Entities.Components;
-    using DalroVio.Audio.Common.Equalizers.Interfaces.Enums;
     using DalroVio.Audio.Common.Equalizers;
-    using DalroVio.Entities.Components.Multi.Enums;
 
     public partial class AdauBasedModule : FeatureableDynamicComponentContainer, IFirmwareVersionsAwareComponentContainer, ISupportChannelsLinking, ISupportCurrentPresetId, IModule
     {

@@ -1,7 +1,6 @@
 using DalroVio.Adau;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Adau;
-using DalroVio.Audio.Common.Adau.DigiModAmplifiers;
 using DalroVio.Audio.Entities.Presets;
 using DalroVio.Entities.Components;
 using DalroVio.Globalization;

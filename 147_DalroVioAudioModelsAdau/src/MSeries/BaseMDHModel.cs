@@ -1,6 +1,5 @@
 using DalroVio.Adau;
 using DalroVio.Audio.Common.Adau.Commands;
-using DalroVio.Audio.Common.Al;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Amplifiers;
 using DalroVio.Audio.Entities.Presets;

@@ -1,10 +1,7 @@
 using DalroVio.Adau;
-using DalroVio.Audio.Common.Adau.Network;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.Amplifiers;
 using DalroVio.Audio.Entities.Presets;
 using DalroVio.Audio.Models.Adau.Base;
-using DalroVio.Audio.Models.AdauNetwork;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Interfaces;

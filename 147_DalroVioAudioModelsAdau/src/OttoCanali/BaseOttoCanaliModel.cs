@@ -1,4 +1,8 @@
 using DalroVio.PrivateSecurity;
+using DalroVio.Entities;
+using DalroVio.Entities.Components;
+using DalroVio.Entities.Components.Base;
+using DalroVio.Entities.Interfaces;
 
 namespace DalroVio.Audio.Models.Adau.OttoCanali
 {
@@ -10,7 +14,6 @@ namespace DalroVio.Audio.Models.Adau.OttoCanali
     using Components.Details;
     using Network;
     using Entities;
-    using Entities.Components.Base;
     using Entities.Interfaces;
     
     using Events;
@@ -20,8 +23,6 @@ namespace DalroVio.Audio.Models.Adau.OttoCanali
     using System.Net;
     using Audio.Common.Adau.Commands;
     using Audio.Components.Details;
-    using Audio.Models.Adau.Base.Components.Details;
-    using Entities.Components;
 
     public abstract class BaseOttoCanaliModel : AdauBasedModel, IProvideNumberOfOutputChannels
     {

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using DalroVio.Network;
 using DalroVio.Audio.Common.Equalizers;
-using DalroVio.Localization;
 using DalroVio.Audio.Common.Adau.Commands;
 using DalroVio.Entities;
-using DalroVio.Audio.Event;
 using DalroVio.Audio.Entities.Presets;
 using DalroVio.Events;
 using DalroVio.Entities.Components;

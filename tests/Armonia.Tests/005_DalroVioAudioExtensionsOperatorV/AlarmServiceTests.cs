@@ -22,6 +22,7 @@ public class AlarmServiceTests
     {
         public AudioSystem AudioSystem { get; init; }
         public ILogWriterManager LogManager => null;
+        public string PluginsDirectory => null;
     }
 
     sealed class Mode : IProvideSystemMode

@@ -61,6 +61,7 @@ namespace Armonia.Tests.PhysicalControls
             public AudioSystem AudioSystem { get; init; }
             public BaseEntitySystem EntitySystem => AudioSystem;
             public ILogWriterManager LogManager => null;
+            public string PluginsDirectory => null;
         }
 
         private static AudioSystem NewSystem()

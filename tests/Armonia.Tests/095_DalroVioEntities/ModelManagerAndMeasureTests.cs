@@ -17,6 +17,7 @@ public class ModelManagerAndMeasureTests
     private sealed class Host : IEntityModelPluginHost
     {
         public ILogWriterManager LogManager { get; } = new LogWriterManager();
+        public string PluginsDirectory => null;
         public EntityModelManager ModelManager { get; } = new();
     }
 

@@ -12,6 +12,7 @@ namespace Armonia.Tests.Network
         private sealed class Host : IProtocolHandlerPluginHost
         {
             public ILogWriterManager LogManager { get; } = new LogWriterManager();
+            public string PluginsDirectory => null;
             public ProtocolManager ProtocolManager { get; } = new ProtocolManager();
         }
 

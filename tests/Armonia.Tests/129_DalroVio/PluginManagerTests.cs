@@ -11,6 +11,7 @@ namespace Armonia.Tests.CoreLibrary
         private sealed class Host : IPluginHost
         {
             public ILogWriterManager LogManager { get; } = new LogWriterManager();
+            public string PluginsDirectory => null;
         }
 
         // The scan gets a plugin assembly of its own: the test assembly references framework assemblies

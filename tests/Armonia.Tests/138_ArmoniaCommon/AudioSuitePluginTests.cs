@@ -16,6 +16,7 @@ public class AudioSuitePluginTests
     {
         public AudioSystem AudioSystem { get; init; }
         public ILogWriterManager LogManager { get; } = new LogWriterManager();
+        public string PluginsDirectory => null;
     }
 
     private sealed class SuitePlugin : AudioSuitePlugin

@@ -1,7 +1,4 @@
 using System.Windows;
-using Armonia.UI.Views.Documents.Components;
-using Armonia.UI.Views.Documents.Tags;
-using Armonia.UI.Views.Toolbar;
 using DalroVio.Audio.Extensions.OperatorView.Localization;
 using Caliburn.Micro;
 using static DalroVio.Extensions.DoubleExtensions;

@@ -6,6 +6,7 @@ using Caliburn.Micro;
 using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Entities;
 using DalroVio.Entities;
+using DalroVio.Entities.Windows;
 using System.Linq;
 using System.Collections.Generic;
 using DalroVio.Entities.Grouping;

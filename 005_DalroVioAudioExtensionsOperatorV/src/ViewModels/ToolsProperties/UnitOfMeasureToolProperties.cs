@@ -2,14 +2,11 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel.Composition;
 using System.Linq;
-using Armonia.UI.ViewModels.Workspaces;
 using DalroVio.Audio.Extensions.OperatorView.Localization;
 using DalroVio.Audio.Extensions.OperatorView.Views.Marker;
 using Caliburn.Micro;
 using DalroVio.Extensions;
 using DalroVio.MVVM;
-using DalroVio.Plugins.Distributed;
-using DalroVio.Plugins.Export;
 
 namespace DalroVio.Audio.Extensions.OperatorView.ViewModels.ToolsProperties
 {
@@ -17,7 +14,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels.ToolsProperties
     /// Serves as the properties panel for tools that carry a unit of measure, and pushes one shared
     /// unit to every selected tool.
     /// </summary>
-    [Export(typeof(IPropertiesWindow<IHaveUnitOfMeasureProperty>))]
+    [Export]
     public class UnitOfMeasureToolProperties : GenericToolProperties, IConfigure<IHaveUnitOfMeasureProperty>
     {
         #region private fields

@@ -1,5 +1,6 @@
 using DalroVio.Audio.Extensions.OperatorView.Services;
 using DalroVio.Entities;
+using DalroVio.Entities.Windows;
 
 namespace DalroVio.Audio.Extensions.OperatorView.Views.Marker
 {

@@ -3,8 +3,6 @@ using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Controls;
 using Application = System.Windows.Application;
-using ComboBox = DalroVio.Windows.ComboBox;
-using TreeView = DalroVio.Windows.Presenters.TreeView;
 using UserControl = System.Windows.Controls.UserControl;
 
 namespace DalroVio.Audio.Extensions.OperatorView.Views.ToolsProperties

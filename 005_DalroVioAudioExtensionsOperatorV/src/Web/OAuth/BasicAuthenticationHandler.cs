@@ -70,7 +70,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.Web.OAuth
                     if (!OperatorViewSessionManager.GetIstance().IsTokenRegistered(authHeader.Parameter)) return AuthenticateResult.Fail("Token expired");
 
                     var tokenHandler = new JwtSecurityTokenHandler();
-                    var key = Encoding.ASCII.GetBytes("JWT_SIGNING_KEY_PLACEHOLDER");
+                    var key = Encoding.ASCII.GetBytes("<WEB_APP_SECRET>");
                     tokenHandler.ValidateToken(authHeader.Parameter, new TokenValidationParameters
                     {
                         ValidateIssuerSigningKey = true,

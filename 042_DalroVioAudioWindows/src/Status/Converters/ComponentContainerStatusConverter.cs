@@ -44,7 +44,7 @@ namespace DalroVio.Audio.Windows.Status.Converters
         #region Ctor
 
         [ImportingConstructor]
-        private ComponentContainerStatusConverter()
+        public ComponentContainerStatusConverter()
         {
             // Keys are directional: a pair listed one way only does not convert in the other
             // direction.

@@ -18,6 +18,23 @@ namespace DalroVio.Audio.Components.Details
 		public NumericalStateDetails(double defaultValue, double minimum, double maximum, UnitMeasure unitMeasure)
 			: this(null, defaultValue, new RangedValueCoercer<double>(minimum, maximum), unitMeasure) { }
 
+		/// <summary>
+		/// Also gives how many decimal digits the value is shown with.
+		/// </summary>
+		public NumericalStateDetails(NumericalStateDescriptor descriptor, double defaultValue, double minimum, double maximum, int decimalDigits, UnitMeasure unitMeasure)
+			: this(descriptor, defaultValue, minimum, maximum, unitMeasure)
+		{
+			DecimalDigits = decimalDigits;
+		}
+
+		public NumericalStateDetails(double defaultValue, double minimum, double maximum, int decimalDigits, UnitMeasure unitMeasure)
+			: this(null, defaultValue, minimum, maximum, decimalDigits, unitMeasure) { }
+
+		/// <summary>
+		/// Decimal digits the value is shown with, when the details give them.
+		/// </summary>
+		public int? DecimalDigits { get; }
+
 		protected NumericalStateDetails(NumericalStateDescriptor descriptor, double defaultValue, RangedValueCoercer<double> coercer, UnitMeasure unitMeasure)
 			: base(descriptor, defaultValue, coercer)
 		{

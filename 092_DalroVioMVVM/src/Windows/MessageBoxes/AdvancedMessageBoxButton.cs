@@ -17,6 +17,10 @@ namespace DalroVio.MVVM.Windows.MessageBoxes
         YesNoCancel = 5,
         YesYesToAllNoNoToAll = 6,
         YesYesToAllNoNoToAllCancelCancelToAll = 7,
-        DoNotAskMeAgain = 0x100
+        DoNotAskMeAgain = 0x100,
+        /// <summary>
+        /// OK and a button that disables further messages of the kind (the desync message box).
+        /// </summary>
+        OkDisable = 8
     }
 }

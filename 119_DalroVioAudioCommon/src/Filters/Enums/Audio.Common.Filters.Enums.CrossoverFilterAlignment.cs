@@ -47,6 +47,10 @@ public enum CrossoverFilterAlignment {
     [Description("Compound linear")]
     CompoundLinear,
     [Description("Class D")]
-    ClassD
+    ClassD,
+    Coma,
+
+    Undefined,
+    Inner
 
 }

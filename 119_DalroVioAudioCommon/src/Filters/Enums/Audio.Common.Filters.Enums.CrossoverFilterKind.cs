@@ -23,6 +23,8 @@ public enum CrossoverFilterKind {
     LowPass,
 
         // Members the newer equalizer version (061 DalroVio.Audio.Common.Equalizers) names; an alias where it names an existing value.
-    HP = HighPass
+    HP = HighPass,
+    Input = HighPass,
+    Output = LowPass
 
 }

@@ -83,7 +83,13 @@ namespace DalroVio.Audio.Common.Filters.Enums
         [Description("Dual low-shelf boundary filter")]
         DualLowShelfBoundary = LowBoundaryShelfFilter | ShelfBEnabled | ShelfBIsLowShelf,
         [Description("Dual high-shelf boundary filter")]
-        DualHighShelfBoundary = HighBoundaryShelfFilter | ShelfBEnabled
+        DualHighShelfBoundary = HighBoundaryShelfFilter | ShelfBEnabled,
+
+        // Named by the operator view's web equalizer; no source gives their values (R1).
+        [Description("Raised-cosine low-shelf filter, second depth")]
+        LOWSHELF2 = LowShelfFilter | 0x01000000,
+        [Description("Raised-cosine low-shelf filter, third depth")]
+        LOWSHELF3 = LowShelfFilter | 0x02000000
 
     }
 }

@@ -94,7 +94,12 @@ namespace DalroVio.Audio.Common.Filters.Enums
         [Description("Low-pass first order")]
         LowpassFirstOrder,
         [Description("High-pass first order")]
-        HighpassFirstOrder
+        HighpassFirstOrder,
+        [Description("Bypass")]
+        Bypass,
+        LowPassFirstOrder12
+
+
 
     }
 }

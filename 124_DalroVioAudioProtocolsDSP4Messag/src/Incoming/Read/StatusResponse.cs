@@ -3,7 +3,6 @@ using System.Collections;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.DSP4;
 using DalroVio.Audio.Common.DSP4.ParameterClasses;
-using DalroVio.Audio.Protocols.Networking;
 
 namespace DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read;
 

@@ -2,7 +2,6 @@ using System;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.DSP4;
 using DalroVio.Audio.Common.DSP4.ParameterClasses;
-using DalroVio.Audio.Protocols.Networking;
 
 namespace DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read;
 

@@ -13,6 +13,8 @@ namespace DalroVio.Audio.Entities.RoutingLayout.Enums
   {
     V100 = 100,
     V70 = 70,
-    V25 = 25
+    V25 = 25,
+
+    HighVoltage = V100
   }
 }

@@ -41,5 +41,10 @@ public enum SpeakerImageSize
     _50x160,
     [global::DalroVio.Controls.Attributes.WidthHeight(220d, 110d, 2d)]
     [Order(8)]
-    _220x110
+    _220x110,
+
+    /// <summary>
+    /// The middle size (Order 4 of 0..8).
+    /// </summary>
+    Medium = _110x40
 }

@@ -1,4 +1,3 @@
-using DalroVio.Audio.Adau.Xml;
 using DalroVio.Audio.Common.Adau;
 using DalroVio.Audio.Common.Adau.Commands.DSP;
 using DalroVio.Audio.Common.Adau.Commands.UI;
@@ -10,7 +9,6 @@ using DalroVio.Audio.Common.Filters.Enums;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Adau.Base.Components.Descriptors;
 using DalroVio.Audio.Models.Components.Descriptors;
-using DalroVio.Audio.Models.Filters;
 using DalroVio.ComponentModel;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
@@ -20,8 +18,6 @@ using DalroVio.Entities.Components.Generic;
 using DalroVio.Entities.Extensions;
 using DalroVio.Extensions;
 using DalroVio.FastSerialization;
-using DalroVio.Types.Tables;
-using DalroVio.Types.Tables.Interfaces;
 using System.Collections.Generic;
 using System.Linq;
 

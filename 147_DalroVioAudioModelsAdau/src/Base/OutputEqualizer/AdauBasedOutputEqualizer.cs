@@ -1,14 +1,12 @@
 using DalroVio.Audio.Common.Adau;
 using DalroVio.Audio.Common.Adau.Commands.DSP;
 using DalroVio.Audio.Common.Adau.Commands.UI;
-using DalroVio.Audio.Common.Adau.DefinitionTables;
 using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Equalizers.PointGenerators;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Audio.Models.Equalizers;
-using DalroVio.Audio.Models.Extensions;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;

@@ -10,7 +10,6 @@ using DalroVio.Audio.Models.Equalizers;
 using DalroVio.ComponentModel;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Base;
-using DalroVio.Entities.Components.Collections;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Entities.Extensions;
 using DalroVio.Extensions;

@@ -1,4 +1,5 @@
 using DalroVio.Audio.Common.KDSP;
+using DalroVio.Audio.Common.DSP4.Enum;
 using DalroVio.Entities;
 
 namespace DalroVio.Audio.Common.DSP4.Operations.Output.Channel.Limiter;
@@ -20,7 +21,7 @@ public class UpdateLimiter : Operation
     public double PowerReleaseTime { get; private set; }
     public bool GarsaLinEnable { get; private set; }
     public bool PowerCrossLimiterEnable { get; private set; }
-    public PowerLimiterMode Mode { get; private set; }
+    public Dsp4PowerLimiterMode Mode { get; private set; }
 
     public UpdateLimiter(DSPChannelIdentifier channel,
         bool peakIsEnabled,
@@ -33,7 +34,7 @@ public class UpdateLimiter : Operation
         double powerReleaseTime,
         bool garsaLinEnable,
         bool powerCrossLimiterEnable,
-        PowerLimiterMode mode)
+        Dsp4PowerLimiterMode mode)
     {
         Channel = channel;
         PeakIsEnabled = peakIsEnabled;

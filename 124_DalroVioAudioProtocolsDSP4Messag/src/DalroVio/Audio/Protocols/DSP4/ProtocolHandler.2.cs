@@ -1,14 +1,3 @@
-using DalroVio.Audio.Common.DSP4.Dto.Input;
-using DalroVio.Audio.Common.DSP4.Dto.Locking;
-using DalroVio.Audio.Common.DSP4.Dto.Storage.GroupStruct;
-using DalroVio.Audio.Common.DSP4.Dto.Storage.Preset;
-using DalroVio.Audio.Common.DSP4.Dto.StoredPreset;
-using DalroVio.Audio.Common.DSP4.Enums;
-using DalroVio.Audio.Common.Dto.DSP4;
-using DalroVio.Audio.Common.Enums.DSP4.Base;
-using DalroVio.Audio.Common.Enums.DSP4.Commands;
-using DalroVio.Audio.Common.Enums.DSP4.Commands.Read;
-using DalroVio.Audio.Common.Models.Output.DSP4;
 using DalroVio.Audio.Network.Protocols;
 using DalroVio.Audio.Protocols.DSP4.Messages;
 using DalroVio.Audio.Protocols.DSP4.Messages.Incoming.CRC;
@@ -25,8 +14,6 @@ using DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.Output.Channel.LiveIm
 using DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.PreOutput;
 using DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Write;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read;
-using DalroVio.Audio.Protocols.DSP4.ProtocolHandlers;
-using DalroVio.Entities.Network;
 using DalroVio.Network;
 
 namespace DalroVio.Audio.Protocols.DSP4
@@ -61,7 +48,7 @@ namespace DalroVio.Audio.Protocols.DSP4
             m_OperationsRegistry.Add(typeof(DiscoveryInfoResponse), HandleUpdateDiscoveryInfo);
             m_OperationsRegistry.Add(typeof(FirmwareInfoResponse), HandleUpdateFirmwareInfo);
             m_OperationsRegistry.Add(typeof(FirmwarePartResponse), HandleUpdateFirmwarePart);
-            m_OperationsRegistry.Add(typeof(MacAddressResponse), HandleUpdateMacAddress);
+            m_OperationsRegistry.Add(typeof(Messages.Incoming.Read.MacAddressResponse), HandleUpdateMacAddress);
             m_OperationsRegistry.Add(typeof(MetersResponse), HandleUpdateMeters);
             m_OperationsRegistry.Add(typeof(NetworkParametersCrcResponse), HandleUpdateNetworkParametersCrc);
             m_OperationsRegistry.Add(typeof(NetworkParametersDataResponse), HandleUpdateNetworkParametersData);
@@ -73,11 +60,11 @@ namespace DalroVio.Audio.Protocols.DSP4
             m_OperationsRegistry.Add(typeof(LiveImpedanceModuleArrayResponse), HandleUpdateLiveImpedanceModuleArray);
             m_OperationsRegistry.Add(typeof(LiveImpedancePhaseArrayResponse), HandleLiveImpedancePhaseArray);
             m_OperationsRegistry.Add(typeof(LiveImpedanceVarianceArrayResponse), HandleLiveImpedanceVarianceArray);
-            m_OperationsRegistry.Add(typeof(SettingsResponse), HandleUpdateSettings);
+            m_OperationsRegistry.Add(typeof(Messages.Incoming.Read.SettingsResponse), HandleUpdateSettings);
             m_OperationsRegistry.Add(typeof(StatusResponse), HandleUpdateStatus);
             m_OperationsRegistry.Add(typeof(SystemParametersDataResponse), HandleUpdateSystemParametersData);
             m_OperationsRegistry.Add(typeof(SystemParametersCrcResponse), HandleUpdateSystemParametersCrc);
-            m_OperationsRegistry.Add(typeof(WriteFirmwareCommandResponse), HandleUpdateWriteFirmwareCommand);
+            m_OperationsRegistry.Add(typeof(Messages.Incoming.Read.WriteFirmwareCommandResponse), HandleUpdateWriteFirmwareCommand);
             m_OperationsRegistry.Add(typeof(InputEnableProcessingResponse), HandleUpdateInputEnableProcessing);
             m_OperationsRegistry.Add(typeof(InputMuteAndPolarityResponse), HandleUpdateInputMuteAndPolarity);
             m_OperationsRegistry.Add(typeof(ChannelGainResponse), HandleUpdateChannelGain);

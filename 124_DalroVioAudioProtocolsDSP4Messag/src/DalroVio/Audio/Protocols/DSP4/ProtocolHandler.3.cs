@@ -1,8 +1,6 @@
 using DalroVio.Audio.Common;
-using DalroVio.Audio.Common.Configuration;
 using DalroVio.Audio.Common.DSP4;
 using DalroVio.Audio.Common.DSP4.Commands;
-using DalroVio.Audio.Common.Structures;
 using DalroVio.Audio.Network.Protocols;
 using DalroVio.Entities;
 using DalroVio.Network;

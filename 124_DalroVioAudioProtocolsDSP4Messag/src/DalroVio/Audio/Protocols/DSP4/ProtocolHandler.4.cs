@@ -3,14 +3,12 @@ using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.DSP4;
 using DalroVio.Audio.Common.DSP4.Commands;
 using DalroVio.Audio.Common.DSP4.Commands.AdjustFactorStruct;
-using DalroVio.Audio.Common.DSP4.Commands.Audio.Output.Equalization;
 using DalroVio.Audio.Common.DSP4.Commands.Group;
 using DalroVio.Audio.Common.DSP4.Commands.Input;
 using DalroVio.Audio.Common.DSP4.Commands.Misc;
 using DalroVio.Audio.Common.DSP4.Commands.PresetLocking;
 using DalroVio.Audio.Common.DSP4.Commands.PreOutput;
 using DalroVio.Audio.Common.DSP4.Commands.PreOutput.ParametricFilter;
-using DalroVio.Audio.Common.DSP4.Commands.Setup;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Crc;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Locking;
@@ -276,7 +274,7 @@ namespace DalroVio.Audio.Protocols.DSP4
 
         private static IEnumerable<OutgoingMessage> HandleGetSettings(ConversionContext context, Command command)
         {
-            yield return new SettingsRequest(context.GetUniqueMessageId());
+            yield return new Messages.Outgoing.Read.SettingsRequest(context.GetUniqueMessageId());
         }
 
         private static IEnumerable<OutgoingMessage> HandleGetStatus(ConversionContext context, Command command)
@@ -288,7 +286,7 @@ namespace DalroVio.Audio.Protocols.DSP4
         {
             // The request always targets PresetNumberEnum.One. Nothing from the command is read,
             // so every call reads the same preset's system parameters.
-            yield return new SystemParametersDataRequest(context.GetUniqueMessageId(), PresetNumberEnum.One);
+            yield return new Messages.Outgoing.Read.SystemParametersDataRequest(context.GetUniqueMessageId(), PresetNumberEnum.One);
         }
 
         private static IEnumerable<OutgoingMessage> HandleGetSystemParametersCrc(ConversionContext context, Command command)

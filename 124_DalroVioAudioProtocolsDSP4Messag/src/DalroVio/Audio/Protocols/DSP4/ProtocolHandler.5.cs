@@ -3,8 +3,6 @@ using System.Linq;
 using System.Net.NetworkInformation;
 using DalroVio.Audio.Common.DSP4;
 using DalroVio.Audio.Common.DSP4.Commands;
-using DalroVio.Audio.Common.DSP4.Commands.Device;
-using DalroVio.Audio.Common.DSP4.Commands.Firmware;
 using DalroVio.Audio.Common.DSP4.Commands.Group;
 using DalroVio.Audio.Common.DSP4.Commands.Input;
 using DalroVio.Audio.Common.DSP4.Commands.Output;
@@ -13,40 +11,28 @@ using DalroVio.Audio.Common.DSP4.Commands.Output.Channel.Limiter;
 using DalroVio.Audio.Common.DSP4.Commands.Output.Channel.LiveImpedance;
 using DalroVio.Audio.Common.DSP4.Commands.Preset;
 using DalroVio.Audio.Common.DSP4.Commands.PresetLocking.Set;
-using DalroVio.Audio.Common.DSP4.Commands.PresetLocking.Struct;
-using DalroVio.Audio.Common.DSP4.Commands.PresetLocking.Struct.Set;
 using DalroVio.Audio.Common.DSP4.Commands.PreOutputEqualizerStruct;
-using DalroVio.Audio.Common.DSP4.Commands.PreOutputEqualizerStruct.Get;
 using DalroVio.Audio.Common.DSP4.Commands.PreOutputEqualizerStruct.Set;
-using DalroVio.Audio.Common.DSP4.Commands.Routing;
 using DalroVio.Audio.Common.DSP4.Commands.OutputStruct.Set;
 using DalroVio.Audio.Common.DSP4.Commands.InputStruct.Set;
-using DalroVio.Audio.Common.DSP4.Routing.Struct;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read;
-using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Device;
-using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Firmware;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Group;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Input;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Output;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Output.Channel;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Output.Channel.Limiter;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Output.Channel.LiveImpedance;
-using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Routing;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Group;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.LockingStruct;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Preset;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.PreOutputEqualizerStruct;
-using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Routing;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.OutputEqualizerStruct;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Output;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.InputStruct;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Input;
 using DalroVio.Entities;
-using EndPoint = DalroVio.Entities.EndPoint;
-using Network = DalroVio.Audio.Common.Entities.Network;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Erase;
-using DalroVio.Audio.Common.DSP4.Commands.InputStruct.Get;
 using DalroVio.Network;
 
 using DalroVio.Network.Messages;
@@ -68,8 +54,8 @@ namespace DalroVio.Audio.Protocols.DSP4
             // The gain value and group id are copied from the command as they stand. This handler
             // performs no range checking.
             yield return new Gain2GroupRequest(
-                messageId: context.GetUniqueMessageId(),
-                gain: setGain2Group.Gain2Value,
+                tag32: context.GetUniqueMessageId(),
+                gainValue: setGain2Group.Gain2Value,
                 groupId: setGain2Group.GroupId
             );
         }
@@ -80,7 +66,7 @@ namespace DalroVio.Audio.Protocols.DSP4
 
             // The delay is forwarded unchanged with its group id.
             yield return new DelayGroupRequest(
-                messageId: context.GetUniqueMessageId(),
+                tag32: context.GetUniqueMessageId(),
                 delay: setDelayGroup.Delay,
                 groupId: setDelayGroup.GroupId
             );
@@ -93,7 +79,7 @@ namespace DalroVio.Audio.Protocols.DSP4
             // The explicit cast to short drops the high bits when Id is wider and the context is
             // unchecked. For example, an int Id of 40000 would be sent as -25536.
             yield return new GroupIdRequest(
-                messageId: context.GetUniqueMessageId(),
+                tag32: context.GetUniqueMessageId(),
                 id: (short) setGroupId.Id,
                 groupId: setGroupId.GroupId
             );
@@ -105,7 +91,7 @@ namespace DalroVio.Audio.Protocols.DSP4
 
             // One request carries the mute state for the whole group.
             yield return new MuteGroupRequest(
-                messageId: context.GetUniqueMessageId(),
+                tag32: context.GetUniqueMessageId(),
                 mute: setGroupMute.Mute,
                 groupId: setGroupMute.GroupId
             );
@@ -115,12 +101,12 @@ namespace DalroVio.Audio.Protocols.DSP4
         {
             // The message id is drawn from the context only when enumeration reaches this line.
             // Ids therefore follow enumeration order, not handler call order.
-            yield return new Messages.Outgoing.Read.Device.GetName(messageId : context.GetUniqueMessageId());
+            yield return new Messages.Outgoing.Read.GetNameRequest(context.GetUniqueMessageId());
             // This line runs only when the caller resumes the enumerator after taking the GetName
             // request. The request is therefore yielded before the wait, so the reply being
             // awaited belongs to it. If the next unsubscribed message is not a NameResponse, the
             // 'as' cast yields null and OnResponse receives null rather than a string.
-            var response = context.WaitNextUnsubscribed() as NameResponse;
+            var response = context.WaitNextUnsubscribed() as Messages.Incoming.Read.GetNameResponse;
             command.OnResponse(response?.ToString());
         }
 
@@ -129,9 +115,9 @@ namespace DalroVio.Audio.Protocols.DSP4
             var request = (SetPresetSlotPassword)command;
             // The password is sent for the given preset slot exactly as the command holds it.
             yield return new SetPresetSlotPasswordRequest(
-                messageId: context.GetUniqueMessageId(),
+                tag32: context.GetUniqueMessageId(),
                 presetId: request.PresetId,
-                lockPassword: request.LockPassword);
+                lockCode: request.LockPassword);
         }
 
         private static IEnumerable<OutgoingMessage> HandleSetPresetLocking(ConversionContext context, Command command)
@@ -139,8 +125,8 @@ namespace DalroVio.Audio.Protocols.DSP4
             var request = (SetPresetLocking)command;
             // The locking data is paired with the preset number taken from the command.
             yield return new SetPresetLockingRequest(
-                messageId: context.GetUniqueMessageId(),
-                presetNumber: request.Preset,
+                tag32: context.GetUniqueMessageId(),
+                preset: request.Preset,
                 data: request.Data);
         }
 
@@ -151,7 +137,7 @@ namespace DalroVio.Audio.Protocols.DSP4
             // SetOutputFiltersRequest constructor: preset, then channel, then data. Swapping two
             // values of compatible types would compile but address the wrong target.
             yield return new SetOutputFiltersRequest(
-                messageId: context.GetUniqueMessageId(),
+                tag32: context.GetUniqueMessageId(),
                 request.Preset,
                 request.Channel,
                 request.Data);
@@ -163,7 +149,7 @@ namespace DalroVio.Audio.Protocols.DSP4
             // These are positional like the filter request, so preset, channel and data must stay
             // in constructor order.
             yield return new SetOutputFIREnableRequest(
-                messageId: context.GetUniqueMessageId(),
+                tag32: context.GetUniqueMessageId(),
                 request.Preset,
                 request.Channel,
                 request.Data);
@@ -175,7 +161,7 @@ namespace DalroVio.Audio.Protocols.DSP4
             // There is no channel argument here. The pre-output FIR enable is addressed by preset
             // alone, unlike the per-channel output FIR enable above.
             yield return new SetPreOutputFIREnableRequest(
-                messageId: context.GetUniqueMessageId(),
+                tag32: context.GetUniqueMessageId(),
                 request.Preset,
                 request.Data);
         }
@@ -186,9 +172,9 @@ namespace DalroVio.Audio.Protocols.DSP4
             // TapsPortion and Size are passed through unchanged. Any splitting of FIR taps into
             // portions is decided by the command, not by this handler.
             yield return new SetOutputFIRRequest(
-              messageId: context.GetUniqueMessageId(),
+              tag32: context.GetUniqueMessageId(),
             preset: request.Preset,
-            channelIdentifier: request.Channel,
+            channel: request.Channel,
             tapsPortion: request.TapsPortion,
             size: request.Size,
             data: request.Data);
@@ -199,7 +185,7 @@ namespace DalroVio.Audio.Protocols.DSP4
             var request = (SetLimiter)command;
             // The limiter data is addressed by preset and channel, both named explicitly.
             yield return new SetLimiterRequest(
-                messageId: context.GetUniqueMessageId(),
+                tag32: context.GetUniqueMessageId(),
                 preset: request.Preset,
                 channel: request.Channel,
                 data: request.Data);
@@ -209,7 +195,7 @@ namespace DalroVio.Audio.Protocols.DSP4
         {
             var request = (SetOutputEqualizer) command;
             yield return new SetOutputEqualizerRequest(
-                messageId: context.GetUniqueMessageId(),
+                tag32: context.GetUniqueMessageId(),
                 preset: request.Preset,
                 channel: request.Channel,
                 data: request.Data
@@ -222,7 +208,7 @@ namespace DalroVio.Audio.Protocols.DSP4
             // The pre-output equalizer is addressed by preset only. The per-channel output
             // equalizer above also takes a channel.
             yield return new SetPreOutputEqualizerRequest(
-                messageId: context.GetUniqueMessageId(),
+                tag32: context.GetUniqueMessageId(),
                 preset: request.Preset,
                 data: request.Data
             );
@@ -233,7 +219,7 @@ namespace DalroVio.Audio.Protocols.DSP4
             var request = (SetInputRoutingAndProcessing)command;
             // Input routing and processing data is written for the preset named in the command.
             yield return new SetInputRoutingAndProcessingRequest(
-                messageId: context.GetUniqueMessageId(),
+                tag32: context.GetUniqueMessageId(),
                 preset: request.Preset,
                 data: request.Data);
         }
@@ -245,8 +231,8 @@ namespace DalroVio.Audio.Protocols.DSP4
             // Only the channel is sent. The limiter read carries no preset, unlike the limiter
             // write, which sends preset, channel and data.
             yield return new GetLimiterRequest(
-                messageId: context.GetUniqueMessageId(),
-                channel: request.ChannelIdentifier);
+                tag32: context.GetUniqueMessageId(),
+                channelIdentifier: request.ChannelIdentifier);
         }
 
         private static IEnumerable<OutgoingMessage> HandleSetGroupType(ConversionContext context, Command command)
@@ -255,8 +241,8 @@ namespace DalroVio.Audio.Protocols.DSP4
 
             // IsAdvancedGroup is forwarded as the group type flag for this group id.
             yield return new TypeGroupRequest(
-                messageId: context.GetUniqueMessageId(),
-                isAdvancedGroup: setGroupType.IsAdvancedGroup,
+                tag32: context.GetUniqueMessageId(),
+                typeAdvanced: setGroupType.IsAdvancedGroup,
                 groupId: setGroupType.GroupId
             );
         }
@@ -267,7 +253,7 @@ namespace DalroVio.Audio.Protocols.DSP4
 
             // FilterId is passed positionally as the second constructor argument.
             yield return new GetDSP4GroupFilterRequest(
-                messageId: context.GetUniqueMessageId(),
+                tag32: context.GetUniqueMessageId(),
                 getGroupFilter.FilterId
             );
         }
@@ -279,7 +265,7 @@ namespace DalroVio.Audio.Protocols.DSP4
             // Portion selects which part of the group filter list the request reads. It is
             // forwarded unchanged.
             yield return new GroupFiltersRequest(
-                messageId: context.GetUniqueMessageId(),
+                tag32: context.GetUniqueMessageId(),
                 portion: getGroupFilters.Portion
             );
         }
@@ -291,7 +277,7 @@ namespace DalroVio.Audio.Protocols.DSP4
             // GroupId is positional. The erase request carries nothing but the message id and the
             // group to remove.
             yield return new EraseGroupStructRequest(
-                messageId: context.GetUniqueMessageId(),
+                tag32: context.GetUniqueMessageId(),
                 eraseGroupStruct.GroupId
             );
         }
@@ -302,8 +288,8 @@ namespace DalroVio.Audio.Protocols.DSP4
 
             // The erase targets a single filter by its Id, independent of any group.
             yield return new EraseFilterRequest(
-                messageId: context.GetUniqueMessageId(),
-                filterId: eraseGroupStruct.Id
+                tag32: context.GetUniqueMessageId(),
+                id: eraseGroupStruct.Id
             );
         }
 
@@ -314,9 +300,9 @@ namespace DalroVio.Audio.Protocols.DSP4
             // All four network values are forwarded in one request, so a partial change still
             // sends every field as the command holds it.
             yield return new NetworkParametersRequest(
-                messageId: context.GetUniqueMessageId(),
-                ipAddress: setNetworkParameters.IpAddress,
-                netMask: setNetworkParameters.NetMask,
+                tag32: context.GetUniqueMessageId(),
+                ipaddress: setNetworkParameters.IpAddress,
+                netmask: setNetworkParameters.NetMask,
                 gateway: setNetworkParameters.Gateway,
                 mode: setNetworkParameters.Mode
             );
@@ -327,9 +313,9 @@ namespace DalroVio.Audio.Protocols.DSP4
             var setSettings = (SetSettings) command;
 
             // TurnOff is the only setting this request carries.
-            yield return new SettingsRequest(
-                messageId: context.GetUniqueMessageId(),
-                turnOff: setSettings.TurnOff
+            yield return new Messages.Outgoing.Write.SettingsRequest(
+                tag32: context.GetUniqueMessageId(),
+                powerledon: setSettings.TurnOff
             );
         }
 
@@ -339,15 +325,15 @@ namespace DalroVio.Audio.Protocols.DSP4
 
             // The preset is fixed to PresetNumberEnum.Current. The command carries no preset, so
             // these system parameters always address the active preset.
-            yield return new SystemParametersDataRequest(
-                messageId: context.GetUniqueMessageId(),
-                aRoutingMode: setSPData.ARoutingMode,
-                bRoutingMode: setSPData.BRoutingMode,
-                inputSel: setSPData.InputSel,
-                digitalMode: setSPData.DigitalMode,
-                digitalBackup: setSPData.DigitalBackup,
-                digitalGainTrim: setSPData.DigitalGainTrim,
-                presetNumberEnum: PresetNumberEnum.Current
+            yield return new Messages.Outgoing.Write.SystemParametersDataRequest(
+                tag32: context.GetUniqueMessageId(),
+                aroutingmode: setSPData.ARoutingMode,
+                broutingmode: setSPData.BRoutingMode,
+                inputsel: setSPData.InputSel,
+                digitalmode: setSPData.DigitalMode,
+                digitalbackup: setSPData.DigitalBackup,
+                digitalgaintrim: setSPData.DigitalGainTrim,
+                presetNumber: PresetNumberEnum.Current
             );
         }
 
@@ -356,18 +342,18 @@ namespace DalroVio.Audio.Protocols.DSP4
             // The command object is not read. A firmware aldalia request carries only its message
             // id.
             yield return new AldaliaFirmwareCommandRequest(
-                messageId: context.GetUniqueMessageId());
+                tag32: context.GetUniqueMessageId());
         }
 
         private static IEnumerable<OutgoingMessage> HandleInputGetInputEnableProcessing(ConversionContext context, Command command)
         {
             // This read always targets the current preset, whatever preset the command might name.
             yield return new Messages.Outgoing.Read.Input.InputEnableProcessingRequest(
-                messageId: context.GetUniqueMessageId(),
-                presetNumberEnum: PresetNumberEnum.Current);
+                tag32: context.GetUniqueMessageId(),
+                preset: PresetNumberEnum.Current);
             // This wait resumes only after the caller has consumed the request above. Moving it
             // before the yield would block before anything is sent.
-            var response = context.WaitNextUnsubscribed() as InputEnableProcessingResponse;
+            var response = context.WaitNextUnsubscribed() as Messages.Incoming.Read.Input.InputEnableProcessingResponse;
             // Each byte maps to true only when it equals 1, so [1, 0, 2] becomes [true, false,
             // false]. If the reply is missing or of another type, both tuple members are null, and
             // OnResponse receives (null, null) rather than an empty array.
@@ -378,8 +364,8 @@ namespace DalroVio.Audio.Protocols.DSP4
         {
             // This read, like the enable-processing read above, always targets the current preset.
             yield return new Messages.Outgoing.Read.Input.InputMuteAndPolarityRequest(
-                messageId: context.GetUniqueMessageId(),
-                presetNumberEnum: PresetNumberEnum.Current);
+                tag32: context.GetUniqueMessageId(),
+                presetNumber: PresetNumberEnum.Current);
         }
 
         private static IEnumerable<OutgoingMessage> HandleInputSetInputEnableProcessing(ConversionContext context, Command command)
@@ -389,9 +375,9 @@ namespace DalroVio.Audio.Protocols.DSP4
             // The preset comes from the command here, while the matching read always uses the
             // current preset.
             yield return new Messages.Outgoing.Write.Input.InputEnableProcessingRequest(
-                messageId: context.GetUniqueMessageId(),
+                tag32: context.GetUniqueMessageId(),
                 preset: request.Preset,
-                isEnabled: request.IsEnabled);
+                isenabled: request.IsEnabled);
         }
 
         private static IEnumerable<OutgoingMessage> HandleInputSetInputMuteAndPolarity(ConversionContext context, Command command)
@@ -401,28 +387,28 @@ namespace DalroVio.Audio.Protocols.DSP4
             // Mute and polarity are written to the current preset only. The preset is not taken
             // from the command.
             yield return new Messages.Outgoing.Write.Input.InputMuteAndPolarityRequest(
-                messageId: context.GetUniqueMessageId(),
+                tag32: context.GetUniqueMessageId(),
                 mute: request.Mute,
                 polarity: request.Polarity,
-                presetNumberEnum: PresetNumberEnum.Current);
+                presetNumber: PresetNumberEnum.Current);
         }
 
         private static IEnumerable<OutgoingMessage> HandleLiveImpedanceFrequencyArray(ConversionContext context, Command command)
         {
             var request = (GetLiveImpedanceFrequencyArray)command;
             yield return new LiveImpedanceFrequencyArrayRequest(
-                messageId: context.GetUniqueMessageId(),
+                tag32: context.GetUniqueMessageId(),
                 samples: request.Samples, 
-                outputChannel: request.Channel);
+                channel: request.Channel);
         }
 
         private static IEnumerable<OutgoingMessage> HandleLiveImpedanceModuleArray(ConversionContext context, Command command)
         {
             var request = (GetLiveImpedanceModuleArray)command;
             yield return new LiveImpedanceModuleArrayRequest(
-                messageId: context.GetUniqueMessageId(),
+                tag32: context.GetUniqueMessageId(),
                 samples: request.Samples, 
-                outputChannel: request.Channel);
+                channel: request.Channel);
         }
 
         private static IEnumerable<OutgoingMessage> HandleLiveImpedanceNumberOfSamples(ConversionContext context, Command command)
@@ -431,8 +417,8 @@ namespace DalroVio.Audio.Protocols.DSP4
             // Only the output channel is sent. The reply gives the number of samples, which can
             // then be used as Samples in the array requests below.
             yield return new NumberOfImpedanceSamplesRequest(
-                messageId: context.GetUniqueMessageId(),
-                outputChannel: request.Channel);
+                tag32: context.GetUniqueMessageId(),
+                channel: request.Channel);
         }
 
         private static IEnumerable<OutgoingMessage> HandleMeanImpedance(ConversionContext context, Command command)
@@ -440,26 +426,26 @@ namespace DalroVio.Audio.Protocols.DSP4
             var request = (GetMeanImpedance)command;
             // The mean impedance is requested per output channel only, with no sample count.
             yield return new MeanImpedanceRequest(
-              messageId: context.GetUniqueMessageId(),
-              outputChannel: request.Channel);
+              tag32: context.GetUniqueMessageId(),
+              channel: request.Channel);
         }
 
         private static IEnumerable<OutgoingMessage> HandleLiveImpedancePhaseArray(ConversionContext context, Command command)
         {
             var request = (GetLiveImpedancePhaseArray)command;
             yield return new LiveImpedancePhaseArrayRequest(
-                messageId: context.GetUniqueMessageId(),
+                tag32: context.GetUniqueMessageId(),
                 samples: request.Samples, 
-                outputChannel: request.Channel);
+                channel: request.Channel);
         }
 
         private static IEnumerable<OutgoingMessage> HandleLiveImpedanceVarianceArray(ConversionContext context, Command command)
         {
             var request = (GetLiveImpedanceVarianceArray)command;
             yield return new LiveImpedanceVarianceArrayRequest(
-                messageId: context.GetUniqueMessageId(),
+                tag32: context.GetUniqueMessageId(),
                 samples: request.Samples, 
-                outputChannel: request.Channel);
+                channel: request.Channel);
         }
 
         private static IEnumerable<OutgoingMessage> HandleOutputChannelGetChannelGain(ConversionContext context, Command command)
@@ -468,7 +454,7 @@ namespace DalroVio.Audio.Protocols.DSP4
             // The preset number and DSP channel identifier are positional, and their order must
             // match the ChannelGainRequest constructor.
             yield return new ChannelGainRequest(
-                messageId: context.GetUniqueMessageId(),
+                tag32: context.GetUniqueMessageId(),
                 request.presetNumber,
                 request.dSPChannelIdentifier);
         }
@@ -479,7 +465,7 @@ namespace DalroVio.Audio.Protocols.DSP4
             // These take the same positional order as the gain request: preset number, then
             // channel identifier.
             yield return new ChannelDelayRequest(
-                messageId: context.GetUniqueMessageId(),
+                tag32: context.GetUniqueMessageId(),
                 request.presetNumber,
                 request.dSPChannelIdentifier);
         }
@@ -489,8 +475,8 @@ namespace DalroVio.Audio.Protocols.DSP4
             // The custom filter parameters are read from the current preset only. The command is
             // not inspected, so its contents do not affect the request.
             yield return new PreOutEqCustomFilterParametersRequest(
-                messageId: context.GetUniqueMessageId(),
-                presetNumberEnum: PresetNumberEnum.Current);
+                tag32: context.GetUniqueMessageId(),
+                presetnumber: PresetNumberEnum.Current);
         }
 
         private static IEnumerable<OutgoingMessage> HandlePreOutEqGetGain(ConversionContext context, Command command)
@@ -499,8 +485,8 @@ namespace DalroVio.Audio.Protocols.DSP4
             // The Read and Write namespaces both define PreOutEqGainRequest, so the full name
             // selects the read variant. Dropping the qualifier would make the name ambiguous.
             yield return new Messages.Outgoing.Read.Output.PreOutEqGainRequest(
-                messageId: context.GetUniqueMessageId(),
-                presetNumberEnum: getPreOutEqGain.presetNumber);
+                tag32: context.GetUniqueMessageId(),
+                presetnumber: getPreOutEqGain.presetNumber);
         }
 
         private static IEnumerable<OutgoingMessage> HandlePreOutEqSetGain(ConversionContext context, Command command)
@@ -509,16 +495,16 @@ namespace DalroVio.Audio.Protocols.DSP4
             // This is the write variant of PreOutEqGainRequest, qualified for the same reason as
             // the read variant.
             yield return new Messages.Outgoing.Write.Output.PreOutEqGainRequest(
-                messageId: context.GetUniqueMessageId(),
-                presetNumberEnum: setPreOutEqGain.presetNumber,
+                tag32: context.GetUniqueMessageId(),
+                presetnumber: setPreOutEqGain.presetNumber,
                 gain: setPreOutEqGain.gain);
         }
 
         private static IEnumerable<OutgoingMessage> HandleResetAllGroup(ConversionContext context, Command command)
         {
-            var response = context.WaitNextUnsubscribed() as GroupFilterStructResponse;
+            var response = context.WaitNextUnsubscribed() as Messages.Incoming.Read.Group.GroupFiltersResponse;
             command.OnResponse(response);
-            yield return new Messages.Outgoing.Read.Device.GetName(context.GetUniqueMessageId());
+            yield return new Messages.Outgoing.Read.GetNameRequest(context.GetUniqueMessageId());
         }
 
         private static IEnumerable<OutgoingMessage> HandlePreOutEqGetDelay(ConversionContext context, Command command)
@@ -526,8 +512,8 @@ namespace DalroVio.Audio.Protocols.DSP4
             var getPreOutEqGain = (GetPreOutEqDelay)command;
             // The read variant is qualified because a write type with the same name exists.
             yield return new Messages.Outgoing.Read.Output.PreOutEqDelayRequest(
-                messageId: context.GetUniqueMessageId(),
-                presetNumberEnum: getPreOutEqGain.presetNumber);
+                tag32: context.GetUniqueMessageId(),
+                presetnumber: getPreOutEqGain.presetNumber);
         }
 
         private static IEnumerable<OutgoingMessage> HandlePreOutEqSetDelay(ConversionContext context, Command command)
@@ -535,8 +521,8 @@ namespace DalroVio.Audio.Protocols.DSP4
             var request = (SetPreOutEqDelay)command;
             // The write variant is qualified to separate it from the read type of the same name.
             yield return new Messages.Outgoing.Write.Output.PreOutEqDelayRequest(
-                messageId: context.GetUniqueMessageId(),
-                presetNumberEnum: request.presetNumber,
+                tag32: context.GetUniqueMessageId(),
+                presetnumber: request.presetNumber,
                 delay: request.delay);
         }
 
@@ -545,8 +531,8 @@ namespace DalroVio.Audio.Protocols.DSP4
             var getPreOutEqMuteAndPolarity = (GetPreOutEqMuteAndPolarity)command;
             // This is qualified as the read variant for the same name clash.
             yield return new Messages.Outgoing.Read.Output.PreOutEqMuteAndPolarityRequest(
-                messageId: context.GetUniqueMessageId(),
-                presetNumberEnum: getPreOutEqMuteAndPolarity.presetNumber);
+                tag32: context.GetUniqueMessageId(),
+                presetnumber: getPreOutEqMuteAndPolarity.presetNumber);
         }
 
         private static IEnumerable<OutgoingMessage> HandlePreOutEqSetMuteAndPolarity(ConversionContext context, Command command)
@@ -555,8 +541,8 @@ namespace DalroVio.Audio.Protocols.DSP4
             // Mute and polarity travel together in one write, so changing either one resends both
             // values from the command.
             yield return new Messages.Outgoing.Write.Output.PreOutEqMuteAndPolarityRequest(
-                messageId: context.GetUniqueMessageId(),
-                presetNumberEnum: request.presetNumber,
+                tag32: context.GetUniqueMessageId(),
+                presetnumber: request.presetNumber,
                 mute: request.mute,
                 polarity: request.polarity);
         }

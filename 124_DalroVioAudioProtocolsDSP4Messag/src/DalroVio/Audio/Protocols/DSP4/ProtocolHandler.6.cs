@@ -4,6 +4,7 @@ using DalroVio.Audio.Common.Commands.CustomFilter;
 using DalroVio.Audio.Common.Commands.Misc;
 using DalroVio.Audio.Common.DSP4;
 using DalroVio.Audio.Common.DSP4.Commands.CustomerSpare;
+using DalroVio.Audio.Common.DSP4.Commands.Debug;
 using DalroVio.Audio.Common.DSP4.Commands.OutputStruct.Set;
 using DalroVio.Audio.Common.DSP4.Commands.Output.Channel;
 using DalroVio.Audio.Common.DSP4.Commands.PreOutputEqualizerStruct.Set;
@@ -227,7 +228,7 @@ namespace DalroVio.Audio.Protocols.DSP4
         {
             var cmd = (SetDelay)command;
             // One message per call, written to the BQCurrent preset for the given channel.
-            yield return new ChannelDelayRequest(context.GetUniqueMessageId(), (PresetNumberEnum)Channel.PresetId.BQCurrent, cmd.Channel, cmd.Value);
+            yield return new Messages.Outgoing.Write.Output.Channel.ChannelDelayRequest(context.GetUniqueMessageId(), (PresetNumberEnum)Channel.PresetId.BQCurrent, cmd.Channel, cmd.Value);
         }
 
         /// <summary>
@@ -341,7 +342,7 @@ namespace DalroVio.Audio.Protocols.DSP4
 
             // The preset comes from the command here, whereas the delay, damping and filter
             // setters always use BQCurrent.
-            yield return new ChannelGainRequest(context.GetUniqueMessageId(), request.PresetNumber, request.Channel, request.Value);
+            yield return new Messages.Outgoing.Write.Output.Channel.ChannelGainRequest(context.GetUniqueMessageId(), request.PresetNumber, request.Channel, request.Value);
         }
 
         /// <summary>

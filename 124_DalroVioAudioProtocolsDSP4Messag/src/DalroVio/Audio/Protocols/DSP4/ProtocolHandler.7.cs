@@ -20,7 +20,6 @@ using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.LitemodSoa;
 using DalroVio.Entities;
 using DalroVio.Network;
 using DalroVio.Network.Messages;
-using DalroVio.Network.Protocols;
 using KdspChannelParameter = DalroVio.Audio.Common.Commands.KDSP.SetChannelParameter;
 using KdspPeakLimiter = DalroVio.Audio.Common.Commands.KDSP.Channel.PeakLimiter;
 using KdspPowerLimiter = DalroVio.Audio.Common.Commands.KDSP.Channel.PowerLimiter;

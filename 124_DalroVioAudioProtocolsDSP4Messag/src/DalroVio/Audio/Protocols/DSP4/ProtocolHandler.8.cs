@@ -1,22 +1,17 @@
 using System.Collections.Generic;
-using DalroVio.Audio.Common.DSP4.Commands.Connection;
 using DalroVio.Audio.Common.DSP4.Commands.Input;
 using DalroVio.Audio.Common.DSP4.Commands.LitemodSoa;
 using DalroVio.Audio.Common.DSP4.Commands.Output;
 using DalroVio.Audio.Common.DSP4.Commands.Output.Channel;
 using DalroVio.Audio.Common.DSP4.Commands.Output.Channel.LiveImpedance;
-using DalroVio.Audio.Common.DSP4.Constants;
 using DalroVio.Audio.Common.DSP4.Operations;
 using DalroVio.Audio.Common.DSP4.Operations.Input;
 using DalroVio.Audio.Common.DSP4.Operations.Output;
 using DalroVio.Audio.Common.DSP4.Operations.Output.Channel;
-using DalroVio.Audio.Common.DSP4.Operations.Output.Channel.ActiveFeedbackProtection;
-using DalroVio.Audio.Common.DSP4.Operations.Output.Channel.AmplifierModel;
 using DalroVio.Audio.Common.DSP4.Operations.Output.Channel.CrossoverFilter;
 using DalroVio.Audio.Common.DSP4.Operations.Output.Channel.LiveImpedance;
 using DalroVio.Audio.Common.DSP4.Operations.Output.Channel.PeakLimiter;
 using DalroVio.Audio.Common.DSP4.Operations.Output.Channel.PowerLimiter;
-using DalroVio.Audio.Common.DSP4.Operations.Output.Channel.XOverGroup;
 using DalroVio.Audio.Common.DSP4.ParameterClasses;
 using DalroVio.Audio.Network.Protocols;
 using DalroVio.Audio.Protocols.DSP4.Messages;
@@ -26,30 +21,14 @@ using DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.Input;
 using DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.LitemodSoa;
 using DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.Output;
 using DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.Output.Channel;
-using DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.Output.Channel.ActiveFeedbackProtection;
-using DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.Output.Channel.AmplifierModel;
-using DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.Output.Channel.CrossoverFilter;
-using DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.Output.Channel.CrossoverGroup;
 using DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.Output.Channel.LiveImpedance;
-using DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.Output.Channel.PeakLimiter;
-using DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.Output.Channel.PowerLimiter;
-using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Connection;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.LitemodSoa;
-using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Output.Channel.ActiveFeedbackProtection;
-using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Output.Channel.AmplifierModel;
-using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Output.Channel.CrossoverGroup;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Output.Channel.LiveImpedance;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Output.Channel.PeakLimiter;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Output.Channel.PowerLimiter;
-using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Output.Mix;
-using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Connection;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.LitemodSoa;
-using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Output.Channel.ActiveFeedbackProtection;
-using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Output.Channel.AmplifierModel;
-using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Output.Channel.LiveImpedance;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Output.Channel.PeakLimiter;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Output.Channel.PowerLimiter;
-using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Output.Mix;
 using DalroVio.Entities;
 using DalroVio.Network;
 using DalroVio.Network.Messages;
@@ -91,35 +70,35 @@ namespace DalroVio.Audio.Protocols.DSP4
         {
             var messageId = context.GetUniqueMessageId();
 
-            yield return new HiFreqLimitLitemodSoaRequest(messageId);
+            yield return new Messages.Outgoing.Read.LitemodSoa.HiFreqLimitLitemodSoaRequest(messageId);
         }
 
         private IEnumerable<OutgoingMessage> HandleGetLitemodSoaTempLimiterMax(ConversionContext context, Command command)
         {
             var messageId = context.GetUniqueMessageId();
 
-            yield return new TmaxLitemodSoaRequest(messageId);
+            yield return new Messages.Outgoing.Read.LitemodSoa.TmaxLitemodSoaRequest(messageId);
         }
 
         private IEnumerable<OutgoingMessage> HandleGetLitemodSoaTempLimiterLimit(ConversionContext context, Command command)
         {
             var messageId = context.GetUniqueMessageId();
 
-            yield return new TlimitLitemodSoaRequest(messageId);
+            yield return new Messages.Outgoing.Read.LitemodSoa.TlimitLitemodSoaRequest(messageId);
         }
 
         private IEnumerable<OutgoingMessage> HandleGetLitemodSoaCurrentLimiter(ConversionContext context, Command command)
         {
             var messageId = context.GetUniqueMessageId();
 
-            yield return new CurrentLimitThLitemodSoaRequest(messageId);
+            yield return new Messages.Outgoing.Read.LitemodSoa.CurrentLimitThLitemodSoaRequest(messageId);
         }
 
         private IEnumerable<OutgoingMessage> HandleGetLitemodSoaClipLimiter(ConversionContext context, Command command)
         {
             var messageId = context.GetUniqueMessageId();
 
-            yield return new ClipThLitemodSoaRequest(messageId);
+            yield return new Messages.Outgoing.Read.LitemodSoa.ClipThLitemodSoaRequest(messageId);
         }
 
         private IEnumerable<OutgoingMessage> HandleGetLitemodSoaEnable(ConversionContext context, Command command)

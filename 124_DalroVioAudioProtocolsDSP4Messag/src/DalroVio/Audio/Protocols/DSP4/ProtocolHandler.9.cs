@@ -42,9 +42,9 @@ namespace DalroVio.Audio.Protocols.DSP4
             // the operation.
             var theMessage = (PreOutEqMuteAndPolarityResponse)incomingMessage;
             yield return new Common.DSP4.Operations.Output.UpdatePreOutEqMuteAndPolarity(
-                preset: theMessage.Preset,
-                isEnabled: theMessage.Mute,
-                isPolarityInverted: theMessage.Polarity);
+                presetNumber: theMessage.Preset,
+                mute: theMessage.Mute,
+                polarity: theMessage.Polarity);
         }
 
         /// <summary>
@@ -61,28 +61,28 @@ namespace DalroVio.Audio.Protocols.DSP4
             {
                 yield return new UpdateFrequencyArray(
                     channel: theMessage.Channel.AsChannel(),
-                    values: theMessage.Values);
+                    frequency: theMessage.Values);
             }
 
             if (theMessage.DestinationId == 1)
             {
                 yield return new UpdateModuleArray(
                     channel: theMessage.Channel.AsChannel(),
-                    values: theMessage.Values);
+                    module: theMessage.Values);
             }
 
             if (theMessage.DestinationId == 2)
             {
                 yield return new UpdatePhaseArray(
                     channel: theMessage.Channel.AsChannel(),
-                    values: theMessage.Values);
+                    phases: theMessage.Values);
             }
 
             if (theMessage.DestinationId == 3)
             {
                 yield return new UpdateVarianceArray(
                     channel: theMessage.Channel.AsChannel(),
-                    values: theMessage.Values);
+                    variances: theMessage.Values);
             }
         }
 
@@ -93,7 +93,8 @@ namespace DalroVio.Audio.Protocols.DSP4
             // This pre-output variant carries a preset and a portion number but no channel, unlike
             // the channel custom-filter handler further down.
             yield return new Common.DSP4.Operations.Output.Channel.UpdateCustomFilterTapsPortion(
-                preset: theMessage.Preset,
+                presetNumber: theMessage.Preset,
+                channel: null,
                 portionNumber: theMessage.PortionNumber,
                 taps: theMessage.Taps
                 );
@@ -104,7 +105,7 @@ namespace DalroVio.Audio.Protocols.DSP4
         {
             var theMessage = (CustomFilterParametersResponse)incomingMessage;
             yield return new Common.DSP4.Operations.Output.Channel.UpdateCustomFilterParameters(
-                preset: theMessage.Preset,
+                presetNumber: theMessage.Preset,
                 channel: theMessage.Channel,
                 isEnabled: theMessage.IsEnabled,
                 tapsCount: theMessage.TapsCount
@@ -121,7 +122,7 @@ namespace DalroVio.Audio.Protocols.DSP4
         {
             var theMessage = (CustomFilterTapsPortionResponse)incomingMessage;
             yield return new Common.DSP4.Operations.Output.Channel.UpdateCustomFilterTapsPortion(
-                preset: theMessage.Preset,
+                presetNumber: theMessage.Preset,
                 channel: theMessage.Channel,
                 portionNumber: theMessage.PortionNumber,
                 taps: theMessage.Taps
@@ -149,11 +150,11 @@ namespace DalroVio.Audio.Protocols.DSP4
             var theMessage = (FilterResponse)incomingMessage;
             yield return new Common.Operations.InputEqualizer.UpdateFilter(
                 channel: DSPChannelIdentifier.Global,
-                filterId: theMessage.Id,
+                filterNumber: theMessage.Id,
                 type: theMessage.Type,
                 layer: theMessage.Layer,
                 isActive: theMessage.IsActive,
-                isEnabled: theMessage.Enable,
+                enabled: theMessage.Enable,
                 frequencyA: (float)theMessage.FrequencyA,
                 slopeA: (float)theMessage.SlopeA,
                 gainA: (float)theMessage.GainA,
@@ -168,7 +169,7 @@ namespace DalroVio.Audio.Protocols.DSP4
         {
             var theMessage = (InputPlayingResponse)incomingMessage;
             yield return new Common.DSP4.Operations.UpdateInputPlaying(
-                currentInputPlaying: theMessage.CurrentInputPlaying
+                currentInputChannel: theMessage.CurrentInputPlaying
             );
         }
 
@@ -186,7 +187,7 @@ namespace DalroVio.Audio.Protocols.DSP4
         {
             var theMessage = (SpecificPresetResponse)incomingMessage;
             yield return new Common.DSP4.Operations.UpdateSpecificPreset(
-                presetUsed: theMessage.PresetUsed,
+                used: theMessage.PresetUsed,
                 presetName: theMessage.PresetName,
                 presetNumber: theMessage.PresetNumber
             );
@@ -201,7 +202,7 @@ namespace DalroVio.Audio.Protocols.DSP4
         {
             var theMessage = (SpecificPresetResponse)incomingMessage;
             yield return new Common.DSP4.Operations.UpdateSpecificPreset(
-                presetUsed: theMessage.PresetUsed,
+                used: theMessage.PresetUsed,
                 presetName: theMessage.PresetName,
                 presetNumber: theMessage.PresetNumber
             );
@@ -267,11 +268,11 @@ namespace DalroVio.Audio.Protocols.DSP4
             var theMessage = (GetDSP4GroupFilterResponse)incomingMessage;
             yield return new Common.DSP4.Operations.UpdateGetDSP4GroupFilter(
                 channel: DSPChannelIdentifier.Global,
-                filterId: theMessage.Id,
+                filterNumber: theMessage.Id,
                 type: theMessage.Type,
                 layer: theMessage.Layer,
                 isActive: theMessage.IsActive,
-                isEnabled: theMessage.Enable,
+                enabled: theMessage.Enable,
                 frequencyA: (float)theMessage.FrequencyA,
                 slopeA: (float)theMessage.SlopeA,
                 gainA: (float)theMessage.GainA,
@@ -309,7 +310,7 @@ namespace DalroVio.Audio.Protocols.DSP4
             IncomingMessage incomingMessage)
         {
             var theMessage = (GetPresetAreaResponse)incomingMessage;
-            yield return new Common.DSP4.Operations.UpdatePresetArea(presetAreaData: theMessage.PresetAreaData);
+            yield return new Common.DSP4.Operations.UpdatePresetArea(presetData: theMessage.PresetAreaData);
         }
 
         private static IEnumerable<Operation> HandleUpdateUserSpareAreaPresetCrc(RemoteEntity entity,
@@ -357,11 +358,11 @@ namespace DalroVio.Audio.Protocols.DSP4
             // The four visibility flags map one to one onto channels 1 to 4, together with a
             // single lock code for the whole unit.
             yield return new Common.DSP4.Operations.Locking.UpdateChannelLocking(
-                channel1Visibility: theMessage.Channel1Visibility,
-                channel2Visibility: theMessage.Channel2Visibility,
-                channel3Visibility: theMessage.Channel3Visibility,
-                channel4Visibility: theMessage.Channel4Visibility,
-                channelLockCode: theMessage.ChannelLockCode
+                channel1Locking: theMessage.Channel1Visibility,
+                channel2Locking: theMessage.Channel2Visibility,
+                channel3Locking: theMessage.Channel3Visibility,
+                channel4Locking: theMessage.Channel4Visibility,
+                channelLockerCode: theMessage.ChannelLockCode
             );
         }
 
@@ -376,14 +377,14 @@ namespace DalroVio.Audio.Protocols.DSP4
             IncomingMessage incomingMessage)
         {
             var theMessage = (DebugCommandResponse)incomingMessage;
-            yield return new Common.DSP4.Operations.Debug.UpdateDebugCommand(receivedData: theMessage.Data);
+            yield return new Common.DSP4.Operations.Debug.UpdateDebugCommand(data: theMessage.Data);
         }
 
         private static IEnumerable<Operation> HandleCustomerSpareAreaResponse(RemoteEntity entity,
             OutgoingMessage outgoingMessage, IncomingMessage incomingMessage)
         {
             var theMessage = (CustomerSpareAreaResponse)incomingMessage;
-            yield return new Common.DSP4.Operations.CustomerSpare.UpdateCustomerSpareArea(receivedData: theMessage.Data);
+            yield return new Common.DSP4.Operations.CustomerSpare.UpdateCustomerSpareArea(data: theMessage.Data);
         }
 
         private static IEnumerable<Operation> HandleUpdateSerial(RemoteEntity entity, OutgoingMessage outgoingMessage,
@@ -503,12 +504,12 @@ namespace DalroVio.Audio.Protocols.DSP4
                             // The 12-byte minimum is checked again here for each frame, because
                             // the earlier check only covers the whole buffer. The header is tested
                             // as raw bytes, before unescaping.
-                            if (framelength >= 12 && Utilities.IsDSP4SeriesData(header, 0, 5))
+                            if (framelength >= 12 && Audio.Network.Protocols.RCP.Utilities.IsDSP4SeriesData(header, 0, 5))
                             {
                                 // The delimiters are left out, so framelength - 2 bytes are
                                 // unescaped. The checksum has to be taken on the unescaped bytes,
                                 // because escaping changes both the length and the content.
-                                byte[] data = Utilities.GetUnescapedBuffer(buffer, start + 1, framelength - 2);
+                                byte[] data = Audio.Network.Protocols.RCP.Utilities.GetUnescapedBuffer(buffer, start + 1, framelength - 2);
                                 // The last two unescaped bytes hold the frame's checksum and are
                                 // kept out of the computation. The computation is seeded with 0.
                                 ushort crcOnComputed = CRC16.Compute(0, data, 0, data.Length - 2);
@@ -542,7 +543,7 @@ namespace DalroVio.Audio.Protocols.DSP4
             return new OutgoingMessage[]
             {
                 new DiscoveryInfoRequest(
-                    requestID: random.Next()
+                    tag32: random.Next()
                 )
             };
         }
@@ -558,7 +559,7 @@ namespace DalroVio.Audio.Protocols.DSP4
             // This per-entity request always uses id 0, unlike the broadcast and probe requests,
             // which use random ids.
             return new DiscoveryInfoRequest(
-                requestID: 0
+                tag32: 0
             );
         }
 
@@ -567,7 +568,7 @@ namespace DalroVio.Audio.Protocols.DSP4
             // Seeded the same way as the discovery request, so probes made in the same millisecond
             // share an id.
             return new DiscoveryInfoRequest(
-                requestID: new Random(DateTime.Now.Millisecond).Next()
+                tag32: new Random(DateTime.Now.Millisecond).Next()
             );
         }
         #endregion

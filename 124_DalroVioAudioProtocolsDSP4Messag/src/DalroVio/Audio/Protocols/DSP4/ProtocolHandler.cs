@@ -1,22 +1,16 @@
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.DSP4;
 using DalroVio.Audio.Common.DSP4.MemoryMap;
-using DalroVio.Audio.Network.Constants;
 using DalroVio.Audio.Protocols.DSP4.Messages;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Collections.Threading;
 using DalroVio.Entities;
 using DalroVio.Network;
-using DalroVio.Network.Events;
-using DalroVio.Network.Interfaces.Events;
 using DalroVio.Network.Messages;
-using DalroVio.Validation;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using CommonAudio = DalroVio.Audio.Common;
-using MMDataResponses = DalroVio.Audio.Common.DSP4.MemoryMap.Responses;
-using NetworkErrorCodes = DalroVio.Network.ErrorCodes;
 
 namespace DalroVio.Audio.Protocols.DSP4
 {
@@ -164,10 +158,10 @@ namespace DalroVio.Audio.Protocols.DSP4
                 m_MessagesRegistry.Add(new MeanImpedanceAddress(i).Identifier, GetMeanImpedanceResponse);
             }
 
-            // Registers one entry per defined PresetNumberEnum value. A new enum member adds keys
-            // automatically, but it must not collide with any identifier that is already
-            // registered.
-            foreach (PresetNumberEnum preset in Enum.GetValues(typeof(PresetNumberEnum)))
+            // Registers one entry per defined PresetNumberEnum value; names that alias a value count
+            // once. A new value adds keys automatically, but it must not collide with any
+            // identifier that is already registered.
+            foreach (PresetNumberEnum preset in Enum.GetValues(typeof(PresetNumberEnum)).Cast<PresetNumberEnum>().Distinct())
             {
                 m_MessagesRegistry.Add(new SystemParametersAddresses(preset).Identifier, GetSystemParametersDataResponse);
                 m_MessagesRegistry.Add(new SystemParametersAddresses(preset).ChecksumIdentifier, GetSystemParametersCrcResponse);

@@ -1,5 +1,6 @@
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.KDSP;
+using PowerLimiterMode = DalroVio.Audio.Common.DSP4.Enum.Dsp4PowerLimiterMode;
 using System;
 
 namespace DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.Output.Channel.Limiter

@@ -1,0 +1,27 @@
+using System;
+using DalroVio.Audio.Common;
+
+namespace DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.Input;
+
+/// <summary>
+/// Reads the input delay; it carries no channel.
+/// </summary>
+public class DelayResponse : BaseIncomingMessage
+{
+    public double Delay { get; private set; }
+
+    public DelayResponse(byte[] buffer, int offset, int count) : base(buffer, offset, count)
+    { }
+
+    protected override bool DecodePayload(byte[] buffer, int offset, int count, out int decodedCount)
+    {
+        if (base.DecodePayload(buffer, offset, count, out decodedCount))
+        {
+            var parameters = (RCPReadParametersCollection)Collections[0];
+            Delay = BitConverter.ToSingle(parameters.Data, 0);
+            return true;
+        }
+
+        return false;
+    }
+}
