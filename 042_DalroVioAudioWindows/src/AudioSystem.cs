@@ -95,6 +95,7 @@ namespace DalroVio.Audio.Windows
         /// link does.
         /// </summary>
         private readonly ThreadSafeDictionary<RemoteEntity, ThreadSafeList<PeriodicInvokeState>> m_periodicPendingEntities;
+        private readonly List<PeriodicInvokeCommandData> m_systemPeriodicCommands = new List<PeriodicInvokeCommandData>();
         private AutoResetEvent m_autoResetEvent = new AutoResetEvent(false);
         /// <summary>
         /// MinValue lets the first discovery run without waiting.
@@ -958,72 +959,32 @@ namespace DalroVio.Audio.Windows
             using (var linksToken = m_LinksRegistry.Lock.CreateReadToken())
             {
                 linksToken.Acquire();
+                PeriodicInvokeCommandData[] systemCommands;
+                lock (m_systemPeriodicCommands)
+                {
+                    systemCommands = m_systemPeriodicCommands.ToArray();
+                }
+
                 foreach (LinkEntry linkEntry in m_LinksRegistry.Values)
                 {
+                    // The model's own periodic commands, then the ones the system registers for
+                    // every linked entity (AddPeriodicInvoke below).
                     var periodicInvokableEntity = linkEntry.Entity.Model as IProvidePeriodicCommands;
-                    if (periodicInvokableEntity == null)
+                    if (periodicInvokableEntity != null)
                     {
-                        continue;
-                    }
-
-                    using (var registerToken = periodicInvokableEntity.AutoInvokeRegister.Lock.CreateReadToken())
-                    {
-                        registerToken.Acquire();
-
-                        foreach(PeriodicInvokeCommandData periodicCommand in periodicInvokableEntity.AutoInvokeRegister.Values)
+                        using (var registerToken = periodicInvokableEntity.AutoInvokeRegister.Lock.CreateReadToken())
                         {
-                            // Every link gets its pending list inside Link, under the same write
-                            // lock that registers the link, and Unlink removes both together. So
-                            // the indexer finds a list for every link entry visited here.
-                            var pending = m_periodicPendingEntities[linkEntry.RemoteEntity];
-                            bool canInvokePeriodic;
-                            using (var pendingToken = pending.Lock.CreateUpgradeableReadToken())
+                            registerToken.Acquire();
+                            foreach (PeriodicInvokeCommandData periodicCommand in periodicInvokableEntity.AutoInvokeRegister.Values)
                             {
-                                pendingToken.Acquire();
-                                var currentState = pending.FirstOrDefault(x => x.Data.Equals(periodicCommand));
-
-                                if (currentState == null)
-                                {
-                                    currentState = new PeriodicInvokeState(periodicCommand);
-                                    pending.Add(currentState);
-                                }
-
-                                // A command is due only once its deadline has passed. A fresh
-                                // state starts at DateTime.MinValue, so a command seen for the
-                                // first time goes out on this very pass.
-                                if (now < currentState.Deadline)
-                                {
-                                    // Leaving through continue disposes the pending token, so the
-                                    // list lock is released before the next command is examined.
-                                    continue;
-                                }
-
-                                // Pending stays true from the send until OnOperationInvoked or
-                                // OnCommandFailed sees the same command. A status request
-                                // therefore never overlaps its own unanswered predecessor, however
-                                // long the reply takes.
-                                if (currentState.Pending || !CanInvoke(linkEntry.Entity, periodicCommand.CanInvoke))
-                                {
-                                    continue;
-                                }
-
-                                // Pending and Deadline are set while the upgradeable lock is held
-                                // and before anything is sent. Example: with an Interval of 1 s, a
-                                // command sent at 10:00:00.0 is not due before 10:00:01.0, and
-                                // even then only if its answer or failure has already arrived.
-                                currentState.Pending = true;
-                                currentState.Deadline = now + periodicCommand.Interval;
-
-                                canInvokePeriodic = true;
-                            }
-
-                            // The send happens after the pending token is released, so the list
-                            // lock is not held while the device is called.
-                            if (canInvokePeriodic)
-                            {
-                                linkEntry.RemoteEntity.ExecuteAsync(periodicCommand.Command);
+                                InvokePeriodicIfDue(linkEntry, periodicCommand, now);
                             }
                         }
+                    }
+
+                    foreach (PeriodicInvokeCommandData periodicCommand in systemCommands)
+                    {
+                        InvokePeriodicIfDue(linkEntry, periodicCommand, now);
                     }
                 }
             }
@@ -1042,6 +1003,88 @@ namespace DalroVio.Audio.Windows
                 // pass took. A command whose Interval is shorter than that still goes out at most
                 // once per pass.
                 m_AutoInvokeTimer.Change((int)(m_MinPeriodicInvokeDelay.TotalMilliseconds), Timeout.Infinite);
+            }
+        }
+
+        /// <summary>
+        /// Sends a periodic command to a linked entity when its deadline has passed and its last
+        /// send was answered (or failed).
+        /// </summary>
+        private void InvokePeriodicIfDue(LinkEntry linkEntry, PeriodicInvokeCommandData periodicCommand, DateTime now)
+        {
+            // Every link gets its pending list inside Link, under the same write
+            // lock that registers the link, and Unlink removes both together. So
+            // the indexer finds a list for every link entry visited here.
+            var pending = m_periodicPendingEntities[linkEntry.RemoteEntity];
+            bool canInvokePeriodic;
+            using (var pendingToken = pending.Lock.CreateUpgradeableReadToken())
+            {
+                pendingToken.Acquire();
+                var currentState = pending.FirstOrDefault(x => x.Data.Equals(periodicCommand));
+
+                if (currentState == null)
+                {
+                    currentState = new PeriodicInvokeState(periodicCommand);
+                    pending.Add(currentState);
+                }
+
+                // A command is due only once its deadline has passed. A fresh
+                // state starts at DateTime.MinValue, so a command seen for the
+                // first time goes out on this very pass.
+                if (now < currentState.Deadline)
+                {
+                    // Leaving through return disposes the pending token, so the
+                    // list lock is released before the next command is examined.
+                    return;
+                }
+
+                // Pending stays true from the send until OnOperationInvoked or
+                // OnCommandFailed sees the same command. A status request
+                // therefore never overlaps its own unanswered predecessor, however
+                // long the reply takes.
+                if (currentState.Pending || !CanInvoke(linkEntry.Entity, periodicCommand.CanInvoke))
+                {
+                    return;
+                }
+
+                // Pending and Deadline are set while the upgradeable lock is held
+                // and before anything is sent. Example: with an Interval of 1 s, a
+                // command sent at 10:00:00.0 is not due before 10:00:01.0, and
+                // even then only if its answer or failure has already arrived.
+                currentState.Pending = true;
+                currentState.Deadline = now + periodicCommand.Interval;
+
+                canInvokePeriodic = true;
+            }
+
+            // The send happens after the pending token is released, so the list
+            // lock is not held while the device is called.
+            if (canInvokePeriodic)
+            {
+                linkEntry.RemoteEntity.ExecuteAsync(periodicCommand.Command);
+            }
+        }
+
+        /// <summary>
+        /// Registers a command the system sends periodically to every linked entity, besides the
+        /// commands of each entity's model; false when a command with the same id is registered.
+        /// </summary>
+        public bool AddPeriodicInvoke(PeriodicInvokeCommandData data)
+        {
+            if (data == null)
+            {
+                throw new ArgumentNullException(nameof(data));
+            }
+
+            lock (m_systemPeriodicCommands)
+            {
+                if (m_systemPeriodicCommands.Any(x => x.Command.CommandId == data.Command.CommandId))
+                {
+                    return false;
+                }
+
+                m_systemPeriodicCommands.Add(data);
+                return true;
             }
         }
 

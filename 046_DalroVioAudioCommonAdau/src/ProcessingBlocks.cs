@@ -33,5 +33,36 @@ namespace DalroVio.Audio.Common.Adau
         PtOutputCurrentThreshold,
         PtToneGeneratorThreshold,
         InputRouting,
+
+        // Availability-table blocks (AdauBasedModule.DefinitionTable2AvailabilityTable), in the order it
+        // adds them (values not given by the sources).
+        RMS,
+        FS,
+        FSHPF,
+        Peak,
+        Output_EQ,
+        PostInfo,
+        Output_Mute,
+        AdvancedDamping,
+        Output_Delay,
+        InputEQ_DSP3,
+        PresetInfo,
+        InputMute_DSP3,
+        InputDelay_DSP2,
+        InDSPStereoMixer_DSPCB,
+
+        // Names 147's components give to the UI-area blocks above.
+        OutAttenuation = OutputGain,
+        OutEqDelay = OutputDelay,
+        OutMute = OutputMute,
+        OutPhaseReverse = OutputPhaseReverse,
+        OutputEQ_Filters = OutputEqualizer,
+        XOver = OutputEqualizer,
+        Damping = DampingControl,
+        UI = MuteLed,
+        GpioInputVoltageThreshold = PtInputVoltageThreshold,
+        GpioOutputVoltageThreshold = PtOutputVoltageThreshold,
+        GpioLoadThreshold = PtOutputCurrentThreshold,
+        GpioToneGenerator = PtToneGeneratorThreshold,
     }
 }

@@ -12,8 +12,10 @@ namespace DalroVio.Entities
     /// </summary>
     public abstract class BaseRemoteableEntityModel :
         BaseEntityModel.ComponentAware,
-        IRemoteableEntityModel
+        IRemoteableEntityModel,
+        IProvidePeriodicCommands
     {
+
         /// <summary>
         /// Keyed by Command.CommandId, so at most one periodic entry exists per id.
         /// </summary>

@@ -6,6 +6,12 @@ namespace DalroVio.Entities {
     Supported = 0,
     Unsupported = 1,
     DataNotValid,
-    Incompatible
+    Incompatible,
+
+    // Names 147's Adau entity and channel give to the supported and not-valid results.
+    Valid = Supported,
+    ValidationPassed = Supported,
+    Invalid = DataNotValid,
+    ValidationFailed = DataNotValid
   }
 }

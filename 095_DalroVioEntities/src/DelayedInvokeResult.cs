@@ -8,6 +8,10 @@ namespace DalroVio.Entities
     {
         NotInvoked,
         Sent,
-        Changed
+        Changed,
+
+        // The name 009's custom FIR filter gives to NotInvoked.
+        None = NotInvoked
     }
+
 }

@@ -42,6 +42,14 @@ namespace DalroVio.Entities
         Adau1452,
         Mr2,
         Wiznet,
-        DSP4v2
+        DSP4v2,
+
+        // The Adau models' DSP kinds (values not given by the sources): IpalThird and Type5 plain; the three
+        // DSP sections that the MiniMod/MDrive models combine with | are one bit each, above the plain values.
+        IpalThird,
+        Type5,
+        BassDspConfiguration = 0x100,
+        MidDsp = 0x200,
+        HighDsp = 0x400
     }
 }

@@ -10,4 +10,12 @@ namespace DalroVio.Entities
         /// </summary>
         IEditableComponent<LockingType> Locking { get; }
     }
+
+    /// <summary>
+    /// Typed variant: a lockable container whose locker has a typed code.
+    /// </summary>
+    public interface ILockableComponentContainer<T> : ILockableComponentContainer, IProtectedComponentContainer<T>
+    {
+    }
+
 }

@@ -25,7 +25,9 @@ namespace DalroVio.Entities
         /// </summary>
         Up = Active,
 
-        Online = Active
+        Online = Active,
+
+        Linked = Active
     }
 
 }

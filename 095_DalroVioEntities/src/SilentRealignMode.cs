@@ -13,7 +13,9 @@ namespace DalroVio.Entities
         // Modes 035's K models and its periodic-invocations plug-in name (values not given by the
         // sources; any mode other than None pushes silently, SynchronizableEntity tests only that).
         Automatic,
-        StartupOnly
+        StartupOnly,
+        // The mode 147's Adau entity uses (value not given by the sources).
+        OnDemand
     }
 
 }

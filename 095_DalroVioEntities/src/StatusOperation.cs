@@ -124,5 +124,18 @@ public enum StatusOperation
     SetStatusFromProperty = Undefined,
 
     // The name 035's K amplifier gives to Copy.
-    SetCopy = Copy
+    SetCopy = Copy,
+
+    // The name 009's KDSP output equalizer gives to the default operation.
+    Standard = Undefined,
+
+    // Operations 147's Adau entity tells apart (values not given by the sources), numbered after the last
+    // plain member.
+    FromMemoryForView = Shallow + 1,
+    FromBuffer,
+    FromMemoryComplete,
+    DcMigration,
+    DCUpgrade,
+    Deserialization,
+    Advanced
 }

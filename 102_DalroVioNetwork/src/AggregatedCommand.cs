@@ -25,6 +25,26 @@ namespace DalroVio.Network
 
       public override string CommandId { get { return m_CommandId; } }
 
+      /// <summary>
+      /// When set, each command flag of the aggregate is also set when any inner command sets it.
+      /// </summary>
+      public bool OverrideInnerCommandFlags { get; set; }
+
+      protected override bool GetSetsBusyState()
+      {
+         return base.GetSetsBusyState() || OverrideInnerCommandFlags && m_Commands.Any(c => c.SetsBusyState);
+      }
+
+      protected override bool GetNeedsCommunicationLinkPaused()
+      {
+         return base.GetNeedsCommunicationLinkPaused() || OverrideInnerCommandFlags && m_Commands.Any(c => c.NeedsCommunicationLinkPaused);
+      }
+
+      protected override bool GetIgnoreDesynchronizationAfterCommandExecution()
+      {
+         return base.GetIgnoreDesynchronizationAfterCommandExecution() || OverrideInnerCommandFlags && m_Commands.Any(c => c.IgnoreDesynchronizationAfterCommandExecution);
+      }
+
       public AggregatedCommand(params Command[] commands)
       {
          // An empty or null array is rejected, so the combined id always comes from at least one

@@ -19,6 +19,7 @@ using DalroVio.Audio.Entities.Enums;
 using DalroVio.Audio.Entities.Interfaces;
 using Caliburn.Micro;
 using DalroVio.Audio.Entities;
+using DalroVio.Audio.Windows;
 using DalroVio.Audio.Windows.Interfaces;
 using DalroVio.Controls.Interfaces;
 using DalroVio.Entities;
@@ -26,7 +27,6 @@ using DalroVio.Extensions;
 using DalroVio.Globalization;
 using DalroVio.Plugins;
 using Armonia.Common.Plugins;
-using Armonia.Common.AreaWorkspace.Services;
 using System;
 using System.ComponentModel.Composition;
 
@@ -35,15 +35,12 @@ using System.Reflection;
 using DalroVio.Audio.Windows.Extensions;
 using DalroVio.Globalization.Extensions;
 using DalroVio.Windows.Extensions;
-using DalroVio.Windows.Localization;
-using DalroVio.Graphics.Logos;
 using System.ComponentModel.Composition.Primitives;
 using Armonia.Common.Localization;
-using Armonia.Common.Localization.Types;
-using Armonia.Common.Options.ViewModels.Options;
 using Armonia.Common;
-using OptionsAttribValues = Armonia.Common.Options.Attributes.OptionAttributeValues;
+
 using WorkspaceViewModel = Armonia.Workspace.ViewModels.Workspace;
+using IProvideProjectMode = DalroVio.Audio.Entities.Interfaces.IProvideProjectMode;
 
 namespace Armonia.Workspace
 {

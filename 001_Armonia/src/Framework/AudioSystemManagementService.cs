@@ -35,6 +35,8 @@ using DalroVio.Controls.Layout;
 
 using Path = System.IO.Path;
 using Directory = System.IO.Directory;
+using File = System.IO.File;
+using LogManager = DalroVio.Diagnostics.Logging.LogManager;
 
 namespace Armonia.Framework
 {

@@ -17,10 +17,8 @@ using Armonia.Localization;
 using Armonia.Model;
 using Armonia.UI.Shell;
 using Armonia.UI.SplashScreen;
-using Armonia.UI.ViewModels.Events;
 using Armonia.UI.ViewModels.Shell;
 using Armonia.UI.ViewModels.StatusBar;
-using Armonia.UI.Views.Ribbon;
 using DalroVio;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Windows;
@@ -47,9 +45,23 @@ using DalroVio.Windows.Extensions;
 using DalroVio.Windows.Globalization;
 using DalroVio.SmaartProtocol.Interfaces;
 using DalroVio.Windows;
+using Armonia.UI;
+using Armonia.UI.AcceptLicenseBox;
+using Armonia.UI.AutoUpdateBox;
+using Armonia.UI.LicenseBox;
+using DalroVio.Globalization;
+using DalroVio.MVVM.SelectPathDialog;
+using DalroVio.MVVM.Windows;
+using DalroVio.MVVM.Windows.Extensions;
+using DalroVio.MVVM.Windows.MessageBoxes;
+using LocalizationManager = DalroVio.Windows.Globalization.LocalizationManager;
+using IWindowManagerEx = Armonia.UI.IArmoniaWindowManager;
+using StartupEventArgs = System.Windows.StartupEventArgs;
 using MessageStatus = Armonia.Shell.StatusBar.MessageStatus;
 using DesynchAction = Armonia.Shell.StatusBar.DesynchAction;
 using DownloadStatus = Armonia.Shell.StatusBar.DownloadStatus;
+using DalroVio.Audio.Projects.Interfaces;
+using DalroVio.Audio.Common.Equalizers.Interfaces;
 
 namespace Armonia.Framework
 {
@@ -231,15 +243,19 @@ namespace Armonia.Framework
 		private static bool m_AlreadyReportingException = false;
 
 		[Export(typeof(ShowSelectPathDialog))]
-		public static SelectedPathDialogResult ShowSelectPathDialog(SelectPathDialogMode mode, string title = null, string filter = null)
+		public static SelectedPathDialogResult ShowSelectPathDialog(SelectPathDialogOptions options)
 		{
+			SelectPathDialogMode mode = options.Mode;
+			string title = options.Title;
+			string filter = options.Filter;
+
 			if (IsReady)
 			{
 				SelectedPathDialogResult result = null;
 
 				Caliburn.Micro.Execute.OnUIThread(() =>
 				{
-					result = Caliburn.Micro.IoC.Get<IWindowManagerEx>().ShowSelectPathDialog(null, mode, title, filter, null);
+					result = Caliburn.Micro.IoC.Get<IWindowManagerEx>().ShowSelectPathDialog(null, options, null);
 				});
 
 				return result;
@@ -276,7 +292,7 @@ namespace Armonia.Framework
 						return new SelectedPathDialogResult(filter, openFileDialog.FilterIndex, openFileDialog.FileNames);
 					break;
 
-				case SelectPathDialogMode.FolderBrowser:
+				case SelectPathDialogMode.SelectFolder:
 					var folderBrowserDialog = new FolderBrowserDialog()
 					{
 						Description = title,
@@ -300,7 +316,7 @@ namespace Armonia.Framework
 
 				Caliburn.Micro.Execute.OnUIThread(() =>
 				{
-					result = Caliburn.Micro.IoC.Get<IWindowManagerEx>().ShowMessageBox(null, message, title, buttons, image, defaultResult, null);
+					result = Caliburn.Micro.IoC.Get<IWindowManagerEx>().ShowMessageBox(null, message, title, buttons, image, defaultResult, (object)null);
 				});
 
 				return result;
@@ -350,7 +366,7 @@ namespace Armonia.Framework
 		[Export(typeof(ShowLicenseBox))]
 		private static LicenseBoxReturn ShowLicenseBox(out string unlockCode)
 		{
-			LicenseBoxReturn LR = LicenseBoxReturn.Cancelled;
+			LicenseBoxReturn LR = LicenseBoxReturn.NotAuthenticated;
 			unlockCode = "";
 			string tmp = "";
 			Caliburn.Micro.Execute.OnUIThread(() =>
@@ -375,7 +391,7 @@ namespace Armonia.Framework
 
 
 		[Export(typeof(ShowAdvancedMessageBox))]
-		private static AdvancedMessageBoxResult ShowAdvancedMessageBox(string message, string title = null, AdvancedMessageBoxButton buttons = AdvancedMessageBoxButton.Ok, MessageBoxImage image = MessageBoxImage.Asterisk, AdvancedMessageBoxResult defaultResult = AdvancedMessageBoxResult.Ok)
+		private static AdvancedMessageBoxResult ShowAdvancedMessageBox(string message, string title = null, AdvancedMessageBoxButton buttons = AdvancedMessageBoxButton.OK, MessageBoxImage image = MessageBoxImage.Asterisk, AdvancedMessageBoxResult defaultResult = AdvancedMessageBoxResult.OK)
 		{
 			AdvancedMessageBoxResult result = default(AdvancedMessageBoxResult);
 
@@ -387,9 +403,9 @@ namespace Armonia.Framework
 		}
 
 		[Export(typeof(ShowAutoUpdateMessageBox))]
-		private static AutoUpdateMessageBoxResult ShowAutoUpdateMessageBox(IEnumerable<VersionDetails> versions)
+		private static AutoUpdateMessageBoxResult ShowAutoUpdateMessageBox(IEnumerable<IVersionDetails> versions)
 		{
-			AutoUpdateMessageBoxResult result = AutoUpdateMessageBoxResult.Update;
+			AutoUpdateMessageBoxResult result = AutoUpdateMessageBoxResult.Yes;
 
 			Caliburn.Micro.Execute.OnUIThread(() =>
 			{
@@ -401,7 +417,7 @@ namespace Armonia.Framework
 		[Export(typeof(ShowUpgradeTo30MessageBox))]
 		private static UpgradeTo30MessageBoxResult ShowUpgradeTo30MessageBox(IEnumerable<VersionDetails> versions)
 		{
-			UpgradeTo30MessageBoxResult result = UpgradeTo30MessageBoxResult.Upgrade;
+			UpgradeTo30MessageBoxResult result = UpgradeTo30MessageBoxResult.Yes;
 
 			Caliburn.Micro.Execute.OnUIThread(() =>
 			{
@@ -420,7 +436,7 @@ namespace Armonia.Framework
 		}
 
 		[Export(typeof(ShowDesyncMessageBox))]
-		private static AdvancedMessageBoxResult ShowDesyncMessageBox(string message, string title = null, MessageBoxImage image = MessageBoxImage.Asterisk, AdvancedMessageBoxResult defaultResult = AdvancedMessageBoxResult.Ok)
+		private static AdvancedMessageBoxResult ShowDesyncMessageBox(string message, string title = null, MessageBoxImage image = MessageBoxImage.Asterisk, AdvancedMessageBoxResult defaultResult = AdvancedMessageBoxResult.OK)
 		{
 			AdvancedMessageBoxResult result = default(AdvancedMessageBoxResult);
 
@@ -549,14 +565,14 @@ namespace Armonia.Framework
 		}
 
 		[Export(typeof(ShowLocalizedStatusMessage))]
-		private static void ShowLocalizedStatusMessage(DalroVio.Diagnostics.Logging.LogMessageType type, DalroVio.Windows.Globalization.LocalizationSource source, string key, params object[] args)
+		private static void ShowLocalizedStatusMessage(DalroVio.Diagnostics.Logging.LogMessageType type, LocalizationSource source, string key, params object[] args)
 		{
 			var messageStatus = Caliburn.Micro.IoC.Get<MessageStatus.ViewModel>();
 			messageStatus.SetLocalized(x => x.Message, source, key, null, args);
 		}
 
 		[Export(typeof(ShowLocalizedDownloadStatusMessage))]
-		private static void ShowLocalizedDownloadStatusMessage(bool downloadInProgress, bool downloadIsIndeterminate, int downloadPercentage, DalroVio.Windows.Globalization.LocalizationSource source, string key, params object[] args)
+		private static void ShowLocalizedDownloadStatusMessage(bool downloadInProgress, bool downloadIsIndeterminate, int downloadPercentage, LocalizationSource source, string key, params object[] args)
 		{
 			var downloadStatus = Caliburn.Micro.IoC.Get<DownloadStatus.ViewModel>();
 			downloadStatus.SetLocalized(x => x.DownloadMessage, source, key, null, args);
@@ -617,7 +633,7 @@ namespace Armonia.Framework
 
 			ConfigureServiceProvider();
 			
-			DalroVio.MVVM.Conventions.Apply();
+			DalroVio.MVVM.Windows.Conventions.Apply();
 
 			Caliburn.Micro.Execute.OnUIThread
 			(
@@ -648,7 +664,7 @@ namespace Armonia.Framework
 			batch.AddExportedValue<IPluginHost>(m_Host);
 			batch.AddExportedValue<ISupportDataMining>(m_Host);
 			batch.AddExportedValue<INetworkSettingsHost>(m_Host);
-			batch.AddExportedValue<DalroVio.Entities.Windows.IEntityModelPluginHost>(m_Host);
+			batch.AddExportedValue<DalroVio.Entities.Interfaces.IEntityModelPluginHost>(m_Host);
 			batch.AddExportedValue<IProvideSmaartCommunicationManager>(m_Host);
 			batch.AddExportedValue<Host>(m_Host);
 			batch.AddExportedValue<IFileTypeManager>(FileTypeManager.Default);

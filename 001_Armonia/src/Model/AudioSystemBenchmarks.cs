@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using DalroVio.Controls.Layout;
 using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Windows.Interfaces;
-using DalroVio.Compression;
 using DalroVio.Controls.Designer;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Extensions;
@@ -21,6 +20,10 @@ using DalroVio.Serialization;
 using DalroVio.Versioning;
 using DalroVio.Windows;
 using LogManager = DalroVio.Diagnostics.Logging.LogManager;
+using DalroVio.Audio.Projects.Interfaces;
+using Path = System.IO.Path;
+using File = System.IO.File;
+using Directory = System.IO.Directory;
 
 namespace Armonia.Model;
 

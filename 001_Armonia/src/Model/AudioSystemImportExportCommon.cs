@@ -13,7 +13,8 @@ using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Windows;
 using DalroVio.Audio.Windows.Interfaces;
 using DalroVio.Audio.Windows.Rooms;
-using DalroVio.Audio.Windows.Status.AudioSystem;
+using DalroVio.Audio.Projects.Status.AudioSystem;
+using DalroVio.Audio.Projects.Status;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Extensions;
 using DalroVio.IO;
@@ -29,10 +30,14 @@ using DalroVio.Serialization;
 using DalroVio.Windows;
 using System.Windows;
 using System;
-using DalroVio.Controls.Toolbox;
+using System.Collections.Generic;
 using DalroVio.Interfaces;
 using Armonia.Localization;
 using LogManager = DalroVio.Diagnostics.Logging.LogManager;
+using DalroVio.Audio.Projects.Interfaces;
+using Path = System.IO.Path;
+using File = System.IO.File;
+using Directory = System.IO.Directory;
 
 namespace Armonia.Model;
 

@@ -1,8 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using DalroVio.Audio.Entities.Architecture;
-using DalroVio.Audio.Entities.Status.Proto;
-using DalroVio.Audio.Windows.Status.AudioSystem;
+using DalroVio.Audio.Projects.Status.AudioSystem;
+using DalroVio.Audio.Projects.Status;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Extensions;
 using DalroVio.Interfaces;

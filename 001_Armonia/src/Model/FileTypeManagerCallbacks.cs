@@ -1,9 +1,7 @@
 namespace Armonia.Model
 {
-    using Armonia.AdditionalClasses;
     using Armonia.Common;
     using Armonia.Common.Services;
-    using Armonia.ConfigurationClasses;
     using Armonia.Localization;
     using Caliburn.Micro;
     using DalroVio;
@@ -27,6 +25,12 @@ namespace Armonia.Model
     using System.Threading;
     using System.Windows;
     using System.Xml;
+    using DalroVio.Audio.Projects.Interfaces;
+    using Path = System.IO.Path;
+    using File = System.IO.File;
+    using Directory = System.IO.Directory;
+    using LogManager = DalroVio.Diagnostics.Logging.LogManager;
+    using Armonia.UI;
 
     public static class FileTypeManagerCallbacks
     {

@@ -37,7 +37,7 @@ namespace Armonia.Model
 	/// </summary>
 	public sealed class Host : IHostApplication, IAudioPluginHost, DalroVio.Entities.Interfaces.IEntityModelPluginHost,
 		IProvideSmaartCommunicationManager, IProvideCustomCurves, IProvidePresetsDirectory, IExceptionHandler, IHostAutoUpdater,
-		Armonia.Common.Services.IHostApplication, Armonia.Common.Services.IAccessManagerHost
+		Armonia.Common.Services.IHostApplication, Armonia.Common.Services.IAccessManagerHost, INetworkSettingsHost, IOemLicenceHost
 	{
 		private const string LOWERCASE_WARNING_TAG = "warning:";
 		private const string LOWERCASE_ERROR_TAG = "error:";
@@ -164,6 +164,13 @@ namespace Armonia.Model
 			m_LogService.Write(LogMessageType.Information, "Creating audio system ({0}, {1})", minInvokeDelay, minProbeDelay);
 			AudioSystem = new AudioSystem(minInvokeDelay, minProbeDelay);
 
+			// The plug-ins deployed with the program: protocols first, then the device models that use them, then
+			// skins, features and extensions; each one is activated against this host as it is found (OnPluginFound)
+			FindPlugins<ProtocolHandlerPlugin>();
+			FindPlugins<EntityModelPlugin>();
+			FindPlugins<DalroVio.Windows.Skinning.SkinPlugin>();
+			FindPlugins<DalroVio.Windows.Plugins.WPFPlugin>();
+
 			var startup = Startup;
 			if (startup != null)
 				startup(this, new StartupEventArgs(args));
@@ -250,6 +257,15 @@ namespace Armonia.Model
 			{
 				m_LogService.Write(LogMessageType.Error, "Plugin '{0}' ({1}) could not be activated{2}{3}", token.Name, token.Version, Environment.NewLine, ex);
 			}
+		}
+
+		private void FindPlugins<T>() where T : Plugin
+		{
+			string[] messages;
+			PluginManager.FindPlugins<T>(PluginsDirectory, out messages);
+
+			foreach (string message in messages ?? new string[0])
+				WritePluginMessage(message);
 		}
 
 		/// <summary>

@@ -7,6 +7,12 @@ namespace DalroVio.Graphics.Enums
 	{
 		Horizontal = 0,
 		Vertical = 1,
-		Rear = 2
+		Rear = 2,
+
+		// Names 147's Adau models use: landscape and portrait are the horizontal and vertical mountings;
+		// Bottom (value not given by the sources) is new.
+		Landscape = Horizontal,
+		Portrait = Vertical,
+		Bottom = 3
 	}
 }

@@ -7,6 +7,10 @@ namespace DalroVio.MVVM.SelectPathDialog {
         OpenFile,
         OpenFiles,
         SaveFile,
-        SelectFolder
+        SelectFolder,
+
+        // The name other callers give to OpenFile (one existing file).
+        File = OpenFile
     }
+
 }

@@ -24,6 +24,12 @@ namespace DalroVio.Entities.Components
         // Locked and shown, with every edit dropped without a message.
         SilentDrop = Locked,
         // Another version's name for Unlocked (no new device value).
-        NotLocked = Unlocked
+        NotLocked = Unlocked,
+        // The setting the Adau locking data gives a part that takes the lock (147 AdauBasedModule.4);
+        // value not given by the sources, numbered after the last plain member.
+        Configurable = LockedChildrensWaitScanningEvent + 1,
+        // The name 009's KDSP output equalizer gives to Hidden (locked and hidden).
+        LockedMandatory = Hidden
     }
+
 }

@@ -17,6 +17,9 @@ namespace DalroVio.Entities.Components
 
         // Name another version gives to Synchronized: no difference left between the editable and
         // the remote state (a preset upload is valid when every component stands so).
-        None = Synchronized
+        None = Synchronized,
+
+        // Name 147's Adau entity gives to NotSynchronized: a local edit not yet sent to the device.
+        LocalChangesPendingSend = NotSynchronized
     }
 }

@@ -6,6 +6,11 @@ namespace DalroVio.Entities.Enums
     public enum SpeakerMonoSourceEnum
     {
         MonoO,
-        MonoM
+        MonoM,
+
+        // The names the workspace and the Flexa zones give to the same two choices.
+        Off = MonoO,
+        On = MonoM
+
     }
 }

@@ -310,7 +310,7 @@ namespace Armonia.Workspace.States
                 IsInAlarm = m_rubberBand.OverallMismatch;
         }
 
-        protected void OnPropertyChanged(string propertyName)
+        protected void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {
             NotifyOfPropertyChange(propertyName);
         }

@@ -7,7 +7,6 @@ using DalroVio.Controls;
 using Caliburn.Micro;
 using Armonia.UI.Shell;
 using Armonia.Workspace.Controls;
-using DalroVio.Controls.Navigation;
 
 namespace Armonia.Workspace.Themes
 {

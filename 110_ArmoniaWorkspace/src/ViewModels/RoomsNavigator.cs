@@ -3,7 +3,6 @@ using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Projects.Interfaces;
 using DalroVio.Audio.Windows;
-using DalroVio.Audio.Windows.Dialogs.Presets.FlexData;
 using DalroVio.Audio.Windows.Enums;
 using DalroVio.Audio.Windows.Extensions;
 using DalroVio.Audio.Windows.Interfaces;

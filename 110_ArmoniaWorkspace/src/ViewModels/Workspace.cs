@@ -1,23 +1,72 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
+using System.Windows.Media;
+using Armonia.UI.Shell;
+using Armonia.UI.ViewModels.Shell;
+using Armonia.UI.Workspace;
 using Armonia.Workspace.Enums;
 using Armonia.Workspace.States;
 using Caliburn.Micro;
+using DalroVio.Audio.Common.InstallSys;
+using DalroVio.ComponentModel;
+using DalroVio.Controls.Interfaces;
+using DalroVio.Audio.Windows.Enums;
+using DalroVio.Audio.Windows.Rooms;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Entities;
+using DalroVio.Entities.Interfaces;
 using DalroVio.Extensions;
 
 namespace Armonia.Workspace.ViewModels
 {
     /// <summary>
-    /// The workspace main view model: the amplifier and speaker columns the states and rubber bands work on.
+    /// The workspace main view model: the shell pane that shows the amplifier and speaker columns the states and
+    /// rubber bands work on, and conducts the workspace panes (navigators, entity details).
     /// It holds the view mode (which columns are shown) and whether the active state may choose it.
     /// </summary>
-    public class Workspace : Screen
+    public class Workspace : ShellConductorPane<IWorkspacePane>, IWorkspace, ISelectionHolderProvider, IProvideRoomsManagers
     {
         private WorkspaceViewMode m_viewMode = WorkspaceViewMode.DualView;
         private bool m_isAutomaticViewModeEnabled;
         private BaseWorkspaceState m_workspaceState;
+        private bool m_isChangingSection;
+        private IWsMatchPlugin m_matchPlugin;
+        private IWorkspacePane m_interactiveTuningPlugin;
+        private Background m_background;
+        private WorkspaceEntityDetailsManger m_workspaceEntityDetailsManger;
+        private readonly List<IWorkspacePane> m_activationHistory = new List<IWorkspacePane>();
+        private RoomsNavigator m_speakerRooms;
+        private RoomsNavigator m_ampliRooms;
+        private SelectModeSelection m_pendingSelection;
+
+        public Workspace()
+            : base(null, true)
+        {
+            ActivationProcessed += Workspace_ActivationProcessed;
+        }
+
+        #region Events
+
+        /// <summary>
+        /// Raised before the workspace state or the active pane changes; a handler may cancel the change.
+        /// </summary>
+        public event EventHandler<PropertyChangingEventArgs<object>> PropertyChanging;
+
+        /// <summary>
+        /// Raised when a selection started with <see cref="SelectEntity{T}"/> ends: the chosen entities, or null when cancelled.
+        /// </summary>
+        public event EventHandler<List<IEntity>> OnExternalSelectionDone;
+
+        /// <summary>
+        /// Raised when the active state (the selection holder) changes.
+        /// </summary>
+        public event EventHandler<ValueChangedEventArgs<ISelectionHolder>> SelectionHolderChanged;
+
+        #endregion
+
+        #region Columns and selection
 
         /// <summary>
         /// The entities placed in the amplifier column.
@@ -46,7 +95,7 @@ namespace Armonia.Workspace.ViewModels
 
         /// <summary>
         /// The active mode; the previous one is deactivated, the new one activated, and the selection
-        /// lists follow the new one's selection.
+        /// lists follow the new one's selection. Listeners of <see cref="PropertyChanging"/> may refuse the change.
         /// </summary>
         public BaseWorkspaceState WorkspaceState
         {
@@ -55,21 +104,50 @@ namespace Armonia.Workspace.ViewModels
             {
                 if (m_workspaceState == value)
                     return;
-                if (m_workspaceState != null)
+                if (WorkspacePanePropertyChanging(nameof(WorkspaceState), m_workspaceState, value))
+                    return;
+                var old = m_workspaceState;
+                IsChangingSection = true;
+                try
                 {
-                    m_workspaceState.SelectedItemsChanged -= WorkspaceState_SelectedItemsChanged;
-                    m_workspaceState.Deactivate(false);
+                    if (m_workspaceState != null)
+                    {
+                        m_workspaceState.SelectedItemsChanged -= WorkspaceState_SelectedItemsChanged;
+                        m_workspaceState.Deactivate(false);
+                    }
+                    m_workspaceState = value;
+                    if (m_workspaceState != null)
+                    {
+                        m_workspaceState.SelectedItemsChanged += WorkspaceState_SelectedItemsChanged;
+                        m_workspaceState.Activate();
+                    }
+                    UpdateSelections();
+                    NotifyOfPropertyChange(nameof(WorkspaceState));
+                    SelectionHolderChanged?.Invoke(this, new ValueChangedEventArgs<ISelectionHolder>(old, value));
                 }
-                m_workspaceState = value;
-                if (m_workspaceState != null)
+                finally
                 {
-                    m_workspaceState.SelectedItemsChanged += WorkspaceState_SelectedItemsChanged;
-                    m_workspaceState.Activate();
+                    IsChangingSection = false;
                 }
-                UpdateSelections();
-                NotifyOfPropertyChange(nameof(WorkspaceState));
             }
         }
+
+        /// <summary>
+        /// True while the workspace passes from one state to another: the entities shown are not settled yet.
+        /// </summary>
+        public bool IsChangingSection
+        {
+            get { return m_isChangingSection; }
+            private set
+            {
+                if (m_isChangingSection == value)
+                    return;
+                m_isChangingSection = value;
+                NotifyOfPropertyChange(nameof(IsChangingSection));
+            }
+        }
+
+        ISelectionHolder ISelectionHolderProvider.SelectionHolder => m_workspaceState;
 
         /// <summary>
         /// True when the active state has a selection.
@@ -123,6 +201,10 @@ namespace Armonia.Workspace.ViewModels
             target.AddRange(items);
         }
 
+        #endregion
+
+        #region View mode
+
         /// <summary>
         /// The columns shown: amplifiers, speakers or both side by side.
         /// </summary>
@@ -152,5 +234,349 @@ namespace Armonia.Workspace.ViewModels
                 NotifyOfPropertyChange(nameof(IsAutomaticViewModeEnabled));
             }
         }
+
+        #endregion
+
+        /// <summary>
+        /// True when <paramref name="entity"/> stands in the speaker column: speakers, and the entities placed on
+        /// either side (notes, images) that were put on the speaker side.
+        /// </summary>
+        public static bool IsSpeakerSide(IEntity entity)
+        {
+            switch (entity)
+            {
+                case ISupportBothWorkspaceSides bothSides:
+                    return bothSides.IsSpeakerSide;
+                case IGraphicComponentEntity graphicComponent:
+                    return graphicComponent.IsSpeakerSide;
+                case ISpeaker _:
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
+        #region Background
+
+        /// <summary>
+        /// The background settings, made on first use (their WPF types load with them).
+        /// </summary>
+        private Background BackgroundSettings => m_background ?? (m_background = new Background());
+
+        /// <summary>
+        /// The image drawn behind the workspace (empty: none).
+        /// </summary>
+        public string BackgroundImagePath
+        {
+            get { return BackgroundSettings.ImagePath; }
+            set
+            {
+                if (BackgroundSettings.ImagePath == value)
+                    return;
+                BackgroundSettings.ImagePath = value;
+                NotifyOfPropertyChange(nameof(BackgroundImagePath));
+            }
+        }
+
+        public double BackgroundImageOpacity
+        {
+            get { return BackgroundSettings.ImageOpacity; }
+            set
+            {
+                if (BackgroundSettings.ImageOpacity == value)
+                    return;
+                BackgroundSettings.ImageOpacity = value;
+                NotifyOfPropertyChange(nameof(BackgroundImageOpacity));
+            }
+        }
+
+        public bool BackgroundImageVisible
+        {
+            get { return BackgroundSettings.ImageVisible; }
+            set
+            {
+                if (BackgroundSettings.ImageVisible == value)
+                    return;
+                BackgroundSettings.ImageVisible = value;
+                NotifyOfPropertyChange(nameof(BackgroundImageVisible));
+            }
+        }
+
+        public Stretch BackgroundImageStretch
+        {
+            get { return BackgroundSettings.ImageStretch; }
+            set
+            {
+                if (BackgroundSettings.ImageStretch == value)
+                    return;
+                BackgroundSettings.ImageStretch = value;
+                NotifyOfPropertyChange(nameof(BackgroundImageStretch));
+            }
+        }
+
+        public Color BackgroundColor
+        {
+            get { return BackgroundSettings.Color; }
+            set
+            {
+                if (BackgroundSettings.Color == value)
+                    return;
+                BackgroundSettings.Color = value;
+                NotifyOfPropertyChange(nameof(BackgroundColor));
+            }
+        }
+
+        private sealed class Background
+        {
+            public string ImagePath = string.Empty;
+            public double ImageOpacity = 1.0;
+            public bool ImageVisible;
+            public Stretch ImageStretch = Stretch.Uniform;
+            public Color Color;
+        }
+
+        #endregion
+
+        #region Rooms
+
+        /// <summary>
+        /// The rooms of the speaker column and the room shown there (made on first use).
+        /// </summary>
+        public RoomsNavigator SpeakerRooms => m_speakerRooms ?? (m_speakerRooms = new RoomsNavigator(this, RoomType.Speaker));
+
+        /// <summary>
+        /// The rooms of the amplifier column and the room shown there (made on first use).
+        /// </summary>
+        public RoomsNavigator AmpliRooms => m_ampliRooms ?? (m_ampliRooms = new RoomsNavigator(this, RoomType.Amp));
+
+        public IEnumerable<RoomsManager> GetRoomsManagers()
+        {
+            yield return SpeakerRooms.RoomsManager;
+            yield return AmpliRooms.RoomsManager;
+        }
+
+        #endregion
+
+        #region Status
+
+        private const string SPEAKER_ROOMS_KEY = "SpeakerRooms";
+        private const string AMPLI_ROOMS_KEY = "AmpliRooms";
+        private const string LAYOUT_KEY = "Layout";
+
+        /// <summary>
+        /// The workspace's part of a project: its rooms (with the entities placed in them) and the layout of the
+        /// entities' controls; its id is the workspace plug-in's, under which the project stores it.
+        /// </summary>
+        public BaseStatus GetStatus(StatusOperation operation = StatusOperation.Normal)
+        {
+            var status = new BaseStatus { Id = WorkspacePlugin.PLUGIN_GUID };
+            status.Registry[SPEAKER_ROOMS_KEY] = SpeakerRooms.RoomsManager.GetStatus(operation);
+            status.Registry[AMPLI_ROOMS_KEY] = AmpliRooms.RoomsManager.GetStatus(operation);
+            status.Registry[LAYOUT_KEY] = WorkspaceContentControlsWrapper.Instance.GetStatus(operation);
+            return status;
+        }
+
+        public void SetStatus(BaseStatus status, StatusOperation operation = StatusOperation.Normal)
+        {
+            if (status == null)
+                return;
+            if (status.Registry.TryGetValue(SPEAKER_ROOMS_KEY, out var speakerRooms) && speakerRooms is BaseStatus speakerRoomsStatus)
+                SpeakerRooms.RoomsManager.SetStatus(speakerRoomsStatus, operation);
+            if (status.Registry.TryGetValue(AMPLI_ROOMS_KEY, out var ampliRooms) && ampliRooms is BaseStatus ampliRoomsStatus)
+                AmpliRooms.RoomsManager.SetStatus(ampliRoomsStatus, operation);
+            if (status.Registry.TryGetValue(LAYOUT_KEY, out var layout) && layout is BaseStatus layoutStatus)
+                WorkspaceContentControlsWrapper.Instance.SetStatus(layoutStatus, operation);
+        }
+
+        /// <summary>
+        /// Loads the rooms of a template or an imported project, whose entities got the new ids of <paramref name="newGuidsMap"/>.
+        /// </summary>
+        public void PrepareStatus(IReadOnlyDictionary<string, string> newGuidsMap, BaseStatus status, bool resetActualSystem = true)
+        {
+            if (status == null)
+                return;
+            if (status.Registry.TryGetValue(SPEAKER_ROOMS_KEY, out var speakerRooms) && speakerRooms is BaseStatus speakerRoomsStatus)
+                SpeakerRooms.RoomsManager.PrepareStatus(newGuidsMap, speakerRoomsStatus, resetActualSystem);
+            if (status.Registry.TryGetValue(AMPLI_ROOMS_KEY, out var ampliRooms) && ampliRooms is BaseStatus ampliRoomsStatus)
+                AmpliRooms.RoomsManager.PrepareStatus(newGuidsMap, ampliRoomsStatus, resetActualSystem);
+        }
+
+        #endregion
+
+        #region Shell and panes
+
+        /// <summary>
+        /// The shell the workspace stands in.
+        /// </summary>
+        public IShell Shell => Parent ?? IoC.Get<IShell>();
+
+        /// <summary>
+        /// The workspace panes (navigators, entity details).
+        /// </summary>
+        public BindableCollection<IWorkspacePane> Panes => Items;
+
+        /// <summary>
+        /// Keeps the entity details panes for the shell's details tab.
+        /// </summary>
+        public WorkspaceEntityDetailsManger WorkspaceEntityDetailsManger
+            => m_workspaceEntityDetailsManger ?? (m_workspaceEntityDetailsManger = new WorkspaceEntityDetailsManger(this));
+
+        public IWsMatchPlugin MatchPlugin
+        {
+            get { return m_matchPlugin; }
+            set
+            {
+                if (m_matchPlugin == value)
+                    return;
+                m_matchPlugin = value;
+                NotifyOfPropertyChange(nameof(MatchPlugin));
+            }
+        }
+
+        public IWorkspacePane InteractiveTuningPlugin
+        {
+            get { return m_interactiveTuningPlugin; }
+            set
+            {
+                if (m_interactiveTuningPlugin == value)
+                    return;
+                m_interactiveTuningPlugin = value;
+                NotifyOfPropertyChange(nameof(InteractiveTuningPlugin));
+            }
+        }
+
+        /// <summary>
+        /// Up to <paramref name="count"/> panes of the workspace, the last activated first.
+        /// </summary>
+        public List<IWorkspacePane> GetLastActivatedPanes(int count)
+        {
+            return m_activationHistory.Where(x => Items.Contains(x)).Take(count).ToList();
+        }
+
+        private void Workspace_ActivationProcessed(object sender, ActivationProcessedEventArgs e)
+        {
+            if (!e.Success || !(e.Item is IWorkspacePane pane))
+                return;
+            m_activationHistory.Remove(pane);
+            m_activationHistory.Insert(0, pane);
+        }
+
+        public bool WorkspacePanePropertyChanging(string propertyName)
+        {
+            return WorkspacePanePropertyChanging(propertyName, null, null);
+        }
+
+        /// <summary>
+        /// Tells the listeners of <see cref="PropertyChanging"/>; true when one of them cancels the change.
+        /// </summary>
+        private bool WorkspacePanePropertyChanging(string propertyName, object oldValue, object newValue)
+        {
+            var handler = PropertyChanging;
+            if (handler == null)
+                return false;
+            var args = new PropertyChangingEventArgs<object>(propertyName, oldValue, newValue);
+            handler(this, args);
+            return args.Cancel;
+        }
+
+        #endregion
+
+        #region Selection requested from outside
+
+        /// <summary>
+        /// Shows the workspace with <paramref name="entity"/> as the active state's selection.
+        /// </summary>
+        public void SelectEntityInWorkspace(IEntity entity)
+        {
+            if (entity == null)
+                return;
+            Show();
+            if (m_workspaceState == null)
+                return;
+            m_workspaceState.ClearSelectedItems();
+            m_workspaceState.SelectItem(entity);
+        }
+
+        /// <summary>
+        /// Shows the workspace with <paramref name="viewsHost"/> selected; with <paramref name="locating"/> the workspace
+        /// passes to the state that locates it, from which the user goes back (<see cref="BackFromLocatingViewHost"/>)
+        /// or stays (<see cref="StayInWorkspaceForLocatingViewHost"/>).
+        /// </summary>
+        public void SelectViewsHostInWorkspace(IViewsHost viewsHost, bool locating = false)
+        {
+            if (!locating)
+            {
+                SelectEntityInWorkspace(viewsHost as IEntity);
+                return;
+            }
+            Show();
+            var previous = m_workspaceState is LocatingViewHost current ? current.PreviousWorkspaceState : m_workspaceState;
+            WorkspaceState = new LocatingViewHost(this) { ViewsHost = viewsHost, PreviousWorkspaceState = previous };
+            if (viewsHost is IEntity entity)
+                m_workspaceState.SelectItem(entity);
+        }
+
+        /// <summary>
+        /// Leaves the locating state for the state it came from and reopens the views hosts' properties.
+        /// </summary>
+        public void BackFromLocatingViewHost()
+        {
+            if (!(m_workspaceState is LocatingViewHost locating))
+                return;
+            WorkspaceState = locating.PreviousWorkspaceState;
+            Shell?.ShowViewsHosts();
+        }
+
+        /// <summary>
+        /// Leaves the locating state for the state it came from, keeping the views host selected there.
+        /// </summary>
+        public void StayInWorkspaceForLocatingViewHost()
+        {
+            if (!(m_workspaceState is LocatingViewHost locating))
+                return;
+            WorkspaceState = locating.PreviousWorkspaceState;
+            if (locating.ViewsHost is IEntity entity)
+                m_workspaceState?.SelectItem(entity);
+        }
+
+        /// <summary>
+        /// Lets the user pick entities of type <typeparamref name="T"/> for <paramref name="sender"/>: the workspace passes to
+        /// the selection state, starting from <paramref name="entities"/>; <see cref="SelectionEntityDone"/> ends it.
+        /// </summary>
+        public void SelectEntity<T>(object sender, string title, string itemName, IEnumerable<T> entities) where T : IEntity
+        {
+            Show();
+            var previous = m_pendingSelection?.OldState ?? m_workspaceState;
+            m_pendingSelection = new SelectModeSelection(this)
+            {
+                TypeToSelect = typeof(T),
+                SectionTitle = title,
+                ItemName = itemName,
+                OldState = previous,
+                BackPane = Shell?.SelectedPane
+            };
+            WorkspaceState = m_pendingSelection;
+            m_pendingSelection.SelectRange((entities ?? Enumerable.Empty<T>()).Cast<object>());
+        }
+
+        /// <summary>
+        /// Ends the selection started with <see cref="SelectEntity{T}"/>: the workspace goes back to the state it came
+        /// from and <see cref="OnExternalSelectionDone"/> gets the chosen entities (null: cancelled).
+        /// </summary>
+        public void SelectionEntityDone(IEnumerable<object> items)
+        {
+            var selection = m_pendingSelection;
+            m_pendingSelection = null;
+            var result = items?.OfType<IEntity>().ToList();
+            if (selection != null && m_workspaceState == selection)
+            {
+                WorkspaceState = selection.OldState;
+                if (selection.BackPane != null && Shell != null)
+                    Shell.SelectedPane = selection.BackPane;
+            }
+            OnExternalSelectionDone?.Invoke(this, result);
+        }
+
+        #endregion
     }
 }

@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Armonia.Common;
 using DalroVio.Audio.Entities;
+using DalroVio.Audio.Windows;
 using DalroVio.Audio.Projects.Interfaces;
 using DalroVio.Collections.Threading;
 using DalroVio.Controls;

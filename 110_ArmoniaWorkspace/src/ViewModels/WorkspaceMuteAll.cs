@@ -1,14 +1,10 @@
 using System;
-using Armonia.UI.Commands;
 using Armonia.UI.ViewModels.StatusBar;
 using Armonia.UI.Workspace;
 
-using DalroVio.Audio.Common.InstallSys.Commands;
-using DalroVio.Audio.Controls.MixerPanel;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.MVVM.Enums;
-using DalroVio.MVVM.Windows.Messaging;
 
 using System.ComponentModel.Composition;
 

@@ -28,5 +28,10 @@ public enum PortProtocol {
     /// The AES3 (KAESOP) board's network port of a K amplifier (value not given by the sources).
     /// </summary>
     AES3 = 4,
+
+    /// <summary>
+    /// The Ethernet bridge of an Adau amplifier (value not given by the sources).
+    /// </summary>
+    kAESOPoverEthernetLantronix = 5,
 }
 

@@ -20,4 +20,15 @@ public enum LayerMode : byte {
     /// </summary>
     [Description("Graphical")]
     Graphical = 1,
+
+    /// <summary>
+    /// Layer switched off (value not given by the sources).
+    /// </summary>
+    Off,
+
+    /// <summary>
+    /// Layer that the groups' equalizers bypass (value not given by the sources).
+    /// </summary>
+    GroupsBypass,
 }
+

@@ -25,5 +25,10 @@ namespace DalroVio.Audio.Common.Filters
         /// </summary>
         [Description("Phase")]
         Phase = 1,
+        [Description("Coefficients")]
+        Coefficients = 2,
+        [Description("Time")]
+        Time = 3,
     }
+
 }

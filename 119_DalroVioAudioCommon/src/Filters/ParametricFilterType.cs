@@ -97,5 +97,16 @@ namespace DalroVio.Audio.Common.Filters
         /// </summary>
         [Description("All-pass")]
         AllPass = 17,
+        [Description("Precision interpolated")]
+        PrecisionInterpolally = 18,
+        [Description("Bypass")]
+        Bypass = 19,
+        [Description("Diffusion filter")]
+        DiffusionFilter = 20,
+        [Description("OB filter")]
+        OBFilter = 21,
+        [Description("Notch")]
+        Notch = 22,
     }
+
 }

@@ -10,6 +10,9 @@ namespace DalroVio.Audio.Common.Grouping
         [Description("Basic")]
         Basic,
         [Description("Advanced")]
-        Advanced
+        Advanced,
+        [Description("Input equalizer")]
+        InputEqualizer
     }
+
 }

@@ -10,6 +10,12 @@ namespace DalroVio.Audio.Common.Interfaces
         ErrorModelMismatch,
         ErrorGroups,
         WarningLockingWillStorePreset,
-        ErrorPresetCantBeStored
+        ErrorPresetCantBeStored,
+
+        // Results 147's Adau entity returns (values not given by the sources).
+        Warning,
+        SourceIsLocked,
+        TargetAndSourceAreLocked,
+        Valid = PasteOk
     }
 }

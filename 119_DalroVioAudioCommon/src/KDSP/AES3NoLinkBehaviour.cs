@@ -15,5 +15,8 @@ namespace DalroVio.Audio.Common.KDSP
         Mute = 0,
         [Description("Analog (CH1)")]
         AnalogCH1 = 2,
+        [Description("Free programmable")]
+        FreeProg = 3,
     }
+
 }

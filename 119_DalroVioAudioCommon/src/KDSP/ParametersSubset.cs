@@ -24,5 +24,16 @@ namespace DalroVio.Audio.Common.KDSP
         /// </summary>
         [Description("Common parameters")]
         Common,
+
+        // Another version's names of the channel subsets.
+        ChannelA = Channel1,
+        ChannelB = Channel2,
+
+        // Subsets the KDSP module and amplifier of 035/009 read (values not given by the sources).
+        InputProcessing = 3,
+        MixerOutput,
+        ModuleChannelA,
+        ModuleChannelB,
     }
+
 }

@@ -5,6 +5,13 @@ namespace DalroVio.Extensions;
 
 public static class ArrayExtensions
 {
+	/// <summary>
+	/// Returns a new array holding the same items (a shallow copy).
+	/// </summary>
+	public static T[] GetCopy<T>(this T[] current) {
+		return (T[])current.Clone();
+	}
+
 	public static T[] ToSubArray<T>(this T[] current, int offset) {
 		return current.ToSubArray(offset, current.Length - offset);
 	}

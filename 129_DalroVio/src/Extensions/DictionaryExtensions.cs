@@ -22,4 +22,13 @@ public static class DictionaryExtensions
 		current.Add(key, value);
 		return true;
 	}
+
+	/// <summary>
+	/// Sets <paramref name="key" /> to <paramref name="value" />; true when the key was added, false when its value was replaced.
+	/// </summary>
+	public static bool TryAddOrUpdate<TKey, TValue>(this IDictionary<TKey, TValue> current, TKey key, TValue value) {
+		var added = !current.ContainsKey(key);
+		current[key] = value;
+		return added;
+	}
 }

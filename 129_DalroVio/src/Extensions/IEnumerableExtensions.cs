@@ -326,4 +326,32 @@ public static class IEnumerableExtensions
 	}
 
 	private static readonly System.Reflection.MethodInfo castMethod = typeof(Enumerable).GetMethod(nameof(Enumerable.Cast));
+
+	/// <summary>
+	/// True when every item is a <typeparamref name="T" /> (and, with <paramref name="predicate" />, satisfies it); true for no items.
+	/// </summary>
+	public static bool AllOfType<T>(this IEnumerable current, Func<T, bool> predicate = null) {
+		foreach (var item in current) {
+			if (!(item is T typed) || (predicate != null && !predicate(typed)))
+				return false;
+		}
+		return true;
+	}
+
+	/// <summary>
+	/// <paramref name="any" />: some item is a <typeparamref name="T" /> satisfying <paramref name="predicate" /> (when given);
+	/// <paramref name="all" />: every item is a <typeparamref name="T" />.
+	/// </summary>
+	public static void AnyAllOfType<T>(this IEnumerable current, out bool any, out bool all, Func<T, bool> predicate = null) {
+		any = false;
+		all = true;
+		foreach (var item in current) {
+			if (item is T typed) {
+				if (predicate == null || predicate(typed))
+					any = true;
+			}
+			else
+				all = false;
+		}
+	}
 }

@@ -12,5 +12,9 @@ public enum VersionLevel
     Revision = 0x1,
     Build = 0x2,
     Minor = 0x4,
-    Major = 0x8
+    Major = 0x8,
+
+    // The name another version gives to the two leading parts.
+    Two = Major | Minor
 };
+

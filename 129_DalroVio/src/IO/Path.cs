@@ -171,5 +171,20 @@ namespace DalroVio.IO
 
 			return null;
 		}
-}
+
+		/// <summary>
+		/// The path relative to the application's folder when it lies below it; otherwise (or for an empty path) the path unchanged.
+		/// </summary>
+		public static string TryMakeRelative(string path)
+		{
+			if (string.IsNullOrEmpty(path) || !System.IO.Path.IsPathRooted(path))
+			{
+				return path;
+			}
+
+			var baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
+			var relative = System.IO.Path.GetRelativePath(baseDirectory, path);
+			return relative.StartsWith("..", StringComparison.Ordinal) || System.IO.Path.IsPathRooted(relative) ? path : relative;
+		}
+	}
 }

@@ -20,7 +20,9 @@ namespace DalroVio.Audio.Entities.Enums
         Simulation,
         MultimediaMode,
         PA,
-        Performance
+        Performance,
+        Design
     }
+
 
 }

@@ -2,6 +2,7 @@ using Armonia.Model;
 using DalroVio.Audio.Windows.Interfaces;
 using System.Collections.Generic;
 using System.Linq;
+using IMainAutoTesets = DalroVio.Audio.Entities.AutoTests.IMainAutoTesets;
 
 namespace Armonia.AutoTest.Tests
 {
@@ -41,7 +42,7 @@ namespace Armonia.AutoTest.Tests
         {
             // All stops at the first entity whose auto test returns false, so later entities are
             // not tested.
-            if (m_entities.All(entity => ((IMainAutoTesets)entity).ExecuteAutoTest(Type, ValuesDictionary)))
+            if (m_entities.All(entity => ((IMainAutoTesets)entity).ExecuteAutoTest((DalroVio.Audio.Entities.AutoTests.AutoTestType)Type, ValuesDictionary)))
                 return;
 
             // The flag is never reset here, so a failure carries over if the same instance runs

@@ -13,6 +13,8 @@ namespace DalroVio.Audio.Controls.ViewModels
         MultipleZone = 2,
         SingleSubZone = 4,
         MultipleSubZone = 8,
-        AllowMixing = 16
+        AllowMixing = 16,
+        ZonesAndSubZones = 32
+
     }
 }

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Armonia.Workspace.Interfaces.Components;
+
 using Armonia.Workspace.ViewModels;
 using Armonia.Workspace.ViewModels.RubberBand;
 using Armonia.Workspace.ViewModels.RubberBand.Tune;

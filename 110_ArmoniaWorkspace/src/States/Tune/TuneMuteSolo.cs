@@ -1,6 +1,6 @@
 using DalroVio.Globalization;
 using System;
-using Armonia.Workspace.Interfaces.Components;
+
 using Armonia.Workspace.Localization;
 using Armonia.Workspace.ViewModels;
 using Armonia.Workspace.ViewModels.RubberBand;

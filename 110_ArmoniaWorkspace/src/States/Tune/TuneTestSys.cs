@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using Armonia.Workspace.Interfaces.Components;
+
 using Armonia.Workspace.Localization;
 using Armonia.Workspace.ViewModels;
 using Armonia.Workspace.ViewModels.RubberBand;

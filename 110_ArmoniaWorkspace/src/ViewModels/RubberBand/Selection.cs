@@ -3,6 +3,7 @@ using Caliburn.Micro;
 using DalroVio.Audio.Windows.Rooms;
 using DalroVio.Extensions;
 using System.Collections.Specialized;
+using System.Linq;
 using System.Linq.Expressions;
 
 namespace Armonia.Workspace.ViewModels.RubberBand
@@ -93,7 +94,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand
 
             if (e.NewItems != null && e.NewItems.Count > 0)
             {
-                Items.AddRange(e.NewItems.OfType(((SelectModeSelection)Parent).TypeToSelect));
+                Items.AddRange(e.NewItems.OfType(((SelectModeSelection)Parent).TypeToSelect).Cast<object>());
             }
 
             if (e.OldItems != null && e.OldItems.Count > 0)
@@ -118,7 +119,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand
             // Rebuilt from the workspace selection on each activation, so items left from a
             // previous activation are dropped.
             Items.Clear();
-            Items.AddRange(CurrentWorkspace.SelectedSpeakers.OfType(((SelectModeSelection)Parent).TypeToSelect));
+            Items.AddRange(CurrentWorkspace.SelectedSpeakers.OfType(((SelectModeSelection)Parent).TypeToSelect).Cast<object>());
 
             // Subscribed on activation and unsubscribed on deactivation, keeping one pair of
             // handlers per active period.

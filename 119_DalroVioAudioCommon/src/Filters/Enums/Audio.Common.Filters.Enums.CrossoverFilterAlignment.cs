@@ -42,6 +42,7 @@ public enum CrossoverFilterAlignment {
 
         // Members the newer equalizer version (061 DalroVio.Audio.Common.Equalizers) names; an alias where it names an existing value.
     Linkwitz = LinkwitzRiley,
+    Linkwitz_Riley = LinkwitzRiley,
     [Description("Linear phase")]
     LinearPhase = 5,
     [Description("Compound linear")]
@@ -51,6 +52,13 @@ public enum CrossoverFilterAlignment {
     Coma,
 
     Undefined,
-    Inner
+    Inner,
+
+    // Alignments 009's KDSP output equalizer names (values not given by the sources).
+    LinkwitzRileyDeadline,
+    FIRPreciseDecay,
+    HighPassNoFIR,
+    LowPassNoFIR
 
 }
+

@@ -25,6 +25,11 @@ public enum CrossoverFilterKind {
         // Members the newer equalizer version (061 DalroVio.Audio.Common.Equalizers) names; an alias where it names an existing value.
     HP = HighPass,
     Input = HighPass,
-    Output = LowPass
+    Output = LowPass,
+
+    // The layer's two crossovers of 009's KDSP output equalizer (values not given by the sources).
+    General = 2,
+    LowFrequence = 3
 
 }
+

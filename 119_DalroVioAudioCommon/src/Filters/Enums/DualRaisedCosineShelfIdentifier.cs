@@ -14,7 +14,12 @@ namespace DalroVio.Audio.Common.Filters.Enums
 
         // Members the newer equalizer version (061 DalroVio.Audio.Common.Equalizers) names; an alias where it names an existing value.
         FilterA = A,
-        FilterB = B
+        FilterB = B,
+
+        // The names 009's KDSP input equalizer gives to the two shelves.
+        Low = A,
+        High = B
 
     }
+
 }

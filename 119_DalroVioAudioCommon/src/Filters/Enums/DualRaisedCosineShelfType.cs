@@ -89,7 +89,26 @@ namespace DalroVio.Audio.Common.Filters.Enums
         [Description("Raised-cosine low-shelf filter, second depth")]
         LOWSHELF2 = LowShelfFilter | 0x01000000,
         [Description("Raised-cosine low-shelf filter, third depth")]
-        LOWSHELF3 = LowShelfFilter | 0x02000000
+        LOWSHELF3 = LowShelfFilter | 0x02000000,
+
+        // Members the input-equalizer layers of 035 name (values not given by the sources: one new
+        // bit each over the shelf bits they stand for).
+        Peaking = RaisedCosineFilter | 0x04000000,
+        High = HighShelfFilter | 0x08000000,
+        DualShelf = ShelfAEnabled | ShelfBEnabled | 0x10000000,
+        LOW_HIGH_PASS = ShelfAEnabled | ShelfAIsLowShelf | ShelfBEnabled | 0x20000000,
+        HighPassShelf = ShelfAEnabled | 0x40000000,
+        LowPassShelf = ShelfAEnabled | ShelfAIsLowShelf | 0x00000200,
+
+        // Members the XML layer import of 061 (DynamicLayer) names (values not given by the sources: one new bit
+        // each over the shelf bits they stand for).
+        LP12 = ShelfAEnabled | 0x00000400,
+        LP24 = ShelfAEnabled | 0x00000800,
+        HP12 = ShelfAEnabled | ShelfAIsLowShelf | 0x00001000,
+        HP24 = ShelfAEnabled | ShelfAIsLowShelf | 0x00002000,
+        Shelf24 = ShelfAEnabled | ShelfAIsLowShelf | 0x00004000,
+        Shelf12 = ShelfAEnabled | ShelfAIsLowShelf | 0x00008000
 
     }
+
 }

@@ -39,7 +39,19 @@ namespace DalroVio.Audio.Common.Filters.Enums
         [Description("Biquadratic")]
         BIQUADRATIC = 9,
         [Description("D64")]
-        D64 = 10
+        D64 = 10,
+
+        // Definitions 147's Adau filters name (values not given by the sources).
+        [Description("Adau")]
+        Adau = 11,
+        [Description("ADAU1452")]
+        ADAU1452 = 12,
+        [Description("Input")]
+        Input = 13,
+
+        // The name another version gives to value 2.
+        Definition_2 = XTA
 
     }
+
 }

@@ -97,9 +97,25 @@ namespace DalroVio.Audio.Common.Filters.Enums
         HighpassFirstOrder,
         [Description("Bypass")]
         Bypass,
-        LowPassFirstOrder12
+        LowPassFirstOrder12,
+        // Types 147's Adau input equalizer names (values not given by the sources).
+        [Description("Low-pass BK")]
+        LowPassBk,
+        [Description("High-pass BK")]
+        HighPassBk,
 
-
-
+        // Members the XML equalizer import of 061 (BiquadEqualizer) names: new values where no member stands for
+        // them (values not given by the sources, R1), an alias where it names an existing value.
+        [Description("Transition filter")]
+        TransitionFilter,
+        [Description("Passive filter")]
+        PassiveFilter,
+        BandPassFilter = BandPass,
+        AllPassFilter = AllPass,
+        HighShelfFilter = HighShelving,
+        LowShelfFilter = LowShelving,
+        // Names 147's Adau output equalizer gives to the plain shelving types.
+        LowShelf = LowShelving,
+        HighShelf = HighShelving
     }
 }

@@ -11,6 +11,7 @@ using Caliburn.Micro;
 using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Entities.Wrappers;
+using DalroVio.Audio.Common.Wrappers;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;
 using DalroVio.Entities.Interfaces;
 using DalroVio.Extensions;

@@ -7,6 +7,7 @@ using System.Collections.Specialized;
 using System.Linq;
 using Caliburn.Micro;
 using DalroVio.Audio.Entities.Wrappers;
+using DalroVio.Audio.Common.Wrappers;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;
 using DalroVio.Audio.Models;
 using DalroVio.Audio.Windows.InstallSys;
