@@ -5,8 +5,9 @@ namespace DalroVio.Audio.Models.Flexa
   using Audio.Common;
   using Components;
   using Entities;
-  using Entities.Components;
-  using Entities.Components.Base;
+  using DalroVio.Entities;
+  using DalroVio.Entities.Components;
+  using DalroVio.Entities.Components.Base;
 
   /// <summary>
   ///   An AES3 source signal processing line based on flexa.
@@ -61,7 +62,7 @@ namespace DalroVio.Audio.Models.Flexa
     /// </summary>
     private void dt(double x)
     {
-      this.InvokeCommand(new Commands.SetThreshold(x, GetBlockPath()  + ".SampleRateAlarm" + ".AlarmThreshold",
+      this.InvokeCommand(new Audio.Common.Commands.SetThreshold(x, GetBlockPath()  + ".SampleRateAlarm" + ".AlarmThreshold",
         AlarmSeverity.Warning, (int)0));
     }
   }

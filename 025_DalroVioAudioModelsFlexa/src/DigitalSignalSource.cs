@@ -3,14 +3,14 @@ namespace DalroVio.Audio.Models.Flexa
   using System;
   using System.Collections.Generic;
 
-  using Audio.Cab;
   using Audio.Common;
   using Audio.Common.Components;
   using Audio.Common.Interfaces;
   using Audio.Components;
   using Audio.Components.Details;
-  using Entities.Components;
-  using Entities.Components.Base;
+  using DalroVio.Entities;
+  using DalroVio.Entities.Components;
+  using DalroVio.Entities.Components.Base;
   using Globalization;
 
   using Base;

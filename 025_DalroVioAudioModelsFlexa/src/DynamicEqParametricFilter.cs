@@ -3,6 +3,7 @@ using System.ComponentModel;
 using DalroVio.Audio.Common.Components;
 using DalroVio.Audio.Common.Equalizers.Filters.Helpers;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
+using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Equalizers.PointGenerators;
 using DalroVio.Audio.Common.Filters.Enums;
 using DalroVio.Audio.Components.Details;

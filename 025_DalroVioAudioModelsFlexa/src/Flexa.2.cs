@@ -228,7 +228,7 @@ namespace DalroVio.Audio.Models.Flexa
             {
                 yield return new AlarmSentry(
                     new IRemoteComponent[] { harmonica.IsEnabled, harmonica.IsPresent, harmonica.IsUpdateEnabled },
-                    new AlarmSentry.AlarmEvaluator<object>(x =>
+                    new AlarmEvaluator<object>(x =>
                     {
                         // The three values are read by position: enabled, present, update-enabled,
                         // in the order the components are passed above; fewer than three booleans
@@ -257,7 +257,7 @@ namespace DalroVio.Audio.Models.Flexa
                 foreach (ISignalSource source in inputSource.Sources)
                 {
                     yield return new AlarmSentry(source.SignalClip,
-                        new AlarmSentry.AlarmEvaluator<object>(AlarmSentry.BoolEvaluator),
+                        new AlarmEvaluator<object>(AlarmSentry.BoolEvaluator),
                         string.Format(TextKeyExtensions.GetString(TextKeysFlexa.InputXClip), ((IComponentContainer)source).Description));
                 }
             }
@@ -319,7 +319,7 @@ namespace DalroVio.Audio.Models.Flexa
             // The offline sentry is always produced, whatever blocks exist, and alarms only when
             // LinkState is Disconnected.
             yield return new AlarmSentry(this, "LinkState",
-                new AlarmSentry.AlarmEvaluator<object>(x => (LinkState)x == LinkState.Disconnected ? AlarmSeverity.Alarm : AlarmSeverity.None),
+                new AlarmEvaluator<object>(x => (LinkState)x == LinkState.Disconnected ? AlarmSeverity.Alarm : AlarmSeverity.None),
                 TextKeyExtensions.GetString(AudioCommonTextKeys.Offline));
         }
 

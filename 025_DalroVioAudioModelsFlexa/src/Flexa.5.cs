@@ -11,43 +11,21 @@ using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Flexa;
 using DalroVio.Audio.Common.Flexa.Commands;
 using DalroVio.Audio.Common.Flexa.Enums;
-using DalroVio.Audio.Common.Flexa.Enums.InputProcessing;
 using DalroVio.Audio.Common.Flexa.Helpers;
-using DalroVio.Audio.Common.Flexa.Interfaces;
-using DalroVio.Audio.Common.Flexa.Routing;
-using DalroVio.Audio.Common.Flexa.Routing.ActivableSources;
-using DalroVio.Audio.Common.Flexa.Routing.Devices;
-using DalroVio.Audio.Common.Flexa.TwinState.States;
-using DalroVio.Audio.Common.Helpers;
-using DalroVio.Audio.Common.InputSources.EntityInterfaces;
 using DalroVio.Audio.Common.Interfaces;
-using DalroVio.Audio.Common.Interfaces.Filters;
-using DalroVio.Audio.Common.Presets;
-using DalroVio.Audio.Common.Resources;
-using DalroVio.Audio.Common.Resources.Presets;
-using DalroVio.Audio.Common.StandardViewModels;
-using DalroVio.Audio.Common.SystemTest;
 using DalroVio.Audio.Entities.Features;
-using DalroVio.Audio.Entities.Filters;
 using DalroVio.Audio.Entities.GPI;
-using DalroVio.Audio.Entities.Helpers;
 using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Entities.Presets;
 using DalroVio.Audio.Entities.Wrappers;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;
-using DalroVio.Audio.Entities.Wrappers.Modules;
-using DalroVio.Audio.FileLocationWorking;
 using DalroVio.Audio.Models.Flexa.Blocks;
-using DalroVio.Audio.Models.Flexa.Blocks.Filters;
 using DalroVio.Audio.Models.Flexa.Helpers;
-using DalroVio.Audio.Models.Wrappers;
-using DalroVio.Commands;
 using DalroVio.Entities;
+using DalroVio.Entities.Components.Base;
 using DalroVio.Extensions;
 using DalroVio.Interfaces;
 using DalroVio.Network;
-using DalroVio.WebSDK.EPSC;
-using DalroVio.WebSDK.SpeakerMate.Entities;
 
 namespace DalroVio.Audio.Models.Flexa
 {
@@ -60,7 +38,7 @@ namespace DalroVio.Audio.Models.Flexa
         DalroVio.Entities.IStatusAware,
         DalroVio.Entities.IViewModelable,
         DalroVio.Entities.IProvideViewModelGroupId,
-        DalroVio.Entities.Firmware.IProvideFirmwareVersions,
+        DalroVio.Audio.Common.IProvideFirmwareVersions,
         DalroVio.Audio.Entities.Features.IFeatureable,
         DalroVio.Entities.IReconfigurableEntity,
         DalroVio.Audio.Common.Interfaces.IProvideInputSourceGroups,
@@ -132,7 +110,7 @@ namespace DalroVio.Audio.Models.Flexa
         DalroVio.Audio.Entities.Wrappers.Interfaces.IProvideWaysCount,
         DalroVio.Audio.Entities.Wrappers.Interfaces.IProvideMainMute,
         DalroVio.Audio.Entities.Wrappers.Interfaces.IProvideMainInputMeters,
-        DalroVio.Audio.Entities.Wrappers.Interfaces.ISupportSpeakerMatrix,
+        DalroVio.Audio.Common.Interfaces.ISupportSpeakerMatrix,
         DalroVio.Audio.Entities.Wrappers.Interfaces.IProvideMainPolarity,
         DalroVio.Audio.Entities.Wrappers.Interfaces.IProvideMainInputEqualizers,
         DalroVio.Audio.Entities.Wrappers.Interfaces.ISupportTuneSystemTest,
@@ -141,7 +119,7 @@ namespace DalroVio.Audio.Models.Flexa
         DalroVio.Audio.Entities.Wrappers.Interfaces.IProvideMainShadings,
         DalroVio.Audio.Entities.Wrappers.Interfaces.IProvideMainGains,
         DalroVio.Audio.Entities.Wrappers.Interfaces.IProvideMainDelays,
-        DalroVio.Audio.Entities.Wrappers.Interfaces.ISupportWsMatch,
+        DalroVio.Audio.Common.Interfaces.ISupportWsMatch,
         DalroVio.Audio.Entities.Wrappers.Interfaces.IProvideGpiWrappers,
         DalroVio.Audio.Common.Interfaces.ISupportConfigInput,
         DalroVio.Audio.Common.Interfaces.IProvideWsMutes,
@@ -351,7 +329,7 @@ namespace DalroVio.Audio.Models.Flexa
                     netInterface.CurrentIp.RemoteState,
                     netInterface.CurrentNetMask.RemoteState,
                     netInterface is Interfaces.Network.INetworkInterfaceWithGateway ? ((Interfaces.Network.INetworkInterfaceWithGateway)netInterface).CurrentGateway.RemoteState : null,
-                    netInterface is Interfaces.Network.INetworkInterfaceWithDNS ? new List<IPAddress> { ((Interfaces.Network.INetworkInterfaceWithDNS)netInterface).CurrentDNS.RemoteState } : null
+                    netInterface is Interfaces.Network.INetworkInterfaceWithDNS ? ((Interfaces.Network.INetworkInterfaceWithDNS)netInterface).CurrentDNS.RemoteState : null
                 )
                 , netInterface is Interfaces.Network.INetworkInterfaceWithDNS && Model is Interfaces.Network.ISupportDNSChange,
                 netInterface is Interfaces.Network.INetworkInterfaceWithGateway

@@ -9,27 +9,19 @@ using Newtonsoft.Json.Linq;
 
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Flexa;
-using DalroVio.Audio.Common.Flexa._Amplifier.ChannelBlocks;
-using DalroVio.Audio.Common.Flexa._Amplifier.Helpers;
-using DalroVio.Audio.Common.Flexa._Amplifier.Operations;
-using DalroVio.Audio.Common.Flexa._Amplifier.Signals;
 using DalroVio.Audio.Common.Flexa.Commands;
-using DalroVio.Audio.Common.Flexa.Equalizers;
 using DalroVio.Audio.Common.Flexa.Operations;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.Operations;
-using DalroVio.Audio.Common.Values;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Extensions;
-using DalroVio.Audio.Entities.Generators;
 using DalroVio.Audio.Entities.GPI;
 using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Entities.Presets;
+using DalroVio.Audio.Common.Wrappers;
 using DalroVio.Audio.Entities.Wrappers;
 using DalroVio.Audio.Models.Flexa.Commands;
-using DalroVio.Audio.Models.Flexa.GreyBoxes;
 using DalroVio.Audio.Models.Flexa.Helpers;
-using DalroVio.Audio.Models.Flexa.Operations;
 using DalroVio.Collections;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Collections.Threading;
@@ -37,28 +29,21 @@ using DalroVio.Diagnostics.Logging;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
-using DalroVio.Entities.Components.Flags;
-using DalroVio.Entities.Components.Output;
-using DalroVio.Entities.Components.SystemMessages;
 using DalroVio.Entities.Extensions;
 using DalroVio.Entities.Grouping;
 using DalroVio.Events.Interfaces;
 using DalroVio.Extensions;
 using DalroVio.IO;
 using DalroVio.Network;
-using DalroVio.Speakers.Entities;
-using DalroVio.Speakers.Models;
 using DalroVio.Entities.Interfaces;
-using ProcessingLine = DalroVio.Audio.Entities.Wrappers.ProcessingLine;
 
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Audio.Presets.Interfaces;
 using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Audio.Entities.AutoTests;
 using System.Net.NetworkInformation;
-using DalroVio.Audio.Common.VAmpGreyBoxes;
-using DalroVio.Audio.Common.Equalizers.ParametricEqualizers;
 using System.Diagnostics.CodeAnalysis;
+using GetPresetListOperation = DalroVio.Audio.Common.Flexa.Operations.GetPresetListOperation;
 
 
 namespace DalroVio.Audio.Models.Flexa

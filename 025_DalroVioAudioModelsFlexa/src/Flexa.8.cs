@@ -15,7 +15,6 @@ namespace DalroVio.Audio.Models.Flexa
     using DalroVio.Audio.Common.Interfaces;
     using DalroVio.Audio.Entities;
     using DalroVio.Audio.Entities.Features;
-    using DalroVio.Audio.Entities.Firmware;
     using DalroVio.Audio.Entities.GPI;
     using DalroVio.Audio.Entities.Interfaces;
     using DalroVio.Audio.Entities.Presets;
@@ -25,25 +24,16 @@ namespace DalroVio.Audio.Models.Flexa
     using DalroVio.Audio.Entities.InstallSys;
     using DalroVio.Audio.Entities.Wrappers.Interfaces;
     using DalroVio.Audio.Models.Flexa.Blocks;
-    using DalroVio.Audio.Models.Flexa.Blocks.Inputs;
     using DalroVio.Audio.Models.Flexa.Helpers;
     using DalroVio.Audio.Models.Flexa.Interfaces;
     using DalroVio.Collections;
     using DalroVio.DataMining.Interfaces;
-    using DalroVio.DataMining.Objects;
-    using DalroVio.Enums;
     using DalroVio.Interfaces;
-    using DalroVio.Messages;
     using DalroVio.Extensions;
     using DalroVio.WebSDK.SpeakerMate;
     using DalroVio.Events.Interfaces;
-    using DalroVio.Helpers;
     using DalroVio.Audio.Windows.Speakers;
-    using DalroVio.Audio.Common.GreyBoxes;
     using DalroVio.Audio.Common._Amplifier.Interfaces;
-    using DalroVio.Audio.Entities.GreyBoxes;
-    using DalroVio.Audio.Common.FirmwareUpdate.Notifications;
-    using DalroVio.Audio.Entities.Equalizers;
 
     public abstract partial class Flexa : SynchronizableEntity, IAuthenticatedDevice, ISupportLazyPiratePattern, INeedDetachTask,
             IProvideCommandRetries, IProvideName, IProvideVExtPresence, IProvideTemperature, IProvideTemperatureThresholds, IProvideMainsPresence,

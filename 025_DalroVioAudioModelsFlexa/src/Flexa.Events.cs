@@ -8,15 +8,12 @@ using DalroVio.Collections.ObjectModel;
 
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Flexa.Enums;
-using DalroVio.Audio.Entities.DataMining;
 using DalroVio.Audio.Models.Flexa.Blocks;
 using DalroVio.Audio.Models.Flexa.Extensions;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.DataMining.Interfaces;
 using DalroVio.Entities;
-using DalroVio.Entities.Components.Definitions;
 using DalroVio.Mathematics;
-using DalroVio.Utilities.Extensions;
 using System.Threading;
 
 

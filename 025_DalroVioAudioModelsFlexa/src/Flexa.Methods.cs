@@ -5,7 +5,6 @@ using System.Net;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Flexa.Commands;
-using DalroVio.Audio.Common.Flexa.Unions;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.GreyBoxes;
@@ -18,34 +17,23 @@ using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Entities.Restrictions;
 using DalroVio.Events;
-using DalroVio.Tasks;
 using DalroVio.DataMining;
 using DalroVio.Interfaces;
-using DalroVio.Entities.Exceptions;
 using DalroVio.Audio.Models.Flexa.Helpers;
-using DalroVio.Audio.Models.Flexa.Blocks.Speaker;
 using DalroVio.Audio.Common.Flexa.Enums;
-using DalroVio.Audio.Common.Flexa.Entities;
-using DalroVio.Audio.Models.Flexa.Blocks.InputsConfiguration;
 using DalroVio.Network;
 using DalroVio.Network.Abstraction;
 using DalroVio.Entities.Firmware;
-using DalroVio.Audio.Models.Flexa.Blocks.Wrappers;
 using DalroVio.Entities.Grouping;
-using DalroVio.Audio.Entities.Flexa.Blocks.SupportInfos;
-using DalroVio.Audio.Models.Flexa.Blocks._Monitor;
 using DalroVio.Audio.Common.Enums;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Compressing.SevenZip;
 using DalroVio.Audio.Common._Amplifier.Interfaces;
-using DalroVio.Audio.Models.Flexa.Blocks.POFF;
 using DalroVio.Audio.Common.Flexa;
 using DalroVio.PrivateSecurity;
 using DalroVio.Entities.Components.Base;
-using DalroVio.Entities.Protections;
 using System.Collections.Concurrent;
 using DalroVio.Entities.Interfaces;
-using DalroVio.Audio.Models.Flexa.Blocks.NetworkConfigurations;
 using DalroVio.Audio.Entities.InstallSys;
 
 namespace DalroVio.Audio.Models.Flexa
@@ -291,7 +279,7 @@ namespace DalroVio.Audio.Models.Flexa
             // With fewer than two components the sentry uses a single-value evaluator. With two or
             // more it uses an array evaluator. The warning flag chooses the warning variant in
             // both cases.
-            return new AlarmSentry(components, (components.Count < 2) ? (isWarning ? AlarmSentry.BoolEvaluatorWarning : new AlarmSentry.AlarmEvaluator<object>(AlarmSentry.BoolEvaluator)) : (isWarning ? AlarmSentry.ArrayBoolEvaluatorWarning : AlarmSentry.ArrayBoolEvaluator), description);
+            return new AlarmSentry(components, (components.Count < 2) ? (isWarning ? AlarmSentry.BoolEvaluatorWarning : new AlarmEvaluator<object>(AlarmSentry.BoolEvaluator)) : (isWarning ? AlarmSentry.ArrayBoolEvaluatorWarning : AlarmSentry.ArrayBoolEvaluator), description);
         }
         private void BeginBusy() {
             this.IsBusy = true;
@@ -366,7 +354,7 @@ namespace DalroVio.Audio.Models.Flexa
                 dnsList.Add(staticDNS);
                 dnsServers = dnsList;
             }
-            settings = new NetInterfaceSettings(routing, ipAddress, netMask, gateway, dnsServers);
+            settings = new NetInterfaceSettings(routing, ipAddress, netMask, gateway, dnsServers?.FirstOrDefault());
             return true;
         }
 

@@ -1,8 +1,6 @@
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Entities.Wrappers;
 using DalroVio.Audio.Models.Flexa.Blocks;
-using DalroVio.Audio.Models.Zones;
-using DalroVio.Collections.Generic;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Entities.Extensions;
 using DalroVio.Entities.Grouping;

@@ -8,8 +8,6 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Flexa.Enums;
-using DalroVio.Audio.Events;
-using DalroVio.Audio.Events.Localization;
 using DalroVio.Audio.Models.Flexa.Blocks;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Audio.Models.Flexa.Localization;

@@ -33,6 +33,9 @@ using DalroVio.Utilities;
 using DalroVio.WebSDK.SpeakerMate;
 using DalroVio.WebSDK.SpeakerMate.Enums;
 using DalroVio.WebSDK.SpeakerMate.Responses;
+using DalroVio.Audio.Common.Wrappers;
+using SpeakerPresetLibraryItem = DalroVio.Audio.Common.SpeakerPresetLibraryItem;
+using SpeakerPresetResponseItem = DalroVio.Audio.Common.SpeakerPresetResponseItem;
 using Commands_DeleteSpeakerPresetCommand = DalroVio.Audio.Common.Flexa.Commands.DeleteSpeakerPresetCommand;
 using Commands_GetSpeakerPresetListCommand = DalroVio.Audio.Common.Flexa.Commands.GetSpeakerPresetListCommand;
 using Commands_HeartbeatCommand = DalroVio.Audio.Common.Flexa.Commands.HeartbeatCommand;
@@ -113,14 +116,14 @@ namespace DalroVio.Audio.Models.Flexa
         /// by their index name. Any other preset type yields an empty name, which callers treat as
         /// "not found".
         /// </summary>
-        private string getSpeakerPresetIndexName(DalroVio.Audio.Presets.SpeakerPreset speakerPreset)
+        private string getSpeakerPresetIndexName(DalroVio.Audio.Common.SpeakerPreset speakerPreset)
         {
             string name = "";
             if (speakerPreset is SpeakerPresetLibraryItem library)
             {
                 name = Path.GetFileNameWithoutExtension(library.Path);
             }
-            else if (speakerPreset is DalroVio.Audio.Presets.SpeakerPresetResponseItem response)
+            else if (speakerPreset is DalroVio.Audio.Common.SpeakerPresetResponseItem response)
             {
                 name = response.IndexName;
             }
@@ -405,7 +408,7 @@ namespace DalroVio.Audio.Models.Flexa
             DanteOuts?.Any(x => x.IsShared) == true;
 
         #region ISpeakerPresetManageable implementation
-        public bool CheckSpeakerPresetLockingPassword(string password, DalroVio.Audio.Presets.SpeakerPreset speakerPreset)
+        public bool CheckSpeakerPresetLockingPassword(string password, DalroVio.Audio.Common.SpeakerPreset speakerPreset)
         {
             string indexName = getSpeakerPresetIndexName(speakerPreset);
 
@@ -445,7 +448,7 @@ namespace DalroVio.Audio.Models.Flexa
             return speakerPresetsList;
         }
 
-        public BaseAggregatedCommand GetSpeakerPresetDeleteCommand(SpMemoryTypeEnum memoryType, DalroVio.Audio.Presets.SpeakerPreset speakerPreset)
+        public BaseAggregatedCommand GetSpeakerPresetDeleteCommand(SpMemoryTypeEnum memoryType, DalroVio.Audio.Common.SpeakerPreset speakerPreset)
         {
             string indexName = getSpeakerPresetIndexName(speakerPreset);
 
@@ -503,7 +506,7 @@ namespace DalroVio.Audio.Models.Flexa
             return new AggregatedCommand(new Commands_SetLockSpeakerPresetCommand(preset.IndexName, password, true));
         }
 
-        public bool SpeakerPresetIsLocked(DalroVio.Audio.Presets.SpeakerPreset speakerPreset)
+        public bool SpeakerPresetIsLocked(DalroVio.Audio.Common.SpeakerPreset speakerPreset)
         {
             tryUpdateSpeakerPresetList();
 

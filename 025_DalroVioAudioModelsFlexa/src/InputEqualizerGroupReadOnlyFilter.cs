@@ -1,6 +1,5 @@
 using DalroVio.Audio.Common.Equalizers.Filters;
 using DalroVio.Audio.Models.KDSPSeries.Equalizers;
-using DalroVio.Audio.Models.KDSPSeries.InputEqualizer;
 using DalroVio.Entities;
 using System;
 using System.ComponentModel;

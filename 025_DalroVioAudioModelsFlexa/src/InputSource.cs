@@ -19,7 +19,6 @@ using DalroVio.Entities.Interfaces;
 using DalroVio.Extensions;
 using DalroVio.Generic;
 using DalroVio.Globalization;
-using DalroVio.Models.Amplifiers.Base.Enums;
 using DalroVio.Network;
 using DalroVio.SpeakerPreset;
 

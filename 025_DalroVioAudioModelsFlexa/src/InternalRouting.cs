@@ -8,7 +8,6 @@ using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Entities.Interfaces;
-using DalroVio.ErrorHandler.Throw;
 using DalroVio.Extensions;
 using DalroVio.Generic;
 using DalroVio.Network;

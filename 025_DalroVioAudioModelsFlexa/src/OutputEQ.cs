@@ -5,11 +5,9 @@ using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Equalizers.PointGenerators;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
-using DalroVio.Entities.Components.Interfaces;
 using DalroVio.Audio.Common.Filters.Enums;
 using DalroVio.Audio.Common.Commands;
 using DalroVio.Audio.Common.Equalizers.Filters;
-using DalroVio.Audio.Models.Flexa.FileReaders;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,7 +25,6 @@ using System.Xml.XPath;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using static DalroVio.Entities.Components.Base.LockableRemoteableComponent;
-using DalroVio.Audio.Constants;
 
 namespace DalroVio.Audio.Models.Flexa
 {

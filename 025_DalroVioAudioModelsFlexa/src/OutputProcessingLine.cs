@@ -1,10 +1,7 @@
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Commands;
 using DalroVio.Audio.Common.Components;
-using DalroVio.Audio.Common.Flexa.Components.FlexaNumerical;
-using DalroVio.Audio.Common.Flexa.Components.FlexaSelectable;
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Entities.Blocks;
 using DalroVio.Audio.Models.Flexa.Blocks;
 using DalroVio.Audio.Models.Flexa.Commands;
 using DalroVio.Audio.Models.Flexa.Components;
@@ -12,7 +9,6 @@ using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;
-using DalroVio.Entities.Components.Remote.State;
 using DalroVio.Generic;
 using DalroVio.Globalization;
 using DalroVio.Mathematics;
@@ -21,7 +17,7 @@ using System.Collections.Generic;
 
 namespace DalroVio.Audio.Models.Flexa
 {
-	public class OutputProcessingLine : SignalProcessingLine, IHaveRootEntity<Flexa>, IProvideOutputPolarity
+	public partial class OutputProcessingLine : SignalProcessingLine, IHaveRootEntity<Flexa>, IProvideOutputPolarity
 	{
 		public const string LINENAME_NAME = "name";
 		/// <summary>

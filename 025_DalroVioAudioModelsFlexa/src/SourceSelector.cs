@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Components;
-using DalroVio.Audio.Common.Exceptions;
 using DalroVio.Audio.Common.Extensions;
 using DalroVio.Audio.Common.Flexa.Enums;
 using DalroVio.Audio.Common.Interfaces;

@@ -12,11 +12,9 @@ using DalroVio.Audio.Common.Wrappers;
 using DalroVio.Audio.Models.Flexa.Blocks;
 using DalroVio.Audio.Models.Flexa.Extensions;
 using DalroVio.Entities;
-using DalroVio.Entities.Commands;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Interfaces;
 using DalroVio.Globalization;
-using DalroVio.Units;
 
 namespace DalroVio.Audio.Models.Flexa 
 {

@@ -1,6 +1,5 @@
 using DalroVio.Audio.Common;
 
-using DalroVio.Audio.Common.Configurable;
 
 using DalroVio.Audio.Components.Details;
 

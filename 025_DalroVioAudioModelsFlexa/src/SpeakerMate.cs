@@ -1,7 +1,6 @@
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Extensions;
 using DalroVio.Audio.Entities.SpeakerMates;
-using DalroVio.Audio.Models.SpeakerMates;
 using DalroVio.BaseImplementations;
 using DalroVio.Diagnostics;
 using DalroVio.Diagnostics.Logging;
@@ -14,7 +13,6 @@ using DalroVio.Serialization;
 using DalroVio.Utilities;
 using DalroVio.WebSDK.SpeakerMate;
 using DalroVio.WebSDK.SpeakerMate.Enums;
-using DalroVio.WebSDK.SpeakerMate.Extensions;
 using DalroVio.WebSDK.SpeakerMate.Models;
 using System;
 using System.Collections.Generic;

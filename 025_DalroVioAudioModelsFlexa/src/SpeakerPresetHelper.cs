@@ -11,9 +11,7 @@ namespace DalroVio.Audio.Models.Flexa
   using Components;
 
   using Entities;
-  using Entities.Components;
 
-  using Audio.Impedances;
   using Audio.Windows;
   using Audio.Windows.Extensions;
 

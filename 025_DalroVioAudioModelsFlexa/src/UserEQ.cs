@@ -1,4 +1,3 @@
-using DalroVio.Audio.Common.Configurable;
 
 using DalroVio.Audio.Common.Equalizers;
 

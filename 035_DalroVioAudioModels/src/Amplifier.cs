@@ -7,6 +7,12 @@ using DalroVio.Audio.Common.Operations;
 using DalroVio.Audio.Entities.Features;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
+using DalroVio.Entities.Components.Base;
+using DalroVio.Entities.Components.Generic;
+using DalroVio.Audio.Models.Components.Descriptors;
+using DalroVio.Audio.Components.Details;
+using DalroVio.Extensions;
+using DalroVio.Entities.Firmware;
 using DalroVio.Network;
 using DalroVio.Security;
 
@@ -41,6 +47,27 @@ namespace DalroVio.Audio.Models
         public Module[] Modules { get; private set; }
 
         public FeatureCollection Features { get; private set; }
+
+        /// <summary>
+        /// The firmware version the device reports, parsed by the model when it knows the device's
+        /// version format (the K models read a multi-component listing); null while none is known.
+        /// </summary>
+        public new FirmwareVersion FirmwareVersion
+        {
+            get
+            {
+                string version = base.FirmwareVersion;
+                if (String.IsNullOrEmpty(version))
+                {
+                    return null;
+                }
+                if (Model is IProvideFwVersionParse parser)
+                {
+                    return parser.ParseFirmwareVersion(version);
+                }
+                return FirmwareVersion.TryParse(version, out FirmwareVersion parsed) ? parsed : FirmwareVersion.Empty;
+            }
+        }
 
         /// <summary>
         /// Temperature bands of the legacy modules, in degrees: the minimum warning level, the
@@ -83,8 +110,38 @@ namespace DalroVio.Audio.Models
             CommandDiscarded += (sender, e) => ReportCommandDiscarded(e.Command, e.NewCommand, false);
         }
 
+        /// <summary>
+        /// The software power switch and the mains presence that the remoteable models register
+        /// (the K, KDSP and the remoteable D and Q models).
+        /// </summary>
         protected virtual void InitializeComponents()
         {
+            IComponentAwareEntityModel model = (IComponentAwareEntityModel)Model;
+
+            OnOff = new RemoteableComponent.WithCommand<bool>(this, model.GetStateDetails<BooleanStateDetails>(OnOffSoftwareStateDescriptor.Instance), OnResynchronizeOnOff, nameof(OnOff));
+            MainsPresence = new RemoteComponent<bool>(this, model.GetStateDetails<BooleanStateDetails>(MainsPresenceStateDescriptor.Instance), nameof(MainsPresence));
+        }
+
+        public RemoteableComponent.WithCommand<bool> OnOff { get; private set; }
+
+        public RemoteComponent<bool> MainsPresence { get; private set; }
+
+        /// <summary>
+        /// Sends the edited power state; amplifiers that count their edits override it.
+        /// </summary>
+        protected virtual void OnResynchronizeOnOff(bool value)
+        {
+            InvokeCommand(new SetOnOff(value));
+        }
+
+        protected override IEnumerable<IComponent> GetComponents()
+        {
+            foreach (IComponent component in base.GetComponents())
+            {
+                yield return component;
+            }
+            yield return OnOff;
+            yield return MainsPresence;
         }
 
         /// <summary>
@@ -105,6 +162,7 @@ namespace DalroVio.Audio.Models
             Register(typeof(UpdateVoltages), op => OnUpdateVoltagesOperation((UpdateVoltages)op));
             Register(typeof(ReportAccept), op => OnReportAcceptOperation((ReportAccept)op));
             Register(typeof(ReportReject), op => OnReportRejectOperation((ReportReject)op));
+            Register(typeof(AggregatedOperation), op => OnAggregatedOperation((AggregatedOperation)op));
         }
 
         #endregion Init
@@ -144,6 +202,9 @@ namespace DalroVio.Audio.Models
         protected override void OnLinkDown()
         {
             base.OnLinkDown();
+
+            OnOff.InvalidateRemoteState();
+            MainsPresence.InvalidateRemoteState();
 
             foreach (Module module in Modules)
             {
@@ -218,6 +279,9 @@ namespace DalroVio.Audio.Models
         /// </summary>
         protected virtual bool OnUpdateStatusOperation(UpdateStatus operation)
         {
+            OnOff.UpdateRemoteState(operation.Status.IsOn);
+            MainsPresence.UpdateRemoteState(operation.Status.IsMainsPresent);
+
             bool execute = false;
             foreach (Module module in Modules)
             {
@@ -244,6 +308,15 @@ namespace DalroVio.Audio.Models
                 execute |= module._UpdateVoltagesOperationHandler(operation);
             }
             return execute;
+        }
+
+        /// <summary>
+        /// The answers to an aggregated command (initialization, realign) come back together once
+        /// each part has been answered; the aggregate is executed unless the device rejected a part.
+        /// </summary>
+        protected virtual bool OnAggregatedOperation(AggregatedOperation operation)
+        {
+            return !operation.Operations.Any(op => op is ReportReject);
         }
 
         protected virtual bool OnReportAcceptOperation(ReportAccept operation)
@@ -317,6 +390,82 @@ namespace DalroVio.Audio.Models
                     }
                 }
             }
+        }
+
+        #endregion
+
+        #region Desynchronization
+
+        /// <summary>
+        /// Lets the amplifier's parts (equalizers, filters) report a value the device holds
+        /// differently from the local one, as the amplifier's own components do.
+        /// </summary>
+        internal void _ReportDesynchronization(string description, object localValue, object remoteValue)
+        {
+            ReportDesynchronization(description, localValue, remoteValue);
+        }
+
+        #endregion
+
+        #region Measures and wrappers
+
+        /// <summary>
+        /// The sentries that evaluate the amplifier's measures (signal, level, mute); an amplifier
+        /// without measures to show has none.
+        /// </summary>
+        public virtual IEnumerable<MeasureSentry> GetMeasuresSentries()
+        {
+            yield break;
+        }
+
+        private readonly List<MeterComponentWrapper> m_MainOutputMeters = new List<MeterComponentWrapper>();
+
+        /// <summary>
+        /// One meter wrapper a way, filled by <see cref="InitializeMainOutputMeters"/> when the
+        /// wrappers are built.
+        /// </summary>
+        public IReadOnlyList<MeterComponentWrapper> MainOutputMeters
+        {
+            get { return m_MainOutputMeters.AsReadOnly(); }
+        }
+
+        public int MainOutputMetersCount
+        {
+            get { return m_MainOutputMeters.Count; }
+        }
+
+        /// <summary>
+        /// A way is a channel of the legacy amplifiers.
+        /// </summary>
+        public int WayCount
+        {
+            get { return Modules.Sum(module => module.Channels.Length); }
+        }
+
+        protected virtual void InitializeMainOutputMeters(List<MeterComponentWrapper> wrapperList)
+        {
+        }
+
+        /// <summary>
+        /// Builds the wrappers the workspace binds to; an amplifier calls it once its own
+        /// components exist, and again rebuilds them from scratch.
+        /// </summary>
+        protected virtual void initializeComponentsWrappers()
+        {
+            m_MainOutputMeters.DisposeAllThenClear();
+            InitializeMainOutputMeters(m_MainOutputMeters);
+            OnPropertyChanged(nameof(MainOutputMeters));
+        }
+
+        protected virtual void disposeComponentsWrappers()
+        {
+            m_MainOutputMeters.DisposeAllThenClear();
+        }
+
+        protected override void DisposeComponents()
+        {
+            disposeComponentsWrappers();
+            base.DisposeComponents();
         }
 
         #endregion

@@ -23,7 +23,7 @@ using DalroVio.Entities.Extensions;
 
 namespace DalroVio.Audio.Models
 {
-    public partial class Channel : FeatureableComponentContainer, IGroupable, Common.Interfaces.IProvideOverallMute, IProvideOverallPolarity, IProvideOverallGain,
+    public partial class Channel : FeatureableComponentContainer, IGroupable, Common.Interfaces.IProvideOverallMute, DalroVio.Entities.Interfaces.IProvideOverallMute, IProvideOverallPolarity, IProvideOverallGain,
 									IProvideOverallDelay, IAccessManagedObject, ISupportGlobalIndex, IProvideRbMute
 	{
         #region Constants

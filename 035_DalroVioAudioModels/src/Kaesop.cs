@@ -9,7 +9,6 @@ using DalroVio.Audio.Common.Commands.KAESOP;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.KAESOP;
 using DalroVio.Audio.Common.KDSP;
-using DalroVio.Audio.Common.Network;
 using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Common.Operations.KAESOP;
 using DalroVio.Audio.Components.Details;
@@ -442,21 +441,21 @@ namespace DalroVio.Audio.Models
         {
             // Auto mode is sent only when the device is not already in it, which avoids bumping
             // the counter for no change.
-            if (AddressingMode.RemoteState != Common.KAESOP.AddressingMode.AUTO)
+            if (AddressingMode.RemoteState != Common.KAESOP.AddressingMode.Auto)
             {
-                setAddressingMode(Common.KAESOP.AddressingMode.AUTO, null, null, null);
+                setAddressingMode(Common.KAESOP.AddressingMode.Auto, null, null, null);
             }
         }
         public void SetStaticAddressingMode(IPAddress address, IPAddress subnet, IPAddress gateway)
         {
             // A static request is sent only if the mode or any of the three addresses differs from
             // what the device last reported.
-            if (AddressingMode.RemoteState != Common.KAESOP.AddressingMode.STATIC ||
+            if (AddressingMode.RemoteState != Common.KAESOP.AddressingMode.Static ||
                 IPAddressExtensions.Compare(address, StaticIPAddress.RemoteState) != 0 ||
                 IPAddressExtensions.Compare(subnet, StaticSubnetMask.RemoteState) != 0 ||
                 IPAddressExtensions.Compare(gateway, StaticGateway.RemoteState) != 0)
             {
-                setAddressingMode(Common.KAESOP.AddressingMode.STATIC, address, subnet, gateway);
+                setAddressingMode(Common.KAESOP.AddressingMode.Static, address, subnet, gateway);
             }
         }
         private void setAddressingMode(AddressingMode mode, IPAddress address, IPAddress subnet, IPAddress gateway)
@@ -517,13 +516,12 @@ namespace DalroVio.Audio.Models
         public DelayedInvokeResult InvokeCommandAndUpdateCounter(Command command, TimeSpan delay, bool resetDeadline)
         {
             var result = Amplifier.InvokeCommand(command, delay, resetDeadline);
-            // The counter is bumped for both NOT_EXECUTED and EXECUTED results, so a command
-            // queued behind the delay still counts as a local change; any other result leaves the
-            // counter alone.
+            // The counter is bumped for both Changed and Sent results, so a command queued behind
+            // the delay still counts as a local change; any other result leaves the counter alone.
             switch (result)
             {
-                case DelayedInvokeResult.NOT_EXECUTED:
-                case DelayedInvokeResult.EXECUTED:
+                case DelayedInvokeResult.Changed:
+                case DelayedInvokeResult.Sent:
                     {
                         UpdateModificationCounter();
                         break;
@@ -556,6 +554,25 @@ namespace DalroVio.Audio.Models
         {
             Dispose(false);
         }
+        /// <summary>
+        /// The amplifier's status carries one modification counter a board, keyed by the board id
+        /// (<see cref="KSeries.StatusCounters"/>). As for the
+        /// amplifier itself, the board takes the status only when its own edits are not ahead of
+        /// the device's counter, and then adopts that counter.
+        /// </summary>
+        internal bool _UpdateStatusOperationHandler(DalroVio.Audio.Common.Operations.UpdateStatus operation)
+        {
+            var status = operation.Status as AdvancedAudioDeviceStatus;
+            ushort counter;
+            ushort? deviceCounter = status != null && status.Counters.TryGetValue((byte)StatusCounters.KAESOPModificationsCounter, out counter) ? counter : (ushort?)null;
+            if (!CheckCanModify(deviceCounter))
+            {
+                return false;
+            }
+            SetModificationsCounter(deviceCounter);
+            return true;
+        }
+
         private bool CheckCanModify(ushort? counter)
         {
             lock (m_ModificationsSyncRoot)

@@ -150,7 +150,7 @@ namespace DalroVio.Audio.Models
             // next status update.
             AES3Support.InvalidateRemoteState();
             LinkState.InvalidateRemoteState();
-            LinkState.UpdateRemoteState(RJ45LinkState.Down);
+            LinkState.UpdateRemoteState(RJ45LinkState.NoLink);
             Presence.InvalidateRemoteState();
         }
 

@@ -664,6 +664,16 @@ namespace DalroVio.Audio.Common.Equalizers
         {
             base.OnInitializationSucceeded(args);
             ClearInvalidFilters();
+            OnMainBlockInitializationsCompleted();
+        }
+
+        /// <summary>
+        /// Runs each time the main block (the device entity) has completed its initialization, when
+        /// the blocks beside the layer exist (the speaker or way whose name titles it): layers hook to
+        /// them here, and may be called more than once.
+        /// </summary>
+        public virtual void OnMainBlockInitializationsCompleted()
+        {
         }
         public override void OnInitializationSucceeding(Operation operation)
         {

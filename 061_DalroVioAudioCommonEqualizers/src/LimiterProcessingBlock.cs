@@ -27,6 +27,11 @@ namespace DalroVio.Audio.Common
 
         public bool UseFreqShaping { get; set; }
 
+        /// <summary>
+        /// Second line shown under the limiter's description.
+        /// </summary>
+        public string SubDescription { get; set; }
+
         public FrequencyShapingEQ FreqShapingEq { get; private set; }
 
         //************* Locking Area

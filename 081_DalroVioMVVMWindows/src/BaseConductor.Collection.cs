@@ -74,6 +74,20 @@ namespace DalroVio.MVVM.Windows
                 protected virtual void OnParentChanged([AllowNull] object oldValue, [AllowNull] object newValue)
                 {
                 }
+
+                /// <summary>
+                /// Sets DisplayName; true when it changed.
+                /// </summary>
+                protected virtual bool SetDisplayName(string value)
+                {
+                    if (!string.Equals(DisplayName, value))
+                    {
+                        DisplayName = value;
+                        return true;
+                    }
+
+                    return false;
+                }
             }
 
             /// <summary>

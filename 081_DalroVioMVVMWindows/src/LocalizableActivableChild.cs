@@ -8,7 +8,7 @@ namespace DalroVio.MVVM.Windows
 	/// <see cref="ActivablePropertyChangedBase"/>: OnInitialize runs on the first activation only,
 	/// a second Activate on an active object does nothing.
 	/// </summary>
-	public abstract class LocalizableActivableChild : LocalizableChild, IActivate
+	public abstract class LocalizableActivableChild : LocalizableChild, IActivate, IDeactivate
 	{
 		private bool m_isActive;
 		private bool m_isInitialized;
@@ -61,6 +61,30 @@ namespace DalroVio.MVVM.Windows
 			Activated?.Invoke(this, new ActivationEventArgs
 			{
 				WasInitialized = initialized
+			});
+		}
+
+		public event EventHandler<DeactivationEventArgs> Deactivated;
+
+		/// <summary>
+		/// Called when deactivating; <paramref name="close"/> tells whether the object is closed.
+		/// </summary>
+		protected virtual void OnDeactivate(bool close) { }
+
+		/// <summary>
+		/// Deactivates an active object; a closing call also reaches an initialized inactive one.
+		/// </summary>
+		public void Deactivate(bool close)
+		{
+			if (!IsActive && !(m_isInitialized && close))
+				return;
+
+			IsActive = false;
+			OnDeactivate(close);
+
+			Deactivated?.Invoke(this, new DeactivationEventArgs
+			{
+				WasClosed = close
 			});
 		}
 	}

@@ -15,7 +15,106 @@ namespace DalroVio.Entities
         private readonly INotifyPropertyChanged[] m_Sources;
         private readonly string[] m_Properties;
         private readonly AlarmEvaluator<object> m_Evaluator;
+        private readonly (IRemoteComponent Component, Converter Convert)[] m_ConvertedComponents;
+        private readonly IRemoteComponent[] m_Components;
+        private readonly DescriptionEvaluator m_DescriptionEvaluator;
+        private readonly string m_Description;
         private AlarmSeverity m_Severity;
+
+        /// <summary>
+        /// Turns the remote state of one component of a grouped sentry into the flag the evaluator reads.
+        /// </summary>
+        public delegate bool Converter(object value);
+
+        /// <summary>
+        /// Gives the sentry's description for the severity it has now.
+        /// </summary>
+        public delegate string DescriptionEvaluator(AlarmSeverity severity);
+
+        /// <summary>
+        /// For components that already hold the alarm flag: true is raised, anything else is not.
+        /// </summary>
+        public static readonly Converter NoConvert = value => value is bool b && b;
+
+        /// <summary>
+        /// Any true flag among the values is an alarm.
+        /// </summary>
+        public static readonly AlarmEvaluator<object> ArrayBoolEvaluator =
+            value => value is System.Collections.IEnumerable values && values.OfType<bool>().Any(x => x) ? AlarmSeverity.Alarm : AlarmSeverity.None;
+
+        /// <summary>
+        /// Any true flag among the values is a warning.
+        /// </summary>
+        public static readonly AlarmEvaluator<object> ArrayBoolEvaluatorWarning =
+            value => value is System.Collections.IEnumerable values && values.OfType<bool>().Any(x => x) ? AlarmSeverity.Warning : AlarmSeverity.None;
+
+        /// <summary>
+        /// The first alarmCount flags raise an alarm, the warningCount flags after them a warning; the alarm wins.
+        /// </summary>
+        public static AlarmEvaluator<object> GetMultiBoolArrayEvaluator(int alarmCount, int warningCount)
+        {
+            return value =>
+            {
+                var flags = value is System.Collections.IEnumerable values ? values.OfType<bool>().ToList() : new System.Collections.Generic.List<bool>();
+                if (flags.Take(alarmCount).Any(x => x))
+                    return AlarmSeverity.Alarm;
+                if (flags.Skip(alarmCount).Take(warningCount).Any(x => x))
+                    return AlarmSeverity.Warning;
+                return AlarmSeverity.None;
+            };
+        }
+
+        /// <summary>
+        /// A sentry over several components: the evaluator gets an object[] of their remote states, in order.
+        /// </summary>
+        public AlarmSentry(IRemoteComponent[] components, AlarmEvaluator<object> evaluator, string description)
+        {
+            m_Components = components ?? throw new ArgumentNullException(nameof(components));
+            m_Evaluator = evaluator ?? throw new ArgumentNullException(nameof(evaluator));
+            m_Component = components.FirstOrDefault();
+            m_Description = description;
+            foreach (var component in components.Distinct())
+            {
+                component.PropertyChanged += OnComponentPropertyChanged;
+            }
+            m_Severity = Evaluate();
+        }
+
+        /// <summary>
+        /// A sentry over several components, each turned into a flag by its converter: the evaluator gets a
+        /// bool[] of the flags, in order.
+        /// </summary>
+        public AlarmSentry(System.Collections.Generic.IEnumerable<(IRemoteComponent, Converter)> components, AlarmEvaluator<object> evaluator, string description)
+            : this(components, evaluator, (DescriptionEvaluator)null)
+        {
+            m_Description = description;
+        }
+
+        /// <summary>
+        /// As the grouped sentry above, with a description that follows the severity.
+        /// </summary>
+        public AlarmSentry(System.Collections.Generic.IEnumerable<(IRemoteComponent, Converter)> components, AlarmEvaluator<object> evaluator, DescriptionEvaluator descriptionEvaluator)
+        {
+            if (components == null)
+                throw new ArgumentNullException(nameof(components));
+            m_ConvertedComponents = components.ToArray();
+            m_Evaluator = evaluator ?? throw new ArgumentNullException(nameof(evaluator));
+            m_DescriptionEvaluator = descriptionEvaluator;
+            m_Component = m_ConvertedComponents.Select(x => x.Component).FirstOrDefault();
+            foreach (var component in m_ConvertedComponents.Select(x => x.Component).Distinct())
+            {
+                component.PropertyChanged += OnComponentPropertyChanged;
+            }
+            m_Severity = Evaluate();
+        }
+
+        /// <summary>
+        /// A sentry over one property of one source (for example an entity's LinkState).
+        /// </summary>
+        public AlarmSentry(INotifyPropertyChanged source, string property, AlarmEvaluator<object> evaluator, string description)
+            : this(new[] { source }, new[] { property }, evaluator, description)
+        {
+        }
 
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -23,7 +122,7 @@ namespace DalroVio.Entities
         {
             m_Component = component ?? throw new ArgumentNullException(nameof(component));
             m_Evaluator = evaluator ?? throw new ArgumentNullException(nameof(evaluator));
-            Description = description;
+            m_Description = description;
             m_Component.PropertyChanged += OnComponentPropertyChanged;
             m_Severity = Evaluate();
         }
@@ -42,7 +141,7 @@ namespace DalroVio.Entities
             }
             m_Evaluator = evaluator ?? throw new ArgumentNullException(nameof(evaluator));
             m_Component = sources.OfType<IRemoteComponent>().FirstOrDefault();
-            Description = description;
+            m_Description = description;
             foreach (var source in sources.Distinct())
             {
                 source.PropertyChanged += OnSourcePropertyChanged;
@@ -52,7 +151,7 @@ namespace DalroVio.Entities
 
         public IRemoteComponent Component => m_Component;
 
-        public string Description { get; }
+        public string Description => m_DescriptionEvaluator != null ? m_DescriptionEvaluator(m_Severity) : m_Description;
 
         public AlarmSeverity Severity => m_Severity;
 
@@ -73,6 +172,19 @@ namespace DalroVio.Entities
 
         private AlarmSeverity Evaluate()
         {
+            if (m_ConvertedComponents != null)
+            {
+                // A component whose remote state is not valid yet counts as not raised.
+                return m_Evaluator(m_ConvertedComponents
+                    .Select(x => x.Component.IsRemoteStateValid && x.Convert(x.Component.RemoteState))
+                    .ToArray());
+            }
+
+            if (m_Components != null)
+            {
+                return m_Evaluator(m_Components.Select(x => x.RemoteState).ToArray());
+            }
+
             if (m_Sources != null)
             {
                 var values = new object[m_Sources.Length];
@@ -109,11 +221,23 @@ namespace DalroVio.Entities
             {
                 m_Severity = severity;
                 PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Severity)));
+                if (m_DescriptionEvaluator != null)
+                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Description)));
             }
         }
 
         public void Dispose()
         {
+            var components = m_ConvertedComponents?.Select(x => x.Component) ?? m_Components;
+            if (components != null)
+            {
+                foreach (var component in components.Distinct())
+                {
+                    component.PropertyChanged -= OnComponentPropertyChanged;
+                }
+                return;
+            }
+
             if (m_Sources != null)
             {
                 foreach (var source in m_Sources.Distinct())

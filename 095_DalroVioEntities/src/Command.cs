@@ -79,7 +79,7 @@ namespace DalroVio.Entities
     }
   }
 
-  public abstract class Command<T> : Command
+  public abstract class Command<T> : DalroVio.Entities.Commands.SetValueCommand
   {
     public T Value { get; set; }
 

@@ -42,6 +42,7 @@ namespace DalroVio.Entities
         private bool m_IdentificationRunning;
         private bool m_IsValidForTheCurrentSystem = true;
         private string m_FirmwareVersion;
+        private bool m_IsInSafeMode;
         private Command m_InitializationCommand;
         private Command m_RealignCommand;
         private List<AlarmSentry> m_AlarmSentries;
@@ -157,6 +158,29 @@ namespace DalroVio.Entities
         public string DiscoveryString { get; private set; }
 
         public string FirmwareVersion => m_FirmwareVersion;
+
+        /// <summary>
+        /// Safe mode, set from the general details' safe-mode button; the entity's own features
+        /// read it (a DSP4 offers the input EQ bypass only outside it).
+        /// </summary>
+        public bool IsInSafeMode
+        {
+            get => m_IsInSafeMode;
+            set
+            {
+                if (m_IsInSafeMode != value)
+                {
+                    m_IsInSafeMode = value;
+                    OnPropertyChanged(nameof(IsInSafeMode));
+                }
+            }
+        }
+
+        /// <summary>
+        /// The key of this entity's recursive background work (Task.Factory.StartNewRecursive): a
+        /// run asked while one runs makes it run once more, one context per entity.
+        /// </summary>
+        protected object RecursiveInvokeContextKey { get; } = new object();
 
         public Guid UniversoProjectId { get; private set; }
 
@@ -357,6 +381,33 @@ namespace DalroVio.Entities
         protected virtual Command GetRealignCommand()
         {
             return null;
+        }
+
+        /// <summary>
+        /// Whether the command is the initialization command this entity has sent and not yet seen answered.
+        /// </summary>
+        protected bool IsInitializationCommand(Command command)
+        {
+            return command != null && ReferenceEquals(command, m_InitializationCommand);
+        }
+
+        /// <summary>
+        /// Whether the command is the realign command this entity has sent and not yet seen answered.
+        /// </summary>
+        protected bool IsRealignCommand(Command command)
+        {
+            return command != null && ReferenceEquals(command, m_RealignCommand);
+        }
+
+        /// <summary>
+        /// Offers an operation no handler takes to the OperationUnhandled listeners (as Execute does): the
+        /// listener's result when one took it over, otherwise null.
+        /// </summary>
+        protected bool? OnOperationUnhandled(Operation operation)
+        {
+            var args = new OperationUnhandledEventArgs(this, operation);
+            OperationUnhandled?.Invoke(this, args);
+            return args.Handled ? args.Result : (bool?)null;
         }
 
         /// <summary>
@@ -629,6 +680,26 @@ namespace DalroVio.Entities
             {
                 m_FirmwareVersion = firmwareVersion;
                 OnFirmwareVersionChanged();
+            }
+        }
+
+        /// <summary>
+        /// Takes the firmware version string the device reports.
+        /// </summary>
+        protected void UpdateFirmwareVersion(string firmwareVersion)
+        {
+            SetFirmwareVersion(firmwareVersion);
+        }
+
+        /// <summary>
+        /// Takes the serial the device reports (or the link id carries) and signals the change.
+        /// </summary>
+        protected void SetSerial(string serial)
+        {
+            if (!string.Equals(Serial, serial))
+            {
+                Serial = serial;
+                OnPropertyChanged(nameof(Serial));
             }
         }
 
@@ -950,9 +1021,9 @@ namespace DalroVio.Entities
             return true;
         }
 
-        public DelayedInvokeResult InvokeCommand(Command command, TimeSpan delay)
+        public DelayedInvokeResult InvokeCommand(Command command, TimeSpan invokeDelay)
         {
-            return InvokeCommand(command, delay, false, false);
+            return InvokeCommand(command, invokeDelay, false, false);
         }
 
         public DelayedInvokeResult InvokeCommand(Command command, TimeSpan delay, bool resetDeadline)

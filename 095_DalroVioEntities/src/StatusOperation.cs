@@ -129,6 +129,12 @@ public enum StatusOperation
     // The name 009's KDSP output equalizer gives to the default operation.
     Standard = Undefined,
 
+    // The name 010's web views give to Save (a navigator tree saved as in a file).
+    SaveOnFile = Save,
+
+    // The name 094's DSP4 input equalizer and 119's older crossover filter give to the default operation.
+    Local = Undefined,
+
     // Operations 147's Adau entity tells apart (values not given by the sources), numbered after the last
     // plain member.
     FromMemoryForView = Shallow + 1,

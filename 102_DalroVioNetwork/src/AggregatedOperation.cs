@@ -47,6 +47,14 @@ namespace DalroVio.Network
          m_Operations.Add(operation);
       }
 
+      /// <summary>
+      /// True when any sub-operation, at any depth, is a T that the predicate (when given) accepts.
+      /// </summary>
+      public bool Contains<T>(Func<T, bool> predicate = null) where T : Operation
+      {
+         return GetAllSubOperations(false).OfType<T>().Any(o => predicate == null || predicate(o));
+      }
+
       public Operation[] GetAllSubOperations(bool keepAggregated = true)
       {
          List<Operation> r = new List<Operation>();

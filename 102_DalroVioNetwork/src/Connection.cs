@@ -364,7 +364,11 @@ namespace DalroVio.Network
                 if (link != null && linkManager != null)
                 {
                     //If it's forced, or no entity. Or if it's connected, and the message was created after the entity was disconnected.
-                    if (force || entity == null||(entity.IsConnected && message.CreationTime > entity.LastDisconnected))
+                    if (message.RejectReason != null)
+                    {
+                        LogManager.WriteWarning($"Connection {m_Link?.UniqueId}: InnerSend Message {message} not send [rejected: {message.RejectReason}]");
+                    }
+                    else if (force || entity == null||(entity.IsConnected && message.CreationTime > entity.LastDisconnected))
                     {
                         byte[] data;
                         if (message is IRequireLinkManagerMessage handleable)

@@ -73,6 +73,11 @@ namespace DalroVio.Network
 
         public string UniqueId { get; }
 
+        /// <summary>
+        /// The device's id as a hub names it: its unique id.
+        /// </summary>
+        public string DeviceId => UniqueId;
+
         public string ModelId { get; internal set; }
 
         public string SerialNumber { get; internal set; }

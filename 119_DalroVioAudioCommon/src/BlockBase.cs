@@ -109,6 +109,7 @@ namespace DalroVio.Audio.Common
             if (m_IsInitialized)
                 return;
 
+            BeforeInnerInitialize();
             InnerInitialize();
             m_IsInitialized = true;
             AfterInnerInitialize();
@@ -125,6 +126,13 @@ namespace DalroVio.Audio.Common
         /// <summary>
         /// Creates the components and child blocks; child blocks added so far are initialized here.
         /// </summary>
+        /// <summary>
+        /// Runs once before InnerInitialize builds the block; nothing by default.
+        /// </summary>
+        protected virtual void BeforeInnerInitialize()
+        {
+        }
+
         protected virtual void InnerInitialize()
         {
             foreach (var block in m_Blocks.OfType<BlockBase>().ToList())
@@ -359,15 +367,35 @@ namespace DalroVio.Audio.Common
         /// </summary>
         public void InvokeCommand(Command command)
         {
-            (RootEntity as RemoteableEntity)?.InvokeCommand(command);
+            BlockOnInvokeCommandRequired(command);
         }
 
         public bool InvokeCommandSynchronous(Command command, out Operation operation, int timeout = 10000)
         {
+            BlockOnInvokeCommandSynchronousRequired(command, out operation, timeout);
+            return operation != null;
+        }
+
+        /// <summary>
+        /// Sends a command of this block; by default through the root entity.
+        /// </summary>
+        public virtual void BlockOnInvokeCommandRequired(Command command)
+        {
+            (RootEntity as RemoteableEntity)?.InvokeCommand(command);
+        }
+
+        /// <summary>
+        /// Sends a command of this block and waits for its operation (null when none came back); by
+        /// default through the root entity.
+        /// </summary>
+        public virtual void BlockOnInvokeCommandSynchronousRequired(Command command, out Operation operation, int timeout = 10000)
+        {
             if (RootEntity is RemoteableEntity entity)
-                return entity.InvokeCommandSynchronous(command, out operation, timeout);
+            {
+                entity.InvokeCommandSynchronous(command, out operation, timeout);
+                return;
+            }
             operation = null;
-            return false;
         }
 
         #endregion

@@ -120,7 +120,7 @@ namespace DalroVio.Audio.Common
                         value)
                     );
             },
-             IsNotInitializing, "tapping", initializable: true);
+             IsNotInitializing, "tapping");
             AddComponent(Tapping);
 
             Tapping.PropertyChanged += Tapping_PropertyChanged;

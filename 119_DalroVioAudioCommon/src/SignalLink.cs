@@ -54,6 +54,11 @@ namespace DalroVio.Audio.Common
 			}
 		}
 
+		/// <summary>
+		/// The input of the link as a signal-input block (null when the input is of another kind).
+		/// </summary>
+		public BaseSignalInput InputSginal => m_Input as BaseSignalInput;
+
 		private void updateDescription()
 		{
 			// Missing ends show as X, so a link from input 1 with no output reads "1->X".

@@ -19,6 +19,11 @@ namespace DalroVio.Audio.Common
 		public Gain Threshold { get; set; }
 		public Enable Enable { get; set; }
 
+		/// <summary>
+		/// True while a restricted container holds this soft knee.
+		/// </summary>
+		public bool Restricted => this.IsRestricted();
+
 		public SoftKnee(string blockId, IComponentContainer parent) : base(blockId, parent)
 		{
 			// The threshold is sent as a normalized gain value, not in dB.

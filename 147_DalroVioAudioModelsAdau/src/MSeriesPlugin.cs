@@ -3,6 +3,7 @@ namespace DalroVio.Audio.Models.Adau;
 #region
 
 using System;
+using DalroVio.Audio.Windows;
 using System.Collections.Generic;
 using Audio.Entities;
 using Base;

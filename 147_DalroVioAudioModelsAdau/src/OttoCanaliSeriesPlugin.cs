@@ -3,6 +3,7 @@ using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Presets;
 using DalroVio.Audio.Models.Adau.Base;
 using DalroVio.Audio.Models.Adau.OttoCanali;
+using DalroVio.Audio.Windows;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Entities;
 using DalroVio.Entities.Interfaces;

@@ -203,6 +203,7 @@ namespace DalroVio.Audio.Models.Adau
                         observable = gpoController.LoadImpedanceAlarm;
                         return true;
                     },
+                    (target, observable, property) => property.Equals("RemoteState"),
                     observable =>
                     {
                         // The snapshot values are the one-based channel number, the alarm flag,
@@ -218,7 +219,6 @@ namespace DalroVio.Audio.Models.Adau
                             gpoController.LoadImpedenceMaximum.EditableState
                         };
                     },
-                    (target, observable, property) => property.Equals("RemoteState"),
                     snapshot =>
                     {
                         // Values[1] is the alarm flag placed second in the snapshot array above.
@@ -245,6 +245,7 @@ namespace DalroVio.Audio.Models.Adau
                         observable = gpoController.ToneInVoltageAlarm;
                         return true;
                     },
+                    (target, observable, property) => property.Equals("RemoteState"),
                     observable =>
                     {
                         var gpoController = (GpoController)observable.Container;
@@ -257,7 +258,6 @@ namespace DalroVio.Audio.Models.Adau
                             gpoController.ToneInputAmplitudeMaximum.EditableState
                         };
                     },
-                    (target, observable, property) => property.Equals("RemoteState"),
                     snapshot =>
                     {
                         var alarm = (bool)snapshot.Values[1];
@@ -282,6 +282,7 @@ namespace DalroVio.Audio.Models.Adau
                         observable = gpoController.ToneOutVoltageAlarm;
                         return true;
                     },
+                    (target, observable, property) => property.Equals("RemoteState"),
                     observable =>
                     {
                         var gpoController = (GpoController)observable.Container;
@@ -294,7 +295,6 @@ namespace DalroVio.Audio.Models.Adau
                             gpoController.ToneOutputAmplitudeMaximum.EditableState
                         };
                     },
-                    (target, observable, property) => property.Equals("RemoteState"),
                     snapshot =>
                     {
                         var alarm = (bool)snapshot.Values[1];

@@ -18,6 +18,7 @@ using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Entities.Extensions;
 using DalroVio.Entities.Firmware;
+using GetMeters = DalroVio.Audio.Common.Commands.KDSP.GetMeters;
 
 namespace DalroVio.Audio.Models.KDSPSeries
 {
@@ -107,7 +108,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
             {
                 // A plain version number is tried first; the firmware version then has no second
                 // part.
-                var v = Utilities.ParseVersionNumber(DSPVersion);
+                var v = Common.Utilities.ParseVersionNumber(DSPVersion);
                 if (v != null)
                 {
                     fwVersion = new FirmwareVersion(v, null);

@@ -27,6 +27,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Helper = Armonia.Common.Localization.Helper;
+using CustomFIRFilter = DalroVio.Audio.Models.KDSPSeries.OutputEqualizer.CustomFIRFilter;
+using Rect = System.Windows.Rect;
 
 namespace DalroVio.Audio.Models.KDSPSeries
 {
@@ -243,7 +245,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
                                     // file.
                                     if (frequency != null)
                                     {
-                                        if (frequency.Value.TryGetSampleRate(out sampleRate) == false || filter.SampleRate.StateDetails.AllowedValues.Contains(sampleRate) == false)
+                                        if (frequency.Value.TryGetSampleRate(out sampleRate) == false || ((EnumerableStateDetails<SamplingRate>)filter.SampleRate.StateDetails).AllowedValues.Contains(sampleRate) == false)
                                         {
                                             ReportWrongTapsSamplingFrequency(frequency.Value, GetAllowedSamplingFrequencies());
                                             return (false);
@@ -368,7 +370,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
             {
                 return (new Double[0]);
             }
-            return (filter.SampleRate.StateDetails.AllowedValues.Select((sample, frequency) => sample.GetSamplingFrequency()));
+            return (((EnumerableStateDetails<SamplingRate>)filter.SampleRate.StateDetails).AllowedValues.Select((sample, frequency) => sample.GetSamplingFrequency()));
         }
 
         private Boolean RequestAcceptUnknownTapsSamplingFrequency(out SamplingRate sampleRate)
@@ -386,7 +388,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
                         UnknownTapsSamplingWarning, // caption
                         String.Empty, // title
                         SelectTapsSamplingRate, // message 
-                        filter.SampleRate.StateDetails.AllowedValues.Aggregate(String.Empty, (previous, current) =>
+                        ((EnumerableStateDetails<SamplingRate>)filter.SampleRate.StateDetails).AllowedValues.Aggregate(String.Empty, (previous, current) =>
                         {
                             String item;
                             
@@ -402,7 +404,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
                 // A negative result means the dialog was dismissed without a choice.
                 if (selectedButton >= 0)
                 {
-                    sampleRate = filter.SampleRate.StateDetails.AllowedValues.ElementAt(selectedButton);
+                    sampleRate = ((EnumerableStateDetails<SamplingRate>)filter.SampleRate.StateDetails).AllowedValues.ElementAt(selectedButton);
                     return (true);
                 }
             }
@@ -935,7 +937,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
             private CustomFIRFilter m_Filter;
 
             public RealCustomFIRWrapper(String name, CustomFIRFilter filter)
-                : base(name, filter.SampleRate.EditableState, (IEnumerable<Double>)filter.Taps.EditableState.AsArray())
+                : base(name, filter.SampleRate.EditableState, filter.Taps.EditableState.AsArray())
             {
                 // This check runs after the base constructor has already used filter, so a null
                 // filter fails there first.

@@ -58,7 +58,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
         public override BaseStatus GetStatus(StatusOperation operation) =>
             new BaseStatus
             {
-                Id = this.GetContainerFullName(),
+                Id = StatusHelper.GetContainerFullName(this),
                 Registry =
                 {
                     ["DampingFactor"] = DampingFactor.EditableState,

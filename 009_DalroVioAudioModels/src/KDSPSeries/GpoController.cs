@@ -7,7 +7,6 @@ using DalroVio.Audio.Common.Operations;
 using DalroVio.Audio.Common.Operations.IEC60849;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Components.Descriptors;
-using DalroVio.Audio.Pluggables;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;

@@ -4,16 +4,12 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using DalroVio.Audio.Common;
-using DalroVio.Audio.Common.Clipping;
 using DalroVio.Audio.Common.Commands;
 using DalroVio.Audio.Common.Commands.CustomFilter;
 using DalroVio.Audio.Common.Commands.Grouping;
 using DalroVio.Audio.Common.Commands.IEC60849;
 using DalroVio.Audio.Common.Commands.InputEqualizer;
-using DalroVio.Audio.Common.Commands.Layer;
-using DalroVio.Audio.Common.Commands.OutputEqualizer;
 using DalroVio.Audio.Common.Commands.KDSP;
-using DalroVio.Audio.Common.Commands.PowerLimiting;
 using DalroVio.Audio.Common.Commands.PresetLocking;
 using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Grouping;
@@ -25,11 +21,8 @@ using DalroVio.Audio.Common.Operations.Grouping;
 using DalroVio.Audio.Common.Operations.IEC60849;
 using DalroVio.Audio.Common.Operations.InputEqualizer;
 using DalroVio.Audio.Common.Operations.KDSP;
-using DalroVio.Audio.Common.Operations.PowerLimiting;
 using DalroVio.Audio.Common.Operations.PresetLocking;
-using DalroVio.Audio.Common.Protocol.KDSP;
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Entities.Grouping;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Audio.Models.KSeries;
 using DalroVio.Audio.Models.Localization;
@@ -44,7 +37,6 @@ using DalroVio.Entities.Extensions;
 using DalroVio.Entities.Firmware;
 using DalroVio.Entities.Grouping;
 using DalroVio.Events;
-using DalroVio.Events.Generic;
 using DalroVio.Events.Interfaces;
 using DalroVio.Extensions;
 using DalroVio.Globalization;
@@ -52,6 +44,9 @@ using DalroVio.Network;
 using DalroVio.Threading;
 using DalroVio.Utilities;
 using IComponent = DalroVio.Entities.Components.IComponent;
+using GetMeters = DalroVio.Audio.Common.Commands.KDSP.GetMeters;
+using GetStatus = DalroVio.Audio.Common.Commands.KDSP.GetStatus;
+using UpdateMeters = DalroVio.Audio.Common.Operations.KDSP.UpdateMeters;
 
 namespace DalroVio.Audio.Models.KDSPSeries
 {
@@ -633,7 +628,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
 			DelayedInvokeResult result = InvokeCommand(command, delay, resetDeadline);
 			// The counter moves only when the command was actually queued or sent, so a refused
 			// command does not suppress later device updates.
-			if (result == DelayedInvokeResult.CommandDelayed || result == DelayedInvokeResult.CommandInvoked)
+			if (result == DelayedInvokeResult.Changed || result == DelayedInvokeResult.Sent)
 				UpdateKDSPModificationCounter();
 
 			return result;
@@ -653,7 +648,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
 	    {
 	        if (!IsInitializing && SupportsGroupsOnboard)
             {
-                InvokeCommand(new SetGroupData(channel, slot, parameters, filters), true, TimeSpan.FromSeconds(1), false);
+                InvokeCommand(new SetGroupData(channel, slot, parameters, filters), TimeSpan.FromSeconds(1), false, true);
             }
 	    }
 
@@ -1094,12 +1089,11 @@ namespace DalroVio.Audio.Models.KDSPSeries
 	    }
 
 	    /// <summary>
-	    /// Protection is active when any channel of the first module reports a state other than
-	    /// YON.
+	    /// Protection is active when any channel of the first module reports a protection.
 	    /// </summary>
 	    private bool IsProtectionActive()
 	    {
-	        return Modules[0].Channels.Any(ch => ch.Protection.RemoteState != Protection.YON);
+	        return Modules[0].Channels.Any(ch => ch.Protection.RemoteState != ProtectionType.NoProtection);
 	    }
     }
 }

@@ -16,6 +16,8 @@ using DalroVio.Audio.Common.Operations.Grouping;
 using DalroVio.Audio.Common.Operations.InputEqualizer;
 using DalroVio.Audio.Entities.Groups;
 using DalroVio.Audio.Models.KSeries;
+using DalroVio.Audio.Models.Groups;
+using DalroVio.Audio.Common.Windows.Groups;
 using DalroVio.Entities;
 using DalroVio.Entities.Firmware;
 using DalroVio.Extensions;
@@ -315,7 +317,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
     
                 // Device values go through each state's coercer before comparison, so a device
                 // value that coerces to the local value still counts as a match.
-                if (!advancedGroup.Mute.EditableState.Equals(advancedGroup.Mute.StateDetails.Coercer.Coerce(advancedData.IsMuted))
+                if (!advancedGroup.Mute.EditableState.Equals(advancedGroup.Mute.StateDetails.Coercer.Coerce(advancedData.IsMuted, advancedGroup.Mute))
                     || !advancedGroup.Name.Equals(advancedData.Name)
                     || !advancedGroup.Equalizer.Gain.EditableState.Equals(advancedGroup.Equalizer.Gain.StateDetails.Coercer.Coerce(advancedData.Gain, advancedGroup.Equalizer.Gain))
                     || !advancedGroup.Equalizer.Delay.EditableState.Equals(advancedGroup.Equalizer.Delay.StateDetails.Coercer.Coerce(advancedData.Delay, advancedGroup.Equalizer.Delay)))

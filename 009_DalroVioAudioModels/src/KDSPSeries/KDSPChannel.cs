@@ -8,9 +8,9 @@ using DalroVio.Audio.Common.Commands.CustomFilter;
 using DalroVio.Audio.Common.Commands.GlobalDelay;
 using DalroVio.Audio.Common.Commands.IEC60849;
 using DalroVio.Audio.Common.Commands.KDSP;
-using DalroVio.Audio.Common.Commands.KDSP.Amplifier;
 using DalroVio.Audio.Common.Commands.KDSP.Channel;
 using DalroVio.Audio.Common.Commands.PresetLocking;
+using DalroVio.Audio.Common.Operations.PresetLocking;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Grouping;
 using DalroVio.Audio.Common.Interfaces;
@@ -55,7 +55,7 @@ public class KDSPChannel : KChannel, IProvideGain,  IProvideGainReduction, IProv
 
 	private readonly string m_AdditionalDescription = string.Empty;
 
-	private RemoteableComponent<double>.WithCommand m_AuxDelay;
+	private RemoteableComponent.WithCommand<double> m_AuxDelay;
 
 	private bool m_InputEqActive;
 
@@ -210,7 +210,7 @@ public class KDSPChannel : KChannel, IProvideGain,  IProvideGainReduction, IProv
 	public RemoteableComponent<double> AuxDelay => m_AuxDelay;
 
 	[Obsolete("Preset protection is not used anymore")]
-	public RemoteableComponent<PresetProtection>.WithCommand PresetProtection { get; private set; }
+	public RemoteableComponent.WithCommand<PresetProtection> PresetProtection { get; private set; }
 
 	public PeakLimiter PeakLimiter { get; private set; }
 
@@ -224,7 +224,7 @@ public class KDSPChannel : KChannel, IProvideGain,  IProvideGainReduction, IProv
 
 	public GainReductionHistory GainReductionHistory { get; private set; }
 
-	public RemoteableComponent<double>.WithCommand GlobalDelay { get; private set; }
+	public RemoteableComponent.WithCommand<double> GlobalDelay { get; private set; }
 
 	public GpoController Gpo { get; private set; }
 
@@ -432,7 +432,7 @@ public class KDSPChannel : KChannel, IProvideGain,  IProvideGainReduction, IProv
 		return false;
 	}
 
-	internal bool _UpdateDSPMetersOperationHandler(UpdateMeters operation)
+	internal bool _UpdateDSPMetersOperationHandler(DalroVio.Audio.Common.Operations.KDSP.UpdateMeters operation)
 	{
 		Headroom.UpdateRemoteState(operation.Headroom);
 		GainReduction.UpdateRemoteState(operation.GainReduction);
@@ -641,11 +641,11 @@ public class KDSPChannel : KChannel, IProvideGain,  IProvideGainReduction, IProv
 		base.InitializeComponents();
 		KDSPAmplifier amplifier = (KDSPAmplifier)base.Module.Amplifier;
 		BaseKDSPModel baseKDSPModel = (BaseKDSPModel)amplifier.Model;
-		m_AuxDelay = new RemoteableComponent<double>.WithCommand(this, baseKDSPModel.GetStateDetails<NumericalChangeableStateDetails>(AuxChannelDelayStateDescriptor.Instance), delegate(double value)
+		m_AuxDelay = new RemoteableComponent.WithCommand<double>(this, baseKDSPModel.GetStateDetails<NumericalChangeableStateDetails>(AuxChannelDelayStateDescriptor.Instance), delegate(double value)
 		{
 			amplifier.InvokeCommandAndUpdateKDSPCounter(new SetAuxDelay(_GetDSPIdentifier(), value), m_InvokeDelay);
 		});
-		PresetProtection = new RemoteableComponent<PresetProtection>.WithCommand(this, baseKDSPModel.GetStateDetails<EnumerableStateDetails<DalroVio.Audio.Common.KDSP.PresetProtection>>(PresetProtectionStateDescriptor.Instance), delegate
+		PresetProtection = new RemoteableComponent.WithCommand<PresetProtection>(this, baseKDSPModel.GetStateDetails<EnumerableStateDetails<DalroVio.Audio.Common.KDSP.PresetProtection>>(PresetProtectionStateDescriptor.Instance), delegate
 		{
 		});
 		// Setting the lock code sends the whole general locking set. It is fetched from the
@@ -659,7 +659,7 @@ public class KDSPChannel : KChannel, IProvideGain,  IProvideGainReduction, IProv
 		GainReduction = new RemoteComponent<double>(this, baseKDSPModel.GetStateDetails<NumericalStateDetails>(GainReductionStateDescriptor.Instance));
 		Headroom = new RemoteComponent<double>(this, baseKDSPModel.GetStateDetails<NumericalStateDetails>(HeadroomStateDescriptor.Instance));
 		Power = new RemoteComponent<double>(this, baseKDSPModel.GetStateDetails<NumericalStateDetails>(PowerStateDescriptor.Instance));
-		GlobalDelay = new RemoteableComponent<double>.WithCommand(this, baseKDSPModel.GetStateDetails<NumericalChangeableStateDetails>(GlobalDelayStateDescriptor.Instance), delegate(double value)
+		GlobalDelay = new RemoteableComponent.WithCommand<double>(this, baseKDSPModel.GetStateDetails<NumericalChangeableStateDetails>(GlobalDelayStateDescriptor.Instance), delegate(double value)
 		{
 			base.Module.Amplifier.InvokeCommand(new SetGlobalDelay(_GetDSPIdentifier(), value), m_InvokeDelay);
 		});

@@ -3,26 +3,24 @@ using DalroVio.Audio.Common.Commands.KDSP;
 using DalroVio.Audio.Common.Commands.KDSP.Common;
 using DalroVio.Audio.Common.Commands.PresetLocking;
 using DalroVio.Audio.Common.Commands.PresetLocking.KDSP;
-using DalroVio.Audio.Common.Equalizers.KDSP;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.KDSP;
 using DalroVio.Audio.Common.Operations;
 using DalroVio.Audio.Common.Operations.KDSP;
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Components.Logging;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Audio.Models.KSeries;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;
-using DalroVio.Entities.Events;
 using DalroVio.Entities.Extensions;
 using DalroVio.Events;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using IComponent = DalroVio.Entities.Components.IComponent;
 namespace DalroVio.Audio.Models.KDSPSeries;
 public class KDSPModule : KModule, IProvideId
 {
@@ -33,6 +31,16 @@ public class KDSPModule : KModule, IProvideId
 	private ushort? m_ParametersVersion;
 
 	private static readonly TimeSpan m_InvokeDelay = TimeSpan.FromMilliseconds(250d);
+
+	/// <summary>
+	/// A KDSP module holds its DSP channels in the order given; the parameters CRC is unknown
+	/// until the device reports it.
+	/// </summary>
+	public KDSPModule(params KDSPChannel[] channels)
+		: base(channels)
+	{
+		m_CRC = new ThreadSafe<ushort?>(null);
+	}
 
 	/// <summary>
 	/// Returns null, so the time-based condition in OnUpdateStatusOperation never fires.

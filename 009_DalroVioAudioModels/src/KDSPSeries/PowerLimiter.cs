@@ -7,8 +7,6 @@ using DalroVio.Audio.Common.Commands.PresetLocking.KDSP;
 using DalroVio.Audio.Common.KDSP;
 using DalroVio.Audio.Common.Operations.KDSP;
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Components.KDSP;
-using DalroVio.Audio.Entities.Filters;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.BaseImplementations;
 using DalroVio.Entities;
@@ -16,13 +14,14 @@ using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Extensions;
 using DalroVio.Extensions;
+using IComponent = DalroVio.Entities.Components.IComponent;
 
 namespace DalroVio.Audio.Models.KDSPSeries;
 
 public sealed class PowerLimiter : Limiter
 {
-	public RemoteableComponent<PowerLimiterMode>.WithCommand Mode { get; private set; }
-	public RemoteableComponent<bool>.WithCommand SoftKneeEnable { get; private set; }
+	public RemoteableComponent.WithCommand<PowerLimiterMode> Mode { get; private set; }
+	public RemoteableComponent.WithCommand<bool> SoftKneeEnable { get; private set; }
 	public EditableComponent<bool> IsLinked { get; private set; }
 	public EditableComponent<double> LinkMultiplier { get; private set; }
 

@@ -155,7 +155,7 @@ namespace DalroVio.Audio.Models.KSeries
                 // The maximum comes from the amplifier model's state descriptor, not from the
                 // channel's current value. This keeps the scale fixed while the user edits the
                 // limit.
-                NumericalChangeableStateDetails maxOutputVoltageStateDetails = ((IComponentAwareEntityModel)((BaseEntity)channel.Module.Amplifier).Model).GetStateDetails<NumericalChangeableStateDetails>(Audio.Models.Components.Descriptors.MaxOutputVoltageStateDescriptor.Instance);
+                NumericalChangeableStateDetails maxOutputVoltageStateDetails = ((IComponentAwareEntityModel)channel.Module.Amplifier.Model).GetStateDetails<NumericalChangeableStateDetails>(Audio.Models.Components.Descriptors.MaxOutputVoltageStateDescriptor.Instance);
 
                 // Cosine at amplitude (maximum + OFFSET), frequency 1, with zero phase and zero
                 // offset.

@@ -97,7 +97,7 @@ namespace DalroVio.Audio.Models.KSeries
                 }
                 else
                 {
-                    locker.ReLock(locker.EditableState, Utilities.ExtractCodeFromPassword(password));
+                    locker.ReLock(locker.EditableState, DalroVio.Audio.Common.Utilities.ExtractCodeFromPassword(password));
                 }
             }
             else
@@ -108,7 +108,7 @@ namespace DalroVio.Audio.Models.KSeries
                 }
                 else
                 {
-                    locker.Lock(Utilities.ExtractCodeFromPassword(password));
+                    locker.Lock(DalroVio.Audio.Common.Utilities.ExtractCodeFromPassword(password));
                 }
             }
         }
@@ -136,7 +136,7 @@ namespace DalroVio.Audio.Models.KSeries
 
             if (null != amplifier)
             {
-                if (amplifier.CheckGeneralLockCode(Utilities.ExtractCodeFromPassword(passwordBoxGeneralVerify.Password)))
+                if (amplifier.CheckGeneralLockCode(DalroVio.Audio.Common.Utilities.ExtractCodeFromPassword(passwordBoxGeneralVerify.Password)))
                 {
                     textBlockGeneralWarning.Visibility = Visibility.Collapsed;
                     IsGeneralLocked = false;

@@ -91,6 +91,11 @@ namespace Armonia.UI.Shell
         IMenu Menu { get; }
 
         /// <summary>
+        /// Gets the ribbon (its sections, and the menu it shows)
+        /// </summary>
+        Armonia.UI.Ribbon.IRibbon Ribbon { get; }
+
+        /// <summary>
         /// Gets or sets a bool value that indicates whether to lock user interactions or not from the Ui
         /// </summary>
         bool LockUserInteraction { get; set; }
@@ -160,7 +165,7 @@ namespace Armonia.UI.Shell
         /// <summary>
         /// Shows system status
         /// </summary>
-        void ShowSystemStatus(bool readyForUpdate);
+        void ShowSystemStatus(bool readyForUpdate = false);
 
         /// <summary>
         /// Hides all docked shell panes

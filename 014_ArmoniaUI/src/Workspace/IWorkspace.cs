@@ -12,7 +12,7 @@ namespace Armonia.UI.Workspace
     /// The audio workspace: the shell pane that shows the system's entities and conducts the workspace panes
     /// (navigators on the left and bottom, entity details on the right).
     /// </summary>
-    public interface IWorkspace : IShellPane, IViewAware
+    public interface IWorkspace : IMainShellPane, IViewAware
     {
         /// <summary>
         /// Raised before a workspace property (the active pane, the workspace state) changes; a handler may cancel it.

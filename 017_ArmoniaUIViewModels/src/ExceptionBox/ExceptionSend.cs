@@ -4,7 +4,6 @@ using System.Linq;
 
 using Caliburn.Micro;
 
-using DalroVio.Audio.Security;
 using DalroVio.Diagnostics;
 using DalroVio.Extensions;
 using DalroVio.Globalization;
@@ -17,10 +16,11 @@ using DalroVio.Versioning;
 using DalroVio.WebSDK.ArmoniaIssues;
 using DalroVio.WebSDK.ArmoniaIssues.Models;
 using DalroVio.Windows;
-using DalroVio.Windows.Windows;
 
 using BaseFile = DalroVio.WebSDK.ArmoniaIssues.Models.BaseIssueRequest.File;
 using LogManager = DalroVio.Diagnostics.Logging.LogManager;
+using Path = System.IO.Path;
+using File = System.IO.File;
 
 namespace Armonia.UI.ViewModels.ExceptionBox
 {
@@ -234,7 +234,7 @@ namespace Armonia.UI.ViewModels.ExceptionBox
                 {
                     // A failure showing the confirmation is ignored; the report was already sent
                     // and the box still closes.
-                    IoC.Get<DalroVio.MVVM.Windows.Interfaces.IWindowManagerEx>().ShowMessageBox(null, message, "Success", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+                    IoC.Get<DalroVio.MVVM.Windows.Interfaces.IWindowManagerEx>().ShowMessageBox(null, message, "Success", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information, System.Windows.MessageBoxResult.OK, (object)null);
                 }
                 catch
                 {
@@ -272,7 +272,7 @@ namespace Armonia.UI.ViewModels.ExceptionBox
                 try
                 {
                     // The box stays open after a failure so the user can try again or cancel.
-                    IoC.Get<DalroVio.MVVM.Windows.Interfaces.IWindowManagerEx>().ShowMessageBox(null, message, "Error", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+                    IoC.Get<DalroVio.MVVM.Windows.Interfaces.IWindowManagerEx>().ShowMessageBox(null, message, "Error", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error, System.Windows.MessageBoxResult.OK, (object)null);
                 }
                 catch
                 {

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using Armonia.UI.Shell;
 using Armonia.UI.ViewModels.Shell;
 using Caliburn.Micro;
-using DalroVio.Audio.Entities.InstallSys;
+using DalroVio.Audio.Windows.InstallSys;
 
 namespace Armonia.UI.ViewModels.StatusBar
 {

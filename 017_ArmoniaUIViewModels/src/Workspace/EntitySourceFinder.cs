@@ -4,7 +4,7 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using Armonia.UI.Common;
+using DalroVio.MVVM.Windows;
 using Armonia.UI.Shell;
 using Armonia.UI.ViewModels.Localization;
 using Caliburn.Micro;

@@ -2,10 +2,8 @@ using System;
 using DalroVio.Audio.Common.Helper;
 using DalroVio.Entities.Components;
 using DalroVio.Audio.Common.Interfaces;
-using DalroVio.Entities.Components.Enums;
 using DalroVio.Entities;
 using DalroVio.SpeakerPreset;
-using DalroVio.Entities.Components.Preamble;
 
 namespace DalroVio.Audio.Models.Flexa.Base
 {

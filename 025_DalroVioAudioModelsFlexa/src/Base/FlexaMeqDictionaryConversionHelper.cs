@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DalroVio.Audio.Models.Flexa.Blocks.AccessorySettings;
 using DalroVio.Audio.Entities.Status;
-using DalroVio.Audio.Models.Flexa.Blocks.DynEq;
 using DalroVio.Audio.Models.Flexa.Blocks.ManufacturerEq;
 using DalroVio.Audio.Entities.Extensions;
 using DalroVio.Entities;

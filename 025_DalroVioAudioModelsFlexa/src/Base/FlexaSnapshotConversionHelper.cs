@@ -1,10 +1,8 @@
 using DalroVio.Audio.Common.Helper;
 using DalroVio.Entities.Components;
-using DalroVio.Entities.Components.Enums;
 using DalroVio.Entities;
 using DalroVio.SpeakerPreset;
 using DalroVio.Audio.Common.Interfaces;
-using DalroVio.Entities.Components.Preamble;
 using System;
 using System.Text;
 

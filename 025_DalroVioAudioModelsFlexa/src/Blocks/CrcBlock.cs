@@ -1,8 +1,6 @@
 using DalroVio.Entities;
 using System.Collections.Generic;
 using DalroVio.Audio.Common;
-using DalroVio.Audio.Common.Components.Base;
-using DalroVio.Audio.Entities.Architecture;
 using DalroVio.Entities.Components.Base;
 using System.Linq;
 using System;
@@ -12,8 +10,6 @@ using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Entities.Components;
 using DalroVio.Audio.Common.Operations;
 using DalroVio.Entities.Components.Generic;
-using DalroVio.Audio.Common.Architecture;
-using DalroVio.Audio.Common.Blocks.Base;
 using DalroVio.Audio.Common.Flexa;
 using DalroVio.Network;
 

@@ -1,5 +1,4 @@
 using DalroVio.Entities;
-using DalroVio.Audio.Entities.Blocks; 
 using System; 
 using System.Collections.Generic;
 using DalroVio.Entities.Components.Generic;
@@ -35,6 +34,18 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
         public enum StateDetailsEnum
         {
             Flags,
+        }
+
+        public FlexaClipLimiter(string blockId, IComponentContainer parent)
+            : this(blockId, null, parent)
+        {
+        }
+
+        public FlexaClipLimiter(string blockId, IEnumerable<IComponent> components, IComponentContainer parent)
+            : base(blockId, components, parent)
+        {
+            Flags = new IntComponent(this, GetStateDetails<int>(StateDetailsEnum.Flags), FlagsInvokeCommand, IsNotInitializing, nameof(Flags));
+            AddComponent(Flags);
         }
 
         public IntComponent Flags 

@@ -1,9 +1,7 @@
 using Newtonsoft.Json;
-using DalroVio.Audio.Commands.Entities;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Commands;
 using DalroVio.Audio.Common.Components;
-using DalroVio.Audio.Common.Drawing;
 using DalroVio.Audio.Common.Equalizers.Filters;
 using DalroVio.Audio.Common.Equalizers.Filters.Components;
 using DalroVio.Audio.Common.Interfaces;

@@ -1,12 +1,10 @@
 using Newtonsoft.Json;
-using DalroVio.Audio.Commands.Entities;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Commands;
 using DalroVio.Audio.Common.Components;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Components;
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Entities.Blocks;
 using DalroVio.Audio.Models.Flexa.Commands;
 using DalroVio.Audio.Models.Flexa.Enums;
 using DalroVio.Audio.Models.Flexa.Interfaces;
@@ -18,6 +16,7 @@ using DalroVio.Globalization;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using IComponent = DalroVio.Entities.Components.IComponent;
 using System.IO;
 
 namespace DalroVio.Audio.Models.Flexa.Blocks;

@@ -2,7 +2,6 @@ using DalroVio.Audio.Common;
 using DalroVio.Audio.Common._Amplifier.Interfaces;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Entities.Blocks;
 using DalroVio.Audio.Models.Flexa.Enums;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Entities;
@@ -47,21 +46,21 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
             // Threshold details for the peak limiter in volts; the numbers are default 200,
             // minimum 10, maximum 380, then two step values.
             m_StateDetailsReg.Add(
-                StateDetailsEnum.Threshold, 
+                BaseLimiterProcessingBlock.StateDetailsEnum.Threshold, 
                 new NumericalChangeableStateDetails(200, 10, 380, 
                     0.1, 5, 
                     UnitMeasure.Volt));
 
             // Attack time in milliseconds: default 2, from 0.3 up to 2000.
             m_StateDetailsReg.Add(
-                StateDetailsEnum.AttackTime, 
+                BaseLimiterProcessingBlock.StateDetailsEnum.AttackTime, 
                 new NumericalChangeableStateDetails(2, 0.3,2000, 
                     0.1, 10, 
                     UnitMeasure.Millisecond));
 
             // Release time in milliseconds: default 32, from 3 up to 8000.
             m_StateDetailsReg.Add(
-                StateDetailsEnum.ReleaseTime, 
+                BaseLimiterProcessingBlock.StateDetailsEnum.ReleaseTime, 
                 new NumericalChangeableStateDetails(32, 3, 8000,
                     1, 10,
                     UnitMeasure.Millisecond));

@@ -3,7 +3,6 @@ using DalroVio.Audio.Common._Amplifier.Interfaces;
 using DalroVio.Audio.Common.Components;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Entities.Blocks;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
@@ -12,6 +11,7 @@ using DalroVio.Entities.Components.Generic;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using IComponent = DalroVio.Entities.Components.IComponent;
 using System.IO;
 using Component = DalroVio.Entities.Components.Base.Component<bool>;
 using DalroVio.Globalization;
@@ -46,27 +46,27 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
             // and maximum 7000 are the same in both.
             if(VersionHandler.IsAny(new[] { VersionType.FLX_1_2 }))
                 m_StateDetailsReg.Add(
-                StateDetailsEnum.Threshold, 
+                BaseLimiterProcessingBlock.StateDetailsEnum.Threshold, 
                 new NumericalChangeableStateDetails(3500, 5, 7000, 
                     1, 5, 
                     UnitMeasure.Watt));
             else
                 m_StateDetailsReg.Add(
-                StateDetailsEnum.Threshold,
+                BaseLimiterProcessingBlock.StateDetailsEnum.Threshold,
                 new NumericalChangeableStateDetails(3500, 40, 7000,
                     1, 5,
                     UnitMeasure.Watt));
 
             // Attack time in seconds: default 2, from 0.1 up to 30.
             m_StateDetailsReg.Add(
-                StateDetailsEnum.AttackTime,
+                BaseLimiterProcessingBlock.StateDetailsEnum.AttackTime,
                 new NumericalChangeableStateDetails(2, 0.1, 30, 
                     0.01, 1,
                     UnitMeasure.Second));
 
             // Release time in seconds: default 4, from 0.2 up to 30.
             m_StateDetailsReg.Add(
-                StateDetailsEnum.ReleaseTime,
+                BaseLimiterProcessingBlock.StateDetailsEnum.ReleaseTime,
                 new NumericalChangeableStateDetails(4, 0.2, 30,
                     0.01, 1,
                     UnitMeasure.Second));

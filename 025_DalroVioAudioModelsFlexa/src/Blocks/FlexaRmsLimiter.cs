@@ -2,7 +2,6 @@ using DalroVio.Audio.Common;
 using DalroVio.Audio.Common._Amplifier.Interfaces;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Entities.Blocks;
 using DalroVio.Audio.Models.Flexa.Enums;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Entities;
@@ -42,7 +41,7 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
             m_StateDetailsReg = new Dictionary<Enum, IStateDetails>();
             // Threshold in volts: default 150, from 10 up to 300.
             m_StateDetailsReg.Add(
-                StateDetailsEnum.Threshold, 
+                BaseLimiterProcessingBlock.StateDetailsEnum.Threshold, 
                 new NumericalChangeableStateDetails(150, 10, 300, 
                     0.1, 5, 
                     UnitMeasure.Volt));
@@ -50,14 +49,14 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
             // Attack time in seconds: default 0.2, from 0.01 up to 30; unlike the peak limiter, no
             // millisecond conversion is set.
             m_StateDetailsReg.Add(
-                StateDetailsEnum.AttackTime, 
+                BaseLimiterProcessingBlock.StateDetailsEnum.AttackTime, 
                 new NumericalChangeableStateDetails(0.2, 0.01, 30, 
                     0.01, 1,
                     UnitMeasure.Second));
 
             // Release time in seconds: default 0.8, from 0.01 up to 30.
             m_StateDetailsReg.Add(
-                StateDetailsEnum.ReleaseTime, 
+                BaseLimiterProcessingBlock.StateDetailsEnum.ReleaseTime, 
                 new NumericalChangeableStateDetails(0.8, 0.01, 30, 
                     0.01, 1,
                     UnitMeasure.Second));

@@ -81,6 +81,20 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
 
         #region Methods
         /// <summary>
+        /// The input's gain and mute are created with the meters of the base input; edits are sent
+        /// through SendGain and SendMute.
+        /// </summary>
+        protected override void InnerInitialize()
+        {
+            base.InnerInitialize();
+
+            Gain = new Gain(this, GetStateDetails<double>(StateDetailsEnum.Gain), SendGain, IsNotInitializing, nameof(Gain));
+            AddComponent(Gain);
+            Mute = new Mute(this, new DalroVio.Entities.Components.Base.StateDetails<bool>(false), SendMute, IsNotInitializing, nameof(Mute));
+            AddComponent(Mute);
+        }
+
+        /// <summary>
         /// Commands go through the parent block; without an IBlock parent the command is dropped
         /// silently.
         /// </summary>

@@ -13,6 +13,8 @@ namespace DalroVio.Audio.Models.Flexa.Converters
     {
         #region Instance
 
+        private enum ResultType { Rows, Columns }
+
         private ResultType m_resultType;
 
         public static LimitersPageGridToCardPerRowColumnMultiConverter Rows { get { return instancer.ColumnInstance; } }

@@ -3,9 +3,7 @@ using System.Windows;
 using System.Windows.Data;
 using DalroVio.Events;
 using DalroVio.Audio.Common.ViewModels;
-using DalroVio.Audio.Common.ServiceClasses;
 using DalroVio.Audio.Common;
-using DalroVio.Audio.Common.Flexa.ViewModels;
 
 
 namespace DalroVio.Audio.Models.Flexa.Converters

@@ -1,17 +1,11 @@
 using System;
 using System.Linq;
-using DalroVio.Audio.Windows.Converters;
 using DalroVio.Audio.Windows.ViewModels;
 using DalroVio.Controls;
 using System.Windows;
 using System.Windows.Data;
-using DalroVio.Aspects;
 using DalroVio.Audio.Common.ViewModels;
 using DalroVio.Audio.Common;
-using DalroVio.Audio.Common.Flexa.ViewModels;
-using DalroVio.Audio.Common.ServiceClasses;
-using DalroVio.Audio.Flexa.Common.Modeling;
-using DalroVio.Audio.Windows.ViewModels.Details.Flexa;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Models.Flexa.ViewModels;
 

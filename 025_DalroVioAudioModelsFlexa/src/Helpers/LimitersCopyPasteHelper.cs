@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DalroVio.Audio.Models.Flexa.Components;
 using DalroVio.Entities;
-using DalroVio.Entities.Helpers;
 using DalroVio.Extensions;
 
 namespace DalroVio.Audio.Models.Flexa.Helpers;

@@ -8,7 +8,6 @@ using DalroVio.Audio.Common.Flexa.Commands;
 using DalroVio.Audio.Common.Flexa.Enums;
 using DalroVio.Audio.Common.Flexa.Operations;
 using DalroVio.Audio.Common.Interfaces;
-using DalroVio.Audio.Entities.Helpers;
 using DalroVio.Audio.Models.Flexa.Blocks;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Audio.Models.Flexa.Interfaces.Network;

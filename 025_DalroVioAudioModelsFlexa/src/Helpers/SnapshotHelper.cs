@@ -1,13 +1,12 @@
+using System.IO;
 using System.IO.Compression;
 using System.Security.Cryptography;
 using DalroVio.Audio.Common.Flexa.Helpers;
-using DalroVio.Audio.Interfaces;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Audio.Models.Flexa.Base;
 using DalroVio.Audio.Models.Flexa.Interfaces;
-using DalroVio.Audio.Common.Flexa.Interface;
 using DalroVio.Entities.Components.Generic;
 using FlexaUILanguage = DalroVio.Entities.StaticData.FlexaUILanguageEnum;
 using DalroVio.Interfaces;

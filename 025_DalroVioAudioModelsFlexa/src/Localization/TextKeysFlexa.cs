@@ -6,7 +6,7 @@ using DalroVio.Globalization;
 
 namespace DalroVio.Audio.Models.Flexa.Localization
 {
-    public abstract class TextKeysFlexa : TextKeysAudioModels
+    public class TextKeysFlexa : TextKeysAudioModels
     {
         #region Internal Methods
 

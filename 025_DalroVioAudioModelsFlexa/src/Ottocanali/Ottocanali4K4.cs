@@ -1,6 +1,4 @@
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Contracts.Events.Argument;
-using DalroVio.Audio.Enums;
 using DalroVio.Audio.Models.Flexa.Enums;
 using DalroVio.Entities.Components;
 using DalroVio.Globalization;

@@ -1,5 +1,3 @@
-using DalroVio.Audio.Contracts.Events.Argument;
-using DalroVio.Audio.Enums;
 using DalroVio.Audio.Models.Flexa.Enums;
 using DalroVio.Entities.Components;
 using DalroVio.Globalization;

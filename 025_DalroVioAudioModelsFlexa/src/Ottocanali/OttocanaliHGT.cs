@@ -6,15 +6,11 @@ namespace DalroVio.Audio.Models.Flexa.Ottocanali
     using System.Collections.Generic;
 
     using DalroVio.Audio.Common;
-    using DalroVio.Audio.Common.EQ;
     using DalroVio.Audio.Common.Equalizers;
     using DalroVio.Audio.Common.Flexa;
     using DalroVio.Audio.Common.Flexa.Operations;
-    using DalroVio.Audio.Common.Flexa.Profiling;
     using DalroVio.Audio.Components.Details;
-    using DalroVio.Audio.DSP;
     using DalroVio.Audio.Models.Flexa.Enums;
-    using DalroVio.Audio.Models.Flexa.OPC;
     using DalroVio.Entities;
     using DalroVio.Entities.Interfaces;
     using DalroVio.Globalization;

@@ -3,14 +3,9 @@ namespace DalroVio.Audio.Models.Flexa.Ottocanali
     using System;
 
     using DalroVio.Audio.Common;
-    using DalroVio.Audio.Common.EQ;
     using DalroVio.Audio.Common.Equalizers;
-    using DalroVio.Audio.Common.Flexa.Network.TCP;
     using DalroVio.Audio.Common.Flexa.Operations;
-    using DalroVio.Audio.Common.Flexa.Profiling;
-    using DalroVio.Audio.DSP;
     using DalroVio.Audio.Models.Flexa.Interfaces;
-    using DalroVio.Audio.Models.Flexa.OPC;
     using DalroVio.Network.Types;
     using DalroVio.PrivateSecurity;
 

@@ -3,14 +3,10 @@ using System.Collections.Generic;
 
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Components.StateValues;
 using DalroVio.Audio.Models.Flexa.Enums;
-using DalroVio.Audio.Models.Flexa.Equalization.AlgorithmicFilters;
 using DalroVio.DataMining;
 using DalroVio.Entities.Components;
-using DalroVio.Equalization.LowLevel;
 using DalroVio.Globalization;
-using DalroVio.Translator;
 
 
 namespace DalroVio.Audio.Models.Flexa.Quattrocanali

@@ -5,16 +5,12 @@ using DalroVio.Audio.Common.Flexa;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Components.Descriptors;
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Models.Components.Commands;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Audio.Models.Flexa.Commands;
 using DalroVio.Audio.Models.Flexa.Enums;
-using DalroVio.Audio.ScriptOperation;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
-using DalroVio.Entities.Observers;
 using DalroVio.Globalization;
-using DalroVio.WebSDK.OEM.Amplifiers.Flexa.Controls.Quattrocanali;
 using System;
 using System.Collections.Generic;
 

@@ -1,15 +1,8 @@
 using DalroVio.Audio.Common;
-using DalroVio.Audio.Common.Input;
-using DalroVio.Audio.Common.Output;
 using DalroVio.Audio.Components;
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Converters;
-using DalroVio.Audio.Helpers;
-using DalroVio.Audio.Interfaces;
 using DalroVio.Audio.Models.Components;
 using DalroVio.Audio.Models.Components.Descriptors;
-using DalroVio.Audio.Models.Components.Interfaces;
-using DalroVio.Audio.Models.Flexa.Equalizers;
 using DalroVio.Audio.Models.Flexa.Enums;
 using DalroVio.ComponentModel;
 using DalroVio.Entities.Components;

@@ -4,7 +4,6 @@ using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Flexa;
 using DalroVio.Audio.Common.Flexa.Enums;
 using DalroVio.Audio.Models.Flexa.Enums;
-using DalroVio.Audio.Protocols.Flexa.Components.Descriptors;
 using DalroVio.Entities.Components;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Components.Descriptors;

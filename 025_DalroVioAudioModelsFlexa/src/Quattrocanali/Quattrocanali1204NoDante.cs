@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using DalroVio.Audio.Common.Flexa;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Globalization;
-using DalroVio.Wrapper.Audinate.Audio.Models.Flexa.Quattrocanali;
 
 namespace DalroVio.Audio.Models.Flexa.Quattrocanali
 {

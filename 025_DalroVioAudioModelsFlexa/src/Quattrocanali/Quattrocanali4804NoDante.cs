@@ -1,6 +1,5 @@
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Core;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Audio.Models.Flexa.Enums;
 using DalroVio.Entities.Components;

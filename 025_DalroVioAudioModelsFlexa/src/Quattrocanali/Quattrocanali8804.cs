@@ -6,7 +6,6 @@ using DalroVio.Entities.Components;
 using DalroVio.Audio.Models.Flexa;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Components.Descriptors;
-using DalroVio.Entities.Descriptors.Enums;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Globalization;
 

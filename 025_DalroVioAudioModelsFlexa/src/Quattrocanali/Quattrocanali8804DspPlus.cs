@@ -1,15 +1,10 @@
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Components.Descriptors;
-using DalroVio.Audio.Components.Enums.Processing;
-using DalroVio.Audio.Components.Groups;
-using DalroVio.Audio.IO;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Audio.Models.Flexa.Enums;
 using DalroVio.Entities.Components;
-using DalroVio.Entities.IO.Messages;
 using DalroVio.Globalization;
-using DalroVio.Network.Connections;
 using System;
 using System.Collections.Generic;
 #pragma warning disable IDE1006 // Stili di denominazione

@@ -1,13 +1,9 @@
 using DalroVio.Audio.Common;
-using DalroVio.Audio.IP;
-using DalroVio.Audio.IP.Netaudio;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Interfaces;
-using DalroVio.Entities.IO.Messages;
 using DalroVio.Globalization;
-using DalroVio.Network.Connections;
 #pragma warning disable IDE1006 // Stili di denominazione
 
 namespace DalroVio.Audio.Models.Flexa.Quattrocanali

@@ -5,10 +5,8 @@ using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 
-using DalroVio.Entities.Details;
 using DalroVio.Audio.Models;
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Components.Details.Flexa;
 using DalroVio.Audio.Common.Flexa;
 using DalroVio.Utils;
 using DalroVio.Network;

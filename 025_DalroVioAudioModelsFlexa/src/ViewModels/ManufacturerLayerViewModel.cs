@@ -3,7 +3,6 @@ using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.Audio.Models.Flexa.Blocks.ManufacturerEq;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Entities.Components.Base;
-using DalroVio.MVVM.Collections;
 using DalroVio.Audio.Windows.RoutingLayout;
 
 namespace DalroVio.Audio.Models.Flexa.ViewModels

@@ -4,10 +4,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 
     using System.ComponentModel.Composition;
     using Audio.Common.ViewModels;
-    using Metadata;
     using MVVM;
-    using Ordering;
-    using Common.Flexa.Processing;
 
 
     #endregion

@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using System.Linq;
-using DalroVio.Audio.Models.Flexa.Entities;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Globalization;
 

@@ -1,7 +1,6 @@
 namespace DalroVio.Audio.Models.Flexa.ViewModels
 {
 	using System.ComponentModel.Composition;
-	using DalroVio.MVVM.Common.ViewModels;
 
 
 	/// <summary>

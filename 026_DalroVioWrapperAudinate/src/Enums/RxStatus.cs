@@ -103,9 +103,15 @@ namespace DalroVio.Wrapper.Audinate.Enums
         [StatusSeverity(StatusSeverity.Warning)]
         TxAccessControlPending = 97,
         /// <summary>
-        /// 255 is the largest value, so every code fits in a byte.
+        /// 255 is the largest code a device reports, so every reported code fits in a byte.
         /// </summary>
         [StatusSeverity(StatusSeverity.Error)]
-        SystemFail = 255
+        SystemFail = 255,
+        /// <summary>
+        /// Set locally (119's DigitalSignalSource) while no Rx channel is matched; never reported by a
+        /// device. Value not given by the sources (R1).
+        /// </summary>
+        [StatusSeverity(StatusSeverity.Ok)]
+        Unpatched
     }
 }

@@ -7,7 +7,7 @@ namespace DalroVio.Audio.Models.Converters
 	using DalroVio.Audio.Common;
 	using DalroVio.Audio.Common.Filters;
 	using DalroVio.Audio.Common.KDSP;
-	using DalroVio.Audio.Models.KDSPSeries.InputEqualizer;
+	using DalroVio.Audio.Models.InputEqualizer;
 
 	/// <summary>
 	/// Binds a pivot point to the eight shelf inputs: type, two frequencies, two gains, two slopes

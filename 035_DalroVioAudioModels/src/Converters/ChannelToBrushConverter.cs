@@ -1,8 +1,9 @@
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Controls;
-using DalroVio.Audio.Models.KDSPSeries.Equalizers;
+using DalroVio.Audio.Models.Equalizers;
 using DalroVio.Audio.Windows;
 using DalroVio.Entities;
+using DalroVio.Audio.Entities.Features;
 using DalroVio.Extensions;
 using System;
 using System.Diagnostics.CodeAnalysis;
@@ -41,7 +42,7 @@ namespace DalroVio.Audio.Models.Converters
         {
           // Wrap keeps the index inside 0..Length-1, so channels beyond the palette size reuse its
           // brushes.
-          int index = Int32Extensions.Wrap(globalIndex, 0, brushes.Length - 1);
+          int index = Int32Extensions.Wrap(globalIndex, 0, brushes.Length - 1, true);
           return brushes[index];
         }
       }

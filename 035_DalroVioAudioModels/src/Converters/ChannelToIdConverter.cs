@@ -8,7 +8,7 @@ namespace DalroVio.Audio.Models.Converters
 
     using DalroVio.Audio.Common.Extensions;
     using DalroVio.Audio.Models.KDSPSeries;
-    using DalroVio.Audio.Models.KDSPSeries.Equalizers;
+    using DalroVio.Audio.Models.Equalizers;
     using DalroVio.Entities;
 
     /// <summary>

@@ -3,8 +3,8 @@ namespace DalroVio.Audio.Models.Converters
 	using System;
 	using System.Globalization;
 	using System.Windows.Data;
-	using DalroVio.Audio.Models.KDSPSeries.Equalizers;
-	using DalroVio.Audio.Models.KDSPSeries.InputEqualizer;
+	using DalroVio.Audio.Models.Equalizers;
+	using DalroVio.Audio.Models.InputEqualizer;
 
 	/// <summary>
 	/// Shows a layer's one-based position, for example index 2 becomes "3".

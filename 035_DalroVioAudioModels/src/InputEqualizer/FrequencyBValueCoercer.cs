@@ -73,7 +73,7 @@ namespace DalroVio.Audio.Models.InputEqualizer
                 }
 
                 // Overlap is checked only for the DualShelf type.
-                if ((int) dualShelfFilter.Type.EditableState == (int) DualRaisedCosineShelfType.DualShelf)
+                if (dualShelfFilter.Type.EditableState == DualRaisedCosineShelfType.DualShelf)
                 {
                     // The cross-component check is skipped while the parent entity reports it is
                     // not safe to read several components.

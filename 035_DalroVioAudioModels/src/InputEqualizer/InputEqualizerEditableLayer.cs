@@ -5,6 +5,7 @@ using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Equalizers.PointGenerators;
 using DalroVio.Audio.Common.Filters.Enums;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Entities.Groups;
 using DalroVio.Audio.Models.Components.Descriptors;
@@ -43,7 +44,7 @@ namespace DalroVio.Audio.Models.InputEqualizer
 
         protected override IReadOnlyComponent<LayerMode> CreateModeComponent()
         {
-            return new ReadOnlyComponent<LayerMode>(this, Equalizer.GetStateDetails<EnumerableStateDetails<LayerMode>>(LayerModeStateDescriptor.Instance));
+            return new ReadOnlyComponent<LayerMode>(this, ((DalroVio.Audio.Models.Equalizers.Equalizer)Equalizer).GetStateDetails<EnumerableStateDetails<LayerMode>>(LayerModeStateDescriptor.Instance));
         }
 
         public override bool SetMode(LayerMode value)
@@ -267,7 +268,7 @@ namespace DalroVio.Audio.Models.InputEqualizer
 
             if (Equalizer.Parent is IAdvancedGroup group)
             {
-                status.Registry.Add("DeviceFamilyId", group.Model.DeviceFamily.ID);
+                status.Registry.Add("DeviceFamilyId", ((IEntity)group).Model.DeviceFamily.ID);
             }
 
             var filtersArray = new List<uint>();

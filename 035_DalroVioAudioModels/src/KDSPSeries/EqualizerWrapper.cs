@@ -15,14 +15,14 @@ namespace DalroVio.Audio.Models.KDSPSeries
         #region Private members
 
         private readonly bool m_AllowModify;
-        private readonly Equalizers.Equalizer m_Equalizer;
+        private readonly DalroVio.Audio.Models.Equalizers.Equalizer m_Equalizer;
         private bool m_IsMagnitudeVisible;
         private bool m_IsPhaseVisible;
 
         #endregion
         #region Public properties
 
-        public Equalizers.Equalizer Equalizer { get { return m_Equalizer; } }
+        public DalroVio.Audio.Models.Equalizers.Equalizer Equalizer { get { return m_Equalizer; } }
 
         /// <summary>
         /// Assignments are ignored when AllowModify is false, so the constructor values stay fixed.
@@ -65,7 +65,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
         /// Fields are set directly, so AllowModify does not restrict the initial flags and no
         /// notification is raised. equalizer is not checked for null.
         /// </summary>
-        public EqualizerWrapper(Equalizers.Equalizer equalizer, bool isMagnitudeVisible, bool isPhaseVisibile, bool allowModify)
+        public EqualizerWrapper(DalroVio.Audio.Models.Equalizers.Equalizer equalizer, bool isMagnitudeVisible, bool isPhaseVisibile, bool allowModify)
         {
             this.m_Equalizer = equalizer;
             this.m_IsMagnitudeVisible = isMagnitudeVisible;

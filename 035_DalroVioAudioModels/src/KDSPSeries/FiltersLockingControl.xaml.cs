@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using DalroVio.Audio.Models.KDSPSeries.OutputEqualizer;
 using DalroVio.Collections.ObjectModel;
+using DalroVio.Extensions;
 using DalroVio.Entities.Components;
 using DalroVio.Windows.Extensions;
 

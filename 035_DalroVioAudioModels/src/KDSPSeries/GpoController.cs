@@ -147,7 +147,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
         internal GpoController()
         {
             // A null value means that no parameter CRC has been received yet.
-            m_CRC = new ThreadSafe<ushort?>();
+            m_CRC = new ThreadSafe<ushort?>(null);
         }
 
         #endregion

@@ -9,8 +9,8 @@ using DalroVio.Windows;
 using DalroVio.Windows.Extensions;
 using DalroVio.Audio.Controls.Controls;
 using DalroVio.Collections.ObjectModel;
-using DalroVio.Audio.Models.KDSPSeries.Equalizers;
-using DalroVio.Audio.Controls.Controls.CurveEditor;
+using DalroVio.Extensions;
+using DalroVio.Audio.Models.Equalizers;
 
 namespace DalroVio.Audio.Models.KDSPSeries
 {

@@ -1,13 +1,17 @@
 using Caliburn.Micro;
 using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
+using DalroVio.Audio.Controls;
 using DalroVio.Audio.Controls.Controls;
+using DalroVio.Audio.Models.InputEqualizer;
 using DalroVio.Audio.Models.KDSPSeries.Equalizers;
 using DalroVio.Audio.Models.KDSPSeries.InputEqualizer;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Controls;
 using DalroVio.Controls.Charting;
+using DalroVio.Extensions;
 using DalroVio.MVVM;
+using DalroVio.MVVM.Windows.Interfaces;
 using DalroVio.Windows;
 using DalroVio.Windows.Extensions;
 using System;
@@ -16,6 +20,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows;
 using System.Windows.Input;
+using BaseEqualizerControl = DalroVio.Audio.Controls.Controls.BaseEqualizerControl;
 
 namespace DalroVio.Audio.Models.KDSPSeries
 {
@@ -119,7 +124,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
             m_Filters = new SimpleObservableCollection<Filter>();
             if (dataContext != null)
             {
-                var channel = dataContext.Equalizer.Channel;
+                var channel = ((KDSPInputEqualizer)dataContext.Equalizer).Channel;
                 var otherEqualizersCollection = new SimpleObservableCollection<EqualizerWrapper>();
                 // Collects the input equalizer of every KDSP channel on the same amplifier except
                 // this one, across all modules.

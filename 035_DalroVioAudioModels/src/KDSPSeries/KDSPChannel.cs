@@ -11,7 +11,6 @@ using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Audio.Models.KDSPSeries.OutputEqualizer;
 using DalroVio.Audio.Models.KSeries;
 using DalroVio.Entities;
-using DalroVio.Entities.Commands;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;
@@ -27,7 +26,8 @@ using System.ComponentModel;
 using System.Linq;
 using DalroVio.Audio.Common.Grouping;
 using DalroVio.Audio.Models.KDSPSeries.InputEqualizer;
-using DalroVio.Audio.Components.Details.RangedStates;
+using DalroVio.Audio.Models.InputEqualizer;
+using DalroVio.Windows.Grouping;
 using DalroVio.Audio.Common.Commands.CustomFilter;
 using DalroVio.Audio.Common.Commands.GlobalDelay;
 using DalroVio.Audio.Common.Commands.IEC60849;
@@ -39,6 +39,7 @@ using DalroVio.Audio.Models.Components.Details;
 using DalroVio.Globalization;
 using IComponent = DalroVio.Entities.Components.IComponent;
 
+using IProvideOverallMute = DalroVio.Audio.Common.Interfaces.IProvideOverallMute;
 namespace DalroVio.Audio.Models.KDSPSeries
 {
 	public class KDSPChannel : KChannel, IProvideGain, IProvideGainReduction, IGroupOverview, IGroupable, IProvideOverallMute, IProvideOverallPolarity, IProvideOverallGain, IProvideOverallDelay, IProvideHeadroom
@@ -77,6 +78,38 @@ namespace DalroVio.Audio.Models.KDSPSeries
 			get
 			{
 				return true;
+			}
+		}
+
+		/// <summary>
+		/// The way is in alarm while the channel is protected (the alarm the K amplifiers raise a
+		/// channel), and the description names the protection.
+		/// </summary>
+		public bool OverallWayAlarm
+		{
+			get
+			{
+				return Protection.RemoteState != ProtectionType.NoProtection;
+			}
+		}
+
+		public string OverallWayAlarmDescription
+		{
+			get
+			{
+				return OverallWayAlarm ? Protection.RemoteState.ToString() : string.Empty;
+			}
+		}
+
+		/// <summary>
+		/// The output clips when its level reaches the level's maximum (the over-level rule of
+		/// <see cref="KAmplifier.MeasureLedBehavior"/>).
+		/// </summary>
+		public bool ClippingActive
+		{
+			get
+			{
+				return OutputVoltageLevel.StateDetails is DiscreteStateDetails levelDetails && OutputVoltageLevel.RemoteState >= levelDetails.Maximum;
 			}
 		}
 
@@ -148,7 +181,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
 		{
 			get
 			{
-				return ((RangedStateDetails<double>)((NumericalStateDetailsWithConversionFactor)OutputVoltage.StateDetails)).Minimum;
+				return ((NumericalStateDetailsWithConversionFactor)OutputVoltage.StateDetails).Minimum;
 			}
 		}
 
@@ -156,7 +189,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
 		{
 			get
 			{
-				return ((RangedStateDetails<double>)((NumericalStateDetailsWithConversionFactor)OutputVoltage.StateDetails)).Maximum;
+				return ((NumericalStateDetailsWithConversionFactor)OutputVoltage.StateDetails).Maximum;
 			}
 		}
 
@@ -286,7 +319,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
 
 		internal KDSPChannel()
 		{
-			m_CRC = new ThreadSafe<ushort?>();
+			m_CRC = new ThreadSafe<ushort?>(null);
 			// The gain reduction history holds 600 entries.
 			GainReductionHistory = new GainReductionHistory(600);
 		}
@@ -364,7 +397,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
 		{
 			if (e.PropertyName.Equals("EditableState"))
 			{
-				var group = ((IComponent)sender).ParentOrDefault<IGroup>();
+				var group = ((IComponent)sender).ParentOrDefault<IComponentContainer>(container => container is IGroup) as IGroup;
 
 				if (group != null)
 				{
@@ -513,7 +546,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
 			return false;
 		}
 
-		internal bool _UpdateDSPMetersOperationHandler(UpdateMeters operation)
+		internal bool _UpdateDSPMetersOperationHandler(DalroVio.Audio.Common.Operations.KDSP.UpdateMeters operation)
 		{
 			Headroom.UpdateRemoteState(operation.Headroom);
 			GainReduction.UpdateRemoteState(operation.GainReduction);
@@ -620,7 +653,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
 				{
 					var kDSPInputEqualizerReadOnlyLayer = layer as KDSPInputEqualizerReadOnlyLayer;
 
-					return kDSPInputEqualizerReadOnlyLayer != null && group.Equals(kDSPInputEqualizerReadOnlyLayer.ReferenceLayer.ParentOrDefault<IGroup>());
+					return kDSPInputEqualizerReadOnlyLayer != null && group.Equals(kDSPInputEqualizerReadOnlyLayer.ReferenceLayer.ParentOrDefault<IComponentContainer>(container => container is IGroup));
 				}))
 				{
 					foreach (KDSPDualRaisedCosineShelfReadOnlyFilter filter in layer.Filters)
@@ -747,7 +780,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
 
 			m_AuxDelay = new RemoteableComponent.WithCommand<double>(this, amplifierModel.GetStateDetails<NumericalChangeableStateDetails>(AuxChannelDelayStateDescriptor.Instance), (value) =>
 			{
-				amplifier.InvokeCommandAndUpdateKDSPCounter(new SetAuxDelay(_GetDSPIdentifier(), value), m_InvokeDelay);
+				amplifier.InvokeCommandAndUpdateKDSPCounter(new SetAuxDelay(_GetDSPIdentifier(), value), m_InvokeDelay, RESET_DEADLINE);
 			});
 
 			PresetProtection = new RemoteableComponent.WithCommand<PresetProtection>(this, amplifierModel.GetStateDetails<EnumerableStateDetails<PresetProtection>>(PresetProtectionStateDescriptor.Instance), (value) =>
@@ -763,7 +796,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
 
 				collection.ChannelLockCodes[Index] = value;
 
-				amplifier.InvokeCommandAndUpdateCounter(new SetGeneralLocking(collection), m_InvokeDelay);
+				amplifier.InvokeCommandAndUpdateCounter(new SetGeneralLocking(collection), m_InvokeDelay, RESET_DEADLINE);
 			});
 
 			GainReduction = new RemoteComponent<double>(this, amplifierModel.GetStateDetails<NumericalStateDetails>(GainReductionStateDescriptor.Instance));
@@ -809,8 +842,8 @@ namespace DalroVio.Audio.Models.KDSPSeries
 
 			var groupEqualizer = advancedGroup.Equalizer;
 
-			InputEqualizer.Gain.Merge(groupEqualizer.Gain);
-			InputEqualizer.Delay.Merge(groupEqualizer.Delay);
+			((DalroVio.Entities.Components.Multi.EditableMultiComponent<double>)InputEqualizer.Gain).Merge(groupEqualizer.Gain);
+			((DalroVio.Entities.Components.Multi.EditableMultiComponent<double>)InputEqualizer.Delay).Merge(groupEqualizer.Delay);
 
 			// Each handler is removed before it is added, so assigning the channel to groups again
 			// does not subscribe the same handler twice.
@@ -932,8 +965,8 @@ namespace DalroVio.Audio.Models.KDSPSeries
 
 			groupEqualizer.Gain.PropertyChanged -= OnGrupPropertyChanged;
 			groupEqualizer.Delay.PropertyChanged -= OnGrupPropertyChanged;
-			InputEqualizer.Gain.Unmerge(groupEqualizer.Gain);
-			InputEqualizer.Delay.Unmerge(groupEqualizer.Delay);
+			((DalroVio.Entities.Components.Multi.EditableMultiComponent<double>)InputEqualizer.Gain).Unmerge(groupEqualizer.Gain);
+			((DalroVio.Entities.Components.Multi.EditableMultiComponent<double>)InputEqualizer.Delay).Unmerge(groupEqualizer.Delay);
 
 			foreach (var layer in (group as IAdvancedGroup).Equalizer.Layers)
 			{

@@ -10,8 +10,8 @@ using System;
 using DalroVio.Entities.Components;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Operations;
-using DalroVio.Audio.Common.Presets;
 using DalroVio.Audio.Common.Operations.KDSP;
+using DalroVio.Audio.Entities.Features;
 using DalroVio.FastSerialization;
 
 namespace DalroVio.Audio.Models.KDSPSeries

@@ -73,22 +73,22 @@ namespace DalroVio.Audio.Models.KDSPSeries
 
 		protected override void OnResynchronizeEnable(bool value)
 		{
-			this.Channel.Module.Amplifier.InvokeCommandAndUpdateKDSPCounter(new SetEnable(this.Channel._GetDSPIdentifier(), value));
+			((KDSPAmplifier)this.Channel.Module.Amplifier).InvokeCommandAndUpdateKDSPCounter(new SetEnable(this.Channel._GetDSPIdentifier(), value));
 		}
 
 		protected override void OnResynchronizeThreshold(double value)
 		{
-			this.Channel.Module.Amplifier.InvokeCommandAndUpdateKDSPCounter(new SetThreshold(this.Channel._GetDSPIdentifier(), value));
+			((KDSPAmplifier)this.Channel.Module.Amplifier).InvokeCommandAndUpdateKDSPCounter(new SetThreshold(this.Channel._GetDSPIdentifier(), value));
 		}
 
 		protected override void OnResynchronizeAttackTime(double value)
 		{
-			this.Channel.Module.Amplifier.InvokeCommandAndUpdateKDSPCounter(new SetAttackTime(this.Channel._GetDSPIdentifier(), value));
+			((KDSPAmplifier)this.Channel.Module.Amplifier).InvokeCommandAndUpdateKDSPCounter(new SetAttackTime(this.Channel._GetDSPIdentifier(), value));
 		}
 
 		protected override void OnResynchronizeDecayTime(double value)
 		{
-			this.Channel.Module.Amplifier.InvokeCommandAndUpdateKDSPCounter(new SetDecayTime(this.Channel._GetDSPIdentifier(), value));
+			((KDSPAmplifier)this.Channel.Module.Amplifier).InvokeCommandAndUpdateKDSPCounter(new SetDecayTime(this.Channel._GetDSPIdentifier(), value));
 		}
 
 		protected override void OnResynchronizeLocking(LockingType value)
@@ -99,10 +99,10 @@ namespace DalroVio.Audio.Models.KDSPSeries
 
 			collection.PeakLimiter = value;
 
-			this.Channel.Module.Amplifier.InvokeCommandAndUpdateKDSPCounter(new Common.Commands.PresetLocking.KDSP.SetChannelLocking
+			((KDSPAmplifier)this.Channel.Module.Amplifier).InvokeCommandAndUpdateKDSPCounter(new Common.Commands.PresetLocking.KDSP.SetChannelLocking
 				(
-					dspIdentifier: this.Channel._GetDSPIdentifier(),
-					collection: collection
+					this.Channel._GetDSPIdentifier(),
+					collection
 				));
 		}
 

@@ -14,6 +14,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using IComponent = DalroVio.Entities.Components.IComponent;
 
 namespace DalroVio.Audio.Models.KDSPSeries
 {
@@ -83,26 +84,26 @@ namespace DalroVio.Audio.Models.KDSPSeries
 			// new value along with the other's current editable value.
 			this.Mode = new RemoteableComponent.WithCommand<PowerLimiterMode>
 				(
-					parent: this,
-					stateDetails: model.GetStateDetails<EnumerableStateDetails<PowerLimiterMode>>(PowerLimiterModeStateDescriptor.Instance),
-					invokeCommandCallback: value =>
+					this,
+					model.GetStateDetails<EnumerableStateDetails<PowerLimiterMode>>(PowerLimiterModeStateDescriptor.Instance),
+					value =>
 					{
-						this.Channel.Module.Amplifier.InvokeCommandAndUpdateKDSPCounter(new SetMode(this.Channel._GetDSPIdentifier(), value, this.SoftKneeEnable.EditableState));
+						((KDSPAmplifier)this.Channel.Module.Amplifier).InvokeCommandAndUpdateKDSPCounter(new SetMode(this.Channel._GetDSPIdentifier(), value, this.SoftKneeEnable.EditableState));
 					},
-					canInvokeCommandCallback: this.IsNotInitializing,
-					name: "Power limter mode"
+					this.IsNotInitializing,
+					"Power limter mode"
 				);
 
 			this.SoftKneeEnable = new RemoteableComponent.WithCommand<bool>
 				(
-					parent: this,
-					stateDetails: model.GetStateDetails<BooleanStateDetails>(PowerLimiterSoftKneeEnableStateDescriptor.Instance),
-					invokeCommandCallback: value =>
+					this,
+					model.GetStateDetails<BooleanStateDetails>(PowerLimiterSoftKneeEnableStateDescriptor.Instance),
+					value =>
 					{
-						this.Channel.Module.Amplifier.InvokeCommandAndUpdateKDSPCounter(new SetMode(this.Channel._GetDSPIdentifier(), this.Mode.EditableState, value));
+						((KDSPAmplifier)this.Channel.Module.Amplifier).InvokeCommandAndUpdateKDSPCounter(new SetMode(this.Channel._GetDSPIdentifier(), this.Mode.EditableState, value));
 					},
-					canInvokeCommandCallback: this.IsNotInitializing,
-					name: "Power limter soft knee"
+					this.IsNotInitializing,
+					"Power limter soft knee"
 				);
 
 			// Mode and soft knee request a sync whenever their editable state changes, but not
@@ -120,7 +121,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
 
 		private void OnAmplifierPropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			if (e.PropertyName.Equals(nameof(this.Channel.Module.Amplifier.SupportsEnhancedPowerLimiterFeatures)))
+			if (e.PropertyName.Equals(nameof(KDSPAmplifier.SupportsEnhancedPowerLimiterFeatures)))
 			{
 				this.UpdateFirmwareRelatedStateDetails();
 			}
@@ -132,7 +133,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
 
 			// With enhanced features the current descriptors are used; otherwise the legacy
 			// descriptors give the limits of older firmware.
-			if (this.Channel.Module.Amplifier.SupportsEnhancedPowerLimiterFeatures)
+			if (((KDSPAmplifier)this.Channel.Module.Amplifier).SupportsEnhancedPowerLimiterFeatures)
 			{
 				this.Mode.UpdateStateDetails(model.GetStateDetails<EnumerableStateDetails<PowerLimiterMode>>(PowerLimiterModeStateDescriptor.Instance));
 				this.SoftKneeEnable.UpdateStateDetails(model.GetStateDetails<BooleanStateDetails>(PowerLimiterSoftKneeEnableStateDescriptor.Instance));
@@ -260,22 +261,22 @@ namespace DalroVio.Audio.Models.KDSPSeries
 
 		protected override void OnResynchronizeEnable(bool value)
 		{
-			this.Channel.Module.Amplifier.InvokeCommandAndUpdateKDSPCounter(new SetEnable(this.Channel._GetDSPIdentifier(), value));
+			((KDSPAmplifier)this.Channel.Module.Amplifier).InvokeCommandAndUpdateKDSPCounter(new SetEnable(this.Channel._GetDSPIdentifier(), value));
 		}
 
 		protected override void OnResynchronizeThreshold(double value)
 		{
-			this.Channel.Module.Amplifier.InvokeCommandAndUpdateKDSPCounter(new SetThreshold(this.Channel._GetDSPIdentifier(), value));
+			((KDSPAmplifier)this.Channel.Module.Amplifier).InvokeCommandAndUpdateKDSPCounter(new SetThreshold(this.Channel._GetDSPIdentifier(), value));
 		}
 
 		protected override void OnResynchronizeAttackTime(double value)
 		{
-			this.Channel.Module.Amplifier.InvokeCommandAndUpdateKDSPCounter(new SetAttackTime(this.Channel._GetDSPIdentifier(), value));
+			((KDSPAmplifier)this.Channel.Module.Amplifier).InvokeCommandAndUpdateKDSPCounter(new SetAttackTime(this.Channel._GetDSPIdentifier(), value));
 		}
 
 		protected override void OnResynchronizeDecayTime(double value)
 		{
-			this.Channel.Module.Amplifier.InvokeCommandAndUpdateKDSPCounter(new SetDecayTime(this.Channel._GetDSPIdentifier(), value));
+			((KDSPAmplifier)this.Channel.Module.Amplifier).InvokeCommandAndUpdateKDSPCounter(new SetDecayTime(this.Channel._GetDSPIdentifier(), value));
 		}
 
 		protected override void OnResynchronizeLocking(LockingType value)
@@ -284,10 +285,10 @@ namespace DalroVio.Audio.Models.KDSPSeries
 
 			collection.PowerLimiter = value;
 
-			this.Channel.Module.Amplifier.InvokeCommandAndUpdateKDSPCounter(new Common.Commands.PresetLocking.KDSP.SetChannelLocking
+			((KDSPAmplifier)this.Channel.Module.Amplifier).InvokeCommandAndUpdateKDSPCounter(new Common.Commands.PresetLocking.KDSP.SetChannelLocking
 				(
-					dspIdentifier: this.Channel._GetDSPIdentifier(),
-					collection: collection
+					this.Channel._GetDSPIdentifier(),
+					collection
 				));
 		}
 

@@ -82,6 +82,21 @@ namespace DalroVio.Audio.Models.KSeries
 
 		#endregion Constructor
 
+		#region Helpers
+
+		/// <summary>
+		/// A state-details register filled by <paramref name="fill"/>, the form the models' static
+		/// registers are built in.
+		/// </summary>
+		protected static Dictionary<TKey, TValue> SynchronizedDictionaryOf<TKey, TValue>(Action<Dictionary<TKey, TValue>> fill)
+		{
+			var register = new Dictionary<TKey, TValue>();
+			fill(register);
+			return register;
+		}
+
+		#endregion Helpers
+
 		#region Overrides
 
 		protected override void InitializePeriodicInvokes()
@@ -137,7 +152,7 @@ namespace DalroVio.Audio.Models.KSeries
 				// fwVersion keeps whatever getReferenceFwVersion set, which may be null.
 				try
 				{
-					var referenceVersion = versions.Min(x => Utilities.ParseVersionNumber(x.Value));
+					var referenceVersion = versions.Min(x => Common.Utilities.ParseVersionNumber(x.Value));
 					fwVersion = new FirmwareVersion(referenceVersion, String.Empty);
 				}
 				catch (Exception)
@@ -232,10 +247,7 @@ namespace DalroVio.Audio.Models.KSeries
 			get { return "K" + m_Version; }
 		}
 
-		/// <summary>
-		/// This returns base.Name, not the overridden "K"+version, so ShortName differs from Name.
-		/// </summary>
-		public override string ShortName => base.Name;
+		public override string ShortName => Name;
 
 		public override string UniqueId
 		{

@@ -34,7 +34,8 @@ using DalroVio.Collections;
 using DalroVio.Collections.Threading;
 using DalroVio.Audio.Common.Commands.KFRONT;
 using DalroVio.Audio.Common.Operations.PresetLocking;
-using DalroVio.Audio.Components.LevelState.Multi;
+using ISupportOnOff = DalroVio.Entities.ISupportOnOff;
+using AudioCommonTextKeys = DalroVio.Audio.Common.Localization.AudioCommonTextKeys;
 
 #endregion
 
@@ -155,12 +156,12 @@ namespace DalroVio.Audio.Models.KSeries
 			get;
 			private set;
 		}
-		public RemoteableComponent<Double>.WithCommand MaxMainsCurrent
+		public RemoteableComponent.WithCommand<Double> MaxMainsCurrent
 		{
 			get;
 			private set;
 		}
-		public RemoteableComponent<Boolean>.WithCommand ShowName
+		public RemoteableComponent.WithCommand<Boolean> ShowName
 		{
 			get;
 			private set;
@@ -170,22 +171,22 @@ namespace DalroVio.Audio.Models.KSeries
 			get;
 			private set;
 		}
-		public LockableRemoteableComponent<UInt16, InputRouting>.WithCommand InputRouting
+		public LockableRemoteableComponent.WithCommand<UInt16, InputRouting> InputRouting
 		{
 			get;
 			private set;
 		}
-		public RemoteableComponent<LockingType>.WithCommand InputGainLocking
+		public RemoteableComponent.WithCommand<LockingType> InputGainLocking
 		{
 			get;
 			private set;
 		}
-		public RemoteableComponent<LockingType>.WithCommand OutputLocking
+		public RemoteableComponent.WithCommand<LockingType> OutputLocking
 		{
 			get;
 			private set;
 		}
-		public RemoteableComponent<LockingType>.WithCommand MiscellaneousLocking
+		public RemoteableComponent.WithCommand<LockingType> MiscellaneousLocking
 		{
 			get;
 			private set;
@@ -229,7 +230,7 @@ namespace DalroVio.Audio.Models.KSeries
 				// Unknown or empty firmware counts as supporting preset locking. The slot-locking,
 				// identification and onboard-groups checks below treat unknown firmware as
 				// unsupported.
-				return FirmwareVersion == null || FirmwareVersion == Entities.Firmware.FirmwareVersion.Empty || (FirmwareVersion.Version >= SupportsLockingKFRNTFirmwareVersion);
+				return FirmwareVersion == null || FirmwareVersion == DalroVio.Entities.Firmware.FirmwareVersion.Empty || (FirmwareVersion.Version >= SupportsLockingKFRNTFirmwareVersion);
 			}
 		}
 
@@ -237,7 +238,7 @@ namespace DalroVio.Audio.Models.KSeries
 		{
 			get
 			{
-				return FirmwareVersion != null && FirmwareVersion != Entities.Firmware.FirmwareVersion.Empty && (FirmwareVersion.Version >= SupportsPresetSlotLockingKFRNTFirmwareVersion);
+				return FirmwareVersion != null && FirmwareVersion != DalroVio.Entities.Firmware.FirmwareVersion.Empty && (FirmwareVersion.Version >= SupportsPresetSlotLockingKFRNTFirmwareVersion);
 			}
 		}
 
@@ -245,7 +246,7 @@ namespace DalroVio.Audio.Models.KSeries
 		{
 			get
 			{
-				return FirmwareVersion != null && FirmwareVersion != Entities.Firmware.FirmwareVersion.Empty && (FirmwareVersion.Version >= SupportsIdentificationKFRNTFirmwareVersion);
+				return FirmwareVersion != null && FirmwareVersion != DalroVio.Entities.Firmware.FirmwareVersion.Empty && (FirmwareVersion.Version >= SupportsIdentificationKFRNTFirmwareVersion);
 			}
 		}
 
@@ -254,7 +255,7 @@ namespace DalroVio.Audio.Models.KSeries
 			get
 			{
 				// Onboard groups use the same minimum firmware version as preset locking.
-				return FirmwareVersion != null && FirmwareVersion != Entities.Firmware.FirmwareVersion.Empty && (FirmwareVersion.Version >= SupportsLockingKFRNTFirmwareVersion);
+				return FirmwareVersion != null && FirmwareVersion != DalroVio.Entities.Firmware.FirmwareVersion.Empty && (FirmwareVersion.Version >= SupportsLockingKFRNTFirmwareVersion);
 			}
 		}
 
@@ -351,7 +352,7 @@ namespace DalroVio.Audio.Models.KSeries
 
 			Auxiliary5Voltages = new RemoteComponent<Double>(this, componentAwareModel.GetStateDetails<NumericalStateDetails>(Auxiliary5VoltagesStateDescriptor.Instance), "Auxiliary5Voltages");
 			HubVoltage = new RemoteComponent<Double>(this, componentAwareModel.GetStateDetails<NumericalStateDetails>(HubVoltageStateDescriptor.Instance), "HubVoltage");
-			InputRouting = new LockableRemoteableComponent<UInt16, InputRouting>.WithCommand(GeneralLockCode, this, componentAwareModel.GetStateDetails<EnumerableStateDetails<DalroVio.Audio.Common.InputRouting>>(InputRoutingStateDescriptor.Instance),
+			InputRouting = new LockableRemoteableComponent.WithCommand<UInt16, InputRouting>(GeneralLockCode, this, componentAwareModel.GetStateDetails<EnumerableStateDetails<DalroVio.Audio.Common.InputRouting>>(InputRoutingStateDescriptor.Instance),
 				OnResynchronizeInputRouting, value =>
 				{
 					DalroVio.Audio.Common.GeneralLockingParametersCollection baseCollection = GetGeneralLockingParameters();
@@ -362,7 +363,7 @@ namespace DalroVio.Audio.Models.KSeries
 			MainsVoltage = new RemoteComponent<Double>(this, componentAwareModel.GetStateDetails<NumericalStateDetails>(MainsVoltageStateDescriptor.Instance), "MainsVoltage");
 			MainsCurrentGainReduction = new RemoteComponent<Double>(this, new StateDetails<Double>(0, (d, o) => 0), "MainsCurrentGainReduction");
 			MainsPhases = new RemoteComponent<Int32>(this, new DiscreteStateDetails(-1, -1, 1), "MainsPhases");
-			MaxMainsCurrent = new RemoteableComponent<Double>.WithCommand(this, componentAwareModel.GetStateDetails<NumericalChangeableStateDetails>(MaxMainsCurrentStateDescriptor.Instance), value =>
+			MaxMainsCurrent = new RemoteableComponent.WithCommand<Double>(this, componentAwareModel.GetStateDetails<NumericalChangeableStateDetails>(MaxMainsCurrentStateDescriptor.Instance), value =>
 			{
 				// The full parameter set is resent with the new mains limit, because
 				// SetKParameters carries all of these values in one command.
@@ -381,20 +382,20 @@ namespace DalroVio.Audio.Models.KSeries
 					(UInt16)((KModule)Modules[0]).IdleTime.EditableState));
 			});
 			MaxMainsCurrent.RequestSynchronizeOnEditableStateChanging(IsNotInitializing);
-			ShowName = new RemoteableComponent<Boolean>.WithCommand(this, componentAwareModel.GetStateDetails<BooleanStateDetails>(ShowNameStateDescriptor.Instance), value => InvokeCommand(new SetName(Name, value), m_InvokeDelay), IsNotInitializing, "ShowName");
-			InputGainLocking = new RemoteableComponent<LockingType>.WithCommand(this, componentAwareModel.GetStateDetails<EnumerableStateDetails<LockingType>>(InputGainLockingStateDescriptor.Instance), value =>
+			ShowName = new RemoteableComponent.WithCommand<Boolean>(this, componentAwareModel.GetStateDetails<BooleanStateDetails>(ShowNameStateDescriptor.Instance), value => InvokeCommand(new SetName(Name, value), m_InvokeDelay), IsNotInitializing, "ShowName");
+			InputGainLocking = new RemoteableComponent.WithCommand<LockingType>(this, componentAwareModel.GetStateDetails<EnumerableStateDetails<LockingType>>(InputGainLockingStateDescriptor.Instance), value =>
 			{
 				DalroVio.Audio.Common.GeneralLockingParametersCollection baseCollection = GetGeneralLockingParameters();
 				baseCollection.InputGain = value;
 				InvokeCommandAndUpdateCounter(new SetGeneralLocking(baseCollection), m_InvokeDelay, RESET_DEADLINE);
 			}, IsNotInitializing, "InputGainLocking");
-			OutputLocking = new RemoteableComponent<LockingType>.WithCommand(this, componentAwareModel.GetStateDetails<EnumerableStateDetails<LockingType>>(OutputLockingStateDescriptor.Instance), value =>
+			OutputLocking = new RemoteableComponent.WithCommand<LockingType>(this, componentAwareModel.GetStateDetails<EnumerableStateDetails<LockingType>>(OutputLockingStateDescriptor.Instance), value =>
 			{
 				DalroVio.Audio.Common.GeneralLockingParametersCollection baseCollection = GetGeneralLockingParameters();
 				baseCollection.OutputSettings = value;
 				InvokeCommandAndUpdateCounter(new SetGeneralLocking(baseCollection), m_InvokeDelay, RESET_DEADLINE);
 			}, IsNotInitializing, "OutputLocking");
-			MiscellaneousLocking = new RemoteableComponent<LockingType>.WithCommand(this, componentAwareModel.GetStateDetails<EnumerableStateDetails<LockingType>>(MiscellaneousLockingStateDescriptor.Instance), value =>
+			MiscellaneousLocking = new RemoteableComponent.WithCommand<LockingType>(this, componentAwareModel.GetStateDetails<EnumerableStateDetails<LockingType>>(MiscellaneousLockingStateDescriptor.Instance), value =>
 			{
 				DalroVio.Audio.Common.GeneralLockingParametersCollection baseCollection = GetGeneralLockingParameters();
 				baseCollection.MiscellaneousSettings = value;
@@ -426,11 +427,11 @@ namespace DalroVio.Audio.Models.KSeries
 				PlayingPresetName = CurrentPresetName.RemoteState;
 			}
 		}
-		protected override RemoteableComponent<String>.WithCommand CreateNameComponent()
+		protected override RemoteableComponent.WithCommand<String> CreateNameComponent()
 		{
 			IComponentAwareEntityModel componentAwareModel = (IComponentAwareEntityModel)Model;
 
-			return new RemoteableComponent<String>.WithCommand(this, componentAwareModel.GetStateDetails<StateDetails<String>>(DeviceNameStateDescriptor.Instance), value => InvokeCommand(new SetName(value), m_InvokeDelay), IsNotInitializing, "Current device name");
+			return new RemoteableComponent.WithCommand<String>(this, componentAwareModel.GetStateDetails<StateDetails<String>>(DalroVio.Audio.Common.Components.Descriptors.DeviceNameStateDescriptor.Instance), value => InvokeCommand(new SetName(value), m_InvokeDelay), IsNotInitializing, "Current device name");
 		}
 
 		private void OnKAmplifierPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
@@ -464,9 +465,9 @@ namespace DalroVio.Audio.Models.KSeries
 						return AlarmSeverity.Alarm;
 					}
 					return AlarmSeverity.None;
-				}, LocalizationManager.GetResource<String>(Armonia.Common.Localization.TextKeys.Instance.Temperature.LocalizationSource, Armonia.Common.Localization.TextKeys.Instance.Temperature.Key));
-				yield return new AlarmSentry(module.Channels[0].Protection, value => (ProtectionType)value == ProtectionType.NoProtection ? AlarmSeverity.None : AlarmSeverity.Alarm, LocalizationManager.GetResource<String>(Armonia.Common.Localization.TextKeys.Instance.Protection.LocalizationSource, Armonia.Common.Localization.TextKeys.Instance.Protection.Key));
-				yield return new AlarmSentry(module.Channels[1].Protection, value => (ProtectionType)value == ProtectionType.NoProtection ? AlarmSeverity.None : AlarmSeverity.Alarm, LocalizationManager.GetResource<String>(Armonia.Common.Localization.TextKeys.Instance.Protection.LocalizationSource, Armonia.Common.Localization.TextKeys.Instance.Protection.Key));
+				}, LocalizationManager.GetResource<String>(AudioCommonTextKeys.Temperature.LocalizationSource, AudioCommonTextKeys.Temperature.Key));
+				yield return new AlarmSentry(module.Channels[0].Protection, value => (ProtectionType)value == ProtectionType.NoProtection ? AlarmSeverity.None : AlarmSeverity.Alarm, LocalizationManager.GetResource<String>(AudioCommonTextKeys.Protection.LocalizationSource, AudioCommonTextKeys.Protection.Key));
+				yield return new AlarmSentry(module.Channels[1].Protection, value => (ProtectionType)value == ProtectionType.NoProtection ? AlarmSeverity.None : AlarmSeverity.Alarm, LocalizationManager.GetResource<String>(AudioCommonTextKeys.Protection.LocalizationSource, AudioCommonTextKeys.Protection.Key));
 
 				if (HasKAESOP)
 				{
@@ -492,7 +493,7 @@ namespace DalroVio.Audio.Models.KSeries
 							// Only in Stereo routing does a missing signal on the selected AES3
 							// stream raise an alarm. The rear stream's presence (index 2) is not
 							// evaluated.
-							if ((aes3InputRouting == DalroVio.Audio.Common.KAESOP.AES3InputRouting.AES3_1 && !(Boolean)values[3]) || (aes3InputRouting == DalroVio.Audio.Common.KAESOP.AES3InputRouting.AES3_2 && !(Boolean)values[4]))
+							if ((aes3InputRouting == DalroVio.Audio.Common.KAESOP.AES3InputRouting.AES3A && !(Boolean)values[3]) || (aes3InputRouting == DalroVio.Audio.Common.KAESOP.AES3InputRouting.AES3B && !(Boolean)values[4]))
 							{
 								severity = AlarmSeverity.Alarm;
 							}
@@ -1334,7 +1335,7 @@ namespace DalroVio.Audio.Models.KSeries
 		protected override void disposeComponentsWrappers()
 		{
 			base.disposeComponentsWrappers();
-			m_testSysMutes.DisposeAndClear();
+			m_testSysMutes.DisposeAllThenClear();
 		}
 
 		protected override void initializeComponentsWrappers()
@@ -1409,7 +1410,7 @@ namespace DalroVio.Audio.Models.KSeries
 		#endregion
 
 		#region ISupportMainOutputMeters Members
-		protected override void InitializeMainOutputMeters(List<Common.Windows.Wrappers.MeterComponentWrapper> wrapperList)
+		protected override void InitializeMainOutputMeters(List<MeterComponentWrapper> wrapperList)
 		{
 			foreach (Module mod in this.Modules)
 			{
@@ -1436,7 +1437,7 @@ namespace DalroVio.Audio.Models.KSeries
 			{
 				PlotWrapper plotWrapper = new PlotWrapper("CH " + String.Join("-", module.Channels.Select(c => c.GlobalIndexForUser)));
 				PlotGroup temperatureGroup = new PlotGroup("", Colors.White);
-				temperatureGroup.Add(new PlotItem(LocalizationManager.GetResource<String>(Common.Localization.TextKeys.Instance.Temperature.LocalizationSource, Common.Localization.TextKeys.Instance.Temperature.Key), module.Temperature, Color.FromRgb(222, 182, 0)));
+				temperatureGroup.Add(new PlotItem(LocalizationManager.GetResource<String>(AudioCommonTextKeys.Temperature.LocalizationSource, AudioCommonTextKeys.Temperature.Key), module.Temperature, Color.FromRgb(222, 182, 0)));
 
 				plotWrapper.Add(temperatureGroup);
 
@@ -1444,11 +1445,11 @@ namespace DalroVio.Audio.Models.KSeries
 				{
 					Color channelColor = (Color)IndexToElementAtConverter.Default.Convert(ch.GlobalIndex, typeof(Color), Common.Windows.Resources.ChannelColors.ChannelPrimaryColors, System.Globalization.CultureInfo.InvariantCulture);
 
-					PlotGroup channelGroup = new PlotGroup(LocalizationManager.GetResource<String>(Common.Localization.TextKeys.Instance.Channel.LocalizationSource, Common.Localization.TextKeys.Instance.Channel.Key) + " " + ch.GlobalIndexForUser.ToString(), channelColor);
+					PlotGroup channelGroup = new PlotGroup(LocalizationManager.GetResource<String>(AudioCommonTextKeys.Channel.LocalizationSource, AudioCommonTextKeys.Channel.Key) + " " + ch.GlobalIndexForUser.ToString(), channelColor);
 
-					PlotItem voltagePlotItem = new PlotItem(LocalizationManager.GetResource<String>(Common.Localization.TextKeys.Instance.OutputVoltage.LocalizationSource, Common.Localization.TextKeys.Instance.OutputVoltage.Key), ch.OutputVoltage, Colors.CornflowerBlue);
+					PlotItem voltagePlotItem = new PlotItem(LocalizationManager.GetResource<String>(AudioCommonTextKeys.OutputVoltage.LocalizationSource, AudioCommonTextKeys.OutputVoltage.Key), ch.OutputVoltage, Colors.CornflowerBlue);
 					channelGroup.Add(voltagePlotItem);
-					channelGroup.Add(new PlotItem(LocalizationManager.GetResource<String>(Common.Localization.TextKeys.Instance.OutputCurrent.LocalizationSource, Common.Localization.TextKeys.Instance.OutputCurrent.Key), ch.OutputCurrent, Colors.Magenta));
+					channelGroup.Add(new PlotItem(LocalizationManager.GetResource<String>(AudioCommonTextKeys.OutputCurrent.LocalizationSource, AudioCommonTextKeys.OutputCurrent.Key), ch.OutputCurrent, Colors.Magenta));
 
 					// Peak voltage is divided by 1.41 to get RMS, then squared and halved and
 					// expressed in kW. For example, a generator maximum of 400 gives 400/1.41 ≈
@@ -1459,9 +1460,9 @@ namespace DalroVio.Audio.Models.KSeries
 					// The power sample is half the current-voltage product in kW. For example, 10
 					// A at 100 V gives 0.5 × 10 × 100 / 1000 = 0.5 kW. The plot range is 0 to
 					// maxPower.
-					channelGroup.Add(new PlotItem(LocalizationManager.GetResource<String>(Common.Localization.TextKeys.Instance.OutputPower.LocalizationSource, Common.Localization.TextKeys.Instance.OutputPower.Key), new AdvancedHistoryGenerator(ch.OutputCurrent, ch.OutputVoltage, (a, b) => 0.5 * a * b / 1000, 0, maxPower, UnitMeasure.KiloWatt),
+					channelGroup.Add(new PlotItem(LocalizationManager.GetResource<String>(AudioCommonTextKeys.OutputPower.LocalizationSource, AudioCommonTextKeys.OutputPower.Key), new AdvancedHistoryGenerator(ch.OutputCurrent, ch.OutputVoltage, (a, b) => 0.5 * a * b / 1000, 0, maxPower, UnitMeasure.KiloWatt),
 						Colors.SteelBlue));
-					channelGroup.Add(new PlotItem(LocalizationManager.GetResource<String>(Common.Localization.TextKeys.Instance.AvgLoadImpendance.LocalizationSource, Common.Localization.TextKeys.Instance.AvgLoadImpendance.Key), new HistoryGenerator<Double>(ch.LoadImpedance, 0, 25),
+					channelGroup.Add(new PlotItem(LocalizationManager.GetResource<String>(AudioCommonTextKeys.AvgLoadImpendance.LocalizationSource, AudioCommonTextKeys.AvgLoadImpendance.Key), new HistoryGenerator<Double>(ch.LoadImpedance, 0, 25),
 						Colors.DarkCyan));
 					plotWrapper.Add(channelGroup);
 				}
@@ -1494,14 +1495,14 @@ namespace DalroVio.Audio.Models.KSeries
 		{
 			get
 			{
-				// 80 and above maps to Disabled, 70 up to 80 maps to Low, and anything lower is
-				// Normal.
+				// 80 and above maps to Alarm, 70 up to 80 maps to Med (the warning band), and
+				// anything lower is Low, as for the modules.
 				if (Temperature.RemoteState >= KAmplifier.TemperatureHighThreshold)
-					return TemperatureState.Disabled;
+					return TemperatureState.Alarm;
 				else if (Temperature.RemoteState >= KAmplifier.TemperatureLowThreshold)
-					return TemperatureState.Low;
+					return TemperatureState.Med;
 				else
-					return TemperatureState.Normal;
+					return TemperatureState.Low;
 			}
 		}
 		double IProvideTemperatureThresholds.TemperatureWarningThreshold

@@ -14,6 +14,7 @@ using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.Operations;
 using DalroVio.Audio.Common.Operations.Grouping;
 using DalroVio.Audio.Common.Windows.Groups;
+using DalroVio.Audio.Models.Groups;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Entities.Firmware;
@@ -466,7 +467,7 @@ namespace DalroVio.Audio.Models.KSeries
 						}
 					}
 
-					if (generator.TryStartGeneration(data.ModelId, data.Id, true, out entry, out sameEntityCreatedInParallel))
+					if (generator.TryStartGeneration(data.ModelId, data.Id, true, out entry, out sameEntityCreatedInParallel, (Func<IEntity, bool>)null))
 					{
 						// The parallel-created entity keeps its own id, and the device id becomes
 						// an alias for it.
@@ -514,7 +515,7 @@ namespace DalroVio.Audio.Models.KSeries
 			var basicGroupData = data as BasicGroupData;
 			if (basicGroup != null && basicGroupData != null)
 			{
-				basicGroup.Name = basicGroupData.Name;
+				((IEntity)basicGroup).Name = basicGroupData.Name;
 				basicGroup.ProvideGain.EditableState = basicGroupData.OutputAttenuation;
 				basicGroup.Mute.EditableState = basicGroupData.IsMuted;
 				isFullyGenerated = true;
@@ -536,7 +537,7 @@ namespace DalroVio.Audio.Models.KSeries
 		{
 			switch (groupType)
 			{
-				case GroupDataType.BasicGroup:
+				case GroupDataType.Basic:
 					return GroupUniqueIds.BasicGroup;
 				default:
 					// An empty model id makes TryExtractData reject the group, so unsupported

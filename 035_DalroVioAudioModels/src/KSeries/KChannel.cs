@@ -346,7 +346,7 @@ namespace DalroVio.Audio.Models.KSeries
                 }
                 else if ((DateTime.Now - m_ReferenceLoadImpedanceStartTime) >= ReferenceLoadImpedanceStateDescriptor.Instance.ComputationDelay)
                 {
-                    ReferenceLoadImpedance.StopComputation();
+                    ReferenceLoadImpedance.StopComputation(false);
                 }
             }
 
@@ -455,11 +455,11 @@ namespace DalroVio.Audio.Models.KSeries
             IGroup group = null;
 
             //Managed "EditableState" property that relates to IBasicGroup.Mute component or IBasicGroup.ProvideGain component
-            if (e.PropertyName.Equals(nameof(DalroVio.Entities.Components.Base.Component<int>.EditableState)))
-                group = ((IComponent)sender).ParentOrDefault<IGroup>();
+            if (e.PropertyName.Equals(nameof(DalroVio.Entities.Components.Base.RemoteableComponent<int>.EditableState)))
+                group = ((IComponent)sender).ParentOrDefault<IComponentContainer>(container => container is IGroup) as IGroup;
             
             //Managed "Name" property that relates to IBasicGroup component
-            else if (e.PropertyName.Equals(nameof(DalroVio.Entities.BaseEntity.Name)))
+            else if (e.PropertyName.Equals(nameof(DalroVio.Entities.IEntity.Name)))
                 group = (IGroup)sender;
 
             // Triggers slot update only if either "EditableState" or "Name" was changed

@@ -18,6 +18,18 @@ namespace DalroVio.Audio.Models.KSeries
     /// </summary>
     public class KModule : Module
     {
+        #region Constructor
+
+        /// <summary>
+        /// A K module holds its channels in the order given (right, then left).
+        /// </summary>
+        public KModule(params KChannel[] channels)
+            : base(channels)
+        {
+        }
+
+        #endregion
+
         #region Public Properties
 
         /// <summary>

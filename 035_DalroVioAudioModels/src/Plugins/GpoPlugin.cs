@@ -6,9 +6,7 @@ using Armonia.Common.Events;
 using Armonia.Common.Events.Localization;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Generic;
-using DalroVio.Entities.Controllers;
-using DalroVio.Entities.Controllers.Generic;
-using DalroVio.Entities.Tokens;
+using DalroVio.Entities.Interfaces;
 using DalroVio.Entities.Windows;
 using DalroVio.Events;
 using DalroVio.Plugins;
@@ -202,12 +200,12 @@ namespace DalroVio.Audio.Models.Plugins
 
                            return false;
                        },
+                       (target, observable, property) => property.Equals(nameof(observable.RemoteState)),
                        observable => new object[] { channelGlobalIndex + 1,
                                                     observable.RemoteState,
                                                     ((GpoController)observable.Container).LoadImpedance.RemoteState,
                                                     ((GpoController)observable.Container).LoadImpedenceMinimum.EditableState,
                                                     ((GpoController)observable.Container).LoadImpedenceMaximum.EditableState    },
-                       (target, observable, property) => property.Equals(nameof(observable.RemoteState)),
                        snapshot =>
                        {
                            // Values[1] is the alarm's remote state, and index 0 is the one-based
@@ -260,12 +258,12 @@ namespace DalroVio.Audio.Models.Plugins
 
                            return false;
                        },
+                       (target, observable, property) => property.Equals(nameof(observable.RemoteState)),
                        observable => new object[] { channelGlobalIndex + 1,
                                                     observable.RemoteState,
                                                     ((GpoController)observable.Container).ToneInVoltage.RemoteState,
                                                     ((GpoController)observable.Container).ToneInputAmplitudeMinimum.EditableState,
                                                     ((GpoController)observable.Container).ToneInputAmplitudeMaximum.EditableState    },
-                       (target, observable, property) => property.Equals(nameof(observable.RemoteState)),
                        snapshot =>
                        {
                            // Values[1] is the input tone alarm state. The warning needs both that
@@ -315,12 +313,12 @@ namespace DalroVio.Audio.Models.Plugins
 
                            return false;
                        },
+                       (target, observable, property) => property.Equals(nameof(observable.RemoteState)),
                        observable => new object[] { channelGlobalIndex + 1,
                                                     observable.RemoteState,
                                                     ((GpoController)observable.Container).ToneOutVoltage.RemoteState,
                                                     ((GpoController)observable.Container).ToneOutputAmplitudeMinimum.EditableState,
                                                     ((GpoController)observable.Container).ToneOutputAmplitudeMaximum.EditableState    },
-                       (target, observable, property) => property.Equals(nameof(observable.RemoteState)),
                        snapshot =>
                        {
                            // Values[1] is the output tone alarm state. The warning needs both that

@@ -1,5 +1,5 @@
 using DalroVio.Audio.Models.KDSPSeries;
-using DalroVio.Audio.Models.KDSPSeries.Equalizers;
+using DalroVio.Audio.Models.Equalizers;
 using System;
 using System.Linq;
 using System.Windows;

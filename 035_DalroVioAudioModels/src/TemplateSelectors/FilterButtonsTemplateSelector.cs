@@ -1,4 +1,4 @@
-using DalroVio.Audio.Models.KDSPSeries.Equalizers;
+using DalroVio.Audio.Models.Equalizers;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using DalroVio.Audio.Models.KDSPSeries.Equalizers;
+using DalroVio.Audio.Models.Equalizers;
 
 namespace DalroVio.Audio.Models.TemplateSelectors
 {

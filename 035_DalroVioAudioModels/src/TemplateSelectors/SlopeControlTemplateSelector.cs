@@ -1,4 +1,5 @@
 using DalroVio.Audio.Common.Filters.Enums;
+using DalroVio.Audio.Models.InputEqualizer;
 using DalroVio.Audio.Models.KDSPSeries.InputEqualizer;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DalroVio.Audio.Common.InstallSys.Discovery;
 using DalroVio.Audio.Common.InstallSys.Statuses;
 using DalroVio.Audio.Windows.Scenes;
 using DalroVio.BaseImplementations;
@@ -32,6 +33,22 @@ namespace DalroVio.Audio.Windows.InstallSys
         public static InstallationSystemManager Instance => s_instance.Value;
 
         public ThreadSafeReadOnlyObservableCollection<Scene> Scenes => m_readOnlyScenes;
+
+        private InstSysRemoteDevice m_deployedServer;
+
+        /// <summary>
+        /// The installation-system server the project is deployed to; null when none is.
+        /// </summary>
+        public InstSysRemoteDevice DeployedServer
+        {
+            get { return m_deployedServer; }
+            set
+            {
+                if (ReferenceEquals(m_deployedServer, value)) return;
+                m_deployedServer = value;
+                OnPropertyChanged();
+            }
+        }
 
         public bool IsDeployed
         {

@@ -1,6 +1,7 @@
 using DalroVio.Audio.Common.InstallSys;
 using DalroVio.Audio.Common.InstallSys.Statuses;
 using DalroVio.Audio.Common.Windows.PhysicalEntities;
+using TouchPanelLogo = DalroVio.Audio.Common.PhysicalEntities.TouchPanelLogo;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;
@@ -36,6 +37,11 @@ namespace DalroVio.Audio.Windows.PhysicalEntities
         IProvidePhysicalEntityId,
         IProvideInstSysServerPort, ICanControlSubZones
     {
+        /// <summary>
+        /// The panel's name, as both IEntity and IProvideName give it.
+        /// </summary>
+        new string Name { get; set; }
+
         #region Components
 
         /// <summary>

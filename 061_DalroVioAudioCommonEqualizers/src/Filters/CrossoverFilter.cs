@@ -20,7 +20,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters;
 /// <summary>
 /// An editable digital crossover filter with the specified <see cref="StateDetailsEnum "/>.
 /// </summary>
-public class CrossoverFilter : EditableFilter, ICrossoverFilter
+public partial class CrossoverFilter : EditableFilter, ICrossoverFilter
 {
 	#region Internal Types
 

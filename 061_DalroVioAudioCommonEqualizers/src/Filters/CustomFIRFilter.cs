@@ -25,7 +25,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
     /// Editable FIR filter block whose sample rate, coefficients and coefficient count are pushed
     /// to the device as commands addressed by this block's path.
     /// </summary>
-    public class CustomFIRFilter : EditableFilter, ICustomFirFilter, ISupportDynamicTapsNumber, IProvideCustomFirLimitations
+    public partial class CustomFIRFilter : EditableFilter, ICustomFirFilter, ISupportDynamicTapsNumber, IProvideCustomFirLimitations
     {
         #region Fields
 

@@ -23,7 +23,7 @@ using IComponent = DalroVio.Entities.Components.IComponent;
 
 namespace DalroVio.Audio.Common.Equalizers.Filters
 {
-    public class DualRaisedCosineShelfFilter : EditableFilter, IDualRaisedCosineShelfFilter
+    public partial class DualRaisedCosineShelfFilter : EditableFilter, IDualRaisedCosineShelfFilter
     {
         public enum StateDetailsEnum
         {

@@ -68,33 +68,33 @@ namespace DalroVio.Audio.Common.Windows.Converters
             if (m_filter != null)
             {
                 var point = (System.Windows.Point)value;
-                // These seed the out arguments; the call below replaces them.
-                double cutFrequency = m_filter.FrequencyA.EditableState!.Value;
-                double shelfFrequency = m_filter.FrequencyB.EditableState!.Value;
-                double cutGain = m_filter.GainA.EditableState!.Value;
-                double shelfGain = m_filter.GainB.EditableState!.Value;
-                double cutSlope = m_filter.SlopeA.EditableState!.Value;
-                double shelfSlope = m_filter.SlopeB.EditableState!.Value;
+                // These seed the ref arguments; the call below replaces them.
+                double cutFrequency = m_filter.FrequencyA.EditableState;
+                double shelfFrequency = m_filter.FrequencyB.EditableState;
+                double cutGain = m_filter.GainA.EditableState;
+                double shelfGain = m_filter.GainB.EditableState;
+                double cutSlope = m_filter.SlopeA.EditableState;
+                double shelfSlope = m_filter.SlopeB.EditableState;
                 if (DualRaisedCosineShelf.TryGetParamsFromPivot(
                     (PivotType)parameter,
                     m_shelf,
-                    m_filter.Type.EditableState!.Value,
+                    m_filter.Type.EditableState,
                     DualRaisedCosineShelf.InternalCutoffGainThreshold,
                     point.ToGarsalinPoint(),
-                    out cutFrequency,
-                    out shelfFrequency,
-                    out cutGain,
-                    out shelfGain,
-                    out cutSlope,
-                    out shelfSlope))
+                    ref cutFrequency,
+                    ref shelfFrequency,
+                    ref cutGain,
+                    ref shelfGain,
+                    ref cutSlope,
+                    ref shelfSlope))
                     return new object[] {
                         Binding.DoNothing,
-                        (cutFrequency != m_filter.FrequencyA.EditableState!.Value ? cutFrequency  :  Binding.DoNothing),
-                        (shelfFrequency != m_filter.FrequencyB.EditableState!.Value? shelfFrequency :  Binding.DoNothing),
-                        (cutGain != m_filter.GainA.EditableState!.Value      ? cutGain      :  Binding.DoNothing),
-                        (shelfGain != m_filter.GainB.EditableState!.Value     ? shelfGain     :  Binding.DoNothing),
-                        (cutSlope != m_filter.SlopeA.EditableState!.Value    ? cutSlope     :  Binding.DoNothing),
-                        (shelfSlope != m_filter.SlopeB.EditableState!.Value   ? shelfSlope    :  Binding.DoNothing),
+                        (cutFrequency != m_filter.FrequencyA.EditableState ? cutFrequency  :  Binding.DoNothing),
+                        (shelfFrequency != m_filter.FrequencyB.EditableState? shelfFrequency :  Binding.DoNothing),
+                        (cutGain != m_filter.GainA.EditableState      ? cutGain      :  Binding.DoNothing),
+                        (shelfGain != m_filter.GainB.EditableState     ? shelfGain     :  Binding.DoNothing),
+                        (cutSlope != m_filter.SlopeA.EditableState    ? cutSlope     :  Binding.DoNothing),
+                        (shelfSlope != m_filter.SlopeB.EditableState   ? shelfSlope    :  Binding.DoNothing),
                         Binding.DoNothing };
             }
 

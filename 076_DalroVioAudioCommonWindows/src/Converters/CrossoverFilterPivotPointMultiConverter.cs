@@ -43,22 +43,22 @@ namespace DalroVio.Audio.Common.Windows.Converters
 
             var point = (System.Windows.Point)value;
             
-            var frequency = m_filter.Frequency.EditableState!.Value;
-            var slope = m_filter.Slope.EditableState!.Value;
+            var frequency = m_filter.Frequency.EditableState;
+            var slope = m_filter.Slope.EditableState;
             if (!Crossover.TryGetParamsFromPivot(
                 (PivotType)parameter,
-                m_filter.Alignment.EditableState!.Value,
+                m_filter.Alignment.EditableState,
                 m_filter.Kind,
                 point.ToGarsalinPoint(),
-                out frequency,
-                out slope))
+                ref frequency,
+                ref slope))
                 return new object[] { Binding.DoNothing, Binding.DoNothing, Binding.DoNothing, Binding.DoNothing };
             // Only changed frequency and slope values are written back; the alignment and filter
             // slots are left unchanged.
             return new object[] {
                 Binding.DoNothing,
-                (frequency != m_filter.Frequency.EditableState!.Value? frequency  :  Binding.DoNothing),
-                (slope != m_filter.Slope.EditableState!.Value? slope  :  Binding.DoNothing),
+                (frequency != m_filter.Frequency.EditableState? frequency  :  Binding.DoNothing),
+                (slope != m_filter.Slope.EditableState? slope  :  Binding.DoNothing),
                 Binding.DoNothing };
         }
     }

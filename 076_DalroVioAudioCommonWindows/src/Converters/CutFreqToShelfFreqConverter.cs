@@ -27,9 +27,9 @@ namespace DalroVio.Audio.Common.Windows.Converters
                     // The result is clamped to the 20 Hz–20 kHz range.
                     return DualRaisedCosineShelf.CoerceFrequency(DualRaisedCosineShelf.ShelfFreq2CutFreq(
                         baseValue,
-                        filter.GainA.EditableState!.Value,
-                        filter.SlopeA.EditableState!.Value,
-                        filter.Type.EditableState!.Value,
+                        filter.GainA.EditableState,
+                        filter.SlopeA.EditableState,
+                        filter.Type.EditableState,
                         DualRaisedCosineShelf.InternalCutoffGainThreshold
                         ), 20d, 20000d);
                 default: return baseValue;
@@ -54,9 +54,9 @@ namespace DalroVio.Audio.Common.Windows.Converters
                     // current cut frequency.
                     bool dir = (DualRaisedCosineShelf.CoerceFrequency(DualRaisedCosineShelf.CutFreqToShelfFreq(
                                    baseValue,
-                                   filter.GainA.EditableState!.Value,
-                                   filter.SlopeA.EditableState!.Value,
-                                   filter.Type.EditableState!.Value,
+                                   filter.GainA.EditableState,
+                                   filter.SlopeA.EditableState,
+                                   filter.Type.EditableState,
                                    DualRaisedCosineShelf.InternalCutoffGainThreshold), 20d, 20000d) - filter.FrequencyA.EditableState! >= 0);
                     do
                     {
@@ -64,9 +64,9 @@ namespace DalroVio.Audio.Common.Windows.Converters
                         temptCut = previuosFRrequency;
                         previuosFRrequency = DualRaisedCosineShelf.CoerceFrequency(DualRaisedCosineShelf.CutFreqToShelfFreq(
                                     baseValue,
-                                    filter.GainA.EditableState!.Value,
-                                    filter.SlopeA.EditableState!.Value,
-                                    filter.Type.EditableState!.Value,
+                                    filter.GainA.EditableState,
+                                    filter.SlopeA.EditableState,
+                                    filter.Type.EditableState,
                                     DualRaisedCosineShelf.InternalCutoffGainThreshold), 20d, 20000d);
                         // The clamp above keeps the value in range, so this exit does not trigger;
                         // the loop ends on the condition below.
@@ -77,9 +77,9 @@ namespace DalroVio.Audio.Common.Windows.Converters
                         }
                         shelf = DualRaisedCosineShelf.CoerceFrequency(DualRaisedCosineShelf.ShelfFreq2CutFreq(
                             previuosFRrequency,
-                            filter.GainA.EditableState!.Value,
-                            filter.SlopeA.EditableState!.Value,
-                            filter.Type.EditableState!.Value,
+                            filter.GainA.EditableState,
+                            filter.SlopeA.EditableState,
+                            filter.Type.EditableState,
                             DualRaisedCosineShelf.InternalCutoffGainThreshold), 20d, 20000d);
                         baseValue = DualRaisedCosineShelf.CoerceFrequency(FrequencyChanger.ApplyChange(baseValue, shelf > baseValue ? -1 : 1), 20d, 20000d);
                     } while ((dir ? shelf < prevValue : shelf > prevValue) && previuosFRrequency != temptCut);
@@ -98,7 +98,7 @@ namespace DalroVio.Audio.Common.Windows.Converters
                 m_filter = values[2] as IDualRaisedCosineShelfFilter;
             if (m_filter == null)
                 return Binding.DoNothing;
-            return Convert(m_filter, m_filter.FrequencyA.EditableState!.Value);
+            return Convert(m_filter, m_filter.FrequencyA.EditableState);
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)

@@ -41,8 +41,8 @@ namespace DalroVio.Audio.Common.Windows.Converters
 		{
 			internal static readonly StringBytesCountToBooleanConverter _GreaterThan = new StringBytesCountToBooleanConverter(Operation.GreaterThan);
 			internal static readonly StringBytesCountToBooleanConverter _GreaterEqualThan = new StringBytesCountToBooleanConverter(Operation.GreaterEqualThan);
-			internal static readonly StringBytesCountToBooleanConverter _LessThan = new StringBytesCountToBooleanConverter(Operation.LesserThan);
-			internal static readonly StringBytesCountToBooleanConverter _LessEqualThan = new StringBytesCountToBooleanConverter(Operation.LesserEqualThan);
+			internal static readonly StringBytesCountToBooleanConverter _LessThan = new StringBytesCountToBooleanConverter(Operation.LessThan);
+			internal static readonly StringBytesCountToBooleanConverter _LessEqualThan = new StringBytesCountToBooleanConverter(Operation.LessEqualThan);
 			internal static readonly StringBytesCountToBooleanConverter _Equal = new StringBytesCountToBooleanConverter(Operation.Equal);
 			internal static readonly StringBytesCountToBooleanConverter _NotEqual = new StringBytesCountToBooleanConverter(Operation.NotEqual);
 			internal static readonly StringBytesCountToBooleanConverter _InRange = new StringBytesCountToBooleanConverter(Operation.InRange);
@@ -85,8 +85,8 @@ namespace DalroVio.Audio.Common.Windows.Converters
 		{
 			internal static readonly StringBytesCountToVisibilityConverter _GreaterThan = new StringBytesCountToVisibilityConverter(Operation.GreaterThan);
 			internal static readonly StringBytesCountToVisibilityConverter _GreaterEqualThan = new StringBytesCountToVisibilityConverter(Operation.GreaterEqualThan);
-			internal static readonly StringBytesCountToVisibilityConverter _LesserThan = new StringBytesCountToVisibilityConverter(Operation.LesserThan);
-			internal static readonly StringBytesCountToVisibilityConverter _LesserEqualThan = new StringBytesCountToVisibilityConverter(Operation.LesserEqualThan);
+			internal static readonly StringBytesCountToVisibilityConverter _LesserThan = new StringBytesCountToVisibilityConverter(Operation.LessThan);
+			internal static readonly StringBytesCountToVisibilityConverter _LesserEqualThan = new StringBytesCountToVisibilityConverter(Operation.LessEqualThan);
 			internal static readonly StringBytesCountToVisibilityConverter _Equal = new StringBytesCountToVisibilityConverter(Operation.Equal);
 			internal static readonly StringBytesCountToVisibilityConverter _NotEqual = new StringBytesCountToVisibilityConverter(Operation.NotEqual);
 			internal static readonly StringBytesCountToVisibilityConverter _InRange = new StringBytesCountToVisibilityConverter(Operation.InRange);

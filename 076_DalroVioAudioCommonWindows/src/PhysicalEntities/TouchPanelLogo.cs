@@ -32,9 +32,9 @@ namespace DalroVio.Audio.Common.Windows.PhysicalEntities
         /// </summary>
         static TouchPanelLogo()
         {
-            NoLogo = new TouchPanelLogo(LocalizationManager.GetResource<string>(TextKeys.Instance.ScreenOff), TouchPanelLogoType.None.GetDescription(), TouchPanelLogoType.None);
-            DefaultLogo = new TouchPanelLogo(LocalizationManager.GetResource<string>(TextKeys.Instance.DefaultLogo), TouchPanelLogoType.Default.GetDescription(), TouchPanelLogoType.Default);
-            NameOnlyLogo = new TouchPanelLogo(LocalizationManager.GetResource<string>(TextKeys.Instance.NameOnly), TouchPanelLogoType.NameOnly.GetDescription(), TouchPanelLogoType.NameOnly);
+            NoLogo = new TouchPanelLogo(LocalizationManager.GetResource<string>(AudioCommonTextKeys.ScreenOff), TouchPanelLogoType.None.GetDescription(), TouchPanelLogoType.None);
+            DefaultLogo = new TouchPanelLogo(LocalizationManager.GetResource<string>(AudioCommonTextKeys.DefaultLogo), TouchPanelLogoType.Default.GetDescription(), TouchPanelLogoType.Default);
+            NameOnlyLogo = new TouchPanelLogo(LocalizationManager.GetResource<string>(AudioCommonTextKeys.NameOnly), TouchPanelLogoType.NameOnly.GetDescription(), TouchPanelLogoType.NameOnly);
         }
 
 

@@ -3,15 +3,10 @@ using System.ComponentModel.Composition;
 using Caliburn.Micro;
 
 using DalroVio.Audio.Common.Components;
-using DalroVio.Audio.Common.Equalizers.Nodes;
-using DalroVio.Audio.Common.Windows.Converters.Meters;
-using DalroVio.Graphics.Controls;
-using DalroVio.Graphics.Converters;
 using DalroVio.MVVM;
 using DalroVio.Entities;
 using DalroVio.Windows.Data;
 using DalroVio.BaseImplementations;
-using DalroVio.Audio.Entities.Blocks;
 using DalroVio.Audio.Common._Amplifier.Interfaces;
 
 namespace DalroVio.Audio.Common.Windows.ViewModels; 

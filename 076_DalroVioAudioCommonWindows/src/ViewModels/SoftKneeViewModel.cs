@@ -23,6 +23,11 @@ public class SoftKneeViewModel : BaseViewModel<SoftKnee> {
 
     public EnableViewModel Enable { get; private set; } = null!;
 
+    /// <summary>
+    /// False while the soft knee sits in a restricted block, so the view can disable it.
+    /// </summary>
+    public bool IsSupported => !Model.Restricted;
+
     protected override void DisposeComponents() {
         Threshold?.Dispose();
         Enable?.Dispose();

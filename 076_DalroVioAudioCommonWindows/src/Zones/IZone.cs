@@ -16,6 +16,10 @@ namespace DalroVio.Audio.Common.Windows.Zones {
         IInstSysSceneStatusAware<ZoneSceneStatus>,
         ICanBlockGain {
         /// <summary>
+        /// The zone's gain, as both IProvideRbGain and IProvideGain give it.
+        /// </summary>
+        new DalroVio.Entities.Components.Generic.IEditableComponent<double> ProvideGain { get; }
+        /// <summary>
         /// The currently active <see cref="ISourceEntity"/> patch. Assuming <see cref="ICanGoOutOfFlows.ShouldNotifyOutOfFlows"/> is implemented, there is no need to check for the correctness of this value. Having it means, it is not out of flow.
         /// </summary>
         ISourceEntity ActiveSource { get; set; }

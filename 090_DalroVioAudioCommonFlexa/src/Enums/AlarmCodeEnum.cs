@@ -89,5 +89,6 @@ namespace DalroVio.Audio.Common.Flexa.Enums
         AlarmCodeLotoLedEnable = 82,
         AlarmCodeRemoteMatch = 83,
         AlarmCodeFrontPanelChannelMuteAll = 84,
+        High_CorePowerLevel_reached,
     }
 }

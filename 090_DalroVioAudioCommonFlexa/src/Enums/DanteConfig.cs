@@ -13,5 +13,8 @@ namespace DalroVio.Audio.Common.Flexa.Enums
         _2Tx2Rx,
         [DanteConfigAttribute(4, 4)]
         _4Tx4Rx,
+        STEREO,
+        THREE_CHANNELS,
+        PARALLEL,
     }
 }

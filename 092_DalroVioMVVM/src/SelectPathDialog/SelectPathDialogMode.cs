@@ -10,7 +10,11 @@ namespace DalroVio.MVVM.SelectPathDialog {
         SelectFolder,
 
         // The name other callers give to OpenFile (one existing file).
-        File = OpenFile
+        File = OpenFile,
+
+        // The names 010's property editors give to OpenFile and SaveFile.
+        Open = OpenFile,
+        Save = SaveFile
     }
 
 }

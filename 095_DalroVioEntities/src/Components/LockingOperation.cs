@@ -32,5 +32,7 @@ public enum LockingOperation
     /// Name another version gives to <see cref="Get"/> when it reads the locking areas back to
     /// unlock them.
     /// </summary>
-    Unlock = Get
+    Unlock = Get,
+
+    LockDevices = 2
 }

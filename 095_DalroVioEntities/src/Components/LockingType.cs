@@ -29,7 +29,24 @@ namespace DalroVio.Entities.Components
         // value not given by the sources, numbered after the last plain member.
         Configurable = LockedChildrensWaitScanningEvent + 1,
         // The name 009's KDSP output equalizer gives to Hidden (locked and hidden).
-        LockedMandatory = Hidden
+        LockedMandatory = Hidden,
+        // The names 094's DSP4 gives to Hidden (a password hides the setting) and to Locked.
+        Password = Hidden,
+        Lock = Locked,
+        // Locking levels the KDSP models' damping and crossover-preview controls offer (values not given by
+        // the sources), and another version's name for Unlocked.
+        HardwareOnly = 7,
+        All = 8,
+        DisplayOnly = 9,
+        None = Unlocked,
+
+        // Names the Flexa V1 handler uses; no source gives their numbers (new values after the largest).
+        LockedManual = 10,
+        LockedHard = 11,
+        LockingHidden = 12,
+        ParameterLocking = 13
     }
+
+
 
 }

@@ -69,7 +69,12 @@ namespace DalroVio.Entities.Firmware
             var match = s_Pattern.Match(text.Trim());
             if (!match.Success)
             {
-                return false;
+                // A numeric part after '-' ("5.3.8-3041", the K controllers' form) is the build number.
+                match = s_Pattern.Match(text.Trim().Replace('-', '.'));
+                if (!match.Success)
+                {
+                    return false;
+                }
             }
 
             var parts = match.Groups[1].Value.Split('.');

@@ -12,10 +12,23 @@ namespace DalroVio.Audio.Common.DSP4.Commands
 
         public MemoryTypeEnum MemoryType { get; set; }
 
+        /// <summary>
+        /// The device numbers its preset slots from this offset: slot = preset id + 2.
+        /// </summary>
+        public const int PresetCountOffset = 2;
+
         public GetSpecificPreset(uint presetId, MemoryTypeEnum memoryType)
         {
             PresetId = presetId;
             MemoryType = memoryType;
+        }
+
+        /// <summary>
+        /// A user preset by id.
+        /// </summary>
+        public GetSpecificPreset(int presetId)
+            : this((uint)presetId, MemoryTypeEnum.User)
+        {
         }
     }
 }

@@ -16,6 +16,19 @@ namespace DalroVio.Network.Messages
         }
 
         public abstract byte[] Encode();
+
+        /// <summary>
+        /// Why the message was refused before sending; null while it may be sent.
+        /// </summary>
+        public string RejectReason { get; private set; }
+
+        /// <summary>
+        /// Refuses the message: the connection does not send it and reports it failed.
+        /// </summary>
+        public void Reject(string reason)
+        {
+            RejectReason = reason;
+        }
     }
 
     /// <summary>

@@ -28,5 +28,10 @@ namespace DalroVio.Audio.Common.Commands
         /// The value identifier.
         /// </value>
         public string ValueId { get; }
+
+        /// <summary>
+        /// The newer name of ValueId.
+        /// </summary>
+        public string Key => ValueId;
     }
 }

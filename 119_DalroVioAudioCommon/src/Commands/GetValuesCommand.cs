@@ -17,6 +17,11 @@ namespace DalroVio.Audio.Common.Commands
         public string[] ValueIds { get; }
 
         /// <summary>
+        /// The newer name of ValueIds.
+        /// </summary>
+        public string[] Keys => ValueIds;
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="GetValuesCommand" /> class.
         /// </summary>
         /// <param name="valueIds">The value ids.</param>

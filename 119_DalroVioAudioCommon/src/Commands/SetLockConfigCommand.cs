@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 
@@ -76,6 +77,23 @@ namespace DalroVio.Audio.Common.Commands
         /// Indicates if additional access keys (KEY*) should be read
         /// </summary>
         public bool ReadSingleKeys { get; private set; }
+
+        /// <summary>
+        /// Unique id of the device whose locks change; null for the device the command is sent to.
+        /// </summary>
+        public string Target { get; set; }
+
+        /// <summary>
+        /// The locking changes the command carries: one set, each of its keys with its mode
+        /// (unlocked when it has none).
+        /// </summary>
+        public IEnumerable<IEnumerable<LockingChange>> AllChanges
+        {
+            get
+            {
+                yield return DeviceKeys.Select(key => new LockingChange(new LockableAttribute(key), Mode ?? LockingType.Unlocked)).ToList();
+            }
+        }
 
         /// <inheritdoc />
         public override string CommandId => base.CommandId + this.DeviceKey;

@@ -33,5 +33,18 @@ public enum PortProtocol {
     /// The Ethernet bridge of an Adau amplifier (value not given by the sources).
     /// </summary>
     kAESOPoverEthernetLantronix = 5,
+
+    // The DSP4 board's network interface (094); value not given by the sources.
+    Channel1 = 6,
+
+    /// <summary>
+    /// The Ethernet port of a Flexa amplifier, which carries control and Dante routing (value not given by the sources).
+    /// </summary>
+    RoutingDante,
+
+    /// <summary>
+    /// The name the Flexa entity uses for Aes67.
+    /// </summary>
+    AES67 = Aes67,
 }
 

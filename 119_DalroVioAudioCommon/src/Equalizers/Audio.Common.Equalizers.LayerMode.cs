@@ -30,5 +30,8 @@ public enum LayerMode : byte {
     /// Layer that the groups' equalizers bypass (value not given by the sources).
     /// </summary>
     GroupsBypass,
+
+    // 094's DSP4 input equalizer name for a layer that does nothing.
+    ByPass = Off,
 }
 

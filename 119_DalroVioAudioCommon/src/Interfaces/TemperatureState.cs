@@ -8,6 +8,18 @@ namespace DalroVio.Audio.Common.Interfaces
         Low,
         Med,
         High,
-        Alarm
+        Alarm,
+
+        // 094's DSP4 names for the three levels.
+        Normal = Low,
+        LogicalSafeMode = Med,
+        HighTemperature = High,
+
+        // The other version's names for the four levels (076's TempStateToBrushConverter).
+        Ok = Low,
+        Warning = Med,
+        CutOff = High,
+        Shutdown = Alarm
     }
+
 }

@@ -27,7 +27,13 @@ namespace DalroVio.Audio.Common.KDSP
         [Description("Channel 8")]
         Channel8,
         [Description("Global")]
-        Global
+        Global,
+
+        // The DSP4's single input as 094's input equalizer names it (values not given by the sources).
+        First,
+        Main,
+        Master,
+        BOTH
 
     }
 }

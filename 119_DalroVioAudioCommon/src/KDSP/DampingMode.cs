@@ -16,8 +16,14 @@ namespace DalroVio.Audio.Common.KDSP
         Manual = 1,
         Enabled = Manual,
         Disabled = Off,
+        // 094's DSP4 names for the same pair.
+        NoDamping = Off,
+        Damping_OverDampedResponse = Manual,
         [Description("Simulated damping")]
         SimulatedDamping = 2,
+        Ultra = 3,
+        On = Manual,
+
     }
 
 }

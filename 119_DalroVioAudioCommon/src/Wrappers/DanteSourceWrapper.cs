@@ -71,7 +71,7 @@ namespace DalroVio.Audio.Common.Wrappers
         void TappingStatus_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // Only RemoteState is mirrored. Other RxStatus changes are ignored.
-            if (e.PropertyName == nameof(RxStatus.RemoteState))
+            if (e.PropertyName == nameof(Source.TappingStatus.RemoteState))
                 UpdateTappingStatus();
         }
 

@@ -114,4 +114,12 @@ public static class ArrayExtensions
 	public static ReadOnlyCollection<T> AsReadOnly<T>(this T[] current) {
 		return Array.AsReadOnly(current);
 	}
+
+	/// <summary>
+	/// Searches the sorted array for the value: its index, or the bitwise complement of the index
+	/// of the first larger item when it is not found (Array.BinarySearch).
+	/// </summary>
+	public static int BinarySearch<T>(this T[] current, T value) {
+		return Array.BinarySearch(current, value);
+	}
 }

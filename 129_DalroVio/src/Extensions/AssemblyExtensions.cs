@@ -82,4 +82,25 @@ public static class AssemblyExtensions
 	public static bool HasCustomAttribute<T>(this Assembly assembly) where T : Attribute {
 		return assembly.IsDefined(typeof(T), false);
 	}
+
+	/// <summary>
+	/// Copies the embedded resource to a new file of the application's temporary folder with the
+	/// given extension; false (and a null path) when the assembly holds no such resource.
+	/// </summary>
+	public static bool ExtractEmbeddedResource(this Assembly assembly, string resourceName, out string tempFilePath, string fileExtension) {
+		tempFilePath = null;
+		using (var resource = assembly.GetManifestResourceStream(resourceName)) {
+			if (resource == null) {
+				return false;
+			}
+
+			var path = DalroVio.IO.TempManager.GetUniqueTempFileName(fileExtension);
+			using (var file = File.Create(path)) {
+				resource.CopyTo(file);
+			}
+
+			tempFilePath = path;
+			return true;
+		}
+	}
 }

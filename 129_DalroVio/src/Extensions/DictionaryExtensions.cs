@@ -12,6 +12,15 @@ public static class DictionaryExtensions
 	}
 
 	/// <summary>
+	/// Adds each item under its key into this dictionary and returns it; a later item replaces an earlier one.
+	/// </summary>
+	public static Dictionary<TKey, TValue> Concat<TKey, TValue, TItem>(this Dictionary<TKey, TValue> current, IEnumerable<TItem> items, Func<TItem, TKey> keySelector, Func<TItem, TValue> valueSelector) {
+		foreach (var item in items)
+			current[keySelector(item)] = valueSelector(item);
+		return current;
+	}
+
+	/// <summary>
 	/// Adds the value under the key unless the key is there already; true when it was added.
 	/// </summary>
 	public static bool AddIfNotExist<TKey, TValue>(this IDictionary<TKey, TValue> current, TKey key, TValue value) {

@@ -41,6 +41,19 @@ public static class IEnumerableExtensions
 	}
 
 	/// <summary>
+	/// A dictionary of the items the key selector takes, by their key; a later item with the same key replaces the
+	/// earlier one.
+	/// </summary>
+	public static Dictionary<TKey, TValue> ToDictionaryWhere<TSource, TKey, TValue>(this IEnumerable<TSource> current, WhereSelector<TSource, TKey> keySelector, Func<TSource, TValue> valueSelector) {
+		var result = new Dictionary<TKey, TValue>();
+		foreach (var item in current) {
+			if (keySelector(item, out var key))
+				result[key] = valueSelector(item);
+		}
+		return result;
+	}
+
+	/// <summary>
 	/// The items the selector takes whose projection also satisfies the predicate.
 	/// </summary>
 	public static IEnumerable<TSource> WhereSelectWhere<TSource, TResult>(this IEnumerable<TSource> current, WhereSelector<TSource, TResult> selector, Func<TResult, bool> predicate) {

@@ -48,5 +48,22 @@ namespace DalroVio.Interfaces
         /// The cloud's time of the last change of the open version, as the project was loaded or last saved.
         /// </summary>
         DateTime LastModifiedDateTime { get; set; }
+
+        /// <summary>
+        /// Whether the views hosts list leaves out this PC.
+        /// </summary>
+        bool ExcludeLocalHost { get; set; }
+
+        /// <summary>
+        /// The column the views hosts list is sorted by.
+        /// </summary>
+        int ViewsHostsSort { get; set; }
+
+        bool ViewsHostsIsSortAsc { get; set; }
+
+        /// <summary>
+        /// Whether the views hosts tab is shown.
+        /// </summary>
+        bool IsShownViewsHostTab { get; set; }
     }
 }

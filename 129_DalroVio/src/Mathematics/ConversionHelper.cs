@@ -30,7 +30,7 @@ namespace DalroVio.Mathematics
         /// <summary>
         /// Linear amplitude ratio to dB: 1 is 0 dB, 0 is negative infinity.
         /// </summary>
-        public static double LinearToDB(double linear) => 20.0 * Math.Log10(linear);
+        public static double LinearToDB(this double linear) => 20.0 * Math.Log10(linear);
 
         /// <summary>
         /// Power ratio in dB to linear: 10 dB is 10.

@@ -7,7 +7,12 @@ namespace DalroVio.Audio.Entities.Enums
     {
         Offline,
         Emulation,
-        Deployed
+        Deployed,
+
+        // The names 010's installation views give to Emulation: the system run by this PC, whose
+        // local web server serves the views.
+        Managed = Emulation,
+        Demo = Emulation
     }
 
     /// <summary>
@@ -21,7 +26,10 @@ namespace DalroVio.Audio.Entities.Enums
         MultimediaMode,
         PA,
         Performance,
-        Design
+        Design,
+
+        // The name 010's installation views give to Installation (the project whose views they design).
+        Project = Installation
     }
 
 

@@ -37,6 +37,10 @@ public interface IAudioSystemManagementService
     bool ResetAudioSystem(bool prompt);
     Task<bool> ResetAudioSystemAsync();
     void ResetEntityStatusTree(IEntity target, bool setBusy, bool skipMessages);
+    void ImportEntityStatusTree(IEntity target);
+    void ExportEntityStatusTree(string path = null, params IEntity[] entities);
+    void ImportStatusTree(string tag, IComponentContainer target);
+    void ExportStatusTree(string tag, IComponentContainer source);
 
     void LoadAudioSystemStatus(string path = null, LoadAudioSystemOptions options = null);
     void LoadAudioSystemFromCloud(Guid projectId, Guid? versionId = null, LoadAudioSystemOptions options = null);

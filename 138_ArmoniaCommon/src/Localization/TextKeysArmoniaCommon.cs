@@ -48,6 +48,8 @@ namespace Armonia.Common.Localization
 
         public static TextKey SendToPowersoft { get { return getKey("MESSAGEBOX_SendToPowersoft"); } }
 
+        public static TextKey SendToGarsalin => SendToPowersoft;
+
         public static TextKey MoveToAnotherRoom { get { return getKey("CONTEXTMENU_MoveToAnotherRoom"); } }
 
         public static TextKey PresetLockedAndCantBeStored { get { return getKey("MSG_PresetLockedAndCantBeStored"); } }

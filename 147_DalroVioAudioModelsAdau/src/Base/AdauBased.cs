@@ -52,6 +52,7 @@ using PropertyChangingEventArgs = System.ComponentModel.PropertyChangingEventArg
 #if IOS
 using OperationCanceledException = System.Threading.Tasks.TaskCanceledException;
 #endif
+using Constants = DalroVio.Audio.Entities.Presets.Constants;
 
 namespace DalroVio.Audio.Models.Adau.Base
 {
@@ -416,6 +417,7 @@ namespace DalroVio.Audio.Models.Adau.Base
             Register(typeof(UpdateDeviceNameOperation), UpdateNameOperationHandler);
             Register(typeof(UpdatePowerSupplyStatusOperation), UpdatePowerSupplyStatusOperationHandler);
             Register(typeof(GetSlotLockingOperation), GetSlotLockingOperationHandler);
+            Register(typeof(UpdateCurrentPresetAvailabilityTableOperation), UpdateCurrentPresetAvailabilityTableOperationHandler);
         }
         private bool UpdateDiscoveryInfoOperationHandler(Operation operation)
         {
@@ -857,7 +859,7 @@ namespace DalroVio.Audio.Models.Adau.Base
                 if (!PresetEntry.ValidatePresetData(resultingPresetEntry.ToArray()))
                 {
                     LogManager.WriteError("Preset binary received from device [" + Name + "] module [" + moduleIndex + "] is corrupt.");
-                    ForceInitialization();
+                    ForceInitialization(0);
                     return;
                 }
 
@@ -1097,9 +1099,9 @@ namespace DalroVio.Audio.Models.Adau.Base
         {
             new MSeries.MModelFamily().ID,
             new MSeries.MMModelFamily().ID,
-            new MSeries.MHModelFamily().ID, new MDModelFamily().ID,
-            new MQModelFamily().ID, new MDHModelFamily().ID,
-            new MQHModelFamily().ID
+            new MSeries.MHModelFamily().ID, new MSeries.BaseMDModel.MDModelFamily().ID,
+            new MSeries.BaseMQModel.MQModelFamily().ID, new MSeries.BaseMDHModel.MDHModelFamily().ID,
+            new MSeries.BaseMQHModel.MQHModelFamily().ID
         };
 
         private readonly int[] DigiModFamilyIds =
@@ -2006,7 +2008,7 @@ namespace DalroVio.Audio.Models.Adau.Base
             {
                 return CanPasteResult.Warning;
             }
-            entity.SetStatusTree(srcEntity, true, false, StatusOperation.FromMemoryForView);
+            entity.SetStatusTree(srcEntity, true, false, operation: StatusOperation.FromMemoryForView);
 
             if (AdauDspType != entity.AdauDspType)
             {

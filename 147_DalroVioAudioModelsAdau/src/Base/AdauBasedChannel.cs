@@ -29,7 +29,7 @@ namespace DalroVio.Audio.Models.Adau.Base
     /// </summary>
     public class AdauBasedChannel : FeatureableDynamicComponentContainer,
         IAccessManagedObject, ISupportGlobalIndex, INotifyChildreStatusSet, IProvideOverallMute, ISupportBaseStatusValidation, ISupportWsMute,
-        IProvideOutputMute, IProvideId, ICheckCanCopyStatus, ICheckCanExportStatus, ICheckCanImportStatus, ICheckCanPasteStatus
+        IProvideOutputMute, IProvideId, DalroVio.Entities.Interfaces.IProvideOverallMute, ICheckCanCopyStatus, ICheckCanExportStatus, ICheckCanImportStatus, ICheckCanPasteStatus
     {
         #region Constants
 
@@ -467,7 +467,7 @@ namespace DalroVio.Audio.Models.Adau.Base
 
         bool CheckFamily(int familyId)
         {
-            var c = this.Parent as AdauBasedModule;
+            var c = GetParent() as AdauBasedModule;
             return c != null && c.Device.CheckFamily(familyId);
         }
 
@@ -491,7 +491,7 @@ namespace DalroVio.Audio.Models.Adau.Base
         public bool IsEditable
         {
             // Editability is decided by the access-control check for write access on this object.
-            get { return ((IAccessManagedObject)this).Check(Access.Write); }
+            get { return ((IAccessManagedObject)this).Check((int)AccessModes.Write); }
         }
 
         #endregion
@@ -515,7 +515,7 @@ namespace DalroVio.Audio.Models.Adau.Base
 
         public void onChildrenStatusSet()
         {
-            var m = this.Parent as AdauBasedModule;
+            var m = GetParent() as AdauBasedModule;
             if (m != null)
                 m.RefreshUIFromDefinitionTable();
         }
@@ -526,7 +526,7 @@ namespace DalroVio.Audio.Models.Adau.Base
 
         #endregion
 
-        public AdauBasedModule Module { get {  return this.Parent as AdauBasedModule; } set { SetParent(value); } }
+        public AdauBasedModule Module { get {  return GetParent() as AdauBasedModule; } set { SetParent(value); } }
 
         #region GpoController
 

@@ -91,7 +91,7 @@ namespace DalroVio.Audio.Models.Adau.Base
         /// The gain component of this channel is a getter for the gain coming from the output equalizer.
         /// The setter couldn't be overridden by design.
         /// </summary>
-        public IRemoteableComponent<double> Gain => OutputEqualizer.Gain;
+        public IRemoteableComponent<double> Gain => (IRemoteableComponent<double>)OutputEqualizer.Gain;
 
         #endregion
 
@@ -113,7 +113,7 @@ namespace DalroVio.Audio.Models.Adau.Base
         /// </summary>
         /// <param name="values">The list of mutes.</param>
         /// <returns>The severity of the merged mutes.</returns>
-        AlarmSeverity MergedMuteSentry(object values) => values is object?[] lmutes && lmutes.OfType<bool>().Any(b => b) ? Alarms.Triggered : Alarms.Ok;
+        AlarmSeverity MergedMuteSentry(object values) => values is object?[] lmutes && lmutes.OfType<bool>().Any(b => b) ? AlarmSeverity.Alarm : AlarmSeverity.None;
 
         /// <summary>
         /// Updates the meters and the signal presence of this channel.
@@ -177,7 +177,7 @@ namespace DalroVio.Audio.Models.Adau.Base
             // The four sources are watched in this order with one property name each: the three
             // editable mutes by EditableState, the module mute by RemoteState. Any of them true
             // raises the merged alarm.
-            m_MergedMute = new AlarmSentry(new INotifyPropertyChanged[] { Mute, OutputEqualizer.Mute, inputEqualizerMute, Module.Mute }, new string[] { nameof(DalroVio.Entities.Components.Base.EditableComponent<object>.EditableState), nameof(DalroVio.Entities.Components.Base.EditableComponent<object>.EditableState), nameof(DalroVio.Entities.Components.Base.EditableComponent<object>.EditableState), "RemoteState" }, MergedMuteSentry);
+            m_MergedMute = new AlarmSentry(new INotifyPropertyChanged[] { Mute, OutputEqualizer.Mute, inputEqualizerMute, Module.Mute }, new string[] { nameof(DalroVio.Entities.Components.Base.EditableComponent<object>.EditableState), nameof(DalroVio.Entities.Components.Base.EditableComponent<object>.EditableState), nameof(DalroVio.Entities.Components.Base.EditableComponent<object>.EditableState), "RemoteState" }, MergedMuteSentry, nameof(m_MergedMute));
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ using DalroVio.Audio.Controls;
 using DalroVio.Audio.Windows;
 using DalroVio.Audio;
 using DalroVio.Adau;
+using DalroVio.Audio.Entities.Presets;
 using System;
 #endregion
 

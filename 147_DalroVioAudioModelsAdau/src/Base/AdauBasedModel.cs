@@ -133,13 +133,13 @@ public abstract partial class AdauBasedModel : BaseRemoteableEntityModel, ICompo
 
     protected override void InitializePeriodicInvokes()
     {
-        AddPeriodicInvoke(new PeriodicInvokeCommandData(new GetDeviceStatusCommand(), RemoteableEntity.DefaultCanInvokePredicate,
+        AddPeriodicInvoke(new PeriodicInvokeCommandData(new GetDeviceStatusCommand(0), RemoteableEntity.DefaultCanInvokePredicate,
             m_minGetStatusDelay));
 
-        AddPeriodicInvoke(new PeriodicInvokeCommandData(new GetVUMeterCommand(), RemoteableEntity.DefaultCanInvokePredicate,
+        AddPeriodicInvoke(new PeriodicInvokeCommandData(new GetVUMeterCommand(0), RemoteableEntity.DefaultCanInvokePredicate,
             m_minGetMetersDelay));
 
-        AddPeriodicInvoke(new PeriodicInvokeCommandData(new GetPowerSupplyStatusCommand(), RemoteableEntity.DefaultCanInvokePredicate,
+        AddPeriodicInvoke(new PeriodicInvokeCommandData(new GetPowerSupplyStatusCommand(0), RemoteableEntity.DefaultCanInvokePredicate,
             m_minGetPowerSupplyDelay));
     }
 
@@ -265,7 +265,7 @@ public abstract partial class AdauBasedModel : BaseRemoteableEntityModel, ICompo
 
             Console.WriteLine($"Sending FW to {entity.CommunicationAddress.Address}");
 
-            var result = entity.ExecuteSync(new UpdateFirmwareCommand(sourceArrayA), out Operation _);
+            var result = entity.ExecuteSync(new UpdateFirmwareCommand(sourceArrayA, 0), out Operation _);
 
             return result;
         }

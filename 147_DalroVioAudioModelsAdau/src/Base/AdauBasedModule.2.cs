@@ -18,6 +18,7 @@ using InputParametricFilter = DalroVio.Audio.Models.Adau.Base.InputEqualizer.Par
 using OutputParametricFilter = DalroVio.Audio.Models.Adau.Base.OutputEqualizer.ParametricFilter;
 using OutputCrossoverFilter = DalroVio.Audio.Models.Adau.Base.OutputEqualizer.CrossoverFilter;
 using FreqShapeParametricFilter = DalroVio.Audio.Models.Adau.Base.FreqShapeEqualizer.ParametricFilter;
+using CrossoverFilterKind = DalroVio.Audio.Common.Filters.Enums.CrossoverFilterKind;
 
 namespace DalroVio.Audio.Models.Adau.Base;
 

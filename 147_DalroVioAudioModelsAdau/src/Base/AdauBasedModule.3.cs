@@ -186,11 +186,11 @@ namespace DalroVio.Audio.Models.Adau.Base
                     // With the input tone alarm disabled, the alarm threshold is pinned to the
                     // lowest value the range allows so it cannot trigger; the casts throw if the
                     // state details are not ranged doubles.
-                    var tmpValue = tmpBool ? gpio.ToneInputAmplitudeMinimum.EditableState : ((RangedStateDetails<double>)((NumericalChangeableStateDetails)gpio.ToneInputAmplitudeMinimum.StateDetails)).Minimum;
+                    var tmpValue = tmpBool ? gpio.ToneInputAmplitudeMinimum.EditableState : ((DalroVio.Entities.Components.Generic.IRangedStateDetails<double>)((NumericalChangeableStateDetails)gpio.ToneInputAmplitudeMinimum.StateDetails)).Minimum;
                     parameters.Add(new SetPtDetectVinThDspParameters((uint)Index, channelId, ThresholdType.AlarmType, tmpValue, DefinitionTableInfo));
                     // Likewise the clipping threshold is pinned to the range maximum when the
                     // alarm is disabled.
-                    tmpValue = tmpBool ? gpio.ToneInputAmplitudeMaximum.EditableState : ((RangedStateDetails<double>)((NumericalChangeableStateDetails)gpio.ToneInputAmplitudeMaximum.StateDetails)).Maximum;
+                    tmpValue = tmpBool ? gpio.ToneInputAmplitudeMaximum.EditableState : ((DalroVio.Entities.Components.Generic.IRangedStateDetails<double>)((NumericalChangeableStateDetails)gpio.ToneInputAmplitudeMaximum.StateDetails)).Maximum;
                     parameters.Add(new SetPtDetectVinThDspParameters((uint)Index, channelId, ThresholdType.ClippingType, tmpValue, DefinitionTableInfo));
                     parameters.Add(new SetPtDetectVinFilterDspParameters((uint)Index, channelId, gpio.ToneInputFrequency.EditableState, DefinitionTableInfo));
 
@@ -209,9 +209,9 @@ namespace DalroVio.Audio.Models.Adau.Base
                     parameters.Add(new SetPtDetectIoutFilterDspParameters((uint)Index, channelId, gpio.ToneOutputFrequency.EditableState, DefinitionTableInfo));
                     
                     tmpBool = gpio.ToneOutputAlarmEnable.EditableState;
-                    tmpValue = tmpBool ? gpio.ToneOutputAmplitudeMinimum.EditableState : ((RangedStateDetails<double>)((NumericalChangeableStateDetails)gpio.ToneOutputAmplitudeMinimum.StateDetails)).Minimum;
+                    tmpValue = tmpBool ? gpio.ToneOutputAmplitudeMinimum.EditableState : ((DalroVio.Entities.Components.Generic.IRangedStateDetails<double>)((NumericalChangeableStateDetails)gpio.ToneOutputAmplitudeMinimum.StateDetails)).Minimum;
                     parameters.Add(new SetPtDetectVoutThDspParameters((uint)Index, channelId, ThresholdType.AlarmType, tmpValue, DefinitionTableInfo));
-                    tmpValue = tmpBool ? gpio.ToneOutputAmplitudeMaximum.EditableState : ((RangedStateDetails<double>)((NumericalChangeableStateDetails)gpio.ToneOutputAmplitudeMaximum.StateDetails)).Maximum;
+                    tmpValue = tmpBool ? gpio.ToneOutputAmplitudeMaximum.EditableState : ((DalroVio.Entities.Components.Generic.IRangedStateDetails<double>)((NumericalChangeableStateDetails)gpio.ToneOutputAmplitudeMaximum.StateDetails)).Maximum;
                     parameters.Add(new SetPtDetectVoutThDspParameters((uint)Index, channelId, ThresholdType.ClippingType, tmpValue, DefinitionTableInfo));
 
                     var tmpBool2 = gpio.LoadImpedanceAlarmEnable.EditableState;
@@ -219,12 +219,12 @@ namespace DalroVio.Audio.Models.Adau.Base
                     // to the lowest tone amplitude over the largest allowed minimum impedance, the
                     // lowest current the ranges allow; values are current as amplitude divided by
                     // impedance.
-                    tmpValue = tmpBool2 ? gpio.ToneOutputAmplitude.EditableState / gpio.LoadImpedenceMaximum.EditableState : ((RangedStateDetails<double>)((NumericalChangeableStateDetails)gpio.ToneOutputAmplitude.StateDetails)).Minimum / ((RangedStateDetails<double>)((NumericalChangeableStateDetails)gpio.LoadImpedenceMinimum.StateDetails)).Maximum;
+                    tmpValue = tmpBool2 ? gpio.ToneOutputAmplitude.EditableState / gpio.LoadImpedenceMaximum.EditableState : ((DalroVio.Entities.Components.Generic.IRangedStateDetails<double>)((NumericalChangeableStateDetails)gpio.ToneOutputAmplitude.StateDetails)).Minimum / ((DalroVio.Entities.Components.Generic.IRangedStateDetails<double>)((NumericalChangeableStateDetails)gpio.LoadImpedenceMinimum.StateDetails)).Maximum;
                     // Dividing by the minimum impedance gives the highest current, so this is the
                     // clipping threshold; with amplitude 2 and impedances 4 to 8, alarm is 2/8 =
                     // 0.25 and clipping is 2/4 = 0.5. A zero impedance state gives an infinite or
                     // NaN threshold rather than an exception, since this is double division.
-                    var tmpValue2 = tmpBool2 ? gpio.ToneOutputAmplitude.EditableState / gpio.LoadImpedenceMinimum.EditableState : ((RangedStateDetails<double>)((NumericalChangeableStateDetails)gpio.ToneOutputAmplitude.StateDetails)).Maximum / ((RangedStateDetails<double>)((NumericalChangeableStateDetails)gpio.LoadImpedenceMaximum.StateDetails)).Minimum;
+                    var tmpValue2 = tmpBool2 ? gpio.ToneOutputAmplitude.EditableState / gpio.LoadImpedenceMinimum.EditableState : ((DalroVio.Entities.Components.Generic.IRangedStateDetails<double>)((NumericalChangeableStateDetails)gpio.ToneOutputAmplitude.StateDetails)).Maximum / ((DalroVio.Entities.Components.Generic.IRangedStateDetails<double>)((NumericalChangeableStateDetails)gpio.LoadImpedenceMaximum.StateDetails)).Minimum;
                     // Current thresholds are added clipping first, then alarm, the reverse of the
                     // voltage thresholds above; keep this order if the receiver depends on
                     // position.

@@ -33,6 +33,7 @@ namespace DalroVio.Audio.Models.Adau.Base
     using Components;
     using DalroVio.Entities.Components;
     using DalroVio.Audio.Common.Equalizers;
+    using ILayer = DalroVio.Audio.Common.Equalizers.Interfaces.ILayer;
 
     public partial class AdauBasedModule : FeatureableDynamicComponentContainer, IFirmwareVersionsAwareComponentContainer, ISupportChannelsLinking, ISupportCurrentPresetId, IModule
     {
@@ -68,18 +69,18 @@ namespace DalroVio.Audio.Models.Adau.Base
                     var memoryStream = new MemoryStream();
 
                     var setMonoMixDspParamCommand = new SetMonoMixDspParameters(
-                        module: (uint)this.Index,
-                        monoMix: this.MonoMix.EditableState,
-                        definitionTableInfo: this.DefinitionTableInfo);
+                        moduleId: (uint)this.Index,
+                        enable: this.MonoMix.EditableState,
+                        definitionTable: this.DefinitionTableInfo);
 
                     AdauHelper.GetMonoMixDspParameters(
-                        command: setMonoMixDspParamCommand,
-                        memoryStream: memoryStream,
-                        definitionTable: setMonoMixDspParamCommand.DefinitionTable);
+                        cmd: setMonoMixDspParamCommand,
+                        stream: memoryStream,
+                        defTable: setMonoMixDspParamCommand.DefinitionTable);
 
                     WriteParameters(
-                        parameters: memoryStream,
-                        data: binaryData);
+                        stream: memoryStream,
+                        destination: binaryData);
                 }
 
                 // Channel numbering starts at zero here and is incremented before first use.
@@ -100,15 +101,15 @@ namespace DalroVio.Audio.Models.Adau.Base
                     {
                         var memoryStream = new MemoryStream();
                         var muteParamCommand = new SetMuteDspParameters(
-                            module: (uint)this.Index,
-                            channel: channelId,
-                            mute_: ((AdauBasedChannelMeter)channel).Mute.EditableState,
-                            definitionTableInfo: this.DefinitionTableInfo);
+                            moduleId: (uint)this.Index,
+                            channelId: channelId,
+                            value: ((AdauBasedChannelMeter)channel).Mute.EditableState,
+                            definitionTable: this.DefinitionTableInfo);
 
                         AdauHelper.GetMuteDspParameters(
-                            command: muteParamCommand,
-                            memoryStream: memoryStream,
-                            definitionTable: muteParamCommand.DefinitionTable);
+                            cmd: muteParamCommand,
+                            stream: memoryStream,
+                            defTable: muteParamCommand.DefinitionTable);
 
                         WriteParameters(memoryStream, binaryData);
                     }
@@ -118,17 +119,17 @@ namespace DalroVio.Audio.Models.Adau.Base
                         var memoryStream = new MemoryStream();
 
                         var gainParamCommand = new SetOutputGainDspParameters(
-                            module: (uint)this.Index,
-                            channel: channelId,
+                            moduleId: (uint)this.Index,
+                            channelIdentifier: channelId,
                             gain: channel.OutputEqualizer.Gain.EditableState,
                             phaseReverse: channel.OutputEqualizer.PhaseReverse.EditableState,
                             mute: channel.OutputEqualizer.Mute.EditableState,
-                            definitionTableInfo: this.DefinitionTableInfo);
+                            definitionTable: this.DefinitionTableInfo);
 
                         AdauHelper.GetGainDspParameters(
-                            command: gainParamCommand,
-                            memoryStream: memoryStream,
-                            definitionTable: gainParamCommand.DefinitionTable);
+                            cmd: gainParamCommand,
+                            stream: memoryStream,
+                            defTable: gainParamCommand.DefinitionTable);
 
                         WriteParameters(memoryStream, binaryData);
                     }
@@ -138,16 +139,16 @@ namespace DalroVio.Audio.Models.Adau.Base
                         var memoryStream = new MemoryStream();
 
                         var delayParamCommand = new SetOutputDelayDspParameters(
-                            module: (uint)this.Index,
-                            channel: channelId,
-                            miliseconds: channel.OutputEqualizer.Delay.EditableState,
+                            moduleId: (uint)this.Index,
+                            channelIdentifier: channelId,
+                            delay: channel.OutputEqualizer.Delay.EditableState,
                             adauDspType: this.Device.AdauDspType,
-                            definitionTableInfo: this.DefinitionTableInfo);
+                            definitionTable: this.DefinitionTableInfo);
 
                         AdauHelper.GetDelayDspParameters(
-                            command: delayParamCommand,
-                            memoryStream: memoryStream,
-                            definitionTable: delayParamCommand.DefinitionTable);
+                            cmd: delayParamCommand,
+                            stream: memoryStream,
+                            defTable: delayParamCommand.DefinitionTable);
 
                         WriteParameters(memoryStream, binaryData);
                     }
@@ -172,21 +173,21 @@ namespace DalroVio.Audio.Models.Adau.Base
                             var memoryStream = new MemoryStream();
 
                             var outputEqParamCommand = new SetOutputEqFilterDspParameters(
-                                module: (uint)this.Index,
-                                id: (byte)filter.Id,
-                                channel: channelId,
-                                enable_: filter.Enable.EditableState,
+                                moduleId: (uint)this.Index,
+                                index: (byte)filter.Id,
+                                channelIdentifier: channelId,
+                                enable: filter.Enable.EditableState,
                                 type: filter.Type.EditableState,
                                 frequency: filter.Frequency.EditableState,
                                 q: filter.Q.EditableState,
                                 slope: filter.Slope.EditableState,
                                 gain: filter.Gain.EditableState,
-                                definitionTableInfo: this.DefinitionTableInfo);
+                                definitionTable: this.DefinitionTableInfo);
 
                             AdauHelper.GetParametricFilterDspParameters(
-                                    command: outputEqParamCommand,
-                                    memoryStream: memoryStream,
-                                    definitionTable: outputEqParamCommand.DefinitionTable);
+                                    cmd: outputEqParamCommand,
+                                    stream: memoryStream,
+                                    defTable: outputEqParamCommand.DefinitionTable);
 
                             WriteParameters(memoryStream, binaryData);
                         }
@@ -198,20 +199,20 @@ namespace DalroVio.Audio.Models.Adau.Base
                             var memoryStream = new MemoryStream();
 
                             var xoverParamCommand = new SetXOverDspParameters(
-                                module: (uint)this.Index,
-                                channel: channelId,
-                                enable_: filter.Enable.EditableState,
+                                moduleId: (uint)this.Index,
+                                channelIdentifier: channelId,
+                                enable: filter.Enable.EditableState,
                                 kind: filter.Kind,
                                 alignment: filter.Alignment.EditableState,
                                 frequency: filter.Frequency.EditableState,
                                 slope: filter.Slope.EditableState,
-                                definitionTableInfo: this.DefinitionTableInfo,
-                                filtersIndexes: filter.FiltersIndexes.GetEditableStatesArray<int>().Where(x => x != -1).ToArray());
+                                definitionTable: this.DefinitionTableInfo,
+                                indexes: filter.FiltersIndexes.GetEditableStatesArray<int>().Where(x => x != -1).ToArray());
 
                             AdauHelper.GetXoverFilterDspParameters(
-                                command: xoverParamCommand,
-                                memoryStream: memoryStream,
-                                definitionTable: xoverParamCommand.DefinitionTable);
+                                cmd: xoverParamCommand,
+                                stream: memoryStream,
+                                defTable: xoverParamCommand.DefinitionTable);
 
                             WriteParameters(memoryStream, binaryData);
                         }
@@ -237,22 +238,22 @@ namespace DalroVio.Audio.Models.Adau.Base
                             // The frequency-dependent limiter takes the user enable and threshold
                             // directly, without model adjustment.
                             var command = new SetFdLimiterDspParameters(
-                                    architecture: this.Architecture,
-                                    module: (uint)this.Index,
-                                    channel: (ChannelIdentifier)(byte)(channel.Index + 1),
+                                    config: this.Architecture,
+                                    moduleId: (uint)this.Index,
+                                    channelIdentifier: (ChannelIdentifier)(byte)(channel.Index + 1),
                                     adauDspType: adauDspType,
-                                    puType: powerModuleType,
-                                    enable_: rmsLimiter.Enable.EditableState,
+                                    powerModule: powerModuleType,
+                                    enable: rmsLimiter.Enable.EditableState,
                                     threshold: rmsLimiter.Threshold.EditableState,
                                     attackTime: rmsLimiter.AttackTime.EditableState,
                                     holdTime: rmsLimiter.HoldTime.EditableState,
                                     releaseTime: rmsLimiter.ReleaseTime.EditableState,
-                                    definitionTableInfo: this.DefinitionTableInfo);
+                                    definitionTable: this.DefinitionTableInfo);
 
                             AdauHelper.GetLimiterDspParameters(
-                                command: command,
-                                memoryStream: memoryStream,
-                                definitionTable: command.DefinitionTable);
+                                cmd: command,
+                                stream: memoryStream,
+                                defTable: command.DefinitionTable);
 
                             WriteParameters(memoryStream, binaryData);
 
@@ -267,21 +268,21 @@ namespace DalroVio.Audio.Models.Adau.Base
                                 memoryStream = new MemoryStream();
 
                                 var freqShapingParamCommand = new SetFdLimiterFilterDspParameters(
-                                    module: (uint)this.Index,
-                                    id: (byte)filter.Id,
-                                    channel: (ChannelIdentifier)(byte)(channel.Index + 1),
-                                    enable_: filter.Enable.EditableState,
+                                    moduleId: (uint)this.Index,
+                                    index: (byte)filter.Id,
+                                    channelIdentifier: (ChannelIdentifier)(byte)(channel.Index + 1),
+                                    enable: filter.Enable.EditableState,
                                     type: filter.Type.EditableState,
                                     frequency: filter.Frequency.EditableState,
                                     q: filter.Q.EditableState,
                                     slope: filter.Slope.EditableState,
                                     gain: filter.Gain.EditableState,
-                                    definitionTableInfo: this.DefinitionTableInfo);
+                                    definitionTable: this.DefinitionTableInfo);
 
                                 AdauHelper.GetParametricFilterDspParameters(
-                                    command: freqShapingParamCommand,
-                                    memoryStream: memoryStream,
-                                    definitionTable: freqShapingParamCommand.DefinitionTable);
+                                    cmd: freqShapingParamCommand,
+                                    stream: memoryStream,
+                                    defTable: freqShapingParamCommand.DefinitionTable);
 
                                 WriteParameters(memoryStream, binaryData);
                             }
@@ -308,22 +309,22 @@ namespace DalroVio.Audio.Models.Adau.Base
                                 out threshold);
 
                             var command = new SetRmsLimiterDspParameters(
-                                    architecture: this.Architecture,
-                                    module: (uint)this.Index,
-                                    channel: (ChannelIdentifier)(byte)(channel.Index + 1),
+                                    config: this.Architecture,
+                                    moduleId: (uint)this.Index,
+                                    channelIdentifier: (ChannelIdentifier)(byte)(channel.Index + 1),
                                     adauDspType: adauDspType,
-                                    puType: powerModuleType,
-                                    enable_: enabled,
+                                    powerModule: powerModuleType,
+                                    enable: enabled,
                                     threshold: threshold,
                                     attackTime: rmsLimiter.AttackTime.EditableState,
                                     holdTime: rmsLimiter.HoldTime.EditableState,
                                     releaseTime: rmsLimiter.ReleaseTime.EditableState,
-                                    definitionTableInfo: this.DefinitionTableInfo);
+                                    definitionTable: this.DefinitionTableInfo);
 
                             AdauHelper.GetLimiterDspParameters(
-                                command: command,
-                                memoryStream: memoryStream,
-                                definitionTable: command.DefinitionTable);
+                                cmd: command,
+                                stream: memoryStream,
+                                defTable: command.DefinitionTable);
 
                             WriteParameters(memoryStream, binaryData);
                         }
@@ -357,21 +358,21 @@ namespace DalroVio.Audio.Models.Adau.Base
                         var memoryStream = new MemoryStream();
 
                         var command = new SetPeakLimiterDspParameters(
-                                    architecture: this.Architecture,
-                                    module: (uint)this.Index,
-                                    channel: (ChannelIdentifier)(byte)(channel.Index + 1),
+                                    config: this.Architecture,
+                                    moduleId: (uint)this.Index,
+                                    channelIdentifier: (ChannelIdentifier)(byte)(channel.Index + 1),
                                     adauDspType: adauDspType,
-                                    puType: powerModuleType,
-                                    enable_: enabled,
+                                    powerModule: powerModuleType,
+                                    enable: enabled,
                                     threshold: threshold,
                                     holdTime: holdTime,
                                     releaseTime: releaseTime,
-                                    definitionTableInfo: this.DefinitionTableInfo);
+                                    definitionTable: this.DefinitionTableInfo);
 
                         AdauHelper.GetLimiterDspParameters(
-                            command: command,
-                            memoryStream: memoryStream,
-                            definitionTable: command.DefinitionTable);
+                            cmd: command,
+                            stream: memoryStream,
+                            defTable: command.DefinitionTable);
 
                         WriteParameters(memoryStream, binaryData);
                     }
@@ -388,16 +389,16 @@ namespace DalroVio.Audio.Models.Adau.Base
                         var scaleFactor = DampingController.GetScaleFactor(this.Device.Model);
 
                         var command = new SetDampingDspParameters(
-                            module: (uint)this.Index,
-                            channel: (ChannelIdentifier)(byte)(channel.Index + 1),
-                            dampingValue: dampingController.DampingFactor.EditableState * scaleFactor,
-                            enable_: dampingController.Enabled.EditableState,
-                            definitionTableInfo: this.DefinitionTableInfo);
+                            moduleId: (uint)this.Index,
+                            channelIdentifier: (ChannelIdentifier)(byte)(channel.Index + 1),
+                            dampingFactor: dampingController.DampingFactor.EditableState * scaleFactor,
+                            enabled: dampingController.Enabled.EditableState,
+                            definitionTable: this.DefinitionTableInfo);
 
                         AdauHelper.GetDampingDspParameters(
-                            command: command,
-                            memoryStream: memoryStream,
-                            definitionTable: command.DefinitionTable);
+                            cmd: command,
+                            stream: memoryStream,
+                            defTable: command.DefinitionTable);
 
                         WriteParameters(memoryStream, binaryData);
                     }
@@ -408,9 +409,9 @@ namespace DalroVio.Audio.Models.Adau.Base
                         var memoryStream = new MemoryStream();
 
                         var command = new SetInputSourceDspParameters(
-                            module: (uint)this.Index,
-                            inputSource: InputRouting.EditableState,
-                            definitionTableInfo: this.DefinitionTableInfo);
+                            moduleId: (uint)this.Index,
+                            sourceRouting: InputRouting.EditableState,
+                            definitionTable: this.DefinitionTableInfo);
 
                         AdauHelper.GetSourceRoutingDspParameters(command, memoryStream, command.DefinitionTable);
                         WriteParameters(memoryStream, binaryData);
@@ -438,49 +439,49 @@ namespace DalroVio.Audio.Models.Adau.Base
 
                         // Vin Threshold Low
                         var vinThresholdLowCommand = new SetPtDetectVinThDspParameters(
-                            module: (uint)this.Index,
-                            channel: gpioChannelId,
-                            thresholdType: ThresholdType.Low,
+                            moduleId: (uint)this.Index,
+                            channelIdentifier: gpioChannelId,
+                            type: ThresholdType.Low,
                             threshold: toneInputAlarmThresholdLow,
-                            definitionTableInfo: this.DefinitionTableInfo);
+                            definitionTable: this.DefinitionTableInfo);
 
                         // A new stream is used for each threshold so the previous command's bytes
                         // are not written again.
                         memoryStream = new MemoryStream();
                         AdauHelper.GetPtDetectThDspParameters(
-                            command: vinThresholdLowCommand,
-                            memoryStream: memoryStream,
-                            definitionTable: vinThresholdLowCommand.DefinitionTable);
+                            cmd: vinThresholdLowCommand,
+                            stream: memoryStream,
+                            defTable: vinThresholdLowCommand.DefinitionTable);
 
                         WriteParameters(memoryStream, binaryData);
 
                         // Vin Threshold High
                         var vinThresholdHighCommand = new SetPtDetectVinThDspParameters(
-                            module: (uint)this.Index,
-                            channel: gpioChannelId,
-                            thresholdType: ThresholdType.High,
+                            moduleId: (uint)this.Index,
+                            channelIdentifier: gpioChannelId,
+                            type: ThresholdType.High,
                             threshold: toneInputAlarmThresholdHigh,
-                            definitionTableInfo: this.DefinitionTableInfo);
+                            definitionTable: this.DefinitionTableInfo);
 
                         memoryStream = new MemoryStream();
                         AdauHelper.GetPtDetectThDspParameters(
-                            command: vinThresholdHighCommand,
-                            memoryStream: memoryStream,
-                            definitionTable: vinThresholdHighCommand.DefinitionTable);
+                            cmd: vinThresholdHighCommand,
+                            stream: memoryStream,
+                            defTable: vinThresholdHighCommand.DefinitionTable);
 
                         WriteParameters(memoryStream, binaryData);
 
                         // Vin Filter
                         var vinFilterCommand = new SetPtDetectVinFilterDspParameters(
-                            module: (uint)this.Index,
-                            channel: gpioChannelId,
+                            moduleId: (uint)this.Index,
+                            channelIdentifier: gpioChannelId,
                             frequency: gpioController.ToneInputFrequency.EditableState,
-                            definitionTableInfo: this.DefinitionTableInfo);
+                            definitionTable: this.DefinitionTableInfo);
 
                         AdauHelper.GetParametricFilterDspParameters(
-                            command: vinFilterCommand,
-                            memoryStream: memoryStream,
-                            definitionTable: vinFilterCommand.DefinitionTable);
+                            cmd: vinFilterCommand,
+                            stream: memoryStream,
+                            defTable: vinFilterCommand.DefinitionTable);
 
                         WriteParameters(memoryStream, binaryData);
 
@@ -491,40 +492,40 @@ namespace DalroVio.Audio.Models.Adau.Base
                         if (gpioChannelId == ChannelIdentifier.One)
                         {
                             var toneGeneratorEnableCommand = new SetPtDetectTgEnableDspParameters(
-                                module: (uint)this.Index,
-                                enable_: gpioController.ToneOutputEnable.EditableState,
-                                definitionTableInfo: this.DefinitionTableInfo);
+                                moduleId: (uint)this.Index,
+                                enable: gpioController.ToneOutputEnable.EditableState,
+                                definitionTable: this.DefinitionTableInfo);
 
                             AdauHelper.GetPtDetectToneGeneratorDspParameters(
-                                command: toneGeneratorEnableCommand,
-                                memoryStream: memoryStream,
-                                definitionTable: toneGeneratorEnableCommand.DefinitionTable);
+                                cmd: toneGeneratorEnableCommand,
+                                stream: memoryStream,
+                                defTable: toneGeneratorEnableCommand.DefinitionTable);
 
                             WriteParameters(memoryStream, binaryData);
 
                             memoryStream = new MemoryStream();
                             var toneGeneratorGainCommand = new SetPtDetectTgGainDspParameters(
-                                module: (uint)this.Index,
+                                moduleId: (uint)this.Index,
                                 gain: gpioController.ToneOutputAmplitude.EditableState,
-                                definitionTableInfo: this.DefinitionTableInfo);
+                                definitionTable: this.DefinitionTableInfo);
 
                             AdauHelper.GetPtDetectToneGeneratorDspParameters(
-                                command: toneGeneratorGainCommand,
-                                memoryStream: memoryStream,
-                                definitionTable: toneGeneratorGainCommand.DefinitionTable);
+                                cmd: toneGeneratorGainCommand,
+                                stream: memoryStream,
+                                defTable: toneGeneratorGainCommand.DefinitionTable);
 
                             WriteParameters(memoryStream, binaryData);
 
                             memoryStream = new MemoryStream();
                             var toneGeneratorFreqCommand = new SetPtDetectTgFreqDspParameters(
-                                module: (uint)this.Index,
-                                freq: gpioController.ToneOutputFrequency.EditableState,
-                                definitionTableInfo: this.DefinitionTableInfo);
+                                moduleId: (uint)this.Index,
+                                frequency: gpioController.ToneOutputFrequency.EditableState,
+                                definitionTable: this.DefinitionTableInfo);
 
                             AdauHelper.GetPtDetectToneGeneratorDspParameters(
-                                command: toneGeneratorFreqCommand,
-                                memoryStream: memoryStream,
-                                definitionTable: toneGeneratorFreqCommand.DefinitionTable);
+                                cmd: toneGeneratorFreqCommand,
+                                stream: memoryStream,
+                                defTable: toneGeneratorFreqCommand.DefinitionTable);
 
                             WriteParameters(memoryStream, binaryData);
 
@@ -533,30 +534,30 @@ namespace DalroVio.Audio.Models.Adau.Base
 
                         // Vout Filter
                         var voutFilterCommand = new SetPtDetectVoutFilterDspParameters(
-                            module: (uint)this.Index,
-                            channel: gpioChannelId,
-                            freq: gpioController.ToneOutputFrequency.EditableState,
-                            definitionTableInfo: this.DefinitionTableInfo);
+                            moduleId: (uint)this.Index,
+                            channelIdentifier: gpioChannelId,
+                            frequency: gpioController.ToneOutputFrequency.EditableState,
+                            definitionTable: this.DefinitionTableInfo);
 
                         AdauHelper.GetParametricFilterDspParameters(
-                            command: voutFilterCommand,
-                            memoryStream: memoryStream,
-                            definitionTable: voutFilterCommand.DefinitionTable);
+                            cmd: voutFilterCommand,
+                            stream: memoryStream,
+                            defTable: voutFilterCommand.DefinitionTable);
 
                         WriteParameters(memoryStream, binaryData);
 
                         // Iout Filter
                         memoryStream = new MemoryStream();
                         var ioutFilterCommand = new SetPtDetectIoutFilterDspParameters(
-                            module: (uint)this.Index,
-                            channel: gpioChannelId,
+                            moduleId: (uint)this.Index,
+                            channelIdentifier: gpioChannelId,
                             frequency: gpioController.ToneOutputFrequency.EditableState,
-                            definitionTableInfo: this.DefinitionTableInfo);
+                            definitionTable: this.DefinitionTableInfo);
 
                         AdauHelper.GetParametricFilterDspParameters(
-                            command: ioutFilterCommand,
-                            memoryStream: memoryStream,
-                            definitionTable: ioutFilterCommand.DefinitionTable);
+                            cmd: ioutFilterCommand,
+                            stream: memoryStream,
+                            defTable: ioutFilterCommand.DefinitionTable);
 
                         WriteParameters(memoryStream, binaryData);
 
@@ -572,32 +573,32 @@ namespace DalroVio.Audio.Models.Adau.Base
                         toneInputAlarmThresholdHigh = setToneOutputAlarmThresholds ? gpioController.ToneOutputAmplitudeMaximum.EditableState : 50.0;
 
                         var voutThresholdLowCommand = new SetPtDetectVoutThDspParameters(
-                            module: (uint)this.Index,
-                            channel: gpioChannelId,
-                            thresholdType: ThresholdType.Low,
+                            moduleId: (uint)this.Index,
+                            channelIdentifier: gpioChannelId,
+                            type: ThresholdType.Low,
                             threshold: toneInputAlarmThresholdLow,
-                            definitionTableInfo: this.DefinitionTableInfo);
+                            definitionTable: this.DefinitionTableInfo);
 
                         AdauHelper.GetPtDetectThDspParameters(
-                            command: voutThresholdLowCommand,
-                            memoryStream: memoryStream,
-                            definitionTable: voutThresholdLowCommand.DefinitionTable);
+                            cmd: voutThresholdLowCommand,
+                            stream: memoryStream,
+                            defTable: voutThresholdLowCommand.DefinitionTable);
 
                         WriteParameters(memoryStream, binaryData);
 
                         // Vout Threshold High
                         memoryStream = new MemoryStream();
                         var voutThresholdHighCommand = new SetPtDetectVoutThDspParameters(
-                            module: (uint)this.Index,
-                            channel: gpioChannelId,
-                            thresholdType: ThresholdType.High,
+                            moduleId: (uint)this.Index,
+                            channelIdentifier: gpioChannelId,
+                            type: ThresholdType.High,
                             threshold: toneInputAlarmThresholdHigh,
-                            definitionTableInfo: this.DefinitionTableInfo);
+                            definitionTable: this.DefinitionTableInfo);
 
                         AdauHelper.GetPtDetectThDspParameters(
-                            command: voutThresholdHighCommand,
-                            memoryStream: memoryStream,
-                            definitionTable: voutThresholdHighCommand.DefinitionTable);
+                            cmd: voutThresholdHighCommand,
+                            stream: memoryStream,
+                            defTable: voutThresholdHighCommand.DefinitionTable);
 
                         WriteParameters(memoryStream, binaryData);
 
@@ -617,32 +618,32 @@ namespace DalroVio.Audio.Models.Adau.Base
 
                         // Threshold High
                         var ioutThresholdHighCommand = new SetPtDetectIoutThDspParameters(
-                            module: (uint)this.Index,
-                            channel: gpioChannelId,
-                            thresholdType: ThresholdType.High,
+                            moduleId: (uint)this.Index,
+                            channelIdentifier: gpioChannelId,
+                            type: ThresholdType.High,
                             threshold: toneInputAlarmThresholdHigh,
-                            definitionTableInfo: this.DefinitionTableInfo);
+                            definitionTable: this.DefinitionTableInfo);
 
                         AdauHelper.GetPtDetectThDspParameters(
-                            command: ioutThresholdHighCommand,
-                            memoryStream: memoryStream,
-                            definitionTable: ioutThresholdHighCommand.DefinitionTable);
+                            cmd: ioutThresholdHighCommand,
+                            stream: memoryStream,
+                            defTable: ioutThresholdHighCommand.DefinitionTable);
 
                         WriteParameters(memoryStream, binaryData);
 
                         // Threshold Low
                         memoryStream = new MemoryStream();
                         var ioutThresholdLowCommand = new SetPtDetectIoutThDspParameters(
-                            module: (uint)this.Index,
-                            channel: gpioChannelId,
-                            thresholdType: ThresholdType.Low,
+                            moduleId: (uint)this.Index,
+                            channelIdentifier: gpioChannelId,
+                            type: ThresholdType.Low,
                             threshold: toneInputAlarmThresholdLow,
-                            definitionTableInfo: this.DefinitionTableInfo);
+                            definitionTable: this.DefinitionTableInfo);
 
                         AdauHelper.GetPtDetectThDspParameters(
-                            command: ioutThresholdLowCommand,
-                            memoryStream: memoryStream,
-                            definitionTable: ioutThresholdLowCommand.DefinitionTable);
+                            cmd: ioutThresholdLowCommand,
+                            stream: memoryStream,
+                            defTable: ioutThresholdLowCommand.DefinitionTable);
 
                         WriteParameters(memoryStream, binaryData);
                     }
@@ -676,21 +677,21 @@ namespace DalroVio.Audio.Models.Adau.Base
                             var memoryStream = new MemoryStream();
 
                             var gainParamCommand = new SetInputEqFilterDspParameters(
-                                module: (uint)this.Index,
-                                id: (byte)filter.Id,
-                                channel: channelId,
-                                enable_: filter.Enable.EditableState,
+                                moduleId: (uint)this.Index,
+                                index: (byte)filter.Id,
+                                channelIdentifier: channelId,
+                                enable: filter.Enable.EditableState,
                                 type: filter.Type.EditableState,
                                 frequency: filter.Frequency.EditableState,
                                 q: filter.Q.EditableState,
                                 slope: filter.Slope.EditableState,
                                 gain: filter.Gain.EditableState,
-                                definitionTableInfo: this.DefinitionTableInfo);
+                                definitionTable: this.DefinitionTableInfo);
 
                             AdauHelper.GetParametricFilterDspParameters(
-                                command: gainParamCommand,
-                                memoryStream: memoryStream,
-                                definitionTable: gainParamCommand.DefinitionTable);
+                                cmd: gainParamCommand,
+                                stream: memoryStream,
+                                defTable: gainParamCommand.DefinitionTable);
 
                             WriteParameters(memoryStream, binaryData);
                         }
@@ -713,17 +714,17 @@ namespace DalroVio.Audio.Models.Adau.Base
                         }
 
                         var gainParamCommand = new SetInputGainDspParameters(
-                            module: (uint)this.Index,
-                            channel: channelId,
+                            moduleId: (uint)this.Index,
+                            channelIdentifier: channelId,
                             gain: gainValue,
                             phaseReverse: inputEqualizer.PhaseReverse.EditableState,
                             mute: mute,
-                            definitionTableInfo: this.DefinitionTableInfo);
+                            definitionTable: this.DefinitionTableInfo);
 
                         AdauHelper.GetGainDspParameters(
-                            command: gainParamCommand,
-                            memoryStream: memoryStream,
-                            definitionTable: gainParamCommand.DefinitionTable);
+                            cmd: gainParamCommand,
+                            stream: memoryStream,
+                            defTable: gainParamCommand.DefinitionTable);
 
                         WriteParameters(memoryStream, binaryData);
                     }
@@ -739,28 +740,28 @@ namespace DalroVio.Audio.Models.Adau.Base
                         this.GetHighDspDelayValues(inputEqualizer.Index, -1.0, out leftMillis, out rightMillis);
 
                         var delayParamCommand = new SetInputDelayDspParameters(
-                            module: (uint)this.Index,
-                            channel: channelId,
-                            leftmilliseconds: leftMillis,
-                            rightmilliseconds: rightMillis,
+                            moduleId: (uint)this.Index,
+                            channelIdentifier: channelId,
+                            delayChannel1: leftMillis,
+                            delayChannel2: rightMillis,
                             adauDspType: this.Device.AdauDspType,
-                            definitionTableInfo: this.DefinitionTableInfo);
+                            definitionTable: this.DefinitionTableInfo);
 
                         // A non-zero DSP type writes the delay block straight to the fixed offset
                         // 581. Type 0 goes through the definition table like the other parameters.
                         if (this.Device.AdauDspType != 0)
                         {
                             var data = AdauHelper.GetHighDspDelayDspParams(
-                                command: delayParamCommand);
+                                cmd: delayParamCommand);
 
                             this.WriteData(binaryData, 581, data);
                         }
                         else
                         {
                             AdauHelper.GetDelayDspParameters(
-                                command: delayParamCommand,
-                                memoryStream: memoryStream,
-                                definitionTable: delayParamCommand.DefinitionTable);
+                                cmd: delayParamCommand,
+                                stream: memoryStream,
+                                defTable: delayParamCommand.DefinitionTable);
 
                             WriteParameters(memoryStream, binaryData);
                         }

@@ -75,7 +75,7 @@ namespace DalroVio.Audio.Models.Adau.Base {
                                 outputDelay.Exist = BlockExistIn(chanId, availabilityTable, ProcessingBlocks.Output_Delay);
                                 if (outputDelay.Exist) {
                                     var delayParameter = GetMaxDelayOf(chanId, availabilityTable, ProcessingBlocks.Output_Delay);
-                                    chan.OutputEqualizer.Delay.UpdateStateDetails(GetOrCreateOutputDelayStateDetails(delayParameter.Value, outputDelayTable));
+                                    ((RemoteableComponent<double>)chan.OutputEqualizer.Delay).UpdateStateDetails(GetOrCreateOutputDelayStateDetails(delayParameter.Value, outputDelayTable));
                                 }
 
                                 chan.OutputEqualizer!.Mute.Exist = BlockExistIn(chanId, availabilityTable, ProcessingBlocks.Output_Mute);
@@ -126,10 +126,10 @@ namespace DalroVio.Audio.Models.Adau.Base {
                                                 // single-channel input stages use different
                                                 // descriptors.
                                                 if (InputEqualizers.Count > 1) // Double Channel
-                                                    ((AdauBasedModel)Device.Model!).TryGetStateDetails(InputEqualizerDelayHighDspDoubleChannelStateDescriptor.Instance, ref maxDelay);
+                                                    ((AdauBasedModel)Device.Model!).TryGetStateDetails(InputEqualizerDelayHighDspDoubleChannelStateDescriptor.Instance, out maxDelay);
                                                 else // Single Channel
-                                                    ((AdauBasedModel)Device.Model!).TryGetStateDetails(InputEqualizerDelayHighDspSingleChannelStateDescriptor.Instance, ref maxDelay);
-                                                inputDelay.UpdateStateDetails(maxDelay!);
+                                                    ((AdauBasedModel)Device.Model!).TryGetStateDetails(InputEqualizerDelayHighDspSingleChannelStateDescriptor.Instance, out maxDelay);
+                                                ((RemoteableComponent<double>)inputDelay).UpdateStateDetails(maxDelay!);
                                             }
                                             else { // DSP1
                                                 // On standard DSP the range comes from the table
@@ -137,7 +137,7 @@ namespace DalroVio.Audio.Models.Adau.Base {
                                                 // shared state details are looked up.
                                                 var delayParameter = GetMaxDelayOf(chanId, availabilityTable, ProcessingBlocks.InputDelay_DSP2);
                                                 var actualMaxDelay = ((AdauBasedModel)Device!.Model).CoerceInputEqMaxDelay(delayParameter.Value);
-                                                InputEqualizers[chan.Index].Delay.UpdateStateDetails(GetOrCreateInputDelayStateDetails(actualMaxDelay, inputDelayTable));
+                                                ((RemoteableComponent<double>)InputEqualizers[chan.Index].Delay).UpdateStateDetails(GetOrCreateInputDelayStateDetails(actualMaxDelay, inputDelayTable));
 
                                             }
                                         }

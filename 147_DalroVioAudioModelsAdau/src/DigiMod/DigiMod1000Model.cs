@@ -127,7 +127,7 @@ namespace DalroVio.Audio.Models.Adau.DigiMod
         /// </summary>
         public DigiMod1000Model()
             : base(
-                descriptor: "1000 IS",
+                version: "1000 IS",
                 defaultPresets: PresetHelper.LoadDefaultPresets("DigiMod", "")
             )
         { }

@@ -123,7 +123,7 @@ namespace DalroVio.Audio.Models.Adau.DigiMod
         /// </summary>
         public DigiMod1500DspDModel()
             : base(
-                descriptor: "1500 DSP-D",
+                version: "1500 DSP-D",
                 defaultPresets: PresetHelper.LoadDefaultPresets("DigiModDspD", "1500")
             )
         { }

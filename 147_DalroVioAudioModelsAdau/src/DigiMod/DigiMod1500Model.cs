@@ -120,7 +120,7 @@ namespace DalroVio.Audio.Models.Adau.DigiMod
         /// </summary>
         public DigiMod1500Model()
             : base(
-                descriptor: "1500 IS",
+                version: "1500 IS",
                 defaultPresets: PresetHelper.LoadDefaultPresets("DigiMod", "")
             )
         { }

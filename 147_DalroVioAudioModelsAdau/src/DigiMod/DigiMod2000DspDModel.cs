@@ -121,7 +121,7 @@ namespace DalroVio.Audio.Models.Adau.DigiMod
         /// </summary>
         public DigiMod2000DspDModel()
             : base(
-                descriptor: "2000 DSP-D",
+                version: "2000 DSP-D",
                 defaultPresets: PresetHelper.LoadDefaultPresets("DigiModDspD", "2000")
             )
         { }

@@ -121,7 +121,7 @@ namespace DalroVio.Audio.Models.Adau.DigiMod
         /// </summary>
         public DigiMod2000Model()
             : base(
-                descriptor: "2000 HVIS",
+                version: "2000 HVIS",
                 defaultPresets: PresetHelper.LoadDefaultPresets("DigiMod", "")
             )
         { }

@@ -109,7 +109,7 @@ namespace DalroVio.Audio.Models.Adau.DigiMod
         /// </summary>
         public DigiMod2004DspDModel()
             : base(
-                descriptor: "2004 DSP-D",
+                version: "2004 DSP-D",
                 defaultPresets: PresetHelper.LoadDefaultPresets("DigiModDspD", "2004")
             )
         { }

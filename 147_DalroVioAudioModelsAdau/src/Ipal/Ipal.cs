@@ -21,7 +21,7 @@ public class Ipal : AdauBased
     /// <param name="model">the model from whom it was instantiated</param>
     /// <param name="id">the optional id (will be generated otherwise) of this entity</param>
     public Ipal(AdauBasedModel model, Guid? id)
-        : base(model, id, AdauBasedConfig.IpalSeries)
+        : base(model, id, new[] { AdauBasedConfig.IpalSeries })
     {
         //Linking
         this.SupportLinking = true;

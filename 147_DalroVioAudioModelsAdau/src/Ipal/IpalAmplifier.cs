@@ -17,7 +17,7 @@ public class IpalAmplifier : AdauBased
     /// <param name="model">the model from whom it was instantiated</param>
     /// <param name="id">the optional id (will be generated otherwise) of this entity</param>
     public IpalAmplifier(AdauBasedModel model, Guid? id)
-        : base(model, id, AdauBasedConfig.IpalSeries)
+        : base(model, id, new[] { AdauBasedConfig.IpalSeries })
     {
         //Linking
         this.SupportLinking = true;

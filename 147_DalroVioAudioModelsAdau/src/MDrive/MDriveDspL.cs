@@ -14,7 +14,7 @@ public class MDriveDspL : BaseMDriveDspL, IActiveSpeakerModel, IEntityModel, IPr
     {
         get
         {
-            return Orientation.Portait;
+            return Orientation.Portrait;
         }
     }
 

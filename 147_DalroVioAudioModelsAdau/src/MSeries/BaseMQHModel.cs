@@ -57,11 +57,11 @@ namespace DalroVio.Audio.Models.Adau.MSeries
         {
             base.InitializePeriodicInvokes();
             AddPeriodicInvoke(new PeriodicInvokeCommandData(new GetDeviceStatusCommand(1),
-                (c, p) => c.CanInvoke(p),
+                (c, p) => p.CanInvokeCommand(c),
                 m_minGetStatusDelay));
 
             AddPeriodicInvoke(new PeriodicInvokeCommandData(new GetVUMeterCommand(1),
-                (c, p) => c.CanInvoke(p),
+                (c, p) => p.CanInvokeCommand(c),
                 m_minGetMetersDelay));
         }
 

@@ -50,11 +50,11 @@ namespace DalroVio.Audio.Models.Adau.MSeries
             // The status and meter requests are added after the base ones, using the base minimum
             // delays.
             AddPeriodicInvoke(new PeriodicInvokeCommandData(new GetDeviceStatusCommand(1),
-                (c, p) => c.CanInvoke(p),
+                (c, p) => p.CanInvokeCommand(c),
                 m_minGetStatusDelay));
 
             AddPeriodicInvoke(new PeriodicInvokeCommandData(new GetVUMeterCommand(1),
-                (c, p) => c.CanInvoke(p),
+                (c, p) => p.CanInvokeCommand(c),
                 m_minGetMetersDelay));
         }
 

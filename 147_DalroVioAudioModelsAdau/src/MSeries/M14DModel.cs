@@ -23,11 +23,11 @@ namespace DalroVio.Audio.Models.Adau.MSeries
         static M14DModel()
         {
             // Add throws on a repeated descriptor, which would fail type initialization.
-            m_StateDetailsRegister.Add(OutputCurrentStateDescriptor.Instance, new NumericalStateDetails(OutputCurrentStateDescriptor.Instance, minimumValue: 3, defaultValue: 3, maximumValue: 60, UnitMeasure.Ampere));
-            m_StateDetailsRegister.Add(OutputVoltageStateDescriptor.Instance, new NumericalStateDetails(OutputVoltageStateDescriptor.Instance, minimumValue: 3, defaultValue: 3, maximumValue: 85, UnitMeasure.Volt));
+            m_StateDetailsRegister.Add(OutputCurrentStateDescriptor.Instance, new NumericalStateDetails(OutputCurrentStateDescriptor.Instance, minimum: 3, defaultValue: 3, maximum: 60, unitMeasure: UnitMeasure.Ampere));
+            m_StateDetailsRegister.Add(OutputVoltageStateDescriptor.Instance, new NumericalStateDetails(OutputVoltageStateDescriptor.Instance, minimum: 3, defaultValue: 3, maximum: 85, unitMeasure: UnitMeasure.Volt));
             // The knob step is 20 W against an increment step of 1 W.
-            m_StateDetailsRegister.Add(RMSLimiterThresholdStateDescriptor.Instance, new NumericalChangeableStateDetails(RMSLimiterThresholdStateDescriptor.Instance, minimumValue: 13, defaultValue: 13, maximumValue: 1500, incrementStep: 1, stepWhileControllingByKnobs: 20, UnitMeasure.Watt));
-            m_StateDetailsRegister.Add(PeakLimiterThresholdStateDescriptor.Instance, new NumericalChangeableStateDetails(PeakLimiterThresholdStateDescriptor.Instance, minimumValue: 40, defaultValue: 20, maximumValue: 85, incrementStep: 1, stepWhileControllingByKnobs: 5, UnitMeasure.Volt));
+            m_StateDetailsRegister.Add(RMSLimiterThresholdStateDescriptor.Instance, new NumericalChangeableStateDetails(RMSLimiterThresholdStateDescriptor.Instance, minimum: 13, defaultValue: 13, maximum: 1500, smallChange: 1, largeChange: 20, unitMeasure: UnitMeasure.Watt));
+            m_StateDetailsRegister.Add(PeakLimiterThresholdStateDescriptor.Instance, new NumericalChangeableStateDetails(PeakLimiterThresholdStateDescriptor.Instance, minimum: 40, defaultValue: 20, maximum: 85, smallChange: 1, largeChange: 5, unitMeasure: UnitMeasure.Volt));
         }
 
         public override PowerModuleType PowerModule => PowerModuleType.Adau14D400W;
@@ -37,7 +37,7 @@ namespace DalroVio.Audio.Models.Adau.MSeries
         /// array is allowed by params.
         /// </summary>
         public M14DModel(params PresetEntry[] defaultPresets)
-            : base(modelType: "14", defaultPresets)
+            : base(version: "14", defaultPresets)
         {
         }
 

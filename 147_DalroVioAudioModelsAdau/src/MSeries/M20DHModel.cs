@@ -22,11 +22,11 @@ namespace DalroVio.Audio.Models.Adau.MSeries
         static M20DHModel()
         {
             // Add throws if a descriptor is registered twice.
-            m_StateDetailsRegister.Add(OutputCurrentStateDescriptor.Instance, new NumericalStateDetails(OutputCurrentStateDescriptor.Instance, minimumValue: 3, defaultValue: 3, maximumValue: 60, UnitMeasure.Ampere));
-            m_StateDetailsRegister.Add(OutputVoltageStateDescriptor.Instance, new NumericalStateDetails(OutputVoltageStateDescriptor.Instance, minimumValue: 3, defaultValue: 3, maximumValue: 110, UnitMeasure.Volt));
-            m_StateDetailsRegister.Add(RMSLimiterThresholdStateDescriptor.Instance, new NumericalChangeableStateDetails(RMSLimiterThresholdStateDescriptor.Instance, minimumValue: 13, defaultValue: 13, maximumValue: 1500, incrementStep: 1, stepWhileControllingByKnobs: 20, UnitMeasure.Watt));
+            m_StateDetailsRegister.Add(OutputCurrentStateDescriptor.Instance, new NumericalStateDetails(OutputCurrentStateDescriptor.Instance, minimum: 3, defaultValue: 3, maximum: 60, unitMeasure: UnitMeasure.Ampere));
+            m_StateDetailsRegister.Add(OutputVoltageStateDescriptor.Instance, new NumericalStateDetails(OutputVoltageStateDescriptor.Instance, minimum: 3, defaultValue: 3, maximum: 110, unitMeasure: UnitMeasure.Volt));
+            m_StateDetailsRegister.Add(RMSLimiterThresholdStateDescriptor.Instance, new NumericalChangeableStateDetails(RMSLimiterThresholdStateDescriptor.Instance, minimum: 13, defaultValue: 13, maximum: 1500, smallChange: 1, largeChange: 20, unitMeasure: UnitMeasure.Watt));
             // The peak limiter ceiling is 116 V here, above the 110 V output voltage maximum.
-            m_StateDetailsRegister.Add(PeakLimiterThresholdStateDescriptor.Instance, new NumericalChangeableStateDetails(PeakLimiterThresholdStateDescriptor.Instance, minimumValue: 40, defaultValue: 20, maximumValue: 116, incrementStep: 1, stepWhileControllingByKnobs: 5, UnitMeasure.Volt));
+            m_StateDetailsRegister.Add(PeakLimiterThresholdStateDescriptor.Instance, new NumericalChangeableStateDetails(PeakLimiterThresholdStateDescriptor.Instance, minimum: 40, defaultValue: 20, maximum: 116, smallChange: 1, largeChange: 5, unitMeasure: UnitMeasure.Volt));
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace DalroVio.Audio.Models.Adau.MSeries
         public override PowerModuleType PowerModule => PowerModuleType.Adau20D800W;
 
         public M20DHModel(params PresetEntry[] defaultPresets)
-            : base(modelType: "20", defaultPresets)
+            : base(version: "20", defaultPresets)
         {
         }
 

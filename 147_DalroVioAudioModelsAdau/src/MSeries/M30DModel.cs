@@ -22,11 +22,11 @@ namespace DalroVio.Audio.Models.Adau.MSeries
         static M30DModel()
         {
             // Add throws on a duplicate descriptor.
-            m_StateDetailsRegister.Add(OutputCurrentStateDescriptor.Instance, new NumericalStateDetails(OutputCurrentStateDescriptor.Instance, minimumValue: 3, defaultValue: 3, maximumValue: 60, UnitMeasure.Ampere));
-            m_StateDetailsRegister.Add(OutputVoltageStateDescriptor.Instance, new NumericalStateDetails(OutputVoltageStateDescriptor.Instance, minimumValue: 3, defaultValue: 3, maximumValue: 125, UnitMeasure.Volt));
-            m_StateDetailsRegister.Add(RMSLimiterThresholdStateDescriptor.Instance, new NumericalChangeableStateDetails(RMSLimiterThresholdStateDescriptor.Instance, minimumValue: 13, defaultValue: 13, maximumValue: 1500, incrementStep: 1, stepWhileControllingByKnobs: 20, UnitMeasure.Watt));
+            m_StateDetailsRegister.Add(OutputCurrentStateDescriptor.Instance, new NumericalStateDetails(OutputCurrentStateDescriptor.Instance, minimum: 3, defaultValue: 3, maximum: 60, unitMeasure: UnitMeasure.Ampere));
+            m_StateDetailsRegister.Add(OutputVoltageStateDescriptor.Instance, new NumericalStateDetails(OutputVoltageStateDescriptor.Instance, minimum: 3, defaultValue: 3, maximum: 125, unitMeasure: UnitMeasure.Volt));
+            m_StateDetailsRegister.Add(RMSLimiterThresholdStateDescriptor.Instance, new NumericalChangeableStateDetails(RMSLimiterThresholdStateDescriptor.Instance, minimum: 13, defaultValue: 13, maximum: 1500, smallChange: 1, largeChange: 20, unitMeasure: UnitMeasure.Watt));
             // The knob step is 5 V, so 40 to 135 V takes 19 knob steps.
-            m_StateDetailsRegister.Add(PeakLimiterThresholdStateDescriptor.Instance, new NumericalChangeableStateDetails(PeakLimiterThresholdStateDescriptor.Instance, minimumValue: 40, defaultValue: 20, maximumValue: 135, incrementStep: 1, stepWhileControllingByKnobs: 5, UnitMeasure.Volt));
+            m_StateDetailsRegister.Add(PeakLimiterThresholdStateDescriptor.Instance, new NumericalChangeableStateDetails(PeakLimiterThresholdStateDescriptor.Instance, minimum: 40, defaultValue: 20, maximum: 135, smallChange: 1, largeChange: 5, unitMeasure: UnitMeasure.Volt));
         }
 
         public override PowerModuleType PowerModule => PowerModuleType.Adau20D800W;
@@ -35,7 +35,7 @@ namespace DalroVio.Audio.Models.Adau.MSeries
         /// There is no parameterless constructor, so presets must be supplied.
         /// </summary>
         public M30DModel(params PresetEntry[] defaultPresets)
-            : base(modelType: "30", defaultPresets)
+            : base(version: "30", defaultPresets)
         {
         }
 

@@ -14,7 +14,7 @@ public class MiniMod4DspL : BaseMiniMod4DspL, IActiveSpeakerModel, IEntityModel,
     {
         get
         {
-            return Orientation.Portait;
+            return Orientation.Portrait;
         }
     }
 

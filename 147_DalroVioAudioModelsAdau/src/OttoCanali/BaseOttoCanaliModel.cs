@@ -320,12 +320,12 @@ namespace DalroVio.Audio.Models.Adau.OttoCanali
             for (UInt32 block = 0; block < 4u; ++block)
             {
                 AddPeriodicInvoke(new PeriodicInvokeCommandData(
-                              new GetTfAlarmDspParameters(block, Audio.ChannelIdentifier.Left),
+                              new GetTfAlarmDspParameters(block, Audio.ChannelIdentifier.Left, null),
                               RemoteableEntity.DefaultCanInvokePredicate,
                               m_MinGetGpioStatusDelay));
 
                 AddPeriodicInvoke(new PeriodicInvokeCommandData(
-                              new GetTfAlarmDspParameters(block, Audio.ChannelIdentifier.Right),
+                              new GetTfAlarmDspParameters(block, Audio.ChannelIdentifier.Right, null),
                               RemoteableEntity.DefaultCanInvokePredicate,
                               m_MinGetGpioStatusDelay));
 

@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using IComponent = DalroVio.Entities.Components.IComponent;
 
 namespace DalroVio.Audio.Models.Adau.OttoCanali
 {

@@ -30,5 +30,35 @@ namespace Armonia.Tests.UIViewModels
         {
             Assert.Equal(ms, Notification.GetDefaultTimeout(type));
         }
+
+        static async Task Until(Func<bool> condition)
+        {
+            for (var i = 0; i < 100 && !condition(); i++)
+                await Task.Delay(50);
+            Assert.True(condition());
+        }
+
+        // 017-blocks notification center: notices wait while the center is inactive; then one is
+        // shown at a time, and dismissing it deactivates it and shows the next one queued.
+        [Fact]
+        public async Task Center_ShowsQueuedNoticesOneAtATime()
+        {
+            var center = new NotificationCenter();
+            center.ShowNotification("a", "first", NotificationType.Info, true);
+            center.ShowNotification("b", "second", NotificationType.Warning, true);
+            await Task.Delay(200);
+            Assert.Empty(center.DisplayedNotifications);
+
+            center.Activate();
+            await Until(() => center.DisplayedNotifications.Count == 1);
+            var first = center.DisplayedNotifications[0];
+            await Task.Delay(200);
+            Assert.Single(center.DisplayedNotifications);
+
+            first.Close();
+            await Until(() => center.DisplayedNotifications.FirstOrDefault() is { } next && next != first);
+            Assert.False(first.IsActive);
+            Assert.Single(center.DisplayedNotifications);
+        }
     }
 }

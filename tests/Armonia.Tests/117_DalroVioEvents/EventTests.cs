@@ -48,7 +48,12 @@ namespace Armonia.Tests.Events
         public string ContactName => null;
         public string ContactPhone => null;
         public DateTime LastModifiedDateTime { get; set; }
+        public bool ExcludeLocalHost { get; set; }
+        public int ViewsHostsSort { get; set; }
+        public bool ViewsHostsIsSortAsc { get; set; }
+        public bool IsShownViewsHostTab { get; set; }
     }
+
 
     [Export(typeof(IProvideSessionId))]
     public class Session : IProvideSessionId

@@ -47,7 +47,7 @@ public class LocalizationKeyTests
 
         Assert.Equal("EVENT_ID_Test", LocalizationRegister.Events.ExtractKey("{T138-1}"));
         Assert.Same(source, LocalizationRegister.Events.ExtractLocalizationSource("{T138-1}"));
-        Assert.Equal("EVENT_GROUP_ID_2001", LocalizationRegister.EventGroups.ExtractKey("2001"));
+        Assert.Equal("EVENT_GROUP_ID_T138-9", LocalizationRegister.EventGroups.ExtractKey("T138-9"));
         Assert.Equal("Armonia.Common", LocalizationRegister.Events.ExtractLocalizationSource("{T138-none}").AssemblyName);
         Assert.Equal("LocalizationTable", LocalizationRegister.Events.ExtractLocalizationSource("{T138-none}").TableName);
     }

@@ -2,7 +2,6 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer;
 
 using DalroVio.Audio.Common.Commands.InputEqualizer;
 using DalroVio.Audio.Common.Filters.Enums;
-using DalroVio.Audio.Entities.Common;
 using DalroVio.Audio.Models.InputEqualizer;
 using DalroVio.Entities;
 using System.Diagnostics.CodeAnalysis;

@@ -12,6 +12,7 @@ using DalroVio.Entities.Grouping;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using IComponent = DalroVio.Entities.Components.IComponent;
 
 namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer
 {
@@ -141,7 +142,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer
         {
             // The group is looked up from the reference filter's equaliser; a filter outside any
             // group saves nothing.
-            var group = ReferenceFilter.Layer.Equalizer.ParentOrDefault<IGroup>();
+            var group = ReferenceFilter.Layer.Equalizer.ParentOrDefault<IComponentContainer>(container => container is IGroup) as IGroup;
 
             if (group != null)
                 ((KDSPInputEqualizer)Layer.Equalizer).Channel.SaveGroupOnBoard(group);
@@ -185,7 +186,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer
         {
             // Only EditableState changes reach the device; other property changes on the component
             // are ignored.
-            if (e.PropertyName.Equals(nameof(IComponentWithEditableValue.EditableState)))
+            if (e.PropertyName.Equals(nameof(RemoteableComponent<bool>.EditableState)))
             {
                 // The cast relies on the component raising the generic args for EditableState;
                 // other args types would throw here.
@@ -213,7 +214,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer
 
         private void OnFrequencyAPropertyChanging(object sender, PropertyChangingEventArgs e)
         {
-            if (e.PropertyName.Equals(nameof(IComponentWithEditableValue.EditableState)))
+            if (e.PropertyName.Equals(nameof(RemoteableComponent<bool>.EditableState)))
             {
                 var args = (PropertyChangingEventArgs<double>)e;
 
@@ -236,7 +237,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer
 
         private void OnFrequencyBPropertyChanging(object sender, PropertyChangingEventArgs e)
         {
-            if (e.PropertyName.Equals(nameof(IComponentWithEditableValue.EditableState)))
+            if (e.PropertyName.Equals(nameof(RemoteableComponent<bool>.EditableState)))
             {
                 var args = (PropertyChangingEventArgs<double>)e;
 
@@ -259,7 +260,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer
 
         private void OnGainAPropertyChanging(object sender, PropertyChangingEventArgs e)
         {
-            if (e.PropertyName.Equals(nameof(IComponentWithEditableValue.EditableState)))
+            if (e.PropertyName.Equals(nameof(RemoteableComponent<bool>.EditableState)))
             {
                 var args = (PropertyChangingEventArgs<double>)e;
 
@@ -282,7 +283,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer
 
         private void OnGainBPropertyChanging(object sender, PropertyChangingEventArgs e)
         {
-            if (e.PropertyName.Equals(nameof(IComponentWithEditableValue.EditableState)))
+            if (e.PropertyName.Equals(nameof(RemoteableComponent<bool>.EditableState)))
             {
                 var args = (PropertyChangingEventArgs<double>)e;
 
@@ -305,7 +306,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer
 
         private void OnTypePropertyChanging(object sender, PropertyChangingEventArgs e)
         {
-            if (e.PropertyName.Equals(nameof(IComponentWithEditableValue.EditableState)))
+            if (e.PropertyName.Equals(nameof(RemoteableComponent<bool>.EditableState)))
             {
                 var args = (PropertyChangingEventArgs<DualRaisedCosineShelfType>)e;
 
@@ -328,7 +329,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer
 
         private void OnSlopeAPropertyChanging(object sender, PropertyChangingEventArgs e)
         {
-            if (e.PropertyName.Equals(nameof(IComponentWithEditableValue.EditableState)))
+            if (e.PropertyName.Equals(nameof(RemoteableComponent<bool>.EditableState)))
             {
                 var args = (PropertyChangingEventArgs<double>)e;
 
@@ -351,7 +352,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer
 
         private void OnSlopeBPropertyChanging(object sender, PropertyChangingEventArgs e)
         {
-            if (e.PropertyName.Equals(nameof(IComponentWithEditableValue.EditableState)))
+            if (e.PropertyName.Equals(nameof(RemoteableComponent<bool>.EditableState)))
             {
                 var args = (PropertyChangingEventArgs<double>)e;
 

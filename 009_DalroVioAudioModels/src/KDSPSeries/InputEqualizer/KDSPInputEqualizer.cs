@@ -73,7 +73,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer {
 
         public KDSPChannel Channel {
             get {
-                return (KDSPChannel)Parent;
+                return (KDSPChannel)((IComponentContainer)this).Parent;
             }
         }
         public Double GroupsGain {
@@ -90,7 +90,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer {
         protected override void Initialize() {
             base.Initialize();
 
-            if (Parent is not KDSPChannel) {
+            if (((IComponentContainer)this).Parent is not KDSPChannel) {
                 throw new InvalidOperationException("A KDSPInputEqualizer can be defined only inside a KDSPChannel");
             }
         }
@@ -192,7 +192,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer {
             return TryGetReadOnlyLayer(layer, out readOnlyLayer);
         }
         public override T GetStateDetails<T>(StateDescriptor descriptor) {
-            return Channel.Module.Amplifier.Model.GetStateDetails<T>(descriptor);
+            return ((IComponentAwareEntityModel)Channel.Module.Amplifier.Model).GetStateDetails<T>(descriptor);
         }
 
         internal IEnumerable<Command> _GetInitializationSubCommands() {
@@ -243,10 +243,10 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer {
             }
         }
         private Command GetRealignCommand(KDSPDualRaisedCosineShelfFilter filter) {
-            return new SetFilter(Channel._GetDSPIdentifier(), filter.Id, (uint)filter.Type.EditableState, (float)0, (float)filter.FrequencyA.EditableState, (float)filter.GainA.EditableState, (float)filter.SlopeA.EditableState, (float)filter.FrequencyB.EditableState, (float)filter.GainB.EditableState, (float)filter.SlopeB.EditableState, filter.Enable.EditableState);
+            return new SetFilter(Channel._GetDSPIdentifier(), filter.Id, (uint)filter.Type.EditableState, 0, (float)filter.FrequencyA.EditableState, (float)filter.GainA.EditableState, (float)filter.SlopeA.EditableState, (float)filter.FrequencyB.EditableState, (float)filter.GainB.EditableState, (float)filter.SlopeB.EditableState, filter.Enable.EditableState);
         }
         private Command GetRealignCommand(KDSPDualRaisedCosineShelfReadOnlyFilter filter) {
-            return new SetFilter(Channel._GetDSPIdentifier(), filter.Id, (uint)filter.Type.EditableState, (float)0, (float)filter.FrequencyA.EditableState, (float)filter.GainA.EditableState, (float)filter.SlopeA.EditableState, (float)filter.FrequencyB.EditableState, (float)filter.GainB.EditableState, (float)filter.SlopeB.EditableState, filter.Enable.EditableState);
+            return new SetFilter(Channel._GetDSPIdentifier(), filter.Id, (uint)filter.Type.EditableState, 0, (float)filter.FrequencyA.EditableState, (float)filter.GainA.EditableState, (float)filter.SlopeA.EditableState, (float)filter.FrequencyB.EditableState, (float)filter.GainB.EditableState, (float)filter.SlopeB.EditableState, filter.Enable.EditableState);
         }
 
         internal void _OnLinkUp() {
@@ -382,7 +382,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer {
             // queried with GetFilter so both sides get compared. During initialization no queries
             // are sent.
             IList<uint> enabledFilters = GetEnabledFiltersIds().AsList().AsSortedList();
-            IList<uint> availableFilters = (enabledFilters.Count > 0 ? enabledFilters.MergeSort(operation.AvailableFilters.AsList()) : new List<uint>(operation.AvailableFilters));
+            IList<uint> availableFilters = (enabledFilters.Count > 0 ? enabledFilters.MergeSort(operation.AvailableFilters.AsList(), true) : new List<uint>(operation.AvailableFilters));
             if(!Channel.Module.Amplifier.IsInitializing) {
                 foreach(UInt32 filterId in availableFilters) {
                     Channel.Module.Amplifier.InvokeCommand(new GetFilter(Channel._GetDSPIdentifier(), filterId));
@@ -417,7 +417,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer {
                                         throw new InvalidOperationException("Maximum number of filters exceeded");
                                     }
                                     DualRaisedCosineShelfFilter value = null;
-                                    if(editableLayer.TryAdd(operation.FilterId, (DualRaisedCosineShelfType)operation.Type, ref value)) {
+                                    if(editableLayer.TryAdd(operation.FilterId, (DualRaisedCosineShelfType)operation.Type, out value)) {
                                         filter = value as KDSPDualRaisedCosineShelfFilter;
                                     }
                                 } else {

@@ -14,6 +14,7 @@ using System.Linq;
 
 #nullable enable
 
+using Filter = DalroVio.Audio.Models.Equalizers.Filter;
 namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer
 {
 	#region Editable Level
@@ -265,7 +266,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer
 
 			// Once the layer is attached, the group owning the reference equalizer is saved on
 			// board, if such a group exists.
-			IGroup? _Group = base.ReferenceLayer.Equalizer.ParentOrDefault<IGroup>(predicate: null);
+			IGroup? _Group = base.ReferenceLayer.Equalizer.ParentOrDefault<IComponentContainer>(container => container is IGroup) as IGroup;
 
 			if(_Group != null)
 			{
@@ -292,7 +293,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer
 
 				if(_Channel != null)
 				{
-					IGroup? _Group = base.ReferenceLayer.Equalizer.ParentOrDefault<IGroup>(predicate: null);
+					IGroup? _Group = base.ReferenceLayer.Equalizer.ParentOrDefault<IComponentContainer>(container => container is IGroup) as IGroup;
 
 					if(_Group != null)
 					{

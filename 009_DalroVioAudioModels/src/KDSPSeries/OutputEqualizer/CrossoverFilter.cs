@@ -14,14 +14,15 @@ using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Generic;
-using DalroVio.Entities.Components.Generic.Exceptions;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Extensions;
 using DalroVio.FastSerialization;
 using DalroVio.Graphics;
 using DalroVio.ComponentModel;
+using IComponent = DalroVio.Entities.Components.IComponent;
 
 using static DalroVio.Extensions.EnumExtensions;
+using DalroVio.Extensions;
 
 namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
 {
@@ -227,8 +228,8 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
             yield return Slope;
         }
 
-        protected override string GetContainerDescription() => "The " + GetDescription(Kind).ToLower() + " crossover filter";
-        protected override string GetContainerName() => GetDescription(Kind) + " crossover filter";
+        protected override string GetContainerDescription() => "The " + Kind.GetDescription().ToLower() + " crossover filter";
+        protected override string GetContainerName() => Kind.GetDescription() + " crossover filter";
 
         public override bool IsEnabled
         {
@@ -400,7 +401,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
             // An alignment the enum does not define is treated as unreadable: the local editable
             // alignment is kept and pushed back to the device, and the filter is reported as
             // disabled rather than trusting the rest of the reported state.
-            bool isInvalidValue = !IsDefined(crossoverFilterState.Alignment);
+            bool isInvalidValue = !crossoverFilterState.Alignment.IsDefined();
             CrossoverFilterAlignment alignment;
             if(isInvalidValue)
             {

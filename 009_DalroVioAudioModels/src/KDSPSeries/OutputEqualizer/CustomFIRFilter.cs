@@ -6,7 +6,6 @@ using DalroVio.Audio.Common.Filters.Enums;
 using DalroVio.Audio.Common.Operations;
 using DalroVio.Audio.Common.Operations.CustomFilter;
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Entities.Components;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Audio.Models.Components.Details;
 using DalroVio.ComponentModel;

@@ -10,9 +10,7 @@ using DalroVio.Audio.Common.Operations.PresetLocking;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Audio.Models.Equalizers;
-using DalroVio.Audio.Models.KDSPSeries.Channel;
 using DalroVio.Audio.Models.KDSPSeries.OutputEqualizer;
-using DalroVio.Audio.Models.KDSPSeries.OutputEqualizer.Interface;
 using DalroVio.ComponentModel;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
@@ -25,6 +23,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 
+using FiltersDefinition = DalroVio.Audio.Common.Filters.Enums.FiltersDefinition;
 namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
 {
     /// <summary>
@@ -274,7 +273,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
             collection.Delay = Delay.EditableState;
             collection.Gain = Gain.EditableState;
 
-            collection.FiltersDefinition = m_FiltersDefinition.EditableState;
+            collection.FiltersDefinition = (DalroVio.Audio.Common.KDSP.FiltersDefinition)m_FiltersDefinition.EditableState;
             collection.IsPhaseReversed = PhaseReverse.EditableState;
 
             // Gain and delay are lockable components with a ushort lock code, and the cast exposes
@@ -501,7 +500,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
 
             gain.EditableState = collection.Gain;
             delay.EditableState = collection.Delay;
-            m_FiltersDefinition.EditableState = collection.FiltersDefinition;
+            m_FiltersDefinition.EditableState = (FiltersDefinition)collection.FiltersDefinition;
             PhaseReverse.EditableState = collection.IsPhaseReversed;
 
             gain.EditableLocking = collection.Locking.Gain;

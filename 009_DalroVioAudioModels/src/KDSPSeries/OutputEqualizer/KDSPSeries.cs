@@ -9,7 +9,6 @@ using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Extensions;
-using DalroVio.Framework.Components.Locking;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -19,6 +18,7 @@ using DalroVio.Audio.Common.Operations.CustomFilter;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Audio.Common.Filters.Enums;
 using DalroVio.Audio.Components.Details;
+using IComponent = DalroVio.Entities.Components.IComponent;
 
 
 #nullable enable
@@ -38,6 +38,11 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
         /// the same code.
         /// </summary>
         public ILockerComponent<ushort> Locker => ((KDSPOutputEqualizer)Layer.Equalizer).Channel.ChannelLockCode;
+
+        /// <summary>
+        /// The output-equalizer layer the filter belongs to, typed as such.
+        /// </summary>
+        public new KDSPOutputEqualizerLayer Layer => (KDSPOutputEqualizerLayer)base.Layer;
 
         /// <summary>
         /// Writes the lock as a byte with version 1, so the stored value no longer depends on the
@@ -151,6 +156,11 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
         internal KDSPOutputEqualizerLayer() : base(19)
         {
         }
+
+        /// <summary>
+        /// The KDSP output equalizer the layer belongs to, typed as such.
+        /// </summary>
+        public new KDSPOutputEqualizer Equalizer => (KDSPOutputEqualizer)base.Equalizer;
 
         /// <summary>
         /// The layer collects and restores its children's statuses itself, through the registry

@@ -7,26 +7,26 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
     using DalroVio.Audio.Common;
     using DalroVio.Audio.Common.Commands.KDSP.Channel.ParametricFilter;
     using DalroVio.Audio.Common.Commands.PresetLocking.KDSP;
-    using DalroVio.Audio.Common.Constants;
+    using static DalroVio.Audio.Common.Constants;
     using DalroVio.Audio.Common.Equalizers.Filters.Helpers;
     using DalroVio.Audio.Common.Equalizers.Interfaces;
     using DalroVio.Audio.Common.Equalizers.PointGenerators;
     using DalroVio.Audio.Common.Filters.Enums;
     using DalroVio.Audio.Common.KDSP;
     using DalroVio.Audio.Common.Operations.KDSP;
-    using DalroVio.Audio.Common.Utils;
     using DalroVio.Audio.Components.Details;
     using DalroVio.Audio.Models.Components.Descriptors;
     using DalroVio.ComponentModel;
+    using DalroVio.Entities;
     using DalroVio.Entities.Components;
     using DalroVio.Entities.Components.Base;
-    using DalroVio.Entities.Components.Base.RemoteableComponent;
-    using DalroVio.Entities.Components.Base.RemoteComponent;
+    using static DalroVio.Entities.Components.Base.RemoteableComponent;
     using DalroVio.Entities.Components.Generic;
     using DalroVio.Entities.Extensions;
     using DalroVio.Extensions;
     using DalroVio.FastSerialization;
-    using DalroVio.Audio.Common.Equalizers.PointGenerators.Interfaces;
+    using IComponent = DalroVio.Entities.Components.IComponent;
+    using FiltersDefinition = DalroVio.Audio.Common.Filters.Enums.FiltersDefinition;
 
     #endregion
 

@@ -5,7 +5,6 @@ using DalroVio.Audio.Common.Components;
 using DalroVio.Audio.Common.Flexa.Enums;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Entities;
-using DalroVio.Entities.Commands;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;

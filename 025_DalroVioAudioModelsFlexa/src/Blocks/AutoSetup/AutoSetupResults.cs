@@ -1,15 +1,10 @@
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Base;
-using DalroVio.Entities.Components.Enums;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Audio.Common.Flexa.Enums;
 using DalroVio.Audio.Common;
-using DalroVio.Audio.Common.Signal.Enums;
 using DalroVio.Audio.Common.Filters.Enums;
-using DalroVio.Audio.Common.Signal.Structures;
 using System.CodeDom.Compiler;
-using DalroVio.Entities.Components.Base.Preamble;
-using DalroVio.Audio.Common.Restrictions;
 using System.ComponentModel.Composition;
 
 

@@ -3,7 +3,6 @@ namespace DalroVio.Audio.Models.Flexa.Blocks.Gpio {
     using System.Collections.Generic;
     using System.Linq;
     using DalroVio.Audio.Common.Components;
-    using DalroVio.Audio.Common.Entities;
     using DalroVio.Audio.Components.Details;
     using DalroVio.Entities;
     using DalroVio.Entities.Components;

@@ -14,7 +14,6 @@ using DalroVio.Audio.Common.Flexa;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Models.Entities;
 using DalroVio.Audio.Models.Flexa.Enums;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
@@ -57,7 +56,7 @@ namespace DalroVio.Audio.Models.Flexa.Blocks.Harmonics
         /// Shared by every instance. Defaults keep the two frequencies 20 Hz apart (40 and 20), and
         /// both use a 1 Hz step with FrequencyChanger.
         /// </summary>
-        private static readonly Dictionary<Enum, IStateDetails> m_stateDetailsRegister = new Dictionary<Enum, IStateDetails>{{ Common.Components.StateDetailsEnum.Gain, new NumericalChangeableStateDetails(value: 0, min: -48, max: 0, step: 0.1, rate: 1, unitMeasure: UnitMeasure.Decibel)}, { Common.Components.StateDetailsEnum.Enable, new BooleanStateDetails(value: false)}, { StateDetailsEnum.LoPassSlope, new EnumerableStateDetails<SourcePass>(SourcePass._12, new EnumerableValueCoercer<SourcePass>())}, { StateDetailsEnum.FrequencyHighPass, new NumericalChangeableStateDetails(20, 10, 60, 1, 5, FrequencyChanger, UnitMeasure.Hertz)}, { StateDetailsEnum.FrequencyLoPass, new NumericalChangeableStateDetails(40, 30, 80, 1, 5, FrequencyChanger, UnitMeasure.Hertz)}};
+        private static readonly Dictionary<Enum, IStateDetails> m_stateDetailsRegister = new Dictionary<Enum, IStateDetails>{{ Common.Components.StateDetailsEnum.Gain, new NumericalChangeableStateDetails(0, -48, 0, 0.1, 1, UnitMeasure.Decibel)}, { Common.Components.StateDetailsEnum.Enable, new BooleanStateDetails(false)}, { StateDetailsEnum.LoPassSlope, new EnumerableStateDetails<SourcePass>(SourcePass._12, new EnumerableValueCoercer<SourcePass>())}, { StateDetailsEnum.FrequencyHighPass, new NumericalChangeableStateDetails(20, 10, 60, 1, 5, FrequencyChanger, UnitMeasure.Hertz)}, { StateDetailsEnum.FrequencyLoPass, new NumericalChangeableStateDetails(40, 30, 80, 1, 5, FrequencyChanger, UnitMeasure.Hertz)}};
 
         /// <summary>
         /// Every component gets IsNotInitializing, so edits made before initialization completes

@@ -13,7 +13,6 @@ using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;
-using DalroVio.Entities.Speakers;
 using DalroVio.Extensions;
 using DalroVio.Globalization;
 

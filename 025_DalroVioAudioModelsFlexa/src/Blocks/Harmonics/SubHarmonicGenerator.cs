@@ -4,6 +4,7 @@ using DalroVio.Audio.Common.Commands;
 using DalroVio.Audio.Common.Components;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Flexa.Enums;
+using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;

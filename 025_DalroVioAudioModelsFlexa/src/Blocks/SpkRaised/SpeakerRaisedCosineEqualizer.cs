@@ -9,7 +9,6 @@ using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Groups;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Entities;
-using DalroVio.Entities.Commands;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;

@@ -8,7 +8,6 @@ using DalroVio.Audio.Common.Filters.Enums;
 using DalroVio.Audio.Common.Operations.KDSP;
 using DalroVio.Audio.Common.Commands.PresetLocking.KDSP;
 using DalroVio.Audio.Common.KDSP;
-using DalroVio.Audio.Common.KDSP.Helpers;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Entities;

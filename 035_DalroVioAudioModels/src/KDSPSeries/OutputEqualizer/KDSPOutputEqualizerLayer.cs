@@ -8,7 +8,6 @@ using DalroVio.Audio.Common.Filters.Enums;
 using DalroVio.Audio.Common.KDSP;
 using DalroVio.Audio.Common.Operations.CustomFilter;
 using DalroVio.Audio.Common.Operations.KDSP;
-using DalroVio.Audio.Common.Presets.KDSP;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Audio.Models.KDSPSeries.Equalizers;

@@ -81,7 +81,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
         /// </summary>
         /// <param name="sampleRate"></param>
         /// <returns></returns>
-        public static double GetSamplingInterval(SamplingRate sampleRate)
+        public static double GetSamplingInterval(this SamplingRate sampleRate)
         {
             // Any rate other than 48 kHz is treated as 96 kHz.
             return sampleRate == SamplingRate.KHz48 ? 1d / 48000 : 1d / 96000;
@@ -91,7 +91,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
         /// </summary>
         /// <param name="sampleRate"></param>
         /// <returns></returns>
-        public static double GetSamplingFrequency(SamplingRate sampleRate)
+        public static double GetSamplingFrequency(this SamplingRate sampleRate)
         {
             // Must agree with GetSamplingInterval: any rate other than 48 kHz gives 96 kHz.
             return sampleRate == SamplingRate.KHz48 ? 48000 : 96000;
@@ -102,7 +102,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
         /// <param name="samplingFrequency"></param>
         /// <param name="sampleRate"></param>
         /// <returns></returns>
-        public static bool TryGetSampleRate(double samplingFrequency, out SamplingRate sampleRate)
+        public static bool TryGetSampleRate(this double samplingFrequency, out SamplingRate sampleRate)
         {
             if (samplingFrequency == 48000)
             {

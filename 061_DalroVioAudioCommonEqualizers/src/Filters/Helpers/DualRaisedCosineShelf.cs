@@ -41,6 +41,12 @@ namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
         public const double BOUND_MIN_GAIN = -100.0;
         public const double MAX_GAIN = 15.0;
 
+        /// <summary>
+        /// The gain (dB) below the shelf at which its cut frequency is read, passed as XSLOPE_GAINFC
+        /// where no device gives one (the -3 dB point: no source gives its value).
+        /// </summary>
+        public const uint InternalCutoffGainThreshold = 3;
+
         #endregion
 
         #region Public Properties
@@ -120,6 +126,14 @@ namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
             }
                 return fShelfFreq;
         }
+
+        /// <summary>
+        /// CutFreqToShelfFreq at the internal cutoff gain threshold. The cut shelves an XML layer
+        /// import names (Shelf12, Shelf24) keep their own gain, as the cutting low shelf
+        /// (LowShelfDown) does, and convert as it does.
+        /// </summary>
+        public static double CutFreqToShelfFreq(double fC, double gain, double slope, DualRaisedCosineShelfType type) =>
+            CutFreqToShelfFreq(fC, gain, slope, type == DualRaisedCosineShelfType.Shelf12 || type == DualRaisedCosineShelfType.Shelf24 ? DualRaisedCosineShelfType.LowShelfDown : type, InternalCutoffGainThreshold);
         
         /// <summary>
         /// Each call builds a new disposable coefficients object at COEFF_RESOLUTION points, and

@@ -31,6 +31,13 @@ namespace DalroVio.Audio.Components.Details
 		public EnumerableStateDetails(T defaultValue, params T[] allowedValues)
 			: base(defaultValue, new EnumerableValueCoercer<T>(allowedValues)) { }
 
+		/// <summary>
+		/// Only <paramref name="allowedValues" /> are allowed; with <paramref name="firstIsDefault" /> the first of
+		/// them is the default, else the type's default value.
+		/// </summary>
+		public EnumerableStateDetails(bool firstIsDefault, params T[] allowedValues)
+			: base(firstIsDefault && allowedValues.Length > 0 ? allowedValues[0] : default, new EnumerableValueCoercer<T>(allowedValues)) { }
+
 		public new EnumerableValueCoercer<T> Coercer => (EnumerableValueCoercer<T>)base.Coercer;
 
 		public IEnumerable<T> AllowedValues => Coercer.AllowedValues;

@@ -38,6 +38,18 @@ namespace DalroVio.Audio.Components.Details
 		public NumericalChangeableStateDetails(double defaultValue, DoubleChangeableValueCoercer coercer, ValueChanger<double> changer, UnitMeasure unitMeasure)
 			: this(null, defaultValue, coercer, changer, unitMeasure) { }
 
+		/// <summary>
+		/// A range with its steps and no unit; the minimum is the default.
+		/// </summary>
+		public NumericalChangeableStateDetails(double minimum, double maximum, double smallChange, double largeChange)
+			: this(null, minimum, new DoubleChangeableValueCoercer(minimum, maximum, smallChange, largeChange), UnitMeasure.None) { }
+
+		/// <summary>
+		/// A range moved by whole steps (small and large change alike) and no unit; the minimum is the default.
+		/// </summary>
+		public NumericalChangeableStateDetails(double minimum, double maximum, uint step)
+			: this(null, minimum, new DoubleChangeableValueCoercer(minimum, maximum, step, step), UnitMeasure.None) { }
+
 		public new DoubleChangeableValueCoercer Coercer => (DoubleChangeableValueCoercer)base.Coercer;
 
 		public double SmallChange => Coercer.SmallChange;

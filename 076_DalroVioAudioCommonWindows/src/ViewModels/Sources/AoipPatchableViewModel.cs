@@ -91,7 +91,7 @@ namespace DalroVio.Audio.Common.Windows.ViewModels.Sources
         /// </summary>
         protected override void OnModelPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(BaseSourceWrapper.TappingStatus) || e.PropertyName == nameof(DanteSourceWrapper.TappedDevice))
+            if (e.PropertyName == nameof(DanteSourceWrapper.TappingStatus) || e.PropertyName == nameof(DanteSourceWrapper.TappedDevice))
                 UpdateErrorStatus();
 
             base.OnModelPropertyChanged(sender, e);
@@ -99,7 +99,7 @@ namespace DalroVio.Audio.Common.Windows.ViewModels.Sources
 
         private void root_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(IProvideFirmwareVersions.FirmwareVersion))
+            if (e.PropertyName == nameof(IFirmwareVersionsAwareComponentContainer.FirmwareVersion))
                 updateAllowRawPatching();
         }
 
@@ -127,7 +127,7 @@ namespace DalroVio.Audio.Common.Windows.ViewModels.Sources
             {
                 if (raw.MinFwVersionForAes67RawPatchingOverDante != FirmwareVersion.Empty)
                 {
-                    if (((BlockBase)Model.Source).RootEntity is IProvideFirmwareVersions firmwareProvide && firmwareProvide.FirmwareVersion > raw.MinFwVersionForAes67RawPatchingOverDante)
+                    if (((BlockBase)Model.Source).RootEntity is IFirmwareVersionsAwareComponentContainer firmwareProvide && firmwareProvide.FirmwareVersion > raw.MinFwVersionForAes67RawPatchingOverDante)
                     {
                         allow = true;
                         warning = null;

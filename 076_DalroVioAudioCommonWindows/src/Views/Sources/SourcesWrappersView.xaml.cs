@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using DalroVio.Audio.Common.ViewModels.Sources;
 using DalroVio.Audio.Common.Wrappers;
 using DalroVio.Audio.Common.Windows.ViewModels.Sources;
 

@@ -16,6 +16,10 @@ namespace DalroVio.Audio.Common.Windows.Zones.SubZones {
         ICanBlockGain,
         ISupportGainLimits {
         /// <summary>
+        /// The sub-zone's gain, as both IProvideRbGain and IProvideGain give it.
+        /// </summary>
+        new DalroVio.Entities.Components.Generic.IEditableComponent<double> ProvideGain { get; }
+        /// <summary>
         /// A string containing the name of the sub-zone, to be used for display.
         /// </summary>
         string Name { get; set; }

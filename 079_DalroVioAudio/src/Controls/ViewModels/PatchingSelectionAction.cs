@@ -7,6 +7,15 @@ namespace DalroVio.Audio.Controls.ViewModels
     {
         Added,
         Removed,
-        Cleared
+        Cleared,
+
+        // The names 010's property editors give to the same events.
+        Select = Added,
+        Add = Added,
+        Toggle = Added,
+        Deselect = Removed,
+        Unselect = Removed,
+        DeselectAll = Cleared,
+        Clear = Cleared
     }
 }

@@ -14,7 +14,12 @@ namespace DalroVio.Audio.Controls.ViewModels
         SingleSubZone = 4,
         MultipleSubZone = 8,
         AllowMixing = 16,
-        ZonesAndSubZones = 32
+        ZonesAndSubZones = 32,
+
+        // The combinations 010's property editors name.
+        MultipleSelectionMode = SingleZone | MultipleZone | SingleSubZone | MultipleSubZone | AllowMixing,
+        Single = SingleSubZone,
+        SelectOnlyLeafs = SingleZone
 
     }
 }

@@ -14,6 +14,7 @@ using DalroVio.Network.Helpers.WIZnet.Commands.Options;
 using DalroVio.Network.Helpers.WIZnet.Commands.SerialDataPackingOptions;
 using DalroVio.Network.Helpers.WIZnet.Interfaces;
 using DalroVio.Network.Helpers.WIZnet.Models;
+using DalroVio.Network.Helpers.WIZnet.Enums;
 
 namespace DalroVio.Network.Helpers.WIZnet;
 
@@ -83,6 +84,37 @@ public static class WIZnetManager
 		catch (Exception ex) when (ex is SocketException || ex is AggregateException || ex is ObjectDisposedException)
 		{
 			LogManager.WriteNetworkTrace($"WIZnet module at {endPoint} did not answer ({ex.Message})");
+			return false;
+		}
+	}
+
+	/// <summary>
+	/// Sends the module with the given MAC its addressing: DHCP, or a static address, mask and gateway. The
+	/// set values make the packet store the settings and reboot the module. False when the packet cannot be
+	/// sent (the module answers nothing to a set).
+	/// </summary>
+	public static bool TrySetNetworkSettings(IPEndPoint endPoint, PhysicalAddress macAddress, IPAddressAllocationModeEnum mode,
+		IPAddress? ipAddress, IPAddress? subnetMask, IPAddress? gateway)
+	{
+		var packet = new Packet(macAddress);
+		packet.Commands.Add(new IPAddressAllocationMethod { Param = mode });
+		if (mode == IPAddressAllocationModeEnum.Static)
+		{
+			packet.Commands.Add(new LocalIPAddress { Param = ipAddress });
+			packet.Commands.Add(new SubnetMask { Param = subnetMask });
+			packet.Commands.Add(new GatewayAddress { Param = gateway });
+		}
+
+		try
+		{
+			using var client = new UdpClient(endPoint.AddressFamily) { EnableBroadcast = true };
+			byte[] request = packet.Serialize();
+			client.Send(request, request.Length, endPoint);
+			return true;
+		}
+		catch (Exception ex) when (ex is SocketException || ex is ObjectDisposedException)
+		{
+			LogManager.WriteNetworkTrace($"WIZnet module at {endPoint} could not be set ({ex.Message})");
 			return false;
 		}
 	}

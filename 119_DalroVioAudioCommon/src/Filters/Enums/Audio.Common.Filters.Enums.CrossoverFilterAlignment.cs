@@ -58,7 +58,16 @@ public enum CrossoverFilterAlignment {
     LinkwitzRileyDeadline,
     FIRPreciseDecay,
     HighPassNoFIR,
-    LowPassNoFIR
+    LowPassNoFIR,
+
+    // 094's DSP4 crossover names: LINKWITZ_RILEY is LinkwitzRiley; the others are not given by the sources.
+    LINKWITZ_RILEY = LinkwitzRiley,
+    FIR_LINEAR = LowPassNoFIR + 1,
+    FIR_MINIMUM,
+    Symmetrical24,
+    Symmetrical48,
+    Linkwitz_Riley_24,
+    Linkwitz_Riley_12
 
 }
 

@@ -29,7 +29,11 @@ public enum CrossoverFilterKind {
 
     // The layer's two crossovers of 009's KDSP output equalizer (values not given by the sources).
     General = 2,
-    LowFrequence = 3
+    LowFrequence = 3,
+
+    // The DSP4 layer's two crossovers (094): device index 1 - Kind, XOver1 at device index 0.
+    XOver1 = LowPass,
+    XOver2 = HighPass
 
 }
 

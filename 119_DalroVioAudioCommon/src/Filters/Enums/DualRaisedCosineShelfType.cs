@@ -107,8 +107,20 @@ namespace DalroVio.Audio.Common.Filters.Enums
         HP12 = ShelfAEnabled | ShelfAIsLowShelf | 0x00001000,
         HP24 = ShelfAEnabled | ShelfAIsLowShelf | 0x00002000,
         Shelf24 = ShelfAEnabled | ShelfAIsLowShelf | 0x00004000,
-        Shelf12 = ShelfAEnabled | ShelfAIsLowShelf | 0x00008000
+        Shelf12 = ShelfAEnabled | ShelfAIsLowShelf | 0x00008000,
+
+        // 094's DSP4 input equalizer names for the boundary shelves.
+        LowRaisedCosine = LowBoundaryShelfFilter,
+        HighRaisedCosine = HighBoundaryShelfFilter,
+
+        // Members 076's cut-frequency converter and slope template selector name (values not given by the
+        // sources, R1: numbered on from the last member).
+        LOW_PASS_STANDARD = 0x80008004,
+        LOW_PASS_LINKWITZ = 0x80008005,
+        LowpassAndTrimmer = 0x80008006,
+        HighpassAndEq = 0x80008007
 
     }
+
 
 }

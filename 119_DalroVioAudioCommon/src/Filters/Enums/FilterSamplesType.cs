@@ -10,6 +10,8 @@ namespace DalroVio.Audio.Common.Filters.Enums
         [Description("Magnitude")]
         Magnitude,
         [Description("Phase")]
-        Phase
+        Phase,
+        // The name 076's Y-closure converter gives to the phase samples.
+        MinimumPhase = Phase
     }
 }

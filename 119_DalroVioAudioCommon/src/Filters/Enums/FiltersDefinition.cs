@@ -49,6 +49,12 @@ namespace DalroVio.Audio.Common.Filters.Enums
         [Description("Input")]
         Input = 13,
 
+        // Definitions 094's DSP4 output and pre-output parametric filters name (values not given by the sources).
+        [Description("DSP4")]
+        DSP4 = 14,
+        [Description("Parametric")]
+        Parametric = 15,
+
         // The name another version gives to value 2.
         Definition_2 = XTA
 

@@ -116,6 +116,21 @@ namespace DalroVio.Audio.Common.Filters.Enums
         LowShelfFilter = LowShelving,
         // Names 147's Adau output equalizer gives to the plain shelving types.
         LowShelf = LowShelving,
-        HighShelf = HighShelving
+        HighShelf = HighShelving,
+
+        // Members 076's Y-closure converter names: new values (not given by the sources, R1), an alias where it
+        // names an existing value.
+        SecondOrderHighPass = 32,
+        LinkwitzRileyHighPass,
+        FirstOrderHighShelf,
+        FirstOrderLowShelf,
+        SecondOrderLowPass,
+        LinkwitzRileyLowPass,
+        FirstOrderAllPass,
+        SecondOrderAllPass,
+        BandPass2,
+        BandPass3,
+        FirstOrderHighPass = HighpassFirstOrder,
+        FirstOrderLowPass = LowpassFirstOrder
     }
 }

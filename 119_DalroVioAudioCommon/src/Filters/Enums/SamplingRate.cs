@@ -16,7 +16,12 @@ namespace DalroVio.Audio.Common.Filters.Enums
         KHz96 = At96kHz,
         KHz48 = At48kHz,
         Hz_44100,
-        Hz_8000
+        Hz_8000,
+
+        // The names the K-DSP custom FIR settings give to existing values.
+        _44_1k = Hz_44100,
+        _48k = At48kHz
 
     }
+
 }

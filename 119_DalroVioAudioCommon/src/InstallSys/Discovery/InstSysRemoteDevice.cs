@@ -13,6 +13,7 @@ using DalroVio.Entities;
 using DalroVio.Extensions;
 using DalroVio.Network;
 using DalroVio.Entities.Communication;
+using DalroVio.Audio.Common.InstallSys.Commands;
 
 namespace DalroVio.Audio.Common.InstallSys.Discovery
 {

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
 using DalroVio.Entities;
+using DalroVio.Entities.Commands;
 
 namespace DalroVio.Audio.Common._Amplifier.Commands
 {
@@ -7,9 +9,21 @@ namespace DalroVio.Audio.Common._Amplifier.Commands
 	/// A command made of sub-commands keyed by CommandId. Adding one with an existing id replaces
 	/// the earlier one.
 	/// </summary>
-	public class MultiCommand : Command
+	public class MultiCommand : MultiSet
 	{
 		private readonly Dictionary<string, Command> m_commands;
+
+		/// <summary>
+		/// The sub-commands by CommandId (one command a key), copied under the lock.
+		/// </summary>
+		public override IEnumerable<KeyValuePair<string, IEnumerable<Command>>> Commands
+		{
+			get
+			{
+				lock (m_commands)
+					return m_commands.Select(x => new KeyValuePair<string, IEnumerable<Command>>(x.Key, new[] { x.Value })).ToList();
+			}
+		}
 
 		public override string CommandId { get; }
 

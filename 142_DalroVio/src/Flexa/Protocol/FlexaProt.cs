@@ -77,7 +77,7 @@ namespace Flexa.Protocol
     }
 
     [global::ProtoBuf.ProtoContract()]
-    public class Payload : global::ProtoBuf.IExtensible
+    public partial class Payload : global::ProtoBuf.IExtensible
     {
         private global::ProtoBuf.IExtension __pbn__extensionData;
         global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
@@ -152,6 +152,18 @@ namespace Flexa.Protocol
 
             [global::ProtoBuf.ProtoEnum(Name = @"ALARM")]
             Alarm = 400,
+
+            // Kinds of the newer contract, numbered after ALARM in the order the handler first
+            // meets them (no source gives their wire values). The set, get and clone actions carry
+            // their body in action (field 100); metering carries it in the fields 401 and 402.
+            [global::ProtoBuf.ProtoEnum(Name = @"SETACTION")]
+            Setaction,
+            [global::ProtoBuf.ProtoEnum(Name = @"CLONEACTION")]
+            Cloneaction,
+            [global::ProtoBuf.ProtoEnum(Name = @"GETACTION")]
+            Getaction,
+            [global::ProtoBuf.ProtoEnum(Name = @"METERING")]
+            Metering,
         }
 
     }
@@ -350,7 +362,7 @@ namespace Flexa.Protocol
     }
 
     [global::ProtoBuf.ProtoContract()]
-    public class Action : global::ProtoBuf.IExtensible
+    public partial class Action : global::ProtoBuf.IExtensible
     {
         private global::ProtoBuf.IExtension __pbn__extensionData;
         global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
@@ -363,8 +375,8 @@ namespace Flexa.Protocol
         public Action()
         {
             type = Action.Type.Read;
-            // The list is created here because its setter is private; protobuf-net appends decoded
-            // items to this existing list, and callers add to it rather than replace it.
+            // The list is created here so callers can add to it at once; protobuf-net appends decoded
+            // items to this existing list. A caller may also hand over a list of its own.
             values = new global::System.Collections.Generic.List<KeyValuePair>();
         }
 
@@ -377,7 +389,7 @@ namespace Flexa.Protocol
         }
 
         [global::ProtoBuf.ProtoMember(20)]
-        public global::System.Collections.Generic.List<KeyValuePair> values { get; private set; }
+        public global::System.Collections.Generic.List<KeyValuePair> values { get; set; }
 
         /// <summary>
         /// The numbers are wire values and must not be renumbered; the _TMP variants sit between

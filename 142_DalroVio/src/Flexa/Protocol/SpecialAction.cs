@@ -13,7 +13,7 @@ namespace Flexa.Protocol
 	/// reused or changed.
 	/// </summary>
 	[ProtoContract()]
-	public class SpecialAction : global::ProtoBuf.IExtensible
+	public partial class SpecialAction : global::ProtoBuf.IExtensible
 	{
 		/// <summary>
 		/// This holds unknown fields read from the wire, so a newer peer's extra fields survive a
@@ -318,7 +318,12 @@ namespace Flexa.Protocol
 			GetDiscovery = 610,
 			
 			[global::ProtoBuf.ProtoEnum(Name = @"ANY_COMMAND")]
-			AnyCommand = 900
+			AnyCommand = 900,
+
+			// A bare reboot request of the newer handler, appended after ANY_COMMAND (no source
+			// gives its number).
+			[global::ProtoBuf.ProtoEnum(Name = @"REBOOT")]
+			Reboot
 				}
 			
 		[ProtoContract()]
@@ -615,7 +620,15 @@ namespace Flexa.Protocol
 		    	Flash = 21,
 		    	
 		    	[global::ProtoBuf.ProtoEnum(Name = @"USB")]
-		    	Usb = 22
+		    	Usb = 22,
+
+		    	// Temporary and permanent speaker-preset memories, appended for the newer handler
+		    	// (no source gives their numbers).
+		    	[global::ProtoBuf.ProtoEnum(Name = @"TEMP")]
+		    	Temp,
+
+		    	[global::ProtoBuf.ProtoEnum(Name = @"PERM")]
+		    	Perm
 		    	}
 
 
@@ -915,7 +928,15 @@ namespace Flexa.Protocol
 		    	Flash = 21,
 		    	
 		    	[global::ProtoBuf.ProtoEnum(Name = @"USB")]
-		    	Usb = 22
+		    	Usb = 22,
+
+		    	// Temporary and permanent speaker-preset memories, appended for the newer handler
+		    	// (no source gives their numbers).
+		    	[global::ProtoBuf.ProtoEnum(Name = @"TEMP")]
+		    	Temp,
+
+		    	[global::ProtoBuf.ProtoEnum(Name = @"PERM")]
+		    	Perm
 		    	}
 		
 			global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
@@ -1602,7 +1623,11 @@ namespace Flexa.Protocol
 					Unlock = 36,
 					
 					[global::ProtoBuf.ProtoEnum(Name = @"SWAP")]
-					Swap = 37
+					Swap = 37,
+
+					// Appended for the newer handler's list request (no source gives its number).
+					[global::ProtoBuf.ProtoEnum(Name = @"LIST")]
+					List
 				}
 
 			}
@@ -2015,7 +2040,15 @@ namespace Flexa.Protocol
 		    	VlanApply = 50,
 		    	
 		    	[global::ProtoBuf.ProtoEnum(Name = @"ALL_APPLY")]
-		    	AllApply = 100
+		    	AllApply = 100,
+
+		    	// Wi-Fi interface 0 on and off, appended for the newer handler (no source gives
+		    	// their numbers).
+		    	[global::ProtoBuf.ProtoEnum(Name = @"WIFI0_ON")]
+		    	Wifi0On,
+
+		    	[global::ProtoBuf.ProtoEnum(Name = @"WIFI0_OFF")]
+		    	Wifi0Off
 		    	
 		    	}
 			
@@ -2378,7 +2411,14 @@ namespace Flexa.Protocol
 					Disable = 0,
 					
 					[global::ProtoBuf.ProtoEnum(Name = @"LOCKING_HIDDEN")]
-					LockingHidden = 1
+					LockingHidden = 1,
+
+					// Appended for the newer handler, numbered after LOCKING_HIDDEN (no source gives them).
+					[global::ProtoBuf.ProtoEnum(Name = @"LOCKING")]
+					Locking,
+
+					[global::ProtoBuf.ProtoEnum(Name = @"UNLOCKING")]
+					Unlocking
 					}
 				
 				/// <summary>

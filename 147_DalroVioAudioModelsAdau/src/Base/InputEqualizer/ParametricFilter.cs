@@ -115,7 +115,7 @@ namespace DalroVio.Audio.Models.Adau.Base.InputEqualizer
 
 			// InitializeComponents needs Layer to be non-null, while Module and Index fall back to
 			// walking the parent chain when Layer is null.
-			var equalizer = Layer.Equalizer;
+			var equalizer = (AdauBasedEqualizer)Layer.Equalizer;
 
 			Enable = new RemoteableComponent.WithCommand<bool>
 			(
@@ -139,7 +139,7 @@ namespace DalroVio.Audio.Models.Adau.Base.InputEqualizer
 							Q.EditableState,
 							Slope.EditableState,
 							Gain.EditableState,
-							Module.UiParameters.GetUiAreaOffset(ProcessingBlock.Input.Eq.Filter, Index, Id, false)
+							Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.InputEqualizer, Index, Id, false)
 						),
 						new SetInputEqFilterDspParameters
 						(
@@ -177,7 +177,7 @@ namespace DalroVio.Audio.Models.Adau.Base.InputEqualizer
 							Q.EditableState,
 							Slope.EditableState,
 							Gain.EditableState,
-							Module.UiParameters.GetUiAreaOffset(ProcessingBlock.Input.Eq.Filter, Index, Id, false)
+							Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.InputEqualizer, Index, Id, false)
 						),
 						Enable.EditableState ? new SetInputEqFilterDspParameters
 						(
@@ -215,7 +215,7 @@ namespace DalroVio.Audio.Models.Adau.Base.InputEqualizer
 							Q.EditableState,
 							Slope.EditableState,
 							value,
-							Module.UiParameters.GetUiAreaOffset(ProcessingBlock.Input.Eq.Filter, Index, Id, false)
+							Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.InputEqualizer, Index, Id, false)
 						),
 						Enable.EditableState ? new SetInputEqFilterDspParameters
 						(
@@ -253,7 +253,7 @@ namespace DalroVio.Audio.Models.Adau.Base.InputEqualizer
 							value,
 							Slope.EditableState,
 							Gain.EditableState,
-							Module.UiParameters.GetUiAreaOffset(ProcessingBlock.Input.Eq.Filter, Index, Id, false)
+							Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.InputEqualizer, Index, Id, false)
 						),
 						Enable.EditableState ? new SetInputEqFilterDspParameters
 						(
@@ -291,7 +291,7 @@ namespace DalroVio.Audio.Models.Adau.Base.InputEqualizer
 							Q.EditableState,
 							value,
 							Gain.EditableState,
-							Module.UiParameters.GetUiAreaOffset(ProcessingBlock.Input.Eq.Filter, Index, Id, false)
+							Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.InputEqualizer, Index, Id, false)
 						),
 						Enable.EditableState ? new SetInputEqFilterDspParameters
 						(
@@ -329,7 +329,7 @@ namespace DalroVio.Audio.Models.Adau.Base.InputEqualizer
 							Q.EditableState,
 							Slope.EditableState,
 							Gain.EditableState,
-							Module.UiParameters.GetUiAreaOffset(ProcessingBlock.Input.Eq.Filter, Index, Id, false)
+							Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.InputEqualizer, Index, Id, false)
 						),
 						Enable.EditableState ? new SetInputEqFilterDspParameters
 						(

@@ -349,7 +349,7 @@ public sealed class AdauBasedOutputEqualizerLayer : AdauBasedEqualizerLayer
         {
             sp += crossover.FiltersIndexes.Where(x => x.EditableState >= 0).Count() * 12.0;
         }
-        var maximum = crossover.Slope.StateDetails.Coercer.Maximum;
+        var maximum = ((IRangedStateDetails<double>)crossover.Slope.StateDetails).Maximum;
         // Capped at 48 dB/oct, the largest maximum in the table, so the lookup below can find an
         // entry.
         sp = sp >= 48.0 ? 48.0 : sp;

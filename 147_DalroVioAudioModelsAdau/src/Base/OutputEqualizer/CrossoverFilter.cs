@@ -175,7 +175,7 @@ public sealed class CrossoverFilter : AdauBasedOutputEqualizerFilter, ICrossover
                     var gain = Slope.EditableState;
                     // The area offset takes 1 for any Kind other than the zero value and 0 for the
                     // zero value, so each kind of filter gets its own UI area on a channel.
-                    var uiStartIndex = equalizer.Channel.Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.XOver, equalizer.Channel.Index, Kind != 0 ? (uint)1 : 0);
+                    var uiStartIndex = equalizer.Channel.Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.XOver, equalizer.Channel.Index, Kind != 0 ? 1 : 0, true);
                     // Slots at -1 are dropped, but -2 and -3 slots are still sent, so the array
                     // length equals the number of sections the slope needs.
                     var indexes = FiltersIndexes.GetEditableStatesArray().Where(x => x != -1).ToArray();
@@ -196,7 +196,7 @@ public sealed class CrossoverFilter : AdauBasedOutputEqualizerFilter, ICrossover
                 var alignment = Alignment.EditableState;
                 var frequency = value;
                 var gain = Slope.EditableState;
-                var uiStartIndex = equalizer.Channel.Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.XOver, equalizer.Channel.Index, Kind != 0 ? (uint)1 : 0);
+                var uiStartIndex = equalizer.Channel.Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.XOver, equalizer.Channel.Index, Kind != 0 ? 1 : 0, true);
                 var indexes = FiltersIndexes.GetEditableStatesArray().Where(x => x != -1).ToArray();
 
                 module.InvokeUiDspSetCommands(new SetXOverUiParameters((uint) moduleIndex, channelIdentifier, enable, type, alignment, frequency, gain, uiStartIndex, indexes), new SetXOverDspParameters((uint) moduleIndex, channelIdentifier, enable, type, alignment, frequency, gain, equalizer.Channel.Module.DefinitionTableInfo, indexes), false);
@@ -214,7 +214,7 @@ public sealed class CrossoverFilter : AdauBasedOutputEqualizerFilter, ICrossover
                 var alignment = Alignment.EditableState;
                 var frequency = Frequency.EditableState;
                 var gain = value;
-                var uiStartIndex = equalizer.Channel.Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.XOver, equalizer.Channel.Index, Kind != 0 ? (uint)1 : 0);
+                var uiStartIndex = equalizer.Channel.Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.XOver, equalizer.Channel.Index, Kind != 0 ? 1 : 0, true);
                 var indexes = FiltersIndexes.GetEditableStatesArray().Where(x => x != -1).ToArray();
 
                 module.InvokeUiDspSetCommands(new SetXOverUiParameters((uint) moduleIndex, channelIdentifier, enable, type, alignment, frequency, gain, uiStartIndex, indexes), new SetXOverDspParameters((uint) moduleIndex, channelIdentifier, enable, type, alignment, frequency, gain, equalizer.Channel.Module.DefinitionTableInfo, indexes), false);
@@ -251,7 +251,7 @@ public sealed class CrossoverFilter : AdauBasedOutputEqualizerFilter, ICrossover
 
     private void OnEnablePropertyChanged(object sender, PropertyChangedEventArgs e)
     {
-        if (e.PropertyName == $"{nameof(IComponent.EditableState)}")
+        if (e.PropertyName == $"{nameof(IEditableComponent<bool>.EditableState)}")
         {
             // The pattern match skips this when the parent is not an AdauBasedChannel or its
             // Module is null.
@@ -292,7 +292,7 @@ public sealed class CrossoverFilter : AdauBasedOutputEqualizerFilter, ICrossover
                 double frequency = Frequency.EditableState;
                 double slope = Slope.EditableState;
                 var uiStartIndex = equalizer.Channel.Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.XOver,
-                    equalizer.Channel.Index, Kind != 0 ? (uint)1 : 0u);
+                    equalizer.Channel.Index, Kind != 0 ? 1 : 0, true);
 
                 int[] indexes = FiltersIndexes.GetEditableStatesArray().Where(x => x != -1).ToArray();
 

@@ -125,7 +125,7 @@ namespace DalroVio.Audio.Models.Adau.Base.OutputEqualizer
 
             // Layer must be set before initialization; Layer.Equalizer is dereferenced here
             // without a null check.
-            var equalizer = this.Layer.Equalizer;
+            var equalizer = (AdauBasedEqualizer)this.Layer.Equalizer;
 
             this.Frequency = new RemoteableComponent.WithCommand<double>(
                 this,
@@ -150,7 +150,7 @@ namespace DalroVio.Audio.Models.Adau.Base.OutputEqualizer
                                 this.Slope.EditableState,
                                 this.Gain.EditableState,
 
-                                this.Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.OutputEQ_Filters, channelIndex: this.Channel.Index, filterIndex: this.Id)),
+                                this.Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.OutputEQ_Filters, channelId: this.Channel.Index, filterId: this.Id)),
 
                             new SetOutputEqFilterDspParameters(
                                 (uint)this.Module.Index,
@@ -190,7 +190,7 @@ namespace DalroVio.Audio.Models.Adau.Base.OutputEqualizer
                                 this.Slope.EditableState,
                                 value,
 
-                                this.Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.OutputEQ_Filters, channelIndex: this.Channel.Index, filterIndex: this.Id)),
+                                this.Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.OutputEQ_Filters, channelId: this.Channel.Index, filterId: this.Id)),
 
                             new SetOutputEqFilterDspParameters(
                                 (uint)this.Module.Index,
@@ -230,7 +230,7 @@ namespace DalroVio.Audio.Models.Adau.Base.OutputEqualizer
                                 this.Slope.EditableState,
                                 this.Gain.EditableState,
 
-                                this.Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.OutputEQ_Filters, channelIndex: this.Channel.Index, filterIndex: this.Id)),
+                                this.Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.OutputEQ_Filters, channelId: this.Channel.Index, filterId: this.Id)),
 
                             new SetOutputEqFilterDspParameters(
                                 (uint)this.Module.Index,
@@ -270,7 +270,7 @@ namespace DalroVio.Audio.Models.Adau.Base.OutputEqualizer
                                 value,
                                 this.Gain.EditableState,
 
-                                this.Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.OutputEQ_Filters, channelIndex: this.Channel.Index, filterIndex: this.Id)),
+                                this.Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.OutputEQ_Filters, channelId: this.Channel.Index, filterId: this.Id)),
 
                             new SetOutputEqFilterDspParameters(
                                 (uint)this.Module.Index,
@@ -310,7 +310,7 @@ namespace DalroVio.Audio.Models.Adau.Base.OutputEqualizer
                                 this.Slope.EditableState,
                                 this.Gain.EditableState,
 
-                                this.Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.OutputEQ_Filters, channelIndex: this.Channel.Index, filterIndex: this.Id)),
+                                this.Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.OutputEQ_Filters, channelId: this.Channel.Index, filterId: this.Id)),
 
                             new SetOutputEqFilterDspParameters(
                                 (uint)this.Module.Index,
@@ -395,7 +395,7 @@ namespace DalroVio.Audio.Models.Adau.Base.OutputEqualizer
                             this.Slope.EditableState,
                             this.Gain.EditableState,
 
-                            this.Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.OutputEQ_Filters, channelIndex: this.Channel.Index, filterIndex: this.Id)),
+                            this.Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.OutputEQ_Filters, channelId: this.Channel.Index, filterId: this.Id)),
 
                             new SetOutputEqFilterDspParameters(
                                 (uint)this.Module.Index,
@@ -430,7 +430,7 @@ namespace DalroVio.Audio.Models.Adau.Base.OutputEqualizer
             // parameters, so turning the band off also reaches the device.
             return new RemoteableComponent.WithCommand<bool>(
                 this,
-                base.Layer.Equalizer.GetStateDetails<BooleanStateDetails>(ParametricEnableStateDescriptor.Instance),
+                ((AdauBasedEqualizer)base.Layer.Equalizer).GetStateDetails<BooleanStateDetails>(ParametricEnableStateDescriptor.Instance),
                 value =>
                 {
                     this.Module.InvokeUiDspSetCommands(
@@ -446,7 +446,7 @@ namespace DalroVio.Audio.Models.Adau.Base.OutputEqualizer
                             this.Slope.EditableState,
                             this.Gain.EditableState,
 
-                            this.Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.OutputEQ_Filters, channelIndex: this.Channel.Index, filterIndex: this.Id)),
+                            this.Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.OutputEQ_Filters, channelId: this.Channel.Index, filterId: this.Id)),
 
                             new SetOutputEqFilterDspParameters(
                                 (uint)this.Module.Index,

@@ -1,12 +1,10 @@
 using DalroVio.Audio.Common.Commands;
-using DalroVio.Audio.Common.Entities;
 using DalroVio.Audio.Common.Flexa.Commands;
 using DalroVio.Audio.Protocols.Flexa.protobuf.v1;
 using DalroVio.Audio.Protocols.Flexa.v1.Messages;
 using DalroVio.Audio.Protocols.Flexa.v1.Messages.Outgoing;
 using DalroVio.Entities;
 using DalroVio.Extensions;
-using DalroVio.Logging;
 using DalroVio.Network.Abstraction;
 using DalroVio.Network.Messages;
 using System;
@@ -269,7 +267,7 @@ namespace DalroVio.Audio.Protocols.Flexa
 					type = Payload.Type.Specialaction,
 					specialAction = new global::Flexa.Protocol.SpecialAction
 					{
-						type = global::Flexa.Protocol.SpecialAction.Type.Resetlive
+						type = global::Flexa.Protocol.SpecialAction.Type.ResetLive
 					}
 				}
 			};

@@ -10,7 +10,6 @@ using DalroVio.Audio.Common.Flexa.Operations;
 using DalroVio.Audio.Common.Operations;
 using DalroVio.Audio.Protocols.Flexa.v1.Messages.Incoming;
 using DalroVio.Audio.Protocols.Flexa.protobuf.v1;
-using DalroVio.Audio.Protocols.Flexa.protobuf.v1.Helpers;
 using DalroVio.Audio.Protocols.Flexa.protobuf.v1.Messages.Outgoing;
 using DalroVio.Audio.Protocols.Flexa.v1.Helpers;
 using DalroVio.Audio.Protocols.Flexa.v1.Messages.Outgoing;
@@ -144,15 +143,15 @@ namespace DalroVio.Audio.Protocols.Flexa
             
             switch (cmd.DeviceAction)
             {
-                case Common.Flexa.Commands.DeviceManagement.DeviceOff:
+                case DalroVio.Audio.Common.Flexa.Commands.DeviceManagement.DeviceOff:
                     flexaCommand = SpecialAction.DeviceManagement.Type.Shutdown;
                     break;
 
-                case Common.Flexa.Commands.DeviceManagement.DeviceReboot:
+                case DalroVio.Audio.Common.Flexa.Commands.DeviceManagement.DeviceReboot:
                     flexaCommand = SpecialAction.DeviceManagement.Type.Reboot;
                     break;
 
-                case Common.Flexa.Commands.DeviceManagement.DeviceFactoryReset:
+                case DalroVio.Audio.Common.Flexa.Commands.DeviceManagement.DeviceFactoryReset:
                     flexaCommand = SpecialAction.DeviceManagement.Type.FactoryReset;
                     break;
             }
@@ -202,13 +201,10 @@ namespace DalroVio.Audio.Protocols.Flexa
             FlexaConversionContext context,
             Command command)
         {
-             // The request carries no content; only the id and timeout are set here.
-             OutgoingRequest request = new OutgoingRequest(
+             // The keepalive is a heartbeat reading; Convert stamps its envelope with the client id.
+             yield return new KeepaliveRequest(
                  context.RemoteEntity.CommunicationId,
-                 context.GetUniqueMessageId(), 
-                 TimeOut);
-
-             yield return request;
+                 context.GetUniqueMessageId());
         }
 
         private static IEnumerable<OutgoingMessage> HandleGetDiscoveryCommand(
@@ -561,7 +557,7 @@ namespace DalroVio.Audio.Protocols.Flexa
                 if (e.payload.specialAction.lockManagement.operation == SpecialAction.LockManagement.Operation.Set)
                 {
                     yield return new ExternalClientLockingChangeOperation(e.payload.specialAction.lockManagement.@lock.Select(x =>
-                        ProtocolHelperV1.ToArmonia(x.key)).ToList());
+                        DalroVio.Audio.Common.Flexa.Helpers.ProtocolHelperV1.ToArmonia(x.key)).ToList());
                 }
                 yield break;
             }
@@ -583,7 +579,7 @@ namespace DalroVio.Audio.Protocols.Flexa
                                     var state = l.enable == SpecialAction.LockManagement.Lock.Enable.LockingHidden
                                         ? LockingType.LockedHard
                                         : LockingType.LockedManual;
-                                    yield return new GetLockOperation(ProtocolHelperV1.ToArmonia(l.key),
+                                    yield return new GetLockOperation(DalroVio.Audio.Common.Flexa.Helpers.ProtocolHelperV1.ToArmonia(l.key),
                                         state, l.password);
                                 }
                             }
@@ -740,7 +736,7 @@ namespace DalroVio.Audio.Protocols.Flexa
                     }
 
                     // Falls back to the raw id when no mapping exists.
-                    var convertedKey = ProtocolHelperV1.ToArmonia(keyData.id) ?? keyData.id;
+                    var convertedKey = DalroVio.Audio.Common.Flexa.Helpers.ProtocolHelperV1.ToArmonia(keyData.id) ?? keyData.id;
                     
                     // The MAC address comes back as its own operation and is never put into the
                     // general values map, so its failure does not clear the shared result.

@@ -8,19 +8,14 @@ using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Flexa;
 using DalroVio.Audio.Common.Flexa.Enums;
 using DalroVio.Audio.Common.Flexa.Operations;
-using DalroVio.Audio.Common.Flexa.Protobuf;
-using FlexaDevice = DalroVio.Audio.Common.Flexa.FlexaDevice;
-using FlexaDeviceInfo = DalroVio.Audio.Common.Flexa.FlexaDeviceInfo;
 using DalroVio.Entities.Firmware;
 using DalroVio.Audio.Common.Operations;
 using static Flexa.Protocol.Readings.Slows;
-using Flexa.Protocol.Networking;
 using DalroVio.Audio.Protocols.Flexa.protobuf.v1;
 using Envelope = Flexa.Protocol.Envelope;
 using Result = Flexa.Protocol.Result;
+using CallOperation = DalroVio.Audio.Common.Flexa.Operations.CallOperation;
 using static Flexa.Protocol.SpecialAction;
-using Flexa.Protocol.EventMask;
-using Flexa.Protocol.SystemInfo;
 
 namespace DalroVio.Audio.Protocols.Flexa
 {

@@ -162,7 +162,7 @@ namespace DalroVio.Audio.Protocols.Flexa
             }
             else
             {
-                var valueId = ProtocolHelperV1.ToX8(((GetValueCommand)command).ValueId, out var single);
+                var valueId = DalroVio.Audio.Common.Flexa.Helpers.ProtocolHelperV1.ToX8(((GetValueCommand)command).ValueId, out var single);
 
                 // When the id has no protocol form, nothing is sent and the command produces no
                 // request.
@@ -207,7 +207,7 @@ namespace DalroVio.Audio.Protocols.Flexa
             {
                 // Unconvertible ids are skipped individually, so the remaining ids are still read.
                 // If none convert, an empty read request is still sent.
-                var convertedValueId = ProtocolHelperV1.ToX8(valueId, out var single);
+                var convertedValueId = DalroVio.Audio.Common.Flexa.Helpers.ProtocolHelperV1.ToX8(valueId, out var single);
 
                 if (convertedValueId is null)
                     continue;
@@ -241,7 +241,7 @@ namespace DalroVio.Audio.Protocols.Flexa
                 if (commandValue is IRawCommand)
                     valueId = commandValue.CommandId;
                 else
-                    valueId = ProtocolHelperV1.ToX8(commandValue.CommandId, out _);
+                    valueId = DalroVio.Audio.Common.Flexa.Helpers.ProtocolHelperV1.ToX8(commandValue.CommandId, out _);
 
                 if (valueId is null)
                     continue;

@@ -14,6 +14,7 @@ using DalroVio.Extensions;
 using DalroVio.Network.Messages;
 using System;
 using System.Collections.Generic;
+using GetPresetListOperation = DalroVio.Audio.Common.Flexa.Operations.GetPresetListOperation;
 
 namespace DalroVio.Audio.Protocols.Flexa
 {
@@ -161,7 +162,7 @@ namespace DalroVio.Audio.Protocols.Flexa
             }
             else
             {
-                key = ProtocolHelperV1.ToX8(command.CommandId, ref isSingle);
+                key = DalroVio.Audio.Common.Flexa.Helpers.ProtocolHelperV1.ToX8(command.CommandId, out isSingle);
             }
             // A null key means no conversion was possible, and then no message is sent at all.
             if (key != null)
@@ -214,11 +215,9 @@ namespace DalroVio.Audio.Protocols.Flexa
             };
 
             bool isInputKeySingle = false;
-            // isInputKeySingle is not reset between keys, so once one key sets it, every later key
-            // in the loop is also marked single.
             foreach (string inputKey in setLockCommand.DeviceKeys)
             {
-                string key = ProtocolHelperV1.ToX8(inputKey, ref isInputKeySingle);
+                string key = DalroVio.Audio.Common.Flexa.Helpers.ProtocolHelperV1.ToX8(inputKey, out isInputKeySingle);
                 var @lock = new global::Flexa.Protocol.SpecialAction.LockManagement.Lock
                 {
                     key = key,

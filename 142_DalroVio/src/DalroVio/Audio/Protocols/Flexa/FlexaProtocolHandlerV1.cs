@@ -52,7 +52,7 @@ namespace DalroVio.Audio.Protocols.Flexa
         static FlexaProtocolHandlerV1()
         {
             // Bind helpers for style V1
-            ProtocolHelperV1.Init();
+            DalroVio.Audio.Common.Flexa.Helpers.ProtocolHelperV1.Init();
 
             // Initialize commands and operators registry
             InitializeCommandsRegistry();

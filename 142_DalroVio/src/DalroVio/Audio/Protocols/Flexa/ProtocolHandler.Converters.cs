@@ -10,20 +10,15 @@ using DalroVio.Audio.Common.Flexa.Operations;
 using DalroVio.Audio.Common.Flexa.Entities;
 using DalroVio.Audio.Common.Flexa.Configs;
 using DalroVio.Audio.Common.Operations;
+using DalroVio.Audio.Common;
 using DalroVio.Audio.Presets;
-using DalroVio.Audio.Presets.Generated;
-using DalroVio.Audio.Presets.Generated.Entities;
-using DalroVio.Audio.Presets.Generated.Events;
-using DalroVio.Audio.Presets.Generated.Exceptions;
 using DalroVio.Audio.Protocols.Flexa.v1.Extensions;
 using DalroVio.Audio.Protocols.Flexa.v1.Messages.Incoming;
 using DalroVio.Audio.Protocols.Flexa.v1.Messages.Outgoing;
-using DalroVio.Common.Exceptions;
 using DalroVio.Entities;
 using DalroVio.Extensions;
 using DalroVio.Network;
 using DalroVio.Network.Messages;
-using DalroVio.Network.Messages.Exceptions;
 using DalroVio.Versioning;
 using Flexa.Protocol;
 using Flexa.Protocol.Payloads.Configurations.AudioPath;
@@ -467,7 +462,7 @@ namespace DalroVio.Audio.Protocols.Flexa
                 // PoE type is only set when the fast ALI block is present.
                 if (e.payload.readings.meters.fast_ali != null)
                 {
-                    operation.Ali.PoEType = e.payload.readings.meters.fast_ali.poe_type;
+                    operation.Ali.PoEType = (DalroVio.Audio.Common.Flexa.Enums.PoEType)e.payload.readings.meters.fast_ali.poe_type;
                 }
             }
             yield return operation;

@@ -1,0 +1,198 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using DalroVio.Audio.Common;
+using DalroVio.Audio.Windows.Speakers;
+using DalroVio.Entities;
+using DalroVio.Entities.Components;
+using DalroVio.Entities.Components.Base;
+using DalroVio.Entities.Grouping;
+using DalroVio.Windows.Speakers;
+
+namespace DalroVio.Audio.Models.Flexa
+{
+    /// <summary>
+    /// A speaker of a Flexa amplifier: the ways (output channels) the internal routing gives it,
+    /// the input processing line and the pre-output line with the same index, and what the loaded
+    /// speaker preset says about the loudspeaker (brand, model, family, application, type...).
+    /// </summary>
+    public class Speaker : BlockBase
+    {
+        #region Constructors
+
+        public Speaker(string blockId, IComponentContainer parent, int globalIndex)
+            : base(blockId, null, parent, null, null, globalIndex)
+        {
+            Ways = new ObservableCollection<Way>();
+            SpeakerSnapInfos = new List<SpeakerSnapInfo>();
+
+            BrandName = AddText(nameof(BrandName));
+            ModelName = AddText(nameof(ModelName));
+            FamilyName = AddText(nameof(FamilyName));
+            ApplicationName = AddText(nameof(ApplicationName));
+            SpeakerDescription = AddText(nameof(SpeakerDescription));
+            PresetType = AddText(nameof(PresetType));
+            SpeakerNote = AddText(nameof(SpeakerNote));
+
+            SpeakerType = new EditableComponent<SpeakerModelType>(this, new StateDetails<SpeakerModelType>(default(SpeakerModelType)))
+            {
+                Name = nameof(SpeakerType)
+            };
+            AddComponent(SpeakerType);
+        }
+
+        private EditableComponent<string> AddText(string name)
+        {
+            var component = new EditableComponent<string>(this, new StateDetails<string>(string.Empty))
+            {
+                Name = name
+            };
+            AddComponent(component);
+            return component;
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// The ways of the speaker, in the order the internal routing assigned them.
+        /// </summary>
+        public ObservableCollection<Way> Ways { get; }
+
+        public EditableComponent<string> BrandName { get; }
+
+        public EditableComponent<string> ModelName { get; }
+
+        public EditableComponent<string> FamilyName { get; }
+
+        public EditableComponent<string> ApplicationName { get; }
+
+        public EditableComponent<string> SpeakerDescription { get; }
+
+        public EditableComponent<string> PresetType { get; }
+
+        public EditableComponent<string> SpeakerNote { get; }
+
+        public EditableComponent<SpeakerModelType> SpeakerType { get; }
+
+        /// <summary>
+        /// The snap information the loaded preset carries; replaced under its own lock.
+        /// </summary>
+        public List<SpeakerSnapInfo> SpeakerSnapInfos { get; }
+
+        /// <summary>
+        /// The names of the ways, as the wrappers of the speaker show them: "LF + HF".
+        /// </summary>
+        public string WaysNames
+        {
+            get { return string.Join(" + ", Ways.ToList().Select(x => x.Name?.EditableState)); }
+        }
+
+        public bool HasAssignedWays
+        {
+            get { return Ways.Count > 0; }
+        }
+
+        private FlexaWrapper AmplifierBlock
+        {
+            get { return (Parent as BlockBase)?.Parent as FlexaWrapper; }
+        }
+
+        /// <summary>
+        /// The input processing line of the speaker (same index).
+        /// </summary>
+        public InputProcessingLine InputProcessingLine
+        {
+            get
+            {
+                var lines = AmplifierBlock?.InputProcessing?.ProcessingLines;
+                return lines != null && GlobalIndex < lines.Count ? lines[GlobalIndex] as InputProcessingLine : null;
+            }
+        }
+
+        /// <summary>
+        /// The pre-output processing line of the speaker (same index).
+        /// </summary>
+        public PreOutputProcessingLine PreoutProcessing
+        {
+            get
+            {
+                var lines = AmplifierBlock?.PreOutputProcessing?.ProcessingLines;
+                return lines != null && GlobalIndex < lines.Count ? lines[GlobalIndex] as PreOutputProcessingLine : null;
+            }
+        }
+
+        /// <summary>
+        /// What a group acts on for this speaker: its input line.
+        /// </summary>
+        public IEnumerable<IGroupable> Groupables
+        {
+            get
+            {
+                var line = InputProcessingLine;
+                return line != null ? new IGroupable[] { line } : Enumerable.Empty<IGroupable>();
+            }
+        }
+
+        #endregion
+
+        #region Methods
+
+        public void AddWay(Way way)
+        {
+            if (way == null || Ways.Contains(way))
+                return;
+
+            // Ways stay ordered by their channel.
+            int position = Ways.TakeWhile(x => x.GlobalIndex < way.GlobalIndex).Count();
+            Ways.Insert(position, way);
+            way.Speaker = this;
+            way.Name.PropertyChanged += WayName_PropertyChanged;
+            OnWaysChanged();
+        }
+
+        public void RemoveWay(Way way)
+        {
+            if (way == null || !Ways.Remove(way))
+                return;
+
+            way.Name.PropertyChanged -= WayName_PropertyChanged;
+            if (ReferenceEquals(way.Speaker, this))
+                way.Speaker = null;
+            OnWaysChanged();
+        }
+
+        /// <summary>
+        /// The loudspeaker of the system design this speaker drives: the speaker of the first way
+        /// linked to a speaker way; null while none is.
+        /// </summary>
+        public DalroVio.Audio.Windows.Speakers.ISpeaker GetLinkedSpeaker()
+        {
+            return Ways.ToList().SelectMany(x => x.LinkedSpeakerWays).Select(x => x.Parent).FirstOrDefault(x => x != null);
+        }
+
+        private void WayName_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(EditableComponent<string>.EditableState))
+                OnPropertyChanged(nameof(WaysNames));
+        }
+
+        private void OnWaysChanged()
+        {
+            OnPropertyChanged(nameof(Ways));
+            OnPropertyChanged(nameof(WaysNames));
+            OnPropertyChanged(nameof(HasAssignedWays));
+        }
+
+        protected override void DisposeReferences()
+        {
+            foreach (var way in Ways.ToList())
+                way.Name.PropertyChanged -= WayName_PropertyChanged;
+            Ways.Clear();
+            base.DisposeReferences();
+        }
+
+        #endregion
+    }
+}

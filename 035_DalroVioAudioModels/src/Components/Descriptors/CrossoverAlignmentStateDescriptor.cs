@@ -1,0 +1,64 @@
+namespace DalroVio.Audio.Models.Components.Descriptors
+{
+    /// <summary>
+    /// The descriptor of a crossover filter's alignment.
+    /// </summary>
+    public sealed class CrossoverAlignmentStateDescriptor : Audio.Components.Descriptors.EnumerableStateDescriptor
+    {
+        /// <summary>
+        /// Gets the unique instance.
+        /// </summary>
+        public static CrossoverAlignmentStateDescriptor Instance
+        {
+            get
+            {
+                return Instancer._Instance;
+            }
+        }
+
+        /// <summary>
+        /// Gets the name of the descriptor.
+        /// </summary>
+        public override string Name
+        {
+            get
+            {
+                return "Crossover alignment";
+            }
+        }
+
+        /// <summary>
+        /// Gets a short readable description of the descriptor.
+        /// </summary>
+        public override string Description
+        {
+            get
+            {
+                return "The alignment of the crossover filter";
+            }
+        }
+
+        #region Private constructor
+
+        /// <summary>
+        /// Private constructor.
+        /// </summary>
+        private CrossoverAlignmentStateDescriptor()
+        { /* Definition of a 'static final' type */ }
+        #endregion
+
+        #region Static class
+
+        /// <summary>
+        /// The instancer of the singleton.
+        /// </summary>
+        private static class Instancer
+        {
+            /// <summary>
+            /// The instance of the singleton.
+            /// </summary>
+            internal static readonly CrossoverAlignmentStateDescriptor _Instance = new CrossoverAlignmentStateDescriptor();
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using DalroVio.Audio.Common.Adau;
+using DalroVio.Audio.Models.Adau.Base;
+
+namespace DalroVio.Audio.Models.Adau.DigiMod;
+
+/// <summary>
+/// DigiMod amplifier entity: one Adau module, its architecture set by the preset's definition table.
+/// </summary>
+public class DigiModAmplifier : AdauBased
+{
+    public DigiModAmplifier(AdauBasedModel model, Guid? id)
+        : base(model, id, new AdauBasedConfig[1])
+    {
+        SupportLinking = true;
+    }
+}
