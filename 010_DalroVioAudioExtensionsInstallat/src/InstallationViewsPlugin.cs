@@ -13,6 +13,7 @@ using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Enums;
 using DalroVio.Audio.Windows.InstallSys;
+using DalroVio.Audio.Windows.PhysicalEntities;
 using DalroVio.Audio.Entities.InstallSys.Enums;
 using DalroVio.Audio.Entities.InstallSys.Interfaces;
 using DalroVio.Audio.Entities.Interfaces;
@@ -51,6 +52,9 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows;
+using Helper = Armonia.Common.Plugins.Localization.Helper;
+using LogManager = DalroVio.Diagnostics.Logging.LogManager;
+using TextKeys = Armonia.Common.Plugins.Localization.TextKeys;
 
 namespace DalroVio.Audio.Extensions.InstallationViews
 {

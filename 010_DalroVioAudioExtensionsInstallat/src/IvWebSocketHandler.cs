@@ -9,22 +9,15 @@ using Armonia.UI.Shell;
 using Caliburn.Micro;
 using Newtonsoft.Json;
 using DalroVio.Audio;
-using DalroVio.Audio.Common.AudioCore.Commands;
 using DalroVio.Audio.Common.InstallSys.Commands;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Extensions.InstallationViews.Extensions.Json;
-using DalroVio.Audio.Extensions.InstallationViews.Models.Commands;
 using DalroVio.Audio.Extensions.InstallationViews.Models.Json;
 using DalroVio.Audio.Extensions.InstallationViews.Models.Json.AppViews;
-using DalroVio.Audio.Extensions.InstallationViews.Models.Json.InstallSys;
 using DalroVio.Audio.Extensions.InstallationViews.ViewModels;
-using DalroVio.Audio.Extensions.InstallationViews.ViewModels.ControlSettings;
-using DalroVio.Audio.Interfaces;
 using DalroVio.Entities;
 using DalroVio.Entities.Extensions;
 using DalroVio.Exceptions;
 using DalroVio.PackageManager;
-using IWebSocketsClient = DalroVio.WebSDK.WebApi.Interfaces.IWebSocketsClient;
 
 namespace DalroVio.Audio.Extensions.InstallationViews;
 

@@ -25,7 +25,7 @@ using DalroVio.Versioning;
 using GetStatus = DalroVio.Audio.Common.DSP4.Commands.GetStatus;
 namespace DalroVio.Audio.Models.DSP4
 {
-    public abstract class BaseDSP4Model : BaseRemoteableEntityModel, IComponentAwareEntityModel, IEventDefinitionProvider, IProvideFirmwareReferences, IProvideFwVersionParse, IActiveSpeakerModel, ICanHaveDefaultPreset
+    public abstract partial class BaseDSP4Model : BaseRemoteableEntityModel, IComponentAwareEntityModel, IEventDefinitionProvider, IProvideFirmwareReferences, IProvideFwVersionParse, IActiveSpeakerModel, ICanHaveDefaultPreset
     {
         /// <summary>
         /// The polling periods are meters 85 ms, impedance 500 ms per channel, status 1 s, settings

@@ -1,6 +1,7 @@
 using DalroVio.Audio.Common.DSP4;
 using DalroVio.Audio.Common.DSP4.Commands;
 using DalroVio.Audio.Common.DSP4.Commands.Group;
+using DalroVio.Audio.Common.DSP4.Commands.Input;
 using DalroVio.Audio.Common.DSP4.Commands.Output;
 using DalroVio.Audio.Common.DSP4.Commands.PreOutput;
 using DalroVio.Audio.Common.DSP4.Operations;

@@ -32,6 +32,8 @@ using DalroVio.Globalization;
 using DalroVio.Mathematics;
 using DalroVio.Network;
 using DalroVio.Audio.Common.Commands;
+using UpdateMeters = DalroVio.Audio.Common.DSP4.Operations.UpdateMeters;
+using UpdateStatus = DalroVio.Audio.Common.DSP4.Operations.UpdateStatus;
 
 #pragma warning disable CS1591
 
@@ -410,7 +412,7 @@ namespace DalroVio.Audio.Models.DSP4
             UpdateMeanImpedance op = (UpdateMeanImpedance)operation;
             // Unlike live impedance, mean impedance is matched against every channel, active or
             // not; an unknown index is ignored.
-            DSP4Channel channel = GetChannels().FirstOrDefault(c => c.Index == op.Channel);
+            DSP4Channel channel = GetChannels().FirstOrDefault(c => c.Index == (int)op.Channel);
 
             if (channel != null)
             {
@@ -638,10 +640,10 @@ namespace DalroVio.Audio.Models.DSP4
             {
                 // A preset number below the offset is clamped to the offset itself; otherwise the
                 // offset is subtracted, so with an offset of 1 a remote number of 5 requests
-                // preset 4. forceSend makes the request go out even when it repeats the previous
+                // preset 4. Forcing makes the request go out even when it repeats the previous
                 // one.
                 InvokeCommand(new GetSpecificPreset(CurrentPresetNumber.RemoteState < GetSpecificPreset.PresetCountOffset ? GetSpecificPreset.PresetCountOffset : 
-                    CurrentPresetNumber.RemoteState - GetSpecificPreset.PresetCountOffset), forceSend:true);
+                    CurrentPresetNumber.RemoteState - GetSpecificPreset.PresetCountOffset), true);
             }
         }
 

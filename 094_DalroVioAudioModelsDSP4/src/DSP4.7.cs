@@ -23,6 +23,7 @@ using DalroVio.Entities.Grouping;
 using DalroVio.Entities.Interfaces;
 using DalroVio.Events;
 using DalroVio.Events.Interfaces;
+using DalroVio.Generic;
 using DalroVio.Globalization;
 using DalroVio.Network;
 using DalroVio.Threading;
@@ -30,6 +31,8 @@ using DalroVio.Utilities;
 
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using DalroVio.Audio.Models.Groups;
 using System.Text;
 using System.Threading;
 
@@ -290,7 +293,7 @@ public partial class DSP4 : SynchronizableEntity, IFeatureable, IPresetManageabl
 
                 // The true argument starts a generation even though an entry exists for this id.
                 // When a new one is created, an alias maps the device id to the new entity's id.
-                if (generator.TryStartGeneration(data.ModelId, data.Id, true, out entry, out bool newGeneration))
+                if (generator.TryStartGeneration(data.ModelId, data.Id, true, out entry, out bool newGeneration, (Func<IEntity, bool>)null))
                 {
                     if (newGeneration)
                     {
@@ -359,7 +362,7 @@ public partial class DSP4 : SynchronizableEntity, IFeatureable, IPresetManageabl
 
         if (basicGroup is not null && basicGroupData is not null)
         {
-            basicGroup.Name = basicGroupData.Name;
+            entity.Name = basicGroupData.Name;
             basicGroup.ProvideGain.EditableState = basicGroupData.OutputAttenuation;
             basicGroup.Mute.EditableState = basicGroupData.IsMuted;
             isFullyGenerated = true;

@@ -125,7 +125,7 @@ public partial class DSP4
             var equalizer = advGroup.Equalizer;
             equalizer.Gain.PropertyChanged -= InputEqualizer.OnGroupGainPropertyChanged;
             equalizer.Delay.PropertyChanged -= InputEqualizer.OnGroupDelayPropertyChanged;
-            foreach (var layer in equalizer.Layers)
+            foreach (DalroVio.Audio.Common.Equalizers.Interfaces.ILayer layer in equalizer.Layers)
             {
                 InputEqualizer.Unmerge(layer);
             }
@@ -180,7 +180,7 @@ public partial class DSP4
             basicGroup.Mute.PropertyChanged += PreOutputEqualizer.OnGroupMutePropertyChanged;
             basicGroup.ProvideGain.PropertyChanged += PreOutputEqualizer.OnGroupOutputAttenuationPropertyChanged;
 
-            basicGroup.PropertyChanged += OnGroupPropertyChanged;
+            ((INotifyPropertyChanged)basicGroup).PropertyChanged += OnGroupPropertyChanged;
             PreOutputEqualizer.GroupMute.PropertyChanged += OnGroupMutePropertyChanged;
 
             PreOutputEqualizer.RefreshGroupsOutputAttenuation();
@@ -224,7 +224,7 @@ public partial class DSP4
             // reach the input equaliser twice while the group is assigned.
             equalizer.Gain.PropertyChanged += InputEqualizer.OnGroupGainPropertyChanged;
             equalizer.Delay.PropertyChanged += InputEqualizer.OnGroupDelayPropertyChanged;
-            foreach (var layer in equalizer.Layers)
+            foreach (DalroVio.Audio.Common.Equalizers.Interfaces.ILayer layer in equalizer.Layers)
             {
                 InputEqualizer.Merge(layer);
             }

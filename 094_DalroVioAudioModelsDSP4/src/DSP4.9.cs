@@ -53,8 +53,8 @@ namespace DalroVio.Audio.Models.DSP4
         /// These casts assume the voltage level details are ranged. Any other details type makes
         /// the read throw a NullReferenceException.
         /// </summary>
-        public double WayOutputVoltageMinimum => (OutputVoltageLevel.StateDetails as Audio.Components.Details.RangedStateDetails<double>).Minimum;
-        public double WayOutputVoltageMaximum => (OutputVoltageLevel.StateDetails as Audio.Components.Details.RangedStateDetails<double>).Maximum;
+        public double WayOutputVoltageMinimum => (OutputVoltageLevel.StateDetails as IRangedStateDetails<double>).Minimum;
+        public double WayOutputVoltageMaximum => (OutputVoltageLevel.StateDetails as IRangedStateDetails<double>).Maximum;
 
         #region IProvideGainReduction class implementation
 
@@ -559,7 +559,7 @@ namespace DalroVio.Audio.Models.DSP4
 
                     // LayerId picks the layer by position. An index past the end gives null and
                     // the reply is skipped, but a layer of another type makes the cast throw.
-                    var layer = (DynamicLayer)((IEqualizer)group.Equalizer).Layers.ElementAtOrDefault((int)filter.LayerId);
+                    var layer = (DynamicLayer)((DalroVio.Audio.Common.Equalizers.Interfaces.IEqualizer)group.Equalizer).Layers.ElementAtOrDefault((int)filter.LayerId);
                     if (layer is null)
                         continue;
 

@@ -10,6 +10,7 @@ using DalroVio.Audio.Entities.Extensions;
 using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Entities.Presets;
+using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Entities.Wrappers;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;
 using DalroVio.Audio.Models.DSP4.InputEqualizer;
@@ -39,6 +40,8 @@ using DalroVio.Audio.Common.Wrappers;
 using DalroVio.Entities.Windows;
 using DalroVio.Windows.Grouping;
 using IProvideOverallMute = DalroVio.Entities.Interfaces.IProvideOverallMute;
+using BaseEntity = DalroVio.Entities.RemoteableEntity;
+using DeviceNameStateDescriptor = DalroVio.Audio.Models.Components.Descriptors.DeviceNameStateDescriptor;
 namespace DalroVio.Audio.Models.DSP4
 {
     public partial class DSP4 : SynchronizableEntity, IFeatureable, IPresetManageable, ISupportPresetLoad, ISupportPresetSave, ISupportPresetLock, ISupportPresetImport, ISupportPresetManagement, ISupportOutputVoltageLevel, IProvideGainReduction, IProvideMainsPresence, IProvideCurrentPresetInfo, ISupportPresetModified, ISupportInputProcessing, IFirmwareVersionsAwareComponentContainer, IGroupOverview, IProvideOverallMute, IProvideOverallPolarity, IProvideOverallGain, IProvideOverallDelay, IAdvancedGroupWrappable, IBasicGroupWrappable, ISupportAuxPresetCommand, IProvideRoleInfo, IMonitorable, ILogMeasures, ISupportChannelAvailability, IProvideMainMute, IProvideWaysCount, IHaveDspLoadLimitations, ISupportBypassInputEq, IProvideWsMutes, IArrayGroupableEntity, IProvideNetworkConfig, IProvideNetworkApplying, ISupportTuneSystemTest, IProvideRbMute, IProvideTemperature, IProvideTemperatureThresholds, IProvideDelayOnLoadingPreset

@@ -38,7 +38,7 @@ namespace DalroVio.Audio.Models.DSP4
         IProvideMeters
         , ISupportGlobalIndex, ISupportWsMute
         , IProvideOutputMute, IProvideId
-        , IActivableItem, IProvideOverallMute, IProvideHeadroom
+        , IActivableItem, IProvideOverallMute, IProvideHeadroom, DalroVio.Entities.Interfaces.IProvideOverallMute
     {
         private static readonly TimeSpan m_InvokeDelay = TimeSpan.FromMilliseconds(500);
 
@@ -607,7 +607,7 @@ namespace DalroVio.Audio.Models.DSP4
 
             if (Index.Equals((int)changeDelayOperation.dSPChannelIdentifier))
             {
-                OutputEqualizer.Delay.UpdateRemoteState(changeDelayOperation.Value);
+                ((LockableRemoteableComponent.WithCommand<double>)OutputEqualizer.Delay).UpdateRemoteState(changeDelayOperation.Value);
             }
             return true;
         }
@@ -618,7 +618,7 @@ namespace DalroVio.Audio.Models.DSP4
             if (Index.Equals((int)changeChannelGainOperation.dSPChannelIdentifier))
             {
                 // The device reports linear gain, and this stores it in dB.
-                OutputEqualizer.Gain.UpdateRemoteState(
+                ((LockableRemoteableComponent.WithCommand<double>)OutputEqualizer.Gain).UpdateRemoteState(
                     ConversionHelper.LinearToDB(changeChannelGainOperation.Value));
             }
             return true;

@@ -199,7 +199,7 @@ namespace DalroVio.Audio.Models.DSP4
 
             // Operations for other channels are ignored, but true is still returned, so every
             // limiter can be handed the same operation.
-            if (this.Channel.Index == peakLimiterStatus.Channel)
+            if (this.Channel.Index == (int)peakLimiterStatus.Channel)
             {
                 // The device reports times in milliseconds and the components hold seconds, so 12
                 // becomes 0.012. The threshold is passed through as it is.
@@ -223,7 +223,7 @@ namespace DalroVio.Audio.Models.DSP4
             // converted from milliseconds to seconds in the same way.
             var limiterStatus = (UpdateLimiter)operation;
 
-            if (this.Channel.Index == limiterStatus.Channel)
+            if (this.Channel.Index == (int)limiterStatus.Channel)
             {
                 this.Enable.UpdateRemoteState(limiterStatus.PeakIsEnabled);
                 this.MaxVoltage.UpdateRemoteState(limiterStatus.PeakMaxOut);

@@ -93,18 +93,18 @@ namespace DalroVio.Audio.Models.KSeries
             {
                 if (string.IsNullOrEmpty(password))
                 {
-                    locker.Unlock(locker.EditableState);
+                    locker.Unlock(((IEditableComponent<T>)locker).EditableState);
                 }
                 else
                 {
-                    locker.ReLock(locker.EditableState, DalroVio.Audio.Common.Utilities.ExtractCodeFromPassword(password));
+                    locker.ReLock(((IEditableComponent<T>)locker).EditableState, DalroVio.Audio.Common.Utilities.ExtractCodeFromPassword(password));
                 }
             }
             else
             {
                 if (string.IsNullOrEmpty(password))
                 {
-                    locker.Unlock(locker.EditableState);
+                    locker.Unlock(((IEditableComponent<T>)locker).EditableState);
                 }
                 else
                 {

@@ -2,6 +2,7 @@ using DalroVio.Audio.Extensions.InstallationViews.Themes;
 using DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls;
 using System.Windows;
 using System.Windows.Controls;
+using Page = DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.Page;
 
 namespace DalroVio.Audio.Extensions.InstallationViews.Selectors
 {

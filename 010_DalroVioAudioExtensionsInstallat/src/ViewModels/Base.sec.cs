@@ -30,6 +30,24 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels
             this.Parent = parent;
         }
 
+        /// <summary>
+        /// Raises OnActiveItemChanged after the active item has changed to another one.
+        /// </summary>
+        protected override void ChangeActiveItem(T newItem, bool closePrevious)
+        {
+            var oldItem = this.ActiveItem;
+            base.ChangeActiveItem(newItem, closePrevious);
+            if (!Equals(oldItem, this.ActiveItem))
+                this.OnActiveItemChanged(oldItem, this.ActiveItem);
+        }
+
+        /// <summary>
+        /// Called once the active item has changed; sections follow it in the properties editor.
+        /// </summary>
+        protected virtual void OnActiveItemChanged(T oldActive, T newActive)
+        {
+        }
+
         public virtual void Reset()
         {
             this.Items.Clear();

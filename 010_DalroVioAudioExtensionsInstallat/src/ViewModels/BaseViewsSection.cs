@@ -1,4 +1,5 @@
 using System.Collections.Specialized;
+using System.Linq;
 
 using Caliburn.Micro;
 

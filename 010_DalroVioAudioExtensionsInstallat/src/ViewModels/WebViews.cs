@@ -1,3 +1,4 @@
+using Armonia.Workspace.Controls;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -7,7 +8,6 @@ using System.Windows;
 using System.Windows.Input;
 using Armonia;
 using Armonia.Common;
-using Armonia.Services.Contracts;
 using Armonia.UI;
 using Caliburn.Micro;
 using DalroVio.Audio.Common.Localization;
@@ -17,7 +17,6 @@ using DalroVio.Audio.Extensions.InstallationViews.Enums;
 using DalroVio.Audio.Extensions.InstallationViews.Localization;
 using DalroVio.Audio.Extensions.InstallationViews.Models.Json.WebViews;
 using DalroVio.Audio.Extensions.InstallationViews.States.WebViews;
-using DalroVio.Audio.Extensions.InstallationViews.Utils;
 using DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls;
 using DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UIControls;
 using DalroVio.Audio.Extensions.InstallationViews.ViewModels.Properties;
@@ -36,7 +35,6 @@ using PdfSharp.Fonts;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 using QRCoder;
-using Resources = DalroVio.Audio.Extensions.InstallationViews.Properties.Resources;
 
 namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels
 {

@@ -21,7 +21,7 @@ namespace DalroVio.Audio.Models.KSeries
 	/// Model base for the two-channel K amplifiers; subclasses pass the version suffix that forms
 	/// Name and UniqueId, and may layer their own state details over the shared register.
 	/// </summary>
-	public abstract class BaseKModel : BaseRemoteableEntityModel, IComponentAwareEntityModel, IProvideStateDetails, IEventDefinitionProvider, IProvideFirmwareSuggestions, IProvideFwVersionParse, IProvideNumberOfOutputChannels
+	public abstract partial class BaseKModel : BaseRemoteableEntityModel, IComponentAwareEntityModel, IProvideStateDetails, IEventDefinitionProvider, IProvideFirmwareSuggestions, IProvideFwVersionParse, IProvideNumberOfOutputChannels
 	{
 		#region Constructor
 

@@ -11,6 +11,10 @@ using DalroVio.Entities.Interfaces;
 using DalroVio.Audio.Common.Filters;
 using DalroVio.Audio.Models.DSP4.OutputEqualizer;
 using DalroVio.Audio.Common.Filters.Enums;
+using DalroVio.Graphics.Windows.Extensions;
+using Crossover = DalroVio.Audio.Common.Equalizers.Filters.Helpers.Crossover;
+using CrossoverFilterAlignment = DalroVio.Audio.Common.Filters.Enums.CrossoverFilterAlignment;
+using PivotType = DalroVio.Audio.Common.Filters.Enums.PivotType;
 
 namespace DalroVio.Audio.Models.DSP4.Converters
 {
@@ -46,9 +50,9 @@ namespace DalroVio.Audio.Models.DSP4.Converters
                 // The converter parameter must be a PivotType; anything else throws on the cast.
                 PivotType pivotKind = (PivotType)parameter;
      
-                Point pivot;
+                DalroVio.Graphics.Point pivot;
                 return (Crossover.TryGetPivotFromParams(pivotKind, alignment, m_Filter.Kind, x, y, out pivot))
-                   ? pivot
+                   ? pivot.ToWpfPoint()
                    : new Point();
             }
 
@@ -76,7 +80,7 @@ namespace DalroVio.Audio.Models.DSP4.Converters
 
             // Only values that actually changed are pushed back; alignment and filter slots always
             // get DoNothing, as do all slots when the pivot cannot be mapped.
-            return (Crossover.TryGetParamsFromPivot(pivotKind, m_Filter.Alignment.EditableState, m_Filter.Kind, point, ref newX, ref newY))
+            return (Crossover.TryGetParamsFromPivot(pivotKind, m_Filter.Alignment.EditableState, m_Filter.Kind, point.ToGarsalinPoint(), ref newX, ref newY))
                 ? new object[]
                 {
                     Binding.DoNothing,

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
-using DalroVio.Audio.Models.KDSPSeries.Equalizers;
+using DalroVio.Audio.Models.Equalizers;
 using DalroVio.Entities;
 using DalroVio.Extensions;
 using DalroVio.Entities.Interfaces;

@@ -6,6 +6,10 @@ using DalroVio.Entities;
 using DalroVio.Audio.Common.Filters;
 using DalroVio.Audio.Models.DSP4.OutputEqualizer;
 using DalroVio.Audio.Common.Filters.Enums;
+using DalroVio.Audio.Common.Equalizers.Filters.Helpers;
+using DalroVio.Graphics.Windows.Extensions;
+using ParametricFilterType = DalroVio.Audio.Common.Filters.Enums.ParametricFilterType;
+using PivotType = DalroVio.Audio.Common.Filters.Enums.PivotType;
 using DalroVio.Audio.Models.DSP4.PreOutputEqualizer;
 
 namespace DalroVio.Audio.Models.DSP4.Converters
@@ -55,8 +59,8 @@ namespace DalroVio.Audio.Models.DSP4.Converters
 
                 PivotType pivotKind = (PivotType)parameter;
 
-                return Parametric.TryGetPivotFromParams(pivotKind, alignment, x, y, z, v, out Point pivot)
-                    ? pivot
+                return Parametric.TryGetPivotFromParams(pivotKind, alignment, x, y, z, v, out DalroVio.Graphics.Point pivot)
+                    ? pivot.ToWpfPoint()
                     : new Point();
             }
 
@@ -94,7 +98,7 @@ namespace DalroVio.Audio.Models.DSP4.Converters
 
                 // Slots 1 to 4 get only changed values; type and filter slots are never written
                 // back.
-                return (Parametric.TryGetParamsFromPivot(pivotKind, m_Filter.Type.EditableState, point, ref newX, ref newY, ref newZ, ref newV))
+                return (Parametric.TryGetParamsFromPivot(pivotKind, m_Filter.Type.EditableState, point.ToGarsalinPoint(), ref newX, ref newY, ref newZ, ref newV))
                     ? new object[]
                     {
                         Binding.DoNothing,
@@ -135,7 +139,7 @@ namespace DalroVio.Audio.Models.DSP4.Converters
                     oldV,
                     newV = oldV = m_PreOutputFilter.Slope.EditableState;
 
-                return (Parametric.TryGetParamsFromPivot(pivotKind, m_PreOutputFilter.Type.EditableState, point, ref newX, ref newY, ref newZ, ref newV))
+                return (Parametric.TryGetParamsFromPivot(pivotKind, m_PreOutputFilter.Type.EditableState, point.ToGarsalinPoint(), ref newX, ref newY, ref newZ, ref newV))
                         ? new object[]
                         {
                         Binding.DoNothing,

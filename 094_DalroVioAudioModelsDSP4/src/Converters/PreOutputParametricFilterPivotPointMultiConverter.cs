@@ -5,6 +5,10 @@ using System.Windows.Data;
 using DalroVio.Audio.Common.Filters;
 using DalroVio.Audio.Models.DSP4.OutputEqualizer;
 using DalroVio.Audio.Common.Filters.Enums;
+using DalroVio.Audio.Common.Equalizers.Filters.Helpers;
+using DalroVio.Graphics.Windows.Extensions;
+using ParametricFilterType = DalroVio.Audio.Common.Filters.Enums.ParametricFilterType;
+using PivotType = DalroVio.Audio.Common.Filters.Enums.PivotType;
 using DalroVio.Entities;
 using DalroVio.Audio.Models.DSP4.PreOutputEqualizer;
 
@@ -43,8 +47,8 @@ namespace DalroVio.Audio.Models.DSP4.Converters
 
                 PivotType pivotKind = (PivotType)parameter;
 
-                return Parametric.TryGetPivotFromParams(pivotKind, alignment, x, y, z, v, out Point pivot)
-                    ? pivot
+                return Parametric.TryGetPivotFromParams(pivotKind, alignment, x, y, z, v, out DalroVio.Graphics.Point pivot)
+                    ? pivot.ToWpfPoint()
                     : new Point();
             }
 
@@ -80,7 +84,7 @@ namespace DalroVio.Audio.Models.DSP4.Converters
 
             // Only changed frequency, Q, gain and slope are pushed back; every slot gets DoNothing
             // when the pivot cannot be mapped.
-            return (Parametric.TryGetParamsFromPivot(pivotKind, m_Filter.Type.EditableState, point, ref newX, ref newY, ref newZ, ref newV))
+            return (Parametric.TryGetParamsFromPivot(pivotKind, m_Filter.Type.EditableState, point.ToGarsalinPoint(), ref newX, ref newY, ref newZ, ref newV))
                 ? new object[]
                 {
                     Binding.DoNothing,

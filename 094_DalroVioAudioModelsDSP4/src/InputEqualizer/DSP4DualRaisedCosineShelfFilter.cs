@@ -10,6 +10,7 @@ using System;
 using System.ComponentModel;
 using DalroVio.ComponentModel;
 using DalroVio.Audio.Components.Details;
+using DalroVio.Audio.Common.Components.Descriptors;
 using DualRaisedCosineShelfType = DalroVio.Audio.Common.Filters.Enums.DualRaisedCosineShelfType;
 
 namespace DalroVio.Audio.Models.DSP4.InputEqualizer

@@ -5,9 +5,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using BaseImplementations;
 using ComponentModel;
-using Entities;
-using Entities.Components;
-using Entities.Components.Base;
+using DalroVio.Entities;
+using DalroVio.Entities.Components;
+using DalroVio.Entities.Components.Base;
 using Common.Commands;
 using Common.Commands.InputEqualizer;
 using Common.DSP4.Commands.Input;
@@ -16,6 +16,9 @@ using Common.Filters.Enums;
 using Common.Equalizers.Interfaces;
 using Common.KDSP;
 using Models.InputEqualizer;
+using DualRaisedCosineShelfType = DalroVio.Audio.Common.Filters.Enums.DualRaisedCosineShelfType;
+using DualRaisedCosineShelfFilter = DalroVio.Audio.Common.Equalizers.Filters.DualRaisedCosineShelfFilter;
+using IComponent = DalroVio.Entities.Components.IComponent;
 
 /// <summary>
 /// Read-only mirror of a dual raised cosine shelf filter. Each mirrored setting that is about to

@@ -12,6 +12,7 @@ using DalroVio.Audio.Common.DSP4;
 using DalroVio.Audio.Common.DSP4.Locking;
 using DalroVio.Audio.Common.DSP4.Commands.Group;
 using DalroVio.Audio.Common.DSP4.Commands.PresetLocking;
+using DalroVio.Audio.Common.DSP4.Commands.Input;
 using DalroVio.Audio.Common.DSP4.Operations.Input;
 using DalroVio.Audio.Common.Operations;
 using DalroVio.Audio.Common.Operations.InputEqualizer;
@@ -38,6 +39,7 @@ using DalroVio.Collections.Threading;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.DSP4.Components.Descriptors;
 using DalroVio.Audio.Models.Components.Descriptors;
+using DualRaisedCosineShelfType = DalroVio.Audio.Common.Filters.Enums.DualRaisedCosineShelfType;
 
 
 namespace DalroVio.Audio.Models.DSP4.InputEqualizer
@@ -673,7 +675,7 @@ namespace DalroVio.Audio.Models.DSP4.InputEqualizer
 
                 // The group is matched by the hash code of its gain component, and a SetGain2Group
                 // command is sent for every association with that group's slot value.
-                Int32 code = component.ParentOrDefault<IAdvancedGroup>().Equalizer.Gain.GetHashCode();
+                Int32 code = component.GetHashCode();
                 foreach(KeyValuePair<IGroup, UInt16> kv in DSP4Board.GroupsAssociationTable)
                     if (kv.Key is IAdvancedGroup && ((IAdvancedGroup)kv.Key).Equalizer.Gain.GetHashCode() == code)
                         GetParentBoard().InvokeCommand(new SetGain2Group(val, kv.Value));
@@ -696,7 +698,7 @@ namespace DalroVio.Audio.Models.DSP4.InputEqualizer
                 Double val = component.EditableState;
 
                 // Same matching as for gain, using the delay component's hash code.
-                Int32 code = component.ParentOrDefault<IAdvancedGroup>().Equalizer.Delay.GetHashCode();
+                Int32 code = component.GetHashCode();
                 foreach (KeyValuePair<IGroup, UInt16> kv in DSP4Board.GroupsAssociationTable)
                     if (kv.Key is IAdvancedGroup && ((IAdvancedGroup)kv.Key).Equalizer.Delay.GetHashCode() == code)
                         GetParentBoard().InvokeCommand(new SetDelayGroup(val, kv.Value));
@@ -884,7 +886,7 @@ namespace DalroVio.Audio.Models.DSP4.InputEqualizer
 									
 									DualRaisedCosineShelfFilter result = null;
 
-									if (layer.TryAdd(operation.FilterId, (DualRaisedCosineShelfType)operation.Type, ref result))
+									if (layer.TryAdd(operation.FilterId, (DualRaisedCosineShelfType)operation.Type, out result))
 									{
 										filter = result as DSP4DualRaisedCosineShelfFilter;
 									}
@@ -1131,7 +1133,7 @@ namespace DalroVio.Audio.Models.DSP4.InputEqualizer
 						mode = LayerMode.ByPass;
 					}
 
-					editableLayer.Mode.EditableState = mode;
+					editableLayer.SetMode(mode);
 					
 					index++;
 				}

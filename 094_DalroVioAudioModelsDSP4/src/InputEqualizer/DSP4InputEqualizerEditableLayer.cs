@@ -3,6 +3,7 @@ using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.KDSP;
 using DalroVio.Audio.Models.InputEqualizer;
 using System;
+using DalroVio.Entities;
 using System.Linq;
 
 namespace DalroVio.Audio.Models.DSP4.InputEqualizer

@@ -3,9 +3,12 @@ using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.KDSP;
 using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Models.InputEqualizer;
+using DalroVio.Entities;
 using DalroVio.Entities.Grouping;
+using DalroVio.Audio.Common.DSP4.Commands.Input;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace DalroVio.Audio.Models.DSP4.InputEqualizer
 {
@@ -49,14 +52,14 @@ namespace DalroVio.Audio.Models.DSP4.InputEqualizer
                 throw new NotSupportedException($"Conversion to read-only for '{filter.GetType()}' not implemented");
             }
 
-            var group = ReferenceLayer.Equalizer.ParentOrDefault<IGroup>();
+            var group = ReferenceLayer.Equalizer.FindParent<IGroup>();
 
             // If the group has no entry in the association table, slot stays at its default of 0.
             GetParentAmplifier().GroupsAssociationTable.TryGetValue(group, out var slot);
 
             SetFilterLayerId(group, filter);
 
-            return new DSP4DualRaisedCosineShelfReadOnlyFilter(id, (Common.Equalizers.Filters.DualRaisedCosineShelfFilter)filter, filterGroupLayerCode: GetFilterGroupLayerCode((int)slot));
+            return new DSP4DualRaisedCosineShelfReadOnlyFilter(id, (Common.Equalizers.Filters.DualRaisedCosineShelfFilter)filter, groupLayerCode: GetFilterGroupLayerCode((int)slot));
         }
 
         /// <summary>
@@ -68,7 +71,7 @@ namespace DalroVio.Audio.Models.DSP4.InputEqualizer
             var groupAsAdvance = (IAdvancedGroup)group;
             for (int i = 0; i < groupAsAdvance.Equalizer.Layers.Count; i++)
             {
-                if (groupAsAdvance.Equalizer.Layers[i].Filters.Contains(filter))
+                if (groupAsAdvance.Equalizer.Layers[i].Filters.Cast<object>().Contains(filter))
                 {
                     m_LayerId = i;
                 }
@@ -96,7 +99,7 @@ namespace DalroVio.Audio.Models.DSP4.InputEqualizer
             // synchronization is not checked.
             if (parentAmplifier != null && !parentAmplifier.IsInitializing)
             {
-                parentAmplifier.GroupsAssociationTable.TryGetValue(ReferenceLayer.Equalizer.ParentOrDefault<IGroup>(), out var slot);
+                parentAmplifier.GroupsAssociationTable.TryGetValue(ReferenceLayer.Equalizer.FindParent<IGroup>(), out var slot);
 
                 var filterTyped = (DSP4DualRaisedCosineShelfReadOnlyFilter)filter;
                 parentAmplifier.InvokeCommand(new SetFilter(DSPChannelIdentifier.Main,

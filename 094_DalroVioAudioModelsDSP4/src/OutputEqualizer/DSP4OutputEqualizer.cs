@@ -8,6 +8,7 @@ using DalroVio.Audio.Common.DSP4.Operations.Output.Channel;
 using DalroVio.Audio.Common.DSP4.Operations.Output.Channel.CrossoverFilter;
 using DalroVio.Audio.Common.Equalizers.Filters;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
+using DalroVio.Audio.Common.Equalizers.PointGenerators;
 using DalroVio.Audio.Common.Filters.Enums;
 using DalroVio.Audio.Common.KDSP;
 using DalroVio.Audio.Components.Details;
@@ -86,7 +87,7 @@ public sealed class DSP4OutputEqualizer : Equalizer, IProvideCustomFirLibrary
 
         // This model reads its channel and amplifier through the parent chain, so any other parent
         // is rejected.
-        if (base.Parent is not DSP4Channel)
+        if (((IComponentContainer)this).Parent is not DSP4Channel)
         {
             throw new InvalidOperationException("The DSP4OutputEqualizer must be contained inside a DSP4Channel");
         }
@@ -159,7 +160,7 @@ public sealed class DSP4OutputEqualizer : Equalizer, IProvideCustomFirLibrary
             // it.
             if (IsPhaseReverseContributeApplied)
             {
-                FrequencyResponseGenerator.Phase.ModifierFunction = this.CreatePhaseModifierFunction();
+                ((CompositePointGenerator)FrequencyResponseGenerator.Phase).ModifierFunction = this.CreatePhaseModifierFunction();
             }
         });
 
@@ -212,7 +213,7 @@ public sealed class DSP4OutputEqualizer : Equalizer, IProvideCustomFirLibrary
 
                 GetParentAmplifier().InvokeCommand(new SetOutputEqLocking(parameters, PresetNumberEnum.User1), m_InvokeDelay);
             },
-            propertyName: "gain");
+            name: "gain");
 
         gain.RequestSynchronizeOnEditableStateChanging(IsNotInitializing);
         gain.RequestSynchronizeLockingOnEditableLockingStateChanging(IsNotInitializing);
@@ -256,7 +257,7 @@ public sealed class DSP4OutputEqualizer : Equalizer, IProvideCustomFirLibrary
 
                 GetParentAmplifier().InvokeCommand(new SetOutputEqLocking(parameters, PresetNumberEnum.User1), m_InvokeDelay);
             },
-            propertyName: "delay");
+            name: "delay");
 
         delay.RequestSynchronizeOnEditableStateChanging(IsNotInitializing);
         delay.RequestSynchronizeLockingOnEditableLockingStateChanging(IsNotInitializing);
@@ -354,7 +355,7 @@ public sealed class DSP4OutputEqualizer : Equalizer, IProvideCustomFirLibrary
     {
         collection.Delay = Delay.EditableState;
         collection.Gain = Gain.EditableState;
-        collection.FiltersDefinition = m_FiltersDefinition.EditableState;
+        collection.FiltersDefinition = (DalroVio.Audio.Common.KDSP.FiltersDefinition)m_FiltersDefinition.EditableState;
         collection.IsPhaseReversed = PhaseReverse.EditableState;
 
         collection.Locking.Delay = ((LockableRemoteableComponent<ushort, double>)Delay).EditableLocking;
@@ -377,7 +378,7 @@ public sealed class DSP4OutputEqualizer : Equalizer, IProvideCustomFirLibrary
         Layer._PopulateLockingParameters(collection);
     }
 
-    public override T GetStateDetails<T>(StateDescriptor descriptor) => GetParentAmplifier().Model.GetStateDetails<T>(descriptor);
+    public override T GetStateDetails<T>(StateDescriptor descriptor) => ((IComponentAwareEntityModel)GetParentAmplifier().Model).GetStateDetails<T>(descriptor);
 
     // IProvideCustomFirLibrary  -->
 
@@ -546,7 +547,7 @@ public sealed class DSP4OutputEqualizer : Equalizer, IProvideCustomFirLibrary
 
         gain2.EditableState = collection.Gain;
         delay2.EditableState = collection.Delay;
-        m_FiltersDefinition.EditableState = collection.FiltersDefinition;
+        m_FiltersDefinition.EditableState = (FiltersDefinition)collection.FiltersDefinition;
         PhaseReverse.EditableState = collection.IsPhaseReversed;
 
         ((LockableRemoteableComponent<ushort, double>)Gain).EditableLocking = collection.Locking.Gain;

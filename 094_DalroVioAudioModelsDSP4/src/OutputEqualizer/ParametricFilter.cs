@@ -10,6 +10,7 @@ using DalroVio.Audio.Common.Equalizers.Filters.Helpers;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Filters.Enums;
 using DalroVio.Audio.Common.KDSP;
+using FiltersDefinition = DalroVio.Audio.Common.Filters.Enums.FiltersDefinition;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Entities;

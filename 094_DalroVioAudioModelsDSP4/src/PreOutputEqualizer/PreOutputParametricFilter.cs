@@ -7,8 +7,10 @@ using DalroVio.Audio.Common.DSP4.Locking;
 using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Equalizers.Filters.Helpers;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
+using DalroVio.Audio.Common.Equalizers.PointGenerators;
 using DalroVio.Audio.Common.Filters.Enums;
 using DalroVio.Audio.Common.KDSP;
+using FiltersDefinition = DalroVio.Audio.Common.Filters.Enums.FiltersDefinition;
 using DalroVio.Audio.Common.Operations.KDSP;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Components.Descriptors;
@@ -183,13 +185,13 @@ namespace DalroVio.Audio.Models.DSP4.PreOutputEqualizer
 
             // The handler below only fires on changes, so the flat-sample flag is seeded once from
             // the initial enable state.
-            FrequencyResponseGenerator.UseFlatSamples = !Enable.EditableState;
+            ((EditableFilterFrequencyResponseGenerator)FrequencyResponseGenerator).UseFlatSamples = !Enable.EditableState;
 
             Enable.ExecuteOnEditableStateChanged((s, e) =>
             {
                 var args = (ComponentModel.PropertyChangedEventArgs<Boolean>)e;
 
-                FrequencyResponseGenerator.UseFlatSamples = !args.NewValue;
+                ((EditableFilterFrequencyResponseGenerator)FrequencyResponseGenerator).UseFlatSamples = !args.NewValue;
                 OnPropertyChanged(nameof(IsEnabled));
             });
 

@@ -272,7 +272,7 @@ namespace DalroVio.Audio.Common.Wrappers
         }
 
         private bool m_allOutputMuted;
-        private Orientation m_outputMutesOrientation;
+        private int m_outputMutesOrientation;
         public LineMuteWrapper MainMute { get; private set; }
 
         public IProvideOverallMute OverallMuteProvider { get; private set; }
@@ -294,13 +294,13 @@ namespace DalroVio.Audio.Common.Wrappers
 
 		public Orientation OutputMutesOrientation
 		{
-			get { return m_outputMutesOrientation; }
+			get { return (Orientation)m_outputMutesOrientation; }
 			set
 			{
-				if (m_outputMutesOrientation == value)
+				if (m_outputMutesOrientation == (int)value)
 					return;
 
-				m_outputMutesOrientation = value;
+				m_outputMutesOrientation = (int)value;
 				OnPropertyChanged("OutputMutesOrientation");
 			}
 		}

@@ -1,17 +1,10 @@
 using System.ComponentModel.Composition.Hosting;
-using System.Net;
-using System.Net.NetworkInformation;
 using Armonia.Tests.Entities;
 using DalroVio.Audio.Common.Commands.InputEqualizer;
 using DalroVio.Audio.Common.Filters.Enums;
-using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Models.Components.Details;
 using DalroVio.Audio.Models.InputEqualizer;
 using DalroVio.Audio.Models.KDSPSeries;
 using DalroVio.Entities;
-using DalroVio.Entities.Components;
-using DalroVio.Entities.Components.Base;
-using DalroVio.Globalization;
 using DalroVio.Utilities;
 using Xunit;
 
@@ -20,36 +13,10 @@ namespace Armonia.Tests.AudioModels
     [Collection("Caliburn IoC")]
     public class KDSPAmplifierTests
     {
-        // The K2 DSP model, with a wide range for every detail its register does not give, and an amplifier
-        // that needs no initialization exchange with the device.
+        // The K2 DSP model, with an amplifier that needs no initialization exchange with the device.
         private sealed class TestK2DSPModel : K2DSPModel
         {
             protected override IEntity InternalCreateEntity(Guid? id) => new Amp(this, id);
-
-            public override T GetStateDetails<T>(StateDescriptor descriptor) =>
-                TryGetStateDetails(descriptor, out T found) ? found : (T)Wide(typeof(T), descriptor);
-
-            private static object Wide(Type type, StateDescriptor descriptor)
-            {
-                if (type.IsInterface) type = typeof(StateDetails<>).MakeGenericType(type.GetGenericArguments());
-                if (type == typeof(NumericalChangeableStateDetails)) return new NumericalChangeableStateDetails(0, -1e5, 1e5, 1, 10, UnitMeasure.None);
-                if (type == typeof(NumericalStateDetails)) return new NumericalStateDetails(0, -1e5, 1e5, UnitMeasure.None);
-                if (type == typeof(DiscreteStateDetails)) return new DiscreteStateDetails(0, 0, 1000);
-                if (type == typeof(BooleanStateDetails)) return new BooleanStateDetails(false);
-                if (type == typeof(IPAddressStateDetails)) return new IPAddressStateDetails(descriptor, IPAddress.Any);
-                if (type == typeof(MACAddressStateDetails)) return new MACAddressStateDetails(descriptor, PhysicalAddress.None);
-                if (type == typeof(TapsStateDetails)) return new TapsStateDetails(descriptor, 8);
-                var arg = type.GetGenericArguments()[0];
-                if (type.GetGenericTypeDefinition() == typeof(EnumerableStateDetails<>))
-                {
-                    Array values = arg.IsEnum ? Enum.GetValues(arg) : arg == typeof(bool) ? new[] { false, true } : Array.CreateInstance(arg, 1);
-                    var allowed = Array.CreateInstance(arg, values.Length);
-                    Array.Copy(values, allowed, values.Length);
-                    var coercer = Activator.CreateInstance(typeof(DalroVio.Generic.EnumerableValueCoercer<>).MakeGenericType(arg), new object[] { allowed });
-                    return Activator.CreateInstance(type, allowed.GetValue(0), coercer);
-                }
-                return Activator.CreateInstance(type, descriptor, arg == typeof(string) ? "" : Activator.CreateInstance(arg));
-            }
 
             private sealed class Amp : KDSPAmplifier
             {
@@ -59,6 +26,14 @@ namespace Armonia.Tests.AudioModels
         }
 
         public KDSPAmplifierTests() => new PIoCServiceProvider(new[] { new TypeCatalog(typeof(EqualizerSyncTests.Curves)) });
+
+        [Fact]
+        public void EachKDSPModel_CreatesAKDSPAmplifier()
+        {
+            var models = new BaseKDSPModel[] { new K2DSPModel(), new K3DSPModel(), new K4DSPModel(), new K6DSPModel(), new K8DSPModel(), new K10DSPModel(), new K20DSPModel() };
+
+            Assert.All(models, model => Assert.IsType<KDSPAmplifier>(model.CreateEntity()));
+        }
 
         [Fact]
         public void InputEqualizerEdit_ReachesTheDeviceAsAFilterCommandOfItsChannel()

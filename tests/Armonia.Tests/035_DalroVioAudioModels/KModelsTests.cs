@@ -1,15 +1,20 @@
+using System.ComponentModel.Composition.Hosting;
 using DalroVio;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Audio.Models.KSeries;
 using DalroVio.Entities;
 using DalroVio.Entities.Firmware;
+using DalroVio.Utilities;
 using Xunit;
 
 namespace Armonia.Tests.AudioModels
 {
+    [Collection("Caliburn IoC")]
     public class KModelsTests
     {
+        public KModelsTests() => new PIoCServiceProvider(new[] { new TypeCatalog(typeof(EqualizerSyncTests.Curves)) });
+
         // The K-series plug-in lists these seven models (its resource dictionary keeps it out of a WPF-free host).
         public static TheoryData<BaseKModel, string> Models => new()
         {
@@ -22,6 +27,8 @@ namespace Armonia.Tests.AudioModels
         public void EachKModel_CreatesKAmplifiers_AndGivesItsOwnRangesOverTheSeriesOnes(BaseKModel model, string version)
         {
             Assert.Equal(typeof(KAmplifier), model.GetCreateEntityType());
+            var amplifier = Assert.IsType<KAmplifier>(model.CreateEntity()); // details no register gives take their plain form
+            Assert.Equal(2, amplifier.Modules[0].Channels.Count());
             Assert.Contains(version, model.Name);
             Assert.Equal(2, ((DalroVio.Entities.Interfaces.IProvideNumberOfOutputChannels)model).NumberOfOutputChannels);
 

@@ -78,6 +78,19 @@ namespace Armonia.Tests.AudioModels
         }
 
         [Fact]
+        public void HighTemperature_WatchesTheModuleTemperatureOfAKAmplifier()
+        {
+            var definition = LoadHighTemperature();
+            var amp = (DalroVio.Audio.Models.KSeries.KAmplifier)new DalroVio.Audio.Models.KSeries.K2Model().CreateEntity();
+            new TestLinker().Link(amp);
+            var sentry = new Sentry(amp, definition);
+
+            amp.Modules[0].Temperature.UpdateRemoteState(75);
+
+            Assert.True(((DelayedConditionToken)sentry.GetConditionToken(definition)).IsActiveRaw);
+        }
+
+        [Fact]
         public void HighTemperature_KeepsItsStateWhileTheAmplifierIsNotLinked()
         {
             var definition = LoadHighTemperature();

@@ -3,7 +3,7 @@ using Caliburn.Micro;
 using Microsoft.AspNetCore.Mvc;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Windows.Speakers;
-using DalroVio.Audio.Entities.SourceEntities;
+using DalroVio.Audio.Common.Windows.SourceEntities;
 using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Audio.Common.Windows.Zones.SubZones;
 using DalroVio.Audio.Extensions.InstallationViews.Models.Json.WebViews;

@@ -1,9 +1,9 @@
+using Armonia.Workspace.Controls;
 using Caliburn.Micro;
 using DalroVio.Audio.Extensions.InstallationViews.Interfaces;
 using DalroVio.Audio.Extensions.InstallationViews.Models;
 using DalroVio.Audio.Extensions.InstallationViews.Models.Json.WebViews;
 using DalroVio.Audio.Extensions.InstallationViews.Resources;
-using DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.Deployment;
 using DalroVio.Collections.LinqOverrides;
 using DalroVio.Controls;
 using DalroVio.Controls.Layout;

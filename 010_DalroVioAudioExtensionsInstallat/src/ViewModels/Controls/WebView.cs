@@ -20,6 +20,7 @@ using DalroVio.Extensions;
 using DalroVio.Interfaces;
 using DalroVio.MVVM.Windows;
 using DalroVio.Utilities;
+using LogManager = DalroVio.Diagnostics.Logging.LogManager;
 
 namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls
 {

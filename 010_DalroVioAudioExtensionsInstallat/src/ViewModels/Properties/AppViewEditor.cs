@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows;
-using Armonia.Services.Contracts;
 using Caliburn.Micro;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Controls.ViewModels;
@@ -27,7 +26,7 @@ using PdfSharp.Fonts;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 using QRCoder;
-using Resources = DalroVio.Audio.Extensions.InstallationViews.Properties.Resources;
+using LogManager = DalroVio.Diagnostics.Logging.LogManager;
 
 namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Properties
 {
@@ -205,7 +204,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Properties
                     ShowMessageBox(null,
                         LocalizationManager.GetResource<string>(TextKeysInstallationViews.QRExportFailedMsg),
                         LocalizationManager.GetResource<string>(AudioCommonTextKeys.Error), MessageBoxButton.OK,
-                        MessageBoxImage.Error);
+                        MessageBoxImage.Error, callback: null);
             }
             finally
             {

@@ -7,6 +7,8 @@ using DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UIControls
 using DalroVio.IO;
 using DalroVio.MVVM;
 using DalroVio.MVVM.SelectPathDialog;
+using File = System.IO.File;
+using Path = System.IO.Path;
 
 namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Properties
 {

@@ -1,6 +1,5 @@
 using DalroVio.Audio.Windows;
 using Armonia.UI.Workspace;
-using Armonia.UI.Workspace.Extensions;
 using Caliburn.Micro;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Windows.Speakers;

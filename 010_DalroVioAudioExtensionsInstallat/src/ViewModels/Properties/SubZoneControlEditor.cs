@@ -8,7 +8,6 @@ using DalroVio.Audio.Controls.ViewModels;
 using DalroVio.Audio.Common.Windows.Zones.SubZones;
 using DalroVio.Audio.Extensions.InstallationViews.Enums;
 using DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UIControls;
-using DalroVio.MVVM.Patching;
 
 namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Properties
 {

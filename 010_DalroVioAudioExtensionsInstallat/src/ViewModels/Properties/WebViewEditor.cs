@@ -13,6 +13,8 @@ using DalroVio.IO;
 using DalroVio.MVVM;
 using DalroVio.MVVM.SelectPathDialog;
 using DalroVio.Utilities;
+using File = System.IO.File;
+using Path = System.IO.Path;
 
 namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Properties
 {
