@@ -142,6 +142,11 @@ namespace Armonia
             Caliburn.Micro.IoC.Get<Armonia.UI.Notifications.INotificationCenter>().ShowNotification(title, message, type, timeout);
         }
 
+        public void ResetNotification()
+        {
+            Caliburn.Micro.IoC.Get<Armonia.UI.Notifications.INotificationCenter>().ResetNotification();
+        }
+
         #endregion
     }
 }

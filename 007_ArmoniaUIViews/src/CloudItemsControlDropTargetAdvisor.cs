@@ -14,6 +14,7 @@ namespace Armonia.UI.Views
 {
     namespace ProjectBrowser.DragDrop
     {
+        using ProjectWithSameNameMsgBox = Armonia.UI.ViewModels.ProjectBrowser.ProjectWithSameNameMsgBox;
 
         /// <summary>
         /// Drop target for the cloud item list. It auto-scrolls near the edges, marks the folder
@@ -163,7 +164,7 @@ namespace Armonia.UI.Views
                     return;
                 }
 
-                var iterator = (CloudBaseItemViewModel) target;
+                var iterator = target;
                 // Clears the highlight along the whole parent chain and expands it, so the
                 // destination stays visible.
                 do

@@ -30,5 +30,37 @@ namespace DalroVio.Audio.Common.Flexa.Nota.MemoryMap
         {
             return GetLockingAreas().Where(x => x.LockingId == deviceKey);
         }
+
+        /// <summary>
+        /// Bits of an input's alarm word (Inputs.N.SlowMeters.SlowMetersInputAlarms.InputAlarmsFlags).
+        /// </summary>
+        [System.Flags]
+        public enum InputAlarms : uint
+        {
+            Clip = 1 << 0,
+            PilotToneDetect = 1 << 1
+        }
+
+        /// <summary>
+        /// Bits of the machine alarm word (MachineAlarms.MachineAlarmsFlags).
+        /// </summary>
+        [System.Flags]
+        public enum MachineAlarms : uint
+        {
+            GenericHwFault = 1 << 0,
+            ModerateOverTemperature = 1 << 1,
+            HighOverTemperature = 1 << 2
+        }
+
+        /// <summary>
+        /// Bits of an output's alarm word (Outputs.N.SlowMetersOutput.SlowMetersOutputAlarms.OutputAlarmsFlags).
+        /// </summary>
+        [System.Flags]
+        public enum OutputAlarms : uint
+        {
+            ProtectionUnrecoverable = 1 << 0,
+            LowLoadProt = 1 << 1,
+            LoadMonitor = 1 << 2
+        }
     }
 }

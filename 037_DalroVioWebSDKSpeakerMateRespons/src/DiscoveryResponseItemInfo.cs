@@ -29,6 +29,12 @@ public sealed class DiscoveryResponseItemInfo
     public double VoltageMeasured { get; set; }
 
     /// <summary>
+    ///     Gets or sets the <see cref="Models.SpeakerMateError"/> of this module, when it could not be read.
+    /// </summary>
+    [JsonPropertyName("error")] [JsonProperty("error")]
+    public Models.SpeakerMateError Error { get; set; }
+
+    /// <summary>
     ///     Gets or sets the id of the measured loudspeaker.
     /// </summary>
     [JsonPropertyName("id")] [JsonProperty("id")]

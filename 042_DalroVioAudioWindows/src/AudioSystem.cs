@@ -11,6 +11,7 @@ using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Features;
+using DalroVio.Audio.Entities.SpeakerMates;
 using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Common.Windows.Extensions;
 using DalroVio.Audio.Common.Windows.Zones;
@@ -364,6 +365,11 @@ namespace DalroVio.Audio.Windows
         {
             get { return m_ModelManager; }
         }
+
+        /// <summary>
+        /// The SpeakerMate models the plug-ins registered; mates read from a project find their model here.
+        /// </summary>
+        public SpeakerMateModelManager SpeakerMateModelManager { get; } = new SpeakerMateModelManager();
         public ProtocolManager ProtocolManager
         {
             get { return m_CommunicationManager.ProtocolManager; }

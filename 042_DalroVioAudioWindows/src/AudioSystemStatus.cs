@@ -2,6 +2,7 @@ using DalroVio.Audio.Entities.Status;
 using System;
 using System.Collections.Generic;
 using DalroVio.Entities;
+using DalroVio.Serialization;
 
 namespace DalroVio.Audio.Windows
 {
@@ -10,6 +11,7 @@ namespace DalroVio.Audio.Windows
     /// lists and Name.
     /// </summary>
     [Serializable]
+    [VersionAgnosticSerializable]
     public class AudioSystemStatus
     {
         private List<AudioSystemStatusEntity> m_Entities;

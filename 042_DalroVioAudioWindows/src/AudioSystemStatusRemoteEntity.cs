@@ -3,6 +3,7 @@ using System;
 namespace DalroVio.Audio.Windows
 {
     [Serializable]
+    [DalroVio.Serialization.VersionAgnosticSerializable]
     public class AudioSystemStatusRemoteEntity
     {
         public string Id

@@ -6,8 +6,8 @@ namespace DalroVio.Audio.Windows
 {
 	using Caliburn.Micro;
 	using Diagnostics.Logging;
-	using Extensions;
-	using MVVM;
+	using DalroVio.Extensions;
+	using MVVM.Interfaces;
 	using System;
 	using System.Data;
 	using System.IO;
@@ -349,6 +349,16 @@ namespace DalroVio.Audio.Windows
 				return false;
 
 			return AddNewRow(fileData, filePath, libInfo.IsUserLibrary);
+		}
+
+		/// <summary>
+		/// Only the statuses of a user library can be removed; the library of a key is found as in
+		/// TryLoadFile, by its path prefix.
+		/// </summary>
+		protected override bool CanRemoveStatus(string key)
+		{
+			var libInfo = LibrariesInfos.FirstOrDefault(x => key.StartsWith(x.Path));
+			return libInfo != null && libInfo.IsUserLibrary;
 		}
 
 		#endregion

@@ -1,9 +1,8 @@
 namespace DalroVio.Audio.Windows
 {
     using Diagnostics.Logging;
-    using Entities.Components;
-    using Extensions;
-    using MVVM;
+    using DalroVio.Extensions;
+    using MVVM.Interfaces;
     using System;
     using System.Data;
     using System.Threading;
@@ -125,12 +124,34 @@ namespace DalroVio.Audio.Windows
         }
 
         /// <inheritdoc/>
+        public abstract bool CanRemoveStatus(T status);
+
+        /// <summary>
+        /// Whether the status stored under the library key can be removed.
+        /// </summary>
+        /// <param name="key">Library key of the status</param>
+        protected abstract bool CanRemoveStatus(string key);
+
+        /// <inheritdoc cref="IProvideStatusLibrary.CanRemoveStatus(object)"/>
+        public bool CanRemoveStatus(object status)
+        {
+            // Same reading as RemoveStatus(object): a string is taken as a library key; any other
+            // type cannot be removed.
+            if (status is T)
+                return CanRemoveStatus((T)status);
+            else if (status is string)
+                return CanRemoveStatus(status.ToString());
+
+            return false;
+        }
+
+        /// <inheritdoc/>
         public abstract bool GetDefaultStatus(int ways, out T status);
 
         /// <inheritdoc />
         public bool GetDefaultStatus(int ways, out object status)
         {
-            if (GetDefaultStatus(ways, out var tstatus))
+            if (GetDefaultStatus(ways, out T tstatus))
             {
                 status = tstatus;
                 return true;

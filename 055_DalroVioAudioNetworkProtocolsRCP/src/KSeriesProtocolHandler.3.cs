@@ -129,7 +129,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP
         {
             var response = (GetStatusSubcommandResponse)message;
 
-            yield return new UpdateStatus(response.Status);
+            yield return new Audio.Common.Operations.KAESOP.UpdateStatus(response.Status);
         }
 
         private static IEnumerable<Operation> GetLockStatusKFRONTOperationHandler(RemoteEntity entity, OutgoingMessage outgoingMessage, IncomingMessage message)
@@ -143,7 +143,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP
         {
             var response = (Messages.Incoming.KSeries.KAESOP.GetParametersCommandResponse)message;
 
-            yield return new UpdateParameters(response.Parameters);
+            yield return new Audio.Common.Operations.KAESOP.UpdateParameters(response.Parameters);
         }
 
         private static IEnumerable<Operation> GenericRPCOperationHandler(RemoteEntity entity, OutgoingMessage outgoingMessage, IncomingMessage message)

@@ -6,6 +6,18 @@ using DalroVio.Audio.Network;
 using DalroVio.Audio.Common.Commands;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Network.Protocols.RCP;
+using CustomFilter = DalroVio.Audio.Common.Commands.CustomFilter;
+using DebugSection = DalroVio.Audio.Common.Commands.DebugSection;
+using GlobalDelay = DalroVio.Audio.Common.Commands.GlobalDelay;
+using Grouping = DalroVio.Audio.Common.Commands.Grouping;
+using IEC60849 = DalroVio.Audio.Common.Commands.IEC60849;
+using InputEqualizer = DalroVio.Audio.Common.Commands.InputEqualizer;
+using KAESOP = DalroVio.Audio.Common.Commands.KAESOP;
+using KDSP = DalroVio.Audio.Common.Commands.KDSP;
+using KFRONT = DalroVio.Audio.Common.Commands.KFRONT;
+using LoadImpedance = DalroVio.Audio.Common.Commands.LoadImpedance;
+using PresetLocking = DalroVio.Audio.Common.Commands.PresetLocking;
+using UserMemoryManagement = DalroVio.Audio.Common.Commands.UserMemoryManagement;
 
 namespace DalroVio.Audio.Network.Protocols.RCP
 {
@@ -106,22 +118,23 @@ namespace DalroVio.Audio.Network.Protocols.RCP
             m_CommandsRegistry.Add(typeof(InputEqualizer.SetFilterSlope), new OutgoingHandlerCallback(SetInputEqFilterSlopeCommandHandler));
             m_CommandsRegistry.Add(typeof(InputEqualizer.SetFilterGain), new OutgoingHandlerCallback(SetInputEqFilterGainCommandHandler));
             m_CommandsRegistry.Add(typeof(InputEqualizer.SetFilterType), new OutgoingHandlerCallback(SetInputEqFilterTypeCommandHandler));
-            m_CommandsRegistry.Add(typeof(InputEqualizer.SetLayersModes), new OutgoingHandlerCallback(SetInputEqLayersModesCommandHandler));
+            m_CommandsRegistry.Add(typeof(InputEqualizer.SetLayersModes), new OutgoingHandlerCallback(HandleSetInputEqualizerLayersModes));
             m_CommandsRegistry.Add(typeof(InputEqualizer.RemoveFilter), new OutgoingHandlerCallback(RemoveInputEqFilterCommandHandler));
-            m_CommandsRegistry.Add(typeof(InputEqualizer.RemoveAllFilters), new OutgoingHandlerCallback(RemoveInputEqFiltersCommandHandler));
+            m_CommandsRegistry.Add(typeof(InputEqualizer.RemoveFilters), new OutgoingHandlerCallback(RemoveInputEqFiltersCommandHandler));
             m_CommandsRegistry.Add(typeof(InputEqualizer.GetFilter), new OutgoingHandlerCallback(GetInputEqFilterCommandHandler));
             m_CommandsRegistry.Add(typeof(InputEqualizer.GetEnabledFilters), new OutgoingHandlerCallback(GetInputEqEnabledFiltersCommandHandler));
             // InputEqualizer.SetGain and SetDelay have the same short names as the KDSP.Channel
             // commands above. They stay distinct keys only because of their enclosing type.
-            m_CommandsRegistry.Add(typeof(InputEqualizer.SetGain), new OutgoingHandlerCallback(SetInputEqGainCommandHandler));
-            m_CommandsRegistry.Add(typeof(InputEqualizer.SetDelay), new OutgoingHandlerCallback(SetInputEqDelayCommandHandler));
-            m_CommandsRegistry.Add(typeof(InputEqualizer.GetGain), new OutgoingHandlerCallback(GetInputEqGainCommandHandler));
-            m_CommandsRegistry.Add(typeof(InputEqualizer.GetDelay), new OutgoingHandlerCallback(GetInputEqDelayCommandHandler));
+            m_CommandsRegistry.Add(typeof(InputEqualizer.SetGain), new OutgoingHandlerCallback(HandleSetInputEqualizerGain));
+            m_CommandsRegistry.Add(typeof(InputEqualizer.SetDelay), new OutgoingHandlerCallback(HandleSetInputEqualizerDelay));
+            m_CommandsRegistry.Add(typeof(InputEqualizer.GetInputGain), new OutgoingHandlerCallback(GetInputEqGainCommandHandler));
+            m_CommandsRegistry.Add(typeof(InputEqualizer.GetInputDelay), new OutgoingHandlerCallback(GetInputEqDelayCommandHandler));
             // These CRC queries sit next to the getters and setters for the same data, so the two
             // sides can compare a checksum before transferring the full contents.
             m_CommandsRegistry.Add(typeof(InputEqualizer.GetCRC), new OutgoingHandlerCallback(GetInputEqCRCCommandHandler));
             m_CommandsRegistry.Add(typeof(InputEqualizer.GetFilterCRC), new OutgoingHandlerCallback(GetInputEqFilterCRCCommandHandler));
-            m_CommandsRegistry.Add(typeof(InputEqualizer.GetLayersModes), new OutgoingHandlerCallback(GetInputEqLayersModesCommandHandler));
+            m_CommandsRegistry.Add(typeof(InputEqualizer.GetLayersMode), new OutgoingHandlerCallback(GetInputEqLayersModesCommandHandler));
+            m_CommandsRegistry.Add(typeof(InputEqualizer.GetLayersModes), new OutgoingHandlerCallback(HandleGetInputEqualizerLayersModes));
             // The four load impedance queries each return one array: frequency, module, phase or
             // variance. They are registered separately, so each can be requested on its own.
             m_CommandsRegistry.Add(typeof(LoadImpedance.GetFrequencyArray), new OutgoingHandlerCallback(GetLoadImpedanceFrequencyArrayCommandHandler));

@@ -124,10 +124,10 @@ namespace DalroVio.Audio.Network.Protocols.RCP
             {
                 switch (buffer[i])
                 {
-                    case Keys.Txt.STX:
+                    case Constants.STX:
                         SOTxt = i;
                         break;
-                    case Keys.Txt.ETX:
+                    case Constants.ETX:
                         var @eot = i;
                         // An ETX with no open STX is ignored, so stray trailer bytes at the start
                         // of a read are skipped.

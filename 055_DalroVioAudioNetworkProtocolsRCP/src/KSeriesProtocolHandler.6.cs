@@ -35,7 +35,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP
         /// precedence over any later range that overlaps them. The method is an iterator, so
         /// nothing is decoded until a caller enumerates it.
         /// </summary>
-        IEnumerable<Operation> YieldOperations(RCPParametersCollection responseCollection, RCPParametersCollection requestCollection, bool isDebug)
+        static IEnumerable<Operation> YieldOperations(RCPReadParametersCollection responseCollection, RCPReadParametersCollection requestCollection, bool isDebug)
         {
             // A reply whose size differs from the request is never decoded. It yields a single
             // rejection that quotes both address and size pairs, and then stops.
@@ -110,7 +110,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP
                 int power = BitConverter.ToInt16(responseCollection.Data, 10);
                 int peak = BitConverter.ToInt16(responseCollection.Data, 12);
 
-                yield return new UpdateMeters(kDspChannelId, now * 0.1, peak * 0.1, power);
+                yield return new Audio.Common.Operations.KDSP.UpdateMeters(kDspChannelId, now * 0.1, peak * 0.1, power);
             }
             else if (responseCollection.Address >= 65011718 && responseCollection.Address < 65027711)  // User Memory Management
             {

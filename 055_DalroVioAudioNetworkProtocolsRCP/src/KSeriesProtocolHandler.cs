@@ -18,6 +18,7 @@ using DalroVio.Network.Messages;
 using DalroVio.Audio.Common.Commands.InputEqualizer;
 using DalroVio.Audio.Network.Protocols.RCP.Messages.Incoming;
 using DalroVio.Audio.Common.Filters.Enums;
+using DualRaisedCosineShelfIdentifier = DalroVio.Audio.Common.Filters.Enums.DualRaisedCosineShelfIdentifier;
 
 namespace DalroVio.Audio.Network.Protocols.RCP
 {
@@ -205,7 +206,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP
             // A slot is 195 bytes: 67 bytes of base data followed by 128 bytes of filter data.
             // Channel A base data starts at 0x00010002, right after the 2-byte header, so slot 1
             // is at 0x000100C5.
-            uint address = request.Slot * 195;
+            uint address = (uint)(request.Slot * 195);
             if (request.Channel == ChannelIdentifier.ChannelA) { address += 0x00010002; } else if (request.Channel == ChannelIdentifier.ChannelB) { address += 0x0001061C; } else { yield break; }
             yield return new GenericRCPRequest(entity.ProtocolId, new RCPReadParametersCollection(address, 67));
         }
@@ -213,7 +214,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP
         private static IEnumerable<OutgoingMessage> GetGroupFiltersDataCommandHandler(RemoteEntity entity, Command command)
         {
             var request = (GetGroupFiltersData)command;
-            uint address = request.Slot * 195;
+            uint address = (uint)(request.Slot * 195);
             // Filter data starts 67 (0x43) bytes after the base data: 0x00010002 + 0x43 =
             // 0x00010045, and 0x0001061C + 0x43 = 0x0001065F for channel B.
             if (request.Channel == ChannelIdentifier.ChannelA) { address += 0x00010045; } else if (request.Channel == ChannelIdentifier.ChannelB) { address += 0x0001065F; } else { yield break; }
@@ -223,7 +224,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP
         private static IEnumerable<OutgoingMessage> SetBaseGroupDataCommandHandler(RemoteEntity entity, Command command)
         {
             var request = (SetBaseGroupData)command;
-            uint address = request.Slot * 195;
+            uint address = (uint)(request.Slot * 195);
             if (request.Channel == ChannelIdentifier.ChannelA) { address += 0x00010002; } else if (request.Channel == ChannelIdentifier.ChannelB) { address += 0x0001061C; } else { yield break; }
             yield return new GenericRCPRequest(entity.ProtocolId, new RCPWriteParametersCollection(address, request.Parameters.Encode()));
         }
@@ -231,7 +232,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP
         private static IEnumerable<OutgoingMessage> SetGroupFiltersDataCommandHandler(RemoteEntity entity, Command command)
         {
             var request = (SetGroupFiltersData)command;
-            uint address = request.Slot * 195;
+            uint address = (uint)(request.Slot * 195);
             if (request.Channel == ChannelIdentifier.ChannelA) { address += 0x00010045; } else if (request.Channel == ChannelIdentifier.ChannelB) { address += 0x0001065F; } else { yield break; }
             yield return new GenericRCPRequest(entity.ProtocolId, new RCPWriteParametersCollection(address, request.Parameters.Encode()));
         }

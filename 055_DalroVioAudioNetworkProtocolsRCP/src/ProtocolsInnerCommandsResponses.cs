@@ -638,7 +638,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP.Messages.Incoming.KSeries.KFRONT
         /// Mode and local flag are joined back into one digit the same way they were split, adding
         /// 5 when local locking is set.
         /// </summary>
-        protected override string GetPayloadString() => base.GetPayloadString() + ((byte)(m_Locking + (m_LocalLocked ? 5 : 0))).ToHexString(1);
+        protected override string GetPayloadString() => base.GetPayloadString() + ((byte)((int)m_Locking + (m_LocalLocked ? 5 : 0))).ToHexString(1);
     }
 
     /// <summary>

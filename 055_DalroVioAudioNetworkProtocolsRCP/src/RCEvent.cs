@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using DalroVio.Audio.Common;
 
 namespace DalroVio.Audio.Network.Protocols.RCP;
 
@@ -104,6 +105,43 @@ public class RCEvent
 		m_Channel = channel;
 		m_Type = type;
 		m_NextId = next;
+	}
+
+	/// <summary>
+	/// Maps a device event code to the event type the operations report. The K-series codes that
+	/// name a channel (hardware protection, bus faults, protection clear) give that channel; the
+	/// others give none, and the event's own channel is used. An unknown code gives false.
+	/// </summary>
+	public static bool ExtractData(EventType type, out RecordedEventType eventType, out ChannelIdentifier? channel)
+	{
+		channel = null;
+		switch (type)
+		{
+			case EventType.QDProtection: eventType = RecordedEventType.Protection; return true;
+			case EventType.QDOverheat: eventType = RecordedEventType.Overheat; return true;
+			case EventType.QDFaultPositive15V: eventType = RecordedEventType.FaultPositive15V; return true;
+			case EventType.QDFaultNegative15V: eventType = RecordedEventType.FaultNegative15V; return true;
+			case EventType.QDFaultPositive90V: eventType = RecordedEventType.FaultPositive90V; return true;
+			case EventType.QDFaultNegative90V: eventType = RecordedEventType.FaultNegative90V; return true;
+			case EventType.QDFaultClock: eventType = RecordedEventType.FaultClock; return true;
+			case EventType.QDClear: eventType = RecordedEventType.Clear; return true;
+			case EventType.KHardwareProtectionCH1: eventType = RecordedEventType.Protection; channel = ChannelIdentifier.Channel1; return true;
+			case EventType.KHardwareProtectionCH2: eventType = RecordedEventType.Protection; channel = ChannelIdentifier.Channel2; return true;
+			case EventType.KOverheat: eventType = RecordedEventType.Overheat; return true;
+			case EventType.KOverheatCritical: eventType = RecordedEventType.OverheatCritical; return true;
+			case EventType.KFaultPositive15V: eventType = RecordedEventType.FaultPositive15V; return true;
+			case EventType.KFaultNegative15V: eventType = RecordedEventType.FaultNegative15V; return true;
+			case EventType.KFaultPositive5V: eventType = RecordedEventType.FaultPositive5V; return true;
+			case EventType.KFaultExternalVoltage: eventType = RecordedEventType.FaultExternalVoltage; return true;
+			case EventType.KFaultPositiveBusCH1: eventType = RecordedEventType.FaultPositiveBus; channel = ChannelIdentifier.Channel1; return true;
+			case EventType.KFaultPositiveBusCH2: eventType = RecordedEventType.FaultPositiveBus; channel = ChannelIdentifier.Channel2; return true;
+			case EventType.KFaultNegativeBusCH1: eventType = RecordedEventType.FaultNegativeBus; channel = ChannelIdentifier.Channel1; return true;
+			case EventType.KFaultNegativeBusCH2: eventType = RecordedEventType.FaultNegativeBus; channel = ChannelIdentifier.Channel2; return true;
+			case EventType.KFaultClock: eventType = RecordedEventType.FaultClock; return true;
+			case EventType.KFaultClearCH1: eventType = RecordedEventType.Clear; channel = ChannelIdentifier.Channel1; return true;
+			case EventType.KFaultClearCH2: eventType = RecordedEventType.Clear; channel = ChannelIdentifier.Channel2; return true;
+			default: eventType = default; return false;
+		}
 	}
 
 	public override string ToString()

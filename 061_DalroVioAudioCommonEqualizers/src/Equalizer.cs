@@ -39,7 +39,14 @@ namespace DalroVio.Audio.Common.Equalizers
             /// </summary>
             GraphicModeAvailable,
 
-            GraphicModeFilters
+            GraphicModeFilters,
+            MaxFiltersReachable,
+            LinkAble,
+            CancelAvailable,
+            ADMemory,
+            DspMemory,
+            CustomFIRLen255,
+            MaxMainFilterPerLayer
         }
 
         #endregion Nested Types

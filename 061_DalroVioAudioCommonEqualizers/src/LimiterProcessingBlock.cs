@@ -126,6 +126,7 @@ namespace DalroVio.Audio.Common
             Flags,
             LockingCode,
             LockingArea,
+            Position,
         }
     }
 }

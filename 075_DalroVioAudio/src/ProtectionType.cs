@@ -7,6 +7,10 @@ namespace DalroVio.Audio
     {
         NoProtection,
         Hw,
-        Sw
+        Sw,
+
+        // 015's IPAL names for NoProtection.
+        Clear = NoProtection,
+        None = NoProtection
     }
 }

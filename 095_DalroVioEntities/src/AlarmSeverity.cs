@@ -23,6 +23,11 @@ namespace DalroVio.Entities
         /// Name the Flexa alarm reply gives to <see cref="Alarm"/> (the worst of its normal, warning
         /// and danger levels); declared last so <see cref="Alarm"/> keeps its name in text.
         /// </summary>
-        Danger = Alarm
+        Danger = Alarm,
+        // Names the Flexa entity's parts give to 'no alarm' (R1 aliases).
+        NoAlarm = None,
+        NotRaised = None,
+        NONE = None,
+        Clear = None
     }
 }

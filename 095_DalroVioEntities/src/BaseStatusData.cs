@@ -12,6 +12,19 @@ namespace DalroVio.Entities {
     Valid = Supported,
     ValidationPassed = Supported,
     Invalid = DataNotValid,
-    ValidationFailed = DataNotValid
+    ValidationFailed = DataNotValid,
+    // Names 025's Flexa blocks give to the results; NoData is new (value after Incompatible).
+    NoData = Incompatible + 1,
+    NotSupported = Unsupported,
+    NotValid = DataNotValid,
+    BadData = DataNotValid,
+    GoodData = Supported,
+    ExistingData = Supported,
+
+    // 015's IPAL wrapper: None is the supported result; Blocking (value not given by the sources) refuses a
+    // status locked by another password.
+    None = Supported,
+    Blocking = Incompatible + 2
   }
+
 }

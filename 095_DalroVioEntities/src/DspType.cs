@@ -50,6 +50,11 @@ namespace DalroVio.Entities
         Type5,
         BassDspConfiguration = 0x100,
         MidDsp = 0x200,
-        HighDsp = 0x400
+        HighDsp = 0x400,
+
+        // The two M-Drive DSP generations 015's blocks name (values not given by the sources), numbered
+        // after the last plain value.
+        FIRST_GEN = Type5 + 1,
+        SECOND_GEN
     }
 }

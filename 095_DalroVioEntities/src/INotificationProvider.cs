@@ -10,4 +10,9 @@ public interface INotificationProvider
     /// </summary>
     void ShowNotification(string title, string message, NotificationType type, bool stayOpen = false);
     void ShowNotification(string title, string message, NotificationType type, int timeout);
+
+    /// <summary>
+    /// Drops the notifications still waiting and closes the ones shown (a new or loaded system starts without them).
+    /// </summary>
+    void ResetNotification();
 }

@@ -6,5 +6,10 @@ namespace DalroVio.Entities
     public interface ISupportDanteSource
     {
         int NumberOfDanteSources { get; }
+
+        /// <summary>
+        /// Network receive flows the device offers.
+        /// </summary>
+        int ReceiveFlows { get; }
     }
 }

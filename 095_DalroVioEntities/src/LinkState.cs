@@ -27,7 +27,8 @@ namespace DalroVio.Entities
 
         Online = Active,
 
-        Linked = Active
+        Linked = Active,
+        Disconnected = NotActive
     }
 
 }

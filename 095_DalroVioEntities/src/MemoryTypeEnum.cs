@@ -30,8 +30,15 @@ namespace DalroVio.Entities
         Product,
         USER2,
 
+        // The factory and user preset memories 007's shell looks for before it offers preset
+        // management; values not given by the sources.
+        FactoryPreset,
+        UserPreset,
+
         // Names the ADAU model families give to the same memories.
         Eeprom = EEPROM,
-        PresetMemory = PRESET
+        PresetMemory = PRESET,
+        Smartcard = SmartCard0,
+        UserMemory = User
     }
 }

@@ -29,6 +29,7 @@ namespace DalroVio.Entities
             (command, producer) => producer != null && producer.CanInvokeCommands();
 
         private readonly Dictionary<Type, OperationHandlerCallback> m_OperationHandlers = new Dictionary<Type, OperationHandlerCallback>();
+        private readonly HashSet<Type> m_IgnoredExceptionOperations = new HashSet<Type>();
         private readonly List<Command> m_WaitingResponseCommands = new List<Command>();
         private readonly Dictionary<string, DelayedCommand> m_DelayedCommands = new Dictionary<string, DelayedCommand>();
         private readonly List<SynchronousInvoke> m_SynchronousInvokes = new List<SynchronousInvoke>();
@@ -151,11 +152,17 @@ namespace DalroVio.Entities
 
         public string CommunicationId { get; private set; }
 
+        /// <summary>
+        /// The local address the device is reached through, resolved by the entity system from the
+        /// communication id; null when not linked or not resolved.
+        /// </summary>
+        public System.Net.IPAddress GetLocalCommunicationAddress() => BaseEntitySystem.ResolveLocalCommunicationAddress(CommunicationId);
+
         public string ProtocolId { get; private set; }
 
         public CommunicationAddress CommunicationAddress { get; private set; } = CommunicationAddress.Empty;
 
-        public string DiscoveryString { get; private set; }
+        public string DiscoveryString { get; protected set; }
 
         public string FirmwareVersion => m_FirmwareVersion;
 
@@ -444,6 +451,33 @@ namespace DalroVio.Entities
         public virtual bool CanReset()
         {
             return CanInvokeCommands();
+        }
+
+        /// <summary>
+        /// Hook run before a status is applied to the entity.
+        /// </summary>
+        protected virtual void OnSetStatusBegan()
+        {
+        }
+
+        /// <summary>
+        /// Hook run after a status is applied, also when applying it failed.
+        /// </summary>
+        protected virtual void OnSetStatusEnded()
+        {
+        }
+
+        public override void SetStatus(BaseStatus status, StatusOperation operation = StatusOperation.Undefined)
+        {
+            OnSetStatusBegan();
+            try
+            {
+                base.SetStatus(status, operation);
+            }
+            finally
+            {
+                OnSetStatusEnded();
+            }
         }
 
         /// <summary>
@@ -819,7 +853,7 @@ namespace DalroVio.Entities
 
             var args = new DesynchronizedEventArgs(entries);
             Desynchronized?.Invoke(this, args);
-            DesynchronizationHandler?.Invoke(this, args);
+            handleDesynch(args);
 
             if (args.Realign == true)
             {
@@ -828,6 +862,35 @@ namespace DalroVio.Entities
             }
 
             return args.Realign;
+        }
+
+        /// <summary>
+        /// Hands reported desynchronization entries to the DesynchronizationHandler, which decides
+        /// whether to realign; a derived entity may settle some entries itself first.
+        /// </summary>
+        protected virtual void handleDesynch(DesynchronizedEventArgs desynchEventArgs)
+        {
+            DesynchronizationHandler?.Invoke(this, desynchEventArgs);
+        }
+
+        /// <summary>
+        /// An exception thrown by the handler of an operation of this type (or a derived type) is
+        /// logged and the operation taken as rejected, instead of reaching the link.
+        /// </summary>
+        protected void AddIgnoreException(Type operationType)
+        {
+            lock (m_IgnoredExceptionOperations)
+            {
+                m_IgnoredExceptionOperations.Add(operationType);
+            }
+        }
+
+        private bool IsExceptionIgnored(Type operationType)
+        {
+            lock (m_IgnoredExceptionOperations)
+            {
+                return m_IgnoredExceptionOperations.Any(t => t.IsAssignableFrom(operationType));
+            }
         }
 
         protected void ResetDesynchronizationState()
@@ -1114,6 +1177,14 @@ namespace DalroVio.Entities
         /// </summary>
         public bool InvokeCommandSynchronous(Command command, out Operation operation, int timeout = 10000)
         {
+            return InvokeCommandSynchronous(command, out operation, timeout, CancellationToken.None);
+        }
+
+        /// <summary>
+        /// As above; a cancelled <paramref name="cancellationToken"/> stops the wait and gives false.
+        /// </summary>
+        public bool InvokeCommandSynchronous(Command command, out Operation operation, int timeout, CancellationToken cancellationToken)
+        {
             var wait = new SynchronousInvoke(command);
             lock (m_SynchronousInvokes)
             {
@@ -1122,7 +1193,17 @@ namespace DalroVio.Entities
 
             try
             {
-                if (!InvokeCommand(command, false) || !wait.Done.Wait(timeout))
+                bool answered;
+                try
+                {
+                    answered = InvokeCommand(command, false) && wait.Done.Wait(timeout, cancellationToken);
+                }
+                catch (OperationCanceledException)
+                {
+                    answered = false;
+                }
+
+                if (!answered)
                 {
                     operation = null;
                     return false;
@@ -1240,7 +1321,16 @@ namespace DalroVio.Entities
             }
             else
             {
-                bool handled = handler(operation);
+                bool handled;
+                try
+                {
+                    handled = handler(operation);
+                }
+                catch (Exception ex) when (IsExceptionIgnored(operation.GetType()))
+                {
+                    LogManager.WriteWarning($"Entity {this}: {operation.GetType().Name} not applied: {ex.Message}");
+                    handled = false;
+                }
                 operation.Result.Handled = true;
                 operation.Result.Result = handled;
                 if (handled)

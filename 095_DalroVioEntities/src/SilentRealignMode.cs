@@ -15,7 +15,9 @@ namespace DalroVio.Entities
         Automatic,
         StartupOnly,
         // The mode 147's Adau entity uses (value not given by the sources).
-        OnDemand
+        OnDemand,
+        // The mode 015's IPAL entity starts with (value not given by the sources).
+        Full
     }
 
 }

@@ -143,5 +143,8 @@ public enum StatusOperation
     DcMigration,
     DCUpgrade,
     Deserialization,
-    Advanced
+    Advanced,
+
+    // The name 015's IPAL entity gives to storing a status (its default preset) in the entity.
+    Store = Save
 }

@@ -11,8 +11,36 @@ namespace DalroVio.Audio.Common
     /// <summary>
     /// Implements an <see cref="IMainBlock"/>.
     /// </summary>
-    public class AmplifierWrapperProcessingBlock : LockableBlockBase, IMainBlock
+    public class AmplifierWrapperProcessingBlock : LockableBlockBase, IMainBlock, ICommandsGenerator
     {
+        /// <summary>
+        /// Raised for each command of the block when its entity listens; the entity sends it.
+        /// </summary>
+        public event CommandInvokeEventDelegate OnInvokeCommandRequired;
+
+        public event CommandInvokeSynchEventDelegate OnInvokeCommandSynchronousRequired;
+
+        /// <summary>
+        /// Hands the command to the listening entity, or without one sends it through the root entity.
+        /// </summary>
+        public override void BlockOnInvokeCommandRequired(Command command)
+        {
+            var handler = OnInvokeCommandRequired;
+            if (handler != null)
+                handler(command);
+            else
+                base.BlockOnInvokeCommandRequired(command);
+        }
+
+        public override void BlockOnInvokeCommandSynchronousRequired(Command command, out Operation operation, int timeout = 10000)
+        {
+            var handler = OnInvokeCommandSynchronousRequired;
+            if (handler != null)
+                handler(command, out operation, timeout);
+            else
+                base.BlockOnInvokeCommandSynchronousRequired(command, out operation, timeout);
+        }
+
         #region Fields
 
         /// <summary>

@@ -18,4 +18,6 @@ public enum DipSwitch {
     /// 100V output selected
     /// </summary>
     High_Z_100V = 2,
+    Disconnected,
+    LineOut
 }

@@ -38,8 +38,14 @@ namespace DalroVio.Audio.Common
             Recover,
             StandardThreshold,
             InputFilterAttackTimeSec,
-            InputFilterReleaseTimeSec
+            InputFilterReleaseTimeSec,
+            HoldTime,
+
+            // 015's M-Drive model: PrimaryValue is the threshold; CoilImpedance (value not given by the sources).
+            PrimaryValue = Threshold,
+            CoilImpedance = HoldTime + 1
         }
+
 		#endregion
 
 		#endregion
@@ -300,9 +306,9 @@ namespace DalroVio.Audio.Common
 	    /// </summary>
 	    public virtual double GetDefaultMaxSupportedThreshold()
 	    {
-	        // Throws if the threshold details are not RangedStateDetails<double>.
+	        // Any ranged details give the maximum: 095's RangedStateDetails and 075's numerical details alike.
 	        return 
-                ((RangedStateDetails<double>)GetStateDetails<double>(StateDetailsEnum.Threshold)).Maximum;
+                ((IRangedStateDetails<double>)GetStateDetails<double>(StateDetailsEnum.Threshold)).Maximum;
 	    }
 
         #region Invoke Methods

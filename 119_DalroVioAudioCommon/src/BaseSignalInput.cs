@@ -22,7 +22,10 @@ namespace DalroVio.Audio.Common
 		/// </summary>
 		public enum StateDetailsEnum
         {
-			V
+			V,
+			GainDb,
+			InputAttenuation,
+			MinVal
         }
 		#endregion
 

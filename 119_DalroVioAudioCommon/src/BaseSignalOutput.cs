@@ -23,7 +23,21 @@ namespace DalroVio.Audio.Common
         /// </summary>
         public enum StateDetailsEnum
         {
-			VRms, IRms, IPeak, VPeak
+			VRms, IRms, IPeak, VPeak,
+			Bridged,
+			Current,
+			FixedGain,
+			Gain,
+			GoalGain,
+			Level,
+			LoudnessAparameter,
+			LoudnessThresholdIndex,
+			Offset,
+			Power,
+			PresenceThreshold,
+			RailN,
+			RailP,
+			Voltage
         }
 
         #endregion

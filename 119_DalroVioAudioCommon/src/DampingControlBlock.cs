@@ -27,6 +27,9 @@ namespace DalroVio.Audio.Common
             DampingFactor,
             LockingArea,
             LockingCode,
+            ReqRatio,
+            OptCurve,
+            Stability
         }
 
         #endregion

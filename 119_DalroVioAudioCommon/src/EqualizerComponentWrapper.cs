@@ -7,12 +7,12 @@ namespace DalroVio.Audio.Common
     /// <summary>
     /// Component wrapper for the <see cref="IEqualizer"/>.
     /// </summary>
-    public class EqualizerComponentWrapper : BaseComponentWrapper
+    public class EqualizerComponentWrapper : Wrappers.BaseSelectableComponentWrapper
     {
         /// <summary>
         /// Gets the equalizer component.
         /// </summary>
-        public IEqualizer Equalizer { get; private set; }
+        public DalroVio.Audio.Common.Equalizers.Interfaces.IEqualizer Equalizer { get; private set; }
 
         /// <summary>
         /// Gets the chart point generator.
@@ -26,7 +26,7 @@ namespace DalroVio.Audio.Common
         /// <param name="globalIndex">The global index.</param>
         /// <param name="isVisible">The is visible flag.</param>
         /// <param name="size">The number of columns to consume in the UI.</param>
-        public EqualizerComponentWrapper(IEqualizer equalizer, Int32 globalIndex, Boolean isVisible, Int32 size)
+        public EqualizerComponentWrapper(DalroVio.Audio.Common.Equalizers.Interfaces.IEqualizer equalizer, Int32 globalIndex, Boolean isVisible, Int32 size)
             : this(equalizer, null, globalIndex, isVisible, size)
         {
         }
@@ -39,7 +39,7 @@ namespace DalroVio.Audio.Common
         /// <param name="globalIndex">The global index.</param>
         /// <param name="isVisible">The is visible flag.</param>
         /// <param name="size">The number of columns to consume in the UI.</param>
-        public EqualizerComponentWrapper(IEqualizer equalizer, IProvideChartPointGenerator chartPointGenerator, Int32 globalIndex, Boolean isVisible, Int32 size)
+        public EqualizerComponentWrapper(DalroVio.Audio.Common.Equalizers.Interfaces.IEqualizer equalizer, IProvideChartPointGenerator chartPointGenerator, Int32 globalIndex, Boolean isVisible, Int32 size)
             : base(globalIndex, isVisible, size)
         {            
             // The chart point provider may be null when the shorter constructors are used;
@@ -53,7 +53,7 @@ namespace DalroVio.Audio.Common
         /// </summary>
         /// <param name="equalizer">The equalizer component.</param>
         /// <param name="globalIndex">The global index.</param>
-        public EqualizerComponentWrapper(IEqualizer equalizer, Int32 globalIndex)
+        public EqualizerComponentWrapper(DalroVio.Audio.Common.Equalizers.Interfaces.IEqualizer equalizer, Int32 globalIndex)
             : this(equalizer, globalIndex, true, 1)
         {
         }

@@ -9,6 +9,13 @@ namespace DalroVio.Audio.Common
 		Standard = 0x00,
 		Stereo = 0x02,
 		AESEBUIn = 0x04,
-		NetworkIn = 0x06
+		NetworkIn = 0x06,
+
+		// Another version's names, as 074's InputRoutingModeMultiConverter reads them: the plain
+		// analog routing, and the routing on the shared second input (the KDSP's second analog
+		// input, or the KAESOP's AES3 input), under which KAmplifier raises its AES3 alarm.
+		Analog = Standard,
+		AES3_Analog = Stereo,
+		AES3 = Stereo
 	}
 }

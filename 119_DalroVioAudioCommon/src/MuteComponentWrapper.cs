@@ -23,6 +23,8 @@ namespace DalroVio.Audio.Common
 
 		public MuteComponentWrapper(IEditableComponent<bool> mute, IProvideOverallMute overallMuteProvider, int userChannelNum) : this(mute, overallMuteProvider, userChannelNum, true, 1) { }
 
+		public MuteComponentWrapper(IEditableComponent<bool> mute) : this(mute, null, 0) { }
+
 		/// <summary>
 		/// Multi-components are compared through BaseEditableState; other components use
 		/// EditableState. Store and restore pick the same property the same way, so the three stay

@@ -15,7 +15,8 @@ namespace DalroVio.Audio.Common
 		/// </summary>
 		public enum StateDetailsEnum
 		{
-			Priority
+			Priority,
+			PriorityActive
 		}
 
 		#endregion

@@ -35,6 +35,16 @@ namespace DalroVio.Audio.Common
         {
         }
 
+        /// <summary>
+        /// A CRC read of one equalizer layer's entry; the layer is kept with the request.
+        /// </summary>
+        public RCPReadCRCParametersCollection(uint address, ushort size, int layer) : base(0x43, address, size)
+        {
+            Layer = layer;
+        }
+
+        public int Layer { get; private set; }
+
         public RCPReadCRCParametersCollection(MemoryArea memoryArea) : base(0x43, memoryArea.AbsoluteAddress, memoryArea.Size)
         {
         }

@@ -39,7 +39,8 @@ namespace DalroVio.Audio.Common
             Source,
             CustomThresholdSignalDetect,
             PilotToneDetection,
-            PilotToneDetectedActual
+            PilotToneDetectedActual,
+            AlarmThreshold
         }
 
 

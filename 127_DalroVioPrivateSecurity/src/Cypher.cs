@@ -81,6 +81,34 @@ public static class Cypher
     }
 
     /// <summary>
+    /// Writes the encrypted reboot package of a Flexa device into <paramref name="outputFile"/>:
+    /// the device reboots after <paramref name="timeout"/> seconds when its manufacturer and model
+    /// family match.
+    /// </summary>
+    public static bool CreateFlexaReboot(uint timeout, string outputFile, string manufacturerId, string familyCode)
+    {
+        if (string.IsNullOrEmpty(outputFile))
+        {
+            return false;
+        }
+
+        var package = new StringBuilder();
+        package.Append("command=reboot\n");
+        package.Append("manufacturer=").Append(manufacturerId).Append('\n');
+        package.Append("family=").Append(familyCode).Append('\n');
+        package.Append("timeout=").Append(timeout).Append('\n');
+
+        try
+        {
+            return Encrypt(Encoding.UTF8.GetBytes(package.ToString()), outputFile);
+        }
+        catch (IOException)
+        {
+            return false;
+        }
+    }
+
+    /// <summary>
     /// Decrypts the firmware image of <paramref name="model"/> in <paramref name="inputFile"/> into
     /// <paramref name="outputFile"/>.
     /// </summary>

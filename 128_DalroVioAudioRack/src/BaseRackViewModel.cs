@@ -14,7 +14,7 @@ namespace DalroVio.Audio.Rack
     /// ascending rack-position order.
     /// </summary>
     [Export]
-    public class BaseRackViewModel : BaseEntityViewModel<BaseRack>
+    public class BaseRackViewModel : BaseEntityViewModel<BaseRack>, DalroVio.MVVM.Windows.Interfaces.IHaveOpeningSize
     {
         private Size m_OpeningSize;
         public BindableCollection<EntityCommonWrapper> RackedEntities { get; private set; }

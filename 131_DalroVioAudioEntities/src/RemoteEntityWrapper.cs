@@ -70,6 +70,11 @@ namespace DalroVio.Audio.Entities
         public IEntityModel Model { get; }
 
         /// <summary>
+        /// The easy-swap id the remote entity was added with (null or empty when none).
+        /// </summary>
+        public string EasySwapId { get; set; }
+
+        /// <summary>
         /// Gets the serial number: the second '|'-separated field of <see cref="UniqueId"/> ("model|serial|role"), or an empty string
         /// </summary>
         public string Serial

@@ -15,5 +15,15 @@ namespace LicenseServer
         {
             return null;
         }
+
+        /// <summary>
+        /// Whether the licence server grants this installation a product licence (the IPAL
+        /// locking of 015's IPAL locking manager)
+        /// </summary>
+        /// <returns>Whether the licence is granted: never, here</returns>
+        public static bool HasLicence(string product)
+        {
+            return false;
+        }
     }
 }

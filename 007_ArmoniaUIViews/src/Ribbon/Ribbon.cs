@@ -136,8 +136,8 @@ namespace Armonia.UI.Views.Ribbon
             m_LayoutCache = new Dictionary<Guid, QuickItemCache>();
             // The host application must be registered with the Caliburn IoC container before any
             // Ribbon is constructed.
-            var app = Caliburn.Micro.IoC.Get<DalroVio.MVVM.IHostApplication>();
-            m_RibbonLayoutFilePath = System.IO.Path.Combine(app.AppDataDirectory, "RibbonLayout.xml");
+            var app = Caliburn.Micro.IoC.Get<DalroVio.MVVM.Interfaces.IHostApplication>();
+            m_RibbonLayoutFilePath = System.IO.Path.Combine(app.Info.AppDataDirectory, "RibbonLayout.xml");
             // This runs before the file is read, which happens only on Loaded.
             Armonia.Common.Settings.SettingsHelper.TryResetDefaultSettings(m_RibbonLayoutFilePath);
 
@@ -178,11 +178,11 @@ namespace Armonia.UI.Views.Ribbon
                     if (m_PotentialQuickItems != null)
                     {
 
-                        ICanBeQuickItem[] array = m_PotentialQuickItems.OfType<ICanBeQuickItem>().Where(x => x is DalroVio.MVVM.IUnique).ToArray();
+                        ICanBeQuickItem[] array = m_PotentialQuickItems.OfType<ICanBeQuickItem>().Where(x => x is DalroVio.MVVM.Interfaces.IUnique).ToArray();
                         foreach (var item in array)
                         {
                             writer.WriteStartElement("QuickItem");
-                            writer.WriteAttributeString("Guid", ((DalroVio.MVVM.IUnique)item).Guid.ToString());
+                            writer.WriteAttributeString("Guid", ((DalroVio.MVVM.Interfaces.IUnique)item).Guid.ToString());
                             writer.WriteAttributeString("IsVisible", item.IsQuickItem.ToString());
 
                             if (item.QuickItemPriority != null)
@@ -310,10 +310,10 @@ namespace Armonia.UI.Views.Ribbon
             if (enumerable != null)
             {
 
-                ICanBeQuickItem[] array = enumerable.OfType<ICanBeQuickItem>().Where(x => x is DalroVio.MVVM.IUnique).ToArray();
+                ICanBeQuickItem[] array = enumerable.OfType<ICanBeQuickItem>().Where(x => x is DalroVio.MVVM.Interfaces.IUnique).ToArray();
                 foreach (var item in array)
                 {
-                    var id = ((DalroVio.MVVM.IUnique)item).Guid;
+                    var id = ((DalroVio.MVVM.Interfaces.IUnique)item).Guid;
                     QuickItemCache cache;
                     if (m_LayoutCache.TryGetValue(id, out cache))
                     {
@@ -421,7 +421,7 @@ namespace Armonia.UI.Views.Ribbon
                         }
 
                         var menuItem = new AddToQuickAccessToolBarMenuItem(this, potentialQuickItem);
-                        menuItem.SetBinding(MenuItem.IsEnabledProperty, potentialQuickItem, "IsQuickItem", DalroVio.Controls.Converters.NotBooleanConverter.Default, null, System.Windows.Data.BindingMode.Default);
+                        menuItem.SetBinding(MenuItem.IsEnabledProperty, potentialQuickItem, new PropertyPath("IsQuickItem"), DalroVio.Controls.Converters.NotBooleanConverter.Default, null, System.Windows.Data.BindingMode.Default);
                         menu.Items.Add(menuItem);
                     }
 

@@ -34,6 +34,7 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows.Media.Animation;
 using DalroVio.Audio.Projects;
+using Constants = DalroVio.Audio.Entities.Presets.Constants;
 
 namespace Armonia.UI.Views.Shell
 {

@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Generic;
-using DalroVio.Audio.Entities.IPAL;
 using Commands = IPALProtocol.Commands;
 using DalroVio.Audio.Components.Descriptors;
 using DalroVio.Audio.Components.Details;
@@ -29,10 +28,13 @@ using DalroVio.Network;
 using DalroVio.Versioning;
 using DalroVio.Events;
 using DalroVio.Graphics.Enums;
+using DalroVio.Audio.Common.Equalizers;
+using DalroVio.Audio.Common.Equalizers.Filters;
+using DalroVio.Audio.Common.Filters.Enums;
 
 namespace DalroVio.Audio.Models.Ipal.IPAL
 {
-    public abstract class BaseIPALModel :  BaseRemoteableEntityModel, IEventDefinitionProvider, IHaveFwUpdateAlert, IFirmwareUpdatableModel, IProvideFwVersionParse, IActiveSpeakerModel, ICanHaveDefaultPreset
+    public abstract class BaseIPALModel :  BaseRemoteableEntityModel, IProvideStateDetails, IEventDefinitionProvider, IHaveFwUpdateAlert, IFirmwareUpdatableModel, IProvideFwVersionParse, IActiveSpeakerModel, ICanHaveDefaultPreset
     {
         #region Fields
         private readonly string m_version;
@@ -41,6 +43,32 @@ namespace DalroVio.Audio.Models.Ipal.IPAL
         private static readonly TimeSpan m_minGetStatusDelay = TimeSpan.FromMilliseconds(200);
 
         private static readonly Dictionary<StateDescriptor, IStateDetails> m_stateDetailsDescriptorRegister;
+
+        /// <summary>
+        /// Details the unit's blocks ask by id and register nowhere themselves: the wrapper's name,
+        /// serial and channel count, and every block's lock state and on/off switch (an IPAL has one
+        /// channel; its equalizer filters start off).
+        /// </summary>
+        private static readonly Dictionary<Enum, IStateDetails> m_stateDetailsIdRegister = new Dictionary<Enum, IStateDetails>
+        {
+            { DalroVio.Audio.Common.Components.StateDetailsEnum.Name, new StateDetails<string>("Ipal") },
+            { DalroVio.Audio.Common.Components.StateDetailsEnum.SerialNumber, new StateDetails<string>(string.Empty) },
+            { DalroVio.Audio.Common.Components.StateDetailsEnum.NumberOfChannels, new StateDetails<int>(1) },
+            { DalroVio.Audio.Common.Components.StateDetailsEnum.Enable, new BooleanStateDetails(false) },
+            { DalroVio.Audio.Common.Components.StateDetailsEnum.Locking, new EnumerableStateDetails<LockingType>(LockingType.Unlocked, new EnumerableValueCoercer<LockingType>(LockingType.Unlocked, LockingType.Locked)) },
+
+            // The equalizer's parametric layer, its two crossovers and sixteen parametric bands: the alignments and types the
+            // protocol carries (ranges and defaults not given by the sources).
+            { Layer.StateDetailsEnum.LayerMode, new StateDetails<LayerMode>(LayerMode.Parametric) },
+            { CrossoverFilter.StateDetailsEnum.Alignment, new EnumerableStateDetails<CrossoverFilterAlignment>(CrossoverFilterAlignment.LinkwitzRiley, new EnumerableValueCoercer<CrossoverFilterAlignment>(CrossoverFilterAlignment.LinkwitzRiley, CrossoverFilterAlignment.Bessel, CrossoverFilterAlignment.Butterworth, CrossoverFilterAlignment.ChebyshevFirstKind, CrossoverFilterAlignment.Gaussian)) },
+            { CrossoverFilter.StateDetailsEnum.Frequency, new NumericalChangeableStateDetails(100, 20, 20000, 1, 10, UnitMeasure.Hertz) },
+            { CrossoverFilter.StateDetailsEnum.Slope, new NumericalChangeableStateDetails(24, 6, 48, 6, 6, UnitMeasure.DecibelPerOctave) },
+            { IIRFilter.StateDetailsEnum.Type, new EnumerableStateDetails<ParametricFilterType>(ParametricFilterType.PEAK, new EnumerableValueCoercer<ParametricFilterType>(ParametricFilterType.PEAK, ParametricFilterType.CO1, ParametricFilterType.CO2, ParametricFilterType.CO3, ParametricFilterType.CO4, ParametricFilterType.CO8, ParametricFilterType.CO16, ParametricFilterType.CO512)) },
+            { IIRFilter.StateDetailsEnum.Frequency, new NumericalChangeableStateDetails(1000, 20, 20000, 1, 10, UnitMeasure.Hertz) },
+            { IIRFilter.StateDetailsEnum.Gain, new NumericalChangeableStateDetails(0, -15, 15, 0.1, 1, UnitMeasure.Decibel) },
+            { IIRFilter.StateDetailsEnum.Q, new NumericalChangeableStateDetails(1, 0.1, 10, 0.01, 0.1, UnitMeasure.None) },
+            { IIRFilter.StateDetailsEnum.Slope, new NumericalChangeableStateDetails(6, 6, 12, 1, 2, UnitMeasure.DecibelPerOctave) },
+        };
         #endregion
 
         #region Properties
@@ -126,6 +154,12 @@ namespace DalroVio.Audio.Models.Ipal.IPAL
         }
 
         public AudioSystemStatusEntity DefaultPreset { get; protected set; }
+
+        /// <summary>
+        /// The id of the model's device family, under which a status names the family it was saved
+        /// from.
+        /// </summary>
+        public int DeviceFamilyId => DeviceFamily.ID;
 
         public override bool IsRackable { get { return false; } }
         #endregion
@@ -221,6 +255,34 @@ namespace DalroVio.Audio.Models.Ipal.IPAL
         protected override bool TryExtractStateDetails(StateDescriptor descriptor, out IStateDetails details)
         {
             return m_stateDetailsDescriptorRegister.TryGetValue(descriptor, out details);
+        }
+
+        protected override bool TryExtractStateDetails(Enum stateDetailsId, out IStateDetails details)
+        {
+            return m_stateDetailsIdRegister.TryGetValue(stateDetailsId, out details);
+        }
+
+        /// <summary>
+        /// Whether this model gives state details to a container of the type; all by default.
+        /// </summary>
+        protected virtual bool IsStateDetailsTypeSupported(Type type)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// State details for a block of the given type: none when the model does not serve that
+        /// type, else the model's register by id.
+        /// </summary>
+        protected virtual bool TryExtractStateDetails(Enum stateDetailsId, Type forType, out IStateDetails details)
+        {
+            if (forType != null && !IsStateDetailsTypeSupported(forType))
+            {
+                details = null;
+                return false;
+            }
+
+            return TryExtractStateDetails(stateDetailsId, out details);
         }
 
         /// <summary>

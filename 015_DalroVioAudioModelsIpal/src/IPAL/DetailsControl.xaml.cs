@@ -51,10 +51,9 @@ namespace DalroVio.Audio.Models.Ipal.IPAL
 
                 var generalTab = new TabItem();
                 generalTab.SetBinding(DataContextProperty, (object)vm);
-                // Throws InvalidCastException unless TextKeys.Instance is an AudioCommonTextKeys.
                 generalTab.SetLocalized<string>(HeaderedContentControl.HeaderProperty,
-                       ((AudioCommonTextKeys)TextKeys.Instance).General.LocalizationSource,
-                       ((AudioCommonTextKeys)TextKeys.Instance).General.Key);
+                       AudioCommonTextKeys.General.LocalizationSource,
+                       AudioCommonTextKeys.General.Key);
 
                 Control generalTabContent = new GeneralDetailsControl();
                 generalTabContent.SetBinding(ForegroundProperty, binding);

@@ -2,20 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Extensions;
 using DalroVio.Audio.Common.Enums;
 using DalroVio.Audio.Common.Equalizers;
-using DalroVio.Audio.Common.Equalizers.Prototypes;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Common.Operations;
 using DalroVio.Audio.Entities.Extensions;
 using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Entities.Interfaces;
-using DalroVio.Audio.Entities.Messages;
-using DalroVio.Audio.Entities.Services.Route;
 using DalroVio.Audio.Entities.Wrappers;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;
-using DalroVio.Audio.Models.Ipal.Channel;
 using DalroVio.Audio.Models.Ipal.Localization;
 using DalroVio.Audio.Models.Ipal.MDrive;
 using DalroVio.BaseImplementations;
@@ -34,17 +29,17 @@ using DalroVio.Network;
 using DalroVio.Network.Messages;
 using DalroVio.Utilities;
 using DalroVio.Audio.Common;
-using DalroVio.Audio.Common.Helpers;
 using DalroVio.Audio.Common.HistoryMonitor;
 using DalroVio.Audio.Common.Interfaces;
-using DalroVio.Audio.Models.Ipal.IPAL.IPALProtocol.Commands;
-using DalroVio.Audio.Models.Ipal.IPAL.IPALProtocol.Interfaces;
-using DalroVio.Audio.Models.Ipal.IPAL.IPALProtocol.Operations;
+using IPALProtocol.Commands;
+using IPALProtocol.Interfaces;
+using IPALProtocol.Operations;
 using DalroVio.Entities.ActiveSpeakers;
 using DalroVio.Entities.Firmware;
 using DalroVio.Entities.Interfaces;
-using DalroVio.Graphics.Imaging;
-using Mute = DalroVio.Audio.Entities.Wrappers.LineMutesComponentsWrapper.LineMuteWrapper;
+using DalroVio.Audio.Common.Wrappers;
+using DalroVio.Audio.Windows.Extensions;
+using Mute = DalroVio.Audio.Common.Wrappers.LineMutesComponentsWrapper.LineMuteWrapper;
 using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 using INotifyPropertyChanged = System.ComponentModel.INotifyPropertyChanged;
 
@@ -102,6 +97,12 @@ namespace DalroVio.Audio.Models.Ipal.IPAL
         {
             get { return (IComponentAwareEntityModel)base.Model; }
         }
+
+        /// <summary>
+        /// The unit's firmware version string, parsed by the model.
+        /// </summary>
+        FirmwareVersion IFirmwareVersionsAwareComponentContainer.FirmwareVersion =>
+            ((BaseIPALModel)Model).ParseFirmwareVersion(FirmwareVersion);
 
         #region Status
         
@@ -477,7 +478,8 @@ namespace DalroVio.Audio.Models.Ipal.IPAL
 
         protected override RemoteableComponent.WithCommand<string> CreateNameComponent()
         {
-            return m_amplifierWrapper.Name;
+            // Null while the base constructor runs; InitializeComponents takes the wrapper's name.
+            return m_amplifierWrapper?.Name;
         }
 
         private void initialize()
@@ -604,7 +606,7 @@ namespace DalroVio.Audio.Models.Ipal.IPAL
 
         protected override IEnumerable<IComponent> GetComponents()
         {
-            return m_amplifierWrapper.Components;
+            return ((IComponentContainer)m_amplifierWrapper).Components;
         }
 
         public override IEnumerable<T> FindComponents<T>()
@@ -686,11 +688,11 @@ namespace DalroVio.Audio.Models.Ipal.IPAL
             AggregatedOperation aggrOp = (AggregatedOperation)operation;
 
             bool success = true;
-            if (IsInitializationCommand(operation.Command, true) || IsRealignCommand(operation.Command, true))
+            if (IsInitializationCommand(operation.Command) || IsRealignCommand(operation.Command))
             {
                 foreach (var op in aggrOp.Operations)
                 {
-                    var opSuccessful = Execute(op, true);
+                    var opSuccessful = Execute(op);
                     if (opSuccessful.HasValue)
                         success &= opSuccessful.Value;
                 }
@@ -741,7 +743,7 @@ namespace DalroVio.Audio.Models.Ipal.IPAL
             if (operation.Command is FixSerialCommand) // amplifier has been restored into a empty "serial only" state. Let's remove it also from host list
             {
                 string targetId = LinkId;
-                PIoC.Get<DalroVio.Audio.Entities.IAudioPluginHost>().AudioSystem.CommunicationManager.RemoveRemoteEntity(targetId, false);
+                PIoC.Get<DalroVio.Audio.Windows.IAudioPluginHost>().AudioSystem.CommunicationManager.RemoveRemoteEntity(targetId, false);
             }
             else if(operation.Command is SetIpalMute)
             {
@@ -981,7 +983,7 @@ namespace DalroVio.Audio.Models.Ipal.IPAL
             var group = new List<PlotWrapper>(1);
 
             var chanPlot = new PlotWrapper("CH " + Channel.GlobalIndexForUser);
-            Color g = DalroVio.Audio.Entities.Helpers.ChannelColors.GetPrimaryColorForChannel(Channel.Index);
+            Color g = DalroVio.Audio.Common.ChannelColors.GetPrimaryColorForChannel(Channel.Index);
 
             var measurings = new PlotGroup("", g);
             measurings.Add(new PlotItem("Input V pk", InputVoltage, Color.Green));

@@ -1,4 +1,4 @@
-using DalroVio.Audio.Entities.Helpers;
+using DalroVio.Audio.Windows.Helpers;
 using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Models.Ipal.Interfaces;

@@ -118,8 +118,8 @@ namespace DalroVio.Audio.Models.Ipal.IPAL
         private void UpdatePressureMeterRange(object sender, PropertyChangedEventArgs e)
         {
             var pressureStatedetails = IsPressureSensorGain20Enabled.EditableState
-                ? (NumericalStateDetails)Ipal.Model.GetStateDetails(Pressure20StateDescriptor.Instance)
-                : (NumericalStateDetails)Ipal.Model.GetStateDetails(PressureStateDescriptor.Instance);
+                ? Ipal.Model.GetStateDetails<NumericalStateDetails>(Pressure20StateDescriptor.Instance)
+                : Ipal.Model.GetStateDetails<NumericalStateDetails>(PressureStateDescriptor.Instance);
 
             Ipal.Pressure.UpdateStateDetails(pressureStatedetails);
         }
@@ -422,7 +422,7 @@ namespace DalroVio.Audio.Models.Ipal.IPAL
             #region PhaseReversed
 
             var tmpPhaseReversedStateDetails =
-                (BooleanStateDetails)model.GetStateDetails(PhaseReverseStateDescriptor.Instance);
+                model.GetStateDetails<BooleanStateDetails>(PhaseReverseStateDescriptor.Instance);
 
             PhaseReversed = new Polarity(this
                 , tmpPhaseReversedStateDetails
@@ -439,7 +439,7 @@ namespace DalroVio.Audio.Models.Ipal.IPAL
 
             // The delay descriptor's numerical details set the range the Delay component uses.
             var tmpDelayStateDetails =
-                (NumericalChangeableStateDetails)model.GetStateDetails(GlobalDelayStateDescriptor.Instance);
+                model.GetStateDetails<NumericalChangeableStateDetails>(GlobalDelayStateDescriptor.Instance);
 
             // DecodeValue multiplies by 1000 and EncodeValue divides by 1000, so 2000 encodes to 2
             // and 2 decodes back to 2000. The command takes an int, so the cast drops any
@@ -471,7 +471,7 @@ namespace DalroVio.Audio.Models.Ipal.IPAL
             // The threshold is cast to ushort, so the value must lie within 0 to 65535 and any
             // fraction is dropped: 300.9 is sent as 300.
             OverCurrentProtectionThreshold = new DoubleComponent(this,
-                (NumericalChangeableStateDetails)model.GetStateDetails(
+                model.GetStateDetails<NumericalChangeableStateDetails>(
                     CurrentProtectionStateDescriptor.Instance),
                 value => InvokeCommand(new SetChannelOverCurrentProtectionThresholdCommand((ushort)value)),
                 IsNotInitializing,
@@ -484,7 +484,7 @@ namespace DalroVio.Audio.Models.Ipal.IPAL
 
             // Gain uses the internal-gain descriptor for its range and step.
             var tmpInternalGainStateDetails =
-                (NumericalChangeableStateDetails)model.GetStateDetails(InternalGainStateDescriptor.Instance);
+                model.GetStateDetails<NumericalChangeableStateDetails>(InternalGainStateDescriptor.Instance);
 
             // DecodeValue multiplies by 10 and EncodeValue divides by 10, so 35 encodes to 3.5 and
             // 3.5 decodes back to 35. The int cast drops any fraction, so 35.6 is sent as 35.
@@ -518,7 +518,7 @@ namespace DalroVio.Audio.Models.Ipal.IPAL
             // SafeMode is sent as Enable or Disable. It is also kept out of the status registry in
             // GetStatus and SetStatus.
             SafeMode = new RemoteableComponent.WithCommand<bool>(this,
-                (BooleanStateDetails)model.GetStateDetails(SafeModeStateDescriptor.Instance),
+                model.GetStateDetails<BooleanStateDetails>(SafeModeStateDescriptor.Instance),
                 value => InvokeCommand(new SetChannelSafeModeCommand(
                     value ? IPALCommon.ProtocolData.IPALParameters.EnableDisableType.Enable
                         : IPALCommon.ProtocolData.IPALParameters.EnableDisableType.Disable)),
@@ -533,7 +533,7 @@ namespace DalroVio.Audio.Models.Ipal.IPAL
             // The safe-mode power limit is cast to ushort, so it must lie within 0 to 65535 and
             // any fraction is dropped.
             SafeModePowerLimiterSet = new DoubleComponent(this,
-                (NumericalChangeableStateDetails)model.GetStateDetails(
+                model.GetStateDetails<NumericalChangeableStateDetails>(
                     SafeModePowerLimiterStateDescriptor.Instance),
                 value => InvokeCommand(new SetChannelSafeModePowerLimiterSetCommand((ushort)value)),
                 IsNotInitializing,
@@ -546,7 +546,7 @@ namespace DalroVio.Audio.Models.Ipal.IPAL
 
             // Rp is cast to uint, so it must not be negative and any fraction is dropped.
             Rp = new DoubleComponent(this,
-                (NumericalChangeableStateDetails)model.GetStateDetails(RpStateDescriptor.Instance),
+                model.GetStateDetails<NumericalChangeableStateDetails>(RpStateDescriptor.Instance),
                 value => InvokeCommand(new SetChannelRpCommand((uint)value)),
                 IsNotInitializing,
                 nameof(Rp));
@@ -559,7 +559,7 @@ namespace DalroVio.Audio.Models.Ipal.IPAL
             // The inductance is narrowed to float for the command, so precision beyond float is
             // lost.
             ActiveInductance = new DoubleComponent(this,
-                (NumericalChangeableStateDetails)model.GetStateDetails(ActiveInductanceStateDescriptor.Instance),
+                model.GetStateDetails<NumericalChangeableStateDetails>(ActiveInductanceStateDescriptor.Instance),
                 value => InvokeCommand(new SetActiveInductanceCommand((float)value)),
                 IsNotInitializing,
                 nameof(ActiveInductance));

@@ -11,9 +11,7 @@ using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;
-using DalroVio.Entities.Components.Models;
 using IPALProtocol.Commands;
-using IPALProtocol.Enums;
 using IPALProtocol.Interfaces;
 using NumericalStateDetails = DalroVio.Audio.Components.Details.NumericalStateDetails;
 

@@ -2,22 +2,18 @@ using System;
 using System.Collections.Generic;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Equalizers;
-using DalroVio.Audio.Common.IPAL;
 using DalroVio.Audio.Components.Descriptors;
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Entities.Helpers;
+using DalroVio.Audio.Windows.Helpers;
 using DalroVio.Audio.Models.Components.Descriptors;
-using DalroVio.Audio.Models.Components.Rulesheets;
 using DalroVio.Audio.Models.Ipal.IPAL;
 using DalroVio.Audio.Models.Ipal.IPAL.Childs;
 using DalroVio.Audio.Models.Ipal.IPAL.Components.Descriptors;
 using DalroVio.Audio.Models.Ipal.IPAL.Limiters;
-using DalroVio.Audio.Models.Ipal.IPAL.Processors;
 using DalroVio.Audio.Models.Ipal.IPAL.Speaker;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Globalization;
-using DalroVio.Graphics.Images;
 
 namespace DalroVio.Audio.Models.Ipal.MDrive
 {
@@ -125,7 +121,7 @@ namespace DalroVio.Audio.Models.Ipal.MDrive
                 } },
                 { typeof(IPALExcursionLimiter), new Dictionary<Enum, IStateDetails>() {
                     { BaseLimiterProcessingBlock.StateDetailsEnum.PrimaryValue, new NumericalChangeableStateDetails(15, 0, 30, 1, 2, UnitMeasure.Millimiter) },
-                    { ExcursionLimiter.StateDetailsEnum.OhmsPerCentimeter, new NumericalChangeableStateDetails(5.0, 0, 5.0, 0.1, 1, UnitMeasure.OhmPerCentimeter) },
+                    { DalroVio.Audio.Common.Components.StateDetailsEnum.OhmsCm, new NumericalChangeableStateDetails(5.0, 0, 5.0, 0.1, 1, UnitMeasure.OhmPerCentimeter) },
                     { BaseLimiterProcessingBlock.StateDetailsEnum.ReleaseTime, new NumericalChangeableStateDetails(250, 1, 500, 1, 5, UnitMeasure.Millisecond) { NormalizedMaximum = 0.5, NormalizedMinimum = 0.001 } }
                 } },
                 { typeof(IPALPowerLimiter), new Dictionary<Enum, IStateDetails>() {

@@ -10,5 +10,13 @@ namespace DalroVio.Audio.Models.Ipal.MDrive
 		public MdriveWrapper(IPAL.IPAL parent):base(parent,"MDRIVE")
 		{
 		}
+
+		/// <summary>
+		/// An M-Drive unit's channel carries the M-Drive limiters, speaker, pressure control and gate.
+		/// </summary>
+		protected override IPALChannel getChannel()
+		{
+			return new MDRIVEChannel(this, 0);
+		}
 	}
 }

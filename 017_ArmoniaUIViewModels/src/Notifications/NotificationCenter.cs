@@ -109,5 +109,18 @@ namespace Armonia.UI.ViewModels.Notifications
 		{
 			Task.Factory.StartNew(() => { ShowNotification(new Notification(title, message, type, timeout)); });
 		}
+
+		/// <summary>
+		/// Drops the queued notifications and closes the displayed ones (each close frees its slot as a dismiss does).
+		/// </summary>
+		public void ResetNotification()
+		{
+			m_queuedNotifications.Clear();
+			Execute.OnUIThread(() =>
+			{
+				foreach (var notification in System.Linq.Enumerable.ToArray(DisplayedNotifications))
+					notification.Close();
+			});
+		}
 	}
 }

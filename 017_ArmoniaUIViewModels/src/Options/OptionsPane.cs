@@ -5,6 +5,7 @@ namespace Armonia.UI.ViewModels.Options
  using Caliburn.Micro;
  using System;
  using System.Linq;
+ using System.Windows;
 
  /// <summary>
  /// The options dialog content: a persistent conductor of option item groups, one active at a time.
@@ -27,6 +28,14 @@ namespace Armonia.UI.ViewModels.Options
   {
    var group = Groups.FirstOrDefault(g => g.Guid == itemsGroupGuid);
    if (group != null) ActivateItem(group);
+  }
+
+  /// <summary>
+  /// Closes the options window that shows this pane; the window hands itself in (its Enter key).
+  /// </summary>
+  public void Close(Window view)
+  {
+   view?.Close();
   }
  }
 }

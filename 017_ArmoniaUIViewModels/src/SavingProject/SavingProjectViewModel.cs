@@ -192,11 +192,27 @@ public partial class SavingProjectViewModel : LocalizableScreen, ISavingProjectB
   TryClose();
  }
 
- private void updateProjectNameAlreadyExist()
+ /// <summary>
+ /// The cloud save (the view starts it once a name is typed): the project is saved to the cloud under
+ /// ProjectName, in the folder the duplicate-name check looks in.
+ /// </summary>
+ public void Save()
  {
-  // The target folder comes from the selection: a folder counts as itself, a project as its
-  // parent, deleted items and the shared and bin folders count as none, so the opened folder is
-  // used instead.
+  doSave(new SaveAudioSystemOptions
+  {
+   ForceLocation = SaveAudioSystemOptions.Location.Cloud,
+   NewProjectName = m_projectName,
+   NewParentFolder = targetFolder()?.ID
+  });
+ }
+
+ /// <summary>
+ /// The target folder comes from the selection: a folder counts as itself, a project as its parent,
+ /// deleted items and the shared and bin folders count as none, so the opened folder is used
+ /// instead.
+ /// </summary>
+ private Folder targetFolder()
+ {
   var selectedFolder = SelectedItem?.GetModel() switch
   {
    SharedWithMeFolder => null,
@@ -206,7 +222,12 @@ public partial class SavingProjectViewModel : LocalizableScreen, ISavingProjectB
    _ => null
   };
 
-  var folder = selectedFolder ?? m_openedFolder?.GetModel();
+  return selectedFolder ?? m_openedFolder?.GetModel();
+ }
+
+ private void updateProjectNameAlreadyExist()
+ {
+  var folder = targetFolder();
 
   // Matching is exact and case-sensitive against direct children only; with no folder at all the
   // flag is false.

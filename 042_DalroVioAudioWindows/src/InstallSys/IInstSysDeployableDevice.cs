@@ -15,6 +15,11 @@ namespace DalroVio.Audio.Windows.InstallSys
         IInstSysDevice, IInstSysStatusAware<DeviceStatus>
     {
         /// <summary>
+        /// Raised when the device has been initialised (the remoteable entities' event).
+        /// </summary>
+        event InitializationSucceededEventHandler InitializationSucceeded;
+
+        /// <summary>
         /// Determines if instance should be deployed.
         /// This is method is used to determine if a specific rule should skip the device during
         /// deployment.

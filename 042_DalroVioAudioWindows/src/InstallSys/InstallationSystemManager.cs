@@ -24,6 +24,8 @@ namespace DalroVio.Audio.Windows.InstallSys
         private Scene m_activeScene;
         private bool m_isActiveSceneModified;
         private bool m_areScenesBlocked;
+        private bool m_isPostDeployAmpliInitInProgress;
+        private bool m_isSystemStandbyTriggered;
 
         private InstallationSystemManager()
         {
@@ -103,6 +105,33 @@ namespace DalroVio.Audio.Windows.InstallSys
             {
                 if (m_areScenesBlocked == value) return;
                 m_areScenesBlocked = value;
+                OnPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// True while the amplifiers are being initialised after a deploy; local changes are then not
+        /// sent to the server.
+        /// </summary>
+        public bool IsPostDeployAmpliInitInProgress
+        {
+            get { return m_isPostDeployAmpliInitInProgress; }
+            set
+            {
+                if (m_isPostDeployAmpliInitInProgress == value) return;
+                m_isPostDeployAmpliInitInProgress = value;
+                OnPropertyChanged();
+            }
+        }
+
+        /// <summary>True when the deployed server reports the system forced into standby.</summary>
+        public bool IsSystemStandbyTriggered
+        {
+            get { return m_isSystemStandbyTriggered; }
+            set
+            {
+                if (m_isSystemStandbyTriggered == value) return;
+                m_isSystemStandbyTriggered = value;
                 OnPropertyChanged();
             }
         }

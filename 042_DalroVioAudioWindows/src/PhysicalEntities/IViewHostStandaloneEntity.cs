@@ -2,7 +2,6 @@ using DalroVio.Audio.Common.InstallSys;
 using DalroVio.Audio.Common.InstallSys.Statuses;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Base;
-using DalroVio.Entities.Components.Editable;
 using DalroVio.Entities.Interfaces;
 using DalroVio.Events.Interfaces;
 using DalroVio.Interfaces;

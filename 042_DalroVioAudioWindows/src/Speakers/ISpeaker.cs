@@ -16,6 +16,8 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using DalroVio.Audio.Common.Windows.Zones.SubZones;
 using DalroVio.Windows.Grouping;
+using DalroVio.Audio.Entities.SpeakerMates;
+using DalroVio.Collections.ObjectModel;
 
 namespace DalroVio.Audio.Windows.Speakers
 {
@@ -97,5 +99,20 @@ namespace DalroVio.Audio.Windows.Speakers
         SpeakerStereoSourceEnum StereoSource { get; set; }
 
         int MultiChSource { get; set; }
+
+        /// <summary>
+        /// The SpeakerMates assigned to this speaker (the mates fitted to it on its line).
+        /// </summary>
+        IReadOnlyObservableCollection<ISpeakerMate> SpeakerMates { get; }
+
+        /// <summary>
+        /// Assigns a SpeakerMate to this speaker; a mate already assigned is not added again.
+        /// </summary>
+        void AssignSpeakerMate(ISpeakerMate speakerMate);
+
+        /// <summary>
+        /// Removes a SpeakerMate from this speaker; a mate not assigned to it is ignored.
+        /// </summary>
+        void UnassignSpeakerMate(ISpeakerMate speakerMate);
     }
 }

@@ -5,6 +5,8 @@ using DalroVio.Entities.Grouping;
 using DalroVio.Entities.Interfaces;
 using System.ComponentModel;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
+using DalroVio.Audio.Entities.SpeakerMates;
+using DalroVio.Collections.ObjectModel;
 
 namespace DalroVio.Audio.Windows.Speakers
 {
@@ -54,5 +56,21 @@ namespace DalroVio.Audio.Windows.Speakers
         /// Returns the equalizer of this speakerable.
         /// </summary>
         IEqualizer GetSpeakerEq();
+
+        /// <summary>
+        /// The speaker ways assigned to this speakerable: several when its line carries several
+        /// speakers (one per SpeakerMate).
+        /// </summary>
+        IReadOnlyObservableCollection<ISpeakerWay> LinkedSpeakerWays { get; }
+
+        /// <summary>
+        /// The SpeakerMates found on this speakerable's line (see <see cref="ICanSupportSpeakerMate"/>).
+        /// </summary>
+        IReadOnlyObservableCollection<ISpeakerMate> SpeakerMates { get; }
+
+        /// <summary>
+        /// Forgets the SpeakerMates found on this speakerable's line.
+        /// </summary>
+        void ClearSpeakerMates();
     }
 }

@@ -9,7 +9,6 @@ using DalroVio.Controls.Attributes;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Extensions;
 using DalroVio.IO;
-using DalroVio.Windows.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -39,5 +39,8 @@ namespace DalroVio.Entities.Windows.Speakers
         FullLine,
         Subwoofer,
         TallWedge,
+
+        // Named by 042's speaker-configuration check (value not given by the sources).
+        SDS4inch,
     }
 }

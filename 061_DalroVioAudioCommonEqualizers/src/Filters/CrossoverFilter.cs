@@ -33,8 +33,17 @@ public partial class CrossoverFilter : EditableFilter, ICrossoverFilter
 		Alignment,
 		LinkwitzRileySlope,
 		KindLowPass,
-		KindHighPass
+		KindHighPass,
+		// 015's IPAL equalizer's names for the two kinds.
+		HIGH_PASS = KindHighPass,
+		LOW_PASS = KindLowPass,
+		// The Flexa equalizers' names for the two kinds.
+		HighPass = KindHighPass,
+		LowPass = KindLowPass,
+		IsCrossoverFilter = KindHighPass,
+		LpFilter = KindLowPass,
 	}
+
 
 	#endregion
 

@@ -47,6 +47,8 @@ namespace DalroVio.Windows.Speakers
         Ceiling,
 
         [Order(9)]
-        Mover
+        Mover,
+
+        Mute
     }
 }

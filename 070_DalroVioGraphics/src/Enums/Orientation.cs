@@ -13,6 +13,8 @@ namespace DalroVio.Graphics.Enums
 		// Bottom (value not given by the sources) is new.
 		Landscape = Horizontal,
 		Portrait = Vertical,
-		Bottom = 3
+		Bottom = 3,
+		// 015's IPAL models (value not given by the sources).
+		Center
 	}
 }

@@ -8,5 +8,8 @@ namespace DalroVio.Audio.Common.Flexa.Commands
     {
         Low,
         High,
+        WifiChannelHT20,
+
+        WifiChannelHT40Minus = Low,
     }
 }

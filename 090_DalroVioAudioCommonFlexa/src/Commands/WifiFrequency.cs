@@ -7,5 +7,7 @@ namespace DalroVio.Audio.Common.Flexa.Commands
     {
         Ghz2_4,
         Ghz5,
+
+        WifiFrequency2_4GHz = Ghz2_4,
     }
 }

@@ -38,5 +38,8 @@ namespace DalroVio.Audio.Common.Flexa.Enums
         CurrentPortConfig = PortCurrent,
 
         All = (1 << 17) - 1,
+        Network = 1 << 17,
+        Status = 1 << 18,
+        NAME = Name
     }
 }

@@ -9,5 +9,7 @@ namespace DalroVio.Audio.Common.Flexa.Enums
         Both,
         Preset,
         Speaker,
+        PSPK,
+        FPSPK,
     }
 }

@@ -45,5 +45,10 @@ namespace DalroVio.MVVM.Enums {
         /// allows it by itself, so it is coerced to the first mode the rules allow.
         /// </summary>
         AutoHideDock = 0x10,
+
+        /// <summary>
+        /// The name (so spelt) another version gives to <see cref="Floating"/> (001's legacy tool windows).
+        /// </summary>
+        Foating = Floating,
     }
 }

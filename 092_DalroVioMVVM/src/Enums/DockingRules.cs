@@ -25,5 +25,10 @@ namespace DalroVio.MVVM.Enums {
         /// Specifies that the receiver can be showed by any of the available UI-behavior.
         /// </summary>
         All = Docked | Tabbed | Floating,
+
+        /// <summary>
+        /// The name another version gives to <see cref="All"/> (001's legacy feature and plug-in panes).
+        /// </summary>
+        Dockable = All,
     }
 }

@@ -14,7 +14,12 @@ namespace DalroVio.MVVM.SelectPathDialog {
 
         // The names 010's property editors give to OpenFile and SaveFile.
         Open = OpenFile,
-        Save = SaveFile
+        Save = SaveFile,
+
+        // The names 001's window manager gives to OpenFile, OpenFiles and SelectFolder.
+        SingleFile = OpenFile,
+        MultipleFile = OpenFiles,
+        FolderBrowse = SelectFolder
     }
 
 }

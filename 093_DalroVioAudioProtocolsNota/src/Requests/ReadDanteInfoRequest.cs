@@ -43,7 +43,7 @@ namespace DalroVio.Audio.Protocols.Nota.Requests
             var parametersCollections = new List<BaseRCPAdvParametersCollection>();
 
             // All reads below come from the AES67 readings area of the memory map.
-            var dante = Common.Flexa.Nota.MemoryMap.NotaMemoryMap.Map.AES67.AES67Readings;
+            var dante = Audio.Common.Flexa.Nota.MemoryMap.NotaMemoryMap.Map.AES67.AES67Readings;
 
             // General device info: name, channel counts, latency and sample rate.
             parametersCollections.Add(new RCPAdvReadParametersCollection(dante.GeneralInfo.DeviceName));

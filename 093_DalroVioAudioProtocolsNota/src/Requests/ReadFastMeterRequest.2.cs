@@ -24,7 +24,7 @@ namespace DalroVio.Audio.Protocols.Nota.Requests
 		/// becomes one request with its own message id.
 		/// </summary>
 		protected static IEnumerable<PBusXOutgoingMessage> GetMessages(ConversionContext context) {
-			var memoryAreas = new List<Common.MemoryAreaDetailed>();
+			var memoryAreas = new List<Audio.Common.MemoryAreaDetailed>();
 
 			foreach (var item in MemoryMap.NotaMemoryMap.Map.Inputs.GetFields().OfType<MemoryMap.NotaArea.InputsArea.Inputs_Area>())
 			{

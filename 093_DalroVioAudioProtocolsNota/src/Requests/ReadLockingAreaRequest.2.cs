@@ -10,7 +10,7 @@ namespace DalroVio.Audio.Protocols.Nota.Requests
 
 
 		public ReadLockingAreaRequest(int? tag, Audio.Common.MemoryAreaDetailed lockingArea)
-			: base(tag, new Common.RCPAdvReadParametersCollection(lockingArea))
+			: base(tag, new Audio.Common.RCPAdvReadParametersCollection(lockingArea))
 		{
 		}
 	}

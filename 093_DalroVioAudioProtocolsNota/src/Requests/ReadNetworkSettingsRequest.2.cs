@@ -9,7 +9,7 @@ namespace DalroVio.Audio.Protocols.Nota.Requests
 	{
 
 
-		public ReadNetworkSettingsRequest(int? tag) : base(tag, new Common.RCPAdvReadParametersCollection(Common.Flexa.Nota.MemoryMap.NotaMemoryMap.Map.AES67.AES67Readings.NetworkBasic))
+		public ReadNetworkSettingsRequest(int? tag) : base(tag, new Audio.Common.RCPAdvReadParametersCollection(Audio.Common.Flexa.Nota.MemoryMap.NotaMemoryMap.Map.AES67.AES67Readings.NetworkBasic))
 		{
 			
 		}

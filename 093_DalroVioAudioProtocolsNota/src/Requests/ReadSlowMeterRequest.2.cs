@@ -22,7 +22,7 @@ namespace DalroVio.Audio.Protocols.Nota.Requests
 		protected static IEnumerable<PBusXOutgoingMessage> GetMessages(ConversionContext context) {
 			// Machine alarms and readings are listed before any channel area, so they come first
 			// in the order handed to the grouping.
-			var memoryAreas = new List<Common.MemoryAreaDetailed> { MemoryMap.NotaMemoryMap.Map.MachineAlarms, MemoryMap.NotaMemoryMap.Map.Readings };
+			var memoryAreas = new List<Audio.Common.MemoryAreaDetailed> { MemoryMap.NotaMemoryMap.Map.MachineAlarms, MemoryMap.NotaMemoryMap.Map.Readings };
 
 			foreach (var item in MemoryMap.NotaMemoryMap.Map.Inputs.GetFields().OfType<MemoryMap.NotaArea.InputsArea.Inputs_Area>())
 			{
@@ -36,7 +36,7 @@ namespace DalroVio.Audio.Protocols.Nota.Requests
 				memoryAreas.Add(item.SlowMetersOutput.SlowMetersOutputAlarms);
 			}
 
-			var  readCollections = Helpers.NotaProtocolHelper.Instance.ConvertToMessages(memoryAreas.Select(x => new Common.RCPAdvReadParametersCollection(x)),
+			var  readCollections = Helpers.NotaProtocolHelper.Instance.ConvertToMessages(memoryAreas.Select(x => new Audio.Common.RCPAdvReadParametersCollection(x)),
 				group =>
 				{
 					// One id per group; a request's responses are matched back by this id.

@@ -34,5 +34,7 @@ public enum LockingOperation
     /// </summary>
     Unlock = Get,
 
-    LockDevices = 2
+    LockDevices = 2,
+    NewGlobal,
+    Locking = Set
 }

@@ -39,6 +39,8 @@ namespace DalroVio.Entities.Components
         All = 8,
         DisplayOnly = 9,
         None = Unlocked,
+        // 015's IPAL channel's name for Unlocked.
+        NoLock = Unlocked,
 
         // Names the Flexa V1 handler uses; no source gives their numbers (new values after the largest).
         LockedManual = 10,

@@ -14,6 +14,30 @@ namespace DalroVio.Entities.Enums
         Stereo,
 
         [ChannelTypeConstraints(1, 64)]
-        MultiChannel
+        MultiChannel,
+        [ChannelTypeConstraints(1, 1)]
+        Mono1Ch,
+        [ChannelTypeConstraints(2, 2)]
+        MonoL_MonoRSumL,
+        [ChannelTypeConstraints(1, 64)]
+        MultichannelMaxCh,
+        [ChannelTypeConstraints(1, 64)]
+        MultichannelProcessed,
+        [ChannelTypeConstraints(1, 64)]
+        MultichannelSpecify,
+        [ChannelTypeConstraints(2, 2)]
+        Stereo2Ch,
+
+        // Kinds the installation-system configuration names (values and limits not given by the sources; limits of the
+        // sibling kind: a matrix and an N-channel source as MultiChannel, MonoS as Mono).
+        [ChannelTypeConstraints(1, 64)]
+        Matrix,
+
+        [ChannelTypeConstraints(1, 64)]
+        NSource,
+
+        [ChannelTypeConstraints(1, 1)]
+        MonoS
     }
+
 }

@@ -10,6 +10,12 @@ namespace DalroVio.Entities.Enums
         Aes3E,
         Dante,
         Aes67,
-        AudioVideoBridging
+        AudioVideoBridging,
+        // Formats the Flexa zone sources name (values not given by the sources).
+        Live,
+        Generator,
+        Internal,
+        Wult,
+        Unknown
     }
 }

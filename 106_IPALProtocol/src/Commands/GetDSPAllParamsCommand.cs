@@ -19,6 +19,11 @@ namespace IPALProtocol.Commands
         /// </summary>
         public override string CommandId => GetType()?.ToString() + "|" + (byte)Type;
 
+        public GetDSPAllParamsCommand()
+            : this(IPALParameters.AllParametersType.Channel)
+        {
+        }
+
         public GetDSPAllParamsCommand(IPALParameters.AllParametersType type)
         {
             Type = type;

@@ -11,5 +11,6 @@ namespace IPALProtocol.Interfaces
         string FwVersion { get; }
         string Model { get; }
         string SerialNumber { get; }
+        string FirmwareVersionString { get; }
     }
 }

@@ -47,5 +47,9 @@ namespace IPALProtocol.Interfaces
         int Spare1LimiterStatus { get; }
         int Spare2LimiterStatus { get; }
         int Spare3LimiterStatus { get; }
+        int Spare1 { get; }
+        int Spare2 { get; }
+        int NominalImpedance { get; }
+        int RMSVoltage { get; }
     }
 }

@@ -40,6 +40,9 @@ namespace IPALProtocol.Interfaces
         bool IsCurrentClamped { get; }
         bool IsCurrentLimited { get; }
         bool IsThermalLimited { get; }
+        bool IsVoltageRMSLimited { get; }
+        bool IsDPCConnected { get; }
+        int MaxOutputVoltage { get; }
 
         int ExternalGain { get; }
 

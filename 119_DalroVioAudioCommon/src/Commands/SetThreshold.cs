@@ -13,5 +13,25 @@ namespace DalroVio.Audio.Common.Commands
         public SetThreshold(double value, string path) : base(value, path) 
         {
         }
+
+        /// <summary>
+        /// Threshold of an alarm: the severity it raises and the index of the threshold among the
+        /// alarm's thresholds.
+        /// </summary>
+        public SetThreshold(double value, string path, DalroVio.Entities.AlarmSeverity severity, int index) : this(value, path)
+        {
+            Severity = severity;
+            Index = index;
+        }
+
+        /// <summary>
+        /// The severity the threshold raises (null for a plain threshold).
+        /// </summary>
+        public DalroVio.Entities.AlarmSeverity? Severity { get; }
+
+        /// <summary>
+        /// The index of the threshold among the alarm's thresholds.
+        /// </summary>
+        public int Index { get; }
     }
 }

@@ -103,4 +103,17 @@ public enum StateDetailsEnum {
     /// Absolute range of a measured value
     /// </summary>
     AbsoluteRange,
+    AlarmThreshold,
+    LowPassFrequency,
+    LowShelvingFreq,
+    RmsOutputLevel,
+
+    // Ids 015's IPAL wrapper and limiters register (values not given by the sources).
+    OhmsCm,
+    ThermalModMinMax,
+    Password,
+    LockPassword,
+    LockingType,
+    PasswordProtected,
 }
+

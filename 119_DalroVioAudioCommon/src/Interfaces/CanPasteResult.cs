@@ -16,6 +16,9 @@ namespace DalroVio.Audio.Common.Interfaces
         Warning,
         SourceIsLocked,
         TargetAndSourceAreLocked,
-        Valid = PasteOk
+        Valid = PasteOk,
+        InternalRoutingSafetyTriggered = TargetAndSourceAreLocked + 1,
+        Ready = PasteOk,
+        ModelsIncompatible = ErrorModelMismatch
     }
 }

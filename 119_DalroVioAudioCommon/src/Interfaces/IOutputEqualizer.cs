@@ -4,7 +4,7 @@ namespace DalroVio.Audio.Common.Interfaces {
     /// <summary>
     /// Output equalizer that adds editable gain and polarity.
     /// </summary>
-    public interface IOutputEqualizer : IEqualizer {
+    public interface IOutputEqualizer : Equalizers.Interfaces.IEqualizer {
         IEditableComponent<double> Gain { get; }
         IEditableComponent<bool> Polarity { get; }
     }

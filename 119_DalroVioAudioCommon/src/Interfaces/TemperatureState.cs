@@ -19,7 +19,11 @@ namespace DalroVio.Audio.Common.Interfaces
         Ok = Low,
         Warning = Med,
         CutOff = High,
-        Shutdown = Alarm
+        Shutdown = Alarm,
+
+        // 015's IPAL wrapper's names for the two middle levels.
+        Cold = Med,
+        Hot = High
     }
 
 }

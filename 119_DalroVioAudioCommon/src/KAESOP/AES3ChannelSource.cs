@@ -12,6 +12,12 @@ namespace DalroVio.Audio.Common.KAESOP
         [Description("Channel 2 (right)")]
         Right,
         [Description("Stereo")]
-        Stereo
+        Stereo,
+
+        // Another version's names of the three sources above, as 074's
+        // ChannelSourceToVisibilityMultiConverter reads them.
+        Channel1 = Left,
+        Channel2 = Right,
+        StreamChannel = Stereo
     }
 }

@@ -12,6 +12,12 @@ namespace DalroVio.Audio.Common.KAESOP
         [Description("AES3 A")]
         AES3A,
         [Description("AES3 B")]
-        AES3B
+        AES3B,
+
+        // Another version's names of the three inputs above, as 074's
+        // InputRoutingModeMultiConverter reads them.
+        AES3_Input1 = RearAES3,
+        AES3_Input2 = AES3A,
+        AES3_LoopThru = AES3B
     }
 }

@@ -16,5 +16,8 @@ namespace DalroVio.Audio.Common.KAESOP
         Listening = 1,
         [Description("Active")]
         Active = 2,
+        // 015's IPAL models (value not given by the sources).
+        [Description("Undefined")]
+        Undefined,
     }
 }

@@ -18,5 +18,12 @@ namespace DalroVio.Audio.Common.KDSP
         Channel2 = 2,
         [Description("Mono Mix")]
         MonoMix = 3,
+
+        // Another version's names of the four sources above, as 074's
+        // ChannelSourceToVisibilityMultiConverter reads them.
+        AES3_Channel1 = Channel1,
+        AES3_Channel2 = Channel2,
+        AES3_StreamChannel = Stereo,
+        AES3_MonoMix = MonoMix,
     }
 }

@@ -33,7 +33,15 @@ namespace DalroVio.Audio.Common.KDSP
         First,
         Main,
         Master,
-        BOTH
+        BOTH,
+
+        // Names 055's K-series handler gives to the first and second KDSP channel blocks (the
+        // input/analog block and the output block its own read decoder maps to Channel1/Channel2).
+        Zero = Channel1,
+        A = Channel1,
+        Analog = Channel1,
+        KDSPChannelIn = Channel1,
+        KDSPChannelOut = Channel2
 
     }
 }

@@ -113,6 +113,23 @@ namespace DalroVio.Audio.Common.Wrappers
 
         public IDampingControl DampingControl { get; private set; }
 
+        private bool m_isDampingControlSupported;
+
+        /// <summary>
+        /// Whether the damping control can be used on this line now.
+        /// </summary>
+        public bool IsDampingControlSupported
+        {
+            get => m_isDampingControlSupported;
+            set
+            {
+                if (m_isDampingControlSupported == value)
+                    return;
+                m_isDampingControlSupported = value;
+                OnPropertyChanged(nameof(IsDampingControlSupported));
+            }
+        }
+
         #endregion
 
         #region Constructors
@@ -306,6 +323,8 @@ namespace DalroVio.Audio.Common.Wrappers
 		}
 
 		#region Constructors
+		public LineMutesComponentsWrapper(IEditableComponent<bool> mainMute, IProvideOverallMute overallMuteProvider, IEnumerable<LineMuteWrapper> outputMutes)
+			: this(mainMute, overallMuteProvider, outputMutes, 0) { }
 		public LineMutesComponentsWrapper(IEditableComponent<bool> mainMute, IProvideOverallMute overallMuteProvider, IEnumerable<LineMuteWrapper> outputMutes, int globalIndex)
 			: this(mainMute, overallMuteProvider, outputMutes, globalIndex, true, 1) { }
 		public LineMutesComponentsWrapper(IEditableComponent<bool> mainMute, IProvideOverallMute overallMuteProvider, IEnumerable<LineMuteWrapper> outputMutes, int globalIndex, bool isVisible, int size) 

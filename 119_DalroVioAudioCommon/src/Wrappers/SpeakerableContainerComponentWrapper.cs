@@ -8,9 +8,9 @@ namespace DalroVio.Audio.Common.Wrappers
 	/// </summary>
 	public class SpeakerableContainerComponentWrapper : BaseSelectableComponentWrapper
 	{
-		public ISpeakerableContainer SpeakerableContainer { get; private set; }
+		public DalroVio.Entities.IComponentContainer SpeakerableContainer { get; private set; }
 
-		public SpeakerableContainerComponentWrapper(ISpeakerableContainer container, int globalIndex, bool isVisible, int size) : base(globalIndex, isVisible, size)
+		public SpeakerableContainerComponentWrapper(DalroVio.Entities.IComponentContainer container, int globalIndex, bool isVisible, int size) : base(globalIndex, isVisible, size)
 		{
 			this.SpeakerableContainer = container;
 		}

@@ -122,4 +122,13 @@ public static class ArrayExtensions
 	public static int BinarySearch<T>(this T[] current, T value) {
 		return Array.BinarySearch(current, value);
 	}
+
+	/// <summary>
+	/// The values' bytes one after the other, each in the machine's byte order (4 bytes a value).
+	/// </summary>
+	public static byte[] ToByteArray(this float[] current) {
+		var result = new byte[current.Length * sizeof(float)];
+		Buffer.BlockCopy(current, 0, result, 0, result.Length);
+		return result;
+	}
 }

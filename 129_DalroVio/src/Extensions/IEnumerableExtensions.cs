@@ -132,6 +132,26 @@ public static class IEnumerableExtensions
 	/// True when every item equals the first one (by the type's default equality, so nulls match
 	/// each other and NaN matches NaN); an empty sequence counts as all the same.
 	/// </summary>
+	/// <summary>
+	/// True when more than <paramref name="count"/> items (matching <paramref name="predicate"/>, if given) are present; stops at the first one over.
+	/// </summary>
+	public static bool CountGreaterThan<T>(this IEnumerable<T> current, int count, Func<T, bool> predicate = null) {
+		int found = 0;
+		foreach (var item in current) {
+			if (predicate != null && !predicate(item))
+				continue;
+			if (++found > count)
+				return true;
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// True when fewer than <paramref name="count"/> items (matching <paramref name="predicate"/>, if given) are present.
+	/// </summary>
+	public static bool CountLesserThan<T>(this IEnumerable<T> current, int count, Func<T, bool> predicate = null) =>
+		!current.CountGreaterThan(count - 1, predicate);
+
 	public static bool AllTheSame<T>(this IEnumerable<T> current) {
 		using var enumerator = current.GetEnumerator();
 

@@ -43,6 +43,8 @@ namespace DalroVio.Audio.Entities.AutoTests
         ShowHideDetails,
         SaveSettings,
         RestoreDefault,
+        Restore,
+        Verify
     }
     public interface ICanDoAutoTests
     {

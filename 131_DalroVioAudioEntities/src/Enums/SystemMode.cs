@@ -12,7 +12,11 @@ namespace DalroVio.Audio.Entities.Enums
         // The names 010's installation views give to Emulation: the system run by this PC, whose
         // local web server serves the views.
         Managed = Emulation,
-        Demo = Emulation
+        Demo = Emulation,
+
+        // The name 007's shell gives to Offline: the system designed without devices, in which
+        // adding and linking a found device is offered (017's shell then brings it into emulation).
+        Design = Offline
     }
 
     /// <summary>

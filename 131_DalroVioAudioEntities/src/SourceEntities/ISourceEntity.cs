@@ -18,7 +18,8 @@ namespace DalroVio.Audio.Entities.SourceEntities;
 public enum SourceSharingType
 {
     Dante = 0,
-    AES67 = 1
+    AES67 = 1,
+    Sum
 }
 
 /// <summary>

@@ -1,17 +1,11 @@
 using System.Collections.Generic;
 using IPALCommon.ProtocolData;
-using IPALCommon.ProtocolData.Enumerations;
-using IPALCommon.ProtocolData.Enumerations.CabinetDFCStatistics;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Components;
-using DalroVio.Audio.Common.IPAL.Network;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Entities.Components;
 using DalroVio.Globalization;
-using DalroVio.Hal;
 using static DalroVio.Mathematics.ConversionHelper;
-using DalroVio.Security.Enumeration;
-using DalroVio.WebSDK.OEM.Ipal;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Entities;
 
@@ -27,10 +21,10 @@ namespace DalroVio.Audio.Models.Ipal.IPAL.Limiters
 
         static IPALExcursionLimiter()
         {
-            m_stateDetailsRegister.Add(BaseLimiterProcessingBlock.StateDetailsEnum.Gain, new NumericalChangeableStateDetails(10, 0, 30, 1, 2, UnitMeasure.Millimiter));
+            m_stateDetailsRegister.Add(DalroVio.Audio.Common.Components.StateDetailsEnum.Gain, new NumericalChangeableStateDetails(10, 0, 30, 1, 2, UnitMeasure.Millimiter));
             m_stateDetailsRegister.Add(DalroVio.Audio.Common.Components.StateDetailsEnum.OhmsCm, new NumericalChangeableStateDetails(0.1, 0, 20, 0.1, 1, UnitMeasure.OhmPerCentimeter));
             // The normalized bounds are the 1 to 500 ms range expressed in seconds.
-            m_stateDetailsRegister.Add(BaseLimiterProcessingBlock.StateDetailsEnum.Release, new NumericalChangeableStateDetails(50, 1, 500, 1, 5, UnitMeasure.Millisecond) { NormalizedMaximum = 0.5, NormalizedMinimum = 0.001 });
+            m_stateDetailsRegister.Add(BaseLimiterProcessingBlock.StateDetailsEnum.ReleaseTime, new NumericalChangeableStateDetails(50, 1, 500, 1, 5, UnitMeasure.Millisecond) { NormalizedMaximum = 0.5, NormalizedMinimum = 0.001 });
         }
         public override string DisplayThUnitMeasure => UnitMeasure.Millimiter.DefaultSymbol;
         public IPALExcursionLimiter(IComponentContainer parent) : this("ExcursionLimiter", parent)

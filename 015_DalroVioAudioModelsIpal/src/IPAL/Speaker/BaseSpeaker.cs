@@ -271,147 +271,69 @@ public abstract class BaseSpeaker : BlockBase, IHandleUpdateOperation<BaseSpeake
         // Each component takes its limits from the static table, sends user changes through the
         // matching abstract InvokeCommand method, and passes IsNotInitializing as its argument
         // check. The label string matches the property name.
-        ElectricalCMES = new DoubleComponent(
-            parent: this,
-            details: GetStateDetails<double>(StateDetailsEnum.ElectricalCMES),
-            beginInvokeAction: ElectricalCMESInvokeCommand,
-            argValidation: IsNotInitializing,
-            label: "ElectricalCMES"
-        );
+        ElectricalCMES = new DoubleComponent(this, GetStateDetails<double>(StateDetailsEnum.ElectricalCMES), ElectricalCMESInvokeCommand, IsNotInitializing, "ElectricalCMES");
 
         // The component has to be registered with this block as well as stored in the property;
         // the property alone does not make it part of the block's component set.
         AddComponent(ElectricalCMES);
 
 
-        ElectricalLCES = new DoubleComponent(
-            parent: this,
-            details: GetStateDetails<double>(StateDetailsEnum.ElectricalLCES),
-            beginInvokeAction: ElectricalLCESInvokeCommand,
-            argValidation: IsNotInitializing,
-            label: "ElectricalLCES"
-        );
+        ElectricalLCES = new DoubleComponent(this, GetStateDetails<double>(StateDetailsEnum.ElectricalLCES), ElectricalLCESInvokeCommand, IsNotInitializing, "ElectricalLCES");
 
         AddComponent(ElectricalLCES);
 
 
-        ElectricalRe = new DoubleComponent(
-            parent: this,
-            details: GetStateDetails<double>(StateDetailsEnum.ElectricalRe),
-            beginInvokeAction: ElectricalReInvokeCommand,
-            argValidation: IsNotInitializing,
-            label: "ElectricalRe"
-        );
+        ElectricalRe = new DoubleComponent(this, GetStateDetails<double>(StateDetailsEnum.ElectricalRe), ElectricalReInvokeCommand, IsNotInitializing, "ElectricalRe");
 
         AddComponent(ElectricalRe);
 
 
-        ElectroMechanicalBL = new DoubleComponent(
-            parent: this,
-            details: GetStateDetails<double>(StateDetailsEnum.ElectroMechanicalBL),
-            beginInvokeAction: ElectroMechanicalBLInvokeCommand,
-            argValidation: IsNotInitializing,
-            label: "ElectroMechanicalBL"
-        );
+        ElectroMechanicalBL = new DoubleComponent(this, GetStateDetails<double>(StateDetailsEnum.ElectroMechanicalBL), ElectroMechanicalBLInvokeCommand, IsNotInitializing, "ElectroMechanicalBL");
 
         AddComponent(ElectroMechanicalBL);
 
 
-        ElectroMechanicalCMS = new DoubleComponent(
-            parent: this,
-            details: GetStateDetails<double>(StateDetailsEnum.ElectroMechanicalCMS),
-            beginInvokeAction: ElectroMechanicalCMSInvokeCommand,
-            argValidation: IsNotInitializing,
-            label: "ElectroMechanicalCMS"
-        );
+        ElectroMechanicalCMS = new DoubleComponent(this, GetStateDetails<double>(StateDetailsEnum.ElectroMechanicalCMS), ElectroMechanicalCMSInvokeCommand, IsNotInitializing, "ElectroMechanicalCMS");
 
         AddComponent(ElectroMechanicalCMS);
 
 
-        ElectroMechanicalMMS = new DoubleComponent(
-            parent: this,
-            details: GetStateDetails<double>(StateDetailsEnum.ElectroMechanicalMMS),
-            beginInvokeAction: ElectroMechanicalMMSInvokeCommand,
-            argValidation: IsNotInitializing,
-            label: "ElectroMechanicalMMS"
-        );
+        ElectroMechanicalMMS = new DoubleComponent(this, GetStateDetails<double>(StateDetailsEnum.ElectroMechanicalMMS), ElectroMechanicalMMSInvokeCommand, IsNotInitializing, "ElectroMechanicalMMS");
 
         AddComponent(ElectroMechanicalMMS);
 
 
-        ElectroMechanicalRMS = new DoubleComponent(
-            parent: this,
-            details: GetStateDetails<double>(StateDetailsEnum.ElectroMechanicalRMS),
-            beginInvokeAction: ElectroMechanicalRMSInvokeCommand,
-            argValidation: IsNotInitializing,
-            label: "ElectroMechanicalRMS"
-        );
+        ElectroMechanicalRMS = new DoubleComponent(this, GetStateDetails<double>(StateDetailsEnum.ElectroMechanicalRMS), ElectroMechanicalRMSInvokeCommand, IsNotInitializing, "ElectroMechanicalRMS");
 
         AddComponent(ElectroMechanicalRMS);
 
 
-        Re = new DoubleComponent(
-            parent: this,
-            details: GetStateDetails<double>(StateDetailsEnum.Re),
-            beginInvokeAction: ReInvokeCommand,
-            argValidation: IsNotInitializing,
-            label: "Re"
-        );
+        Re = new DoubleComponent(this, GetStateDetails<double>(StateDetailsEnum.Re), ReInvokeCommand, IsNotInitializing, "Re");
 
         AddComponent(Re);
 
 
-        RefEff = new DoubleComponent(
-            parent: this,
-            details: GetStateDetails<double>(StateDetailsEnum.RefEff),
-            beginInvokeAction: RefEffInvokeCommand,
-            argValidation: IsNotInitializing,
-            label: "RefEff"
-        );
+        RefEff = new DoubleComponent(this, GetStateDetails<double>(StateDetailsEnum.RefEff), RefEffInvokeCommand, IsNotInitializing, "RefEff");
 
         AddComponent(RefEff);
 
 
-        RoMedium = new DoubleComponent(
-            parent: this,
-            details: GetStateDetails<double>(StateDetailsEnum.RoMedium),
-            beginInvokeAction: RoMediumInvokeCommand,
-            argValidation: IsNotInitializing,
-            label: "RoMedium"
-        );
+        RoMedium = new DoubleComponent(this, GetStateDetails<double>(StateDetailsEnum.RoMedium), RoMediumInvokeCommand, IsNotInitializing, "RoMedium");
 
         AddComponent(RoMedium);
 
 
-        Sd = new DoubleComponent(
-            parent: this,
-            details: GetStateDetails<double>(StateDetailsEnum.Sd),
-            beginInvokeAction: SdInvokeCommand,
-            argValidation: IsNotInitializing,
-            label: "Sd"
-        );
+        Sd = new DoubleComponent(this, GetStateDetails<double>(StateDetailsEnum.Sd), SdInvokeCommand, IsNotInitializing, "Sd");
 
         AddComponent(Sd);
 
 
-        SoundSpeed = new DoubleComponent(
-            parent: this,
-            details: GetStateDetails<double>(StateDetailsEnum.SoundSpeed),
-            beginInvokeAction: SoundSpeedInvokeCommand,
-            argValidation: IsNotInitializing,
-            label: "SoundSpeed"
-        );
+        SoundSpeed = new DoubleComponent(this, GetStateDetails<double>(StateDetailsEnum.SoundSpeed), SoundSpeedInvokeCommand, IsNotInitializing, "SoundSpeed");
 
         AddComponent(SoundSpeed);
 
 
-        SPL = new DoubleComponent(
-            parent: this,
-            details: GetStateDetails<double>(StateDetailsEnum.SPL),
-            beginInvokeAction: SPLInvokeCommand,
-            argValidation: IsNotInitializing,
-            label: "SPL"
-        );
+        SPL = new DoubleComponent(this, GetStateDetails<double>(StateDetailsEnum.SPL), SPLInvokeCommand, IsNotInitializing, "SPL");
 
         AddComponent(SPL);
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Components;
-using DalroVio.Audio.Common.Generic;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Audio.Models.Ipal.Interfaces;
@@ -66,9 +65,9 @@ namespace DalroVio.Audio.Models.Ipal.IPAL.Speaker
             {StateDetailsEnum.ImpedanceCtrlAddedRe, new NumericalChangeableStateDetails(1, -10, 10, 0.01, 1,UnitMeasure.Ohm)},
             {StateDetailsEnum.PressureCtrlLow, new NumericalChangeableStateDetails(300, 10, 2000, 1, 5, UnitMeasure.Hertz)},
             {StateDetailsEnum.PressureCtrlHigh, new NumericalChangeableStateDetails(10, 0, 2000, 1, 5, UnitMeasure.Hertz)},
-            {StateDetailsEnum.PressureCtrlGain, new NumericalChangeableStateDetails(minimum: -100, coercer: new PressureGainCoercer(), unitMeasure: UnitMeasure.Decibel)},
-            {StateDetailsEnum.PressureCtrlIntegralGain, new NumericalChangeableStateDetails(minimum: -100, coercer: new PressureGainCoercer(), unitMeasure: UnitMeasure.Decibel)},
-            {StateDetailsEnum.PressureCtrlDerivativeGain, new NumericalChangeableStateDetails(minimum: -100, coercer: new PressureGainCoercer(), unitMeasure: UnitMeasure.Decibel)},
+            {StateDetailsEnum.PressureCtrlGain, new NumericalChangeableStateDetails(defaultValue: -100, coercer: new PressureGainCoercer(), unitMeasure: UnitMeasure.Decibel)},
+            {StateDetailsEnum.PressureCtrlIntegralGain, new NumericalChangeableStateDetails(defaultValue: -100, coercer: new PressureGainCoercer(), unitMeasure: UnitMeasure.Decibel)},
+            {StateDetailsEnum.PressureCtrlDerivativeGain, new NumericalChangeableStateDetails(defaultValue: -100, coercer: new PressureGainCoercer(), unitMeasure: UnitMeasure.Decibel)},
             {StateDetailsEnum.PressureCtrlSlope, new NumericalChangeableStateDetails(6, 6, 12, 1, 2, UnitMeasure.DecibelPerOctave)},
             {StateDetailsEnum.HighPassPressureFilterEnable, new BooleanStateDetails(true)}
         };

@@ -10,7 +10,7 @@ namespace DalroVio.Audio.Models.Ipal.IPAL.ViewModels;
 /// <summary>
 /// ViewModel to be bound to <see cref="GeneralOption"/>
 /// </summary>
-public class GeneralOptionsViewModel : BaseBlockViewModel<IPALChannel>, IViewModelCanApply
+public class GeneralOptionsViewModel : DalroVio.Audio.Common.Windows.ViewModels.BaseBlockViewModel<IPALChannel>, IViewModelCanApply
 {
     /// <summary>
     /// Gets if the IPAL is able to use the Virtual speaker

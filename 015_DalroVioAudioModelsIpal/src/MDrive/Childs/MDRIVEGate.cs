@@ -1,16 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using DalroVio.Audio.Components.Base;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Family;
-using DalroVio.Audio.Events;
-using DalroVio.Audio.Models.Exceptions;
 using DalroVio.Audio.Models.Ipal.IPAL.Childs;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
-using DalroVio.Entities.Exceptions;
 using DalroVio.Globalization;
 using static DalroVio.Audio.Common.BaseLimiterProcessingBlock;
 
@@ -37,15 +33,15 @@ namespace DalroVio.Audio.Models.Ipal.MDrive.Childs
             // Threshold -70 dB in -100..-30, hold 100 ms in 0..6500, attenuation 12 dB in 0..48.
             m_stateDetailsRegister = new Dictionary<Enum, IStateDetails>()
             {
-                { StateDetailsEnum.Threshold, new NumericalChangeableStateDetails(value: -70, minimum: -100, maximum: -30, smallChange: 1, largeChange: 5, unit: UnitMeasure.Decibel) },
-                { StateDetailsEnum.HoldTime, new NumericalChangeableStateDetails(value: 100, minimum: 0, maximum: 6500, smallChange: 1, largeChange: 10, unit: UnitMeasure.Millisecond) },
-                { StateDetailsEnum.Attenuation, new NumericalChangeableStateDetails(value: 12, minimum: 0, maximum: 48, smallChange: 1, largeChange: 5, unit: UnitMeasure.Decibel) }
+                { StateDetailsEnum.Threshold, new NumericalChangeableStateDetails(defaultValue: -70, minimum: -100, maximum: -30, smallChange: 1, largeChange: 5, unitMeasure: UnitMeasure.Decibel) },
+                { StateDetailsEnum.HoldTime, new NumericalChangeableStateDetails(defaultValue: 100, minimum: 0, maximum: 6500, smallChange: 1, largeChange: 10, unitMeasure: UnitMeasure.Millisecond) },
+                { StateDetailsEnum.Attenuation, new NumericalChangeableStateDetails(defaultValue: 12, minimum: 0, maximum: 48, smallChange: 1, largeChange: 5, unitMeasure: UnitMeasure.Decibel) }
             };
         }
 
         public MDRIVEGate(IComponentContainer parent) : base(parent) { }
 
-        protected override StateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
+        protected override DalroVio.Entities.Components.Generic.IStateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
         {
             // A key registered here hides the base details for that key completely, not just the
             // values that differ.
@@ -53,7 +49,7 @@ namespace DalroVio.Audio.Models.Ipal.MDrive.Childs
             {
                 // The "as" cast gives null instead of throwing when T does not match the stored
                 // details type, and no base lookup is tried then.
-                return m_stateDetailsRegister[objectId] as StateDetails<T>;
+                return m_stateDetailsRegister[objectId] as DalroVio.Entities.Components.Generic.IStateDetails<T>;
             }
 
             return base.GetStateDetailsInternal<T>(objectId);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using DalroVio.Audio.Components.Base;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Family;
 using DalroVio.Audio.Models.Ipal.IPAL.Limiters;
@@ -30,17 +29,17 @@ namespace DalroVio.Audio.Models.Ipal.MDrive.Limiters
             m_stateDetailsRegister = new Dictionary<Enum, IStateDetails>();
             // Threshold is in volts, not decibels: default 50 V, range 40..60 V, 1 V and 5 V
             // steps.
-            m_stateDetailsRegister.Add(StateDetailsEnum.Threshold, new NumericalChangeableStateDetails(value: 50, minimum: 40, maximum: 60, smallChange: 1, largeChange: 5, unit: UnitMeasure.Volt));
+            m_stateDetailsRegister.Add(StateDetailsEnum.Threshold, new NumericalChangeableStateDetails(defaultValue: 50, minimum: 40, maximum: 60, smallChange: 1, largeChange: 5, unitMeasure: UnitMeasure.Volt));
         }
 
         public MDRIVEClipLimiter(IComponentContainer parent) : base(parent) { }
 
-        protected override StateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
+        protected override DalroVio.Entities.Components.Generic.IStateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
         {
             if (m_stateDetailsRegister.ContainsKey(objectId))
             {
                 // Gives null rather than throwing when T does not match the stored details type.
-                return m_stateDetailsRegister[objectId] as StateDetails<T>;
+                return m_stateDetailsRegister[objectId] as DalroVio.Entities.Components.Generic.IStateDetails<T>;
             }
 
             return base.GetStateDetailsInternal<T>(objectId);

@@ -1,10 +1,8 @@
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Models.Ipal.IPAL.Core.Base;
 using DalroVio.Audio.Models.Ipal.IPAL.Speaker;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
-using DalroVio.Entities.Components.Specific.Array.Speaker;
 using DalroVio.Globalization;
 using System;
 using System.Collections.Generic;
@@ -61,14 +59,14 @@ namespace DalroVio.Audio.Models.Ipal.MDrive.Speaker
 		{
 		}
 
-		protected override StateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
+		protected override DalroVio.Entities.Components.Generic.IStateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
 		{
-			StateDetails<T> result = null;
+			DalroVio.Entities.Components.Generic.IStateDetails<T> result = null;
 			if (m_stateDetailsRegister.ContainsKey(objectId))
 			{
 				// The as cast yields null when the stored details are not StateDetails<T>. That
 				// null is returned without trying the base class.
-				result = (m_stateDetailsRegister[objectId] as StateDetails<T>);
+				result = (m_stateDetailsRegister[objectId] as DalroVio.Entities.Components.Generic.IStateDetails<T>);
 			}
 			else
 			{

@@ -3,8 +3,6 @@ using DalroVio.Audio.Models.Ipal.IPAL.Speaker;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
-using DalroVio.Entities.Components.Specific.Array.Speaker;
-using DalroVio.Event;
 using DalroVio.Globalization;
 using DalroVio.PrivateSecurity;
 using System;
@@ -95,14 +93,14 @@ namespace DalroVio.Audio.Models.Ipal.MDrive.Speaker
 		/// Only keys in the register are overridden. Every other key is answered by
 		/// PhysicalSpeaker.
 		/// </summary>
-		protected override StateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
+		protected override DalroVio.Entities.Components.Generic.IStateDetails<T> GetStateDetailsInternal<T>(Enum objectId)
 		{
-			StateDetails<T> result = null;
+			DalroVio.Entities.Components.Generic.IStateDetails<T> result = null;
 			if (m_stateDetailsRegister.ContainsKey(objectId))
 			{
 				// If a listed key is asked for with a mismatched T, the cast gives null and the
 				// base class is never consulted.
-				result = (m_stateDetailsRegister[objectId] as StateDetails<T>);
+				result = (m_stateDetailsRegister[objectId] as DalroVio.Entities.Components.Generic.IStateDetails<T>);
 			}
 			else
 			{

@@ -16,10 +16,12 @@
             using DalroVio.Collections.Threading;
             using DalroVio.Diagnostics.Logging;
             using DalroVio.Entities;
+            using DalroVio.Entities.Communication;
             using DalroVio.Extensions;
             using DalroVio.Interfaces;
             using DalroVio.WebSDK.OAuth;
             using Project4221.Proto;
+            using LogManager = DalroVio.Diagnostics.Logging.LogManager;
 
             namespace DalroVio.Audio.Windows.InstallSys.Commands
             {
@@ -140,7 +142,7 @@
                                 var ampliUrl = "http://" + address + ":" + port;
                                 client.DefaultRequestHeaders.Add(INSTALLATION_CLIENT_ID_HEADER_KEY, IoC.Get<IProvideSessionId>().SessionId.ToString());
                                 client.DefaultRequestHeaders.Add(INSTALLATION_ID_HEADER_KEY, IoC.Get<IProvideProjectInfos>().ProjectId.ToString());
-                                client.DefaultRequestHeaders.Authorization = System.Net.Http.Headers.AuthenticationHeaderValue.Parse("Bearer " + OAuthLogin.Istance.Token);
+                                client.DefaultRequestHeaders.Authorization = System.Net.Http.Headers.AuthenticationHeaderValue.Parse("Bearer " + GarsalinIdentityTokenManager.Istance.Token);
                                 var response = await action(ampliUrl, client);
                                 return await getResult(response);
                             }

@@ -4,9 +4,8 @@ using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Filters.Enums;
-using DalroVio.Audio.Common.Filters.Filters;
 using DalroVio.Audio.Common.InstallSys;
-using DalroVio.Audio.Common.InstallSys.Commands;
+using DalroVio.Audio.Windows.InstallSys.Commands;
 using DalroVio.Audio.Common.InstallSys.Statuses;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Entities;
@@ -15,10 +14,9 @@ using DalroVio.Audio.Entities.SourceEntities;
 using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Audio.Common.Windows.Zones.SubZones;
-using DalroVio.Audio.Windows.InstallSys.Enums;
-using DalroVio.Audio.Windows.InstallSys.Interfaces;
+using DalroVio.Audio.Entities.InstallSys.Enums;
+using DalroVio.Audio.Entities.InstallSys.Interfaces;
 using DalroVio.Audio.Windows.Scenes;
-using DalroVio.Audio.Windows.Scenes.Interfaces;
 using DalroVio.Audio.Windows.ViewModels;
 using DalroVio.Collections.Threading;
 using DalroVio.Diagnostics.Logging;
@@ -27,7 +25,6 @@ using DalroVio.Events;
 using DalroVio.Extensions;
 using DalroVio.Interfaces;
 using DalroVio.Mathematics;
-using DalroVio.MVVM.Messaging;
 using DalroVio.Plugins;
 using DalroVio.Utilities;
 using System;
@@ -35,11 +32,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Net.WebSockets;
-using System.Net.WebSockets.Managed;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using ClientWebSocket = System.Net.WebSockets.Managed.ClientWebSocket;
+using LogManager = DalroVio.Diagnostics.Logging.LogManager;
 
 namespace DalroVio.Audio.Windows.InstallSys.UpdateManagers
 {
@@ -390,8 +386,8 @@ namespace DalroVio.Audio.Windows.InstallSys.UpdateManagers
                                 subZone.Name = subZoneMessage.Name;
                                 // The server sends gain limits as linear values, and they are
                                 // stored in dB.
-                                subZone.MaxGainLimit.EditableState = subZoneMessage.MaxGainLimit.LinearToDB();
-                                subZone.MinGainLimit.EditableState = subZoneMessage.MinGainLimit.LinearToDB();
+                                subZone.MaxGainLimit.EditableState = ((double)subZoneMessage.MaxGainLimit).LinearToDB();
+                                subZone.MinGainLimit.EditableState = ((double)subZoneMessage.MinGainLimit).LinearToDB();
                                 // This uses OR-assignment, so a server value of false never clears
                                 // an enable that is already set. Only false to true comes through.
                                 subZone.GainLimitsEnable.EditableState |= subZoneMessage.GainLimitsEnable;
@@ -418,8 +414,8 @@ namespace DalroVio.Audio.Windows.InstallSys.UpdateManagers
                             {
                                 // NOTE: Only following properties are allowed to be changed
                                 zone.Name = zoneMessage.Name;
-                                zone.MaxGainLimit.EditableState = zoneMessage.MaxGainLimit.LinearToDB();
-                                zone.MinGainLimit.EditableState = zoneMessage.MinGainLimit.LinearToDB();
+                                zone.MaxGainLimit.EditableState = ((double)zoneMessage.MaxGainLimit).LinearToDB();
+                                zone.MinGainLimit.EditableState = ((double)zoneMessage.MinGainLimit).LinearToDB();
                                 zone.GainLimitsEnable.EditableState |= zoneMessage.GainLimitsEnable;
                             }
                             break;

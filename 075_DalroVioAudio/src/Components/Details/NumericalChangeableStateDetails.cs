@@ -57,6 +57,16 @@ namespace DalroVio.Audio.Components.Details
 		public double LargeChange => Coercer.LargeChange;
 
 		/// <summary>
+		/// The range's maximum in the unit the device takes (a time range in ms given in seconds).
+		/// </summary>
+		public double NormalizedMaximum { get; set; }
+
+		/// <summary>
+		/// The range's minimum in the unit the device takes.
+		/// </summary>
+		public double NormalizedMinimum { get; set; }
+
+		/// <summary>
 		/// Applies a change (a step up or down) to a value.
 		/// </summary>
 		public ValueChanger<double> Changer { get; }

@@ -19,8 +19,24 @@ namespace DalroVio.MVVM.Windows.MessageBoxes
         YesYesToAllNoNoToAllCancelCancelToAll = 7,
         DoNotAskMeAgain = 0x100,
         /// <summary>
+        /// The name 007's shell gives to DoNotAskMeAgain.
+        /// </summary>
+        DoNotAskThis = DoNotAskMeAgain,
+        /// <summary>
         /// OK and a button that disables further messages of the kind (the desync message box).
         /// </summary>
-        OkDisable = 8
+        OkDisable = 8,
+        /// <summary>
+        /// A Yes button alone.
+        /// </summary>
+        Yes,
+
+        // The names 007's advanced message box view gives to the sets above.
+        Ok = OK,
+        OkCancel = OKCancel,
+        OkOkToAll = OKtoAll,
+        OkOkToAllCancel = OkOkToAllCancelCancelToAll,
+        YesYesToAll = YesYesToAllNoNoToAll,
+        YesYesToAllCancelToAll = YesYesToAllNoNoToAllCancelCancelToAll
     }
 }

@@ -17,6 +17,9 @@ namespace DalroVio.MVVM.Windows.MessageBoxes
         CancelToAll = 0x20,
         YesToAll = 0x40,
         NoToAll = 0x80,
-        DoNotAskMeAgain = 0x100
+        DoNotAskMeAgain = 0x100,
+
+        // The name 007's shell gives to DoNotAskMeAgain.
+        DoNotAskThis = DoNotAskMeAgain
     }
 }

@@ -18,7 +18,10 @@ namespace IPALCommon.ProtocolData
         {
             Channel = 0,
             Limiter = 3,
-            Equalizer = 4
+            Equalizer = 4,
+            // 015's IPAL channel (values not given by the sources).
+            Channel_2,
+            Channel_1
         }
 
         public enum Channel : byte
@@ -54,7 +57,10 @@ namespace IPALCommon.ProtocolData
         public enum FilterChannels : byte
         {
             Channel1 = 0,
-            Channel2 = 1
+            Channel2 = 1,
+            // 015's IPAL filters' names for the first filter channel.
+            CHANNEL_A = Channel1,
+            Filter1 = Channel1
         }
 
         public enum Limiter : byte
@@ -157,19 +163,29 @@ namespace IPALCommon.ProtocolData
         public enum ChannelReversedType : byte
         {
             NotReversed = 0x00,
-            Reversed = 0x01
+            Reversed = 0x01,
+            // 015's IPAL channel's names.
+            Normal = NotReversed,
+            Reverse = Reversed
         }
 
         public enum EnableDisableType : byte
         {
             Disabled = 0x00,
-            Enabled = 0x01
+            Enabled = 0x01,
+            // 015's IPAL blocks' names.
+            Disable = Disabled,
+            Enable = Enabled,
+            DISABLE = Disabled,
+            ENABLE = Enabled
         }
 
         public enum ChannelModeType : byte
         {
             Pressure = 0x00,
-            Speaker = 0x01
+            Speaker = 0x01,
+            // 015's IPAL channel's name for the non-speaker mode.
+            Power = Pressure
         }
 
         /// <summary>
@@ -181,7 +197,11 @@ namespace IPALCommon.ProtocolData
             Bessel = 0x0001,
             LinkwitzRiley = 0x0002,
             FIR = 0x0003,
-            FIRPlus = 0x0004
+            FIRPlus = 0x0004,
+            // 015's IPAL crossover: LinkWitz is LinkwitzRiley; Chebycev and Gaussian (values not given by the sources).
+            LinkWitz = LinkwitzRiley,
+            Chebycev,
+            Gaussian
         }
 
         public enum ParametricFilterType : ushort
@@ -193,7 +213,16 @@ namespace IPALCommon.ProtocolData
             HighPass = 0x000E,
             BandPass = 0x000F,
             BandStop = 0x0010,
-            AllPass = 0x0011
+            AllPass = 0x0011,
+            // 015's IPAL parametric filter: PEAK is Peaking; the CO types (values not given by the sources).
+            PEAK = Peaking,
+            CO8 = AllPass + 1,
+            CO1,
+            CO2,
+            CO3,
+            CO4,
+            CO512,
+            CO16
         }
 
         public enum ChannelSpareIndex : byte

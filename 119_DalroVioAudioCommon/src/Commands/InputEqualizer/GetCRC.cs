@@ -11,8 +11,18 @@ namespace DalroVio.Audio.Common.Commands.InputEqualizer
 	/// </summary>
 	public class GetCRC : BaseInputEqualizerCommand
 	{
+        public uint FilterId { get; private set; }
+
+        public int Layer { get; private set; }
+
         public GetCRC(DSPChannelIdentifier channel) : base(channel)
 		{
+		}
+
+        public GetCRC(DSPChannelIdentifier channel, uint filterId, int layer) : base(channel)
+		{
+			FilterId = filterId;
+			Layer = layer;
 		}
 	}
 }

@@ -16,6 +16,13 @@ namespace DalroVio.Audio.Common.Commands.InputEqualizer
         public IEnumerable<LayerMode> Modes => m_Modes.AsReadOnly();
 
         /// <summary>
+        /// The first two modes as the 4-byte words of the older two-mode layout.
+        /// </summary>
+        public int Mode1 => (int)m_Modes[0];
+
+        public int Mode2 => (int)m_Modes[1];
+
+        /// <summary>
         /// Throws when the list is null or empty, so Modes always holds at least one entry.
         /// </summary>
         public SetLayersModes(DSPChannelIdentifier channel, params LayerMode[] modes) : base(channel)

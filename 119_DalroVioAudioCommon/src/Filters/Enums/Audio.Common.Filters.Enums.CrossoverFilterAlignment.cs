@@ -67,7 +67,15 @@ public enum CrossoverFilterAlignment {
     Symmetrical24,
     Symmetrical48,
     Linkwitz_Riley_24,
-    Linkwitz_Riley_12
+    Linkwitz_Riley_12,
+
+    // 015's IPAL crossover (values not given by the sources).
+    ChebyshevFirstKind,
+    Gaussian,
+
+    // Named by 042's speaker-configuration check of the Mezzo presets (value not given by the sources).
+    MAX
 
 }
+
 

@@ -18,7 +18,11 @@ namespace DalroVio.Audio.Common.Filters.Enums
 
         // The names 009's KDSP input equalizer gives to the two shelves.
         Low = A,
-        High = B
+        High = B,
+
+        // The names 055's K-series handler gives to the two shelves.
+        ShelfA = A,
+        ShelfB = B
 
     }
 

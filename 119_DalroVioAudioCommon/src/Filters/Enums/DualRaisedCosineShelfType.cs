@@ -118,7 +118,13 @@ namespace DalroVio.Audio.Common.Filters.Enums
         LOW_PASS_STANDARD = 0x80008004,
         LOW_PASS_LINKWITZ = 0x80008005,
         LowpassAndTrimmer = 0x80008006,
-        HighpassAndEq = 0x80008007
+        HighpassAndEq = 0x80008007,
+        LowCutInvRelGrave2,
+
+        // Members 074's slope template selector names (values not given by the sources, R1:
+        // numbered on from the last member).
+        LowPass_Single,
+        LowPass_Double
 
     }
 

@@ -56,7 +56,8 @@ namespace DalroVio.Audio.Common.Filters.Enums
         Parametric = 15,
 
         // The name another version gives to value 2.
-        Definition_2 = XTA
+        Definition_2 = XTA,
+        RBJ
 
     }
 

@@ -131,6 +131,16 @@ namespace DalroVio.Audio.Common.Filters.Enums
         BandPass2,
         BandPass3,
         FirstOrderHighPass = HighpassFirstOrder,
-        FirstOrderLowPass = LowpassFirstOrder
+        FirstOrderLowPass = LowpassFirstOrder,
+
+        // 015's IPAL parametric filter: PEAK is Peaking; the CO types (values not given by the sources) are new.
+        PEAK = Peaking,
+        CO8 = BandPass3 + 1,
+        CO1,
+        CO2,
+        CO3,
+        CO4,
+        CO512,
+        CO16
     }
 }

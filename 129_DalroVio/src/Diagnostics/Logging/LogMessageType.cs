@@ -36,5 +36,7 @@ public enum LogMessageType : ushort
     NetworkTrace = 1024,
 
     [Description("Measurement message")]
-    Measurement = 2048
+    Measurement = 2048,
+    INFO = Information,
+    WARN = Warning
 }

@@ -3,7 +3,6 @@ using DalroVio.Audio.Models.Ipal.Amplifiers;
 using DalroVio.Audio.Models.Ipal.IPAL.Components;
 using DalroVio.Audio.Models.Ipal.IPAL.Components.Descriptors;
 using DalroVio.Entities.Components;
-using DalroVio.Entities.Components.Descriptors;
 
 namespace DalroVio.Audio.Models.Ipal.IPAL.Components.Descriptors
 {

@@ -103,7 +103,7 @@ public sealed class GenericRCPRequest : RCRequestMessage
     {
         var builder = new StringBuilder(m_Tag.ToHexString());
         // Each collection's ToString is appended after a '|' separator.
-        foreach (var collection in m_Collections) builder.Append('|' + collection);
+        foreach (var collection in m_Collections) builder.Append("|" + collection);
         return base.GetPayloadString() + builder;
     }
 }

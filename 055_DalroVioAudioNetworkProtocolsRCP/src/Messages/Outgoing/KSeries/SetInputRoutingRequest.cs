@@ -1,4 +1,5 @@
 using System.IO;
+using DalroVio.Audio.Common;
 using DalroVio.Extensions;
 using DalroVio.Audio.Network.Protocols.RCP.Messages.Internal;
 using DalroVio.Audio.Network.Protocols.RCP.Rules;

@@ -3,7 +3,6 @@ using System.IO;
 using DalroVio.Entities;
 using DalroVio.Extensions;
 using DalroVio.Audio.Network.Protocols.RCP.Messages.Internal;
-using DalroVio.Audio.Network.Protocols.RCP.Messages.Internal.KFRONT;
 using DalroVio.Audio.Network.Protocols.RCP.Rules;
 
 namespace DalroVio.Audio.Network.Protocols.RCP.Messages.Outgoing.KSeries.KFRONT;

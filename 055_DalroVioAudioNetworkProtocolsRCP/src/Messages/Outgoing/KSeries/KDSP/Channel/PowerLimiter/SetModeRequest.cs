@@ -46,6 +46,6 @@ public sealed class SetModeRequest : SetPowerLimiterParameterRequest
     /// </summary>
     private ushort GetEncodedValue()
     {
-        return SetBitFlag(SetBitFlag(0, 0, 4, (ushort)this.Mode), 4, IsSoftKneeEnabled);
+        return SetBitFlag(SetBitFlag((ushort)0, 0, 4, (ushort)this.Mode), 4, IsSoftKneeEnabled);
     }
 }
