@@ -237,7 +237,7 @@ namespace DalroVio.Audio.Models.Flexa
                     double input = w[i];
                     // One sample per frequency in FilterCommons.Frequencies, so the curve always
                     // has as many points as the shared frequency grid.
-                    f.GetOutputSamples(input, ref output1, ref output2);
+                    f.GetOutputSamples(input, out output1, out output2);
                     // Only output1 is required since it is the magnitude point
                     r.Add(output1);
                 }

@@ -21,6 +21,11 @@ namespace DalroVio.Audio.Models.Flexa
         //The max number of filters enabled of one of the layer, because
         //every enabled filters in all layers are summed up together in one single layer
         public const int MAX_OUT_EQ_FILTERS = 32; 
+
+        /// <summary>
+        /// Bands of the dynamic equalizer of an output (layer 0), as the protocol maps them.
+        /// </summary>
+        public const int MAX_DYNAMIC_EQ_FILTERS = 3;
         #endregion Output
     }
 }

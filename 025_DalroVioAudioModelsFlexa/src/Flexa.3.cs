@@ -159,7 +159,7 @@ namespace DalroVio.Audio.Models.Flexa
                 foreach (var elem in dict)
                 {
                     // Verify existence of component inside block
-                    var toConvert = m_amplifierBlock.GetComponentFromPath(elem.Key, true);
+                    var toConvert = m_amplifierBlock.GetComponentFromPath(elem.Key);
                     if (toConvert == null)
                     {
                         PIoC.Get<IAutoTestLogger>().AddLog("Component " + elem.Key + " not exist!", LogMessageType.Error);

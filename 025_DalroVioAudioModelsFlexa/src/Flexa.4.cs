@@ -29,6 +29,8 @@ using DalroVio.Entities.Interfaces;
 using DalroVio.Extensions;
 using DalroVio.Mathematics;
 using DalroVio.Utilities;
+using DalroVio.Audio.Windows;
+using ISourceEntity = DalroVio.Audio.Entities.SourceEntities.ISourceEntity;
 
 namespace DalroVio.Audio.Models.Flexa
 {

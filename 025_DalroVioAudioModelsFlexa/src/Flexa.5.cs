@@ -22,6 +22,7 @@ using DalroVio.Audio.Entities.Wrappers.Interfaces;
 using DalroVio.Audio.Models.Flexa.Blocks;
 using DalroVio.Audio.Models.Flexa.Helpers;
 using DalroVio.Entities;
+using DalroVio.Entities.Extensions;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Extensions;
 using DalroVio.Interfaces;

@@ -44,6 +44,9 @@ using DalroVio.Audio.Entities.AutoTests;
 using System.Net.NetworkInformation;
 using System.Diagnostics.CodeAnalysis;
 using GetPresetListOperation = DalroVio.Audio.Common.Flexa.Operations.GetPresetListOperation;
+using DalroVio.Audio.Common.Flexa.Enums;
+using DalroVio.Audio.Windows.Extensions;
+using ISupportDampingControl = DalroVio.Audio.Models.Flexa.Interfaces.ISupportDampingControl;
 
 
 namespace DalroVio.Audio.Models.Flexa
@@ -241,7 +244,7 @@ namespace DalroVio.Audio.Models.Flexa
 
             // This is a blocking round trip to the device; callers run it off the caller's thread
             // through UpdateCurrentPresetNameAsync.
-            var operation = this.InvokeCommandSynchronous(new GetPresetListCommand(MemoryTypeEnum.UserMemory, PresetKindEnum.PSPK));
+            this.InvokeCommandSynchronous(new GetPresetListCommand(MemoryTypeEnum.UserMemory, PresetKindEnum.PSPK), out Operation operation);
             var getPresetListOperation = operation as GetPresetListOperation;
 
             if (getPresetListOperation == null)
@@ -261,7 +264,7 @@ namespace DalroVio.Audio.Models.Flexa
                     return;
             }
 
-            var operation = this.InvokeCommandSynchronous(new GetPresetListCommand(MemoryTypeEnum.UserMemory, PresetKindEnum.FPSPK));
+            this.InvokeCommandSynchronous(new GetPresetListCommand(MemoryTypeEnum.UserMemory, PresetKindEnum.FPSPK), out Operation operation);
             var getPresetListOperation = operation as GetPresetListOperation;
 
             if (getPresetListOperation == null)
@@ -382,7 +385,7 @@ namespace DalroVio.Audio.Models.Flexa
 
         public bool CheckSlotLockingPassword(string password, PresetEntry entry)
         {
-            var operation = this.InvokeCommandSynchronous(new PresetUnlockCommand((int)entry.Id, password, MemoryTypeEnum.UserMemory, PresetKindEnum.PSPK));
+            this.InvokeCommandSynchronous(new PresetUnlockCommand((int)entry.Id, password, MemoryTypeEnum.UserMemory, PresetKindEnum.PSPK), out Operation operation);
 
             // Only a ReportAccept counts as unlocked. The accepted password is kept so the next
             // import can lock the slot again.

@@ -19,6 +19,7 @@ using DalroVio.Entities.Components.Generic;
 using DalroVio.Entities.Grouping;
 using DalroVio.Entities.Interfaces;
 using DalroVio.Extensions;
+using ISupportDampingControl = DalroVio.Audio.Models.Flexa.Interfaces.ISupportDampingControl;
 
 namespace DalroVio.Audio.Models.Flexa
 {
@@ -224,7 +225,7 @@ namespace DalroVio.Audio.Models.Flexa
             get
             {
                 return
-                    this.FindChildren(x => x is ISupportWsMute)
+                    this.FindChildren<IComponentContainer>(x => x is ISupportWsMute)
                         .OfType<ISupportWsMute>();
             }
         }
@@ -369,13 +370,13 @@ namespace DalroVio.Audio.Models.Flexa
         {
             // The handler reacts only to EditableState changes, which carry the new capability
             // value.
-            if (e.PropertyName == nameof(IRemoteComponent<int>.EditableState))
+            if (e.PropertyName == nameof(IEditableComponent<int>.EditableState))
                 updateDampingSupportedOnWrappers();
         }
 
         private void SupportsNominalImpedanceDetection_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(IRemoteComponent<int>.EditableState))
+            if (e.PropertyName == nameof(IEditableComponent<int>.EditableState))
             {
                 // ToList takes a snapshot so the loop does not enumerate Ways while it changes;
                 // ways without a matching impedance wrapper are skipped.
@@ -391,7 +392,7 @@ namespace DalroVio.Audio.Models.Flexa
 
         private void WayName_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(IRemoteComponent<int>.EditableState))
+            if (e.PropertyName == nameof(IEditableComponent<int>.EditableState))
             {
                 // Any way name change rebuilds descriptions for every speaker and all its ways,
                 // not only the one that changed, so the cost grows with the total way count.
@@ -437,14 +438,14 @@ namespace DalroVio.Audio.Models.Flexa
                     Model is ISupportAdvancedEq ? this.InitFromInputProcessingLine((signalProcessingLine, globalIndex, isVisible, size) =>
                     new EqualizerComponentWrapper(signalProcessingLine.Equalizer, globalIndex, isVisible, size)
                     {
-                        ItemsToSelect = signalProcessingLine.Speaker.Ways.Merge(signalProcessingLine),
+                        ItemsToSelect = signalProcessingLine.Speaker.Ways.Merge<object>(signalProcessingLine),
                         Groupables = signalProcessingLine.Speaker.Groupables
                     }) :
                 Model is ISupportUserEQ ? this.InitFromInputProcessingLine(
                             (signalProcessingLine, globalIndex, isVisible, size) =>
                                 new EqualizerComponentWrapper(signalProcessingLine.UserEQ, globalIndex, isVisible, size)
                                 {
-                                    ItemsToSelect = signalProcessingLine.Speaker.Ways.Merge(signalProcessingLine),
+                                    ItemsToSelect = signalProcessingLine.Speaker.Ways.Merge<object>(signalProcessingLine),
                                     Groupables = signalProcessingLine.Speaker.Groupables
                                 })
                             : (IEnumerable<EqualizerComponentWrapper>)new List<EqualizerComponentWrapper>();
@@ -468,7 +469,7 @@ namespace DalroVio.Audio.Models.Flexa
 
             // Only source-selector processing lines get meters, each with size 1 and its meter's
             // own visibility.
-            var inpMeterWrappers = inputSource.ProcessingLines.OfType<SourceSelectorSignalProcessingLine>().SelectWhere(item => new MeterComponentWrapper(item.Meter, item.GlobalIndex,
+            var inpMeterWrappers = inputSource.ProcessingLines.OfType<SourceSelectorSignalProcessingLine>().Select(item => new MeterComponentWrapper(item.Meter, item.GlobalIndex,
                 item.Meter.IsVisible,
                 1));
 

@@ -17,6 +17,7 @@ using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Models.Flexa.Blocks;
 using DalroVio.Collections.Threading;
 using DalroVio.Entities;
+using DalroVio.Audio.Common.Flexa.Enums;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;
@@ -334,6 +335,42 @@ namespace DalroVio.Audio.Models.Flexa
         public bool IsInError => LinkState == LinkState.Disconnected || (m_amplifierBlock?.GenericHwFault.RemoteState ?? false);
 
         /// <summary>
+        /// The device's generic hardware-fault flag (the events plug-in observes it).
+        /// </summary>
+        public RemoteComponent<bool> GenericHwFault => m_amplifierBlock?.GenericHwFault;
+
+        private bool m_pauseCommandSend;
+
+        /// <summary>
+        /// Set while a bulk load (speaker presets) runs: the periodic blocks (CRC polling) send
+        /// nothing, and a speaker-preset load requires it. Clearing it records the time, so those
+        /// blocks wait a little longer before polling again.
+        /// </summary>
+        public bool PauseCommandSend
+        {
+            get => m_pauseCommandSend;
+            set
+            {
+                if (m_pauseCommandSend == value)
+                    return;
+                if (!value)
+                    LastStopPauseCommand = DateTime.UtcNow;
+                m_pauseCommandSend = value;
+                OnPropertyChanged(nameof(PauseCommandSend));
+            }
+        }
+
+        /// <summary>
+        /// When <see cref="PauseCommandSend"/> was last cleared (UTC).
+        /// </summary>
+        public DateTime LastStopPauseCommand { get; private set; }
+
+        /// <summary>
+        /// Set once the out-of-flows condition has been notified, cleared when the zones change.
+        /// </summary>
+        private bool m_outOfFlowsAlreadyNotified;
+
+        /// <summary>
         /// Commands are retried once, the firmware loads of the Dante module never.
         /// </summary>
         public int GetCommandRetries(Command command)
@@ -343,7 +380,7 @@ namespace DalroVio.Audio.Models.Flexa
 
         FirmwareVersion IFirmwareVersionsAwareComponentContainer.FirmwareVersion
         {
-            get { return FirmwareVersion.TryParse(base.FirmwareVersion, out var version) ? version : null; }
+            get { return DalroVio.Entities.Firmware.FirmwareVersion.TryParse(base.FirmwareVersion, out var version) ? version : null; }
         }
 
         /// <summary>
@@ -458,7 +495,9 @@ namespace DalroVio.Audio.Models.Flexa
 
         public RemoteComponent<bool> DanteAes67Enable => Dante?.CurrentAes67Status;
 
-        public IReadOnlyList<IDanteRoute> DanteOuts => InputSource?.DanteOuts;
+        public IReadOnlyList<DanteRoute> DanteOuts => InputSource?.DanteOuts;
+
+        IReadOnlyList<IDanteRoute> DalroVio.Audio.Common._Amplifier.Interfaces.IProvideDanteOuts.DanteOuts => DanteOuts;
 
         public Enable SilentMode => m_amplifierBlock?.General?.SilentMode;
 
@@ -496,21 +535,30 @@ namespace DalroVio.Audio.Models.Flexa
         /// <summary>
         /// The source each input line plays now.
         /// </summary>
-        public IEnumerable<SignalSourceWrapper> ActiveSources => GetSourceSelectors()
-            .Where(x => x.ActiveSource != null)
-            .Select(x => new SignalSourceWrapper(x.GlobalIndexForUser.ToString(), x.GlobalIndexForUser, x.ActiveSource, null, x.ActiveSource.VRms));
+        public IEnumerable<SignalSourceWrapper> ActiveSources => sourceSelectorLines()
+            .Where(x => x.SourceSelector.ActiveSource != null)
+            .Select(x => new SignalSourceWrapper((x.GlobalIndex + 1).ToString(), x.GlobalIndex + 1, x.SourceSelector.ActiveSource, null, x.SourceSelector.ActiveSource.VRms));
 
         /// <summary>
-        /// The sources the input lines fall back on.
+        /// The sources the input lines fall back on (the selector's sources other than the active one).
         /// </summary>
-        public IEnumerable<SignalSourceWrapper> BackupSources => GetSourceSelectors()
-            .SelectMany(x => x.Sources.Where(s => s != null && !ReferenceEquals(s, x.ActiveSource))
-                .Select(s => new SignalSourceWrapper(x.GlobalIndexForUser.ToString(), x.GlobalIndexForUser, s, null, s.VRms)));
+        public IEnumerable<SignalSourceWrapper> BackupSources => sourceSelectorLines()
+            .SelectMany(x => x.SourceSelector.Sources.Select(s => s?.Source?.EditableState)
+                .Where(s => s != null && !ReferenceEquals(s, x.SourceSelector.ActiveSource))
+                .Select(s => new SignalSourceWrapper((x.GlobalIndex + 1).ToString(), x.GlobalIndex + 1, s, null, s.VRms)));
+
+        /// <summary>
+        /// The input lines that select their source (each with its selector).
+        /// </summary>
+        private IEnumerable<SourceSelectorSignalProcessingLine> sourceSelectorLines() =>
+            InputSource?.ProcessingLines.OfType<SourceSelectorSignalProcessingLine>().Where(x => x.SourceSelector != null)
+            ?? Enumerable.Empty<SourceSelectorSignalProcessingLine>();
 
         public bool TryGetSignalSource(int inputIndex, string physicalDescription, out ISignalSource source)
         {
-            source = GetSourceSelectors().FirstOrDefault(x => x.GlobalIndex == inputIndex)?.Sources
-                .FirstOrDefault(x => x != null && (physicalDescription == null || ((IComponentContainer)x).Description == physicalDescription));
+            source = sourceSelectorLines().FirstOrDefault(x => x.GlobalIndex == inputIndex)?.SourceSelector.Sources
+                .Select(x => x?.Source?.EditableState)
+                .FirstOrDefault(x => x != null && (physicalDescription == null || x.Description == physicalDescription));
             return source != null;
         }
 
@@ -537,35 +585,36 @@ namespace DalroVio.Audio.Models.Flexa
                 return false;
 
             var b = new bx { replacementData = replacementData };
-            var settings = new Helpers.NetworkApplyHelper.NetworkSettings();
+            NetInterfaceSettings eth = null, dante0 = null, dante1 = null;
+            int? portMode = null;
 
             if (Networking != null)
             {
-                if (!TryGetNetInterfaceSettings(Networking.Eth0, out var eth, ref b))
+                if (!TryGetNetInterfaceSettings(Networking.Eth0, out var ethSettings, ref b))
                     return false;
-                settings.Eth = eth;
+                eth = ethSettings;
             }
 
             var dante = Dante;
             if (dante != null)
             {
-                if (TryGetReplacementValue(dante.NetworkConfiguration.CurrentPortConfiguration, out int portMode, ref b))
-                    settings.PortMode = portMode;
-                if (dante.NetworkConfiguration.Dante0 != null && TryGetNetInterfaceSettings(dante.NetworkConfiguration.Dante0, out var dante0, ref b))
-                    settings.Dante0 = dante0;
-                if (dante.NetworkConfiguration.Dante1 != null && TryGetNetInterfaceSettings(dante.NetworkConfiguration.Dante1, out var dante1, ref b))
-                    settings.Dante1 = dante1;
+                if (TryGetReplacementValue(dante.NetworkConfiguration.CurrentPortConfiguration, out int mode, ref b))
+                    portMode = mode;
+                if (dante.NetworkConfiguration.Dante0 != null && TryGetNetInterfaceSettings(dante.NetworkConfiguration.Dante0, out var dante0Settings, ref b))
+                    dante0 = dante0Settings;
+                if (dante.NetworkConfiguration.Dante1 != null && TryGetNetInterfaceSettings(dante.NetworkConfiguration.Dante1, out var dante1Settings, ref b))
+                    dante1 = dante1Settings;
 
-                var danteSettings = new Helpers.NetworkApplyHelper.DanteSettings();
-                if (TryGetReplacementValue(dante.Name, out string name, ref b))
-                    danteSettings.Name = name;
-                if (TryGetReplacementValue(dante.Latency, out int latency, ref b))
-                    danteSettings.Latency = latency;
-                if (TryGetReplacementValue(dante.CurrentSampleRate, out int sampleRate, ref b))
-                    danteSettings.SampleRate = sampleRate;
+                var danteSettings = new Helpers.NetworkApplyHelper.DanteSettings
+                {
+                    Name = TryGetReplacementValue(dante.Name, out string name, ref b) ? name : null,
+                    Latency = TryGetReplacementValue(dante.Latency, out int latency, ref b) ? latency : null,
+                    SampleRate = TryGetReplacementValue(dante.CurrentSampleRate, out int sampleRate, ref b) ? sampleRate : null,
+                };
                 Helpers.NetworkApplyHelper.ApplyDanteSettings(dante, danteSettings, BeginBusy, EndBusy);
             }
 
+            var settings = new Helpers.NetworkApplyHelper.NetworkSettings { Eth = eth, PortMode = portMode, Dante0 = dante0, Dante1 = dante1 };
             return Helpers.NetworkApplyHelper.ApplyNetworkSettings(this, settings, BeginBusy, EndBusy);
         }
 

@@ -246,8 +246,8 @@ public abstract partial class Flexa
                         // The line-out level is added in dBu and converted back to linear, so the
                         // meter shows the level after the line-out setting; with l = 6 a reading
                         // of 1 V becomes about 2 V.
-                        peak = (peak.LinearVToDbu() + l).DbuVToLinear();
-                        rms = (rms.LinearVToDbu() + l).DbuVToLinear();
+                        peak = ConversionHelper.DbuVToLinear(ConversionHelper.LinearVToDbu(peak) + l);
+                        rms = ConversionHelper.DbuVToLinear(ConversionHelper.LinearVToDbu(rms) + l);
                     }
                 }
 

@@ -7,6 +7,7 @@ using DalroVio.Entities.Grouping;
 using DalroVio.Extensions;
 using System.Collections.Generic;
 using System.Linq;
+using DalroVio.Audio.Common.Wrappers;
 
 namespace DalroVio.Audio.Models.Flexa
 {
@@ -198,7 +199,6 @@ namespace DalroVio.Audio.Models.Flexa
                                                         item.ItemToSelect = signalProcessingLine.Speaker;
                                                         item.ItemsToSelect = signalProcessingLine.Speaker.Ways;
                                                         item.Groupables = signalProcessingLine.Speaker.Groupables;
-                                                        item.Zones = signalProcessingLine.Zones;
                                                         return item;
                                                     });
 
@@ -268,7 +268,7 @@ namespace DalroVio.Audio.Models.Flexa
             // Links are matched by GlobalIndex, not by reference, so every link fed by the
             // generator input follows the on/off state.
             foreach (var signalLink in AmplifierBlock.InputMatrix.Blocks.OfType<SignalLink>().
-                Where(x => x.InputSginal.GlobalIndex == signalGeneratorMatrixSignalInput.GlobalIndex))
+                Where(x => x.InputSginal.GlobalIndex == ((DalroVio.Entities.ISupportGlobalIndex)signalGeneratorMatrixSignalInput).GlobalIndex))
             {
                 if (active)
                 {

@@ -59,6 +59,11 @@ namespace DalroVio.Audio.Models.Flexa
 
         public override IDeviceFamily DeviceFamily => new FlexaModelFamily();
 
+        /// <summary>
+        /// The manufacturer id of the model's device family (speaker presets and snapshots carry it).
+        /// </summary>
+        public string ManufacturerId => DeviceFamily.ManufacturerId;
+
         #endregion
 
         #region Channels and limits
@@ -70,6 +75,21 @@ namespace DalroVio.Audio.Models.Flexa
         public virtual int NumberOfNetworkPorts => 1;
 
         public virtual int NumberOfDanteOuts => 0;
+
+        /// <summary>
+        /// The power modules the energy save of the model drives (one unless a model says more).
+        /// </summary>
+        public virtual int NumberOfEnergySaveModules => 1;
+
+        /// <summary>
+        /// Whether the system test mutes whole speakers (true) or single ways (false).
+        /// </summary>
+        public virtual bool TestSystemBySpeaker => false;
+
+        /// <summary>
+        /// The network port mode a device of this model starts in; models with split ports override it.
+        /// </summary>
+        public virtual string GetDefaultPortMode() => "Switched";
 
         /// <summary>
         /// Impedance (ohm) above which a load counts as high-impedance (open).

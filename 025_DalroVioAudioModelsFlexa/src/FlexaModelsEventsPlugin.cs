@@ -20,6 +20,8 @@ using DalroVio.Events;
 using DalroVio.Events.Declarations;
 using DalroVio.Plugins;
 using DalroVio.Xml.Serialization;
+using Armonia.Common.Events;
+using Armonia.Common.Events.Localization;
 
 namespace DalroVio.Audio.Models.Flexa
 {

@@ -25,6 +25,7 @@ using DalroVio.Diagnostics.Logging;
 using DalroVio.Entities;
 using DalroVio.Entities.Interfaces;
 using DalroVio.IO;
+using DalroVio.Audio.Windows;
 
 namespace DalroVio.Audio.Models.Flexa
 {

@@ -10,6 +10,7 @@ using DalroVio.Audio.Entities.InstallSys;
 using DalroVio.Audio.Entities.Presets;
 using DalroVio.Audio.Entities.SpeakerMates;
 using DalroVio.Audio.Windows.Speakers;
+using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Entities.Wrappers;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;
@@ -41,6 +42,8 @@ using Commands_GetSpeakerPresetListCommand = DalroVio.Audio.Common.Flexa.Command
 using Commands_HeartbeatCommand = DalroVio.Audio.Common.Flexa.Commands.HeartbeatCommand;
 using Commands_SetLockSpeakerPresetCommand = DalroVio.Audio.Common.Flexa.Commands.SetLockSpeakerPresetCommand;
 using Operations_GetSpeakerPresetListOperation = DalroVio.Audio.Common.Flexa.Operations.GetSpeakerPresetListOperation;
+using DalroVio.Audio.Windows.Status;
+using Path = System.IO.Path;
 
 namespace DalroVio.Audio.Models.Flexa
 {
@@ -192,7 +195,7 @@ namespace DalroVio.Audio.Models.Flexa
                 // The preset type always comes from the library item, whatever the file contained.
                 // It fails if the item's data has no PresetType entry, and that failure is
                 // reported as an upload error.
-                values["PresetType"] = speakerPreset.Data.SpeakerPreset["PresetType"];
+                values["PresetType"] = speakerPreset.Data["PresetType"];
                 var fileName = Path.GetFileName(path);
                 // The rewritten file keeps its original name but goes into a unique temp folder,
                 // so the source file is never overwritten.
@@ -426,7 +429,7 @@ namespace DalroVio.Audio.Models.Flexa
                 preset = m_SpeakerPresetList.FirstOrDefault(x => string.Equals(x.IndexName, indexName, StringComparison.CurrentCultureIgnoreCase));
             }
 
-            this.InvokeCommandSynchronous(new Commands_SetLockSpeakerPresetCommand(preset != null ? preset.IndexName : indexName, password),
+            this.InvokeCommandSynchronous(new Commands_SetLockSpeakerPresetCommand(preset != null ? preset.IndexName : indexName, password, false),
                 out Operation operation);
 
             // The password counts as correct only when the device answers with an accept. Any
@@ -766,7 +769,7 @@ namespace DalroVio.Audio.Models.Flexa
                             if (discoveryResultChannel.Error != null)
                             {
                                 LogManager.WriteError(
-                                    $"{this.GetLogInfos()}: Error scanning SpeakerMates '{((SpeakerMateResponse)discoveryResultChannel)?.Error?.ToString() ?? "Invalid discovery response"}'");
+                                    $"{this.GetLogInfos()}: Error scanning SpeakerMates '{discoveryResultChannel.Error?.ToString() ?? "Invalid discovery response"}'");
                                 return;
                             }
 
@@ -788,21 +791,18 @@ namespace DalroVio.Audio.Models.Flexa
                                 if (discoveryItem.Error != null)
                                 {
                                     LogManager.WriteError(
-                                        $"{this.GetLogInfos()}: Error scanning SpeakerMate '{(string)discoveryItem.Error}'");
+                                        $"{this.GetLogInfos()}: Error scanning SpeakerMate '{discoveryItem.Error?.ToString()}'");
                                     continue;
                                 }
 
                                 // Convert the info into flexa speaker mate
-                                SpeakerMate speakerMate = new(way, discoveryItem)
-                                {
-                                    FirmwareUpdateStatus = FirmwareUpdateStatusEnum.NotPossible
-                                };
+                                SpeakerMate speakerMate = new(way, discoveryItem);
 
                                 // Initialize it (so discovery and init it's a single step)
                                 if (!await speakerMate.Initialize(token))
                                 {
                                     LogManager.WriteError(
-                                        $"{this.GetLogInfos()}: SpeakerMate {speakerMate.GetLogInfos()} could not be initialized");
+                                        $"{this.GetLogInfos()}: SpeakerMate {speakerMate} could not be initialized");
                                     hasFailures = true;
                                 }
                                 else
@@ -811,7 +811,7 @@ namespace DalroVio.Audio.Models.Flexa
                                     succeededMates++;
                                     discovered.Add(speakerMate);
                                     onProgress?.Invoke(SpeakerMateDiscoveryPhase.Identified,
-                                        discoveryItem.Channel,
+                                        (int)discoveryResultChannel.Channel,
                                         discoveryItem.Id,
                                         succeededMates,
                                         totalCandidateMates);

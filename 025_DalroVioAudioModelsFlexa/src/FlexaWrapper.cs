@@ -133,7 +133,7 @@ namespace DalroVio.Audio.Models.Flexa
             bool withUserEq = model is ISupportUserEQ;
             InputProcessing = new InputProcessing("InputProcessing", null, this) { ActiveInputLines = outputs };
             for (int i = 0; i < outputs; i++)
-                InputProcessing.AddBlock(new InputProcessingLine("InputProcessingLine" + i, null, InputProcessing, i, EqConstants.INPUT_EQ_FILTERS_PER_LAYER, withUserEq));
+                InputProcessing.AddBlock(new InputProcessingLine("InputProcessingLine" + i, null, InputProcessing, i, EqConstants.MAX_INPUT_EQ_FILTERS_PER_LAYER, withUserEq));
             AddBlock(InputProcessing);
 
             PreOutputProcessing = new PreOutputProcess("PreOutputProcessing", null, this);
@@ -145,7 +145,7 @@ namespace DalroVio.Audio.Models.Flexa
             {
                 var way = new Way("Way" + i, null, this) { GlobalIndex = i };
                 if (model is ISupportDynamicEq)
-                    way.SetDynamicEq(new DynamicEQ(nameof(Way.DynamicEq), way));
+                    way.SetDynamicEq(new DynamicEQ(nameof(Way.DynamicEq), way, EqConstants.MAX_DYNAMIC_EQ_FILTERS));
                 Ways.Add(way);
                 AddBlock(way);
             }
@@ -160,10 +160,10 @@ namespace DalroVio.Audio.Models.Flexa
             Digi = new Digi("Digi", this);
             AddBlock(Digi);
 
-            General = new General("General", (model as Interfaces.ISupportEnergySave)?.NumberOfEnergySaveModules ?? 0, null, this);
+            General = new General("General", model.NumberOfEnergySaveModules, null, this);
             AddBlock(General);
 
-            int gpiCount = (model as ISupportGPI)?.NumberOfGpi ?? 0;
+            int gpiCount = (model as DalroVio.Audio.Entities.GPI.ISupportGpi)?.NumberOfGpi ?? 0;
             if (gpiCount > 0)
             {
                 GpisConfig = model is ISupportAdvancedGpi

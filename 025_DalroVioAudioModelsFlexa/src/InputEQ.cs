@@ -27,6 +27,8 @@ using Component = DalroVio.Entities.Components.Base.Component<double>;
 using Equalizer = DalroVio.Audio.Common.Equalizers.Equalizer;
 using DalroVio.Audio.Common.Components;
 
+using ILayer = DalroVio.Audio.Common.Equalizers.Interfaces.ILayer;
+using IComponent = DalroVio.Entities.Components.IComponent;
 namespace DalroVio.Audio.Models.Flexa
 {
     /// <summary>

@@ -17,7 +17,8 @@ namespace DalroVio.Audio.Models.Flexa
     /// input equalizers and the zone details of the speaker. Groups and zones act on the speaker
     /// through this line, so it is the speaker's groupable and zoneable.
     /// </summary>
-    public class InputProcessingLine : SignalProcessingLine, IGroupable, IZoneable, IHaveRootEntity<Flexa>
+    public class InputProcessingLine : SignalProcessingLine, IGroupable, IZoneable, IHaveRootEntity<Flexa>,
+        DalroVio.Audio.Common.Interfaces.IProvideOverallMute, DalroVio.Entities.Interfaces.IProvideOverallDelay, DalroVio.Entities.Interfaces.IProvideOverallPolarity
     {
         #region Constructors
 
@@ -196,6 +197,22 @@ namespace DalroVio.Audio.Models.Flexa
         public bool OverallGroupMute
         {
             get { return ZoneDetails?.Mute?.Mute.EditableState ?? false; }
+        }
+
+        /// <summary>
+        /// No zone or group of a Flexa line adds delay.
+        /// </summary>
+        public double OverallGroupDelay
+        {
+            get { return 0.0; }
+        }
+
+        /// <summary>
+        /// No zone or group of a Flexa line inverts the polarity.
+        /// </summary>
+        public bool OverallGroupPolarity
+        {
+            get { return false; }
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using DalroVio.Audio.Common.Components;
 using DalroVio.Audio.Common.Equalizers;
+using DalroVio.Audio.Common.Extensions;
 using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Equalizers.PointGenerators;
@@ -538,7 +539,7 @@ namespace DalroVio.Audio.Models.Flexa
 
         void SendLockConfig(bool value)
         {
-            InvokeCommand(new SetLockConfigCommand(LockingOperation.Set, GetBlockPath(), LockingState.EditableLocking, LockingState.GetValidCode(), null, null));
+            InvokeCommand(new SetLockConfigCommand(LockingOperation.Set, GetBlockPath(), LockingState.EditableLocking, this.GetValidCode(), null, null));
         }
     }
 }

@@ -3,6 +3,7 @@ using DalroVio.Audio.Common;
 using DalroVio.Audio.Models.Flexa.Blocks;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
+using DalroVio.Audio.Common.Components;
 
 namespace DalroVio.Audio.Models.Flexa
 {

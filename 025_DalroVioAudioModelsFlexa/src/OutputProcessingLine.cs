@@ -81,7 +81,7 @@ namespace DalroVio.Audio.Models.Flexa
 				new global::DalroVio.Audio.Components.Details.NumericalChangeableStateDetails(0.0, 0.0, 30.0, 0.0001, 0.5, global::DalroVio.Globalization.UnitMeasure.Second)
 			},
 			{
-				global::DalroVio.Audio.Entities.Blocks.LimiterProcessingBlock.StateDetailsEnum.Position,
+				global::DalroVio.Audio.Common.LimiterProcessingBlock.StateDetailsEnum.Position,
 				new global::DalroVio.Audio.Components.Details.DiscreteStateDetails(0, 0, 10)
 			},
 			{

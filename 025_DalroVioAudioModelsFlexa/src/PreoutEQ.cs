@@ -2,6 +2,7 @@ using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Commands;
 using DalroVio.Audio.Common.Components;
 using DalroVio.Audio.Common.Equalizers;
+using DalroVio.Audio.Common.Extensions;
 using DalroVio.Audio.Common.Equalizers.Filters;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Equalizers.PointGenerators;
@@ -21,6 +22,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 
+using IComponent = DalroVio.Entities.Components.IComponent;
 namespace DalroVio.Audio.Models.Flexa
 {
     public class PreoutEQ : BiquadEqualizer, IPreoutputEqualizer, ISupportLockProcessArea, ISupportCustomImport, ISupportBaseStatusValidation
@@ -364,7 +366,7 @@ namespace DalroVio.Audio.Models.Flexa
                    LockingOperation.NewGlobal,
                    GetBlockPath(),
                    LockingState.EditableLocking,
-                   LockingState.GetValidCode()));
+                   this.GetValidCode()));
         }
     }
 }

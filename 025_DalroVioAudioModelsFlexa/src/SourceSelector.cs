@@ -23,7 +23,7 @@ using DalroVio.Globalization;
 
 namespace DalroVio.Audio.Models.Flexa;
 
-public class SourceSelector : LockableBlockBase, ISourceSelector
+public partial class SourceSelector : LockableBlockBase, ISourceSelector
 {
     #region Definitions
 

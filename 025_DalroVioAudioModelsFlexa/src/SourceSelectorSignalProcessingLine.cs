@@ -15,6 +15,7 @@ using DalroVio.Entities;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Interfaces;
 using DalroVio.Globalization;
+using IComponent = DalroVio.Entities.Components.IComponent;
 
 namespace DalroVio.Audio.Models.Flexa 
 {
@@ -48,6 +49,32 @@ namespace DalroVio.Audio.Models.Flexa
 
         public SourceSelector SourceSelector { get; private set; }
 
+        /// <summary>
+        /// The level meter of the line: the RMS level of the source it plays.
+        /// </summary>
+        public Components.FlexaMeter Meter { get; private set; }
+
+        private ISignalSource m_meteredSource;
+
+        private void SourceSelector_ActiveSourceChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName != nameof(SourceSelector.ActiveSource))
+                return;
+
+            if (m_meteredSource?.VRms != null)
+                m_meteredSource.VRms.PropertyChanged -= ActiveSourceLevel_PropertyChanged;
+            m_meteredSource = SourceSelector.ActiveSource;
+            if (m_meteredSource?.VRms != null)
+                m_meteredSource.VRms.PropertyChanged += ActiveSourceLevel_PropertyChanged;
+            Meter.UpdateRemoteState(m_meteredSource?.VRms?.RemoteState ?? Meter.StateDetails.Default);
+        }
+
+        private void ActiveSourceLevel_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(Meter.RemoteState) && m_meteredSource?.VRms != null)
+                Meter.UpdateRemoteState(m_meteredSource.VRms.RemoteState);
+        }
+
         public SourceSelectorSignalProcessingLine(string blockId, IComponentContainer parent, int numInput = 1, int numOutput = 1): this(blockId,null,parent,numInput,numOutput) { }
         public SourceSelectorSignalProcessingLine(string blockId, IEnumerable<IComponent> components, IComponentContainer parent, int numInput = 1, int numOutput = 1) : base(blockId, components, parent,numInput, numOutput)
         {
@@ -59,6 +86,12 @@ namespace DalroVio.Audio.Models.Flexa
             // step afterwards.
             SourceSelector = new SourceSelector("SourceSelector", null, this){ GlobalIndex = GlobalIndex };
             AddBlock(SourceSelector);
+            Meter = new Components.FlexaMeter(this, new StateDetails<double>(-60.0), "Meter")
+            {
+                IsVisible = !(RootEntity?.Model is Interfaces.IHideInputMeterWhenSignalNotPresent)
+            };
+            AddComponent(Meter);
+            SourceSelector.PropertyChanged += SourceSelector_ActiveSourceChanged;
             
             var inputSource = this.ParentOrDefault<InputSource>();
             // Without an InputSource ancestor, construction stops here. AvailableSources stays

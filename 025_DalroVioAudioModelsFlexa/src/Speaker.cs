@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using DalroVio.Audio.Common;
+using DalroVio.Audio.Common.Components;
 using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
@@ -33,12 +34,24 @@ namespace DalroVio.Audio.Models.Flexa
             SpeakerDescription = AddText(nameof(SpeakerDescription));
             PresetType = AddText(nameof(PresetType));
             SpeakerNote = AddText(nameof(SpeakerNote));
+            SpeakerNameUser = new StringComponent(this, new StateDetails<string>(string.Empty),
+                value => InvokeCommand(new DalroVio.Audio.Common.Commands.SetStringValue(value, GetBlockPath() + ".SpeakerNameUser")), null, nameof(SpeakerNameUser));
+
+            SignalPresence = new RemoteComponent<bool>(this, new StateDetails<bool>(false), nameof(SignalPresence));
+            AddComponent(SignalPresence);
 
             SpeakerType = new EditableComponent<SpeakerModelType>(this, new StateDetails<SpeakerModelType>(default(SpeakerModelType)))
             {
                 Name = nameof(SpeakerType)
             };
             AddComponent(SpeakerType);
+
+            // Models with the speaker raised-cosine equalizer give each speaker its own.
+            if (RootEntity?.Model is IEntityModel model && FlexaPlugin.SupportsSpkRaisedCosine(model))
+            {
+                RaisedCosineEqualizer = new Blocks.SpkRaised.SpeakerRaisedCosineEqualizer("RaisedCosineEqualizer", this);
+                AddBlock(RaisedCosineEqualizer);
+            }
         }
 
         private EditableComponent<string> AddText(string name)
@@ -77,6 +90,21 @@ namespace DalroVio.Audio.Models.Flexa
         public EditableComponent<SpeakerModelType> SpeakerType { get; }
 
         /// <summary>
+        /// The name the user gives the speaker (the title of its equalizer layers).
+        /// </summary>
+        public StringComponent SpeakerNameUser { get; }
+
+        /// <summary>
+        /// True while one of the ways of the speaker has signal (the meters set it).
+        /// </summary>
+        public RemoteComponent<bool> SignalPresence { get; }
+
+        /// <summary>
+        /// The speaker's raised-cosine equalizer; null on models without it.
+        /// </summary>
+        public Blocks.SpkRaised.SpeakerRaisedCosineEqualizer RaisedCosineEqualizer { get; }
+
+        /// <summary>
         /// The snap information the loaded preset carries; replaced under its own lock.
         /// </summary>
         public List<SpeakerSnapInfo> SpeakerSnapInfos { get; }
@@ -97,6 +125,14 @@ namespace DalroVio.Audio.Models.Flexa
         private FlexaWrapper AmplifierBlock
         {
             get { return (Parent as BlockBase)?.Parent as FlexaWrapper; }
+        }
+
+        /// <summary>
+        /// The input processing line of the speaker (same index).
+        /// </summary>
+        public int Index
+        {
+            get { return GlobalIndex; }
         }
 
         /// <summary>

@@ -23,13 +23,14 @@ using System.Threading.Tasks;
 using DalroVio.Audio.Windows.Speakers;
 using DalroVio.WebSDK.SpeakerMate.Requests;
 using DalroVio.WebSDK.SpeakerMate.Responses;
+using DalroVio.Audio.Windows;
 
 namespace DalroVio.Audio.Models.Flexa
 {
     /// <summary>
     /// Represents a SpeakerMate backed by a Flexa amplifier
     /// </summary>
-    public class SpeakerMate : DisposablePropertyChangedBase, ISpeakerMate
+    public partial class SpeakerMate : DisposablePropertyChangedBase, ISpeakerMate
     {
         #region Fields
 

@@ -10,7 +10,10 @@ namespace DalroVio.Audio.Models.Flexa
 
   using Components;
 
-  using Entities;
+  using DalroVio.Entities;
+  using DalroVio.Entities.Components;
+  using DalroVio.Audio.Entities.Status;
+  using DalroVio.Audio.Entities.Extensions;
 
   using Audio.Windows;
   using Audio.Windows.Extensions;
@@ -24,6 +27,62 @@ namespace DalroVio.Audio.Models.Flexa
   [SuppressMessage("Microsoft.Naming", "CA1724:TypeNamesShouldNotMatchNamespaces", Justification = "Naming according to sdk conventions")]
   public static class SpeakerPresetHelper
   {
+    /// <summary>
+    /// Fits the filters of a preset's layer status onto the filters the equalizer has: the enabled
+    /// preset filters take the first slots, then the disabled ones; a slot the preset leaves empty
+    /// gets the default status of the equalizer's filter, and preset filters beyond the slots are
+    /// dropped. The slots are "filters.N" from <paramref name="firstParamFilterId"/> on.
+    /// </summary>
+    public static void PrioritizeEnabledFiltersOrAddDefaultIfMissing(BaseStatus layerStatus, List<DalroVio.Audio.Common.Equalizers.Filter> definedFilters,
+      List<string> filtersFromStatus, int firstParamFilterId = 0)
+    {
+      var statuses = filtersFromStatus
+        .Select(key => layerStatus.Registry.TryGetValue(key, out var value) ? value as BaseStatus : null)
+        .Where(status => status != null)
+        .ToList();
+      foreach (var key in filtersFromStatus)
+      {
+        layerStatus.Registry.Remove(key);
+      }
+
+      var ordered = statuses.Where(isFilterEnabled).Concat(statuses.Where(x => !isFilterEnabled(x))).ToList();
+      for (int i = 0; i < definedFilters.Count; i++)
+      {
+        var key = "filters." + (firstParamFilterId + i);
+        var status = i < ordered.Count ? ordered[i] : getDefaultFilterStatus(definedFilters[i]);
+        status.Id = key;
+        if (status.Registry.ContainsKey("id"))
+        {
+          status.Registry["id"] = key;
+        }
+        layerStatus.Registry[key] = status;
+      }
+    }
+
+    private static bool isFilterEnabled(BaseStatus filterStatus)
+    {
+      return filterStatus.Registry.TryGetValue("enable", out var value) && value != null
+        && DalroVio.Extensions.ObjectExtensions.TryConvertTo(value, out bool enabled) && enabled;
+    }
+
+    /// <summary>
+    /// The status of the filter with each of its components at its default.
+    /// </summary>
+    private static BaseStatus getDefaultFilterStatus(DalroVio.Audio.Common.Equalizers.Filter filter)
+    {
+      var status = filter.GetStatus();
+      var components = filter.FindComponents<IComponent>().ToList();
+      foreach (var key in status.Registry.Keys.ToList())
+      {
+        var component = components.FirstOrDefault(c => string.Equals(c.Name, key, StringComparison.OrdinalIgnoreCase));
+        if (component != null)
+        {
+          status.Registry[key] = component.StateDetails.Default;
+        }
+      }
+      return status;
+    }
+
     /// <summary>
     /// One reset tree per model type, built on first use and reused afterwards. Not synchronized,
     /// so concurrent first loads may build it twice.
@@ -78,7 +137,7 @@ namespace DalroVio.Audio.Models.Flexa
     }
 
     public static bool LoadSpeakerPreset(Dictionary<string, string> speakerPreset, Flexa flexa,
-      AudioSystemStatusEntity audioSystemStatusEntry, int wayIndex, bool resetAdvEq, Entities.BaseStatus wayStatus,
+      AudioSystemStatusEntity audioSystemStatusEntry, int wayIndex, bool resetAdvEq, DalroVio.Entities.BaseStatus wayStatus,
       IEnumerable<SpeakerSnapInfo> snapInfoFromPreset = null, bool persistMute = false)
     {
       // Checked before the try, so this exception reaches the caller instead of being turned into
@@ -158,7 +217,7 @@ namespace DalroVio.Audio.Models.Flexa
             }
             var resetEqStatus = m_cachedAudioSystemStatusEntities[flexaModel.GetType()];
             flexa.InputProcessing.ProcessingLines[speaker.Index].SetStatusTree(resetEqStatus, false,
-              StatusOperation.SetUserCache);
+              operation: StatusOperation.SetUserCache);
         }
         
 

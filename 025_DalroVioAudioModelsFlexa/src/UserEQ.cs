@@ -16,6 +16,7 @@ using DalroVio.Entities;
 using DalroVio.Entities.Components;
 
 using DalroVio.Entities.Components.Generic;
+using DalroVio.Entities.Components.Base;
 
 using DalroVio.Globalization;
 
@@ -35,6 +36,7 @@ using System.Linq;
 
 
 
+using ILayer = DalroVio.Audio.Common.Equalizers.Interfaces.ILayer;
 namespace DalroVio.Audio.Models.Flexa
 {
     /// <summary>
@@ -78,9 +80,9 @@ namespace DalroVio.Audio.Models.Flexa
         /// </summary>
         private void speaker_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(Ways))
+            if (e.PropertyName == nameof(Speaker.Ways))
             {
-                OnPropertyChanged(nameof(Ways));
+                OnPropertyChanged(nameof(Speaker.Ways));
             }
         }
         

@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DalroVio.Audio.Entities.SpeakerMates;
+using DalroVio.Collections.ObjectModel;
+using DalroVio.Collections.Threading;
+using DalroVio.Extensions;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Common.Interfaces;
@@ -24,7 +28,7 @@ namespace DalroVio.Audio.Models.Flexa
     /// A way can be bridged with the next one: the master then drives both channels and the
     /// slave is hidden.
     /// </summary>
-    public class Way : OutputProcessingLine, ISpeakerable, IProvideImpedence
+    public class Way : OutputProcessingLine, ISpeakerable, IProvideImpedence, DalroVio.Entities.Interfaces.IProvideOverallMute
     {
         #region Fields
 
@@ -79,13 +83,13 @@ namespace DalroVio.Audio.Models.Flexa
         public RemoteComponent<bool> IsAutosetuppable { get; private set; }
 
         // What the device declares for this channel.
-        public RemoteComponent<bool> SupportsDamping { get; private set; }
+        public RemoteableComponent<bool> SupportsDamping { get; private set; }
         public RemoteComponent<bool> SupportsCurrentLimiter { get; private set; }
         public RemoteComponent<bool> SupportsTruePowerLimiter { get; private set; }
         public RemoteComponent<bool> SupportsDiagnostic { get; private set; }
         public RemoteComponent<bool> SupportsLiveImpedance { get; private set; }
         public RemoteComponent<bool> SupportsClipLimiter { get; private set; }
-        public RemoteComponent<bool> SupportsNominalImpedanceDetection { get; private set; }
+        public RemoteableComponent<bool> SupportsNominalImpedanceDetection { get; private set; }
         public RemoteComponent<bool> SupportsVPeakLimiter { get; private set; }
         public RemoteComponent<bool> SupportsVRmsLimiter { get; private set; }
         public RemoteComponent<bool> SupportsLoadMonitor { get; private set; }
@@ -198,21 +202,39 @@ namespace DalroVio.Audio.Models.Flexa
         /// <summary>
         /// The speaker ways linked to this way (none while the way is not assigned in the system).
         /// </summary>
-        public IEnumerable<ISpeakerWay> LinkedSpeakerWays
-        {
-            get
-            {
-                if (m_linkedSpeakerWay != null)
-                    yield return m_linkedSpeakerWay;
-            }
-        }
+        public IReadOnlyObservableCollection<ISpeakerWay> LinkedSpeakerWays => m_readOnlyLinkedSpeakerWays ??= m_linkedSpeakerWays.AsReadOnlyObservable();
+
+        private readonly ThreadSafeObservableCollection<ISpeakerWay> m_linkedSpeakerWays = new ThreadSafeObservableCollection<ISpeakerWay>();
+        private SimpleReadOnlyObservableCollection<ISpeakerWay> m_readOnlyLinkedSpeakerWays;
+
+        private readonly ThreadSafeObservableCollection<ISpeakerMate> m_speakerMates = new ThreadSafeObservableCollection<ISpeakerMate>();
+        private SimpleReadOnlyObservableCollection<ISpeakerMate> m_readOnlySpeakerMates;
 
         /// <summary>
         /// The speaker modules mounted on the speaker of this way.
         /// </summary>
-        public IList<ISpeakerMate> SpeakerMates { get; } = new List<ISpeakerMate>();
+        public IReadOnlyObservableCollection<ISpeakerMate> SpeakerMates => m_readOnlySpeakerMates ??= m_speakerMates.AsReadOnlyObservable();
+
+        /// <summary>
+        /// Forgets (and disposes) the speaker modules found on this way.
+        /// </summary>
+        public void ClearSpeakerMates()
+        {
+            var mates = m_speakerMates.ToList();
+            m_speakerMates.Clear();
+            foreach (var mate in mates)
+                (mate as IDisposable)?.Dispose();
+        }
 
         #endregion
+
+        /// <summary>
+        /// The way is muted by its speaker's line: the line mute or its zone's.
+        /// </summary>
+        public bool OverallGroupMute
+        {
+            get { return Speaker?.InputProcessingLine?.OverallMute ?? false; }
+        }
 
         #region IProvideImpedence
 
@@ -280,6 +302,9 @@ namespace DalroVio.Audio.Models.Flexa
                     return;
 
                 m_linkedSpeakerWay = value;
+                m_linkedSpeakerWays.Clear();
+                if (value != null)
+                    m_linkedSpeakerWays.Add(value);
                 IsAssigned = value != null;
                 OnPropertyChanged(nameof(LinkedSpeakerWay));
                 OnPropertyChanged(nameof(LinkedSpeakeableCount));
@@ -307,7 +332,7 @@ namespace DalroVio.Audio.Models.Flexa
         {
             base.InnerInitialize();
 
-            State = new WayStateComponent(this, new StateDetails<WayState>(WayState.On), SendState, nameof(State));
+            State = new WayStateComponent(this, new StateDetails<WayState>(WayState.Visible), SendState, nameof(State));
             AddComponent(State);
 
             IsBridgeEnabled = new RemoteableComponent.WithCommand<bool>(this, new StateDetails<bool>(false), SendBridgeEnabled, nameof(IsBridgeEnabled));
@@ -339,9 +364,10 @@ namespace DalroVio.Audio.Models.Flexa
             SupportsLoadMonitor = AddFlag(nameof(SupportsLoadMonitor));
         }
 
-        private RemoteComponent<bool> AddFlag(string name)
+        private RemoteableComponent<bool> AddFlag(string name)
         {
-            var component = new RemoteComponent<bool>(this, new StateDetails<bool>(false), name);
+            // Remoteable, so callers may read the flag's editable state as well as its remote state.
+            var component = new RemoteableComponent<bool>(this, new StateDetails<bool>(false), name);
             AddComponent(component);
             return component;
         }

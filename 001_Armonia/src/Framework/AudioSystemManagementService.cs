@@ -17,6 +17,8 @@ using DalroVio.Diagnostics.Logging;
 using DalroVio.Entities;
 using DalroVio.Extensions;
 using DalroVio.MVVM;
+using DalroVio.MVVM.SelectPathDialog;
+using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Windows.Status.Converters;
 
 using Armonia.Common.Services;
@@ -37,6 +39,7 @@ using Path = System.IO.Path;
 using Directory = System.IO.Directory;
 using File = System.IO.File;
 using LogManager = DalroVio.Diagnostics.Logging.LogManager;
+using HybridFirMissingException = DalroVio.Audio.Windows.Status.Converters.HybridFirMissingException;
 
 namespace Armonia.Framework
 {
@@ -244,7 +247,7 @@ namespace Armonia.Framework
                 // Ask user to select a file
                 if (string.IsNullOrEmpty(path))
                 {
-                    SelectedPathDialogResult l_Result = m_ShowSelectPathDialog(SelectPathDialogMode.PathMustExist, null, "Audio System file (*.paw, *.pawx)|*.pawx;*.paw");
+                    SelectedPathDialogResult l_Result = m_ShowSelectPathDialog(new SelectPathDialogOptions(SelectPathDialogMode.OpenFile) { Filter = "Audio System file (*.paw, *.pawx)|*.pawx;*.paw" });
                     if (l_Result.WasCanceled)
                     {
                         options.OnLoadCanceled?.Invoke();
@@ -298,10 +301,10 @@ namespace Armonia.Framework
                     // comparison is case-sensitive.
                     if (System.IO.Path.GetExtension(path) == ".paw")
                     {
-                        l_Success = m_FileTypeManager.TryImport("System", path, default(int?), out l_Status);
+                        l_Success = m_FileTypeManager.TryImport("System", path, out l_Status);
                     }
                     else
-                        l_Success = m_FileTypeManager.TryImport("SystemX", path, default(int?), out l_Status);
+                        l_Success = m_FileTypeManager.TryImport("SystemX", path, out l_Status);
 
                 }
                 catch (Exception ex)
@@ -317,7 +320,7 @@ namespace Armonia.Framework
                 // false take the failure branch.
                 if (l_Success == true)
                 {
-                    AudioSystem.SetStatus(l_Status);
+                    AudioSystem.SetStatus(l_Status, StatusOperation.Undefined);
                     SetCurrentPath(path);
                     m_LogService.Write(LogMessageType.Information, "Successfully loaded audio system file ({0})", path);
 
@@ -429,7 +432,7 @@ namespace Armonia.Framework
                     if (success)
                     {
                         SetProjectId(projectId);
-                        SetProjectVersionId(l_Data.CurrentVersion?.Id ?? versionId ?? Guid.Empty);
+                        SetProjectVersionId(l_Data.CurrentVersion?.ID ?? versionId ?? Guid.Empty);
                         SetIsCloudProject(true);
                     }
                     l_Completed?.Invoke(success);
@@ -485,7 +488,7 @@ namespace Armonia.Framework
                 // Ask user to select a file/s
                 if (paths == null || paths.Length == 0)
                 {
-                    var l_Result = m_ShowSelectPathDialog(SelectPathDialogMode.PathMustExist | SelectPathDialogMode.MultiSelect, null, m_FileTypeManager.GetDialogFilter("Entity List", FileDialogType.Open));
+                    var l_Result = m_ShowSelectPathDialog(new SelectPathDialogOptions(SelectPathDialogMode.OpenFiles) { Filter = m_FileTypeManager.GetDialogFilter("Entity List", FileDialogType.Open) });
                     if (l_Result.WasCanceled)
                         return false;
                     paths = l_Result.Paths.ToArray();
@@ -504,7 +507,7 @@ namespace Armonia.Framework
                     try
                     {
                         m_ShowStatusMessage(LogMessageType.Information, Helper.LocalizationSource, TextKeys.LoadingFileFormat, path);
-                        success = m_FileTypeManager.TryImport("Entity List", path, null, out l_Preset);
+                        success = m_FileTypeManager.TryImport("Entity List", path, out l_Preset);
                     }
                     catch (Exception e)
                     {
@@ -665,7 +668,7 @@ namespace Armonia.Framework
                 // Ask user to select a file
                 if (string.IsNullOrEmpty(path))
                 {
-                    SelectedPathDialogResult l_Result = m_ShowSelectPathDialog(SelectPathDialogMode.PathMustExist, null, m_FileTypeManager.GetDialogFilter(tag, FileDialogType.Open));
+                    SelectedPathDialogResult l_Result = m_ShowSelectPathDialog(new SelectPathDialogOptions(SelectPathDialogMode.OpenFile) { Filter = m_FileTypeManager.GetDialogFilter(tag, FileDialogType.Open) });
                     if (l_Result.WasCanceled)
                         return false;
                     path = l_Result.Paths.First();
@@ -679,7 +682,7 @@ namespace Armonia.Framework
                 try
                 {
                     m_ShowStatusMessage(LogMessageType.Information, Helper.LocalizationSource, TextKeys.LoadingFileFormat, path);
-                    success = m_FileTypeManager.TryImport(tag, path, null, out status);
+                    success = m_FileTypeManager.TryImport(tag, path, out status);
                 }
                 catch (Exception e)
                 {
@@ -704,7 +707,7 @@ namespace Armonia.Framework
                             MessageBoxResult l_Confirm = m_ShowMessageBox(LocalizationManager.GetResource<string>(Helper.LocalizationSource, TextKeys.ConfirmOverrideSettings), LocalizationManager.GetResource<string>(Helper.LocalizationSource, TextKeys.OverrideSettingsQuestion), MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes);
                             if (l_Confirm == MessageBoxResult.Yes)
                             {
-                                bool validTarget = target.IsValidTarget(status);
+                                bool validTarget = target.IsValidTarget(status, false);
 
                                 if (validTarget)
                                 {
@@ -776,7 +779,7 @@ namespace Armonia.Framework
                 // Ask user to select a file
                 if (string.IsNullOrEmpty(path))
                 {
-                    SelectedPathDialogResult l_Result = m_ShowSelectPathDialog(SelectPathDialogMode.AnyPath, null, m_FileTypeManager.GetDialogFilter(tag, FileDialogType.Save));
+                    SelectedPathDialogResult l_Result = m_ShowSelectPathDialog(new SelectPathDialogOptions(SelectPathDialogMode.SaveFile) { Filter = m_FileTypeManager.GetDialogFilter(tag, FileDialogType.Save) });
                     if (l_Result.WasCanceled)
                         return false;
 
@@ -857,7 +860,7 @@ namespace Armonia.Framework
 
                     // The filters are joined with "|". A null custom filter becomes an empty
                     // string.
-                    SelectedPathDialogResult l_Result = m_ShowSelectPathDialog(SelectPathDialogMode.PathMustExist, null, filters.ToSequenceString("", "", "|", e => e ?? string.Empty));
+                    SelectedPathDialogResult l_Result = m_ShowSelectPathDialog(new SelectPathDialogOptions(SelectPathDialogMode.OpenFile) { Filter = filters.ToSequenceString("", "", "|", e => e ?? string.Empty) });
                     if (l_Result.WasCanceled)
                         return false;
                     path = l_Result.Paths.First();
@@ -895,7 +898,7 @@ namespace Armonia.Framework
                             }
                     }
                     if (customSpeakerAlignment == false)
-                        success = m_FileTypeManager.TryImport(tag, path, null, out status);
+                        success = m_FileTypeManager.TryImport(tag, path, out status);
                 }
                 catch (Exception e)
                 {
@@ -918,8 +921,8 @@ namespace Armonia.Framework
                             // After a successful custom import, target validation and
                             // SetStatusTree are skipped, because the custom importer has already
                             // applied the data.
-                            bool onLoadedTargetIsCompatible = customSpeakerAlignment || target.IsValidTarget(status, true);
-                            if (customSpeakerAlignment || (onLoadedTargetIsCompatible && target.SetStatusTree(status, false, isSourceFilter ? StatusOperation.TemplateImport : StatusOperation.UserImport)))
+                            bool onLoadedTargetIsCompatible = customSpeakerAlignment || !(target is IEntity) || ((IEntity)target).IsValidTarget(status, true);
+                            if (customSpeakerAlignment || (onLoadedTargetIsCompatible && target.SetStatusTree(status, false, operation: isSourceFilter ? StatusOperation.TemplateImport : StatusOperation.UserImport)))
 
                                 m_ShowStatusMessage(LogMessageType.Information, Helper.LocalizationSource, TextKeys.LoadedFileFormat, path);
                             else
@@ -971,7 +974,7 @@ namespace Armonia.Framework
                 // Ask user to select a file
                 if (string.IsNullOrEmpty(path))
                 {
-                    SelectedPathDialogResult l_Result = m_ShowSelectPathDialog(SelectPathDialogMode.AnyPath, null, m_FileTypeManager.GetDialogFilter(tag, FileDialogType.Save));
+                    SelectedPathDialogResult l_Result = m_ShowSelectPathDialog(new SelectPathDialogOptions(SelectPathDialogMode.SaveFile) { Filter = m_FileTypeManager.GetDialogFilter(tag, FileDialogType.Save) });
                     if (l_Result.WasCanceled)
                         return false;
 
@@ -990,7 +993,8 @@ namespace Armonia.Framework
 
 					// The export operation must match the one used on import for the same tag, or
 					// the file may not load back as the same kind of status.
-					var l_StatusTree = source.GetStatusTree(false, source.Name, isSourceFilter ? StatusOperation.TemplateImport : StatusOperation.UserImport);
+					var l_StatusTree = source.GetStatusTree(false, isSourceFilter ? StatusOperation.TemplateImport : StatusOperation.UserImport);
+					l_StatusTree.Name = source.ContainerName;
 
                     // Save to file
                     success = m_FileTypeManager.TryExport(tag, path, l_StatusTree);
@@ -1153,7 +1157,7 @@ namespace Armonia.Framework
                     // SystemX is listed first, so it is the default choice in the save dialog.
                     string l_Filter = m_FileTypeManager.GetDialogFilter("SystemX", FileDialogType.Save);
                     l_Filter += "|" + m_FileTypeManager.GetDialogFilter("System", FileDialogType.Save);
-                    var l_Result = m_ShowSelectPathDialog(SelectPathDialogMode.AnyPath, null, l_Filter);
+                    var l_Result = m_ShowSelectPathDialog(new SelectPathDialogOptions(SelectPathDialogMode.SaveFile) { Filter = l_Filter });
                     if (l_Result.WasCanceled)
                         return false;
 
@@ -1244,7 +1248,7 @@ namespace Armonia.Framework
             if (!m_systemIsBusy)
                 return false;
             if (!suppressMessages)
-                m_ShowMessageBox(LocalizationManager.GetResource<string>(Common.Localization.TextKeys.Instance.SystemBusyErrorMessage), LocalizationManager.GetResource<string>(Helper.LocalizationSource, TextKeys.SystemBusyErrorTitle), MessageBoxButton.OK, MessageBoxImage.Exclamation, MessageBoxResult.OK);
+                m_ShowMessageBox(LocalizationManager.GetResource<string>(DalroVio.Audio.Common.Localization.AudioCommonTextKeys.SystemBusyErrorMessage), LocalizationManager.GetResource<string>(Helper.LocalizationSource, TextKeys.SystemBusyErrorTitle), MessageBoxButton.OK, MessageBoxImage.Exclamation, MessageBoxResult.OK);
 
             // The box is shown only when messages are not suppressed, but the result is true
             // either way, so callers always abort.

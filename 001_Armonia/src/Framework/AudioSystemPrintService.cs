@@ -42,7 +42,7 @@ namespace Armonia.Framework
 			var oTable = new Table();
 			var trgEach = new TableRowGroup();
 			var trEachTitle = new TableRow();
-			var tcCenter = new TableCell(new Paragraph(new Underline(new Bold(new Run(componentContainer.Name)))));
+			var tcCenter = new TableCell(new Paragraph(new Underline(new Bold(new Run(componentContainer.ContainerName)))));
 
 			oTable.Columns.Add(new TableColumn());
 			oTable.Columns.Add(new TableColumn());
@@ -97,7 +97,7 @@ namespace Armonia.Framework
 					try
 					{
 						run.Text = DalroVio.Windows.Globalization.LocalizationManager.GetResource<string>(
-							(DalroVio.Windows.Globalization.LocalizationSource)PSDKC.Converters.StateDescriptorToSourceCCConverter.Default.Convert(component.StateDetails.Descriptor, typeof(DalroVio.Windows.Globalization.LocalizationSource), null, System.Globalization.CultureInfo.CurrentCulture),
+							(DalroVio.Globalization.LocalizationSource)PSDKC.Converters.StateDescriptorToSourceCCConverter.Default.Convert(component.StateDetails.Descriptor, typeof(DalroVio.Globalization.LocalizationSource), null, System.Globalization.CultureInfo.CurrentCulture),
 							(string)PSDKC.Converters.StateDescriptorToKeyCCConverter.Default.Convert(component.StateDetails.Descriptor, typeof(string), "name", System.Globalization.CultureInfo.CurrentCulture));
 					}
 					catch

@@ -56,6 +56,7 @@ using DalroVio.MVVM.Windows.Extensions;
 using DalroVio.MVVM.Windows.MessageBoxes;
 using LocalizationManager = DalroVio.Windows.Globalization.LocalizationManager;
 using IWindowManagerEx = Armonia.UI.IArmoniaWindowManager;
+using IComponentContainerStatusConverter = DalroVio.Audio.Entities.Interfaces.IComponentContainerStatusConverter;
 using StartupEventArgs = System.Windows.StartupEventArgs;
 using MessageStatus = Armonia.Shell.StatusBar.MessageStatus;
 using DesynchAction = Armonia.Shell.StatusBar.DesynchAction;
@@ -597,6 +598,7 @@ namespace Armonia.Framework
 		}
 
 		private static string m_PluginsConfigurationFilePath;
+		private static string m_GuidRegisterFilePath;
 		private CompositionContainer m_Container;
 		private Host m_Host;
 		private ILogService m_LogService;
@@ -628,6 +630,7 @@ namespace Armonia.Framework
 				m_autoTester.SetHost(m_Host);
 
 			m_PluginsConfigurationFilePath = System.IO.Path.Combine(m_Host.AppDataDirectory, System.Reflection.Assembly.GetEntryAssembly().GetName().Name + ".plugins");
+			m_GuidRegisterFilePath = System.IO.Path.Combine(m_Host.AppDataDirectory, System.Reflection.Assembly.GetEntryAssembly().GetName().Name + ".panes");
 
 			_mEventAggregator = new Caliburn.Micro.EventAggregator();
 
@@ -727,11 +730,24 @@ namespace Armonia.Framework
 			var app = (App)Application.Current;
 			if (app.IsFirstInstance)
 			{
+				// The startup licence box comes first (017's CheckLicense: a trial user waits its countdown, a
+				// registered user signs in); a box closed without either ends the program.
+				var licence = ShowCheckLicenseBox();
+				if (licence == null || !(licence.IsTrial || licence.IsValid()))
+				{
+					Shutdown(0, false);
+					return;
+				}
+
 				m_Host.OnStartup(e.Args);
 
 				m_Host.AudioSystem.OperationExecuteUnhandledException += OnOperationExecuteUnhandledException;
 
 				DalroVio.Plugins.PluginManager.Startup(m_PluginsConfigurationFilePath);
+
+				// The legacy features' and plug-ins' panes keep their ids from one session to the next
+				LegacyPluginHelper.LoadGuidRegister(m_GuidRegisterFilePath);
+				LegacyPluginHelper.Initialize(m_Host, Caliburn.Micro.IoC.Get<IShell>());
 
 				DisplayRootView();
 			}
@@ -757,13 +773,14 @@ namespace Armonia.Framework
 
 				var messageBox = Caliburn.Micro.IoC.Get<ShowMessageBox>();
 				if (messageBox(string.Format(LocalizationManager.GetResource<string>(Helper.LocalizationSource, TextKeys.ConfirmOpenFileFormat), e.Args[0]), LocalizationManager.GetResource<string>(Helper.LocalizationSource, TextKeys.OpenFileQuestion), MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
-					Caliburn.Micro.IoC.Get<IAudioSystemManagementService>().LoadAudioSystemStatus(fileName, false);
+					Caliburn.Micro.IoC.Get<IAudioSystemManagementService>().LoadAudioSystemStatus(fileName);
 			}
 		}
 
 		protected override void OnExit(object sender, EventArgs e)
 		{
 			DalroVio.Plugins.PluginManager.Shutdown(m_PluginsConfigurationFilePath);
+			LegacyPluginHelper.SaveGuidRegister(m_GuidRegisterFilePath);
 
 			base.OnExit(sender, e);
 

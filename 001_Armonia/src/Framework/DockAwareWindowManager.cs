@@ -19,12 +19,25 @@ namespace Armonia.Framework
     using DalroVio.AutoUpdate;
     using DalroVio.Extensions;
     using DalroVio.MVVM;
+    using DalroVio.MVVM.Enums;
+    using DalroVio.MVVM.Extensions;
+    using DalroVio.MVVM.Interfaces;
+    using DalroVio.MVVM.SelectPathDialog;
+    using DalroVio.MVVM.Windows;
+    using DalroVio.MVVM.Windows.Interfaces;
+    using DalroVio.MVVM.Windows.MessageBoxes;
+    using Armonia.UI;
+    using Armonia.UI.AcceptLicenseBox;
+    using Armonia.UI.AutoUpdateBox;
+    using Armonia.UI.LicenseBox;
     using DalroVio.Windows.AttachedBehaviours;
     using DalroVio.Windows.Dialogs;
     using DalroVio.Windows.Extensions;
     using DalroVio.Windows.Input;
     using DockingRules = Divelements.SandDock.DockingRules;
-    using DockSide = DalroVio.MVVM.DockSide;
+    using DockSide = DalroVio.MVVM.Enums.DockSide;
+    using Localization = DalroVio.Windows.AttachedBehaviours.Localization;
+    using View = Caliburn.Micro.View;
 
     #endregion Using Directives
 
@@ -33,7 +46,8 @@ namespace Armonia.Framework
     [Export(typeof(IWindowManager))]
     [Export(typeof(IWindowManagerEx))]
     [Export(typeof(IDockAwareWindowManager))]
-    public class DockAwareWindowManager : WindowManager, IWindowManagerEx, IDockAwareWindowManager
+    [Export(typeof(IArmoniaWindowManager))]
+    public class DockAwareWindowManager : WindowManagerEx, IWindowManagerEx, IDockAwareWindowManager, IArmoniaWindowManager
     {
         #region Construct & Destroy
 
@@ -526,7 +540,7 @@ namespace Armonia.Framework
         {
             var popupable = EnsurePopupable(ViewLocator.LocateForModel(viewModel, null, context));
             ViewModelBinder.Bind(viewModel, popupable, null);
-            Caliburn.Micro.Action.SetTargetWithoutContext(popupable, viewModel);
+            Caliburn.Micro.Message.SetHandler(popupable, viewModel);
             ShowPopupable(viewModel, popupable, settings);
             // The mouse is captured so that the popup gets the next click, which lets
             // StaysOpen=false close it.
@@ -1191,7 +1205,7 @@ namespace Armonia.Framework
 
         public AdvancedMessageBoxResult ShowDesyncMessageBox(object rootViewModel, string message, string title = null, AdvancedMessageBoxButton buttons = default(AdvancedMessageBoxButton), MessageBoxImage image = MessageBoxImage.Asterisk, AdvancedMessageBoxResult defaultResult = AdvancedMessageBoxResult.OK, object context = null)
         {
-            var viewModel = IoC.Get<CreateDesyncMessageBox>()(message, title, image, defaultResult);
+            var viewModel = IoC.Get<CreateAdvancedMessageBox>()(message, title, buttons, image, defaultResult);
             ShowDesyncMessageBox(rootViewModel, viewModel, null, context);
             return viewModel.GetResult();
         }
@@ -1202,7 +1216,7 @@ namespace Armonia.Framework
             ShowDesynchWindow(rootViewModel, viewModel, null, null);
         }
 
-        public AutoUpdateMessageBoxResult ShowAutoUpdateMessageBox(IEnumerable<VersionDetails> versions)
+        public AutoUpdateMessageBoxResult ShowAutoUpdateMessageBox(IEnumerable<DalroVio.AutoUpdate.Interfaces.IVersionDetails> versions)
         {
             var viewModel = IoC.Get<CreateAutoUpdateMessageBox>()(versions);
             ShowViewFromViewModel(null, viewModel, null, null);
@@ -1342,7 +1356,7 @@ namespace Armonia.Framework
                 }
                 if (!ConventionManager.HasBinding(window, Window.FlowDirectionProperty))
                 {
-                    window.SetBinding(Window.FlowDirectionProperty, "Culture", DalroVio.Controls.Converters.CultureToFlowDirectionConverter.Default, null, BindingMode.Default);
+                    window.SetBinding(Window.FlowDirectionProperty, "Culture", DalroVio.Controls.Converters.CultureToFlowDirectionConverter.Default);
                 }
             }
 
@@ -1350,7 +1364,7 @@ namespace Armonia.Framework
             if (imageResource != null && 
                 !ConventionManager.HasBinding(window, Window.IconProperty))
             {
-                window.SetBinding(Window.IconProperty, "ImageUri", DalroVio.Controls.Converters.UriToImageSourceConverter.Default, null, BindingMode.Default);
+                window.SetBinding(Window.IconProperty, "ImageUri", DalroVio.Controls.Converters.UriToImageSourceConverter.Default);
             }
 
             return window;
@@ -1390,7 +1404,7 @@ namespace Armonia.Framework
             if (imageResource != null && 
                 !ConventionManager.HasBinding(dockableWindow, DockableWindow.ImageProperty))
             {
-                dockableWindow.SetBinding(DockableWindow.ImageProperty, "ImageUri", DalroVio.Controls.Converters.UriToImageSourceConverter.Default, null, BindingMode.Default);
+                dockableWindow.SetBinding(DockableWindow.ImageProperty, "ImageUri", DalroVio.Controls.Converters.UriToImageSourceConverter.Default);
             }
 
             // Only a new window gets a conductor. A reused window already has one, and a second
@@ -1463,12 +1477,12 @@ namespace Armonia.Framework
             return window;
         }
 
-        private static DockingRules ConvertRules(DalroVio.MVVM.DockingRules rules)
+        private static DockingRules ConvertRules(DalroVio.MVVM.Enums.DockingRules rules)
         {
             return new DockingRules(
-                rules.HasFlag(DalroVio.MVVM.DockingRules.AllowDocked),
-                rules.HasFlag(DalroVio.MVVM.DockingRules.AllowFloating),
-                rules.HasFlag(DalroVio.MVVM.DockingRules.AllowTab)
+                rules.HasFlag(DalroVio.MVVM.Enums.DockingRules.Docked),
+                rules.HasFlag(DalroVio.MVVM.Enums.DockingRules.Floating),
+                rules.HasFlag(DalroVio.MVVM.Enums.DockingRules.Tabbed)
             );
         }
 
@@ -1572,6 +1586,65 @@ namespace Armonia.Framework
         {
             var viewModel = IoC.Get<CreateExceptionBox>()(ex, title, message);
             this.showBox<IExceptionBox>(viewModel);
+        }
+
+        public Armonia.UI.TemplateBox.TemplateRecentBoxReturn ShowTemplateRecentBox(Armonia.UI.TemplateBox.TemplateRecentBoxTab tab = Armonia.UI.TemplateBox.TemplateRecentBoxTab.Recent)
+        {
+            var viewModel = IoC.Get<CreateTemplateRecentBox>()();
+            this.showBox<Armonia.UI.TemplateBox.ITemplateRecentBox>(viewModel);
+            return viewModel.Result;
+        }
+
+        public Armonia.UI.VersionsBox.ProjectVersionsBoxReturn ShowProjectVersionsBox(bool newVersion = false)
+        {
+            var viewModel = IoC.Get<CreateProjectVersionsBox>()();
+            viewModel.SetStart(newVersion);
+            this.showBox<Armonia.UI.VersionsBox.IProjectVersionsBox>(viewModel);
+            return viewModel.Result;
+        }
+
+        public Armonia.UI.AccessManDepre.AccessManagerDeprecatedReturn ShowAccessManagerDeprecatedWarning()
+        {
+            var viewModel = IoC.Get<CreateAccessManagerDeprecatedBox>()();
+            this.showBox<Armonia.UI.AccessManDepre.IAccessManagerDeprecatedBox>(viewModel);
+            return viewModel.Result;
+        }
+
+        public void ShowAccessManagerLoginBox()
+        {
+            var viewModel = IoC.Get<CreateAccessManagerLoginBox>()();
+            this.showBox<Armonia.UI.AccessManagerLogin.IAccessManagerLoginBox>(viewModel);
+        }
+
+        /// <summary>
+        /// The finder is a tool window: it floats beside the shell and stays open while the user works.
+        /// </summary>
+        public void ShowOfflineObjectsFinder(Armonia.UI.OfflineObjFinder.OfflineObjFinderMode mode)
+        {
+            var viewModel = IoC.Get<CreateOfflineObjectFinder>()();
+            viewModel.Mode = mode;
+            ShowFloatingWindow(viewModel);
+        }
+
+        public Armonia.UI.SavingProjBox.SavingProjectBoxReturn ShowSavingProjectBox(bool isMoveToCloud, bool saveAsync = true)
+        {
+            var viewModel = IoC.Get<CreateSavingProjectBox>()();
+            viewModel.SetStart(isMoveToCloud, saveAsync);
+            this.showBox<Armonia.UI.SavingProjBox.ISavingProjectBox>(viewModel);
+            return viewModel.Result;
+        }
+
+        public void ShowGarsalinLoginBox()
+        {
+            var viewModel = IoC.Get<CreateGarsalinLoginBox>()();
+            this.showBox<IGarsalinLoginBox>(viewModel);
+        }
+
+        public void ShowShareProjectBox()
+        {
+            var viewModel = IoC.Get<CreateShareProjectBox>()();
+            viewModel.SetStart();
+            this.showBox<IShareProjectBox>(viewModel);
         }
 
         #endregion Private Methods

@@ -1,7 +1,6 @@
 namespace Armonia.Framework
 {
     using global::Armonia.Common;
-    using global::Armonia.Framework.Plugins;
     using global::Armonia.Localization;
     using global::Armonia.UI;
     using global::Armonia.UI.Ribbon;
@@ -14,9 +13,11 @@ namespace Armonia.Framework
     using global::DalroVio.Audio.Windows;
     using global::DalroVio.Collections;
     using global::DalroVio.MVVM;
+    using global::DalroVio.MVVM.Enums;
+    using global::DalroVio.MVVM.Windows.Extensions;
     using global::DalroVio.Network;
     using global::DalroVio.Plugins;
-    using global::DalroVio.Platform;
+    using global::DalroVio.Audio.Entities.Features;
     using global::DalroVio.Windows;
     using global::DalroVio.Windows.Extensions;
     using global::DalroVio.Windows.Plugins;
@@ -358,7 +359,7 @@ namespace Armonia.Framework
             item.ImageUri = GetImageUri(feature.GetType());
 
             item.Mode = DockingMode.Docked;
-            item.SetLocalized(x => x.DisplayName, new DalroVio.Windows.Globalization.LocalizationSource(feature.GetType().Assembly.GetName().Name, Armonia.Common.Features.Localization.Helper.ExtractTableName(feature.Factory)), Armonia.Common.Features.Localization.Helper.ExtractKey(feature, Armonia.Common.Features.Localization.Suffixes.Name));
+            item.SetLocalized(x => x.DisplayName, new DalroVio.Globalization.LocalizationSource(feature.GetType().Assembly.GetName().Name, Armonia.Common.Features.Localization.Helper.ExtractTableName(feature.Factory)), Armonia.Common.Features.Localization.Helper.ExtractKey(feature, Armonia.Common.Features.Localization.Suffixes.Name));
 
             var view = CreateView(feature, contentTemplate);
 
@@ -391,7 +392,7 @@ namespace Armonia.Framework
 
             // The tool window starts floating
             item.Mode = DockingMode.Foating;
-            item.SetLocalized(x => x.DisplayName, new DalroVio.Windows.Globalization.LocalizationSource(feature.GetType().Assembly.GetName().Name, Armonia.Common.Features.Localization.Helper.ExtractTableName(feature.Factory)), Armonia.Common.Features.Localization.Helper.ExtractKey(feature, Armonia.Common.Features.Localization.Suffixes.Name + "_Tool"));
+            item.SetLocalized(x => x.DisplayName, new DalroVio.Globalization.LocalizationSource(feature.GetType().Assembly.GetName().Name, Armonia.Common.Features.Localization.Helper.ExtractTableName(feature.Factory)), Armonia.Common.Features.Localization.Helper.ExtractKey(feature, Armonia.Common.Features.Localization.Suffixes.Name + "_Tool"));
 
             var view = CreateView(feature, contentTemplate);
 
@@ -430,7 +431,7 @@ namespace Armonia.Framework
             item.ImageUri = GetImageUri(plugin.GetType());
             item.Mode = DockingMode.Docked;
 
-            item.SetLocalized(x => x.DisplayName, new DalroVio.Windows.Globalization.LocalizationSource(plugin.GetType().Assembly.GetName().Name, Armonia.Common.Plugins.Localization.Helper.ExtractTableName(plugin)), Armonia.Common.Plugins.Localization.TextKeys.Name);
+            item.SetLocalized(x => x.DisplayName, new DalroVio.Globalization.LocalizationSource(plugin.GetType().Assembly.GetName().Name, Armonia.Common.Plugins.Localization.Helper.ExtractTableName(plugin)), Armonia.Common.Plugins.Localization.TextKeys.Name);
 
             var view = CreateView(plugin, contentTemplate);
 
@@ -454,7 +455,7 @@ namespace Armonia.Framework
             item.ImageUri = GetImageUri(plugin.GetType());
             item.Mode = DockingMode.Foating;
 
-            item.SetLocalized(x => x.DisplayName, new DalroVio.Windows.Globalization.LocalizationSource(plugin.GetType().Assembly.GetName().Name, Armonia.Common.Plugins.Localization.Helper.ExtractTableName(plugin)), Armonia.Common.Plugins.Localization.TextKeys.Name);
+            item.SetLocalized(x => x.DisplayName, new DalroVio.Globalization.LocalizationSource(plugin.GetType().Assembly.GetName().Name, Armonia.Common.Plugins.Localization.Helper.ExtractTableName(plugin)), Armonia.Common.Plugins.Localization.TextKeys.Name);
 
             var view = CreateView(plugin, contentTemplate);
 
@@ -479,7 +480,7 @@ namespace Armonia.Framework
             {
                 item.ImageUri = itemImage.UriSource;
             }
-            item.SetLocalized(x => x.DisplayName, new DalroVio.Windows.Globalization.LocalizationSource(assemblyName, tableName), key);
+            item.SetLocalized(x => x.DisplayName, new DalroVio.Globalization.LocalizationSource(assemblyName, tableName), key);
 
             EnsureShowHideRibbonGroup(shell).Items.Add(item);
         }

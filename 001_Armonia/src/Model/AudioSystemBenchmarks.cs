@@ -78,7 +78,7 @@ public static class AudioSystemBenchmarks
         var pamOldElapsed = timer.Elapsed;
         timer.Reset();
 
-        var softwareInfo = new SoftwareInfoStatus(IoC.Get<IHostApplication>().Name, VersionHandler.GlobalVersion, VersionHandler.Type);
+        var softwareInfo = new SoftwareInfoStatus(IoC.Get<IHostApplication>().Info.Name, VersionHandler.GlobalVersion, VersionHandler.Type);
         var pamFileV2 = Path.Combine(dir, filename + ".pam2");
         timer.Start();
         EntityStatusFileV2.Export(pamFileV2, entity, softwareInfo);

@@ -282,7 +282,7 @@ public static class AudioSystemV4Manager
                 return false;
 
             var hostApp = IoC.Get<IHostApplication>();
-            var softwareInfo = new SoftwareInfoStatus(hostApp.Name, VersionHandler.GlobalVersion, VersionHandler.Type);
+            var softwareInfo = new SoftwareInfoStatus(hostApp.Info.Name, VersionHandler.GlobalVersion, VersionHandler.Type);
             return AudioSystemV4Helper.CreateAudioSystemStatus(outFile, path, armoniaStatus.SystemInfo, softwareInfo);
         }
         catch (Exception ex)
@@ -320,7 +320,7 @@ public static class AudioSystemV4Manager
 
             // These checks only log a warning. A file from another application, a newer version or
             // a non-release build still goes on to load.
-            if (softwareInfo.Name != IoC.Get<IHostApplication>().Name)
+            if (softwareInfo.Name != IoC.Get<IHostApplication>().Info.Name)
             {
                 LogManager.WriteWarning($"The system file {path} was created with a different software named '{softwareInfo.Name}' ver {softwareInfo.Version} {softwareInfo.VersionType.ToSuffix()}");
             }

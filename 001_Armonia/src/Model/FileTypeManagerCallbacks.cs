@@ -10,6 +10,10 @@ namespace Armonia.Model
     using DalroVio.Controls.Layout;
     using DalroVio.Diagnostics.Logging;
     using DalroVio.Entities;
+    using DalroVio.Entities.Grouping;
+    using DalroVio.Audio.Entities.Features;
+    using DalroVio.Audio.Entities.Status;
+    using DalroVio.MVVM.Windows.MessageBoxes;
     using DalroVio.Extensions;
     using DalroVio.MVVM;
     using DalroVio.Plugins;
@@ -116,7 +120,7 @@ namespace Armonia.Model
 
             Directory.CreateDirectory(statusFolder);
 
-            SharpZipLibHelper.ExtractZip(path, statusFolder);
+            SharpZipLibHelper.Extract(path, statusFolder);
             IoC.Get<ShowLocalizedDownloadStatusMessage>().Invoke(false, false, 100, Helper.LocalizationSource, TextKeys.EmptyText);
 
             IoC.Get<ShowLocalizedDownloadStatusMessage>().Invoke(true, true, 0, Helper.LocalizationSource, TextKeys.LoadingElement, "Layout Data");
@@ -216,7 +220,7 @@ namespace Armonia.Model
                         var status = Serializer<BaseStatus>.LoadBinary(fsoutput);
                         if (status != null)
                         {
-                            audioSystem.SetFeatureStatus(status);
+                            audioSystem.SetFeatureStatus(status, false);
                         }
                     }
                     catch (InvalidCastException)
@@ -589,7 +593,7 @@ namespace Armonia.Model
                 IoC.Get<ShowLocalizedDownloadStatusMessage>().Invoke(false, false, 100, Helper.LocalizationSource, TextKeys.EmptyText);
 
                 IoC.Get<ShowLocalizedDownloadStatusMessage>().Invoke(true, true, 0, Helper.LocalizationSource, TextKeys.ZipData);
-                SharpZipLibHelper.ZipFolder(statusFolder, path);
+                SharpZipLibHelper.CompressFolder(statusFolder, path);
                 Directory.Delete(statusFolder, true);
 
                 IoC.Get<ShowLocalizedDownloadStatusMessage>().Invoke(false, false, 100, Helper.LocalizationSource, TextKeys.EmptyText);

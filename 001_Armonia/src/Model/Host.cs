@@ -11,6 +11,9 @@ using DalroVio.Audio.Windows;
 using DalroVio.AutoUpdate.Interfaces;
 using DalroVio.Collections.Threading;
 using DalroVio.ComponentModel;
+using DalroVio.DataMining;
+using DalroVio.DataMining.DataModels;
+using DalroVio.DataMining.Interfaces;
 using DalroVio.CurvesOperations.Interfaces;
 using DalroVio.Diagnostics;
 using DalroVio.Diagnostics.Exceptions;
@@ -37,7 +40,8 @@ namespace Armonia.Model
 	/// </summary>
 	public sealed class Host : IHostApplication, IAudioPluginHost, DalroVio.Entities.Interfaces.IEntityModelPluginHost,
 		IProvideSmaartCommunicationManager, IProvideCustomCurves, IProvidePresetsDirectory, IExceptionHandler, IHostAutoUpdater,
-		Armonia.Common.Services.IHostApplication, Armonia.Common.Services.IAccessManagerHost, INetworkSettingsHost, IOemLicenceHost
+		Armonia.Common.Services.IHostApplication, Armonia.Common.Services.IAccessManagerHost, INetworkSettingsHost, IOemLicenceHost,
+		IProtocolHandlerPluginHost, ISupportDataMining, ITrackedEventHandler
 	{
 		private const string LOWERCASE_WARNING_TAG = "warning:";
 		private const string LOWERCASE_ERROR_TAG = "error:";
@@ -52,6 +56,7 @@ namespace Armonia.Model
 		private bool m_IsEqInteractionEnabled = true;
 		private string m_EqInteractionDisabledReason;
 		private string m_LastSelectedEqId;
+		private readonly Lazy<TrackedInformations> m_TrackedInfos;
 
 		public event EventHandler<StartupEventArgs> Startup;
 		public event EventHandler<EventArgs> StartupCompleted;
@@ -79,6 +84,10 @@ namespace Armonia.Model
 			CustomCurves = new ReadOnlyCaliburnBindableCollection<ICustomCurve>(m_CustomCurves);
 			SelectedCustomCurves = new ReadOnlyCaliburnBindableCollection<ICustomCurve>(m_SelectedCustomCurves);
 			LastEqCurves = new ThreadSafeObservableDictionary<string, IBaseCurve>();
+
+			m_TrackedInfos = new Lazy<TrackedInformations>(CreateTrackedInfos);
+
+			RegisterProjectFileTypes();
 
 			// Plugins found from here on are activated against this host; AudioSystem stays null until OnStartup
 			PluginManager.AddResolvePath(PluginsDirectory);
@@ -225,6 +234,14 @@ namespace Armonia.Model
 			get { return AudioSystem.ModelManager; }
 		}
 
+		/// <summary>
+		/// The protocol plug-ins add their handlers to the audio system's communication manager
+		/// </summary>
+		ProtocolManager IProtocolHandlerPluginHost.ProtocolManager
+		{
+			get { return AudioSystem.CommunicationManager.ProtocolManager; }
+		}
+
 		private static bool IsPluginTypeSupported(PluginToken token)
 		{
 			return typeof(ProtocolHandlerPlugin).IsAssignableFrom(token.BaseType)
@@ -305,6 +322,85 @@ namespace Armonia.Model
 		public void SignalHandledException(Exception exception)
 		{
 			m_LogService.Write(LogMessageType.Warning, "Handled exception{0}{1}", Environment.NewLine, exception);
+		}
+
+		#endregion
+
+		#region Project files
+
+		/// <summary>
+		/// The project files the audio-system management service opens and saves by file type group: the first
+		/// format (.paw, the "System" group: the system's status and the layout, zipped)
+		/// </summary>
+		private void RegisterProjectFileTypes()
+		{
+			m_FileTypeManager.Register("System", new FileTypeHandler(".paw", "Audio System file", ImportProjectV1, ExportProjectV1, typeof(AudioSystemStatus)), true);
+		}
+
+		private static bool ExportProjectV1(string path, object data)
+		{
+			return AudioSystemV1Manager.ExportAudioSystemStatus(path, data as AudioSystemStatus);
+		}
+
+		/// <summary>
+		/// Extracts the file into a temporary folder, restores its layout and reads the system's status from it
+		/// </summary>
+		private static bool ImportProjectV1(string path, Type dataType, out object data)
+		{
+			string folder = TempManager.GetUniqueTempFolder();
+			try
+			{
+				DalroVio.Windows.ZipPackageHelper.Unzip(path, folder);
+
+				string layoutFile = System.IO.Path.Combine(folder, "Layout.xml");
+				if (System.IO.File.Exists(layoutFile))
+				{
+					Execute.OnUIThread(() =>
+					{
+						using (var reader = System.Xml.XmlReader.Create(layoutFile))
+							DalroVio.Controls.Layout.LayoutManager.Deserialize(reader);
+					});
+				}
+
+				AudioSystemStatus status;
+				bool imported = AudioSystemV1Manager.ImportAudioSystemStatus(folder, out status);
+				data = status;
+				return imported && status != null;
+			}
+			finally
+			{
+				DalroVio.IO.Directory.TryDelete(folder, true);
+			}
+		}
+
+		#endregion
+
+		#region Data mining
+
+		/// <summary>
+		/// Whether the session's tracked data (events, exceptions) is collected
+		/// </summary>
+		public bool IsDataMinerEnabled { get; set; } = true;
+
+		/// <summary>
+		/// The session's tracked data, made on first use from this machine and the program's version
+		/// </summary>
+		public TrackedInformations TrackedInfos
+		{
+			get { return m_TrackedInfos.Value; }
+		}
+
+		public void SignalTrackedEvent(EventData eventData)
+		{
+			if (IsDataMinerEnabled)
+				TrackedInfos.AddEventData(eventData);
+		}
+
+		private TrackedInformations CreateTrackedInfos()
+		{
+			var screen = new ScreenInfo(System.Windows.SystemParameters.PrimaryScreenWidth, System.Windows.SystemParameters.PrimaryScreenHeight);
+			var memory = new MemoryInfo((ulong)Math.Max(0L, GC.GetGCMemoryInfo().TotalAvailableMemoryBytes));
+			return new TrackedInformations(Environment.MachineName, Version, VersionSuffix, new List<ProcessorInfo>(), memory, screen);
 		}
 
 		#endregion

@@ -1,6 +1,7 @@
 using System;
 using Armonia.Common;
 using DalroVio.MVVM;
+using DalroVio.MVVM.Windows.Extensions;
 using DalroVio.Security;
 
 namespace Armonia.Options

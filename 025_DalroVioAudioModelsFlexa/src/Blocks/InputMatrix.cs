@@ -8,6 +8,7 @@ using DalroVio.Audio.Common.Components;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Entities;
+using DalroVio.Entities.Extensions;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;

@@ -18,5 +18,22 @@ namespace DalroVio.Audio.Models.Flexa.Components
 			: base(container, stateDetails, name)
 		{
 		}
+
+		private bool m_isVisible = true;
+
+		/// <summary>
+		/// Whether the meter is shown (models can hide a meter that has nothing to show).
+		/// </summary>
+		public bool IsVisible
+		{
+			get { return m_isVisible; }
+			set
+			{
+				if (m_isVisible == value)
+					return;
+				m_isVisible = value;
+				OnPropertyChanged(nameof(IsVisible), !value, value);
+			}
+		}
 	}
 }

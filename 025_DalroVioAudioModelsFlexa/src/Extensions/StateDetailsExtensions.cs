@@ -45,7 +45,7 @@ namespace DalroVio.Audio.Models.Flexa.Extensions
 			return newDetails;
 		}
 
-		public static RangedStateDetails<double> OverrideMaximum(this RangedStateDetails<double> baseDetails, double newMaximum)
+		public static IRangedStateDetails<double> OverrideMaximum(this IRangedStateDetails<double> baseDetails, double newMaximum)
 		{
 			// The changeable case must come first because it is matched before the more general
 			// NumericalStateDetails. Any other non-null type throws.
@@ -106,7 +106,7 @@ namespace DalroVio.Audio.Models.Flexa.Extensions
 			return newDetails;
 		}
 
-		public static RangedStateDetails<double> OverrideMinimum(this RangedStateDetails<double> baseDetails, double newMinimum)
+		public static IRangedStateDetails<double> OverrideMinimum(this IRangedStateDetails<double> baseDetails, double newMinimum)
 		{
 			// Same dispatch order as OverrideMaximum: changeable first, then the plain numerical
 			// type. Null gives null and any other type throws.

@@ -108,8 +108,8 @@ namespace DalroVio.Audio.Models.Flexa.FpspkUpdate
 			// 500 ms wait.
 			m_queueRefresh = new Timer(onDequeueRefresh);
 
-			PIoC.Get<Entities.IAudioPluginHost>().AudioSystem.ModelManager.ModelAdded   +=  ModelManager_ModelAdded;
-			PIoC.Get<Entities.IAudioPluginHost>().AudioSystem.ModelManager.ModelRemoved +=  ModelManager_ModelRemoved;
+			PIoC.Get<DalroVio.Audio.Windows.IAudioPluginHost>().AudioSystem.ModelManager.ModelAdded   +=  ModelManager_ModelAdded;
+			PIoC.Get<DalroVio.Audio.Windows.IAudioPluginHost>().AudioSystem.ModelManager.ModelRemoved +=  ModelManager_ModelRemoved;
 		}
 
 		private void ModelManager_ModelRemoved(Object sender, EntityModelRemovedEventArgs e)
@@ -220,7 +220,7 @@ namespace DalroVio.Audio.Models.Flexa.FpspkUpdate
                 continue;
 
               IEntityModel model;
-              if (!PIoC.Get<Entities.IAudioPluginHost>().AudioSystem.ModelManager.TryGetModel(modelName, out model))
+              if (!PIoC.Get<DalroVio.Audio.Windows.IAudioPluginHost>().AudioSystem.ModelManager.TryGetModel(modelName, out model))
               {
                 LogManager.WriteTrace("FPSPKUPDATER ---> Model {0} not found", modelName);
                 continue;

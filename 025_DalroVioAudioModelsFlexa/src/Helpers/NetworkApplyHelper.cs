@@ -370,7 +370,7 @@ public static class NetworkApplyHelper
             // DNS passes when the request lists no DNS, or when the reported server is one of
             // those requested; it is only checked on models that support DNS changes.
             if( netInterface is INetworkInterfaceWithDNS dnsInterface && flexa.Model is ISupportDNSChange
-                && settings.Dns?.Contains( dnsInterface.StaticDNS.RemoteState ) == false )
+                && settings.Dns != null && !settings.Dns.Equals( dnsInterface.StaticDNS.RemoteState ) )
             {
                 LogManager.WriteTrace(
                     $"{flexa.GetLogInfos()} NETWORK APPLY: {netInterface.InterfaceName} dns do not match expected {string.Join( '/', settings.Dns )} found {dnsInterface.StaticDNS.RemoteState}" );

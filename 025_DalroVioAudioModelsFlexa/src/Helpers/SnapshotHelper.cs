@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.IO.Compression;
 using System.Security.Cryptography;
 using DalroVio.Audio.Common.Flexa.Helpers;
@@ -8,7 +11,6 @@ using DalroVio.Entities.Components;
 using DalroVio.Audio.Models.Flexa.Base;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Entities.Components.Generic;
-using FlexaUILanguage = DalroVio.Entities.StaticData.FlexaUILanguageEnum;
 using DalroVio.Interfaces;
 using DalroVio.Utilities;
 
@@ -119,7 +121,7 @@ namespace DalroVio.Audio.Models.Flexa.Helpers
                                 {
                                     // A null result means the component path has no X8 form of its
                                     // own.
-                                    string x8 = key.ToX8(out _);
+                                    string x8 = ProtocolHelperV1.ToX8(key, out _);
 
                                     if (x8 == null)
                                     {
@@ -132,7 +134,7 @@ namespace DalroVio.Audio.Models.Flexa.Helpers
 
                                             if (!vDoneBlocks.ContainsKey(key))
                                             {
-                                                x8 = key.ToX8(out _);
+                                                x8 = ProtocolHelperV1.ToX8(key, out _);
 
                                                 vDoneBlocks.Add(key, parentBlock);
 

@@ -50,6 +50,16 @@ namespace DalroVio.Windows.Extensions
             return BindingOperations.SetBinding(target, property, binding);
         }
 
+        /// <summary>
+        /// Binds <paramref name="property"/> of <paramref name="target"/> to the property path
+        /// given as text in <paramref name="path"/> on <paramref name="source"/>, through
+        /// <paramref name="converter"/>.
+        /// </summary>
+        public static BindingExpressionBase SetBinding(this DependencyObject target, DependencyProperty property, object source, string path, IValueConverter converter)
+        {
+            return SetBinding(target, property, source, path == null ? null : new PropertyPath(path), converter);
+        }
+
         private sealed class PathEvaluator : DependencyObject
         {
             internal static readonly DependencyProperty ValueProperty =

@@ -24,6 +24,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Point = System.Windows.Point;
+using Filter = DalroVio.Audio.Models.Equalizers.Filter;
+using Helper = Armonia.Common.Localization.Helper;
 
 namespace DalroVio.Audio.Models.KDSPSeries
 {
@@ -114,7 +116,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
             m_Filters = new SimpleObservableCollection<Filter>();
             if (e.NewValue is KDSPInputEqualizerEditableLayer newValue)
             {
-                var channel = newValue.Equalizer.Channel;
+                var channel = ((KDSPInputEqualizer)newValue.Equalizer).Channel;
                 var newEqualizers = new SimpleObservableCollection<EqualizerWrapper>();
                 // Other channels come from every module of the amplifier, excluding this channel.
                 // Only KDSPChannel instances are included.

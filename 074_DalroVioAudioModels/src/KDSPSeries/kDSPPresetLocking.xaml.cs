@@ -300,7 +300,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
             {
                 // Comparing with the general code is enough, because SetLockingState shows the
                 // global view only when all four codes are equal.
-                if (amplifier.CheckGeneralLockCode(Utilities.ExtractCodeFromPassword(passwordBoxGlobalVerify.Password)))
+                if (amplifier.CheckGeneralLockCode(DalroVio.Audio.Common.Utilities.ExtractCodeFromPassword(passwordBoxGlobalVerify.Password)))
                 {
                     textBlockGlobalWarning.Visibility = Visibility.Collapsed;
                     IsGloballyLocked = false;
@@ -338,7 +338,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
             {
                 // The general section is checked through the amplifier's own check method, not by
                 // comparing in this control.
-                if (amplifier.CheckGeneralLockCode(Utilities.ExtractCodeFromPassword(passwordBoxGeneralVerify.Password)))
+                if (amplifier.CheckGeneralLockCode(DalroVio.Audio.Common.Utilities.ExtractCodeFromPassword(passwordBoxGeneralVerify.Password)))
                 {
                     textBlockGeneralWarning.Visibility = Visibility.Collapsed;
                     // Clearing the flag shows the lock-code row for this section. The callback
@@ -364,7 +364,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
             KDSPAmplifier amplifier = DataContext as KDSPAmplifier;
             if (amplifier != null)
             {
-                if (amplifier.CheckCommonLockCode(Utilities.ExtractCodeFromPassword(passwordBoxCommonVerify.Password)))
+                if (amplifier.CheckCommonLockCode(DalroVio.Audio.Common.Utilities.ExtractCodeFromPassword(passwordBoxCommonVerify.Password)))
                 {
                     textBlockCommonWarning.Visibility = Visibility.Collapsed;
                     IsCommonLocked = false;
@@ -390,7 +390,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
             {
                 // Channel 1 is Channels[0] and channel 2 is Channels[1] of Modules[0], the same
                 // mapping SetLockingState uses.
-                if (((KDSPChannel)amplifier.Modules[0].Channels[0]).CheckChannelLockCode(Utilities.ExtractCodeFromPassword(passwordBoxChannel1Verify.Password)))
+                if (((KDSPChannel)amplifier.Modules[0].Channels[0]).CheckChannelLockCode(DalroVio.Audio.Common.Utilities.ExtractCodeFromPassword(passwordBoxChannel1Verify.Password)))
                 {
                     textBlockChannel1Warning.Visibility = Visibility.Collapsed;
                     IsChannel1Locked = false;
@@ -414,7 +414,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
             KDSPAmplifier amplifier = DataContext as KDSPAmplifier;
             if (amplifier != null)
             {
-                if (((KDSPChannel)amplifier.Modules[0].Channels[1]).CheckChannelLockCode(Utilities.ExtractCodeFromPassword(passwordBoxChannel2Verify.Password)))
+                if (((KDSPChannel)amplifier.Modules[0].Channels[1]).CheckChannelLockCode(DalroVio.Audio.Common.Utilities.ExtractCodeFromPassword(passwordBoxChannel2Verify.Password)))
                 {
                     textBlockChannel2Warning.Visibility = Visibility.Collapsed;
                     IsChannel2Locked = false;
@@ -494,24 +494,24 @@ namespace DalroVio.Audio.Models.KDSPSeries
                 {
                     // Unlocking passes the component's current EditableState, so the protected
                     // values stay as they are.
-                    locker.Unlock(locker.EditableState);
+                    locker.Unlock(((IEditableComponent<T>)locker).EditableState);
                 }
                 else
                 {
                     // ReLock takes the current state plus the new code, so a locked component can
                     // change its code in one step.
-                    locker.ReLock(locker.EditableState, Utilities.ExtractCodeFromPassword(password));
+                    locker.ReLock(((IEditableComponent<T>)locker).EditableState, DalroVio.Audio.Common.Utilities.ExtractCodeFromPassword(password));
                 }
             }
             else
             {
                 if (string.IsNullOrEmpty(password))
                 {
-                    ((ILocker<T>)locker).Unlock(locker.EditableState);
+                    ((ILocker<T>)locker).Unlock(((IEditableComponent<T>)locker).EditableState);
                 }
                 else
                 {
-                    locker.Lock(Utilities.ExtractCodeFromPassword(password));
+                    locker.Lock(DalroVio.Audio.Common.Utilities.ExtractCodeFromPassword(password));
                 }
             }
         }

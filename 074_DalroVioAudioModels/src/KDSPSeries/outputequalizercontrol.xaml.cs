@@ -79,12 +79,12 @@ namespace DalroVio.Audio.Models.KDSPSeries
 				var channel = outputEqualizer.Channel;
 
 				var editableCollection = new SimpleObservableCollection<KDSPOutputEqualizerFilter>();
-				var equalizersCollection = new SimpleObservableCollection<EqualizerWrapper>();
+				var equalizersCollection = new SimpleObservableCollection<Common.Equalizers.EqualizerWrapper>();
 				// Gathers the output equalizers of every other KDSP channel across all modules of
 				// the amplifier, excluding this channel, so they can be shown alongside it.
 				foreach (var otherChannel in channel.Module.Amplifier.Modules.SelectMany(module => module.Channels.OfType<KDSPChannel>().Where(otherChannel => otherChannel != channel)))
 				{
-					equalizersCollection.Add(new EqualizerWrapper(otherChannel.OutputEqualizer, false, false, true));
+					equalizersCollection.Add(new Common.Equalizers.EqualizerWrapper(otherChannel.OutputEqualizer, false, false, true));
 				}
 
 

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using Helper = Armonia.Common.Features.Localization.Helper;
 
 namespace DalroVio.Audio.Models.KSeries
 {

@@ -13,6 +13,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using Helper = Armonia.Common.Localization.Helper;
+using KAESOP = DalroVio.Audio.Common.KAESOP;
 using UICommands = Armonia.Common.UICommands;
 
 namespace DalroVio.Audio.Models.KSeries

@@ -73,6 +73,11 @@ namespace DalroVio.Audio.Common.Windows.Zones {
         /// <param name="name">The sub-zone name</param>
         /// <returns>The newly assigned sub-zone</returns>
         SubZones.ISubZone AddNewSubZone(string name = null);
+
+        /// <summary>
+        /// Puts the source in the priority slot (0 the highest); null empties the slot.
+        /// </summary>
+        void SetActiveSourceByPriority(DalroVio.Audio.Entities.SourceEntities.ISourceEntity source, int priority);
         /// <summary>
         /// Determines wether the amplifier supports an <paramref name="IZoneable"/> for the given <paramref name="IZone"/>.
         /// </summary>

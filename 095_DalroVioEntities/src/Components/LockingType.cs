@@ -46,7 +46,10 @@ namespace DalroVio.Entities.Components
         LockedManual = 10,
         LockedHard = 11,
         LockingHidden = 12,
-        ParameterLocking = 13
+        ParameterLocking = 13,
+
+        // The locking of a preset that carries none (no advanced locking); no source gives its number.
+        NOT_ADVANCED = 14
     }
 
 

@@ -2,6 +2,7 @@ using Armonia.UI.Shell;
 using Armonia.UI.Views.Shell;
 using Caliburn.Micro;
 using DalroVio.Audio.Windows.Interfaces;
+using DalroVio.Audio.Entities.AutoTests;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Entities;
 using DalroVio.Extensions;
@@ -48,17 +49,17 @@ namespace Armonia.AutoTest.Tests
                 // childs stays null.
                 Execute.OnUIThread(() =>
                 {
-                    var view = Application.Current.Windows.OfType<Shell>().FirstOrDefault();
+                    var view = Application.Current.Windows.OfType<Armonia.UI.Views.Shell.Shell>().FirstOrDefault();
                     if (view == null)
                         return;
 
                     // Only user controls whose view model's Model.Id matches this entity are
                     // tested. Controls that don't implement IMainAutoTesets are dropped.
-                    childs = view.FindChildren<UserControl>(x => x.DataContext is BaseModelViewModel<IEntity> && ((BaseModelViewModel<IEntity>)x.DataContext).Model.Id == entity.Id).OfType<IMainAutoTesets>().ToList();
+                    childs = DalroVio.Windows.VisualTreeHelper.FindChildren<UserControl>(view, x => x.DataContext is Armonia.UI.ViewModels.Shell.BaseModelViewModel<IEntity> && ((Armonia.UI.ViewModels.Shell.BaseModelViewModel<IEntity>)x.DataContext).Model.Id == entity.Id).OfType<IMainAutoTesets>().ToList();
                 });
                 foreach (var child in childs)
                 {
-                    if (child.ExecuteAutoTest(Type, null) == false)
+                    if (child.ExecuteAutoTest((DalroVio.Audio.Entities.AutoTests.AutoTestType)Type, null) == false)
                     {
                         m_internalTestsFailed = true;
                         AutoTestLogger.GetInstance().AddLog("Internal entity tests failed", LogMessageType.Error);

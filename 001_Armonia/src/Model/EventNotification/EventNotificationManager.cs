@@ -46,7 +46,7 @@ public class EventNotificationManager : BaseEventNotificationManager
             SessionId = sessionId,
             Events = events.ToDictionary(k => Guid.NewGuid(), v => new EventsNotifyRequest.Event()
             {
-                IsActive = v.State == DalroVio.Events.Logging.EventState.Active,
+                IsActive = v.State == DalroVio.Events.Enums.EventState.Activated,
                 EventGroupId = v.EventGroupId,
                 EventId = v.EventId,
                 Severity = v.Severity.ToEventSeverity(),
@@ -74,14 +74,14 @@ public class EventNotificationManager : BaseEventNotificationManager
                     {
                         switch (x.Value.Severity)
                         {
-                            case DalroVio.WebSDK.EventsManager.Enums.EventSeverity.Info:
-                                // The notification level is a flag set. For example, Warning|Error
-                                // receives Warning and Error events but not Info.
-                                return target.NotificationLevel.HasFlag(DalroVio.Events.Enums.EventNotificationLevel.Info);
-                            case DalroVio.WebSDK.EventsManager.Enums.EventSeverity.Warning:
-                                return target.NotificationLevel.HasFlag(DalroVio.Events.Enums.EventNotificationLevel.Warning);
-                            case DalroVio.WebSDK.EventsManager.Enums.EventSeverity.Error:
-                                return target.NotificationLevel.HasFlag(DalroVio.Events.Enums.EventNotificationLevel.Error);
+                            case DalroVio.WebSDK.EventsManager.Enums.EventSeverity.Low:
+                                // The notification level is a flag set. For example, Highs|Alarms
+                                // receives High and Alarm events but not Low.
+                                return target.NotificationLevel.HasFlag(DalroVio.Events.Enums.EventNotificationLevel.Lows);
+                            case DalroVio.WebSDK.EventsManager.Enums.EventSeverity.High:
+                                return target.NotificationLevel.HasFlag(DalroVio.Events.Enums.EventNotificationLevel.Highs);
+                            case DalroVio.WebSDK.EventsManager.Enums.EventSeverity.Alarm:
+                                return target.NotificationLevel.HasFlag(DalroVio.Events.Enums.EventNotificationLevel.Alarms);
                             default:
                                 // Any severity other than these three throws while the target list
                                 // is being built, which makes the whole notification fail.

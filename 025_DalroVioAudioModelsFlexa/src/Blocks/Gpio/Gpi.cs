@@ -14,7 +14,7 @@ namespace DalroVio.Audio.Models.Flexa.Blocks.Gpio
     /// One input that can be bound to a single physical control; binding sets the mode to
     /// HandledBy4221 and unbinding sets it to None.
     /// </summary>
-    public class Gpi : BlockBase, IGpi
+    public class Gpi : BlockBase, IGpi, DalroVio.Audio.Common.GPI.IGpi
     {
         #region Enums
         public enum StateDetails
@@ -151,6 +151,14 @@ namespace DalroVio.Audio.Models.Flexa.Blocks.Gpio
         #endregion
 
         #region Public Methods
+        // The GPI wrappers of the audio common contracts see the same binding (their physical
+        // entity contract is another copy: an entity of the other copy cannot be bound).
+        DalroVio.Audio.Common.PhysicalEntities.IPhysicalEntity DalroVio.Audio.Common.GPI.IGpi.GetAssignedEntity() =>
+            m_assignedEntity as DalroVio.Audio.Common.PhysicalEntities.IPhysicalEntity;
+
+        bool DalroVio.Audio.Common.GPI.IGpi.TryAssign(DalroVio.Audio.Common.PhysicalEntities.IPhysicalEntity control) =>
+            control == null ? TryAssign(null) : control is IPhysicalEntity entity && TryAssign(entity);
+
         public IPhysicalEntity GetAssignedEntity()
         {
             return m_assignedEntity;

@@ -20,6 +20,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using DalroVio.Audio.Common.Groups;
 
 namespace DalroVio.Audio.Models.Flexa.Blocks.SpkRaised;
 
@@ -254,7 +255,7 @@ public class SpeakerRaisedCosineEqualizer : Equalizer, IRestrictedComponentConta
         /// The title follows the parent speaker's user name and is null when there is no parent
         /// speaker or name.
         /// </summary>
-        public override String Title => Parent<Speaker>()?.SpeakerNameUser?.EditableState;
+        public override String Title => this.ParentOrDefault<Speaker>(null)?.SpeakerNameUser?.EditableState;
 
         /// <summary>
         /// Dynamic Layer Generic Unlimited constructor

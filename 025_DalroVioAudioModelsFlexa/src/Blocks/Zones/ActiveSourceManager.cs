@@ -13,7 +13,8 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using Speaker = DalroVio.Audio.Entities.Speakers.Speaker;
+using Speaker = DalroVio.Audio.Models.Flexa.Speaker;
+using ISourceChannel = DalroVio.Audio.Entities.SourceEntities.ISourceChannel;
 
 namespace DalroVio.Audio.Models.Flexa.Blocks.Zones
 {

@@ -278,7 +278,7 @@ namespace DalroVio.Audio.Models.Flexa.Blocks.Zones
                 var isStopped = m_activeSourceManager.StopSource();
                 if (isStopped == false)
                 {
-                    LogManager.WriteError("{0}: Can't stop current source", RootEntity?.UniqueId ?? "Disposed Entity");
+                    LogManager.WriteError("{0}: Can't stop current source", (RootEntity as DalroVio.Entities.IProvideUniqueId)?.UniqueId ?? "Disposed Entity");
                 }
             }
             m_lastSource = source;
@@ -305,13 +305,13 @@ namespace DalroVio.Audio.Models.Flexa.Blocks.Zones
                 // We have to force the initialization mode in order to forward the commands
                 if (m_activeSourceManager.PlaySource(source) == false)
                 {
-                    LogManager.WriteError("{0}: Can't start current source", RootEntity?.UniqueId ?? "Disposed Entity");
+                    LogManager.WriteError("{0}: Can't start current source", (RootEntity as DalroVio.Entities.IProvideUniqueId)?.UniqueId ?? "Disposed Entity");
 
                     // Try to stop the old playing source
                     var isStopped = m_activeSourceManager.StopSource();
                     if (isStopped == false)
                     {
-                        LogManager.WriteError("{0}: Can't stop the current playing source", RootEntity?.UniqueId ?? "Disposed Entity");
+                        LogManager.WriteError("{0}: Can't stop the current playing source", (RootEntity as DalroVio.Entities.IProvideUniqueId)?.UniqueId ?? "Disposed Entity");
                     }
                 }
 

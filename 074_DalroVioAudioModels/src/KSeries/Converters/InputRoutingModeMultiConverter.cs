@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Data;
+using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.KAESOP;
 using DalroVio.Audio.Models.KDSPSeries;
 

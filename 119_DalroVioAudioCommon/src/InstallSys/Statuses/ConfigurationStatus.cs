@@ -38,8 +38,9 @@ namespace DalroVio.Audio.Common.InstallSys.Statuses
         [ProtoMember(19)]
         public List<SubZoneStatus> SubZones { get; set; }
 
+        // Field 19 is SubZones'; this obsolete list takes the next free number (one number cannot hold both).
         [Obsolete("Try get this value from specific device and not from here.")]
-        [ProtoMember(19)]
+        [ProtoMember(21)]
         public List<uint> AvailableTxTransmitterChannels { get; set; }
 
         [Obsolete("Try get this value from specific device and not from here.")]
