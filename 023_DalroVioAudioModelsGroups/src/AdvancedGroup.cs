@@ -12,10 +12,11 @@ using DalroVio.Entities;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Entities.Grouping;
 using DalroVio.Extensions;
+using IProvideEqualizers = DalroVio.Audio.Common.Interfaces.IProvideEqualizers;
 
 namespace DalroVio.Audio.Models.Groups
 {
-	public class AdvancedGroup : BasicGroup, IAdvancedGroup
+	public class AdvancedGroup : BasicGroup, IAdvancedGroup, IProvideEqualizers
 	{
 		private readonly List<EqualizerComponentWrapper> m_mainInputEqualizer;
 		private bool m_canManagePolarity;
@@ -85,13 +86,10 @@ namespace DalroVio.Audio.Models.Groups
 		{
             m_canManagePolarity = true;
 
-			// Registers this group's id as a monitor on the shared equalizer.
-			Equalizer.MonitorManager.RegisterMonitor(Id.ToString());
-
 			var equalizerList = new List<EqualizerComponentWrapper>();
 			// The group exposes a single main input equalizer whose selection targets this group
 			// itself.
-			equalizerList.Add(new EqualizerComponentWrapper(Equalizer, Equalizer.GlobalIndex) { ItemsToSelect = this.ToEnumerable() });
+			equalizerList.Add(new EqualizerComponentWrapper(Wrapper.Equalizer, Wrapper.Equalizer.GlobalIndex) { ItemsToSelect = this.ToEnumerable() });
 			m_mainInputEqualizer = equalizerList;
 		}
 

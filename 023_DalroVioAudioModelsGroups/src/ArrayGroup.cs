@@ -5,6 +5,8 @@ using DalroVio.Audio.Common.Filters.Enums;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Extensions;
 using DalroVio.Audio.Entities.Interfaces;
+using DalroVio.Audio.Windows;
+using DalroVio.Audio.Windows.Interfaces;
 using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Entities.Enums;
@@ -16,16 +18,18 @@ using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Entities.Grouping;
 using DalroVio.Entities.Interfaces;
+using DalroVio.Entities.Windows.Interfaces;
 using DalroVio.Extensions;
 using DalroVio.Graphics.Enums;
 using DalroVio.Utilities;
+using DalroVio.Windows.Grouping;
 
 namespace DalroVio.Audio.Models.Groups
 {
 	/// <summary>
 	/// Array group entity
 	/// </summary>
-	public class ArrayGroup : AdvancedGroup, IArrayGroup
+	public class ArrayGroup : AdvancedGroup, IArrayGroup, IEntityContainer, IEntitySubscriber
 	{
 		#region Variables
 

@@ -1,10 +1,9 @@
 using System;
-using System.Windows;
 using DalroVio.Entities;
-using DalroVio.Audio.Models.KDSPSeries.Equalizers;
-using DalroVio.Audio.Models.KDSPSeries.InputEqualizer;
+using DalroVio.Audio.Common.Groups;
+using DalroVio.Entities.Components.Generic;
+using DalroVio.Entities.Grouping;
 using DalroVio.Entities.Components;
-using DalroVio.Audio.Controls;
 
 namespace DalroVio.Audio.Models.Groups
 {
@@ -12,11 +11,24 @@ namespace DalroVio.Audio.Models.Groups
 	/// Input equalizer that belongs to a group, not a device; it is valid only while its parent is
 	/// an AdvancedGroup.
 	/// </summary>
-	public class GroupInputEqualizer : InputEqualizer
+	public class GroupInputEqualizer : DalroVio.Audio.Models.InputEqualizer.InputEqualizer, IGroupEqualizer
 	{
 		public AdvancedGroup Group
 		{
 			get { return (AdvancedGroup)((IComponentContainer)this).Parent; }
+		}
+
+		IGroup IGroupEqualizer.Group
+		{
+			get { return Group; }
+		}
+
+		/// <summary>
+		/// The group polarity, which the group's wrapper holds.
+		/// </summary>
+		public IEditableComponent<bool> Polarity
+		{
+			get { return Group.Polarity; }
 		}
 
 		#region Constructors

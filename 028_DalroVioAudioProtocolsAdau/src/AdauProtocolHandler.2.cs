@@ -1,5 +1,3 @@
-using DalroVio.Audio.Adau;
-using DalroVio.Audio.Adau.Operations;
 #nullable disable
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Adau;

@@ -1,28 +1,20 @@
 using DalroVio.Entities;
 using DalroVio.Extensions;
 using DalroVio.Network;
-using DalroVio.Network.Communication;
 using DalroVio.Network.Messages;
 using DalroVio.Audio.Common.Adau;
 using DalroVio.Audio.Common.Adau.Commands;
 using DalroVio.Audio.Common.Adau.Commands.Base;
 using DalroVio.Audio.Common.Adau.Commands.DSP;
-using DalroVio.Audio.Common.Adau.Commands.Results;
 using DalroVio.Audio.Common.Adau.Commands.UI;
-using DalroVio.Audio.Protocols.Adau.CommandExecutionContexts;
 using DalroVio.Audio.Protocols.Adau.Messages;
 using DalroVio.Audio.Protocols.Adau.Messages.Incoming;
 using DalroVio.Audio.Protocols.Adau.Messages.Outgoing;
-using DalroVio.Helpers;
 using System.Collections.Generic;
 using System;
 using DalroVio.Audio.Common;
 using DalroVio.Adau;
-using ModuleType = DalroVio.Network.ModuleType;
 using BaseCommand = DalroVio.Audio.Common.Adau.Commands.BaseCommand;
-using DalroVio.Logging;
-using DalroVio.Audio.Common.Adau.Commands.UI.EntitySpecific;
-using DalroVio.Audio.Common.Adau.Commands.Base.DSP;
 
 namespace DalroVio.Audio.Protocols.Adau;
 
@@ -147,14 +139,14 @@ public partial class AdauProtocolHandler : IProtocolHandler
         m_CommandsRegistry.Add(typeof(SetInputSourceDspParameters), HandleSetInputSourceDspParameters);
 
         //DSP GPIO parameters
-        m_CommandsRegistry.Add(typeof(GetTfAlarmDspParameters), HandleGetDspGpioParameters);
-        m_CommandsRegistry.Add(typeof(GetClipAdcAlarmDspParameters), HandleGetDspGpioParameters);
-        m_CommandsRegistry.Add(typeof(GetPtDetectVoutAlarmDspParameters), HandleGetDspGpioParameters);
-        m_CommandsRegistry.Add(typeof(GetPtDetectIoutAlarmDspParameters), HandleGetDspGpioParameters);
-        m_CommandsRegistry.Add(typeof(GetPtDetectVinAlarmDspParameters), HandleGetDspGpioParameters);
-        m_CommandsRegistry.Add(typeof(GetPtDetectVoutMeasureDspParameters), HandleGetDspGpioParameters);
-        m_CommandsRegistry.Add(typeof(GetPtDetectIoutMeasureDspParameters), HandleGetDspGpioParameters);
-        m_CommandsRegistry.Add(typeof(GetPtDetectVinMeasureDspParameters), HandleGetDspGpioParameters);
+        m_CommandsRegistry.Add(typeof(GetTfAlarmDspParameters), HandleGetDspGpioParameterCommand);
+        m_CommandsRegistry.Add(typeof(GetClipAdcAlarmDspParameters), HandleGetDspGpioParameterCommand);
+        m_CommandsRegistry.Add(typeof(GetPtDetectVoutAlarmDspParameters), HandleGetDspGpioParameterCommand);
+        m_CommandsRegistry.Add(typeof(GetPtDetectIoutAlarmDspParameters), HandleGetDspGpioParameterCommand);
+        m_CommandsRegistry.Add(typeof(GetPtDetectVinAlarmDspParameters), HandleGetDspGpioParameterCommand);
+        m_CommandsRegistry.Add(typeof(GetPtDetectVoutMeasureDspParameters), HandleGetDspGpioParameterCommand);
+        m_CommandsRegistry.Add(typeof(GetPtDetectIoutMeasureDspParameters), HandleGetDspGpioParameterCommand);
+        m_CommandsRegistry.Add(typeof(GetPtDetectVinMeasureDspParameters), HandleGetDspGpioParameterCommand);
 
         // The DSP threshold, filter and tone generator groups below each share one handler per
         // group, in the same way as the GPIO reads above.
@@ -171,7 +163,7 @@ public partial class AdauProtocolHandler : IProtocolHandler
         m_CommandsRegistry.Add(typeof(SetPtDetectTgEnableDspParameters), HandleSetPtDetectToneGeneratorParameters);
         m_CommandsRegistry.Add(typeof(SetDampingDspParameters), HandleSetDampingDspParameters);
 
-        m_CommandsRegistry.Add(typeof(SetDampingUiParameters), HandleSetDampingUiParameters);
+        m_CommandsRegistry.Add(typeof(SetDampingUiParameters), HandleSetDampingUiParametersCommand);
 
         //Slot locking
         m_CommandsRegistry.Add(typeof(GetSlotLockingCommand), HandleGetSlotLockingCommand);

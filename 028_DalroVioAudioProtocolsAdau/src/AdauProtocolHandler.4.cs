@@ -3,11 +3,7 @@ using DalroVio.Audio.Common.Adau;
 using DalroVio.Audio.Common.Adau.Commands;
 using DalroVio.Audio.Common.Adau.Commands.Base;
 using DalroVio.Audio.Common.Adau.Commands.DSP;
-using DalroVio.Audio.Common.Adau.Commands.Model;
 using DalroVio.Audio.Common.Adau.Commands.UI;
-using DalroVio.Audio.Common.Adau.Responses;
-using DalroVio.Audio.Common.Adau.Responses.Synchronizer;
-using DalroVio.Audio.Entities;
 using DalroVio.Audio.Protocols.Adau.Messages;
 using DalroVio.Audio.Protocols.Adau.Messages.Incoming;
 using DalroVio.Audio.Protocols.Adau.Messages.Outgoing;
@@ -18,7 +14,6 @@ using DalroVio.Network.Messages;
 using System.Collections;
 using System.Runtime.CompilerServices;
 using System.Text;
-using static DalroVio.Audio.Common.Adau.Commands.Base.BaseSetLedValueCommand;
 
 namespace DalroVio.Audio.Protocols.Adau
 {
@@ -487,37 +482,6 @@ namespace DalroVio.Audio.Protocols.Adau
         }
 
         
-        /// <summary>
-        /// The payload is two bytes in a fixed order, enable first and bypass second, each as 1 or
-        /// 0.
-        /// </summary>
-        private static IEnumerable<OutgoingMessage> HandleSetDampingUiParameters(AdauConversionContext context, Entities.Command command)
-        {
-            var cmd = command as SetDampingUiParameters;
-            if (cmd != null && context != null)
-            {
-                // The field order here must match what the device expects at ParameterOffset.
-                yield return new SetUiParameterRequest(context.RemoteEntity.ProtocolId, context.GetUniqueMessageId(), cmd.ModuleId, new byte[] { (byte)(cmd.Enable ? 1 : 0), (byte)(cmd.Bypass ? 1 : 0) },
-                    (ushort)cmd.ParameterOffset);
-            }
-        }
-
-       
-        /// <summary>
-        /// The command status is recorded before the request is yielded, so the reply can find its
-        /// command when it arrives.
-        /// </summary>
-        private static IEnumerable<OutgoingMessage> HandleGetDspGpioParameters(AdauConversionContext context, Entities.Command command)
-        {
-            var cmd = (BaseCommand)command;
-            if (cmd != null && context != null)
-            {
-                context.SetCommandStatus(context.GetUniqueMessageId(), command, System.Threading.Tasks.TaskStatus.WaitingForActivation);
-                yield return new GetDspGpioParametersRequest(context.RemoteEntity.ProtocolId, context.GetUniqueMessageId(), cmd.ModuleId, 1);
-            }
-        }
-
-
         /// <summary>
         /// Routing records go out in one request, and only when a definition table is present.
         /// </summary>

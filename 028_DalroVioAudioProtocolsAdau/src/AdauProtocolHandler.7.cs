@@ -5,18 +5,7 @@ using DalroVio.Network;
 using DalroVio.Network.Messages;
 using DalroVio.Audio.Common.Adau;
 using DalroVio.Audio.Common.Adau.Commands.Base;
-using DalroVio.Audio.Common.Adau.Commands.ControlGroup;
-using DalroVio.Audio.Common.Adau.Commands.Eq;
-using DalroVio.Audio.Common.Adau.Commands.Hpf;
-using DalroVio.Audio.Common.Adau.Commands.InputGain;
-using DalroVio.Audio.Common.Adau.Commands.Limiter;
-using DalroVio.Audio.Common.Adau.Commands.Lpf;
-using DalroVio.Audio.Common.Adau.Commands.Metering;
-using DalroVio.Audio.Common.Adau.Commands.SigGen;
-using DalroVio.Audio.Common.Adau.Commands.TelemetryMonitoring;
 using DalroVio.Audio.Common.Adau.Commands.UI;
-using DalroVio.Audio.Common.Adau.Commands.VoltageProtection;
-using DalroVio.Audio.Protocols.Adau.Interfaces;
 using DalroVio.Audio.Protocols.Adau.Messages.Incoming;
 using DalroVio.Audio.Protocols.Adau.Messages.Outgoing;
 

@@ -12,6 +12,8 @@ using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Entities.SpeakerMates;
+using DalroVio.Audio.Windows.InstallSys.UpdateManagers;
+using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Common.Windows.Extensions;
 using DalroVio.Audio.Common.Windows.Zones;
@@ -73,6 +75,7 @@ namespace DalroVio.Audio.Windows
         private readonly ThreadSafeDictionary<string, LinkEntry> m_LinksRegistry;
         private readonly EntityModelManager m_ModelManager;
         private readonly AudioSystemModificationManager m_modificationManager;
+        private ServerfullUpdateManager m_serverfullUpdateManager;
         private readonly CommunicationManager m_CommunicationManager;
         private readonly ThreadSafeList<RemoteEntityWrapper> m_RemoteEntities;
         private readonly Timer m_AutoInvokeTimer;
@@ -491,6 +494,7 @@ namespace DalroVio.Audio.Windows
             m_AutoProbeTimer = new Timer(OnAutoProbeTimerTimeout);
             m_Features = new FeatureCollection(this);
             m_modificationManager = new AudioSystemModificationManager(this);
+            InstallationSystemManager.Instance.PropertyChanged += InstallationSystemManager_PropertyChanged;
 
             WIZnetManager.OnWiznetUpdated += WIZnetManager_OnWiznetUpdated;
 
@@ -500,6 +504,20 @@ namespace DalroVio.Audio.Windows
             // Removing before adding keeps a single subscription.
             ModelManager.ModelAdded -= ModelManager_ModelAdded;
             ModelManager.ModelAdded += ModelManager_ModelAdded;
+        }
+
+        /// <summary>
+        /// The serverfull update manager follows the deployed installation-system server from the first time one is set
+        /// (the plug-ins, whose web-socket protocols it registers, are loaded by then); it follows the later changes itself.
+        /// </summary>
+        private void InstallationSystemManager_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName != nameof(InstallationSystemManager.DeployedServer) || m_serverfullUpdateManager != null
+                || InstallationSystemManager.Instance.DeployedServer == null)
+                return;
+
+            m_serverfullUpdateManager = new ServerfullUpdateManager(this, InstallationSystemManager.Instance);
+            m_serverfullUpdateManager.Start(null);
         }
 
         private void ModelManager_ModelAdded(object sender, EntityModelAddedEventArgs e)
@@ -2025,10 +2043,13 @@ namespace DalroVio.Audio.Windows
         {
             if (disposing)
             {
-                // Only the timers are released here. The finalizer passes false and releases
-                // nothing.
+                // The timers and the serverfull update manager are released here. The finalizer
+                // passes false and releases nothing.
                 m_AutoProbeTimer.Dispose();
                 m_AutoInvokeTimer.Dispose();
+                InstallationSystemManager.Instance.PropertyChanged -= InstallationSystemManager_PropertyChanged;
+                m_serverfullUpdateManager?.Stop();
+                m_serverfullUpdateManager?.Dispose();
             }
         }
 

@@ -252,6 +252,11 @@ namespace DalroVio.Audio.Common.Adau
         public const uint DSP_GPIO = DspRegisterAreaADDR + 0x82;
         public const ushort DSP_GPIO_LENGTH = 3;
         public const uint HIGH_DSP_INPUT_DELAY_INMEM_PARAMS = HighDspInputDelayADDR;
+        /// <summary>
+        /// The DSP parameters of the aux preset, 0x164B into it (where the protocol handler writes
+        /// the aux preset's DSP parameters).
+        /// </summary>
+        public const uint AUX_DSP = PresetAuxADDR + 0x164B;
         #endregion
         #region Helper methods / functions
         /// <summary>

@@ -12,6 +12,11 @@ namespace DalroVio.Audio.Common.Adau
     public class LockingData
     {
         public static readonly UInt32[] VersionLength = { 0, 5, 7 };
+        /// <summary>
+        /// Where the locking data (code, then version) starts inside a preset: the protocol's reply
+        /// registry reads it at a preset's base + 0xA0.
+        /// </summary>
+        public const UInt32 OFFSET_VERSION = Addresses.LockingParametersOFFS;
         private static readonly Int32 DataHeaderBytes = 3;
 
         public Byte Version { get; private set; }

@@ -319,7 +319,7 @@ namespace DalroVio.Audio.Models.PhysicalControls
             if (m_failedInitializationCount >= MAX_INITIALIZATION_FAIL)
             {
                 // Raise As Flag
-                LogManager.WriteError(l_ => $"Entity {this}: Too many initialization failed {m_failedInitializationCount} setting IsInError to true");
+                LogManager.WriteError($"Entity {this}: Too many initialization failed {m_failedInitializationCount} setting IsInError to true");
                 IsInError = true;
             }
 
@@ -393,7 +393,7 @@ namespace DalroVio.Audio.Models.PhysicalControls
         /// <returns>True if the operation is handled; False otherwise</returns>
         protected virtual bool OnReportReject(Operation operation)
         {
-            LogManager.WriteError(l_ => $"Entity {this}: Command '{operation?.Command?.CommandId}' failed, Received ReportReject '{((ReportReject)operation)?.Reason}'");
+            LogManager.WriteError($"Entity {this}: Command '{operation?.Command?.CommandId}' failed, Received ReportReject '{((ReportReject)operation)?.Reason}'");
             // Any rejected command flags the entity as faulty, which through the IsInError setter
             // schedules a new initialization.
             IsInError = true;

@@ -14,6 +14,7 @@ using DalroVio.Audio.Common.Commands.WMT;
 using DalroVio.Audio.Common.Components;
 using DalroVio.Audio.Common.Enums;
 using DalroVio.Audio.Common.InstallSys;
+using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.InstallSys.Statuses;
 using DalroVio.Audio.Common.Operations;
 using DalroVio.Audio.Common.Operations.WMT;
@@ -21,7 +22,6 @@ using DalroVio.Audio.Common.WMT;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Helpers;
 using DalroVio.Audio.Entities.InstallSys;
-using DalroVio.Audio.Entities.Misc;
 using DalroVio.Audio.Entities.PhysicalEntities;
 using DalroVio.Audio.Entities.PhysicalEntities.Enums;
 using DalroVio.Audio.Common.Windows.Zones;
@@ -37,10 +37,17 @@ using DalroVio.Entities.Firmware;
 using DalroVio.Extensions;
 using DalroVio.Extensions.LinqSafe;
 using DalroVio.Utilities;
+using DalroVio.Audio.Windows;
+using DalroVio.Audio.Windows.PhysicalEntities;
+using ICanControlZones = DalroVio.Audio.Common.Windows.PhysicalEntities.ICanControlZones;
+using ICanControlSubZones = DalroVio.Audio.Common.Windows.PhysicalEntities.ICanControlSubZones;
+using IComponent = DalroVio.Entities.Components.IComponent;
+using TouchPanelLogo = DalroVio.Audio.Common.PhysicalEntities.TouchPanelLogo;
+using TouchPanelLogoType = DalroVio.Audio.Common.Enums.TouchPanelLogoType;
 
 namespace DalroVio.Audio.Models.PhysicalControls
 {
-    public class TouchPanelEntity : BaseInstSysSyncEntity.ServerPortProvider, ITouchPanelEntity, IInstSysStatusAware<TouchPanelStatus>, ICanControlZones, ICanControlSubZones
+    public class TouchPanelEntity : BaseInstSysSyncEntity.ServerPortProvider, ITouchPanelEntity, IInstSysStatusAware<TouchPanelStatus>, ICanControlZones, ICanControlSubZones, IProvideNetworkConfig
     {
         private readonly CanControlSubZonesEntityHelper m_controlSubZonesHelper;
 
@@ -114,6 +121,12 @@ namespace DalroVio.Audio.Models.PhysicalControls
                 this.OnPropertyChanged(nameof(this.HypotheticalIP));
             }
         }
+
+        /// <inheritdoc />
+        public event EventHandler<DalroVio.Events.Interfaces.GarsalinEvent> RaiseEvent;
+
+        /// <inheritdoc />
+        public DalroVio.Events.Enums.EventType EventType => DalroVio.Events.Enums.EventType.Device;
 
         /// <summary>
         /// Network settings are chosen by protocol, not by port number.
@@ -211,7 +224,7 @@ namespace DalroVio.Audio.Models.PhysicalControls
             // logo with that id is added, it is applied and the pending id is cleared.
             if (this.m_waitingLogo != null && e.NewItems != null)
             {
-                var newLogo = e.NewItems.OfType<TouchPanelLogo>().FirstOrDefaultSafe(l => l.Id == this.m_waitingLogo);
+                var newLogo = e.NewItems.OfType<TouchPanelLogo>().FirstOrDefaultSafe(l => l.Id.ToString() == this.m_waitingLogo);
                 if (newLogo != null)
                 {
                     this.Logo.EditableState = newLogo;
@@ -401,7 +414,7 @@ namespace DalroVio.Audio.Models.PhysicalControls
                 {
                     {
                         PortProtocol.SyncOverTCP,
-                        new PortProtocolFeatures(new NetInterfaceSettings(this.NetworkConfig.NetworkMode, this.NetworkConfig.IP, this.NetworkConfig.Subnet, this.NetworkConfig.Gateway, null), fixedIp: false, rebootIfFailed: true)
+                        new PortProtocolFeatures(new NetInterfaceSettings(this.NetworkConfig.NetworkMode, this.NetworkConfig.IP, this.NetworkConfig.Subnet, this.NetworkConfig.Gateway, null), false, true)
                     },
                 };
                 return;
@@ -545,7 +558,7 @@ namespace DalroVio.Audio.Models.PhysicalControls
             if (status.Registry.TryGetValue("LogoId", out var logoId))
             {
                 string logoName = logoId.ToString();
-                var newLogo = PIoC.Get<IManageRemoteLogo>().AvailableTouchPanelsScreenLogos.FirstOrDefaultSafe(l => l.Id == logoName);
+                var newLogo = PIoC.Get<IManageRemoteLogo>().AvailableTouchPanelsScreenLogos.FirstOrDefaultSafe(l => l.Id.ToString() == logoName);
                 if (newLogo == null)
                 {
                     // The logo is not available yet, so its id is kept and

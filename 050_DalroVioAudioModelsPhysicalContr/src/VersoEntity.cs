@@ -2,7 +2,7 @@ using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Commands;
 using DalroVio.Audio.Common.Components;
 using DalroVio.Audio.Common.Enums;
-using DalroVio.Audio.Common.Helpers;
+using DalroVio.Audio.Common.InstallSys;
 using DalroVio.Audio.Common.InstallSys.Statuses;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.Operations;
@@ -13,8 +13,10 @@ using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Helpers;
 using DalroVio.Audio.Entities.InstallSys;
 using DalroVio.Audio.Entities.PhysicalEntities;
+using DalroVio.Audio.Windows;
 using DalroVio.Audio.Models.Localization;
 using DalroVio.Audio.Models.PhysicalControls.Blocks;
+using DalroVio.Audio.Models.PhysicalControls.Blocks.VersoNetworkConfig;
 using DalroVio.Collections.LinqOverrides;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Entities;
@@ -37,8 +39,9 @@ using System.ComponentModel;
 using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
-using static DalroVio.Audio.Common.Interfaces.IAddressingConfiguration;
 using static DalroVio.Entities.AlarmSentry;
+using IComponent = DalroVio.Entities.Components.IComponent;
+using GetValuesCommand = DalroVio.Audio.Common.Verso.Commands.GetValuesCommand;
 
 namespace DalroVio.Audio.Models.PhysicalControls;
 
@@ -660,6 +663,11 @@ public class VersoEntity : BaseInstSysSyncEntity.ServerPortProvider,
 
         return versoStatus;
     }
+
+    /// <summary>
+    /// The Verso only sends its record to the server; a status read back is never applied.
+    /// </summary>
+    public bool SetInstallSysStatus(VersoStatus status) => false;
 
     #endregion IInstSysStatusAware
 

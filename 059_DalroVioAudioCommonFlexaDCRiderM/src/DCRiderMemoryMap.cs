@@ -30,5 +30,33 @@ namespace DalroVio.Audio.Common.Flexa.DCRider.MemoryMap
         {
             return GetLockingAreas().Where(x => x.LockingId == deviceKey);
         }
+
+        /// <summary>
+        /// Bits of an input's alarm word (Inputs.N.SlowMeters.SlowMetersInputAlarms.InputAlarmsFlags); the protocol
+        /// reads the word as a whole, so no single bit is named.
+        /// </summary>
+        [System.Flags]
+        public enum InputAlarms : uint
+        {
+        }
+
+        /// <summary>
+        /// Bits of the machine alarm word (MachineAlarms.MachineAlarmsFlags).
+        /// </summary>
+        [System.Flags]
+        public enum MachineAlarms : uint
+        {
+            FanAbnormalRotationSignedByAlert = 1 << 0,
+            HighDeviceTemperatureAlarm = 1 << 1
+        }
+
+        /// <summary>
+        /// Bits of an output's alarm word (Outputs.N.SlowMetersOutput.SlowMetersOutputAlarms.OutputAlarmsFlags).
+        /// </summary>
+        [System.Flags]
+        public enum OutputAlarms : uint
+        {
+            LowLoad = 1 << 0
+        }
     }
 }

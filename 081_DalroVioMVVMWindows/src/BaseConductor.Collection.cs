@@ -124,6 +124,52 @@ namespace DalroVio.MVVM.Windows
                     return default;
                 }
             }
+
+            /// <summary>
+            /// Steps gone through both ways: besides the queued activation of <see cref="Sequential"/>,
+            /// <see cref="JumpToItem"/> makes any item the active one at once (the one before it is
+            /// deactivated, not closed, so it can be come back to). <see cref="IsNextVisible"/> tells the
+            /// view whether to offer the step forward. The children reported through IParent are those
+            /// of the protected <see cref="GetChildren"/>, which derived conductors may widen or narrow.
+            /// </summary>
+            public class TwoWaySequential : Sequential, IParent<T>
+            {
+                private bool m_IsNextVisible;
+
+                public bool IsNextVisible
+                {
+                    get => m_IsNextVisible;
+                    set
+                    {
+                        if (m_IsNextVisible != value)
+                        {
+                            m_IsNextVisible = value;
+                            NotifyOfPropertyChange(nameof(IsNextVisible));
+                        }
+                    }
+                }
+
+                /// <summary>
+                /// Makes <paramref name="item"/> the active item now, without waiting for the active one
+                /// to close; null or the active item itself go the ordinary way.
+                /// </summary>
+                public void JumpToItem(T item)
+                {
+                    if (item != null && !EqualityComparer<T>.Default.Equals(item, ActiveItem))
+                        ChangeActiveItem(item, false);
+                    else
+                        ActivateItem(item);
+                }
+
+                IEnumerable<T> IParent<T>.GetChildren() => GetChildren();
+
+                System.Collections.IEnumerable IParent.GetChildren() => GetChildren();
+
+                /// <summary>
+                /// The children this conductor reports: its items.
+                /// </summary>
+                protected new virtual IEnumerable<T> GetChildren() => base.GetChildren();
+            }
         }
     }
 }

@@ -218,5 +218,52 @@ public abstract class LocalizableConductor<T> : BaseConductor<T>, ILocalizationA
                 m_localizableHelper.UnsetLocalized(propertyInfo, newValue);
             }
         }
+
+        /// <summary>
+        /// This has the same delegation as AllActive over the two-way sequential base conductor.
+        /// </summary>
+        public class TwoWaySequential : BaseConductor<T>.Collection.TwoWaySequential, ILocalizationAware
+        {
+            /// <summary>
+            ///  Provides an implementation of <see cref="ILocalizationAware"/> that can be used to give a limited localization abilities.
+            /// </summary>
+            private readonly LocalizableHelper m_localizableHelper;
+
+            public TwoWaySequential()
+            {
+                m_localizableHelper = new LocalizableHelper(this);
+            }
+
+            protected virtual void OnCultureChanged(CultureInfo oldCulture, CultureInfo newCulture) { /* Nothing to do */ }
+
+            DalroVio.MVVM.ICultureHost ILocalizationAware.GetCultureHost() => m_localizableHelper.GetCultureHost();
+
+            public bool IsLocalized(PropertyInfo propertyInfo)
+            {
+                return m_localizableHelper.IsLocalized(propertyInfo);
+            }
+
+            void ILocalizationAware.NotifyOfCultureChange(CultureInfo oldValue, CultureInfo newValue)
+            {
+                m_localizableHelper.NotifyOfCultureChange(oldValue, newValue);
+
+                OnCultureChanged(oldValue, newValue);
+            }
+
+            public void RefreshLocalized(PropertyInfo propertyInfo)
+            {
+                m_localizableHelper.RefreshLocalized(propertyInfo);
+            }
+
+            public void SetLocalized<TValue>(PropertyInfo propertyInfo, Func<TValue> getter)
+            {
+                m_localizableHelper.SetLocalized(propertyInfo, getter);
+            }
+
+            public void UnsetLocalized<TValue>(PropertyInfo propertyInfo, TValue newValue = default)
+            {
+                m_localizableHelper.UnsetLocalized(propertyInfo, newValue);
+            }
+        }
     }
 }

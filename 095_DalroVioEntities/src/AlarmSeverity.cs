@@ -28,6 +28,8 @@ namespace DalroVio.Entities
         NoAlarm = None,
         NotRaised = None,
         NONE = None,
-        Clear = None
+        Clear = None,
+        // The name 050's Verso entity gives to 'no alarm'.
+        Ok = None
     }
 }

@@ -55,6 +55,25 @@ namespace DalroVio.Entities
         // The two M-Drive DSP generations 015's blocks name (values not given by the sources), numbered
         // after the last plain value.
         FIRST_GEN = Type5 + 1,
-        SECOND_GEN
+        SECOND_GEN,
+
+        // The DSP types of 053's ProMan licence check and custom models (values not given by the sources),
+        // in the order its files name them; model files and model folders carry them by name. Cell,
+        // DigiLite and the others keep their own names: their preset folders are mapped by 053's settings
+        // manager (Cell to "DCell", DigiLite to "DspLite").
+        No_Dsp,
+        Controller24,
+        Mdrive,
+        Panther,
+        PantherTTM,
+        PantherQSys,
+        Loto,
+        Mezzo,
+        Cell,
+        DigiMod,
+        DigiModDspD,
+        DigiLite,
+        LOTO,
+        HarbingerX
     }
 }

@@ -28,7 +28,12 @@ namespace DalroVio.Entities
         Online = Active,
 
         Linked = Active,
-        Disconnected = NotActive
+        Disconnected = NotActive,
+
+        /// <summary>
+        /// Name 050's Verso entity gives to <see cref="NotActive"/> (its offline alarm).
+        /// </summary>
+        Down = NotActive
     }
 
 }

@@ -195,6 +195,24 @@ namespace DalroVio.Entities
         {
         }
 
+        /// <summary>
+        /// The answer to an aggregated command (initialization, realign): each of its operations runs through the
+        /// handler registered for it, and the answer is executed when none of them was rejected; an operation that no
+        /// handler takes neither passes nor fails it.
+        /// </summary>
+        protected virtual bool OnAggregatedOperation(Operation operation)
+        {
+            var success = true;
+            foreach (var subOperation in ((BaseAggregatedOperation)operation).Operations)
+            {
+                var executed = Execute(subOperation);
+                if (executed.HasValue)
+                    success &= executed.Value;
+            }
+
+            return success;
+        }
+
         protected virtual void DesynchronizedComponentConfirmation(ThreadSafeList<DesynchronizationEntry> desynchronizedEntries)
         {
         }

@@ -14,7 +14,6 @@ using DalroVio.Audio.Components.Descriptors;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Models.Components.Descriptors;
-using DalroVio.Audio.Common.Components.Descriptors;
 using Descriptors = DalroVio.Audio.Models.Components.Descriptors;
 
 namespace DalroVio.Audio.Models.DSeries
@@ -23,7 +22,7 @@ namespace DalroVio.Audio.Models.DSeries
     /// Base model for remoteable D-Series devices. It adds the state details registry and the
     /// command invoke predicates on top of the not remoteable model.
     /// </summary>
-    public abstract class BaseDRModel : BaseDModel, IComponentAwareEntityModel
+    public abstract class BaseDRModel : BaseDModel, IRemoteableEntityModel, IComponentAwareEntityModel
     {
         /// <summary>
         /// The state details registry

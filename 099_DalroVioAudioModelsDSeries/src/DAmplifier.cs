@@ -10,7 +10,6 @@ using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Common.Commands;
 using DalroVio.Audio.Models.Components.Descriptors;
-using DalroVio.Audio.Common.Components.Descriptors;
 
 namespace DalroVio.Audio.Models.DSeries
 {

@@ -50,6 +50,12 @@ namespace DalroVio.Network{
         bool GetRemoteEntity(string uniqueId, out RemoteEntity entity);
 
         /// <summary>
+        /// Tries to retrieve the link the remote entity is reached through; false while it has none or is not
+        /// connected.
+        /// </summary>
+        bool TryGetEntityLink(RemoteEntity entity, out Link link);
+
+        /// <summary>
         /// Returns true if the remote entity is reachable by the network in it's current configuration.
         /// </summary>
         bool IsRemoteEntityReachable(RemoteEntity entity);

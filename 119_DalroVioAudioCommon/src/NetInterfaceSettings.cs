@@ -1,4 +1,6 @@
 using DalroVio.Network.Abstraction;
+using System;
+using System.Collections.Generic;
 using System.Net;
 
 namespace DalroVio.Audio.Common;
@@ -8,8 +10,20 @@ namespace DalroVio.Audio.Common;
 /// </summary>
 public class NetInterfaceSettings
 {
+    private readonly IReadOnlyList<IPAddress> m_dnsServers;
+
     public NetworkRouting AddressingConfiguration { get; }
     public IPAddress Dns { get; }
+
+    /// <summary>
+    /// Every DNS server, in order of preference, where the settings carry more than one (050's Verso cloud interface
+    /// sends a primary and a secondary); otherwise the one in Dns, or none.
+    /// </summary>
+    public IReadOnlyList<IPAddress> DnsServers
+    {
+        get => m_dnsServers ?? (Dns == null ? Array.Empty<IPAddress>() : new[] { Dns });
+        init => m_dnsServers = value;
+    }
     public IPAddress Gateway { get; }
     public IPAddress Ip { get; }
     public IPAddress SubnetMask { get; }

@@ -127,13 +127,13 @@ namespace DalroVio.Audio.Common
         /// Extracts length bits starting at position. For example, source 0b1011_0100 with position
         /// 2 and length 3 gives 0b101, which is 5. Values of length 8 or more fill the mask.
         /// </summary>
-        public static byte GetBitFlag(byte source, int position, int length)
+        public static byte GetBitFlag(this byte source, int position, int length)
         {
             byte mask = (byte) ((1 << length) - 1);
             return (byte) ((source >> position) & mask);
         }
 
-        public static bool GetBitFlag(byte source, int position)
+        public static bool GetBitFlag(this byte source, int position)
         {
             return ((source >> position) & 0x01).ToBoolean();
         }

@@ -35,5 +35,16 @@ namespace Caliburn.Micro
         {
             parent.Deactivated += (sender, e) => child.Deactivate(e.WasClosed);
         }
+
+        /// <summary>
+        /// Activates and deactivates (or closes) the child each time the parent is.
+        /// </summary>
+        public static void ConductWith<TChild, TParent>(this TChild child, TParent parent)
+            where TChild : IActivate, IDeactivate
+            where TParent : IActivate, IDeactivate
+        {
+            child.ActivateWith(parent);
+            child.DeactivateWith(parent);
+        }
     }
 }

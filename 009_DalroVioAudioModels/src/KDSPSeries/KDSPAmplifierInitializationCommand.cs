@@ -17,7 +17,7 @@ using DalroVio.Audio.Common.Operations.InputEqualizer;
 using DalroVio.Audio.Entities.Groups;
 using DalroVio.Audio.Models.KSeries;
 using DalroVio.Audio.Models.Groups;
-using DalroVio.Audio.Common.Windows.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Entities;
 using DalroVio.Entities.Firmware;
 using DalroVio.Extensions;

@@ -5,12 +5,9 @@ using DalroVio.Audio.Common.Components;
 using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Equalizers.Filters.Helpers;
 using DalroVio.Audio.Common.Filters.Enums;
-using DalroVio.Audio.Common.Helpers;
-using DalroVio.Audio.Components.Descriptors.NonProvable;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Components;
 using DalroVio.Audio.Models.Components.Descriptors;
-using DalroVio.Audio.Models.Components.Details.Filters;
 using DalroVio.Audio.Models.Groups.Blocks;
 using DalroVio.Audio.Models.InputEqualizer;
 using DalroVio.Entities;
@@ -18,6 +15,11 @@ using DalroVio.Entities.Components;
 using DalroVio.Entities.Grouping;
 using DalroVio.Generic;
 using DalroVio.Globalization;
+using DalroVio.Windows.Grouping;
+using Helpers = DalroVio.Audio.Common.Equalizers.Filters.Helpers;
+using DualRaisedCosineShelfBoundaryGainStateDescriptor = DalroVio.Audio.Common.Components.Descriptors.DualRaisedCosineShelfBoundaryGainStateDescriptor;
+using DualRaisedCosineShelfBoundaryHighSlopeStateDescriptor = DalroVio.Audio.Common.Components.Descriptors.DualRaisedCosineShelfBoundaryHighSlopeStateDescriptor;
+using DualRaisedCosineShelfBoundaryLowSlopeStateDescriptor = DalroVio.Audio.Common.Components.Descriptors.DualRaisedCosineShelfBoundaryLowSlopeStateDescriptor;
 
 namespace DalroVio.Audio.Models.Groups.Models;
 
@@ -49,23 +51,23 @@ public class AdvancedGroupModel : BasicGroupModel
         //Input Equalization
         m_stateDetailsRegister.Add(LayerModeStateDescriptor.Instance,
             new EnumerableStateDetails<LayerMode>(LayerModeStateDescriptor.Instance, defaultValue: LayerMode.AllPass,
-                validValues: new EnumerableValueCoercer<LayerMode>(Enum.GetValues(typeof(LayerMode)).Cast<LayerMode>())));
+                coercer: new EnumerableValueCoercer<LayerMode>(Enum.GetValues(typeof(LayerMode)).Cast<LayerMode>())));
 
         // Keyed by enum rather than by descriptor, so the basic group's input equalizer gain entry
         // is overridden with these limits.
         m_stateDetailsRegisterEnum.Add(StateDetailsEnum.BasicGroupInputEqualizerGainState,
-            new NumericalChangeableStateDetails(InputEqualizerGainStateDescriptor.Instance, defaultValue: 0, minValue: -40,
-                maxValue: 15, increment: 0.1, incrementFine: 1, unitMeasure: UnitMeasure.Decibel));
+            new NumericalChangeableStateDetails(InputEqualizerGainStateDescriptor.Instance, defaultValue: 0, minimum: -40,
+                maximum: 15, smallChange: 0.1, largeChange: 1, unitMeasure: UnitMeasure.Decibel));
 
         m_stateDetailsRegister.Add(InputEqualizerDelayStateDescriptor.Instance,
-            new NumericalChangeableStateDetails(InputEqualizerDelayStateDescriptor.Instance, defaultValue: 0, minValue: 0, maxValue: 2, increment: 0.00001,
-                incrementFine: 0.001, unitMeasure: UnitMeasure.Second));
+            new NumericalChangeableStateDetails(InputEqualizerDelayStateDescriptor.Instance, defaultValue: 0, minimum: 0, maximum: 2, smallChange: 0.00001,
+                largeChange: 0.001, unitMeasure: UnitMeasure.Second));
 
         m_stateDetailsRegister.Add(DualRaisedCosineShelfEnableStateDescriptor.Instance,
             new BooleanStateDetails(DualRaisedCosineShelfEnableStateDescriptor.Instance, defaultValue: true));
         m_stateDetailsRegister.Add(DualRaisedCosineShelfTypeStateDescriptor.Instance,
             new EnumerableStateDetails<DualRaisedCosineShelfType>(DualRaisedCosineShelfTypeStateDescriptor.Instance, defaultValue: DualRaisedCosineShelfType.Automatic,
-                validValues: new EnumerableValueCoercer<DualRaisedCosineShelfType>(Enum.GetValues(typeof(DualRaisedCosineShelfType)).Cast<DualRaisedCosineShelfType>())));
+                coercer: new EnumerableValueCoercer<DualRaisedCosineShelfType>(Enum.GetValues(typeof(DualRaisedCosineShelfType)).Cast<DualRaisedCosineShelfType>())));
         m_stateDetailsRegister.Add(DualRaisedCosineShelfFrequencyAStateDescriptor.Instance,
             new NumericalChangeableStateDetails(DualRaisedCosineShelfFrequencyAStateDescriptor.Instance, defaultValue: 1000d, FrequencyAValueCoercer.Default,
                 changer: Helpers.Common.FrequencyChanger, unitMeasure: UnitMeasure.Hertz));
@@ -85,15 +87,15 @@ public class AdvancedGroupModel : BasicGroupModel
             new NumericalChangeableStateDetails(DualRaisedCosineShelfSlopeBStateDescriptor.Instance, defaultValue: 1, SlopeBValueCoercer.Default,
                 unitMeasure: UnitMeasure.DecibelPerOctave));
         m_stateDetailsRegister.Add(DualRaisedCosineShelfBoundaryGainStateDescriptor.Instance,
-            new NumericalChangeableStateDetails(DualRaisedCosineShelfBoundaryGainStateDescriptor.Instance, defaultValue: -30, minValue: -40, maxValue: -30, increment: 1,
-                incrementFine: 1, unitMeasure: UnitMeasure.Decibel));
+            new NumericalChangeableStateDetails(DualRaisedCosineShelfBoundaryGainStateDescriptor.Instance, defaultValue: -30, minimum: -40, maximum: -30, smallChange: 1,
+                largeChange: 1, unitMeasure: UnitMeasure.Decibel));
         // High and low slopes accept only the listed values. The 1.66 default is in both lists.
         m_stateDetailsRegister.Add(DualRaisedCosineShelfBoundaryHighSlopeStateDescriptor.Instance,
             new EnumerableStateDetails<double>(DualRaisedCosineShelfBoundaryHighSlopeStateDescriptor.Instance, defaultValue: 1.66,
-                validValues: new DoubleEnumerableValueCoercer(new[] { 1.11d, 1.33d, 1.66d, 2.22d, 3.33d, 6.66d })));
+                coercer: new DoubleEnumerableValueCoercer(new[] { 1.11d, 1.33d, 1.66d, 2.22d, 3.33d, 6.66d })));
         m_stateDetailsRegister.Add(DualRaisedCosineShelfBoundaryLowSlopeStateDescriptor.Instance,
             new EnumerableStateDetails<double>(DualRaisedCosineShelfBoundaryLowSlopeStateDescriptor.Instance, defaultValue: 1.66,
-                validValues: new DoubleEnumerableValueCoercer(new[] { 1.66d, 2.50d, 5.00d })));
+                coercer: new DoubleEnumerableValueCoercer(new[] { 1.66d, 2.50d, 5.00d })));
     }
 
     protected override IEntity InternalCreateEntity(Guid? id)

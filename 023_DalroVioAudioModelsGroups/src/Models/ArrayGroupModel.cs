@@ -1,6 +1,7 @@
 using System;
 using DalroVio.Entities;
 using DalroVio.Entities.Grouping;
+using DalroVio.Windows.Grouping;
 
 namespace DalroVio.Audio.Models.Groups.Models;
 

@@ -5,7 +5,7 @@ using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.KDSP;
 using DalroVio.Audio.Common.Operations;
 using DalroVio.Audio.Common.Operations.KDSP;
-using DalroVio.Audio.Common.Windows.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Audio.Models.KDSPSeries.OutputEqualizer;

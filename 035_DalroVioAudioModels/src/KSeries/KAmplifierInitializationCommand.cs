@@ -13,7 +13,7 @@ using DalroVio.Audio.Common.Grouping;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.Operations;
 using DalroVio.Audio.Common.Operations.Grouping;
-using DalroVio.Audio.Common.Windows.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Models.Groups;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Generic;

@@ -4,7 +4,7 @@ using DalroVio.Audio.Common.Grouping;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.Operations;
 using DalroVio.Audio.Common.Operations.PresetLocking;
-using DalroVio.Audio.Common.Windows.Groups;
+using DalroVio.Audio.Common.Groups;
 using DalroVio.Audio.Components.Descriptors;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Components.Descriptors;

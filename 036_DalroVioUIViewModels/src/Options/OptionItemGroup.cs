@@ -2,7 +2,6 @@ using System;
 using Caliburn.Micro;
 using DalroVio.MVVM.Windows;
 using DalroVio.MVVM.Windows.Extensions;
-using DalroVio.Resources;
 using DalroVio.UI.Options;
 using DalroVio.MVVM.Interfaces;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using DalroVio.MVVM.Windows.Extensions;
-using DalroVio.Resources;
 using DalroVio.UI.InformationItem;
 
 namespace DalroVio.UI.ViewModels.Shell

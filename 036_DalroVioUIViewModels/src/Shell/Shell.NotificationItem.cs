@@ -1,5 +1,4 @@
 using DalroVio.MVVM.Windows.Extensions;
-using DalroVio.Resources;
 using DalroVio.UI.NotificationItem;
 
 namespace DalroVio.UI.ViewModels.Shell

@@ -3,13 +3,12 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Composition;
 using System.Globalization;
-using Armonia.UI.Menu;
+using DalroVio.UI.Menu;
 using Caliburn.Micro;
 using DalroVio.Globalization.Interfaces;
 using DalroVio.MVVM.Interfaces;
 using DalroVio.MVVM.Windows;
 using DalroVio.MVVM.Windows.Extensions;
-using DalroVio.Resources;
 using DalroVio.UI.InformationItem;
 using DalroVio.UI.NotificationItem;
 using DalroVio.UI.Options;
@@ -19,7 +18,6 @@ using DalroVio.UI.WizardShell;
 using System.Windows;
 using DalroVio.MVVM.Windows.Interfaces;
 using DalroVio.Controls.Interfaces;
-using DalroVio.WebSDK.OEM.Interfaces;
 
 namespace DalroVio.UI.ViewModels.Shell
 {

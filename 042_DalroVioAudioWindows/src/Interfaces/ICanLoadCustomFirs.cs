@@ -25,5 +25,11 @@ namespace DalroVio.Audio.Windows.Interfaces
         /// Files use the same pairing as the check above, which is expected to be called first.
         /// </summary>
         void LoadCustomFirs(Pair<string, CustomFirHelper.SourceFileType>[]files);
+        /// <summary>
+        /// Narrows the sampling rates and the tap count the files loaded here may have.
+        /// </summary>
+        bool IntegrateCustomFirLimitations(ref System.Collections.Generic.List<DalroVio.Audio.Common.Filters.Enums.SamplingRate> allowedSamplingRates, ref int maximumTapsNumber);
+        bool CanLoadCustomFirs(Pair<string, DalroVio.Audio.Entities.Enums.CustomFirSourceFileType>[] files);
+        void LoadCustomFirs(Pair<string, DalroVio.Audio.Entities.Enums.CustomFirSourceFileType>[] files);
     }
 }

@@ -2,6 +2,7 @@ using Caliburn.Micro;
 using ICSharpCode.SharpZipLib.Zip;
 using DalroVio.Audio.Windows.Enums;
 using DalroVio.Audio.Entities.RoutingLayout.Enums;
+using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Windows.Extensions;
 using DalroVio.Audio.Windows.RoutingLayout;
 using DalroVio.BaseImplementations;
@@ -9,6 +10,8 @@ using DalroVio.Controls.Attributes;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Extensions;
 using DalroVio.IO;
+using DalroVio.MVVM;
+using DalroVio.Windows.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -17,6 +20,9 @@ using System.IO.Compression;
 using System.Linq;
 using System.Windows.Controls;
 using Directory = DalroVio.IO.Directory;
+using File = System.IO.File;
+using Path = System.IO.Path;
+using WayState = DalroVio.Audio.Windows.Enums.WayState;
 
 namespace DalroVio.Audio.Windows.Status
 {
@@ -148,7 +154,7 @@ namespace DalroVio.Audio.Windows.Status
                 {
                     // ToDictionary throws on a duplicate key. A line without ';' makes getValue
                     // throw IndexOutOfRangeException, and this includes an empty trailing line.
-                    return stream.ReadStreamAllLines()
+                    return Extensions.StreamExtensions.ReadStreamAllLines(stream)
                                  .Select(HeaderReader.getParts)
                                  .ToDictionary(HeaderReader.getKey, HeaderReader.getValue);
                 }

@@ -1,5 +1,5 @@
 using DalroVio.Entities.Components.Generic;
-using System.Windows.Controls;
+using DalroVio.Graphics.Enums;
 
 namespace DalroVio.Entities.Windows.Interfaces
 {

@@ -42,5 +42,8 @@ namespace DalroVio.Entities.Windows.Speakers
 
         // Named by 042's speaker-configuration check (value not given by the sources).
         SDS4inch,
+
+        // Named by 042's speaker-preset reader for a missing or unreadable type (value not given by the sources).
+        Unknown,
     }
 }

@@ -1,3 +1,28 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+using DalroVio.Audio.Common.Commands;
+using DalroVio.Audio.Common.Components;
+using DalroVio.Audio.Components.Details;
+using DalroVio.Audio.Entities.PhysicalEntities;
+using DalroVio.Entities;
+using DalroVio.Entities.Components;
+using DalroVio.Entities.Components.Base;
+using DalroVio.Entities.Firmware;
+using DalroVio.Events;
+using DalroVio.Extensions;
+using DalroVio.FirmwareUpdate;
+using DalroVio.Network;
+using DalroVio.Utilities;
+using DalroVio.Versioning;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
+using FirmwareUpdateType = DalroVio.FirmwareUpdateType;
+
 namespace DalroVio.Audio.Models.PhysicalControls.Models;
 
 using Events;
@@ -5,7 +30,7 @@ using Events;
 /// <summary>
 /// Represents a Verso device.
 /// </summary>
-public class VersoModel : BaseRemoteableEntityModel, IVersoModel, IFirmwareUpdatable
+public class VersoModel : BaseRemoteableEntityModel, IVersoModel, IFirmwareUpdatableModel, IProvideFwVersionParse, IProvideFirmwareReferences, IEventDefinitionProvider
 {
 	#region Fields
 	/// <summary>

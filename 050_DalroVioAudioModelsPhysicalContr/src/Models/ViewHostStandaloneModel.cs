@@ -1,19 +1,20 @@
+using System;
+using System.Collections.Generic;
+using DalroVio.Audio.Common.Components;
+using DalroVio.Audio.Components.Details;
+using DalroVio.Entities;
+using DalroVio.Entities.Components;
+using DalroVio.Entities.Components.Base;
+using DalroVio.FirmwareUpdate;
+using DalroVio.Versioning;
+
 namespace DalroVio.Audio.Models.PhysicalControls.Models;
 
 using Common;
-using Components.Chainable;
-using Components.Connection;
-using Components.Connection.Chainable;
-using Components.RealTime;
 using Entities;
-using Entities.Audio.Chainable;
-using Entities.Audio.Connection;
-using Entities.Audio.RealTime;
-using Entities.Components.Mapper;
 using Entities.InstallSys;
 using Entities.PhysicalEntities;
-using Entities.Universo;
-using Firmware;
+using DalroVio.Entities.Firmware;
 
 /// <summary>
 /// Represents a ViewHost Standalone device.

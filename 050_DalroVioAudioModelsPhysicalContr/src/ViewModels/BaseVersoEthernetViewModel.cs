@@ -4,7 +4,6 @@ using System.Linq;
 using System.Net;
 using System.Threading;
 using System.Threading.Tasks;
-using Armonia.UI.Helpers;
 using Caliburn.Micro;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Interfaces;
@@ -12,6 +11,7 @@ using DalroVio.Audio.Common.Verso.Commands;
 using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Models.PhysicalControls.Blocks.VersoNetworkConfig;
+using DalroVio.Audio.Windows;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Extensions;
@@ -170,7 +170,7 @@ namespace DalroVio.Audio.Models.PhysicalControls.ViewModels
 
         protected virtual void ModelCableConnectedOnPropertyChanged(object? sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(Component<bool>.RemoteState))
+            if (e.PropertyName == nameof(RemoteComponent<bool>.RemoteState))
             {
                 // A missing model reads as "cable not connected".
                 CableConnected = Model?.CableConnected.RemoteState ?? false;
@@ -179,7 +179,7 @@ namespace DalroVio.Audio.Models.PhysicalControls.ViewModels
 
         protected virtual void ModelCurrentGatewayOnPropertyChanged(object? sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(Component<IPAddress>.RemoteState))
+            if (e.PropertyName == nameof(RemoteComponent<IPAddress>.RemoteState))
             {
                 Gateway = Model?.CurrentGateway.RemoteState ?? IPAddress.Any;
             }
@@ -187,7 +187,7 @@ namespace DalroVio.Audio.Models.PhysicalControls.ViewModels
 
         protected virtual void ModelCurrentIpOnPropertyChanged(object? sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(Component<IPAddress>.RemoteState))
+            if (e.PropertyName == nameof(RemoteComponent<IPAddress>.RemoteState))
             {
                 // These handlers ignore Editable, so a remote change overwrites a field the
                 // operator is still editing.
@@ -197,7 +197,7 @@ namespace DalroVio.Audio.Models.PhysicalControls.ViewModels
 
         protected virtual void ModelCurrentModeOnPropertyChanged(object? sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(Component<string>.RemoteState))
+            if (e.PropertyName == nameof(RemoteComponent<string>.RemoteState))
             {
                 NetworkMode = Model?.CurrentMode?.RemoteState ?? default;
             }
@@ -205,7 +205,7 @@ namespace DalroVio.Audio.Models.PhysicalControls.ViewModels
 
         protected virtual void ModelCurrentSubnetOnPropertyChanged(object? sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(Component<IPAddress>.RemoteState))
+            if (e.PropertyName == nameof(RemoteComponent<IPAddress>.RemoteState))
             {
                 SubnetMask = Model?.CurrentSubnet.RemoteState ?? IPAddress.Any;
             }

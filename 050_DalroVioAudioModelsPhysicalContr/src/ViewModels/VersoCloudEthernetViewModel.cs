@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Net;
-using Armonia.UI.Helpers;
 using Caliburn.Micro;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Verso.Commands;
@@ -118,7 +117,7 @@ namespace DalroVio.Audio.Models.PhysicalControls.ViewModels
 
         protected virtual void ModelCloudConnectedOnPropertyChanged(object? sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(Component<bool>.RemoteState))
+            if (e.PropertyName == nameof(RemoteComponent<bool>.RemoteState))
             {
                 CloudConnected = Model?.CloudConnected.RemoteState ?? false;
             }
@@ -126,7 +125,7 @@ namespace DalroVio.Audio.Models.PhysicalControls.ViewModels
 
         protected virtual void ModelNtpOnPropertyChanged(object? sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(Component<string>.RemoteState))
+            if (e.PropertyName == nameof(RemoteComponent<string>.RemoteState))
             {
                 // A null remote value stays null. Unlike the DNS fields, there is no IPAddress.Any
                 // fallback.
@@ -136,7 +135,7 @@ namespace DalroVio.Audio.Models.PhysicalControls.ViewModels
 
         protected virtual void ModelPrimaryDnsOnPropertyChanged(object? sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(Component<IPAddress>.RemoteState))
+            if (e.PropertyName == nameof(RemoteComponent<IPAddress>.RemoteState))
             {
                 PrimaryDns = Model?.PrimaryDns.RemoteState ?? IPAddress.Any;
             }
@@ -144,7 +143,7 @@ namespace DalroVio.Audio.Models.PhysicalControls.ViewModels
 
         protected virtual void ModelSecondaryDnsOnPropertyChanged(object? sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(Component<IPAddress>.RemoteState))
+            if (e.PropertyName == nameof(RemoteComponent<IPAddress>.RemoteState))
             {
                 SecondaryDns = Model?.SecondaryDns.RemoteState ?? IPAddress.Any;
             }
@@ -184,7 +183,10 @@ namespace DalroVio.Audio.Models.PhysicalControls.ViewModels
                     ip,
                     subnet,
                     gateway,
-                    new List<IPAddress> { PrimaryDns, SecondaryDns });
+                    PrimaryDns)
+                {
+                    DnsServers = new List<IPAddress> { PrimaryDns, SecondaryDns }
+                };
 
             // The cloud settings go in the second argument, together with the NTP string. The
             // plain variant uses the first argument instead.

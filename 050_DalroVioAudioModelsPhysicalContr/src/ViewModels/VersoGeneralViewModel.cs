@@ -1,16 +1,11 @@
 using Caliburn.Micro;
 using DalroVio.Audio.Common;
-using DalroVio.Audio.Common.Windows.Collections;
 using DalroVio.Audio.Common.Windows.ViewModels;
-using DalroVio.Audio.Controls.Windows;
-using DalroVio.Audio.Models.PhysicalControls.Configuration;
 using DalroVio.Audio.Models.PhysicalControls.ViewModels.Enums;
-using DalroVio.Commands;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Extensions;
 using DalroVio.Entities.Firmware;
-using DalroVio.MVVM.Windows.ViewModels;
 using DalroVio.Windows.Dialogs;
 using System;
 using System.ComponentModel;
@@ -134,14 +129,15 @@ namespace DalroVio.Audio.Models.PhysicalControls.ViewModels
         }
 
         /// <summary>
-        /// Shows "-" when there is no model or the version equals FirmwareVersion.Empty.
+        /// Shows "-" when there is no model or the version does not parse or equals FirmwareVersion.Empty.
         /// </summary>
         void updateFirmwareVersion()
         {
             var model = Model;
 
-            FirmwareVersion = model is not null && model.FirmwareVersion != DalroVio.Entities.Firmware.FirmwareVersion.Empty
-                ? model.FirmwareVersion.ToString()
+            FirmwareVersion = model is not null && DalroVio.Entities.Firmware.FirmwareVersion.TryParse(model.FirmwareVersion, out var version)
+                                                && version != DalroVio.Entities.Firmware.FirmwareVersion.Empty
+                ? version.ToString()
                 : "-";
         }
 

@@ -1,5 +1,4 @@
 using DalroVio.Audio.Common.Windows.ViewModels;
-using DalroVio.Audio.Controls.Windows;
 using DalroVio.Entities;
 using DalroVio.Network;
 

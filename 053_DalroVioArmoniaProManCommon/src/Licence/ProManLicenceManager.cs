@@ -225,6 +225,9 @@ namespace DalroVio.ArmoniaProMan.Common.Licence
 
         private ProManLicenceManager() 
         {
+            // An imported licence file is accepted only once the service confirms that it is active.
+            LicenceManager.Instance.ActivationCheck = IsActive;
+
             try
             {
                 // The credential provider is set up before the client is fetched from the cache.

@@ -22,6 +22,7 @@ using DalroVio.Xml.Serialization;
 using File = System.IO.File;
 using Directory = System.IO.Directory;
 using Path = System.IO.Path;
+using LogManager = DalroVio.Diagnostics.Logging.LogManager;
 
 namespace DalroVio.ArmoniaProMan.Common.Model
 {
@@ -469,7 +470,7 @@ namespace DalroVio.ArmoniaProMan.Common.Model
         {
             // Expects one subfolder per DspType name under path; missing subfolders are skipped
             // and an error skips the rest of that DSP type.
-            foreach (var dspType in (DspType[]) Enum.GetValues(typeof(DspType)))
+            foreach (var dspType in (DspType[]) System.Enum.GetValues(typeof(DspType)))
             {
                 try
                 {
@@ -512,7 +513,7 @@ namespace DalroVio.ArmoniaProMan.Common.Model
 
             try
             {
-                foreach (var dspType in (DspType[]) Enum.GetValues(typeof(DspType)))
+                foreach (var dspType in (DspType[]) System.Enum.GetValues(typeof(DspType)))
                 {
                     try
                     {

@@ -7,9 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using XFirmwareFeed;
-using XFirmwareFeedCommon.Model;
-using XFirmwareFeedCommon.Model.RtmModuleFeed;
 
 namespace DalroVio.ArmoniaProMan.Common.Settings
 {

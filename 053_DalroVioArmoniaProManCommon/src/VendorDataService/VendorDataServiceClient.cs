@@ -2,7 +2,7 @@ namespace DalroVio.ArmoniaProMan.Common.VendorDataService
 {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    public class VendorDataServiceClient : System.ServiceModel.ClientBase<DalroVio.ArmoniaProMan.Common.VendorDataService.IVendorDataService>, DalroVio.ArmoniaProMan.Common.VendorDataService.IVendorDataService
+    public partial class VendorDataServiceClient : System.ServiceModel.ClientBase<DalroVio.ArmoniaProMan.Common.VendorDataService.IVendorDataService>, DalroVio.ArmoniaProMan.Common.VendorDataService.IVendorDataService
     {
         
         private System.ServiceModel.ClientBase<DalroVio.ArmoniaProMan.Common.VendorDataService.IVendorDataService>.BeginOperationDelegate onBeginVerifyVendorDelegate;
@@ -23,22 +23,27 @@ namespace DalroVio.ArmoniaProMan.Common.VendorDataService
         
         private System.Threading.SendOrPostCallback onIsUserAuthorizedToManageThisCustomDeviceCompletedDelegate;
         
-        public VendorDataServiceClient()
+        // .NET 10's WCF client reads no configuration file: the endpoint is the service's binding at the
+        // address of the setting (VendorDataServiceClient.Endpoint.cs), with the credentials of the
+        // current credential provider.
+        public VendorDataServiceClient() : 
+                base(DefaultBinding(), DefaultAddress())
         {
+            ApplyCredentials();
         }
         
         public VendorDataServiceClient(string endpointConfigurationName) : 
-                base(endpointConfigurationName)
+                this()
         {
         }
         
         public VendorDataServiceClient(string endpointConfigurationName, string remoteAddress) : 
-                base(endpointConfigurationName, remoteAddress)
+                base(DefaultBinding(), new System.ServiceModel.EndpointAddress(remoteAddress))
         {
         }
         
         public VendorDataServiceClient(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
-                base(endpointConfigurationName, remoteAddress)
+                base(DefaultBinding(), remoteAddress)
         {
         }
         

@@ -13,6 +13,12 @@ namespace DalroVio.Windows.Grouping
         ArrayGroup,
         None,
         Processing,
-        Metering
+        Metering,
+        // 023's zone group (value not given by the sources).
+        Zone,
+
+        // Names the newer group models use for the same types.
+        Advanced = AdvancedGroup,
+        Array = ArrayGroup
     }
 }

@@ -30,5 +30,10 @@ namespace DalroVio.MVVM.Enums {
         /// The name another version gives to <see cref="All"/> (001's legacy feature and plug-in panes).
         /// </summary>
         Dockable = All,
+
+        /// <summary>
+        /// The name another version gives to <see cref="All"/> (the default rules of 036's dockable shell panes).
+        /// </summary>
+        Default = All,
     }
 }

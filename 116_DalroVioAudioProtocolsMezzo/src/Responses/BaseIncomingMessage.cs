@@ -174,7 +174,7 @@ namespace DalroVio.Audio.Protocols.Mezzo.Responses
             // Payload length excludes the nine header bytes and the two trailing bytes, e.g. 20
             // unescaped bytes leave 9.
             int bufferLength = count - PAYLOAD_OFFSET - 2;
-            int cursorOffset = offset + PAYLOAD_OFFSET;
+            int cursorOffset = PAYLOAD_OFFSET;
 
             if (localBuffer.Length < bufferLength + cursorOffset)
             {

@@ -9,7 +9,7 @@ using DalroVio.Audio.Common.Helper;
 
 namespace DalroVio.Audio.Protocols.Mezzo.Responses
 {
-    public class DiscoveryInfoResponse : BaseIncomingMessage, IDiscoveryStringAwareMessage, IManufacturerAwareMessage, IGarsalinSerialAwareMessage, IEasySwapAwareMessage, IDSPModelAwareMessage, IUniversoProjectAwareMessage
+    public class DiscoveryInfoResponse : BaseIncomingMessage, IInitializationMessage, IFirmwareAwareMessage, IDiscoveryStringAwareMessage, IManufacturerAwareMessage, IGarsalinSerialAwareMessage, IEasySwapAwareMessage, IDSPModelAwareMessage, IUniversoProjectAwareMessage
     {
         public string DiscoveryString { get; private set; }
 

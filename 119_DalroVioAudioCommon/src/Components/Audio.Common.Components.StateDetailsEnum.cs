@@ -115,5 +115,18 @@ public enum StateDetailsEnum {
     LockPassword,
     LockingType,
     PasswordProtected,
+
+    // 023's group models: the group input-equalizer gain (value not given by the sources).
+    BasicGroupInputEqualizerGainState,
+
+    // Ids 050's physical controls (install-sys servers, Verso, views host) register and look up (values not given by
+    // the sources).
+    StringName,
+    NAME,
+    ProductInfo,
+    ModelDescription,
+    Part_Number,
+    IsConfigurationModePossible,
 }
+
 

@@ -46,5 +46,15 @@ public enum PortProtocol {
     /// The name the Flexa entity uses for Aes67.
     /// </summary>
     AES67 = Aes67,
+
+    /// <summary>
+    /// The synchronization link of a touch panel (050; value not given by the sources: numbered after RoutingDante).
+    /// </summary>
+    SyncOverTCP = 8,
+
+    /// <summary>
+    /// The first Ethernet interface of a Verso (050; value not given by the sources).
+    /// </summary>
+    Eth0 = 9,
 }
 

@@ -11,6 +11,12 @@ namespace DalroVio.Audio.Common.Enums
         /// <summary>
         /// Has no Description, so no built-in pack resource image is attached.
         /// </summary>
-        Custom = 2
+        Custom = 2,
+
+        /// <summary>
+        /// A logo the touch panel sends with its image, like a custom one (050's touch panel; value not given by the
+        /// sources).
+        /// </summary>
+        Standard
     }
 }

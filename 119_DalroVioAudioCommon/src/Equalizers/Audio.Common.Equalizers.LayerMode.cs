@@ -33,5 +33,8 @@ public enum LayerMode : byte {
 
     // 094's DSP4 input equalizer name for a layer that does nothing.
     ByPass = Off,
+
+    // 023's group input equalizer: the layers' first mode (value not given by the sources).
+    AllPass = GroupsBypass + 1,
 }
 

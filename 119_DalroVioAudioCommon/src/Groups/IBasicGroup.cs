@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Windows.Grouping;
@@ -7,7 +8,7 @@ namespace DalroVio.Audio.Common.Groups {
     /// <summary>
     /// Minimal group: gain plus an editable mute.
     /// </summary>
-    public interface IBasicGroup : IGroup, IProvideGain {
+    public interface IBasicGroup : IGroup, IProvideGain, INotifyPropertyChanged {
         IEditableComponent<bool> Mute { get; }
     }
 }

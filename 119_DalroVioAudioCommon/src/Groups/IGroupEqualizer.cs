@@ -1,5 +1,6 @@
 using DalroVio.Audio.Common.Equalizers;
 using IProvideCompositePointGenerator = DalroVio.Audio.Common.Equalizers.Interfaces.IProvideCompositePointGenerator;
+using IEqualizer = DalroVio.Audio.Common.Equalizers.Interfaces.IEqualizer;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Generic;

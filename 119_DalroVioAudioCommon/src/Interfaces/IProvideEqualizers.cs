@@ -5,6 +5,6 @@ namespace DalroVio.Audio.Common.Interfaces {
     /// Every equalizer a component exposes.
     /// </summary>
     public interface IProvideEqualizers {
-        IEnumerable<IEqualizer> Equalizers { get; }
+        IEnumerable<DalroVio.Audio.Common.Equalizers.Interfaces.IEqualizer> Equalizers { get; }
     }
 }

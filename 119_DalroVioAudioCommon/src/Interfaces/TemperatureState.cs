@@ -23,7 +23,10 @@ namespace DalroVio.Audio.Common.Interfaces
 
         // 015's IPAL wrapper's names for the two middle levels.
         Cold = Med,
-        Hot = High
+        Hot = High,
+
+        // 050's Verso entity's name for the lowest level.
+        Cool = Low
     }
 
 }

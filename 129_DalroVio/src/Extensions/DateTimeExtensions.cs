@@ -10,5 +10,11 @@ namespace DalroVio.Extensions
         /// </summary>
         public static string ToANSIString(this DateTime dt) => dt.ToString("yyyy-MM-dd HH:mm:ss.fff");
         public static string ToCultureString(this DateTime dt) => dt.ToString();
+
+        /// <summary>
+        /// Formats as a file name that sorts by time and holds only characters every file system takes, for example
+        /// 2024-03-05_14-07-09.
+        /// </summary>
+        public static string ToFileNameString(this DateTime dt) => dt.ToString("yyyy-MM-dd_HH-mm-ss", System.Globalization.CultureInfo.InvariantCulture);
     }
 }

@@ -11,6 +11,7 @@ public enum VersionType
     Official = Release,
     Public = Release,
     Stable = Release,
+    Final = Release,
     Standard,
     Latest,
     ReleaseCandidate,
@@ -39,4 +40,8 @@ public enum VersionType
     FLX_1_2,
     FirmwareStable,
     FirmwareSpecial,
+    /// <summary>
+    /// The early-access firmware channel (050's Verso and views host models read the lab feed for it).
+    /// </summary>
+    EarlyAccess,
 }

@@ -11,7 +11,7 @@ using MemoryAreaDetailed = DalroVio.Audio.Common.MemoryAreaDetailed;
 
 namespace DalroVio.Audio.Protocols.DCRider.Helpers;
 
-using Common.Flexa.Helpers;
+using Audio.Common.Flexa.Helpers;
 
 internal class DCRiderProtocolHelper : PBusXProtocolHelper
 {

@@ -333,7 +333,7 @@ public partial class MezzoArea : MemoryAreaMain
                 {
                     // This boolean takes 4 bytes, unlike the 1-byte per-channel flags. Its size
                     // has to match the range the parent assigns to this area.
-                    StandbyActive = AddField(4, Types.Bool);
+                    StandbyActive = AddField(4, Types.Bool, ArmoniaKey.StandbyState);
                 }
             }
 

@@ -37,9 +37,11 @@ public class PluginStartTests
         var getInstance = IoC.GetInstance;
         var deployed = new List<string>(); // the files put beside the plug-ins, taken away at the end
         string Deploy(string file, string folder) { var target = Path.Combine(folder, Path.GetFileName(file)); File.Copy(file, target, true); deployed.Add(target); return target; }
+        Host host = null;
         try
         {
-            var host = new Host(DispatchProxy.Create<ILogService, Nothing>(), DalroVio.IO.FileTypeManager.Default);
+            host = new Host(
+DispatchProxy.Create<ILogService, Nothing>(), DalroVio.IO.FileTypeManager.Default);
             foreach (var name in new[] { "DalroVio.Audio.Protocols.DSP4.Messages", "DalroVio.Audio.Protocols.Flexa" })
                 Deploy(Path.Combine(AppContext.BaseDirectory, name + ".dll"), host.PluginsDirectory);
             var webFramework = Path.GetDirectoryName(typeof(Microsoft.Extensions.Configuration.IConfiguration).Assembly.Location);
@@ -59,8 +61,14 @@ public class PluginStartTests
         }
         finally
         {
+            if (host != null) // the host stays subscribed to the finder for the program's life; here it goes with the test
+                PluginManager.PluginFound -= (EventHandler<PluginFoundEventArgs>)Delegate.CreateDelegate(typeof(EventHandler<PluginFoundEventArgs>), host, "OnPluginFound");
+            foreach (var token in PluginManager.AvailablePlugins.Where(t => t.IsActive).ToList())
+                token.Deactivate();
+
             foreach (var file in deployed)
                 File.Delete(file);
+
             IoC.GetInstance = getInstance;
             (DalroVio.Versioning.VersionHandler.Version, DalroVio.Versioning.VersionHandler.GlobalVersion) = (version, global);
         }

@@ -1,5 +1,6 @@
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Models.Groups;
+using DalroVio.Audio.Models.Groups.Models;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Windows.Grouping;
 using Xunit;

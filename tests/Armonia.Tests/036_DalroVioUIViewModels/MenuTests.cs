@@ -2,7 +2,7 @@ using Caliburn.Micro;
 using DalroVio.UI.ViewModels.Menu;
 using Xunit;
 
-namespace Armonia.Tests.UIViewModels
+namespace Armonia.Tests.DalroVioUIViewModels
 {
     public class MenuTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 namespace Armonia.Tests.AudioWindows
 {
     // The installation system's scenes (042-instsys): the workspace adds, reorders by drag and drop, repairs and removes scenes.
-    [Collection("InstallationSystemManager")]
+    [Collection("Caliburn IoC")]
     public class InstallationSystemScenesTests
     {
         private static InstallationSystemManager Fresh()

@@ -26,7 +26,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.Web.Dto
         public List<EQ_FiltersLayer> layers { get; set; }
         public EQ_Wave signal { get; set; }
 
-        public void LoadFiltersLayers(SimpleReadOnlyObservableCollection<DalroVio.Audio.Common.Interfaces.ILayer> layers)
+        public void LoadFiltersLayers(SimpleReadOnlyObservableCollection<DalroVio.Audio.Common.Equalizers.Interfaces.ILayer> layers)
         {
             int layer = 0;
             foreach (var x in layers)

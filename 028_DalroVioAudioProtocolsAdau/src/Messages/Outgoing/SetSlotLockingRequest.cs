@@ -26,7 +26,7 @@ namespace DalroVio.Audio.Protocols.Adau.Messages.Outgoing
 
             // The password is reduced to a 16-bit code, and only that code is sent. For example,
             // code 0x1234 gives 34 12.
-            ushort codeFromPassword = Utilities.ExtractCodeFromPassword(password);
+            ushort codeFromPassword = Common.Utilities.ExtractCodeFromPassword(password);
             Data[1] = BitConverter.GetBytes(codeFromPassword)[0];
             Data[2] = BitConverter.GetBytes(codeFromPassword)[1];
 

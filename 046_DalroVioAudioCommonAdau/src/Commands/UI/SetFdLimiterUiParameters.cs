@@ -14,5 +14,25 @@ namespace DalroVio.Audio.Common.Adau.Commands.UI
         {
             AttackTime = attackTime;
         }
+
+        /// <summary>
+        /// The bytes of this limiter's UI area: an FD limiter block (with its filters), encoded.
+        /// </summary>
+        public byte[] ConvertToCommandSpecificByte()
+        {
+            var parameters = new FdLimiterParameters(true)
+            {
+                AttackTime = (float)AttackTime,
+                HoldTime = (float)HoldTime,
+                IsEnabled = IsEnabled,
+                ReleaseTime = (float)ReleaseTime,
+                Threshold = (float)Threshold
+            };
+            using (var stream = new MemoryStream())
+            {
+                parameters.Encode(stream);
+                return stream.ToArray();
+            }
+        }
     }
 }

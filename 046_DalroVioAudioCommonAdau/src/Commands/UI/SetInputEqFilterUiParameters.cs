@@ -11,5 +11,21 @@ namespace DalroVio.Audio.Common.Adau.Commands.UI
         public SetInputEqFilterUiParameters(uint moduleId, byte index, ChannelIdentifier channelIdentifier, bool enable, ParametricFilterType type, double frequency, double q, double slope, double gain, int parameterOffset) : base(moduleId, index, channelIdentifier, enable, type, frequency, q, slope, gain, parameterOffset)
         {
         }
+
+        /// <summary>
+        /// This band as the parametric filter block of the UI area.
+        /// </summary>
+        public ParametricFilterParameters ToParametersCollection()
+        {
+            return new ParametricFilterParameters
+            {
+                Frequency = (float)Frequency,
+                Gain = (float)Gain,
+                IsEnabled = IsEnabled,
+                Q = (float)Q,
+                Slope = (float)Slope,
+                Type = Type
+            };
+        }
     }
 }

@@ -11,5 +11,24 @@ namespace DalroVio.Audio.Common.Adau.Commands.UI
             base(moduleId, channelIdentifier, enable, threshold, holdTime, releaseTime, parameterOffset)
         {
         }
+
+        /// <summary>
+        /// The bytes of this limiter's UI area: one peak limiter block, encoded.
+        /// </summary>
+        public byte[] ConvertToCommandSpecificByte()
+        {
+            var parameters = new PeakLimiterParameters
+            {
+                HoldTime = (float)HoldTime,
+                IsEnabled = IsEnabled,
+                ReleaseTime = (float)ReleaseTime,
+                Threshold = (float)Threshold
+            };
+            using (var stream = new MemoryStream())
+            {
+                parameters.Encode(stream);
+                return stream.ToArray();
+            }
+        }
     }
 }

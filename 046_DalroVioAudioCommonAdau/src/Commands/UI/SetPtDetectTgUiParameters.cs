@@ -16,5 +16,18 @@ namespace DalroVio.Audio.Common.Adau.Commands.UI
             Frequency = frequency;
             Amplitude = amplitude;
         }
+
+        /// <summary>
+        /// The pilot-tone generator as the tone generator block of the UI area.
+        /// </summary>
+        public GpioToneGeneratorParameters ToParametersCollection()
+        {
+            return new GpioToneGeneratorParameters
+            {
+                IsEnabled = Enable,
+                Frequency = (float)Frequency,
+                Amplitude = (float)Amplitude
+            };
+        }
     }
 }

@@ -124,7 +124,11 @@ namespace DalroVio.Audio.Common.Filters.Enums
         // Members 074's slope template selector names (values not given by the sources, R1:
         // numbered on from the last member).
         LowPass_Single,
-        LowPass_Double
+        LowPass_Double,
+
+        // 023's group input equalizer: the filters' first type (value not given by the sources, R1:
+        // numbered on from the last member).
+        Automatic
 
     }
 

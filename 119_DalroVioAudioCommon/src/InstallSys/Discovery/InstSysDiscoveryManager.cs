@@ -23,6 +23,7 @@ using DalroVio.Utilities;
 using DalroVio.Versioning;
 using DalroVio.Events;
 using DalroVio.Network.Abstraction;
+using DalroVio.Entities.Communication;
 
 namespace DalroVio.Audio.Common.InstallSys.Discovery
 {
@@ -133,7 +134,7 @@ namespace DalroVio.Audio.Common.InstallSys.Discovery
             /// Key: <see cref="NICDetails"/>
             /// Value: <see cref="UdpClient"/>
             /// </summary>
-            public IThreadSafeReadOnlyDictionary<NICDetails, UdpClient> DiscoveringNics { get { return m_discoveringNics; } }
+            public IThreadSafeReadOnlyDictionary<NICDetails, UdpClient> DiscoveringNics { get { return new ThreadSafeReadOnlyDictionary<NICDetails, UdpClient>(m_discoveringNics); } }
 
             /// <summary>
             /// Creates a new <see cref="DiscoveringNicManager"/>

@@ -75,7 +75,16 @@ namespace DalroVio.Audio.Common.InstallSys.Statuses
                 SourceMute = 6,
                 ForcedStandby = 7,
                 SubZoneGain = 8,
-                ActivateSourceByPriority = 9
+                ActivateSourceByPriority = 9,
+
+                // The members below are sent by the physical controls (050); no source gives their numbers, so they
+                // follow the last given member in the order the callers first meet them.
+                EAT_7,
+                EAT_13,
+                ZoneGainSetAbs,
+                SubZoneGainSetAbs,
+                SetEcnManual,
+                GpiDeviceJump
             }
 
             #endregion Public Enums
@@ -137,7 +146,11 @@ namespace DalroVio.Audio.Common.InstallSys.Statuses
             public enum FormulaHandlerType
             {
                 PassThrough = 0,
-                RescaleGain = 1
+                RescaleGain = 1,
+
+                // Sent by the level control (050); no source gives their numbers.
+                Limit,
+                None
             }
 
             #endregion Public Enums

@@ -81,7 +81,12 @@ namespace DalroVio.Audio.Common.InstallSys.Statuses
                 ToUint = 2,
                 FromdbScale = 3,
                 Compare = 4,
-                None = 5
+                None = 5,
+
+                // Sent by the physical controls (050); no source gives their numbers.
+                LeverLabel,
+                ScaledThreshold,
+                HasChanged
             }
 
             #endregion Public Enums

@@ -8,6 +8,16 @@ namespace DalroVio.Audio.Common.InstallSys.Statuses
         ViewsHost,
         Wallmount,
         Amplifier,
-        Verso
+        Verso,
+
+        /// <summary>
+        /// The name 050's touch panel (the wall-mount controller) uses for Wallmount.
+        /// </summary>
+        DigitalVolumeViewController = Wallmount,
+
+        /// <summary>
+        /// The name 050's Verso entity uses for Verso.
+        /// </summary>
+        VersoComputer = Verso
     }
 }

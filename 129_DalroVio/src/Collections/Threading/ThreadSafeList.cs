@@ -364,6 +364,15 @@ namespace DalroVio.Collections.Threading
         }
 
         /// <summary>
+        /// The collection's ICollection.SyncRoot, for callers that lock it around several calls (it is
+        /// not Lock: it does not exclude threads that use the read/write lock).
+        /// </summary>
+        public object SyncRoot
+        {
+            get { return ((System.Collections.ICollection)this).SyncRoot; }
+        }
+
+        /// <summary>
         /// The count is read under the read lock, but it can be stale as soon as the lock is
         /// released. Hold Lock when a count and an index must agree.
         /// </summary>

@@ -1,3 +1,4 @@
+using DalroVio.WebSDK.Companies.Models;
 using DalroVio.WebSDK.Models;
 
 namespace DalroVio.WebSDK.OEM.Models.CompaniesAggregations;
@@ -7,4 +8,13 @@ namespace DalroVio.WebSDK.OEM.Models.CompaniesAggregations;
 /// </summary>
 public class BusinessCompanyUserRole : BaseModel
 {
+    /// <summary>
+    /// The user's role in the company, with the company itself
+    /// </summary>
+    public CompanyUserRole? CompanyUserRole { get; set; }
+
+    /// <summary>
+    /// The OEM manufacturer the company is, when it is one
+    /// </summary>
+    public OemCompany? OemCompany { get; set; }
 }

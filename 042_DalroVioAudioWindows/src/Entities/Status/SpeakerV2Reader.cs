@@ -8,11 +8,9 @@ namespace DalroVio.Audio.Entities.Status
 	using System.Globalization;
 
 	using BaseImplementations;
-	using Constants;
 	using Diagnostics.Logging;
 	using Extensions;
 	using DalroVio.Extensions;
-	using IO;
 	using PrivateSecurity;
 	using System.IO.Compression;
 	/// <summary>
@@ -182,6 +180,8 @@ namespace DalroVio.Audio.Entities.Status
 			if (!status.ContainsKey("speaker.0.speakertype"))
 				status.Add("speaker.0.speakertype", 3.ToString());
 
+			// true marks the import direction; the writer passes false.
+			SpeakerV2Common.ReplaceBadCharsInStatusDictionary(true, status);
 			// A missing, non-integer or greater-than-7 FILE_VERSION rejects the whole file,
 			// discarding the defaults just added. Any integer up to 7 passes.
 			if (!status.ContainsKey("FILE_VERSION") ||
@@ -192,8 +192,6 @@ namespace DalroVio.Audio.Entities.Status
 				LogManager.WriteWarning("Speaker preset is invalid due to missing file version or a too new file version");
 			}
 			Thread.CurrentThread.CurrentCulture = currentCulture;
-			// true marks the import direction; the writer passes false.
-			SpeakerV2Common.ReplaceBadCharsInStatusDictionary(true, status);
 			return status;
 
 		}
@@ -244,6 +242,7 @@ namespace DalroVio.Audio.Entities.Status
 				status.Add("speaker.0.applicationname", "-");
 			if (!status.ContainsKey("speaker.0.speakertype"))
 				status.Add("speaker.0.speakertype", 3.ToString());
+			SpeakerV2Common.ReplaceBadCharsInStatusDictionary(true, status);
 
 			if (!status.ContainsKey("FILE_VERSION") ||
 				!int.TryParse(status["FILE_VERSION"], out int fileVersion) ||
@@ -253,7 +252,6 @@ namespace DalroVio.Audio.Entities.Status
 				LogManager.WriteWarning("Speaker preset is invalid due to missing file version or a too new file version");
 			}
 			Thread.CurrentThread.CurrentCulture = currentCulture;
-			SpeakerV2Common.ReplaceBadCharsInStatusDictionary(true, status);
 			return status;
 		}
 		#endregion ================================================================================================

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using DalroVio.Audio.Common.Helper;
-using DalroVio.Audio.Entities.Constants;
 
 namespace DalroVio.Audio.Entities.Status
 {
-	using Common.Filters.Equalizer;
 	using System;
 	using System.Collections.Concurrent;
 

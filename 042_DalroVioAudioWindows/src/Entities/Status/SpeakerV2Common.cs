@@ -1,7 +1,7 @@
 using DalroVio.Audio.Common.Helper;
-using DalroVio.Audio.Entities.RoutingLayout;
-using DalroVio.Entities.Speakers;
-using DalroVio.Graphics.Enums;
+using DalroVio.Audio.Windows.RoutingLayout;
+using DalroVio.Entities.Windows.Speakers;
+using Orientation = System.Windows.Controls.Orientation;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -405,7 +405,7 @@ namespace DalroVio.Audio.Entities.Status
         /// quotes. Returns null for a null preset, and throws when a required key is missing or a
         /// number does not parse.
         /// </summary>
-        public static SpeakerConfiguration DictionaryToSpeakerConfiguration(Dictionary<string, string> speakerPreset)
+        public static SpeakerConfiguration DictionaryToSpeakerConfiguration(this Dictionary<string, string> speakerPreset)
         {
 
             if (speakerPreset == null)

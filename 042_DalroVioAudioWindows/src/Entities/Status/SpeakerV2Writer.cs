@@ -5,11 +5,9 @@ using System.Linq;
 using System.Threading;
 using System.Globalization;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.IO;
 
 namespace DalroVio.Audio.Entities.Status
 {
-	using Constants;
 	using PrivateSecurity;
 	using System.IO.Compression;
 

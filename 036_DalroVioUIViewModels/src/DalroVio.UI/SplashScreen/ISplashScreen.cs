@@ -1,0 +1,11 @@
+using Caliburn.Micro;
+
+namespace DalroVio.UI.SplashScreen
+{
+    /// <summary>
+    /// The screen shown while the program starts, before the shell.
+    /// </summary>
+    public interface ISplashScreen : IScreen
+    {
+    }
+}

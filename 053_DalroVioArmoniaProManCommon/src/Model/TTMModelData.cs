@@ -1,0 +1,9 @@
+namespace DalroVio.ArmoniaProMan.Common.Model
+{
+    /// <summary>
+    /// Model data of the PantherQSys (TTM) amplifiers; the sources give it no members beyond ModelData.
+    /// </summary>
+    public class TTMModelData : ModelData
+    {
+    }
+}

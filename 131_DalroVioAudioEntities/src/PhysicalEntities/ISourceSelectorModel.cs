@@ -1,0 +1,11 @@
+using DalroVio.Entities;
+
+namespace DalroVio.Audio.Entities.PhysicalEntities
+{
+  /// <summary>
+  /// The model of a source selector knob: the model lists, the offline finder and the system report tell these models apart by it.
+  /// </summary>
+  public interface ISourceSelectorModel : IEntityModel
+  {
+  }
+}

@@ -1,0 +1,11 @@
+using DalroVio.Entities;
+
+namespace DalroVio.Audio.Entities.PhysicalEntities
+{
+  /// <summary>
+  /// The model of a system standby contact: the model lists, the offline finder and the system report tell these models apart by it.
+  /// </summary>
+  public interface ISysStandbyGpiModel : IEntityModel
+  {
+  }
+}
