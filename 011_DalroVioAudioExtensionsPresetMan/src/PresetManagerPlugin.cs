@@ -13,6 +13,7 @@ using Caliburn.Micro;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Entities.InstallSys;
+using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Audio.Entities.Presets;
 using DalroVio.Audio.Extensions.PresetManager.ViewModels;
 using DalroVio.Audio.Windows;
@@ -173,7 +174,7 @@ namespace DalroVio.Audio.Extensions.PresetManager
 
             var assemblyName = Assembly.GetExecutingAssembly().GetName().Name;
             var iconFileName = "PresetManager.png";
-            var localizationSource = new LocalizationSource(typeof(PresetManagerPlugin).Assembly.GetName().Name, Localization.Helper.ExtractTableName(typeof(PresetManagerPlugin)));
+            var localizationSource = new LocalizationSource(typeof(PresetManagerPlugin).Assembly.GetName().Name, Armonia.Common.Plugins.Localization.Helper.ExtractTableName(typeof(PresetManagerPlugin)));
             var presetManagerPane = initPresetManager();
             presetManagerPane.SetLocalized(x => x.DisplayName, localizationSource, TextKeys.Name);
             var imageUri = new Uri(string.Format("pack://application:,,,/{0};component/Resources/{1}", assemblyName, iconFileName));

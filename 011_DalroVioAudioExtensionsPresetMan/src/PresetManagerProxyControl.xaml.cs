@@ -8,12 +8,12 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Caliburn.Micro;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Extensions;
 using DalroVio.IO;
 using DalroVio.Macroing;
 using DalroVio.MVVM;
-using DalroVio.MVVM.Args;
 using DalroVio.MVVM.SelectPathDialog;
 using DalroVio.Utilities;
 

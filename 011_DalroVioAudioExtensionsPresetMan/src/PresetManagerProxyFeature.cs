@@ -143,7 +143,7 @@ namespace DalroVio.Audio.Extensions.PresetManager
         {
             // Retries are only requested while auto-retry is enabled and the link to the amplifier
             // is up; otherwise the failure stands.
-            if(Factory.AutoRetryOnFailure && Target.IsLinkActive)
+            if(Factory.AutoRetryOnFailure && Target is RemoteableEntity entity && entity.IsLinkActive)
             {
                 // With per-action retry management the action's own limit applies; otherwise the
                 // macro-wide retry count is capped at MAX_RETRIES per action, e.g. 10 × 4 actions

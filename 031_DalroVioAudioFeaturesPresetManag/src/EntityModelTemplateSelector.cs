@@ -6,6 +6,7 @@ using DalroVio.Audio.Models.KSeries;
 using DalroVio.Entities;
 using DalroVio.WebSDK.OAuth.Extensions;
 using DalroVio.WebSDK.OEM.Interfaces;
+using DalroVio.Controls.Interfaces;
 using System.Windows;
 using System.Windows.Controls;
 using DalroVio.Windows;

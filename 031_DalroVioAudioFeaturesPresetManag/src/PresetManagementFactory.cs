@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Models.KSeries;
 using DalroVio.Entities;

@@ -32,6 +32,10 @@ namespace DalroVio.Macroing
         /// Actions processing resulted in a pause.
         /// </summary>
         [Description("Paused")]
-        Paused
+        Paused,
+        /// <summary>
+        /// Another name of Running, used by the preset manager (056).
+        /// </summary>
+        Executing = Running
     }
 }

@@ -30,6 +30,9 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
+using CustomFIRFilter = DalroVio.Audio.Models.DSP4.OutputEqualizer.CustomFIRFilter;
+using File = System.IO.File;
+using SelectPathDialog = DalroVio.MVVM.SelectPathDialog;
 
 namespace DalroVio.Audio.Models.DSP4.UI
 {

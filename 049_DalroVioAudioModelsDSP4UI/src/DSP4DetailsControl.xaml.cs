@@ -92,7 +92,7 @@ namespace DalroVio.Audio.Models.DSP4.UI
                 // DataContext and Content both come from the feature, so RemoveFeatureTabs can
                 // later find the tab by its Content.
                 tab.SetBinding(DataContextProperty, feature);
-                tab.SetLocalized<string>(HeaderProperty,
+                tab.SetLocalized<string>(TabItem.HeaderProperty,
                     feature.GetType().Assembly.GetName().Name,
                     Armonia.Common.Features.Localization.Helper.ExtractTableName(feature.Factory),
                     Armonia.Common.Features.Localization.Helper.ExtractKey(feature, Armonia.Common.Features.Localization.Suffixes.Name));

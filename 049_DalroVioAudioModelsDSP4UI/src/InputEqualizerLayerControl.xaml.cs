@@ -24,6 +24,7 @@ using System.Windows.Input;
 using Armonia.Common.Localization;
 using System.Windows.Controls;
 using InputEqualizerEditableLayer = DalroVio.Audio.Models.DSP4.InputEqualizer.InputEqualizerEditableLayer;
+using Filter = DalroVio.Audio.Models.Equalizers.Filter;
 
 namespace DalroVio.Audio.Models.DSP4.UI
 {

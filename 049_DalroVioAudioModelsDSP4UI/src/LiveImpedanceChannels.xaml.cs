@@ -54,7 +54,7 @@ namespace DalroVio.Audio.Models.DSP4.UI
 		private void OnChannelVisibilityPropertyChanged(object sender,PropertyChangedEventArgs e)
 		{
 			// Only EditableState changes matter; the nameof just yields that member name.
-			if (e.PropertyName.Equals(nameof(DalroVio.Entities.Components.Base.Component<LockingType>.EditableState)))
+			if (e.PropertyName.Equals(nameof(DalroVio.Entities.Components.Base.EditableComponent<LockingType>.EditableState)))
 			{
 				Action action = new(() =>
 				{

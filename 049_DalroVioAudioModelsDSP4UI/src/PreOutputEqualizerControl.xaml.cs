@@ -15,6 +15,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Markup;
 using Caliburn.Micro;
+using Layer = DalroVio.Audio.Models.Equalizers.Layer;
 
 namespace DalroVio.Audio.Models.DSP4.UI;
 

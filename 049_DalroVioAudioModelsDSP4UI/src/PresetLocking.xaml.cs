@@ -296,18 +296,18 @@ namespace DalroVio.Audio.Models.DSP4.UI
             {
                 if (string.IsNullOrEmpty(password))
                 {
-                    locker.Unlock(locker.EditableState);
+                    locker.Unlock(((IEditableComponent<T>)locker).EditableState);
                 }
                 else
                 {
-                    locker.ReLock(locker.EditableState, password.ExtractCodeFromPassword());
+                    locker.ReLock(((IEditableComponent<T>)locker).EditableState, password.ExtractCodeFromPassword());
                 }
             }
             else
             {
                 if (string.IsNullOrEmpty(password))
                 {
-                    locker.Unlock(locker.EditableState);
+                    locker.Unlock(((IEditableComponent<T>)locker).EditableState);
                 }
                 else
                 {

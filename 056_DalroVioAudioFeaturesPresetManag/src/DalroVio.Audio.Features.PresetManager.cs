@@ -21,6 +21,7 @@ using DalroVio.Audio.Models.Adau.Base;
 using System.Xml;
 using System.Windows;
 using DalroVio.Windows.Extensions;
+using DalroVio.Windows;
 
 namespace DalroVio.Audio.Features.PresetManager
 {
@@ -239,9 +240,10 @@ namespace DalroVio.Audio.Features.PresetManager
 		{
 			base.OnActivate();
 			// Both handlers share the .plst extension and differ only by data type; OnDeactivate
-			// must unregister the same two names.
-			DalroVio.IO.FileTypeManager.Default.Register("Entity List", new DalroVio.IO.FileTypeHandler(".plst", "Preset list file", ImportPresetList, ExportPresetList, typeof(IEnumerable<AudioSystemStatusEntity>)), true);
-			DalroVio.IO.FileTypeManager.Default.Register("Preset list", new DalroVio.IO.FileTypeHandler(".plst", "Preset list file", ImportPresetList, ExportPresetList, typeof(IEnumerable<PresetEntry>)), true);
+			// must unregister the same two names. The file type manager hands no device family, so the
+			// imported list is not checked against one.
+			DalroVio.IO.FileTypeManager.Default.Register("Entity List", new DalroVio.IO.FileTypeHandler(".plst", "Preset list file", (string p, Type t, out object d) => ImportPresetList(p, t, null, out d), ExportPresetList, typeof(IEnumerable<AudioSystemStatusEntity>)), true);
+			DalroVio.IO.FileTypeManager.Default.Register("Preset list", new DalroVio.IO.FileTypeHandler(".plst", "Preset list file", (string p, Type t, out object d) => ImportPresetList(p, t, null, out d), ExportPresetList, typeof(IEnumerable<PresetEntry>)), true);
 		}
 
 		protected override void OnDeactivate()

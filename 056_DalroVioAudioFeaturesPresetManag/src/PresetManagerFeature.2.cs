@@ -7,6 +7,7 @@ namespace DalroVio.Audio.Features.PresetManager
     using global::DalroVio.Collections;
     using global::DalroVio.Collections.ObjectModel;
     using global::DalroVio.Entities;
+    using global::DalroVio.Extensions;
     using global::DalroVio.Macroing;
     using global::DalroVio.Windows.Extensions;
     using System;
@@ -252,7 +253,7 @@ namespace DalroVio.Audio.Features.PresetManager
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            var provideRepository = Caliburn.Micro.IoC.Get<DalroVio.MVVM.IProvideStatusLibrary>();
+            var provideRepository = Caliburn.Micro.IoC.Get<DalroVio.MVVM.Interfaces.IProvideStatusLibrary>();
             if (provideRepository != null && provideRepository.StatusLibrary != null)
             {
                 provideRepository.StatusLibrary.RowDeleted -= StatusLibrary_RowDeleted;

@@ -537,7 +537,7 @@ namespace DalroVio.Audio.Features.PresetManager
             m_lastManufacturerId = SelectedFamily.ManufacturerId;
 
             // The query is deferred. It is evaluated by Any and again by CopyToDataTable.
-            IEnumerable<System.Data.DataRow> tmp= from row in Caliburn.Micro.IoC.Get< DalroVio.MVVM.IProvideStatusLibrary> ().StatusLibrary.AsEnumerable() 
+            IEnumerable<System.Data.DataRow> tmp= from row in Caliburn.Micro.IoC.Get< DalroVio.MVVM.Interfaces.IProvideStatusLibrary> ().StatusLibrary.AsEnumerable() 
                          where row["ManufacturerId"].ToString() == SelectedFamily.ManufacturerId 
                          select row;
             
@@ -603,7 +603,7 @@ namespace DalroVio.Audio.Features.PresetManager
 
             if (SupportSpeakerPreset && !m_updated)
             {
-                var provideRepository = Caliburn.Micro.IoC.Get<DalroVio.MVVM.IProvideStatusLibrary>();
+                var provideRepository = Caliburn.Micro.IoC.Get<DalroVio.MVVM.Interfaces.IProvideStatusLibrary>();
                 if (provideRepository != null && provideRepository.StatusLibrary != null)
                 {
                     // Removing the handlers before adding them keeps each one subscribed once,

@@ -329,7 +329,7 @@ namespace DalroVio.Audio.Features.PresetManager
                             actions.Add(new GenericMacroAction(
                                 new GetPresetDataCommand((uint)module.Index, (byte)presetSlot, totalOffset, size),
                                 "Preset download (step " + currentStep + "/" + totalSteps + ")",
-                                "Download preset data from " + module.Name + " slot " + (presetSlot + 1),
+                                "Download preset data from " + ((IComponentContainer)module).ContainerName + " slot " + (presetSlot + 1),
                                 _Helper.IsAdaubased,
                                 _Helper.CanExecuteIfLastResultNotUndefined,
                                 _Helper.HasSucceededIfNotRejected,
@@ -421,7 +421,7 @@ namespace DalroVio.Audio.Features.PresetManager
                         // it from AUX into the slot.
                         actions.Add(
                             new GenericMacroAction(
-                                new SetPresetLoadCommand((uint)moduleIndex, (byte)currentSlot, binaryDataCopy, true, false, true, false),"Preset upload to AUX", "Importing preset \"" + entry.Name + "\" to " + module.Name + " slot AUX", _Helper.IsAdaubased, _Helper.CanExecuteIfLastResultNotUndefined, _Helper.HasSucceededIfCrcHasGoneWell, true, true));
+                                new SetPresetLoadCommand((uint)moduleIndex, (byte)currentSlot, binaryDataCopy, true, false, true, false),"Preset upload to AUX", "Importing preset \"" + entry.Name + "\" to " + ((IComponentContainer)module).ContainerName + " slot AUX", _Helper.IsAdaubased, _Helper.CanExecuteIfLastResultNotUndefined, _Helper.HasSucceededIfCrcHasGoneWell, true, true));
 
                         // True when the slot being written is the module's active preset, and the
                         // two flags of the store command are set from it.
@@ -430,7 +430,7 @@ namespace DalroVio.Audio.Features.PresetManager
                         actions.Add(
                             new GenericMacroAction(
                                 new SetPresetLoadCommand2((uint)moduleIndex, (byte)currentSlot,!valueChanged,valueChanged),
-                                "Preset store from AUX to slot", "Storing preset \"" + entry.Name + "\" from " + module.Name + " AUX to slot " + (currentSlot + 1), _Helper.IsAdaubased, _Helper.CanExecuteIfLastResultNotUndefined, _Helper.HasSucceededIfNotRejected, true, true));
+                                "Preset store from AUX to slot", "Storing preset \"" + entry.Name + "\" from " + ((IComponentContainer)module).ContainerName + " AUX to slot " + (currentSlot + 1), _Helper.IsAdaubased, _Helper.CanExecuteIfLastResultNotUndefined, _Helper.HasSucceededIfNotRejected, true, true));
                     }
 
                     // For each of the 16 lock bits where j % 4 equals the entry index, the bit is
@@ -760,7 +760,7 @@ namespace DalroVio.Audio.Features.PresetManager
             foreach (var pDevice in devices)
             {
                 var actions = new List<MacroAction>();
-                var featurable = pDevice as Entities.IStatusAware;
+                var featurable = pDevice as DalroVio.Entities.IStatusAware;
                 // The device type decides how actions are built. IPresetManageable devices that
                 // cannot play are skipped and reported once at the end.
                 if (pDevice is Audio.Models.KSeries.KAmplifier)

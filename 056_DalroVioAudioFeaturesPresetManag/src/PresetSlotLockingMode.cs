@@ -11,6 +11,9 @@ namespace DalroVio.Audio.Features.PresetManager
         [System.ComponentModel.Description("Group Password Mode")]
         Group,
         [System.ComponentModel.Description("Single Password Mode")]
-        Single
+        Single,
+        // The mode 011's preset manager locks in with the shared password; value not given by the
+        // sources.
+        Auto
     }
 }

@@ -53,6 +53,21 @@ namespace DalroVio.MVVM.Windows
             }
         }
 
+        /// <summary>
+        /// The type of the model held, or null while none is assigned; a derived view model may name
+        /// the model type it is made for.
+        /// </summary>
+        public virtual Type ModelType
+        {
+            get
+            {
+                if (m_model == null)
+                    return null;
+
+                return m_model.GetType();
+            }
+        }
+
         #region IUnique Members
 
         /// <summary>

@@ -6,6 +6,8 @@ namespace DalroVio.MVVM
 	{
 		Source,
 		Channel,
+		// The finder's mode for a Dante source (value not given by the sources).
+		DanteSource,
 	}
 
 	public delegate IEntitySourceFinder CreateEntitySourceFinder();

@@ -302,6 +302,22 @@ namespace DalroVio.Audio.Models.DSP4
             get { return this.ChannelLockCode.IsLocked; }
         }
 
+        public bool CheckSourceLockCode(ushort lockCode)
+        {
+            return lockCode == SourceLockCode.EditableState;
+        }
+
+        public bool CheckOutputEqLockCode(ushort lockCode)
+        {
+            return lockCode == OutputEqLockCode.EditableState;
+        }
+
+        public bool CheckChannelLockCode(ushort lockCode)
+        {
+            return lockCode == ChannelLockCode.EditableState;
+        }
+
+
         public RemoteableLockerComponent<ushort> SourceLockCode
         {
             get;

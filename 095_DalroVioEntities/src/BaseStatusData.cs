@@ -24,7 +24,9 @@ namespace DalroVio.Entities {
     // 015's IPAL wrapper: None is the supported result; Blocking (value not given by the sources) refuses a
     // status locked by another password.
     None = Supported,
-    Blocking = Incompatible + 2
+    Blocking = Incompatible + 2,
+    // 025's limiters copy/paste helper: the failed check (DataNotValid).
+    Fault = DataNotValid
   }
 
 }

@@ -33,7 +33,14 @@ namespace DalroVio.Entities
         /// <summary>
         /// Name 050's Verso entity gives to <see cref="NotActive"/> (its offline alarm).
         /// </summary>
-        Down = NotActive
+        Down = NotActive,
+        Established = Active,
+
+        // Names 021's alarms and on/off converters give: the normal (linked, active) state, as the sibling
+        // alarms converter of 040 reads Linked; on and off.
+        Normal = Active,
+        On = Active,
+        Off = NotActive
     }
 
 }

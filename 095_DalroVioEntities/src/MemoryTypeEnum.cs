@@ -35,8 +35,28 @@ namespace DalroVio.Entities
         FactoryPreset,
         UserPreset,
 
+        // Memories the preset manager (056 older, 011 newer) and preset management (031) compare a
+        // slot's memory type with; values not given by the sources.
+        DSP4,
+        File,
+        LockedViewerAccess,
+        MEM,
+        MemoryCard,
+        SnapshotStorage,
+        DCellOCPreset,
+        ExternalDevice,
+        Preset,
+        STANDARD,
+        External,
+        Internal,
+
+        // The look-up-table memory the D-Cell family (132) names for its list-file slot; value not given by the sources.
+        Lut,
+
         // Names the ADAU model families give to the same memories.
         Eeprom = EEPROM,
+        Volatile = VOLATILE,
+
         PresetMemory = PRESET,
         Smartcard = SmartCard0,
         UserMemory = User

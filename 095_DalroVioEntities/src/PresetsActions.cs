@@ -9,6 +9,17 @@ namespace DalroVio.Entities
         StoreNamedPreset,
         Store,
         Load,
-        SetAndLoad
+        SetAndLoad,
+
+        // Actions the preset manager (056 older, 011 newer) offers; values not given by the sources.
+        None,
+        Write,
+        LockPresets,
+        Push,
+        Read,
+        Change,
+        NoAction,
+        Restore,
+        SingleSlotLocking
     }
 }

@@ -6,6 +6,9 @@ namespace DalroVio.Entities
     public enum SpMemoryTypeEnum
     {
         Internal,
-        OnBoard
+        OnBoard,
+
+        // The name 011's preset manager gives to OnBoard.
+        ExternalDevice = OnBoard
     }
 }

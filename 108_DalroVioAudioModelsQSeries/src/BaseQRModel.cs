@@ -5,6 +5,7 @@ namespace DalroVio.Audio.Models.QSeries
     using System.Linq;
     using DalroVio.Audio.Common.Components.Descriptors;
     using DalroVio.Audio.Models.Components.Descriptors;
+    using DeviceNameStateDescriptor = DalroVio.Audio.Common.Components.Descriptors.DeviceNameStateDescriptor;
     using DalroVio.Audio.Components.Details;
     using DalroVio.Audio.Common.Commands;
     using DalroVio.Collections.ObjectModel;

@@ -7,6 +7,7 @@ using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Common.Components.Descriptors;
 using DalroVio.Audio.Models.Components.Descriptors;
+using DeviceNameStateDescriptor = DalroVio.Audio.Common.Components.Descriptors.DeviceNameStateDescriptor;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;

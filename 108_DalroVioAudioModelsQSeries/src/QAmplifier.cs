@@ -2,6 +2,7 @@ using System;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Common.Components.Descriptors;
 using DalroVio.Audio.Models.Components.Descriptors;
+using DeviceNameStateDescriptor = DalroVio.Audio.Common.Components.Descriptors.DeviceNameStateDescriptor;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;

@@ -4,6 +4,7 @@ using System;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Common.Components.Descriptors;
 using DalroVio.Audio.Models.Components.Descriptors;
+using DeviceNameStateDescriptor = DalroVio.Audio.Common.Components.Descriptors.DeviceNameStateDescriptor;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Entities.Features;
 using DalroVio.Entities;

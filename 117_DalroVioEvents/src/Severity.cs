@@ -16,4 +16,7 @@ public enum Severity
     Alert,
     Error,
     Danger,
+    Low,
+    Medium,
+    Alarm,
 }

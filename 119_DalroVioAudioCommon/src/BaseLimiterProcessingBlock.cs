@@ -43,6 +43,10 @@ namespace DalroVio.Audio.Common
 
             // 015's M-Drive model: PrimaryValue is the threshold; CoilImpedance (value not given by the sources).
             PrimaryValue = Threshold,
+
+            // 006's IPAL limiter view model: the names it gives to AttackTime and Threshold.
+            ATTACK_TIME = AttackTime,
+            THRESHOLD = Threshold,
             CoilImpedance = HoldTime + 1
         }
 

@@ -16,6 +16,10 @@ namespace DalroVio.Audio.Common
 		// input, or the KAESOP's AES3 input), under which KAmplifier raises its AES3 alarm.
 		Analog = Standard,
 		AES3_Analog = Stereo,
-		AES3 = Stereo
+		AES3 = Stereo,
+
+		// 021's alarms converter: the local analog input and the local digital (AES3) input.
+		LocalAnalog = Standard,
+		LocalDigital = AES3
 	}
 }

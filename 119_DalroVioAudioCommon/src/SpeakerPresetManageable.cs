@@ -35,5 +35,13 @@ namespace DalroVio.Audio.Common
 			this.Override = needOverride;
 			this.Lock = needLock;
 		}
+
+		/// <summary>
+		/// A library preset whose row names no application.
+		/// </summary>
+		public SpeakerPresetManageable(bool upload, bool needOverride, bool needLock, bool isSnappable, int presetType, string brand, string family, string model, int waysNum, string description, Dictionary<string, string> data, string path, string waysType)
+			: this(upload, needOverride, needLock, isSnappable, presetType, brand, family, model, null, waysNum, description, data, path, waysType)
+		{
+		}
 	}
 }

@@ -118,7 +118,7 @@ namespace DalroVio.Audio.Common
         /// <summary>
         /// The numeric code is the CRC16 of the password's ASCII bytes, seeded with 0.
         /// </summary>
-        public static ushort ExtractCodeFromPassword(string password)
+        public static ushort ExtractCodeFromPassword(this string password)
         {
             return CRC16.Compute(0, password, Encoding.ASCII);
         }

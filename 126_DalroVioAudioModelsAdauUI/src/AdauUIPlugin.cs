@@ -2,6 +2,7 @@ using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Models.Adau.Base;
 using DalroVio.Audio.Models.Windows.Converters;
+using DalroVio.Audio.Windows;
 using DalroVio.Controls.Layout;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Entities;

@@ -38,6 +38,46 @@ namespace DalroVio.Controls
         public static readonly DependencyProperty CornerRadiusProperty = DependencyProperty.Register("CornerRadius", typeof(CornerRadius), typeof(LightedToggleButton), new PropertyMetadata(new CornerRadius()));
 
         /// <summary>
+        /// The value the button toggles: a change shows in IsChecked, and toggling writes IsChecked back (two-way by default).
+        /// </summary>
+        public static readonly DependencyProperty BoundPropertyProperty = DependencyProperty.Register("BoundProperty", typeof(bool?), typeof(LightedToggleButton), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, onBoundPropertyChanged));
+
+        /// <summary>
+        /// Whether the button's light is lit.
+        /// </summary>
+        public static readonly DependencyProperty LighterProperty = DependencyProperty.Register("Lighter", typeof(bool), typeof(LightedToggleButton), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.AffectsRender));
+
+        public bool? BoundProperty
+        {
+            get => (bool?)GetValue(BoundPropertyProperty);
+            set => SetValue(BoundPropertyProperty, value);
+        }
+
+        public bool Lighter
+        {
+            get => (bool)GetValue(LighterProperty);
+            set => SetValue(LighterProperty, value);
+        }
+
+        private static void onBoundPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) {
+            var button = (LightedToggleButton)d;
+            if (button.IsChecked != (bool?)e.NewValue)
+                button.IsChecked = (bool?)e.NewValue;
+        }
+
+        protected override void OnChecked(RoutedEventArgs e) {
+            base.OnChecked(e);
+            if (BoundProperty != true)
+                SetCurrentValue(BoundPropertyProperty, true);
+        }
+
+        protected override void OnUnchecked(RoutedEventArgs e) {
+            base.OnUnchecked(e);
+            if (BoundProperty != false)
+                SetCurrentValue(BoundPropertyProperty, false);
+        }
+
+        /// <summary>
         /// Gets or sets the corner radius of the button.
         /// </summary>
         public CornerRadius CornerRadius

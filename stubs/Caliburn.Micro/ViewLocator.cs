@@ -15,7 +15,7 @@ namespace Caliburn.Micro
             var tick = viewTypeName.IndexOf('`');
             if (tick >= 0)
                 viewTypeName = viewTypeName.Substring(0, tick);
-            viewTypeName = viewTypeName.Replace("Model", string.Empty);
+            viewTypeName = viewTypeName.Replace("ViewModel", "View");
             if (context != null)
             {
                 if (viewTypeName.EndsWith("View"))
@@ -34,7 +34,11 @@ namespace Caliburn.Micro
             if (viewType == null)
                 return new TextBlock { Text = string.Format("Cannot find view for {0}.", modelType) };
 
-            return (UIElement)Activator.CreateInstance(viewType);
+            var view = (UIElement)Activator.CreateInstance(viewType);
+            // As Caliburn does: the view's markup is loaded here for views whose constructor does not call
+            // InitializeComponent (the generated method returns at once when the markup is already loaded).
+            viewType.GetMethod("InitializeComponent", Type.EmptyTypes)?.Invoke(view, null);
+            return view;
         };
 
         /// <summary>

@@ -154,6 +154,7 @@ namespace Armonia.Properties
         }
 
         [UserScopedSetting]
+        [DefaultSettingValue("00:00:00")]
         public System.TimeSpan MinInvokeDelay
         {
             get { return (System.TimeSpan)this["MinInvokeDelay"]; }
@@ -161,6 +162,7 @@ namespace Armonia.Properties
         }
 
         [UserScopedSetting]
+        [DefaultSettingValue("00:00:00")]
         public System.TimeSpan MinProbeDelay
         {
             get { return (System.TimeSpan)this["MinProbeDelay"]; }

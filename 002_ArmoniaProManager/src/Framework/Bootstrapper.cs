@@ -1,3 +1,4 @@
+using ArmoniaProManager.Licence.Dialog;
 using ArmoniaProManager.Localization;
 using ArmoniaProManager.Model;
 using Caliburn.Micro;
@@ -15,6 +16,15 @@ using DalroVio.UI.SplashScreen;
 using DalroVio.Windows;
 using DalroVio.Windows.Dialogs;
 using DalroVio.Windows.Globalization;
+using DalroVio.MVVM.SelectPathDialog;
+using DalroVio.MVVM.Windows;
+using DalroVio.MVVM.Windows.MessageBoxes;
+using DalroVio.MVVM.Interfaces;
+using DalroVio.MVVM.Windows.Extensions;
+using IWindowManagerEx = DalroVio.MVVM.Windows.Interfaces.IWindowManagerEx;
+using IComponentContainerStatusConverter = DalroVio.Audio.Entities.Interfaces.IComponentContainerStatusConverter;
+using ShowLocalizedDownloadStatusMessage = Armonia.UI.ShowLocalizedDownloadStatusMessage;
+using StartupEventArgs = System.Windows.StartupEventArgs;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -155,22 +165,22 @@ namespace ArmoniaProManager.Framework {
         }
 
         [Export(typeof(ShowSelectPathDialog))]
-        public static String[] ShowSelectPathDialog(SelectPathDialogMode mode,
-                                                    String title,
-                                                    String filter)
+        public static SelectedPathDialogResult ShowSelectPathDialog(SelectPathDialogOptions options)
         {
+            SelectPathDialogMode mode = options.Mode;
+            String title = options.Title;
+            String filter = options.Filter;
+
             if (IsReady)
             {
                 // When the SDK dialog is canceled or returns no paths, execution continues to the
                 // native dialogs below.
-                SelectedPathDialogResult result = IoC.Get<IWindowManagerEx>().ShowSelectPathDialog(owner: null,
-                                                                                                   mode: mode,
-                                                                                                   title: title,
-                                                                                                   filter: filter,
-                                                                                                   settings: null);
+                SelectedPathDialogResult result = IoC.Get<IWindowManagerEx>().ShowSelectPathDialog(null,
+                                                                                                   options,
+                                                                                                   null);
                 if (!result.WasCanceled && result.Paths.Count > 0)
                 {
-                    return result.Paths.ToArray();
+                    return result;
                 }
             }
             // The owner may be null when there is no application or main window yet. In that case
@@ -184,7 +194,7 @@ namespace ArmoniaProManager.Framework {
                     saveFileDialog.Filter = filter;
                     if (saveFileDialog.ShowDialog(window) == true)
                     {
-                        return saveFileDialog.FileNames;
+                        return new SelectedPathDialogResult(filter, saveFileDialog.FilterIndex, saveFileDialog.FileNames);
                     }
 
                     break;
@@ -198,7 +208,7 @@ namespace ArmoniaProManager.Framework {
                     openFileDialog.Multiselect = mode == SelectPathDialogMode.OpenFiles;
                     if (openFileDialog.ShowDialog(window) == true)
                     {
-                        return openFileDialog.FileNames;
+                        return new SelectedPathDialogResult(filter, openFileDialog.FilterIndex, openFileDialog.FileNames);
                     }
 
                     break;
@@ -212,16 +222,16 @@ namespace ArmoniaProManager.Framework {
                     {
                         // The folder picker yields one path, wrapped in an array to match the
                         // other modes.
-                        return new string[] { folderBrowserDialog.SelectedPath };
+                        return new SelectedPathDialogResult(filter, -1, new string[] { folderBrowserDialog.SelectedPath });
                     }
 
                     break;
                 default:
                     break;
             }
-            // Returns an empty array, never null, when nothing is chosen, so callers can check
-            // Length.
-            return new string[0];
+            // Returns a result without paths, never null, when nothing is chosen, so callers can
+            // check WasCanceled.
+            return new SelectedPathDialogResult(filter);
         }
 
         /// <summary>
@@ -239,13 +249,13 @@ namespace ArmoniaProManager.Framework {
             // window, then an unowned one.
             if (IsReady)
             {
-                return IoC.Get<IWindowManagerEx>().ShowMessageBox(owner: null,
-                                                                  text: message,
-                                                                  caption: title,
+                return IoC.Get<IWindowManagerEx>().ShowMessageBox(rootViewModel: null,
+                                                                  message: message,
+                                                                  title: title,
                                                                   buttons: buttons,
                                                                   image: image,
                                                                   defaultResult: defaultResult,
-                                                                  settings: null);
+                                                                  context: null);
             }
             if (Application.Current != null && Application.Current.MainWindow != null)
             {
@@ -266,13 +276,13 @@ namespace ArmoniaProManager.Framework {
             // result stays None if the window manager returns nothing else.
             Execute.OnUIThread(() =>
             {
-                result = IoC.Get<IWindowManagerEx>().ShowAdvancedMessageBox(owner: null,
-                                                                            text: message,
-                                                                            caption: title,
+                result = IoC.Get<IWindowManagerEx>().ShowAdvancedMessageBox(rootViewModel: null,
+                                                                            message: message,
+                                                                            title: title,
                                                                             buttons: buttons,
                                                                             image: image,
                                                                             defaultResult: defaultResult,
-                                                                            settings: null);
+                                                                            context: null);
             });
             return (AdvancedMessageBoxResult)result;
         }
@@ -281,7 +291,7 @@ namespace ArmoniaProManager.Framework {
         private static void ShowLocalizedDownloadStatusMessage(Boolean downloadInProgress,
                                                                Boolean downloadIsIndeterminate,
                                                                Int32 downloadPercentage,
-                                                               DalroVio.Windows.Globalization.LocalizationSource source,
+                                                               DalroVio.Globalization.LocalizationSource source,
                                                                String key,
                                                                params object[] args)
         {
@@ -386,13 +396,15 @@ namespace ArmoniaProManager.Framework {
             // same instance.
             m_LogService = LogService.Instance;
             m_Host = new Host(m_LogService);
+            // The settings of the vendor data files are kept in the host's application data folder
+            DalroVio.ArmoniaProMan.Common.Settings.SettingsManager.Host = m_Host;
             ConfigureServiceProvider();
 
             Execute.OnUIThread(() =>
             {
                 // Keeps the dispatcher's culture in step with the culture host, so localized
                 // resources follow culture changes.
-                Dispatcher.CurrentDispatcher.SyncWithCultureHost((ICultureHost)CultureHost.Instance);
+                DalroVio.MVVM.ICultureHostExtensions.SyncWithCultureHost(Dispatcher.CurrentDispatcher, (ICultureHost)CultureHost.Instance);
             });
             ((App)System.Windows.Application.Current).StartupNextInstance += new EventHandler<StartupNextInstanceEventArgs>(OnStartupNextInstance);
 
@@ -476,13 +488,24 @@ namespace ArmoniaProManager.Framework {
             // first instance is notified through StartupNextInstance.
             if (app.IsFirstInstance)
             {
+                // The vendor licence comes first: the activation dialog takes a vendor code with its user and
+                // password, or a licence file, and the vendor data service confirms it; a dialog closed without
+                // a vendor ends the program.
+                var vendor = ShowCreateNewVendorDialog();
+                if (vendor == null)
+                {
+                    Shutdown(0, false);
+                    return;
+                }
+                m_Host.Vendor = vendor;
+
                 // The host must start before the handler below is attached, because AudioSystem is
                 // reached through it. Plugins start only after that.
                 m_Host.OnStartup(e.Args);
 
                 // All system are ready: subscribe to event handling, load plugins, etc.                
                 m_Host.AudioSystem.OperationExecuteUnhandledException += OnOperationExecuteUnhandledException;
-                DalroVio.Plugins.PluginManager.Startup(pluginsDirectory: null);
+                DalroVio.Plugins.PluginManager.Startup(path: null);
                 // The root view is shown last, once plugins are loaded, so their exports can be
                 // resolved by the shell.
                 DisplayRootView();
@@ -507,7 +530,7 @@ namespace ArmoniaProManager.Framework {
         {
             // Plugins are shut down and the log is flushed before the host exits, so their final
             // log entries are written.
-            DalroVio.Plugins.PluginManager.Shutdown(pluginsDirectory: null);
+            DalroVio.Plugins.PluginManager.Shutdown(path: null);
             LogService.Instance.Flush();
             base.OnExit(sender, e);
             // m_Host can be null if Configure did not get as far as creating it.
@@ -515,6 +538,14 @@ namespace ArmoniaProManager.Framework {
             {
                 m_Host.OnExit(m_ExitCode, m_IsShutdownForceful);
             }
+        }
+
+        private static DalroVio.PrivateSecurity.OemLicense.OemLicense ShowCreateNewVendorDialog()
+        {
+            var dialog = new CreateNewVendorViewModel();
+            // The dialog's view is the contextual one (Licence/Dialog/Contextual), here in a window of its own
+            IoC.Get<IWindowManagerEx>().ShowDialog(dialog, "Contextual");
+            return dialog.Result == MessageBoxResult.OK ? dialog.Vendor : null;
         }
 
         private static void DisplayRootView()

@@ -12,6 +12,14 @@ using DalroVio.AutoUpdate;
 using DalroVio.Entities;
 using DalroVio.Extensions;
 using DalroVio.MVVM;
+using DalroVio.MVVM.SelectPathDialog;
+using DalroVio.MVVM.Windows;
+using DalroVio.MVVM.Windows.Interfaces;
+using DalroVio.MVVM.Windows.MessageBoxes;
+using Armonia.UI.AcceptLicenseBox;
+using Armonia.UI.LicenseBox;
+using DalroVio.MVVM.Interfaces;
+using View = Caliburn.Micro.View;
 using DalroVio.Windows;
 using DalroVio.Windows.AttachedBehaviours;
 using DalroVio.Windows.Dialogs;
@@ -25,12 +33,14 @@ using MessageBoxResult = System.Windows.MessageBoxResult;
 
 namespace ArmoniaProManager.Framework
 {
+    using Localization = DalroVio.Windows.AttachedBehaviours.Localization;
+
     /// <summary>
     /// Exported under both contracts so callers importing either IWindowManager or IWindowManagerEx
     /// get this same implementation.
     /// </summary>
     [Export(typeof(IWindowManager)), Export(typeof(IWindowManagerEx))]
-    public class CustomWindowManager : WindowManager, IWindowManagerEx
+    public class CustomWindowManager : WindowManagerEx, IWindowManagerEx
     {
         [ImportingConstructor]
         public CustomWindowManager()
@@ -122,12 +132,12 @@ namespace ArmoniaProManager.Framework
         /// </summary>
         private static object CreateSelectPathDialog(ISelectPathDialog viewModel)
         {
-            if (viewModel.Mode == SelectPathDialogMode.OpenFile || viewModel.Mode == SelectPathDialogMode.OpenFileMultiSelect)
+            if (viewModel.Mode == SelectPathDialogMode.OpenFile || viewModel.Mode == SelectPathDialogMode.OpenFiles)
             {
                 return new OpenFileDialog()
                 {
                     Title = viewModel.DisplayName,
-                    Multiselect = (viewModel.Mode == SelectPathDialogMode.OpenFileMultiSelect),
+                    Multiselect = (viewModel.Mode == SelectPathDialogMode.OpenFiles),
                     Filter = viewModel.Filter,
                     FilterIndex = viewModel.FilterIndex,
                     FileName = viewModel.SelectedPath
@@ -348,7 +358,8 @@ namespace ArmoniaProManager.Framework
         {
             unlockCode = "";
 
-            return LicenseBoxReturn.OK;
+            // No licence box here: nothing is authenticated
+            return LicenseBoxReturn.NotAuthenticated;
         }
 
         /// <inheritdoc />
@@ -542,9 +553,9 @@ namespace ArmoniaProManager.Framework
             window.ShowDialog();
         }
 
-        SelectedPathDialogResult IWindowManagerEx.ShowSelectPathDialog(object rootViewModel, SelectPathDialogMode mode, string title, string filter, object context)
+        SelectedPathDialogResult IWindowManagerEx.ShowSelectPathDialog(object rootViewModel, SelectPathDialogOptions options, object context)
         {
-            var viewModel = IoC.Get<CreateSelectPathDialog>()(mode, title, filter);
+            var viewModel = IoC.Get<CreateSelectPathDialog>()(options.Mode, options.Title, options.Filter);
 
             ShowSelectPathDialog(rootViewModel, viewModel, null, context);
 

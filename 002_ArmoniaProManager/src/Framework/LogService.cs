@@ -3,7 +3,6 @@ using DalroVio.Diagnostics.Logging;
 using DalroVio.Diagnostics.Logging.Writers;
 using DalroVio.IO;
 using DalroVio.MVVM;
-using DalroVio.MVVM.Diagnostics.Logging;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -137,47 +136,47 @@ namespace ArmoniaProManager.Framework {
 		public void WriteInformation( string format, params object[] args ) {
 			// The text is formatted here with string.Format, so a format string whose placeholders
 			// exceed args throws before anything is queued.
-			this.m_LogManager.WriteAsync( LogMessageType.Information, string.Format( format, args ) );
+			this.m_LogManager.Write( LogMessageType.Information, string.Format( format, args ) );
 		}
 
 		public void WriteError( string format, params object[] args ) {
-			this.m_LogManager.WriteAsync( LogMessageType.Error, string.Format( format, args ) );
+			this.m_LogManager.Write( LogMessageType.Error, string.Format( format, args ) );
 		}
 
 		public void WriteTrace( string format, params object[] args ) {
 			// Trace messages are recorded with the Debug message type.
-			this.m_LogManager.WriteAsync( LogMessageType.Debug, string.Format( format, args ) );
+			this.m_LogManager.Write( LogMessageType.Debug, string.Format( format, args ) );
 		}
 
 		public void WriteWarning( string format, params object[] args ) {
-			this.m_LogManager.WriteAsync( LogMessageType.Warning, string.Format( format, args ) );
+			this.m_LogManager.Write( LogMessageType.Warning, string.Format( format, args ) );
 		}
 
 		/// <summary>
 		/// The group key selects the writers registered for that key through Add(groupKey, writer).
 		/// </summary>
 		void ILogService.WriteInformationInGroup( object groupKey, string format, params object[] args ) {
-			this.m_LogManager.WriteAsync( groupKey, LogMessageType.Information, string.Format( format, args ) );
+			this.m_LogManager.Write( groupKey, LogMessageType.Information, string.Format( format, args ) );
 		}
 
 		void ILogService.WriteErrorInGroup( object groupKey, string format, params object[] args ) {
-			this.m_LogManager.WriteAsync( groupKey, LogMessageType.Error, string.Format( format, args ) );
+			this.m_LogManager.Write( groupKey, LogMessageType.Error, string.Format( format, args ) );
 		}
 
 		void ILogService.WriteTraceInGroup( object groupKey, string format, params object[] args ) {
-			this.m_LogManager.WriteAsync( groupKey, LogMessageType.Debug, string.Format( format, args ) );
+			this.m_LogManager.Write( groupKey, LogMessageType.Debug, string.Format( format, args ) );
 		}
 
 		void ILogService.WriteWarningInGroup( object groupKey, string format, params object[] args ) {
-			this.m_LogManager.WriteAsync( groupKey, LogMessageType.Warning, string.Format( format, args ) );
+			this.m_LogManager.Write( groupKey, LogMessageType.Warning, string.Format( format, args ) );
 		}
 
 		public void Write( LogMessage message ) {
-			this.m_LogManager.WriteAsync( message );
+			this.m_LogManager.Write( message );
 		}
 
 		public void WriteInGroup( object groupKey, LogMessage message ) {
-			this.m_LogManager.WriteAsync( groupKey, message );
+			this.m_LogManager.Write( groupKey, message );
 		}
 
 		public void Add( ILogWriter writer ) {
@@ -201,7 +200,7 @@ namespace ArmoniaProManager.Framework {
 		}
 
 		public void Write(LogMessageType type, string format, params object[] args) {
-			this.m_LogManager.WriteAsync(type, string.Format(format, args));
+			this.m_LogManager.Write(type, string.Format(format, args));
 		}
 		#endregion
 

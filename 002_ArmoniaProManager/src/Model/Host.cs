@@ -7,8 +7,12 @@ using DalroVio.ComponentModel;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Entities;
 using DalroVio.Entities.Windows;
+using DalroVio.Entities.Interfaces;
 using DalroVio.Extensions;
 using DalroVio.MVVM;
+using DalroVio.MVVM.Enums;
+using DalroVio.MVVM.Interfaces;
+using IApplicationInfo = DalroVio.Interfaces.IApplicationInfo;
 using DalroVio.Network;
 using DalroVio.Network.Abstraction.Serial;
 using DalroVio.Network.Abstraction.Udp;
@@ -41,6 +45,8 @@ using System.Windows;
 using FileVersionInfo=System.Diagnostics.FileVersionInfo;
 using File=System.IO.File;
 using StartupEventArgs=DalroVio.MVVM.StartupEventArgs;
+using ShowMessageBox=DalroVio.MVVM.Windows.ShowMessageBox;
+using Bootstrapper=ArmoniaProManager.Framework.Bootstrapper;
 
 namespace ArmoniaProManager.Model
 {   
@@ -89,6 +95,18 @@ namespace ArmoniaProManager.Model
         public event EventHandler<ShutdownEventArgs> Exit;
 
         public event EventHandler<ValueChangedEventArgs<HostApplicationState>> StateChanged;
+
+        public event EventHandler<EventArgs> StartupCompleted;
+
+        /// <summary>
+        /// The application's names, version and folders, as the shell's parts read them
+        /// </summary>
+        public IApplicationInfo Info { get; private set; }
+
+        /// <summary>
+        /// True once every Startup handler has run and the host is running
+        /// </summary>
+        public bool Started { get; private set; }
 
         /// <summary>
         /// The vendor of the software
@@ -293,9 +311,11 @@ namespace ArmoniaProManager.Model
 
             IsFirstRun = Settings.Default.IsFirstRun;
 
+            Info = new ProManagerApplicationInfo();
+
             // Get version
             Version = GetType().Assembly.GetName().Version;
-            VersionHandler.GetInstance().Version = Version;
+            VersionHandler.Version = Version;
 
             // Retrieve assembly data
             Name = FileVersionInfo.GetVersionInfo(GetType().Assembly.Location).ProductName;
@@ -309,7 +329,7 @@ namespace ArmoniaProManager.Model
             ArmoniaPath = path;
             // Only the presence of this file in BasePath is checked, so this must run after
             // InitializePaths has set BasePath.
-            VersionHandler.GetInstance().Type = File.Exists(Path.Combine(BasePath, "_promanager_rc.bin")) ? VersionType.Release :  VersionType.Standard;
+            VersionHandler.Type = File.Exists(Path.Combine(BasePath, "_promanager_rc.bin")) ? VersionType.Release :  VersionType.Standard;
             PresetsDirectory = Path.Combine(ArmoniaPath, "Plugins", "Presets");
             // AssemblyName.GetAssemblyName throws when Armonia.exe is absent, so the version is
             // read only after the registry lookup succeeded.
@@ -434,7 +454,7 @@ namespace ArmoniaProManager.Model
                     string[] messages;
 
                     // Activate the plugin
-                    token.Activate(this, PluginAssemblyLoadTarget.Context, out messages);
+                    token.Activate(this, out messages);
 
                     // Output the messages to the log
                     if (messages != null)
@@ -460,7 +480,7 @@ namespace ArmoniaProManager.Model
                             else if (message.ToLower().StartsWith(LOWERCASE_TRACE_TAG))
                             {
                                 trimmed = message.Substring(LOWERCASE_TRACE_TAG.Length).Trim();
-                                messageType = LogMessageType.Tracing;
+                                messageType = LogMessageType.Trace;
                             }
                             else if (message.ToLower().StartsWith(LOWERCASE_INFO_TAG))
                             {
@@ -546,7 +566,7 @@ namespace ArmoniaProManager.Model
         /// <summary>
         /// Let the <see cref="Bootstrapper"/> load in the application host
         /// </summary>
-        internal void OnStartup(params string[] args)
+        public void OnStartup(params string[] args)
         {
             m_LogService.Write(LogMessageType.Information, "Session started ({0} {1} rev.{2} {3})", Name, Version.ToString(3), Version.Revision, VersionSuffix);
 
@@ -567,6 +587,12 @@ namespace ArmoniaProManager.Model
             }
 
             SetState(HostApplicationState.Running);
+            Started = true;
+
+            if (StartupCompleted != null)
+            {
+                StartupCompleted(this, EventArgs.Empty);
+            }
         }
 
         private void SetState(HostApplicationState value)
@@ -960,20 +986,20 @@ namespace ArmoniaProManager.Model
 
         private void OnRequestMessageTimedOut(object sender, RequestMessageTimedOutEventArgs args)
         {
-            if (m_LogService.GlobalFilter.Allows(LogMessageType.Tracing))
+            if (m_LogService.GlobalFilter.Allows(LogMessageType.Trace))
             {
                 // In the format, "{{{0}}}" renders the link wrapped in braces, for example {X}.
                 // The remaining retries are shown negated, so 2 retries left prints as -2.
-                m_LogService.Write(LogMessageType.Tracing, "{{{0}}} Request [{1}]{2} has timed out [{3}, {4}]: {5}", args.Link, args.Request.MessageId, args.Entity != null ? " from " + args.Entity : string.Empty, -1 * args.AvailableRetries, args.Priority, args.Request);
+                m_LogService.Write(LogMessageType.Trace, "{{{0}}} Request [{1}]{2} has timed out [{3}, {4}]: {5}", args.Link, args.Request.MessageId, args.Entity != null ? " from " + args.Entity : string.Empty, -1 * args.AvailableRetries, args.Priority, args.Request);
             }
         }
 
         private void OnRequestMessageFailed(object sender, RequestMessageFailedEventArgs args)
         {
             // Failures with no entity are never logged.
-            if (args.Entity != null && m_LogService.GlobalFilter.Allows(LogMessageType.Tracing))
+            if (args.Entity != null && m_LogService.GlobalFilter.Allows(LogMessageType.Trace))
             {
-                m_LogService.Write(LogMessageType.Tracing, "{{{0}}} Request [{1}] from {2} has failed: {3}", args.Link, args.Request.MessageId, args.Entity, args.Request);
+                m_LogService.Write(LogMessageType.Trace, "{{{0}}} Request [{1}] from {2} has failed: {3}", args.Link, args.Request.MessageId, args.Entity, args.Request);
             }
         }
 
@@ -1034,7 +1060,7 @@ namespace ArmoniaProManager.Model
                 builder.AppendLine();
             }
 
-            m_LogService.Write(LogMessageType.Tracing, builder.ToString());
+            m_LogService.Write(LogMessageType.Trace, builder.ToString());
         }
 
         private void OnLinkUp(object sender, LinkUpEventArgs args)
@@ -1049,25 +1075,25 @@ namespace ArmoniaProManager.Model
 
         private void OnMessageSent(object sender, OutgoingMessageSentEventArgs args)
         {
-            if (m_LogService.GlobalFilter.Allows(LogMessageType.Tracing))
+            if (m_LogService.GlobalFilter.Allows(LogMessageType.Trace))
             {
-                m_LogService.Write(LogMessageType.Tracing, "{{{0}}} Message{1} sent    : {2}", args.Link, args.Entity != null ? " to   " + args.Entity : string.Empty, args.Message);
+                m_LogService.Write(LogMessageType.Trace, "{{{0}}} Message{1} sent    : {2}", args.Link, args.Entity != null ? " to   " + args.Entity : string.Empty, args.Message);
             }
         }
 
         private void OnMessageSendFailed(object sender, OutgoingMessageSendFailedEventArgs args)
         {
-            if (m_LogService.GlobalFilter.Allows(LogMessageType.Tracing))
+            if (m_LogService.GlobalFilter.Allows(LogMessageType.Trace))
             {
-                m_LogService.Write(LogMessageType.Tracing, "{{{0}}} Message{1} not sent: {2}", args.Link, args.Entity != null ? " to   " + args.Entity : string.Empty, args.Message);
+                m_LogService.Write(LogMessageType.Trace, "{{{0}}} Message{1} not sent: {2}", args.Link, args.Entity != null ? " to   " + args.Entity : string.Empty, args.Message);
             }
         }
 
         private void OnMessageReceived(object sender, IncomingMessageReceivedEventArgs args)
         {
-            if (m_LogService.GlobalFilter.Allows(LogMessageType.Tracing))
+            if (m_LogService.GlobalFilter.Allows(LogMessageType.Trace))
             {
-                m_LogService.Write(LogMessageType.Tracing, "{{{0}}} Message from {1} received: {2}", args.Link, args.Entity, args.Message);
+                m_LogService.Write(LogMessageType.Trace, "{{{0}}} Message from {1} received: {2}", args.Link, args.Entity, args.Message);
             }
         }
 
@@ -1112,7 +1138,7 @@ namespace ArmoniaProManager.Model
         {
             RemoteEntity entity = args.Entity;
 
-            m_LogService.Write(LogMessageType.Tracing, "Remote entity removed: {0}", entity);
+            m_LogService.Write(LogMessageType.Trace, "Remote entity removed: {0}", entity);
 
             // These detach exactly the two handlers attached in OnRemoteEntityFound.
             entity.Connected -= OnRemoteEntityConnected;
@@ -1123,7 +1149,7 @@ namespace ArmoniaProManager.Model
         {
             RemoteEntity entity = args.Entity;
 
-            m_LogService.Write(LogMessageType.Tracing, "Remote entity found: {0}", entity);
+            m_LogService.Write(LogMessageType.Trace, "Remote entity found: {0}", entity);
 
             entity.Connected += OnRemoteEntityConnected;
             entity.Disconnected += OnRemoteEntityDisconnected;
@@ -1131,12 +1157,12 @@ namespace ArmoniaProManager.Model
 
         private void OnRemoteEntityDisconnected(object sender, RemoteEntityDisconnectedEventArgs args)
         {
-            m_LogService.Write(LogMessageType.Tracing, "Remote entity disconnected: {0}", args.Entity);
+            m_LogService.Write(LogMessageType.Trace, "Remote entity disconnected: {0}", args.Entity);
         }
 
         private void OnRemoteEntityConnected(object sender, RemoteEntityConnectedEventArgs args)
         {
-            m_LogService.Write(LogMessageType.Tracing, "Remote entity connected: {0}", args.Entity);
+            m_LogService.Write(LogMessageType.Trace, "Remote entity connected: {0}", args.Entity);
         }
 
         #endregion
@@ -1146,7 +1172,7 @@ namespace ArmoniaProManager.Model
         /// <summary>
         /// Informs that the host is going to exit now
         /// </summary>
-        internal void OnExit(int exitCode, bool isForceful)
+        public void OnExit(int exitCode, bool isForceful)
         {   
             // Exit handlers run synchronously on the calling thread before this method returns.
             if (Exit != null)
@@ -1237,6 +1263,14 @@ namespace ArmoniaProManager.Model
         public string DefaultNetworkInterface { get; set; }
 
         public string PresetsDirectory { get; private set; }
+
+        /// <summary>
+        /// The one presets folder: the installed Armonía's
+        /// </summary>
+        public IEnumerable<string> PresetsDirectories
+        {
+            get { return new[] { PresetsDirectory }; }
+        }
         #endregion
     }
 }

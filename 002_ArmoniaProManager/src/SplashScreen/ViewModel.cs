@@ -1,8 +1,10 @@
 using System.ComponentModel.Composition;
 using System.Linq;
 using System.Threading.Tasks;
+using DalroVio.Entities;
 using DalroVio.Entities.Windows;
 using DalroVio.MVVM;
+using DalroVio.MVVM.Windows.Extensions;
 using DalroVio.Network;
 using DalroVio.Plugins;
 using DalroVio.UI.SplashScreen;

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using DalroVio.MVVM.Windows;
 using DalroVio.Audio.Models.Ipal.UI.Converters;
-using DalroVio.Controls.Helpers.WPF;
 
 namespace DalroVio.Audio.Models.Ipal.UI.Resources
 {

@@ -1,6 +1,7 @@
 namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
 {
     using DalroVio.Audio.Common.Windows.ViewModels;
+    using IViewModelCanApply = DalroVio.Audio.Common.ViewModels.IViewModelCanApply;
     using DalroVio.Audio.Models.Ipal.IPAL;
     using DalroVio.Audio.Models.Ipal.Interfaces;
     using DalroVio.Entities.Components.Base;

@@ -392,7 +392,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
         /// </summary>
         private void ActiveInductance_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(RemoteableComponent.EditableState))
+            if (e.PropertyName == nameof(RemoteableComponent<object>.EditableState))
             {
                 m_inductanceControl = Model.Channel.ActiveInductance.EditableState;
                 OnPropertyChanged(nameof(InductanceControl));
@@ -401,7 +401,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
 
         private void HighPassPressureFilterEnable_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(RemoteableComponent.EditableState))
+            if (e.PropertyName == nameof(RemoteableComponent<object>.EditableState))
             {
                 m_highPassPressureFilterEnabled = Model.HighPassPressureFilterEnable.EditableState;
                 OnPropertyChanged(nameof(HighPassPressureFilterEnabled));
@@ -410,7 +410,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
 
         private void ImpedanceCtrlAddedRe_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(RemoteableComponent.EditableState))
+            if (e.PropertyName == nameof(RemoteableComponent<object>.EditableState))
             {
                 m_impedanceAddedRe = Model.ImpedanceCtrlAddedRe.EditableState;
                 OnPropertyChanged(nameof(ImpedanceAddedRe));
@@ -419,7 +419,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
 
         private void ImpedanceCtrlLow_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(RemoteableComponent.EditableState))
+            if (e.PropertyName == nameof(RemoteableComponent<object>.EditableState))
             {
                 m_impedanceLowPass = Model.ImpedanceCtrlLow.EditableState;
                 OnPropertyChanged(nameof(ImpedanceLowPass));
@@ -432,7 +432,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
         /// </summary>
         private void PressureCtrlDerivativeGain_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(RemoteableComponent.EditableState))
+            if (e.PropertyName == nameof(RemoteableComponent<object>.EditableState))
             {
                 m_pressureControlDerivativeGain = Model.PressureCtrlDerivativeGain.EditableState;
                 OnPropertyChanged(nameof(PressureControlDerivativeGain));
@@ -441,7 +441,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
 
         private void PressureCtrlDerivativeGainPolarityOnPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (e.PropertyName != nameof(RemoteableComponent.EditableState))
+            if (e.PropertyName != nameof(RemoteableComponent<object>.EditableState))
             {
                 return;
             }
@@ -451,7 +451,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
 
         private void PressureCtrlGain_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(RemoteableComponent.EditableState))
+            if (e.PropertyName == nameof(RemoteableComponent<object>.EditableState))
             {
                 m_pressureControlGain = Model.PressureCtrlGain.EditableState;
                 OnPropertyChanged(nameof(PressureControlGain));
@@ -460,7 +460,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
 
         private void PressureCtrlGainPolarityOnPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (e.PropertyName != nameof(RemoteableComponent.EditableState))
+            if (e.PropertyName != nameof(RemoteableComponent<object>.EditableState))
             {
                 return;
             }
@@ -470,7 +470,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
 
         private void PressureCtrlHigh_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(RemoteableComponent.EditableState))
+            if (e.PropertyName == nameof(RemoteableComponent<object>.EditableState))
             {
                 m_pressureControlHighPass = Model.PressureCtrlHigh.EditableState;
                 OnPropertyChanged(nameof(PressureControlHighPass));
@@ -479,7 +479,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
 
         private void PressureCtrlIntegralGain_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(RemoteableComponent.EditableState))
+            if (e.PropertyName == nameof(RemoteableComponent<object>.EditableState))
             {
                 m_pressureControlIntegralGain = Model.PressureCtrlIntegralGain.EditableState;
                 OnPropertyChanged(nameof(PressureControlIntegralGain));
@@ -488,7 +488,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
 
         private void PressureCtrlIntegralGainPolarity_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (e.PropertyName != nameof(RemoteableComponent.EditableState))
+            if (e.PropertyName != nameof(RemoteableComponent<object>.EditableState))
             {
                 return;
             }
@@ -498,7 +498,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
 
         private void PressureCtrlLow_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(RemoteableComponent.EditableState))
+            if (e.PropertyName == nameof(RemoteableComponent<object>.EditableState))
             {
                 m_pressureControlLowPass = Model.PressureCtrlLow.EditableState;
                 OnPropertyChanged(nameof(PressureControlLowPass));

@@ -2,17 +2,14 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
-using Armonia.Common.Utility;
 using Caliburn.Micro;
 using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.Audio.Models.Ipal.IPAL;
 using DalroVio.Audio.Models.Ipal.Localization;
-using DalroVio.Common.Assemblers;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Globalization;
 using DalroVio.MVVM;
-using DalroVio.MVVM.UI;
 using DalroVio.MVVM.Windows;
 using DalroVio.MVVM.Windows.Interfaces;
 
@@ -174,7 +171,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
             {
                 string safeModeMessageTitle = LocalizationManager.GetResource<string>(TextKeysIpal.AskForDisableSafeModeTitle);
                 string safeModeMessageText = LocalizationManager.GetResource<string>(TextKeysIpal.AskForDisableSafeModeMessage);
-                if (IoC.Get<IWindowManagerEx>().ShowMessageBox(null, safeModeMessageText, safeModeMessageTitle, MessageBoxButton.YesNo, MessageBoxImage.Warning, MessageBoxResult.No) == MessageBoxResult.Yes)
+                if (IoC.Get<IWindowManagerEx>().ShowMessageBox(null, safeModeMessageText, safeModeMessageTitle, MessageBoxButton.YesNo, MessageBoxImage.Warning, MessageBoxResult.No, (object)null) == MessageBoxResult.Yes)
                 {
                     Model.Channel.SafeMode.EditableState = false;
                 }

@@ -1,3 +1,4 @@
+using IViewModelCanApply = DalroVio.Audio.Common.ViewModels.IViewModelCanApply;
 using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.Audio.Models.Ipal.IPAL.Childs;
 using DalroVio.MVVM;

@@ -1,3 +1,4 @@
+using IViewModelCanApply = DalroVio.Audio.Common.ViewModels.IViewModelCanApply;
 using System;
 using System.ComponentModel;
 using DalroVio.Audio.Common;
@@ -6,7 +7,6 @@ using DalroVio.Audio.Models.Ipal.IPAL.Limiters;
 using DalroVio.Audio.Models.Ipal.Localization;
 using DalroVio.Entities;
 using DalroVio.Entities.Firmware;
-using DalroVio.ExtensionMethods;
 using DalroVio.Globalization;
 using DalroVio.Mathematics;
 using DalroVio.MVVM;

@@ -1,6 +1,5 @@
 using Caliburn.Micro;
 using DalroVio.Audio.Common.Localization;
-using DalroVio.Audio.Common.Powerplant.ViewModels;
 using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Models.Ipal.IPAL;
 using DalroVio.Audio.Models.Ipal.Localization;
@@ -86,7 +85,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
          #region General
          var tabGeneral = new TabItem();
          tabGeneral.SetLocalized(HeaderedContentControl.HeaderProperty, AudioCommonTextKeys.General);
-         tabGeneral.SetBinding(FrameworkElement.DataContextProperty, this, BindingMode.Default);
+         tabGeneral.SetBinding(FrameworkElement.DataContextProperty, this, mode: BindingMode.Default);
 
          // A MultiBinding with a single inner binding lets ViewModelToViewConverter turn the
          // GeneralDetails view model into its view.
@@ -102,7 +101,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
          foreach (var feature in Model.Features.Where(FeatureDetailsTemplateSelector.HasDataTemplate))
          {
             var tabFeature = new TabItem();
-            tabFeature.SetBinding(FrameworkElement.DataContextProperty, feature, BindingMode.Default);
+            tabFeature.SetBinding(FrameworkElement.DataContextProperty, feature, mode: BindingMode.Default);
 
             // Header and tooltip come from the feature's own assembly and factory table, so each
             // feature keeps its own localized name and description.
@@ -116,7 +115,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
                                       Armonia.Common.Features.Localization.Helper.ExtractTableName(feature.Factory),
                                       Armonia.Common.Features.Localization.Helper.ExtractKey(feature, Armonia.Common.Features.Localization.Suffixes.Description));
 
-            tabFeature.SetBinding(ContentControl.ContentProperty, feature, BindingMode.Default);
+            tabFeature.SetBinding(ContentControl.ContentProperty, feature, mode: BindingMode.Default);
             tabFeature.ContentTemplateSelector = FeatureDetailsTemplateSelector.Default;
 
             Tabs.Add(tabFeature);
@@ -137,7 +136,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
                var caption = LocalizationManager.GetResource(TextKeysIpal.AskForDisableSafeModeTitle);
                var message = LocalizationManager.GetResource(TextKeysIpal.AskForDisableSafeModeMessage);
 
-               var result = IoC.Get<IWindowManagerEx>().ShowMessageBox(null, message, caption, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes);
+               var result = IoC.Get<IWindowManagerEx>().ShowMessageBox(null, message, caption, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes, (object)null);
 
                if (result == MessageBoxResult.Yes)
                {

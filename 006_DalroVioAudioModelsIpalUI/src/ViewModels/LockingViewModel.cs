@@ -1,7 +1,7 @@
+using IViewModelCanApply = DalroVio.Audio.Common.ViewModels.IViewModelCanApply;
 using DalroVio.Audio.Common.Components;
 using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.Audio.Models.Ipal.Localization;
-using DalroVio.Common.Mvvm;
 using DalroVio.MVVM.Windows;
 using System;
 using DalroVio.Audio.Common.Localization;
@@ -139,7 +139,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
                     null,
                     MessageBoxButton.OK,
                     MessageBoxImage.Information,
-                    MessageBoxResult.OK);
+                    MessageBoxResult.OK, (object)null);
 
             Ok(); 
          }
@@ -150,7 +150,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
                     null,
                     MessageBoxButton.OK,
                     MessageBoxImage.Error,
-                    MessageBoxResult.OK);
+                    MessageBoxResult.OK, (object)null);
          }
       }
 

@@ -1,3 +1,4 @@
+using IViewModelCanApply = DalroVio.Audio.Common.ViewModels.IViewModelCanApply;
 using Caliburn.Micro;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Common.Windows.ViewModels;
@@ -7,7 +8,9 @@ using DalroVio.Audio.Models.Ipal.Localization;
 using DalroVio.Controls;
 using DalroVio.Controls.Decorators;
 using DalroVio.Globalization;
+using DalroVio.MVVM;
 using DalroVio.MVVM.Windows;
+using DalroVio.Windows.Extensions;
 using DalroVio.Windows;
 using System;
 using System.Windows;
@@ -82,7 +85,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
       {
          var tab = new TabItem();
          tab.SetLocalized(HeaderedContentControl.HeaderProperty, headerSource, headerKey);
-         tab.SetBinding(FrameworkElement.DataContextProperty, this, BindingMode.Default);
+         tab.SetBinding(FrameworkElement.DataContextProperty, this, mode: BindingMode.Default);
 
          var content = new MultiBinding();
          content.Bindings.Add(new Binding(propertyName));

@@ -1,5 +1,6 @@
 using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.Audio.Models.Ipal.IPAL.Speaker;
+using DalroVio.MVVM;
 using DalroVio.MVVM.Windows;
 
 namespace DalroVio.Audio.Models.Ipal.UI.ViewModels

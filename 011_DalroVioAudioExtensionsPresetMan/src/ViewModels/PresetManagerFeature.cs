@@ -29,7 +29,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.ViewModels
 	using System.Linq;
 
 	[Export]
-	public class PresetManagerFeature : ShellPane, INotifyPropertyChanged
+	public partial class PresetManagerFeature : ShellPane, INotifyPropertyChanged
 	{
 		private const Int32 MAX_SUPPORTED_DEVICE_WAYS = 0x08;
 
@@ -93,7 +93,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.ViewModels
 		private void raiseOnPropertyChangedSelectedFamily()
 		{
 			this.OnPropertyChanged(nameof(this.SelectedFamily));
-			this.SupportSpeakerPreset = this.SelectedFamily is ISupportSpeakerPresetManagement;
+			this.SupportSpeakerPreset = this.SelectedFamily is Common.Interfaces.ISupportSpeakerPresetManagement;
 		}
 
 		private void raiseOnPropertyChangedSupportSpeakerPreset()
@@ -105,7 +105,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.ViewModels
 			if (SupportSpeakerPreset && !m_updated)
 			{
 				//Handle Event for refresh Library after speaker lib updated
-				IProvideSpeakerPresetLibrary provideSpeakerPresetLibrary = IoC.Get<IProvideSpeakerPresetLibrary>();
+				IProvideStatusLibrary provideSpeakerPresetLibrary = IoC.Get<IProvideStatusLibrary>();
 
 				if ((provideSpeakerPresetLibrary != null) && (provideSpeakerPresetLibrary.StatusLibrary != null))
 				{
@@ -478,7 +478,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.ViewModels
 			if (SelectedFamily.ManufacturerId == m_lastManufacturerId && !force) return;
 
 			m_lastManufacturerId = SelectedFamily.ManufacturerId;
-			var provideSpeakerPresetLibrary = IoC.Get<IProvideSpeakerPresetLibrary>();
+			var provideSpeakerPresetLibrary = IoC.Get<IProvideStatusLibrary>();
 			DataTable status = provideSpeakerPresetLibrary.SafeCopyStatusLibrary();
 
 			//Filter by Selected Family 
@@ -793,7 +793,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.ViewModels
 			finally
 			{
 				this.m_presetsList.CollectionChanged += this.OnPresetsListCollectionChanged;
-				this.SupportSpeakerPreset = this.SelectedFamily is ISupportSpeakerPresetManagement;
+				this.SupportSpeakerPreset = this.SelectedFamily is Common.Interfaces.ISupportSpeakerPresetManagement;
 			}
 		}
 
@@ -846,7 +846,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.ViewModels
 		protected override void Dispose(Boolean disposing)
 		{
 
-			var provideSpeakerPresetLibrary = IoC.Get<IProvideSpeakerPresetLibrary>();
+			var provideSpeakerPresetLibrary = IoC.Get<IProvideStatusLibrary>();
 
 			if (provideSpeakerPresetLibrary != null && provideSpeakerPresetLibrary.StatusLibrary != null)
 			{
@@ -1099,15 +1099,15 @@ namespace DalroVio.Audio.Extensions.PresetManager.ViewModels
 		{
 			yield return new Actions.GetPresetNameMacroAction(new Common.Commands.KFRONT.GetPresetName(source, (Byte)sourceSlot), source, ((Byte)sourceSlot), Actions._Helper.IsKAmplifier, (MacroActionArgs actionArgs, out Boolean skip) => Actions._Helper.CanExecuteIfPresetIsAvailable(actionArgs, ((Byte)sourceSlot), out skip));
 			yield return new Actions.LoadPresetMacroAction(new Common.Commands.KFRONT.LoadPreset(source, ((Byte)sourceSlot)), source, ((Byte)sourceSlot), Actions._Helper.IsKAmplifier, (MacroActionArgs actionArgs, out Boolean skip) => Actions._Helper.CanExecuteIfPresetIsAvailableAndNotLastUndefined(actionArgs, ((Byte)sourceSlot), out skip), true);
-			yield return new Actions.ValidatePresetMacroAction(false);
-			yield return new Actions.StorePresetMacroAction(destination, ((Byte)destinationSlot));
+			yield return new Features.PresetManager.Actions.ValidatePresetMacroAction(false);
+			yield return new Features.PresetManager.Actions.StorePresetMacroAction(destination, ((Byte)destinationSlot));
 		}
 
 		private IEnumerable<MacroAction> CreateUploadActions(PresetEntry entry, MemoryTypeEnum destination, Int32 destinationSlot)
 		{
-			yield return new Actions.SetStatusMacroAction(entry.Name, entry.Status, Actions._Helper.IsKAmplifier);
-			yield return new Actions.ValidatePresetMacroAction(true);
-			yield return new Actions.StorePresetMacroAction(destination, ((Byte)destinationSlot), entry.Name);
+			yield return new Features.PresetManager.Actions.SetStatusMacroAction(entry.Name, entry.Status, Actions._Helper.IsKAmplifier);
+			yield return new Features.PresetManager.Actions.ValidatePresetMacroAction(true);
+			yield return new Features.PresetManager.Actions.StorePresetMacroAction(destination, ((Byte)destinationSlot), entry.Name);
 		}
 
 		private IEnumerable<MacroAction> CreateDownloadActions(MemoryTypeEnum source, Int32 sourceSlot)
@@ -1173,7 +1173,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.ViewModels
 							var chunkSize = Math.Min(presetBytesToRead, 1484);
 							list.Add(new Actions.GenericMacroAction(new Common.Adau.Commands.GetPresetDataCommand((UInt32)module.Index, (Byte)presetIndex, presetStarsAddress, chunkSize),
 								"Preset download (step " + transferStepCompleted.ToString() + "/" + maxNumberOfTransfers.ToString() + ")",
-								"Download preset data from " + module.ContainerName + " slot " + (presetIndex + 1).ToString(), Actions._Helper.IsAdaubased, Actions._Helper.CanExecuteIfLastResultNotUndefined,
+								"Download preset data from " + ((IComponentContainer)module).ContainerName + " slot " + (presetIndex + 1).ToString(), Actions._Helper.IsAdaubased, Actions._Helper.CanExecuteIfLastResultNotUndefined,
 								Actions._Helper.HasSucceededIfNotRejected, true, true, -1));
 
 							presetBytesToRead -= chunkSize;
@@ -1257,7 +1257,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.ViewModels
 						// into the binary.
 						adau.Modules[adauModuleIndex].UpdatePresetNameInBinary(binaryPreset, presetEntry.Name.PadRight(30, ' '));
 
-						list.Add(new Actions.GenericMacroAction(new Common.Adau.Commands.SetPresetLoadCommand((UInt32)adauModuleIndex, (Byte)entryIndex, binaryPreset, true, false, true, false), "Preset upload to AUX", "Importing preset \"" + presetEntry.Name + "\" to " + adauModule.ContainerName + " slot AUX",
+						list.Add(new Actions.GenericMacroAction(new Common.Adau.Commands.SetPresetLoadCommand((UInt32)adauModuleIndex, (Byte)entryIndex, binaryPreset, true, false, true, false), "Preset upload to AUX", "Importing preset \"" + presetEntry.Name + "\" to " + ((IComponentContainer)adauModule).ContainerName + " slot AUX",
 							Actions._Helper.IsAdaubased, Actions._Helper.CanExecuteIfLastResultNotUndefined,
 							Actions._Helper.HasSucceededIfCrcHasGoneWell, true, true, -1));
 
@@ -1267,7 +1267,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.ViewModels
 						var storeOnStartup_ = adauModule.ActivePreset.RemoteState == adauPresetIndex;
 
 						list.Add(new Actions.GenericMacroAction(new Common.Adau.Commands.SetPresetLoadCommand2((UInt32)adauModuleIndex, (Byte)entryIndex, !storeOnStartup_, storeOnStartup_), "Preset store from AUX to slot",
-							"Storing preset \"" + presetEntry.Name + "\" from " + adauModule.ContainerName + " AUX to slot " + (adauPresetIndex + 1).ToString(),
+							"Storing preset \"" + presetEntry.Name + "\" from " + ((IComponentContainer)adauModule).ContainerName + " AUX to slot " + (adauPresetIndex + 1).ToString(),
 							Actions._Helper.IsAdaubased, Actions._Helper.CanExecuteIfLastResultNotUndefined,
 							Actions._Helper.HasSucceededIfNotRejected, true, true, -1));
 
@@ -1480,24 +1480,24 @@ namespace DalroVio.Audio.Extensions.PresetManager.ViewModels
 					}
 
 					data.PresetType = row["PresetType"].ToString();
-					var library = new SpeakerPresetManageable(upload: (Boolean)row["Upload"],
-																@override: (Boolean)row["Override"],
-																@lock: (Boolean)row["Lock"],
-																snappable: (Boolean)row["IsSnappable"],
-																presetType: (Int32)row["PresetType"],
-																brand: (String)row["Brand"],
-																family: (String)row["Family"],
-																model: (String)row["Model"],
-																application: (String)row["Application"],
-																waysNum: (Int32)row["WaysNum"],
-																description: (String)row["Description"],
-																speakerConfiguration: data,
-																path: (String)row["Path"],
-																waysType: (String)row["WaysType"]);
+					var library = new Common.SpeakerPresetManageable((Boolean)row["Upload"],
+																(Boolean)row["Override"],
+																(Boolean)row["Lock"],
+																(Boolean)row["IsSnappable"],
+																(Int32)row["PresetType"],
+																(String)row["Brand"],
+																(String)row["Family"],
+																(String)row["Model"],
+																(String)row["Application"],
+																(Int32)row["WaysNum"],
+																(String)row["Description"],
+																data.SpeakerPreset,
+																(String)row["Path"],
+																(String)row["WaysType"]);
 
-					// The library keeps its own copy of the configuration, so PresetType is set on
-					// that copy as well as on the row's data.
-					library.Data.SpeakerPreset["PresetType"] = row["PresetType"].ToString();//data is cloned inside library
+					// The library holds the configuration's preset dictionary, so PresetType is set
+					// there as well as on the row's data.
+					library.Data["PresetType"] = row["PresetType"].ToString();
 
 
 					if (!device.SpeakerPresetIsLocked(library) || device.CheckSpeakerPresetLockingPassword(password, library))
@@ -1516,7 +1516,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.ViewModels
 						if (library.Lock)
 						{
 							var lockPassword = this.SpPassword.ToString();
-							var lockUploadCommand = device.GetSpeakerPresetLockCommand(newPassword: lockPassword, library: library);
+							var lockUploadCommand = device.GetSpeakerPresetLockCommand(lockPassword, library);
 							var lockUploadAction = new Actions.GenericMacroAction(lockUploadCommand, "Speaker Preset Locking",
 								$"Setting speaker preset locking", Actions._Helper.IsSpeakerPresetManageable, Actions._Helper.CanExecuteIfLastResultNotUndefined,
 								Actions._Helper.HasSucceededIfNotRejected, false, true, getMaxRetries(featurable, lockUploadCommand));

@@ -7,7 +7,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using DalroVio.IO;
 using Armonia.Common.Localization;
-using Armonia.Common.UICommands;
+using static Armonia.Common.UICommands;
 using Caliburn.Micro;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Features;
@@ -30,6 +30,8 @@ using System.Globalization;
 using DalroVio.Audio.Models.Adau.DCell;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.MVVM.Windows.Interfaces;
+using DalroVio.Audio.Windows;
+using Helper = Armonia.Common.Localization.Helper;
 using System.Collections;
 using DalroVio.Audio.Models.Adau;
 using DalroVio.Audio.Models.Adau.MSeries;
@@ -670,7 +672,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.Views
         /// </summary>
         private bool[] GetAdauSlotsLockingState()
         {
-            var checkBoxes = this.FindChildren<ToggleButton>(c => c.Name == "chkLocked").ToArray();
+            var checkBoxes = DalroVio.Windows.VisualTreeHelper.FindChildren<ToggleButton>(this, c => c.Name == "chkLocked").ToArray();
             bool[] lockingState = new bool[checkBoxes.Count()];
 
             for (int i = 0; i < checkBoxes.Count(); i++)

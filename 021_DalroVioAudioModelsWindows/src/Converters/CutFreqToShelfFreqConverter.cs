@@ -6,6 +6,7 @@ using DalroVio.Audio.Common.Equalizers.Filters;
 using DalroVio.Audio.Common.Equalizers.Filters.Helpers;
 using static DalroVio.Audio.Common.Equalizers.Filters.Helpers.Common;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
+using FilterType = DalroVio.Audio.Common.Filters.Enums.DualRaisedCosineShelfType;
 
 namespace DalroVio.Audio.Models.Windows.Converters
 {

@@ -14,6 +14,7 @@ using DalroVio.Collections.ObjectModel;
 using DalroVio.Extensions;
 using DalroVio.MVVM.Windows.Interfaces;
 using DalroVio.Windows;
+using Filter = DalroVio.Audio.Models.Equalizers.Filter;
 
 namespace DalroVio.Audio.Models.Windows.Equalizers
 {

@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
 
-using DalroVio.Audio.Windows.Presets;
+using DalroVio.Audio.Entities.Presets;
 using DalroVio.Extensions;
 
 namespace DalroVio.Audio.Features.PresetManagement.Converters
@@ -32,11 +32,11 @@ namespace DalroVio.Audio.Features.PresetManagement.Converters
 
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
-            Audio.Windows.PresetEntry pe;
+            PresetEntry pe;
             IPresetManageable device;
             if (values != null
                 && values.Length == 2
-                && values[0].TryConvertTo<Audio.Windows.PresetEntry>(out pe)
+                && values[0].TryConvertTo<PresetEntry>(out pe)
                 && values[1].TryConvertTo<IPresetManageable>(out device))
             {
                 bool public_or_friends = device.CanPresetDelete();

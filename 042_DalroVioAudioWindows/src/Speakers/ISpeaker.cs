@@ -55,7 +55,18 @@ namespace DalroVio.Audio.Windows.Speakers
         /// </summary>
         uint SpeakerId { get; }
 
+        /// <summary>
+        /// The speaker's name (one member for IEntity.Name and IProvideName.Name).
+        /// </summary>
+        new string Name { get; set; }
+
         bool IsAssigned { get; }
+
+        /// <summary>
+        /// Whether the amplifier outputs of this speaker's ways can measure the line impedance
+        /// (the health diagnosis lists only such speakers).
+        /// </summary>
+        bool SupportsImpedanceDiagnostics { get; }
 
         /// <summary>
         /// Observable, so the UI follows ways being added or removed.

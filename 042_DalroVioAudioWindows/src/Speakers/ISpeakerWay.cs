@@ -6,7 +6,7 @@ namespace DalroVio.Audio.Windows.Speakers
 	/// <summary>
 	/// Wraps the way of a speaker
 	/// </summary>
-	public interface ISpeakerWay : IComponentContainer, IStatusAware, IViewModelable, IProvideViewModelGroupId
+	public interface ISpeakerWay : IComponentContainer, IStatusAware, IViewModelable, IProvideViewModelGroupId, System.ComponentModel.INotifyPropertyChanged
 	{
         /// <summary>
         /// The speakerable assigned to this way.

@@ -11,7 +11,7 @@ namespace DalroVio.Audio.Features.PresetManager.Actions
 	/// <summary>
 	/// Macro action that stores the current preset on the given storage and waits for completion.
 	/// </summary>
-	public class StorePresetMacroAction : InvokeCommandMacroAction
+	public partial class StorePresetMacroAction : InvokeCommandMacroAction
 	{
 		#region Private Types
 		private class SaveCurrentPreset : AggregatedCommand

@@ -16,6 +16,8 @@ namespace DalroVio.Windows.Grouping
         Metering,
         // 023's zone group (value not given by the sources).
         Zone,
+        // The alignment group the workspace's rack/group state creates (value not given by the sources).
+        AlignmentGroup,
 
         // Names the newer group models use for the same types.
         Advanced = AdvancedGroup,

@@ -22,5 +22,10 @@ namespace DalroVio.MVVM.Enums {
         /// The application is immediately exiting, no resource disposal, shutdown process or any other logic will execute.
         /// </summary>
         ForcefulExit = 3,
+
+        /// <summary>
+        /// The host is being created; its start has not run yet.
+        /// </summary>
+        Initializing,
     }
 }

@@ -19,7 +19,15 @@ namespace DalroVio.MVVM.SelectPathDialog {
         // The names 001's window manager gives to OpenFile, OpenFiles and SelectFolder.
         SingleFile = OpenFile,
         MultipleFile = OpenFiles,
-        FolderBrowse = SelectFolder
+        FolderBrowse = SelectFolder,
+        // 110's touch panel settings name for OpenFile.
+        FileOpen = OpenFile,
+
+        // The name 011's preset manager gives to SelectFolder.
+        OpenFolder = SelectFolder,
+
+        // The name 049's live-impedance view gives to OpenFile.
+        SelectFile = OpenFile
     }
 
 }

@@ -49,8 +49,21 @@ namespace DalroVio.Entities.Components
         ParameterLocking = 13,
 
         // The locking of a preset that carries none (no advanced locking); no source gives its number.
-        NOT_ADVANCED = 14
+        NOT_ADVANCED = 14,
+
+        // Locked for configuration, as the workspace's auto-setup converters test it; no source gives its number.
+        Configuration = 15,
+
+        // 025's grey-box manager's name for Locked (shown but not editable).
+        LockedReadOnly = Locked,
+
+        // Names 021's locking converters use: another version's name for Unlocked, and two lockings no source
+        // gives a number for (new values after the largest).
+        FullyEnabled = Unlocked,
+        DisabledByTensioner = 16,
+        DisabledByManager = 17
     }
+
 
 
 

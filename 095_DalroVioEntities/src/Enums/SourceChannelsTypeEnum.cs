@@ -37,7 +37,18 @@ namespace DalroVio.Entities.Enums
         NSource,
 
         [ChannelTypeConstraints(1, 1)]
-        MonoS
+        MonoS,
+        // Kinds the workspace's source panel names (values not given by the sources; limits of MultiChannel).
+        [ChannelTypeConstraints(1, 64)]
+        MultichannelNetwork,
+        [ChannelTypeConstraints(1, 64)]
+        Custom,
+        // The workspace's name for MultiChannel.
+        MultiCh = MultiChannel,
+
+        // 021's channel label converter: a stereo source (value not given by the sources; Stereo's limits).
+        [ChannelTypeConstraints(2, 2)]
+        StereoPhase
     }
 
 }

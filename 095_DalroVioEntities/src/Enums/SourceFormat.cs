@@ -16,6 +16,14 @@ namespace DalroVio.Entities.Enums
         Generator,
         Internal,
         Wult,
-        Unknown
+        Unknown,
+        // Formats the workspace's source panels name (values not given by the sources).
+        SoundwebDantePcmRx,
+        SoundwebDanteCrestRx,
+        SwishDanteSourceTx,
+        Digital,
+        USB,
+        // The name 110's patchable-amplifier converter gives to USB.
+        Usb = USB
     }
 }

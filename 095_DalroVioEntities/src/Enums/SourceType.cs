@@ -14,6 +14,8 @@ namespace DalroVio.Entities.Enums
         Mixingconsole,
         Cloudmusic,
         DigitalAudio,
-        PriorityInput
+        PriorityInput,
+        // A source kind the workspace cannot configure (value not given by the sources).
+        Unsupported
     }
 }

@@ -6,6 +6,8 @@ namespace DalroVio.Events.Enums
     public enum EventState
     {
         Activated,
-        Deactivated
+        Deactivated,
+        Active,
+        Normal
     }
 }

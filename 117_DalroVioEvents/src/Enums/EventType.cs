@@ -7,6 +7,8 @@ namespace DalroVio.Events.Enums
     {
         Unknown,
         Software,
-        Device
+        Device,
+        Information,
+        None
     }
 }

@@ -34,7 +34,13 @@ public enum LayerMode : byte {
     // 094's DSP4 input equalizer name for a layer that does nothing.
     ByPass = Off,
 
+    // 021's layer-mode visibility converter's name for Off (035's copy of it reads Off).
+    Drive = Off,
+
     // 023's group input equalizer: the layers' first mode (value not given by the sources).
     AllPass = GroupsBypass + 1,
+
+    // 049's DSP4 input-equalizer layer view: a layer whose filters cannot be edited (value not given by the sources).
+    Locked,
 }
 

@@ -18,6 +18,11 @@ namespace DalroVio.Audio.Common.KAESOP
         // InputRoutingModeMultiConverter reads them.
         AES3_Input1 = RearAES3,
         AES3_Input2 = AES3A,
-        AES3_LoopThru = AES3B
+        AES3_LoopThru = AES3B,
+
+        // The AES3 channel routings 021's alarms converter names (values not given by the sources, R1).
+        Chan1ToChan1 = 3,
+        Chan2ToChan2,
+        Chan12ToChan3
     }
 }

@@ -19,5 +19,7 @@ namespace DalroVio.Audio.Common.KAESOP
         // 015's IPAL models (value not given by the sources).
         [Description("Undefined")]
         Undefined,
+        // 021's RJ45 converter's name for NoLink.
+        Off = NoLink,
     }
 }

@@ -17,6 +17,8 @@ namespace DalroVio.Audio.Common.KDSP
         AnalogCH1 = 2,
         [Description("Free programmable")]
         FreeProg = 3,
+        // The name 021's no-link behaviour converter gives FreeProg (035's copy of it reads FreeProg).
+        StopTrasmittingOnRemoteControl = FreeProg,
     }
 
 }

@@ -23,6 +23,9 @@ namespace DalroVio.Audio.Common.KDSP
         SimulatedDamping = 2,
         Ultra = 3,
         On = Manual,
+        // Modes 021's damping converter names (values not given by the sources, R1).
+        Level = 4,
+        EqualizedIr = 5,
 
     }
 

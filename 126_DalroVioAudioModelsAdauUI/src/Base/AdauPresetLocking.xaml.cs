@@ -302,7 +302,7 @@ namespace DalroVio.Audio.Models.Adau.UI.Base
             {
                 // A module whose stored code equals the code derived from an empty password is
                 // treated as having no code and is left unlocked.
-                if (m_Password[module.Index] != Utilities.ExtractCodeFromPassword(String.Empty))
+                if (m_Password[module.Index] != DalroVio.Audio.Common.Utilities.ExtractCodeFromPassword(String.Empty))
                 {
                     module.Locker.Lock(m_Password[module.Index]);
                 }
@@ -319,7 +319,7 @@ namespace DalroVio.Audio.Models.Adau.UI.Base
             {
                 // The stored code is updated even for empty text, which clears the module's code
                 // so it is skipped when the panel unloads.
-                m_Password[module.Index] = Utilities.ExtractCodeFromPassword(textBox.Text);
+                m_Password[module.Index] = DalroVio.Audio.Common.Utilities.ExtractCodeFromPassword(textBox.Text);
                 // Locking with an empty entry is skipped; the user only gets the warning and the
                 // focus move when a real code is given.
                 if (textBox.Text != String.Empty)
@@ -364,7 +364,7 @@ namespace DalroVio.Audio.Models.Adau.UI.Base
             TextBox textBox = modulesTab.FindContentTemplateElement<TextBox>("textBoxGlobalLock");
             if (module != null && passwordBox != null && textBox != null)
             {
-                var verifyLock = Utilities.ExtractCodeFromPassword(passwordBox.Password);
+                var verifyLock = DalroVio.Audio.Common.Utilities.ExtractCodeFromPassword(passwordBox.Password);
                 // The stored code is left as is, so a module unlocked here is locked again with it
                 // when the panel unloads.
                 if (module.Locker.Unlock(verifyLock))

@@ -21,6 +21,7 @@ using DalroVio.Audio.Models.Adau.Base;
 using DalroVio.Audio.Models.Adau.Base.InputEqualizer;
 using DalroVio.Globalization;
 using DalroVio.MVVM.Windows.Interfaces;
+using DalroVio.Extensions;
 using DalroVio.Windows;
 
 #endregion // USING_DIRECTIVES

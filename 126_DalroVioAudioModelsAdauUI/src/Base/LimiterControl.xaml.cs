@@ -131,6 +131,7 @@ public partial class LimiterControl : UserControl
         if (DataContext is AdauBasedChannel adauChannel)
         {
             double clampedValue = (value * multiplier).Clamp(numericEditorPeakReleaseTime.Minimum, numericEditorPeakReleaseTime.Maximum);
+            adauChannel.PeakLimiter.ReleaseTime.EditableState = clampedValue;
         }
     }
 

@@ -14,6 +14,7 @@ using Armonia.Common;
 using System.Globalization;
 using DalroVio.Extensions;
 using DalroVio.Globalization;
+using Helper = Armonia.Common.Localization.Helper;
 
 namespace DalroVio.Audio.Models.Adau.UI.Base;
 

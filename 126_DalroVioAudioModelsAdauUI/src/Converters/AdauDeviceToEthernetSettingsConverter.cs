@@ -61,7 +61,7 @@ namespace DalroVio.Audio.Models.Adau.UI.Converters {
 				// The listed serial-linked DSP-L models always show the settings. Every other
 				// linked device depends on whether its Lantronix object exists and is subscribed.
 				if (device.Model is BaseDigiModDspLModel or LiteMod4HcDspL or LiteMod4HvDspL or LiteModDspL or LiteModHcDspL or LiteModHvDspL or MiniMod4DspL &&
-				    device.CommunicationAddress.AddressType == Entities.CommunicationAddressType.Serial) {
+				    device.CommunicationAddress.AddressType == DalroVio.Entities.CommunicationAddressType.SerialPort) {
 					isVisible = true;
 				}
 				else if (device.Lantronix is not null)

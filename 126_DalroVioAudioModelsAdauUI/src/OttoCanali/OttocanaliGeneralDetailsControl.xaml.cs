@@ -6,7 +6,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
 
 using DalroVio.Audio.Controls;
-using DalroVio.Audio.Drivers.Enums;
 using DalroVio.Audio.Models.Adau.Base;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Mathematics;

@@ -47,4 +47,25 @@ public static class RSAParametersExtensions
 		};
 		return true;
 	}
+
+	/// <summary>
+	/// Parses a key in the text of <see cref="ToHexString(RSAParameters)" />, or a public key written as
+	/// its modulus and exponent in hexadecimal joined by '-' ("modulus-exponent").
+	/// </summary>
+	/// <exception cref="FormatException">The text is in neither form.</exception>
+	public static RSAParameters Parse(this string text) {
+		if (TryParse(text, out var parameters)) {
+			return parameters;
+		}
+
+		var parts = text?.Split('-');
+		if (parts == null || parts.Length != 2 || parts[0].Length == 0 || parts[1].Length == 0) {
+			throw new FormatException("The text is not an RSA key");
+		}
+
+		return new RSAParameters {
+			Modulus = Convert.FromHexString(parts[0]),
+			Exponent = Convert.FromHexString(parts[1])
+		};
+	}
 }

@@ -31,6 +31,8 @@ namespace DalroVio.Audio.Entities.Enums
         PA,
         Performance,
         Design,
+        // The 3D project mode the workspace's global bar tests (value not given by the sources).
+        ThreeDimentions,
 
         // The name 010's installation views give to Installation (the project whose views they design).
         Project = Installation

@@ -130,6 +130,11 @@ namespace DalroVio.Audio.Models.Adau.Base
 
         public int IndexforUser => Index + 1;
 
+        /// <summary>
+        /// Whether the slot of the preset running on this module is locked.
+        /// </summary>
+        public bool CurrentSlotIsLocked => Device.PresetIsLocked(Index, DalroVio.Audio.Entities.Presets.Constants.CURRENT_PRESET);
+
         public uint MyId => (uint)Index;
 
         public AdauBasedConfig Architecture => m_Architecture;

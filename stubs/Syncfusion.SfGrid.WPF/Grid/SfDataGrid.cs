@@ -29,6 +29,34 @@ namespace Syncfusion.UI.Xaml.Grid
 
         public bool AutoGenerateColumns { get; set; }
 
+        /// <summary>
+        /// The items of the selected rows.
+        /// </summary>
+        public ObservableCollection<object> SelectedItems { get; } = new ObservableCollection<object>();
+
+        /// <summary>
+        /// The records shown, sorted and filtered as the grid's items are.
+        /// </summary>
+        public ICollectionViewAdv View
+        {
+            get { return new ItemsView(Items); }
+        }
+
+        private sealed class ItemsView : ICollectionViewAdv
+        {
+            private readonly ItemCollection m_Items;
+
+            public ItemsView(ItemCollection items)
+            {
+                m_Items = items;
+            }
+
+            public System.Collections.Generic.IEnumerable<RecordEntry> Records
+            {
+                get { return m_Items.Cast<object>().Select(item => new RecordEntry(item)).ToList(); }
+            }
+        }
+
         public bool AllowSorting { get; set; }
 
         public GridLengthUnitType ColumnSizer { get; set; }

@@ -12,7 +12,7 @@ namespace Armonia.Tests.ProManCommon
     // The licence manager is a process-wide singleton whose service client is made once, at the address of
     // the setting: all its tests share one refusing service and run in the global-state collection.
     [Collection("Caliburn IoC")]
-    public class ProManLicenceTests : IClassFixture<RefusingVendorService>, IDisposable
+    public class ProManLicenceTests : IDisposable
     {
         readonly RefusingVendorService m_service;
         readonly string m_licences = Directory.CreateTempSubdirectory("licences").FullName;
@@ -21,9 +21,9 @@ namespace Armonia.Tests.ProManCommon
         static readonly FieldInfo s_cache = typeof(ServiceClientCacheProvider).GetField("_serviceClientCache", BindingFlags.NonPublic | BindingFlags.Static)!;
         readonly bool m_setCache;
 
-        public ProManLicenceTests(RefusingVendorService service)
+        public ProManLicenceTests()
         {
-            m_service = service;
+            var service = m_service = RefusingVendorService.Shared;
             lock (m_service.Calls) m_service.Calls.Clear();
             VendorDataServiceClient.ServiceUrl = service.Url;
             LicenceManager.Instance.LicenceDirectory = m_licences;

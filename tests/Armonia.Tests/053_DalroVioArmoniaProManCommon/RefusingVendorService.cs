@@ -18,6 +18,9 @@ namespace Armonia.Tests.ProManCommon
 
         public record Call(string Operation, Dictionary<string, string> Body, WebHeaderCollection Headers);
 
+        /// <summary>One service for every test: the licence manager's client is made once, at the first test's address.</summary>
+        public static RefusingVendorService Shared { get; } = new();
+
         public List<Call> Calls { get; } = new();
         public string Url { get; }
 

@@ -5,6 +5,7 @@ using Xunit;
 
 namespace Armonia.Tests.Mvvm;
 
+[Collection("Caliburn IoC")] // the view-model cache is process-wide
 public class ViewModelManagerTests
 {
     private class Model : IViewModelable, IProvideViewModelGroupId

@@ -134,6 +134,13 @@ namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
         /// </summary>
         public static double CutFreqToShelfFreq(double fC, double gain, double slope, DualRaisedCosineShelfType type) =>
             CutFreqToShelfFreq(fC, gain, slope, type == DualRaisedCosineShelfType.Shelf12 || type == DualRaisedCosineShelfType.Shelf24 ? DualRaisedCosineShelfType.LowShelfDown : type, InternalCutoffGainThreshold);
+
+        /// <summary>
+        /// ShelfFreq2CutFreq at the internal cutoff gain threshold, the inverse of the 4-argument
+        /// CutFreqToShelfFreq (the same type mapping).
+        /// </summary>
+        public static double ShelfFreq2CutFreq(double f0, double gain, double slope, DualRaisedCosineShelfType type) =>
+            ShelfFreq2CutFreq(f0, gain, slope, type == DualRaisedCosineShelfType.Shelf12 || type == DualRaisedCosineShelfType.Shelf24 ? DualRaisedCosineShelfType.LowShelfDown : type, InternalCutoffGainThreshold);
         
         /// <summary>
         /// Each call builds a new disposable coefficients object at COEFF_RESOLUTION points, and

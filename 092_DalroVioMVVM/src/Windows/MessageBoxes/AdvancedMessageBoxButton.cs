@@ -37,6 +37,8 @@ namespace DalroVio.MVVM.Windows.MessageBoxes
         OkOkToAll = OKtoAll,
         OkOkToAllCancel = OkOkToAllCancelCancelToAll,
         YesYesToAll = YesYesToAllNoNoToAll,
-        YesYesToAllCancelToAll = YesYesToAllNoNoToAllCancelCancelToAll
+        YesYesToAllCancelToAll = YesYesToAllNoNoToAllCancelCancelToAll,
+        // The name 002's bootstrapper gives to the yes/no set.
+        Yes_No = YesNo
     }
 }

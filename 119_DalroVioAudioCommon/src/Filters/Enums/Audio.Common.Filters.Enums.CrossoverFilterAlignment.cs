@@ -74,7 +74,13 @@ public enum CrossoverFilterAlignment {
     Gaussian,
 
     // Named by 042's speaker-configuration check of the Mezzo presets (value not given by the sources).
-    MAX
+    MAX,
+
+    // 025's grey-box manager's names: the -3 dB Butterworth, the -6 dB Linkwitz-Riley and the -6 dB aligned-phase (Bessel)
+    // alignments.
+    ButterworthMinus3Db = Butterworth,
+    LinkwitzRileyMinus6Db = LinkwitzRiley,
+    AlignedPhaseMinus6Db = Bessel
 
 }
 

@@ -113,6 +113,10 @@ namespace DalroVio.Audio.Common.Filters.Enums
         LowRaisedCosine = LowBoundaryShelfFilter,
         HighRaisedCosine = HighBoundaryShelfFilter,
 
+        // 021's cut-frequency converter's names for the low-shelf and high-shelf filters.
+        LowShelf = LowShelfFilter,
+        Highshelf = HighShelfFilter,
+
         // Members 076's cut-frequency converter and slope template selector name (values not given by the
         // sources, R1: numbered on from the last member).
         LOW_PASS_STANDARD = 0x80008004,
@@ -128,7 +132,17 @@ namespace DalroVio.Audio.Common.Filters.Enums
 
         // 023's group input equalizer: the filters' first type (value not given by the sources, R1:
         // numbered on from the last member).
-        Automatic
+        Automatic,
+
+        // Members the DSP4 input-equalizer views of 049 name (values not given by the sources, R1): the
+        // flags are the existing bits that carry their meaning (no free bit is left in the uint), the two
+        // boundary types are numbered on from the last member.
+        IsBand = ShelfAEnabled | ShelfBEnabled,
+        IsSingleFrequency = ComputeFrequencyB,
+        SlopeAPositive = ShelfAIsLowShelf,
+        SlopeBNegative = ShelfBIsLowShelf,
+        Boundary_IIR = Automatic + 1,
+        Boundary_FIR = Automatic + 2
 
     }
 

@@ -141,6 +141,12 @@ namespace DalroVio.Audio.Common.Filters.Enums
         CO3,
         CO4,
         CO512,
-        CO16
+        CO16,
+
+        // 025's grey-box manager (X series): PeakingEQ is Peaking; the two Linkwitz shelving types (values not given by
+        // the sources) are new.
+        PeakingEQ = Peaking,
+        Linkwitz1 = CO16 + 1,
+        Linkwitz2
     }
 }

@@ -20,7 +20,14 @@ namespace DalroVio.Audio.Common.Filters.Enums
 
         // The names the K-DSP custom FIR settings give to existing values.
         _44_1k = Hz_44100,
-        _48k = At48kHz
+        _48k = At48kHz,
+
+        // 025's grey-box manager's name for 48 kHz.
+        FS_48000 = At48kHz,
+
+        // The names the DSP4 custom FIR settings (049) give to existing values.
+        FS44_1 = Hz_44100,
+        Hz96K = At96kHz
 
     }
 

@@ -5,7 +5,6 @@ using System.Windows.Data;
 
 using DalroVio.Graphics;
 using EQModels = DalroVio.Audio.Models.Adau.Base.InputEqualizer;
-using EQModelsComponents = DalroVio.Audio.Models.Adau.Base.InputEqualizer.Components;
 using DalroVio.Audio.Common.Adau;
 
 namespace DalroVio.Audio.Models.Adau.UI.Base.Components.Converters

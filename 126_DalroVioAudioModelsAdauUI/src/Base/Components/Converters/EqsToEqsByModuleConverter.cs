@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Data;
 
 using Base = DalroVio.Audio.Models.Adau.Base;
-using EQModels = DalroVio.Audio.Models.Adau.Base.InputEqualizer;
+using EQModels = DalroVio.Audio.Models.Adau.Base;
 
 using ObservableCollections = DalroVio.Collections.ObjectModel;
 

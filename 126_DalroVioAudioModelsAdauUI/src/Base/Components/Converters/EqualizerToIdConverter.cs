@@ -2,8 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Data;
 
-using EQModels = DalroVio.Audio.Models.Adau.Base.InputEqualizer;
-using EQModelsComponents = DalroVio.Audio.Models.Adau.Base.InputEqualizer.Components;
+using EQModels = DalroVio.Audio.Models.Adau.Base;
 
 namespace DalroVio.Audio.Models.Adau.UI.Base.Components.Converters
 {

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Data;
 
 using EQModels = DalroVio.Audio.Models.Adau.Base.InputEqualizer;
-using EQModelsComponents = DalroVio.Audio.Models.Adau.Base.InputEqualizer.Components;
 using DalroVio.Audio.Common.Adau;
 
 namespace DalroVio.Audio.Models.Adau.UI.Base.Components.Converters

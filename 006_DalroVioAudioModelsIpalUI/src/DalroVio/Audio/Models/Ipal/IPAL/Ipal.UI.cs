@@ -13,10 +13,9 @@ using DalroVio.Audio.Models.Ipal.IPAL.Limiters;
 using DalroVio.Audio.Models.Ipal.UI.ViewModels;
 using DalroVio.Controls;
 using DalroVio.Diagnostics.Logging;
-using DalroVio.DragDrop;
 using DalroVio.Entities.Interfaces;
 using DalroVio.Plugins;
-using DalroVio.Windows.Entities.ViewModels;
+using DalroVio.Audio.Windows;
 using DalroVio.Windows.Extensions;
 using DalroVio.Windows.Plugins;
 

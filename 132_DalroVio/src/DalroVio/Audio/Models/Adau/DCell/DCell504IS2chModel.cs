@@ -1,45 +1,19 @@
 using DalroVio.Adau;
-using DalroVio.Audio.Api;
 using DalroVio.Audio.Components.Descriptors;
-using DalroVio.Audio.Components.Descriptors.Adau;
-using DalroVio.Audio.Components.FilterMethods;
-using DalroVio.Audio.Entities.Classes;
-using DalroVio.Audio.Entities.Components;
-using DalroVio.Audio.Entities.Components.Abstract;
-using DalroVio.Audio.Entities.Components.Adau;
-using DalroVio.Audio.Entities.Components.Adau.Base;
-using DalroVio.Audio.Entities.Components.Adau.Listfile;
-using DalroVio.Audio.Entities.Components.Event;
 using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Entities.Presets;
-using DalroVio.Audio.Entities.Visitors;
 using DalroVio.Audio.Models.Adau.Base;
-using DalroVio.Audio.Models.Components.Adau;
 using DalroVio.Audio.Models.Components.Descriptors;
-using DalroVio.Audio.Models.Entities;
-using DalroVio.Audio.Models.Services;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
-using DalroVio.Entities.Components.Abstract;
-using DalroVio.Entities.Exceptions;
-using DalroVio.Entities.Extensions.Services;
 using DalroVio.Entities.Interfaces;
-using DalroVio.Entities.Interfaces.Wizard;
-using DalroVio.Entities.PresetManager;
-using DalroVio.Entities.Services;
-using DalroVio.Entities.Visitors;
 using DalroVio.Extensions;
 using DalroVio.Globalization;
 using DalroVio.Graphics;
 using DalroVio.Graphics.Enums;
-using DalroVio.Graphics.Images;
-using DalroVio.Reflection.Audio.Interfaces;
-using DalroVio.Reflection.Audio.Visitors;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Models = DalroVio.Audio.Entities.Components.Adau.Listfile.Models;
-using Routing = DalroVio.Audio.Entities.Components.Adau.Listfile.Routing;
 
 namespace DalroVio.Audio.Models.Adau.DCell
 {

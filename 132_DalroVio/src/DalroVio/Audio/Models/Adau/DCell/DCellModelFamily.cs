@@ -1,7 +1,5 @@
 using DalroVio.Adau;
 using DalroVio.Entities;
-using DalroVio.Entities.DeviceAccess;
-using DalroVio.Entities.PresetManager;
 using DalroVio.Globalization;
 using DalroVio.Graphics.Enums;
 

@@ -1,0 +1,10 @@
+// Stand-in for Syncfusion.Data.ICollectionViewAdv: the records a grid shows, in the order and with the filter it applies.
+using System.Collections.Generic;
+
+namespace Syncfusion.Data
+{
+    public interface ICollectionViewAdv
+    {
+        IEnumerable<RecordEntry> Records { get; }
+    }
+}
