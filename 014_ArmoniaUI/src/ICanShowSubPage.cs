@@ -33,5 +33,11 @@ namespace Armonia.UI
         PreOutputEqualizer, //Sub page from [Equalizer] settings pane
         OutputEqualizer, //Sub page from [Equalizer] settings pane
         Configuration,  //Sub page opened from an operator view widget
+        // The group entity's tabs (041's BaseGroupEntityViewModel; values not given by the sources, R1).
+        Groups_Basic_Details,
+        Groups_Advanced_Details,
+        Groups_Advanced_Equalizer,
+        Groups_Advanced_XOver,
+        Groups_Advanced_Fir,
     }
 }

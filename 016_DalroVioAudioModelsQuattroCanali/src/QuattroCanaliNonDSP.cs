@@ -38,6 +38,7 @@ using DalroVio.Globalization;
 using DalroVio.Network;
 using DalroVio.Network.Abstraction;
 using IComponent = DalroVio.Entities.Components.IComponent;
+using DeviceNameStateDescriptor = DalroVio.Audio.Models.Components.Descriptors.DeviceNameStateDescriptor;
 using TextKeysQuattroNdsp = DalroVio.Audio.Models.QuattroCanaliNonDSP.Localization.TextKeys;
 
 namespace DalroVio.Audio.Models.QuattroCanaliNonDSP
@@ -1230,7 +1231,7 @@ namespace DalroVio.Audio.Models.QuattroCanaliNonDSP
             Register(typeof(GetAttenuationOperation), UpdateAttenuationOperationHandler);
             Register(typeof(GetMaxOutputVoltageOperation), UpdateMaxOutputVoltageOperationHandler);
             Register(typeof(ReportAccept), HandleReportAcceptedOperationHandler);
-            Register(typeof(AggregatedOperation), UpdateAggregatedOperationHandler);
+            Register(typeof(AggregatedOperation), OnAggregatedOperation);
             Register(typeof(GetFirmwareInfoOperation), UpdateFirmwareInfoOperationHandler);
             Register(typeof(UpdateMacAddressOperation), UpdateMacAddressOperationHandler);
             Register(typeof(UpdateMuteOperation), UpdateMuteOperationHandler);

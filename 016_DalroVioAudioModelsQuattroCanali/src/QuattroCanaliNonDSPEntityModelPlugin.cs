@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DalroVio.Audio.Entities;
+using DalroVio.Audio.Windows;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Entities;
 using DalroVio.Entities.Interfaces;

@@ -151,6 +151,18 @@ namespace DalroVio.Audio.Models.Flexa
 
         public FlexaWrapper AmplifierBlock => m_amplifierBlock;
 
+        /// <summary>
+        /// The amplifier block is the entity's child container: searches, paths and the status tree
+        /// reach the blocks through it.
+        /// </summary>
+        protected override IEnumerable<IComponentContainer> GetChildren()
+        {
+            foreach (var child in base.GetChildren())
+                yield return child;
+            if (m_amplifierBlock != null)
+                yield return m_amplifierBlock;
+        }
+
         public new FlexaBasedModel Model => (FlexaBasedModel)base.Model;
 
         public int NumberOfInputChannels => m_numberOfInputChannels;

@@ -253,5 +253,37 @@ namespace DalroVio.Audio.Models.Flexa
         }
 
         #endregion
+
+        #region PTE file
+
+        /// <summary>
+        /// The settings a PTE set-values file holds: the editable components that sit in a block.
+        /// Models with a memory map narrow it to the components the map places.
+        /// </summary>
+        public virtual IEnumerable<IEditableComponent> GetPteFileValidComponents()
+        {
+            return FindComponents<IEditableComponent>(c => c.Container is IBlock);
+        }
+
+        #endregion
+
+        #region Commands with retries
+
+        /// <summary>
+        /// Sends a command and waits for its answer, sending it again up to <paramref name="retries"/>
+        /// more times while no answer comes within <paramref name="timeout"/> milliseconds. An answer,
+        /// a reject included, ends the tries. Gives the answer, or null when none came.
+        /// </summary>
+        public Operation InvokeCommandSynchronousWithRetries(Command command, int retries, int timeout)
+        {
+            for (int attempt = 0; attempt <= retries; attempt++)
+            {
+                if (InvokeCommandSynchronous(command, out var operation, timeout))
+                    return operation;
+            }
+            return null;
+        }
+
+        #endregion
     }
 }

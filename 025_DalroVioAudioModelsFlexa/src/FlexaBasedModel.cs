@@ -1,6 +1,16 @@
 using System;
 using System.Collections.Generic;
+using DalroVio.Audio.Common;
+using DalroVio.Audio.Common.Equalizers;
+using DalroVio.Audio.Common.Equalizers.Filters;
+using DalroVio.Audio.Common.Filters.Enums;
 using DalroVio.Audio.Common.Flexa.Operations;
+using DalroVio.Audio.Components.Details;
+using DalroVio.Audio.Models.Components.Descriptors;
+using DalroVio.Audio.Models.Flexa.Enums;
+using DalroVio.Entities.Components.Base;
+using DalroVio.Generic;
+using DalroVio.Globalization;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Firmware;
@@ -19,7 +29,7 @@ namespace DalroVio.Audio.Models.Flexa
     /// the limits the entity's blocks and readings use. Subclasses give names, channel counts,
     /// firmware file details and their state-detail registers.
     /// </summary>
-    public abstract class FlexaBasedModel : BaseRemoteableEntityModel, IFirmwareUpdatableModel, IProvideRestrictions
+    public abstract class FlexaBasedModel : BaseRemoteableEntityModel, IProvideStateDetails, IFirmwareUpdatableModel, IProvideRestrictions
     {
         #region Fields
 
@@ -42,6 +52,20 @@ namespace DalroVio.Audio.Models.Flexa
         protected FlexaBasedModel(string version)
         {
             m_Version = version;
+        }
+
+        #endregion
+
+        #region Nested types
+
+        /// <summary>
+        /// A Flexa model whose devices can join a Universo site.
+        /// </summary>
+        public abstract class WithUniversoSupport : FlexaBasedModel
+        {
+            protected WithUniversoSupport(string version) : base(version)
+            {
+            }
         }
 
         #endregion
@@ -280,10 +304,98 @@ namespace DalroVio.Audio.Models.Flexa
             return TryExtractStateDetails(stateDetailsId, out details);
         }
 
+        /// <summary>
+        /// The state details the Flexa blocks ask of the model by descriptor: the mains current limit
+        /// of the power supply (the range a 2-channel model of the family gives; models with other
+        /// mains limits register their own first).
+        /// </summary>
+        private static readonly Dictionary<StateDescriptor, IStateDetails> m_stateDetailsDescriptorRegister = new Dictionary<StateDescriptor, IStateDetails>
+        {
+            { MaxMainsCurrentStateDescriptor.Instance, new NumericalChangeableStateDetails(MaxMainsCurrentStateDescriptor.Instance, 15, 5, 15, 1, 3, UnitMeasure.Ampere) },
+        };
+
+        /// <summary>
+        /// The state details the Flexa blocks ask by id and register nowhere themselves: the meters of
+        /// the signal inputs and outputs, the switches, gains and locks of every block, the limiters'
+        /// hold and soft knee, the maximum thresholds a model's limiters accept (models register
+        /// their own first), the pilot tone, damping, and the custom FIR, crossover and parametric
+        /// filters of the equalizers (ranges and defaults not given by the sources).
+        /// </summary>
+        private static readonly Dictionary<Enum, IStateDetails> m_stateDetailsIdRegister = new Dictionary<Enum, IStateDetails>
+        {
+            { BaseSignalInput.StateDetailsEnum.V, new NumericalChangeableStateDetails(0, 0, 200, 0.01, 1, UnitMeasure.Volt) },
+            { BaseSignalOutput.StateDetailsEnum.VRms, new NumericalChangeableStateDetails(0, 0, 200, 0.01, 1, UnitMeasure.Volt) },
+            { BaseSignalOutput.StateDetailsEnum.VPeak, new NumericalChangeableStateDetails(0, 0, 200, 0.01, 1, UnitMeasure.Volt) },
+            { BaseSignalOutput.StateDetailsEnum.IRms, new NumericalChangeableStateDetails(0, 0, 100, 0.01, 1, UnitMeasure.Ampere) },
+            { BaseSignalOutput.StateDetailsEnum.IPeak, new NumericalChangeableStateDetails(0, 0, 100, 0.01, 1, UnitMeasure.Ampere) },
+            { SourceBlock.StateDetailsEnum.CustomThresholdSignalDetect, new NumericalChangeableStateDetails(-60, -100, 0, 0.1, 1, UnitMeasure.Decibel) },
+            { SourceBlock.StateDetailsEnum.PilotToneDetection, new NumericalChangeableStateDetails(-60, -100, 0, 0.1, 1, UnitMeasure.Decibel) },
+            { PriorityBlock.StateDetailsEnum.Priority, new StateDetails<int>(0) },
+            { SimplePilotToneBlock.StateDetails.Amplitude, new NumericalChangeableStateDetails(-20, -60, 0, 0.1, 1, UnitMeasure.Decibel) },
+            { SimplePilotToneBlock.StateDetails.LowThr, new NumericalChangeableStateDetails(-40, -60, 0, 0.1, 1, UnitMeasure.Decibel) },
+            { SimplePilotToneBlock.StateDetails.HighThr, new NumericalChangeableStateDetails(-10, -60, 0, 0.1, 1, UnitMeasure.Decibel) },
+            { Common.Components.StateDetailsEnum.Name, new StateDetails<string>(string.Empty) },
+            { Common.Components.StateDetailsEnum.SerialNumber, new StateDetails<string>(string.Empty) },
+            { Common.Components.StateDetailsEnum.Gain, new NumericalChangeableStateDetails(0, -40, 15, 0.1, 1, UnitMeasure.Decibel) },
+            { Common.Components.StateDetailsEnum.Shading, new NumericalChangeableStateDetails(0, -40, 0, 0.1, 1, UnitMeasure.Decibel) },
+            { Common.Components.StateDetailsEnum.Polarity, new BooleanStateDetails(false) },
+            { Common.Components.StateDetailsEnum.Mute, new BooleanStateDetails(false) },
+            { Common.Components.StateDetailsEnum.EqEnable, new BooleanStateDetails(false) },
+            { Common.Components.StateDetailsEnum.Enable, new BooleanStateDetails(false) },
+            { Common.Components.StateDetailsEnum.LockingCode, new StateDetails<string>(null) },
+            { Common.Components.StateDetailsEnum.LockingArea, new BooleanStateDetails(false) },
+            { Common.Components.StateDetailsEnum.Locking, new EnumerableStateDetails<LockingType>(LockingType.Unlocked, new EnumerableValueCoercer<LockingType>(LockingType.Unlocked, LockingType.Locked, LockingType.Hidden, LockingType.Partial_IO)) },
+            { DampingControlBlock.StateDetailsEnum.DampingFactor, new NumericalChangeableStateDetails(0, 0, 100, 1, 10, UnitMeasure.None) },
+            { DampingControlBlock.StateDetailsEnum.LockingCode, new StateDetails<string>(string.Empty) },
+            { DampingControlBlock.StateDetailsEnum.LockingArea, new BooleanStateDetails(false) },
+            { BaseLimiterProcessingBlock.StateDetailsEnum.Hold, new NumericalChangeableStateDetails(100, 0, 1000, 1, 10, UnitMeasure.Millisecond) },
+            { SoftKnee.StateDetailsEnum.Threshold, new NumericalChangeableStateDetails(0, -20, 0, 0.1, 1, UnitMeasure.Decibel) },
+            { SoftKnee.StateDetailsEnum.Enable, new BooleanStateDetails(false) },
+            { StateDetailsMaxSupportedThresholdEnum.PowerLimiter, new NumericalChangeableStateDetails(0, 0, 5000, 1, 100, UnitMeasure.Watt) },
+            { StateDetailsMaxSupportedThresholdEnum.CurrentLimiter, new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, UnitMeasure.Ampere) },
+            { StateDetailsMaxSupportedThresholdEnum.ClipLimiter, new NumericalChangeableStateDetails(0, 0, 200, 0.1, 1, UnitMeasure.Volt) },
+            { StateDetailsMaxSupportedThresholdEnum.RmsLimiter, new NumericalChangeableStateDetails(0, 0, 200, 0.1, 1, UnitMeasure.Volt) },
+            { StateDetailsMaxSupportedThresholdEnum.PeakLimiter, new NumericalChangeableStateDetails(0, 0, 200, 0.1, 1, UnitMeasure.Volt) },
+            { CustomFIRFilter.StateDetailsEnum.SampleRate, new EnumerableStateDetails<SamplingRate>(SamplingRate.At48kHz, new EnumerableValueCoercer<SamplingRate>(SamplingRate.At96kHz, SamplingRate.At48kHz)) },
+            { CustomFIRFilter.StateDetailsEnum.Taps, new StateDetails<IEnumerable<double>>(new double[0]) },
+            { CustomFIRFilter.StateDetailsEnum.TapsNumber, new StateDetails<int>(0) },
+            { CrossoverFilter.StateDetailsEnum.Alignment, new EnumerableStateDetails<CrossoverFilterAlignment>(CrossoverFilterAlignment.LinkwitzRiley, new EnumerableValueCoercer<CrossoverFilterAlignment>(CrossoverFilterAlignment.LinkwitzRiley, CrossoverFilterAlignment.Butterworth, CrossoverFilterAlignment.Bessel)) },
+            { CrossoverFilter.StateDetailsEnum.Frequency, new NumericalChangeableStateDetails(100, 20, 20000, 1, 10, UnitMeasure.Hertz) },
+            { CrossoverFilter.StateDetailsEnum.Slope, new NumericalChangeableStateDetails(24, 6, 48, 6, 6, UnitMeasure.DecibelPerOctave) },
+            { Layer.StateDetailsEnum.LayerMode, new StateDetails<LayerMode>(LayerMode.Parametric) },
+            { IIRFilter.StateDetailsEnum.Type, new EnumerableStateDetails<ParametricFilterType>(ParametricFilterType.Peaking, new EnumerableValueCoercer<ParametricFilterType>(ParametricFilterType.Peaking, ParametricFilterType.LowShelving, ParametricFilterType.HighShelving, ParametricFilterType.LowPass, ParametricFilterType.HighPass, ParametricFilterType.BandPass, ParametricFilterType.BandStop, ParametricFilterType.AllPass)) },
+            { IIRFilter.StateDetailsEnum.Frequency, new NumericalChangeableStateDetails(1000, 20, 20000, 1, 10, UnitMeasure.Hertz) },
+            { IIRFilter.StateDetailsEnum.Gain, new NumericalChangeableStateDetails(0, -15, 15, 0.1, 1, UnitMeasure.Decibel) },
+            { IIRFilter.StateDetailsEnum.Q, new NumericalChangeableStateDetails(1, 0.1, 10, 0.01, 0.1, UnitMeasure.None) },
+            { IIRFilter.StateDetailsEnum.Slope, new NumericalChangeableStateDetails(6, 6, 12, 1, 2, UnitMeasure.DecibelPerOctave) },
+        };
+
+        /// <summary>
+        /// A model's own state details by id (its limiter threshold ranges), set in its constructor:
+        /// looked up before the family register, so its entries replace the shared ones.
+        /// </summary>
+        protected Dictionary<Enum, IStateDetails> m_overridableStateDetailsRegister;
+
+        /// <summary>
+        /// The model's register by id; the number of channels is the model's output channels.
+        /// </summary>
+        protected override bool TryExtractStateDetails(Enum stateDetailsId, out IStateDetails details)
+        {
+            if (m_overridableStateDetailsRegister != null && m_overridableStateDetailsRegister.TryGetValue(stateDetailsId, out details))
+                return true;
+
+            if (Equals(stateDetailsId, Common.Components.StateDetailsEnum.NumberOfChannels))
+            {
+                details = new StateDetails<int>(NumberOfOutputChannels);
+                return true;
+            }
+
+            return m_stateDetailsIdRegister.TryGetValue(stateDetailsId, out details) || base.TryExtractStateDetails(stateDetailsId, out details);
+        }
+
         protected override bool TryExtractStateDetails(StateDescriptor descriptor, out IStateDetails details)
         {
-            details = null;
-            return false;
+            return m_stateDetailsDescriptorRegister.TryGetValue(descriptor, out details);
         }
 
         #endregion

@@ -156,17 +156,15 @@ namespace DalroVio.Audio.Models.Flexa
                 // of the extracted file.
                 if (path.EndsWith(".spk3"))
                 {
-                    if (!SpeakerV3Helper.ExtractSpk2(path, ref path))
+                    if (!SpeakerV3Helper.ExtractSpk2(path, out path))
                     {
                         return GetUploadResultOperations(false, command, "Impossible to extract spk2 from spk3");
                     }
 
-                    using (SpeakerV2Reader reader = new SpeakerV2Reader(path))
+                    values = SpeakerV2Reader.ReadEntries(path);
+                    if (values == null)
                     {
-                        if (!reader.TryRead(out values))
-                        {
-                            return GetUploadResultOperations(false, command, "Unable to parse extracted spk2 file");
-                        }
+                        return GetUploadResultOperations(false, command, "Unable to parse extracted spk2 file");
                     }
 
                     // These enable flags from the spk3 content are copied under a second key name,
@@ -183,12 +181,10 @@ namespace DalroVio.Audio.Models.Flexa
                 }
                 else
                 {
-                    using (SpeakerV2Reader reader = new SpeakerV2Reader(path))
+                    values = SpeakerV2Reader.ReadEntries(path);
+                    if (values == null)
                     {
-                        if (!reader.TryRead(out values))
-                        {
-                            return GetUploadResultOperations(false, command, "Unable to parse spk2 file");
-                        }
+                        return GetUploadResultOperations(false, command, "Unable to parse spk2 file");
                     }
                 }
 
@@ -204,7 +200,7 @@ namespace DalroVio.Audio.Models.Flexa
                     : Path.Combine(TempManager.GetUniqueTempFolder(), fileName);
                 using (SpeakerV2Writer writer = new SpeakerV2Writer(path))
                 {
-                    writer.Write(values);
+                    writer.WriteEntries(values);
                 }
 
                 if (!HttpHelper.UploadSpeakerPreset(this, path, ""))

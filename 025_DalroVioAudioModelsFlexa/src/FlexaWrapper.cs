@@ -35,6 +35,25 @@ namespace DalroVio.Audio.Models.Flexa
             Ways = new ObservableCollection<Way>();
         }
 
+        /// <summary>
+        /// A speaker's pre-output line with its blocks: gain, delay, polarity, mute and the pre-output
+        /// equalizer ("eq" under the line in the device paths), each named after the property that holds it.
+        /// </summary>
+        private PreOutputProcessingLine createPreOutputLine(int index)
+        {
+            var line = new PreOutputProcessingLine("PreOutputProcessingLine" + index, null, PreOutputProcessing) { GlobalIndex = index };
+            line.Gain = new GainProcessingBlock(nameof(line.Gain), line);
+            line.AddBlock(line.Gain);
+            line.Delay = new FlexaPreOutputDelayProcessingBlock(nameof(line.Delay), line);
+            line.AddBlock(line.Delay);
+            line.Polarity = new PolarityProcessingBlock(nameof(line.Polarity), line);
+            line.AddBlock(line.Polarity);
+            line.Mute = new MuteProcessingBlock(nameof(line.Mute), line);
+            line.AddBlock(line.Mute);
+            line.AddBlock(new PreoutEQ("Eq", line, line.Gain.Gain, line.Delay.Delay, line.Delay.Enable, line.Polarity.Polarity, EqConstants.MAX_PREOUT_EQ_FILTERS));
+            return line;
+        }
+
         #endregion
 
         #region Blocks
@@ -138,7 +157,7 @@ namespace DalroVio.Audio.Models.Flexa
 
             PreOutputProcessing = new PreOutputProcess("PreOutputProcessing", null, this);
             for (int i = 0; i < outputs; i++)
-                PreOutputProcessing.AddBlock(new PreOutputProcessingLine("PreOutputProcessingLine" + i, null, PreOutputProcessing) { GlobalIndex = i });
+                PreOutputProcessing.AddBlock(createPreOutputLine(i));
             AddBlock(PreOutputProcessing);
 
             for (int i = 0; i < outputs; i++)

@@ -29,7 +29,7 @@ using static DalroVio.Entities.Components.Base.LockableRemoteableComponent;
 
 namespace DalroVio.Audio.Models.Flexa
 {
-    public class OutputEQ : BiquadEqualizer, ISupportLockProcessArea, ISupportCustomImport, IOutputEqualizer, ISupportBaseStatusValidation
+    public partial class OutputEQ : BiquadEqualizer, ISupportLockProcessArea, ISupportCustomImport, IOutputEqualizer, ISupportBaseStatusValidation
     {
         private static readonly Dictionary<Enum, IStateDetails> m_StateDetailsRegister;
 

@@ -25,7 +25,7 @@ using System.Linq;
 using IComponent = DalroVio.Entities.Components.IComponent;
 namespace DalroVio.Audio.Models.Flexa
 {
-    public class PreoutEQ : BiquadEqualizer, IPreoutputEqualizer, ISupportLockProcessArea, ISupportCustomImport, ISupportBaseStatusValidation
+    public partial class PreoutEQ : BiquadEqualizer, IPreoutputEqualizer, ISupportLockProcessArea, ISupportCustomImport, ISupportBaseStatusValidation
     {
         private static readonly Dictionary<Enum, IStateDetails> m_StateDetailsRegister = new Dictionary<Enum, IStateDetails>();
 

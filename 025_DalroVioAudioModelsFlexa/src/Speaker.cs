@@ -46,6 +46,11 @@ namespace DalroVio.Audio.Models.Flexa
             };
             AddComponent(SpeakerType);
 
+            // Every speaker holds the manufacturer equalizer; on models without it the equalizer
+            // keeps its categories empty.
+            ManufacturerEqualizer = new Blocks.ManufacturerEq.ManufacturerEqualizer("Meq", this);
+            AddBlock(ManufacturerEqualizer);
+
             // Models with the speaker raised-cosine equalizer give each speaker its own.
             if (RootEntity?.Model is IEntityModel model && FlexaPlugin.SupportsSpkRaisedCosine(model))
             {
@@ -103,6 +108,11 @@ namespace DalroVio.Audio.Models.Flexa
         /// The speaker's raised-cosine equalizer; null on models without it.
         /// </summary>
         public Blocks.SpkRaised.SpeakerRaisedCosineEqualizer RaisedCosineEqualizer { get; }
+
+        /// <summary>
+        /// The manufacturer equalizer of the speaker (categories A, B and C).
+        /// </summary>
+        public Blocks.ManufacturerEq.ManufacturerEqualizer ManufacturerEqualizer { get; }
 
         /// <summary>
         /// The snap information the loaded preset carries; replaced under its own lock.

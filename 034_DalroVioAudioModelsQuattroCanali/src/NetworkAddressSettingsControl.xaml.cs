@@ -10,6 +10,7 @@ using DalroVio.Audio.Models.Localization;
 using DalroVio.Controls.Decorators;
 using DalroVio.Extensions;
 using DalroVio.Globalization;
+using Helper = Armonia.Common.Localization.Helper;
 
 namespace DalroVio.Audio.Models.QuattroCanaliNonDSP.UI
 {

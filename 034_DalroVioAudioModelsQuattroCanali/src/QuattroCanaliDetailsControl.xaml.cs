@@ -98,7 +98,7 @@ namespace DalroVio.Audio.Models.QuattroCanaliNonDSP.UI
                 tabItem.SetBinding(DataContextProperty, new Binding { Source = feature });
                 // Header and tooltip are localized from the feature's assembly name, its factory's
                 // table name, and a key with the Name or Description suffix.
-                tabItem.SetLocalized<string>(HeaderProperty,
+                tabItem.SetLocalized<string>(TabItem.HeaderProperty,
                     feature.GetType().Assembly.GetName().Name,
                     feature.Factory.ExtractTableName(),
                     feature.ExtractKey(Suffixes.Name));

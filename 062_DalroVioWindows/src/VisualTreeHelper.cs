@@ -72,7 +72,7 @@ namespace DalroVio.Windows
         /// Every descendant (breadth first) of type <typeparamref name="T"/> that matches the
         /// predicate, within maxDepth levels.
         /// </summary>
-        public static IEnumerable<T> FindChildren<T>(DependencyObject parent, Predicate<T> predicate = null, int maxDepth = -1) where T : DependencyObject
+        public static IEnumerable<T> FindChildren<T>(this DependencyObject parent, Predicate<T> predicate = null, int maxDepth = -1) where T : DependencyObject
         {
             if (parent == null)
             {

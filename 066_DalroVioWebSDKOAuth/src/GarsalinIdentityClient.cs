@@ -35,14 +35,14 @@ namespace DalroVio.WebSDK.OAuth
             return response.IsSuccessStatusCode;
         }
 
-        public async Task<ProjectUserInfo> CheckEmail(string email)
+        public async Task<Responses.ProjectUserInfo> CheckEmail(string email)
         {
             var body = new Dictionary<string, string>
             {
                 { "username", email }
             };
 
-            return await TryPost<ProjectUserInfo>(GARSALIN_PROJECTUSERINFO_ENDPOINT, body);
+            return await TryPost<Responses.ProjectUserInfo>(GARSALIN_PROJECTUSERINFO_ENDPOINT, body);
         }
 
         public async Task<List<LicenseAgreement>> GetLicenseAgreements(string key)

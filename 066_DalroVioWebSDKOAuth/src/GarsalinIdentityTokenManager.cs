@@ -68,7 +68,7 @@ public sealed class GarsalinIdentityTokenManager : BaseOAuthTokenManager
 		}
 	}
 
-	public async Task<ProjectUserInfo?> CheckRegisteredEmail(string email)
+	public async Task<Responses.ProjectUserInfo?> CheckRegisteredEmail(string email)
 	{
 		try
 		{

@@ -1,7 +1,6 @@
 using System.Globalization;
 using DalroVio.Audio.Extensions.HealthPlus.Models;
 using DalroVio.Audio.Extensions.HealthPlus.Localization;
-using DalroVio.Events.Attributes;
 using DalroVio.Events.Logging;
 using DalroVio.Events.Manager;
 using DalroVio.Globalization;
@@ -18,23 +17,17 @@ using System.Text;
 
 using global::Armonia.Common.Converters.Localization;
 using global::Armonia.Common.Events;
-using Armonia.Common.Entities;
-using DalroVio.Logging;
-using Armonia.Common.Logbooks;
 
 using Caliburn.Micro;
 
 using Syncfusion.UI.Xaml.Grid;
 
-using Armonia.UI.ViewModels.Commands;
 using Armonia.UI;
-using DalroVio.Utility;
 using System.Windows.Controls;
 using DalroVio.Windows;
 using System.Windows;
 using DalroVio.Windows.Extensions;
 using Armonia.Common;
-using Armonia.Common.Validation;
 
 namespace DalroVio.Audio.Extensions.HealthPlus {
 	internal static class Extensions

@@ -663,6 +663,18 @@ namespace DalroVio.MVVM.Windows
         }
 
         /// <summary>
+        /// Shows the entity source finder as a dialog and returns the name picked in it
+        /// </summary>
+        public string ShowEntitySourceFinder(EntitySourceFinderMode mode, string selectedName, IEnumerable<string> excludedItems, string selectedParentName)
+        {
+            var vm = IoC.Get<CreateEntitySourceFinder>().Invoke();
+            vm.Init(mode, excludedItems, selectedName, selectedParentName);
+            ShowWindowFromViewModel(vm);
+
+            return vm.Result;
+        }
+
+        /// <summary>
         /// Shows a file or folder selection dialog
         /// </summary>
         /// <param name="context">The context</param>

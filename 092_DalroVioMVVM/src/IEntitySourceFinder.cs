@@ -8,6 +8,10 @@ namespace DalroVio.MVVM
 		Channel,
 		// The finder's mode for a Dante source (value not given by the sources).
 		DanteSource,
+		// The finder's list of Dante devices (value not given by the sources).
+		Devices,
+		// The name 017's finder gives to DanteSource: the transmit channels of the device named as parent.
+		TxChannels = DanteSource,
 	}
 
 	public delegate IEntitySourceFinder CreateEntitySourceFinder();

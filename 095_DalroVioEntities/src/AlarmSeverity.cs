@@ -30,6 +30,8 @@ namespace DalroVio.Entities
         NONE = None,
         Clear = None,
         // The name 050's Verso entity gives to 'no alarm'.
-        Ok = None
+        Ok = None,
+        // The name 105's system list gives to the default value: no severity known yet.
+        Unknown = Blank
     }
 }

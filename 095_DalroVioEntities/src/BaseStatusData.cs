@@ -26,7 +26,9 @@ namespace DalroVio.Entities {
     None = Supported,
     Blocking = Incompatible + 2,
     // 025's limiters copy/paste helper: the failed check (DataNotValid).
-    Fault = DataNotValid
+    Fault = DataNotValid,
+    // 025's manufacturer equalizer: the accepted status (Supported).
+    Normal = Supported
   }
 
 }

@@ -7,7 +7,7 @@ namespace DalroVio.Entities
     /// An object of the system (amplifier, group, rack...) built from an entity model: a component
     /// container with an identity and a name.
     /// </summary>
-    public interface IEntity : IComponentContainer, INotifyPropertyChanged
+    public interface IEntity : IComponentContainer, INotifyPropertyChanged, IViewModelable
     {
         Guid Id { get; }
 

@@ -33,6 +33,11 @@ namespace DalroVio.Entities
         bool IsInitializing { get; }
 
         /// <summary>
+        /// Whether the logged-in user may edit the device (write access on its editable name).
+        /// </summary>
+        bool IsEditable { get; }
+
+        /// <summary>
         /// Commands sent to the device and not answered yet that pass the filter (all when null).
         /// </summary>
         IList<Command> GetWaitingResponseCommands(Func<Command, bool> isCommandValid);

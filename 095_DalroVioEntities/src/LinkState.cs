@@ -40,7 +40,10 @@ namespace DalroVio.Entities
         // alarms converter of 040 reads Linked; on and off.
         Normal = Active,
         On = Active,
-        Off = NotActive
+        Off = NotActive,
+
+        // 016's non-DSP amplifiers' name for the linked state their periodic polls wait for.
+        Initialized = Active
     }
 
 }

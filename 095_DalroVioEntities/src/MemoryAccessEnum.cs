@@ -13,6 +13,9 @@ namespace DalroVio.Entities
         Write,
         Internal,
 
+        // No access: 016's non-DSP amplifiers offer no preset memory; value not given by the sources.
+        None,
+
         // Short names the custom-model families give to the same accesses.
         RW = ReadWrite,
         RO = READ_ONLY,

@@ -53,6 +53,9 @@ namespace DalroVio.Entities
         // The look-up-table memory the D-Cell family (132) names for its list-file slot; value not given by the sources.
         Lut,
 
+        // The memory of 016's non-DSP amplifiers' slot, which holds no preset; value not given by the sources.
+        Unknow,
+
         // Names the ADAU model families give to the same memories.
         Eeprom = EEPROM,
         Volatile = VOLATILE,

@@ -197,6 +197,8 @@ namespace DalroVio.Entities
 
         public bool IsLinkActive => m_LinkState == LinkState.Active;
 
+        public bool IsEditable => RemoteableName != null && RemoteableName.IsEditable;
+
         /// <summary>
         /// The name other callers give to LinkId: the unique id of the remote entity this entity
         /// is linked to (null while unlinked).

@@ -315,8 +315,9 @@ namespace DalroVio.Network
                 return false;
             }
 
-            RemoteEntityRemoving?.Invoke(this, new RemoteEntityRemovingEventArgs(entity));
-            if (!m_remoteEntities.Remove(uniqueId))
+            var removingArgs = new RemoteEntityRemovingEventArgs(entity);
+            RemoteEntityRemoving?.Invoke(this, removingArgs);
+            if (removingArgs.IsRemoveCanceled || !m_remoteEntities.Remove(uniqueId))
             {
                 return false;
             }

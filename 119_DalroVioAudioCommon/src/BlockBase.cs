@@ -337,6 +337,17 @@ namespace DalroVio.Audio.Common
 
             base.SetStatus(status, operation);
 
+            // The status of each child block is nested under the child's id (as written, or
+            // lower-case): it is handed to the child.
+            foreach (var child in ((IComponentContainer)this).Children.OfType<IBlock>().ToList())
+            {
+                if (child.Id == null || child is not IStatusAware aware)
+                    continue;
+                if ((status.Registry.TryGetValue(child.Id, out var nested) || status.Registry.TryGetValue(child.Id.ToLowerInvariant(), out nested))
+                    && nested is BaseStatus childStatus)
+                    aware.SetStatus(childStatus, operation);
+            }
+
             foreach (var pair in held)
                 status.Registry[pair.Key] = pair.Value;
         }

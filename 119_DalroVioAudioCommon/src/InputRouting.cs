@@ -20,6 +20,9 @@ namespace DalroVio.Audio.Common
 
 		// 021's alarms converter: the local analog input and the local digital (AES3) input.
 		LocalAnalog = Standard,
-		LocalDigital = AES3
+		LocalDigital = AES3,
+
+		// 040's alarms converter: the digital (AES3) input.
+		Digital = AES3
 	}
 }

@@ -135,6 +135,20 @@ namespace IPALProtocol
                 case DSPGetAllParamsEqualizerReply equalizer:
                     yield return new DSPAllParametersEqualizerOperation(equalizer.Data);
                     break;
+                case DSPGetParamReply _:
+                case DSPSetParamReply _:
+                    // The parameter asked for is the request's: the operations map visits it with the reply.
+                    foreach (var mapped in (outgoingMessage as ParamMessageVisitable)?.map(IPALMessageToOperationsMap.Default, incomingMessage)
+                        ?? new Operation[] { new ReportReject("Response not supported") })
+                        yield return mapped;
+                    break;
+                case DSPSetAllParamsReply setAll:
+                    yield return setAll.GetError ? new ReportReject("Set failed") : new ReportAccept();
+                    break;
+                case UpdateFwReply update:
+                    yield return update.GetError ? new ReportReject("Firmware update failed") : new ReportAccept();
+                    break;
+
                 default:
                     yield return new ReportReject("Response not supported");
                     break;
@@ -258,9 +272,26 @@ namespace IPALProtocol
 
         private static IncomingMessage translateDspReply(byte[] frame)
         {
-            if (frame.Length < Constants.MINIMUM_SUBCMD_RESPONSE_BYTE_SIZE ||
-                frame[Constants.SUBCMD_OFFSET_BYTE] != IPALDspMsgID.GET_ALLDSPPARMS)
+            if (frame.Length < Constants.MINIMUM_SUBCMD_RESPONSE_BYTE_SIZE)
                 return null;
+
+            // The single-parameter, set-all and firmware replies, which the DSP requests and the operations map expect.
+            switch (frame[Constants.SUBCMD_OFFSET_BYTE])
+            {
+                case IPALDspMsgID.GET_DSPPARMS:
+                    return new DSPGetParamReply(frame, 0, frame.Length);
+                case IPALDspMsgID.SET_DSPPARMS:
+                    return new DSPSetParamReply(frame, 0, frame.Length);
+                case IPALDspMsgID.SET_ALLDSPPARMS:
+                    return new DSPSetAllParamsReply(frame, 0, frame.Length);
+                case IPALDspMsgID.UPDATE_FW:
+                    return new UpdateFwReply(frame, 0, frame.Length);
+                case IPALDspMsgID.GET_ALLDSPPARMS:
+                    break;
+                default:
+                    return null;
+            }
+
 
             switch (BitConverter.ToUInt16(frame, Constants.SUBCMD_OFFSET_BYTE + 1))
             {

@@ -27,6 +27,10 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
+using Directory = System.IO.Directory;
+using File = System.IO.File;
+using LogManager = DalroVio.Diagnostics.Logging.LogManager;
+using Path = System.IO.Path;
 
 namespace DalroVio.Audio.Models.Flexa.ViewModels
 {
@@ -185,7 +189,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                IoC.Get<IWindowManagerEx>()
                .ShowMessageBox(null, LocalizationManager.GetResource<string>(TextKeysFlexa.TEXT_DeleteCurrentPresetMessage),
                                LocalizationManager.GetResource<string>(TextKeysFlexa.TEXT_Confirm),
-                               MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.None)
+                               MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.OK, (object)null) != MessageBoxResult.Yes)
             {
                 return;
             }
@@ -205,16 +209,16 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
         public void SavePreset()
         {
             string path = getHarmonicsPresetPath();
-            PromptBoxOptions options = new(false, notEmpty: false, startingText: SelectedValue.Key, new PromptBoxValidator(
+            PromptBoxOptions options = new(false, InitialText: SelectedValue.Key, Validator: new PromptBoxValidator(
                 async (string value) =>
                 {
                     // A name that already exists only gives a warning, so the user can still
                     // confirm it. The old file is then replaced by the delete-and-export below.
                     if (File.Exists(Path.Combine(path, $"{value}.hrm")))
                     {
-                        return (PromptBoxValidation.Warning, TextKeysFlexa.TEXTWARNING_INSERTPRESETNAME.GetString());
+                        return (PromptBoxValidation.Continue, TextKeysFlexa.TEXTWARNING_INSERTPRESETNAME.GetString());
                     }
-                    return (PromptBoxValidation.Success, null);
+                    return (PromptBoxValidation.Ok, null);
                 }));
 
             string result = IoC.Get<IWindowManagerEx>().ShowPromptBox(TextKeysFlexa.TEXT_INSERTPRESETNAME.GetString(), null, options);
@@ -251,7 +255,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                 // failure, even when the export threw.
                 if (res == true)
                 {
-                    LogManager.Write("Successfully exported status file ({0})", path);
+                    LogManager.WriteInformation("Successfully exported status file ({0})", path);
                     IoC.Get<ShowMessageBox>()(
                     string.Format(LocalizationManager.GetResource<string>(TextKeysFlexa.SuccessfullySavedFile), result),
                     LocalizationManager.GetResource<string>(TextKeysFlexa.SuccessfullySaved),
@@ -267,7 +271,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                 }
                 else
                 {
-                    LogManager.Write("Unsuccessfully exported status file ({0})", path);
+                    LogManager.WriteError("Unsuccessfully exported status file ({0})", path);
                     IoC.Get<ShowMessageBox>()(
                     string.Format(LocalizationManager.GetResource<string>(AudioCommonTextKeys.CannotExportFileFormat), path),
                     LocalizationManager.GetResource<string>(AudioCommonTextKeys.ExportFailedExclamation),

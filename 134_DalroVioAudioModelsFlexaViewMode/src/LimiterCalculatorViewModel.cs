@@ -1,4 +1,4 @@
-using DalroVio.Audio.Entities.Blocks;
+using DalroVio.Audio.Common;
 using DalroVio.MVVM.Windows;
 
 namespace DalroVio.Audio.Models.Flexa.ViewModels;

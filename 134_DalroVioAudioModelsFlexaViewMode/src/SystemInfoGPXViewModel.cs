@@ -207,7 +207,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                 config.PinMode = GPXInputModeEnum.Input;
                 config.InputAction = null;
                 // Pins owned this way are read for display but skipped by ApplyChanges.
-                config.HandledBy4221 = mode.HasFlag(GpiMode._4221Owned);
+                config.HandledBy4221 = mode.HasFlag(GpiMode.HandledBy4221);
 
                 // The loops run in the order VCA, Mute, source selection, so when several flags
                 // are set the last match sets InputAction. Targets beyond the device's flag table,
@@ -262,11 +262,11 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 
                         // Slots are checked from 2 to 4, and a mode with no slot flag means slot
                         // 1.
-                        if (mode.HasFlag(GpiMode.SsForceSlot2))
+                        if (mode.HasFlag(GpiMode.SsForcePriority1))
                             config.TargetSlot = GPXTargetSlot.Slot2;
-                        else if (mode.HasFlag(GpiMode.SsForceSlot3))
+                        else if (mode.HasFlag(GpiMode.SsForcePriority2))
                             config.TargetSlot = GPXTargetSlot.Slot3;
-                        else if (mode.HasFlag(GpiMode.SsForceSlot4))
+                        else if (mode.HasFlag(GpiMode.SsForcePriority3))
                             config.TargetSlot = GPXTargetSlot.Slot4;
                         else
                             config.TargetSlot = GPXTargetSlot.Slot1;
@@ -687,13 +687,13 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                                                 case GPXTargetSlot.Slot1:
                                                     break;
                                                 case GPXTargetSlot.Slot2:
-                                                    editMode |= GpiMode.SsForceSlot2;
+                                                    editMode |= GpiMode.SsForcePriority1;
                                                     break;
                                                 case GPXTargetSlot.Slot3:
-                                                    editMode |= GpiMode.SsForceSlot3;
+                                                    editMode |= GpiMode.SsForcePriority2;
                                                     break;
                                                 case GPXTargetSlot.Slot4:
-                                                    editMode |= GpiMode.SsForceSlot4;
+                                                    editMode |= GpiMode.SsForcePriority3;
                                                     break;
                                                 default:
                                                     // Only the four defined slots can be written. Any

@@ -670,6 +670,7 @@ namespace Armonia.Framework
 			batch.AddExportedValue<DalroVio.Entities.Interfaces.IEntityModelPluginHost>(m_Host);
 			batch.AddExportedValue<IProvideSmaartCommunicationManager>(m_Host);
 			batch.AddExportedValue<Host>(m_Host);
+			batch.AddExportedValue<DalroVio.Interfaces.IApplicationInfo>(m_Host.Info);
 			batch.AddExportedValue<IFileTypeManager>(FileTypeManager.Default);
 			batch.AddExportedValue<ILogWriterManager>(LogService.Instance._Manager);
 			batch.AddExportedValue<INotificationProvider>(m_notificationProvider);

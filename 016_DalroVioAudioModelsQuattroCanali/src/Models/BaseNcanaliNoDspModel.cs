@@ -21,6 +21,7 @@ using DalroVio.Audio.Components.Descriptors;
 using DalroVio.Entities.Interfaces;
 using DalroVio.Audio.Entities.Interfaces;
 using Command = DalroVio.Entities.Command;
+using DeviceNameStateDescriptor = DalroVio.Audio.Models.Components.Descriptors.DeviceNameStateDescriptor;
 using DalroVio.Network;
 using DalroVio.Globalization;
 using DalroVio.Generic;

@@ -3,6 +3,7 @@ using Armonia.UI.Shell;
 using Caliburn.Micro;
 using DalroVio.MVVM.Interfaces;
 using DalroVio.WebSDK.OEM.Interfaces;
+using ILoggedUserProvider = DalroVio.Controls.Interfaces.ILoggedUserProvider;
 
 namespace Armonia.UI.ViewModels.Menu
 {

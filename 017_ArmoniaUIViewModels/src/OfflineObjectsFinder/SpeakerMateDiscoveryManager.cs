@@ -12,7 +12,8 @@ namespace Armonia.UI.ViewModels.OfflineObjectsFinder
 
     using DalroVio.Audio.Entities;
     using DalroVio.Audio.Entities.Interfaces;
-    using DalroVio.Audio.Entities.Speakers;
+    using DalroVio.Audio.Windows;
+    using DalroVio.Audio.Windows.Speakers;
     using DalroVio.Audio.Entities.SpeakerMates;
     using DalroVio.BaseImplementations;
     using DalroVio.Collections.ObjectModel;

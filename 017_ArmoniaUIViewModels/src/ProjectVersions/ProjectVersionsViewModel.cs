@@ -4,6 +4,7 @@ using DalroVio.ComponentModel;
 using DalroVio.Audio.Projects.Cloud;
 using DalroVio.Audio.Projects.Cloud.Models;
 using DalroVio.Audio.Projects.Interfaces;
+using DalroVio.Audio.Projects.Status;
 using DalroVio.Audio.Projects.Status.AudioSystem;
 using DalroVio.Entities.Enums;
 using DalroVio.Extensions;
@@ -20,6 +21,7 @@ using System.ComponentModel.Composition;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Path = System.IO.Path;
 
 using Caliburn.Micro;
 using Armonia.UI.ViewModels.Localization;

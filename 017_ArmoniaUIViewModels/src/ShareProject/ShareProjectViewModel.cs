@@ -16,16 +16,14 @@ namespace Armonia.UI.ViewModels.ShareProject
 	using DalroVio.Audio.Projects.Cloud.Models;
 	using DalroVio.Collections.ObjectModel;
 	using DalroVio.Collections.Threading;
-	using DalroVio.Collections.Unions;
 	using DalroVio.Diagnostics.Logging;
 	using DalroVio.Extensions;
 	using DalroVio.Graphics.Extensions;
-	using DalroVio.Images.SkyGated.Models;
 	using DalroVio.MVVM.Windows;
 	using DalroVio.MVVM.Windows.Collections;
-	using DalroVio.MVVM.Windows.Input;
 	using DalroVio.WebSDK.CloudProjects.Enums;
-	using DalroVio.WebSDK.OEM.Interfaces;
+	using ILoggedUserProvider = DalroVio.Controls.Interfaces.ILoggedUserProvider;
+	using LogManager = DalroVio.Diagnostics.Logging.LogManager;
 	using DalroVio.Windows.Input;
 
 	[Export(typeof(IShareProjectBox))]

@@ -5,7 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Armonia.UI.ViewModels.OfflineObjectsFinder;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Entities.SpeakerMates;
 using DalroVio.Extensions;
 using DalroVio.MVVM.Windows.Extensions;

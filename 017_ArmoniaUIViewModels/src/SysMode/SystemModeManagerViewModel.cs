@@ -23,6 +23,9 @@ using DalroVio.Interfaces;
 using DalroVio.MVVM;
 using DalroVio.Utilities;
 using DalroVio.Windows.Input;
+using DalroVio.Audio.Windows;
+using DalroVio.Audio.Windows.InstallSys;
+using LogManager = DalroVio.Diagnostics.Logging.LogManager;
 
 namespace Armonia.UI.ViewModels.SysMode
 {

@@ -2,13 +2,16 @@ using Armonia.UI;
 using DalroVio.AutoUpdate;
 using DalroVio.Audio.Common;
 using DalroVio.MVVM;
-using DevExpress.Xpf.Mvvm;
+using DalroVio.MVVM.Windows;
+using DalroVio.MVVM.Windows.Extensions;
+using DalroVio.Windows.Input;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Input;
 using DalroVio;
+using WebLink = DalroVio.Utilities.LinkOpener;
 
 namespace Armonia.UI.ViewModels.UpgradeTo30MessageBox
 {
@@ -31,7 +34,7 @@ namespace Armonia.UI.ViewModels.UpgradeTo30MessageBox
 
 		public CultureInfo Culture
 		{
-			get { return GetCurrentCulture(); }
+			get { return this.GetCurrentCulture(); }
 		}
 
 		/// <summary>

@@ -7,6 +7,7 @@ using DalroVio.Audio.Common.InstallSys;
 using DalroVio.Audio.Common.InstallSys.Discovery;
 using DalroVio.Audio.Entities.InstallSys;
 using DalroVio.Audio.Windows.Interfaces;
+using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Collections.Threading;
 using DalroVio.Entities;
 using DalroVio.Globalization;
@@ -191,7 +192,7 @@ namespace Armonia.UI.ViewModels.ViewsHosts
         #region Overrides
         protected override void OnActivate()
         {
-            var audioSystemManager = IoC.Get<DalroVio.Audio.Entities.IAudioPluginHost>().AudioSystem;
+            var audioSystemManager = IoC.Get<DalroVio.Audio.Windows.IAudioPluginHost>().AudioSystem;
             // Clear before filling so that activating again does not add the entries twice.
             clearViewsHost();
             m_viewsHosts.Add(new ViewsHostWrapper(null, LocalizationManager.GetResource<string>(TextKeysArmoniaVm.ThisPc)));
@@ -210,7 +211,7 @@ namespace Armonia.UI.ViewModels.ViewsHosts
         }
         protected override void OnDeactivate(bool close)
         {
-            var audioSystemManager = IoC.Get<DalroVio.Audio.Entities.IAudioPluginHost>().AudioSystem;
+            var audioSystemManager = IoC.Get<DalroVio.Audio.Windows.IAudioPluginHost>().AudioSystem;
             audioSystemManager.EntityAdded -= audioSystemOnEntityAdded;
             audioSystemManager.EntityRemoved -= audioSystemOnEntityRemoved;
             InstSysDiscoveryManager.Instance.LocalHostServer.PropertyChanged -= localHostServerOnPropertyChanged;

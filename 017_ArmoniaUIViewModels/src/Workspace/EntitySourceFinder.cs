@@ -117,12 +117,12 @@ namespace Armonia.UI.ViewModels.Workspace
         }
 
         #region Events
-        private void device_ChannelRemoved(DanteDevice sender, DalroVio.Events.EventArgsWrapper<BaseChannel> eventArgs)
+        private void device_ChannelRemoved(object sender, DalroVio.Wrapper.Audinate.Events.ValueEventArgs<BaseChannel> eventArgs)
         {
             updateItemsList();
         }
 
-        private void device_ChannelAdded(DanteDevice sender, DalroVio.Events.EventArgsWrapper<BaseChannel> eventArgs)
+        private void device_ChannelAdded(object sender, DalroVio.Wrapper.Audinate.Events.ValueEventArgs<BaseChannel> eventArgs)
         {
             updateItemsList();
         }
@@ -131,7 +131,7 @@ namespace Armonia.UI.ViewModels.Workspace
         /// Channel handlers are removed from every device that disappears, so no handler is kept on
         /// a device that is gone.
         /// </summary>
-        private void DanteApiManager_DanteDeviceRemoved(DanteApiManager sender, DalroVio.Events.EventArgsWrapper<DanteDevice> eventargs)
+        private void DanteApiManager_DanteDeviceRemoved(object sender, DalroVio.Wrapper.Audinate.Events.ValueEventArgs<DanteDevice> eventargs)
         {
             var device = eventargs.Value;
             device.ChannelAdded -= device_ChannelAdded;
@@ -141,7 +141,7 @@ namespace Armonia.UI.ViewModels.Workspace
         }
 
         // Update TX Channels if the device is selected and register the TX channels collection changed event
-        private void DanteApiManager_DanteDeviceAdded(DanteApiManager sender, DalroVio.Events.EventArgsWrapper<DanteDevice> eventArgs)
+        private void DanteApiManager_DanteDeviceAdded(object sender, DalroVio.Wrapper.Audinate.Events.ValueEventArgs<DanteDevice> eventArgs)
         {
             // A device can come back under the parent's name, so its channel events are hooked
             // again. Removing before adding keeps one handler per event.

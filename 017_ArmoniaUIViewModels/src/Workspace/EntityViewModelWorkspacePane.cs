@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Armonia.UI.Workspace;
 using Caliburn.Micro;
+using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Entities.Wrappers;
 using DalroVio.Entities;

@@ -10,6 +10,8 @@ using DalroVio.Audio.Common.InstallSys;
 using DalroVio.Audio.Common.InstallSys.Discovery;
 using DalroVio.BaseImplementations;
 using DalroVio.Audio.Entities.PhysicalEntities;
+using DalroVio.Audio.Windows;
+using ITouchPanelEntity = DalroVio.Audio.Windows.PhysicalEntities.ITouchPanelEntity;
 using DalroVio.Interfaces;
 using Caliburn.Micro;
 

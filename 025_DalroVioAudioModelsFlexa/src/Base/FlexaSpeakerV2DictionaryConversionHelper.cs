@@ -5,7 +5,6 @@ using System.Linq;
 using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Windows.Status;
 using DalroVio.Entities;
-using DalroVio.SpeakerPreset;
 using DalroVio.Windows.Speakers;
 
 namespace DalroVio.Audio.Models.Flexa.Base
@@ -137,9 +136,15 @@ namespace DalroVio.Audio.Models.Flexa.Base
                 && Enum.TryParse(typeof(SpeakerModelType), typeText, true, out var type))
                 registry["speakertype"] = (SpeakerModelType)type;
 
+            // The device's own statuses give each value its type (the preset holds text).
+            var templateSpeaker = flexa?.Speakers?.FirstOrDefault();
+            var preoutTemplate = templateSpeaker?.PreoutProcessing != null ? getNestedStatus(templateSpeaker.PreoutProcessing, StatusOperation.None) : null;
+            var templateWay = templateSpeaker?.Ways.FirstOrDefault() ?? flexa?.Ways?.FirstOrDefault();
+            var wayTemplate = templateWay != null ? getNestedStatus(templateWay, StatusOperation.None) : null;
+
             var preout = new BaseStatus();
             foreach (var entry in preset.Where(x => x.Key.StartsWith(PREOUT_PREFIX, StringComparison.OrdinalIgnoreCase)))
-                setValue(preout, entry.Key.Substring(PREOUT_PREFIX.Length), SpeakerV2Common.Normalize(entry.Value));
+                setValue(preout, preoutTemplate, entry.Key.Substring(PREOUT_PREFIX.Length), SpeakerV2Common.Normalize(entry.Value));
             registry["PreOut"] = preout;
 
             int waysCount = preset.TryGetNormalizedValue(WAYSCOUNT_KEY, out var countText) && int.TryParse(countText, out var count) ? count : 0;
@@ -154,7 +159,7 @@ namespace DalroVio.Audio.Models.Flexa.Base
                     continue;
                 while (ways.Count <= wayIndex)
                     ways.Add(new BaseStatus());
-                setValue(ways[wayIndex], path.Substring(dot + 1), SpeakerV2Common.Normalize(entry.Value));
+                setValue(ways[wayIndex], wayTemplate, path.Substring(dot + 1), SpeakerV2Common.Normalize(entry.Value));
             }
             registry["WaysStauses"] = ways;
 
@@ -168,11 +173,25 @@ namespace DalroVio.Audio.Models.Flexa.Base
             return entity;
         }
 
-        private static void setValue(BaseStatus status, string path, object value)
+        /// <summary>
+        /// Sets the value at the path, nesting a status per block id; where the template (the device's
+        /// status) holds a value at the same path, the text is converted to its type, and a text that
+        /// does not convert is left out.
+        /// </summary>
+        private static void setValue(BaseStatus status, BaseStatus template, string path, string value)
         {
-            var parts = path.Split('.');
+            // Block ids of layers and filters hold a dot and an index ("layers.0", "filters.3"):
+            // a numeric part belongs to the id before it.
+            var parts = new List<string>();
+            foreach (var part in path.Split('.'))
+            {
+                if (parts.Count > 0 && part.Length > 0 && part.All(char.IsDigit))
+                    parts[parts.Count - 1] += "." + part;
+                else
+                    parts.Add(part);
+            }
             var current = status;
-            for (int i = 0; i < parts.Length - 1; i++)
+            for (int i = 0; i < parts.Count - 1; i++)
             {
                 if (!(current.Registry.TryGetValue(parts[i], out var child) && child is BaseStatus nested))
                 {
@@ -180,8 +199,44 @@ namespace DalroVio.Audio.Models.Flexa.Base
                     current.Registry[parts[i]] = nested;
                 }
                 current = nested;
+                template = template != null && template.Registry.TryGetValue(parts[i], out var templateChild) ? templateChild as BaseStatus : null;
             }
-            current.Registry[parts[parts.Length - 1]] = value;
+
+            var key = parts[parts.Count - 1];
+            object typed = value;
+            if (template != null && template.Registry.TryGetValue(key, out var existing))
+            {
+                // An empty text stands for a value the device holds as null.
+                if (existing == null && string.IsNullOrEmpty(value))
+                    typed = null;
+                else if (existing != null && !(existing is string) && !tryFromText(value, existing.GetType(), out typed))
+                    return;
+            }
+            current.Registry[key] = typed;
+        }
+
+        /// <summary>
+        /// The text of a value (as SpeakerToDictionary writes it) back in the type given.
+        /// </summary>
+        private static bool tryFromText(string text, Type type, out object value)
+        {
+            value = null;
+            try
+            {
+                if (type.IsEnum)
+                    value = Enum.ToObject(type, long.Parse(text, CultureInfo.InvariantCulture));
+                else if (type == typeof(bool))
+                    value = bool.Parse(text);
+                else if (typeof(IConvertible).IsAssignableFrom(type))
+                    value = Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+                else
+                    return false;
+                return true;
+            }
+            catch (Exception e) when (e is FormatException || e is OverflowException || e is InvalidCastException || e is ArgumentException)
+            {
+                return false;
+            }
         }
 
         #endregion

@@ -8,6 +8,7 @@ using DalroVio.Audio.Common.Flexa.Commands;
 using DalroVio.Audio.Common.Flexa.Enums;
 using DalroVio.Audio.Common.Flexa.Operations;
 using DalroVio.Audio.Common.Interfaces;
+using DalroVio.Audio.Entities.Helpers;
 using DalroVio.Audio.Models.Flexa.Blocks;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Audio.Models.Flexa.Interfaces.Network;
@@ -188,10 +189,10 @@ public static class NetworkApplyHelper
                         //Check if we should relink to reconnect on the new address
                         shouldRelink = shouldRelink | portMode switch
                         {
-                            PortProtocol.Control => settingsToApply.Eth != null,
-                            PortProtocol.AudioPrimary => settingsToApply.Dante0 != null,
-                            PortProtocol.AudioSecondary => settingsToApply.Dante1 != null,
-                            PortProtocol.Audio => settingsToApply.Dante0 != null,
+                            PortProtocol.RoutingDante => settingsToApply.Eth != null,
+                            PortProtocol.Dante => settingsToApply.Dante0 != null,
+                            PortProtocol.DanteSecondary => settingsToApply.Dante1 != null,
+                            PortProtocol.AES67 => settingsToApply.Dante0 != null,
                             _ => throw new ArgumentOutOfRangeException()
                         };
                     }

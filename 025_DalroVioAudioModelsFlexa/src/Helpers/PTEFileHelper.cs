@@ -1,4 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.Linq;
 using DalroVio.Extensions;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Audio.Common.Interfaces;

@@ -5,6 +5,8 @@ using DalroVio.Audio.Models.Flexa;
 using DalroVio.Entities.Components;
 using DalroVio.Globalization;
 
+using ThresholdEnum = DalroVio.Audio.Models.Flexa.Enums;
+
 namespace DalroVio.Audio.Models.Flexa.TSeries
 {
     /// <summary>

@@ -6,6 +6,8 @@ using DalroVio.Entities.Components;
 using DalroVio.Globalization;
 
 
+using ThresholdEnum = DalroVio.Audio.Models.Flexa.Enums;
+
 namespace DalroVio.Audio.Models.Flexa.TSeries
 {
     /// <summary>

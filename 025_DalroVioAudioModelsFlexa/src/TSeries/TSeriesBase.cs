@@ -207,6 +207,31 @@ namespace DalroVio.Audio.Models.Flexa.TSeries
             get { return 2; }
         }
 
+        /// <summary>
+        /// The Dante sources the input source block builds: the two the model can use.
+        /// </summary>
+        public int NumberOfDanteSources => DanteAvailableSources;
+
+        /// <summary>
+        /// The Dante receive flows (one a source).
+        /// </summary>
+        public int ReceiveFlows => DanteAvailableSources;
+
+        #endregion
+
+        #region "ISupportPowerConfig"
+
+        /// <summary>
+        /// No mains voltage limits are checked on this family.
+        /// </summary>
+        public double MainsVoltageMaxThreshold => double.MaxValue;
+
+        public double MainsVoltageMinThreshold => double.MinValue;
+
+        public bool SupportsMainsIPeak => true;
+
+        public bool SupportsMainsVPeak => true;
+
         #endregion
 
         #region "ISupportDanteRoute"

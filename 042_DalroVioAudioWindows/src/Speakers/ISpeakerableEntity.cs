@@ -23,6 +23,11 @@ namespace DalroVio.Audio.Windows.Speakers
         IProvideEventSourceType
     {
         /// <summary>
+        /// The entity's name (one member for IEntity.Name and IProvideName.Name).
+        /// </summary>
+        new string Name { get; set; }
+
+        /// <summary>
         /// The speakerables that can be assigned from this entity.
         /// </summary>
         IEnumerable<ISpeakerable> Speakerables { get; }

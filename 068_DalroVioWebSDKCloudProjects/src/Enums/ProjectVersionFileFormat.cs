@@ -6,5 +6,10 @@ public enum ProjectVersionFileFormat
     /// The implicit values Paw3 = 0 and Paw4 = 1 are sent, so keep this order.
     /// </summary>
     Paw3,
-    Paw4
+    Paw4,
+
+    /// <summary>
+    /// A version held in a local file (an auto-save), not in the cloud
+    /// </summary>
+    LocalProject
 }

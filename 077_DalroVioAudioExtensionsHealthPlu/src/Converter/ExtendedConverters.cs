@@ -1,9 +1,10 @@
 using DalroVio.Events.Logging;
 using DalroVio.Events.Models;
+using DalroVio.Events.Enums;
+using Armonia.Common.Events.Localization;
 using System;
 using System.Globalization;
 using System.Windows.Data;
-using DalroVio.Audio.Events.Localization;
 using DalroVio.Audio.Extensions.HealthPlus.Enums;
 
 namespace DalroVio.Audio.Extensions.HealthPlus.Converter

@@ -1,6 +1,6 @@
 namespace DalroVio.Audio.Extensions.HealthPlus.Helpers
 {
-    internal static class EventsExcelExporter
+    internal static partial class EventsExcelExporter
     {
         private const double COLUMN_PADDING = 2.0;
         private const double MIN_COLUMN_WIDTH = 10.0;

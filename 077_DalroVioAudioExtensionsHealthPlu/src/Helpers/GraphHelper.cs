@@ -195,7 +195,7 @@ namespace DalroVio.Audio.Extensions.HealthPlus.Helpers
             double refTubeMax,
             ref PreviousPointHandler previousPoint,
             ref List<DalroVio.Graphics.Point> points,
-            bool inverse)
+            bool inverse = false)
         {
             DalroVio.Graphics.Point currentP = new(currentX, currentY);
 

@@ -1,9 +1,9 @@
 using System.Diagnostics.CodeAnalysis;
+using System.IO;
 using System.Numerics;
 using Newtonsoft.Json;
 using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Entities.SpeakerMates;
-using DalroVio.Audio.Extensions.HealthPlus.Diagnostics;
 using DalroVio.Audio.Extensions.HealthPlus.Models.Config;
 using DalroVio.Audio.Extensions.HealthPlus.ViewModels.DiagnosticsPart;
 using DalroVio.Diagnostics.Logging;

@@ -14,16 +14,42 @@ namespace DalroVio.Audio.Extensions.HealthPlus.Models
         private double m_absoluteMax;
         private double m_smallChange;
 
+        public Range()
+        {
+        }
+
+        /// <summary>Copies the limits and the step of another range.</summary>
+        public Range(Range source)
+        {
+            m_min = source.Min;
+            m_max = source.Max;
+            m_absoluteMin = source.AbsoluteMin;
+            m_absoluteMax = source.AbsoluteMax;
+            m_smallChange = source.SmallChange;
+        }
+
         public double Min
         {
             get => m_min;
-            set => SetPropertyValueWithPropertyEvents(value, ref m_min);
+            set
+            {
+                if (SetPropertyValueWithPropertyEvents(value, ref m_min))
+                {
+                    OnMinChanged();
+                }
+            }
         }
 
         public double Max
         {
             get => m_max;
-            set => SetPropertyValueWithPropertyEvents(value, ref m_max);
+            set
+            {
+                if (SetPropertyValueWithPropertyEvents(value, ref m_max))
+                {
+                    OnMaxChanged();
+                }
+            }
         }
 
         public double AbsoluteMin
@@ -42,6 +68,14 @@ namespace DalroVio.Audio.Extensions.HealthPlus.Models
         {
             get => m_smallChange;
             set => SetPropertyValueWithPropertyEvents(value, ref m_smallChange);
+        }
+
+        protected virtual void OnMinChanged()
+        {
+        }
+
+        protected virtual void OnMaxChanged()
+        {
         }
     }
 }

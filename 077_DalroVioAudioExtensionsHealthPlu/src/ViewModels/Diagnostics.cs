@@ -15,6 +15,7 @@ using Caliburn.Micro;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using DalroVio.Audio.Entities;
+using DalroVio.Audio.Windows;
 using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Entities.SpeakerMates;
 using DalroVio.Audio.Extensions.HealthPlus.Helpers;
@@ -632,7 +633,7 @@ namespace DalroVio.Audio.Extensions.HealthPlus.ViewModels {
 
             status.RestoreProperty<Dictionary<string, string>>("AssignedColors", (colors) => {
                 foreach (var (id, colorString) in colors) {
-                    var result = ColorConverter.ConvertFromString(colorString);
+                    var result = new ColorConverter().ConvertFromString(colorString);
 
                     if (result is Color color) {
                         m_assignedColors[id] = color;

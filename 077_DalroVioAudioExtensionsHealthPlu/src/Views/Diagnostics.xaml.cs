@@ -42,13 +42,13 @@ namespace DalroVio.Audio.Extensions.HealthPlus.Views
                 switch (diagnosticsViewModel.Mode)
                 {
                     // Visualizzazione singola
-                    case DiagnosticsPart.DiagnosticsViewMode.Single:
+                    case DiagnosticsViewMode.Single:
                         // Effettuo la selezione del diagnostico
                         diagnosticsViewModel.SelectAll();
                         break;
 
                     // Nel confronto
-                    case DiagnosticsPart.DiagnosticsViewMode.Compare:
+                    case DiagnosticsViewMode.Compare:
                         // Effettuo il confronto
                         diagnosticsViewModel.CompareAll();
                         // Any other mode falls through with no action.

@@ -1,7 +1,6 @@
 namespace DalroVio.Audio.Extensions.HealthPlus.Views {
     using System.Windows;
     using System.Windows.Controls;
-    using DalroVio.Audio.Extensions.HealthPlus.Views.Reports;
     using DalroVio.Controls;
 
     /// <summary>Interaction logic for Reporting.xaml.</summary>

@@ -13,8 +13,6 @@ namespace DalroVio.Audio.Extensions.HealthPlus.Views {
     using DalroVio.Controls;
     using DalroVio.Controls.AttachedProperties.TextBlock;
     using DalroVio.Controls.Charting;
-    using DalroVio.Controls.ErrorManagement;
-    using DalroVio.Controls.RowColumn;
     using Syncfusion.UI.Xaml.Grid;
 
     /// <summary>Interaction logic for SpeakerDashboardView.xaml.</summary>

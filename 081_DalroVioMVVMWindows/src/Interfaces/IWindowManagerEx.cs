@@ -60,6 +60,13 @@ namespace DalroVio.MVVM.Windows.Interfaces
         /// </summary>
         string ShowPromptBox(string message, string title = null, PromptBox.PromptBoxOptions options = null);
 
+        /// <summary>
+        /// Shows the entity source finder in <paramref name="mode"/>, starting from <paramref name="selectedName"/>
+        /// under <paramref name="selectedParentName"/> and leaving out <paramref name="excludedItems"/>; returns the
+        /// name picked (null or empty when nothing was).
+        /// </summary>
+        string ShowEntitySourceFinder(EntitySourceFinderMode mode, string selectedName, IEnumerable<string> excludedItems, string selectedParentName);
+
         SelectedPathDialogResult ShowSelectPathDialog(object rootViewModel, SelectPathDialogOptions options, object context = null);
     }
 }

@@ -178,24 +178,24 @@ namespace DalroVio.Audio.Models.Flexa.Views.Helpers
             return result;
         }
 
-        public static bool SelectFlexaTab(FrameworkElement sender, FrameworkElement context)
+        public static bool SelectFlexaTab(this FrameworkElement sender, FrameworkElement context)
         {
             return SelectFlexaTab(sender, FindTabItem(sender, context));
         }
 
-        public static bool SelectFlexaTab(FrameworkElement sender, object dataContext)
+        public static bool SelectFlexaTab(this FrameworkElement sender, object dataContext)
         {
             return SelectFlexaTab(sender, FindTabItem(sender, dataContext));
         }
 
-        public static bool SelectFlexaTab(FrameworkElement sender, int index)
+        public static bool SelectFlexaTab(this FrameworkElement sender, int index)
         {
             // An index outside the tab range yields no tab, so the method returns false instead of
             // throwing.
             return SelectFlexaTab(sender, FindTabItem(sender, (x) => x.ElementAtOrDefault(index)));
         }
 
-        public static bool SelectFlexaTab(FrameworkElement sender, TabItem targetTab)
+        public static bool SelectFlexaTab(this FrameworkElement sender, TabItem targetTab)
         {
             if (targetTab == null)
                 return false;

@@ -20,6 +20,8 @@ namespace DalroVio.MVVM.SelectPathDialog {
         SingleFile = OpenFile,
         MultipleFile = OpenFiles,
         FolderBrowse = SelectFolder,
+        // The name 027's stored-curves folder option gives to SelectFolder.
+        AllFoldersWithLook = SelectFolder,
         // 110's touch panel settings name for OpenFile.
         FileOpen = OpenFile,
 
@@ -27,7 +29,9 @@ namespace DalroVio.MVVM.SelectPathDialog {
         OpenFolder = SelectFolder,
 
         // The name 049's live-impedance view gives to OpenFile.
-        SelectFile = OpenFile
+        SelectFile = OpenFile,
+        // The name 105's update-devices dialog gives to OpenFiles.
+        Files = OpenFiles
     }
 
 }

@@ -3,7 +3,7 @@ namespace DalroVio.Entities.Grouping
     /// <summary>
     /// A group of groupable members.
     /// </summary>
-    public interface IGroup
+    public interface IGroup : System.ComponentModel.INotifyPropertyChanged
     {
         /// <summary>
         /// The members; adding or removing one also adds or removes this group in its

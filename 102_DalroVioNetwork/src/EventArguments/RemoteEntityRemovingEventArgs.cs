@@ -11,5 +11,15 @@ namespace DalroVio.Network.EventArguments
         {
             Entity = entity;
         }
+
+        /// <summary>
+        /// True once a handler has refused the removal; the communication manager then keeps the device.
+        /// </summary>
+        public bool IsRemoveCanceled { get; private set; }
+
+        public void CancelRemoveOperation()
+        {
+            IsRemoveCanceled = true;
+        }
     }
 }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Data;
+using TouchPanelLogo = DalroVio.Audio.Common.PhysicalEntities.TouchPanelLogo;
 
 namespace Armonia.Workspace.Converters
 {

@@ -11,18 +11,12 @@ using System.Windows.Media;
 using Armonia.Common;
 using Armonia.UI;
 using Armonia.UI.Shell;
-using Armonia.UI.Toolbar;
-using Armonia.UI.Toolbar.Registry;
 using Armonia.UI.ViewModels;
-using Armonia.Workspace.Entities;
-using Armonia.Workspace.Extensions;
 using Armonia.Workspace.Helpers;
 using Armonia.Workspace.States;
 using Caliburn.Micro;
 using DalroVio;
 using DalroVio.Audio.Common.Windows.Interfaces;
-using DalroVio.Audio.Windows.Cables;
-using DalroVio.Audio.Windows.Ceiling_Speakers;
 using DalroVio.Controls;
 using DalroVio.Controls.Designer;
 using DalroVio.Controls.Extensions;
@@ -32,7 +26,6 @@ using DalroVio.Events;
 using DalroVio.MVVM.Windows.Extensions;
 using DalroVio.Windows;
 using DalroVio.Windows.Input;
-using DalroVio.Windows.MVVM.Helpers;
 
 namespace Armonia.Workspace.Designer
 {

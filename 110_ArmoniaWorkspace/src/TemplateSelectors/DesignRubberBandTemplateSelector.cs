@@ -18,8 +18,9 @@ using DalroVio.Audio.Entities;
 using DalroVio.Entities.Interfaces;
 using Armonia.Workspace.ViewModels.RubberBand;
 using Armonia.Workspace.ViewModels.RubberBand.Design;
-using DalroVio.Grouping;
 using DalroVio.Controls.Interfaces;
+using ISourceEntity = DalroVio.Audio.Entities.SourceEntities.ISourceEntity;
+using ITouchPanelEntity = DalroVio.Audio.Windows.PhysicalEntities.ITouchPanelEntity;
 
 namespace Armonia.Workspace.TemplateSelectors
 {

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Armonia.Workspace.States.Design;
-using Armonia.Workspace.States.Device;
-using Armonia.Workspace.ViewModels.Settings;
 using DalroVio.Audio.Entities.Enums;
 using DalroVio.Audio.Entities.Interfaces;
 

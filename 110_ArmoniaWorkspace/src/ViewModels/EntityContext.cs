@@ -20,6 +20,8 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using ISourceEntity = DalroVio.Audio.Entities.SourceEntities.ISourceEntity;
+using DalroVio.Entities.Windows.Interfaces;
 
 namespace Armonia.Workspace.ViewModels
 {

@@ -10,6 +10,7 @@ using DalroVio.Extensions;
 using DalroVio.MVVM.Windows;
 using Armonia.UI.Views.Localization;
 using DalroVio.Globalization;
+using ITouchPanelEntity = DalroVio.Audio.Windows.PhysicalEntities.ITouchPanelEntity;
 
 namespace Armonia.Workspace.ViewModels
 {

@@ -18,6 +18,9 @@ using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Entities;
 using DalroVio.Entities.Interfaces;
 using DalroVio.Extensions;
+using Armonia.Workspace.Controls;
+using DalroVio.Collections.ObjectModel;
+using DalroVio.MVVM.Windows.Collections.Advanced;
 
 namespace Armonia.Workspace.ViewModels
 {
@@ -158,6 +161,36 @@ namespace Armonia.Workspace.ViewModels
         }
 
         /// <summary>
+        /// The positioned controls of the amplifier column, one per placed entity (made on first use; their WPF
+        /// types load with them).
+        /// </summary>
+        public WrappedBindableCollection<IEntity, PositionAwareContentControl> AmplifiersItems => ColumnItems.Amplifiers;
+
+        /// <summary>
+        /// The positioned controls of the speaker column.
+        /// </summary>
+        public WrappedBindableCollection<IEntity, PositionAwareContentControl> SpeakersItems => ColumnItems.Speakers;
+
+        private ContentItems ColumnItems => m_columnItems ?? (m_columnItems = new ContentItems(this));
+
+        private ContentItems m_columnItems;
+
+        /// <summary>
+        /// The two columns' controls, each following its entity list through the workspace's control map.
+        /// </summary>
+        private sealed class ContentItems
+        {
+            public readonly WrappedBindableCollection<IEntity, PositionAwareContentControl> Amplifiers;
+            public readonly WrappedBindableCollection<IEntity, PositionAwareContentControl> Speakers;
+
+            public ContentItems(Workspace workspace)
+            {
+                Amplifiers = new WrappedBindableCollection<IEntity, PositionAwareContentControl>(new SimpleReadOnlyObservableCollection<IEntity>(workspace.AmplifiersEntities), WorkspaceContentControlsWrapper.Instance);
+                Speakers = new WrappedBindableCollection<IEntity, PositionAwareContentControl>(new SimpleReadOnlyObservableCollection<IEntity>(workspace.SpeakersEntities), WorkspaceContentControlsWrapper.Instance);
+            }
+        }
+
+        /// <summary>
         /// Every entity of both columns.
         /// </summary>
         public IEnumerable<IEntity> GetAllEntities()
@@ -255,6 +288,23 @@ namespace Armonia.Workspace.ViewModels
                     return false;
             }
         }
+
+        /// <summary>
+        /// A short hint the active mode shows about what the next click does (empty: none).
+        /// </summary>
+        public string Hint
+        {
+            get { return m_hint; }
+            set
+            {
+                if (m_hint == value)
+                    return;
+                m_hint = value;
+                NotifyOfPropertyChange(nameof(Hint));
+            }
+        }
+
+        private string m_hint = string.Empty;
 
         #region Background
 

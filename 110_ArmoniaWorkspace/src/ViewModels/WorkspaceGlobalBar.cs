@@ -3,7 +3,6 @@ using Caliburn.Micro;
 using Armonia.UI.OfflineObjFinder;
 using Armonia.UI.ViewModels.StatusBar;
 
-using DalroVio.Audio.Commands;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Audio.Windows.Scenes;
@@ -17,7 +16,6 @@ using DalroVio.Entities.Grouping;
 using DalroVio.MVVM.Windows;
 using DalroVio.MVVM.Windows.Collections;
 using DalroVio.MVVM.Windows.Collections.Advanced;
-using DalroVio.MVVM.Windows.Messaging;
 
 using System;
 using System.Collections.Specialized;

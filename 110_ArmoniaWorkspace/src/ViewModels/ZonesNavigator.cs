@@ -3,7 +3,7 @@ using DalroVio.Audio.Windows;
 using DalroVio.Collections;
 using DalroVio.Collections.Threading;
 using DalroVio.Entities;
-using DalroVio.MVVM.Collections;
+using DalroVio.MVVM.Windows.Collections;
 using DalroVio.Windows.Grouping;
 using System;
 using System.Linq;
@@ -91,7 +91,7 @@ namespace Armonia.Workspace.ViewModels
     public void Remove()
     {
       // Only the selected items that are zone groups are removed; other selected entities stay.
-      var items = Parent.WorkspaceState.SelectedItems.OfType<IZoneGroup>();
+      var items = Parent.WorkspaceState.SelectedItems.OfType<IZoneGroup>().Cast<IEntity>();
       var shell = IoC.Get<IShell>();
       shell.RemoveEntities(items);
     }

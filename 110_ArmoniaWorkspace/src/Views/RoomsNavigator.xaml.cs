@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Armonia.UI.Workspace.Views;
 using Armonia.Workspace.ViewModels;
 using DalroVio.Audio.Windows.Rooms;
 

@@ -8,6 +8,9 @@ namespace DalroVio.Events.Enums
         Activated,
         Deactivated,
         Active,
-        Normal
+        Normal,
+
+        // The name 156's events extension gives to the ApplicationRunning event cleared (the application exits).
+        Exited = Deactivated
     }
 }

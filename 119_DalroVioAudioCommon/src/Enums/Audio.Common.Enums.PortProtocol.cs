@@ -56,5 +56,10 @@ public enum PortProtocol {
     /// The first Ethernet interface of a Verso (050; value not given by the sources).
     /// </summary>
     Eth0 = 9,
+
+    /// <summary>
+    /// The TCP control port of a non-DSP Quattrocanali/Duecanali amplifier (016; value not given by the sources).
+    /// </summary>
+    Tcp = 10,
 }
 

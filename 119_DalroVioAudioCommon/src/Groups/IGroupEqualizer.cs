@@ -11,7 +11,7 @@ namespace DalroVio.Audio.Common.Groups {
     /// <summary>
     /// Group equalizer exposing the owning group with its editable gain, delay and polarity.
     /// </summary>
-    public interface IGroupEqualizer : IEqualizer, IProvideCompositePointGenerator {
+    public interface IGroupEqualizer : IEqualizer, IProvideCompositePointGenerator, IViewModelable {
         IGroup Group { get; }
        
         IEditableComponent<double> Gain { get; }

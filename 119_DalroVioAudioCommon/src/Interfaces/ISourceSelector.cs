@@ -8,7 +8,7 @@ namespace DalroVio.Audio.Common.Interfaces
     /// <summary>
     /// Role of entities prefixing audio processing object in order to select an audio stream
     /// </summary>
-    public interface ISourceSelector : IBlock
+    public interface ISourceSelector : IBlock, System.ComponentModel.INotifyPropertyChanged
     {
         /// <summary>
         /// Get the source activity status.

@@ -26,7 +26,14 @@ namespace DalroVio.Audio.Common.Interfaces
         Hot = High,
 
         // 050's Verso entity's name for the lowest level.
-        Cool = Low
+        Cool = Low,
+
+        // 105's system list's names for the lowest and the high level (with Warning for the middle one).
+        None = Low,
+        Error = High,
+
+        // 016's non-DSP amplifiers' name for the middle (protection) level.
+        Medium = Med
     }
 
 }

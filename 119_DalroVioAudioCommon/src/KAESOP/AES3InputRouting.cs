@@ -23,6 +23,11 @@ namespace DalroVio.Audio.Common.KAESOP
         // The AES3 channel routings 021's alarms converter names (values not given by the sources, R1).
         Chan1ToChan1 = 3,
         Chan2ToChan2,
-        Chan12ToChan3
+        Chan12ToChan3,
+
+        // The AES3 inputs 040's alarms converter names (values not given by the sources, R1).
+        DPlus,
+        DMin,
+        DWeight
     }
 }

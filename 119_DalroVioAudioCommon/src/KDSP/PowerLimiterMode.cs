@@ -15,6 +15,8 @@ namespace DalroVio.Audio.Common.KDSP
         [Description("TruePower™")]
         TruePower = 1,
         [Description("Power vs I @ 8Ohm")]
-        PowerVsCurrentAt8Ohm = 2
+        PowerVsCurrentAt8Ohm = 2,
+        // 157's grey-box helper: the RMS limiter mode (value not given by the sources, R1).
+        RMS
     }
 }

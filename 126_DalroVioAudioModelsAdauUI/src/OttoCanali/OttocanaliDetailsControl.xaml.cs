@@ -53,6 +53,28 @@ namespace DalroVio.Audio.Models.Adau.UI.OttoCanali {
 		/// The command stays disabled until the named input-EQ tab exists, so it cannot run before
 		/// InitializeComponent has built the tree.
 		/// </summary>
+		/// <summary>
+		/// The "network" and "presets" buttons open their settings as an overlay over this panel, as the
+		/// GPIO links do.
+		/// </summary>
+		private static Style GetSubPageOverlayStyle(object page) {
+			switch (page as string) {
+				case "network": return DalroVio.Audio.Models.Adau.UI.Resources.OverlayStyles.STYLE_NetworkOverlay as Style;
+				case "presets": return DalroVio.Audio.Models.Adau.UI.Resources.OverlayStyles.STYLE_PresetsOverlay as Style;
+				default: return null;
+			}
+		}
+
+		private static void OnCanNavigateToSubPage(object obj, CanExecuteRoutedEventArgs e) {
+			e.CanExecute = obj is OttocanaliDetailsControl && GetSubPageOverlayStyle(e.Parameter) != null;
+		}
+
+		private static void OnNavigateToSubPageExecuted(object obj, ExecutedRoutedEventArgs e) {
+			var di = (OttocanaliDetailsControl)obj;
+			DalroVio.Controls.Decorators.Overlay.SetAdornerStyle(di, GetSubPageOverlayStyle(e.Parameter));
+			DalroVio.Controls.Decorators.Overlay.ShowOverlay.Execute(null, di);
+		}
+
 		private static void OnCanShowInputEq(object obj, CanExecuteRoutedEventArgs e) {
 			var di = obj as OttocanaliDetailsControl;
 			e.CanExecute = di != null && di.inputEqualizerTab != null;
@@ -125,6 +147,7 @@ namespace DalroVio.Audio.Models.Adau.UI.OttoCanali {
 			
 			CommandBindings.Add(new CommandBinding(ShowInputEq, OnShowInputEqExecuted, OnCanShowInputEq));
 			CommandBindings.Add(new CommandBinding(ShowOutputEq, OnShowOutputEqExecuted, OnCanShowOutputEq));
+			CommandBindings.Add(new CommandBinding(DalroVio.Audio.Controls.Commands.NavigateToSubPage, OnNavigateToSubPageExecuted, OnCanNavigateToSubPage));
 
 			// Both collections are created here, before any data context arrives, so the handlers
 			// below never meet a null list.

@@ -15,5 +15,16 @@ namespace DalroVio.Extensions
             LogManager.WriteWarning(logMessage);
             return logMessage;
         }
+
+        /// <summary>
+        /// Writes the exception to the log with the given message type and returns the text written
+        /// (022's HTTP slicer logs a frame it cannot read as an error this way).
+        /// </summary>
+        public static string Log(this Exception exception, LogMessageType type, string message = null)
+        {
+            var logMessage = exception.GetLogMessage(message);
+            LogManager.Write(type, logMessage);
+            return logMessage;
+        }
     }
 }

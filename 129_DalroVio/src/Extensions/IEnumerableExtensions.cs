@@ -152,6 +152,12 @@ public static class IEnumerableExtensions
 	public static bool CountLesserThan<T>(this IEnumerable<T> current, int count, Func<T, bool> predicate = null) =>
 		!current.CountGreaterThan(count - 1, predicate);
 
+	/// <summary>
+	/// True when at least <paramref name="count"/> items (matching <paramref name="predicate"/>, if given) are present.
+	/// </summary>
+	public static bool CountGreaterOrEqualThan<T>(this IEnumerable<T> current, int count, Func<T, bool> predicate = null) =>
+		current.CountGreaterThan(count - 1, predicate);
+
 	public static bool AllTheSame<T>(this IEnumerable<T> current) {
 		using var enumerator = current.GetEnumerator();
 

@@ -18,4 +18,12 @@ public static class IObservableCollectionExtensions
 	public static ReadOnlyObservableCollection<T> AsReadOnlyObservable<T>(this ObservableCollection<T> collection) {
 		return new ReadOnlyObservableCollection<T>(collection);
 	}
+
+	/// <summary>
+	/// Wraps a list that announces its changes (the observable collections here are lists), so the
+	/// wrapper tracks later changes to it.
+	/// </summary>
+	public static SimpleReadOnlyObservableCollection<T> AsReadOnlyObservable<T>(this IObservableCollection<T> collection) {
+		return new SimpleReadOnlyObservableCollection<T>((IObservableList<T>)collection);
+	}
 }

@@ -10,6 +10,8 @@ namespace DalroVio.Interfaces
     {
         event EventHandler<ValueChangedEventArgs<Guid>> ProjectIdChanged;
 
+        event EventHandler<ValueChangedEventArgs<Guid>> ProjectVersionIdChanged;
+
         string ProjectName { get; }
 
         Guid ProjectId { get; }

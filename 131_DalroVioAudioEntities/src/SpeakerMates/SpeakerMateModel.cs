@@ -13,5 +13,8 @@ namespace DalroVio.Audio.Entities.SpeakerMates
     public string Name => "SpeakerMate";
 
     public string FirmwareModelIdentifier => UNIQUE_ID;
+
+    // The public feed, laid out as 016's: folder and file named after the firmware id.
+    public string FirmwareUpdateFeedUrl => string.Format("{0}/{1}/{1}.xml", "https://www.vendor.example/0/fwUpdate", FirmwareModelIdentifier);
   }
 }

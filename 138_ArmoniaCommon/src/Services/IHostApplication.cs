@@ -17,6 +17,11 @@ namespace Armonia.Common.Services
         string AutoSavesDirectory { get; }
 
         /// <summary>
+        /// Gets the folder of the documents shared by all users (the application info's)
+        /// </summary>
+        string CommonDocsDirectory => Caliburn.Micro.IoC.Get<DalroVio.Interfaces.IApplicationInfo>().CommonDocsDirectory;
+
+        /// <summary>
         /// Gets or sets how many auto-save files are kept
         /// </summary>
         int AutoSavesMaxFiles { get; set; }

@@ -100,6 +100,27 @@ namespace DalroVio.Controls.Designer
             linkedItem.Height = ActualHeight;
         }
 
+        /// <summary>
+        /// Releases the linked item from this control, whose data context left the control that lays it out (an array
+        /// group): unless it keeps its place, the item moves just outside that control's area, beside a vertical stack
+        /// and below a horizontal one.
+        /// </summary>
+        /// <param name="keepPosition">Leave the linked item where it stands</param>
+        /// <param name="groupWidth">Width of the control that laid the item out</param>
+        /// <param name="groupHeight">Height of the control that laid the item out</param>
+        /// <param name="orientation">Stacking direction of that control</param>
+        public void Unlink(bool keepPosition, double groupWidth, double groupHeight, Orientation orientation)
+        {
+            if (keepPosition || !TryGetLinkedItem(out var linkedItem))
+                return;
+            var left = Canvas.GetLeft(linkedItem);
+            var top = Canvas.GetTop(linkedItem);
+            if (orientation == Orientation.Vertical)
+                Canvas.SetLeft(linkedItem, (double.IsNaN(left) ? 0 : left) + groupWidth);
+            else
+                Canvas.SetTop(linkedItem, (double.IsNaN(top) ? 0 : top) + groupHeight);
+        }
+
         private static T findParent<T>(DependencyObject child) where T : DependencyObject
         {
             var parent = VisualTreeHelper.GetParent(child);

@@ -10,7 +10,7 @@ namespace DalroVio.Audio.Models.Adau.Base
     /// preset's DSP program holds it, its lock state from the module's locking data and whether its
     /// controls stay unlocked while the module is locked.
     /// </summary>
-    public abstract class AdauBasedEqualizer : Equalizer, ISimpleLockableComponentContainer
+    public abstract class AdauBasedEqualizer : Equalizer, ISimpleLockableComponentContainer, IProvideStateDetails
     {
         private bool m_Exist = true;
         private LockingType m_Locking;

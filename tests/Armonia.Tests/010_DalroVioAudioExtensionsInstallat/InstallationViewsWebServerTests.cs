@@ -31,6 +31,7 @@ namespace Armonia.Tests.InstallationViews
         {
 #pragma warning disable 67
             public event EventHandler<ValueChangedEventArgs<Guid>> ProjectIdChanged;
+            public event EventHandler<ValueChangedEventArgs<Guid>> ProjectVersionIdChanged { add { } remove { } }
 #pragma warning restore 67
             public string ProjectName => "Museum";
             public Guid ProjectId { get; init; } = Guid.NewGuid();

@@ -42,6 +42,7 @@ namespace Armonia.Tests.PhysicalControls
         private sealed class Project : IProvideProjectInfos
         {
             public event EventHandler<ValueChangedEventArgs<Guid>> ProjectIdChanged { add { } remove { } }
+            public event EventHandler<ValueChangedEventArgs<Guid>> ProjectVersionIdChanged { add { } remove { } }
             public Guid ProjectId { get; } = Guid.Parse("1a2b3c4d-0000-0000-0000-000000000000");
             public string ProjectName => null; public Guid ProjectVersionId => Guid.Empty; public Guid ProjectFolderId => Guid.Empty;
             public bool IsCloudProject => false; public string ProjectCompany => null; public string ProjectLocation => null;

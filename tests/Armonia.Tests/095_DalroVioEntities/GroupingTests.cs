@@ -22,6 +22,9 @@ public class GroupingTests
     {
         public Group() { Members = new GroupableCollection(this); }
         public GroupableCollection Members { get; }
+#pragma warning disable CS0067 // the test's group never changes a property
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+#pragma warning restore CS0067
         public bool IsRelinking { get; private set; }
         public CanGroupErrors Refuse = CanGroupErrors.None;
         public bool CanGroup(IGroupable groupable, out CanGroupErrors errorType)

@@ -33,6 +33,7 @@ namespace Armonia.Tests.Events
     public class ProjectInfos : IProvideProjectInfos
     {
         public event EventHandler<DalroVio.ComponentModel.ValueChangedEventArgs<Guid>> ProjectIdChanged { add { } remove { } }
+        public event EventHandler<DalroVio.ComponentModel.ValueChangedEventArgs<Guid>> ProjectVersionIdChanged { add { } remove { } }
         public string ProjectName => "Project";
         public Guid ProjectId => Guid.Empty;
         public Guid ProjectVersionId => Guid.Empty;

@@ -66,6 +66,25 @@ namespace Armonia.Tests.IPAL
             Assert.Equal("Amp{1}", Assert.IsType<GetNameOperation>(Assert.Single(ops)).Value);
         }
 
+        // A single-parameter read is answered with the value the request asked for; a set the device refuses
+        // (one result byte) is rejected.
+        [Fact]
+        public void DspParameterReply_GivesTheRequestsParameter_AndARefusedSetIsRejected()
+        {
+            var context = Device();
+            var read = m_handler.Convert(context, new GetChannelDelayCommand()).Single();
+            var value = new byte[8];
+            BitConverter.GetBytes((short)480).CopyTo(value, 0);
+
+            var delay = Assert.IsType<GetChannelDelayOperation>(Assert.Single(Answer(context, read, Reply(0x78, new byte[] { 0x30, 0x34, 0x47 }.Concat(value)))));
+            Assert.Equal((short)480, delay.Value);
+
+            var setAll = m_handler.Convert(context, new SetDSPAllParamsLimiterCommand("7", new LimiterParameters())).Single();
+            // the set reply's result byte: 0 the device's refusal, 1 its acceptance
+            Assert.IsType<ReportReject>(Assert.Single(Answer(context, setAll, Reply(0x78, new byte[] { 0x30, 0x34, 0x6A, 0 }))));
+            Assert.IsType<ReportAccept>(Assert.Single(Answer(context, setAll, Reply(0x78, new byte[] { 0x30, 0x34, 0x6A, 1 }))));
+        }
+
         [Fact]
         public void EqualizerBlockReply_IsPickedByItsTag()
         {

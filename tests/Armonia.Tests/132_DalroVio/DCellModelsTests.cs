@@ -1,7 +1,13 @@
+using System.ComponentModel;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Reflection;
+using Caliburn.Micro;
+using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Components.Details;
+using DalroVio.Collections.Threading;
+using DalroVio.CurvesOperations.Interfaces;
+using DalroVio.MVVM.Windows.Collections;
 using DalroVio.Audio.Models.Adau.Base;
 using DalroVio.Audio.Models.Adau.DCell;
 using DalroVio.Audio.Models.Components.Descriptors;
@@ -34,6 +40,28 @@ namespace Armonia.Tests.ModelsAdauDCell
             public Files() : base(null) { }
         }
 
+        // The host's custom-curve library, which every equalizer's response generator asks for.
+        [Export(typeof(IProvideCustomCurves))]
+        public class Curves : IProvideCustomCurves
+        {
+            public event PropertyChangedEventHandler PropertyChanged;
+            public ReadOnlyCaliburnBindableCollection<ICustomCurve> CustomCurves { get; } = new(new BindableCollection<ICustomCurve>());
+            public ReadOnlyCaliburnBindableCollection<ICustomCurve> SelectedCustomCurves => CustomCurves;
+            public ICustomCurve SelectedCustomCurve => null;
+            public ThreadSafeObservableDictionary<string, IBaseCurve> LastEqCurves { get; } = new();
+            public string LastSelectedEqId { get; set; }
+            public bool IsEqInteractionEnabled { get; set; }
+            public string EqInteractionDisabledReason { get; set; }
+            public void AddCustomCurve(ICustomCurve curve) { }
+            public void RemoveCustomCurve(ICustomCurve curve) { }
+            public void RemoveCustomCurve(IEnumerable<ICustomCurve> curves) { }
+            public void SelectCustomCurve(ICustomCurve curve) { }
+            public void SelectCustomCurveRange(IEnumerable<ICustomCurve> curves) { }
+            public void DeselectCustomCurve(ICustomCurve curve) { }
+            public void DeselectCustomCurveRange(IEnumerable<ICustomCurve> curves) { }
+            public void DeselectAllCustomCurves() { }
+        }
+
         private sealed class Host : IEntityModelPluginHost
         {
             public ILogWriterManager LogManager { get; } = new LogWriterManager();
@@ -51,7 +79,7 @@ namespace Armonia.Tests.ModelsAdauDCell
             File.WriteAllBytes(Path.Combine(root, "DCell", "DCell504_1IN_3OUT.preset"), new byte[] { 3 });
             File.WriteAllBytes(Path.Combine(root, "DCell", "DCell504_1IN_2OUT.preset"), new byte[] { 2 });
             PresetDirs.Paths = new[] { root };
-            new PIoCServiceProvider(new[] { new TypeCatalog(typeof(PresetDirs), typeof(Files)) });
+            new PIoCServiceProvider(new[] { new TypeCatalog(typeof(PresetDirs), typeof(Files), typeof(Curves)) });
         }
 
         public void Dispose() => ProviderField.SetValue(null, m_previousProvider);
@@ -60,7 +88,6 @@ namespace Armonia.Tests.ModelsAdauDCell
         // activation hands the host's model manager the two D-Cell 504 models, each with the default presets of
         // its own layout (IS: 1 in / 3 out, IS 2CH: 1 in / 2 out), each creating the D-Cell entity of the D-Cell
         // family, whose preset slots are the list file and the EEPROM. The 504 limits come before the Adau ones.
-        // (Creating the entity itself loads a WPF type here, 119's mute wrapper, so it is not run.)
         [Fact]
         public void Plugin_OffersBothModels_WithTheirPresetsFamilyAndLimits()
         {
@@ -86,6 +113,7 @@ namespace Armonia.Tests.ModelsAdauDCell
             foreach (var model in models.Values)
             {
                 Assert.Equal(typeof(DCellEntity), model.GetCreateEntityType());
+                Assert.Same(model, Assert.IsType<DCellEntity>(model.CreateEntity(null)).Model);
                 Assert.True(typeof(AdauBased).IsAssignableFrom(model.GetCreateEntityType()));
 
                 var family = Assert.IsType<DCellModelFamily>(model.DeviceFamily);

@@ -21,6 +21,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using DalroVio.Audio.Windows;
 
 namespace Armonia.UI.ViewModels.Menu.Universo
 {

@@ -21,6 +21,8 @@ using DalroVio.WebSDK.CloudProjects.Models.Responses;
 using DalroVio.Audio.Entities.Universo;
 using DalroVio.Globalization.Extensions;
 using DalroVio.Audio.Common.Localization;
+using DalroVio.Audio.Windows;
+using ILoggedUserProvider = DalroVio.Controls.Interfaces.ILoggedUserProvider;
 
 namespace Armonia.UI.ViewModels.Menu.Universo
 {

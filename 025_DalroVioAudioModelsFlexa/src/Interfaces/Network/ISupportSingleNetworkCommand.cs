@@ -1,5 +1,3 @@
-using DalroVio.Entities.Firmware;
-
 namespace DalroVio.Audio.Models.Flexa.Interfaces.Network
 {
     /// <summary>
@@ -8,6 +6,6 @@ namespace DalroVio.Audio.Models.Flexa.Interfaces.Network
     /// </summary>
     public interface ISupportSingleNetworkCommand
     {
-        bool SupportsSingleNetworkCommand(FirmwareVersion firmwareVersion);
+        bool SupportsSingleNetworkCommand(string firmwareVersion);
     }
 }

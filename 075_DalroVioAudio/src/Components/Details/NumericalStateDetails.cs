@@ -31,6 +31,29 @@ namespace DalroVio.Audio.Components.Details
 			: this(null, defaultValue, minimum, maximum, decimalDigits, unitMeasure) { }
 
 		/// <summary>
+		/// Form with named arguments that also gives the warning thresholds (016's temperatures and mains): a bound
+		/// left out is open, and the default value is brought into [minimum, maximum].
+		/// </summary>
+		public NumericalStateDetails(NumericalStateDescriptor descriptor = null, double defaultValue = 0, double minimum = double.MinValue, double maximum = double.MaxValue,
+			double minimumWarning = double.MinValue, double maximumWarning = double.MaxValue, int? decimalDigits = null, UnitMeasure unitMeasure = null)
+			: this(descriptor, Math.Clamp(defaultValue, minimum, maximum), new RangedValueCoercer<double>(minimum, maximum), unitMeasure)
+		{
+			MinimumWarning = minimumWarning;
+			MaximumWarning = maximumWarning;
+			DecimalDigits = decimalDigits;
+		}
+
+		/// <summary>
+		/// Lower warning threshold the details give (open when left out).
+		/// </summary>
+		public double MinimumWarning { get; } = double.MinValue;
+
+		/// <summary>
+		/// Upper warning threshold the details give (open when left out).
+		/// </summary>
+		public double MaximumWarning { get; } = double.MaxValue;
+
+		/// <summary>
 		/// Decimal digits the value is shown with, when the details give them.
 		/// </summary>
 		public int? DecimalDigits { get; }

@@ -1,6 +1,5 @@
 using System.Linq;
 using DalroVio.Audio.Extensions.HealthPlus.Localization;
-using DalroVio.Collections.Extensions;
 using DalroVio.Globalization.Extensions;
 using DalroVio.MVVM.Windows;
 using DalroVio.MVVM.Windows.Extensions;

@@ -2,7 +2,6 @@ using System.Linq;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Extensions.HealthPlus.Localization;
 using DalroVio.BaseImplementations;
-using DalroVio.Collections.Extensions;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Globalization.Extensions;
 using DalroVio.Graphics.Media;

@@ -93,7 +93,7 @@ public class ImpedanceComparerController : DisposablePropertyChangedBase, IDetai
         var path = selectedPath.Paths.FirstOrDefault();
         if (string.IsNullOrEmpty(path)) return;
 
-        // The memory streams stay open until AldaliaUpdate has written the entries, and the finally
+        // The memory streams stay open until CommitUpdate has written the entries, and the finally
         // block disposes them.
         var streams = new List<Stream>();
         try
@@ -128,7 +128,7 @@ public class ImpedanceComparerController : DisposablePropertyChangedBase, IDetai
                     file.Add(new StreamEntry(trueName, memoryStream), trueName);
                 }
             }
-            file.AldaliaUpdate();
+            file.CommitUpdate();
         }
         catch (Exception ex)
         {
@@ -141,7 +141,8 @@ public class ImpedanceComparerController : DisposablePropertyChangedBase, IDetai
                 AudioCommonTextKeys.Error.GetString(),
                 MessageBoxButton.OK,
                 MessageBoxImage.Error,
-                MessageBoxResult.OK);
+                MessageBoxResult.OK,
+                callback: null);
         }
         finally
         {

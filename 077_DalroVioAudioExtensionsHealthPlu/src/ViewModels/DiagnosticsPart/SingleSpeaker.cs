@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using DalroVio.Audio.Windows.Speakers;
-using DalroVio.Audio.Windows.Speakers.ThermalEffect;
 using DalroVio.BaseImplementations;
 using DalroVio.Collections;
 using DalroVio.Collections.ObjectModel;
@@ -96,7 +95,7 @@ namespace DalroVio.Audio.Extensions.HealthPlus.ViewModels.DiagnosticsPart
 
 			// The lock is held across the whole lookup, add and remove pass, so concurrent
 			// rebuilds from several change events cannot both add a wrapper for the same member.
-			using var speakerablesToken = ((ThreadSafeList<SingleSpeakerable>)m_speakerables).Lock.CreateUpgradeableReadToken();
+			using var speakerablesToken = ((IThreadSafeList<SingleSpeakerable>)m_speakerables).Lock.CreateUpgradeableReadToken();
 
 			speakerablesToken.Acquire();
 
@@ -118,7 +117,7 @@ namespace DalroVio.Audio.Extensions.HealthPlus.ViewModels.DiagnosticsPart
 					speakerable = new SingleSpeakerable(Diagnostics, sp);
 					speakerable.PropertyChanged += singleSpeakerable_PropertyChanged;
 
-					using(var amplifiersToken = ((ThreadSafeList<LinkedAmplifierInfo>)m_linkedAmplifiers).Lock.CreateUpgradeableReadToken())
+					using(var amplifiersToken = ((IThreadSafeList<LinkedAmplifierInfo>)m_linkedAmplifiers).Lock.CreateUpgradeableReadToken())
 					{
 						amplifiersToken.Acquire();
 
@@ -146,7 +145,7 @@ namespace DalroVio.Audio.Extensions.HealthPlus.ViewModels.DiagnosticsPart
 			// whose member is no longer on a way is removed.
 			foreach(var singleSpeakerable in m_speakerables.Where(x => !checks.Contains(x)).ToList())
 			{
-				using(var amplifiersToken = ((ThreadSafeList<LinkedAmplifierInfo>)m_linkedAmplifiers).Lock.CreateUpgradeableReadToken())
+				using(var amplifiersToken = ((IThreadSafeList<LinkedAmplifierInfo>)m_linkedAmplifiers).Lock.CreateUpgradeableReadToken())
 				{
 					amplifiersToken.Acquire();
 
@@ -192,7 +191,7 @@ namespace DalroVio.Audio.Extensions.HealthPlus.ViewModels.DiagnosticsPart
 
 			m_speakerables.Clear();
 
-			Speakerables?.DisposeIfPossible();
+			Speakerables?.TryDisposeIfPossible();
 
 			base.DisposeManagedResources();
 		}

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
-using DalroVio.Audio.Entities.Devices;
 using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Extensions.HealthPlus.Helpers;

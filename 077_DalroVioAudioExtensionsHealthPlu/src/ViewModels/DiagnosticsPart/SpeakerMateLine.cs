@@ -66,7 +66,7 @@ namespace DalroVio.Audio.Extensions.HealthPlus.ViewModels.DiagnosticsPart {
             mate.Dispose();
          }
          this.m_mates.Clear();
-         this.Mates.DisposeIfPossible();
+         this.Mates.TryDisposeIfPossible();
          base.DisposeManagedResources();
       }
 

@@ -1,7 +1,6 @@
 using DalroVio.Audio.Entities.SpeakerMates;
 using Armonia.UI.ViewModels.Options;
 using DalroVio.BaseImplementations;
-using DalroVio.Identities;
 using DalroVio.Audio.Extensions.HealthPlus.Models.Config;
 using DalroVio.MVVM.Windows.Extensions;
 using DalroVio.Mathematics;

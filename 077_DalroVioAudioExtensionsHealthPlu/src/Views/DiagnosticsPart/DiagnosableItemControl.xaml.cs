@@ -3,8 +3,6 @@ namespace DalroVio.Audio.Extensions.HealthPlus.Views.DiagnosticsPart
     using System.Windows;
     using System.Windows.Controls;
     using DalroVio.Audio.Extensions.HealthPlus.ViewModels.DiagnosticsPart;
-    using DalroVio.Controls.AttachedProperties.Border;
-    using DalroVio.Controls.IconsProvider;
 
     /// <summary>Interaction logic for DiagnosableItemControl.xaml.</summary>
     public partial class DiagnosableItemControl : UserControl {

@@ -2,7 +2,6 @@ using Armonia.Workspace.Localization;
 using Armonia.Workspace.ViewModels;
 using Armonia.Workspace.ViewModels.RubberBand;
 using Armonia.Workspace.ViewModels.RubberBand.Config;
-using Armonia.Workspace.ViewModels.RubberBand.Send;
 using DalroVio.Controls;
 using DalroVio.Entities;
 using DalroVio.Network;

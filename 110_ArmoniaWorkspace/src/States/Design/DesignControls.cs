@@ -17,6 +17,7 @@ using Armonia.UI.Shell;
 using Armonia.Workspace.ViewModels;
 using Armonia.Workspace.ViewModels.RubberBand;
 using System.Collections.Specialized;
+using ITouchPanelEntity = DalroVio.Audio.Windows.PhysicalEntities.ITouchPanelEntity;
 
 namespace Armonia.Workspace.States.Design
 {

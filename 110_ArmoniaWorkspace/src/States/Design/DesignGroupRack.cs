@@ -2,9 +2,7 @@ using Armonia.Workspace.Localization;
 using Armonia.Workspace.ViewModels;
 using Armonia.Workspace.ViewModels.RubberBand;
 using Armonia.Workspace.ViewModels.RubberBand.Design;
-using Armonia.Workspace.ViewModels.RubberBand.Design.Common;
 using Caliburn.Micro;
-using DalroVio.AudioController;
 using DalroVio.Controls;
 using DalroVio.Controls.Designer;
 using DalroVio.Entities;
@@ -18,6 +16,8 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Controls;
+using Armonia.UI.OfflineObjFinder;
+using DalroVio.Entities.Grouping;
 
 namespace Armonia.Workspace.States.Design
 {

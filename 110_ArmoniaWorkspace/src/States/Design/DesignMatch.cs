@@ -1,10 +1,8 @@
 using Armonia.Workspace.Enums;
 using Armonia.Workspace.Localization;
-using Armonia.Workspace.Plugins;
 using Armonia.Workspace.ViewModels;
 using Armonia.Workspace.Views;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Metadata;
 using DalroVio.Audio.Windows.Interfaces;
 using DalroVio.Collections.LinqOverrides;
 using DalroVio.Controls.Interfaces;
@@ -12,7 +10,6 @@ using DalroVio.Entities;
 using DalroVio.Extensions;
 using DalroVio.Globalization;
 using DalroVio.MVVM.Interfaces;
-using DalroVio.MVVM.Windows.Converters.Localization.ConverterParameters;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -12,13 +12,9 @@ using DalroVio.Audio.Entities;
 using Armonia.Workspace.ViewModels.RubberBand;
 using DalroVio.Entities.Interfaces;
 using DalroVio.Controls.Interfaces;
-using Armonia.Workspace.ViewModels.Design;
-using DalroVio.Entities.Active.Containers;
 using DalroVio.Entities;
-using Armonia.Workspace.ViewModels.Design.Devices;
 using DalroVio.Controls;
 using DalroVio.Windows;
-using DalroVio.Entities.Helpers;
 
 namespace Armonia.Workspace.ViewModels.DragAndDrop
 {

@@ -5,6 +5,7 @@ using DalroVio.Audio.Entities.PhysicalEntities;
 using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Entities.Grouping;
 using DalroVio.Entities.Interfaces;
+using ITouchPanelEntity = DalroVio.Audio.Windows.PhysicalEntities.ITouchPanelEntity;
 
 namespace Armonia.Workspace.Views.Converters
 {

@@ -16,6 +16,7 @@ using DalroVio.Entities.Enums;
 using DalroVio.Entities.Interfaces;
 using ISourceChannel = DalroVio.Audio.Entities.SourceEntities.ISourceChannel;
 using ISourceEntity = DalroVio.Audio.Entities.SourceEntities.ISourceEntity;
+using DalroVio.Audio.Entities.InstallSys;
  
 namespace Armonia.Workspace.Views.Converters
 {
@@ -36,7 +37,7 @@ namespace Armonia.Workspace.Views.Converters
             if (entities == null)
                 return System.Windows.Data.Binding.DoNothing;
 
-            var workspace = values[1] as Workspace.ViewModels.Workspace;
+            var workspace = values[1] as Armonia.Workspace.ViewModels.Workspace;
             if (workspace == null)
                 return System.Windows.Data.Binding.DoNothing;
 
@@ -74,7 +75,7 @@ namespace Armonia.Workspace.Views.Converters
             throw new NotImplementedException();
         }
 
-        private IEnumerable<IEntity> getCurrentValidAmplifiers(IEnumerable<IEntity> entities, Workspace.ViewModels.Workspace workspace, ISourceChannel channel, string filter, bool sharing)
+        private IEnumerable<IEntity> getCurrentValidAmplifiers(IEnumerable<IEntity> entities, Armonia.Workspace.ViewModels.Workspace workspace, ISourceChannel channel, string filter, bool sharing)
         {
             var usedAmplifiersChannel = getUsedAmplifiersChannel(workspace);
             foreach (var entity in entities)
@@ -83,7 +84,7 @@ namespace Armonia.Workspace.Views.Converters
                         yield return entity;
         }
 
-        private Dictionary<Guid, List<Int32>> getUsedAmplifiersChannel(Workspace.ViewModels.Workspace workspace)
+        private Dictionary<Guid, List<Int32>> getUsedAmplifiersChannel(Armonia.Workspace.ViewModels.Workspace workspace)
         {
             // Keyed by channel object, so the same channel yielded twice would make ToDictionary
             // throw.

@@ -6,7 +6,6 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using Armonia.UI.Shell;
 using Armonia.Workspace.Designer;
-using Armonia.Workspace.ViewModels.Entities;
 using Caliburn.Micro;
 using DalroVio.Audio.Entities;
 using DalroVio.Controls.DragDrop;

@@ -9,6 +9,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
+using DalroVio.Windows;
 
 namespace Armonia.Workspace.Views.DragDrop
 {

@@ -129,7 +129,7 @@ public sealed class ChStripTemplateSelector : DataTemplateSelector
             case DalroVio.Audio.Entities.PhysicalEntities.ISelectorEntity _selector:
                 _module = SELECTOR;
                 break;
-            case DalroVio.Audio.Entities.PhysicalEntities.ITouchPanelEntity _touchPanel:
+            case DalroVio.Audio.Windows.PhysicalEntities.ITouchPanelEntity _touchPanel:
                 _module = TOUCHPANEL;
                 break;
             case DalroVio.Audio.Entities.PhysicalEntities.IViewHostStandaloneEntity _viewHost:

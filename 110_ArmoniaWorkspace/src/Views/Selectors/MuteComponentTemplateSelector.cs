@@ -36,7 +36,7 @@ public class MuteComponentTemplateSelector : DataTemplateSelector
 
     public override DataTemplate SelectTemplate(object item, DependencyObject container)
     {
-        DalroVio.Audio.Entities.Wrappers.MuteComponentWrapper _w = item as DalroVio.Audio.Entities.Wrappers.MuteComponentWrapper;
+        DalroVio.Audio.Common.MuteComponentWrapper _w = item as DalroVio.Audio.Common.MuteComponentWrapper;
 
         // Items that are not mute wrappers go to the base selector.
         if (_w == null)

@@ -58,7 +58,7 @@ public class SpeakerTemplateSelector : DataTemplateSelector
         if (_speaker == null)
             return base.SelectTemplate(null, container);
 
-        DalroVio.Entities.Speakers.ISpeakerModel _model = _speaker.Model as DalroVio.Entities.Speakers.ISpeakerModel;
+        DalroVio.Entities.Windows.Speakers.ISpeakerModel _model = _speaker.Model as DalroVio.Entities.Windows.Speakers.ISpeakerModel;
         if (_model == null)
             return base.SelectTemplate(null, container);
 

@@ -14,6 +14,7 @@ namespace Armonia.Workspace.Views.Selectors
     using Armonia.Workspace.ViewModels;
     using Armonia.Workspace.Themes;
     using Armonia.Workspace.Views.Entity;
+    using ITouchPanelEntity = DalroVio.Audio.Windows.PhysicalEntities.ITouchPanelEntity;
 
 
     /// <summary>

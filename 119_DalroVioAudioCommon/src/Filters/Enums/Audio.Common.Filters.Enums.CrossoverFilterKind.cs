@@ -27,9 +27,10 @@ public enum CrossoverFilterKind {
     Input = HighPass,
     Output = LowPass,
 
-    // The layer's two crossovers of 009's KDSP output equalizer (values not given by the sources).
-    General = 2,
-    LowFrequence = 3,
+    // The layer's two crossovers of 009's KDSP output equalizer: the first (General) is the high-pass and the last
+    // (LowFrequence) the low-pass, as 157's grey-box helper fills them; CrossoverFilter's slot is 1 - Kind.
+    General = HighPass,
+    LowFrequence = LowPass,
 
     // The DSP4 layer's two crossovers (094): device index 1 - Kind, XOver1 at device index 0.
     XOver1 = LowPass,

@@ -142,7 +142,12 @@ namespace DalroVio.Audio.Common.Filters.Enums
         SlopeAPositive = ShelfAIsLowShelf,
         SlopeBNegative = ShelfBIsLowShelf,
         Boundary_IIR = Automatic + 1,
-        Boundary_FIR = Automatic + 2
+        Boundary_FIR = Automatic + 2,
+
+        // 157's grey-box helper: the bounded high-pass and low-pass of the input equalizer (values not given by
+        // the sources, R1: numbered on from the last member).
+        HighPass,
+        LowPass
 
     }
 

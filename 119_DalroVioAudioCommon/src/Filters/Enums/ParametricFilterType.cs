@@ -147,6 +147,10 @@ namespace DalroVio.Audio.Common.Filters.Enums
         // the sources) are new.
         PeakingEQ = Peaking,
         Linkwitz1 = CO16 + 1,
-        Linkwitz2
+        Linkwitz2,
+        // 157's grey-box helper: the alternative shelving types of the K-DSP output equalizer (values not given by
+        // the sources, R1).
+        HighShelfAlternative,
+        LowShelfAlternative
     }
 }

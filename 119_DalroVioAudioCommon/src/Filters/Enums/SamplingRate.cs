@@ -27,7 +27,10 @@ namespace DalroVio.Audio.Common.Filters.Enums
 
         // The names the DSP4 custom FIR settings (049) give to existing values.
         FS44_1 = Hz_44100,
-        Hz96K = At96kHz
+        Hz96K = At96kHz,
+
+        // 157's grey-box helper's name for 48 kHz.
+        RATE_48kHz = At48kHz
 
     }
 

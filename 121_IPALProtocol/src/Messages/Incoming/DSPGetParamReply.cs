@@ -6,14 +6,12 @@ namespace IPALProtocol.Messages.Incoming
     public class DSPGetParamReply : DSPIncomingMessage
     {
         public bool GetError { get; private set; }
-        public byte[] Result { get; }
+        public byte[] Result { get; } = new byte[8];
 
 
         public DSPGetParamReply(byte[] buffer, int offset, int count)
             : base(6, buffer, offset, count)
         {
-            GetError = false;
-            Result = new byte[8];
         }
 
         protected override void AppendDSPMessageDetails(StringBuilder sb)

@@ -12,7 +12,6 @@ namespace IPALProtocol.Messages.Incoming
         public DSPSetAllParamsReply(byte[] buffer, int offset, int count)
             : base(6, buffer, offset, count)
         {
-            _gotNack = false;
         }
 
         protected override void AppendDSPMessageDetails(StringBuilder sb)

@@ -10,7 +10,6 @@ namespace IPALProtocol.Messages.Incoming
         public DSPSetParamReply(byte[] buffer, int offset, int count)
             : base(6, buffer, offset, count)
         {
-            GetError = false;
         }
 
         protected override void AppendDSPMessageDetails(StringBuilder sb)

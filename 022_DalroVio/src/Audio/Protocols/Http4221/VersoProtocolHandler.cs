@@ -107,7 +107,7 @@ public class VersoProtocolHandler : HttpProtocolHandler
         var newEth1 = response.Result.Interfaces.FirstOrDefault(x => x.Id == 1);
         // Only interface 1 receives the DNS list; entries that IPAddress.TryParse cannot read are
         // dropped instead of failing the whole reply.
-        if (newEth1 != null) op.Enp1S0 = newEth1.ToNetInterfaceSettings(response.Result.Dns.SelectWhere(IPAddress.TryParse).ToList());
+        if (newEth1 != null) op.Enp1S0 = newEth1.ToNetInterfaceSettings(response.Result.Dns.SelectWhere<string, IPAddress>(IPAddress.TryParse).ToList());
 
         // NTP
         if (response.Result.Ntp.Any()) op.NTP = string.Join(' ', response.Result.Ntp);
@@ -299,9 +299,9 @@ public class VersoProtocolHandler : HttpProtocolHandler
 
         var interfaces = new List<PutNetworkRequest.NetInterface>();
         if (setCmd.Eth0 != null)
-            interfaces.Add(new(0, (int)setCmd.Eth0.AddressingConfiguration, setCmd.Eth0.Ip?.ToString(), setCmd.Eth0.SubnetMask?.ToString(), setCmd.Eth0.Gateway?.ToString(), setCmd.Eth0.Dns?.Select(x => x.ToString()).ToList()));
+            interfaces.Add(new(0, (int)setCmd.Eth0.AddressingConfiguration, setCmd.Eth0.Ip?.ToString(), setCmd.Eth0.SubnetMask?.ToString(), setCmd.Eth0.Gateway?.ToString(), setCmd.Eth0.Dns == null ? null : setCmd.Eth0.DnsServers.Select(x => x.ToString()).ToList()));
         if (setCmd.Enp1S0 != null)
-            interfaces.Add(new(1, (int)setCmd.Enp1S0.AddressingConfiguration, setCmd.Enp1S0.Ip?.ToString(), setCmd.Enp1S0.SubnetMask?.ToString(), setCmd.Enp1S0.Gateway?.ToString(), setCmd.Enp1S0.Dns?.Select(x => x?.ToString()).ToList()));
+            interfaces.Add(new(1, (int)setCmd.Enp1S0.AddressingConfiguration, setCmd.Enp1S0.Ip?.ToString(), setCmd.Enp1S0.SubnetMask?.ToString(), setCmd.Enp1S0.Gateway?.ToString(), setCmd.Enp1S0.Dns == null ? null : setCmd.Enp1S0.DnsServers.Select(x => x?.ToString()).ToList()));
 
         // An empty interface list and a missing NTP are sent as null, and the serializer settings
         // leave null properties out, so only the parts the command sets appear in the request

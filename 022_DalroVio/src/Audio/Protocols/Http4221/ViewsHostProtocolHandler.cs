@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using DalroVio.Audio.Common.Commands;
 using DalroVio.Audio.Common.Commands.WMT;
 using DalroVio.Audio.Common.Operations;
-using DalroVio.Audio.EventInfo;
 using DalroVio.Audio.Protocols.EasyProtocol;
 using DalroVio.Audio.Protocols.Http4221.Messages;
 using DalroVio.Audio.Protocols.Http4221.Messages.Verso;

@@ -52,7 +52,7 @@ public class WallMountProtocolHandler : ViewsHostProtocolHandler
         if (result == null)
         {
             // Fully qualified because only the WMT operations namespace is imported in this file.
-            yield return new Common.Operations.ReportReject($"Invalid json: {incoming.JsonContent}");
+            yield return new global::DalroVio.Audio.Common.Operations.ReportReject($"Invalid json: {incoming.JsonContent}");
             yield break;
         }
         yield return new GetLogoOperation(result.Result);

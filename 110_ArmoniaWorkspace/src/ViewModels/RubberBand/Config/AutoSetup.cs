@@ -1,7 +1,6 @@
 using Armonia.UI.Shell;
 using Armonia.Workspace.States;
 using Armonia.Workspace.States.Config;
-using Armonia.Workspace.ViewModels.States.Interfaces;
 using Armonia.Workspace.ViewModels.RubberBand.Config.AutoSetupSub;
 using Armonia.Workspace.Views;
 using Caliburn.Micro;

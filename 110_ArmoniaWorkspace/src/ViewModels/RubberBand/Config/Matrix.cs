@@ -1,5 +1,4 @@
 using DalroVio.Entities.Components.Base;
-using DalroVio.Guards.Annotations;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Collections.Threading;
 using DalroVio.MVVM.Windows;
@@ -12,11 +11,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using Caliburn.Micro;
-using Armonia.Workspace.Properties;
 using Armonia.Workspace.States.Config;
-using Armonia.Workspace.ViewModels.RubberBand.Config.Matrixes;
-using DalroVio.Audio.Entities.Entities.MatrixApplicationStrategy;
-using DalroVio.Audio.Entities.Entities.MatrixWeightConversionStrategy;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common;

@@ -22,6 +22,8 @@ using Armonia.Workspace.States;
 using Armonia.Workspace.ViewModels.RubberBand.Config.PresetSub;
 using Armonia.Workspace.Views;
 using DalroVio.Controls.Extensions;
+using ISourceEntity = DalroVio.Audio.Entities.SourceEntities.ISourceEntity;
+using ITouchPanelEntity = DalroVio.Audio.Windows.PhysicalEntities.ITouchPanelEntity;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Config
 {

@@ -6,10 +6,8 @@ using System.Linq;
 using Armonia.Workspace.States;
 using Armonia.Workspace.States.Design;
 using Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls;
-using Armonia.Workspace.ViewModels.RubberBand.GPI;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.PhysicalEntities;
-using DalroVio.Collections.Extensions;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Extensions;
 using DalroVio.Linq;
@@ -21,12 +19,9 @@ using TouchPanel = Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalContro
 using ViewHostStandalone = Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls.ViewHostStandalone;
 using SourceSelector = Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls.SourceSelector;
 using SceneSelector = Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls.SceneSelector;
-using DalroVio.Audio.Auracast;
 using DalroVio.Audio.Entities.GPI;
-using DalroVio.Audio.Entities.Placeholders;
-using DalroVio.Audio.Entities.Sources.Abstracts;
 using Armonia.Workspace.ViewModels.RubberBand.Config;
-using DalroVio.Audio.Entities.Sources;
+using ITouchPanelEntity = DalroVio.Audio.Windows.PhysicalEntities.ITouchPanelEntity;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Design
 {

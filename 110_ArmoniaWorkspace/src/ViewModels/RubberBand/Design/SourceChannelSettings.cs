@@ -6,7 +6,6 @@ using DalroVio.Entities.Interfaces;
 using DalroVio.Events;
 using DalroVio.Events.Interfaces;
 using Armonia.Workspace.States;
-using Armonia.Workspace.States.Common;
 using Armonia.Workspace.States.Design;
 using Armonia.Workspace.ViewModels.RubberBand.Design.SourceChannelSettingsSub;
 

@@ -26,6 +26,7 @@ using DalroVio.Globalization.Extensions;
 using DalroVio.MVVM;
 using DalroVio.MVVM.Windows.Collections;
 using DalroVio.MVVM.Windows.Interfaces;
+using ISourceEntity = DalroVio.Audio.Entities.SourceEntities.ISourceEntity;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Design;
 
@@ -313,7 +314,7 @@ public class SourceSettings : Name
             NotifyOfPropertyChange(() => SelectedSourcesFirst);
         }
     }
-    public ReadOnlyBindableCollection<ISourceEntity> SelectedSources { get; private set; }
+    public DalroVio.MVVM.Windows.Collections.ReadOnlyBindableCollection<ISourceEntity> SelectedSources { get; private set; }
 
     public SourceSettingsPatchingPopupBase CurrentPatchingPopup
     {

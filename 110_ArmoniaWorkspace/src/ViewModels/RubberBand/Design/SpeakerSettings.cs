@@ -6,7 +6,6 @@ using System.Collections.Specialized;
 
 using Armonia.Workspace.States.Design;
 using Armonia.UI;
-using Armonia.UI.Resources;
 
 using DalroVio.Entities.Enums;
 using DalroVio.Audio.Windows.Speakers;

@@ -5,7 +5,6 @@ using Caliburn.Micro;
 using DalroVio.Audio.Common.Enums;
 using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
-using DalroVio.Audio.Common.Equalizers.Types;
 using DalroVio.Extensions;
 using System;
 using System.Linq;

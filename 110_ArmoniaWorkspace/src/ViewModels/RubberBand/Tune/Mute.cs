@@ -1,8 +1,5 @@
-using DalroVio.Audio.Common.Entities;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Models;
-using DalroVio.Audio.Models.Entities.Speakers;
-using DalroVio.Audio.Models.Interfaces;
 using DalroVio.Audio.Windows.InstallSys;
 using Armonia.Workspace.ViewModels.RubberBand;
 using Armonia.Workspace.ViewModels.RubberBand.Common;
@@ -14,14 +11,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using Armonia.Workspace.States;
-using Armonia.Common.Status;
 using DalroVio.Audio.Windows;
 using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Network;
-using Armonia.UI.Services;
 using Armonia.Workspace.States.Show;
-using Armonia.Workspace.ViewModels.RubberBand.Show;
-using Armonia.Common.Message;
 
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Tune

@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Armonia.Workspace.ViewModels.Device.Config;
-using Armonia.Workspace.ViewModels.RubberBand.Config.AutoSetupSub;
 using DalroVio.Controls;
 
 namespace Armonia.Workspace.Views.RubberBand.Config

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Armonia.Workspace.ViewModels.RubberBand.Config;
 using DalroVio.Controls;
-using DalroVio.DataTypes.Entities.Protocols;
 
 namespace Armonia.Workspace.Views.RubberBand.Config
 {

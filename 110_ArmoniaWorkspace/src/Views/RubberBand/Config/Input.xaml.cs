@@ -1,14 +1,9 @@
 using System.Windows;
 using System.Windows.Controls;
 using Armonia.UI.ViewModels;
-using Armonia.Workspace.Controls.Interfaces;
-using Armonia.Workspace.Models.Core;
 using Armonia.Workspace.ViewModels.RubberBand.Config;
-using DalroVio.Audio.Entities.Collections.HDMI;
 using DalroVio.Controls;
-using DalroVio.Controls.Base;
 using DalroVio.Controls.Events;
-using DalroVio.Entities.Collections;
 
 namespace Armonia.Workspace.Views.RubberBand.Config;
 

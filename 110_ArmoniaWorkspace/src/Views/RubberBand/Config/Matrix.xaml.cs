@@ -1,5 +1,3 @@
-using Armonia.Workspace.ViewModels.Device.ConnectionPage;
-using Armonia.Workspace.ViewModels.Device.DevicesConnected;
 using Armonia.Workspace.ViewModels.RubberBand.Config;
 using Caliburn.Micro;
 using DalroVio.Controls;

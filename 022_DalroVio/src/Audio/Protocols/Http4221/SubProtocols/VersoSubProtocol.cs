@@ -113,21 +113,21 @@ namespace DalroVio.Audio.Protocols.Http4221.SubProtocols
             if (set.Eth0 != null)
                 // eth0 -> id = 0
                 interfaces.Add(new PutNetworkRequest.NetInterface(
-                    id: 0,
-                    method: (int)set.Eth0.AddressingConfiguration,
-                    ip: set.Eth0.Ip?.ToString(),
-                    subnetMask: set.Eth0.SubnetMask?.ToString(),
-                    gateway: set.Eth0.Gateway?.ToString(),
-                    dns: set.Eth0.Dns?.Select(x => x.ToString()).ToList()));
+                    Id: 0,
+                    Mode: (int)set.Eth0.AddressingConfiguration,
+                    Ip: set.Eth0.Ip?.ToString(),
+                    Netmask: set.Eth0.SubnetMask?.ToString(),
+                    Gateway: set.Eth0.Gateway?.ToString(),
+                    Dns: set.Eth0.Dns == null ? null : set.Eth0.DnsServers.Select(x => x.ToString()).ToList()));
             if (set.Enp1S0 != null)
                 // enp1s0 -> id = 1
                 interfaces.Add(new PutNetworkRequest.NetInterface(
-                    id: 1,
-                    method: (int)set.Enp1S0.AddressingConfiguration,
-                    ip: set.Enp1S0.Ip?.ToString(),
-                    subnetMask: set.Enp1S0.SubnetMask?.ToString(),
-                    gateway: set.Enp1S0.Gateway?.ToString(),
-                    dns: set.Enp1S0.Dns?.Select(x => x?.ToString()).ToList()));
+                    Id: 1,
+                    Mode: (int)set.Enp1S0.AddressingConfiguration,
+                    Ip: set.Enp1S0.Ip?.ToString(),
+                    Netmask: set.Enp1S0.SubnetMask?.ToString(),
+                    Gateway: set.Enp1S0.Gateway?.ToString(),
+                    Dns: set.Enp1S0.Dns == null ? null : set.Enp1S0.DnsServers.Select(x => x?.ToString()).ToList()));
 
             // An empty list becomes null so the field is omitted rather than sent as []. For
             // example, with only NTP set the body holds just the ntp field.

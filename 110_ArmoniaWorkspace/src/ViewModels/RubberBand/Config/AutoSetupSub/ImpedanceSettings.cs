@@ -3,7 +3,6 @@ using Armonia.Workspace.Localization;
 using Armonia.Workspace.States.Config;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Extensions;
-using DalroVio.Generators;
 using DalroVio.Versioning;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Config.AutoSetupSub

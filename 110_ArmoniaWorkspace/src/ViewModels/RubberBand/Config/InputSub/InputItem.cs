@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using DalroVio.Experimental.Entities;
 using System;
 using System.ComponentModel;
 using DalroVio.BaseImplementations;
@@ -8,7 +7,6 @@ using DalroVio.Entities;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Extensions;
 using DalroVio.Globalization;
-using Armonia.Common.Entities.HardwareConfigurator.RouterSub;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Extensions;
 using DalroVio.Audio.Common.Interfaces;

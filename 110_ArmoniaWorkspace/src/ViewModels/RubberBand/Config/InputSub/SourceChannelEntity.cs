@@ -5,7 +5,6 @@ using System.Linq;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Graphics;
 using DalroVio.Generic;
-using DalroVio.Images.Managers;
 using System.Windows;
 using DalroVio.Events;
 using DalroVio.Network;

@@ -1,6 +1,5 @@
 using Armonia.Workspace.ViewModels.RubberBand.Config;
 using Armonia.Workspace.ViewModels.RubberBand.Config.InputSub;
-using Armonia.Workspace.ViewModels.RubberBand.Config.OutputSub;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Entities;

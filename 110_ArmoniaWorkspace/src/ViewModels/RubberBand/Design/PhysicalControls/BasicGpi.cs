@@ -1,5 +1,4 @@
 using DalroVio.Audio.Entities.PhysicalEntities;
-using DalroVio.Audio.Resources;
 using Armonia.Workspace.States;
 using DalroVio.Globalization;
 

@@ -4,7 +4,6 @@ using Armonia.Workspace.ViewModels.RubberBand.Design.SourceSettingsPatchingPopup
 using Caliburn.Micro;
 using DalroVio.Audio.Controls.ViewModels;
 using DalroVio.Audio.Entities.PhysicalEntities;
-using DalroVio.Audio.Resources;
 using DalroVio.Entities.Enums;
 using DalroVio.Globalization;
 using DalroVio.MVVM.Windows.Interfaces;

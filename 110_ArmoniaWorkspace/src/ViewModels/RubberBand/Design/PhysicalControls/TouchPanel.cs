@@ -16,7 +16,7 @@ using Armonia.Workspace.ViewModels.RubberBand.Config;
 using Armonia.Workspace.States;
 using Armonia.Workspace.States.Design;
 using Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls.Popups;
-using DalroVio.Audio.Controls.ViewModels.PhysicalControls;
+using ITouchPanelEntity = DalroVio.Audio.Windows.PhysicalEntities.ITouchPanelEntity;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls
 {

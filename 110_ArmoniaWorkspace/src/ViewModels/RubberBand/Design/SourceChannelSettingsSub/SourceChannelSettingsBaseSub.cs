@@ -5,7 +5,6 @@ using DalroVio.Events;
 using DalroVio.Events.Interfaces;
 using Armonia.Workspace.States;
 using Armonia.Workspace.States.Design;
-using Armonia.Workspace.States.ToolBox;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Design.SourceChannelSettingsSub
 {

@@ -7,6 +7,7 @@ using Caliburn.Micro;
 using DalroVio.MVVM;
 using DalroVio.Entities.Interfaces;
 using System.Diagnostics.CodeAnalysis;
+using DalroVio.MVVM.Windows.Interfaces;
 namespace Armonia.Workspace.ViewModels.RubberBand.Design.SourceChannelSettingsSub
 {
     /// <summary>

@@ -4,7 +4,7 @@ using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Entities;
 using DalroVio.Entities.Interfaces;
 using DalroVio.Extensions;
-using DalroVio.MVVM.Collections;
+using DalroVio.MVVM.Windows.Collections;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -265,7 +265,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Design.SourceChannelSettingsSu
 
         private Dictionary<Guid, List<int>> getUsedAmplifiersChannel()
         {
-            var allSources = this.CurrentWorkspace.AllEntities.OfType<ISourceEntity>().ToList();
+            var allSources = this.CurrentWorkspace.GetAllEntities().OfType<ISourceEntity>().ToList();
             // Keyed by channel. Only the keys are read below.
             var channels = allSources.SelectMany(source => source.Channels).Where(channel => channel.AssociatedAmplifiersId.Count > 0).ToDictionary(k => k, v => v.AssociatedAmplifiersId);
             var availableChannels = new Dictionary<Guid, List<int>>();
@@ -376,7 +376,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Design.SourceChannelSettingsSu
 
         private List<ISourceChannel> getAllChannelConnectedToAmplifiers()
         {
-            var allSources = this.CurrentWorkspace.AllEntities.OfType<ISourceEntity>();
+            var allSources = this.CurrentWorkspace.GetAllEntities().OfType<ISourceEntity>();
             var allChannel = allSources.SelectMany(source => source.Channels).Where(channel => channel.AssociatedAmplifiersId.Count > 0);
             return allChannel.ToList();
         }

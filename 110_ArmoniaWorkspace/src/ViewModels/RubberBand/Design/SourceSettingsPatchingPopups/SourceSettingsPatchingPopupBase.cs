@@ -11,7 +11,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Design.SourceSettingsPatchingP
 	{
 		private ISourceEntity m_selectedSource;
 		private string m_searchFilter;
-		private ReadOnlyBindableCollection<ISourceChannel> m_selectedSourceChannels;
+		private DalroVio.MVVM.Windows.Collections.ReadOnlyBindableCollection<ISourceChannel> m_selectedSourceChannels;
 		private bool m_hideSourceChannelsIfMono;
 
 		/// <summary>
@@ -37,7 +37,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Design.SourceSettingsPatchingP
 		/// <summary>
 		/// Gets or sets the channels of the selected source
 		/// </summary>
-		public ReadOnlyBindableCollection<ISourceChannel> SelectedSourceChannels
+		public DalroVio.MVVM.Windows.Collections.ReadOnlyBindableCollection<ISourceChannel> SelectedSourceChannels
 		{
 			get => m_selectedSourceChannels;
 			set

@@ -424,6 +424,15 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Design.SourceSettingsPatchingP
             }
         }
 
+        /// <summary>
+        /// A device's own change (its name or whether it is online) re-raises the device list, so
+        /// its bindings, and the online/offline ordering converter on them, read it again.
+        /// </summary>
+        private void Value_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            NotifyOfPropertyChange(() => DanteDevices);
+        }
+
         private void deviceOnNumberOfTxChannelsChangedOnUpdate(object sender, UpdatedEventArgs<Int32> eventArgs)
         {
             updateDanteDeviceTxChannelsList();

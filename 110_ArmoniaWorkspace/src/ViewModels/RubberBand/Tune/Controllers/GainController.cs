@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Timers;
 using Armonia.UI;
-using Armonia.UI.Services.Interfaces;
-using Armonia.UI.ViewModels.AudioUtility.Settings;
 using Armonia.Workspace.States;
 using Armonia.Workspace.States.Tune;
 using Armonia.Workspace.ViewModels.RubberBand.Common;

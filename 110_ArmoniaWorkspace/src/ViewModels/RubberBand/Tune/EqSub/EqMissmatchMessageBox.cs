@@ -9,6 +9,8 @@ using DalroVio.MVVM.Windows;
 using System.Collections.Generic;
 using System.Linq;
 using System;
+using IAudioPluginHost = DalroVio.Audio.Windows.IAudioPluginHost;
+using IProvideMainInputEqualizer = DalroVio.Audio.Common.Interfaces.IProvideMainInputEqualizer;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Tune.EqSub
 {
@@ -62,7 +64,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Tune.EqSub
 
     private static string getEntityName(string value)
     {
-      var entity = IoC.Get<IAudioPluginHost>().AudioSystem.Entities.FirstOrDefault(x => x.UniqueId.Equals(value));
+      var entity = IoC.Get<IAudioPluginHost>().AudioSystem.Entities.FirstOrDefault(x => x is IProvideUniqueId unique && unique.UniqueId.Equals(value));
       if (entity != null)
         return entity.Name;
 

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using Armonia.Workspace.Controls;
-using Armonia.Workspace.Models.Core;
 
 namespace Armonia.Workspace.Views.RubberBand.Config.InputSub;
 

@@ -1,14 +1,9 @@
 using System.Windows;
 using System.Windows.Controls;
-using Armonia.Common.Entities;
 using Armonia.Workspace.ViewModels.RubberBand.Config.InputSub;
-using Armonia.Workspace.ViewModels.System.Infobar;
 using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.CoreObjects;
-using DalroVio.Audio.Entities.HouredGains;
 using DalroVio.Windows;
-using DalroVio.Entities.Collections.Equalizers;
 using System.Windows.Input;
 using DalroVio.Controls.AttachedProperties.Generic;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.BaseImplementations;
-using DalroVio.Generators;
 using DalroVio.Graphics.PointGenerators;
 using DalroVio.Graphics.Windows.Extensions;
 

@@ -1,7 +1,7 @@
 using DalroVio.Audio.Common.PhysicalEntities;
 using DalroVio.Audio.Common.Zones;
 using DalroVio.Collections.Threading;
-using DalroVio.MVVM.Collections;
+using DalroVio.MVVM.Windows.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;

@@ -22,6 +22,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using DalroVio.Entities;
+using ITouchPanelEntity = DalroVio.Audio.Windows.PhysicalEntities.ITouchPanelEntity;
+using TouchPanelLogo = DalroVio.Audio.Common.PhysicalEntities.TouchPanelLogo;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls.Popups
 {
@@ -217,7 +219,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls.Popups
             }
         }
 
-        public ReadOnlyBindableCollection<TouchPanelLogo> SelectedLogos { get; }
+        public DalroVio.MVVM.Windows.Collections.ReadOnlyBindableCollection<TouchPanelLogo> SelectedLogos { get; }
 
         public bool IsShowConfirmLoadLogo
         {

@@ -1,6 +1,5 @@
 using Armonia.Workspace.ViewModels.Wrappers;
 using Armonia.Workspace.Views.RubberBand.Design.SourceSettingsPatchingPopups.Themes;
-using DalroVio.Audio.Controls.ViewModels.ChannelMuteControllers;
 using DalroVio.Audio.Entities.SourceEntities;
 using DalroVio.Audio.Windows.Rooms;
 using DalroVio.Entities;

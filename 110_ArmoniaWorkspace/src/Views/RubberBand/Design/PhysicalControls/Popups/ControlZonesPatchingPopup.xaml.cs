@@ -1,8 +1,4 @@
 using DalroVio.Controls;
-using Armonia.UI.ViewModels.Shared.Controls;
-using Armonia.UI.ViewModels.Workspace.Design.PhysicalControls;
-using Armonia.Workspace.Common.RubberBand.Design.Controls;
-using Armonia.Workspace.Common.RubberBand.Design.PhysicalControls;
 using System.Windows.Controls;
 
 namespace Armonia.Workspace.Views.RubberBand.Design.PhysicalControls.Popups

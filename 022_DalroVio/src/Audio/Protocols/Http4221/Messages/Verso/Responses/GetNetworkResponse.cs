@@ -32,7 +32,7 @@ public record GetNetworkResponse(
                 IPAddress.TryParse(Netmask, out var netmask) ? netmask : null,
                 Gateway == string.Empty ? IPAddress.Any : IPAddress.TryParse(Gateway, out var gateway) ? gateway : null,
                 dns?.FirstOrDefault()
-            );
+            ) { DnsServers = dns };
         }
     }
 }
