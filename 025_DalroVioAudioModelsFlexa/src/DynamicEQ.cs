@@ -25,7 +25,7 @@ namespace DalroVio.Audio.Models.Flexa
 {
     public class DynamicEQ : BiquadEqualizer, ISupportLockProcessArea
     {
-        private static readonly Dictionary<Enum, IStateDetails> m_stateDetailsRegister;
+        private static readonly Dictionary<Enum, IStateDetails> m_stateDetailsRegister = new Dictionary<Enum, IStateDetails>();
 
         public LockerComponent<string> LockingComponent { get; private set; }
 

@@ -152,6 +152,25 @@ namespace DalroVio.Audio.Models.Flexa
         public FlexaWrapper AmplifierBlock => m_amplifierBlock;
 
         /// <summary>
+        /// The entity's blocks (the amplifier block and every block below it, depth first) that match the predicate.
+        /// </summary>
+        public IEnumerable<IBlock> FindBlocks(Func<IBlock, bool> predicate)
+        {
+            return findBlocks(GetChildren(), predicate);
+        }
+
+        private static IEnumerable<IBlock> findBlocks(IEnumerable<IComponentContainer> containers, Func<IBlock, bool> predicate)
+        {
+            foreach (var container in containers)
+            {
+                if (container is IBlock block && predicate(block))
+                    yield return block;
+                foreach (var child in findBlocks(container.Children, predicate))
+                    yield return child;
+            }
+        }
+
+        /// <summary>
         /// The amplifier block is the entity's child container: searches, paths and the status tree
         /// reach the blocks through it.
         /// </summary>
@@ -180,6 +199,10 @@ namespace DalroVio.Audio.Models.Flexa
         public ObservableCollection<Way> Ways => m_amplifierBlock?.Ways;
 
         public ObservableCollection<Speaker> Speakers => m_amplifierBlock?.InternalRouting?.Speakers;
+
+        public InternalRouting InternalRouting => m_amplifierBlock?.InternalRouting;
+
+        public General General => m_amplifierBlock?.General;
 
         public PowerSupply PowerSupply => m_amplifierBlock?.PowerSupply;
 

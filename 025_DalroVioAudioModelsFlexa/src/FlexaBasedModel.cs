@@ -19,6 +19,7 @@ using DalroVio.Entities.Restrictions;
 using DalroVio.FirmwareUpdate;
 using DalroVio.Network;
 using DalroVio.Versioning;
+using DalroVio.SpeakerPreset;
 
 namespace DalroVio.Audio.Models.Flexa
 {
@@ -29,7 +30,8 @@ namespace DalroVio.Audio.Models.Flexa
     /// the limits the entity's blocks and readings use. Subclasses give names, channel counts,
     /// firmware file details and their state-detail registers.
     /// </summary>
-    public abstract class FlexaBasedModel : BaseRemoteableEntityModel, IProvideStateDetails, IFirmwareUpdatableModel, IProvideRestrictions
+    public abstract class FlexaBasedModel : BaseRemoteableEntityModel, IProvideStateDetails, IFirmwareUpdatableModel, IProvideRestrictions,
+        DalroVio.Audio.Common.Interfaces.IProvideTemperatureThresholds
     {
         #region Fields
 
@@ -121,6 +123,11 @@ namespace DalroVio.Audio.Models.Flexa
         public virtual double ImpedanceHizThreshold => 400d;
 
         /// <summary>
+        /// The speaker-preset features the model's presets carry (the Flexa set unless a family says otherwise).
+        /// </summary>
+        public virtual DalroVio.SpeakerPreset.SpeakerPresetFeatures SupportedSpkPresetFeatures => DalroVio.SpeakerPreset.SpeakerPresetFeatures.Flexa;
+
+        /// <summary>
         /// Time (ms) a preset recall may take before the command counts as failed.
         /// </summary>
         public virtual int PresetPlayCommandTimeout => 30;
@@ -129,6 +136,15 @@ namespace DalroVio.Audio.Models.Flexa
         /// Interval (ms) between two probes of a device of this model.
         /// </summary>
         public virtual int ProbeIntervall => 5000;
+
+        /// <summary>
+        /// Temperature thresholds (Celsius) of the percentage scale the entity reports; the entity's own defaults unless a model says otherwise.
+        /// </summary>
+        public virtual double TemperatureLowThreshold => 0.0;
+
+        public virtual double TemperatureWarningThreshold => 75.0;
+
+        public virtual double TemperatureAlarmThreshold => 85.0;
 
         /// <summary>
         /// Shortest time (ms) a device of this model stays offline while it reboots.

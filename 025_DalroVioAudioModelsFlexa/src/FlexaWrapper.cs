@@ -85,6 +85,11 @@ namespace DalroVio.Audio.Models.Flexa
         public GpiConfigBase GpisConfig { get; private set; }
 
         /// <summary>
+        /// The GPO configuration; null on models without GPOs.
+        /// </summary>
+        public AdvancedGpoConfig GposConfig { get; private set; }
+
+        /// <summary>
         /// Null on models without a Dante or AES67 module.
         /// </summary>
         public DanteConfiguration Dante { get; private set; }
@@ -189,6 +194,13 @@ namespace DalroVio.Audio.Models.Flexa
                     ? new AdvancedGpiConfig("GpisConfig", this, gpiCount)
                     : new BasicGpiConfig("GpisConfig", this, gpiCount);
                 AddBlock(GpisConfig);
+            }
+
+            int gpoCount = (model as ISupportGPO)?.NumberOfGpo ?? 0;
+            if (gpoCount > 0)
+            {
+                GposConfig = new AdvancedGpoConfig("GposConfig", this, gpoCount);
+                AddBlock(GposConfig);
             }
 
             if (model is ISupportDanteSource || model is DalroVio.Entities.Interfaces.ISupportAes67Source)

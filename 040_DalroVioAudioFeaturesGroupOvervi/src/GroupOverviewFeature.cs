@@ -1,4 +1,5 @@
 using System.Windows.Controls;
+using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Models.DSP4;
 using DalroVio.Audio.Models.KDSPSeries;
 using DalroVio.Audio.Windows;

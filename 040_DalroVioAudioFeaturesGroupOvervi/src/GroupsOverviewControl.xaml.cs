@@ -12,9 +12,11 @@ using DalroVio.Audio.Features.GroupOverview.Comparers;
 using DalroVio.Audio.Models;
 using DalroVio.Audio.Models.Groups;
 using DalroVio.Entities;
+using DalroVio.Entities.Grouping;
 using DalroVio.Extensions;
 using DalroVio.Windows.Grouping;
 using System.Windows.Threading;
+using BasicEntity = DalroVio.Entities.Entity;
 
 namespace DalroVio.Audio.Features.GroupOverview
 {

@@ -48,7 +48,7 @@ using DalroVio.WebSDK.PackageManager;
 
 namespace DalroVio.Audio.Windows
 {
-    public sealed class AudioSystem : BaseEntitySystem, INotifyPropertyChanged, IFeatureable, IDisposable, IEventDefinitionProvider
+    public sealed partial class AudioSystem : BaseEntitySystem, INotifyPropertyChanged, IFeatureable, IDisposable, IEventDefinitionProvider
     {
         #region Events
 

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Windows;
 using DalroVio.Entities;
 using DalroVio.Extensions;

@@ -6,9 +6,11 @@ using Armonia.UI.ViewModels.Options;
 using Caliburn.Micro;
 using DalroVio.Audio.Features.Monitor.Localization;
 using DalroVio.Audio.Features.Monitor.ViewModels.Options;
+using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Windows;
 using DalroVio.Plugins;
 using DalroVio.Windows.Extensions;
+using DalroVio.MVVM.Windows.Extensions;
 using Armonia.Common;
 using DalroVio.MVVM;
 

@@ -6,10 +6,10 @@ using DalroVio.Extensions;
 using DalroVio.Graphics;
 using DalroVio.Windows.Extensions;
 using System.Linq;
-using DalroVio.Entities.DataValues;
 using System.Windows;
-using Armonia.UI.Properties;
-using DalroVio.Localization;
+using DalroVio.Collections.Threading;
+using Point = DalroVio.Graphics.Point;
+using Rect = System.Windows.Rect;
 
 namespace DalroVio.Audio.Features.Monitor
 {

@@ -30,5 +30,26 @@ namespace DalroVio.Windows
             bitmap.Freeze();
             return new ImageBrush(bitmap);
         }
+
+        /// <summary>
+        /// The topmost visual under <paramref name="point"/> (in <paramref name="element"/>'s coordinates)
+        /// that is a <typeparamref name="T"/>, as its hit-test result; null when no such visual is there.
+        /// </summary>
+        public static HitTestResult HitTest<T>(this UIElement element, Point point) where T : DependencyObject
+        {
+            HitTestResult result = null;
+            // Fully qualified: DalroVio.Windows has its own VisualTreeHelper.
+            System.Windows.Media.VisualTreeHelper.HitTest(element,
+                null,
+                hit =>
+                {
+                    if (!(hit.VisualHit is T))
+                        return HitTestResultBehavior.Continue;
+                    result = hit;
+                    return HitTestResultBehavior.Stop;
+                },
+                new PointHitTestParameters(point));
+            return result;
+        }
     }
 }

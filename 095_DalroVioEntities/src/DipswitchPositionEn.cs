@@ -6,6 +6,8 @@ namespace DalroVio.Entities
   public enum DipswitchPositionEn
   {
     FrontPanel,
-    RearPanel
+    RearPanel,
+    Externally,
+    Dip0
   }
 }

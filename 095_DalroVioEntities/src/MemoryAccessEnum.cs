@@ -20,6 +20,8 @@ namespace DalroVio.Entities
         RW = ReadWrite,
         RO = READ_ONLY,
         R = READ_ONLY,
+        RO_Read_Only = READ_ONLY,
+        RW_Read_Write = ReadWrite,
 
         // Names other model families give to read-only access. The enum is only set and compared
         // in code (never stored or sent), so these are aliases of READ_ONLY, like R above.

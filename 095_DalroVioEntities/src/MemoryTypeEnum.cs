@@ -56,12 +56,23 @@ namespace DalroVio.Entities
         // The memory of 016's non-DSP amplifiers' slot, which holds no preset; value not given by the sources.
         Unknow,
 
+        // The on-board speaker-preset memory 134's Flexa screen lists; value not given by the sources.
+        OnBoardFpspk,
+
+        // The list and storage memories of the DC Rider (043) and Nota (069) families' slots; values not given by the sources.
+        ExternalList,
+        Storage,
+        NonVolatile,
+
         // Names the ADAU model families give to the same memories.
         Eeprom = EEPROM,
         Volatile = VOLATILE,
 
         PresetMemory = PRESET,
         Smartcard = SmartCard0,
-        UserMemory = User
+        UserMemory = User,
+
+        // The MEZZO family's shared preset storage (057); value not given by the sources.
+        SharedPreset
     }
 }

@@ -146,5 +146,14 @@ public enum StatusOperation
     Advanced,
 
     // The name 015's IPAL entity gives to storing a status (its default preset) in the entity.
-    Store = Save
+    Store = Save,
+
+    // The name 130's source entities give to the default operation.
+    System = Undefined,
+
+    // Operations 130's priority source tells apart (values not given by the sources), numbered after the last
+    // plain member.
+    PrivateExport = Advanced + 1,
+    PublicExport,
+    Preset
 }

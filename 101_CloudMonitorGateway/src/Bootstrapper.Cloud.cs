@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel.Composition;
 using System.Threading.Tasks;
 using CloudMonitorGateway.Bridge;
 using CloudMonitorGateway.Managers;

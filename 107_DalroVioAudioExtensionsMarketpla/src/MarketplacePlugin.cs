@@ -1,11 +1,9 @@
 using System;
 using DalroVio;
-using DalroVio.Audio.Common.Database;
-using DalroVio.Audio.Common.Database.Structure;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.InstallSys;
-using DalroVio.Audio.Entities.Application;
-using DalroVio.Controls.Windows.ExceptionLayer;
+using DalroVio.Audio.Windows;
+using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Globalization;
 using DalroVio.Plugins;
 using System.Windows;
@@ -56,7 +54,7 @@ namespace DalroVio.Audio.Extensions.Marketplace
             // Executing shows the marketplace view with no owner window. The item is executable
             // only while the shell does not lock user interaction.
             m_marketplaceActionMenuItem = new ActionMenuItem(
-                    () => IoC.Get<IWindowManagerEx>().ShowViewFromViewModel(ownerViewModel: null, viewModel: pane), () => !shell.LockUserInteraction
+                    () => IoC.Get<IWindowManagerEx>().ShowViewFromViewModel(rootViewModel: null, viewModel: pane), () => !shell.LockUserInteraction
                     , new Guid("2C86F012-1433-4436-8883-23991DA8B9A0"), Visibility.Visible) { Priority = 22 };
                 m_marketplaceActionMenuItem.SetLocalized(x => x.DisplayName, localizationSource, TextKeys.Name);
                 shell.MoreSubMenu.Items.Add(m_marketplaceActionMenuItem);

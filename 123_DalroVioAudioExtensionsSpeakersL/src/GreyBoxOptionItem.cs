@@ -7,6 +7,8 @@ namespace DalroVio.Audio.Extensions.SpeakersLibrary
 
     using Caliburn.Micro;
 
+    using Armonia.Common.Services;
+
     using DalroVio.Extensions;
     using DalroVio.MVVM;
     using DalroVio.Plugins;

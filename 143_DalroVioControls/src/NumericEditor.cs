@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using DalroVio.Generic;
 
 namespace DalroVio.Controls
 {
@@ -89,6 +90,22 @@ namespace DalroVio.Controls
         {
             get { return (string)GetValue(StringFormatProperty); }
             set { SetValue(StringFormatProperty, value); }
+        }
+
+        private ValueCoercer<double> m_customCoercer;
+
+        /// <summary>
+        /// Further coercion of <see cref="Value"/> once it is kept in range (for example to one of a set of
+        /// allowed values); null leaves the value as it is. Setting it coerces the current value again.
+        /// </summary>
+        public ValueCoercer<double> CustomCoercer
+        {
+            get { return m_customCoercer; }
+            set
+            {
+                m_customCoercer = value;
+                CoerceValue(ValueProperty);
+            }
         }
 
         /// <summary>
@@ -185,7 +202,8 @@ namespace DalroVio.Controls
             {
                 return editor.Value;
             }
-            return Math.Max(editor.Minimum, Math.Min(editor.Maximum, value));
+            var inRange = Math.Max(editor.Minimum, Math.Min(editor.Maximum, value));
+            return editor.m_customCoercer == null ? inRange : editor.m_customCoercer.Coerce(inRange, null);
         }
 
         private static void OnValuePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)

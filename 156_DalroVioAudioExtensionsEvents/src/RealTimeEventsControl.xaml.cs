@@ -13,6 +13,7 @@ using DalroVio.Audio.Extensions.Events.ViewModels;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Events;
 using DalroVio.Events.Models;
+using DalroVio.Extensions;
 using DalroVio.Windows;
 using DalroVio.Windows.Extensions;
 using Xceed.Wpf.DataGrid;

@@ -11,7 +11,6 @@ namespace DalroVio.Audio.Extensions.GreyBoxes
 	using System.Windows.Controls;
 	using System.Windows.Input;
 	using System.Windows.Threading;
-	using DalroVio.Audio.Common.Databasing.ModelsSynchronization;
 	using DalroVio.Audio.Extensions.GreyBoxes.Localization;
 	using DalroVio.Audio.Models.KDSPSeries;
 	using DalroVio.Collections.ObjectModel;

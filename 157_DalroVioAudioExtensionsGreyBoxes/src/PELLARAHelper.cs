@@ -2,10 +2,10 @@ using Armonia.Common;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.KDSP;
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Core;
 using DalroVio.Audio.Models;
 using DalroVio.Audio.Models.KDSPSeries;
 using DalroVio.Audio.Models.KDSPSeries.Equalizers;
+using DalroVio.Audio.Models.InputEqualizer;
 using DalroVio.Audio.Models.KDSPSeries.InputEqualizer;
 using DalroVio.Audio.Models.KDSPSeries.OutputEqualizer;
 using DalroVio.Audio.Models.KSeries;
@@ -17,6 +17,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using System.Windows;
+using DualRaisedCosineShelfType = DalroVio.Audio.Common.Filters.Enums.DualRaisedCosineShelfType;
+using ParametricFilterType = DalroVio.Audio.Common.Filters.Enums.ParametricFilterType;
+using CrossoverFilterAlignment = DalroVio.Audio.Common.Filters.Enums.CrossoverFilterAlignment;
 
 namespace DalroVio.Audio.Extensions.GreyBoxes
 {
@@ -198,10 +201,10 @@ namespace DalroVio.Audio.Extensions.GreyBoxes
                         // The leg delay is in ms and the division converts it to seconds. For
                         // example, 2.5 ms becomes 0.0025.
                         outputEQ.Delay.EditableState = leg.Delay / 1000; //ms
-                        outputEQ.Delay.EditableLocking = EQUALIZER_VISIBILITY;
+                        ((DalroVio.Entities.Components.Base.LockableRemoteableComponent<UInt16, Double>)outputEQ.Delay).EditableLocking = EQUALIZER_VISIBILITY;
 
                         outputEQ.Gain.EditableState = leg.Fader;//dB
-                        outputEQ.Gain.EditableLocking = EQUALIZER_VISIBILITY;
+                        ((DalroVio.Entities.Components.Base.LockableRemoteableComponent<UInt16, Double>)outputEQ.Gain).EditableLocking = EQUALIZER_VISIBILITY;
 
                         outputEQ.PhaseReverse.EditableState = leg.Polarity;
                         outputEQ.PhaseReverse.EditableLocking = EQUALIZER_VISIBILITY;
@@ -285,7 +288,7 @@ namespace DalroVio.Audio.Extensions.GreyBoxes
             customFir.Taps.EditableState = coefs;
 
             // The taps are always tagged as 48 kHz, regardless of the file.
-            customFir.SampleRate.EditableState = DalroVio.Audio.Common.Filters.SamplingRate.RATE_48kHz;
+            customFir.SampleRate.EditableState = DalroVio.Audio.Common.Filters.Enums.SamplingRate.RATE_48kHz;
             customFir.Locking.EditableState = FILTER_VISIBILITY;
         }
 
@@ -318,7 +321,7 @@ namespace DalroVio.Audio.Extensions.GreyBoxes
             }
         }
 
-        private static void GenericFilter2CrossoverFilters(GenericFilter boundedFilter, GenericFilter xOverFilter, IEnumerable<DalroVio.Audio.Models.KDSPSeries.Equalizers.Filter> parametricFilters)
+        private static void GenericFilter2CrossoverFilters(GenericFilter boundedFilter, GenericFilter xOverFilter, IEnumerable<DalroVio.Audio.Common.Equalizers.Interfaces.IFilter> parametricFilters)
         {
             // The first crossover filter in the layer takes the high-pass and the last one takes
             // the low-pass. With only one crossover filter, both calls write to the same object
@@ -380,7 +383,7 @@ namespace DalroVio.Audio.Extensions.GreyBoxes
             xOverFilter.Locking.EditableState = FILTER_VISIBILITY;
         }
 
-        private static void EqTenBand2ParametricFilters(EqTenBand eqTenBand, SimpleReadOnlyObservableCollection<DalroVio.Audio.Models.KDSPSeries.Equalizers.Filter> parametricFilters)
+        private static void EqTenBand2ParametricFilters(EqTenBand eqTenBand, SimpleReadOnlyObservableCollection<DalroVio.Audio.Common.Equalizers.Interfaces.IFilter> parametricFilters)
         {
             var firstEqBandFilter = (ParametricFilter)parametricFilters.First(
                     (filter) => filter is ParametricFilter);
@@ -521,17 +524,17 @@ namespace DalroVio.Audio.Extensions.GreyBoxes
             peakLimiter.Threshold.EditableState = PeakLimiterThreshold(compressorLimiter, ampMaxV);
         }
 
-        private static void GenericFilter2ParametricFilters(GenericFilter genericFilter, SimpleReadOnlyObservableCollection<DalroVio.Audio.Models.KDSPSeries.Equalizers.Filter> parametricFilters)
+        private static void GenericFilter2ParametricFilters(GenericFilter genericFilter, SimpleReadOnlyObservableCollection<DalroVio.Audio.Common.Equalizers.Interfaces.IFilter> parametricFilters)
         {
             GenericFilter2ParametricFilters(genericFilter, ParametricFilterType.HighPass, parametricFilters);
             GenericFilter2ParametricFilters(genericFilter, ParametricFilterType.LowPass, parametricFilters);
         }
 
-        private static void GenericFilter2ParametricFilters(GenericFilter genericFilter, ParametricFilterType type, SimpleReadOnlyObservableCollection<DalroVio.Audio.Models.KDSPSeries.Equalizers.Filter> parametricFilters)
+        private static void GenericFilter2ParametricFilters(GenericFilter genericFilter, ParametricFilterType type, SimpleReadOnlyObservableCollection<DalroVio.Audio.Common.Equalizers.Interfaces.IFilter> parametricFilters)
         {
             BoundaryAllowable boundaryAllow = type == ParametricFilterType.HighPass ? genericFilter.Hpf : genericFilter.Lpf;
 
-            DalroVio.Audio.Models.KDSPSeries.Equalizers.Filter boundaryFilter = type == ParametricFilterType.HighPass
+            DalroVio.Audio.Common.Equalizers.Interfaces.IFilter boundaryFilter = type == ParametricFilterType.HighPass
                 ? parametricFilters.First((filter) => filter is ParametricFilter)
                 : parametricFilters.Last((filter) => filter is ParametricFilter);
 

@@ -1,3 +1,4 @@
+using DalroVio.Audio.Entities.Features;
 using DalroVio.Audio.Windows;
 using DalroVio.Extensions;
 using DalroVio.Plugins;

@@ -89,7 +89,7 @@ namespace DalroVio.Audio.Extensions.EQCurves.Converters
         private static String getEntityName(String value)
         {
             // Falls back to the raw ID when no entity with that UniqueId exists.
-            IEntity entity = IoC.Get<IAudioPluginHost>().AudioSystem.Entities.FirstOrDefault(x => x.UniqueId.Equals(value));
+            IEntity entity = IoC.Get<IAudioPluginHost>().AudioSystem.Entities.OfType<RemoteableEntity>().FirstOrDefault(x => x.UniqueId == value);
             return entity != null ? entity.Name : value;
         }
     }

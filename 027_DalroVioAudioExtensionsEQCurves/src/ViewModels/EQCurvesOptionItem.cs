@@ -443,7 +443,7 @@ namespace DalroVio.Audio.Extensions.EQCurves.ViewModels
             {
                 // An empty list is created so subscribers and AddRange can read it without null
                 // checks; it never gains items.
-                DiscoveredAnalyzers = new SimpleObservableCollection<IAnalyzerEndpoint>();
+                DiscoveredAnalyzers = new SimpleObservableCollection<IAnalyzerEndpoint>().AsReadOnlyObservable();
             }
 
             public void Discovery()

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Data;
+using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.KAESOP;
 using DalroVio.Entities;
 

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Caliburn.Micro;
 using DalroVio.Controls.Designer;
 using DalroVio.Entities;
+using DalroVio.Entities.Windows.Interfaces;
 using DalroVio.Entities.Grouping;
 using DalroVio.Entities.Interfaces;
 using DalroVio.MVVM.Windows.Extensions;
@@ -34,7 +35,7 @@ namespace DalroVio.Audio.Models.Groups.UI.Views
         /// Weak so the control does not keep its enclosing designer box alive; resolved lazily on
         /// first load.
         /// </summary>
-        private readonly WeakReference<DesignerBoxItem> m_MyBoxRef;
+        private readonly System.WeakReference<DesignerBoxItem> m_MyBoxRef;
 
         #endregion Private Readonly Fields
 
@@ -52,7 +53,7 @@ namespace DalroVio.Audio.Models.Groups.UI.Views
 
         public ArrayGroupItemsControl()
         {
-            m_MyBoxRef = new WeakReference<DesignerBoxItem>(null);
+            m_MyBoxRef = new System.WeakReference<DesignerBoxItem>(null);
             InitializeComponent();
 
             Loaded += ArrayGroupItemsControl_Loaded;
@@ -217,7 +218,7 @@ namespace DalroVio.Audio.Models.Groups.UI.Views
                 contentControl.Realign();
 
                 // The linked box is written into myBox, which is reused as each item's target.
-                if (contentControl.TryGetLinkedItem(ref myBox))
+                if (contentControl.TryGetLinkedItem(out myBox))
                     System.Windows.Controls.Panel.SetZIndex(myBox, maxZIndex - index);
             }
         }
@@ -236,7 +237,7 @@ namespace DalroVio.Audio.Models.Groups.UI.Views
 
             for (int index = 0; index < items.Count; index++)
             {
-                if (items[index].TryGetLinkedItem(ref myBox))
+                if (items[index].TryGetLinkedItem(out myBox))
                     System.Windows.Controls.Panel.SetZIndex(myBox, maxZIndex - index);
             }
         }

@@ -31,7 +31,10 @@ namespace DalroVio.MVVM.SelectPathDialog {
         // The name 049's live-impedance view gives to OpenFile.
         SelectFile = OpenFile,
         // The name 105's update-devices dialog gives to OpenFiles.
-        Files = OpenFiles
+        Files = OpenFiles,
+        // The names 086's manufacturer-EQ category control gives to OpenFiles and SelectFolder.
+        MultiFile = OpenFiles,
+        Folder = SelectFolder
     }
 
 }

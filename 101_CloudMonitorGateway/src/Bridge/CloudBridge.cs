@@ -276,7 +276,7 @@ namespace CloudMonitorGateway.Bridge
                 // The marker file is the persisted registration flag. Its existence is read at
                 // construction and polled by tryRegisterTelemetryGateway, and its content is never
                 // read.
-                await File.WriteAllTextAsync(m_telemetryMarkerFile, null);
+                await File.WriteAllTextAsync(m_telemetryMarkerFile, (string)null);
             }
             catch (Exception e)
             {

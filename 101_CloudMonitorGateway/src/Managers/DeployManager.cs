@@ -1,4 +1,3 @@
-using CloudMonitorGateway.Extensions;
 using CloudMonitorGateway.Model;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using CloudMonitorGateway.Bridge;
-using CloudMonitorGateway.Extensions;
 using CloudMonitorGateway.Helpers;
 using CloudMonitorGateway.Managers.Collectors;
 using CloudMonitorGateway.Model;
@@ -359,7 +358,7 @@ namespace CloudMonitorGateway.Managers
                     case ZmqPubEventStrategy.OpenCloseWhilePolling:
                     {
                         // we open ZMQ PUB event receiving only while polling
-                        var zmqLinks = m_communication.RemoteEntities.SelectWhere(m_communication.TryGetEntityLink).OfType<ZmqLink>();
+                        var zmqLinks = m_communication.RemoteEntities.SelectWhere<RemoteEntity, DalroVio.Network.Abstraction.Link>(m_communication.TryGetEntityLink).OfType<ZmqLink>();
                         foreach (var zmqLink in zmqLinks)
                         {
                             // Only links discarded in an earlier pass have a stored port. On the
@@ -396,7 +395,7 @@ namespace CloudMonitorGateway.Managers
                         // The links are read again after polling. Each configured port is stored
                         // by link UniqueId before its socket is discarded, so the next pass can
                         // reopen the same port.
-                        zmqLinks = m_communication.RemoteEntities.SelectWhere(m_communication.TryGetEntityLink).OfType<ZmqLink>();
+                        zmqLinks = m_communication.RemoteEntities.SelectWhere<RemoteEntity, DalroVio.Network.Abstraction.Link>(m_communication.TryGetEntityLink).OfType<ZmqLink>();
                         foreach (var zmqLink in zmqLinks)
                         {
                             m_discardedPublicEventsPorts[zmqLink.UniqueId] = zmqLink.GetConfiguredPublicEventSocketPort();

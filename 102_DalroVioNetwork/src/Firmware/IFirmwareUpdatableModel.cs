@@ -18,6 +18,11 @@ namespace DalroVio.Entities.Firmware
         /// </summary>
         bool WaitOthersUploadsToFinalizeFw { get; }
 
+        /// <summary>
+        /// Path of the file that tells the device's watchdog a firmware reboot is coming (null: none).
+        /// </summary>
+        string FullpathForTivaReboot => null;
+
         FirmwareUpdateType FirmwareUpdateType { get; }
 
         /// <summary>

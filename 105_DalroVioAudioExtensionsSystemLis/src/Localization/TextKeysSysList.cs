@@ -167,6 +167,8 @@ namespace DalroVio.Audio.Extensions.SystemList.Localization
 
         public static TextKey High => getKey("IMPEDANCE_High");
 
+        public static TextKey ImpedanceValueFormat => getKey("IMPEDANCE_Value__1");
+
         public static TextKey GainRed => getKey("HEADER_GainRed");
 
         public static TextKey OnOff => getKey("TEXT_OnOff");

@@ -16,7 +16,7 @@ public class SystemListSpeakerMateWrapper : SystemListBaseWrapper
 {
 	private readonly ISpeakerMate m_mate;
 
-	public override string FirmwareModelIdentifier => m_mate.Model.FirmwareModelIdentifier;
+	public override string FirmwareModelIdentifier => ((IProvideFirmwareModelId)m_mate.Model).FirmwareModelIdentifier;
 
 	public override bool IsFirmwareUpdateSupported => true;
 
@@ -94,7 +94,7 @@ public class SystemListSpeakerMateWrapper : SystemListBaseWrapper
 	protected override CommunicationAddress EvaluateCommunicationAddress()
 	{
 		// GlobalIndex is zero-based but shown from 1: index 0 gives "Amp - CH1".
-		return new CommunicationAddress($"{m_mate.Amplifier.Name} - CH{m_mate.Channel.GlobalIndex + 1}");
+		return new CommunicationAddress($"{((IEntity)m_mate.Amplifier).Name} - CH{m_mate.Channel.GlobalIndex + 1}");
 	}
 
 	protected override string EvaluateFirmwareVersion()

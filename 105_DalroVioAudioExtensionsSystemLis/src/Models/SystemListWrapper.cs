@@ -5,7 +5,6 @@ using System.Net.NetworkInformation;
 using System.Threading.Tasks;
 using Caliburn.Micro;
 using DalroVio.Audio.Common.Comparers;
-using DalroVio.Audio.Common.Enum;
 using DalroVio.Audio.Common.Extensions;
 using DalroVio.Audio.Common.Helper;
 using DalroVio.Audio.Common.Interfaces;
@@ -13,16 +12,14 @@ using DalroVio.Audio.Entities;
 using DalroVio.Audio.Extensions.SystemList.Enum;
 using DalroVio.Audio.Extensions.SystemList.Localization;
 using DalroVio.Audio.Extensions.SystemList.ViewModels;
-using DalroVio.Audio.TypeSupportAnalysis;
 using DalroVio.Audio.Windows;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Collections.Threading;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
-using DalroVio.Entities.Components.Extensions;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Entities.Grouping;
-using DalroVio.Entities.Types;
+using DalroVio.Windows.Grouping;
 using DalroVio.Events;
 using DalroVio.Extensions;
 using DalroVio.Globalization;
@@ -476,32 +473,32 @@ public class SystemListWrapper : SystemListBaseWrapper
                     UpdateName();
                     break;
                 }
-            case nameof(IConfigurable.CommunicationAddress):
+            case nameof(IProvideCommunicationAddress.CommunicationAddress):
                 {
                     UpdateCommunicationAddress();
                     break;
                 }
-            case nameof(AudioSystem.Entity):
+            case nameof(RemoteEntityWrapper.Entity):
                 {
                     updateCanOnOff();
                     break;
                 }
-            case nameof(AudioSystem.IsLinkActive):
+            case nameof(IRemoteableEntity.IsLinkActive):
                 {
                     updateIsLinkActive();
                     break;
                 }
-            case nameof(AudioSystem.IsLinked):
+            case nameof(IRemoteableEntity.IsLinked):
                 {
                     updateIsLinked();
                     break;
                 }
-            case nameof(AudioSystem.GlobalAlarm):
+            case nameof(IGlobalAlarmable.GlobalAlarm):
                 {
                     updateAmpliStatus();
                     break;
                 }
-            case nameof(AudioSystem.LinkId):
+            case nameof(IRemoteableEntity.LinkId):
                 {
                     updateEntityTask();
                     break;
@@ -511,16 +508,16 @@ public class SystemListWrapper : SystemListBaseWrapper
                     updateCurrentFpspkPresetListVersion();
                     break;
                 }
-            case nameof(AudioSystem.TempState):
+            case nameof(IProvideTemperature.TempState):
                 updateTempState();
                 break;
-            case nameof(AudioSystem.IsInitializing):
+            case nameof(IRemoteableEntity.IsInitializing):
                 {
                     updateIsInitializing();
                     break;
                 }
 
-            case nameof(AudioSystem.Channels):
+            case nameof(IProvideSystemListChannels.Channels):
                 {
                     evaluateChannels(RemoteableEntity);
                     break;

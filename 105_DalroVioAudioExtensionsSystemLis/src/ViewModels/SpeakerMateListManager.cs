@@ -8,7 +8,7 @@ using Caliburn.Micro;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.SpeakerMates;
-using DalroVio.Audio.Entities.Speakers;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Extensions.SystemList.Models;
 using DalroVio.Audio.Windows;
 using DalroVio.BaseImplementations;

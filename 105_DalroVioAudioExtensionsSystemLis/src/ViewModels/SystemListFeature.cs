@@ -1104,7 +1104,7 @@ namespace DalroVio.Audio.Extensions.SystemList.ViewModels
                     }
             }
 
-            var activeDisconnected = list.Select(x => x.RemoteEntity).Where(x => x != null && !x.IsConnected).Select(x => x.UniqueId).SelectWhere(this.AudioSystem.CommunicationManager.GetRemoteEntity).ToList();
+            var activeDisconnected = list.Select(x => x.RemoteEntity).Where(x => x != null && !x.IsConnected).Select(x => x.UniqueId).SelectWhere<string, RemoteEntity>(this.AudioSystem.CommunicationManager.GetRemoteEntity).ToList();
 
             if (activeDisconnected.Count == 0)
             {
@@ -1443,7 +1443,7 @@ namespace DalroVio.Audio.Extensions.SystemList.ViewModels
                     buttons = MessageBoxButton.OK;
                 }
 
-                if (IoC.Get<IWindowManagerEx>().ShowMessageBox(null, text, DalroVio.Audio.Common.Localization.AudioCommonTextKeys.Warning.GetString(), buttons, MessageBoxImage.Warning, MessageBoxResult.OK) != MessageBoxResult.Yes)
+                if (IoC.Get<IWindowManagerEx>().ShowMessageBox(null, text, DalroVio.Audio.Common.Localization.AudioCommonTextKeys.Warning.GetString(), buttons, MessageBoxImage.Warning, MessageBoxResult.OK, (object)null) != MessageBoxResult.Yes)
                 {
                     return;
                 }

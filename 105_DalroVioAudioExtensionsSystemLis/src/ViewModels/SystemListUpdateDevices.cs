@@ -25,6 +25,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using static DalroVio.Audio.Common.Localization.AudioCommonTextKeys;
+using LogManager = DalroVio.Diagnostics.Logging.LogManager;
+using Task = System.Threading.Tasks.Task;
 
 namespace DalroVio.Audio.Extensions.SystemList.ViewModels
 {
@@ -81,7 +83,8 @@ namespace DalroVio.Audio.Extensions.SystemList.ViewModels
                 foreach (var fwid in selectedDevicesFirmwareIds.Distinct())
                 {
                     var selectFilesResult = IoC.Get<IWindowManagerEx>().ShowSelectPathDialog(
-                            dialogOptions: new SelectPathDialogOptions(SelectPathDialogMode.Files)
+                            null,
+                            new SelectPathDialogOptions(SelectPathDialogMode.Files)
                             {
                                 Title = $"Select update file for FW ID \"{fwid}\"",
                                 Filter = "Firmware Files|*.upd;*.bin;*.zip;*.update;*.swu|All Files|*.*",
@@ -138,11 +141,13 @@ namespace DalroVio.Audio.Extensions.SystemList.ViewModels
                         // for information only.
                         var buttons = alert.SkipIfUserNotConfirms ? MessageBoxButton.OKCancel : MessageBoxButton.OK;
                         return IoC.Get<IWindowManagerEx>().ShowMessageBox(
-                            messageBoxText: alert.Message,
-                            caption: AudioCommonTextKeys.WarningExclamation.GetString(),
-                            button: buttons,
-                            icon: MessageBoxImage.Warning,
-                            defaultResult: MessageBoxResult.OK
+                            null,
+                            alert.Message,
+                            AudioCommonTextKeys.WarningExclamation.GetString(),
+                            buttons,
+                            MessageBoxImage.Warning,
+                            MessageBoxResult.OK,
+                            (object)null
                         ) == MessageBoxResult.OK;
                     }));
             });

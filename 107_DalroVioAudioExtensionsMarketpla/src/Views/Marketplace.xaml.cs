@@ -16,7 +16,7 @@ public partial class Marketplace
     /// </summary>
     private async void ButtonBase_SingleInstallClick(object sender, RoutedEventArgs e)
     {
-        if (DataContext is not ViewModels.Marketplace vm || sender is not Controls.PlainButton button)
+        if (DataContext is not ViewModels.Marketplace vm || sender is not DalroVio.Controls.PlainButton button)
             return;
 
         // Row buttons and the bottom buttons are both templated over a package, so the clicked
@@ -28,7 +28,7 @@ public partial class Marketplace
 
     private void ButtonBase_SingleUninstallClick(object sender, RoutedEventArgs e)
     {
-        if (DataContext is not ViewModels.Marketplace vm || sender is not Controls.PlainButton button)
+        if (DataContext is not ViewModels.Marketplace vm || sender is not DalroVio.Controls.PlainButton button)
             return;
 
         vm.SelectedPackage = button.DataContext as PackageResultViewModel;

@@ -42,5 +42,8 @@ public enum LayerMode : byte {
 
     // 049's DSP4 input-equalizer layer view: a layer whose filters cannot be edited (value not given by the sources).
     Locked,
+
+    // 079's layer-mode visibility converter: no particular mode (value not given by the sources, R1: numbered on from the last member).
+    Any,
 }
 

@@ -29,6 +29,11 @@ namespace DalroVio.Extensions
             return start(factory, () => { action(); return Task.CompletedTask; }, contextKey ?? action);
         }
 
+        public static Task StartNewRecursive(this TaskFactory factory, Func<Task> function)
+        {
+            return StartNewRecursive(factory, function, function);
+        }
+
         /// <summary>
         /// The same for an asynchronous method: a run lasts until the task it returns completes.
         /// </summary>

@@ -30,6 +30,11 @@ namespace DalroVio.Audio.Extensions.Events.Definitions
 
         private class IsRunningCondition : SingleValueObservableCondition<EventsFeature, bool>
         {
+            public IsRunningCondition()
+                : base(IsEventsFeature, TryGetFeature, IsRunningPropertyChanged, GetIsRunning, Evaluate, TimeSpan.Zero, TimeSpan.Zero, AutoEvaluationMode.Forced)
+            {
+            }
+
             protected override ObservableConditionToken<EventsFeature> CreateObservableToken(Sentry sentry, EventsFeature observable)
             {
                 return new IsRunningConditionToken(sentry, this, observable);

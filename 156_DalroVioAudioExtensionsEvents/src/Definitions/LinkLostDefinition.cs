@@ -27,6 +27,11 @@ namespace DalroVio.Audio.Extensions.Events.Definitions
 
         private class IsDisconnectedCondition : MultiValueObservableCondition<RemoteableEntity>
         {
+            public IsDisconnectedCondition()
+                : base(IsRemoteableEntity, TryGetEntity, IsLinkPropertyChanged, GetLinkValues, Evaluate, TimeSpan.Zero, TimeSpan.Zero, AutoEvaluationMode.Forced)
+            {
+            }
+
             private static bool IsRemoteableEntity(object target)
             {
                 return target is RemoteableEntity;

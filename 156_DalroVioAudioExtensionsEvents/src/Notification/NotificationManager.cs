@@ -12,6 +12,11 @@ using DalroVio.Collections;
 using DalroVio.Collections.Threading;
 using DalroVio.Events.Logging;
 using DalroVio.Extensions;
+using NotificationSetting = DalroVio.Audio.Features.Events.Notification.NotificationSetting;
+using SmtpSettings = DalroVio.Audio.Features.Events.Notification.SmtpSettings;
+using ModemSettings = DalroVio.Audio.Features.Events.Notification.ModemSettings;
+using ModemProvider = DalroVio.Audio.Features.Events.Notification.ModemProvider;
+using Mail = DalroVio.Audio.Features.Events.Mail;
 using DalroVio.Globalization;
 using DalroVio.Serialization;
 using DalroVio.Windows.Globalization;
@@ -432,7 +437,7 @@ namespace DalroVio.Audio.Extensions.Events.Notification {
             }
 
             public void CopyTo(NotificationSetting[] array, int arrayIndex) {
-                m_Items.Values.CopyTo(array, arrayIndex);
+                ((ICollection<NotificationSetting>)m_Items.Values).CopyTo(array, arrayIndex);
             }
 
             public bool TryGetNotificationSetting(string eventGroupId, out NotificationSetting notification) {

@@ -7,6 +7,12 @@ using DalroVio.Entities;
 using DalroVio.Events;
 using DalroVio.Events.Logging;
 using DalroVio.Extensions;
+using ActivatedEventData = DalroVio.Events.Models.ActivatedEventData;
+using ModemProvider = DalroVio.Audio.Features.Events.Notification.ModemProvider;
+using DalroVio.Audio.Entities.Features;
+using DalroVio.Entities.Enums;
+using DalroVio.Events.Enums;
+using NotificationSetting = DalroVio.Audio.Features.Events.Notification.NotificationSetting;
 using DalroVio.Plugins;
 using DalroVio.Security;
 using DalroVio.Serialization;
@@ -600,7 +606,7 @@ namespace DalroVio.Audio.Extensions.Events.ViewModels
                 AddRealtimeEvent(definition, evaluation);
                 //// Activate!
                 // logging
-                EventLogEntry logEntry = definition.GetLogEntry(evaluation, Helper.FormatEventSource);
+                EventLogEntry logEntry = definition.GetLogEntry(evaluation, DalroVio.Events.Helper.Helper.FormatEventSource, DalroVio.Events.Helper.Helper.FormatEventSourceDetails, DalroVio.Events.Helper.Helper.FormatEventSourceType);
                 m_registry.Add(logEntry);
                 // notification
                 m_notificationManager.NotifyEvent(logEntry, CheckNotifyAsynchronously(logEntry));
@@ -618,7 +624,7 @@ namespace DalroVio.Audio.Extensions.Events.ViewModels
                     {
                         notificationProvider.ShowNotification(
                             source.Name,
-                            "Event occurs on device.", true);
+                            "Event occurs on device.", NotificationType.Warning);
                     }
                 }
                 catch (Exception) { } // no need to handel
@@ -636,7 +642,7 @@ namespace DalroVio.Audio.Extensions.Events.ViewModels
             {
                 //// Deactivate!
                 // logging
-                EventLogEntry logEntry = definition.GetLogEntry(evaluation, Helper.FormatEventSource);
+                EventLogEntry logEntry = definition.GetLogEntry(evaluation, DalroVio.Events.Helper.Helper.FormatEventSource, DalroVio.Events.Helper.Helper.FormatEventSourceDetails, DalroVio.Events.Helper.Helper.FormatEventSourceType);
                 m_registry.Add(logEntry);
                 // notification
                 m_notificationManager.NotifyEvent(logEntry, CheckNotifyAsynchronously(logEntry));
@@ -653,7 +659,7 @@ namespace DalroVio.Audio.Extensions.Events.ViewModels
                     if (source is IComponentContainer)
                     {
                         var item = source as IComponentContainer;
-                        notificationProvider.ShowNotification(item.ContainerName, "", false);
+                        notificationProvider.ShowNotification(item.ContainerName, "", NotificationType.Info);
                     }
                 }
                 catch (Exception) { } // no need to handel

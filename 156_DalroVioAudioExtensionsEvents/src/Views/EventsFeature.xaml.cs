@@ -12,6 +12,7 @@ using DalroVio.Audio.Extensions.Events.Notification;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Controls.Decorators;
 using DalroVio.Extensions;
+using NotificationSetting = DalroVio.Audio.Features.Events.Notification.NotificationSetting;
 using DalroVio.Events.Logging;
 using DalroVio.Windows.Extensions;
 using DalroVio.Windows.Globalization;

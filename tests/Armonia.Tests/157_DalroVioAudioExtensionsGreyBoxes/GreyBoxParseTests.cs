@@ -59,5 +59,29 @@ namespace Armonia.Tests.GreyBoxes
             var ms = new MemoryStream(FixedPart(1).Concat(LegSlot(5, "A").Take(100)).ToArray());
             Assert.ThrowsAny<IOException>(() => new GreyBox().Parse(new BinaryReader(ms)));
         }
+
+        // 054-gyx/157: the tool loads a .gyx through the helper: used legs get a readable label, a damaged file gives null.
+        [Fact]
+        public void GetPELLARASettings_LabelsTheUsedLegs_AndGivesNullForADamagedFile()
+        {
+            var path = Path.GetTempFileName();
+            try
+            {
+                var image = new MemoryStream();
+                image.Write(FixedPart(1));
+                for (int i = 0; i < 8; i++)
+                    image.Write(i == 0 ? LegSlot(4, "Top") : i == 1 ? LegSlot(5, "") : LegSlot(-1, ""));
+                File.WriteAllBytes(path, image.ToArray());
+
+                var box = PELLARAHelper.GetPELLARASettings(path);
+                Assert.Contains(box.Legs, l => l.Label == "Leg(4)_Top");
+                var unnamed = Assert.Single(box.Legs, l => l.Id == 5);
+                Assert.Equal(string.Format("Leg(5)_{0}_{1}", unnamed.XoverFilter.Hpf.Freq, unnamed.XoverFilter.Lpf.Freq), unnamed.Label);
+
+                File.WriteAllBytes(path, FixedPart(1).Concat(LegSlot(4, "Top").Take(100)).ToArray());
+                Assert.Null(PELLARAHelper.GetPELLARASettings(path));
+            }
+            finally { File.Delete(path); }
+        }
     }
 }

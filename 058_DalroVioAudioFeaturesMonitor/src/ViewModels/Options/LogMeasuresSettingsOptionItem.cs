@@ -1,6 +1,7 @@
 using Armonia.UI.ViewModels.Options;
 using Caliburn.Micro;
 using DalroVio.MVVM;
+using DalroVio.MVVM.Interfaces;
 using DalroVio.Windows.Extensions;
 using DalroVio;
 

@@ -11,9 +11,10 @@ using DalroVio.Audio.Common.Verso.Commands;
 using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Models.PhysicalControls.Blocks.VersoNetworkConfig;
+using DalroVio.Audio.Windows;
 using DalroVio.Entities;
+using DalroVio.Entities.Components.Base;
 using DalroVio.Extensions;
-using DalroVio.MVVM.Events;
 using DalroVio.Network.Abstraction;
 
 namespace DalroVio.Audio.Models.PhysicalControls.UI.ViewModels;
@@ -117,27 +118,27 @@ public abstract class BaseVersoEthernetViewModel<T> : BaseViewModel<T> where T :
 	/// </summary>
 	protected virtual void ModelCableConnectedOnPropertyChanged(object sender, PropertyChangedEventArgs e)
 	{
-		if (e.PropertyName == nameof(Interface<bool>.RemoteState)) CableConnected = Model?.CableConnected.RemoteState ?? false;
+		if (e.PropertyName == nameof(RemoteComponent<bool>.RemoteState)) CableConnected = Model?.CableConnected.RemoteState ?? false;
 	}
 
 	protected virtual void ModelCurrentGatewayOnPropertyChanged(object sender, PropertyChangedEventArgs e)
 	{
-		if (e.PropertyName == nameof(Interface<IPAddress>.RemoteState)) Gateway = Model?.CurrentGateway.RemoteState ?? IPAddress.Any;
+		if (e.PropertyName == nameof(RemoteComponent<IPAddress>.RemoteState)) Gateway = Model?.CurrentGateway.RemoteState ?? IPAddress.Any;
 	}
 
 	protected virtual void ModelCurrentIpOnPropertyChanged(object sender, PropertyChangedEventArgs e)
 	{
-		if (e.PropertyName == nameof(Interface<IPAddress>.RemoteState)) IpAddress = Model?.CurrentIp?.RemoteState ?? IPAddress.Any;
+		if (e.PropertyName == nameof(RemoteComponent<IPAddress>.RemoteState)) IpAddress = Model?.CurrentIp?.RemoteState ?? IPAddress.Any;
 	}
 
 	protected virtual void ModelCurrentModeOnPropertyChanged(object sender, PropertyChangedEventArgs e)
 	{
-		if (e.PropertyName == nameof(Interface<NetworkRouting>.RemoteState)) NetworkMode = Model?.CurrentMode?.RemoteState ?? default;
+		if (e.PropertyName == nameof(RemoteComponent<NetworkRouting>.RemoteState)) NetworkMode = Model?.CurrentMode?.RemoteState ?? default;
 	}
 
 	protected virtual void ModelCurrentSubnetOnPropertyChanged(object sender, PropertyChangedEventArgs e)
 	{
-		if (e.PropertyName == nameof(Interface<IPAddress>.RemoteState)) SubnetMask = Model?.CurrentSubnet.RemoteState ?? IPAddress.Any;
+		if (e.PropertyName == nameof(RemoteComponent<IPAddress>.RemoteState)) SubnetMask = Model?.CurrentSubnet.RemoteState ?? IPAddress.Any;
 	}
 	
 	protected override void DisposeComponents()

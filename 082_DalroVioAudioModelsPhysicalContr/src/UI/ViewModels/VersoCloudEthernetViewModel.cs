@@ -4,7 +4,7 @@ using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Verso.Commands;
 using DalroVio.Audio.Models.PhysicalControls.Blocks.VersoNetworkConfig;
 using DalroVio.Entities;
-using DalroVio.MVVM.Events;
+using DalroVio.Entities.Components.Base;
 using DalroVio.Network.Abstraction;
 
 namespace DalroVio.Audio.Models.PhysicalControls.UI.ViewModels;
@@ -78,24 +78,24 @@ public class VersoCloudEthernetViewModel : BaseVersoEthernetViewModel<CloudEther
     
     protected virtual void ModelCloudConnectedOnPropertyChanged(object sender, PropertyChangedEventArgs e)
     {
-        if (e.PropertyName == nameof(Interface<bool>.RemoteState)) CloudConnected = Model?.CloudConnected.RemoteState ?? false;
+        if (e.PropertyName == nameof(RemoteComponent<bool>.RemoteState)) CloudConnected = Model?.CloudConnected.RemoteState ?? false;
     }
 
     protected virtual void ModelNtpOnPropertyChanged(object sender, PropertyChangedEventArgs e)
     {
         // The time server is a string and keeps null when nothing is reported, unlike the address
         // fields.
-        if (e.PropertyName == nameof(Interface<string>.RemoteState)) Ntp = Model?.NTP.RemoteState;
+        if (e.PropertyName == nameof(RemoteComponent<string>.RemoteState)) Ntp = Model?.NTP.RemoteState;
     }
 
     protected virtual void ModelPrimaryDnsOnPropertyChanged(object sender, PropertyChangedEventArgs e)
     {
-        if (e.PropertyName == nameof(Interface<IPAddress>.RemoteState)) PrimaryDns = Model?.PrimaryDns.RemoteState ?? IPAddress.Any;
+        if (e.PropertyName == nameof(RemoteComponent<IPAddress>.RemoteState)) PrimaryDns = Model?.PrimaryDns.RemoteState ?? IPAddress.Any;
     }
 
     protected virtual void ModelSecondaryDnsOnPropertyChanged(object sender, PropertyChangedEventArgs e)
     {
-        if (e.PropertyName == nameof(Interface<IPAddress>.RemoteState)) SecondaryDns = Model?.SecondaryDns.RemoteState ?? IPAddress.Any;
+        if (e.PropertyName == nameof(RemoteComponent<IPAddress>.RemoteState)) SecondaryDns = Model?.SecondaryDns.RemoteState ?? IPAddress.Any;
     }
     
     protected override void DisposeComponents()
@@ -123,11 +123,10 @@ public class VersoCloudEthernetViewModel : BaseVersoEthernetViewModel<CloudEther
         var subnet = mode == NetworkRouting.Manual ? SubnetMask : null;
         var gateway = mode == NetworkRouting.Manual ? Gateway : null;
         // The DNS list always holds both entries, primary first, even when one is IPAddress.Any.
-        var settings = new NetInterfaceSettings(mode, ip, subnet, gateway, new()
+        var settings = new NetInterfaceSettings(mode, ip, subnet, gateway, PrimaryDns)
         {
-            PrimaryDns,
-            SecondaryDns
-        });
+            DnsServers = new[] { PrimaryDns, SecondaryDns }
+        };
         // The settings go in the second argument here, while the plain Ethernet variant uses the
         // first, and the NTP value is passed along.
         var command = new SetNetworkingConfigurationCommand(null, settings, Ntp);

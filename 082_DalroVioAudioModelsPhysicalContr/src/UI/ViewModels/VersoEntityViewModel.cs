@@ -2,6 +2,7 @@ using System.ComponentModel;
 using Caliburn.Micro;
 using DalroVio.Entities;
 using DalroVio.MVVM.Windows;
+using DalroVio.Audio.Models.PhysicalControls.ViewModels;
 
 namespace DalroVio.Audio.Models.PhysicalControls.UI.ViewModels;
 

@@ -1,11 +1,9 @@
-using CloudMonitorGateway.Extensions;
 using CloudMonitorGateway.Helpers;
 using CloudMonitorGateway.Model;
 using CloudMonitorGateway.Model.Data;
 using Newtonsoft.Json;
 using DalroVio;
 using DalroVio.Audio.Common.Commands;
-using DalroVio.Audio.Common.Commands.Circuit;
 using DalroVio.Audio.Common.Commands.Raw;
 using DalroVio.Audio.Common.Commands.WMT;
 using DalroVio.Audio.Common.Flexa;

@@ -1,4 +1,3 @@
-using CloudMonitorGateway.Extensions;
 using CloudMonitorGateway.Helpers;
 using CloudMonitorGateway.Model;
 using CloudMonitorGateway.Model.Data;
@@ -402,6 +401,129 @@ namespace CloudMonitorGateway.Managers.Collectors
 			// This blocks the polling thread until the DMD project id lookup finishes. A null
 			// result keeps the previous id.
 			updateDMDInfo().GetAwaiter().GetResult();
+		}
+
+		/// <summary>
+		/// The device's update since the previous one: its identity and read keys, the fault peaks
+		/// seen since then (handed out and reset, as the metrics are) and the last meter readings.
+		/// Null while the device is offline or nothing has been polled yet.
+		/// </summary>
+		public override BaseAmpUpdateData Collect()
+		{
+			if (!base.Entity.IsConnected || m_readKeys.Count == 0)
+			{
+				return null;
+			}
+			fastMetersPeaks fastPeaks = m_fastPeaks ?? new fastMetersPeaks();
+			slowMetersPeaks slowPeaks = m_slowPeaks ?? new slowMetersPeaks();
+			readKeyPeaks readPeaks = m_readPeaks ?? new readKeyPeaks();
+			m_fastPeaks = null;
+			m_slowPeaks = null;
+			m_readPeaks = null;
+			int outChannels = base.ModelInfo.OutChannels;
+			m_readKeys.TryGetValueAndConvert("flexa.name", out string name);
+			DeviceInfoData info = new DeviceInfoData(base.Entity.UniqueId, base.Entity.SerialNumber, base.ModelInfo.Id)
+			{
+				Name = name,
+				FirmwareVersion = base.Entity.FirmwareVersionString,
+				EasySwapId = base.Entity.EasySwapId,
+				ProjectId = ((m_lastDMDProjectId != Guid.Empty) ? m_lastDMDProjectId.ToString() : ((base.Entity.UniversoProjectId == Guid.Empty) ? base.SystemManager.GetProjectId() : base.Entity.UniversoProjectId.ToString())),
+				Standby = slowPeaks.Standby,
+				AllOutputsMuted = outChannels > 0 && Enumerable.Range(0, outChannels).All((int i) => readPeaks.MuteCH.IsBitOn(i)),
+				TimeStamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
+			};
+			// The slow meters' mains codes 1, 2 and 3 are the faults' MAINS_FAULT, MAINS_WARNING
+			// and MAINS_OUT_OF_RANGE; the temperature levels are the TEMP codes as they are.
+			DeviceFaultsData faults = new DeviceFaultsData
+			{
+				DampingCH = fastPeaks.DampingCH,
+				LimitingCH = fastPeaks.LimitingCH,
+				HWFault = (uint)(slowPeaks.HwFault ? 1 : 0),
+				HWFaultCH = slowPeaks.HwFaultCH,
+				LoadAlarmCH = slowPeaks.LoadAlarmCH,
+				Mains = slowPeaks.Mains switch
+				{
+					1 => DeviceFaultsData.MAINS_FAULT,
+					2 => DeviceFaultsData.MAINS_WARNING,
+					3 => DeviceFaultsData.MAINS_OUT_OF_RANGE,
+					_ => DeviceFaultsData.MAINS_OK
+				},
+				NominalImpedanceCH = slowPeaks.NominalImpedanceCH,
+				PilotToneCH = slowPeaks.PilotToneCH,
+				ProtectionCH = slowPeaks.ProtectionCH,
+				ShortCircuitCH = slowPeaks.ShortCircuitCH,
+				Temp = slowPeaks.Temperature,
+				LastCommandFailed = base.LastCloudCommandFailed
+			};
+			faults.UpdateCrc();
+			EntityData data = new EntityData(info, faults)
+			{
+				DMDActive = (m_lastDMDProjectId != Guid.Empty)
+			};
+			data.Network.Mode = EntityData.NetworkData.UNKNOWN;
+			data.Network.Interfaces.Add(new EntityData.NetworkDataInterface
+			{
+				Ip = base.Entity.CommunicationAddress?.ToString(),
+				Mac = base.Entity.MacAddress
+			});
+			for (int i = 0; i < outChannels; i++)
+			{
+				m_readKeys.TryGetValueAndConvert($"flexa.ways.{i}.name", out string wayName);
+				m_readKeys.TryGetValueAndConvert($"flexa.ways.{i}.isbridgeenabled", out bool bridged);
+				data.Outputs.WayName.Add(wayName);
+				data.Outputs.IsBridged.Add(bridged);
+				ReadingsMetersOperation.OutputProcessValue output = ((m_lastFastMeter != null && m_lastFastMeter.OutputProcess.Count > i) ? m_lastFastMeter.OutputProcess[i] : null);
+				data.Outputs.Peak.Add(output?.Peak ?? 0.0);
+				data.Outputs.Rms.Add(output?.Rms ?? 0.0);
+				data.Outputs.IPeak.Add(output?.IPeak ?? 0.0);
+				data.Outputs.IRms.Add(output?.IRms ?? 0.0);
+				m_readKeys.TryGetValueAndConvert($"flexa.internalrouting.speaker.{i}.brandname", out string brand);
+				m_readKeys.TryGetValueAndConvert($"flexa.internalrouting.speaker.{i}.familyname", out string family);
+				m_readKeys.TryGetValueAndConvert($"flexa.internalrouting.speaker.{i}.modelname", out string model);
+				m_readKeys.TryGetValueAndConvert($"flexa.internalrouting.speaker.{i}.applicationname", out string application);
+				data.Speakers.Brand.Add(brand);
+				data.Speakers.Family.Add(family);
+				data.Speakers.Model.Add(model);
+				data.Speakers.Application.Add(application);
+			}
+			for (int j = 0; j < base.ModelInfo.InChannels; j++)
+			{
+				m_readKeys.TryGetValueAndConvert($"flexa.inputsource.{j}.sourceselector.manualsource", out int source);
+				data.Inputs.ActiveSource.Add(source);
+				ReadingsMetersOperation.InputMatrixValue input = ((m_lastFastMeter != null && m_lastFastMeter.InputMatrix.Count > j) ? m_lastFastMeter.InputMatrix[j] : null);
+				data.Inputs.Peak.Add(input?.Peak ?? 0.0);
+				data.Inputs.Rms.Add(input?.Rms ?? 0.0);
+				EntityData.MatrixData.NodeData node = new EntityData.MatrixData.NodeData();
+				for (int k = 0; k < outChannels; k++)
+				{
+					m_readKeys.TryGetValueAndConvert($"flexa.inputmatrix.matrixnode.{j}.{k}.gain", out double gain);
+					m_readKeys.TryGetValueAndConvert($"flexa.inputmatrix.matrixnode.{j}.{k}.mute", out bool mute);
+					node.Gain.Add(gain);
+					node.Mute.Add(mute);
+				}
+				data.InputMatrix.Nodes.Add(node);
+			}
+			// The routing configuration is the list of way indices, written as numbers separated
+			// by spaces.
+			if (m_readKeys.TryGetValueAndConvert("flexa.internalrouting.configuration", out string configuration) && configuration != null)
+			{
+				foreach (string item in configuration.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+				{
+					if (int.TryParse(item, out int way))
+					{
+						data.RoutingConfiguration.Add(way);
+					}
+				}
+			}
+			ReadingsSlowOperation slowMeter = m_lastSlowMeter;
+			if (slowMeter != null)
+			{
+				data.Mains.VMainsRms = slowMeter.Ali.VMainsRms;
+				data.Mains.VMainsPeak = slowMeter.Ali.VMainsPeak;
+				data.Mains.IMainsRms = slowMeter.Ali.IMainsRms;
+				data.Mains.IMainsPeak = slowMeter.Ali.IMainsPeak;
+			}
+			return data;
 		}
 
 		public override DeviceMetricsData CollectMetrics()

@@ -1,4 +1,3 @@
-using CloudMonitorGateway.Extensions;
 using Newtonsoft.Json;
 using DalroVio;
 using DalroVio.Network;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using CloudMonitorGateway.Extensions;
 
 namespace CloudMonitorGateway.Model.Data
 {

@@ -1,4 +1,3 @@
-using CloudMonitorGateway.Extensions;
 
 namespace CloudMonitorGateway.Model.Data;
 

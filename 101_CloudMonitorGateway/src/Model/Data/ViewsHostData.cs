@@ -1,4 +1,3 @@
-using CloudMonitorGateway.Extensions;
 using Newtonsoft.Json;
 
 namespace CloudMonitorGateway.Model.Data

@@ -57,22 +57,22 @@ namespace DalroVio.Audio.Extensions.SystemList.Converters.Localization
                 // range checks below.
                 if (impedanceValue == IMPEDANCE_INVALID_VALUE)
                 {
-                    return TextKeys.N_A;
+                    return TextKeysSysList.N_A;
                 }
                 // This check and the one above must stay ahead of the threshold test; both
                 // sentinels are above 30, so moving them after it would not change their result,
                 // but moving them after the "High" fallback would report them as high.
                 if (impedanceValue == IMPEDANCE_LEARNING_THRESHOLD)
                 {
-                    return TextKeys.Learning;
+                    return TextKeysSysList.Learning;
                 }
                 // Zero and negative readings also land here and get the formatted-value key, e.g.
                 // 8.0 and 30.0 both do, while 30.01 becomes High.
                 if (impedanceValue <= IMPEDANCE_THRESHOLD)
                 {
-                    return TextKeys.ImpedanceValueFormat;
+                    return TextKeysSysList.ImpedanceValueFormat;
                 }
-                return TextKeys.High;
+                return TextKeysSysList.High;
             }
             // Null, a boxed int or any other non-double leaves the target unchanged instead of
             // showing a key.

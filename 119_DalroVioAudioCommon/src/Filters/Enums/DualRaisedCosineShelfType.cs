@@ -147,7 +147,15 @@ namespace DalroVio.Audio.Common.Filters.Enums
         // 157's grey-box helper: the bounded high-pass and low-pass of the input equalizer (values not given by
         // the sources, R1: numbered on from the last member).
         HighPass,
-        LowPass
+        LowPass,
+
+        // 079's shelf-type control: its default and the shelf shapes it keeps (values not given by the sources, R1:
+        // numbered on from the last member).
+        None,
+        Low,
+        HighInverted,
+        LowHigh,
+        LowHighInverted
 
     }
 

@@ -38,5 +38,7 @@ public enum LogMessageType : ushort
     [Description("Measurement message")]
     Measurement = 2048,
     INFO = Information,
-    WARN = Warning
+    WARN = Warning,
+    INFORMATION = Information,
+    ERROR = Error
 }
