@@ -1,4 +1,5 @@
 using DalroVio.Entities;
+using DalroVio.Entities.Extensions;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Audio.Common.Equalizers;
@@ -41,6 +42,18 @@ namespace DalroVio.Audio.Models.Flexa
             ContextTag = "Dynamic Equalizer";
 			// Note that this EQ has a single layer
             Add(new Layer("Layer ", "Layers.", 0, null, filtersCount, this));
+        }
+
+        protected override void InnerInitialize()
+        {
+            base.InnerInitialize();
+
+            LockingComponent = new LockerComponent<string>(this, GetStateDetails<string>(Common.Components.StateDetailsEnum.LockingCode));
+            LockingState = new LockableRemoteableComponent.FireableLockingComponent<string>(LockingComponent, this,
+                GetStateDetails<bool>(Common.Components.StateDetailsEnum.LockingArea), LockingStateInvokeCommand, x => { }, nameof(LockingState));
+            // Lock edits are sent to the device only outside initialization.
+            LockingState.RequestSynchronizeOnEditableStateChanging(IsNotInitializing);
+            AddComponent(LockingState);
         }
 
         // Abstract member implementation

@@ -92,7 +92,7 @@ namespace DalroVio.Audio.Models.Flexa
         public RemoteableComponent<bool> SupportsNominalImpedanceDetection { get; private set; }
         public RemoteComponent<bool> SupportsVPeakLimiter { get; private set; }
         public RemoteComponent<bool> SupportsVRmsLimiter { get; private set; }
-        public RemoteComponent<bool> SupportsLoadMonitor { get; private set; }
+        public RemoteableComponent<bool> SupportsLoadMonitor { get; private set; }
 
         /// <summary>
         /// The dynamic equalizer of the way; null on models without one.

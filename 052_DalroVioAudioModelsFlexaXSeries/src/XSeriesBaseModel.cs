@@ -1,18 +1,15 @@
 using System.Diagnostics.CodeAnalysis;
 using DalroVio.Audio.Common.Commands;
-using DalroVio.Audio.Common.NamedArguments;
-using DalroVio.Audio.Common.States.Channel;
 using DalroVio.Audio.Entities.InstallSys;
-using DalroVio.Audio.Models.Entities;
 using DalroVio.Audio.Models.Flexa.Enums;
 using DalroVio.Audio.Models.Flexa.Interfaces;
-using DalroVio.Audio.Models.Flexa.NamedArguments;
-using DalroVio.Audio.NamedArguments;
 using DalroVio.Entities;
 using DalroVio.Entities.Commands;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Interfaces;
 using DalroVio.SpeakerPreset;
+using ISupportLimitersHold = DalroVio.Audio.Common.Interfaces.ISupportLimitersHold;
+using ISupportDampingControl = DalroVio.Audio.Models.Flexa.Interfaces.ISupportDampingControl;
 
 namespace DalroVio.Audio.Models.Flexa.XSeries
 {

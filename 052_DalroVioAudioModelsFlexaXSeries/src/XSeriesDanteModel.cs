@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Entities;
 
 namespace DalroVio.Audio.Models.Flexa.XSeries

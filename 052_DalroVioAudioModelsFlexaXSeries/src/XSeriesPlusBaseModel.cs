@@ -1,6 +1,5 @@
 using DalroVio.Audio.Models.Flexa.Enums;
 using DalroVio.Entities.Components;
-using DalroVio.Entities.Components.Descriptors;
 
 namespace DalroVio.Audio.Models.Flexa.XSeries;
 

@@ -1,4 +1,3 @@
-using DalroVio.Audio.Common.Dante;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Entities;

@@ -33,18 +33,18 @@ namespace DalroVio.Audio.Models.Flexa.TSeries
             // allows 1421 distinct values; flagValue 0.0 equals the minimum.
             m_stateDetailsRegister = new Dictionary<Enum, IStateDetails>()
             {
-                [StateDetailsMaxSupportedThresholdEnum.Amplifier] = new NumericalChangeableStateDetails(min: 0, max: 100, step: 0.1, decimals: 1, flagValue: 0.0, unit: UnitMeasure.Watt),
-                [StateDetailsMaxSupportedThresholdEnum.MainsCurrent] = new NumericalChangeableStateDetails(min: 0, max: 142, step: 0.1, decimals: 1, flagValue: 0.0, unit: UnitMeasure.Ampere),
-                [StateDetailsMaxSupportedThresholdEnum.MainsVoltage] = new NumericalChangeableStateDetails(min: 0, max: 142, step: 0.1, decimals: 1, flagValue: 0.0, unit: UnitMeasure.Volt),
-                [StateDetailsMaxSupportedThresholdEnum.PowerTransistorTemperature] = new NumericalChangeableStateDetails(min: 0, max: 2000, step: 0.1, decimals: 1, flagValue: 0.0, unit: UnitMeasure.Celsius),
-                [StateDetailsMaxSupportedThresholdEnum.SupplyVoltage] = new NumericalChangeableStateDetails(min: 0, max: 30, step: 0.1, decimals: 1, flagValue: 0.0, unit: UnitMeasure.Volt),
+                [StateDetailsMaxSupportedThresholdEnum.Amplifier] = new NumericalChangeableStateDetails(0.0, 0, 100, 0.1, 1, UnitMeasure.Watt),
+                [StateDetailsMaxSupportedThresholdEnum.MainsCurrent] = new NumericalChangeableStateDetails(0.0, 0, 142, 0.1, 1, UnitMeasure.Ampere),
+                [StateDetailsMaxSupportedThresholdEnum.MainsVoltage] = new NumericalChangeableStateDetails(0.0, 0, 142, 0.1, 1, UnitMeasure.Volt),
+                [StateDetailsMaxSupportedThresholdEnum.PowerTransistorTemperature] = new NumericalChangeableStateDetails(0.0, 0, 2000, 0.1, 1, UnitMeasure.Celsius),
+                [StateDetailsMaxSupportedThresholdEnum.SupplyVoltage] = new NumericalChangeableStateDetails(0.0, 0, 30, 0.1, 1, UnitMeasure.Volt),
             };
 
             // Only the mains current limit is overridden here: whole amperes from 3 to 9, with a
             // safety maximum equal to the upper bound.
             m_stateDetailsDescriptorRegister = new Dictionary<StateDescriptor, IStateDetails>()
             {
-                [MaxMainsCurrentStateDescriptor.Instance] = new NumericalChangeableStateDetails(descriptor: MaxMainsCurrentStateDescriptor.Instance, max: 9, min: 3, maxSafety: 9, step: 1, decimals: 3, unit: UnitMeasure.Ampere),
+                [MaxMainsCurrentStateDescriptor.Instance] = new NumericalChangeableStateDetails(MaxMainsCurrentStateDescriptor.Instance, 9, 3, 9, 1, 3, UnitMeasure.Ampere),
             };
         }
 

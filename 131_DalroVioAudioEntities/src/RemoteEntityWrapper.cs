@@ -162,6 +162,11 @@ namespace DalroVio.Audio.Entities
         /// </summary>
         public string LinkId => Entity?.LinkId;
 
+        /// <summary>
+        /// Gets the firmware versions of the linked entity (null when not linked or when it gives none)
+        /// </summary>
+        public DalroVio.Collections.ObjectModel.ReadOnlyDictionary<string, string> FirmwareVersions => (Entity as DalroVio.Audio.Common.IProvideFirmwareVersions)?.FirmwareVersions;
+
         public string FirmwareVersionString
         {
             get => m_firmwareVersionString;

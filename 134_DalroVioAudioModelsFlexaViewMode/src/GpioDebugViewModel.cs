@@ -6,7 +6,6 @@ using DalroVio.Collections;
 using DalroVio.Entities;
 using DalroVio.MVVM;
 using DalroVio.MVVM.Interfaces;
-using DalroVio.MVVM.Windows.ViewModels;
 using System.Linq;
 
 namespace DalroVio.Audio.Models.Flexa.ViewModels

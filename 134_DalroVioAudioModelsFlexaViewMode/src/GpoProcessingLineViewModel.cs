@@ -1,6 +1,5 @@
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Components;
-using DalroVio.Audio.Common.Flexa.Blocks;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.Audio.Components.Details;

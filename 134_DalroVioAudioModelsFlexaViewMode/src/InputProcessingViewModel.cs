@@ -35,7 +35,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 
         public bool IsInAlarm => false;
 
-        public ReadOnlyBindableCollection<InputProcessingLineViewModel> InputProcessingLines { get; }
+        public DalroVio.MVVM.Windows.Collections.ReadOnlyBindableCollection<InputProcessingLineViewModel> InputProcessingLines { get; }
 
         /// <summary>
         /// One star row per processing line, e.g. four lines give "*,*,*,*", counted from the model

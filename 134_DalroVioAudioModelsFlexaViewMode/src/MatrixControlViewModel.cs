@@ -24,7 +24,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 
         public object DisplayImage => Resources.Resources.BRUSH_MatrixTab;
 
-        public string Description => LocalizationManager.GetResource<string>(TextKeys.Instance.DANTEROUTING_Matrix);
+        public string Description => LocalizationManager.GetResource<string>(TextKeysFlexa.DANTEROUTING_Matrix);
 
         public MatrixControlViewModel()
         {

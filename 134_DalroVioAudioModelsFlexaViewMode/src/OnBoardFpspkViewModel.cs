@@ -13,7 +13,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 {
     public class OnBoardFpspkViewModel:EntityViewModelBase
     {
-        public string Header => LocalizationManager.GetResource<string>(TextKeys.Instance.OnBoardFpspkTitle);
+        public string Header => LocalizationManager.GetResource<string>(TextKeysFlexa.OnBoardFpspkTitle);
 
         private List<IPresetInfo> m_presets;
         public List<IPresetInfo> Presets

@@ -7,6 +7,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 	using DalroVio.Audio.Common;
 	using DalroVio.Entities;
 	using DalroVio.Audio.Common.ViewModels;
+	using DalroVio.Audio.Common.Windows.ViewModels;
 
 	/// <summary>
 	/// This exposes power-supply meters and alarms. Every getter resolves through ViewModelManager

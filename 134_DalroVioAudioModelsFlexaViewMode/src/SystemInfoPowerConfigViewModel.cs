@@ -202,13 +202,13 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
         #region Overrides
 
         /// <summary>
-        /// Unsubscribes every handler that AttachEntityComponentsPropertyChanged adds; the two
+        /// Unsubscribes every handler that AttachEntityEvents adds; the two
         /// lists must be kept in step, or a detached view model keeps receiving updates from the
         /// power supply components.
         /// </summary>
-        protected override void DetachEntityComponentsPropertyChanged()
+        protected override void DetachEntityEvents()
         {
-            base.DetachEntityComponentsPropertyChanged();
+            base.DetachEntityEvents();
 
             Model.PowerSupply.MainsPhases.PropertyChanged -= MainsPhases_PropertyChanged;
             Model.PowerSupply.VMainsPeak.PropertyChanged -= VMains_PropertyChanged;
@@ -227,7 +227,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
         /// Several components share one handler, so each handler re-reads all the values it shows
         /// rather than relying on the sender.
         /// </summary>
-        protected override void AttachEntityComponentsPropertyChanged()
+        protected override void AttachEntityEvents()
         {
             Model.PowerSupply.MainsPhases.PropertyChanged += MainsPhases_PropertyChanged;
             Model.PowerSupply.VMainsPeak.PropertyChanged += VMains_PropertyChanged;
@@ -240,13 +240,13 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             Model.PowerSupply.TempTrasfPfcPeak.PropertyChanged += Temperature_PropertyChanged;
             Model.PowerSupply.ActivePowerPeak.PropertyChanged += ActivePowerPeak_PropertyChanged;
             Model.PowerSupply.MainsStatus.PropertyChanged += MainsStatus_PropertyChanged;
-            base.AttachEntityComponentsPropertyChanged();
+            base.AttachEntityEvents();
         }
 
         /// <summary>
         /// Fills every property once from the current remote state, since the change handlers only
         /// fire on later updates. MainsStatus is not initialised here and stays at its default
-        /// until a MainsStatus change arrives.
+        /// until the mains status changes.
         /// </summary>
         protected override void OnModelAssigned()
         {
@@ -265,13 +265,11 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
         #region Methods
         private void MainsStatus_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            // This handler reacts to a property named "MainsStatus", unlike the others, which
-            // react to "RemoteState".
-            if(e.PropertyName == "MainsStatus")
+            if(e.PropertyName == "RemoteState")
             {
                 // Shifts the remote value down by one, so a remote state of 1 becomes 0 and a
                 // remote state of 3 becomes 2.
-                MainsStatus = Model.PowerSupply.MainsStatus.RemoteState -1;
+                MainsStatus = (int)Model.PowerSupply.MainsStatus.RemoteState -1;
             }
         }
         private void ActivePowerPeak_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)

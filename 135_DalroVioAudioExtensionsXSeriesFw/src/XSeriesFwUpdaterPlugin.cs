@@ -11,22 +11,17 @@ namespace DalroVio.Audio.Extensions.XSeriesFwUpdater
 	using Armonia.UI;
 	using Armonia.UI.Shell;
 	using Armonia.Common;
-	using Armonia.Common.Audio.Configuration;
-	using Armonia.Common.Enums;
 	using Armonia.Common.Plugins;
 	using Armonia.Common.Plugins.Localization;
 	using Armonia.UI.ViewModels.Ribbon;
 	using Armonia.UI.ViewModels.Shell;
-	using Armonia.UI.ViewModels.Windows;
 
-	using Armonia.Extensions;
-	using Armonia.Extensions.EnumData;
 
     using DalroVio.Audio.Windows;
-	using DalroVio.Interaction;
     using DalroVio.Windows.Extensions;
     using DalroVio.Windows.Globalization;
-    using DalroVio.Logging;
+    using DalroVio.Globalization;
+    using DalroVio.MVVM.Windows.Extensions;
 	using DalroVio.MVVM;
 	using DalroVio.Plugins;
     using DalroVio.Audio.Extensions.XSeriesFwUpdater.ViewModels;

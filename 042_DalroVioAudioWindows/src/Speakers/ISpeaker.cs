@@ -63,6 +63,11 @@ namespace DalroVio.Audio.Windows.Speakers
         bool IsAssigned { get; }
 
         /// <summary>
+        /// The groups the speaker belongs to (a speaker container checks them with CanAssignGroups).
+        /// </summary>
+        IEnumerable<IGroup> Groups { get; }
+
+        /// <summary>
         /// Whether the amplifier outputs of this speaker's ways can measure the line impedance
         /// (the health diagnosis lists only such speakers).
         /// </summary>

@@ -1,7 +1,6 @@
 using System;
 using DalroVio.Entities;
 using System.IO;
-using DalroVio.Audio.Common.Entities;
 using DalroVio.FirmwareUpdate;
 using DalroVio.FirmwareUpdate.Handlers;
 using DalroVio.Network;

@@ -1,6 +1,8 @@
 using System;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Flexa.Operations;
+using DalroVio.Audio.Common.Operations;
+using DalroVio.Audio.Common.Commands;
 using DalroVio.Audio.Common.Flexa.Commands.PBusCommands;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,7 +11,6 @@ using DalroVio.Entities.Components.Generic;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities;
 using DalroVio.Audio.Common.Interfaces;
-using DalroVio.Entities.Components.Enums;
 using DalroVio.Audio.Models.Flexa.Mezzo.Models;
 
 namespace DalroVio.Audio.Models.Flexa.Mezzo.Blocks
@@ -269,7 +270,7 @@ namespace DalroVio.Audio.Models.Flexa.Mezzo.Blocks
 		/// every area whose checksum changed since the last report. Nothing is compared or stored
 		/// while sending is paused.
 		/// </summary>
-		public void HandleCrcsOperation(ReadCrcsOperation o)
+		public void HandleCrcsOperation(ReadCrcOperation o)
 		{
 			// While sending is paused, the whole report is ignored and no stored checksum is
 			// updated. Changes made during the pause are picked up by the first report handled
@@ -284,7 +285,7 @@ namespace DalroVio.Audio.Models.Flexa.Mezzo.Blocks
 			var readSubAreaValues = new List<string>();
 			foreach (var crc in getCrcCompList())
 			{
-				var subComp = tryUpdateCrc(crc, o.Crcs);
+				var subComp = tryUpdateCrc(crc, o.Crc);
 				if (subComp != null)
 					readSubAreaValues.Add(subComp);
 			}

@@ -30,7 +30,7 @@ namespace DalroVio.Audio.Models.Flexa.Mezzo.Models
                 new DeviceFamilyMemorySlot(){
                     // Read-only list slot. The STORAGE slot below is the only writable one.
                     Description = "ListFile",
-                    MemoryAccess = MemoryAccessEnum.Read,
+                    MemoryAccess = MemoryAccessEnum.READ_ONLY,
                     MemoryType = MemoryTypeEnum.ListFile,
                     NumberOfPresets = 0,
                 },

@@ -12,6 +12,10 @@ namespace DalroVio.Audio.Common.Equalizers.Interfaces
 
         IEnumerable<CustomFIRWrapper> GetCustomFIRWrappersLibrary();
 
+        bool AddCustomFIRWrapperToLibrary(CustomFIRWrapper wrapper);
+
+        bool RemoveCustomFIRWrapperFromLibrary(CustomFIRWrapper wrapper);
+
         #endregion Methods
     }
 }

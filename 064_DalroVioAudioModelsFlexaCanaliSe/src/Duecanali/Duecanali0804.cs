@@ -8,17 +8,11 @@ using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Components;
 using DalroVio.Entities;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Components.Events;
 using System.Collections.Generic;
-using DalroVio.Entities.Components.Events;
-using DalroVio.Communication;
 using DalroVio.Entities.Enums;
-using DalroVio.Audio.Entities.Events;
 using DalroVio.Audio.Models.Flexa;
 using DalroVio.Utilities;
 using DalroVio.Globalization;
-using DalroVio.Audio.Communication.Requests.Filterable;
-using DalroVio.Audio.Models.Flexa.Entities.Filterable;
 
 namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Duecanali;
 

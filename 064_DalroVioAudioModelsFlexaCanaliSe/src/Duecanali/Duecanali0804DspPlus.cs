@@ -2,13 +2,11 @@ using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Flexa;
 using DalroVio.Audio.Components.Descriptors;
 using DalroVio.Audio.Models.Components.Descriptors;
-using DalroVio.Audio.Models.Flexa.Components.Details;
 using DalroVio.Audio.Models.Flexa.Enums;
 using DalroVio.Entities.Components;
 using DalroVio.Globalization;
 using System;
 using System.Collections.Generic;
-using static DalroVio.Audio.Common.ChannelSignalOutput;
 using StandardStateDetails = DalroVio.Audio.Components.Details;
 
 namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Duecanali

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Flexa;
-using DalroVio.Audio.Common.Flexa.Traits;
 using DalroVio.Audio.Components.Descriptors;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Entities;

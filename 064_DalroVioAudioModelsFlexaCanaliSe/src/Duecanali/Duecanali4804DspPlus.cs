@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Components.Details;
-using DalroVio.Audio.Enums;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Audio.Models.Flexa.Enums;
 using DalroVio.Entities.Components;

@@ -2,7 +2,6 @@ using DalroVio.Audio.Common;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Audio.Models.Flexa.Enums;
-using DalroVio.Audio.Protocol.Commands;
 using DalroVio.Entities.Components;
 using DalroVio.Globalization;
 using System;

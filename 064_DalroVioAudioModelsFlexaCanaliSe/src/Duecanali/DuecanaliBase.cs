@@ -1,4 +1,3 @@
-using DalroVio.Audio.Entities.Device;
 using DalroVio.Audio.Models.Flexa.CanaliSeries.Quattrocanali;
 
 namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Duecanali

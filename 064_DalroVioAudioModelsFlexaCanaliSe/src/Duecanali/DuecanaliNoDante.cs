@@ -1,4 +1,3 @@
-using DalroVio.Audio.Entities.Device;
 
 namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Duecanali
 {

@@ -2,23 +2,15 @@ using System;
 using System.Collections.Generic;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Flexa;
-using DalroVio.Audio.Common.Flexa.Statics;
 using DalroVio.Audio.Components.Descriptors;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Entities.InstallSys;
 using DalroVio.Audio.Models.Flexa.Enums;
 using DalroVio.Audio.Models.Flexa.Interfaces;
-using DalroVio.Common;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
-using DalroVio.Entities.Interfaces.Hardware;
-using DalroVio.Entities.Stereo;
 using DalroVio.Exceptions;
 using DalroVio.Globalization;
-using DalroVio.Messages;
-using DalroVio.Messages.Dpl.Commands;
-using DalroVio.Messages.Dpl.Requests;
-using DalroVio.Messages.Dpl.Responses;
 using DalroVio.SpeakerPreset;
 
 namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Ottocanali

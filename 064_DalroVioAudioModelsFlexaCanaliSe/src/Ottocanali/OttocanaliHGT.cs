@@ -2,11 +2,6 @@ using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Flexa.Operations;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Entities.InstallSys;
-using DalroVio.Audio.Models.Flexa.Config.Options;
-using DalroVio.Audio.Models.Flexa.Config.Options.Presets;
-using DalroVio.Audio.Models.Flexa.Config.Options.Ranges;
-using DalroVio.Audio.Models.Flexa.Config.Options.SoftKnee;
-using DalroVio.Audio.Models.Flexa.Config.Options.States;
 using DalroVio.Audio.Models.Flexa.Enums;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Entities;
@@ -16,6 +11,7 @@ using DalroVio.Globalization;
 using DalroVio.SpeakerPreset;
 using System;
 using System.Collections.Generic;
+using ISupportDampingControl = DalroVio.Audio.Models.Flexa.Interfaces.ISupportDampingControl;
 
 namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Ottocanali
 {

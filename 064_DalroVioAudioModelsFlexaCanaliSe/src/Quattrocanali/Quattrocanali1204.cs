@@ -28,12 +28,12 @@ namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Quattrocanali
                 MaxMainsCurrentStateDescriptor.Instance,
                 new NumericalChangeableStateDetails(
                     descriptor: MaxMainsCurrentStateDescriptor.Instance,
-                    minimum: 9d,
-                    minimumWarning: 3d,
-                    maximum: 9d,
-                    step: 1d,
-                    value: 3d,
-                    unitOfMeasure: UnitMeasure.Ampere)
+                    9d,
+                    3d,
+                    9d,
+                    1d,
+                    3d,
+                    UnitMeasure.Ampere)
             }
         };
 
@@ -119,7 +119,7 @@ namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Quattrocanali
         /// <summary>
         /// Initializes a new instance of this entity model.
         /// </summary>
-        public Quattrocanali1204() : base(mainLetter: "Q", commonModels: "1204-2404", model: "1204")
+        public Quattrocanali1204() : base("Q", "1204-2404", "1204")
         {
         }
     }

@@ -1,6 +1,4 @@
 using DalroVio.Audio.Models.Flexa.Enums;
-using DalroVio.Audio.Models.Flexa.SignalOutput;
-using DalroVio.Audio.Models.Flexa.StateDetail;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Globalization;
@@ -55,23 +53,23 @@ namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Quattrocanali
             {
                 {
                     StateDetailsMaxSupportedThresholdEnum.SinglePath, new NumericalChangeableStateDetails(
-                        minimum: 0.0, sec_min: 0.0, maximum: 100.0, steps: .1, sec_max: 1.0, unit: UnitMeasure.Watt)
+                        0.0, 0.0, 100.0, .1, 1.0, UnitMeasure.Watt)
                 },
                 {
                     StateDetailsMaxSupportedThresholdEnum.MainsCurrent, new NumericalChangeableStateDetails(
-                        minimum: 0.0, sec_min: 0.0, maximum: 140.0, steps: .1, sec_max: 1.0, unit: UnitMeasure.Ampere)
+                        0.0, 0.0, 140.0, .1, 1.0, UnitMeasure.Ampere)
                 },
                 {
                     StateDetailsMaxSupportedThresholdEnum.IndirectMains, new NumericalChangeableStateDetails(
-                        minimum: 0.0, sec_min: 0.0, maximum: 140.0, steps: .1, sec_max: 1.0, unit: UnitMeasure.Volt)
+                        0.0, 0.0, 140.0, .1, 1.0, UnitMeasure.Volt)
                 },
                 {
                     StateDetailsMaxSupportedThresholdEnum.Temperature, new NumericalChangeableStateDetails(
-                        minimum: 0.0, sec_min: 0.0, maximum: 1200.0, steps: .1, sec_max: 1.0, unit: UnitMeasure.Celsius)
+                        0.0, 0.0, 1200.0, .1, 1.0, UnitMeasure.Celsius)
                 },
                 {
                     StateDetailsMaxSupportedThresholdEnum.OutputImpedance, new NumericalChangeableStateDetails(
-                        minimum: 0.0, sec_min: 0.0, maximum: 30.0, steps: .1, sec_max: 1.0, unit: UnitMeasure.Volt)
+                        0.0, 0.0, 30.0, .1, 1.0, UnitMeasure.Volt)
                 }
             };
 
@@ -79,7 +77,7 @@ namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Quattrocanali
 			// primary value allowed is 9 A; the secondary bound is fixed at 3.
 			m_stateDetailsDescriptorRegister = new Dictionary<StateDescriptor, IStateDetails>() 
 			{
-				{ MaxMainsCurrentStateDescriptor.Instance, new NumericalChangeableStateDetails(MaxMainsCurrentStateDescriptor.Instance, minimum: 9.0, sec_min: 3.0, maximum: 9.0, steps: 1.0, sec_max: 3.0, unit: UnitMeasure.Ampere) }
+				{ MaxMainsCurrentStateDescriptor.Instance, new NumericalChangeableStateDetails(MaxMainsCurrentStateDescriptor.Instance, 9.0, 3.0, 9.0, 1.0, 3.0, UnitMeasure.Ampere) }
 			};
 		}
 
@@ -100,67 +98,67 @@ namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Quattrocanali
 			// Each dip switch position gets its own table of ranges. Dictionary.Add throws if the
 			// same key is added twice for one position, so every id may appear only once per
 			// switch.
-			ChangeableRange[DipSwitch.DipSwitch1].Add(BaseSignalOutput.StateDetailsEnum.ChannelGain, new NumericalChangeableStateDetails(
-				minimum: 0.0, sec_min: 0.0, maximum: 70, steps: 0.01, accelleratedSteps: 5.0, unit: UnitMeasure.Volt));
-			ChangeableRange[DipSwitch.DipSwitch1].Add(BaseSignalOutput.StateDetailsEnum.OutSensLine, new NumericalChangeableStateDetails(
-				minimum: 0.0, sec_min: 0.0, maximum: 80, steps: 0.01, accelleratedSteps: 5.0, unit: UnitMeasure.Volt));
-			ChangeableRange[DipSwitch.DipSwitch1].Add(BaseSignalOutput.StateDetailsEnum.MainsLimit, new NumericalChangeableStateDetails(
-				minimum: 0.0, sec_min: 0.0, maximum: 30, steps: 0.01, accelleratedSteps: 5.0, unit: UnitMeasure.Ampere));
-			ChangeableRange[DipSwitch.DipSwitch1].Add(BaseSignalOutput.StateDetailsEnum.MainsTimeLimit, new NumericalChangeableStateDetails(
-				minimum: 0.0, sec_min: 0.0, maximum: 45, steps: 0.01, accelleratedSteps: 5.0, unit: UnitMeasure.Ampere));
+			ChangeableRange[DipSwitch.DipSwitch0].Add(BaseSignalOutput.StateDetailsEnum.ChannelGain, new NumericalChangeableStateDetails(
+				0.0, 0.0, 70, 0.01, 5.0, UnitMeasure.Volt));
+			ChangeableRange[DipSwitch.DipSwitch0].Add(BaseSignalOutput.StateDetailsEnum.OutSensLine, new NumericalChangeableStateDetails(
+				0.0, 0.0, 80, 0.01, 5.0, UnitMeasure.Volt));
+			ChangeableRange[DipSwitch.DipSwitch0].Add(BaseSignalOutput.StateDetailsEnum.MainsLimit, new NumericalChangeableStateDetails(
+				0.0, 0.0, 30, 0.01, 5.0, UnitMeasure.Ampere));
+			ChangeableRange[DipSwitch.DipSwitch0].Add(BaseSignalOutput.StateDetailsEnum.MainsTimeLimit, new NumericalChangeableStateDetails(
+				0.0, 0.0, 45, 0.01, 5.0, UnitMeasure.Ampere));
 			// The output limiter uses whole-number steps of 1 with an accelerated step of 100, so
 			// 1500 is reached in 15 accelerated steps from 0.
-			ChangeableRange[DipSwitch.DipSwitch1].Add(OutputProcessingLine.StateDetailsEnum.OutputLimiter, new NumericalChangeableStateDetails(
-				minimum: 0, sec_min: 0, maximum: 1500, steps: 1.0, accelleratedSteps: 100, unit: UnitMeasure.Watt));
-			ChangeableRange[DipSwitch.DipSwitch1].Add(StateDetailsMaxSupportedThresholdEnum.SinglePath, new NumericalChangeableStateDetails(
-				minimum: 0, sec_min: 0, maximum: 100, steps: .1, sec_max: 1.0, unit: UnitMeasure.Volt));
-			ChangeableRange[DipSwitch.DipSwitch1].Add(StateDetailsMaxSupportedThresholdEnum.MainsCurrent, new NumericalChangeableStateDetails(
-				minimum: 0, sec_min: 0, maximum: 140, steps: .1, sec_max: 1.0, unit: UnitMeasure.Volt));
-			ChangeableRange[DipSwitch.DipSwitch1].Add(StateDetailsMaxSupportedThresholdEnum.IndirectMains, new NumericalChangeableStateDetails(
-				minimum: 0, sec_min: 0, maximum: 140, steps: .1, sec_max: 1.0, unit: UnitMeasure.Volt));
+			ChangeableRange[DipSwitch.DipSwitch0].Add(OutputProcessingLine.StateDetailsEnum.OutputLimiter, new NumericalChangeableStateDetails(
+				0, 0, 1500, 1.0, 100, UnitMeasure.Watt));
+			ChangeableRange[DipSwitch.DipSwitch0].Add(StateDetailsMaxSupportedThresholdEnum.SinglePath, new NumericalChangeableStateDetails(
+				0, 0, 100, .1, 1.0, UnitMeasure.Volt));
+			ChangeableRange[DipSwitch.DipSwitch0].Add(StateDetailsMaxSupportedThresholdEnum.MainsCurrent, new NumericalChangeableStateDetails(
+				0, 0, 140, .1, 1.0, UnitMeasure.Volt));
+			ChangeableRange[DipSwitch.DipSwitch0].Add(StateDetailsMaxSupportedThresholdEnum.IndirectMains, new NumericalChangeableStateDetails(
+				0, 0, 140, .1, 1.0, UnitMeasure.Volt));
 
 			// Position 2 raises sensitivity and mains limit above position 1 (100 and 45 against
 			// 80 and 30) and adds an output impedance range that position 1 does not define.
-			ChangeableRange[DipSwitch.DipSwitch2].Add(BaseSignalOutput.StateDetailsEnum.ChannelGain, new NumericalChangeableStateDetails(
-				minimum: 0.0, sec_min: 0.0, maximum: 70, steps: 0.01, accelleratedSteps: 5.0, unit: UnitMeasure.Volt));
-			ChangeableRange[DipSwitch.DipSwitch2].Add(BaseSignalOutput.StateDetailsEnum.OutSensLine, new NumericalChangeableStateDetails(
-				minimum: 0.0, sec_min: 0.0, maximum: 100, steps: 0.01, accelleratedSteps: 5.0, unit: UnitMeasure.Volt));
-			ChangeableRange[DipSwitch.DipSwitch2].Add(BaseSignalOutput.StateDetailsEnum.MainsLimit, new NumericalChangeableStateDetails(
-				minimum: 0.0, sec_min: 0.0, maximum: 45, steps: 0.01, accelleratedSteps: 5.0, unit: UnitMeasure.Ampere));
-			ChangeableRange[DipSwitch.DipSwitch2].Add(BaseSignalOutput.StateDetailsEnum.MainsTimeLimit, new NumericalChangeableStateDetails(
-				minimum: 0.0, sec_min: 0.0, maximum: 45, steps: 0.01, accelleratedSteps: 5.0, unit: UnitMeasure.Ampere));
-			ChangeableRange[DipSwitch.DipSwitch2].Add(OutputProcessingLine.StateDetailsEnum.OutputLimiter, new NumericalChangeableStateDetails(
-				minimum: 0, sec_min: 0, maximum: 1500, steps: 1.0, accelleratedSteps: 100, unit: UnitMeasure.Watt));
-			ChangeableRange[DipSwitch.DipSwitch2].Add(StateDetailsMaxSupportedThresholdEnum.SinglePath, new NumericalChangeableStateDetails(
-				minimum: 0.0, sec_min: 0.0, maximum: 70, steps: 0.1, sec_max: 1.0, unit: UnitMeasure.Volt));
-			ChangeableRange[DipSwitch.DipSwitch2].Add(StateDetailsMaxSupportedThresholdEnum.MainsCurrent, new NumericalChangeableStateDetails(
-				minimum: 0.0, sec_min: 0.0, maximum: 100, steps: .1, sec_max: 1.0, unit: UnitMeasure.Volt));
-			ChangeableRange[DipSwitch.DipSwitch2].Add(StateDetailsMaxSupportedThresholdEnum.IndirectMains, new NumericalChangeableStateDetails(
-				minimum: 0.0, sec_min: 0.0, maximum: 100, steps: .1, sec_max: 1.0, unit: UnitMeasure.Volt));
-			ChangeableRange[DipSwitch.DipSwitch2].Add(StateDetailsMaxSupportedThresholdEnum.OutputImpedance, new NumericalChangeableStateDetails(
-				minimum: 0.0, sec_min: 0.0, maximum: 45, steps: .1, sec_max: 1.0, unit: UnitMeasure.Ampere));
+			ChangeableRange[DipSwitch.DipSwitch1].Add(BaseSignalOutput.StateDetailsEnum.ChannelGain, new NumericalChangeableStateDetails(
+				0.0, 0.0, 70, 0.01, 5.0, UnitMeasure.Volt));
+			ChangeableRange[DipSwitch.DipSwitch1].Add(BaseSignalOutput.StateDetailsEnum.OutSensLine, new NumericalChangeableStateDetails(
+				0.0, 0.0, 100, 0.01, 5.0, UnitMeasure.Volt));
+			ChangeableRange[DipSwitch.DipSwitch1].Add(BaseSignalOutput.StateDetailsEnum.MainsLimit, new NumericalChangeableStateDetails(
+				0.0, 0.0, 45, 0.01, 5.0, UnitMeasure.Ampere));
+			ChangeableRange[DipSwitch.DipSwitch1].Add(BaseSignalOutput.StateDetailsEnum.MainsTimeLimit, new NumericalChangeableStateDetails(
+				0.0, 0.0, 45, 0.01, 5.0, UnitMeasure.Ampere));
+			ChangeableRange[DipSwitch.DipSwitch1].Add(OutputProcessingLine.StateDetailsEnum.OutputLimiter, new NumericalChangeableStateDetails(
+				0, 0, 1500, 1.0, 100, UnitMeasure.Watt));
+			ChangeableRange[DipSwitch.DipSwitch1].Add(StateDetailsMaxSupportedThresholdEnum.SinglePath, new NumericalChangeableStateDetails(
+				0.0, 0.0, 70, 0.1, 1.0, UnitMeasure.Volt));
+			ChangeableRange[DipSwitch.DipSwitch1].Add(StateDetailsMaxSupportedThresholdEnum.MainsCurrent, new NumericalChangeableStateDetails(
+				0.0, 0.0, 100, .1, 1.0, UnitMeasure.Volt));
+			ChangeableRange[DipSwitch.DipSwitch1].Add(StateDetailsMaxSupportedThresholdEnum.IndirectMains, new NumericalChangeableStateDetails(
+				0.0, 0.0, 100, .1, 1.0, UnitMeasure.Volt));
+			ChangeableRange[DipSwitch.DipSwitch1].Add(StateDetailsMaxSupportedThresholdEnum.OutputImpedance, new NumericalChangeableStateDetails(
+				0.0, 0.0, 45, .1, 1.0, UnitMeasure.Ampere));
 
 			// Position 4 gives the widest ranges, with gain up to 100 and sensitivity up to 140.
 			// No entries are added for position 3 here, so any range for it comes only from the
 			// base class.
-			ChangeableRange[DipSwitch.DipSwitch4].Add(BaseSignalOutput.StateDetailsEnum.ChannelGain, new NumericalChangeableStateDetails(
-				minimum: 0.0, sec_min: 0.0, maximum: 100, steps: 0.01, accelleratedSteps: 5.0, unit: UnitMeasure.Volt));
-			ChangeableRange[DipSwitch.DipSwitch4].Add(BaseSignalOutput.StateDetailsEnum.OutSensLine, new NumericalChangeableStateDetails(
-				minimum: 0.0, sec_min: 0.0, maximum: 140, steps: 0.01, accelleratedSteps: 5.0, unit: UnitMeasure.Volt));
-			ChangeableRange[DipSwitch.DipSwitch4].Add(BaseSignalOutput.StateDetailsEnum.MainsLimit, new NumericalChangeableStateDetails(
-				minimum: 0.0, sec_min: 0.0, maximum: 45, steps: 0.01, accelleratedSteps: 5.0, unit: UnitMeasure.Ampere));
-			ChangeableRange[DipSwitch.DipSwitch4].Add(BaseSignalOutput.StateDetailsEnum.MainsTimeLimit, new NumericalChangeableStateDetails(
-				minimum: 0.0, sec_min:0.0, maximum: 45, steps: 0.01, accelleratedSteps: 5.0, unit: UnitMeasure.Ampere));
-			ChangeableRange[DipSwitch.DipSwitch4].Add(OutputProcessingLine.StateDetailsEnum.OutputLimiter, new NumericalChangeableStateDetails(
-				minimum: 0, sec_min: 0, maximum: 1500, steps: 1.0, accelleratedSteps: 100, unit: UnitMeasure.Watt));
-			ChangeableRange[DipSwitch.DipSwitch4].Add(StateDetailsMaxSupportedThresholdEnum.SinglePath, new NumericalChangeableStateDetails(
-				minimum: 0.0, sec_min: 0.0, maximum: 100, steps: .1, sec_max: 1.0, unit: UnitMeasure.Volt));
-			ChangeableRange[DipSwitch.DipSwitch4].Add(StateDetailsMaxSupportedThresholdEnum.MainsCurrent, new NumericalChangeableStateDetails(
-				minimum: 0.0, sec_min: 0.0, maximum: 140, steps: .1, sec_max: 1.0, unit: UnitMeasure.Volt));
-			ChangeableRange[DipSwitch.DipSwitch4].Add(StateDetailsMaxSupportedThresholdEnum.IndirectMains, new NumericalChangeableStateDetails(
-				minimum: 0.0, sec_min: 0.0, maximum: 140, steps: .1, sec_max: 1.0, unit: UnitMeasure.Volt));
-			ChangeableRange[DipSwitch.DipSwitch4].Add(StateDetailsMaxSupportedThresholdEnum.OutputImpedance, new NumericalChangeableStateDetails(
-				minimum: 0.0, sec_min: 0.0, maximum: 45, steps: .1, sec_max: 1.0, unit: UnitMeasure.Ampere));
+			ChangeableRange[DipSwitch.DipSwitch2].Add(BaseSignalOutput.StateDetailsEnum.ChannelGain, new NumericalChangeableStateDetails(
+				0.0, 0.0, 100, 0.01, 5.0, UnitMeasure.Volt));
+			ChangeableRange[DipSwitch.DipSwitch2].Add(BaseSignalOutput.StateDetailsEnum.OutSensLine, new NumericalChangeableStateDetails(
+				0.0, 0.0, 140, 0.01, 5.0, UnitMeasure.Volt));
+			ChangeableRange[DipSwitch.DipSwitch2].Add(BaseSignalOutput.StateDetailsEnum.MainsLimit, new NumericalChangeableStateDetails(
+				0.0, 0.0, 45, 0.01, 5.0, UnitMeasure.Ampere));
+			ChangeableRange[DipSwitch.DipSwitch2].Add(BaseSignalOutput.StateDetailsEnum.MainsTimeLimit, new NumericalChangeableStateDetails(
+				0.0, 0.0, 45, 0.01, 5.0, UnitMeasure.Ampere));
+			ChangeableRange[DipSwitch.DipSwitch2].Add(OutputProcessingLine.StateDetailsEnum.OutputLimiter, new NumericalChangeableStateDetails(
+				0, 0, 1500, 1.0, 100, UnitMeasure.Watt));
+			ChangeableRange[DipSwitch.DipSwitch2].Add(StateDetailsMaxSupportedThresholdEnum.SinglePath, new NumericalChangeableStateDetails(
+				0.0, 0.0, 100, .1, 1.0, UnitMeasure.Volt));
+			ChangeableRange[DipSwitch.DipSwitch2].Add(StateDetailsMaxSupportedThresholdEnum.MainsCurrent, new NumericalChangeableStateDetails(
+				0.0, 0.0, 140, .1, 1.0, UnitMeasure.Volt));
+			ChangeableRange[DipSwitch.DipSwitch2].Add(StateDetailsMaxSupportedThresholdEnum.IndirectMains, new NumericalChangeableStateDetails(
+				0.0, 0.0, 140, .1, 1.0, UnitMeasure.Volt));
+			ChangeableRange[DipSwitch.DipSwitch2].Add(StateDetailsMaxSupportedThresholdEnum.OutputImpedance, new NumericalChangeableStateDetails(
+				0.0, 0.0, 45, .1, 1.0, UnitMeasure.Ampere));
 		}
 
 		#region IStateDetailsProvider Overrides

@@ -48,43 +48,43 @@ namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Quattrocanali
         override protected void initChangeableRange()
         {
             // DIP SWITCH POSITION 1
-            ChangeableRange[DipSwitch.Position1].Add(BaseSignalOutput.StateDetailsEnum.VoltageRmsLimiter,                     new NumericalChangeableStateDetails(0, 0, 70, 0.01, 5, Globalization.UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position0].Add(BaseSignalOutput.StateDetailsEnum.VoltageRmsLimiter,                     new NumericalChangeableStateDetails(0, 0, 70, 0.01, 5, Globalization.UnitMeasure.Volt));
             // The power limiter and threshold rows below pass different numeric arguments from the
             // voltage and current limiter rows. Keep each kind's pattern when adding rows.
-            ChangeableRange[DipSwitch.Position1].Add(BaseSignalOutput.StateDetailsEnum.VoltagePeakLimiter,                    new NumericalChangeableStateDetails(0, 0, 100, 0.01, 5, Globalization.UnitMeasure.Volt));
-            ChangeableRange[DipSwitch.Position1].Add(BaseSignalOutput.StateDetailsEnum.CurrentRmsLimiter,                     new NumericalChangeableStateDetails(0, 0, 30, 0.01, 5, Globalization.UnitMeasure.Ampere));
-            ChangeableRange[DipSwitch.Position1].Add(BaseSignalOutput.StateDetailsEnum.CurrentPeakLimiter,                    new NumericalChangeableStateDetails(0, 0, 45, 0.01, 5, Globalization.UnitMeasure.Ampere));
-            ChangeableRange[DipSwitch.Position1].Add(OutputProcessingLine.StateDetailsEnum.PowerLimiter,                      new NumericalChangeableStateDetails(0, 0, 1500, 1, 100, Globalization.UnitMeasure.Watt));
-            ChangeableRange[DipSwitch.Position1].Add(Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedCurrent,            new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, Globalization.UnitMeasure.Volt));
-            ChangeableRange[DipSwitch.Position1].Add(Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedPower,              new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, Globalization.UnitMeasure.Volt));
-            ChangeableRange[DipSwitch.Position1].Add(Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedVoltageWithoutLoad, new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, Globalization.UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position0].Add(BaseSignalOutput.StateDetailsEnum.VoltagePeakLimiter,                    new NumericalChangeableStateDetails(0, 0, 100, 0.01, 5, Globalization.UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position0].Add(BaseSignalOutput.StateDetailsEnum.CurrentRmsLimiter,                     new NumericalChangeableStateDetails(0, 0, 30, 0.01, 5, Globalization.UnitMeasure.Ampere));
+            ChangeableRange[DipSwitch.Position0].Add(BaseSignalOutput.StateDetailsEnum.CurrentPeakLimiter,                    new NumericalChangeableStateDetails(0, 0, 45, 0.01, 5, Globalization.UnitMeasure.Ampere));
+            ChangeableRange[DipSwitch.Position0].Add(OutputProcessingLine.StateDetailsEnum.PowerLimiter,                      new NumericalChangeableStateDetails(0, 0, 1500, 1, 100, Globalization.UnitMeasure.Watt));
+            ChangeableRange[DipSwitch.Position0].Add(Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedCurrent,            new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, Globalization.UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position0].Add(Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedPower,              new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, Globalization.UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position0].Add(Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedVoltageWithoutLoad, new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, Globalization.UnitMeasure.Volt));
 
             // DIP SWITCH POSITION 2
-            ChangeableRange[DipSwitch.Position2].Add(BaseSignalOutput.StateDetailsEnum.VoltageRmsLimiter,                     new NumericalChangeableStateDetails(0, 0, 70, 0.01, 5, Globalization.UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position1].Add(BaseSignalOutput.StateDetailsEnum.VoltageRmsLimiter,                     new NumericalChangeableStateDetails(0, 0, 70, 0.01, 5, Globalization.UnitMeasure.Volt));
             // Position 2 uses the same voltage limits as position 1 but has wider RMS current and
             // narrower threshold ranges. Position 2 and position 3 also add a
             // MaxSupportedVoltageWithLoad entry that position 1 lacks.
-            ChangeableRange[DipSwitch.Position2].Add(BaseSignalOutput.StateDetailsEnum.VoltagePeakLimiter,                    new NumericalChangeableStateDetails(0, 0, 100, 0.01, 5, Globalization.UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position1].Add(BaseSignalOutput.StateDetailsEnum.VoltagePeakLimiter,                    new NumericalChangeableStateDetails(0, 0, 100, 0.01, 5, Globalization.UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position1].Add(BaseSignalOutput.StateDetailsEnum.CurrentRmsLimiter,                     new NumericalChangeableStateDetails(0, 0, 45, 0.01, 5, Globalization.UnitMeasure.Ampere));
+            ChangeableRange[DipSwitch.Position1].Add(BaseSignalOutput.StateDetailsEnum.CurrentPeakLimiter,                    new NumericalChangeableStateDetails(0, 0, 45, 0.01, 5, Globalization.UnitMeasure.Ampere));
+            ChangeableRange[DipSwitch.Position1].Add(OutputProcessingLine.StateDetailsEnum.PowerLimiter,                      new NumericalChangeableStateDetails(0, 0, 1500, 1, 100, Globalization.UnitMeasure.Watt));
+            ChangeableRange[DipSwitch.Position1].Add(Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedCurrent,            new NumericalChangeableStateDetails(0, 0, 70, 0.1, 1, Globalization.UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position1].Add(Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedPower,              new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, Globalization.UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position1].Add(Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedVoltageWithoutLoad, new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, Globalization.UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position1].Add(Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedVoltageWithLoad,    new NumericalChangeableStateDetails(0, 0, 45, 0.1, 1, Globalization.UnitMeasure.Ampere));
+
+            // DIP SWITCH POSITION 3
+            ChangeableRange[DipSwitch.Position2].Add(BaseSignalOutput.StateDetailsEnum.VoltageRmsLimiter,                     new NumericalChangeableStateDetails(0, 0, 100, 0.01, 5, Globalization.UnitMeasure.Volt));
+            // Position 3 raises the voltage limiter ceilings to 100 V RMS and 140 V peak. The
+            // current and power limits stay the same as in position 2.
+            ChangeableRange[DipSwitch.Position2].Add(BaseSignalOutput.StateDetailsEnum.VoltagePeakLimiter,                    new NumericalChangeableStateDetails(0, 0, 140, 0.01, 5, Globalization.UnitMeasure.Volt));
             ChangeableRange[DipSwitch.Position2].Add(BaseSignalOutput.StateDetailsEnum.CurrentRmsLimiter,                     new NumericalChangeableStateDetails(0, 0, 45, 0.01, 5, Globalization.UnitMeasure.Ampere));
             ChangeableRange[DipSwitch.Position2].Add(BaseSignalOutput.StateDetailsEnum.CurrentPeakLimiter,                    new NumericalChangeableStateDetails(0, 0, 45, 0.01, 5, Globalization.UnitMeasure.Ampere));
             ChangeableRange[DipSwitch.Position2].Add(OutputProcessingLine.StateDetailsEnum.PowerLimiter,                      new NumericalChangeableStateDetails(0, 0, 1500, 1, 100, Globalization.UnitMeasure.Watt));
-            ChangeableRange[DipSwitch.Position2].Add(Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedCurrent,            new NumericalChangeableStateDetails(0, 0, 70, 0.1, 1, Globalization.UnitMeasure.Volt));
-            ChangeableRange[DipSwitch.Position2].Add(Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedPower,              new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, Globalization.UnitMeasure.Volt));
-            ChangeableRange[DipSwitch.Position2].Add(Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedVoltageWithoutLoad, new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, Globalization.UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position2].Add(Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedCurrent,            new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, Globalization.UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position2].Add(Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedPower,              new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, Globalization.UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position2].Add(Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedVoltageWithoutLoad, new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, Globalization.UnitMeasure.Volt));
             ChangeableRange[DipSwitch.Position2].Add(Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedVoltageWithLoad,    new NumericalChangeableStateDetails(0, 0, 45, 0.1, 1, Globalization.UnitMeasure.Ampere));
-
-            // DIP SWITCH POSITION 3
-            ChangeableRange[DipSwitch.Position3].Add(BaseSignalOutput.StateDetailsEnum.VoltageRmsLimiter,                     new NumericalChangeableStateDetails(0, 0, 100, 0.01, 5, Globalization.UnitMeasure.Volt));
-            // Position 3 raises the voltage limiter ceilings to 100 V RMS and 140 V peak. The
-            // current and power limits stay the same as in position 2.
-            ChangeableRange[DipSwitch.Position3].Add(BaseSignalOutput.StateDetailsEnum.VoltagePeakLimiter,                    new NumericalChangeableStateDetails(0, 0, 140, 0.01, 5, Globalization.UnitMeasure.Volt));
-            ChangeableRange[DipSwitch.Position3].Add(BaseSignalOutput.StateDetailsEnum.CurrentRmsLimiter,                     new NumericalChangeableStateDetails(0, 0, 45, 0.01, 5, Globalization.UnitMeasure.Ampere));
-            ChangeableRange[DipSwitch.Position3].Add(BaseSignalOutput.StateDetailsEnum.CurrentPeakLimiter,                    new NumericalChangeableStateDetails(0, 0, 45, 0.01, 5, Globalization.UnitMeasure.Ampere));
-            ChangeableRange[DipSwitch.Position3].Add(OutputProcessingLine.StateDetailsEnum.PowerLimiter,                      new NumericalChangeableStateDetails(0, 0, 1500, 1, 100, Globalization.UnitMeasure.Watt));
-            ChangeableRange[DipSwitch.Position3].Add(Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedCurrent,            new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, Globalization.UnitMeasure.Volt));
-            ChangeableRange[DipSwitch.Position3].Add(Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedPower,              new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, Globalization.UnitMeasure.Volt));
-            ChangeableRange[DipSwitch.Position3].Add(Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedVoltageWithoutLoad, new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, Globalization.UnitMeasure.Volt));
-            ChangeableRange[DipSwitch.Position3].Add(Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedVoltageWithLoad,    new NumericalChangeableStateDetails(0, 0, 45, 0.1, 1, Globalization.UnitMeasure.Ampere));
         }
 
         #endregion

@@ -43,24 +43,24 @@ namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Quattrocanali
             m_stateDetailsRegister = new Dictionary<Enum, IStateDetails>()
             {
                 [StateDetailsMaxSupportedThresholdEnum.PowerLimiterThreshold] = new NumericalChangeableStateDetails(
-                    min: 0, start: 0, max: 100, increment: 0.1, decimalsNumber: 1,
-                    unitMeasure: UnitMeasure.Watt
+                    0, 0, 100, 0.1, 1,
+                    UnitMeasure.Watt
                     ),
                 [StateDetailsMaxSupportedThresholdEnum.ClipLimiterThreshold] = new NumericalChangeableStateDetails(
-                    min: 0, start: 0, max: 140, increment: 0.1, decimalsNumber: 1,
-                    unitMeasure: UnitMeasure.Ampere
+                    0, 0, 140, 0.1, 1,
+                    UnitMeasure.Ampere
                     ),
                 [StateDetailsMaxSupportedThresholdEnum.MaxOutputPeakVoltage] = new NumericalChangeableStateDetails(
-                    min: 0, start: 0, max: 140, increment: 0.1, decimalsNumber: 1,
-                    unitMeasure: UnitMeasure.Volt
+                    0, 0, 140, 0.1, 1,
+                    UnitMeasure.Volt
                     ),
                 [StateDetailsMaxSupportedThresholdEnum.MaxOutputPeakPower] = new NumericalChangeableStateDetails(
-                    min: 0, start: 0, max: 2000, increment: 0.1, decimalsNumber: 1,
-                    unitMeasure: UnitMeasure.Celsius
+                    0, 0, 2000, 0.1, 1,
+                    UnitMeasure.Celsius
                     ),
                 [StateDetailsMaxSupportedThresholdEnum.UnloadedAmplifierOutput] = new NumericalChangeableStateDetails(
-                    min: 0, start: 0, max: 30, increment: 0.1, decimalsNumber: 1,
-                    unitMeasure: UnitMeasure.Volt
+                    0, 0, 30, 0.1, 1,
+                    UnitMeasure.Volt
                     )
             };
 
@@ -70,8 +70,8 @@ namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Quattrocanali
             {
                 [MaxMainsCurrentStateDescriptor.Instance] = new NumericalChangeableStateDetails(
                     descriptor: MaxMainsCurrentStateDescriptor.Instance,
-                    max: 15, start: 5, min: 15, increment: 1, decimalsNumber: 3,
-                    unitMeasure: UnitMeasure.Ampere)
+                    15, 5, 15, 1, 3,
+                    UnitMeasure.Ampere)
             };
         }
 
@@ -86,32 +86,32 @@ namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Quattrocanali
             // and the 2500 W power limiter are also the same across all three positions; only the
             // voltage-related ceilings change with the switch.
             ChangeableRange[DipSwitch.Position0].Add(BaseSignalOutput.StateDetailsEnum.VAR_OUTPUT_VOLTAGE, new NumericalChangeableStateDetails(
-                min: 0, start: 0, max: 100, increment: 0.01, decimalsNumber: 5,
-                unitMeasure: UnitMeasure.Volt));
+                0, 0, 100, 0.01, 5,
+                UnitMeasure.Volt));
             ChangeableRange[DipSwitch.Position0].Add(BaseSignalOutput.StateDetailsEnum.MAX_VAR_OUTPUT_VOLTAGE, new NumericalChangeableStateDetails(
-                min: 0, start: 0, max: 140, increment: 0.01, decimalsNumber: 5,
-                unitMeasure: UnitMeasure.Volt));
+                0, 0, 140, 0.01, 5,
+                UnitMeasure.Volt));
             ChangeableRange[DipSwitch.Position0].Add(BaseSignalOutput.StateDetailsEnum.MAX_OUTPUT_CURRENT, new NumericalChangeableStateDetails(
-                min: 0, start: 0, max: 45, increment: 0.01, decimalsNumber: 5,
-                unitMeasure: UnitMeasure.Ampere));
+                0, 0, 45, 0.01, 5,
+                UnitMeasure.Ampere));
             ChangeableRange[DipSwitch.Position0].Add(BaseSignalOutput.StateDetailsEnum.CURRENT_LIMIT_VALUE, new NumericalChangeableStateDetails(
-                min: 0, start: 0, max: 60, increment: 0.01, decimalsNumber: 5,
-                unitMeasure: UnitMeasure.Ampere));
+                0, 0, 60, 0.01, 5,
+                UnitMeasure.Ampere));
             // This id belongs to OutputProcessingLine and is a separate key from the
             // StateDetailsMaxSupportedThresholdEnum id of the same name added below, so both can
             // sit in one position's dictionary.
             ChangeableRange[DipSwitch.Position0].Add(OutputProcessingLine.StateDetailsEnum.PowerLimiterThreshold, new NumericalChangeableStateDetails(
-                min: 0, start: 0, max: 2500, increment: 1, decimalsNumber: 100,
-                unitMeasure: UnitMeasure.Watt));
+                0, 0, 2500, 1, 100,
+                UnitMeasure.Watt));
             ChangeableRange[DipSwitch.Position0].Add(StateDetailsMaxSupportedThresholdEnum.PowerLimiterThreshold, new NumericalChangeableStateDetails(
-                min: 0, start: 0, max: 100, increment: 0.1, decimalsNumber: 1,
-                unitMeasure: UnitMeasure.Volt));
+                0, 0, 100, 0.1, 1,
+                UnitMeasure.Volt));
             ChangeableRange[DipSwitch.Position0].Add(StateDetailsMaxSupportedThresholdEnum.ClipLimiterThreshold, new NumericalChangeableStateDetails(
-                min: 0, start: 0, max: 140, increment: 0.1, decimalsNumber: 1,
-                unitMeasure: UnitMeasure.Volt));
+                0, 0, 140, 0.1, 1,
+                UnitMeasure.Volt));
             ChangeableRange[DipSwitch.Position0].Add(StateDetailsMaxSupportedThresholdEnum.MaxOutputPeakVoltage, new NumericalChangeableStateDetails(
-                min: 0, start: 0, max: 140, increment: 0.1, decimalsNumber: 1,
-                unitMeasure: UnitMeasure.Volt));
+                0, 0, 140, 0.1, 1,
+                UnitMeasure.Volt));
 
 
 
@@ -119,56 +119,56 @@ namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Quattrocanali
             // 100 becomes 70 and 140 becomes 100, for example MAX_VAR_OUTPUT_VOLTAGE 140 V → 100
             // V.
             ChangeableRange[DipSwitch.Position1].Add(BaseSignalOutput.StateDetailsEnum.VAR_OUTPUT_VOLTAGE, new NumericalChangeableStateDetails(
-               min: 0, start: 0, max: 70, increment: 0.01, decimalsNumber: 5,
-               unitMeasure: UnitMeasure.Volt));
+               0, 0, 70, 0.01, 5,
+               UnitMeasure.Volt));
             ChangeableRange[DipSwitch.Position1].Add(BaseSignalOutput.StateDetailsEnum.MAX_VAR_OUTPUT_VOLTAGE, new NumericalChangeableStateDetails(
-                min: 0, start: 0, max: 100, increment: 0.01, decimalsNumber: 5,
-                unitMeasure: UnitMeasure.Volt));
+                0, 0, 100, 0.01, 5,
+                UnitMeasure.Volt));
             ChangeableRange[DipSwitch.Position1].Add(BaseSignalOutput.StateDetailsEnum.MAX_OUTPUT_CURRENT, new NumericalChangeableStateDetails(
-                min: 0, start: 0, max: 45, increment: 0.01, decimalsNumber: 5,
-                unitMeasure: UnitMeasure.Ampere));
+                0, 0, 45, 0.01, 5,
+                UnitMeasure.Ampere));
             ChangeableRange[DipSwitch.Position1].Add(BaseSignalOutput.StateDetailsEnum.CURRENT_LIMIT_VALUE, new NumericalChangeableStateDetails(
-                min: 0, start: 0, max: 60, increment: 0.01, decimalsNumber: 5,
-                unitMeasure: UnitMeasure.Ampere));
+                0, 0, 60, 0.01, 5,
+                UnitMeasure.Ampere));
             ChangeableRange[DipSwitch.Position1].Add(OutputProcessingLine.StateDetailsEnum.PowerLimiterThreshold, new NumericalChangeableStateDetails(
-                min: 0, start: 0, max: 2500, increment: 1, decimalsNumber: 100,
-                unitMeasure: UnitMeasure.Watt));
+                0, 0, 2500, 1, 100,
+                UnitMeasure.Watt));
             ChangeableRange[DipSwitch.Position1].Add(StateDetailsMaxSupportedThresholdEnum.PowerLimiterThreshold, new NumericalChangeableStateDetails(
-                min: 0, start: 0, max: 70, increment: 0.1, decimalsNumber: 1,
-                unitMeasure: UnitMeasure.Volt));
+                0, 0, 70, 0.1, 1,
+                UnitMeasure.Volt));
             ChangeableRange[DipSwitch.Position1].Add(StateDetailsMaxSupportedThresholdEnum.ClipLimiterThreshold, new NumericalChangeableStateDetails(
-                min: 0, start: 0, max: 100, increment: 0.1, decimalsNumber: 1,
-                unitMeasure: UnitMeasure.Volt));
+                0, 0, 100, 0.1, 1,
+                UnitMeasure.Volt));
             ChangeableRange[DipSwitch.Position1].Add(StateDetailsMaxSupportedThresholdEnum.MaxOutputPeakVoltage, new NumericalChangeableStateDetails(
-                min: 0, start: 0, max: 100, increment: 0.1, decimalsNumber: 1,
-                unitMeasure: UnitMeasure.Volt));
+                0, 0, 100, 0.1, 1,
+                UnitMeasure.Volt));
 
 
 
             ChangeableRange[DipSwitch.Position2].Add(BaseSignalOutput.StateDetailsEnum.VAR_OUTPUT_VOLTAGE, new NumericalChangeableStateDetails(
-               min: 0, start: 0, max: 100, increment: 0.01, decimalsNumber: 5,
-               unitMeasure: UnitMeasure.Volt));
+               0, 0, 100, 0.01, 5,
+               UnitMeasure.Volt));
             ChangeableRange[DipSwitch.Position2].Add(BaseSignalOutput.StateDetailsEnum.MAX_VAR_OUTPUT_VOLTAGE, new NumericalChangeableStateDetails(
-                min: 0, start: 0, max: 140, increment: 0.01, decimalsNumber: 5,
-                unitMeasure: UnitMeasure.Volt));
+                0, 0, 140, 0.01, 5,
+                UnitMeasure.Volt));
             ChangeableRange[DipSwitch.Position2].Add(BaseSignalOutput.StateDetailsEnum.MAX_OUTPUT_CURRENT, new NumericalChangeableStateDetails(
-                min: 0, start: 0, max: 45, increment: 0.01, decimalsNumber: 5,
-                unitMeasure: UnitMeasure.Ampere));
+                0, 0, 45, 0.01, 5,
+                UnitMeasure.Ampere));
             ChangeableRange[DipSwitch.Position2].Add(BaseSignalOutput.StateDetailsEnum.CURRENT_LIMIT_VALUE, new NumericalChangeableStateDetails(
-                min: 0, start: 0, max: 60, increment: 0.01, decimalsNumber: 5,
-                unitMeasure: UnitMeasure.Ampere));
+                0, 0, 60, 0.01, 5,
+                UnitMeasure.Ampere));
             ChangeableRange[DipSwitch.Position2].Add(OutputProcessingLine.StateDetailsEnum.PowerLimiterThreshold, new NumericalChangeableStateDetails(
-                min: 0, start: 0, max: 2500, increment: 1, decimalsNumber: 100,
-                unitMeasure: UnitMeasure.Watt));
+                0, 0, 2500, 1, 100,
+                UnitMeasure.Watt));
             ChangeableRange[DipSwitch.Position2].Add(StateDetailsMaxSupportedThresholdEnum.PowerLimiterThreshold, new NumericalChangeableStateDetails(
-                min: 0, start: 0, max: 100, increment: 0.1, decimalsNumber: 1,
-                unitMeasure: UnitMeasure.Volt));
+                0, 0, 100, 0.1, 1,
+                UnitMeasure.Volt));
             ChangeableRange[DipSwitch.Position2].Add(StateDetailsMaxSupportedThresholdEnum.ClipLimiterThreshold, new NumericalChangeableStateDetails(
-                min: 0, start: 0, max: 140, increment: 0.1, decimalsNumber: 1,
-                unitMeasure: UnitMeasure.Volt));
+                0, 0, 140, 0.1, 1,
+                UnitMeasure.Volt));
             ChangeableRange[DipSwitch.Position2].Add(StateDetailsMaxSupportedThresholdEnum.MaxOutputPeakVoltage, new NumericalChangeableStateDetails(
-                min: 0, start: 0, max: 140, increment: 0.1, decimalsNumber: 1,
-                unitMeasure: UnitMeasure.Volt));
+                0, 0, 140, 0.1, 1,
+                UnitMeasure.Volt));
         }
 
         protected override bool TryExtractStateDetails(StateDescriptor descriptor, out IStateDetails details)

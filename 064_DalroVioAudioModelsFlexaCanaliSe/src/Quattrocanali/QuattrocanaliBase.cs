@@ -2,31 +2,19 @@ using System;
 using System.Collections.Generic;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Flexa;
-using DalroVio.Audio.Common.Flexa.Enumerations;
-using DalroVio.Audio.Common.Flexa.Statics;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Entities.GPI;
 using DalroVio.Audio.Entities.InstallSys;
 using DalroVio.Audio.Models.Flexa.Enums;
 using DalroVio.Audio.Models.Flexa.Interfaces;
-using DalroVio.Audio.Models.Flexa.Series.DanteSeries;
 using DalroVio.Entities;
 using DalroVio.Entities.Interfaces;
-using DalroVio.Entities.Interfaces.Hardware;
-using DalroVio.Entities.Stereo;
-using DalroVio.Messages;
-using DalroVio.Messages.Dpl;
-using DalroVio.Messages.Dpl.Commands;
-using DalroVio.Messages.GPIO.Commands;
-using DalroVio.Messages.Sphac;
 using DalroVio.SpeakerPreset;
 using OperationTimeoutException = DalroVio.Exceptions.OperationTimeoutException;
-using DalroVio.Messages.Dpl.Responses;
 using DalroVio.Audio.Common.Flexa.Operations;
 using Enum = System.Enum;
 using IStateDetails = DalroVio.Entities.Components.IStateDetails;
-using DalroVio.Audio.Common.Flexa.Structs;
-using DalroVio.Entities.Interfaces.UtilityServices;
+using ISupportDampingControl = DalroVio.Audio.Models.Flexa.Interfaces.ISupportDampingControl;
 
 namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Quattrocanali
 {

@@ -6,7 +6,7 @@ namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Quattrocanali;
 /// Abstract DSP+ layer that marks the family as an AES67 source with settings, reporting four
 /// sources and a fixed set of latencies.
 /// </summary>
-public abstract class QuattrocanaliDspPlus : QuattrocanaliBase, DalroVio.Entities.Interfaces.ISupportAes67Source, Flexa.Interfaces.ISupportAES67Settings
+public abstract class QuattrocanaliDspPlus : QuattrocanaliBase, DalroVio.Entities.Interfaces.ISupportAes67Source, DalroVio.Audio.Models.Flexa.Interfaces.ISupportAES67Settings
 {
     #region Public Accessor Properties
 

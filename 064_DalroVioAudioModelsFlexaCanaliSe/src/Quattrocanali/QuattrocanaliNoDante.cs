@@ -1,23 +1,11 @@
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Flexa;
-using DalroVio.Audio.Common.Flexa.Interfaces.Data;
 using DalroVio.Audio.Common.Flexa.Operations;
-using DalroVio.Audio.Common.Flexa.Statics;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Entities.InstallSys;
 using DalroVio.Audio.Models.Flexa.Enums;
-using DalroVio.Audio.Operations;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
-using DalroVio.Entities.Interfaces.Hardware;
-using DalroVio.Entities.Stereo;
-using DalroVio.Messages;
-using DalroVio.Messages.Amp;
-using DalroVio.Messages.Dpl;
-using DalroVio.Messages.Dpl.Commands;
-using DalroVio.Messages.Dpl.Responses;
-using DalroVio.Messages.GPIO.Commands;
-using DalroVio.Messages.Sphac;
 using DalroVio.SpeakerPreset;
 using OperationTimeoutException = DalroVio.Exceptions.OperationTimeoutException;
 

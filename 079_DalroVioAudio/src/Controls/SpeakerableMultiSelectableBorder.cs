@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using DalroVio.Audio.Entities.Extensions;
+using DalroVio.Audio.Windows.Extensions;
 using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Controls;
 

@@ -7,10 +7,10 @@ using DalroVio.Controls;
 using DalroVio.Globalization;
 using DalroVio.Windows;
 using DalroVio.MVVM.Windows.Interfaces;
-using DalroVio.Audio.Entities.Zones;
+using DalroVio.Audio.Common.Windows.Zones;
 using System.Linq;
 using System.Threading.Tasks;
-using DalroVio.Audio.Entities.SourceEntities;
+using DalroVio.Audio.Common.Windows.SourceEntities;
 
 namespace DalroVio.Audio.Controls
 {
@@ -58,7 +58,7 @@ namespace DalroVio.Audio.Controls
                 LocalizationManager.GetResource<string>(AudioCommonTextKeys.ChangeSourceQuestion),
                 LocalizationManager.GetResource<string>(AudioCommonTextKeys.ConfirmationRequired),
                 MessageBoxButton.OKCancel,
-                MessageBoxImage.Warning, MessageBoxResult.Cancel) == MessageBoxResult.OK)
+                MessageBoxImage.Warning, MessageBoxResult.Cancel, (object)null) == MessageBoxResult.OK)
             {
                 FrameworkElement frame = sender as FrameworkElement;
                 if (frame == null)
@@ -91,7 +91,7 @@ namespace DalroVio.Audio.Controls
                 LocalizationManager.GetResource<string>(AudioCommonTextKeys.ChangeSourceQuestion),
                 LocalizationManager.GetResource<string>(AudioCommonTextKeys.ConfirmationRequired),
                 MessageBoxButton.OKCancel,
-                MessageBoxImage.Warning, MessageBoxResult.Cancel) == MessageBoxResult.OK)
+                MessageBoxImage.Warning, MessageBoxResult.Cancel, (object)null) == MessageBoxResult.OK)
             {
                 FrameworkElement frame = sender as FrameworkElement;
                 if (frame == null)

@@ -127,6 +127,10 @@ public enum StateDetailsEnum {
     ModelDescription,
     Part_Number,
     IsConfigurationModePossible,
+
+    // Ids 130's source models register (values not given by the sources).
+    SourceSignalLevel,
+    SourceMuted,
 }
 
 

@@ -38,12 +38,13 @@ namespace DalroVio.Audio.Models.SourceEntity.Models
                         defaultValue: 0,
                         minimum: -60,
                         maximum: 15,
-                        delta: 0.1,
-                        precision: 1,
-                        measure: UnitMeasure.Decibel
+                        smallChange: 0.1,
+                        largeChange: 0.1,
+                        unitMeasure: UnitMeasure.Decibel
                     )
                     {
                         MinimumIsNegativeInfinity = true,
+                        DecimalDigits = 1,
                     }
                 },
                 { StateDetailsEnum.SourceMuted, new BooleanStateDetails(false) },

@@ -44,7 +44,13 @@ namespace DalroVio.Audio.Entities.AutoTests
         SaveSettings,
         RestoreDefault,
         Restore,
-        Verify
+        Verify,
+        DisplayChannelProcessor,
+        DynamicMatrixMixerTest,
+        AutoTest,
+        EqualizerAdvanced,
+        InputOutputChange,
+        ChangeUIPage
     }
     public interface ICanDoAutoTests
     {

@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using Caliburn.Micro;
 using DalroVio.Entities;
+using DalroVio.Audio.Entities;
 using DalroVio.Audio.Windows;
 using System.ComponentModel.Composition;
 using DalroVio.Plugins;
 using DalroVio.Audio.Extensions.XSeriesFwUpdater.Model;
 using System.IO;
 using DalroVio.PrivateSecurity;
+using DalroVio.ArmoniaProMan.Security;
 using DalroVio.MVVM;
 using FirmwareAutoUpdateFeedCommon;
 using DalroVio.Utilities;
@@ -20,6 +22,8 @@ using Armonia.UI.ViewModels.Shell;
 using Armonia.UI.Shell;
 using DalroVio.Audio.Extensions.XSeriesFwUpdater.Localization;
 using DalroVio.Diagnostics.Logging;
+using DalroVio.Entities.Firmware;
+using DalroVio.MVVM.Enums;
 
 namespace DalroVio.Audio.Extensions.XSeriesFwUpdater.ViewModels
 {
@@ -198,7 +202,7 @@ namespace DalroVio.Audio.Extensions.XSeriesFwUpdater.ViewModels
             CanDoCheck = true;
 
             m_RemoteEntities = new BindableCollection<FirmwareUpdatableEntity>();
-            RemoteEntities = m_RemoteEntities.AsReadOnly();
+            RemoteEntities = new ReadOnlyBindableCollection<FirmwareUpdatableEntity>(m_RemoteEntities);
 
             m_FwDownloadHelper = new FwDownloadHelper(FeedFilePath, FwDownloadPath);
             m_FwDownloadHelper.CheckCompleted += FwDownloadHelper_CheckCompleted;
@@ -346,15 +350,15 @@ namespace DalroVio.Audio.Extensions.XSeriesFwUpdater.ViewModels
 
         void OnRemoteEntityAdded(object sender, RemoteEntityWrapperAddedEventArgs e)
         {
-            if (e.Wrapper.Model is IFirmwareUpdatable)
+            if (e.Wrapper.Model is IFirmwareUpdatableModel)
             {
 
                 var firmwareUpdatable = new FirmwareUpdatableEntity(e.Wrapper);
-                var fmwName = (e.Wrapper.Model as IFirmwareUpdatable).FirmwareModelIdentifier;
+                var fmwName = (e.Wrapper.Model as IFirmwareUpdatableModel).FirmwareModelIdentifier;
 
                 DownloadableFwInfo info;
                 m_LatestDownloadableFirmwaresInfo.TryGetValue(
-                    (e.Wrapper.Model as IFirmwareUpdatable).FirmwareModelIdentifier.ToUpper(), out info);
+                    (e.Wrapper.Model as IFirmwareUpdatableModel).FirmwareModelIdentifier.ToUpper(), out info);
                 firmwareUpdatable.UpdateLatestFwInfo(info,true);
 
                 lock (m_RemoteEntities)
@@ -397,7 +401,7 @@ namespace DalroVio.Audio.Extensions.XSeriesFwUpdater.ViewModels
 
         void OnRemoteEntityRemoved(object sender, RemoteEntityWrapperRemovedEventArgs e)
         {
-            if (e.Wrapper.Model is IFirmwareUpdatable)
+            if (e.Wrapper.Model is IFirmwareUpdatableModel)
             {
 
                 FirmwareUpdatableEntity remove = null;
@@ -487,7 +491,7 @@ namespace DalroVio.Audio.Extensions.XSeriesFwUpdater.ViewModels
 
         private void LoadKnownDevicesFile(string serializationFile)
         {
-            m_KnownDevices = Serialization.DeserializeFromFile<Dictionary<string, DateTime>>(serializationFile, true);
+            m_KnownDevices = Serialization.Serializer<Dictionary<string, DateTime>>.LoadBinary(serializationFile);
 
             var dateNow = DateTime.Now;
 
@@ -504,18 +508,18 @@ namespace DalroVio.Audio.Extensions.XSeriesFwUpdater.ViewModels
 
         private void SaveKnownDevicesFile(string serializationFile)
         {
-            Serialization.SerializeToFile(serializationFile, m_KnownDevices, true);
+            Serialization.Serializer<Dictionary<string, DateTime>>.SaveBinary(m_KnownDevices, serializationFile);
         }
 
         private void LoadDownloadedFwFile(string serializationFile)
         { 
             // Deserialize model to encrypted firmware file
-            m_LatestDownloadableFirmwaresInfo = Serialization.DeserializeFromFile<Dictionary<string, DownloadableFwInfo>>(serializationFile, true);
+            m_LatestDownloadableFirmwaresInfo = Serialization.Serializer<Dictionary<string, DownloadableFwInfo>>.LoadBinary(serializationFile);
         }
 
         private void SaveDownloadedFwFile(string serializationFile)
         {
-            Serialization.SerializeToFile(serializationFile, m_LatestDownloadableFirmwaresInfo, true);
+            Serialization.Serializer<Dictionary<string, DownloadableFwInfo>>.SaveBinary(m_LatestDownloadableFirmwaresInfo, serializationFile);
         }
 
         public void LoadFeedFile(string feedFilePath, string modelToSearchFor = null)
@@ -559,8 +563,8 @@ namespace DalroVio.Audio.Extensions.XSeriesFwUpdater.ViewModels
             else
                 fwDet = list;
 
-            var armoniaHost = Host as Armonia.Model.Host;
-            var armoniaVersion = armoniaHost != null ? armoniaHost.Version : Version.Parse("0.0.0.0");
+            var armoniaHost = Host as DalroVio.MVVM.Interfaces.IHostApplication;
+            var armoniaVersion = armoniaHost != null ? armoniaHost.Info.Version : Version.Parse("0.0.0.0");
             
             // Order by fw version desc
             // Keep only the firmware that are listed as known models
@@ -601,9 +605,9 @@ namespace DalroVio.Audio.Extensions.XSeriesFwUpdater.ViewModels
 
         private void UpdateRemoteEntityLatestFwInfo(FirmwareUpdatableEntity remoteEntity, string modelToSearchFor = null)
         {
-            if (remoteEntity.Model is IFirmwareUpdatable)
+            if (remoteEntity.Model is IFirmwareUpdatableModel)
             {
-                var model = remoteEntity.Model as IFirmwareUpdatable;
+                var model = remoteEntity.Model as IFirmwareUpdatableModel;
                 if (modelToSearchFor != null && modelToSearchFor != string.Empty &&
                     !string.Equals(modelToSearchFor, model.FirmwareModelIdentifier))
                     return;
@@ -632,7 +636,7 @@ namespace DalroVio.Audio.Extensions.XSeriesFwUpdater.ViewModels
 
             foreach(FirmwareUpdatableEntity remoteEntity in RemoteEntities)
             {
-                var firmwareModelIdentifier = (remoteEntity.Model as IFirmwareUpdatable).FirmwareModelIdentifier;
+                var firmwareModelIdentifier = (remoteEntity.Model as IFirmwareUpdatableModel).FirmwareModelIdentifier;
                 var correctModelToSearch = (modelToSearchFor != null && modelToSearchFor != string.Empty) ?
                     firmwareModelIdentifier == modelToSearchFor
                     : true;
@@ -741,10 +745,10 @@ namespace DalroVio.Audio.Extensions.XSeriesFwUpdater.ViewModels
             foreach (var rEntity in RemoteEntities)
             {
                 if (rEntity.IsSelected && rEntity.CanBeUpdated && !m_UploadingDevices.ContainsKey(rEntity.Ip) && !rEntity.IsUpdateInProgress &&
-                    rEntity.Model is IFirmwareUpdatable) // Problem with Model, could be an handle too, therefore we check the type
+                    rEntity.Model is IFirmwareUpdatableModel) // Problem with Model, could be an handle too, therefore we check the type
                 {
                     //get model
-                    var storedKey = (rEntity.Model as IFirmwareUpdatable).FirmwareModelIdentifier.ToUpper();
+                    var storedKey = (rEntity.Model as IFirmwareUpdatableModel).FirmwareModelIdentifier.ToUpper();
 
                     if (m_LatestDownloadableFirmwaresInfo[storedKey].DecryptedFilePathLocal == null || m_LatestDownloadableFirmwaresInfo[storedKey].DecryptedFilePathLocal == "")
                     {
@@ -808,7 +812,7 @@ namespace DalroVio.Audio.Extensions.XSeriesFwUpdater.ViewModels
                     return;
                 }
 
-                var model = e.Model as IFirmwareUpdatable;
+                var model = e.Model as IFirmwareUpdatableModel;
 
                 //get model
                 var identifier = model.FirmwareModelIdentifier.ToUpper();
@@ -816,7 +820,7 @@ namespace DalroVio.Audio.Extensions.XSeriesFwUpdater.ViewModels
                 var fileToBeUploaded = m_LatestDownloadableFirmwaresInfo[identifier].DecryptedFilePathLocal;
 
                 e.IsFwUploading = true;
-                var scpClient = SecureConnectionFactory.GetSecureConnection(identifier, e.Ip);
+                var scpClient = SecureConnectionFactory.GetSecureConnection(model.FirmwareUpdateType, e.Ip);
                 scpClient.ScpUploadProgress += new SecureConnection.ScpUploadProgressHandler(ScpClient_UploadProgress);
                 scpClient.ScpErrorOccurred += new SecureConnection.ScpErrorHandler(ScpClient_ErrorOccurred);
 
@@ -833,7 +837,7 @@ namespace DalroVio.Audio.Extensions.XSeriesFwUpdater.ViewModels
             var e = m_UploadingDevices[connection.IpConnected];
             e.UpdateStatus = LocalizationManager.GetResource<string>(Helper.LocalizationSource,TextKeys.Installing);
 
-            var fwWatchDogFullPath = (e.Entity.Model as IFirmwareUpdatable).FullpathForTivaReboot;
+            var fwWatchDogFullPath = (e.Entity.Model as IFirmwareUpdatableModel).FullpathForTivaReboot;
 
             bool success1 = connection.SendCommand("touch " +  fwWatchDogFullPath);
             bool success2 = connection.SendCommand("chmod +x /tmp/update.bin");

@@ -23,5 +23,7 @@ namespace DalroVio.Controls.Interfaces
         void SelectRange(IEnumerable<object> items);
 
         void UnselectRange(IEnumerable<object> items);
+
+        void ClearSelectedItems();
     }
 }

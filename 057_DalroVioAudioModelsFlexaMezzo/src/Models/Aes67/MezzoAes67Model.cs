@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using DalroVio.Entities.Interfaces;
-using DalroVio.Audio.Models.Valentine.Enums;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 
 namespace DalroVio.Audio.Models.Flexa.Mezzo.Models.Aes67

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DalroVio.Audio.Common.Flexa.Enums;
 using DalroVio.Entities.Components;
 using DalroVio.Audio.Models.Flexa.Enums;
-using DalroVio.Audio.Models.Valentine.Enums;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Audio.Components.Details;
 

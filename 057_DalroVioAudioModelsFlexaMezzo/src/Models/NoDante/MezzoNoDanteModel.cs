@@ -1,5 +1,4 @@
 using DalroVio.Audio.Common.Flexa.Enums;
-using DalroVio.Audio.Common.Flexa.Matrix;
 using DalroVio.Entities.Components;
 using DalroVio.Audio.Models.Flexa.Enums;
 

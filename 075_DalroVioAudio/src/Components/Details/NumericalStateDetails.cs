@@ -56,7 +56,7 @@ namespace DalroVio.Audio.Components.Details
 		/// <summary>
 		/// Decimal digits the value is shown with, when the details give them.
 		/// </summary>
-		public int? DecimalDigits { get; }
+		public int? DecimalDigits { get; init; }
 
 		protected NumericalStateDetails(NumericalStateDescriptor descriptor, double defaultValue, RangedValueCoercer<double> coercer, UnitMeasure unitMeasure)
 			: base(descriptor, defaultValue, coercer)

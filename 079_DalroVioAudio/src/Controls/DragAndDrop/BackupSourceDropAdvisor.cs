@@ -58,7 +58,7 @@ namespace DalroVio.Audio.Controls.DragAndDrop
             SourcePriorityBlock dragModel = priorityViewModel.Model;
             // The priority list belongs to the parent strategy; a block with any other parent has
             // nothing to swap with.
-            BackupStrategy strategy = dragModel.Parent as BackupStrategy;
+            IBackupStrategy strategy = dragModel.Parent as IBackupStrategy;
 
             if(strategy == null)
                 return;

@@ -1,9 +1,7 @@
 using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
-using DalroVio.Audio.Common.EqualizersDesigner.Enums;
-using DalroVio.Audio.Common.EqualizersEditor;
 using DalroVio.Audio.Common.Windows.ViewModels;
-using DalroVio.Audio.Entities.SourceEntities;
+using DalroVio.Audio.Common.Windows.SourceEntities;
 using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Windows.Extensions;
 using System.Windows;

@@ -30,7 +30,10 @@ namespace DalroVio.Audio.Common.Filters.Enums
         Hz96K = At96kHz,
 
         // 157's grey-box helper's name for 48 kHz.
-        RATE_48kHz = At48kHz
+        RATE_48kHz = At48kHz,
+
+        // 079's custom FIR settings' name for 48 kHz.
+        Sampling_48000 = At48kHz
 
     }
 

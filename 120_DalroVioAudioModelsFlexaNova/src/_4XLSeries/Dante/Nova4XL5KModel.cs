@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 
 using DalroVio.Audio.Components.Descriptors;
-using DalroVio.Audio.Details;
 using DalroVio.Audio.Models.Properties;
 using DalroVio.Entities;
 using DalroVio.Audio.Models.Components.Descriptors;
 
 using DalroVio.Audio.Models.Flexa.Enums;
 using DalroVio.Globalization;
-using DalroVio.Audio.Models.Flexa.Nova._4XLSeries._5K;
 using DalroVio.Entities.Components;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Common.Flexa;
@@ -40,7 +38,7 @@ namespace DalroVio.Audio.Models.Flexa.Nova._4XLSeries.Dante
         /// </summary>
         private static readonly Dictionary<Type, Dictionary<Enum, IStateDetails>> m_stateDetailsOverrideRegister = new() 
         {
-            { typeof(_5K.Way),
+            { typeof(Way),
                 new Dictionary<Enum, IStateDetails>
                 {
                     {

@@ -1,8 +1,8 @@
 namespace DalroVio.Audio.Models.Flexa.Nova._8LSeries.Aes67;
 
-using Components.Details;
-using Components.Descriptors;
-using Entities.Components;
+using DalroVio.Audio.Components.Details;
+using DalroVio.Audio.Models.Components.Descriptors;
+using DalroVio.Entities.Components;
 using Enums;
 using Globalization;
 

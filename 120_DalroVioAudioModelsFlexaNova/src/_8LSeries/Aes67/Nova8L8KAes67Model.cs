@@ -1,7 +1,7 @@
 namespace DalroVio.Audio.Models.Flexa.Nova._8LSeries.Aes67;
 
-using Components.Details;
-using Entities.Components;
+using DalroVio.Audio.Components.Details;
+using DalroVio.Entities.Components;
 using Enums;
 using Globalization;
 

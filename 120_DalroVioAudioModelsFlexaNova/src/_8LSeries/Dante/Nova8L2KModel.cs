@@ -5,8 +5,6 @@ using DalroVio.Audio.Models.Flexa.Enums;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Entities.Components;
 using DalroVio.Globalization;
-using DalroVio.Audio.Models.Flexa.Nova.Dante;
-using DalroVio.Audio.Models.Flexa.Nova.Dante._8LSeries;
 
 using System;
 using System.Collections.Generic;

@@ -264,6 +264,304 @@ namespace DalroVio.Audio.Entities.Status.Proto
 
 namespace DalroVio.Audio.Entities.Status.Proto
 {
+  /// <summary>
+  /// One registry value of a <see cref="pbBlockStatus"/>: a scalar, a <see cref="pbPoint"/> or a nested
+  /// <see cref="pbDictionary"/>, one case at a time. The cases and their field numbers are not given by the
+  /// sources (R1: numbered in order).
+  /// </summary>
+  [ProtoContract()]
+  public class pbValue :
+    global::ProtoBuf.IExtensible
+  {
+    private global::ProtoBuf.IExtension __pbn__extensionData;
+    private global::ProtoBuf.DiscriminatedUnion64Object __pbn__Value;
+    global::ProtoBuf.IExtension
+    global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      => global::ProtoBuf.Extensible.GetExtensionObject(ref __pbn__extensionData, createIfMissing);
+
+    [global::ProtoBuf.ProtoMember(1)]
+    public string StringValue
+    {
+      get
+      {
+        if ( !__pbn__Value.Is(1) )
+          return "";
+        return (string)__pbn__Value.Object;
+      }
+      set => __pbn__Value = new global::ProtoBuf.DiscriminatedUnion64Object(1, value);
+    }
+    public bool ShouldSerializeStringValue()
+      => __pbn__Value.Is(1);
+    public void ResetStringValue()
+      => global::ProtoBuf.DiscriminatedUnion64Object.Reset(ref __pbn__Value, 1);
+
+    [global::ProtoBuf.ProtoMember(2)]
+    public int Int32Value
+    {
+      get
+      {
+        return __pbn__Value.Is(2) ? __pbn__Value.Int32 : default;
+      }
+      set => __pbn__Value = new global::ProtoBuf.DiscriminatedUnion64Object(2, value);
+    }
+    public bool ShouldSerializeInt32Value()
+      => __pbn__Value.Is(2);
+    public void ResetInt32Value()
+      => global::ProtoBuf.DiscriminatedUnion64Object.Reset(ref __pbn__Value, 2);
+
+    [global::ProtoBuf.ProtoMember(3)]
+    public double DoubleValue
+    {
+      get
+      {
+        return __pbn__Value.Is(3) ? __pbn__Value.Double : default;
+      }
+      set => __pbn__Value = new global::ProtoBuf.DiscriminatedUnion64Object(3, value);
+    }
+    public bool ShouldSerializeDoubleValue()
+      => __pbn__Value.Is(3);
+    public void ResetDoubleValue()
+      => global::ProtoBuf.DiscriminatedUnion64Object.Reset(ref __pbn__Value, 3);
+
+    [global::ProtoBuf.ProtoMember(4)]
+    public bool BoolValue
+    {
+      get
+      {
+        return __pbn__Value.Is(4) ? __pbn__Value.Boolean : default;
+      }
+      set => __pbn__Value = new global::ProtoBuf.DiscriminatedUnion64Object(4, value);
+    }
+    public bool ShouldSerializeBoolValue()
+      => __pbn__Value.Is(4);
+    public void ResetBoolValue()
+      => global::ProtoBuf.DiscriminatedUnion64Object.Reset(ref __pbn__Value, 4);
+
+    [global::ProtoBuf.ProtoMember(5)]
+    public pbPoint PointValue
+    {
+      get
+      {
+        if ( !__pbn__Value.Is(5) )
+          return null;
+        return (pbPoint)__pbn__Value.Object;
+      }
+      set => __pbn__Value = new global::ProtoBuf.DiscriminatedUnion64Object(5, value);
+    }
+    public bool ShouldSerializePointValue()
+      => __pbn__Value.Is(5);
+    public void ResetPointValue()
+      => global::ProtoBuf.DiscriminatedUnion64Object.Reset(ref __pbn__Value, 5);
+
+    [global::ProtoBuf.ProtoMember(6)]
+    public pbDictionary DictionaryValue
+    {
+      get
+      {
+        if ( !__pbn__Value.Is(6) )
+          return null;
+        return (pbDictionary)__pbn__Value.Object;
+      }
+      set => __pbn__Value = new global::ProtoBuf.DiscriminatedUnion64Object(6, value);
+    }
+    public bool ShouldSerializeDictionaryValue()
+      => __pbn__Value.Is(6);
+    public void ResetDictionaryValue()
+      => global::ProtoBuf.DiscriminatedUnion64Object.Reset(ref __pbn__Value, 6);
+
+    public enum ValueOneofCase
+    {
+      None = 0,
+      StringValue = 1,
+      Int32Value = 2,
+      DoubleValue = 3,
+      BoolValue = 4,
+      PointValue = 5,
+      DictionaryValue = 6,
+    }
+    public ValueOneofCase ValueCase
+      => (ValueOneofCase) __pbn__Value.Discriminator;
+
+  }
+}
+namespace DalroVio.Audio.Entities.Status.Proto
+{
+  /// <summary>
+  /// Values by string (or GUID text) key (a case of <see cref="pbDictionary"/>). The field number is not given by the sources (R1).
+  /// </summary>
+  [ProtoContract()]
+  public class pbStringValueDictionary :
+    global::ProtoBuf.IExtensible
+  {
+    private global::ProtoBuf.IExtension __pbn__extensionData;
+    global::ProtoBuf.IExtension
+    global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      => global::ProtoBuf.Extensible.GetExtensionObject(ref __pbn__extensionData, createIfMissing);
+
+    [global::ProtoBuf.ProtoMember(1)]
+    [global::ProtoBuf.ProtoMap()]
+    public Dictionary<string, pbValue> Items { get; }
+      = new Dictionary<string, pbValue>();
+
+  }
+}
+
+namespace DalroVio.Audio.Entities.Status.Proto
+{
+  /// <summary>
+  /// Strings by string (or GUID text) key (a case of <see cref="pbDictionary"/>). The field number is not given by the sources (R1).
+  /// </summary>
+  [ProtoContract()]
+  public class pbStringStringDictionary :
+    global::ProtoBuf.IExtensible
+  {
+    private global::ProtoBuf.IExtension __pbn__extensionData;
+    global::ProtoBuf.IExtension
+    global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      => global::ProtoBuf.Extensible.GetExtensionObject(ref __pbn__extensionData, createIfMissing);
+
+    [global::ProtoBuf.ProtoMember(1)]
+    [global::ProtoBuf.ProtoMap()]
+    public Dictionary<string, string> Items { get; }
+      = new Dictionary<string, string>();
+
+  }
+}
+
+namespace DalroVio.Audio.Entities.Status.Proto
+{
+  /// <summary>
+  /// Block statuses by string (or GUID text) key (a case of <see cref="pbDictionary"/>). The field number is not given by the sources (R1).
+  /// </summary>
+  [ProtoContract()]
+  public class pbStringBlockStatusDictionary :
+    global::ProtoBuf.IExtensible
+  {
+    private global::ProtoBuf.IExtension __pbn__extensionData;
+    global::ProtoBuf.IExtension
+    global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      => global::ProtoBuf.Extensible.GetExtensionObject(ref __pbn__extensionData, createIfMissing);
+
+    [global::ProtoBuf.ProtoMember(1)]
+    [global::ProtoBuf.ProtoMap()]
+    public Dictionary<string, pbBlockStatus> Items { get; }
+      = new Dictionary<string, pbBlockStatus>();
+
+  }
+}
+
+namespace DalroVio.Audio.Entities.Status.Proto
+{
+  /// <summary>
+  /// Integers by string (or GUID text) key (a case of <see cref="pbDictionary"/>). The field number is not given by the sources (R1).
+  /// </summary>
+  [ProtoContract()]
+  public class pbStringInt32Dictionary :
+    global::ProtoBuf.IExtensible
+  {
+    private global::ProtoBuf.IExtension __pbn__extensionData;
+    global::ProtoBuf.IExtension
+    global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      => global::ProtoBuf.Extensible.GetExtensionObject(ref __pbn__extensionData, createIfMissing);
+
+    [global::ProtoBuf.ProtoMember(1)]
+    [global::ProtoBuf.ProtoMap()]
+    public Dictionary<string, int> Items { get; }
+      = new Dictionary<string, int>();
+
+  }
+}
+
+namespace DalroVio.Audio.Entities.Status.Proto
+{
+  /// <summary>
+  /// Values by integer key (a case of <see cref="pbDictionary"/>). The field number is not given by the sources (R1).
+  /// </summary>
+  [ProtoContract()]
+  public class pbInt32ValueDictionary :
+    global::ProtoBuf.IExtensible
+  {
+    private global::ProtoBuf.IExtension __pbn__extensionData;
+    global::ProtoBuf.IExtension
+    global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      => global::ProtoBuf.Extensible.GetExtensionObject(ref __pbn__extensionData, createIfMissing);
+
+    [global::ProtoBuf.ProtoMember(1)]
+    [global::ProtoBuf.ProtoMap()]
+    public Dictionary<int, pbValue> Items { get; }
+      = new Dictionary<int, pbValue>();
+
+  }
+}
+
+namespace DalroVio.Audio.Entities.Status.Proto
+{
+  /// <summary>
+  /// Strings by integer key (a case of <see cref="pbDictionary"/>). The field number is not given by the sources (R1).
+  /// </summary>
+  [ProtoContract()]
+  public class pbInt32StringDictionary :
+    global::ProtoBuf.IExtensible
+  {
+    private global::ProtoBuf.IExtension __pbn__extensionData;
+    global::ProtoBuf.IExtension
+    global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      => global::ProtoBuf.Extensible.GetExtensionObject(ref __pbn__extensionData, createIfMissing);
+
+    [global::ProtoBuf.ProtoMember(1)]
+    [global::ProtoBuf.ProtoMap()]
+    public Dictionary<int, string> Items { get; }
+      = new Dictionary<int, string>();
+
+  }
+}
+
+namespace DalroVio.Audio.Entities.Status.Proto
+{
+  /// <summary>
+  /// Block statuses by integer key (a case of <see cref="pbDictionary"/>). The field number is not given by the sources (R1).
+  /// </summary>
+  [ProtoContract()]
+  public class pbInt32BlockStatusDictionary :
+    global::ProtoBuf.IExtensible
+  {
+    private global::ProtoBuf.IExtension __pbn__extensionData;
+    global::ProtoBuf.IExtension
+    global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      => global::ProtoBuf.Extensible.GetExtensionObject(ref __pbn__extensionData, createIfMissing);
+
+    [global::ProtoBuf.ProtoMember(1)]
+    [global::ProtoBuf.ProtoMap()]
+    public Dictionary<int, pbBlockStatus> Items { get; }
+      = new Dictionary<int, pbBlockStatus>();
+
+  }
+}
+
+namespace DalroVio.Audio.Entities.Status.Proto
+{
+  /// <summary>
+  /// Integers by integer key (a case of <see cref="pbDictionary"/>). The field number is not given by the sources (R1).
+  /// </summary>
+  [ProtoContract()]
+  public class pbInt32Int32Dictionary :
+    global::ProtoBuf.IExtensible
+  {
+    private global::ProtoBuf.IExtension __pbn__extensionData;
+    global::ProtoBuf.IExtension
+    global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      => global::ProtoBuf.Extensible.GetExtensionObject(ref __pbn__extensionData, createIfMissing);
+
+    [global::ProtoBuf.ProtoMember(1)]
+    [global::ProtoBuf.ProtoMap()]
+    public Dictionary<int, int> Items { get; }
+      = new Dictionary<int, int>();
+
+  }
+}
+
+namespace DalroVio.Audio.Entities.Status.Proto
+{
   [ProtoContract()]
   public class pbPoint :
     global::ProtoBuf.IExtensible

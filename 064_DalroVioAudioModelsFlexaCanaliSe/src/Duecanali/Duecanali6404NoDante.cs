@@ -9,7 +9,7 @@ using DalroVio.Audio.Models.Flexa.Enums;
 using DalroVio.Entities.Components;
 using DalroVio.Globalization;
 
-namespace DalroVio.Audio.Models.Flexa.Quattrocanali
+namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Duecanali
 {
     public class Duecanali6404NoDante :
         DuecanaliNoDante
@@ -63,37 +63,37 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
         {
             // Trigger and current thresholds share step 0.01 with a coarser step of 5; e.g. a 0 to
             // 120 V range is 12000 fine steps or 24 coarse ones.
-            ChangeableRange[DipSwitch.Module].Add(BaseSignalOutput.StateDetailsEnum.TriggerOnThreshold, new NumericalChangeableStateDetails(0, 0, 120, 0.01, 5, UnitMeasure.Volt));
-            ChangeableRange[DipSwitch.Module].Add(BaseSignalOutput.StateDetailsEnum.TriggerOffThreshold, new NumericalChangeableStateDetails(0, 0, 170, 0.01, 5, UnitMeasure.Volt));
-            ChangeableRange[DipSwitch.Module].Add(BaseSignalOutput.StateDetailsEnum.UpperCurrentThreshold, new NumericalChangeableStateDetails(0, 0, 100, 0.01, 5, UnitMeasure.Ampere));
-            ChangeableRange[DipSwitch.Module].Add(BaseSignalOutput.StateDetailsEnum.LowerCurrentThreshold, new NumericalChangeableStateDetails(0, 0, 100, 0.01, 5, UnitMeasure.Ampere));
+            ChangeableRange[DipSwitch.Position0].Add(BaseSignalOutput.StateDetailsEnum.TriggerOnThreshold, new NumericalChangeableStateDetails(0, 0, 120, 0.01, 5, UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position0].Add(BaseSignalOutput.StateDetailsEnum.TriggerOffThreshold, new NumericalChangeableStateDetails(0, 0, 170, 0.01, 5, UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position0].Add(BaseSignalOutput.StateDetailsEnum.UpperCurrentThreshold, new NumericalChangeableStateDetails(0, 0, 100, 0.01, 5, UnitMeasure.Ampere));
+            ChangeableRange[DipSwitch.Position0].Add(BaseSignalOutput.StateDetailsEnum.LowerCurrentThreshold, new NumericalChangeableStateDetails(0, 0, 100, 0.01, 5, UnitMeasure.Ampere));
             // Power is set in whole watts with a coarse step of 100, so 3500 W is 35 coarse steps.
-            ChangeableRange[DipSwitch.Module].Add(OutputProcessingLine.StateDetailsEnum.W, new NumericalChangeableStateDetails(0, 0, 3500, 1, 100, UnitMeasure.Watt));
-            ChangeableRange[DipSwitch.Module].Add(StateDetailsMaxSupportedThresholdEnum.RmsLimiter, new NumericalChangeableStateDetails(0, 0, 120, 0.1, 1, UnitMeasure.Volt));
-            ChangeableRange[DipSwitch.Module].Add(StateDetailsMaxSupportedThresholdEnum.PeakLimiter, new NumericalChangeableStateDetails(0, 0, 170, 0.1, 1, UnitMeasure.Volt));
-            ChangeableRange[DipSwitch.Module].Add(StateDetailsMaxSupportedThresholdEnum.ClipLimiter, new NumericalChangeableStateDetails(0, 0, 170, 0.1, 1, UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position0].Add(OutputProcessingLine.StateDetailsEnum.W, new NumericalChangeableStateDetails(0, 0, 3500, 1, 100, UnitMeasure.Watt));
+            ChangeableRange[DipSwitch.Position0].Add(StateDetailsMaxSupportedThresholdEnum.RmsLimiter, new NumericalChangeableStateDetails(0, 0, 120, 0.1, 1, UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position0].Add(StateDetailsMaxSupportedThresholdEnum.PeakLimiter, new NumericalChangeableStateDetails(0, 0, 170, 0.1, 1, UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position0].Add(StateDetailsMaxSupportedThresholdEnum.ClipLimiter, new NumericalChangeableStateDetails(0, 0, 170, 0.1, 1, UnitMeasure.Volt));
 
             // Under Position0 the power ceiling drops to 2500 W and the voltage limits to 70 or
             // 100 V.
-            ChangeableRange[DipSwitch.Position0].Add(BaseSignalOutput.StateDetailsEnum.TriggerOnThreshold, new NumericalChangeableStateDetails(0, 0, 70, 0.01, 5, UnitMeasure.Volt));
-            ChangeableRange[DipSwitch.Position0].Add(BaseSignalOutput.StateDetailsEnum.TriggerOffThreshold, new NumericalChangeableStateDetails(0, 0, 100, 0.01, 5, UnitMeasure.Volt));
-            ChangeableRange[DipSwitch.Position0].Add(BaseSignalOutput.StateDetailsEnum.UpperCurrentThreshold, new NumericalChangeableStateDetails(0, 0, 45, 0.01, 5, UnitMeasure.Ampere));
-            ChangeableRange[DipSwitch.Position0].Add(BaseSignalOutput.StateDetailsEnum.LowerCurrentThreshold, new NumericalChangeableStateDetails(0, 0, 60, 0.01, 5, UnitMeasure.Ampere));
-            ChangeableRange[DipSwitch.Position0].Add(OutputProcessingLine.StateDetailsEnum.W, new NumericalChangeableStateDetails(0, 0, 2500, 1, 100, UnitMeasure.Watt));
-            ChangeableRange[DipSwitch.Position0].Add(StateDetailsMaxSupportedThresholdEnum.RmsLimiter, new NumericalChangeableStateDetails(0, 0, 70, 0.1, 1, UnitMeasure.Volt));
-            ChangeableRange[DipSwitch.Position0].Add(StateDetailsMaxSupportedThresholdEnum.PeakLimiter, new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, UnitMeasure.Volt));
-            ChangeableRange[DipSwitch.Position0].Add(StateDetailsMaxSupportedThresholdEnum.ClipLimiter, new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, UnitMeasure.Volt));
-
-            // Position1 keeps the 2500 W power ceiling but raises the trigger and limiter voltages
-            // to 100 or 140 V.
-            ChangeableRange[DipSwitch.Position1].Add(BaseSignalOutput.StateDetailsEnum.TriggerOnThreshold, new NumericalChangeableStateDetails(0, 0, 100, 0.01, 5, UnitMeasure.Volt));
-            ChangeableRange[DipSwitch.Position1].Add(BaseSignalOutput.StateDetailsEnum.TriggerOffThreshold, new NumericalChangeableStateDetails(0, 0, 140, 0.01, 5, UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position1].Add(BaseSignalOutput.StateDetailsEnum.TriggerOnThreshold, new NumericalChangeableStateDetails(0, 0, 70, 0.01, 5, UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position1].Add(BaseSignalOutput.StateDetailsEnum.TriggerOffThreshold, new NumericalChangeableStateDetails(0, 0, 100, 0.01, 5, UnitMeasure.Volt));
             ChangeableRange[DipSwitch.Position1].Add(BaseSignalOutput.StateDetailsEnum.UpperCurrentThreshold, new NumericalChangeableStateDetails(0, 0, 45, 0.01, 5, UnitMeasure.Ampere));
             ChangeableRange[DipSwitch.Position1].Add(BaseSignalOutput.StateDetailsEnum.LowerCurrentThreshold, new NumericalChangeableStateDetails(0, 0, 60, 0.01, 5, UnitMeasure.Ampere));
             ChangeableRange[DipSwitch.Position1].Add(OutputProcessingLine.StateDetailsEnum.W, new NumericalChangeableStateDetails(0, 0, 2500, 1, 100, UnitMeasure.Watt));
-            ChangeableRange[DipSwitch.Position1].Add(StateDetailsMaxSupportedThresholdEnum.RmsLimiter, new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, UnitMeasure.Volt));
-            ChangeableRange[DipSwitch.Position1].Add(StateDetailsMaxSupportedThresholdEnum.PeakLimiter, new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, UnitMeasure.Volt));
-            ChangeableRange[DipSwitch.Position1].Add(StateDetailsMaxSupportedThresholdEnum.ClipLimiter, new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position1].Add(StateDetailsMaxSupportedThresholdEnum.RmsLimiter, new NumericalChangeableStateDetails(0, 0, 70, 0.1, 1, UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position1].Add(StateDetailsMaxSupportedThresholdEnum.PeakLimiter, new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position1].Add(StateDetailsMaxSupportedThresholdEnum.ClipLimiter, new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, UnitMeasure.Volt));
+
+            // Position1 keeps the 2500 W power ceiling but raises the trigger and limiter voltages
+            // to 100 or 140 V.
+            ChangeableRange[DipSwitch.Position2].Add(BaseSignalOutput.StateDetailsEnum.TriggerOnThreshold, new NumericalChangeableStateDetails(0, 0, 100, 0.01, 5, UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position2].Add(BaseSignalOutput.StateDetailsEnum.TriggerOffThreshold, new NumericalChangeableStateDetails(0, 0, 140, 0.01, 5, UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position2].Add(BaseSignalOutput.StateDetailsEnum.UpperCurrentThreshold, new NumericalChangeableStateDetails(0, 0, 45, 0.01, 5, UnitMeasure.Ampere));
+            ChangeableRange[DipSwitch.Position2].Add(BaseSignalOutput.StateDetailsEnum.LowerCurrentThreshold, new NumericalChangeableStateDetails(0, 0, 60, 0.01, 5, UnitMeasure.Ampere));
+            ChangeableRange[DipSwitch.Position2].Add(OutputProcessingLine.StateDetailsEnum.W, new NumericalChangeableStateDetails(0, 0, 2500, 1, 100, UnitMeasure.Watt));
+            ChangeableRange[DipSwitch.Position2].Add(StateDetailsMaxSupportedThresholdEnum.RmsLimiter, new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position2].Add(StateDetailsMaxSupportedThresholdEnum.PeakLimiter, new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, UnitMeasure.Volt));
+            ChangeableRange[DipSwitch.Position2].Add(StateDetailsMaxSupportedThresholdEnum.ClipLimiter, new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, UnitMeasure.Volt));
         }
 
         protected override bool TryExtractStateDetails(StateDescriptor descriptor, out IStateDetails details)

@@ -1,0 +1,17 @@
+using DalroVio.Globalization;
+
+namespace DalroVio.Audio.Extensions.XSeriesFwUpdater.Localization
+{
+    /// <summary>
+    /// Localization source of the X-series firmware updater: its own LocalizationTable in this assembly.
+    /// </summary>
+    public static class Helper
+    {
+        private static readonly LocalizationSource m_LocalizationSource = new LocalizationSource(typeof(Helper).Assembly.GetName().Name, "LocalizationTable");
+
+        public static LocalizationSource LocalizationSource
+        {
+            get { return m_LocalizationSource; }
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using System.ComponentModel.Composition.Hosting;
+using System.Reflection;
+using Armonia.Tests.AudioCommonWindows;
+using Armonia.Tests.Equalizers;
+using DalroVio.Audio.Components.Details;
+using DalroVio.Audio.Models.Components.Descriptors;
+using DalroVio.Audio.Models.Flexa;
+using DalroVio.Audio.Models.Flexa.Nova;
+using DalroVio.Audio.Models.Flexa.Nova._4XLSeries.Aes67;
+using DalroVio.Audio.Models.Flexa.Nova._4XLSeries.Dante;
+using DalroVio.Audio.Models.Flexa.Nova._8LSeries.Dante;
+using DalroVio.Entities;
+using DalroVio.Utilities;
+using Xunit;
+
+namespace Armonia.Tests.ModelsFlexaNova
+{
+    // The Flexa entity's equalizers register with the host's curve library through the process-wide service provider.
+    [Collection("Caliburn IoC")]
+    public class NovaModelTests : IDisposable
+    {
+        private static readonly FieldInfo ProviderField = typeof(PIoC).GetField("m_provider", BindingFlags.NonPublic | BindingFlags.Static)!;
+        private readonly object m_previousProvider = ProviderField.GetValue(null);
+
+        public NovaModelTests() => new PIoCServiceProvider(new[] { new TypeCatalog(typeof(AoipPatchableTests.CultureHost), typeof(EqualizerFilterTests.Curves)) });
+
+        public void Dispose() => ProviderField.SetValue(null, m_previousProvider);
+
+        // Job 120-nova: each series' model creates the Flexa rack amplifier with the series' layout (8L: 8 ways, 4XL: 4),
+        // and its Dante and AES67 variants answer under their own ids.
+        [Fact]
+        public void Models_CreateTheirSeriesLayout()
+        {
+            var l8 = Assert.IsType<FlexaRackAmplifier>(new Nova8L2KModel().CreateEntity(Guid.NewGuid()));
+            var xl4 = Assert.IsType<FlexaRackAmplifier>(new Nova4XL12KModel().CreateEntity(Guid.NewGuid()));
+
+            Assert.Equal(8, l8.Ways.Count);
+            Assert.Equal(4, xl4.Ways.Count);
+            Assert.NotEqual(new Nova4XL12KModel().UniqueId, new Nova4XL12KAes67Model().UniqueId);
+        }
+
+        // The mains current limit comes from the model's own register (8L-2K: 4..6 A) before the family's.
+        [Fact]
+        public void MainsCurrentLimit_ComesFromTheModel()
+        {
+            var mains = new Nova8L2KModel().GetStateDetails<NumericalChangeableStateDetails>(MaxMainsCurrentStateDescriptor.Instance);
+
+            Assert.Equal((4d, 6d), (mains.Minimum, mains.Maximum));
+        }
+    }
+}
