@@ -6,14 +6,9 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using DalroVio.Controls;
 using DalroVio.Controls.AttachedProperties.Generic;
-using DalroVio.Controls.Markup.Bindings.ValueConverters;
-using DalroVio.Controls.Media;
-using DalroVio.Controls.Primitives.Drawing;
-using DalroVio.Speaker.Types;
 using DalroVio.Audio.Models.Flexa.ViewModels;
 using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Windows;
-using DalroVio.Collections.Generic;
 
 namespace DalroVio.Audio.Models.Flexa.Views
 {

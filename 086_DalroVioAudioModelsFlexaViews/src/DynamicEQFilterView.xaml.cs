@@ -1,10 +1,8 @@
 using Caliburn.Micro;
 using DalroVio.Controls;
-using DalroVio.Controls.Controls.Helpers;
 using DalroVio.Audio.Models.Flexa.ViewModels;
 using DalroVio.Audio.Common.Equalizers;
 using System.Windows;
-using System.Reactive.Linq;
 
 namespace DalroVio.Audio.Models.Flexa.Views
 {

@@ -1,6 +1,5 @@
 using DalroVio.Controls;
 using DalroVio.Controls.AttachedProperties.Generic;
-using DalroVio.Audio.Common.Constraints;
 using System.Windows;
 using DalroVio.Windows;
 using DalroVio.Audio.Models.Flexa.ViewModels;

@@ -8,15 +8,13 @@ using System.Threading;
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using DalroVio.Windows;
 using System.Linq;
 using DalroVio.Audio.Models.Flexa.Views.Helpers;
 using WPFUIElement = System.Windows.UIElement;
-using System.Reactive.Linq;
-using DalroVio.Audio.Models.Flexa.Views.Effects;
 using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Common.Flexa.Entities;
-using DalroVio.Audio.Common.Constraints;
 using UserControlWPF = System.Windows.Controls.UserControl;
 
 namespace DalroVio.Audio.Models.Flexa.Views

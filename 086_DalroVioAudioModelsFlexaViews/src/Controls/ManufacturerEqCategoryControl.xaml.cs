@@ -6,6 +6,7 @@ using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Entities.Extensions;
 using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Entities.RoutingLayout;
+using DalroVio.Audio.Windows.RoutingLayout;
 using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Models.Flexa;
 using DalroVio.Audio.Models.Flexa.ViewModels;
@@ -17,6 +18,8 @@ using DalroVio.IO;
 using DalroVio.Windows;
 using System.IO;
 using Path = System.IO.Path;
+using File = System.IO.File;
+using SelectPathDialog = DalroVio.MVVM.SelectPathDialog;
 using DalroVio.MVVM;
 using DalroVio.MVVM.Windows.Interfaces;
 

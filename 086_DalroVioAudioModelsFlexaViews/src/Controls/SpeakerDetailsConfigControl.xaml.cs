@@ -1,10 +1,12 @@
 using DalroVio.Audio.Entities.RoutingLayout;
+using DalroVio.Audio.Windows.RoutingLayout;
 using DalroVio.MVVM;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using Caliburn.Micro;
+using SelectPathDialog = DalroVio.MVVM.SelectPathDialog;
 
 namespace DalroVio.Audio.Models.Flexa.Views.Controls;
 

@@ -4,6 +4,7 @@ using System.Windows;
 using Caliburn.Micro;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Entities.RoutingLayout;
+using DalroVio.Audio.Windows.RoutingLayout;
 using DalroVio.Audio.Models.Flexa.Localization;
 using DalroVio.Controls;
 using DalroVio.Globalization;

@@ -5,6 +5,9 @@ using DalroVio.Audio.Models.Flexa.Views.Helpers;
 
 namespace DalroVio.Audio.Models.Flexa.Views.Speakers
 {
+	// The block, not the sibling view namespace DalroVio.Audio.Models.Flexa.Views.InputProcessing.
+	using InputProcessing = global::DalroVio.Audio.Models.Flexa.InputProcessing;
+
 	public partial class Overview
 	{
 		public Overview()
