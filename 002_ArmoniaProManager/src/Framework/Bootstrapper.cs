@@ -75,7 +75,7 @@ namespace ArmoniaProManager.Framework {
 
         private static void ConfigureServices()
         {
-            ContextMenuService.InitializeWithViewModelBinder();
+            Armonia.Framework.ContextMenuService.InitializeWithViewModelBinder();
         }
 
         private static void InitializeAssemblySource()
