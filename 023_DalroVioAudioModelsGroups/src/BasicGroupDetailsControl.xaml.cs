@@ -9,6 +9,7 @@ using DalroVio.Entities;
 using DalroVio.Windows.Grouping;
 using DalroVio.Entities.Grouping;
 using DalroVio.Windows.Extensions;
+using DalroVio.Extensions;
 using Armonia.Common;
 
 namespace DalroVio.Audio.Models.Groups
@@ -56,7 +57,7 @@ namespace DalroVio.Audio.Models.Groups
 
                 // An equalizer row opens its parent's details rather than the equalizer itself; if
                 // it has no parent, nothing happens and the event stays unhandled.
-                if (componentContainer is KDSPSeries.Equalizers.Equalizer)
+                if (componentContainer is Equalizers.Equalizer)
                 {
                     componentContainer = componentContainer.Parent;
 

@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using DalroVio.Collections.ObjectModel;
-using DalroVio.Audio.Models.KDSPSeries.Equalizers;
+using DalroVio.Audio.Models.Equalizers;
 using DalroVio.Windows.Extensions;
+using DalroVio.Extensions;
 
 namespace DalroVio.Audio.Models.Groups
 {
@@ -16,19 +18,19 @@ namespace DalroVio.Audio.Models.Groups
 		/// AffectsRender makes a new Layers value trigger a redraw.
 		/// </summary>
 		private static readonly DependencyPropertyKey LayersPropertyKey = DependencyProperty.RegisterReadOnly(
-			"Layers", typeof(SimpleReadOnlyObservableCollection<KDSPSeries.Equalizers.Layer>), typeof(InputEqualizerControl), 
-			new FrameworkPropertyMetadata(SimpleReadOnlyObservableCollection<KDSPSeries.Equalizers.Layer>.Empty, 
+			"Layers", typeof(SimpleReadOnlyObservableCollection<Equalizers.Layer>), typeof(InputEqualizerControl), 
+			new FrameworkPropertyMetadata(SimpleReadOnlyObservableCollection<Equalizers.Layer>.Empty, 
 				FrameworkPropertyMetadataOptions.AffectsRender));
 		public static readonly DependencyProperty LayersProperty = LayersPropertyKey.DependencyProperty;
-		public SimpleReadOnlyObservableCollection<KDSPSeries.Equalizers.Layer> Layers
+		public SimpleReadOnlyObservableCollection<Equalizers.Layer> Layers
 		{
-			get { return (SimpleReadOnlyObservableCollection<KDSPSeries.Equalizers.Layer>)GetValue(LayersProperty); }
+			get { return (SimpleReadOnlyObservableCollection<Equalizers.Layer>)GetValue(LayersProperty); }
 			private set { SetValue(LayersPropertyKey, value); }
 		}
 
 		#endregion //Dependency Property Registration
 
-		private SimpleObservableCollection<KDSPSeries.Equalizers.Layer> m_Layers = new SimpleObservableCollection<KDSPSeries.Equalizers.Layer>();
+		private SimpleObservableCollection<Equalizers.Layer> m_Layers = new SimpleObservableCollection<Equalizers.Layer>();
 
 		public InputEqualizerControl()
 		{
@@ -43,19 +45,19 @@ namespace DalroVio.Audio.Models.Groups
 		/// </summary>
 		private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
 		{
-			KDSPSeries.Equalizers.Equalizer oldEqualizer = e.OldValue as KDSPSeries.Equalizers.Equalizer;
+			Equalizers.Equalizer oldEqualizer = e.OldValue as Equalizers.Equalizer;
 			if (oldEqualizer != null)
 			{
 				oldEqualizer.Layers.CollectionChanged -= OnLayersCollectionChanged;
 			}
 
-			KDSPSeries.Equalizers.Equalizer newEqualizer = e.NewValue as KDSPSeries.Equalizers.Equalizer;
+			Equalizers.Equalizer newEqualizer = e.NewValue as Equalizers.Equalizer;
 			// Replaced instead of cleared so Layers always wraps the list for the current
 			// equalizer.
-			m_Layers = new SimpleObservableCollection<KDSPSeries.Equalizers.Layer>();
+			m_Layers = new SimpleObservableCollection<Equalizers.Layer>();
 			if (newEqualizer != null)
 			{
-				m_Layers.AddRange(newEqualizer.Layers);
+				m_Layers.AddRange(newEqualizer.Layers.Cast<Equalizers.Layer>());
 				newEqualizer.Layers.CollectionChanged += OnLayersCollectionChanged;
 			}
 
@@ -78,14 +80,14 @@ namespace DalroVio.Audio.Models.Groups
 				{
 					if (e.OldItems != null)
 					{
-						foreach (KDSPSeries.Equalizers.Layer layer in e.OldItems)
+						foreach (Equalizers.Layer layer in e.OldItems)
 						{
 							m_Layers.Remove(layer);
 						}
 					}
 					if (e.NewItems != null)
 					{
-						foreach (KDSPSeries.Equalizers.Layer layer in e.NewItems)
+						foreach (Equalizers.Layer layer in e.NewItems)
 						{
 							m_Layers.Add(layer);
 						}

@@ -1,5 +1,5 @@
 using System.Windows;
-using DalroVio.Audio.Common.KDSP;
+using DalroVio.Audio.Common.Filters.Enums;
 using DalroVio.Controls.DragDrop;
 
 namespace DalroVio.Audio.Models.Groups

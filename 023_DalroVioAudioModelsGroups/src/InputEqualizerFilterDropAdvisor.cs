@@ -1,13 +1,14 @@
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Shapes;
-using DalroVio.Audio.Common.KDSP;
+using DalroVio.Audio.Common.Filters.Enums;
 using DalroVio.Controls.Charting;
 using DalroVio.Controls.DragDrop;
 using DalroVio.Windows;
 using DalroVio.Windows.Input;
 using System.Windows.Input;
 using VisualTreeHelper = DalroVio.Windows.VisualTreeHelper;
+using Mouse = DalroVio.Windows.Input.Mouse;
 
 namespace DalroVio.Audio.Models.Groups
 {

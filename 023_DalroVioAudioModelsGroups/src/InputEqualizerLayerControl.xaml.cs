@@ -13,13 +13,16 @@ using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.InputEqualizer;
 using DalroVio.Audio.Common.KDSP;
 using DalroVio.Audio.Models.KDSPSeries;
-using DalroVio.Audio.Models.KDSPSeries.Equalizers;
-using DalroVio.Audio.Models.KDSPSeries.InputEqualizer;
+using DalroVio.Audio.Models.Equalizers;
+using DalroVio.Audio.Models.InputEqualizer;
 using DalroVio.Audio.Models.Localization;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Controls.Charting;
 using DalroVio.Graphics;
 using Point = System.Windows.Point;
+using Rect = System.Windows.Rect;
+using DualRaisedCosineShelfType = DalroVio.Audio.Common.Filters.Enums.DualRaisedCosineShelfType;
+using LayerMode = DalroVio.Audio.Common.Equalizers.LayerMode;
 using DalroVio.Extensions;
 using DalroVio.Windows.Extensions;
 using DalroVio.Windows.Globalization;
@@ -149,7 +152,7 @@ namespace DalroVio.Audio.Models.Groups
             m_Filters = new SimpleObservableCollection<Filter>();
             if (newItem != null)
             {
-                m_Filters.AddRange(newItem.Filters);
+                m_Filters.AddRange(newItem.Filters.Cast<Filter>());
                 newItem.Filters.CollectionChanged += OnFiltersCollectionChanged;
             }
 
@@ -388,7 +391,7 @@ namespace DalroVio.Audio.Models.Groups
             var item = this.DataContext as InputEqualizerEditableLayer;
             // Switching is always allowed from Filters mode but depends on CanBeGraphical in
             // Graphic mode. Every other mode is treated like Graphic here.
-            bool canExecute = item != null && (item.Mode.EditableState != InputEqualizerLayerMode.Graphic || item.CanBeGraphical());
+            bool canExecute = item != null && (item.Mode.EditableState != LayerMode.Graphical || item.CanBeGraphical());
             e.CanExecute = canExecute;
             e.Handled = true;
         }
@@ -397,21 +400,21 @@ namespace DalroVio.Audio.Models.Groups
         {
             var layer = (InputEqualizerEditableLayer)this.DataContext;
 
-            InputEqualizerLayerMode newMode;
+            LayerMode newMode;
             // Every mode other than Filters switches to Filters.
-            if (layer.Mode.EditableState == InputEqualizerLayerMode.Filters)
+            if (layer.Mode.EditableState == LayerMode.Parametric)
             {
-                newMode = InputEqualizerLayerMode.Graphic;
+                newMode = LayerMode.Graphical;
             }
             else
             {
-                newMode = InputEqualizerLayerMode.Filters;
+                newMode = LayerMode.Parametric;
             }
    
 
             // Confirmation is skipped only when leaving Filters mode with no filters, since
             // nothing would be lost; answering No leaves the mode unchanged.
-            if (layer.Mode.EditableState == InputEqualizerLayerMode.Graphic || layer.Filters.Count() > 0)
+            if (layer.Mode.EditableState == LayerMode.Graphical || layer.Filters.Count() > 0)
             {
                 if (MessageBox.Show(LocalizationManager.GetResource<string>(Helper.LocalizationSource, TextKeys.ConfirmSwitchLayerMode),
                     LocalizationManager.GetResource<string>(Helper.LocalizationSource, TextKeys.SwitchLayerModeQuestion),

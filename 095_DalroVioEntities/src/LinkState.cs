@@ -43,7 +43,13 @@ namespace DalroVio.Entities
         Off = NotActive,
 
         // 016's non-DSP amplifiers' name for the linked state their periodic polls wait for.
-        Initialized = Active
+        Initialized = Active,
+
+        // Names 017's views-host wrapper reads (another version): a link not yet answering, a failed
+        // (inactive) link and a supported (active) one.
+        Created = NotLinked,
+        Failed = NotActive,
+        Supported = Active
     }
 
 }

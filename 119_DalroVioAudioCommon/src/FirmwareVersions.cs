@@ -156,7 +156,7 @@ namespace DalroVio.Audio.Common
         {
             if (boardCode == BoardCodes.KDSP)
             {
-                return string.Format(LocalizationManager.GetResource<string>(Localization.TextKeys.Instance.Kdsp532.LocalizationSource, Localization.TextKeys.Instance.Kdsp532.Key), GetLastAvailable(BoardCodes.KDSP));
+                return string.Format(LocalizationManager.GetResource<string>(Localization.AudioCommonTextKeys.Kdsp532.LocalizationSource, Localization.AudioCommonTextKeys.Kdsp532.Key), GetLastAvailable(BoardCodes.KDSP));
             }
             return string.Empty;
         }

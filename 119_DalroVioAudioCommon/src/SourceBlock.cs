@@ -209,5 +209,14 @@ namespace DalroVio.Audio.Common
         {
             return null;
         }
+
+        /// <summary>
+        /// Whether the device this block belongs to is linked to a remote device (the networked
+        /// source's session rests on it).
+        /// </summary>
+        public virtual bool IsLinked()
+        {
+            return RootEntity is IRemoteableEntity remoteable && remoteable.IsLinked;
+        }
     }
 }

@@ -202,6 +202,13 @@ namespace DalroVio.Audio.Entities
             set => SetPropertyValueWithPropertyEvents(value, ref m_instSysServerPort);
         }
 
+        /// <summary>
+        /// Gets the project the device reports it runs, as the install-system discovery last read it at this
+        /// wrapper's address; Guid.Empty when the discovery does not know the device
+        /// </summary>
+        public Guid ProjectId => global::DalroVio.Audio.Common.InstallSys.Discovery.InstSysDiscoveryManager.Instance.GetAllDevices()
+            .FirstOrDefault(device => device.CommunicationAddress == m_communicationAddress)?.ProjectId ?? Guid.Empty;
+
         public bool IdentificationRunning
         {
             get => m_identificationRunning;

@@ -23,6 +23,11 @@ namespace Caliburn.Micro
 
         public event EventHandler<DeactivationEventArgs> Deactivated;
 
+        /// <summary>
+        /// Raised when an active screen is about to deactivate, before OnDeactivate.
+        /// </summary>
+        public event EventHandler<DeactivationEventArgs> AttemptingDeactivation;
+
         public virtual object Parent
         {
             get { return m_Parent; }
@@ -91,6 +96,7 @@ namespace Caliburn.Micro
         {
             if (IsActive || (IsInitialized && close))
             {
+                AttemptingDeactivation?.Invoke(this, new DeactivationEventArgs { WasClosed = close });
                 IsActive = false;
                 OnDeactivate(close);
                 Deactivated?.Invoke(this, new DeactivationEventArgs { WasClosed = close });

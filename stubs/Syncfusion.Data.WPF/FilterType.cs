@@ -4,6 +4,12 @@ namespace Syncfusion.Data
     public enum FilterType
     {
         Equals,
-        StartsWith
+        StartsWith,
+        NotEquals,
+        GreaterThan,
+        GreaterThanOrEqual,
+        LessThan,
+        LessThanOrEqual,
+        Contains
     }
 }

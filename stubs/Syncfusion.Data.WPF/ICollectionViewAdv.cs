@@ -6,5 +6,10 @@ namespace Syncfusion.Data
     public interface ICollectionViewAdv
     {
         IEnumerable<RecordEntry> Records { get; }
+
+        /// <summary>
+        /// Applies the filter again to every record (after the records' values changed).
+        /// </summary>
+        void RefreshFilter(bool updateSelection = true);
     }
 }

@@ -95,5 +95,25 @@ namespace Armonia.UI.OfflineObjFinder
         /// Used to rappresent the active speakers finder tab
         /// </summary>
         ActiveSpeakers,
+
+        /// <summary>
+        /// Speakers tab whose details offer the parallel mode, Hi-Z taps and array group (value not given by the sources)
+        /// </summary>
+        Trapezoidal,
+
+        /// <summary>
+        /// Speakers tab whose details offer the array group (value not given by the sources)
+        /// </summary>
+        Directional,
+
+        /// <summary>
+        /// Online finder on the speakers side: lists the amplifiers found on the network (value not given by the sources)
+        /// </summary>
+        SpeakersOnSide,
+
+        /// <summary>
+        /// Online finder on the amplifiers side: lists the powered speakers found on the network (value not given by the sources)
+        /// </summary>
+        AmplifierOnSide,
     }
 }

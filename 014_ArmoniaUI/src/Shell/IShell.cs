@@ -31,6 +31,11 @@ namespace Armonia.UI.Shell
         #region Public events
 
         /// <summary>
+        /// Occurs when the shell is about to deactivate.
+        /// </summary>
+        event EventHandler<DeactivationEventArgs> AttemptingDeactivation;
+
+        /// <summary>
         /// Occurs whenever a copy operation is on request
         /// </summary>
         event EventHandler<DalroVio.Events.EventArgsWrapper<IEnumerable<object>>> OnCopy;

@@ -44,6 +44,8 @@ namespace DalroVio.Audio.Models.KSeries
 			m_StateDetailsRegister.Add(Models.Components.Descriptors.OutputVoltageLevelStateDescriptor.Instance, new DalroVio.Audio.Components.Details.DiscreteStateDetails(Models.Components.Descriptors.OutputVoltageLevelStateDescriptor.Instance, 0, 0, 128));
 			m_StateDetailsRegister.Add(Models.Components.Descriptors.OutputCurrentStateDescriptor.Instance, outputCurrentDetails);
 			m_StateDetailsRegister.Add(Models.Components.Descriptors.OutputVoltageStateDescriptor.Instance, outputVoltageDetails);
+			// The K-DSP output equalizer's delay: the same range and steps as the other DSP amplifiers' output equalizers (147, 094).
+			m_StateDetailsRegister.Add(Models.Components.Descriptors.OutputEqualizerDelayStateDescriptor.Instance, new DalroVio.Audio.Components.Details.NumericalChangeableStateDetails(Models.Components.Descriptors.OutputEqualizerDelayStateDescriptor.Instance, 0, 0, 2, 0.00001, 0.001, Globalization.UnitMeasure.Second));
 		}
 
 		/// <summary>

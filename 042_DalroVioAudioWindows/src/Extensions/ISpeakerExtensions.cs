@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Caliburn.Micro;
 using DalroVio.Audio.Common.Windows.Zones;
-using DalroVio.Audio.Windows.Interfaces;
+using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Windows.RoutingLayout;
 using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Diagnostics.Logging;

@@ -1,11 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
+using DalroVio.Audio.Common.InstallSys;
 using DalroVio.Audio.Common.InstallSys.Discovery;
 using DalroVio.Audio.Common.InstallSys.Statuses;
+using DalroVio.Audio.Common.Windows.Zones;
 using DalroVio.Audio.Windows.Scenes;
 using DalroVio.BaseImplementations;
 using DalroVio.Collections.Threading;
+using DalroVio.Entities;
+using DalroVio.Interfaces;
+using DalroVio.Utilities;
 
 namespace DalroVio.Audio.Windows.InstallSys
 {
@@ -48,6 +54,23 @@ namespace DalroVio.Audio.Windows.InstallSys
             {
                 if (ReferenceEquals(m_deployedServer, value)) return;
                 m_deployedServer = value;
+                OnPropertyChanged();
+            }
+        }
+
+        private InstSysRemoteDevice m_lastKnownServer;
+
+        /// <summary>
+        /// The server last seen running this project (the deployed one, or a discovered server
+        /// serving the project's id); null when none was.
+        /// </summary>
+        public InstSysRemoteDevice LastKnownServer
+        {
+            get { return m_lastKnownServer; }
+            set
+            {
+                if (ReferenceEquals(m_lastKnownServer, value)) return;
+                m_lastKnownServer = value;
                 OnPropertyChanged();
             }
         }
@@ -133,6 +156,18 @@ namespace DalroVio.Audio.Windows.InstallSys
                 if (m_isSystemStandbyTriggered == value) return;
                 m_isSystemStandbyTriggered = value;
                 OnPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// Handler of the edits of the values a scene saves (a zone's mute, gain and equalizer
+        /// filters): an edit while a scene is active makes the system differ from that scene.
+        /// </summary>
+        public static void SceneDependentComponent_EditableStateChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (Instance.ActiveScene != null)
+            {
+                Instance.IsActiveSceneModified = true;
             }
         }
 
@@ -231,6 +266,76 @@ namespace DalroVio.Audio.Windows.InstallSys
             {
                 ActiveScene = null;
             }
+        }
+
+        /// <summary>
+        /// The installation system of the open project as it would be deployed: its configuration
+        /// (the open project's id and version, and what each entity of the audio system gives for the
+        /// installation system: speakers, sources, zones with their sub-zones, the deployable devices,
+        /// the events' triggers, handlers and knobs, touch panels, views hosts and Verso devices), the
+        /// scenes, and the active scene taken from the current state of the speakers, sources, zones
+        /// and sub-zones. Null when the project holds nothing for the installation system.
+        /// </summary>
+        public TotalConfigurationStatus GetTotalConfiguration()
+        {
+            List<IEntity> entities = PIoC.Get<IAudioPluginHost>().AudioSystem.Entities.ToList();
+            var projectInfos = PIoC.Get<IProvideProjectInfos>();
+
+            var zones = entities.OfType<IZone>().ToList();
+            var subZones = zones.SelectMany(x => x.SubZones).ToList();
+            var config = new ConfigurationStatus
+            {
+                Id = projectInfos.ProjectId.ToString(),
+                VersionId = projectInfos.ProjectVersionId.ToString(),
+                Speakers = getStatuses<SpeakerStatus>(entities),
+                Sources = getStatuses<SourceStatus>(entities),
+                Zones = zones.Select(x => x.GetInstallSysStatus()).Where(x => x != null).ToList(),
+                SubZones = subZones.Select(x => x.GetInstallSysStatus()).Where(x => x != null).ToList(),
+                Devices = entities.OfType<IInstSysDeployableDevice>().Where(x => x.ShouldBeDeployed())
+                    .Select(x => ((IInstSysStatusAware<DeviceStatus>)x).GetInstallSysStatus()).Where(x => x != null).ToList(),
+                Triggers = getStatuses<EventTriggerStatus>(entities),
+                Handlers = getStatuses<EventHandlerStatus>(entities),
+                Knobs = getStatuses<KnobStatus>(entities),
+                TouchPanels = getStatuses<TouchPanelStatus>(entities),
+                ViewsHosts = getStatuses<ViewsHostStatus>(entities),
+                VersoDevices = getStatuses<VersoStatus>(entities),
+            };
+
+            if (config.Speakers.Count == 0 && config.Sources.Count == 0 && config.Zones.Count == 0 && config.Devices.Count == 0 &&
+                config.Triggers.Count == 0 && config.Handlers.Count == 0 && config.Knobs.Count == 0 && config.TouchPanels.Count == 0 &&
+                config.ViewsHosts.Count == 0 && config.VersoDevices.Count == 0)
+            {
+                return null;
+            }
+
+            Scene activeScene = ActiveScene;
+            var current = new SceneStatus
+            {
+                Id = activeScene?.SceneId ?? 0,
+                Name = activeScene?.Name,
+                Index = activeScene?.Index ?? 0,
+                Speakers = getSceneStatuses<SpeakerSceneStatus>(entities),
+                Sources = getSceneStatuses<SourceSceneStatus>(entities),
+                Zones = zones.Select(x => x.GetInstallSysSceneStatus()).Where(x => x != null).ToList(),
+                SubZones = subZones.Select(x => x.GetInstallSysSceneStatus()).Where(x => x != null).ToList(),
+            };
+
+            return new TotalConfigurationStatus
+            {
+                Config = config,
+                Scenes = m_scenes.Select(x => x.GetInstallSysStatus()).ToList(),
+                ActiveScene = current
+            };
+        }
+
+        private static List<TStatus> getStatuses<TStatus>(IEnumerable<IEntity> entities) where TStatus : class
+        {
+            return entities.OfType<IInstSysStatusAware<TStatus>>().Select(x => x.GetInstallSysStatus()).Where(x => x != null).ToList();
+        }
+
+        private static List<TSceneStatus> getSceneStatuses<TSceneStatus>(IEnumerable<IEntity> entities) where TSceneStatus : class
+        {
+            return entities.OfType<IInstSysSceneStatusAware<TSceneStatus>>().Select(x => x.GetInstallSysSceneStatus()).Where(x => x != null).ToList();
         }
 
         private void renumber()

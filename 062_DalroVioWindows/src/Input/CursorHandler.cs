@@ -15,8 +15,8 @@ namespace DalroVio.Windows.Input
 
         public CursorHandler(Cursor cursor)
         {
-            m_previous = Mouse.OverrideCursor;
-            Mouse.OverrideCursor = cursor;
+            m_previous = System.Windows.Input.Mouse.OverrideCursor;
+            System.Windows.Input.Mouse.OverrideCursor = cursor;
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace DalroVio.Windows.Input
                 return;
 
             m_disposed = true;
-            Mouse.OverrideCursor = m_previous;
+            System.Windows.Input.Mouse.OverrideCursor = m_previous;
         }
     }
 }

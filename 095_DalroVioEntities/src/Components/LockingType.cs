@@ -61,7 +61,10 @@ namespace DalroVio.Entities.Components
         // gives a number for (new values after the largest).
         FullyEnabled = Unlocked,
         DisabledByTensioner = 16,
-        DisabledByManager = 17
+        DisabledByManager = 17,
+
+        // 134's speaker locking table's name for Unlocked.
+        Unlock = Unlocked
     }
 
 

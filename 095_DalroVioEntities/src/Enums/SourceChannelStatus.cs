@@ -8,6 +8,11 @@ namespace DalroVio.Entities.Enums
     {
         Unknown = 0,
         Online = 1,
-        Offline = 2
+        Offline = 2,
+        // States 130's source channels and their status manager name (values not given by the sources).
+        Undefined,
+        Update,
+        Stabilized,
+        DeviceOffline
     }
 }

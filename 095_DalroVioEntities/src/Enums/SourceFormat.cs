@@ -24,6 +24,9 @@ namespace DalroVio.Entities.Enums
         Digital,
         USB,
         // The name 110's patchable-amplifier converter gives to USB.
-        Usb = USB
+        Usb = USB,
+        // Formats 130's priority source names (values not given by the sources).
+        mono,
+        mic_net
     }
 }

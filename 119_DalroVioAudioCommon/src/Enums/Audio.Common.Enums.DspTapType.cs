@@ -22,4 +22,7 @@ public enum DspTapType {
     Fail,
     Sine,
     ShortCircuit,
+    // Taps 130's source channels set on shared Dante outputs (values not given by the sources).
+    DspInputToOutDisabled,
+    DirectDanteInput06ToOut,
 }

@@ -17,6 +17,13 @@ namespace DalroVio.Audio.Common.Enums
         /// A logo the touch panel sends with its image, like a custom one (050's touch panel; value not given by the
         /// sources).
         /// </summary>
-        Standard
+        Standard,
+
+        /// <summary>
+        /// The built-in logo that shows only the name (110's logo list puts it beside NoLogo and DefaultLogo); appended,
+        /// its value not given by the sources, its image named as 076's port names it.
+        /// </summary>
+        [Description("pack://application:,,,/Armonia.Workspace;component/Resources/NameOnlyLogo.png")]
+        NameOnly
     }
 }

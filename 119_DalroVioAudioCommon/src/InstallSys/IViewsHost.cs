@@ -6,7 +6,7 @@ namespace DalroVio.Audio.Common.InstallSys
     /// <summary>
     /// A views host that can be preferred and reports its redundancy priority.
     /// </summary>
-    public interface IViewsHost : ICanBePreferred
+    public interface IViewsHost : ICanBePreferred, DalroVio.Entities.IProvideUniqueId, DalroVio.Entities.IEntity
     {
         RedundancyPriorityStatus GetRedundancyPriorityStatus();
     }

@@ -5,5 +5,14 @@ namespace DalroVio.Audio.Common.Interfaces
     /// </summary>
     public interface IPeakLimiter
     {
+        /// <summary>
+        /// Whether the limiter is on (110's power settings edit only enabled limiters).
+        /// </summary>
+        Components.Enable Enable { get; }
+
+        /// <summary>
+        /// The voltage threshold.
+        /// </summary>
+        Components.Threshold Threshold { get; }
     }
 }

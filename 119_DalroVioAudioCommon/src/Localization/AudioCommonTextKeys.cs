@@ -2566,5 +2566,10 @@ namespace DalroVio.Audio.Common.Localization
         /// Sub-message paired with Copy_AB_Message.
         /// </summary>
         public static TextKey Copy_AB_SubMessage => getKey("TEXT_COPY_AB_SUBMESSAGE");
+
+        /// <summary>
+        /// Firmware update information for the KDSP board; its text takes the latest KDSP version as {0}.
+        /// </summary>
+        public static TextKey Kdsp532 => getKey("TEXT_Kdsp532");
     }
 }

@@ -15,6 +15,8 @@ namespace DalroVio.Audio.Common.PhysicalEntities
 
         public static TouchPanelLogo DefaultLogo { get; private set; }
 
+        public static TouchPanelLogo NameOnlyLogo { get; private set; }
+
         public Guid Id { get; private set; }
 
         public string? Name { get; private set; }
@@ -30,6 +32,7 @@ namespace DalroVio.Audio.Common.PhysicalEntities
         {
             NoLogo = new TouchPanelLogo(LocalizationManager.GetResource<string>(AudioCommonTextKeys.None), TouchPanelLogoType.None.GetDescription(), TouchPanelLogoType.None);
             DefaultLogo = new TouchPanelLogo(LocalizationManager.GetResource<string>(AudioCommonTextKeys.Default), TouchPanelLogoType.Default.GetDescription(), TouchPanelLogoType.Default);
+            NameOnlyLogo = new TouchPanelLogo(LocalizationManager.GetResource<string>(AudioCommonTextKeys.NameOnly), TouchPanelLogoType.NameOnly.GetDescription(), TouchPanelLogoType.NameOnly);
         }
 
         public TouchPanelLogo() {}

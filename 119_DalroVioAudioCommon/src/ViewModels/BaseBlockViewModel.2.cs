@@ -59,12 +59,12 @@ namespace DalroVio.Audio.Common.ViewModels
             {
                 case "GlobalAlarmLevel":
                     {
-                        NotifyPropertyChanged("GlobalAlarmLevel");
+                        OnPropertyChanged("GlobalAlarmLevel");
                         break;
                     }
                 case "AlarmLevel":
                     {
-                        NotifyPropertyChanged("AlarmLevel");
+                        OnPropertyChanged("AlarmLevel");
                         break;
                     }
             }
@@ -82,12 +82,12 @@ namespace DalroVio.Audio.Common.ViewModels
             {
                 case "GlobalAlarmLevel":
                     {
-                        NotifyPropertyChanged("GlobalAlarmLevel");
+                        OnPropertyChanged("GlobalAlarmLevel");
                         break;
                     }
                 case "AlarmLevel":
                     {
-                        NotifyPropertyChanged("AlarmLevel");
+                        OnPropertyChanged("AlarmLevel");
                         break;
                     }
             }

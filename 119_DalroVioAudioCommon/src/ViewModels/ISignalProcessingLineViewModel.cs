@@ -5,7 +5,7 @@ using System;
 
 namespace DalroVio.Audio.Common.ViewModels
 {
-    public interface ISignalProcessingLineViewModel : IViewModel, IDisposable, ISupportGlobalIndex
+    public interface ISignalProcessingLineViewModel : IViewModel, IDisposable, ISupportGlobalIndex, System.ComponentModel.INotifyPropertyChanged
     {
         /// <summary>
         /// Tells whether the detail view may be shown for this line.

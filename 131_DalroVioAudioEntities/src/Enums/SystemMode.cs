@@ -14,6 +14,9 @@ namespace DalroVio.Audio.Entities.Enums
         Managed = Emulation,
         Demo = Emulation,
 
+        // The name 110's test-system band gives to Deployed (042's copy documents Deployed as "System online").
+        Online = Deployed,
+
         // The name 007's shell gives to Offline: the system designed without devices, in which
         // adding and linking a found device is offered (017's shell then brings it into emulation).
         Design = Offline

@@ -5,8 +5,23 @@ using Syncfusion.Data;
 
 namespace Syncfusion.UI.Xaml.Grid
 {
-    public abstract class GridColumn
+    public abstract class GridColumn : DependencyObject
     {
+        /// <summary>
+        /// Name of the filter-row renderer (the grid's FilterRowCellRenderers key) the column's filter cell uses.
+        /// </summary>
+        public string FilterRowEditorType { get; set; }
+
+        /// <summary>
+        /// True when the filter row applies each change as it is typed, rather than when editing ends.
+        /// </summary>
+        public bool ImmediateUpdateColumnFilter { get; set; }
+
+        /// <summary>
+        /// Which part of the grid set the column's filter predicates.
+        /// </summary>
+        public FilteredFrom FilteredFrom { get; set; }
+
         private readonly ObservableCollection<FilterPredicate> m_FilterPredicates = new ObservableCollection<FilterPredicate>();
 
         /// <summary>

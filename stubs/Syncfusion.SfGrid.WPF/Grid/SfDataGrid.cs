@@ -55,9 +55,58 @@ namespace Syncfusion.UI.Xaml.Grid
             {
                 get { return m_Items.Cast<object>().Select(item => new RecordEntry(item)).ToList(); }
             }
+
+            public void RefreshFilter(bool updateSelection = true)
+            {
+                m_Items.Refresh();
+            }
+        }
+
+        /// <summary>
+        /// Measures the height a row's content needs.
+        /// </summary>
+        public GridColumnSizer GridColumnSizer
+        {
+            get { return m_GridColumnSizer ?? (m_GridColumnSizer = new GridColumnSizer(this)); }
+        }
+
+        private GridColumnSizer m_GridColumnSizer;
+
+        /// <summary>
+        /// Lays out the rows with their heights (Helpers.GridHelper.GetVisualContainer).
+        /// </summary>
+        internal VisualContainer VisualContainer
+        {
+            get { return m_VisualContainer ?? (m_VisualContainer = new VisualContainer(this)); }
+        }
+
+        private VisualContainer m_VisualContainer;
+
+        protected override System.Windows.DependencyObject GetContainerForItemOverride()
+        {
+            return new VirtualizingCellsControl();
+        }
+
+        protected override bool IsItemItsOwnContainerOverride(object item)
+        {
+            return item is VirtualizingCellsControl;
         }
 
         public bool AllowSorting { get; set; }
+
+        public bool AllowFiltering { get; set; }
+
+        public FilterRowPosition FilterRowPosition { get; set; }
+
+        /// <summary>
+        /// Style of the column header cells (GridHeaderCellControl).
+        /// </summary>
+        public System.Windows.Style HeaderStyle { get; set; }
+
+        /// <summary>
+        /// The filter-row renderers, by the name a column's FilterRowEditorType gives.
+        /// </summary>
+        public GridCellRendererCollection FilterRowCellRenderers { get; } = new GridCellRendererCollection();
 
         public GridLengthUnitType ColumnSizer { get; set; }
 

@@ -1,10 +1,10 @@
-// Stand-in for Syncfusion.UI.Xaml.Grid.VirtualizingCellsControl: the panel holding one row's cells; its
-// DataContext is the row's item.
+// Stand-in for Syncfusion.UI.Xaml.Grid.VirtualizingCellsControl: the element holding one row's cells (the grid's
+// item container); its DataContext is the row's item.
 using System.Windows.Controls;
 
 namespace Syncfusion.UI.Xaml.Grid
 {
-    public class VirtualizingCellsControl : Panel
+    public class VirtualizingCellsControl : ContentControl
     {
     }
 }

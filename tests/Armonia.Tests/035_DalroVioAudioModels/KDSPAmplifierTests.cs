@@ -59,6 +59,27 @@ namespace Armonia.Tests.AudioModels
         }
 
         [Fact]
+        public void OutputEqualizerDelayEdit_ReachesTheDeviceInSeconds()
+        {
+            var amplifier = (KDSPAmplifier)new TestK2DSPModel().CreateEntity();
+            var device = new TestLinker();
+            amplifier.OnOffHardware.UpdateRemoteState(true);
+            device.Link(amplifier);
+            var channel = (KDSPChannel)amplifier.Modules[0].Channels[0];
+
+            channel.OutputEqualizer.Delay.EditableState = 0.0035; // 3.5 ms: kept to the delay's 10 us step
+
+            DalroVio.Audio.Common.Commands.KDSP.Channel.SetDelay sent = null;
+            for (int i = 0; i < 40 && sent == null; i++)
+            {
+                Thread.Sleep(50);
+                sent = device.Sent.OfType<DalroVio.Audio.Common.Commands.KDSP.Channel.SetDelay>().LastOrDefault();
+            }
+            Assert.NotNull(sent);
+            Assert.Equal(0.0035, sent.Value, 6);
+        }
+
+        [Fact]
         public void DSPCommands_AreRefusedWhileTheHardwareIsOff()
         {
             var amplifier = (KDSPAmplifier)new TestK2DSPModel().CreateEntity();

@@ -155,7 +155,14 @@ namespace DalroVio.Audio.Common.Filters.Enums
         Low,
         HighInverted,
         LowHigh,
-        LowHighInverted
+        LowHighInverted,
+
+        // 023's group input-equalizer layer control: the flags it tests (values: the bits 074's layer control
+        // tests for the same decisions, 0x4, 0x100, 0x2, 0x8).
+        ShelfB = ShelfBEnabled,
+        Notch = ComputeFrequencyB,
+        HighPassA = ShelfAIsLowShelf,
+        LowPassB = ShelfBIsLowShelf
 
     }
 

@@ -14,6 +14,12 @@ namespace DalroVio.Audio.Common.InstallSys.Discovery
         Server = 4,
         Fallback = 8,
         Node = 16,
-        Verso = 32
+        Verso = 32,
+
+        // Named by 017's system-mode manager (a vehicle server, a CCAV device that deploys with the server, a WMCP);
+        // no source gives their bits: the next free bits, in the order the callers first meet them.
+        Vehicle = 64,
+        CCAV = 128,
+        WMCP = 256
     }
 }

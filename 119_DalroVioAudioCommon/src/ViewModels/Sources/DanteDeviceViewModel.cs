@@ -11,6 +11,7 @@ using DalroVio.Events;
 using DalroVio.Wrapper.Audinate;
 using DalroVio.Wrapper.Audinate.Models;
 using DalroVio.Wrapper.Audinate.Enums;
+using DalroVio.Wrapper.Audinate.Events;
 using DalroVio.Windows.Globalization;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Common.Wrappers;
@@ -109,7 +110,7 @@ namespace DalroVio.Audio.Common.ViewModels.Sources
         /// <summary>
         /// Only transmit channels are listed; any other channel kind is ignored.
         /// </summary>
-        private void Model_ChannelRemoved(DanteDevice sender, EventArgsWrapper<BaseChannel> eventArgs)
+        private void Model_ChannelRemoved(object sender, ValueEventArgs<BaseChannel> eventArgs)
 		{
             if (eventArgs.Value as TxChannel == null)
                 return;
@@ -119,7 +120,7 @@ namespace DalroVio.Audio.Common.ViewModels.Sources
             UpdateIsVisible();
         }
 
-        private void Model_ChannelAdded(DanteDevice sender, EventArgsWrapper<BaseChannel> eventArgs)
+        private void Model_ChannelAdded(object sender, ValueEventArgs<BaseChannel> eventArgs)
         {
             if (eventArgs.Value as TxChannel == null)
                 return;

@@ -11,6 +11,7 @@ using DalroVio.Events;
 using DalroVio.Wrapper.Audinate;
 using DalroVio.Wrapper.Audinate.Models;
 using DalroVio.Wrapper.Audinate.Enums;
+using DalroVio.Wrapper.Audinate.Events;
 using DalroVio.Windows.Globalization;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Common.Wrappers;
@@ -108,12 +109,12 @@ namespace DalroVio.Audio.Common.ViewModels.Sources
 
 		#region Event Handlers
 
-		private void DanteApiManager_Started(DanteApiManager sender, EventArgsWrapper<string[]> eventargs)
+		private void DanteApiManager_Started(object sender, ValueEventArgs<string[]> eventargs)
 		{
             UpdateIsDanteSession();
 		}
 
-		private void DanteApiManager_Stopped(DanteApiManager sender, EventArgs eventargs)
+		private void DanteApiManager_Stopped(object sender, EventArgs eventargs)
 		{
             UpdateIsDanteSession();
 		}
@@ -130,13 +131,13 @@ namespace DalroVio.Audio.Common.ViewModels.Sources
                 UpdateIsDanteSession();
         }
 
-		private void DanteApiManager_DanteDeviceAdded(DanteApiManager sender, EventArgsWrapper<DanteDevice> eventArgs)
+		private void DanteApiManager_DanteDeviceAdded(object sender, ValueEventArgs<DanteDevice> eventArgs)
 		{
 			addDevice(eventArgs.Value);
             UpdateIsDanteSession();
 		}
 
-		private void DanteApiManager_DanteDeviceRemoved(DanteApiManager sender, EventArgsWrapper<DanteDevice> eventArgs)
+		private void DanteApiManager_DanteDeviceRemoved(object sender, ValueEventArgs<DanteDevice> eventArgs)
 		{
 			removeDevice(eventArgs.Value);
             UpdateIsDanteSession();

@@ -177,7 +177,7 @@ namespace DalroVio.Audio.Common.ViewModels.Sources
 			Task.Factory.StartNew(() =>
 			{
                 // If Patch throws, IsPatching is never cleared and later patches are blocked.
-                Source.Patch(Model.Label, Model.Parent.Name);
+                Source.Patch(new PatchingData(Model.Label, Model.Parent.Name));
 				IsPatching = false;
 			});
         }
@@ -186,7 +186,7 @@ namespace DalroVio.Audio.Common.ViewModels.Sources
 		{
 			// An empty or null label is shown as the localized "none" text, for example "- None
 			// -".
-			Description = !String.IsNullOrEmpty(Model.Label) ? Model.Label : "- " + LocalizationManager.GetResource<String>(TextKeys.Instance.None) + " -";
+			Description = !String.IsNullOrEmpty(Model.Label) ? Model.Label : "- " + LocalizationManager.GetResource<String>(AudioCommonTextKeys.None) + " -";
 		}
 
 		public void UpdateErrorStatus()

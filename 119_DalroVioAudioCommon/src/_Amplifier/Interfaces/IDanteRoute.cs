@@ -8,7 +8,7 @@ namespace DalroVio.Audio.Common._Amplifier.Interfaces
     /// <summary>
     /// Represents a dante patching point.
     /// </summary>
-    public interface IDanteRoute : IBlock
+    public interface IDanteRoute : IBlock, ISupportGlobalIndex
     {
         /// <summary>
         /// The patching point's gain. Channel selects the main source, and MonoMixSecondSource adds

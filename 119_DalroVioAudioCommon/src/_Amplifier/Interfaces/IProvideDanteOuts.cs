@@ -13,5 +13,10 @@ namespace DalroVio.Audio.Common._Amplifier.Interfaces
         /// A more dedicated <see cref="DalroVio.Entities.IBlock"/> could be created in case several methods should be attached to the interface.
         /// </summary>
         IReadOnlyList<IDanteRoute> DanteOuts { get; }
+
+        /// <summary>
+        /// Id of the device (entity) that owns the outputs.
+        /// </summary>
+        System.Guid Id { get; }
     }
 }
