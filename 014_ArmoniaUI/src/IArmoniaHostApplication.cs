@@ -67,5 +67,10 @@ namespace Armonia.UI
     {
         Manual,
         Automatic,
+
+        /// <summary>
+        /// Refreshed on a timer, every SpeakerMateRefreshInterval (value not given by the sources)
+        /// </summary>
+        Static,
     }
 }

@@ -24,6 +24,11 @@ namespace DalroVio.Audio.Models.Flexa
         public StandardComponentWithCommand<DynamicEqFilterBehavior> Behavior { get; private set; }
         public StandardComponentWithCommand<DynamicEqFilterInsertPoint> InsertPoint { get; private set; }
         public StandardComponentWithCommand<DynamicEqFilterOrder> Order { get; private set; }
+
+        /// <summary>
+        /// The second line of the filter's title on the dynamic EQ cards.
+        /// </summary>
+        public string SubDescription { get; set; }
         public DoubleComponent Ratio { get; private set; }
         public Threshold Threshold { get; private set; }
         public DoubleComponent AttackTime { get; private set; }

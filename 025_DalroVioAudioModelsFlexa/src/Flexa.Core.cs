@@ -29,6 +29,9 @@ using DalroVio.Entities.Firmware;
 using DalroVio.Entities.Grouping;
 using DalroVio.Events;
 using DalroVio.Events.Interfaces;
+using DalroVio.Audio.Common.Operations;
+using DalroVio.Diagnostics.Logging;
+using DalroVio.Extensions;
 using GetPresetListOperation = DalroVio.Audio.Common.Flexa.Operations.GetPresetListOperation;
 
 namespace DalroVio.Audio.Models.Flexa
@@ -103,7 +106,7 @@ namespace DalroVio.Audio.Models.Flexa
             TemperaturePercentage = new RemoteComponent<int>(this, new StateDetails<int>(0), nameof(TemperaturePercentage));
             MacAddress = new RemoteComponent<PhysicalAddress>(this, new StateDetails<PhysicalAddress>(PhysicalAddress.None), nameof(MacAddress));
 
-            registerOperationHandlers();
+            RegisterOperations();
             OperationUnhandled += (sender, e) => HandleCustomOperations(e.Operation);
 
             InitializeComponents();
@@ -146,7 +149,7 @@ namespace DalroVio.Audio.Models.Flexa
         /// </summary>
         protected virtual FlexaWrapper CreateAmplifierBlock()
         {
-            return new FlexaWrapper("Amplifier", this);
+            return new FlexaWrapper("flexa", this);
         }
 
         public FlexaWrapper AmplifierBlock => m_amplifierBlock;
@@ -225,7 +228,11 @@ namespace DalroVio.Audio.Models.Flexa
 
         #region Operations
 
-        private void registerOperationHandlers()
+        /// <summary>
+        /// Registers the handlers of the operations the device sends; derived entities add theirs
+        /// after calling the base.
+        /// </summary>
+        protected virtual void RegisterOperations()
         {
             Register(typeof(ReadingsSlowOperation), o => ReadingsSlowOperationHandler((ReadingsSlowOperation)o));
             Register(typeof(ReadingsMetersOperation), o => { readingsMetersOperationHandler((ReadingsMetersOperation)o); return true; });
@@ -237,6 +244,41 @@ namespace DalroVio.Audio.Models.Flexa
             Register(typeof(LogoutOperation), o => logoutOperationHandler((LogoutOperation)o));
             Register(typeof(GetDanteInfoOperation), o => Dante == null || Dante.GetDanteInfoOperationHandler((GetDanteInfoOperation)o, (o.Command as GetDanteInfoCommand)?.AskFor ?? DanteParams.All));
             Register(typeof(GetNetworkStatusOperation), o => getNetworkStatusOperationHandler((GetNetworkStatusOperation)o));
+        }
+
+        /// <summary>
+        /// Values read from the device by key (<see cref="GetValueOperation"/>): each key is the
+        /// path of a component of the block tree and its value becomes the component's remote
+        /// state; once the entity is initialized the editable side follows. Keys that name no
+        /// remote component and values that do not convert are skipped.
+        /// </summary>
+        protected bool OperationHandler(Operation operation)
+        {
+            if (!(operation is GetValueOperation getValue))
+                return false;
+
+            var changed = new List<IRemoteableComponent>();
+            foreach (var entry in getValue.Values)
+            {
+                object value = entry.Value;
+                if (!(m_amplifierBlock?.GetComponentFromPath(entry.Key) is IRemoteComponent component))
+                    continue;
+
+                if (!tryConvertObjectToValidComponentValue(component, value, out var converted) &&
+                    (component.RemoteState == null || !value.TryConvertTo(component.RemoteState.GetType(), out converted)))
+                {
+                    LogManager.WriteWarning($"Can't convert value {value} for component {entry.Key}");
+                    continue;
+                }
+
+                component.UpdateRemoteState(converted);
+                if (component is IRemoteableComponent remoteable && !IsInitializing)
+                    changed.Add(remoteable);
+            }
+
+            if (changed.Count != 0)
+                ForceSynchronizeEditableFromRemote(changed, true, true);
+            return true;
         }
 
         /// <summary>
@@ -252,6 +294,28 @@ namespace DalroVio.Audio.Models.Flexa
             Networking?.GetNetworkStatusOperationHandler(operation);
             Dante?.NetworkConfiguration.GetNetworkStatusOperationHandler(operation);
             return true;
+        }
+
+        #endregion
+
+        #region Speaker presets
+
+        /// <summary>
+        /// The default values a speaker-preset dictionary stores belong to the device the preset
+        /// was made on; this entity, freshly created for the preset, gives its own: every key of
+        /// the dictionary that the conversion of its first speaker also gives takes this entity's
+        /// value. Derived entities add the keys of their own blocks.
+        /// </summary>
+        public virtual void EnsureSpeakerPresetDefaultValues(Dictionary<string, string> dictionary)
+        {
+            if (dictionary == null || Speakers == null || Speakers.Count == 0)
+                return;
+
+            foreach (var entry in SpeakerToV2Dictionary(0))
+            {
+                if (dictionary.ContainsKey(entry.Key))
+                    dictionary[entry.Key] = entry.Value;
+            }
         }
 
         #endregion
@@ -336,7 +400,7 @@ namespace DalroVio.Audio.Models.Flexa
         /// </summary>
         protected override Command GetInitializationCommand()
         {
-            return new DalroVio.Audio.Common.Commands.GetValuesCommand(m_amplifierBlock?.GetBlockPath() ?? "Amplifier");
+            return new DalroVio.Audio.Common.Commands.GetValuesCommand(m_amplifierBlock?.GetBlockPath() ?? "flexa");
         }
 
         public override IEnumerable<AlarmSentry> GetAlarmsSentries()

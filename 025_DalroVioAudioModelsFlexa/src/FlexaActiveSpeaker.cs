@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 
 using DalroVio.Audio.Common.Interfaces;
+using DalroVio.Audio.Common.Wrappers;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Extensions;
 using DalroVio.Audio.Entities.Interfaces;
@@ -16,6 +17,7 @@ using DalroVio.Entities.ActiveSpeakers;
 using DalroVio.Entities.Grouping;
 using DalroVio.Entities.Interfaces;
 using DalroVio.Extensions;
+using DalroVio.Windows.Grouping;
 
 namespace DalroVio.Audio.Models.Flexa
 {

@@ -68,6 +68,33 @@ namespace DalroVio.Audio.Models.Flexa
             protected WithUniversoSupport(string version) : base(version)
             {
             }
+
+            /// <summary>
+            /// Unlinks the device from its Universo site (clears the project info it holds);
+            /// true when the device accepted it.
+            /// </summary>
+            public virtual bool DisableUniverso(RemoteEntity entity, RemoteableEntity remoteable)
+            {
+                return Helpers.UniversoSupportHelper.DisableUniverso(entity, remoteable);
+            }
+
+            /// <summary>
+            /// Links the device to the Universo site (writes the site id into its project info);
+            /// true when the device accepted it.
+            /// </summary>
+            public virtual bool EnableUniverso(RemoteEntity entity, RemoteableEntity remoteable, Guid siteId,
+                List<(string Group, string ModelName, string Name)> otherDevices)
+            {
+                return Helpers.UniversoSupportHelper.EnableUniverso(entity, remoteable, siteId, otherDevices);
+            }
+
+            /// <summary>
+            /// Whether the device has its cloud gateway (Universo protocol) enabled.
+            /// </summary>
+            public virtual bool HasUniversoProtocolEnabled(RemoteEntity entity)
+            {
+                return Helpers.UniversoSupportHelper.HasUniversoProtocolEnabled(entity);
+            }
         }
 
         #endregion

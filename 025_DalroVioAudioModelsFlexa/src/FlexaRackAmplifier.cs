@@ -36,6 +36,7 @@ using DalroVio.WebSDK.SpeakerMate.Enums;
 using DalroVio.WebSDK.SpeakerMate.Responses;
 using DalroVio.Audio.Common.Wrappers;
 using SpeakerPresetLibraryItem = DalroVio.Audio.Common.SpeakerPresetLibraryItem;
+using SpeakerV2Reader = DalroVio.Audio.Entities.Status.SpeakerV2Reader;
 using SpeakerPresetResponseItem = DalroVio.Audio.Common.SpeakerPresetResponseItem;
 using Commands_DeleteSpeakerPresetCommand = DalroVio.Audio.Common.Flexa.Commands.DeleteSpeakerPresetCommand;
 using Commands_GetSpeakerPresetListCommand = DalroVio.Audio.Common.Flexa.Commands.GetSpeakerPresetListCommand;

@@ -41,7 +41,7 @@ namespace DalroVio.Audio.Models.Flexa
         /// </summary>
         private PreOutputProcessingLine createPreOutputLine(int index)
         {
-            var line = new PreOutputProcessingLine("PreOutputProcessingLine" + index, null, PreOutputProcessing) { GlobalIndex = index };
+            var line = new PreOutputProcessingLine("lines." + index, null, PreOutputProcessing) { GlobalIndex = index };
             line.Gain = new GainProcessingBlock(nameof(line.Gain), line);
             line.AddBlock(line.Gain);
             line.Delay = new FlexaPreOutputDelayProcessingBlock(nameof(line.Delay), line);
@@ -131,6 +131,16 @@ namespace DalroVio.Audio.Models.Flexa
         #region Initialization
 
         /// <summary>
+        /// The paths of the blocks and components start at this block ("flexa.ways.0.gain.gain"),
+        /// the keys the protocol's translation table and the memory maps address them by: the
+        /// entity above is no part of them.
+        /// </summary>
+        protected override bool IsValidContainerForPath(IComponentContainer container)
+        {
+            return !(container is IEntity);
+        }
+
+        /// <summary>
         /// Builds the block tree; the base initialization then initializes the blocks.
         /// </summary>
         protected override void InnerInitialize()
@@ -155,19 +165,19 @@ namespace DalroVio.Audio.Models.Flexa
             AddBlock(InputMatrix);
 
             bool withUserEq = model is ISupportUserEQ;
-            InputProcessing = new InputProcessing("InputProcessing", null, this) { ActiveInputLines = outputs };
+            InputProcessing = new InputProcessing("inputprocess", null, this) { ActiveInputLines = outputs };
             for (int i = 0; i < outputs; i++)
-                InputProcessing.AddBlock(new InputProcessingLine("InputProcessingLine" + i, null, InputProcessing, i, EqConstants.MAX_INPUT_EQ_FILTERS_PER_LAYER, withUserEq));
+                InputProcessing.AddBlock(new InputProcessingLine("lines." + i, null, InputProcessing, i, EqConstants.MAX_INPUT_EQ_FILTERS_PER_LAYER, withUserEq));
             AddBlock(InputProcessing);
 
-            PreOutputProcessing = new PreOutputProcess("PreOutputProcessing", null, this);
+            PreOutputProcessing = new PreOutputProcess("preoutputprocess", null, this);
             for (int i = 0; i < outputs; i++)
                 PreOutputProcessing.AddBlock(createPreOutputLine(i));
             AddBlock(PreOutputProcessing);
 
             for (int i = 0; i < outputs; i++)
             {
-                var way = new Way("Way" + i, null, this) { GlobalIndex = i };
+                var way = new Way("ways." + i, null, this) { GlobalIndex = i };
                 if (model is ISupportDynamicEq)
                     way.SetDynamicEq(new DynamicEQ(nameof(Way.DynamicEq), way, EqConstants.MAX_DYNAMIC_EQ_FILTERS));
                 Ways.Add(way);
@@ -175,7 +185,7 @@ namespace DalroVio.Audio.Models.Flexa
             }
 
             // The routing generates its speakers from the pre-output lines and the ways above.
-            InternalRouting = new InternalRouting("InternalRouting", null, this);
+            InternalRouting = new InternalRouting("internalrouting", null, this);
             AddBlock(InternalRouting);
 
             PowerSupply = new PowerSupply("PowerSupply", null, this);

@@ -34,10 +34,14 @@ namespace DalroVio.Audio.Models.Flexa
             Polarity = AddLineBlock(new PolarityProcessingBlock(nameof(Polarity), this));
             Mute = AddLineBlock(new MuteProcessingBlock(nameof(Mute), this));
             Shading = AddLineBlock(new ShadingProcessingBlock(nameof(Shading), this));
-            Equalizer = AddLineBlock(new InputEQ(nameof(Equalizer), this, Gain.Gain, Delay.Delay, Delay.Enable, Polarity.Polarity));
+            Equalizer = AddLineBlock(new InputEQ("eq", this, Gain.Gain, Delay.Delay, Delay.Enable, Polarity.Polarity));
             if (withUserEq)
                 UserEQ = AddLineBlock(new UserEQ(nameof(UserEQ), this, Gain.Gain, Delay.Delay, Delay.Enable, Polarity.Polarity, filtersPerLayer));
-            ZoneDetails = AddLineBlock(new ZoneDetails(nameof(ZoneDetails), this));
+            ZoneDetails = AddLineBlock(new ZoneDetails("zone", this));
+
+            // The component adds itself to the line (named "Enable").
+            Enable = new DalroVio.Audio.Common.Components.Enable(this, new DalroVio.Entities.Components.Base.StateDetails<bool>(true),
+                value => InvokeCommand(new DalroVio.Audio.Common.Commands.SetEnable(value, GetBlockPath() + ".Enable", Enable.EditableState)));
         }
 
         private T AddLineBlock<T>(T block) where T : IBlock
@@ -110,12 +114,9 @@ namespace DalroVio.Audio.Models.Flexa
         }
 
         /// <summary>
-        /// The line is enabled while its speaker has ways.
+        /// The line's enable switch; sent to the device as the line's Enable.
         /// </summary>
-        public bool Enable
-        {
-            get { return Speaker?.HasAssignedWays ?? false; }
-        }
+        public DalroVio.Audio.Common.Components.Enable Enable { get; private set; }
 
         /// <summary>
         /// The mute the line is under: its own, or one of its zones'.

@@ -38,7 +38,7 @@ namespace DalroVio.Audio.Models.Flexa
 
             for (int i = Speakers.Count; i < count; i++)
             {
-                var speaker = new Speaker("Speaker" + i, this, i);
+                var speaker = new Speaker("speaker." + i, this, i);
                 Speakers.Add(speaker);
                 AddBlock(speaker);
             }

@@ -31,7 +31,7 @@ namespace DalroVio.Audio.Models.Flexa
 			CurrentLimiter = AddLineBlock(new FlexaCurrentLimiter(nameof(CurrentLimiter), this));
 			CurrentClamp = AddLineBlock(new CurrentLimiterProcessingBlock(nameof(CurrentClamp), this));
 			ClipLimiter = AddLineBlock(new FlexaClipLimiter(nameof(ClipLimiter), this));
-			RMSLimiter = AddLineBlock(new FlexaRmsLimiter(nameof(RMSLimiter), this));
+			RMSLimiter = AddLineBlock(new FlexaRmsLimiter("voltagelimiter", this));
 			PeakLimiter = AddLineBlock(new FlexaPeakLimiter(nameof(PeakLimiter), this));
 			ConstrainedPredictiveLimiter = AddLineBlock(new FlexaConstrainedPredictiveLimiter(nameof(ConstrainedPredictiveLimiter), this));
 			PilotToneGenerator = AddLineBlock(new PilotToneGeneratorBlock(nameof(PilotToneGenerator), this));

@@ -166,7 +166,9 @@ namespace DalroVio.Audio.Models.Flexa
 			ClipThresholdFullBridge,
 			RmsLimitFullBridgeWatt,
 			ClipLimitSingleEnded,
-			ClipThresholdSingleEnded
+			ClipThresholdSingleEnded,
+			PeakLimiterThreshold,
+			OutputLimiterPeakLev
 		}
 
 		/// <summary>

@@ -51,6 +51,10 @@ namespace DalroVio.Audio.Models.Flexa
             ManufacturerEqualizer = new Blocks.ManufacturerEq.ManufacturerEqualizer("Meq", this);
             AddBlock(ManufacturerEqualizer);
 
+            // The harmonics block follows this speaker's type (Blocks/Harmonics/Harmonics).
+            Harmonics = new Blocks.Harmonics.Harmonics(nameof(Harmonics), this);
+            AddBlock(Harmonics);
+
             // Models with the speaker raised-cosine equalizer give each speaker its own.
             if (RootEntity?.Model is IEntityModel model && FlexaPlugin.SupportsSpkRaisedCosine(model))
             {
@@ -113,6 +117,11 @@ namespace DalroVio.Audio.Models.Flexa
         /// The manufacturer equalizer of the speaker (categories A, B and C).
         /// </summary>
         public Blocks.ManufacturerEq.ManufacturerEqualizer ManufacturerEqualizer { get; }
+
+        /// <summary>
+        /// The harmonics (sub-harmonic generator) block of the speaker.
+        /// </summary>
+        public Blocks.Harmonics.Harmonics Harmonics { get; }
 
         /// <summary>
         /// The snap information the loaded preset carries; replaced under its own lock.

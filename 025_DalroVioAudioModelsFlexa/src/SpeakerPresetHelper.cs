@@ -167,6 +167,7 @@ namespace DalroVio.Audio.Models.Flexa
           string speakerManufacturerId = speakerPreset["speaker.0.Manufacter"];
           if (speakerManufacturerId != flexaModel.ManufacturerId)
           {
+            Helpers.SpeakersConfigurationHelper.RiseTriedToLoadAnInvalidManufacturer(flexa, EventArgs.Empty);
             return false;
           }
         }

@@ -84,14 +84,14 @@ namespace DalroVio.Audio.Models.Flexa
 
         // What the device declares for this channel.
         public RemoteableComponent<bool> SupportsDamping { get; private set; }
-        public RemoteComponent<bool> SupportsCurrentLimiter { get; private set; }
-        public RemoteComponent<bool> SupportsTruePowerLimiter { get; private set; }
-        public RemoteComponent<bool> SupportsDiagnostic { get; private set; }
-        public RemoteComponent<bool> SupportsLiveImpedance { get; private set; }
-        public RemoteComponent<bool> SupportsClipLimiter { get; private set; }
+        public RemoteableComponent<bool> SupportsCurrentLimiter { get; private set; }
+        public RemoteableComponent<bool> SupportsTruePowerLimiter { get; private set; }
+        public RemoteableComponent<bool> SupportsDiagnostic { get; private set; }
+        public RemoteableComponent<bool> SupportsLiveImpedance { get; private set; }
+        public RemoteableComponent<bool> SupportsClipLimiter { get; private set; }
         public RemoteableComponent<bool> SupportsNominalImpedanceDetection { get; private set; }
-        public RemoteComponent<bool> SupportsVPeakLimiter { get; private set; }
-        public RemoteComponent<bool> SupportsVRmsLimiter { get; private set; }
+        public RemoteableComponent<bool> SupportsVPeakLimiter { get; private set; }
+        public RemoteableComponent<bool> SupportsVRmsLimiter { get; private set; }
         public RemoteableComponent<bool> SupportsLoadMonitor { get; private set; }
 
         /// <summary>
@@ -177,13 +177,10 @@ namespace DalroVio.Audio.Models.Flexa
         }
 
         /// <summary>
-        /// The dynamic EQ warning is shown only where the way has a dynamic EQ and the model
-        /// lets the user change it.
+        /// Set when the user chose not to see the dynamic EQ warning of this way again; cleared
+        /// when a dynamic EQ filter is shown again.
         /// </summary>
-        public bool HideDynamicEqWarning
-        {
-            get { return DynamicEq == null || !(RootEntity?.Model is Interfaces.ISupportDynamicEq); }
-        }
+        public EditableComponent<bool> HideDynamicEqWarning { get; private set; }
 
         /// <summary>
         /// True when any of the diagnostic monitors of the channel (pilot tone, load monitor,
@@ -334,6 +331,12 @@ namespace DalroVio.Audio.Models.Flexa
 
             State = new WayStateComponent(this, new StateDetails<WayState>(WayState.Visible), SendState, nameof(State));
             AddComponent(State);
+
+            HideDynamicEqWarning = new EditableComponent<bool>(this, new StateDetails<bool>(false))
+            {
+                Name = nameof(HideDynamicEqWarning)
+            };
+            AddComponent(HideDynamicEqWarning);
 
             IsBridgeEnabled = new RemoteableComponent.WithCommand<bool>(this, new StateDetails<bool>(false), SendBridgeEnabled, nameof(IsBridgeEnabled));
             AddComponent(IsBridgeEnabled);

@@ -17,8 +17,8 @@ namespace DalroVio.Audio.Features.Monitor
 {
     /// <summary>
     /// The history monitor of one device: a point generator for each value it measures (the module
-    /// temperature in group 0, the measured load impedance of the first two channels in groups 1 and
-    /// 2), filled on each tick of the factory's one-second timer at the factory's history index, and
+    /// temperature in group 0, the measured load impedance of each module's two channels in groups 1
+    /// and 2), filled on each tick of the factory's one-second timer at the factory's history index, and
     /// written to the measurement log on each tick of its logging timer while logging is on.
     /// </summary>
     public class MonitorFeature : Feature, INotifyPropertyChanged
@@ -26,7 +26,10 @@ namespace DalroVio.Audio.Features.Monitor
         public const string TEMPERATURE = "Temperature";
         public const string IMPEDANCE = "Impedance";
 
+        private const int CHANNELS_PER_MODULE = 2;
+
         private readonly IFeatureable m_item;
+        private int m_module;
         private readonly List<MonitorPointGenerator> m_generators = new List<MonitorPointGenerator>();
         private string m_descriptionCh0Left = "";
         private string m_descriptionCh0Right = "";
@@ -50,11 +53,15 @@ namespace DalroVio.Audio.Features.Monitor
             var channel = 0;
             if (item is IComponentContainer container)
             {
+                // Two channels a module: channels 1-2 plot in groups 1 and 2 of module 0, channels 3-4
+                // in groups 1 and 2 of module 1 (the view's module toggles switch between them).
                 foreach (var impedance in container.FindChildren<IComponentContainer>().OfType<IProvideMeasuredImpedance>()
-                    .Where(c => c.MeasuredImpedance != null).Take(2))
+                    .Where(c => c.MeasuredImpedance != null).Take(CHANNELS_PER_MODULE * 2))
                 {
+                    var module = channel / CHANNELS_PER_MODULE;
+                    var group = channel % CHANNELS_PER_MODULE + 1;
                     channel++;
-                    m_generators.Add(new MonitorPointGenerator(historySize, IMPEDANCE, 0, channel, channel,
+                    m_generators.Add(new MonitorPointGenerator(historySize, IMPEDANCE, module, channel, group,
                         "Impedance CH" + channel, "Z" + channel, impedance.MeasuredImpedance, null, 0, 100, index++, false));
                 }
             }
@@ -66,13 +73,30 @@ namespace DalroVio.Audio.Features.Monitor
 
         public DateTime ReferenceTime => Factory.ReferenceTime;
 
-        public IEnumerable<MonitorPointGenerator> Generators => m_generators;
+        /// <summary>
+        /// The module whose channels are shown; the device temperature (group 0) is shown for every module.
+        /// </summary>
+        public int Module
+        {
+            get => m_module;
+            set
+            {
+                if (m_module == value)
+                    return;
+                m_module = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Module)));
+            }
+        }
 
-        public IEnumerable<MonitorPointGenerator> GeneratorsChannel0 => m_generators.Where(g => g.Group == 0);
+        public bool HasMoreThanOneModule => m_generators.Select(g => g.Module).Distinct().Count() > 1;
 
-        public IEnumerable<MonitorPointGenerator> GeneratorsChannel1 => m_generators.Where(g => g.Group == 1);
+        public IEnumerable<MonitorPointGenerator> Generators => m_generators.Where(g => g.Group == 0 || g.Module == Module);
 
-        public IEnumerable<MonitorPointGenerator> GeneratorsChannel2 => m_generators.Where(g => g.Group == 2);
+        public IEnumerable<MonitorPointGenerator> GeneratorsChannel0 => Generators.Where(g => g.Group == 0);
+
+        public IEnumerable<MonitorPointGenerator> GeneratorsChannel1 => Generators.Where(g => g.Group == 1);
+
+        public IEnumerable<MonitorPointGenerator> GeneratorsChannel2 => Generators.Where(g => g.Group == 2);
 
         public string DescriptionCh0Left { get => m_descriptionCh0Left; set => set(ref m_descriptionCh0Left, value, nameof(DescriptionCh0Left)); }
 

@@ -10,7 +10,7 @@ namespace DalroVio.Audio.Features.Monitor
 	using System.Windows.Media;
 	using DalroVio.Controls;
 
-	using Controls.Charting;
+	using DalroVio.Controls.Charting;
 
 	/// <summary>
 	/// Interaction logic for MonitorFeatureControl.xaml.

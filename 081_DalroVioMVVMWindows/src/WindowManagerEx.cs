@@ -620,7 +620,7 @@ namespace DalroVio.MVVM.Windows
         /// <param name="context">The context</param>
         /// <param name="message"></param>
         /// <param name="title"></param>
-        public void ShowMessageBox(object? rootViewModel, string message, string? title = null, MessageBoxButton buttons = MessageBoxButton.OK, MessageBoxImage image = MessageBoxImage.Information, MessageBoxResult defaultResult = MessageBoxResult.OK, Action<IMessageBox>? callback = null, object? context = null)
+        public void ShowMessageBox(object? rootViewModel, string message, string? title, MessageBoxButton buttons, MessageBoxImage image, MessageBoxResult defaultResult, Action<IMessageBox>? callback, object? context = null)
         {
             ShowMessageBox(rootViewModel, IoC.Get<CreateMessageBox>().Invoke(message, title, buttons, image, defaultResult), callback, context);
         }

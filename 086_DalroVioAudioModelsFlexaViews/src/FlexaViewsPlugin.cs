@@ -1,5 +1,6 @@
 using Caliburn.Micro;
 using DalroVio.Audio.Entities;
+using DalroVio.Audio.Windows;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Models.Flexa.ViewModels.Helpers;
 using DalroVio.Globalization;

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using DalroVio.Audio.Models.Flexa.ViewModels;
-using DalroVio.Audio.Models.Flexa.ViewModels.SystemInfo;
 using DalroVio.Entities;
 
 namespace DalroVio.Audio.Models.Flexa.Views

@@ -4,13 +4,21 @@ using System.ComponentModel.Composition.Hosting;
 using System.ComponentModel.Composition.Primitives;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Threading.Tasks;
 using CloudMonitorGateway.Managers;
 using CloudMonitorGateway.Model;
+using DalroVio.Audio.Protocols.Flexa;
+using DalroVio.Audio.Protocols.Nota;
 using Newtonsoft.Json;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Diagnostics.Logging.Writers;
 using DalroVio.Network;
+using DalroVio.Network.Abstraction;
+using DalroVio.Network.Abstraction.Http;
+using DalroVio.Network.Abstraction.Serial;
+using DalroVio.Network.Abstraction.Udp;
+using DalroVio.Network.Abstraction.Zmq;
 using DalroVio.Utilities;
 
 namespace CloudMonitorGateway
@@ -23,6 +31,13 @@ namespace CloudMonitorGateway
     {
         public const string SETTINGS_FILENAME = "appsettings.json";
         private const string APP_DATA_FOLDER = "CloudMonitorGateway";
+
+        /// <summary>
+        /// The devices' UDP port, as the desktop programs' UDP link managers use it, and the HTTP
+        /// devices' PBusX port.
+        /// </summary>
+        private const int UDP_REMOTE_PORT = 8002;
+        private const int HTTP_REMOTE_PORT = 8082;
 
         private readonly string m_settingsPath;
         private readonly AppSettings m_settings;
@@ -76,6 +91,7 @@ namespace CloudMonitorGateway
             m_deployManager = new DeployManager(resolvePath(m_settings.DeployManager.DeployFilePath));
             m_communication = new CommunicationManager("GATEWAY_COM_MANAGER", 11, 4096);
             serviceProvider.Container.ComposeExportedValue(m_communication);
+            m_settings.CommunicationManager.ActiveInterfaces.ForEach(addInterface);
 
             await m_deployManager.Initialize();
             try
@@ -90,6 +106,52 @@ namespace CloudMonitorGateway
             startCloud(serviceProvider);
             m_communication.Start();
             LogManager.WriteInformation("Gateway started");
+        }
+
+        /// <summary>
+        /// An active interface is "Protocol@where": where is a local address or a serial port;
+        /// without it the protocol runs on every local IPv4 address. The protocol's handler joins the
+        /// protocol manager with the link it supports: Mezzo UDP, Nota and Http the HTTP link, Flexa
+        /// ZeroMQ. (116's Mezzo handler is not in its build yet: a Mezzo interface has its link only.)
+        /// </summary>
+        private void addInterface(string activeInterface)
+        {
+            var parts = activeInterface.Split('@', 2);
+            IProtocolHandler handler = parts[0] switch
+            {
+                "Nota" => new NotaProtocolHandler(),
+                "Flexa" => new FlexaProtocolHandlerV1(),
+                _ => null
+            };
+            if (handler != null)
+            {
+                m_communication.ProtocolManager.Add(handler);
+            }
+
+            if (parts.Length == 2 && !IPAddress.TryParse(parts[1], out _))
+            {
+                m_communication.AddLinkManager(new SerialLinkManager(parts[1]));
+                return;
+            }
+
+            var addresses = parts.Length == 2 ? new[] { IPAddress.Parse(parts[1]) }
+                : CommunicationManager.GetAvailableNetworkInterfaces().SelectMany(CommunicationManager.GetAddressInformations).Select(a => a.Address);
+            foreach (var address in addresses)
+            {
+                LinkManager manager = parts[0] switch
+                {
+                    "Mezzo" => new UdpLinkManager(new IPEndPoint(address, 0), UDP_REMOTE_PORT),
+                    "Nota" or "Http" => new HttpLinkManager(new IPEndPoint(address, 0), HTTP_REMOTE_PORT),
+                    "Flexa" => new ZmqLinkManager(address),
+                    _ => null
+                };
+                if (manager == null)
+                {
+                    LogManager.WriteWarning($"Unknown interface '{activeInterface}'");
+                    return;
+                }
+                m_communication.AddLinkManager(manager);
+            }
         }
 
         /// <summary>

@@ -281,12 +281,21 @@ namespace DalroVio.Network
         /// </summary>
         public bool TryAddRemoteEntity(string communicationId, string uniqueId, string protocolId, string modelId, string roleInfo, string serial)
         {
+            return TryAddRemoteEntity(communicationId, uniqueId, protocolId, modelId, roleInfo, serial, null, Guid.Empty);
+        }
+
+        /// <summary>
+        /// Adds a device a saved system knew, with the easy-swap id and the cloud-monitoring project it had; false
+        /// when it is known already.
+        /// </summary>
+        public bool TryAddRemoteEntity(string communicationId, string uniqueId, string protocolId, string modelId, string roleInfo, string serial, string easySwapId, Guid universoProjectId)
+        {
             if (string.IsNullOrEmpty(uniqueId))
             {
                 return false;
             }
 
-            var entity = new RemoteEntity(this, uniqueId, modelId, serial) { RoleInfo = roleInfo };
+            var entity = new RemoteEntity(this, uniqueId, modelId, serial) { RoleInfo = roleInfo, EasySwapId = easySwapId, UniversoProjectId = universoProjectId };
             entity._SetKnownCommunication(communicationId, protocolId, GetAddressFromCommunicationId(communicationId));
 
             using (var token = m_remoteEntities.Lock.CreateWriteToken())

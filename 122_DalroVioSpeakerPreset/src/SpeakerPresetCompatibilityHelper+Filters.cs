@@ -8,7 +8,7 @@ public static partial class SpeakerPresetCompatibilityHelper
 	/// <summary>
 	/// Keeps at most <paramref name="maxCount"/> of the filter slots <paramref name="firstIndex"/> to
 	/// <paramref name="firstIndex"/> + <paramref name="count"/> - 1 under <paramref name="filtersKeyRoot"/>:
-	/// the enabled filters, in slot order, are moved down to the first slots and every other filter
+	/// the enabled filters (enable "1", or a typed preset value true), in slot order, are moved down to the first slots and every other filter
 	/// of the range is dropped. For example, with slots 2 to 9, enabled filters 4 and 7 and a limit
 	/// of 1, filter 4 becomes filter 2 and the rest go.
 	/// </summary>
@@ -19,7 +19,8 @@ public static partial class SpeakerPresetCompatibilityHelper
 		var keptSlots = new List<int>();
 		for (int i = firstIndex; i < firstIndex + count; i++)
 		{
-			if (keptSlots.Count < maxCount && preset.TryGetValue($"{filtersKeyRoot}{i}.enable", out var value) && value?.ToString() == "1")
+			if (keptSlots.Count < maxCount && preset.TryGetValue($"{filtersKeyRoot}{i}.enable", out var value)
+				&& (value is SpeakerV2Common.PresetValue typed ? typed.Value is true : value?.ToString() == "1"))
 			{
 				keptSlots.Add(i);
 			}

@@ -7,9 +7,10 @@ using System.Linq;
 using DalroVio.BaseImplementations;
 using DalroVio.ComponentModel;
 using DalroVio.Entities.Enums;
-using DalroVio.Entities.Interfaces;
+using DalroVio.Audio.Entities.SourceEntities;
 using DalroVio.Extensions;
 using DalroVio.Wrapper.Audinate;
+using DalroVio.Wrapper.Audinate.Events;
 using DalroVio.Wrapper.Audinate.Models;
 
 namespace DalroVio.Audio.Models.SourceEntity
@@ -29,13 +30,13 @@ namespace DalroVio.Audio.Models.SourceEntity
         /// </summary>
         public static bool IsDanteSession { get; private set; }
 
-        private readonly DalroVio.Collections.Threading.ThreadSafeList<ISourceChannel> m_knwonChannels;
+        private readonly DalroVio.Collections.Threading.ThreadSafeList<SourceChannel> m_knwonChannels;
 
         private readonly DalroVio.Collections.Threading.ThreadSafeDictionary<ISourceEntity, int> m_knwonSourcesChannelsCount;
 
         private ChannelsStatusesManager()
         {
-            m_knwonChannels = new DalroVio.Collections.Threading.ThreadSafeList<ISourceChannel>();
+            m_knwonChannels = new DalroVio.Collections.Threading.ThreadSafeList<SourceChannel>();
             m_knwonSourcesChannelsCount = new DalroVio.Collections.Threading.ThreadSafeDictionary<ISourceEntity, int>();
             // The session flag is read before the handlers are attached, and the devices that
             // already exist are walked afterward, so devices present before this instance was made
@@ -53,21 +54,21 @@ namespace DalroVio.Audio.Models.SourceEntity
             }
         }
 
-        private void DanteApiManager_Stopped(DanteApiManager sender, EventArgs eventArgs)
+        private void DanteApiManager_Stopped(object sender, EventArgs eventArgs)
         {
             IsDanteSession = false;
             // Every known channel becomes DeviceOffline without any lookup, because the device
             // list is not consulted once the session has stopped.
-            foreach (ISourceChannel channel in m_knwonChannels)
+            foreach (SourceChannel channel in m_knwonChannels)
             {
                 channel.UpdateStatus(SourceChannelStatus.DeviceOffline);
             }
         }
 
-        private void DanteApiManager_Started(DanteApiManager sender, Events.EventArgsWrapper<string[]> eventArgs)
+        private void DanteApiManager_Started(object sender, ValueEventArgs<string[]> eventArgs)
         {
             IsDanteSession = true;
-            foreach (ISourceChannel channel in m_knwonChannels)
+            foreach (SourceChannel channel in m_knwonChannels)
             {
                 // On start, each channel is looked up again, because the device set may have
                 // changed while the session was stopped.
@@ -75,12 +76,12 @@ namespace DalroVio.Audio.Models.SourceEntity
             }
         }
 
-        private void DanteApiManager_DanteDeviceRemoved(DanteApiManager sender, Events.EventArgsWrapper<DanteDevice> eventArgs)
+        private void DanteApiManager_DanteDeviceRemoved(object sender, ValueEventArgs<DanteDevice> eventArgs)
         {
             stopMonitorDevice(eventArgs.Value);
         }
 
-        private void DanteApiManager_DanteDeviceAdded(DanteApiManager sender, Events.EventArgsWrapper<DanteDevice> eventArgs)
+        private void DanteApiManager_DanteDeviceAdded(object sender, ValueEventArgs<DanteDevice> eventArgs)
         {
             startMonitorDevice(eventArgs.Value);
         }
@@ -94,23 +95,23 @@ namespace DalroVio.Audio.Models.SourceEntity
 
                 // A label change can break an old match and create a new one, so every channel of
                 // the device is checked again, not only the one whose name matches the new label.
-                foreach (ISourceChannel channel in m_knwonChannels.Where(x => x.RootEntity.Name == tx.Parent.Name))
+                foreach (SourceChannel channel in m_knwonChannels.Where(x => x.RootEntity.Name == tx.Parent.Name))
                 {
                     updateChannelStatus(channel);
                 }
             }
         }
 
-        private void device_ChannelRemoved(DanteDevice sender, Events.EventArgsWrapper<BaseChannel> eventArgs)
+        private void device_ChannelRemoved(object sender, ValueEventArgs<BaseChannel> eventArgs)
         {
             var trasmitter = eventArgs.Value as TxChannel;
-            if (trasmitter != null) stopMonitorChannel(sender, trasmitter);
+            if (trasmitter != null) stopMonitorChannel((DanteDevice)sender, trasmitter);
         }
 
-        private void device_ChannelAdded(DanteDevice sender, Events.EventArgsWrapper<BaseChannel> eventArgs)
+        private void device_ChannelAdded(object sender, ValueEventArgs<BaseChannel> eventArgs)
         {
             var trasmitter = eventArgs.Value as TxChannel;
-            if (trasmitter != null) startMonitorChannel(sender, trasmitter);
+            if (trasmitter != null) startMonitorChannel((DanteDevice)sender, trasmitter);
         }
 
         private void parent_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs evt)
@@ -133,9 +134,9 @@ namespace DalroVio.Audio.Models.SourceEntity
         private void channel_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs evt)
         {
             var e = evt as PropertyChangedEventArgs<string>;
-            var channel = sender as ISourceChannel;
+            var channel = sender as SourceChannel;
 
-            if (channel == null || e == null || e.PropertyName != nameof(ISourceChannel.Name)) return;
+            if (channel == null || e == null || e.PropertyName != nameof(SourceChannel.Name)) return;
 
             using (var token = m_knwonChannels.Lock.CreateUpgradeableReadToken())
             {
@@ -199,7 +200,7 @@ namespace DalroVio.Audio.Models.SourceEntity
             }
         }
 
-        private static void updateChannelStatus(ISourceChannel channel)
+        private static void updateChannelStatus(SourceChannel channel)
         {
             TxChannel trasmitter;
             // A source channel is paired with a transmit channel by matching the entity name to

@@ -17,6 +17,8 @@ using DalroVio.Audio.Entities.InstallSys;
 using DalroVio.Audio.Entities.PhysicalEntities;
 using DalroVio.Audio.Entities.Wrappers.Interfaces;
 using DalroVio.Audio.Common.Windows.Zones;
+using DalroVio.Audio.Windows;
+using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Entities;
 using DalroVio.Entities.Enums;
@@ -26,7 +28,8 @@ using DalroVio.Utilities;
 using DalroVio.Versioning;
 
 namespace DalroVio.Audio.Models.SourceEntity {
-    public class PrioritySourceGpiEntity : SourceEntity, IPrioritySourceGpiEntity {
+    public class PrioritySourceGpiEntity : SourceEntity, IPrioritySourceGpiEntity, IPhysicalEntity,
+        IInstSysStatusAware<EventHandlerStatus>, IInstSysStatusAware<EventTriggerStatus>, IInstSysStatusAware<KnobStatus> {
 
         public IReadOnlyObservableList<IZone> ControlledZones { get; }
 
@@ -86,7 +89,7 @@ namespace DalroVio.Audio.Models.SourceEntity {
             PhysicalEntityId = InstSysUniqueIdHelper.EnsureUniquePhysicalControlId(
                             (uint) (globalControlIndex.Count > 0 ? globalControlIndex.Max() + 1 : 1));
 
-            ControlledZones = Zones.AsReadOnlyObservable();
+            ControlledZones = AssignedZones;
 
             // This subscription is removed in DisposeReferences; without that, a disposed source
             // would keep reacting to removals.
@@ -136,7 +139,7 @@ namespace DalroVio.Audio.Models.SourceEntity {
             if(gpiWrapper == null)
                 return;
 
-            var gpi = gpiWrapper.GpiWrappers.Select(x => x.Gpi).FirstOrDefault(x => x.GlobalIndex == gpiIndex);
+            var gpi = gpiWrapper.GpiWrappers.Select(x => x.Gpi).OfType<IGpi>().FirstOrDefault(x => x.GlobalIndex == gpiIndex);
 
             if(gpi != null) {
                 AssignedGpi = gpi;

@@ -7,18 +7,18 @@ using Caliburn.Micro;
 using DalroVio.Audio.Common._Amplifier.Interfaces;
 using DalroVio.Audio.Common.Enums;
 using DalroVio.Audio.Windows;
+using DalroVio.Audio.Entities.SourceEntities;
 using DalroVio.Collections.Threading;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Enums;
-using DalroVio.Entities.Interfaces;
 using DalroVio.Events;
 using DalroVio.Extensions;
 
 namespace DalroVio.Audio.Models.SourceEntity
 {
-    public class SourceChannel : ComponentContainer, ISourceChannel
+    public class SourceChannel : ComponentContainer, ISourceChannel, IStatusAware
     {
         #region Constants
 
@@ -39,12 +39,14 @@ namespace DalroVio.Audio.Models.SourceEntity
         private string m_name;
         private bool m_sharing;
         private SourceChannelStatus m_status;
-        private readonly List<Guid> m_associatedAmplifiersId;
+        private readonly ThreadSafeObservableCollection<Guid> m_associatedAmplifiersId;
         private Dictionary<Guid, int> m_restoredPreviousLinkedDanteOuts;
         #endregion
          #region properties
 
         public ISourceEntity RootEntity => Parent;
+
+        IEntity IHaveRootEntity.RootEntity => Parent;
 
         /// <summary>
         /// A blank name, or one that matches another channel after cleanup, is dropped without
@@ -57,11 +59,11 @@ namespace DalroVio.Audio.Models.SourceEntity
             {
                 if (m_name == value)
                     return;
-                if (!TryValidateChannelName(RootEntity, value, out var newName))
+                if (!TryValidateChannelName(Parent, value, out var newName))
                     return;
                 var oldName = m_name;
                 m_name = newName;
-                OnPropertyChanged(oldName, m_name, NAME_REGISTRY_KEY);
+                OnPropertyChanged(oldName, m_name, propertyName: NAME_REGISTRY_KEY);
             }
         }
         public SourceChannelStatus Status
@@ -75,7 +77,7 @@ namespace DalroVio.Audio.Models.SourceEntity
             }
         }
         public int Index { get; private set; }
-        public List<Guid> AssociatedAmplifiersId
+        public ThreadSafeObservableCollection<Guid> AssociatedAmplifiersId
         {
             get { return m_associatedAmplifiersId; }
         }
@@ -101,6 +103,31 @@ namespace DalroVio.Audio.Models.SourceEntity
         }
         public SourceEntity Parent { get; private set; }
 
+        /// <summary>
+        /// The Dante transmitter (device) this channel is paired with: the source's name, which the status manager
+        /// matches with the device name.
+        /// </summary>
+        public string DanteTransmitterName
+        {
+            get { return Parent.Name; }
+            set { Parent.Name = value; }
+        }
+
+        /// <summary>
+        /// The Dante transmitter channel this channel is paired with: the channel's name, which the status manager
+        /// matches with the transmitter's label.
+        /// </summary>
+        public string DanteChannelName
+        {
+            get { return Name; }
+            set { Name = value; }
+        }
+
+        /// <summary>
+        /// The block id of the channel: its index in the source.
+        /// </summary>
+        public string Id => Index.ToString(System.Globalization.CultureInfo.InvariantCulture);
+
         #endregion
 
         #region Constructors
@@ -114,7 +141,7 @@ namespace DalroVio.Audio.Models.SourceEntity
             Index = index;
             ChannelsStatusesManager.Istance.AddChannel(this);
 
-            m_associatedAmplifiersId = new List<Guid>();
+            m_associatedAmplifiersId = new ThreadSafeObservableCollection<Guid>();
             // -1 stands for no signal source until one is set or restored.
             AssociatedSignalSourceIndex = -1;
             m_matchedAmpliIdsDanteOuts = new ThreadSafeDictionary<Guid, IDanteRoute>();
@@ -212,7 +239,7 @@ namespace DalroVio.Audio.Models.SourceEntity
         /// Fails on null, empty or whitespace input, or when any channel of the parent already has
         /// the cleaned name, ignoring case by current culture.
         /// </summary>
-        private static bool TryValidateChannelName(ISourceEntity parent, string nameToCheck, out string name)
+        private static bool TryValidateChannelName(SourceEntity parent, string nameToCheck, out string name)
         {
             name = nameToCheck;
 
@@ -256,6 +283,26 @@ namespace DalroVio.Audio.Models.SourceEntity
         protected override IComponentContainer GetParent()
         {
             return Parent;
+        }
+
+        public string GetBlockPath() => GetContainerPath();
+
+        /// <summary>
+        /// A channel is the outermost block of its source.
+        /// </summary>
+        public IBlock GetMainParentBlock() => this;
+
+        /// <summary>
+        /// A source has no device behind it, so its channels send no command.
+        /// </summary>
+        public void InvokeCommand(Command command)
+        {
+            throw new NotSupportedException();
+        }
+
+        public bool InvokeCommandSynchronous(Command command, out Operation operation, int timeout = 10000)
+        {
+            throw new NotSupportedException();
         }
 
         /// <summary>
@@ -373,7 +420,7 @@ namespace DalroVio.Audio.Models.SourceEntity
             var status = base.GetStatus(operation);
             status.Registry.Add(NAME_REGISTRY_KEY, Name);
             status.Registry.Add(INDEX_REGISTRY_KEY, Index);
-            status.Registry.Add(ASSOCIATED_AMPLIFIERS_GUID_REGISTRY_KEY, m_associatedAmplifiersId);
+            status.Registry.Add(ASSOCIATED_AMPLIFIERS_GUID_REGISTRY_KEY, m_associatedAmplifiersId.ToList());
             status.Registry.Add(ASSOCIATED_SIGNAL_SOURCE_INDEX_REGISTRY_KEY, AssociatedSignalSourceIndex);
             status.Registry.Add(SHARING_REGISTRY_KEY, Sharing);
             // Only the GlobalIndex of each output is stored, not the output object.

@@ -1,5 +1,3 @@
-using DalroVio.Audio.Common.Signals.Processing.Metered;
-using DalroVio.Audio.Common.Signals.Processing;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.MVVM;

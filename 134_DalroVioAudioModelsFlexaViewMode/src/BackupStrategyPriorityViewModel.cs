@@ -3,6 +3,7 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using Armonia;
 using DalroVio.Audio.Common;
+using DalroVio.Audio.Common.Extensions;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.Audio.Common.Windows.ViewModels.Sources;
@@ -10,8 +11,11 @@ using DalroVio.Audio.Common.Wrappers;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Flexa.Enums;
 using DalroVio.Audio.Models.Flexa.Extensions;
+using DalroVio.Audio.Models.Flexa.Localization;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Base;
+using DalroVio.Entities.Components.Generic;
+using DalroVio.Globalization;
 using DalroVio.MVVM;
 using DalroVio.Wrapper.Audinate.Enums;
 
@@ -811,6 +815,47 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 				activeSource != null
 				&& source != null
 				&& source.AbsoluteId == activeSource.AbsoluteId;
+		}
+
+		/// <summary>
+		/// Sets SourceSelectionStatus and its description from the entry's source: a tapping error
+		/// of a digital source first, then a missing pilot tone while the selector detects it, then a
+		/// clip; otherwise the entry is active or available.
+		/// </summary>
+		private void evaluateSourceSelectionStatus()
+		{
+			var block = Model;
+			var source = block?.Source.EditableState;
+			if (source == null)
+			{
+				SourceSelectionStatus = SourceSelectionStatusEnum.None;
+				SourceSelectionStatusDescription = string.Empty;
+				return;
+			}
+
+			var pilotTone = (block.Parent as SourceSelector)?.PilotTone;
+
+			if (source is DigitalSignalSource digitalSignalSource
+				&& digitalSignalSource.TappingStatus.RemoteState.GetStatusSeverity() == StatusSeverity.Error)
+			{
+				SourceSelectionStatus = SourceSelectionStatusEnum.TappingError;
+				SourceSelectionStatusDescription = string.Empty;
+			}
+			else if (pilotTone != null && pilotTone.Enable.EditableState && !block.PilotToneDetectedActual.RemoteState)
+			{
+				SourceSelectionStatus = SourceSelectionStatusEnum.PilotToneNotDetected;
+				SourceSelectionStatusDescription = LocalizationManager.GetResource<string>(TextKeysFlexa.PilotToneNotDetected);
+			}
+			else if (source.SignalClip.RemoteState)
+			{
+				SourceSelectionStatus = SourceSelectionStatusEnum.Clip;
+				SourceSelectionStatusDescription = LocalizationManager.GetResource<string>(TextKeysFlexa.InputIsClipping);
+			}
+			else
+			{
+				SourceSelectionStatus = IsActive ? SourceSelectionStatusEnum.Active : SourceSelectionStatusEnum.Available;
+				SourceSelectionStatusDescription = string.Empty;
+			}
 		}
 
 		public void RefreshIsDigital()

@@ -134,7 +134,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
         }
         private void hideDynamicEqWarning_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(IProcessingBlock<double>.EditableState))
+            if (e.PropertyName == nameof(DalroVio.Entities.Components.Base.EditableComponent<bool>.EditableState))
             {
                 checkDynEqWarning();
             }

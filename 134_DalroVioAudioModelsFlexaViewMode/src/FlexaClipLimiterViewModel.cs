@@ -1,9 +1,9 @@
 using Caliburn.Micro;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Claims;
-using DalroVio.Audio.Entities.Blocks;
 using DalroVio.Audio.Models.Flexa.Blocks;
 using DalroVio.Audio.Models.Flexa.Interfaces;
+using DalroVio.Controls.Interfaces;
 using DalroVio.Extensions;
 using DalroVio.WebSDK.OAuth.Extensions;
 using DalroVio.WebSDK.OEM.Interfaces;

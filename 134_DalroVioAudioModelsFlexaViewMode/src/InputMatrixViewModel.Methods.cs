@@ -17,7 +17,6 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
     using System.Collections.Generic;
     using Common.Windows;
     using Common.Windows.ViewModels;
-    using Components.Details;
     using Globalization;
     using Microsoft.Win32;
     using Blocks;
@@ -66,8 +65,8 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                     // proceeds, and cancel or any other answer leaves the mode and the links
                     // unchanged.
                     var result = IoC.Get<IWindowManagerEx>().ShowImageMessageBox( Message, Title,
-                        SubMessage, newDeviceImageSource: imageSource, confirmButtonText: ConfirmButtonText,
-                        cancelButtonText: GoBackButtonText );
+                        SubMessage, imageBrush: imageSource, confirmButton: ConfirmButtonText,
+                        cancelButton: GoBackButtonText );
 
                     if ( result.Canceled ||
                          string.CompareOrdinal( result.Result, "Confirmed" ) != 0 )

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -18,7 +19,6 @@ using DalroVio.Extensions;
 using DalroVio.MVVM;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
-using Armonia.Serialization;
 
 namespace DalroVio.Audio.Models.Flexa.ViewModels
 {

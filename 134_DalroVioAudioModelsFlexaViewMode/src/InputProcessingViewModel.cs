@@ -46,7 +46,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
         public InputProcessingViewModel()
         {
             m_inputProcessingLines = new SimpleObservableCollection<InputProcessingLineViewModel>();
-            InputProcessingLines = m_inputProcessingLines.AsReadOnlyBindable();
+            InputProcessingLines = ((IObservableCollection<InputProcessingLineViewModel>)m_inputProcessingLines).AsReadOnlyBindable();
         }
 
         /// <summary>
@@ -55,7 +55,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
         private void Model_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName == nameof(Flexa.Speakers)
-                || e.PropertyName == nameof(FlexaBasedModel.WayVisibility))
+                || e.PropertyName == "WayVisibility")
             {
                 setSpeakersDetails();
             }

@@ -13,16 +13,12 @@ using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.Equalizers;
 using DalroVio.Audio.Entities.Extensions;
 using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Entities.RoutingLayout;
 using DalroVio.Audio.Entities.Status;
-using DalroVio.Audio.Entities.Policies;
-using DalroVio.Audio.Entities.Status.Component;
 using DalroVio.Audio.GreyBoxes;
 using DalroVio.Audio.Models.Flexa.Base;
-using DalroVio.Audio.Models.Flexa.Base.Interfaces;
 using DalroVio.Audio.Models.Flexa.Helpers;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Audio.Models.Flexa.Localization;
@@ -41,8 +37,8 @@ using DalroVio.Security;
 using DalroVio.Windows.Input;
 using DalroVio.WebSDK.OAuth;
 using DalroVio.Entities;
-using DalroVio.Audio.Entities.Component;
 using DalroVio.Audio.Windows.Interfaces;
+using DalroVio.Audio.Windows.RoutingLayout;
 
 namespace DalroVio.Audio.Models.Flexa.ViewModels
 {

@@ -2,6 +2,7 @@ using System.ComponentModel;
 using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.Audio.Models.Flexa.Blocks.ManufacturerEq;
 using DalroVio.Collections.ObjectModel;
+using DalroVio.MVVM.Windows.Collections;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Audio.Windows.RoutingLayout;
 

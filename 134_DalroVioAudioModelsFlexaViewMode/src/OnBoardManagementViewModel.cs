@@ -2,7 +2,6 @@
 
 using Caliburn.Micro;
 
-using DalroVio.Audio.Models.Flexa.Blocks.FlexaVM;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Audio.Models.Flexa.Localization;
 using DalroVio.Entities;

@@ -54,7 +54,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
         public PreOutputProcessingViewModel()
         {
             m_preOutputProcessingLines = new ThreadSafeObservableCollection<PreOutputProcessingLineViewModel>();
-            PreOutputProcessingLines = m_preOutputProcessingLines.AsReadOnlyBindable();
+            PreOutputProcessingLines = ((IObservableCollection<PreOutputProcessingLineViewModel>)m_preOutputProcessingLines).AsReadOnlyBindable();
         }
         #endregion
 
@@ -93,9 +93,9 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
         protected override void OnEntityPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             base.OnEntityPropertyChanged(sender, e);
-            if (e.PropertyName == nameof(IFlexa.Speakers)
-                || e.PropertyName == nameof(IFlexa.BridgeState)
-                || e.PropertyName == nameof(IFlexa.WayVisibility))
+            if (e.PropertyName == "Speakers"
+                || e.PropertyName == "BridgeState"
+                || e.PropertyName == "WayVisibility")
             {
                 setDetails();
             }

@@ -122,7 +122,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
         public PresetLockingViewModel()
         {
             m_speakers = new ThreadSafeObservableCollection<SpeakerLockingViewModel>();
-            SpeakersBindable = m_speakers.AsReadOnlyBindable();
+            SpeakersBindable = ((IObservableCollection<SpeakerLockingViewModel>)m_speakers).AsReadOnlyBindable();
             LockedComponents = new List<string>();
         }
 
@@ -157,8 +157,8 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
         protected override void OnEntityPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             base.OnEntityPropertyChanged(sender, e);
-            if (e.PropertyName == nameof(IFlexa.Speakers)
-                || e.PropertyName == nameof(IFlexa.WayVisibility))
+            if (e.PropertyName == "Speakers"
+                || e.PropertyName == "WayVisibility")
             {
                 SetSpeakerData();
             }

@@ -1,4 +1,3 @@
-using Armonia.Core.Data;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Components;
 using DalroVio.Audio.Common.Extensions;
@@ -9,15 +8,12 @@ using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.Audio.Common.Windows.ViewModels.Sources;
 using DalroVio.Audio.Entities;
-using DalroVio.Audio.Entities.Graphics;
 using DalroVio.Audio.Models.Flexa.ViewModels;
-using DalroVio.Audio.Models.Flexa.ViewModels.Base;
 using DalroVio.BaseImplementations;
 using DalroVio.Entities;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Entities.Extensions;
-using DalroVio.Entities.GreyBoxes;
 using DalroVio.Globalization;
 using DalroVio.MVVM;
 using System;
@@ -27,7 +23,6 @@ using System.Linq;
 using DalroVio.Audio.Models.Flexa.Localization;
 using DalroVio.Utils;
 using DalroVio.Audio;
-using DalroVio.Audio.Entities.Math;
 
 #pragma warning disable CA1416
 

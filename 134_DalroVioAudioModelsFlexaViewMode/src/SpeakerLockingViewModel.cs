@@ -7,7 +7,6 @@ using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Audio.Models.Flexa.Localization;
 using DalroVio.BaseImplementations;
-using DalroVio.Collections.Linq;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Collections.Threading;
 using DalroVio.Entities;
@@ -23,6 +22,7 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using ISupportDampingControl = DalroVio.Audio.Models.Flexa.Interfaces.ISupportDampingControl;
 
 [Export]
 public class SpeakerLockingViewModel : GenericProcessingBlockViewModel<Speaker>
@@ -222,7 +222,7 @@ public class SpeakerLockingViewModel : GenericProcessingBlockViewModel<Speaker>
             return;
         }
 
-        if (e.PropertyName == nameof(SupportLockProcessAreaUI.EditableLocking))
+        if (e.PropertyName == "EditableLocking")
         {
             IsSomeoneLocked = getLockingStatus();
         }

@@ -2,13 +2,13 @@ using Caliburn.Micro;
 using DalroVio.Audio.Common.Components;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.Windows.ViewModels;
+using static DalroVio.Audio.Common.Windows.ViewModels.BaseViewModel;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Audio.Models.Flexa.Localization;
 using DalroVio.Audio.Models.Flexa.ViewModels.Components;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Collections.Threading;
 using DalroVio.Entities;
-using DalroVio.EnumDescription;
 using DalroVio.Globalization;
 using DalroVio.MVVM;
 using DalroVio.MVVM.Windows.Collections;
@@ -21,8 +21,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Timers;
 using System.Windows.Controls;
-using static DalroVio.Audio.Models.Flexa.ViewModels.Components.ChainableAudioViewModel.Desc;
-using static DalroVio.Audio.Models.Flexa.ViewModels.ProtectionsViewModel.ProtectionMake;
 
 namespace DalroVio.Audio.Models.Flexa.ViewModels
 {
@@ -147,7 +145,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             this.Speakers = this.m_speakers.AsReadOnly();
 
             this.m_activeSpeakers = new ThreadSafeObservableCollection<SpeakerViewModel>();
-            this.ActiveSpeakersBindable = this.m_activeSpeakers.AsReadOnlyBindable();
+            this.ActiveSpeakersBindable = ((DalroVio.Collections.ObjectModel.IObservableCollection<SpeakerViewModel>)this.m_activeSpeakers).AsReadOnlyBindable();
 
             SelectedItem = 0;
         }

@@ -680,11 +680,11 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                 m_configuration.AddressingMode.PropertyChanged -= addressingModeOnPropertyChanged;
                 m_configuration.AddressingMode.PropertyChanged += addressingModeOnPropertyChanged;
 
-                m_configuration.Ip.PropertyChanged -= ipOnPropertyChanged;
-                m_configuration.Ip.PropertyChanged += ipOnPropertyChanged;
+                m_configuration.CurrentIp.PropertyChanged -= ipOnPropertyChanged;
+                m_configuration.CurrentIp.PropertyChanged += ipOnPropertyChanged;
 
-                m_configuration.NetMask.PropertyChanged -= netMaskOnPropertyChanged;
-                m_configuration.NetMask.PropertyChanged += netMaskOnPropertyChanged;
+                m_configuration.CurrentNetMask.PropertyChanged -= netMaskOnPropertyChanged;
+                m_configuration.CurrentNetMask.PropertyChanged += netMaskOnPropertyChanged;
 
                 RefreshCurrentSettings();
             }
@@ -716,7 +716,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                 }
 
                 // A remote update overwrites the user's edit of this field.
-                CurrentIp = m_configuration.Ip.RemoteState.ToString();
+                CurrentIp = m_configuration.CurrentIp.RemoteState.ToString();
                 UpdateHasChanges();
             }
 
@@ -727,7 +727,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                     return;
                 }
 
-                CurrentNetMask = m_configuration.NetMask.RemoteState.ToString();
+                CurrentNetMask = m_configuration.CurrentNetMask.RemoteState.ToString();
                 UpdateHasChanges();
             }
             #endregion
@@ -742,9 +742,9 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 
                 m_configuration.AddressingMode.PropertyChanged -= addressingModeOnPropertyChanged;
 
-                m_configuration.Ip.PropertyChanged -= ipOnPropertyChanged;
+                m_configuration.CurrentIp.PropertyChanged -= ipOnPropertyChanged;
 
-                m_configuration.NetMask.PropertyChanged -= netMaskOnPropertyChanged;
+                m_configuration.CurrentNetMask.PropertyChanged -= netMaskOnPropertyChanged;
 
 
 
@@ -757,8 +757,8 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             public void RefreshCurrentSettings()
             {
                 CurrentNetworkRouting = m_configuration.AddressingMode.RemoteState;
-                CurrentIp = m_configuration.Ip.RemoteState.ToString();
-                CurrentNetMask = m_configuration.NetMask.RemoteState.ToString();
+                CurrentIp = m_configuration.CurrentIp.RemoteState.ToString();
+                CurrentNetMask = m_configuration.CurrentNetMask.RemoteState.ToString();
             }
 
             public void UpdateHasChanges()
@@ -766,8 +766,8 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                 // The comparison is done as text, so an edited address that means the same as the
                 // remote one but is written differently still counts as a change.
                 HasChanges = m_configuration.AddressingMode.RemoteState != CurrentNetworkRouting ||
-                             m_configuration.Ip.RemoteState.ToString() != CurrentIp ||
-                             m_configuration.NetMask.RemoteState.ToString() != CurrentNetMask;
+                             m_configuration.CurrentIp.RemoteState.ToString() != CurrentIp ||
+                             m_configuration.CurrentNetMask.RemoteState.ToString() != CurrentNetMask;
             }
 
 

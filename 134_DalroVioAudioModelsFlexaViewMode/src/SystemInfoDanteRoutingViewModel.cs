@@ -1,11 +1,6 @@
 using System.ComponentModel.Composition;
-using Armonia.MVVM.Entity;
-using Armonia.MVVM.Interfaces;
 using Caliburn.Micro;
-using Armonia.Entity.Interface;
-using Armonia.Entity.Interface.Exceptions;
 using DalroVio.Entities;
-using DalroVio.Entities.AudioEntities;
 using DalroVio.MVVM;
 using DalroVio.Audio.Common.Windows;
 using DalroVio.Audio.Common;

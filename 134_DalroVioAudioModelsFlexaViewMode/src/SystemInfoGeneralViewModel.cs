@@ -1,4 +1,3 @@
-using Armonia.UI.Domain.ViewModels;
 using Caliburn.Micro;
 using DalroVio.Audio.Common.Components;
 using DalroVio.Audio.Common.Flexa;
@@ -13,6 +12,7 @@ using DalroVio.Globalization;
 using DalroVio.Globalization.Extensions;
 using DalroVio.MVVM;
 using DalroVio.MVVM.Windows.Interfaces;
+using DalroVio.MVVM.Windows.Extensions;
 using DalroVio.Network.Extensions;
 using DalroVio.Security;
 using System;
@@ -27,6 +27,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using SelectPathDialog = DalroVio.MVVM.SelectPathDialog;
 
 namespace DalroVio.Audio.Models.Flexa.ViewModels
 {
@@ -180,7 +181,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             private set {
                 // This and IsHarmonicaPresent use the base class helper; the other properties
                 // compare and notify by hand.
-                SetPropertyValueWithPropertyEvents(value, ref m_harmonicaUpdatePercent);
+                this.SetPropertyValueWithPropertyEvents(value, ref m_harmonicaUpdatePercent);
             }
         }
         public bool IsFirmwareUpdated
@@ -233,7 +234,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
         public bool IsHarmonicaPresent {
             get { return m_isHarmonicaPresent; }
             private set {
-                SetPropertyValueWithPropertyEvents(value, ref m_isHarmonicaPresent);
+                this.SetPropertyValueWithPropertyEvents(value, ref m_isHarmonicaPresent);
             }
         }
         public bool IsHarmonicaUpdateEnabled {
@@ -695,14 +696,14 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             switch (e.PropertyName) {
                 // nameof gives only "RemoteState", whatever the type argument, so the generic
                 // argument here has no effect on the match.
-                case nameof(Enums.ChangeableState<string>.RemoteState): {
+                case nameof(DalroVio.Entities.Components.Base.RemoteComponent<string>.RemoteState): {
                     HarmonicaAvailableVersion = Model?.Harmonica?.AvailableVersion.RemoteState ?? string.Empty;
                 } break;
             }
         }
         private void harmonicaCurrentVersion_PropertyChanged(object sender, PropertyChangedEventArgs e) {
             switch (e.PropertyName) {
-                case nameof(Enums.ChangeableState<string>.RemoteState): {
+                case nameof(DalroVio.Entities.Components.Base.RemoteComponent<string>.RemoteState): {
                     HarmonicaCurrentVersion = Model?.Harmonica?.CurrentVersion.RemoteState ?? string.Empty;
                 } break;
             }
@@ -713,28 +714,28 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
         /// </summary>
         private void harmonicaIsDiscoveryEnabled_PropertyChanged(object sender, PropertyChangedEventArgs e) {
             switch (e.PropertyName) {
-                case nameof(Enums.ChangeableState<bool>.RemoteState): {
+                case nameof(DalroVio.Entities.Components.Base.RemoteComponent<bool>.RemoteState): {
                     IsHarmonicaDiscoveryEnabled = Model?.Harmonica?.IsDiscoveryEnabled.RemoteState ?? false;
                 } break;
             }
         }
         private void harmonicaIsEnabled_PropertyChanged(object sender, PropertyChangedEventArgs e) {
             switch (e.PropertyName) {
-                case nameof(Enums.ChangeableState<bool>.RemoteState): {
+                case nameof(DalroVio.Entities.Components.Base.RemoteComponent<bool>.RemoteState): {
                     IsHarmonicaEnabled = Model?.Harmonica?.IsEnabled.RemoteState ?? false;
                 } break;
             }
         }
         private void harmonicaIsPresent_PropertyChanged(object sender, PropertyChangedEventArgs e) {
             switch (e.PropertyName) {
-                case nameof(Enums.ChangeableState<bool>.RemoteState): {
+                case nameof(DalroVio.Entities.Components.Base.RemoteComponent<bool>.RemoteState): {
                     IsHarmonicaPresent = Model?.Harmonica?.IsPresent.RemoteState ?? false;
                 } break;
             }
         }
         private void harmonicaIsUpdateEnabled_PropertyChanged(object sender, PropertyChangedEventArgs e) {
             switch (e.PropertyName) {
-                case nameof(Enums.ChangeableState<bool>.RemoteState): {
+                case nameof(DalroVio.Entities.Components.Base.RemoteComponent<bool>.RemoteState): {
                     IsHarmonicaUpdateEnabled = Model?.Harmonica?.IsUpdateEnabled.RemoteState ?? false;
                 } break;
             }
@@ -743,7 +744,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             switch (e.PropertyName) {
                 // The bool type argument is harmless: only the member name "RemoteState" is
                 // compared.
-                case nameof(Enums.ChangeableState<bool>.RemoteState): {
+                case nameof(DalroVio.Entities.Components.Base.RemoteComponent<bool>.RemoteState): {
                     HarmonicaUpdatePercent = Model?.Harmonica?.UpdatePercent.RemoteState ?? 0;
                 } break;
             }
@@ -791,7 +792,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
         }
         private void POEPresence_PropertyChanged(object sender, PropertyChangedEventArgs e) {
             switch (e.PropertyName) {
-                case nameof(Enums.ChangeableState<Common.Flexa.Enums.PoEType>.RemoteState):
+                case nameof(DalroVio.Entities.Components.Base.RemoteComponent<Common.Flexa.Enums.PoEType>.RemoteState):
                     UpdateMainsStatus();
                     break;
             }
@@ -903,14 +904,14 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 
         private void EnergySaveActive_PropertyChanged(object sender, PropertyChangedEventArgs e) {
             switch (e.PropertyName) {
-                case nameof(Enums.ChangeableState<bool>.RemoteState): {
+                case nameof(DalroVio.Entities.Components.Base.RemoteComponent<bool>.RemoteState): {
                     updateEnergySaveIsActive();
                 } break;
             }
         }
         private void EnergySaveEnabled_PropertyChanged(object sender, PropertyChangedEventArgs e) {
             switch (e.PropertyName) {
-                case nameof(Enums.ChangeableState<bool>.RemoteState): {
+                case nameof(DalroVio.Entities.Components.Base.RemoteComponent<bool>.RemoteState): {
                     updateEnergySaveIsEnabled();
                 } break;
             }
@@ -1224,7 +1225,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                         MeqC = Common.Flexa.Helpers.SpeakerV3ToFlexaCommandHelper.GetFlatManufacturerEQ(),
                         MeqCName = "FLAT"
                     });
-                    if (IoC.Get<Audio.Entities.IAudioPluginHost>().AudioSystem.CommunicationManager.GetRemoteEntity("D4|00076666", out var remoteEntity))
+                    if (IoC.Get<Audio.Windows.IAudioPluginHost>().AudioSystem.CommunicationManager.GetRemoteEntity("D4|00076666", out var remoteEntity))
                     {
                         if (remoteEntity.ExecuteSyncLoginConditionedCommand(command, out var operation))
                         {
@@ -1255,7 +1256,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                 reportModelNames.AppendLine();
                 // Lists every Flexa-based model as a semicolon-separated row, with each field
                 // passed through AddQuote.
-                var flexaModels = IoC.Get<Audio.Entities.IAudioPluginHost>().AudioSystem.ModelManager.GetModels().OfType<FlexaBasedModel>();
+                var flexaModels = IoC.Get<Audio.Windows.IAudioPluginHost>().AudioSystem.ModelManager.GetModels().OfType<FlexaBasedModel>();
                 foreach (var flexaModel in flexaModels)
                 {
                     reportModelNames.AppendJoin(';', AddQuote(flexaModel.UniqueId), AddQuote(flexaModel.Name), AddQuote(flexaModel.ShortName));
@@ -1270,7 +1271,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             if (magicModelsJson)
             {
                 // The serialized JSON is not stored anywhere; only the serialization itself runs.
-                Newtonsoft.Json.JsonConvert.SerializeObject(IoC.Get<Audio.Entities.IAudioPluginHost>().AudioSystem.ModelManager.GetModels().OfType<FlexaBasedModel>().SelectWhere<FlexaBasedModel, object>(tryGetModelInfo).ToList(), Newtonsoft.Json.Formatting.Indented);
+                Newtonsoft.Json.JsonConvert.SerializeObject(IoC.Get<Audio.Windows.IAudioPluginHost>().AudioSystem.ModelManager.GetModels().OfType<FlexaBasedModel>().SelectWhere<FlexaBasedModel, object>(tryGetModelInfo).ToList(), Newtonsoft.Json.Formatting.Indented);
             }
             if (magicDesync) {
                 Projects.Cloud.CloudProjectsManager.Istance.TestDesync(true);
@@ -1347,7 +1348,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             // skipped.
             if (magicLoadDevice)
             {
-                IoC.Get<Audio.Entities.IAudioPluginHost>().AudioSystem.ModelManager.GetModels().OfType<FlexaBasedModel>().ForEach(newModel =>
+                IoC.Get<Audio.Windows.IAudioPluginHost>().AudioSystem.ModelManager.GetModels().OfType<FlexaBasedModel>().ForEach(newModel =>
                 {
                     Flexa newFlexaObject;
                     try
@@ -1526,7 +1527,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             }
             if (magicEntityInfo)
             {
-                IEnumerable<DalroVio.Entities.IEntityModel> entityModels = IoC.Get<Audio.Entities.IAudioPluginHost>().AudioSystem.ModelManager.GetModels();
+                IEnumerable<DalroVio.Entities.IEntityModel> entityModels = IoC.Get<Audio.Windows.IAudioPluginHost>().AudioSystem.ModelManager.GetModels();
                 StringBuilder entityInfos = new StringBuilder();
                 foreach (DalroVio.Entities.IEntityModel entityModel in entityModels) {
                     // The first matching case wins, so the specific interfaces are tested before

@@ -1,9 +1,8 @@
 using Caliburn.Micro;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Common.Windows.ViewModels;
-using DalroVio.Audio.Entities.Presets.Speakers;
+using static DalroVio.Audio.Common.Windows.ViewModels.BaseViewModel;
 using DalroVio.Entities;
-using DalroVio.Entities.Collections;
 using DalroVio.Entities.Interfaces;
 using DalroVio.Globalization;
 using DalroVio.Globalization.Extensions;
@@ -14,8 +13,6 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Audio.Models.Flexa.Localization;
-using DalroVio.Audio.Common.Flexa.Localization;
-using DalroVio.Web.OEM.Enums;
 using DalroVio.Audio.Common.Flexa;
 
 namespace DalroVio.Audio.Models.Flexa.ViewModels

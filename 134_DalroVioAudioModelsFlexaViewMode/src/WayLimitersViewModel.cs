@@ -7,9 +7,11 @@ using System.Linq;
 using Caliburn.Micro;
 using Common.Windows.Helpers;
 using Common.Windows.ViewModels;
-using Entities.Components.Generic;
+using DalroVio.Entities.Components.Generic;
+using DalroVio.Audio.Models.Flexa.Enums;
 using Enums;
 using Helpers;
+using DalroVio.Audio.Models.Flexa.Helpers;
 using MVVM;
 using MVVM.Windows.Interfaces;
 using WebSDK.OEM.Interfaces;
@@ -76,9 +78,9 @@ public class WayLimitersViewModel : WayViewModel
     /// Null when the channel has no dynamic EQ or fewer filters exist than this index; callers
     /// filter nulls.
     /// </summary>
-    public DraggableDynEqBlock DynamicEq1 => ViewModelManager.GetViewModel<DraggableDynEqBlock>( Model.DynamicEq?.Layers[ 0 ].Filters.ElementAtOrDefault( 0 ) );
-    public DraggableDynEqBlock DynamicEq2 => ViewModelManager.GetViewModel<DraggableDynEqBlock>( Model.DynamicEq?.Layers[ 0 ].Filters.ElementAtOrDefault( 1 ) );
-    public DraggableDynEqBlock DynamicEq3 => ViewModelManager.GetViewModel<DraggableDynEqBlock>( Model.DynamicEq?.Layers[ 0 ].Filters.ElementAtOrDefault( 2 ) );
+    public DraggableDynEqBlock DynamicEq1 => ViewModelManager.GetViewModel<DraggableDynEqBlock>( Model.DynamicEq?.Layers[ 0 ].Filters.ElementAtOrDefault( 0 ) as DalroVio.Entities.IViewModelable );
+    public DraggableDynEqBlock DynamicEq2 => ViewModelManager.GetViewModel<DraggableDynEqBlock>( Model.DynamicEq?.Layers[ 0 ].Filters.ElementAtOrDefault( 1 ) as DalroVio.Entities.IViewModelable );
+    public DraggableDynEqBlock DynamicEq3 => ViewModelManager.GetViewModel<DraggableDynEqBlock>( Model.DynamicEq?.Layers[ 0 ].Filters.ElementAtOrDefault( 2 ) as DalroVio.Entities.IViewModelable );
 
     public bool IsDynamicEqAvailable
     {

@@ -1,10 +1,10 @@
 using DalroVio.Entities;
 using DalroVio.Entities.Extensions;
 using DalroVio.Audio.Models.Flexa.Interfaces;
-using DalroVio.Audio.Models.Flexa.Services;
 using System.ComponentModel;
 using System.ComponentModel.Composition;
 using DalroVio.Audio.Common.Windows.ViewModels;
+using ISupportDampingControl = DalroVio.Audio.Models.Flexa.Interfaces.ISupportDampingControl;
 
 namespace DalroVio.Audio.Models.Flexa.ViewModels
 {
@@ -80,19 +80,19 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
         {
             // Only a change to the way's editable state can alter the result, so every other
             // property change on the capability component is ignored.
-            if (e.PropertyName == nameof(DalroVio.Entities.Components.Base.Component<bool>.EditableState))
+            if (e.PropertyName == nameof(DalroVio.Entities.Components.Base.RemoteableComponent<bool>.EditableState))
                  UpdateSupportsCurrentLimiter();
         }
 
         private void SupportsTruePowerLimiter_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(DalroVio.Entities.Components.Base.Component<bool>.EditableState))
+            if (e.PropertyName == nameof(DalroVio.Entities.Components.Base.RemoteableComponent<bool>.EditableState))
                 UpdateSupportsTruePowerLimiter();
         }
 
         private void SupportsDamping_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(DalroVio.Entities.Components.Base.Component<bool>.EditableState))
+            if (e.PropertyName == nameof(DalroVio.Entities.Components.Base.RemoteableComponent<bool>.EditableState))
                 UpdateSupportsDamping();
         }
 

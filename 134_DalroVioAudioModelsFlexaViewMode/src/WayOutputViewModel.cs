@@ -2,7 +2,6 @@ using DalroVio.Entities;
 using DalroVio.Audio.Common.Windows.ViewModels;
 using System;
 using System.ComponentModel.Composition;
-using Extension = DalroVio.Entities.Extensions.EntityExtensions;
 
 namespace DalroVio.Audio.Models.Flexa.ViewModels
 {

@@ -24,6 +24,7 @@ using MeterViewModel = DalroVio.Audio.Common.Windows.ViewModels.MeterViewModel;
 using MuteViewModel = DalroVio.Audio.Common.Windows.ViewModels.MuteViewModel;
 using SimplePilotToneBlockViewModel = DalroVio.Audio.Common.Windows.ViewModels.SimplePilotToneBlockViewModel;
 using StringComponentViewModel = DalroVio.Audio.Common.Windows.ViewModels.StringComponentViewModel;
+using ISupportDampingControl = DalroVio.Audio.Models.Flexa.Interfaces.ISupportDampingControl;
 
 namespace DalroVio.Audio.Models.Flexa.ViewModels
 {
@@ -309,7 +310,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 			}
 		}
 
-		public bool IsOverallGroupMuteWithUnmutedEq => Model.OverallMute;
+		public bool IsOverallGroupMuteWithUnmutedEq => Model.OverallGroupMute;
 
 		public bool DetailsButtonEnableState
 		{
@@ -358,7 +359,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 				return;
 			}
 			
-			if (e.PropertyName == nameof(Way.OverallMute))
+			if (e.PropertyName == nameof(Way.OverallGroupMute))
 			{
 				OnPropertyChanged(nameof(IsOverallGroupMuteWithUnmutedEq));
 			}
@@ -711,7 +712,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 		/// </summary>
 		private void supportsLimiterChanged(object sender, PropertyChangedEventArgs e)
 		{
-			if (e.PropertyName != nameof(RemoteComponent<bool>.EditableState))
+			if (e.PropertyName != nameof(RemoteableComponent<bool>.EditableState))
 			{
 				return;
 			}
@@ -742,7 +743,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 
 		private void SupportsDiagnostic_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			if (e.PropertyName == nameof(RemoteComponent<bool>.EditableState))
+			if (e.PropertyName == nameof(RemoteableComponent<bool>.EditableState))
 			{
 				if (m_gpoViewModel != null)
 				{
@@ -763,7 +764,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 
 		private void SupportsLiveImpedance_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			if (e.PropertyName == nameof(RemoteComponent<bool>.EditableState))
+			if (e.PropertyName == nameof(RemoteableComponent<bool>.EditableState))
 			{
 				if (m_liveImpViewModel != null)
 				{
@@ -831,7 +832,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 
 		private void SupportsDamping_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			if (e.PropertyName == nameof(RemoteComponent<bool>.EditableState))
+			if (e.PropertyName == nameof(RemoteableComponent<bool>.EditableState))
 			{
 				// Null before assignment and after disposal, so events in those windows do
 				// nothing.

@@ -3,6 +3,7 @@ namespace Syncfusion.Data
 {
     public enum ColumnFilter
     {
-        And
+        And,
+        Value
     }
 }

@@ -38,7 +38,7 @@ namespace Armonia.ContextMenuSample1
 					new ActionMenuItem(
 						() =>
 							IoC.Get<IWindowManagerEx>()
-								.ShowMessageBox(this, "Hello, I am a not shared context menu item from the child...", callback: null)) { DisplayName = "Action item [^]" },
+								.ShowMessageBox(this, "Hello, I am a not shared context menu item from the child...", null, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information, System.Windows.MessageBoxResult.OK, callback: null)) { DisplayName = "Action item [^]" },
 					new CheckableMenuItem { DisplayName = "Checkable item [^]" },
 					new MenuItem
 					{
@@ -48,7 +48,7 @@ namespace Armonia.ContextMenuSample1
 							new ActionMenuItem(
 								() =>
 									IoC.Get<IWindowManagerEx>()
-										.ShowMessageBox(this, "Hello, I am a not shared context menu item from a sub item...", callback: null)) { DisplayName = "Action item [§]" },
+										.ShowMessageBox(this, "Hello, I am a not shared context menu item from a sub item...", null, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information, System.Windows.MessageBoxResult.OK, callback: null)) { DisplayName = "Action item [§]" },
 							new CheckableMenuItem { DisplayName = "Checkable item [§]" },
 						}
 					}
@@ -72,7 +72,7 @@ namespace Armonia.ContextMenuSample1
 		private void ShowMessageBox()
 		{
 			IoC.Get<IWindowManagerEx>()
-				.ShowMessageBox(this, "Hello, I am a shared context menu item...", callback: null);
+				.ShowMessageBox(this, "Hello, I am a shared context menu item...", null, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information, System.Windows.MessageBoxResult.OK, callback: null);
 		}
 	}
 }

@@ -45,12 +45,15 @@ namespace Armonia.Framework
 {
     /// <summary>Implements the services required to manage an <see cref="AudioSystem" /> instance.</summary>
     [Export(typeof(IAudioSystemManagementService))]
-    public class AudioSystemManagementService : IAudioSystemManagementService
+    [Export(typeof(DalroVio.Interfaces.IProvideProjectInfos))]
+    public class AudioSystemManagementService : IAudioSystemManagementService, DalroVio.Interfaces.IProvideProjectInfos
     {
         #region Fields
 
         private event EventHandler<ValueChangedEventArgs<string>> currentPathChanged;
         private bool m_systemIsBusy;
+        private Guid m_ProjectId;
+        private Guid m_ProjectVersionId;
 
         private readonly IFileTypeManager m_FileTypeManager;
         private readonly IHostApplication m_Host;
@@ -103,10 +106,41 @@ namespace Armonia.Framework
         public string ContactPhone { get; set; }
 
         /// <summary>Cloud id of the open project (empty for a local one).</summary>
-        public Guid ProjectId { get; private set; }
+        public Guid ProjectId
+        {
+            get { return m_ProjectId; }
+            private set
+            {
+                var l_Old = m_ProjectId;
+                if (l_Old == value) return;
+                m_ProjectId = value;
+                ProjectIdChanged?.Invoke(this, new ValueChangedEventArgs<Guid>(l_Old, value));
+            }
+        }
         /// <summary>Cloud id of the open project version.</summary>
-        public Guid ProjectVersionId { get; private set; }
+        public Guid ProjectVersionId
+        {
+            get { return m_ProjectVersionId; }
+            private set
+            {
+                var l_Old = m_ProjectVersionId;
+                if (l_Old == value) return;
+                m_ProjectVersionId = value;
+                ProjectVersionIdChanged?.Invoke(this, new ValueChangedEventArgs<Guid>(l_Old, value));
+            }
+        }
         public bool IsCloudProject { get; private set; }
+        /// <summary>Cloud folder of the open project (empty for a local one).</summary>
+        public Guid ProjectFolderId { get; private set; }
+        public string ProjectType { get; set; }
+        public DateTime LastModifiedDateTime { get; set; }
+        public bool ExcludeLocalHost { get; set; }
+        public int ViewsHostsSort { get; set; }
+        public bool ViewsHostsIsSortAsc { get; set; }
+        public bool IsShownViewsHostTab { get; set; }
+
+        public event EventHandler<ValueChangedEventArgs<Guid>> ProjectIdChanged;
+        public event EventHandler<ValueChangedEventArgs<Guid>> ProjectVersionIdChanged;
         #endregion
 
         #region Constructors
@@ -433,6 +467,7 @@ namespace Armonia.Framework
                     {
                         SetProjectId(projectId);
                         SetProjectVersionId(l_Data.CurrentVersion?.ID ?? versionId ?? Guid.Empty);
+                        ProjectFolderId = l_Data.ParentFolderId;
                         SetIsCloudProject(true);
                     }
                     l_Completed?.Invoke(success);
@@ -1036,7 +1071,7 @@ namespace Armonia.Framework
         {
             ProjectName = ProjectCompany = ProjectLocation = ProjectLatLon = ProjectNotes = null;
             ContactCompany = ContactEmail = ContactName = ContactPhone = null;
-            ProjectId = ProjectVersionId = Guid.Empty;
+            ProjectId = ProjectVersionId = ProjectFolderId = Guid.Empty;
             IsCloudProject = false;
         }
 

@@ -20,6 +20,7 @@ using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Common.Windows.Zones;
+using DalroVio.Audio.Common.Windows.Extensions;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Windows;
 using DalroVio.Audio.Windows.InstallSys;
@@ -102,7 +103,7 @@ class ArmoniaStatusHelper
             AudioSystemStatusEntity? status;
             try
             {
-                status = AudioSystem.GetEntityRepresentation(entity);
+                status = AudioSystem.GetEntityRepresentation(entity, StatusOperation.GetFastDownloadable);
             }
             catch (Exception e)
             {
@@ -120,7 +121,7 @@ class ArmoniaStatusHelper
             BaseStatus? status;
             try
             {
-                status = AudioSystem.GetFeatureRepresentation(feature);
+                status = AudioSystem.GetFeatureRepresentation(feature, StatusOperation.GetFastDownloadable);
             }
             catch (Exception e)
             {
@@ -156,7 +157,7 @@ class ArmoniaStatusHelper
             List<AudioSystemStatusRemoteEntity>? status;
             try
             {
-                status = AudioSystem.GetRemoteEntitiesRepresentation(remoteEntity);
+                status = AudioSystem.GetRemoteEntitiesRepresentation(remoteEntity, StatusOperation.GetFastDownloadable);
             }
             catch (Exception e)
             {
@@ -681,8 +682,8 @@ class ArmoniaStatusHelper
             });
 
             // Restore groups
-            var groups = audioSystem.Entities.OfType<IGroup>().ToList();
-            LoadingWithProgress(groups, "Groups", group =>
+            var groupEntities = audioSystem.Entities.OfType<IGroup>().ToList();
+            LoadingWithProgress(groupEntities, "Groups", group =>
             {
                 if (groupsMapping.ContainsKey(group.Id.ToString()))
                 {
@@ -697,7 +698,7 @@ class ArmoniaStatusHelper
                 return true;
             });
 
-            foreach (var group in groups)
+            foreach (var group in groupEntities)
             {
                 group.OnLinkRestored();
             }
@@ -717,7 +718,7 @@ class ArmoniaStatusHelper
                 return true;
             });
 
-            LoadingWithProgress(audioSystem.Entities.OfType<INeedRelinkZone>().ToList(), "Entity Zones", entity =>
+            LoadingWithProgress(audioSystem.Entities.OfType<DalroVio.Audio.Common.Windows.Zones.IZoneableEntity>().ToList(), "Entity Zones", entity =>
             {
                 entity.RelinkZones();
                 return true;
@@ -746,11 +747,7 @@ class ArmoniaStatusHelper
                 LogManager.WriteTrace("LoadSystemFromFolder: Loading remote entities links");
                 if (!await LoadingWithProgressAsync(remoteEntityGuidsAndUniqueIds, "Remote Entities Links", entityGuidAndUniqueId =>
                 {
-                    if (!audioSystem.RestoreRemoteEntityLinks(entityGuidAndUniqueId.First, entityGuidAndUniqueId.Second))
-                    {
-                        return false;
-                    }
-
+                    audioSystem.RestoreRemoteEntityLinks(entityGuidAndUniqueId.First, entityGuidAndUniqueId.Second);
                     return true;
                 }))
                 {

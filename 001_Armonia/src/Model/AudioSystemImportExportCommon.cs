@@ -31,6 +31,7 @@ using DalroVio.Windows;
 using System.Windows;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using DalroVio.Interfaces;
 using Armonia.Localization;
 using LogManager = DalroVio.Diagnostics.Logging.LogManager;

@@ -20,6 +20,7 @@ using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Common.Windows.Zones;
+using DalroVio.Audio.Common.Windows.Extensions;
 using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Audio.Windows.Interfaces;
 using DalroVio.Audio.Windows.Status;
@@ -698,7 +699,7 @@ namespace Armonia.Model
                         audioSystem.RestoreSubZones(zone, map);
                 });
 
-            ForWithProgress(audioSystem.Entities.OfType<INeedRelinkZone>().ToList(), TextKeysArmonia.LoadingElement,
+            ForWithProgress(audioSystem.Entities.OfType<DalroVio.Audio.Common.Windows.Zones.IZoneableEntity>().ToList(), TextKeysArmonia.LoadingElement,
                 "Entity Zones",
                 entity => entity.RelinkZones());
 

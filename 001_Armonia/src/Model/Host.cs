@@ -330,11 +330,31 @@ namespace Armonia.Model
 
 		/// <summary>
 		/// The project files the audio-system management service opens and saves by file type group: the first
-		/// format (.paw, the "System" group: the system's status and the layout, zipped)
+		/// format (.paw, the "System" group: the system's status and the layout, zipped) and the newer ones it opens
+		/// and saves as the "SystemX" group (.pawx, the project folder; .paw3, that folder wrapped)
 		/// </summary>
 		private void RegisterProjectFileTypes()
 		{
 			m_FileTypeManager.Register("System", new FileTypeHandler(".paw", "Audio System file", ImportProjectV1, ExportProjectV1, typeof(AudioSystemStatus)), true);
+			m_FileTypeManager.Register("SystemX", new FileTypeHandler(".pawx", "Audio System file", ImportProjectX, ExportProjectV2, typeof(AudioSystemStatus), typeof(AudioSystem)), true);
+			m_FileTypeManager.Register("SystemX", new FileTypeHandler(".paw3", "Audio System file", ImportProjectX, ExportProjectV3, typeof(AudioSystemStatus), typeof(AudioSystem)), true);
+		}
+
+		private static bool ImportProjectX(string path, Type dataType, out object data)
+		{
+			var l_Success = AudioSystemImportExportCommon.ImportGenericAudioSystem(path, out var l_Status);
+			data = l_Status;
+			return l_Success;
+		}
+
+		private static bool ExportProjectV2(string path, object data)
+		{
+			return AudioSystemV2Manager.ExportAudioSystem(path, new AudioSystemV2Manager.ExportAudioSystemParams(data as AudioSystem, false), out _, false);
+		}
+
+		private static bool ExportProjectV3(string path, object data)
+		{
+			return AudioSystemV3Manager.ExportAudioSystem(path, new AudioSystemV2Manager.ExportAudioSystemParams(data as AudioSystem, false), false);
 		}
 
 		private static bool ExportProjectV1(string path, object data)

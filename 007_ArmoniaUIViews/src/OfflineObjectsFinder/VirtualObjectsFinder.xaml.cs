@@ -19,7 +19,8 @@ using DalroVio.Windows;
 
 namespace Armonia.UI.Views.OfflineObjectsFinder
 {
-    using OfflineObjectsFinder = Armonia.UI.ViewModels.OfflineObjectsFinder.OfflineObjectsFinder;
+    // Named apart from this namespace's OfflineObjectsFinder window, which an alias of that name would clash with.
+    using FinderViewModel = Armonia.UI.ViewModels.OfflineObjectsFinder.OfflineObjectsFinder;
 
     public partial class VirtualObjectsFinder
     {
@@ -47,13 +48,13 @@ namespace Armonia.UI.Views.OfflineObjectsFinder
         private void XOverClearSelection_Click(object sender, RoutedEventArgs e)
         {
             XOverChosenDropDown.IsDropDownOpen = false;
-            (DataContext as OfflineObjectsFinder)?.ClearXOverMatch();
+            (DataContext as FinderViewModel)?.ClearXOverMatch();
         }
 
         private void XOverChangeSelection_Click(object sender, RoutedEventArgs e)
         {
             XOverChosenDropDown.IsDropDownOpen = false;
-            (DataContext as OfflineObjectsFinder)?.ShowXOverSelection();
+            (DataContext as FinderViewModel)?.ShowXOverSelection();
         }
 
         /// <summary>
@@ -64,7 +65,7 @@ namespace Armonia.UI.Views.OfflineObjectsFinder
         /// </summary>
         private void add_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            var dataContext = (OfflineObjectsFinder)DataContext;
+            var dataContext = (FinderViewModel)DataContext;
 
             if(!(dataContext.SelectedItem is IModelDetail)) return;
             // Left, Shift+Tab and Up move backward. Only the left Shift key is checked, so right
@@ -162,7 +163,7 @@ namespace Armonia.UI.Views.OfflineObjectsFinder
 
         private void addClose_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            var dataContext = (OfflineObjectsFinder)DataContext;
+            var dataContext = (FinderViewModel)DataContext;
             if (!(dataContext.SelectedItem is IModelDetail)) return;
 
             if (e.Key == Key.Left ||
@@ -224,7 +225,7 @@ namespace Armonia.UI.Views.OfflineObjectsFinder
 
         private void CbxTransformer_OnPreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (!(((OfflineObjectsFinder)DataContext).SelectedItem is IModelDetail)) return;
+            if (!(((FinderViewModel)DataContext).SelectedItem is IModelDetail)) return;
 
             if (e.Key == Key.Left ||
                 (e.Key == Key.Tab && System.Windows.Input.Keyboard.IsKeyDown(Key.LeftShift)))
@@ -278,7 +279,7 @@ namespace Armonia.UI.Views.OfflineObjectsFinder
             if (frameworkElement.DataContext is SpeakersFilterEnum)
             {
 
-                var vm = DataContext as OfflineObjectsFinder;
+                var vm = DataContext as FinderViewModel;
                 if (vm == null) return;
 
                 vm.ToggleActiveFilter((SpeakersFilterEnum)frameworkElement.DataContext);
@@ -311,7 +312,7 @@ namespace Armonia.UI.Views.OfflineObjectsFinder
                 return;
             }
 
-            var dataContext = (OfflineObjectsFinder)DataContext;
+            var dataContext = (FinderViewModel)DataContext;
 
             // Up on the first item of any list returns to the search box and resets the selection.
             if (e.Key == Key.Up && dataContext.ItemsList.Count > 0)
@@ -405,7 +406,7 @@ namespace Armonia.UI.Views.OfflineObjectsFinder
 
         private void HizSwitch_OnPreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (!(((OfflineObjectsFinder)DataContext).SelectedItem is IModelDetail)) return;
+            if (!(((FinderViewModel)DataContext).SelectedItem is IModelDetail)) return;
 
             if (e.Key == Key.Left ||
                 (e.Key == Key.Tab && System.Windows.Input.Keyboard.IsKeyDown(Key.LeftShift)))
@@ -533,7 +534,7 @@ namespace Armonia.UI.Views.OfflineObjectsFinder
         {
             var listbox = sender as ListBox;
             if (listbox == null) return;
-            var dataContext = DataContext as OfflineObjectsFinder;
+            var dataContext = DataContext as FinderViewModel;
             if (dataContext != null && dataContext.SearchMode)
             {
                 listbox.ScrollIntoView(listbox.SelectedItem);
@@ -551,7 +552,7 @@ namespace Armonia.UI.Views.OfflineObjectsFinder
 
         private void mirrorOptions_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            var dataContext = (OfflineObjectsFinder)DataContext;
+            var dataContext = (FinderViewModel)DataContext;
             if (!(dataContext.SelectedItem is IModelDetail)) return;
 
             if (e.Key == Key.Left ||
@@ -605,7 +606,7 @@ namespace Armonia.UI.Views.OfflineObjectsFinder
 
         private void nbItems_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            var dataContext = (OfflineObjectsFinder)DataContext;
+            var dataContext = (FinderViewModel)DataContext;
             if (!(dataContext.SelectedItem is IModelDetail)) return;
 
             // Moving back from the quantity returns focus to the lists, selecting the first item
@@ -683,7 +684,7 @@ namespace Armonia.UI.Views.OfflineObjectsFinder
 
         private void nbRack_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            var dataContext = (OfflineObjectsFinder)DataContext;
+            var dataContext = (FinderViewModel)DataContext;
             if (!(dataContext.SelectedItem is IModelDetail)) return;
 
             if (e.Key == Key.Left || (e.Key == Key.Tab && System.Windows.Input.Keyboard.IsKeyDown(Key.LeftShift)))
@@ -766,7 +767,7 @@ namespace Armonia.UI.Views.OfflineObjectsFinder
 
         private void rackedOptions_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            var dataContext = (OfflineObjectsFinder)DataContext;
+            var dataContext = (FinderViewModel)DataContext;
             if (!(dataContext.SelectedItem is IModelDetail)) return;
 
             if (e.Key == Key.Left || (e.Key == Key.Tab && System.Windows.Input.Keyboard.IsKeyDown(Key.LeftShift)))
@@ -845,7 +846,7 @@ namespace Armonia.UI.Views.OfflineObjectsFinder
         /// </summary>
         private void SearchBoxView_OnGotFocus(object sender, RoutedEventArgs e)
         {
-            var dataContext = (OfflineObjectsFinder)DataContext;
+            var dataContext = (FinderViewModel)DataContext;
             dataContext.ClearItemListFromIndex(0);
             dataContext.FocusedList = -1;
             dataContext.ItemsList[0].SelectedItem = null;
@@ -859,7 +860,7 @@ namespace Armonia.UI.Views.OfflineObjectsFinder
         /// </summary>
         private void SearchBoxView_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            var dataContext = (OfflineObjectsFinder)DataContext;
+            var dataContext = (FinderViewModel)DataContext;
             switch (e.Key)
             {
                 case Key.Up:
@@ -920,7 +921,7 @@ namespace Armonia.UI.Views.OfflineObjectsFinder
         private void UIElement_OnMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             SearchBoxView.Focus();
-            if (DataContext is OfflineObjectsFinder finder)
+            if (DataContext is FinderViewModel finder)
             {
                 finder.SearchFilter = string.Empty;
             }
@@ -928,7 +929,7 @@ namespace Armonia.UI.Views.OfflineObjectsFinder
 
         private void UIElement_OnPreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (!(((OfflineObjectsFinder)DataContext).SelectedItem is IModelDetail)) return;
+            if (!(((FinderViewModel)DataContext).SelectedItem is IModelDetail)) return;
 
             if (e.Key == Key.Left || (e.Key == Key.Tab && System.Windows.Input.Keyboard.IsKeyDown(Key.LeftShift)))
             {

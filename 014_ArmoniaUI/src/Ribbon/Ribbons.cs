@@ -21,7 +21,12 @@ namespace Armonia.UI.Ribbon
         /// <summary>
         /// Linear.
         /// </summary>
-        Linear
+        Linear,
+
+        /// <summary>
+        /// Grid (the layout 110's layout ribbon group gives its small-icon containers; value not given by the sources).
+        /// </summary>
+        Grid
     }
 
     /// <summary>

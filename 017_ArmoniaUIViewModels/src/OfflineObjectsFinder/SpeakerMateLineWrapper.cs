@@ -3,7 +3,6 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
 using Armonia.UI.OfflineObjectsFinder;
-using Armonia.UI.ViewModels.Extensions;
 using Caliburn.Micro;
 using DalroVio.Audio.Entities.SpeakerMates;
 using DalroVio.Audio.Windows.Speakers;

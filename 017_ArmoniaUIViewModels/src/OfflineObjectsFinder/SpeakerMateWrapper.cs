@@ -1,4 +1,3 @@
-using Armonia.UI.ViewModels.Extensions;
 using Armonia.UI.ViewModels.Localization;
 using DalroVio.Audio.Entities.SpeakerMates;
 using DalroVio.BaseImplementations;

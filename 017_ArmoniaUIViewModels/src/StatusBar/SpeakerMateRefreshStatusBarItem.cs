@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Armonia.UI.ViewModels.OfflineObjectsFinder;
 using DalroVio.Audio.Entities;
+using DalroVio.Audio.Windows;
 using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Entities.SpeakerMates;
 using DalroVio.Extensions;
@@ -32,7 +33,7 @@ public class SpeakerMateRefreshStatusBarItem : StatusBarItem
 
 	private SpeakerMateRefreshMode m_selectedRefreshMode;
 
-	public SpeakerMateRefreshMode[] AvailableRefreshModes => Enum.GetValues<SpeakerMateRefreshMode>();
+	public SpeakerMateRefreshMode[] AvailableRefreshModes => System.Enum.GetValues<SpeakerMateRefreshMode>();
 
 	public OfflineObjectsFinder.OfflineObjectsFinder Finder { get; private set; }
 

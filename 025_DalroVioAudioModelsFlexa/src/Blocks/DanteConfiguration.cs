@@ -70,6 +70,15 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
         }
 
         /// <summary>
+        /// Asks the device which Dante firmwares it can load (the reply is handled as the device's
+        /// other replies are).
+        /// </summary>
+        public void RefreshDanteAvailableFirmwares()
+        {
+            InvokeCommandSynchronous(new DalroVio.Audio.Common.Flexa.Commands.GetAvailableDanteFirmwareCommand(), out _);
+        }
+
+        /// <summary>
         /// Copies the values a Dante info reply carries; a value the reply leaves out (null, or an
         /// empty name or list) keeps its last state. It always returns true.
         /// </summary>

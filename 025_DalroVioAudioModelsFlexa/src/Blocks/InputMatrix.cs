@@ -104,8 +104,8 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
                 peak.Add(new Meter(this, GetStateDetails<double>(StateDetailsEnum.Level), "Peak" + o));
                 rms.Add(new Meter(this, GetStateDetails<double>(StateDetailsEnum.Level), "Rms" + o));
             }
-            Peak = peak;
-            Rms = rms;
+            Peak = new ObservableCollection<Meter>(peak);
+            Rms = new ObservableCollection<Meter>(rms);
 
             AdvancedModeEnable = new RemoteableComponent.WithCommand<bool>(this, new StateDetails<bool>(false), SendAdvancedMode, "AdvancedModeEnable");
             AddComponent(AdvancedModeEnable);
@@ -124,12 +124,12 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
         /// <summary>
         /// The peak level after the matrix, one meter per output.
         /// </summary>
-        public IReadOnlyList<Meter> Peak { get; }
+        public ObservableCollection<Meter> Peak { get; }
 
         /// <summary>
         /// The RMS level after the matrix, one meter per output.
         /// </summary>
-        public IReadOnlyList<Meter> Rms { get; }
+        public ObservableCollection<Meter> Rms { get; }
 
         /// <summary>
         /// True when each link weight is edited by itself rather than by a preset.

@@ -46,21 +46,21 @@ namespace DalroVio.Audio.Models.Flexa.Converters
             {
                 switch (type)
                 {
-                    case SpeakerModelType.FullRange:
+                    case SpeakerModelType.LineArray:
                         return SpeakerModelsBrushes.BRUSH_MediumLineArray;
-                    case SpeakerModelType.SingleSubwoofer:
+                    case SpeakerModelType.SingleSub:
                         return SpeakerModelsBrushes.BRUSH_SubSingle15;
-                    case SpeakerModelType.DualSubwoofer:
+                    case SpeakerModelType.DoubleSub:
                         return SpeakerModelsBrushes.BRUSH_SubDouble15;
                     case SpeakerModelType.PointSource:
                         return SpeakerModelsBrushes.BRUSH_SmallPointSource;
                     case SpeakerModelType.Wedge:
                         return SpeakerModelsBrushes.BRUSH_Wedge;
-                    case SpeakerModelType.MidLowFrequency:
+                    case SpeakerModelType.MediumSub:
                         return SpeakerModelsBrushes.BRUSH_MediumSub;
-                    case SpeakerModelType.MultiDriver:
+                    case SpeakerModelType.CardioStack:
                         return SpeakerModelsBrushes.BRUSH_CardioStack;
-                    case SpeakerModelType.SingleColumn:
+                    case SpeakerModelType.Column:
                         return SpeakerModelsBrushes.BRUSH_Column;
                     case SpeakerModelType.Ceiling:
                         return SpeakerModelsBrushes.BRUSH_Ceiling;

@@ -8,5 +8,11 @@ namespace DalroVio.Audio.Models.Flexa.Enums
         PreRmsLimiter,
         PostRmsLimiter,
         PostPeakLimiter,
+
+        // The names 134's way limiters screen gives the same three points (before the RMS
+        // limiter, between the RMS and the peak limiter, after the peak limiter).
+        BelowTheOutputLimiter = PreRmsLimiter,
+        AboveTheRmsClipLimiter = PostRmsLimiter,
+        AboveTheClipLimiter = PostPeakLimiter,
     }
 }

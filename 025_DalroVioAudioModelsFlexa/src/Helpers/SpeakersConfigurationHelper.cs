@@ -22,6 +22,16 @@ namespace DalroVio.Audio.Models.Flexa.Helpers
         }
 
         /// <summary>
+        /// Raised when a speaker preset was refused because it names another manufacturer.
+        /// </summary>
+        public static event EventHandler TriedToLoadAnInvalidManufacturer;
+
+        public static void RiseTriedToLoadAnInvalidManufacturer(object sender, EventArgs e)
+        {
+            TriedToLoadAnInvalidManufacturer?.Invoke(sender, e);
+        }
+
+        /// <summary>
         /// True when a speaker that a way of the range plays belongs to a group.
         /// </summary>
         public static bool CheckSpeakerGroups(Flexa flexa, int firstIndex, int lastIndex)

@@ -1,3 +1,4 @@
+using DalroVio.Audio.Common;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Components.Descriptors;
 using DalroVio.Audio.Models.Components.Descriptors;

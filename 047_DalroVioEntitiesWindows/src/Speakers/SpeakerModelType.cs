@@ -45,5 +45,9 @@ namespace DalroVio.Entities.Windows.Speakers
 
         // Named by 042's speaker-preset reader for a missing or unreadable type (value not given by the sources).
         Unknown,
+
+        // The sub-harmonic (harmonics) speaker type the Flexa views offer only on devices that support
+        // harmonics (value not given by the sources).
+        HARMONICS,
     }
 }

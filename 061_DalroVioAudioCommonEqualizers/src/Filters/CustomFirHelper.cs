@@ -56,13 +56,13 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 		private static string WrongTapsSamplingFormat => DalroVio.Globalization.LocalizationManager.GetResource<string>(AudioCommonTextKeys.WrongTapsSamplingFormat.LocalizationSource, AudioCommonTextKeys.WrongTapsSamplingFormat.Key);
 		private static string SamplingFrequencyFormat => DalroVio.Globalization.LocalizationManager.GetResource<string>(AudioCommonTextKeys.SamplingFrequencyFormat.LocalizationSource, AudioCommonTextKeys.SamplingFrequencyFormat.Key);
 
-		private static IEnumerable<double> getAllowedSamplingFrequencies(CustomFIRFilter filter)
+		private static IEnumerable<double> getAllowedSamplingFrequencies(ICustomFirFilter filter)
 		{
 			// A null filter yields no allowed rates.
 			if (filter == null) return Array.Empty<double>();
 			return ((EnumerableStateDetails<SamplingRate>)filter.SampleRate.StateDetails).AllowedValues.Select((sample, frequency) => Helpers.CustomFIR.GetSamplingFrequency(sample));
 		}
-		private static bool isTapsCountValid(CustomFIRFilter filter, int count, out int requiredTapsCount)
+		private static bool isTapsCountValid(ICustomFirFilter filter, int count, out int requiredTapsCount)
 		{
 			if (filter != null)
 			{
@@ -115,7 +115,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 				MessageBoxOptions.None
 			);
 		}
-		private static bool requestAcceptUnknownTapsSamplingFrequency(CustomFIRFilter filter, out SamplingRate sampleRate)
+		private static bool requestAcceptUnknownTapsSamplingFrequency(ICustomFirFilter filter, out SamplingRate sampleRate)
 		{
 			if (filter != null)
 			{
@@ -145,8 +145,18 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 			return false;
 		}
 
-		private static bool tryParseTaps(CustomFIRFilter filter, string file, SourceFileType fileType, out SamplingRate sampleRate, out double[] taps)
+		/// <summary>
+		/// A filter that states no limitations of its own is held to its default taps count only where it discards the taps
+		/// over that maximum; it forces no sample rate.
+		/// </summary>
+		private static IProvideCustomFirLimitations getLimitations(ICustomFirFilter filter)
 		{
+			return filter as IProvideCustomFirLimitations ?? new CustomFirLimitations { LimitImportableTaps = filter.DiscardExtraTapsOverMaximum, MaximumImportableTaps = filter.Taps.StateDetails.Default.Count() };
+		}
+
+		private static bool tryParseTaps(ICustomFirFilter filter, string file, SourceFileType fileType, out SamplingRate sampleRate, out double[] taps)
+		{
+			IProvideCustomFirLimitations limitations = getLimitations(filter);
 			sampleRate = SamplingRate.Hz_8000;
 			taps = null;
 			if (filter != null)
@@ -159,7 +169,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 							using (TextReader reader = File.OpenText(file))
 							{
 								// -1 passes no limit on the number of taps to extract.
-								if (DalroVio.Audio.FilterShop.TryExtract(reader, out double? extractedFrequencySampling, out taps, filter.LimitImportableTaps ? filter.MaximumImportableTaps : -1))
+								if (DalroVio.Audio.FilterShop.TryExtract(reader, out double? extractedFrequencySampling, out taps, limitations.LimitImportableTaps ? limitations.MaximumImportableTaps : -1))
 								{
 									if (!isTapsCountValid(filter, taps.Length, out int tapsCount))
 									{
@@ -169,7 +179,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 									taps = normalizeTapsCount(taps, tapsCount).ToArray();
 									// A forced rate overrides any rate found in the file, and the
 									// user is not asked.
-									if (!filter.ForceSampleRate)
+									if (!limitations.ForceSampleRate)
 									{
 										if (extractedFrequencySampling != null)
 										{
@@ -185,7 +195,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 											return false;
 									}
 									else
-										sampleRate = filter.ForcedSampleRate;
+										sampleRate = limitations.ForcedSampleRate;
 									return true;
 								}
 								// Extraction failed, so the code falls through to the
@@ -227,7 +237,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 									}
 									// The limit is checked once per line, not per value, so a line
 									// holding several values can leave the list above the maximum.
-									if (filter.LimitImportableTaps && filter.MaximumImportableTaps > 0 && tapsList.Count >= filter.MaximumImportableTaps) break;
+									if (limitations.LimitImportableTaps && limitations.MaximumImportableTaps > 0 && tapsList.Count >= limitations.MaximumImportableTaps) break;
 									// Moving from 1 to 2 after the data block keeps the header
 									// line itself out of the taps.
 									if (state == 1) state = 2;
@@ -238,10 +248,10 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 									return false;
 								}
 								taps = normalizeTapsCount(tapsList, tapsCount).ToArray();
-								if (filter.ForceSampleRate)
+								if (limitations.ForceSampleRate)
 								{
 									requestSamplingFrequency = false;
-									sampleRate = filter.ForcedSampleRate;
+									sampleRate = limitations.ForcedSampleRate;
 								}
 								// The user is asked for a rate only when the file had no "Taps"
 								// header and no rate is forced.
@@ -337,16 +347,17 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 		/// Copies the wrapper into the filter's editable state without checking it against the
 		/// filter's limits.
 		/// </summary>
-		public static bool TryApplyTaps(CustomFIRFilter filter, CustomFIRWrapper wrapper)
+		public static bool TryApplyTaps(ICustomFirFilter filter, CustomFIRWrapper wrapper)
 		{
 			if (wrapper == null || filter == null)
 				return false;
 			filter.SampleRate.EditableState = wrapper.SampleRate;
-			filter.TapsNumber.EditableState = wrapper.Taps.Length;
+			if (filter is ISupportDynamicTapsNumber dynamicTaps)
+				dynamicTaps.TapsNumber.EditableState = wrapper.Taps.Length;
 			filter.Taps.EditableState = wrapper.Taps;
 			return true;
 		}
-		public static bool TryImportTaps(CustomFIRFilter filter, out CustomFIRWrapper wrapper, Random random = null) { return TryImportTaps(filter, null, null, out wrapper, random); }
+		public static bool TryImportTaps(ICustomFirFilter filter, out CustomFIRWrapper wrapper, Random random = null) { return TryImportTaps(filter, null, null, out wrapper, random); }
 		public static bool TrySelectFirFiles(bool multiSelect, IProvideCustomFirLimitations customFirLimitations, out Pair<string, SourceFileType>[] files)
 		{
 			// The user must accept the limits before choosing a file. Declining returns false with
@@ -397,7 +408,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 			files = importedFiles.ToArray();
 			return true;
 		}
-		public static bool TryImportTaps(CustomFIRFilter filter, string file, SourceFileType? sourceFileType, out CustomFIRWrapper wrapper, Random random = null)
+		public static bool TryImportTaps(ICustomFirFilter filter, string file, SourceFileType? sourceFileType, out CustomFIRWrapper wrapper, Random random = null)
 		{
 			wrapper = null;
 			// Counted before the import so the new wrapper is named after the existing ones, for
@@ -406,7 +417,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 			if (file == null)
 			{
 				// The filter itself supplies the limitations shown before the file dialog.
-				if (TrySelectFirFiles(false, filter, out Pair<string, SourceFileType>[] files))
+				if (TrySelectFirFiles(false, getLimitations(filter), out Pair<string, SourceFileType>[] files))
 				{
 					if (files.Length == 0) return false;
 					file = files[0].First;
@@ -452,7 +463,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 		/// Re-reads the wrapper's reference file through the same validation and dialogs as a new
 		/// import.
 		/// </summary>
-		public static bool TryUpdateWrapperTaps(CustomFIRFilter filter, CustomFIRWrapper wrapper)
+		public static bool TryUpdateWrapperTaps(ICustomFirFilter filter, CustomFIRWrapper wrapper)
 		{
 			if (wrapper == null || filter == null)
 				return false;

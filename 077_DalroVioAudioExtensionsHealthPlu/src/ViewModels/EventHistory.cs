@@ -12,6 +12,7 @@ using DalroVio.Globalization.Extensions;
 using DalroVio.Images;
 using DalroVio.MVVM.SelectPathDialog;
 using DalroVio.MVVM.Windows.Interfaces;
+using Syncfusion.UI.Xaml.Grid;
 
 namespace DalroVio.Audio.Extensions.HealthPlus.ViewModels
 {
@@ -23,12 +24,26 @@ namespace DalroVio.Audio.Extensions.HealthPlus.ViewModels
     public class EventHistory : HealthPlusModel
     {
         private readonly IEventManager m_eventManager;
+        private SfDataGrid m_grid;
 
         /// <summary>The rows of the history, newest first.</summary>
         public BindableCollection<ArmoniaEvent> Events { get; }
 
         /// <summary>Raised after <see cref="Events"/> has been rebuilt, so the grid re-applies its filters.</summary>
         public event EventHandler DataRefreshed;
+
+        /// <summary>
+        /// The history grid of the page's view (set by the view); the page's sort is applied to it.
+        /// </summary>
+        public SfDataGrid Grid
+        {
+            get => m_grid;
+            set
+            {
+                m_grid = value;
+                OnSortChanged();
+            }
+        }
 
         public override Brush Image => ImagesLibrary.History;
 
@@ -65,6 +80,21 @@ namespace DalroVio.Audio.Extensions.HealthPlus.ViewModels
             Events.AddRange(events);
 
             DataRefreshed?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>The grid takes the page's sort.</summary>
+        protected override void OnSortChanged()
+        {
+            if (m_grid == null || SortColumnDescriptions == null)
+            {
+                return;
+            }
+
+            m_grid.SortColumnDescriptions.Clear();
+            foreach (var description in SortColumnDescriptions)
+            {
+                m_grid.SortColumnDescriptions.Add(description);
+            }
         }
 
         /// <summary>Asks where to save and writes the history there as an Excel sheet.</summary>

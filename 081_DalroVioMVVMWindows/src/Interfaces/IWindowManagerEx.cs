@@ -35,7 +35,7 @@ namespace DalroVio.MVVM.Windows.Interfaces
         /// </summary>
         void ShowWindowSequence(object[] viewModels, bool areDialogs = false, object context = null);
 
-        void ShowMessageBox(object rootViewModel, string message, string title = null, MessageBoxButton buttons = MessageBoxButton.OK, MessageBoxImage image = MessageBoxImage.Information, MessageBoxResult defaultResult = MessageBoxResult.OK, Action<IMessageBox> callback = null, object context = null);
+        void ShowMessageBox(object rootViewModel, string message, string title, MessageBoxButton buttons, MessageBoxImage image, MessageBoxResult defaultResult, Action<IMessageBox> callback, object context = null);
 
         MessageBoxResult ShowMessageBox(object rootViewModel, string message, string title = null, MessageBoxButton buttons = MessageBoxButton.OK, MessageBoxImage image = MessageBoxImage.Information, MessageBoxResult defaultResult = MessageBoxResult.OK, object context = null);
 

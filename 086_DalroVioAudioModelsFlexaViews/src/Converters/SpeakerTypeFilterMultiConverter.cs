@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Data;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Entities;
-using DalroVio.Entities.Speakers;
+using DalroVio.Entities.Windows.Speakers;
 
 namespace DalroVio.Audio.Models.Flexa.Views.Converters
 {

@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Data;
 using DalroVio.Audio.Entities.Extensions;
-using DalroVio.Entities.Speakers;
+using DalroVio.Entities.Windows.Speakers;
 
 namespace DalroVio.Audio.Models.Flexa.Views.Converters
 {

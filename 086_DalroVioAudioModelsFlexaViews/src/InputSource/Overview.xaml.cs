@@ -1,5 +1,6 @@
 using System.Windows;
 using DalroVio.Audio.Common.Windows.ViewModels;
+using DalroVio.Audio.Common.ViewModels;
 using DalroVio.Audio.Models.Flexa.Views.Helpers;
 using DalroVio.Audio.Models.Flexa.ViewModels;
 

@@ -15,5 +15,16 @@ namespace DalroVio.Audio.Common.Flexa.Commands
             Dante0 = dante0;
             Dante1 = dante1;
         }
+
+        /// <summary>
+        /// The settings of one Dante interface: addressing (static or automatic), address and mask.
+        /// </summary>
+        public class DanteNetworkSettings : NetInterfaceSettings
+        {
+            public DanteNetworkSettings(DalroVio.Network.Abstraction.NetworkRouting addressingConfiguration, System.Net.IPAddress ip, System.Net.IPAddress subnetMask)
+                : base(addressingConfiguration, ip, subnetMask)
+            {
+            }
+        }
     }
 }

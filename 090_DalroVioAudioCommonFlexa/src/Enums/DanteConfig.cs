@@ -16,5 +16,8 @@ namespace DalroVio.Audio.Common.Flexa.Enums
         STEREO,
         THREE_CHANNELS,
         PARALLEL,
+        // The redundant-link configuration with a control network that 134's Dante configuration screen
+        // checks (value not given by the sources).
+        ControlNetworkAndFulldanteRedundantLinkMode,
     }
 }

@@ -40,6 +40,18 @@ namespace DalroVio.Audio.Common.Flexa.Enums
         All = (1 << 17) - 1,
         Network = 1 << 17,
         Status = 1 << 18,
-        NAME = Name
+        NAME = Name,
+
+        // The names 134's Dante screens use for the same groups.
+        SampleRate = SrCurrent,
+        Latency = LatencyCurrent,
+        ConnectMode = PortCurrent,
+        DeviceName = Name,
+        Aes67Enable = Aes67Current,
+        TxDisable = DisableTx,
+        Port = PortCurrent,
+        DanteIp = Network,
+        Management0 = Network,
+        Management1 = Network
     }
 }

@@ -35,5 +35,10 @@ namespace DalroVio.Entities.Grouping
         /// Links the member again to the group after its links were dropped.
         /// </summary>
         void Relink(IGroupable groupable);
+
+        /// <summary>
+        /// Called once the links of a loaded system are restored.
+        /// </summary>
+        void OnLinkRestored();
     }
 }

@@ -6,7 +6,7 @@ namespace DalroVio.Audio.Common.Interfaces
     /// <summary>
     /// Specify a signal processing entity which receives one or more signal sources in input.
     /// </summary>
-    public interface ISignalInput : ISignalLinkable, ISignalTermination, IBlock
+    public interface ISignalInput : ISignalLinkable, ISignalTermination, IBlock, ISupportGlobalIndex
     {
         /// <summary>
         /// Builds the block once (the signal processing block that owns it initializes it).

@@ -18,5 +18,13 @@ namespace DalroVio.Audio.Common.Interfaces
         event EventHandler RequestMatrixRefresh;
         string GetInputName(int channel);
         List<SignalLink> GetSpeakerLinks(int speakerIndex);
+        /// <summary>
+        /// On: the matrix is edited cell by cell (advanced mode).
+        /// </summary>
+        DalroVio.Entities.Components.Generic.IEditableComponent<bool> AdvancedModeEnable { get; }
+        /// <summary>
+        /// Puts the advanced matrix back to its default cells, before the advanced mode is switched on.
+        /// </summary>
+        void ResetAdvancedMatrixParameters();
     }
 }

@@ -3,7 +3,7 @@ namespace DalroVio.Audio.Common.Interfaces
     /// <summary>
     /// Marks a channel or block whose mute the web-socket clients can drive.
     /// </summary>
-    public interface ISupportWsMute
+    public interface ISupportWsMute : IProvideOutputMute
     {
     }
 }

@@ -158,6 +158,12 @@ public static class IEnumerableExtensions
 	public static bool CountGreaterOrEqualThan<T>(this IEnumerable<T> current, int count, Func<T, bool> predicate = null) =>
 		current.CountGreaterThan(count - 1, predicate);
 
+	/// <summary>
+	/// True when exactly <paramref name="count"/> items (matching <paramref name="predicate"/>, if given) are present.
+	/// </summary>
+	public static bool CountEquals<T>(this IEnumerable<T> current, int count, Func<T, bool> predicate = null) =>
+		current.CountGreaterOrEqualThan(count, predicate) && !current.CountGreaterThan(count, predicate);
+
 	public static bool AllTheSame<T>(this IEnumerable<T> current) {
 		using var enumerator = current.GetEnumerator();
 
@@ -321,14 +327,14 @@ public static class IEnumerableExtensions
 	/// True when any item of a non-generic sequence satisfies the predicate.
 	/// </summary>
 	public static bool Any(this IEnumerable current, Func<object, bool> predicate) {
-		return current.Cast<object>().Any(predicate);
+		return Enumerable.Any(current.Cast<object>(), predicate);
 	}
 
 	/// <summary>
 	/// The projections of the items of a non-generic sequence.
 	/// </summary>
 	public static IEnumerable<TResult> Select<TResult>(this IEnumerable current, Func<object, TResult> selector) {
-		return current.Cast<object>().Select(selector);
+		return Enumerable.Select(current.Cast<object>(), selector);
 	}
 
 	/// <summary>

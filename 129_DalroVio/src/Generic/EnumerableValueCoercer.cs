@@ -26,6 +26,10 @@ namespace DalroVio.Generic
 
 			m_allowedValues = allowedValues.Distinct().ToArray();
 
+			// No values given for an enum: every member of the enum is allowed.
+			if (m_allowedValues.Length == 0 && typeof(T).IsEnum)
+				m_allowedValues = Enum.GetValues(typeof(T)).Cast<T>().ToArray();
+
 			if (m_allowedValues.Length == 0)
 				throw new ArgumentException("At least one allowed value must be provided", nameof(allowedValues));
 		}

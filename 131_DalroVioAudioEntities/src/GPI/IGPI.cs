@@ -16,7 +16,7 @@ namespace DalroVio.Audio.Entities.GPI
     /// <summary>
     /// A general-purpose input block that holds at most one assigned physical entity.
     /// </summary>
-    public interface IGpi : IBlock
+    public interface IGpi : IBlock, ISupportGlobalIndex
     {
         bool IsAssigned { get; }
 

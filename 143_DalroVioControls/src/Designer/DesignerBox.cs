@@ -313,6 +313,25 @@ namespace DalroVio.Controls.Designer
         }
 
         /// <summary>
+        /// The position of <paramref name="point"/> (in the element's coordinates) in this designer; with
+        /// <paramref name="removeZoom"/> and <paramref name="removeScroll"/> the zoom and the scroll offset are taken out,
+        /// which gives the position on the canvas.
+        /// </summary>
+        public Point GetElementPosition(UIElement element, Point point, bool removeZoom = true, bool removeScroll = true)
+        {
+            var position = element.TranslatePoint(point, this);
+            if (removeScroll && m_ScrollViewer != null)
+            {
+                position = new Point(position.X + m_ScrollViewer.HorizontalOffset, position.Y + m_ScrollViewer.VerticalOffset);
+            }
+            if (removeZoom && Zoom > 0)
+            {
+                position = new Point(position.X / Zoom, position.Y / Zoom);
+            }
+            return position;
+        }
+
+        /// <summary>
         /// Where a new item goes when nothing stored its position: below every item already placed.
         /// </summary>
         protected Point GetPositionPoint(DesignerBoxItem item)

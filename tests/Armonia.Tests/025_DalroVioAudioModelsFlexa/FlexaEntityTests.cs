@@ -64,6 +64,23 @@ namespace Armonia.Tests.ModelsFlexa
             Assert.True(FlexaEntity.CanProbe(flexa, true));
         }
 
+        // Job 025-entity: the block tree's paths are the keys the protocol's translation table and the memory maps
+        // address ("flexa.ways.1.gain.gain"), so a component's path translates to its device path and a key read
+        // from the device finds its component.
+        [Fact]
+        public void ComponentPathsAreTheProtocolKeys()
+        {
+            var flexa = (FlexaEntity)new Model().CreateEntity(Guid.NewGuid());
+            Assert.Equal("flexa.ways.1.gain.gain", flexa.Ways[1].Gain.Gain.GetComponentPath().ToLowerInvariant());
+
+            foreach (var key in new[] { "flexa.ways.1.gain.gain", "flexa.ways.0.voltagelimiter.threshold", "flexa.inputprocess.lines.0.polarity.polarity",
+                         "flexa.inputprocess.lines.3.zone.gain.gain", "flexa.preoutputprocess.lines.2.delay.delay" })
+            {
+                Assert.NotNull(DalroVio.Audio.Common.Flexa.Helpers.ProtocolHelperV1.ToX8(key, out _));
+                Assert.NotNull(flexa.GetComponentFromPath(key));
+            }
+        }
+
         // Bridging takes two adjacent ways starting on an even channel, only on a model that supports it; a
         // bridged pair cannot be bridged again and unbridges back to two ways.
         [Fact]
@@ -165,10 +182,10 @@ namespace Armonia.Tests.ModelsFlexa
                 Assert.True(flexa.ExportPteSetValuesFile(path));
                 var lines = File.ReadAllLines(path);
 
-                Assert.Contains("\".amplifier.inputsource.0.sourceselector.sources.0.customthresholdsignaldetect\";\"0.001\";\"Double\"", lines);
-                Assert.Contains("\".amplifier.inputprocessing.inputprocessingline0.polarity.polarity\";\"False\";\"Boolean\"", lines);
-                Assert.Contains("\".amplifier.inputprocessing.inputprocessingline0.polarity.locking\";\"0\";\"Int\"", lines);
-                Assert.Contains("\".amplifier.way0.constrainedpredictivelimiter.kfb\";\"2 0 0 0 0 0 0 0\";\"DoubleArray\"", lines);
+                Assert.Contains("\"flexa.inputsource.0.sourceselector.sources.0.customthresholdsignaldetect\";\"0.001\";\"Double\"", lines);
+                Assert.Contains("\"flexa.inputprocess.lines.0.polarity.polarity\";\"False\";\"Boolean\"", lines);
+                Assert.Contains("\"flexa.inputprocess.lines.0.polarity.locking\";\"0\";\"Int\"", lines);
+                Assert.Contains("\"flexa.ways.0.constrainedpredictivelimiter.kfb\";\"2 0 0 0 0 0 0 0\";\"DoubleArray\"", lines);
                 Assert.All(lines, l => Assert.Equal(l.Split(';')[0].ToLowerInvariant(), l.Split(';')[0]));
             }
             finally

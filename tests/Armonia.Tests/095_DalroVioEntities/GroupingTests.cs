@@ -39,7 +39,9 @@ public class GroupingTests
             Members.TryAdd(groupable);
             IsRelinking = false;
         }
+        public void OnLinkRestored() { }
     }
+
 
     [Fact]
     public void BothSidesStayInStep_AndClearRaisesEachRemoval()

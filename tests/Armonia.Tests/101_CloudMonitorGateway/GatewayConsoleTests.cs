@@ -1,9 +1,13 @@
 using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Armonia.Tests.CloudMonitorGateway
 {
+    [Collection("Network")]   // the discovery test takes the devices' UDP port
     public class GatewayConsoleTests
     {
         // Runs the built gateway with its settings file and a private HOME; returns its output.
@@ -28,11 +32,14 @@ namespace Armonia.Tests.CloudMonitorGateway
             return (output.Result, process.ExitCode);
         }
 
-        private static string newSettings(out string home)
+        private static string newSettings(out string home, string activeInterfaces = "")
         {
             home = Directory.CreateTempSubdirectory("gw").FullName;
             var path = Path.Combine(home, "appsettings.json");
-            File.WriteAllText(path, "{\"Console\":{\"Enabled\":true},\"LogManager\":{\"File\":{\"Enabled\":false}}}");
+            // The cloud part starts too: its API and the system service point at a closed port of this machine.
+            File.WriteAllText(path, "{\"Console\":{\"Enabled\":true},\"LogManager\":{\"File\":{\"Enabled\":false}}," +
+                "\"CloudBridge\":{\"ApiRoot\":\"http://127.0.0.1:9/api/\"},\"SystemManager\":{\"SystemHttpUri\":\"http://127.0.0.1:9\"}," +
+                "\"CommunicationManager\":{\"ActiveInterfaces\":[" + activeInterfaces + "]}}");
             return path;
         }
 
@@ -63,6 +70,25 @@ namespace Armonia.Tests.CloudMonitorGateway
             var reset = JObject.Parse(File.ReadAllText(settings));
             Assert.Equal(JTokenType.Null, reset["LogManager"]["Console"]["LogLevel"].Type);
             Assert.False((bool)reset["Console"]["Enabled"]);
+        }
+
+        // Job 101-console (entities discovery, blink): the active interface "Nota@127.0.0.1" gives the gateway the Nota
+        // handler on an HTTP link manager of 127.0.0.1, so `entities discovery` broadcasts the Nota discovery request to
+        // the devices' port (8082, fixed by the protocol); a device that has not answered is not found for a blink.
+        [Fact]
+        public void ActiveInterface_CarriesTheDiscoveryToTheDevices_AndAnUnknownDeviceIsNotBlinked()
+        {
+            var settings = newSettings(out var home, "\"Nota@127.0.0.1\"");
+            using var device = new UdpClient(new IPEndPoint(IPAddress.Any, 8082));   // the broadcast reaches no 127.0.0.1-bound socket
+            device.Client.ReceiveTimeout = 20000;
+
+            var (output, _) = runGateway(settings, home, "entities discovery", "blink NOTA:1", "quit");
+
+            IPEndPoint from = null;
+            var lines = Encoding.ASCII.GetString(device.Receive(ref from)).TrimEnd('\0').Split('\n');
+            Assert.Equal("DISCOVERYREQ", lines[2]);
+            Assert.Equal(IPAddress.Loopback, from.Address);
+            Assert.Contains("Device 'NOTA:1' not found", output);
         }
     }
 }

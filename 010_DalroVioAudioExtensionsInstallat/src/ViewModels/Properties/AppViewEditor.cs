@@ -204,7 +204,8 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Properties
                     ShowMessageBox(null,
                         LocalizationManager.GetResource<string>(TextKeysInstallationViews.QRExportFailedMsg),
                         LocalizationManager.GetResource<string>(AudioCommonTextKeys.Error), MessageBoxButton.OK,
-                        MessageBoxImage.Error, callback: null);
+                        MessageBoxImage.Error, MessageBoxResult.OK, callback: null);
+
             }
             finally
             {

@@ -1,5 +1,9 @@
 using DalroVio.Audio.Common.Equalizers;
+using DalroVio.Audio.Windows.RoutingLayout;
+using DalroVio.Collections.ObjectModel;
 using DalroVio.Entities;
+using DalroVio.Entities.Components;
+using DalroVio.Entities.Components.Base;
 
 namespace DalroVio.Audio.Models.Flexa.Blocks.ManufacturerEq
 {
@@ -12,6 +16,40 @@ namespace DalroVio.Audio.Models.Flexa.Blocks.ManufacturerEq
         public ManufacturerLayer(string blockDesc, string blockId, int? id, int filterPerLayer, IComponentContainer parent)
             : base(blockDesc, blockId, id, null, filterPerLayer, parent)
         {
+            CurvesFiles = new ObservableDictionary<string, ManufacturerEqCurveFile>();
+
+            ActiveCurve = new EditableComponent<string>(this, new StateDetails<string>(ManufacturerEqCurveFile.FLAT_NAME))
+            {
+                Name = nameof(ActiveCurve)
+            };
+            AddComponent(ActiveCurve);
+        }
+
+        /// <summary>
+        /// The name of the category's active curve file (FLAT: no curve).
+        /// </summary>
+        public EditableComponent<string> ActiveCurve { get; }
+
+        /// <summary>
+        /// The curve files the loaded speaker preset offers for the category, by name.
+        /// </summary>
+        public ObservableDictionary<string, ManufacturerEqCurveFile> CurvesFiles { get; }
+
+        /// <summary>
+        /// Makes the curve the category's active one: the category's filters are replaced by the
+        /// curve file's status (a flat curve, or none, leaves the category without filters).
+        /// </summary>
+        public void LoadCurveFile(ManufacturerEqCurveFile curve)
+        {
+            RemoveAllFilters();
+
+            var status = curve?.Status?.Status;
+            if (status != null)
+            {
+                SetStatus(status);
+            }
+
+            ActiveCurve.EditableState = curve?.Name ?? string.Empty;
         }
     }
 }

@@ -549,6 +549,16 @@ namespace DalroVio.Audio.Entities.Status
         }
 
         /// <summary>
+        /// True when the preset may be loaded on speakers of the maker <paramref name="manufacturerId"/>: a preset
+        /// with no maker id is valid for every maker, one with a maker id only for that maker.
+        /// </summary>
+        public static bool IsValidForManufacturer(this SpeakerConfiguration config, string manufacturerId)
+        {
+            var presetManufacturerId = config.GetManufacturerId();
+            return presetManufacturerId == "" || presetManufacturerId == (manufacturerId ?? "");
+        }
+
+        /// <summary>
         /// Never throws. A null preset, a missing key or a non-numeric value all give Unknown.
         /// </summary>
         public static SpeakerModelType GetSpeakerModelType(Dictionary<string, string> speakerPreset)

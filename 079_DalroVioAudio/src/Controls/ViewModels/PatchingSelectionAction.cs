@@ -16,6 +16,11 @@ namespace DalroVio.Audio.Controls.ViewModels
         Deselect = Removed,
         Unselect = Removed,
         DeselectAll = Cleared,
-        Clear = Cleared
+        Clear = Cleared,
+
+        // The names 110's touch-panel band gives to the same events.
+        AddItem = Added,
+        RemoveItem = Removed,
+        ClearSelection = Cleared
     }
 }

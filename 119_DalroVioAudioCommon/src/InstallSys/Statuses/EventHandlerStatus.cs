@@ -84,7 +84,10 @@ namespace DalroVio.Audio.Common.InstallSys.Statuses
                 ZoneGainSetAbs,
                 SubZoneGainSetAbs,
                 SetEcnManual,
-                GpiDeviceJump
+                GpiDeviceJump,
+
+                // Sent by 130's priority source (number not given by the sources).
+                AMPLIFIER_ZONE_LED_STATUS
             }
 
             #endregion Public Enums

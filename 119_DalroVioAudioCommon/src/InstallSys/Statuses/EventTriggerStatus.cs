@@ -86,7 +86,10 @@ namespace DalroVio.Audio.Common.InstallSys.Statuses
                 // Sent by the physical controls (050); no source gives their numbers.
                 LeverLabel,
                 ScaledThreshold,
-                HasChanged
+                HasChanged,
+
+                // Sent by 130's priority source (number not given by the sources).
+                GPIO
             }
 
             #endregion Public Enums

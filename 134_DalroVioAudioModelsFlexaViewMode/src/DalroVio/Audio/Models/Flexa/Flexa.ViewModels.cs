@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using DalroVio.Audio.Models.Flexa.ViewModels;
 using Caliburn.Micro;
+using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.Audio.Entities.Wrappers;
 using DalroVio.Audio.Models.Flexa.Interfaces;
