@@ -1,4 +1,7 @@
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Xml;
 using Armonia.WCFService.Common;
 using DalroVio.Audio.Common.WCFService.DataContracts.ProcessingConfiguration;
 using DalroVio.Audio.Common.WCFService.DataContracts.Schema;
@@ -21,6 +24,35 @@ namespace DalroVio.Audio.Windows
         public void WCFGetModelFeatures(object sender, GetDeviceTypeSchemaEventArgs e)
         {
             e.DspSchema = findWCFModel(e.DspRequested)?.DSPSchema;
+        }
+
+        /// <summary>The id of the status <see cref="GetWCFRepresentation"/> gives.</summary>
+        public const string WCF_STATUS_ID = "WCF";
+
+        /// <summary>The registry key under which that status holds the processing group (data-contract XML).</summary>
+        public const string WCF_CONFIGURATION_KEY = "SystemConfiguration";
+
+        /// <summary>
+        /// The system's configuration as the WCF service hands it out (<see cref="WCFGetSystemArchitecture"/>), kept as a
+        /// status: the processing group of the entities' DSPs written by the data-contract serializer. Null when no entity
+        /// takes part in it.
+        /// </summary>
+        public BaseStatus GetWCFRepresentation()
+        {
+            var dsps = Entities.OfType<ISupportWCFSystemSettings>().Select(s => s.WrapMeIntoSpeakerData()).Where(d => d != null).ToArray();
+            if (dsps.Length == 0)
+                return null;
+
+            var serializer = new DataContractSerializer(typeof(LogicalProcessingGroup));
+            using (var writer = new StringWriter())
+            {
+                using (var xmlWriter = XmlWriter.Create(writer))
+                    serializer.WriteObject(xmlWriter, new LogicalProcessingGroup { DSPs = dsps });
+
+                var status = new BaseStatus { Id = WCF_STATUS_ID };
+                status.Registry[WCF_CONFIGURATION_KEY] = writer.ToString();
+                return status;
+            }
         }
 
         public void WCFGetSystemArchitecture(object sender, GetProcessingConfigurationEventArgs e)

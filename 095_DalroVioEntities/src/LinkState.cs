@@ -49,7 +49,10 @@ namespace DalroVio.Entities
         // (inactive) link and a supported (active) one.
         Created = NotLinked,
         Failed = NotActive,
-        Supported = Active
+        Supported = Active,
+
+        // The name 110's design match mode gives to NotLinked (an entity linked to no device).
+        None = NotLinked
     }
 
 }

@@ -1,5 +1,6 @@
-using DalroVio.Entities.BaseClasses;
+using System.IO;
 using DalroVio.Entities.Components;
+using DalroVio.Extensions;
 
 namespace DalroVio.Audio.Common.DSP4
 {
@@ -18,12 +19,10 @@ namespace DalroVio.Audio.Common.DSP4
             if (count >= 9)
             {
                 int startOffset = offset;
-                // The flag byte is read from buffer[0] whatever the offset is, while the lock code
-                // is read at offset + 1.
-                byte b = buffer[0];
+                byte b = buffer[offset];
                 InputRouting = (LockingType)Utilities.GetBitFlag(b, 0, 1);
                 offset += 1;
-                offset += Utilities.ReadBinary(buffer, offset, ref m_GeneralLockCode);
+                offset += Utilities.ReadBinary(buffer, offset, out m_GeneralLockCode);
 
                 // Counts only the flag byte and the bytes ReadBinary reports for the lock code,
                 // not the full 9 bytes checked above.
@@ -31,6 +30,13 @@ namespace DalroVio.Audio.Common.DSP4
                 return true;
             }
             return false;
+        }
+
+        public override void Encode(Stream stream)
+        {
+            // The layout Decode reads: the flag byte with InputRouting in bit 0, then the general lock code.
+            stream.WriteByte(Utilities.SetBitFlag((byte)0, 0, 1, (byte)InputRouting));
+            stream.Write(m_GeneralLockCode);
         }
     }
 }

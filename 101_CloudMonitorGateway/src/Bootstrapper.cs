@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using CloudMonitorGateway.Managers;
 using CloudMonitorGateway.Model;
 using DalroVio.Audio.Protocols.Flexa;
+using DalroVio.Audio.Protocols.Mezzo;
 using DalroVio.Audio.Protocols.Nota;
 using Newtonsoft.Json;
 using DalroVio.Diagnostics.Logging;
@@ -112,7 +113,8 @@ namespace CloudMonitorGateway
         /// An active interface is "Protocol@where": where is a local address or a serial port;
         /// without it the protocol runs on every local IPv4 address. The protocol's handler joins the
         /// protocol manager with the link it supports: Mezzo UDP, Nota and Http the HTTP link, Flexa
-        /// ZeroMQ. (116's Mezzo handler is not in its build yet: a Mezzo interface has its link only.)
+        /// ZeroMQ. A Mezzo device's discovery answer carries its identity, so the communication
+        /// manager registers it and it gets a collector when its model is known and it is deployed.
         /// </summary>
         private void addInterface(string activeInterface)
         {
@@ -121,6 +123,7 @@ namespace CloudMonitorGateway
             {
                 "Nota" => new NotaProtocolHandler(),
                 "Flexa" => new FlexaProtocolHandlerV1(),
+                "Mezzo" => new MezzoProtocolHanlder(),
                 _ => null
             };
             if (handler != null)

@@ -209,6 +209,18 @@ namespace DalroVio.Audio.Entities
         public Guid ProjectId => global::DalroVio.Audio.Common.InstallSys.Discovery.InstSysDiscoveryManager.Instance.GetAllDevices()
             .FirstOrDefault(device => device.CommunicationAddress == m_communicationAddress)?.ProjectId ?? Guid.Empty;
 
+        /// <summary>
+        /// Sends the device a quick IP change through the install-system discovery, to the device it last saw at this
+        /// wrapper's address; nothing is sent when the discovery does not know the device
+        /// </summary>
+        public void QuickChangeIp(global::DalroVio.Network.Abstraction.NetworkRouting mode, System.Net.IPAddress ipAddress,
+            System.Net.IPAddress subnet, System.Net.IPAddress gateway)
+        {
+            var discovery = global::DalroVio.Audio.Common.InstallSys.Discovery.InstSysDiscoveryManager.Instance;
+            discovery.ChangeIp(discovery.GetAllDevices().FirstOrDefault(device => device.CommunicationAddress == m_communicationAddress),
+                mode, ipAddress, subnet, gateway);
+        }
+
         public bool IdentificationRunning
         {
             get => m_identificationRunning;

@@ -14,10 +14,12 @@ namespace Armonia.Model
     using DalroVio.Audio.Entities.Features;
     using DalroVio.Audio.Entities.Status;
     using DalroVio.MVVM.Windows.MessageBoxes;
+    using DalroVio.MVVM.Windows;
     using DalroVio.Extensions;
     using DalroVio.MVVM;
     using DalroVio.Plugins;
     using DalroVio.Serialization;
+    using DalroVio.Windows;
     using DalroVio.Windows.Extensions;
     using DalroVio.Windows.Globalization;
     using DalroVio.Windows.Grouping;
@@ -305,7 +307,7 @@ namespace Armonia.Model
                                 savedRemoteEntityLinks.Add(new DalroVio.Pair<string, string>(reId.EntityGuid, reId.UniqueId));
                             }
 
-                            audioSystem.CommunicationManager.TryAddRemoteEntity(reId.CommunicationId, reId.UniqueId, reId.ProtocolId, reId.ModelId, Utilities.GetRoleInfo(reId.UniqueId));
+                            audioSystem.CommunicationManager.TryAddRemoteEntity(reId.CommunicationId, reId.UniqueId, reId.ProtocolId, reId.ModelId, Utilities.GetRoleInfo(reId.UniqueId), reId.TryGetSerial());
                         }
                         catch (InvalidCastException)
                         {
@@ -373,7 +375,7 @@ namespace Armonia.Model
             }
 
             if (fail != string.Empty)
-                IoC.Get<ShowAdvancedMessageBox>().Invoke(string.Format(Helper.LocalizationSource.GetResource<string>(TextKeys.LoadSystemStatusFailsFormat), fail), Helper.LocalizationSource.GetResource<string>(TextKeys.LoadSystemStatusFailsTitle), AdvancedMessageBoxButton.Ok, MessageBoxImage.Hand, AdvancedMessageBoxResult.Ok);
+                IoC.Get<ShowAdvancedMessageBox>().Invoke(string.Format(LocalizationManager.GetResource<string>(Helper.LocalizationSource, TextKeys.LoadSystemStatusFailsFormat), fail), LocalizationManager.GetResource<string>(Helper.LocalizationSource, TextKeys.LoadSystemStatusFailsTitle), AdvancedMessageBoxButton.Ok, MessageBoxImage.Hand, AdvancedMessageBoxResult.Ok);
 
             return true;
         }

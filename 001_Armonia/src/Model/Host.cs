@@ -7,6 +7,7 @@ using System.Threading;
 using Armonia.Properties;
 using Caliburn.Micro;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
+using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Windows;
 using DalroVio.AutoUpdate.Interfaces;
 using DalroVio.Collections.Threading;
@@ -331,13 +332,22 @@ namespace Armonia.Model
 		/// <summary>
 		/// The project files the audio-system management service opens and saves by file type group: the first
 		/// format (.paw, the "System" group: the system's status and the layout, zipped) and the newer ones it opens
-		/// and saves as the "SystemX" group (.pawx, the project folder; .paw3, that folder wrapped)
+		/// and saves as the "SystemX" group (.pawx, the project folder; .paw3, that folder wrapped); beside them the status
+		/// trees it imports and exports: an entity's preset ("Entity": .pam, .pam2), a rack with its layout ("Rack"), the
+		/// entities the user adds from files ("Entity List": presets and racks) and the harmonics presets ("Harmonics": .hrm).
+		/// The file type manager hands no device family, so the trees are not checked against one
 		/// </summary>
 		private void RegisterProjectFileTypes()
 		{
 			m_FileTypeManager.Register("System", new FileTypeHandler(".paw", "Audio System file", ImportProjectV1, ExportProjectV1, typeof(AudioSystemStatus)), true);
 			m_FileTypeManager.Register("SystemX", new FileTypeHandler(".pawx", "Audio System file", ImportProjectX, ExportProjectV2, typeof(AudioSystemStatus), typeof(AudioSystem)), true);
 			m_FileTypeManager.Register("SystemX", new FileTypeHandler(".paw3", "Audio System file", ImportProjectX, ExportProjectV3, typeof(AudioSystemStatus), typeof(AudioSystem)), true);
+			m_FileTypeManager.Register("Entity", new FileTypeHandler(".pam", "Preset file", (string p, Type t, out object d) => FileTypeManagerCallbacks.ImportEntityStatusTree(p, t, null, out d), FileTypeManagerCallbacks.ExportEntityStatusTree, typeof(AudioSystemStatusEntity)), true);
+			m_FileTypeManager.Register("Entity", new FileTypeHandler(".pam2", "Preset file", (string p, Type t, out object d) => FileTypeManagerCallbacks.ImportEntityStatusTree(p, t, null, out d), FileTypeManagerCallbacks.ExportEntityStatusTree, typeof(AudioSystemStatusEntity)), true);
+			m_FileTypeManager.Register("Rack", new FileTypeHandler(".rack", "Rack file", (string p, Type t, out object d) => FileTypeManagerCallbacks.ImportRackStatus(p, t, null, out d), FileTypeManagerCallbacks.ExportRackStatusTree, typeof(AudioSystemStatusEntity)), true);
+			m_FileTypeManager.Register("Entity List", new FileTypeHandler(".pam", "Preset file", (string p, Type t, out object d) => FileTypeManagerCallbacks.ImportEntityListStatusTree(p, t, null, out d), null, typeof(IEnumerable<AudioSystemStatusEntity>)), true);
+			m_FileTypeManager.Register("Entity List", new FileTypeHandler(".rack", "Rack file", (string p, Type t, out object d) => FileTypeManagerCallbacks.ImportRackStatusTree(p, t, null, out d), null, typeof(IEnumerable<AudioSystemStatusEntity>)), true);
+			m_FileTypeManager.Register("Harmonics", new FileTypeHandler(".hrm", "Harmonics preset file", (string p, Type t, out object d) => FileTypeManagerCallbacks.ImportStatusTree(p, t, null, out d), FileTypeManagerCallbacks.ExportStatusTree, typeof(AudioSystemStatusEntity)), true);
 		}
 
 		private static bool ImportProjectX(string path, Type dataType, out object data)

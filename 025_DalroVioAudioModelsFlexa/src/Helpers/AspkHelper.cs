@@ -51,7 +51,7 @@ namespace DalroVio.Audio.Models.Flexa.Helpers
             if (dataType != null && !dataType.IsAssignableFrom(typeof(RoutingConfiguration)))
                 return false;
 
-            if (!AudioSystemStatusEntity.Import(path, null, out var entity) || entity.Status?.Registry == null)
+            if (!AudioSystemStatusEntity.Import(path, null, out AudioSystemStatusEntity entity) || entity.Status?.Registry == null)
                 return false;
 
             var registry = entity.Status.Registry;

@@ -8,6 +8,7 @@ using Armonia.UI.Workspace;
 using Caliburn.Micro;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Interfaces;
+using DalroVio.Audio.Windows;
 using DalroVio.Extensions;
 using DalroVio.Globalization;
 using DalroVio.Interfaces;
@@ -18,6 +19,7 @@ using DalroVio.WebSDK.OAuth.Interfaces;
 using DalroVio.Windows.Extensions;
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Reflection;
@@ -71,7 +73,7 @@ namespace Armonia.RemoteEntitiesList
       // skipped.
       if (instance == null)
         return;
-      instance.SetLocalized<ViewModels.RemoteEntitiesList, string>((System.Linq.Expressions.Expression<Func<ViewModels.RemoteEntitiesList, string>>) (x => x.DisplayName), new LocalizationSource(typeof (RemoteEntitiesListPlugin).Assembly.GetName().Name, Helper.ExtractTableName(typeof (RemoteEntitiesListPlugin))), (object) TextKeys.Name);
+      instance.SetLocalized<ViewModels.RemoteEntitiesList, string>((System.Linq.Expressions.Expression<Func<ViewModels.RemoteEntitiesList, string>>) (x => x.DisplayName), new LocalizationSource(typeof (RemoteEntitiesListPlugin).Assembly.GetName().Name, Helper.ExtractTableName(typeof (RemoteEntitiesListPlugin))), TextKeys.Name);
       instance.ImageUri = imageUri;
       CompositionBatch compositionBatch = new CompositionBatch();
       compositionBatch.AddExportedValue<IWsMatchPlugin>((IWsMatchPlugin) instance);

@@ -58,7 +58,7 @@ namespace DalroVio.Audio.Features.PresetManager.Actions
                                     var presetName = name.Name;
                                     string presetFile = ((object[]) actionArgs.Results)[i + 3] as string;
                                     presetFiles.Add(presetFile);
-                                    AudioSystemStatusEntity.Import(presetFile, kseries.Model.DeviceFamily.ID, out var status);
+                                    AudioSystemStatusEntity.Import(presetFile, kseries.Model.DeviceFamily.ID, out AudioSystemStatusEntity status);
                                     var presetEntry = new PresetEntry();
                                     presetEntry.Load(presetName, status);
                                     presetEntry.DeviceFamilyId = kseries.Model.DeviceFamily.ID;    
@@ -94,7 +94,7 @@ namespace DalroVio.Audio.Features.PresetManager.Actions
                                 }
                                 string presetFile = ((object[]) actionArgs.Results)[i + 1] as string;
                                 presetFiles.Add(presetFile);
-                                AudioSystemStatusEntity.Import(presetFile, dsp4.Model.DeviceFamily.ID, out var status);
+                                AudioSystemStatusEntity.Import(presetFile, dsp4.Model.DeviceFamily.ID, out AudioSystemStatusEntity status);
                                 var presetEntry = new PresetEntry();
                                 presetEntry.Load(presetName, status);
                                 presetEntry.DeviceFamilyId = dsp4.Model.DeviceFamily.ID;
@@ -131,7 +131,7 @@ namespace DalroVio.Audio.Features.PresetManager.Actions
 
                                         var presetFile = ((object[])actionArgs.Results)[i + numberOfChannels + 1] as string;
                                         presetFiles.Add(presetFile);
-                                        AudioSystemStatusEntity.Import(presetFile, adauBased.Model.DeviceFamily.ID, out var newStatus);
+                                        AudioSystemStatusEntity.Import(presetFile, adauBased.Model.DeviceFamily.ID, out AudioSystemStatusEntity newStatus);
                                         // Only the first module's file supplies the status. Later
                                         // modules add just their channel bytes under the Module_N
                                         // registry keys.
@@ -175,7 +175,7 @@ namespace DalroVio.Audio.Features.PresetManager.Actions
                             if (presetFile == null)
                                 continue;
                             presetFiles.Add(presetFile);
-                            AudioSystemStatusEntity.Import(presetFile, device.GetDeviceFamilyId(), out var status);
+                            AudioSystemStatusEntity.Import(presetFile, device.GetDeviceFamilyId(), out AudioSystemStatusEntity status);
                             var presetEntry = new PresetEntry();
                             presetEntry.Load("Preset", status);
                             presetEntry.DeviceFamilyId = device.GetDeviceFamilyId();

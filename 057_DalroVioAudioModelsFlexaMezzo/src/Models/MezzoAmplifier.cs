@@ -19,7 +19,7 @@ namespace DalroVio.Audio.Models.Flexa.Mezzo.Models
 
         protected override FlexaWrapper CreateAmplifierBlock()
         {
-            return new MezzoWrapper("Amplifier", this);
+            return new MezzoWrapper("flexa", this);
         }
     }
 }

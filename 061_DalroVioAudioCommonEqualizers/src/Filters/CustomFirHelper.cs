@@ -75,9 +75,11 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 			requiredTapsCount = -1;
 			return false;
 		}
-		private static IEnumerable<double> normalizeTapsCount(IEnumerable<double> taps, int requiredCount)
+		private static IEnumerable<double> normalizeTapsCount(ICustomFirFilter filter, IEnumerable<double> taps, int requiredCount)
 		{
-			return taps;
+			// A filter with a fixed number of taps (no ISupportDynamicTapsNumber) takes exactly requiredCount of them: the
+			// shorter files, which the count check lets through, are padded with trailing zeros.
+			return filter is ISupportDynamicTapsNumber ? taps : taps.Concat(Enumerable.Repeat(0.0, Math.Max(0, requiredCount - taps.Count())));
 		}
 		private static void reportWrongTapsCount(int count, int maxTapsCount)
 		{
@@ -176,7 +178,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 										reportWrongTapsCount(taps.Length, tapsCount);
 										return false;
 									}
-									taps = normalizeTapsCount(taps, tapsCount).ToArray();
+									taps = normalizeTapsCount(filter, taps, tapsCount).ToArray();
 									// A forced rate overrides any rate found in the file, and the
 									// user is not asked.
 									if (!limitations.ForceSampleRate)
@@ -247,7 +249,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 									reportWrongTapsCount(tapsList.Count, tapsCount);
 									return false;
 								}
-								taps = normalizeTapsCount(tapsList, tapsCount).ToArray();
+								taps = normalizeTapsCount(filter, tapsList, tapsCount).ToArray();
 								if (limitations.ForceSampleRate)
 								{
 									requestSamplingFrequency = false;

@@ -12,7 +12,7 @@ namespace DalroVio.Audio.Common.DSP4.Commands
     {
         public uint GroupId { get; set; }
         public GetAdvancedGroupStruct(uint groupId) :
-            base(new GetAdvancedGroupStruct(groupId),
+            base(new Group.GetGroupStruct(groupId),
                 new GetFilters(DSPChannelIdentifier.A, GetIndices()))
         {
             GroupId = groupId;

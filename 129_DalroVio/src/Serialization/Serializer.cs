@@ -160,6 +160,16 @@ namespace DalroVio.Serialization
       SaveBinary(obj, stream, null);
     }
 
+    /// <summary>
+    /// Writes with the version-agnostic binder (type names without versions, as the newer generation reads them) when
+    /// <paramref name="convertTypes"/> is set, else as <see cref="SaveBinary(T, Stream)"/>.
+    /// </summary>
+    [Obsolete("This method uses BinaryFormatter that is obsolete")]
+    public static void SaveBinary(T obj, Stream stream, bool convertTypes)
+    {
+      SaveBinary(obj, stream, convertTypes ? VersionAgnosticSerializationBinder.Default : null);
+    }
+
     [Obsolete("This method uses BinaryFormatter that is obsolete")]
     public static void SaveBinary(T obj, string fileName, System.Runtime.Serialization.SerializationBinder binder) {
       using (Stream stream = File.Create(fileName)) {

@@ -36,6 +36,8 @@ namespace DalroVio.Audio.Entities.Enums
         Design,
         // The 3D project mode the workspace's global bar tests (value not given by the sources).
         ThreeDimentions,
+        // The mode in which 045's device list lets touch panels and standalone view hosts be dragged (value not given by the sources).
+        Offline,
 
         // The name 010's installation views give to Installation (the project whose views they design).
         Project = Installation

@@ -184,6 +184,40 @@ namespace DalroVio.Audio.Entities.Status
         }
 
         /// <summary>
+        /// Reads the status trees of a file as a list: a list of trees, or one tree (a preset .pam file saved by
+        /// <see cref="Export"/>) as a list of one. False, with an empty list, when the file holds neither; each tree is
+        /// checked against <paramref name="validFamily"/> as the single-tree import does.
+        /// </summary>
+        public static bool Import(string path, int? validFamily, out IEnumerable<AudioSystemStatusEntity> statuses)
+        {
+            object data;
+            try
+            {
+#pragma warning disable CS0618
+                data = Serializer<object>.LoadBinary(path);
+#pragma warning restore CS0618
+            }
+            catch (Exception e) when (e is System.IO.IOException || e is UnauthorizedAccessException || e is SerializationException || e is InvalidCastException)
+            {
+                data = null;
+            }
+
+            var single = data as AudioSystemStatusEntity;
+            var list = single != null ? new List<AudioSystemStatusEntity> { single } : (data as IEnumerable<AudioSystemStatusEntity>)?.Where(s => s != null).ToList();
+            statuses = list ?? new List<AudioSystemStatusEntity>();
+            if (list == null)
+            {
+                return false;
+            }
+
+            foreach (var status in list)
+            {
+                status.ValidateWithFamily(validFamily);
+            }
+            return true;
+        }
+
+        /// <summary>
         /// Saves the status tree to a file with the version-agnostic binder, so later versions read it.
         /// </summary>
         public static void Export(AudioSystemStatusEntity status, string path)

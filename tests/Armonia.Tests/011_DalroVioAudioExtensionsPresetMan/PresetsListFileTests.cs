@@ -31,7 +31,7 @@ public class ExtensionPresetsListFileTests
     {
         AppContext.SetSwitch("System.Runtime.Serialization.EnableUnsafeBinaryFormatterSerialization", true);
         var types = new FileTypeManager();
-        FileTypeImportHandler read = (string p, Type t, out object d) => { var ok = AudioSystemStatusEntity.Import(p, null, out var s); d = s; return ok; };
+        FileTypeImportHandler read = (string p, Type t, out object d) => { var ok = AudioSystemStatusEntity.Import(p, null, out AudioSystemStatusEntity s); d = s; return ok; };
         types.Register("Entity", new FileTypeHandler(".pam2", "Preset", read, (p, d) => { AudioSystemStatusEntity.Export((AudioSystemStatusEntity)d, p); return true; }, typeof(AudioSystemStatusEntity)));
         types.Register("Entity", new FileTypeHandler(".pam", "Older preset", read, null, typeof(AudioSystemStatusEntity)));
         var host = DispatchProxy.Create<IAudioPluginHost, Host>();

@@ -28,16 +28,16 @@ namespace Armonia.Tests.AudioEntities
             var path = Path.GetTempFileName();
             AudioSystemStatusEntity.Export(Tree(12), path);
 
-            Assert.True(AudioSystemStatusEntity.Import(path, 12, out var read));
+            Assert.True(AudioSystemStatusEntity.Import(path, 12, out AudioSystemStatusEntity read));
             Assert.Equal(("7", "Amp", "M1"), (read.Id, read.Name, read.ModelId));
             Assert.Equal("u1", Assert.IsType<BlockStatus>(read.Status).UniqueId);
             Assert.Equal("child", Assert.Single(read.ChildrenStatus).Id);
             Assert.Equal("Group1", Assert.Single(read.Groups).Second);
             Assert.Empty(read.SubZones);
-            Assert.Throws<InvalidFileFormatException>(() => AudioSystemStatusEntity.Import(path, 30, out _));
+            Assert.Throws<InvalidFileFormatException>(() => AudioSystemStatusEntity.Import(path, 30, out AudioSystemStatusEntity _));
 
             File.WriteAllText(path, "not a preset");
-            Assert.False(AudioSystemStatusEntity.Import(path, null, out var none));
+            Assert.False(AudioSystemStatusEntity.Import(path, null, out AudioSystemStatusEntity none));
             Assert.Null(none);
             File.Delete(path);
         }

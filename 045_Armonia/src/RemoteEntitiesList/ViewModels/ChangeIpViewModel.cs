@@ -3,6 +3,7 @@ using System.Net;
 using Caliburn.Micro;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Entities;
+using DalroVio.Audio.Models.Flexa.Interfaces.Network;
 using DalroVio.Network.Abstraction;
 
 namespace Armonia.RemoteEntitiesList.ViewModels

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.ComponentModel.Composition;
 using Armonia.Presentation.Shared.ViewModels.Models;
 using Armonia.Presentation.Shared.ViewModels.Plugin;
 using DalroVio;
@@ -11,8 +12,10 @@ namespace Armonia.RemoteEntitiesList.ViewModels
     /// <summary>
     /// Holds the display modes that the view turns into sort order and filtering.
     /// </summary>
+    [Export]
     public class RemoteEntitiesList : DeviceAdministrationScreenViewModel
     {
+        [ImportingConstructor]
         public RemoteEntitiesList(IControlInfo controlInfo) : base(controlInfo)
         {
             // set default value to force update on initial Loaded.

@@ -20,6 +20,8 @@ namespace DalroVio.MVVM.Windows.MessageBoxes
         DoNotAskMeAgain = 0x100,
 
         // The name 007's shell gives to DoNotAskMeAgain.
-        DoNotAskThis = DoNotAskMeAgain
+        DoNotAskThis = DoNotAskMeAgain,
+        // The name 001's older project-file callbacks give to OK.
+        Ok = OK
     }
 }

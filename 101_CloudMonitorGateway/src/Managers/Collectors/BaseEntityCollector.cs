@@ -331,16 +331,17 @@ public abstract class BaseEntityCollector : DisposableBase
     {
         Entity.Connected -= EntityOnConnected;
 
+        // A collector that the manager polls has no polling interval of its own (-1): its meters start at once.
         Command? fastMeterCommand = CreateFastMeterCommand();
         if (m_fastMeterTimer != null && fastMeterCommand != null)
         {
-            m_fastMeterTimer.Change(Random.Shared.Next(0, PollingInterval * 2), m_fastMeterInterval);
+            m_fastMeterTimer.Change(Random.Shared.Next(0, Math.Max(0, PollingInterval * 2)), m_fastMeterInterval);
         }
         
         Command? slowMeterCommand = CreateSlowMeterCommand();
         if (m_slowMeterTimer != null && slowMeterCommand != null)
         {
-            m_slowMeterTimer.Change(Random.Shared.Next(0, PollingInterval * 2), m_slowMeterInterval);
+            m_slowMeterTimer.Change(Random.Shared.Next(0, Math.Max(0, PollingInterval * 2)), m_slowMeterInterval);
         }
 
         Command? command = CreateInitializationCommand();

@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using Armonia.Common;
+using DalroVio.Audio.Entities;
 using DalroVio.Audio.Windows;
 using DalroVio.Entities;
 

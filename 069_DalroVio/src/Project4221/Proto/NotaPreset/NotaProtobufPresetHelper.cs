@@ -12,7 +12,7 @@ namespace Project4221.Proto.NotaPreset
         /// zero, false or null. The method never throws for a missing key. Lists are filled by Add
         /// and then written by index, so every Add must come before the writes to that index.
         /// </summary>
-        public static NonVolatileParameters GetNotaPreset(Flexa flexa)
+        public static NonVolatileParameters GetNotaPreset(DalroVio.Audio.Models.Flexa.Flexa flexa)
         {
 
             // A new object is built on every call, so one call's results never affect another's.

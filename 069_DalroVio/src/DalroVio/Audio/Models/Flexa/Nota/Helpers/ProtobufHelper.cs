@@ -93,7 +93,7 @@ namespace DalroVio.Audio.Models.Flexa.Nota.Helpers
             {
                 case MemoryAreaDetailed.Types.String:
                 case MemoryAreaDetailed.Types.PillarboxText:
-                    fromValue = value.GetBytes(System.Text.Encoding.UTF8);
+                    fromValue = DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap.ValueBytesExtensions.GetBytes(value, System.Text.Encoding.UTF8);
                     break;
                 case MemoryAreaDetailed.Types.MACAddress:
                    // MAC addresses are space-separated decimal bytes, so "0 17 34" becomes {0, 17,

@@ -1,0 +1,31 @@
+using global::ProtoBuf;
+using global::System.Collections.Generic;
+
+namespace Project4221.Proto.NotaPreset
+{
+    /// <summary>
+    /// Gain, delay, shading, polarity and mute of one output's user block.
+    /// </summary>
+    [global::ProtoBuf.ProtoContract()]
+    public class UserCommonSettings : global::ProtoBuf.IExtensible
+    {
+        private global::ProtoBuf.IExtension __pbn__extensionData;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+          => global::ProtoBuf.Extensible.GetExtensionObject(ref __pbn__extensionData, createIfMissing);
+
+        [global::ProtoBuf.ProtoMember(1)]
+        public float gain { get; set; }
+
+        [global::ProtoBuf.ProtoMember(2)]
+        public float delay { get; set; }
+
+        [global::ProtoBuf.ProtoMember(5)]
+        public float shading { get; set; }
+
+        [global::ProtoBuf.ProtoMember(3)]
+        public uint polarity { get; set; }
+
+        [global::ProtoBuf.ProtoMember(4)]
+        public uint mute { get; set; }
+    }
+}

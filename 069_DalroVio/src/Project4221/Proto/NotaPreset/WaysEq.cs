@@ -1,0 +1,22 @@
+using global::ProtoBuf;
+using global::System.Collections.Generic;
+
+namespace Project4221.Proto.NotaPreset
+{
+    /// <summary>
+    /// The crossover and equalizer filters of one way.
+    /// </summary>
+    [global::ProtoBuf.ProtoContract()]
+    public class WaysEq : global::ProtoBuf.IExtensible
+    {
+        private global::ProtoBuf.IExtension __pbn__extensionData;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+          => global::ProtoBuf.Extensible.GetExtensionObject(ref __pbn__extensionData, createIfMissing);
+
+        [global::ProtoBuf.ProtoMember(1)]
+        public List<XOver> xover { get; } = new List<XOver>();
+
+        [global::ProtoBuf.ProtoMember(2)]
+        public List<Biquad> biquad { get; } = new List<Biquad>();
+    }
+}
