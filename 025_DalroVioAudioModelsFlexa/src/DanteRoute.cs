@@ -38,8 +38,8 @@ namespace DalroVio.Audio.Models.Flexa
             Gain = new Gain(this, GetStateDetails<double>(DalroVio.Audio.Common.Components.StateDetailsEnum.Gain), x => InvokeCommand(new SetGain(x, $"{GetBlockPath()}.Gain")), IsNotInitializing, nameof(Gain));
             AddComponent(Gain);
 
-            // -1: no channel patched.
-            Channel = new RemoteableComponent.WithCommand<int>(this, new StateDetails<int>(-1), x => InvokeCommand(new SetIntValue(x, $"{GetBlockPath()}.Channel")), IsNotInitializing, nameof(Channel));
+            // The index of the input channel the route carries, from 0 (printed from 1).
+            Channel = new RemoteableComponent.WithCommand<int>(this, new StateDetails<int>(0), x => InvokeCommand(new SetIntValue(x, $"{GetBlockPath()}.Channel")), IsNotInitializing, nameof(Channel));
             AddComponent(Channel);
 
             MonoMixSecondSource = new RestrictedRemoteableComponent.WithCommand<int>(this, new StateDetails<int>(-1), x => InvokeCommand(new SetIntValue(x, $"{GetBlockPath()}.MonoMixSecondSource")), IsNotInitializing, MONO_MIX_RESTRICT_ID, nameof(MonoMixSecondSource));

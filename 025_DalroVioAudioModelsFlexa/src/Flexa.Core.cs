@@ -622,6 +622,11 @@ namespace DalroVio.Audio.Models.Flexa
 
         public event EventHandler RequestMatrixRefresh;
 
+        /// <summary>
+        /// Raised when the device forces a change of its Dante firmware (the views plug-in warns the user).
+        /// </summary>
+        public event EventHandler DanteFirmwareUpdateForced;
+
         protected void OnRequestMatrixRefresh()
         {
             RequestMatrixRefresh?.Invoke(this, EventArgs.Empty);

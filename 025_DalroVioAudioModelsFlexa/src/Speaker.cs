@@ -32,7 +32,8 @@ namespace DalroVio.Audio.Models.Flexa
             FamilyName = AddText(nameof(FamilyName));
             ApplicationName = AddText(nameof(ApplicationName));
             SpeakerDescription = AddText(nameof(SpeakerDescription));
-            PresetType = AddText(nameof(PresetType));
+            // A speaker with no preset type reads as official ("1"), as 131's SpeakerV2Common reads a preset without one.
+            PresetType = AddText(nameof(PresetType), "1");
             SpeakerNote = AddText(nameof(SpeakerNote));
             SpeakerNameUser = new StringComponent(this, new StateDetails<string>(string.Empty),
                 value => InvokeCommand(new DalroVio.Audio.Common.Commands.SetStringValue(value, GetBlockPath() + ".SpeakerNameUser")), null, nameof(SpeakerNameUser));
@@ -63,9 +64,9 @@ namespace DalroVio.Audio.Models.Flexa
             }
         }
 
-        private EditableComponent<string> AddText(string name)
+        private EditableComponent<string> AddText(string name, string defaultValue = "")
         {
-            var component = new EditableComponent<string>(this, new StateDetails<string>(string.Empty))
+            var component = new EditableComponent<string>(this, new StateDetails<string>(defaultValue))
             {
                 Name = name
             };

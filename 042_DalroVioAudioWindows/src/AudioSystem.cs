@@ -69,6 +69,13 @@ namespace DalroVio.Audio.Windows
 
         #region Members
         /// <summary>
+        /// How many priority input GPIs, scene selectors and system standby GPIs one system holds (the workspace's
+        /// design mode offers no further one once the count is reached).
+        /// </summary>
+        public const int MaxPriorityInputCount = 1;
+        public const int MaxSceneSelectorCount = 1;
+        public const int MaxSysStandbyCount = 1;
+        /// <summary>
         /// Keyed by the remote entity's own unique id, which includes the role part for
         /// multi-entity devices.
         /// </summary>

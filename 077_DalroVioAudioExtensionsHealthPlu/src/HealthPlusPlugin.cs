@@ -18,14 +18,15 @@ namespace DalroVio.Audio.Extensions.HealthPlus
 {
     /// <summary>
     /// Plug-in of the health extension: it puts an entry in the shell's "more" menu that opens the
-    /// health shell (ViewModels.HealthPlus, with the diagnosis page), and a group of the options window
+    /// health shell (ViewModels.HealthPlus, with its pages: diagnosis, amplifiers, inputs, speakers, mains,
+    /// measurements and event history), and a group of the options window
     /// with the diagnosis options. The guids are not given by the
     /// sources.
     /// </summary>
     [PluginInformation("5B0F2E7C-7E43-4C7B-9D0A-6C1B2D4E8F31"
          , "Health Plus"
          , typeof(AudioSuitePlugin)
-         , Description = "Plugin that provides the system health pages: speaker line diagnosis"
+         , Description = "Plugin that provides the system health pages: speaker line diagnosis, amplifiers, inputs, speakers, mains, measurements and event history"
          , Version = "1.0.0.0"
          )]
 #pragma warning disable CS0618 // Type or member is obsolete

@@ -14,6 +14,7 @@ using DalroVio.Audio.Windows.Interfaces;
 using DalroVio.Audio.Windows.RoutingLayout;
 using DalroVio.BaseImplementations;
 using DalroVio.Diagnostics.Logging;
+using LogManager = DalroVio.Diagnostics.Logging.LogManager;
 using DalroVio.Entities;
 using DalroVio.Extensions;
 using DalroVio.Globalization;

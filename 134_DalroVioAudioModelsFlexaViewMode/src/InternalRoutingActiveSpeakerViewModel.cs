@@ -14,6 +14,7 @@ using DalroVio.Audio.Models.Flexa.ViewModels.Helpers;
 using DalroVio.Audio.Models.Flexa.ViewModels.InternalRoutingModels;
 using DalroVio.Audio.Windows.ViewModels;
 using DalroVio.Audio.Windows.RoutingLayout;
+using DalroVio.Audio.Windows.Interfaces;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
 using DalroVio.MVVM;
 using DalroVio.Security;

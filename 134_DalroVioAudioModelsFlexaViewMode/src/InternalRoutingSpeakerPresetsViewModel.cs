@@ -39,6 +39,7 @@ using DalroVio.WebSDK.OAuth;
 using DalroVio.Entities;
 using DalroVio.Audio.Windows.Interfaces;
 using DalroVio.Audio.Windows.RoutingLayout;
+using DalroVio.Audio.Windows.Extensions;
 
 namespace DalroVio.Audio.Models.Flexa.ViewModels
 {

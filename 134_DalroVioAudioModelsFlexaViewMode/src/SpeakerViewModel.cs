@@ -127,6 +127,14 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 			get { return ViewModelManager.GetViewModel<EqualizerViewModel>(Model.RaisedCosineEqualizer); }
 		}
 
+		/// <summary>
+		/// The speaker's pre-output line, whose equalizer is the speaker's pre-output EQ panel.
+		/// </summary>
+		public PreOutputProcessingLineViewModel PreoutEQ
+		{
+			get { return ViewModelManager.GetViewModel<PreOutputProcessingLineViewModel>(Model.PreoutProcessing); }
+		}
+
 		#endregion Public Properties
 
 		#region Public Methods

@@ -1571,7 +1571,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                 }
             }
             if (magicSPStats) {
-                var s = IoC.Get<Audio.Entities.Interfaces.IProvideSpeakerPresetLibrary>().StatusLibrary.Select();
+                var s = IoC.Get<Audio.Windows.Interfaces.IProvideSpeakerPresetLibrary>().StatusLibrary.Select();
                 using (StreamWriter logFile = File.CreateText(Path.Combine(testFolder, "SpeakerPresetStats.csv"))) {
                     // The three header rows set the column layout. Every ';' appended below must
                     // keep each row aligned with them, including the empty separator columns.
@@ -1583,7 +1583,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                         if (row["PresetType"] is int aInt && aInt < 0) {
                             continue;
                         }
-                        if (!(row["Data"] is Audio.Entities.RoutingLayout.SpeakerConfiguration config)) {
+                        if (!(row["Data"] is Audio.Windows.RoutingLayout.SpeakerConfiguration config)) {
                             continue;
                         }
                         var fileName = Path.GetFileName(row["Path"] as string);

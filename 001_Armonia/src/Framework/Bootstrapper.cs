@@ -680,6 +680,7 @@ namespace Armonia.Framework
 			batch.AddExportedValue<ITrackedEventHandler>(m_Host);
 			batch.AddExportedValue<IOemLicenceHost>(m_Host);
 			batch.AddExportedValue<IHostAutoUpdater>(m_Host);
+			batch.AddExportedValue<DalroVio.Interfaces.IProvideSessionId>(m_Host);
 
 			if (m_autoTester != null)
 				batch.AddExportedValue<IAutoTestLogger>(AutoTestLogger.GetInstance());

@@ -42,7 +42,7 @@ namespace Armonia.Model
 	public sealed class Host : IHostApplication, IAudioPluginHost, DalroVio.Entities.Interfaces.IEntityModelPluginHost,
 		IProvideSmaartCommunicationManager, IProvideCustomCurves, IProvidePresetsDirectory, IExceptionHandler, IHostAutoUpdater,
 		Armonia.Common.Services.IHostApplication, Armonia.Common.Services.IAccessManagerHost, INetworkSettingsHost, IOemLicenceHost,
-		IProtocolHandlerPluginHost, ISupportDataMining, ITrackedEventHandler
+		IProtocolHandlerPluginHost, ISupportDataMining, ITrackedEventHandler, IProvideSessionId
 	{
 		private const string LOWERCASE_WARNING_TAG = "warning:";
 		private const string LOWERCASE_ERROR_TAG = "error:";
@@ -98,6 +98,11 @@ namespace Armonia.Model
 		#region Application information
 
 		public IApplicationInfo Info { get; private set; }
+
+		/// <summary>
+		/// The id of this program run, sent to the cloud services (installation commands, updates, event notifications).
+		/// </summary>
+		public Guid SessionId { get; } = Guid.NewGuid();
 
 		public string Name { get { return Info.Name; } }
 

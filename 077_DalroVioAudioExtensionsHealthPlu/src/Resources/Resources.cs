@@ -16,6 +16,16 @@ namespace DalroVio.Audio.Extensions.HealthPlus.Resources
 
         public static Brush EventHistoryBg => (Brush)m_cachedResources["EventHistoryBg"];
 
+        public static Brush MeasurementsBg => (Brush)m_cachedResources["MeasurementsBg"];
+
+        public static Brush AmplifiersBg => (Brush)m_cachedResources["AmplifiersBg"];
+
+        public static Brush InputsBg => (Brush)m_cachedResources["InputsBg"];
+
+        public static Brush SpeakersBg => (Brush)m_cachedResources["SpeakersBg"];
+
+        public static Brush MainsBg => (Brush)m_cachedResources["MainsBg"];
+
         public static Brush PillReadyBg => (Brush)m_cachedResources["PillReadyBg"];
 
         public static Brush PillReadyFg => (Brush)m_cachedResources["PillReadyFg"];

@@ -17,9 +17,10 @@ namespace DalroVio.Audio.Extensions.HealthPlus.ViewModels
         public List<HealthPlusModel> HealthMenuItems { get; }
 
         [ImportingConstructor]
-        public HealthPlus(Diagnostics diagnostics, EventHistory eventHistory)
+        public HealthPlus(Diagnostics diagnostics, Amplifiers amplifiers, Inputs inputs,
+            SpeakerDashboardViewModel speakerDashboard, MainsViewModel mains, Measurements measurements, EventHistory eventHistory)
         {
-            HealthMenuItems = new List<HealthPlusModel> { diagnostics, eventHistory };
+            HealthMenuItems = new List<HealthPlusModel> { diagnostics, amplifiers, inputs, speakerDashboard, mains, measurements, eventHistory };
             Items.AddRange(HealthMenuItems);
         }
 

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Caliburn.Micro;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Cells;
 
 using DalroVio.Audio.Controls.Renderer;
 using DalroVio.Audio.Extensions.HealthPlus.Enums;

@@ -27,6 +27,9 @@ namespace DalroVio.Entities.Enums
         Usb = USB,
         // Formats 130's priority source names (values not given by the sources).
         mono,
-        mic_net
+        mic_net,
+        // Formats 110's priority source panel names (values not given by the sources).
+        PCM,
+        AES67PCM
     }
 }

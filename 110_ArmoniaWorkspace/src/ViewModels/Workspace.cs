@@ -21,6 +21,13 @@ using DalroVio.Extensions;
 using Armonia.Workspace.Controls;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.MVVM.Windows.Collections.Advanced;
+using System.Windows.Input;
+using DalroVio.Audio.Common.Windows.ViewModels;
+using DalroVio.MVVM;
+using DalroVio.Windows.Input;
+using System.Windows.Controls;
+using IProvideProjectMode = DalroVio.Audio.Entities.Interfaces.IProvideProjectMode;
+using ProjectMode = DalroVio.Audio.Entities.Enums.ProjectMode;
 
 namespace Armonia.Workspace.ViewModels
 {
@@ -234,6 +241,40 @@ namespace Armonia.Workspace.ViewModels
             target.AddRange(items);
         }
 
+        /// <summary>
+        /// Tells the listeners of <see cref="SelectedAmplifiers"/> that it changed, though its items may be the same
+        /// (a mode whose templates read more than the list).
+        /// </summary>
+        public void ForceSelectedAmplifiersPropertyChange()
+        {
+            NotifyOfPropertyChange(nameof(SelectedAmplifiers));
+        }
+
+        /// <summary>
+        /// Tells the listeners of <see cref="SelectedSpeakers"/> that it changed, though its items may be the same.
+        /// </summary>
+        public void ForceSelectedSpeakersPropertyChange()
+        {
+            NotifyOfPropertyChange(nameof(SelectedSpeakers));
+        }
+
+        /// <summary>
+        /// A double click on an entity shown outside the columns (the global bar) goes to the active mode, as one
+        /// in the columns does.
+        /// </summary>
+        public void OnEntityMouseDoubleClick(ContentControl entityControl, MouseButtonEventArgs args)
+        {
+            m_workspaceState?.OnEntityMouseDoubleClick(entityControl, args);
+        }
+
+        /// <summary>
+        /// A left button press on an entity shown outside the columns goes to the active mode's rubber band.
+        /// </summary>
+        public void OnEntityPreviewMouseLeftButtonDown(ContentControl entityControl, MouseButtonEventArgs args)
+        {
+            m_workspaceState?.RubberBand?.OnEntityPreviewMouseLeftButtonDown(entityControl, args);
+        }
+
         #endregion
 
         #region View mode
@@ -305,6 +346,77 @@ namespace Armonia.Workspace.ViewModels
         }
 
         private string m_hint = string.Empty;
+
+        #region Project mode
+
+        /// <summary>
+        /// True when the project is an installation (the project mode the workspace plug-in keeps); the toolbar
+        /// and the speaker panel offer their installation choices then. Its change is told while the workspace is
+        /// active.
+        /// </summary>
+        public bool IsInstallMode => m_projectModeProvider?.ProjectMode == ProjectMode.Installation;
+
+        private IProvideProjectMode m_projectModeProvider;
+
+        protected override void OnActivate()
+        {
+            base.OnActivate();
+            var provider = IoC.Get<IProvideProjectMode>();
+            if (provider == m_projectModeProvider)
+                return;
+            if (m_projectModeProvider != null)
+                m_projectModeProvider.ProjectModeChanged -= ProjectModeProvider_ProjectModeChanged;
+            m_projectModeProvider = provider;
+            if (m_projectModeProvider != null)
+                m_projectModeProvider.ProjectModeChanged += ProjectModeProvider_ProjectModeChanged;
+            NotifyOfPropertyChange(nameof(IsInstallMode));
+        }
+
+        private void ProjectModeProvider_ProjectModeChanged(object sender, EventArgs e)
+        {
+            NotifyOfPropertyChange(nameof(IsInstallMode));
+        }
+
+        #endregion
+
+        #region Active view model
+
+        /// <summary>
+        /// The view model shown over the columns (an equalizer editor, an inspector) until another replaces it:
+        /// the one it replaces is deactivated and closed, the new one activated.
+        /// </summary>
+        public object ActiveViewModel
+        {
+            get { return m_activeViewModel; }
+            set
+            {
+                if (m_activeViewModel == value)
+                    return;
+                var old = m_activeViewModel;
+                m_activeViewModel = value;
+                (old as IDeactivate)?.Deactivate(true);
+                (value as IActivate)?.Activate();
+                NotifyOfPropertyChange(nameof(ActiveViewModel));
+            }
+        }
+
+        private object m_activeViewModel;
+
+        /// <summary>
+        /// Shows the equalizer given as parameter over the columns, through its view model.
+        /// </summary>
+        public ICommand ShowEqualizer => m_showEqualizer ?? (m_showEqualizer = new DelegateCommand<IViewModelable>(showEqualizer));
+
+        private ICommand m_showEqualizer;
+
+        private void showEqualizer(IViewModelable equalizer)
+        {
+            if (equalizer == null)
+                return;
+            ActiveViewModel = ViewModelManager.GetViewModel<EqualizerViewModel>(equalizer);
+        }
+
+        #endregion
 
         #region Background
 

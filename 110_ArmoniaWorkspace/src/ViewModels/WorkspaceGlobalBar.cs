@@ -29,6 +29,7 @@ using System.Windows.Input;
 using Armonia.UI.Workspace;
 using Armonia.Workspace.Controls;
 using DalroVio.Audio.Windows.InstallSys.Commands;
+using LogManager = DalroVio.Diagnostics.Logging.LogManager;
 
 namespace Armonia.Workspace.ViewModels
 {

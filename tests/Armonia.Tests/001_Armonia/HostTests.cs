@@ -23,6 +23,15 @@ public class HostTests
         finally { (DalroVio.Versioning.VersionHandler.Version, DalroVio.Versioning.VersionHandler.GlobalVersion) = (version, global); }
     }
 
+    // The host, exported as the session-id provider, answers one id for the program run: the same on every call.
+    [Fact]
+    public void SessionId_IsOneIdForTheRun()
+    {
+        DalroVio.Interfaces.IProvideSessionId session = NewHost();
+        Assert.NotEqual(Guid.Empty, session.SessionId);
+        Assert.Equal(session.SessionId, session.SessionId);
+    }
+
     [Fact]
     public void CustomCurves_OnlyKnownCurvesAreSelected_AndRemovingDeselects()
     {

@@ -73,4 +73,33 @@ DispatchProxy.Create<ILogService, Nothing>(), DalroVio.IO.FileTypeManager.Defaul
             (DalroVio.Versioning.VersionHandler.Version, DalroVio.Versioning.VersionHandler.GlobalVersion) = (version, global);
         }
     }
+
+    // The model plug-ins that 001 now deploys pass the finder's rules for the kind Host.OnStartup searches (marked
+    // assembly, plug-in information, one non-public constructor taking the host). Those whose assemblies hold WPF types
+    // (T series, preset management, speakers library) cannot be loaded here, so the two without WPF stand for them.
+    [Fact]
+    public void NewlyDeployedModelPlugins_AreFound()
+    {
+        var folder = Directory.CreateTempSubdirectory().FullName;
+        var tokens = Array.Empty<PluginToken>();
+        try
+        {
+            foreach (var name in new[] { "DalroVio.Audio.Models.Flexa.Nova", "DalroVio.Audio.Models.SourceEntity" })
+                File.Copy(Path.Combine(AppContext.BaseDirectory, name + ".dll"), Path.Combine(folder, name + ".dll"));
+            foreach (var file in Directory.GetFiles(WpfReferenceAssemblies(), "*.dll"))
+                if (!File.Exists(Path.Combine(AppContext.BaseDirectory, Path.GetFileName(file))))
+                    File.Copy(file, Path.Combine(folder, Path.GetFileName(file)), true);
+
+            tokens = PluginManager.FindPlugins<EntityModelPlugin>(folder, out _);
+
+            Assert.Equal(new[] { "DalroVio.Audio.Models.Flexa.Nova.NovaSeriesPlugin", "DalroVio.Audio.Models.SourceEntity.SourceEntityPlugin" },
+                tokens.Select(t => t.TypeFullName).OrderBy(n => n));
+        }
+        finally
+        {
+            foreach (var token in tokens.Where(t => t.IsActive)) // a host that another test left subscribed may have activated them
+                token.Deactivate();
+            Directory.Delete(folder, true);
+        }
+    }
 }

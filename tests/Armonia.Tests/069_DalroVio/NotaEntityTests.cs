@@ -6,6 +6,8 @@ using DalroVio.Audio.Models.Flexa;
 using DalroVio.Audio.Models.Flexa.Nota;
 using DalroVio.Audio.Models.Flexa.Nota.Models;
 using DalroVio.Utilities;
+using Project4221.Proto.NotaPreset;
+using ProtoBuf;
 using Xunit;
 
 namespace Armonia.Tests.NotaModels
@@ -45,6 +47,23 @@ namespace Armonia.Tests.NotaModels
             Assert.Equal(entity.Ways[0].RMSLimiter.Threshold.StateDetails.Default.ToString(), preset["speaker.0.WaysStauses.ways.0.voltagelimiter.threshold"]);
             Assert.Equal("\"\"", preset["speaker.0.brandname"]);
             Assert.Equal("7", preset["speaker.0.unknown"]);
+        }
+
+        // Job 069-nota: the entity's snapshot is the Nota protobuf preset, built from the components the Nota map
+        // addresses by their keys (a fresh entity's defaults fit the map's integer areas), and it reads back.
+        [Fact]
+        public void EntitySnapshotIsTheProtobufPresetAndReadsBack()
+        {
+            var entity = (NotaEntity)NotaSeriesPlugin.NotaSeriesModels.OfType<Nota142Model>().Single().CreateEntity(Guid.NewGuid());
+            entity.FindBlocks(x => x is DanteRoute).Cast<DanteRoute>().Single(x => x.GlobalIndex == 1).Channel.EditableState = 3;
+            using var stream = new MemoryStream();
+
+            Assert.True(entity.TryGenerateSnapshot(stream));
+
+            stream.Position = 0;
+            var preset = Serializer.Deserialize<NonVolatileParameters>(stream);
+            Assert.Equal(new uint[] { 0, 3, 0, 0 }, preset.danteRouting.channel);
+            Assert.Equal(1, preset.speakerLayout.speakerSettings[0].presetType);
         }
     }
 }

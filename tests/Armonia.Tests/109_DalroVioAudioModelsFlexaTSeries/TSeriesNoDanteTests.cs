@@ -22,6 +22,25 @@ namespace Armonia.Tests.ModelsFlexaTSeries
 
         public void Dispose() => ProviderField.SetValue(null, m_previousProvider);
 
+        private sealed class Host : DalroVio.Entities.Interfaces.IEntityModelPluginHost
+        {
+            public DalroVio.Diagnostics.Logging.ILogWriterManager LogManager { get; } = new DalroVio.Diagnostics.Logging.LogWriterManager();
+            public DalroVio.Entities.EntityModelManager ModelManager { get; } = new();
+            public string PluginsDirectory => AppContext.BaseDirectory;
+        }
+
+        // Job 109-t: the plug-in, created and activated as the host's finder does, registers the six T models on the host.
+        [Fact]
+        public void Plugin_RegistersTheSixModelsOnTheHost()
+        {
+            var host = new Host();
+            var plugin = Activator.CreateInstance(typeof(TSeriesPlugin), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { host }, null);
+            typeof(DalroVio.Plugins.Plugin).GetMethod("_Activate", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(plugin, null);
+
+            Assert.Equal(new[] { "T302", "T304", "T602", "T604", "T902", "T904" }, host.ModelManager.GetModels().Select(m => m.Name).OrderBy(n => n));
+            Assert.All(TSeriesPlugin.TSeriesModels, m => Assert.True(host.ModelManager.ContainsModel(m.UniqueId)));
+        }
+
         // Job 109-t: a T model without Dante is named from its suffix, belongs to the T family and creates the Flexa
         // rack amplifier with its own channel count (two ways on the T602).
         [Fact]

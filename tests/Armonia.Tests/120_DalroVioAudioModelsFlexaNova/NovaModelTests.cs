@@ -26,6 +26,26 @@ namespace Armonia.Tests.ModelsFlexaNova
 
         public void Dispose() => ProviderField.SetValue(null, m_previousProvider);
 
+        private sealed class Host : DalroVio.Entities.Interfaces.IEntityModelPluginHost
+        {
+            public DalroVio.Diagnostics.Logging.ILogWriterManager LogManager { get; } = new DalroVio.Diagnostics.Logging.LogWriterManager();
+            public EntityModelManager ModelManager { get; } = new();
+            public string PluginsDirectory => AppContext.BaseDirectory;
+        }
+
+        // Job 120-nova: the plug-in, created and activated as the host's finder does, registers the 13 Nova models
+        // (4XL and 8L, Dante and AES67) on the host, each under its own id.
+        [Fact]
+        public void Plugin_RegistersTheNovaModelsOnTheHost()
+        {
+            var host = new Host();
+            var plugin = Activator.CreateInstance(typeof(NovaSeriesPlugin), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { host }, null);
+            typeof(DalroVio.Plugins.Plugin).GetMethod("_Activate", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(plugin, null);
+
+            Assert.Equal(13, host.ModelManager.GetModels().Count());
+            Assert.All(NovaSeriesPlugin.NovaSeriesModels, m => Assert.True(host.ModelManager.ContainsModel(m.UniqueId)));
+        }
+
         // Job 120-nova: each series' model creates the Flexa rack amplifier with the series' layout (8L: 8 ways, 4XL: 4),
         // and its Dante and AES67 variants answer under their own ids.
         [Fact]

@@ -19,7 +19,13 @@ namespace DalroVio.Audio.Controls.ViewModels
         // The combinations 010's property editors name.
         MultipleSelectionMode = SingleZone | MultipleZone | SingleSubZone | MultipleSubZone | AllowMixing,
         Single = SingleSubZone,
-        SelectOnlyLeafs = SingleZone
+        SelectOnlyLeafs = SingleZone,
+
+        // The modes 110's touch panel and priority source panels name (values not given by the sources): zones
+        // only, several at once, each with a bit of its own.
+        ZonesOnlyMultiSelection_Default3ZonesSelected = SingleZone | MultipleZone | 64,
+        ZonesOnlyMultiSelection_NoZonesSelectedAtStart = SingleZone | MultipleZone | 128,
+        ZonesAndGpi = SingleZone | MultipleZone | 256
 
     }
 }

@@ -19,6 +19,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
+using AudioSystem = DalroVio.Audio.Windows.AudioSystem;
+using IAudioPluginHost = DalroVio.Audio.Windows.IAudioPluginHost;
+using RemoteLinkState = DalroVio.Entities.LinkState;
 
 namespace Armonia.Workspace.States.Design;
 
@@ -93,7 +96,7 @@ public sealed class DesignMatch : BaseWorkspaceState
             return;
         }
         Armonia.UI.Shell.IShell shell = CurrentWorkspace.Parent;
-        if (shell == null || !await shell.EnsureEmulation(environmentModified: true))
+        if (shell == null || !await shell.EnsureEmulation(true))
         {
             return;
         }
@@ -149,7 +152,7 @@ public sealed class DesignMatch : BaseWorkspaceState
         {
             return;
         }
-        DalroVio.Audio.Entities.IAudioPluginHost audioPluginHost = Caliburn.Micro.IoC.Get<DalroVio.Audio.Entities.IAudioPluginHost>();
+        DalroVio.Audio.Windows.IAudioPluginHost audioPluginHost = Caliburn.Micro.IoC.Get<DalroVio.Audio.Windows.IAudioPluginHost>();
         audioPluginHost.AudioSystem.IdentifyRemoteEntity(identifiableSelectedEntity.UniqueId, true);
         // Re-arms as a one-shot 3000 ms timer (period -1), so identification is re-sent every
         // three seconds while the first selected item stays a RemoteEntityWrapper; a tick with no
@@ -219,7 +222,7 @@ public sealed class DesignMatch : BaseWorkspaceState
         // No planned entity of one kind may still be offset by a found device; a standalone view
         // host counts as both kinds, active speakers and touch panels as speakers, and every other
         // model as an amplifier.
-        foreach (RemoteEntityWrapper remoteEntityWrapper in Caliburn.Micro.IoC.Get<DalroVio.Audio.Entities.IAudioPluginHost>().AudioSystem.RemoteEntities.ToList())
+        foreach (RemoteEntityWrapper remoteEntityWrapper in Caliburn.Micro.IoC.Get<DalroVio.Audio.Windows.IAudioPluginHost>().AudioSystem.RemoteEntities.ToList())
         {
             IEntityModel model = remoteEntityWrapper.Model;
             if (model is DalroVio.Audio.Entities.PhysicalEntities.IViewHostStandaloneModel)
@@ -274,7 +277,7 @@ public sealed class DesignMatch : BaseWorkspaceState
 
         base.OnActivate();
         UpdateCanUnmatch();
-        AudioSystem audioSystem = Caliburn.Micro.IoC.Get<DalroVio.Audio.Entities.IAudioPluginHost>().AudioSystem;
+        AudioSystem audioSystem = Caliburn.Micro.IoC.Get<DalroVio.Audio.Windows.IAudioPluginHost>().AudioSystem;
         // AudioSystem handlers are attached on activation and detached on deactivation so an
         // inactive mode never links or changes layout.
         audioSystem.RemoteEntitySentCallOperation += AudioSystem_RemoteEntitySentCallOperation;
@@ -284,7 +287,7 @@ public sealed class DesignMatch : BaseWorkspaceState
 
     protected override void OnDeactivate(bool close)
     {
-        AudioSystem audioSystem = Caliburn.Micro.IoC.Get<DalroVio.Audio.Entities.IAudioPluginHost>().AudioSystem;
+        AudioSystem audioSystem = Caliburn.Micro.IoC.Get<DalroVio.Audio.Windows.IAudioPluginHost>().AudioSystem;
         audioSystem.RemoteEntitySentCallOperation -= AudioSystem_RemoteEntitySentCallOperation;
         audioSystem.RemoteEntityWrapperAdded -= AudioSystem_RemoteEntityWrapperAdded;
         audioSystem.RemoteEntityWrapperRemoved -= AudioSystem_RemoteEntityWrapperRemoved;

@@ -7,6 +7,7 @@ using System.Windows.Input;
 using Armonia.Workspace.ViewModels;
 using Armonia.Workspace.ViewModels.RubberBand;
 using Armonia.Workspace.ViewModels.RubberBand.Tune;
+using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Equalizers;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Entities.Wrappers;

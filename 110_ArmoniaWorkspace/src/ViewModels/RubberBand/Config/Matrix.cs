@@ -19,11 +19,10 @@ using DalroVio.Audio.Common.Localization;
 using DalroVio.Extensions;
 using DalroVio.Globalization;
 using static Armonia.Workspace.States.Config.ConfigMatrix;
-using static DalroVio.Audio.Entities.Entities.MatrixApplicationStrategy.MatrixApplicationStrategyBase;
-using static DalroVio.Audio.Entities.Entities.MatrixWeightConversionStrategy.MatrixWeightConversionStrategyBase;
 using DalroVio.Audio.Entities.Wrappers;
 using DalroVio.Audio.Entities;
 using Armonia.Workspace.States;
+using JetBrains.Annotations;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Config
 {

@@ -191,7 +191,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config
                 m_allSpeakerRooms.Clear();
                 foreach (var room in CurrentWorkspace.SpeakerRooms.RoomsManager.GetAllRooms())
                 {
-                    if (room.GetItems().OfType(selectedEntity.GetType()).Any())
+                    if (room.GetItems().OfType(selectedEntity.GetType()).Cast<object>().Any())
                     {
                         m_allSpeakerRooms.Add(room);
                     }
@@ -220,7 +220,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config
         {
             for (int i = index - 1; i >= 0; i--)
             {
-                if(m_allSpeakerRooms[i].GetItems().OfType(type).Any())
+                if(m_allSpeakerRooms[i].GetItems().OfType(type).Cast<object>().Any())
                 {
                     return true;
                 }
@@ -232,7 +232,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config
         {
             for (int i = index + 1; i < m_allSpeakerRooms.Count; i++)
             {
-                if (m_allSpeakerRooms[i].GetItems().OfType(type).Any())
+                if (m_allSpeakerRooms[i].GetItems().OfType(type).Cast<object>().Any())
                 {
                     return true;
                 }
@@ -511,7 +511,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config
                 // Only controls hosted in designerBoxEntitiesRight are considered; entities of the
                 // room without a control there are skipped.
                 controls.AddRange(((System.Windows.Controls.ItemsControl)workspaceView.designerBoxEntitiesRight).Items.OfType<ContentControl>());
-                foreach (var entity in CurrentWorkspace.SpeakerRooms.SelectedRoom.GetItems().OfType(type).ToList())
+                foreach (var entity in CurrentWorkspace.SpeakerRooms.SelectedRoom.GetItems().OfType(type).Cast<object>().ToList())
                 {
                     var matchingControl = controls.FirstOrDefault(c => c.Content == entity);
                     if (matchingControl != null)

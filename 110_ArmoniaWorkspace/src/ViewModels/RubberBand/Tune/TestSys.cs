@@ -29,6 +29,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
+using IAudioPluginHost = DalroVio.Audio.Windows.IAudioPluginHost;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Tune
 {
@@ -457,7 +458,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Tune
         private MessageBoxResult showMessageBox(String title, String message)
         {
             // The default button is Yes.
-            return IoC.Get<IWindowManagerEx>().ShowMessageBox(null, message, title, MessageBoxButton.YesNo, MessageBoxImage.Warning, MessageBoxResult.Yes, null);
+            return IoC.Get<IWindowManagerEx>().ShowMessageBox(null, message, title, MessageBoxButton.YesNo, MessageBoxImage.Warning, MessageBoxResult.Yes, (object)null);
         }
 
         private void storeMutes(Boolean forceStore)

@@ -14,10 +14,10 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config.PresetSub
 
         public bool IsEnabled { get; }
 
-        public PresetApplicationWrapper(string name, bool isEnabled)
+        public PresetApplicationWrapper(string name, bool isAvailable)
         {
             Name = name;
-            IsEnabled = isEnabled;
+            IsEnabled = isAvailable;
         }
 
         public bool Equals(PresetApplicationWrapper other)

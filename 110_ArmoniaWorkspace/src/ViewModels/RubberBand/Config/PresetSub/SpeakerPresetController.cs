@@ -13,6 +13,9 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using IProvideSpeakerPresetLibrary = DalroVio.MVVM.Interfaces.IProvideStatusLibrary;
+using LogManager = DalroVio.Diagnostics.Logging.LogManager;
+using SpeakerV2Common = DalroVio.SpeakerPreset.SpeakerV2Common;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Config.PresetSub
 {
@@ -412,7 +415,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config.PresetSub
                         {
                             var speaker = m_selectedItems
                                 .OfType<ISpeaker>()
-                                .FirstOrDefault(s => s.Ways.Select(w => w.Member).Any(speakerableContainer.Speakerables.Contains));
+                                .FirstOrDefault(s => s.Ways.Select(w => w.Member).Any<ISpeakerable>(speakerableContainer.Speakerables.Contains));
 
                             // Containers whose speakerables belong to no selected speaker are
                             // skipped and get no old curves recorded.

@@ -9,7 +9,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls
     /// Tracks the first selected workspace item of type TEntity and exposes it as SelectedEntity
     /// for the design panels.
     /// </summary>
-    public abstract class BaseGpiRubberBand<TEntity> : BaseRubberBand where TEntity : IPhysicalEntity
+    public abstract class BaseGpiRubberBand<TEntity> : BaseRubberBand where TEntity : DalroVio.Entities.IEntity
     {
         private TEntity m_selectedEntity;
         public TEntity SelectedEntity

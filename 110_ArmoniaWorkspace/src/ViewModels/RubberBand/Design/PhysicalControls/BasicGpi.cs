@@ -1,6 +1,7 @@
 using DalroVio.Audio.Entities.PhysicalEntities;
 using Armonia.Workspace.States;
 using DalroVio.Globalization;
+using IPhysicalEntity = DalroVio.Audio.Common.Windows.PhysicalEntities.IPhysicalEntity;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls
 {

@@ -22,6 +22,7 @@ using DalroVio.Extensions;
 using DalroVio.MVVM.Windows;
 using DalroVio.MVVM.Windows.Interfaces;
 using DalroVio.Utils;
+using IEqualizer = DalroVio.Audio.Common.Equalizers.Interfaces.IEqualizer;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Tune.Controllers;
 

@@ -27,6 +27,7 @@ using DalroVio.Audio.Windows.Speakers;
 using Armonia.Workspace.States;
 using Armonia.Workspace.ViewModels.RubberBand.Common;
 using Caliburn.Micro;
+using IEqualizer = DalroVio.Audio.Common.Equalizers.Interfaces.IEqualizer;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Tune.EqSub;
 

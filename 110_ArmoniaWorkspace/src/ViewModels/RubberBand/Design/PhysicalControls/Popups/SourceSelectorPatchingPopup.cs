@@ -12,6 +12,7 @@ using Armonia.Workspace.ViewModels.Wrappers;
 using DalroVio.Collections.ObjectModel;
 using DalroVio.Collections.Threading;
 using DalroVio.MVVM.Windows.Collections;
+using ISourceSelectorPosition = DalroVio.Audio.Windows.PhysicalEntities.ISourceSelectorPosition;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls.Popups
 {

@@ -1,5 +1,5 @@
 using Armonia.Workspace.States;
-using DalroVio.Audio.Common.InstallSys.Commands;
+using DalroVio.Audio.Windows.InstallSys.Commands;
 using DalroVio.Audio.Entities.PhysicalEntities;
 using DalroVio.Audio.Entities.PhysicalEntities.Enums;
 using DalroVio.Collections.ObjectModel;
@@ -24,6 +24,8 @@ using System.Windows.Input;
 using DalroVio.Entities;
 using ITouchPanelEntity = DalroVio.Audio.Windows.PhysicalEntities.ITouchPanelEntity;
 using TouchPanelLogo = DalroVio.Audio.Common.PhysicalEntities.TouchPanelLogo;
+using File = System.IO.File;
+using Path = System.IO.Path;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls.Popups
 {
