@@ -13,11 +13,13 @@ using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Entities.PhysicalEntities;
 using DalroVio.Audio.Entities.SourceEntities;
 using DalroVio.Audio.Windows.RoutingLayout;
+using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Audio.Windows.Status;
 using DalroVio.Controls.Interfaces;
 using DalroVio.Entities;
 using DalroVio.Entities.ActiveSpeakers;
 using DalroVio.Entities.Interfaces;
+using DalroVio.Entities.Windows.Speakers;
 using DalroVio.MVVM.Interfaces;
 using DalroVio.MVVM.Windows;
 using DalroVio.MVVM.Windows.Interfaces;
@@ -465,6 +467,48 @@ namespace Armonia.UI.ViewModels.OfflineObjectsFinder
                     globable.IsGlobal = isGlobal;
                 return true;
             };
+        }
+
+        /// <summary>
+        /// Adds <paramref name="count"/> speakers of the system's speaker model of the preset's speaker type, each
+        /// loaded with its own copy of the preset and wired as asked (parallel mode and size, Hi-Z with its taps, the
+        /// multichannel source); <paramref name="speakers"/> holds those the system added, in order (empty when the
+        /// system has no model for the type or refused them all).
+        /// </summary>
+        public void AddSpeakerEntities(SpeakerConfiguration speakerPreset, SpeakerArrayGroup arrayGroup, int count, SpeakerParallelMode parallelMode, int parallelSize, bool isHiz, IEnumerable<TransformerPowerTap> availableTaps, TransformerPowerTap selectedTap, int multiChSource, out List<ISpeaker> speakers)
+        {
+            speakers = new List<ISpeaker>();
+            var model = Shell.AudioHost.AudioSystem.ModelManager.GetModels()
+                .OfType<ISpeakerModel>()
+                .FirstOrDefault(x => x.SpeakerModelType == speakerPreset.SpeakerType);
+            if (model == null)
+            {
+                LogManager.WriteError($"The system holds no speaker model of type {speakerPreset.SpeakerType}");
+                return;
+            }
+
+            for (int i = 0; i < count; i++)
+            {
+                var added = Shell.AddEntity(model, null, out IEntity entity, e =>
+                {
+                    if (!(e is ISpeaker speaker))
+                        return false;
+
+                    speaker.SpeakerPreset = speakerPreset.Clone();
+                    speaker.ParallelMode = parallelMode;
+                    speaker.ParallelSize = parallelSize;
+                    speaker.IsHizActive = isHiz;
+                    if (isHiz)
+                        speaker.TransformerSettings.SetAvailableTaps(availableTaps.Cast<BaseTransformerPowerTap>().ToList(), selectedTap);
+                    speaker.MultiChSource = multiChSource;
+                    if (arrayGroup != SpeakerArrayGroup.None)
+                        speaker.ArrayGroupPosition = i;
+                    return true;
+                });
+
+                if (added && entity is ISpeaker addedSpeaker)
+                    speakers.Add(addedSpeaker);
+            }
         }
 
         public void AddConnection(string sourceAnchorId, string targetAnchorId)

@@ -1,6 +1,28 @@
 namespace Armonia.UI.ViewModels.OfflineObjectsFinder;
 
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows;
+using Armonia.UI.ViewModels.Localization;
+using Caliburn.Micro;
+using DalroVio.Audio.Common.Localization;
+using DalroVio.Audio.Entities.SpeakerMates;
+using DalroVio.Audio.Windows.RoutingLayout;
+using DalroVio.Audio.Windows.Extensions;
+using DalroVio.Audio.Windows.Speakers;
+using DalroVio.BaseImplementations;
+using DalroVio.Entities;
+using DalroVio.Entities.Extensions;
+using DalroVio.Entities.Windows.Speakers;
 using DalroVio.Extensions;
+using DalroVio.Globalization.Extensions;
+using DalroVio.MVVM.Windows;
+using DalroVio.MVVM.Windows.Extensions;
+using DalroVio.MVVM.Windows.Interfaces;
+using LogManager = DalroVio.Diagnostics.Logging.LogManager;
 
 /// <summary>
 /// Modal that asks to confirm a line made of one or more SpeakerMates and to chose a suitable SpeakerPreset to represent it.
@@ -286,7 +308,7 @@ public class SpeakerMateAddModal : BaseScreen
     public bool CanProceed
     {
         get => m_canProceed;
-        private set => SetPropertyValueWithPropertyEvents(value, ref m_canProceed);
+        private set => this.SetPropertyValueWithPropertyEvents(value, ref m_canProceed);
     }
 
     public OfflineObjectsFinder Finder { get; }
@@ -294,7 +316,7 @@ public class SpeakerMateAddModal : BaseScreen
     public bool IsAdding
     {
         get => m_isAdding;
-        private set => SetPropertyValueWithPropertyEvents(value, ref m_isAdding);
+        private set => this.SetPropertyValueWithPropertyEvents(value, ref m_isAdding);
     }
 
     public List<SpeakerMatePresetChooser> Lines { get; }
@@ -425,7 +447,7 @@ public class SpeakerMateAddModal : BaseScreen
                         .Select(x => x.Mate)
                         .ToList();
                     var speakerable = line.Line.Speakerable;
-                    var cc = speakerable.RootElement();
+                    var cc = (IEntity)speakerable.RootElement();
 
                     // One speaker entity is requested per mate. The tap flag is true only when a
                     // mode is chosen; otherwise the null mode is passed with the flag false.

@@ -19,6 +19,7 @@ namespace Armonia.UI.ViewModels.OfflineObjectsFinder
     using DalroVio.Collections.ObjectModel;
     using DalroVio.Collections.Threading;
     using DalroVio.Entities;
+    using DalroVio.Entities.Components.Generic;
     using DalroVio.Extensions;
     using DalroVio.MVVM.Windows;
     using DalroVio.MVVM.Windows.Collections;
@@ -172,7 +173,7 @@ namespace Armonia.UI.ViewModels.OfflineObjectsFinder
         {
             // Only RemoteState affects AnyInStandby, so other property changes on the status are
             // ignored.
-            if (e.PropertyName == nameof(StandbyStatus.RemoteState))
+            if (e.PropertyName == nameof(IRemoteComponent<bool>.RemoteState))
                 this.updateAnyInStandbyAsync();
         }
 
@@ -307,7 +308,7 @@ namespace Armonia.UI.ViewModels.OfflineObjectsFinder
             }
 
             m_audioSystem.EntityRemoved -= this.audioSystem_EntityRemoved;
-            Lines.DisposeIfPossible();
+            Lines.TryDisposeIfPossible();
             // The dictionary is disposed before its values are walked and cleared below, so those
             // calls run on a disposed collection.
             m_speakerMateLines.Dispose();

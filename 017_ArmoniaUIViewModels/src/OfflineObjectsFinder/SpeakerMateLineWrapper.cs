@@ -179,7 +179,7 @@ namespace Armonia.UI.ViewModels.OfflineObjectsFinder
 			SpeakerableEntity.PropertyChanged -= speakerableEntity_PropertyChanged;
 			Speakerable.PropertyChanged -= speakerable_PropertyChanged;
 			Mates.CollectionChanged -= mates_CollectionChanged;
-			Mates.DisposeIfPossible();
+			Mates.TryDisposeIfPossible();
 			Mates.DisposeAll();
 			base.DisposeManagedResources();
 		}

@@ -70,6 +70,11 @@ namespace DalroVio.Audio.Windows.RoutingLayout
 
     public string PresetType { get; set; }
 
+    /// <summary>
+    /// The id of the preset, as a SpeakerMate fitted to a speaker of this preset reports it.
+    /// </summary>
+    public string SpeakerPresetId { get; set; }
+
     public string FamilyName
     {
       get { return m_familyName; }
@@ -381,6 +386,7 @@ namespace DalroVio.Audio.Windows.RoutingLayout
       status.Registry.Add("ModelName", ModelName);
       status.Registry.Add("BrandName", BrandName);
       status.Registry.Add("PresetType", PresetType);
+      status.Registry.Add("SpeakerPresetId", SpeakerPresetId);
       status.Registry.Add("FamilyName", FamilyName);
       status.Registry.Add("ApplicationName", ApplicationName);
       status.Registry.Add("SpeakerType", (int)SpeakerType);
@@ -420,6 +426,7 @@ namespace DalroVio.Audio.Windows.RoutingLayout
       status.RestoreProperty<string>("ModelName", v => ModelName = v);
       status.RestoreProperty<string>("BrandName", v => BrandName = v);
       status.RestoreProperty<string>("PresetType", v => PresetType = v);
+      status.RestoreProperty<string>("SpeakerPresetId", v => SpeakerPresetId = v);
       status.RestoreProperty<string>("FamilyName", v => FamilyName = v);
       status.RestoreProperty<string>("ApplicationName", v => ApplicationName = v);
       status.RestoreProperty<int>("SpeakerType", v => SpeakerType = (SpeakerModelType)v);

@@ -9,6 +9,7 @@ namespace DalroVio.Entities.Windows.Speakers
         /// </summary>
         None,
         Vertical,
-        Horizontal
+        Horizontal,
+        MasterBridgeA
     }
 }

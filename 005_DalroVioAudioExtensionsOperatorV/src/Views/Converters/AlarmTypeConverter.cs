@@ -18,9 +18,9 @@ namespace DalroVio.Audio.Extensions.OperatorView.Views.Converters
                 case AlarmType.NoAlarm:
                     // The two basic states use shared resource brushes; the other states build a
                     // new brush each call.
-                    return Resources.BRUSH_LedGreenLight;
+                    return DalroVio.Audio.Common.Windows.Resources.Resources.BRUSH_LedGreenLight;
                 case AlarmType.DisconnectOrAlarm:
-                    return Resources.BRUSH_LedRedLight;
+                    return DalroVio.Audio.Common.Windows.Resources.Resources.BRUSH_LedRedLight;
                 case AlarmType.Temperature:
                     return (SolidColorBrush)new BrushConverter().ConvertFrom("#E6DD29");
                 case AlarmType.RemoteOff:
