@@ -681,6 +681,8 @@ namespace Armonia.Framework
 			batch.AddExportedValue<IOemLicenceHost>(m_Host);
 			batch.AddExportedValue<IHostAutoUpdater>(m_Host);
 			batch.AddExportedValue<DalroVio.Interfaces.IProvideSessionId>(m_Host);
+			batch.AddExportedValue<DalroVio.Audio.Entities.Interfaces.IProvideSpeakerMateSettings>(m_Host);
+
 
 			if (m_autoTester != null)
 				batch.AddExportedValue<IAutoTestLogger>(AutoTestLogger.GetInstance());

@@ -42,7 +42,9 @@ namespace Armonia.Model
 	public sealed class Host : IHostApplication, IAudioPluginHost, DalroVio.Entities.Interfaces.IEntityModelPluginHost,
 		IProvideSmaartCommunicationManager, IProvideCustomCurves, IProvidePresetsDirectory, IExceptionHandler, IHostAutoUpdater,
 		Armonia.Common.Services.IHostApplication, Armonia.Common.Services.IAccessManagerHost, INetworkSettingsHost, IOemLicenceHost,
-		IProtocolHandlerPluginHost, ISupportDataMining, ITrackedEventHandler, IProvideSessionId
+		IProtocolHandlerPluginHost, ISupportDataMining, ITrackedEventHandler, IProvideSessionId,
+		DalroVio.Audio.Entities.Interfaces.IProvideSpeakerMateSettings
+
 	{
 		private const string LOWERCASE_WARNING_TAG = "warning:";
 		private const string LOWERCASE_ERROR_TAG = "error:";
@@ -103,6 +105,30 @@ namespace Armonia.Model
 		/// The id of this program run, sent to the cloud services (installation commands, updates, event notifications).
 		/// </summary>
 		public Guid SessionId { get; } = Guid.NewGuid();
+
+		/// <summary>
+		/// Raised when a speaker-mate voltage below is changed.
+		/// </summary>
+		public event EventHandler SpeakerMateSettingsChanged;
+
+		/// <summary>
+		/// The carrier voltage (peak) the speaker mates measure with, kept in the user settings.
+		/// </summary>
+		public double SpeakerMateCarrierVoltage
+		{
+			get { return Settings.Default.SpeakerMateCarrierVoltage; }
+			set { Settings.Default.SpeakerMateCarrierVoltage = value; SpeakerMateSettingsChanged?.Invoke(this, EventArgs.Empty); }
+		}
+
+		/// <summary>
+		/// The lowest voltage (peak) a speaker mate's measure counts, kept in the user settings.
+		/// </summary>
+		public double SpeakerMateMinMeasuredVoltage
+		{
+			get { return Settings.Default.SpeakerMateMinMeasuredVoltage; }
+			set { Settings.Default.SpeakerMateMinMeasuredVoltage = value; SpeakerMateSettingsChanged?.Invoke(this, EventArgs.Empty); }
+		}
+
 
 		public string Name { get { return Info.Name; } }
 

@@ -16,7 +16,24 @@ namespace Armonia.Properties
         }
 
         [UserScopedSetting]
+        [DefaultSettingValue("0")]
+        public double SpeakerMateCarrierVoltage
+        {
+            get { return (double)this["SpeakerMateCarrierVoltage"]; }
+            set { this["SpeakerMateCarrierVoltage"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("0")]
+        public double SpeakerMateMinMeasuredVoltage
+        {
+            get { return (double)this["SpeakerMateMinMeasuredVoltage"]; }
+            set { this["SpeakerMateMinMeasuredVoltage"] = value; }
+        }
+
+        [UserScopedSetting]
         public string Culture
+
         {
             get { return (string)this["Culture"]; }
             set { this["Culture"] = value; }
