@@ -1,28 +1,18 @@
-using DalroVio.MVVM.Attributes;
 using DalroVio.MVVM.Interfaces;
 using DalroVio.MVVM.Windows.Interfaces;
 using Caliburn.Micro;
-using Armonia.UI.TouchPanelMenu.ViewEntityModel;
 using Armonia.UI.OfflineObjFinder;
 using DalroVio.Entities;
-using DalroVio.Controls.Connections.Interfaces;
-using DalroVio.Controls.ExtensionMethods;
 using Armonia.UI.Shell;
 using Armonia.UI.Workspace;
-using Armonia.UI.Generics;
 using DalroVio.AutoUpdate;
-using DalroVio.AutoUpdate.Management;
 using P = DalroVio;
 using PM = DalroVio.MVVM;
 using PCL = DalroVio.Controls;
 using PLN = DalroVio.ComponentModel;
 using DalroVio.Graphics;
 using System.Windows;
-using Armonia.UI.SpeakerProperties;
-using Armonia.UI.Lib;
-using DalroVio.MVVM.Windows.GestureHandling;
 using DalroVio.Entities.Interfaces;
-using Armonia.UI.EntityModelPreview;
 using DalroVio.Audio.Entities;
 using Armonia.UI.SavingProjBox;
 

@@ -1459,6 +1459,7 @@ namespace DalroVio.Audio.Windows
             wrapEntry.Wrapper.FirmwareVersionString = entity.FirmwareVersionString;
             wrapEntry.Wrapper.DiscoveryString = entity.DiscoveryString;
             wrapEntry.Wrapper.InstSysServerPort = entity.InstSysServerPort;
+            wrapEntry.Wrapper.UniversoProjectId = entity.UniversoProjectId;
 
             // Unsupported firmware ends an existing link, but the wrapper stays listed.
             if (entity.IsFirmwareSupported)
@@ -1580,6 +1581,7 @@ namespace DalroVio.Audio.Windows
                         m_WrapRegister.Add(entity.UniqueId, new WrapEntry(entity, wrapEntity));
 
                         wrapEntity.InstSysServerPort = entity.InstSysServerPort;
+                        wrapEntity.UniversoProjectId = entity.UniversoProjectId;
                         wrapEntity.DiscoveryString = entity.DiscoveryString;
 
                         m_RemoteEntities.Add(wrapEntity);
@@ -1644,6 +1646,7 @@ namespace DalroVio.Audio.Windows
                     // Discovery data and connection state follow the latest role seen.
                     wrapEntry.Wrapper.DiscoveryString = entity.DiscoveryString;
                     wrapEntry.Wrapper.InstSysServerPort = entity.InstSysServerPort;
+                    wrapEntry.Wrapper.UniversoProjectId = entity.UniversoProjectId;
 
                     if (entity.IsConnected)
                     {

@@ -32,6 +32,9 @@ namespace DalroVio.Entities
         // The name 050's Verso entity gives to 'no alarm'.
         Ok = None,
         // The name 105's system list gives to the default value: no severity known yet.
-        Unknown = Blank
+        Unknown = Blank,
+        // The names 110's source-channel entity gives to the two raised levels of a three-level alarm.
+        Minor = Warning,
+        Major = Alarm
     }
 }

@@ -47,7 +47,10 @@ namespace DalroVio.Audio.Common
             // 006's IPAL limiter view model: the names it gives to AttackTime and Threshold.
             ATTACK_TIME = AttackTime,
             THRESHOLD = Threshold,
-            CoilImpedance = HoldTime + 1
+            CoilImpedance = HoldTime + 1,
+
+            // 110's source-channel entity's name for the release time (beside Attack and Hold).
+            Release = ReleaseTime
         }
 
 		#endregion

@@ -25,7 +25,10 @@ namespace DalroVio.Audio.Common
 			V,
 			GainDb,
 			InputAttenuation,
-			MinVal
+			MinVal,
+
+			// 110's source-channel entity's name for the input gain.
+			Gain = GainDb
         }
 		#endregion
 

@@ -164,6 +164,8 @@ namespace DalroVio.Audio.Common
 			MAX_MONO_OUTPUT_VOLTAGE,
 			MAX_BRIDGE_OUTPUT_CURRENT,
 			MAX_MONO_OUTPUT_CURRENT,
+			// 110's source-channel entity (no value given by the sources).
+			MasterGain,
     }
 
         #endregion

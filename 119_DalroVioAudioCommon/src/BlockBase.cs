@@ -279,7 +279,10 @@ namespace DalroVio.Audio.Common
 
         public virtual IStateDetails<T> GetStateDetails<T>(Enum objectId)
         {
-            return GetStateDetailsInternal<T>(objectId) ?? (m_Parent as BlockBase)?.GetStateDetails<T>(objectId);
+            // A block directly under a non-block container that gives details by id (an entity) asks it.
+            return GetStateDetailsInternal<T>(objectId) ?? (m_Parent is BlockBase parentBlock
+                ? parentBlock.GetStateDetails<T>(objectId)
+                : (m_Parent as DalroVio.Audio.Common.Interfaces.IProvideEnumStateDetails)?.GetStateDetails<T>(objectId));
         }
 
         /// <summary>

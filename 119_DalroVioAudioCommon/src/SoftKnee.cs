@@ -10,7 +10,8 @@ namespace DalroVio.Audio.Common
 {
 	public class SoftKnee : BlockBase
 	{
-		public enum StateDetailsEnum { Threshold, Enable }
+		// ActiveState: 110's source-channel entity's name for Enable; Width: its knee width (no value given by the sources).
+		public enum StateDetailsEnum { Threshold, Enable, ActiveState = Enable, Width }
 		
 		/// <summary>
 		/// Settable properties, but the command lambdas read this.Threshold on every send, so

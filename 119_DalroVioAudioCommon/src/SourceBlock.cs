@@ -40,7 +40,11 @@ namespace DalroVio.Audio.Common
             CustomThresholdSignalDetect,
             PilotToneDetection,
             PilotToneDetectedActual,
-            AlarmThreshold
+            AlarmThreshold,
+
+            // 110's source-channel entity (no values given by the sources).
+            ReferenceVoltage,
+            Volume
         }
 
 

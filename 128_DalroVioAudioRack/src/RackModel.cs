@@ -7,7 +7,7 @@ using DalroVio.MVVM;
 
 namespace DalroVio.Audio.Rack
 {
-    public abstract class RackModel : IEntityModel, IProvideUniqueId
+    public abstract class RackModel : IEntityModel, IProvideUniqueId, DalroVio.Entities.Interfaces.IRackModel
     {
         public abstract IEntity CreateEntity(Guid? id);
 

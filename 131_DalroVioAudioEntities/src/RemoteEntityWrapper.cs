@@ -32,6 +32,7 @@ namespace DalroVio.Audio.Entities
         private bool m_isFirmwareSupported;
         private string m_discoveryString;
         private uint m_instSysServerPort;
+        private Guid m_universoProjectId;
         private bool m_identificationRunning;
         private bool m_isValidForTheCurrentSystem = true;
 
@@ -200,6 +201,15 @@ namespace DalroVio.Audio.Entities
         {
             get => m_instSysServerPort;
             set => SetPropertyValueWithPropertyEvents(value, ref m_instSysServerPort);
+        }
+
+        /// <summary>
+        /// Gets or sets the Universo site (cloud project) the device reports it is monitored in; Guid.Empty when none
+        /// </summary>
+        public Guid UniversoProjectId
+        {
+            get => m_universoProjectId;
+            set => SetPropertyValueWithPropertyEvents(value, ref m_universoProjectId);
         }
 
         /// <summary>

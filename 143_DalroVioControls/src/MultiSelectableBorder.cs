@@ -31,6 +31,12 @@ namespace DalroVio.Controls
         public static readonly DependencyProperty SelectedBackgroundProperty = DependencyProperty.Register(
             "SelectedBackground", typeof(Brush), typeof(MultiSelectableBorder), new FrameworkPropertyMetadata(SystemColors.HighlightBrush));
 
+        public static readonly DependencyProperty SelectOnLeftClickProperty = DependencyProperty.Register(
+            "SelectOnLeftClick", typeof(bool), typeof(MultiSelectableBorder), new FrameworkPropertyMetadata(true));
+
+        public static readonly DependencyProperty SelectionModeProperty = DependencyProperty.Register(
+            "SelectionMode", typeof(Interfaces.SelectionMode), typeof(MultiSelectableBorder), new FrameworkPropertyMetadata(Interfaces.SelectionMode.Multiple));
+
         static MultiSelectableBorder()
         {
             DefaultStyleKeyProperty.OverrideMetadata(typeof(MultiSelectableBorder), new FrameworkPropertyMetadata(typeof(MultiSelectableBorder)));
@@ -68,6 +74,29 @@ namespace DalroVio.Controls
             get { return (Brush)GetValue(SelectedBackgroundProperty); }
             set { SetValue(SelectedBackgroundProperty, value); }
         }
+
+        /// <summary>
+        /// Whether a left click on the border selects or unselects its items (true by default).
+        /// </summary>
+        public bool SelectOnLeftClick
+        {
+            get { return (bool)GetValue(SelectOnLeftClickProperty); }
+            set { SetValue(SelectOnLeftClickProperty, value); }
+        }
+
+        /// <summary>
+        /// <see cref="Interfaces.SelectionMode.None"/> keeps the border out of the selection.
+        /// </summary>
+        public Interfaces.SelectionMode SelectionMode
+        {
+            get { return (Interfaces.SelectionMode)GetValue(SelectionModeProperty); }
+            set { SetValue(SelectionModeProperty, value); }
+        }
+
+        /// <summary>
+        /// True while a rubber band (drag selection) selects or unselects the border, rather than a click.
+        /// </summary>
+        public bool IsDragSelecting { get; set; }
 
         /// <summary>
         /// The window the border is shown in; null while it is not in one.
@@ -217,7 +246,7 @@ namespace DalroVio.Controls
         {
             base.OnMouseLeftButtonUp(e);
 
-            if (!e.Handled && IsEnabled)
+            if (!e.Handled && IsEnabled && SelectOnLeftClick && SelectionMode != Interfaces.SelectionMode.None)
             {
                 e.Handled = TrySetIsSelected(!IsSelected);
             }

@@ -682,6 +682,8 @@ namespace Armonia.Framework
 			batch.AddExportedValue<IHostAutoUpdater>(m_Host);
 			batch.AddExportedValue<DalroVio.Interfaces.IProvideSessionId>(m_Host);
 			batch.AddExportedValue<DalroVio.Audio.Entities.Interfaces.IProvideSpeakerMateSettings>(m_Host);
+			// What happens to a device's values that differ from the project's (the system-mode manager and the operator view set it)
+			batch.AddExportedValue<DalroVio.MVVM.Interfaces.IDesynchHandler>(new Armonia.Model.DesynchHandler());
 
 
 			if (m_autoTester != null)

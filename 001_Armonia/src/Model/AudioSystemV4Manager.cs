@@ -12,6 +12,7 @@ using Armonia.UI.Views;
 using Caliburn.Micro;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Entities.Status;
+using DalroVio.Audio.Entities.Status.Proto;
 using DalroVio.Audio.Projects.Status.AudioSystem;
 using DalroVio.Audio.Projects.Status;
 using DalroVio.Audio.Windows;

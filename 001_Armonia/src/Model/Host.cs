@@ -363,7 +363,8 @@ namespace Armonia.Model
 		/// <summary>
 		/// The project files the audio-system management service opens and saves by file type group: the first
 		/// format (.paw, the "System" group: the system's status and the layout, zipped) and the newer ones it opens
-		/// and saves as the "SystemX" group (.pawx, the project folder; .paw3, that folder wrapped); beside them the status
+		/// and saves as the "SystemX" group (.pawx, the project folder; .paw3, that folder wrapped; .paw4, the status trees as
+		/// protobuf files, archived and wrapped); beside them the status
 		/// trees it imports and exports: an entity's preset ("Entity": .pam, .pam2), a rack with its layout ("Rack"), the
 		/// entities the user adds from files ("Entity List": presets and racks) and the harmonics presets ("Harmonics": .hrm).
 		/// The file type manager hands no device family, so the trees are not checked against one
@@ -373,6 +374,7 @@ namespace Armonia.Model
 			m_FileTypeManager.Register("System", new FileTypeHandler(".paw", "Audio System file", ImportProjectV1, ExportProjectV1, typeof(AudioSystemStatus)), true);
 			m_FileTypeManager.Register("SystemX", new FileTypeHandler(".pawx", "Audio System file", ImportProjectX, ExportProjectV2, typeof(AudioSystemStatus), typeof(AudioSystem)), true);
 			m_FileTypeManager.Register("SystemX", new FileTypeHandler(".paw3", "Audio System file", ImportProjectX, ExportProjectV3, typeof(AudioSystemStatus), typeof(AudioSystem)), true);
+			m_FileTypeManager.Register("SystemX", new FileTypeHandler(".paw4", "Audio System file", ImportProjectV4, ExportProjectV4, typeof(AudioSystemStatus), typeof(AudioSystem)), true);
 			m_FileTypeManager.Register("Entity", new FileTypeHandler(".pam", "Preset file", (string p, Type t, out object d) => FileTypeManagerCallbacks.ImportEntityStatusTree(p, t, null, out d), FileTypeManagerCallbacks.ExportEntityStatusTree, typeof(AudioSystemStatusEntity)), true);
 			m_FileTypeManager.Register("Entity", new FileTypeHandler(".pam2", "Preset file", (string p, Type t, out object d) => FileTypeManagerCallbacks.ImportEntityStatusTree(p, t, null, out d), FileTypeManagerCallbacks.ExportEntityStatusTree, typeof(AudioSystemStatusEntity)), true);
 			m_FileTypeManager.Register("Rack", new FileTypeHandler(".rack", "Rack file", (string p, Type t, out object d) => FileTypeManagerCallbacks.ImportRackStatus(p, t, null, out d), FileTypeManagerCallbacks.ExportRackStatusTree, typeof(AudioSystemStatusEntity)), true);
@@ -396,6 +398,21 @@ namespace Armonia.Model
 		private static bool ExportProjectV3(string path, object data)
 		{
 			return AudioSystemV3Manager.ExportAudioSystem(path, new AudioSystemV2Manager.ExportAudioSystemParams(data as AudioSystem, false), false);
+		}
+
+		/// <summary>
+		/// The .paw4 file: its status trees are loaded into the open system
+		/// </summary>
+		private static bool ImportProjectV4(string path, Type dataType, out object data)
+		{
+			var l_Success = AudioSystemV4Manager.ImportAudioSystem(path, out var l_Status, false);
+			data = l_Status;
+			return l_Success;
+		}
+
+		private static bool ExportProjectV4(string path, object data)
+		{
+			return AudioSystemV4Manager.ExportAudioSystem(path, new AudioSystemV2Manager.ExportAudioSystemParams(data as AudioSystem, false), false);
 		}
 
 		private static bool ExportProjectV1(string path, object data)

@@ -17,6 +17,9 @@ using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Audio.Entities.InstallSys.Enums;
 using DalroVio.Audio.Entities.InstallSys.Interfaces;
 using DalroVio.Audio.Windows.Interfaces;
+using DalroVio.Audio.Windows;
+using DalroVio.Audio.Windows.PhysicalEntities;
+using DalroVio.Audio.Projects.Interfaces;
 using DalroVio.Entities;
 using DalroVio.Events;
 using DalroVio.Extensions;
@@ -40,6 +43,8 @@ using System.Net;
 using System.Threading.Tasks;
 using System.Windows;
 using LogManager = DalroVio.Diagnostics.Logging.LogManager;
+using IProvideSystemMode = DalroVio.Audio.Entities.Interfaces.IProvideSystemMode;
+using IProvideProjectMode = DalroVio.Audio.Entities.Interfaces.IProvideProjectMode;
 
 public class SystemModeManager : PropertyChangedBase, IProvideSystemMode, IProvideProjectMode
     {
@@ -479,7 +484,7 @@ public class SystemModeManager : PropertyChangedBase, IProvideSystemMode, IProvi
 
                         if (danteEnabled.Count > 0)
                         {
-                            IoC.Get<IWindowManagerEx>().ShowMessageBox(null, string.Format(LocalizationManager.GetResource<string>(TextKeysArmonia.ForcedChangeDanteMsgFormat), string.Join("\n", danteEnabled.Select(x => x.Name))),
+                            IoC.Get<IWindowManagerEx>().ShowMessageBox(null, string.Format(LocalizationManager.GetResource<string>(TextKeysArmonia.ForcedChangeDanteMsgFormat), string.Join("\n", danteEnabled.Select(x => ((IEntity)x).Name))),
                                 LocalizationManager.GetResource<string>(DalroVio.Audio.Common.Localization.AudioCommonTextKeys.Warning), MessageBoxButton.OK, MessageBoxImage.Warning);
                         }
 

@@ -131,6 +131,12 @@ namespace Armonia.UI.Shell
         /// </summary>
         void ShowHelp();
 
+        /// <summary>
+        /// Prints the details of the current system (its entities and their settings)
+        /// </summary>
+        /// <param name="preview">Whether the report is asked for from its preview (the system details print preview pane asks with false); the report is printed through the program's print service, which shows the print dialog first in either case</param>
+        void Print(bool preview);
+
         #region System
 
         #region Docking

@@ -19,6 +19,7 @@ using DalroVio.Audio.Windows;
 using DalroVio.Audio.Windows.Interfaces;
 using DalroVio.ComponentModel;
 using DalroVio.Events;
+using DalroVio.MVVM;
 using DalroVio.MVVM.Enums;
 using DalroVio.MVVM.Interfaces;
 using DalroVio.MVVM.Windows;
@@ -395,6 +396,14 @@ namespace Armonia.UI.ViewModels.Shell
 		public void ShowViewsHosts()
 		{
 			IoC.Get<IWindowManagerEx>().ShowDialog(IoC.GetInstance(typeof(object), VIEWS_HOSTS_WINDOW_CONTRACT));
+		}
+
+		/// <summary>
+		/// Prints the current system's details through the print service the program exports for the audio system
+		/// </summary>
+		public void Print(bool preview)
+		{
+			IoC.Get<IPrintService<AudioSystem>>().Print(AudioHost.AudioSystem);
 		}
 
 		#endregion

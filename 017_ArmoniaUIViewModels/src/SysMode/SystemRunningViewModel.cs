@@ -23,6 +23,8 @@ using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.Audio.Entities.Enums;
+using DalroVio.Audio.Windows;
+using LogManager = DalroVio.Diagnostics.Logging.LogManager;
 
 namespace Armonia.UI.ViewModels.SysMode
 {

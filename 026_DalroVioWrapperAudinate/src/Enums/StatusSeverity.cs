@@ -13,6 +13,9 @@ namespace DalroVio.Wrapper.Audinate.Enums
         /// Name the callers give to <see cref="Ok"/> (a status with no severity attribute); declared
         /// last so <see cref="Ok"/> keeps its name in text.
         /// </summary>
-        Normal = Ok
+        Normal = Ok,
+
+        // The name 110's input Dante wrapper (InputDanteSourceWrapper) gives to Ok: no tapping error.
+        NoError = Ok
     }
 }

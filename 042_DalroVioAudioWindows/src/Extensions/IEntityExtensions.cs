@@ -109,6 +109,42 @@ namespace DalroVio.Audio.Windows.Extensions
 		}
 
         /// <summary>
+        /// True when the entry comes from another device family (entries without a model id) or
+        /// another compatibility id than the target and can be converted to it; the two ids are
+        /// the ones IComponentContainerStatusConverter.Convert takes.
+        /// </summary>
+        public static bool ShouldConvert(this IEntity container, AudioSystemStatusEntity entry, out string fromMnemonic, out string toMnemonic)
+        {
+            var modelManager = IoC.Get<IAudioPluginHost>().AudioSystem.ModelManager;
+            var targetModel = container.Model;
+            fromMnemonic = null;
+            toMnemonic = null;
+
+            if (!modelManager.TryGetModel(entry.ModelId, out IEntityModel entityModel))
+            {
+                if (!entry.Status.Registry.ContainsKey("DeviceFamilyId"))
+                {
+                    return false;
+                }
+
+                fromMnemonic = ((int)entry.Status.Registry["DeviceFamilyId"]).ToString();
+                toMnemonic = targetModel.DeviceFamily.ID.ToString();
+            }
+            else
+            {
+                if (targetModel == entityModel)
+                {
+                    return false;
+                }
+
+                fromMnemonic = entityModel.CompatibilityId;
+                toMnemonic = targetModel.CompatibilityId;
+            }
+
+            return fromMnemonic != toMnemonic && IoC.Get<IComponentContainerStatusConverter>().SupportConversion(fromMnemonic, toMnemonic);
+        }
+
+        /// <summary>
         /// Entities implementing INeedDetachTask take the path that strips block-level name and
         /// serial number before applying the tree.
         /// </summary>

@@ -24,6 +24,14 @@ namespace DalroVio.Audio.Windows.Extensions
                 .Distinct();
         }
 
+        /// <summary>
+        /// True when <paramref name="index"/> is a position of the collection (0 to Count - 1).
+        /// </summary>
+        public static bool ContainsIndex<T>(this ICollection<T> source, int index)
+        {
+            return index >= 0 && index < source.Count;
+        }
+
         public static IEnumerable<ISpeaker> SelectSpeakers(this IEnumerable source)
         {
             return source.OfType<object>().SelectSpeakers();

@@ -19,7 +19,7 @@ namespace DalroVio.Audio.Windows.InstallSys
     /// The installation system of the open project: whether it is deployed to (or being deployed
     /// to) its server, and the scenes it holds, kept in list order by their Index (0, 1, 2...).
     /// </summary>
-    public class InstallationSystemManager : PropertyChangedBase
+    public partial class InstallationSystemManager : PropertyChangedBase
     {
         private static readonly Lazy<InstallationSystemManager> s_instance = new Lazy<InstallationSystemManager>(() => new InstallationSystemManager());
 

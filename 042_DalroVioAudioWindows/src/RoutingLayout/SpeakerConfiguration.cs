@@ -133,6 +133,30 @@ namespace DalroVio.Audio.Windows.RoutingLayout
     public AudioSystemStatusEntity Status { get; set; }
     public List<SpeakerSnapInfo> SnapInfos { get; set; }
     public Dictionary<string, string> SpeakerPreset { get; set; }
+
+    /// <summary>
+    /// The pre-output crossover whose frequency a dynamic cut-off moves (the low-pass that ends the
+    /// pre-output EQ).
+    /// </summary>
+    public const string DYNAMIC_CUTOFF_CROSSOVER_KEY = "speaker.0.PreOut.lines.0.eq.layers.0.filters.10.";
+
+    /// <summary>
+    /// True when the speaker preset has its pre-output low-pass crossover enabled, the layout a
+    /// dynamic cut-off works on. A null preset gives false.
+    /// </summary>
+    public static bool HasDynamicCutOffCrossoverLayout(Dictionary<string, string> speakerPreset)
+    {
+      return speakerPreset != null &&
+             speakerPreset.TryGetValue(DYNAMIC_CUTOFF_CROSSOVER_KEY + "enable", out var enable) && enable == "1";
+    }
+
+    /// <summary>
+    /// The features a device needs to run this preset, from the preset and the curves of its
+    /// manufacturer-EQ categories.
+    /// </summary>
+    public DalroVio.SpeakerPreset.SpeakerPresetFeatures RequiredFeatures =>
+      DalroVio.SpeakerPreset.SpeakerPresetCompatibilityHelper.GetSpeakerPresetFeatures(SpeakerPreset,
+        new[] { CategoryA, CategoryB, CategoryC }.Select(c => c.CurvesFiles.Values.Select(f => f.StatusPreset).Where(p => p != null)));
     public bool ResetAdvEq { get; set; }
     public SpeakerImageInfo Image { get; private set; }
     public ManufacturerEqCategory CategoryA { get; private set; }

@@ -49,5 +49,9 @@ namespace DalroVio.Entities.Windows.Speakers
         // The sub-harmonic (harmonics) speaker type the Flexa views offer only on devices that support
         // harmonics (value not given by the sources).
         HARMONICS,
+
+        // The speaker type under which 025's Harmonics block enables the harmonics generator (062's older
+        // enum has it; value not given by the sources).
+        Mute,
     }
 }

@@ -30,7 +30,7 @@ using Events;
 /// <summary>
 /// Represents a Verso device.
 /// </summary>
-public class VersoModel : BaseRemoteableEntityModel, IVersoModel, IFirmwareUpdatableModel, IProvideFwVersionParse, IProvideFirmwareReferences, IEventDefinitionProvider
+public class VersoModel : BaseRemoteableEntityModel, IVersoModel, IFirmwareUpdatableModel, IProvideFwVersionParse, IProvideFirmwareReferences, IEventDefinitionProvider, DalroVio.Audio.Entities.Universo.ISupportUniversoModel
 {
 	#region Fields
 	/// <summary>

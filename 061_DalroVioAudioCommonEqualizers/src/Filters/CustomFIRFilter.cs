@@ -44,6 +44,9 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
             SampleRate,
             Taps,
             TapsNumber,
+
+            // 110's source-channel entity's name for the sample rate.
+            SamplingRate = SampleRate,
         }
 
         /// <summary>

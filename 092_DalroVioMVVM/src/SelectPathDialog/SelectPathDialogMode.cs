@@ -32,6 +32,8 @@ namespace DalroVio.MVVM.SelectPathDialog {
         SelectFile = OpenFile,
         // The name 105's update-devices dialog gives to OpenFiles.
         Files = OpenFiles,
+        // The name 134's system-info page gives to OpenFile (one SpeakerMate firmware file).
+        SelectSingle = OpenFile,
         // The names 086's manufacturer-EQ category control gives to OpenFiles and SelectFolder.
         MultiFile = OpenFiles,
         Folder = SelectFolder

@@ -12,6 +12,11 @@ namespace DalroVio.Entities.Grouping
         GroupableCollection Members { get; }
 
         /// <summary>
+        /// The group's place in the ordered list of groups.
+        /// </summary>
+        uint Index { get; set; }
+
+        /// <summary>
         /// The group's id: the id of the entity that is the group.
         /// </summary>
         System.Guid Id => this is IEntity entity ? entity.Id : System.Guid.Empty;

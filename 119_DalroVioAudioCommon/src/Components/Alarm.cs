@@ -14,7 +14,11 @@ namespace DalroVio.Audio.Common.Components
         public enum StateDetailsEnum
         {
             AlarmThreeLevels,
-            AlarmTwoLevels
+            AlarmTwoLevels,
+
+            // 110's source-channel entity (no values given by the sources).
+            AcousticSeverity,
+            GenericInstabilitySeverity
         }
 
         public event AlarmLevelChangedDelegate AlarmLevelChanged;

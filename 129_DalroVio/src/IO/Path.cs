@@ -85,6 +85,17 @@ namespace DalroVio.IO
 		}
 
 		/// <summary>
+		/// True when the path is not blank, holds no character a path cannot hold and ends in a
+		/// valid file name.
+		/// </summary>
+		public static bool IsValidFilePath(this string filePath)
+		{
+			return !string.IsNullOrWhiteSpace(filePath) &&
+				filePath.IndexOfAny(System.IO.Path.GetInvalidPathChars()) < 0 &&
+				IsValidFileName(System.IO.Path.GetFileName(filePath));
+		}
+
+		/// <summary>
 		/// The name itself when it can be used as a file name, else the fallback name (e.g. a blank
 		/// or path-like setting gives the default name instead).
 		/// </summary>

@@ -167,6 +167,7 @@ namespace DalroVio.Controls.Designer
         private ScrollViewer m_ScrollViewer;
         private DispatcherTimer m_ScrollTimer;
         private List<ResizeReadyElement> m_ResizeElements = new List<ResizeReadyElement>();
+        private List<DesignerBoxItem> m_ItemsCache;
 
         static DesignerBox()
         {
@@ -208,6 +209,7 @@ namespace DalroVio.Controls.Designer
                 }
             }));
             ToolsManager.SetManager(this, ToolsManager.Default);
+            ItemContainerGenerator.StatusChanged += (s, e) => InvalidateItemsCache();
         }
 
         #region Properties
@@ -366,14 +368,29 @@ namespace DalroVio.Controls.Designer
 
         private IEnumerable<DesignerBoxItem> GetContainers()
         {
-            foreach (var item in Items)
+            if (m_ItemsCache == null)
             {
-                var container = ItemContainerGenerator.ContainerFromItem(item) as DesignerBoxItem;
-                if (container != null)
+                var containers = new List<DesignerBoxItem>();
+                foreach (var item in Items)
                 {
-                    yield return container;
+                    var container = ItemContainerGenerator.ContainerFromItem(item) as DesignerBoxItem;
+                    if (container != null)
+                    {
+                        containers.Add(container);
+                    }
                 }
+                m_ItemsCache = containers;
             }
+            return m_ItemsCache;
+        }
+
+        /// <summary>
+        /// Drops the cached item containers; they are looked up again on the next use (items changed, containers
+        /// generated).
+        /// </summary>
+        protected void InvalidateItemsCache()
+        {
+            m_ItemsCache = null;
         }
 
         private IEnumerable<DesignerBoxItem> GetSelectedContainers()
@@ -396,6 +413,7 @@ namespace DalroVio.Controls.Designer
         protected override void OnItemsChanged(NotifyCollectionChangedEventArgs e)
         {
             base.OnItemsChanged(e);
+            InvalidateItemsCache();
 
             switch (e.Action)
             {
@@ -605,6 +623,75 @@ namespace DalroVio.Controls.Designer
         public new virtual void UnselectAll()
         {
             base.UnselectAll();
+        }
+
+        /// <summary>
+        /// The containers of the selected items.
+        /// </summary>
+        public IEnumerable<UIElement> SelectedUIElements
+        {
+            get { return GetSelectedContainers().ToList(); }
+        }
+
+        /// <summary>
+        /// The containers connected to <paramref name="items"/>: those sharing a group (<see cref="GroupIDProperty"/>)
+        /// with one of them, the given ones left out.
+        /// </summary>
+        public List<DesignerBoxItem> FindConnectedItems(List<DesignerBoxItem> items)
+        {
+            var groupIds = new HashSet<string>(items.Select(GetGroupID).Where(id => !string.IsNullOrEmpty(id)));
+            return GetContainers()
+                .Where(container => !items.Contains(container) && groupIds.Contains(GetGroupID(container)))
+                .ToList();
+        }
+
+        /// <summary>
+        /// Adds the items connected to the selected ones to the selection.
+        /// </summary>
+        public virtual void SelectConnected()
+        {
+            foreach (var container in FindConnectedItems(SelectedUIElements.OfType<DesignerBoxItem>().ToList()))
+            {
+                var item = ItemContainerGenerator.ItemFromContainer(container);
+                if (item != DependencyProperty.UnsetValue && !SelectedItems.Contains(item))
+                {
+                    SelectedItems.Add(item);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Back to the first view: zoom 100 %, scrolled to the top left corner.
+        /// </summary>
+        public void Reset()
+        {
+            Zoom = 1.0;
+            if (m_ScrollViewer != null)
+            {
+                m_ScrollViewer.ScrollToHome();
+            }
+            InvalidateItemsCache();
+        }
+
+        /// <summary>
+        /// Places again, one below the other, the items that hold no valid stored position.
+        /// </summary>
+        public void ResetAutomaticPositioning()
+        {
+            var unplaced = GetContainers()
+                .Where(container => !(container.DataContext is DesignerCanvas.IPositionAware positionAware && positionAware.IsPositionValid))
+                .ToList();
+            foreach (var container in unplaced)
+            {
+                DesignerCanvas.SetTop(container, double.NaN);
+                DesignerCanvas.SetLeft(container, double.NaN);
+            }
+            foreach (var container in unplaced)
+            {
+                var position = GetPositionPoint(container);
+                DesignerCanvas.SetTop(container, position.Y);
+                DesignerCanvas.SetLeft(container, position.X);
+            }
         }
 
         #endregion

@@ -22,6 +22,7 @@ public class GroupingTests
     {
         public Group() { Members = new GroupableCollection(this); }
         public GroupableCollection Members { get; }
+        public uint Index { get; set; }
 #pragma warning disable CS0067 // the test's group never changes a property
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 #pragma warning restore CS0067

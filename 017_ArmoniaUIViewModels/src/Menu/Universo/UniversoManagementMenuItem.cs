@@ -153,7 +153,7 @@ namespace Armonia.UI.ViewModels.Menu.Universo
             var entities = getUniversoCapableEntities().Select(x => (x.Model.UniqueId, x.Serial, x.EasySwapId)).ToArray();
             // Enabling with no eligible devices opens nothing; disabling still opens the dialog
             // with an empty list.
-            if (entities.Length == 0 && action == ManageUniversoDevicesActions.Enable)
+            if (entities.Length == 0 && action == ManageUniversoDevicesActions.EnableUniverso)
             {
                 return;
             }
@@ -172,12 +172,12 @@ namespace Armonia.UI.ViewModels.Menu.Universo
 
         public void Disable()
         {
-            doActionOnAllEntities(ManageUniversoDevicesActions.Disable);
+            doActionOnAllEntities(ManageUniversoDevicesActions.DisableUniverso);
         }
 
         public void Enable()
         {
-            doActionOnAllEntities(ManageUniversoDevicesActions.Enable);
+            doActionOnAllEntities(ManageUniversoDevicesActions.EnableUniverso);
         }
 
         /// <summary>

@@ -552,6 +552,12 @@ namespace DalroVio.Audio.Entities.Status
         /// True when the preset may be loaded on speakers of the maker <paramref name="manufacturerId"/>: a preset
         /// with no maker id is valid for every maker, one with a maker id only for that maker.
         /// </summary>
+        public static bool IsValidForManufacturer(this RoutingConfiguration config, string manufacturerId)
+        {
+            var presetManufacturerId = config.GetManufacturerId();
+            return presetManufacturerId == "" || presetManufacturerId == (manufacturerId ?? "");
+        }
+
         public static bool IsValidForManufacturer(this SpeakerConfiguration config, string manufacturerId)
         {
             var presetManufacturerId = config.GetManufacturerId();

@@ -3,10 +3,14 @@ namespace DalroVio.Entities.Components.Generic
     /// <summary>
     /// State details with a lower and an upper limit.
     /// </summary>
-    public interface IRangedStateDetails<out T> : IStateDetails
+    public interface IRangedStateDetails<out T> : IRangedStateDetails
     {
-        T Minimum { get; }
+        new T Minimum { get; }
 
-        T Maximum { get; }
+        new T Maximum { get; }
+
+        object IRangedStateDetails.Minimum => Minimum;
+
+        object IRangedStateDetails.Maximum => Maximum;
     }
 }

@@ -15,4 +15,17 @@ public class OemCompany
     /// The code as shown, which prefixes the ids of the vendor's custom models
     /// </summary>
     public string? ManufacturerCodeDisplayed { get; set; }
+
+    /// <summary>
+    /// The options granted to the company's users, as a mask of <see cref="Enums.UserOptions"/>
+    /// </summary>
+    public long UserOptions { get; set; }
+
+    /// <summary>
+    /// True when every bit of <paramref name="option"/> is granted
+    /// </summary>
+    public bool IsOptionEnabled(Enums.UserOptions option)
+    {
+        return (UserOptions & (long)option) == (long)option;
+    }
 }

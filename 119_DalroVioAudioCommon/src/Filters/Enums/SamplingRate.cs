@@ -33,7 +33,10 @@ namespace DalroVio.Audio.Common.Filters.Enums
         RATE_48kHz = At48kHz,
 
         // 079's custom FIR settings' name for 48 kHz.
-        Sampling_48000 = At48kHz
+        Sampling_48000 = At48kHz,
+
+        // 110's source-channel entity's name for 48 kHz.
+        Sr48kHz = At48kHz
 
     }
 

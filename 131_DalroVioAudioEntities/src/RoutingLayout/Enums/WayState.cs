@@ -12,5 +12,8 @@ public enum WayState
 {
     Visible,
     Hidden,
-    Off
+    Off,
+
+    // The name 086's bridged-ways converter gives to the state whose ways it shows.
+    NotUsed = Visible
 }

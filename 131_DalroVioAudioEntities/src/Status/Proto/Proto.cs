@@ -369,6 +369,38 @@ namespace DalroVio.Audio.Entities.Status.Proto
     public void ResetDictionaryValue()
       => global::ProtoBuf.DiscriminatedUnion64Object.Reset(ref __pbn__Value, 6);
 
+    [global::ProtoBuf.ProtoMember(7)]
+    public pbBlockStatus BlockStatusValue
+    {
+      get
+      {
+        if ( !__pbn__Value.Is(7) )
+          return null;
+        return (pbBlockStatus)__pbn__Value.Object;
+      }
+      set => __pbn__Value = new global::ProtoBuf.DiscriminatedUnion64Object(7, value);
+    }
+    public bool ShouldSerializeBlockStatusValue()
+      => __pbn__Value.Is(7);
+    public void ResetBlockStatusValue()
+      => global::ProtoBuf.DiscriminatedUnion64Object.Reset(ref __pbn__Value, 7);
+
+    [global::ProtoBuf.ProtoMember(8)]
+    public byte[] BytesValue
+    {
+      get
+      {
+        if ( !__pbn__Value.Is(8) )
+          return null;
+        return (byte[])__pbn__Value.Object;
+      }
+      set => __pbn__Value = new global::ProtoBuf.DiscriminatedUnion64Object(8, value);
+    }
+    public bool ShouldSerializeBytesValue()
+      => __pbn__Value.Is(8);
+    public void ResetBytesValue()
+      => global::ProtoBuf.DiscriminatedUnion64Object.Reset(ref __pbn__Value, 8);
+
     public enum ValueOneofCase
     {
       None = 0,
@@ -378,6 +410,8 @@ namespace DalroVio.Audio.Entities.Status.Proto
       BoolValue = 4,
       PointValue = 5,
       DictionaryValue = 6,
+      BlockStatusValue = 7,
+      BytesValue = 8,
     }
     public ValueOneofCase ValueCase
       => (ValueOneofCase) __pbn__Value.Discriminator;
