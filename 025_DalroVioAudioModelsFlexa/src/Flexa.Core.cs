@@ -205,6 +205,18 @@ namespace DalroVio.Audio.Models.Flexa
 
         public InternalRouting InternalRouting => m_amplifierBlock?.InternalRouting;
 
+        /// <summary>
+        /// The name, application, revision and application notes of the active-speaker preset (the
+        /// whole routing layout) last applied; kept by the internal routing.
+        /// </summary>
+        public EditableComponent<string> ActiveSpeakerPresetName => m_amplifierBlock?.InternalRouting?.ActiveSpeakerPresetName;
+
+        public EditableComponent<string> ActiveSpeakerApplication => m_amplifierBlock?.InternalRouting?.ActiveSpeakerApplication;
+
+        public EditableComponent<string> ActiveSpeakerRevision => m_amplifierBlock?.InternalRouting?.ActiveSpeakerRevision;
+
+        public EditableComponent<string> ActiveSpeakerApplicationNotes => m_amplifierBlock?.InternalRouting?.ActiveSpeakerApplicationNotes;
+
         public General General => m_amplifierBlock?.General;
 
         public PowerSupply PowerSupply => m_amplifierBlock?.PowerSupply;

@@ -7,6 +7,7 @@ using DalroVio.Audio.Common.Wrappers;
 using DalroVio.Audio.Entities;
 using DalroVio.Audio.Entities.Extensions;
 using DalroVio.Audio.Entities.Interfaces;
+using DalroVio.Audio.Windows.Extensions;
 using DalroVio.Audio.Windows.RoutingLayout;
 using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Entities.Wrappers;

@@ -63,7 +63,7 @@ namespace DalroVio.Audio.Models.Flexa
         /// <summary>
         /// A Flexa model whose devices can join a Universo site.
         /// </summary>
-        public abstract class WithUniversoSupport : FlexaBasedModel
+        public abstract class WithUniversoSupport : FlexaBasedModel, DalroVio.Audio.Entities.Universo.ISupportUniversoModel
         {
             protected WithUniversoSupport(string version) : base(version)
             {
@@ -86,6 +86,12 @@ namespace DalroVio.Audio.Models.Flexa
                 List<(string Group, string ModelName, string Name)> otherDevices)
             {
                 return Helpers.UniversoSupportHelper.EnableUniverso(entity, remoteable, siteId, otherDevices);
+            }
+
+            bool DalroVio.Audio.Entities.Universo.ISupportUniversoModel.EnableUniverso(RemoteEntity entity, RemoteableEntity remoteable, Guid siteId,
+                List<(string modelId, string serial, string easyswapId)> otherDevices)
+            {
+                return EnableUniverso(entity, remoteable, siteId, otherDevices);
             }
 
             /// <summary>
@@ -281,12 +287,19 @@ namespace DalroVio.Audio.Models.Flexa
 
         #region Entities
 
+        /// <summary>
+        /// An active-speaker model (a Flexa built into a speaker) creates the active-speaker entity,
+        /// any other the rack amplifier.
+        /// </summary>
         protected override IEntity InternalCreateEntity(Guid? id)
         {
+            if (this is DalroVio.Entities.ActiveSpeakers.IActiveSpeakerModel)
+                return new FlexaActiveSpeaker(this, id);
+
             return new FlexaRackAmplifier(this, id);
         }
 
-        public override Type GetCreateEntityType() => typeof(FlexaRackAmplifier);
+        public override Type GetCreateEntityType() => this is DalroVio.Entities.ActiveSpeakers.IActiveSpeakerModel ? typeof(FlexaActiveSpeaker) : typeof(FlexaRackAmplifier);
 
         /// <summary>
         /// A new entity of this model holding the default values a speaker preset is compared

@@ -50,7 +50,7 @@ namespace DalroVio.Audio.Models.Flexa
             line.AddBlock(line.Polarity);
             line.Mute = new MuteProcessingBlock(nameof(line.Mute), line);
             line.AddBlock(line.Mute);
-            line.AddBlock(new PreoutEQ("Eq", line, line.Gain.Gain, line.Delay.Delay, line.Delay.Enable, line.Polarity.Polarity, EqConstants.MAX_PREOUT_EQ_FILTERS));
+            line.AddBlock(new PreoutEQ("eq", line, line.Gain.Gain, line.Delay.Delay, line.Delay.Enable, line.Polarity.Polarity, EqConstants.MAX_PREOUT_EQ_FILTERS));
             return line;
         }
 

@@ -7,6 +7,7 @@ using DalroVio.Audio.Common.Commands;
 using DalroVio.Audio.Common.Components;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
+using DalroVio.Entities.Components.Base;
 
 namespace DalroVio.Audio.Models.Flexa
 {
@@ -25,6 +26,41 @@ namespace DalroVio.Audio.Models.Flexa
             Configuration = new StringComponent(this, GetStateDetails<string>(StateDetailsEnum.Configuration), SendConfiguration, null, "Configuration");
             AddComponent(Configuration);
             Configuration.PropertyChanged += OnConfigurationPropertyChanged;
+
+            ActiveSpeakerPresetName = AddText(nameof(ActiveSpeakerPresetName));
+            ActiveSpeakerApplication = AddText(nameof(ActiveSpeakerApplication));
+            ActiveSpeakerRevision = AddText(nameof(ActiveSpeakerRevision));
+            ActiveSpeakerApplicationNotes = AddText(nameof(ActiveSpeakerApplicationNotes));
+        }
+
+        /// <summary>
+        /// The name of the active-speaker preset (the whole routing layout) last applied.
+        /// </summary>
+        public EditableComponent<string> ActiveSpeakerPresetName { get; }
+
+        /// <summary>
+        /// The application of the active-speaker preset last applied.
+        /// </summary>
+        public EditableComponent<string> ActiveSpeakerApplication { get; }
+
+        /// <summary>
+        /// The revision of the active-speaker preset last applied.
+        /// </summary>
+        public EditableComponent<string> ActiveSpeakerRevision { get; }
+
+        /// <summary>
+        /// The notes on the application of the active-speaker preset last applied.
+        /// </summary>
+        public EditableComponent<string> ActiveSpeakerApplicationNotes { get; }
+
+        private EditableComponent<string> AddText(string name)
+        {
+            var component = new EditableComponent<string>(this, new StateDetails<string>(string.Empty))
+            {
+                Name = name
+            };
+            AddComponent(component);
+            return component;
         }
 
         /// <summary>

@@ -25,7 +25,7 @@ namespace DalroVio.Audio.Models.Flexa
 			Polarity = AddLineBlock(new PolarityProcessingBlock(nameof(Polarity), this));
 			Mute = AddLineBlock(new OutputMuteProcessingBlock(nameof(Mute), this));
 			// The output equalizer of the channel ("eq" under the way in the device paths).
-			AddLineBlock(new OutputEQ("Eq", this, Gain.Gain, Delay.Delay, Delay.Enable, Polarity.Polarity, EqConstants.MAX_OUT_EQ_FILTERS));
+			AddLineBlock(new OutputEQ("eq", this, Gain.Gain, Delay.Delay, Delay.Enable, Polarity.Polarity, EqConstants.MAX_OUT_EQ_FILTERS));
 			DampingControl = AddLineBlock(new DampingControlBlock(nameof(DampingControl), this));
 			PowerLimiter = AddLineBlock(new FlexaPowerLimiter(nameof(PowerLimiter), this));
 			CurrentLimiter = AddLineBlock(new FlexaCurrentLimiter(nameof(CurrentLimiter), this));

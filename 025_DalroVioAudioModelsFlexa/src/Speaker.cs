@@ -4,11 +4,12 @@ using System.Linq;
 using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Components;
 using DalroVio.Audio.Windows.Speakers;
+using DalroVio.Audio.Windows.Status;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Grouping;
-using DalroVio.Windows.Speakers;
+using DalroVio.Entities.Windows.Speakers;
 
 namespace DalroVio.Audio.Models.Flexa
 {
@@ -38,6 +39,13 @@ namespace DalroVio.Audio.Models.Flexa
             SpeakerNameUser = new StringComponent(this, new StateDetails<string>(string.Empty),
                 value => InvokeCommand(new DalroVio.Audio.Common.Commands.SetStringValue(value, GetBlockPath() + ".SpeakerNameUser")), null, nameof(SpeakerNameUser));
 
+            HiZCapable = AddFlag(nameof(HiZCapable));
+            SupportsDynamicCutOff = AddFlag(nameof(SupportsDynamicCutOff));
+            AllowOnGarsalin = AddFlag(nameof(AllowOnGarsalin));
+            // The high-pass filter starts at the lowest frequency a routing layout allows (no filtering).
+            HPFilter = AddFrequency(nameof(HPFilter));
+            CutOffFrequency = AddFrequency(nameof(CutOffFrequency));
+
             SignalPresence = new RemoteComponent<bool>(this, new StateDetails<bool>(false), nameof(SignalPresence));
             AddComponent(SignalPresence);
 
@@ -51,6 +59,14 @@ namespace DalroVio.Audio.Models.Flexa
             // keeps its categories empty.
             ManufacturerEqualizer = new Blocks.ManufacturerEq.ManufacturerEqualizer("Meq", this);
             AddBlock(ManufacturerEqualizer);
+
+            // The custom picture the routing layout shows for the speaker.
+            SpeakerImage = new SpeakerImage(nameof(SpeakerImage), this);
+            AddBlock(SpeakerImage);
+
+            // The pilot tone the device plays to make the speaker's indicator blink.
+            PilotToneBlink = new SpeakerBlink(nameof(PilotToneBlink), this);
+            AddBlock(PilotToneBlink);
 
             // The harmonics block follows this speaker's type (Blocks/Harmonics/Harmonics).
             Harmonics = new Blocks.Harmonics.Harmonics(nameof(Harmonics), this);
@@ -67,6 +83,26 @@ namespace DalroVio.Audio.Models.Flexa
         private EditableComponent<string> AddText(string name, string defaultValue = "")
         {
             var component = new EditableComponent<string>(this, new StateDetails<string>(defaultValue))
+            {
+                Name = name
+            };
+            AddComponent(component);
+            return component;
+        }
+
+        private EditableComponent<bool> AddFlag(string name)
+        {
+            var component = new EditableComponent<bool>(this, new StateDetails<bool>(false))
+            {
+                Name = name
+            };
+            AddComponent(component);
+            return component;
+        }
+
+        private EditableComponent<double> AddFrequency(string name)
+        {
+            var component = new EditableComponent<double>(this, new StateDetails<double>(DalroVio.Audio.Windows.RoutingLayout.SpeakerConfiguration.MIN_HPF))
             {
                 Name = name
             };
@@ -98,6 +134,50 @@ namespace DalroVio.Audio.Models.Flexa
         public EditableComponent<string> SpeakerNote { get; }
 
         public EditableComponent<SpeakerModelType> SpeakerType { get; }
+
+        /// <summary>
+        /// The brand, model, family and application of the speaker preset loaded on the speaker, as
+        /// a routing layout names them (never null).
+        /// </summary>
+        public string SpeakerPresetBrand => BrandName.EditableState ?? string.Empty;
+
+        public string SpeakerPresetModel => ModelName.EditableState ?? string.Empty;
+
+        public string SpeakerPresetFamily => FamilyName.EditableState ?? string.Empty;
+
+        public string SpeakerPresetApplication => ApplicationName.EditableState ?? string.Empty;
+
+        /// <summary>
+        /// Set when the speaker can be driven on a high-impedance (constant-voltage) line.
+        /// </summary>
+        public EditableComponent<bool> HiZCapable { get; }
+
+        /// <summary>
+        /// The high-pass filter frequency (Hz) the speaker preset asks for.
+        /// </summary>
+        public EditableComponent<double> HPFilter { get; }
+
+        /// <summary>
+        /// Set when the speaker (a sub) takes the dynamic cut-off crossover, at CutOffFrequency (Hz).
+        /// </summary>
+        public EditableComponent<bool> SupportsDynamicCutOff { get; }
+
+        public EditableComponent<double> CutOffFrequency { get; }
+
+        /// <summary>
+        /// Set when the speaker preset may be used on the Garsalin platform.
+        /// </summary>
+        public EditableComponent<bool> AllowOnGarsalin { get; }
+
+        /// <summary>
+        /// The custom picture of the speaker and how it is shown.
+        /// </summary>
+        public SpeakerImage SpeakerImage { get; }
+
+        /// <summary>
+        /// The pilot-tone blink settings of the speaker.
+        /// </summary>
+        public SpeakerBlink PilotToneBlink { get; }
 
         /// <summary>
         /// The name the user gives the speaker (the title of its equalizer layers).

@@ -17,12 +17,13 @@ namespace DalroVio.Audio.Models.Flexa
 
   using Audio.Windows;
   using Audio.Windows.Extensions;
+  using Audio.Windows.Status;
 
   using Caliburn.Micro;
 
   using Newtonsoft.Json;
 
-  using DalroVio.Windows.Speakers;
+  using DalroVio.Entities.Windows.Speakers;
 
   [SuppressMessage("Microsoft.Naming", "CA1724:TypeNamesShouldNotMatchNamespaces", Justification = "Naming according to sdk conventions")]
   public static class SpeakerPresetHelper

@@ -99,6 +99,27 @@ namespace DalroVio.Audio.Models.Flexa
         /// </summary>
         public DynamicEQ DynamicEq { get; private set; }
 
+        /// <summary>
+        /// The name of the amplifier the way drives, as the speaker preset's routing layout names it.
+        /// </summary>
+        public EditableComponent<string> ConnectedAmplifier { get; private set; }
+
+        /// <summary>
+        /// The output configuration (connector, wiring) of the way, as the routing layout names it.
+        /// </summary>
+        public EditableComponent<string> OutputConfiguration { get; private set; }
+
+        /// <summary>
+        /// The position of the way within its speaker preset (0 for the first way of the preset,
+        /// 999 and up for bridge slaves, as a routing layout numbers them).
+        /// </summary>
+        public EditableComponent<int> SpeakerPresetCustomIndex { get; private set; }
+
+        /// <summary>
+        /// The rated power (power, impedance and taps) of the speaker way this channel drives.
+        /// </summary>
+        public Blocks.RatedPower RatedPower { get; private set; }
+
         #endregion
 
         #region Properties
@@ -174,6 +195,15 @@ namespace DalroVio.Audio.Models.Flexa
         public bool ImLineOut
         {
             get { return ZDipSwitch != null && ZDipSwitch.RemoteState == DipSwitch.LineOut; }
+        }
+
+        /// <summary>
+        /// A speaker preset loads on the way unless it works as a line output, whose fixed
+        /// processing (a sub out) takes no speaker preset.
+        /// </summary>
+        public bool SupportsSpeakerPresetLoad
+        {
+            get { return !ImLineOut; }
         }
 
         /// <summary>
@@ -340,6 +370,16 @@ namespace DalroVio.Audio.Models.Flexa
 
             IsBridgeEnabled = new RemoteableComponent.WithCommand<bool>(this, new StateDetails<bool>(false), SendBridgeEnabled, nameof(IsBridgeEnabled));
             AddComponent(IsBridgeEnabled);
+
+            ConnectedAmplifier = new EditableComponent<string>(this, new StateDetails<string>(string.Empty)) { Name = nameof(ConnectedAmplifier) };
+            AddComponent(ConnectedAmplifier);
+            OutputConfiguration = new EditableComponent<string>(this, new StateDetails<string>(string.Empty)) { Name = nameof(OutputConfiguration) };
+            AddComponent(OutputConfiguration);
+            SpeakerPresetCustomIndex = new EditableComponent<int>(this, new StateDetails<int>(0)) { Name = nameof(SpeakerPresetCustomIndex) };
+            AddComponent(SpeakerPresetCustomIndex);
+
+            RatedPower = new Blocks.RatedPower(nameof(RatedPower), this);
+            AddBlock(RatedPower);
 
             ClipAlarm = AddFlag(nameof(ClipAlarm));
             IAuxAlarm = AddFlag(nameof(IAuxAlarm));

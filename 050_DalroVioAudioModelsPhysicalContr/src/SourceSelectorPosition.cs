@@ -14,6 +14,7 @@ using DalroVio.Entities;
 using DalroVio.Extensions;
 using DalroVio.Interfaces;
 using DalroVio.Utilities;
+using ISourceEntity = DalroVio.Audio.Entities.SourceEntities.ISourceEntity;
 
 namespace DalroVio.Audio.Models.PhysicalControls {
     /// <summary>

@@ -99,6 +99,48 @@ namespace DalroVio.Windows
         }
 
         /// <summary>
+        /// <paramref name="element"/> (when it is a <typeparamref name="T"/>) and its descendants, breadth first, of type
+        /// <typeparamref name="T"/> that match the predicate; nothing when the element is no DependencyObject.
+        /// </summary>
+        public static IEnumerable<T> FindDown<T>(this object element, Predicate<T> predicate = null, int maxDepth = -1) where T : DependencyObject
+        {
+            if (!(element is DependencyObject root))
+            {
+                yield break;
+            }
+
+            if (root is T self && (predicate == null || predicate(self)))
+            {
+                yield return self;
+            }
+
+            foreach (var child in FindChildren(root, predicate, maxDepth))
+            {
+                yield return child;
+            }
+        }
+
+        /// <summary>
+        /// The topmost visual under <paramref name="point"/> (in <paramref name="reference"/>'s coordinates) that is a
+        /// <typeparamref name="T"/>, as its hit-test result; null when no such visual is there.
+        /// </summary>
+        public static HitTestResult HitTest<T>(Visual reference, Point point) where T : DependencyObject
+        {
+            HitTestResult result = null;
+            System.Windows.Media.VisualTreeHelper.HitTest(reference,
+                null,
+                hit =>
+                {
+                    if (!(hit.VisualHit is T))
+                        return HitTestResultBehavior.Continue;
+                    result = hit;
+                    return HitTestResultBehavior.Stop;
+                },
+                new PointHitTestParameters(point));
+            return result;
+        }
+
+        /// <summary>
         /// The first open window of the application of type <typeparamref name="T"/>.
         /// </summary>
         public static T FindWindow<T>() where T : Window

@@ -33,6 +33,26 @@ namespace DalroVio.Entities
         bool IsInitializing { get; }
 
         /// <summary>
+        /// True while the entity is busy with an operation of its own (e.g. a firmware update).
+        /// </summary>
+        bool IsBusy { get; }
+
+        /// <summary>
+        /// True while a forced initialization waits for its delay before it starts.
+        /// </summary>
+        bool IsWaitingForForcedDelayedInit { get; }
+
+        /// <summary>
+        /// Stops talking to the device until the link is resumed.
+        /// </summary>
+        void PauseCommunicationLink();
+
+        /// <summary>
+        /// Talks to the device again, ignoring the next desynchronization and/or starting a new initialization when asked.
+        /// </summary>
+        void ResumeCommunicationLink(bool ignoreNextDesynchronization, bool forceInitialization);
+
+        /// <summary>
         /// Whether the logged-in user may edit the device (write access on its editable name).
         /// </summary>
         bool IsEditable { get; }

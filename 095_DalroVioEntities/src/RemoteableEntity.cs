@@ -38,6 +38,7 @@ namespace DalroVio.Entities
         private bool m_IsInitializing;
         private bool m_IsRealigning;
         private bool m_IsBusy;
+        private bool m_IsWaitingForForcedDelayedInit;
         private bool m_IsCommunicationLinkPaused;
         private bool m_IsDesynchronized;
         private bool m_IdentificationRunning;
@@ -217,6 +218,22 @@ namespace DalroVio.Entities
         public virtual bool IsInitializing => m_IsInitializing;
 
         public bool IsRealigning => m_IsRealigning;
+
+        /// <summary>
+        /// True from ForceInitialization until its delay has passed and the initialization starts.
+        /// </summary>
+        public bool IsWaitingForForcedDelayedInit
+        {
+            get => m_IsWaitingForForcedDelayedInit;
+            private set
+            {
+                if (m_IsWaitingForForcedDelayedInit != value)
+                {
+                    m_IsWaitingForForcedDelayedInit = value;
+                    OnPropertyChanged(nameof(IsWaitingForForcedDelayedInit));
+                }
+            }
+        }
 
         public bool IsBusy
         {
@@ -799,8 +816,10 @@ namespace DalroVio.Entities
         /// </summary>
         public void ForceInitialization(int delayMilliseconds)
         {
+            IsWaitingForForcedDelayedInit = true;
             Task.Delay(Math.Max(0, delayMilliseconds)).ContinueWith(_ =>
             {
+                IsWaitingForForcedDelayedInit = false;
                 if (!IsDisposedOrDisposing())
                 {
                     StartInitialization();

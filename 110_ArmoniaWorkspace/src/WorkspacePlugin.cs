@@ -146,6 +146,8 @@ namespace Armonia.Workspace
             // register the current workspace as the provider of workspace information
             CompositionBatch batch = new CompositionBatch();
             batch.AddExportedValue(workspace as IWorkspace);
+            // the drag-drop advisors ask IoC for the workspace view model itself
+            batch.AddExportedValue(workspace);
             batch.AddExportedValue(workspace as IProvideRoomsManagers);
             batch.AddExportedValue(workspace as IManageRemoteLogo);
             batch.AddExportedValue(workspace as ISelectionHolderProvider);

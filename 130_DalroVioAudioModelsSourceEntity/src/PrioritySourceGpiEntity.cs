@@ -28,7 +28,7 @@ using DalroVio.Utilities;
 using DalroVio.Versioning;
 
 namespace DalroVio.Audio.Models.SourceEntity {
-    public class PrioritySourceGpiEntity : SourceEntity, IPrioritySourceGpiEntity, IPhysicalEntity,
+    public class PrioritySourceGpiEntity : SourceEntity, IPrioritySourceGpiEntity, IPhysicalEntity, DalroVio.Audio.Common.Windows.PhysicalEntities.ICanControlZones,
         IInstSysStatusAware<EventHandlerStatus>, IInstSysStatusAware<EventTriggerStatus>, IInstSysStatusAware<KnobStatus> {
 
         public IReadOnlyObservableList<IZone> ControlledZones { get; }

@@ -203,6 +203,11 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 
 		public string Description => Model.Description;
 
+		/// <summary>
+		/// The source this priority selects (its editable state).
+		/// </summary>
+		public SignalSourceViewModel Source => Model.Source.EditableState == null ? null : ViewModelManager.GetViewModel<SignalSourceViewModel>(Model.Source.EditableState);
+
 		public SourceSelectorSignalProcessingLineViewModel SourceInputLine => ViewModelManager.GetViewModel<SourceSelectorSignalProcessingLineViewModel>(Model
 				.ParentOrDefault<SourceSelectorSignalProcessingLine>());
 

@@ -10,12 +10,14 @@ using DalroVio.Audio.Models.Flexa.Helpers;
 using DalroVio.Audio.Models.Flexa.Localization;
 using DalroVio.Audio.Models.Flexa.ViewModels.Helpers;
 using DalroVio.Audio.Models.Flexa.ViewModels.InternalRoutingModels;
+using DalroVio.Audio.Windows.Extensions;
 using DalroVio.Audio.Windows.Interfaces;
 using DalroVio.Audio.Windows.RoutingLayout;
 using DalroVio.BaseImplementations;
 using DalroVio.Diagnostics.Logging;
 using LogManager = DalroVio.Diagnostics.Logging.LogManager;
 using DalroVio.Entities;
+using DalroVio.Entities.Windows.Speakers;
 using DalroVio.Extensions;
 using DalroVio.Globalization;
 using DalroVio.IO;
@@ -817,7 +819,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                     {
                         IsBridged = wayConfig.IsBridgeEnabled.EditableState,
                         IsBridgeSlave = wayConfig.IsBridgeSlave,
-                        State = wayConfig.State.EditableState, 
+                        State = (DalroVio.Audio.Windows.Enums.WayState)wayConfig.State.EditableState, 
                         Name = wayConfig.Name.EditableState,
                         AmplifierName = wayConfig.ConnectedAmplifier.EditableState,
                         OutputConfig = wayConfig.OutputConfiguration.EditableState,

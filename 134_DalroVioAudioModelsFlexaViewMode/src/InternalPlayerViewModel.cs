@@ -9,10 +9,11 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 	using DalroVio.MVVM;
 	
 	/// <summary>
-	/// All behaviour comes from the generic processing-block base for InternalPlayer.
+	/// All behaviour comes from the generic processing-block base for the internal player, the
+	/// Flexa's audio-player line (AudioPlayerSignalProcessingLine).
 	/// </summary>
 	[Export]
-	public class InternalPlayerViewModel : GenericProcessingBlockViewModel<InternalPlayer>
+	public class InternalPlayerViewModel : DalroVio.Audio.Common.Windows.ViewModels.GenericProcessingBlockViewModel<AudioPlayerSignalProcessingLine>
 	{
 		#region Constructors
 		/// <summary>

@@ -40,6 +40,7 @@ using DalroVio.Entities;
 using DalroVio.Audio.Windows.Interfaces;
 using DalroVio.Audio.Windows.RoutingLayout;
 using DalroVio.Audio.Windows.Extensions;
+using DalroVio.Audio.Windows.Status;
 
 namespace DalroVio.Audio.Models.Flexa.ViewModels
 {

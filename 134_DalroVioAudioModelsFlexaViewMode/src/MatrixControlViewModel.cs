@@ -22,7 +22,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
         /// </summary>
         public AdvancedMatrixViewModel AdvancedMatrix => ViewModelManager.GetViewModel<AdvancedMatrixViewModel>(Model);
 
-        public object DisplayImage => Resources.Resources.BRUSH_MatrixTab;
+        public object DisplayImage => Images.ImagesLibrary.MatrixTab;
 
         public string Description => LocalizationManager.GetResource<string>(TextKeysFlexa.DANTEROUTING_Matrix);
 

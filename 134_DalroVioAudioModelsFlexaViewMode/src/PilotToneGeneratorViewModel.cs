@@ -8,10 +8,11 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 	using DalroVio.Audio.Common.ViewModels;
 	
 	/// <summary>
-	/// All behaviour comes from the generic processing-block base for PilotToneGenerator.
+	/// All behaviour comes from the generic processing-block base for the pilot-tone generator
+	/// block (PilotToneGeneratorBlock).
 	/// </summary>
 	[Export]
-	public class PilotToneGeneratorViewModel : GenericProcessingBlockViewModel<PilotToneGenerator>
+	public class PilotToneGeneratorViewModel : DalroVio.Audio.Common.Windows.ViewModels.GenericProcessingBlockViewModel<PilotToneGeneratorBlock>
 	{
 		#region Constructors
 		/// <summary>

@@ -32,25 +32,25 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 
             // Clearing first keeps a reassigned model from stacking a second set of entries; the
             // list always holds exactly these four.
-            Items.Clear();
-            Items.Add(new Item<InputSourceViewModel>
+            ClearItems();
+            AddItem(new DalroVio.Audio.Common.Windows.ViewModels.BaseViewModel.Item<InputSourceViewModel>
             {
                 Description = "Source",
                 Model = Model.InputSource,
             });
-            Items.Add(new Item<InputMatrixViewModel>
+            AddItem(new DalroVio.Audio.Common.Windows.ViewModels.BaseViewModel.Item<InputMatrixViewModel>
             {
                 Description = @"Matrix",
                 Model = Model.InputMatrix,
             });
-            Items.Add(new Item<InputProcessingViewModel>
+            AddItem(new DalroVio.Audio.Common.Windows.ViewModels.BaseViewModel.Item<InputProcessingViewModel>
             {
                 Description = @"Input EQ",
                 Model = Model.InputProcessing,
             });
             // Unlike the others, this entry gets the whole model rather than a child, with the
             // "Overview" context.
-            Items.Add(new Item<SpeakersViewModel>
+            AddItem(new DalroVio.Audio.Common.Windows.ViewModels.BaseViewModel.Item<SpeakersViewModel>
             {
                 Description = @"Speakers",
 

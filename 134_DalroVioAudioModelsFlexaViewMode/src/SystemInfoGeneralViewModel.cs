@@ -754,14 +754,14 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
         /// </summary>
         private void LatencyKStyle_PropertyChanged(object sender, PropertyChangedEventArgs e) {
             switch (e.PropertyName) {
-                case nameof(Common.Components.Base.Ranged<LatencyCompensationEnum>.EditableState): {
+                case nameof(DalroVio.Entities.Components.Base.EditableComponent<LatencyCompensationEnum>.EditableState): {
                     LatencyKStyle = Model.General.LatencyCompensationType.EditableState == LatencyCompensationEnum.KStyle;
                 } break;
             }
         }
         private void MainsPresence_PropertyChanged(object sender, PropertyChangedEventArgs e) {
             switch (e.PropertyName) {
-                case nameof(Common.Components.Base.Component<bool>.RemoteState):
+                case nameof(DalroVio.Entities.Components.Base.RemoteComponent<bool>.RemoteState):
                     UpdateMainsStatus();
                     break;
             }
@@ -799,7 +799,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
         }
         private void VMainsRms_PropertyChanged(object sender, PropertyChangedEventArgs e) {
             switch (e.PropertyName) {
-                case nameof(Common.Components.Base.Ranged<double>.RemoteState): {
+                case nameof(DalroVio.Entities.Components.Base.RemoteComponent<double>.RemoteState): {
                     UpdateMainsStatus();
                 } break;
             }
@@ -807,7 +807,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
         private void setFwVersion() {
             // The Empty sentinel is treated the same as null, so the view shows nothing rather
             // than an empty version.
-            FwVersion = Model.FirmwareVersion != null && Model.FirmwareVersion != DalroVio.Entities.Firmware.FirmwareVersion.Empty ? Model.FirmwareVersion.ToString() : null;
+            FwVersion = Model.FirmwareVersion != null && Model.FirmwareVersion != DalroVio.Entities.Firmware.FirmwareVersion.Empty.ToString() ? Model.FirmwareVersion.ToString() : null;
             IsFirmwareUpdated = FirmwareUpdate.FirmwareUpdateHelper.IsFirmwareUpdated(Model);
         }
         /// <summary>
@@ -1066,7 +1066,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                         typeValue = Convert.ToByte(enm).ToString();
                         nativeType = typeof(byte).ToString();
                     }
-                    if (val is List<Audio.Entities.Status.SpeakerSnapInfo> snapInfo) {
+                    if (val is List<Audio.Windows.Status.SpeakerSnapInfo> snapInfo) {
                         // Each snap entry becomes "1" or "0" joined by spaces, for example "1 0
                         // 1".
                         typeValue = string.Join(' ', snapInfo.Select(i => i.IsSnappableAndEnabled ? 1 : 0));
@@ -1216,7 +1216,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             {
                 try
                 {
-                    Audio.Entities.Status.SpeakerV3Helper.Import(@"C:\Users\testuser\AppData\Roaming\Garsalin\ArmoniaPlus\SpeakersLibrary\SampleBrand\SampleBrand#Model#HP - Sample series.spk3", out var speakerConfig);
+                    Audio.Windows.Status.SpeakerV3Helper.Import(@"C:\Users\testuser\AppData\Roaming\Garsalin\ArmoniaPlus\SpeakersLibrary\SampleBrand\SampleBrand#Model#HP - Sample series.spk3", out var speakerConfig);
                     var command = Common.Flexa.Helpers.SpeakerV3ToFlexaCommandHelper.GenerateCommandForSpeakerPreset(speakerConfig.SpeakerPreset, 2, new bool[] { false, false, false, true }, SpeakerPreset.SpeakerPresetFeatures.Flexa, false, 100.0, new Common.Flexa.Helpers.SpeakerV3ToFlexaCommandHelper.ManufacturerEQInfo {
                         MeqA = speakerConfig.CategoryA.CurvesFiles["03 boxes"].StatusPreset,
                         MeqAName = "03 boxes",
@@ -1542,9 +1542,9 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                         Audio.Entities.PhysicalEntities.IViewHostStandaloneModel _ => "ViewsHost",
                         DalroVio.Entities.Interfaces.IRackModel _ => "Rack",
                         Audio.Entities.SourceEntities.ISourceModel _ => "Source",
-                        DalroVio.Entities.Grouping.IGroupModel _ => "Group",
+                        DalroVio.Windows.Grouping.IGroupModel _ => "Group",
                         Audio.Entities.Zones.IZoneModel _ => "Zone",
-                        DalroVio.Entities.Speakers.ISpeakerModel _ => "Speaker",
+                        DalroVio.Entities.Windows.Speakers.ISpeakerModel _ => "Speaker",
                         DalroVio.Entities.ActiveSpeakers.IActiveSpeakerModel _ => "ActiveSpeaker",
                         DalroVio.Entities.Interfaces.IImageModel _ => "Image",
                         Audio.Common.Windows.Interfaces.INoteModel _ => "Note",

@@ -137,6 +137,11 @@ namespace DalroVio.Controls
         }
 
         /// <summary>
+        /// The items a click on this border selects, for <see cref="MultiSelectableBorderExtensions"/>.
+        /// </summary>
+        internal List<object> FullItemsToSelect => GetFullItemsToSelect();
+
+        /// <summary>
         /// The items a click on this border selects.
         /// </summary>
         protected virtual List<object> GetFullItemsToSelect()

@@ -684,6 +684,11 @@ namespace Armonia.Framework
 			batch.AddExportedValue<DalroVio.Audio.Entities.Interfaces.IProvideSpeakerMateSettings>(m_Host);
 			// What happens to a device's values that differ from the project's (the system-mode manager and the operator view set it)
 			batch.AddExportedValue<DalroVio.MVVM.Interfaces.IDesynchHandler>(new Armonia.Model.DesynchHandler());
+			// The program's events: the audio system monitors itself and its entities through this manager
+			batch.AddExportedValue<DalroVio.Events.IEventManager>(DalroVio.Events.Manager.EventManager.Istance);
+			// The system and project modes (offline, emulation, deployed; installation or touring project)
+			batch.AddExportedValue<DalroVio.Audio.Entities.Interfaces.IProvideSystemMode>(Armonia.Model.SystemModeManager.Instance);
+			batch.AddExportedValue<DalroVio.Audio.Entities.Interfaces.IProvideProjectMode>(Armonia.Model.SystemModeManager.Instance);
 
 
 			if (m_autoTester != null)
@@ -748,6 +753,12 @@ namespace Armonia.Framework
 				m_Host.OnStartup(e.Args);
 
 				m_Host.AudioSystem.OperationExecuteUnhandledException += OnOperationExecuteUnhandledException;
+
+				// The audio system starts offline; the installation-system discovery starts with it
+				Armonia.Model.SystemModeManager.Instance.Init();
+
+				// The events raised and cleared go to the online events service in batches, for each subscribed target
+				Armonia.Model.EventNotification.EventNotificationManager.Instance.StartMonitoring(DalroVio.Events.Manager.EventManager.Istance);
 
 				DalroVio.Plugins.PluginManager.Startup(m_PluginsConfigurationFilePath);
 

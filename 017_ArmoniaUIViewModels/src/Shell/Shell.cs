@@ -46,6 +46,7 @@ namespace Armonia.UI.ViewModels.Shell
 		private bool m_ShowBlur;
 		private bool m_IsAutoTestRunning;
 		private int m_BusyOperations;
+		private SysMode.SystemModeManagerViewModel m_SystemModeManager;
 
 		#endregion
 
@@ -139,6 +140,19 @@ namespace Armonia.UI.ViewModels.Shell
 		public INotificationCenter NotificationCenter { get; }
 
 		public IOptionsPane OptionsPane { get; }
+
+		/// <summary>
+		/// The synchronization and deploy controls of the system (sync on/off, controls and UI, the server the system
+		/// runs on), created when the shell is first shown (or first asked for): it follows the program's system-mode
+		/// manager and audio system, which exist by then.
+		/// </summary>
+		public SysMode.SystemModeManagerViewModel SystemModeManager => m_SystemModeManager ??= new SysMode.SystemModeManagerViewModel();
+
+		protected override void OnInitialize()
+		{
+			base.OnInitialize();
+			m_SystemModeManager ??= new SysMode.SystemModeManagerViewModel();
+		}
 
 		public IAudioPluginHost AudioHost { get; }
 

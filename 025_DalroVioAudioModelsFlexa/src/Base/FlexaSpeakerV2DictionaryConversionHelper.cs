@@ -5,7 +5,7 @@ using System.Linq;
 using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Windows.Status;
 using DalroVio.Entities;
-using DalroVio.Windows.Speakers;
+using DalroVio.Entities.Windows.Speakers;
 
 namespace DalroVio.Audio.Models.Flexa.Base
 {

@@ -24,6 +24,12 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
     /// </summary>
     public class InputMatrix : LockableBlockBase
     {
+        /// <summary>
+        /// The restriction id of the advanced mode (value not given by the sources: the block id and
+        /// the component name, as the general block's restriction ids are formed).
+        /// </summary>
+        public const string ADVANCED_MODE_RESTRICT_ID = "inputmatrix.advancedmodeenable";
+
         #region StateDetails register
 
         private static readonly Dictionary<Enum, IStateDetails> m_StateDetailsRegister = new Dictionary<Enum, IStateDetails>
@@ -107,7 +113,8 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
             Peak = new ObservableCollection<Meter>(peak);
             Rms = new ObservableCollection<Meter>(rms);
 
-            AdvancedModeEnable = new RemoteableComponent.WithCommand<bool>(this, new StateDetails<bool>(false), SendAdvancedMode, "AdvancedModeEnable");
+            // Restricted on devices whose restrictions hide the advanced matrix (its screen then shows only the plain matrix).
+            AdvancedModeEnable = new RestrictedRemoteableComponent.WithCommand<bool>(this, new StateDetails<bool>(false), SendAdvancedMode, IsNotInitializing, ADVANCED_MODE_RESTRICT_ID, "AdvancedModeEnable");
             AddComponent(AdvancedModeEnable);
         }
 
@@ -134,7 +141,7 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
         /// <summary>
         /// True when each link weight is edited by itself rather than by a preset.
         /// </summary>
-        public RemoteableComponent.WithCommand<bool> AdvancedModeEnable { get; }
+        public RestrictedRemoteableComponent.WithCommand<bool> AdvancedModeEnable { get; }
 
         public IEnumerable<SignalLink> SignalLinks
         {

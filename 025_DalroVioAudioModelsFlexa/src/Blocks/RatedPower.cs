@@ -16,7 +16,7 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
     /// <summary>
     /// Rated power block: power and impedance values plus a child block for each taps entry.
     /// </summary>
-    public class RatedPower : BlockBase, IHaveRatedPowerInfo
+    public class RatedPower : BlockBase, IHaveRatedPowerInfo, DalroVio.Audio.Windows.Interfaces.IHaveRatedPowerInfo
     {
         public const string POWER_NAME = "power";
         public const string IMPEDANCE_NAME = "impedance";
@@ -35,6 +35,13 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
         double IHaveRatedPowerInfo.Impedance => Impedance.EditableState;
 
         IReadOnlyList<IHaveRatedPowerTapsInfo> IHaveRatedPowerInfo.Tapses => Tapses;
+
+        // The same values for the routing layout's copy of the contract (042).
+        double DalroVio.Audio.Windows.Interfaces.IHaveRatedPowerInfo.Power => Power.EditableState;
+
+        double DalroVio.Audio.Windows.Interfaces.IHaveRatedPowerInfo.Impedance => Impedance.EditableState;
+
+        IReadOnlyList<DalroVio.Audio.Windows.Interfaces.IHaveRatedPowerTapsInfo> DalroVio.Audio.Windows.Interfaces.IHaveRatedPowerInfo.Tapses => Tapses;
 
         public EditableComponent<double> Power { get; private set; }
         public EditableComponent<double> Impedance { get; private set; }

@@ -12,7 +12,7 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
     /// <summary>
     /// One voltage setting and its list of tap values within a rated power block.
     /// </summary>
-    public class RatedPowerTaps : BlockBase, IHaveRatedPowerTapsInfo
+    public class RatedPowerTaps : BlockBase, IHaveRatedPowerTapsInfo, DalroVio.Audio.Windows.Interfaces.IHaveRatedPowerTapsInfo
     {
 
         public const string VOLTAGE_NAME = "voltage";
@@ -23,6 +23,11 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
         
 
         IReadOnlyList<double> IHaveRatedPowerTapsInfo.Taps => Taps.EditableState;
+
+        // The same values for the routing layout's copy of the contract (042).
+        RatedPowerTapsVoltage DalroVio.Audio.Windows.Interfaces.IHaveRatedPowerTapsInfo.Voltage => Voltage.EditableState;
+
+        IReadOnlyList<double> DalroVio.Audio.Windows.Interfaces.IHaveRatedPowerTapsInfo.Taps => Taps.EditableState;
 
         /// <summary>
         /// Defaults to HighVoltage with an empty tap list.

@@ -23,6 +23,63 @@ namespace DalroVio.Audio.Models.Flexa.Helpers
         public const string LIBRARY_INFO_ENTRY = "library.info";
 
         /// <summary>
+        /// The entry of an .fpspk that holds the entity's snapshot.
+        /// </summary>
+        public const string FPSPK_SNAPSHOT_ENTRY = "4221Status";
+
+        /// <summary>
+        /// Writes the entity's settings as an .fpspk at <paramref name="filePath"/>: a zip holding
+        /// the entity's snapshot. False when the snapshot cannot be made.
+        /// </summary>
+        public static bool CreateFaspk(Flexa flexa, string filePath)
+        {
+            if (flexa == null || string.IsNullOrEmpty(filePath))
+                return false;
+
+            using (var snapshot = new MemoryStream())
+            {
+                if (!flexa.TryGenerateSnapshot(snapshot, FPSPK_SNAPSHOT_ENTRY, true))
+                    return false;
+
+                using (var archive = ZipFile.Open(filePath, ZipArchiveMode.Create))
+                using (var entry = archive.CreateEntry(FPSPK_SNAPSHOT_ENTRY).Open())
+                {
+                    snapshot.Position = 0;
+                    snapshot.CopyTo(entry);
+                }
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Builds a library update package of <paramref name="version"/> for the entity's model:
+        /// its .fpspk and library.info are written in <paramref name="contentFolder"/>, which is then
+        /// zipped to <paramref name="zipPath"/> (replaced when it exists).
+        /// </summary>
+        public static bool CreateLotoLibraryUpdate(Flexa flexa, string contentFolder, int version, string zipPath)
+        {
+            if (flexa?.Model == null || string.IsNullOrEmpty(contentFolder) || string.IsNullOrEmpty(zipPath))
+                return false;
+
+            Directory.CreateDirectory(contentFolder);
+            var modelId = flexa.Model is DalroVio.Entities.Interfaces.IProvideOriginalModelId original ? original.OriginalModelId : flexa.Model.UniqueId;
+            if (!CreateFaspk(flexa, Path.Combine(contentFolder, modelId + ".fpspk")))
+                return false;
+
+            File.WriteAllLines(Path.Combine(contentFolder, LIBRARY_INFO_ENTRY), new[] {
+                "manufacturer=" + flexa.Model.ManufacturerId,
+                "model=" + modelId,
+                "version=" + version
+            });
+
+            if (File.Exists(zipPath))
+                File.Delete(zipPath);
+            ZipFile.CreateFromDirectory(contentFolder, zipPath);
+            return true;
+        }
+
+        /// <summary>
         /// Sends the package to the device, trying up to <paramref name="attempts"/> times.
         /// </summary>
         public static bool UploadFpspkLibraryUpdate(Flexa flexa, string filePath, int attempts = 1)

@@ -9,7 +9,7 @@ namespace DalroVio.Audio.Models.Flexa.Helpers
     /// bridged output (the first is the master, the second its slave); the speakers of grouped
     /// lines keep their configuration.
     /// </summary>
-    public static class SpeakersConfigurationHelper
+    public static partial class SpeakersConfigurationHelper
     {
         /// <summary>
         /// Raised when a bridge or unbridge was refused because a speaker line of the range is grouped.

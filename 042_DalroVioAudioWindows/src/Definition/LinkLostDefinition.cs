@@ -8,6 +8,8 @@ using DalroVio.Entities;
 using DalroVio.Events;
 using DalroVio.Events.Identifiers;
 using DalroVio.Events.Interfaces;
+using IProvideSystemMode = DalroVio.Audio.Entities.Interfaces.IProvideSystemMode;
+using SystemMode = DalroVio.Audio.Entities.Enums.SystemMode;
 
 namespace DalroVio.Audio.Windows.Definition
 {

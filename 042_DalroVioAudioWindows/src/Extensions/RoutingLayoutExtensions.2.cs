@@ -22,6 +22,10 @@ namespace DalroVio.Audio.Windows.Extensions
             target.Status = source.Status;
             target.HiZCapable = source.HiZCapable;
             target.HPFilter = source.HPFilter;
+            target.SupportsDynamicCutOff = source.SupportsDynamicCutOff;
+            target.CutOffFrequency = source.CutOffFrequency;
+            target.AllowOnGarsalin = source.AllowOnGarsalin;
+            target.PilotToneBlink.GetSettingsFrom(source.PilotToneBlink);
 
             target.Image.GetSettingsFrom(source.Image);
 

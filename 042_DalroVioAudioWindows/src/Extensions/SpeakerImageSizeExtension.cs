@@ -1,5 +1,5 @@
 using System;
-using System.Windows.Controls;
+using DalroVio.Graphics.Enums;
 using DalroVio.Audio.Windows.Enums;
 using DalroVio.Audio.Entities.RoutingLayout.Enums;
 

@@ -31,8 +31,9 @@ namespace DalroVio.Audio.Windows.InstallSys
     /// scenes, the active scene and the data of the installation-system plug-ins) is sent to the server that runs it,
     /// or, when the project needs no server (no touch panel, views host or Verso), each device to deploy gets its own
     /// part of it. The server is the one last seen running the project, else the discovered server of one of the
-    /// project's views hosts (the preferred first), else this PC once the user confirms it. The deploy is undone by
-    /// telling the same devices to undeploy; a running system of the project can also be taken over as it is.
+    /// project's views hosts that are not excluded (the preferred first), else this PC (unless excluded) once the user
+    /// confirms it. The deploy is undone by telling the same devices to undeploy; a running system of the project can
+    /// also be taken over as it is.
     /// The routes (POST /deploy, /deploy/scene, /deploy/scene/active, /deploy/{plug-in}, /undeploy) are not given by
     /// the sources: they are named after the methods that send them, beside the GET routes the commands helper reads.
     /// </summary>
@@ -341,6 +342,7 @@ namespace DalroVio.Audio.Windows.InstallSys
 
             List<InstSysRemoteDevice> servers = discovery.GetAllServers().Where(x => !ReferenceEquals(x, discovery.LocalHostServer)).ToList();
             foreach (IViewsHost host in PIoC.Get<IAudioPluginHost>().AudioSystem.Entities.OfType<IViewsHost>()
+                         .Where(x => !x.Excluded.EditableState)
                          .OrderByDescending(x => x.Preferred.EditableState))
             {
                 InstSysRemoteDevice server = servers.FirstOrDefault(x => x.UniqueId == host.UniqueId);

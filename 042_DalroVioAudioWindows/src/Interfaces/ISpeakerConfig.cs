@@ -100,7 +100,7 @@ namespace DalroVio.Audio.Windows.Interfaces
         /// <summary>
         /// Orientation in which the image is split.
         /// </summary>
-        Orientation Division { get; }
+        DalroVio.Graphics.Enums.Orientation Division { get; }
         /// <summary>
         /// Whether overlaid text should be made easier to read.
         /// </summary>

@@ -40,7 +40,7 @@ namespace DalroVio.Audio.Windows.PhysicalEntities
         /// Gets or sets the associated source.
         /// </summary>
         /// <value>The associated source.</value>
-        ISourceEntity AssociatedSource { get; set; }
+        DalroVio.Audio.Entities.SourceEntities.ISourceEntity AssociatedSource { get; set; }
 
         /// <summary>
         /// Adds the associated zone.

@@ -163,6 +163,14 @@ namespace DalroVio.Audio.Windows.RoutingLayout
     public ManufacturerEqCategory CategoryB { get; private set; }
     public ManufacturerEqCategory CategoryC { get; private set; }
 
+    public bool SupportsDynamicCutOff { get; set; }
+
+    public double CutOffFrequency { get; set; }
+
+    public bool AllowOnGarsalin { get; set; }
+
+    public SpeakerPilotToneBlinkInfo PilotToneBlink { get; } = new SpeakerPilotToneBlinkInfo();
+
     public bool HiZCapable
     {
       get { return m_hizCapable; }
@@ -422,6 +430,9 @@ namespace DalroVio.Audio.Windows.RoutingLayout
 
       status.Registry.Add("HiZCapable", HiZCapable);
       status.Registry.Add("HPFilter", HPFilter);
+      status.Registry.Add("SupportsDynamicCutOff", SupportsDynamicCutOff);
+      status.Registry.Add("CutOffFrequency", CutOffFrequency);
+      status.Registry.Add("AllowOnGarsalin", AllowOnGarsalin);
 
       // Child objects are stored as nested snapshots, while Status, SnapInfos and SpeakerPreset
       // are stored as the objects themselves.
@@ -462,6 +473,9 @@ namespace DalroVio.Audio.Windows.RoutingLayout
 
       status.RestoreProperty<bool>("HiZCapable", v => HiZCapable = v);
       status.RestoreProperty<double>("HPFilter", v => HPFilter = v);
+      status.RestoreProperty<bool>("SupportsDynamicCutOff", v => SupportsDynamicCutOff = v);
+      status.RestoreProperty<double>("CutOffFrequency", v => CutOffFrequency = v);
+      status.RestoreProperty<bool>("AllowOnGarsalin", v => AllowOnGarsalin = v);
 
       status.RestoreProperty<BaseStatus>("Image", v => Image.SetStatus(v, operation));
       status.RestoreProperty<BaseStatus>("CategoryA", v => CategoryA.SetStatus(v, operation));
@@ -500,7 +514,7 @@ namespace DalroVio.Audio.Windows.RoutingLayout
   {
     private string m_customImageName;
     private SpeakerImageSize m_customImageSize;
-    private System.Windows.Controls.Orientation m_division;
+    private DalroVio.Graphics.Enums.Orientation m_division;
     private bool m_improveTextReadability;
     private double m_opacity;
     private string m_tempFilePath;
@@ -547,7 +561,7 @@ namespace DalroVio.Audio.Windows.RoutingLayout
       }
     }
 
-    public System.Windows.Controls.Orientation Division
+    public DalroVio.Graphics.Enums.Orientation Division
     {
       get { return m_division; }
       set
@@ -617,7 +631,15 @@ namespace DalroVio.Audio.Windows.RoutingLayout
       if (currentSpeaker == null)
         return;
 
-      CustomImageSize = currentSpeaker.SpeakerType.ToImageSize();
+      // The types ToImageSize lists (the column, wedge and sub shapes) size the picture; the others
+      // (line arrays, point sources... of the older type list) keep the size it has.
+      try
+      {
+        CustomImageSize = currentSpeaker.SpeakerType.ToImageSize();
+      }
+      catch (ArgumentOutOfRangeException)
+      {
+      }
     }
 
     /// <summary>
@@ -637,6 +659,20 @@ namespace DalroVio.Audio.Windows.RoutingLayout
         // A newly attached image takes the default size for its new parent's type.
         updateCustomSizeFromDefault();
       }
+    }
+
+    public void GetSettingsFrom(DalroVio.Audio.Entities.RoutingLayout.Interfaces.IHaveSpeakerImageInfo source)
+    {
+      CustomImageName = source.CustomImageName;
+      TempFilePath = source.TempFilePath;
+      CustomImageSize = source.CustomImageSize;
+
+      // As the overload below: a source without an image file takes the size of this speaker's type.
+      updateCustomSizeFromDefault();
+
+      Division = source.Division;
+      ImproveTextReadability = source.ImproveTextReadability;
+      Opacity = source.Opacity;
     }
 
     public void GetSettingsFrom(IHaveSpeakerImageInfo source)
@@ -730,7 +766,7 @@ namespace DalroVio.Audio.Windows.RoutingLayout
     {
       status.RestoreProperty<string>("CustomImageName", v => CustomImageName = v);
       status.RestoreProperty<int>("CustomImageSize", v => CustomImageSize = (SpeakerImageSize)v);
-      status.RestoreProperty<int>("Division", v => Division = (System.Windows.Controls.Orientation)v);
+      status.RestoreProperty<int>("Division", v => Division = (DalroVio.Graphics.Enums.Orientation)v);
       status.RestoreProperty<bool>("ImproveTextReadability", v => ImproveTextReadability = v);
 
       status.RestoreProperty<double>("Opacity", v => Opacity = v);

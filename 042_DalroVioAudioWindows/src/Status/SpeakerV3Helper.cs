@@ -439,7 +439,7 @@ namespace DalroVio.Audio.Windows.Status
                         // Image size and division are required in the preset whenever the header
                         // names an image. A missing key throws and the import returns false.
                         data.Image.CustomImageSize = (SpeakerImageSize)int.Parse(SpeakerV2Common.Normalize(data.SpeakerPreset["speaker.0.image.customimagesize"]));
-                        data.Image.Division = (Orientation)int.Parse(SpeakerV2Common.Normalize(data.SpeakerPreset["speaker.0.image.division"]));
+                        data.Image.Division = (DalroVio.Graphics.Enums.Orientation)int.Parse(SpeakerV2Common.Normalize(data.SpeakerPreset["speaker.0.image.division"]));
                         if (data.SpeakerPreset.TryGetNormalizedValue("speaker.0.image.improvetextreadability", out var improve))
                         {
                             data.Image.ImproveTextReadability = improve == "1";

@@ -21,6 +21,7 @@ namespace DalroVio.Windows.Grouping
 
         // Names the newer group models use for the same types.
         Advanced = AdvancedGroup,
+        Basic = BasicGroup,
         Array = ArrayGroup
     }
 }

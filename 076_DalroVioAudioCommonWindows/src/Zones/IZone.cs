@@ -79,6 +79,10 @@ namespace DalroVio.Audio.Common.Windows.Zones {
         /// </summary>
         void SetActiveSourceByPriority(DalroVio.Audio.Entities.SourceEntities.ISourceEntity source, int priority);
         /// <summary>
+        /// The source in each priority slot (0 the highest; null for an empty slot).
+        /// </summary>
+        IThreadSafeReadOnlyObservableList<DalroVio.Audio.Entities.SourceEntities.ISourceEntity> ActiveSourceByPriority { get; }
+        /// <summary>
         /// Determines wether the amplifier supports an <paramref name="IZoneable"/> for the given <paramref name="IZone"/>.
         /// </summary>
         /// <param name="zoneable">

@@ -7,6 +7,7 @@ using DalroVio.Audio.Entities.Extensions;
 using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Entities.RoutingLayout;
 using DalroVio.Audio.Windows.RoutingLayout;
+using DalroVio.Audio.Windows.Extensions;
 using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Models.Flexa;
 using DalroVio.Audio.Models.Flexa.ViewModels;

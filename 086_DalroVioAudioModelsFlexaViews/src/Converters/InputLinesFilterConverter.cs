@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Data;
+using DalroVio.Audio.Common.ViewModels;
 using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.Audio.Models.Flexa.ViewModels;
 using DalroVio.Entities;

@@ -223,7 +223,7 @@ namespace DalroVio.Audio.Models.Flexa.Views.Converters
         /// </summary>
         private WayConfiguration getWay(WayConfiguration model)
         {
-            return model != null && (model.State == WayState.NotUsed)
+            return model != null && ((WayState)model.State == WayState.NotUsed)
                 ? model
                 : null;
         }
@@ -231,7 +231,7 @@ namespace DalroVio.Audio.Models.Flexa.Views.Converters
 
         private CustomLoadWay getWay(CustomLoadWay model)
         {
-            return model != null && (model.State == WayState.NotUsed)
+            return model != null && ((WayState)model.State == WayState.NotUsed)
                 ? model
                 : null;
         }

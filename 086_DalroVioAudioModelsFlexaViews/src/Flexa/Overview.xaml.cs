@@ -12,6 +12,7 @@ using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.Audio.Models.Flexa.Helpers;
 using DalroVio.Audio.Models.Flexa.Localization;
 using DalroVio.Audio.Entities.Extensions;
+using DalroVio.Audio.Windows.Extensions;
 using DalroVio.Controls;
 using DalroVio.Globalization;
 using DalroVio.MVVM.Windows.Interfaces;

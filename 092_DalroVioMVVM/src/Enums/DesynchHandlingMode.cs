@@ -31,5 +31,15 @@ namespace DalroVio.MVVM.Enums {
         /// </summary>
         [Description("Ignore")]
         Ignore,
+        /// <summary>
+        /// The deploy that follows overwrites what the devices hold (001's system-mode manager).
+        /// </summary>
+        [Description("DeployDesynch")]
+        DeployDesynch,
+        /// <summary>
+        /// No handling chosen (set back after a failed deploy).
+        /// </summary>
+        [Description("Undefined")]
+        Undefined,
     }
 }

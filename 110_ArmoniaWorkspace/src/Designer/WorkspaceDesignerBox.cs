@@ -26,6 +26,8 @@ using DalroVio.Events;
 using DalroVio.MVVM.Windows.Extensions;
 using DalroVio.Windows;
 using DalroVio.Windows.Input;
+using SelectionMode = DalroVio.Controls.Interfaces.SelectionMode;
+using TaskFactoryExtension = DalroVio.Controls.Extensions.TaskFactoryExtension;
 
 namespace Armonia.Workspace.Designer
 {
@@ -46,6 +48,18 @@ namespace Armonia.Workspace.Designer
         public IObservableCollection<object> BindableSelectedItems {
             get { return (IObservableCollection<object>)GetValue(BindableSelectedItemsProperty); }
             set { SetValue(BindableSelectedItemsProperty, value); }
+        }
+
+        public static readonly new DependencyProperty SelectionModeProperty =
+            DependencyProperty.Register("SelectionMode", typeof(SelectionMode),
+                typeof(WorkspaceDesignerBox), new FrameworkPropertyMetadata(SelectionMode.Multiple));
+
+        /// <summary>
+        /// <see cref="SelectionMode.None"/> turns the box's select-all (Ctrl+A) off.
+        /// </summary>
+        public new SelectionMode SelectionMode {
+            get { return (SelectionMode)GetValue(SelectionModeProperty); }
+            set { SetValue(SelectionModeProperty, value); }
         }
 
 
@@ -296,7 +310,7 @@ namespace Armonia.Workspace.Designer
 		/// Gets all SelectableControl elements that can handle selection changes from Wrokspace Layout
 		/// </summary>
 		/// <returns>The valid selectable controls.</returns>
-		internal IEnumerable<SelectableControl> GetValidSelectableControls() {
+		internal IEnumerable<MultiSelectableBorder> GetValidSelectableControls() {
             return this.GetValidSelectableControls(x => true);
         }
 
@@ -304,8 +318,8 @@ namespace Armonia.Workspace.Designer
         /// Gets all SelectableControl elements that can handle selection changes from Wrokspace Layout
         /// </summary>
         /// <returns>The valid selectable controls.</returns>
-        internal IEnumerable<SelectableControl> GetValidSelectableControls(Func<SelectableControl, bool> isValidSelectionFunc) {
-            return DalroVio.Windows.VisualTreeHelper.FindChildren<SelectableControl>(this,
+        internal IEnumerable<MultiSelectableBorder> GetValidSelectableControls(Func<MultiSelectableBorder, bool> isValidSelectionFunc) {
+            return DalroVio.Windows.VisualTreeHelper.FindChildren<MultiSelectableBorder>(this,
                 selectable =>
                     selectable.IsEnabled &&
                     selectable.IsHitTestVisible &&
@@ -322,7 +336,7 @@ namespace Armonia.Workspace.Designer
         /// A function to test each free element for a condition.
         /// </param>
         /// <returns>If at least one element has been selected this returns true, otherwise false.</returns>
-        private bool selectSelectableBorder(Func<SelectableControl, bool> isValidSelectionFunc) {
+        private bool selectSelectableBorder(Func<MultiSelectableBorder, bool> isValidSelectionFunc) {
             // Controls are sorted by position so selection is applied in position order.
             var selectables = GetValidSelectableControls(isValidSelectionFunc)
                 .SortItems(this)

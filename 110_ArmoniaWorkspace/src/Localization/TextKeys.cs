@@ -139,5 +139,13 @@ namespace Armonia.Workspace.Localization
         {
             get { return nameof(ResourcesImageButtonToolTip); }
         }
+
+        /// <summary>
+        /// The name of the config mode for names.
+        /// </summary>
+        public static string Config_Name
+        {
+            get { return nameof(Config_Name); }
+        }
     }
 }

@@ -19,11 +19,18 @@ namespace Armonia.Workspace.States
     /// <summary>
     /// One mode of the <see cref="ViewModels.Workspace"/> (design, config, tune, show...): it holds the
     /// selection made in that mode, builds the mode's rubber band panel and decides what the user may
-    /// drag, move, unassign or open while the mode is active.
+    /// drag, move, unassign or open while the mode is active. It is the state of the workspace designer boxes
+    /// (<see cref="Designer.WorkspaceDesignerBox"/> accepts only workspace states), and is activated and deactivated by
+    /// the workspace when the mode changes.
     /// </summary>
-    public abstract class BaseWorkspaceState : ActivablePropertyChangedBase, ISelectionHolder, IDisposable
+    public abstract class BaseWorkspaceState : DesignerBoxState, INotifyPropertyChanged, IActivate, IDeactivate, ISelectionHolder, IDisposable
     {
         #region Private members
+
+        private bool m_isActive;
+        private bool m_isInitialized;
+        private bool m_aggregateSelectionChange;
+        private bool m_selectionChangedWhileAggregating;
 
         private BaseRubberBand m_rubberBand;
         private bool m_isInAlarm;
@@ -48,11 +55,50 @@ namespace Armonia.Workspace.States
         /// </summary>
         public event EventHandler SelectionChanged;
 
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public event EventHandler<ActivationEventArgs> Activated;
+
+        public event EventHandler<DeactivationEventArgs> Deactivated;
+
         #endregion
 
         #region Properties
 
         public abstract string Name { get; }
+
+        /// <summary>
+        /// True while this is the workspace's mode.
+        /// </summary>
+        public bool IsActive
+        {
+            get { return m_isActive; }
+            private set
+            {
+                if (m_isActive == value) return;
+                m_isActive = value;
+                OnPropertyChanged(nameof(IsActive));
+            }
+        }
+
+        /// <summary>
+        /// While true, <see cref="SelectionChanged"/> waits; set back to false, it is raised once for the changes
+        /// made meanwhile (a rubber band selecting many items).
+        /// </summary>
+        public bool AggregateSelectionChange
+        {
+            get { return m_aggregateSelectionChange; }
+            set
+            {
+                if (m_aggregateSelectionChange == value) return;
+                m_aggregateSelectionChange = value;
+                if (!value && m_selectionChangedWhileAggregating)
+                {
+                    m_selectionChangedWhileAggregating = false;
+                    SelectionChanged?.Invoke(this, EventArgs.Empty);
+                }
+            }
+        }
 
         public ViewModels.Workspace CurrentWorkspace { get; }
 
@@ -188,7 +234,10 @@ namespace Armonia.Workspace.States
             var items = e.Action == NotifyCollectionChangedAction.Remove ? e.OldItems : e.NewItems;
             OnSelectedItemsChanged(e.Action, items);
             SelectedItemsChanged?.Invoke(this, e);
-            SelectionChanged?.Invoke(this, EventArgs.Empty);
+            if (AggregateSelectionChange)
+                m_selectionChangedWhileAggregating = true;
+            else
+                SelectionChanged?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -211,7 +260,7 @@ namespace Armonia.Workspace.States
             return EmptyRubberBand.Istance;
         }
 
-        public virtual bool IsRightMouseDownEnabled()
+        public override bool IsRightMouseDownEnabled()
         {
             return true;
         }
@@ -221,7 +270,7 @@ namespace Armonia.Workspace.States
             return false;
         }
 
-        public virtual bool CanMove(DesignerBoxItem item)
+        public override bool CanMove(DesignerBoxItem item)
         {
             return item != null && CanDragItems(item.Content);
         }
@@ -270,19 +319,40 @@ namespace Armonia.Workspace.States
 
         #region Activation
 
-        protected override void OnActivate()
+        public void Activate()
         {
-            base.OnActivate();
+            if (IsActive)
+                return;
+            var initialized = !m_isInitialized;
+            m_isInitialized = true;
+            IsActive = true;
+            OnActivate();
+            Activated?.Invoke(this, new ActivationEventArgs { WasInitialized = initialized });
+        }
+
+        /// <summary>
+        /// Once activated a first time, a state runs its deactivation on every call.
+        /// </summary>
+        public void Deactivate(bool close)
+        {
+            if (!IsActive && !m_isInitialized)
+                return;
+            IsActive = false;
+            OnDeactivate(close);
+            Deactivated?.Invoke(this, new DeactivationEventArgs { WasClosed = close });
+        }
+
+        protected virtual void OnActivate()
+        {
             if (CurrentWorkspace != null)
                 AttachWorkspaceEvents(CurrentWorkspace);
             UpdateAutomaticViewMode();
         }
 
-        protected override void OnDeactivate(bool close)
+        protected virtual void OnDeactivate(bool close)
         {
             if (CurrentWorkspace != null)
                 DetachWorkspaceEvents(CurrentWorkspace);
-            base.OnDeactivate(close);
             if (close)
                 Dispose();
         }
@@ -313,6 +383,14 @@ namespace Armonia.Workspace.States
         protected void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {
             NotifyOfPropertyChange(propertyName);
+        }
+
+        /// <summary>
+        /// Raises <see cref="PropertyChanged"/> on the UI thread.
+        /// </summary>
+        public void NotifyOfPropertyChange(string propertyName)
+        {
+            Execute.OnUIThread(() => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName)));
         }
 
         #endregion

@@ -12,6 +12,7 @@ using Armonia.Workspace.Localization;
 using DalroVio.Entities;
 using DalroVio.Controls.Designer;
 using Armonia.Workspace.Views;
+using DalroVio.MVVM.Windows.Extensions;
 
 namespace Armonia.Workspace.ViewModels
 {

@@ -25,6 +25,7 @@ using System.Windows.Input;
 using DalroVio.Audio.Common.Windows.ViewModels;
 using DalroVio.MVVM;
 using DalroVio.Windows.Input;
+using Armonia.UI.OfflineObjFinder;
 using System.Windows.Controls;
 using IProvideProjectMode = DalroVio.Audio.Entities.Interfaces.IProvideProjectMode;
 using ProjectMode = DalroVio.Audio.Entities.Enums.ProjectMode;
@@ -36,7 +37,7 @@ namespace Armonia.Workspace.ViewModels
     /// rubber bands work on, and conducts the workspace panes (navigators, entity details).
     /// It holds the view mode (which columns are shown) and whether the active state may choose it.
     /// </summary>
-    public class Workspace : ShellConductorPane<IWorkspacePane>, IWorkspace, ISelectionHolderProvider, IProvideRoomsManagers
+    public partial class Workspace : ShellConductorPane<IWorkspacePane>, IWorkspace, ISelectionHolderProvider, IProvideRoomsManagers
     {
         private WorkspaceViewMode m_viewMode = WorkspaceViewMode.DualView;
         private bool m_isAutomaticViewModeEnabled;
@@ -141,6 +142,23 @@ namespace Armonia.Workspace.ViewModels
                 }
             }
         }
+
+        /// <summary>
+        /// True while the amplifier and speaker columns are shown joined (the config input band's channel settings).
+        /// </summary>
+        public bool JoinedView
+        {
+            get { return m_joinedView; }
+            set
+            {
+                if (m_joinedView == value)
+                    return;
+                m_joinedView = value;
+                NotifyOfPropertyChange(nameof(JoinedView));
+            }
+        }
+
+        private bool m_joinedView;
 
         /// <summary>
         /// True while the workspace passes from one state to another: the entities shown are not settled yet.
@@ -275,6 +293,99 @@ namespace Armonia.Workspace.ViewModels
             m_workspaceState?.RubberBand?.OnEntityPreviewMouseLeftButtonDown(entityControl, args);
         }
 
+        /// <summary>
+        /// The mouse wheel over an entity shown outside the columns goes to the active mode's rubber band.
+        /// </summary>
+        public void OnEntityPreviewMouseWheel(ContentControl entityControl, MouseWheelEventArgs args)
+        {
+            m_workspaceState?.RubberBand?.OnEntityPreviewMouseWheel(entityControl, args);
+        }
+
+        /// <summary>
+        /// Removes the entities selected in the active mode from the system, when the shell allows removing them all.
+        /// </summary>
+        public void DeleteSelectedItems()
+        {
+            var entities = m_workspaceState?.SelectedItems.OfType<IEntity>().ToList();
+            if (entities == null || entities.Count == 0 || Shell == null || !Shell.CanRemoveEntities(entities))
+                return;
+            m_workspaceState.ClearSelectedItems();
+            Shell.RemoveEntities(entities);
+        }
+
+        /// <summary>
+        /// Mutes (<paramref name="mute"/> true) or unmutes every output mute the entities of the workspace offer, groups
+        /// left out; a multi-component mute takes the value as its base state.
+        /// </summary>
+        public void ManageMute(bool mute)
+        {
+            foreach (var item in GetAllEntities().Where(x => !(x is DalroVio.Entities.Grouping.IGroup)).OfType<DalroVio.Audio.Common.Interfaces.IProvideWsMutes>())
+            {
+                foreach (var wsMutes in item.SupportedMutes)
+                {
+                    if (wsMutes.ProvideOutMute is DalroVio.Entities.Components.Generic.IEditableMultiComponent<bool> multiCompBool)
+                        multiCompBool.BaseEditableState = mute;
+                    else if (wsMutes.ProvideOutMute != null)
+                        wsMutes.ProvideOutMute.EditableState = mute;
+                }
+            }
+        }
+
+        #endregion
+
+        #region Adding decorations and controls
+
+        /// <summary>
+        /// Adds an image to the amplifier column, or to the speaker column with <paramref name="speakerSide"/>.
+        /// </summary>
+        public void AddImage(bool speakerSide)
+        {
+            IoC.Get<IOfflineObjectFinder>().AddImage(entity => placeOnSide(entity, speakerSide));
+        }
+
+        /// <summary>
+        /// Adds a note to the amplifier column, or to the speaker column with <paramref name="speakerSide"/>.
+        /// </summary>
+        public void AddNote(bool speakerSide)
+        {
+            IoC.Get<IOfflineObjectFinder>().AddNote(entity => placeOnSide(entity, speakerSide));
+        }
+
+        /// <summary>
+        /// Adds a standalone views host to the amplifier column, or to the speaker column with <paramref name="speakerSide"/>.
+        /// </summary>
+        public void AddViewHostStandalone(bool speakerSide)
+        {
+            IoC.Get<IOfflineObjectFinder>().AddViewHostStandalone(entity => placeOnSide(entity, speakerSide));
+        }
+
+        public void AddSceneSelector()
+        {
+            IoC.Get<IOfflineObjectFinder>().AddSceneSelector();
+        }
+
+        public void AddSourceSelector()
+        {
+            IoC.Get<IOfflineObjectFinder>().AddSourceSelector();
+        }
+
+        /// <summary>
+        /// Puts an entity that may stand on either side on the asked one, before it is added; the add goes on.
+        /// </summary>
+        private static bool placeOnSide(IEntity entity, bool speakerSide)
+        {
+            switch (entity)
+            {
+                case ISupportBothWorkspaceSides bothSides:
+                    bothSides.IsSpeakerSide = speakerSide;
+                    break;
+                case IGraphicComponentEntity graphicComponent:
+                    graphicComponent.IsSpeakerSide = speakerSide;
+                    break;
+            }
+            return true;
+        }
+
         #endregion
 
         #region View mode
@@ -361,6 +472,9 @@ namespace Armonia.Workspace.ViewModels
         protected override void OnActivate()
         {
             base.OnActivate();
+            // The tool bar (the modes) is made on the first activation; it reads the project mode again when it changes.
+            ensureWorkspaceToolBar();
+            followSelectedRooms();
             var provider = IoC.Get<IProvideProjectMode>();
             if (provider == m_projectModeProvider)
                 return;
@@ -515,6 +629,47 @@ namespace Armonia.Workspace.ViewModels
         {
             yield return SpeakerRooms.RoomsManager;
             yield return AmpliRooms.RoomsManager;
+        }
+
+        /// <summary>
+        /// From the first activation on, each column holds the entities of the room its rooms navigator shows, and
+        /// follows that room's changes.
+        /// </summary>
+        private void followSelectedRooms()
+        {
+            if (m_followingRooms)
+                return;
+            m_followingRooms = true;
+            followSelectedRoom(AmpliRooms, AmplifiersEntities);
+            followSelectedRoom(SpeakerRooms, SpeakersEntities);
+        }
+
+        private bool m_followingRooms;
+
+        private static void followSelectedRoom(RoomsNavigator navigator, BindableCollection<IEntity> column)
+        {
+            INotifyCollectionChanged shown = null;
+            NotifyCollectionChangedEventHandler roomItemsChanged = (sender, e) => refillColumn(column, navigator.SelectedRoom);
+            EventHandler<EventArgs> roomChanged = (sender, e) =>
+            {
+                if (shown != null)
+                    shown.CollectionChanged -= roomItemsChanged;
+                shown = navigator.SelectedRoom?.GetItems() as INotifyCollectionChanged;
+                if (shown != null)
+                    shown.CollectionChanged += roomItemsChanged;
+                refillColumn(column, navigator.SelectedRoom);
+            };
+            navigator.SelectedRoomChanged += roomChanged;
+            roomChanged(navigator, EventArgs.Empty);
+        }
+
+        private static void refillColumn(BindableCollection<IEntity> column, Room room)
+        {
+            var entities = room == null ? new List<IEntity>() : room.GetItems().OfType<IEntity>().ToList();
+            if (column.SequenceEqual(entities))
+                return;
+            column.Clear();
+            column.AddRange(entities);
         }
 
         #endregion

@@ -13,6 +13,7 @@ using DalroVio.Controls;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Entities;
 using DalroVio.Entities.Grouping;
+using DalroVio.Windows.Grouping;
 using DalroVio.MVVM.Windows;
 using DalroVio.MVVM.Windows.Collections;
 using DalroVio.MVVM.Windows.Collections.Advanced;
@@ -266,9 +267,9 @@ namespace Armonia.Workspace.ViewModels
                     break;
 
                 case IGroup group:
-                    group.Members.PropertyChanged += Members_PropertyChanged;
+                    ((System.ComponentModel.INotifyPropertyChanged)group.Members).PropertyChanged += Members_PropertyChanged;
                     group.PropertyChanged += groupOnPropertyChanged;
-                    m_globalGroups.Add(group);
+                    m_globalGroups.Add(entity);
                     break;
             }
         }
@@ -284,9 +285,9 @@ namespace Armonia.Workspace.ViewModels
                     break;
 
                 case IGroup group:
-                    group.Members.PropertyChanged -= Members_PropertyChanged;
+                    ((System.ComponentModel.INotifyPropertyChanged)group.Members).PropertyChanged -= Members_PropertyChanged;
                     group.PropertyChanged -= groupOnPropertyChanged;
-                    m_globalGroups.Remove(group);
+                    m_globalGroups.Remove(entity);
                     break;
             }
         }
@@ -297,7 +298,7 @@ namespace Armonia.Workspace.ViewModels
             // could no longer be reached to unsubscribe.
             foreach (var group in m_globalGroups.OfType<IGroup>())
             {
-                group.Members.PropertyChanged -= Members_PropertyChanged;
+                ((System.ComponentModel.INotifyPropertyChanged)group.Members).PropertyChanged -= Members_PropertyChanged;
                 group.PropertyChanged -= groupOnPropertyChanged;
             }
             m_globalGroups.Clear();

@@ -79,6 +79,15 @@ namespace Armonia.Workspace.ViewModels
                 if (m_selectedGroup == value)
                     return;
 
+                // The listeners (the solo bands) may refuse to leave the group.
+                var request = new WorkspaceStateGroupChangeRequestedEventArgs(m_selectedGroup, value);
+                WorkspaceStateGroupChangeRequested?.Invoke(this, request);
+                if (request.Cancel)
+                {
+                    NotifyOfPropertyChange(() => SelectedGroup);
+                    return;
+                }
+
                 if (m_selectedGroup != null)
                     m_selectedGroup.CurrentSelectedIndex = CurrentSelectedIndex;
 
@@ -96,6 +105,7 @@ namespace Armonia.Workspace.ViewModels
                 {
                     this.FocusToolBar(0);
                 }
+                applySelectedState();
             }
         }
 
@@ -149,6 +159,7 @@ namespace Armonia.Workspace.ViewModels
                         SelectModeChecked = false;
 
                     NotifyOfPropertyChange(() => CurrentSelectedIndex);
+                    applySelectedState();
                 }
 
             }
@@ -238,6 +249,31 @@ namespace Armonia.Workspace.ViewModels
             // The subscription comes after the initial state is assigned, so the handler only sees
             // later state and install-mode changes.
             Parent.PropertyChanged += WorkspaceState_PropertyChanged;
+        }
+
+        /// <summary>
+        /// Puts the workspace in the state the tool bar shows (the selected group's state at CurrentSelectedIndex), once
+        /// the listeners agree; a refused change shows the workspace's state again.
+        /// </summary>
+        private void applySelectedState()
+        {
+            if (m_selectedGroup == null || m_currentSelectedIndex < 0 || m_currentSelectedIndex >= m_selectedGroup.WorkspaceStates.Count)
+                return;
+
+            var newState = m_selectedGroup.WorkspaceStates[m_currentSelectedIndex];
+            if (Parent.WorkspaceState == newState)
+                return;
+
+            var request = new WorkspaceStateChangeRequestedEventArgs(Parent.WorkspaceState, newState);
+            WorkspaceStateChangeRequested?.Invoke(this, request);
+            if (!request.Cancel)
+            {
+                Parent.WorkspaceState = newState;
+                return;
+            }
+
+            m_currentSelectedIndex = m_selectedGroup.WorkspaceStates.IndexOf(Parent.WorkspaceState);
+            NotifyOfPropertyChange(() => CurrentSelectedIndex);
         }
 
         private void AmplifiersEntities_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)

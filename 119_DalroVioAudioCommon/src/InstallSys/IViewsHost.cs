@@ -8,6 +8,11 @@ namespace DalroVio.Audio.Common.InstallSys
     /// </summary>
     public interface IViewsHost : ICanBePreferred, DalroVio.Entities.IProvideUniqueId, DalroVio.Entities.IEntity
     {
+        /// <summary>
+        /// True when the user keeps the system from being deployed to this host.
+        /// </summary>
+        DalroVio.Entities.Components.Generic.IEditableComponent<bool> Excluded { get; }
+
         RedundancyPriorityStatus GetRedundancyPriorityStatus();
     }
 }

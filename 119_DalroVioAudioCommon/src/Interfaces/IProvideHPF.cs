@@ -6,5 +6,10 @@ namespace DalroVio.Audio.Common.Interfaces {
     /// </summary>
     public interface IProvideHPF {
         ICrossoverFilter HighPassFilter { get; }
+
+        /// <summary>
+        /// True while the equalizer (and so the high-pass filter) may not be edited.
+        /// </summary>
+        bool IsEqualizerLocked { get; }
     }
 }

@@ -19,7 +19,13 @@ namespace DalroVio.Audio.Entities.Enums
 
         // The name 007's shell gives to Offline: the system designed without devices, in which
         // adding and linking a found device is offered (017's shell then brings it into emulation).
-        Design = Offline
+        Design = Offline,
+
+        // The name 017's system-mode view model gives to Offline: synchronization switched off.
+        Off = Offline,
+
+        // The name 017's running-system view gives to Deployed: its "try again" asks for the deploy again.
+        PcControl = Deployed
     }
 
     /// <summary>
@@ -40,7 +46,10 @@ namespace DalroVio.Audio.Entities.Enums
         Offline,
 
         // The name 010's installation views give to Installation (the project whose views they design).
-        Project = Installation
+        Project = Installation,
+
+        // The name 017's system-mode view model gives to Installation: the project whose controls and UI are deployed.
+        Configuration = Installation
     }
 
 

@@ -23,6 +23,22 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels.InternalRoutingModels
             get; private set;
         }
         public GreyBoxPresetInputs GreyBoxPresetInputs { get; set; }
+
+        private bool m_canSupportDynamicCutOff;
+        /// <summary>
+        /// Whether this speaker can take a dynamic cut-off: set by the internal-routing screen from
+        /// the speaker type and the device's preset layout.
+        /// </summary>
+        public bool CanSupportDynamicCutOff
+        {
+            get { return m_canSupportDynamicCutOff; }
+            set
+            {
+                if (m_canSupportDynamicCutOff == value) return;
+                m_canSupportDynamicCutOff = value;
+                OnPropertyChanged(nameof(CanSupportDynamicCutOff));
+            }
+        }
         public GreyBox Greybox { get; set; }
 
         public InternalSpeakerConfiguration(int index)

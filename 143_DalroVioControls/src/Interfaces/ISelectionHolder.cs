@@ -20,6 +20,12 @@ namespace DalroVio.Controls.Interfaces
 
         IList<object> SelectedItems { get; }
 
+        /// <summary>
+        /// While true, <see cref="SelectionChanged"/> waits; setting it back to false raises it once for the
+        /// changes made meanwhile.
+        /// </summary>
+        bool AggregateSelectionChange { get; set; }
+
         void SelectRange(IEnumerable<object> items);
 
         void UnselectRange(IEnumerable<object> items);

@@ -25,20 +25,20 @@ public class AlarmServiceTests
         public string PluginsDirectory => null;
     }
 
-    sealed class Mode : IProvideSystemMode
+    sealed class Mode : DalroVio.Audio.Entities.Interfaces.IProvideSystemMode
     {
-        public event EventHandler<EventArgsWrapper<SystemMode>> SystemModeChanged { add { } remove { } }
-        public SystemMode SystemMode => default;
+        public event EventHandler<EventArgsWrapper<DalroVio.Audio.Entities.Enums.SystemMode>> SystemModeChanged { add { } remove { } }
+        public DalroVio.Audio.Entities.Enums.SystemMode SystemMode => default;
         public bool SyncOnStartup { get; set; }
-        public Task<bool> TrySetSystemMode(SystemMode mode) => Task.FromResult(false);
-        public SystemMode? WhatIsChangingTo() => null;
+        public Task<bool> TrySetSystemMode(DalroVio.Audio.Entities.Enums.SystemMode mode) => Task.FromResult(false);
+        public DalroVio.Audio.Entities.Enums.SystemMode? WhatIsChangingTo() => null;
     }
 
     [Fact]
     public void AddedAndRemovedDevicesReEvaluateTheAlarm()
     {
         IoC.GetInstance = (type, key) => type == typeof(IEventManager) ? EventManager.Istance
-            : type == typeof(IProvideSystemMode) ? new Mode() : null;
+            : type == typeof(DalroVio.Audio.Entities.Interfaces.IProvideSystemMode) ? new Mode() : null;
         using var system = new AudioSystem(TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(1));
         system.ModelManager.Add(new TestModel());
         var service = new AlarmService(new Host { AudioSystem = system });

@@ -62,13 +62,13 @@ namespace Armonia.Tests.PhysicalControls
             public TouchPanelLogo GetLogoFromOperation(GetLogoOperation operation) => null;
         }
 
-        private sealed class Mode : DalroVio.Audio.Windows.Interfaces.IProvideSystemMode
+        private sealed class Mode : DalroVio.Audio.Entities.Interfaces.IProvideSystemMode
         {
-            public event EventHandler<EventArgsWrapper<DalroVio.Audio.Windows.Enums.SystemMode>> SystemModeChanged { add { } remove { } }
-            public DalroVio.Audio.Windows.Enums.SystemMode SystemMode => default;
+            public event EventHandler<EventArgsWrapper<DalroVio.Audio.Entities.Enums.SystemMode>> SystemModeChanged { add { } remove { } }
+            public DalroVio.Audio.Entities.Enums.SystemMode SystemMode => default;
             public bool SyncOnStartup { get; set; }
-            public Task<bool> TrySetSystemMode(DalroVio.Audio.Windows.Enums.SystemMode mode) => Task.FromResult(false);
-            public DalroVio.Audio.Windows.Enums.SystemMode? WhatIsChangingTo() => null;
+            public Task<bool> TrySetSystemMode(DalroVio.Audio.Entities.Enums.SystemMode mode) => Task.FromResult(false);
+            public DalroVio.Audio.Entities.Enums.SystemMode? WhatIsChangingTo() => null;
         }
 
         // Links an entity as the entity system does when discovery finds its device ("<model>|<serial>").
@@ -84,7 +84,7 @@ namespace Armonia.Tests.PhysicalControls
         private static AudioSystem NewSystem()
         {
             IoC.GetInstance = (type, key) => type == typeof(IEventManager) ? EventManager.Istance
-                : type == typeof(DalroVio.Audio.Windows.Interfaces.IProvideSystemMode) ? new Mode() : null;
+                : type == typeof(DalroVio.Audio.Entities.Interfaces.IProvideSystemMode) ? new Mode() : null;
 
             var system = new AudioSystem(TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(1));
             var host = new Host { AudioSystem = system };

@@ -21,6 +21,7 @@ namespace Armonia.Shell.StatusBar
 			group.Items.Add(global::Caliburn.Micro.IoC.Get<LanguageStatus.ViewModel>());
 			group.Items.Add(global::Caliburn.Micro.IoC.Get<LoginStatus.ViewModel>());
 			group.Items.Add(global::Caliburn.Micro.IoC.Get<DownloadStatus.ViewModel>());
+			group.Items.Add(global::Caliburn.Micro.IoC.Get<AppLockStatus.ViewModel>());
 
 			this.Groups.Add(group);
 		}

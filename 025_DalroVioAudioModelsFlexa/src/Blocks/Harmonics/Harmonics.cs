@@ -12,7 +12,7 @@ using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
 using DalroVio.Entities.Components.Base;
-using DalroVio.Windows.Speakers;
+using DalroVio.Entities.Windows.Speakers;
 using DalroVio.Entities.Components.Generic;
 using DalroVio.Extensions;
 using DalroVio.Globalization;

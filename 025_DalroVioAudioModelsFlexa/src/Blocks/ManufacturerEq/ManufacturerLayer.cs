@@ -11,7 +11,7 @@ namespace DalroVio.Audio.Models.Flexa.Blocks.ManufacturerEq
     /// One category layer (A, B or C) of the manufacturer equalizer: the raised-cosine shelf filters
     /// the equalizer generates, up to the category's filter count.
     /// </summary>
-    public class ManufacturerLayer : DynamicLayer
+    public class ManufacturerLayer : DynamicLayer, DalroVio.Audio.Windows.Interfaces.IHaveManufacturerEqCategoryInfo
     {
         public ManufacturerLayer(string blockDesc, string blockId, int? id, int filterPerLayer, IComponentContainer parent)
             : base(blockDesc, blockId, id, null, filterPerLayer, parent)
@@ -23,7 +23,38 @@ namespace DalroVio.Audio.Models.Flexa.Blocks.ManufacturerEq
                 Name = nameof(ActiveCurve)
             };
             AddComponent(ActiveCurve);
+
+            // As a routing layout's category starts: FLAT by default, flat allowed.
+            DefaultCurve = new EditableComponent<string>(this, new StateDetails<string>(ManufacturerEqCurveFile.FLAT_NAME))
+            {
+                Name = nameof(DefaultCurve)
+            };
+            AddComponent(DefaultCurve);
+
+            FlatCurveAvailable = new EditableComponent<bool>(this, new StateDetails<bool>(true))
+            {
+                Name = nameof(FlatCurveAvailable)
+            };
+            AddComponent(FlatCurveAvailable);
         }
+
+        /// <summary>
+        /// The curve the speaker preset makes the category's default.
+        /// </summary>
+        public EditableComponent<string> DefaultCurve { get; }
+
+        /// <summary>
+        /// Whether the speaker preset lets the category be flat (no curve).
+        /// </summary>
+        public EditableComponent<bool> FlatCurveAvailable { get; }
+
+        bool DalroVio.Audio.Windows.Interfaces.IHaveManufacturerEqCategoryInfo.FlatCurveAvailable => FlatCurveAvailable.EditableState;
+
+        int DalroVio.Audio.Windows.Interfaces.IHaveManufacturerEqCategoryInfo.MaxFiltersCount => MaxFiltersNumber;
+
+        string DalroVio.Audio.Windows.Interfaces.IHaveManufacturerEqCategoryInfo.DefaultCurve => DefaultCurve.EditableState;
+
+        System.Collections.Generic.IReadOnlyDictionary<string, ManufacturerEqCurveFile> DalroVio.Audio.Windows.Interfaces.IHaveManufacturerEqCategoryInfo.CurvesFiles => CurvesFiles;
 
         /// <summary>
         /// The name of the category's active curve file (FLAT: no curve).

@@ -1,7 +1,7 @@
 using DalroVio.Audio.Common.Helper;
 using DalroVio.Audio.Windows.RoutingLayout;
 using DalroVio.Entities.Windows.Speakers;
-using Orientation = System.Windows.Controls.Orientation;
+using Orientation = DalroVio.Graphics.Enums.Orientation;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,10 +7,6 @@ namespace Armonia.Workspace.States.Config
     /// Configuration mode for the amplifiers' inputs: the input band (ViewModels/RubberBand/Config/Input.cs) and its
     /// amplifier settings panel accept only this state.
     /// </summary>
-    /// <remarks>
-    /// While the Input band is out of the build (its ChannelSettings view model is in no source), the state shows
-    /// the base's empty band.
-    /// </remarks>
     public sealed class ConfigInput : BaseWorkspaceState
     {
         public override bool LockRubberBand
@@ -31,6 +27,11 @@ namespace Armonia.Workspace.States.Config
 
         public ConfigInput(Armonia.Workspace.ViewModels.Workspace currentWorkspace) : base(currentWorkspace)
         {
+        }
+
+        protected override Armonia.Workspace.ViewModels.RubberBand.BaseRubberBand InitializeRubberBand()
+        {
+            return new Armonia.Workspace.ViewModels.RubberBand.Config.Input(this);
         }
     }
 }

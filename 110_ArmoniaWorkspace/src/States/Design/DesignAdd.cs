@@ -13,8 +13,8 @@ namespace Armonia.Workspace.States.Design
     /// SelectionMode is Manual.
     /// </summary>
     /// <remarks>
-    /// Its panel is the Design rubber band Add (ViewModels/RubberBand/Design/Add.cs); while Add is
-    /// out of the build (its panels wait for other folders), the state keeps the base's empty band.
+    /// Its panel is the Design rubber band Add (ViewModels/RubberBand/Design/Add.cs), as for the
+    /// zones and controls modes.
     /// </remarks>
     public class DesignAdd : BaseWorkspaceState, IProvideAssignItem, INotifyPropertyChanged
     {
@@ -95,6 +95,11 @@ namespace Armonia.Workspace.States.Design
         /// <summary>
         /// Items can be dragged only when no assignment is in progress; connection paths never.
         /// </summary>
+        protected override ViewModels.RubberBand.BaseRubberBand InitializeRubberBand()
+        {
+            return new ViewModels.RubberBand.Design.Add(this);
+        }
+
         public override bool CanDragItems(object itemToDrag)
         {
             return SelectionMode.Equals(AssignMode.None) && !(itemToDrag is IConnectionPathEntity);

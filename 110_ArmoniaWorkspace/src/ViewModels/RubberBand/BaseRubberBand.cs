@@ -313,6 +313,14 @@ namespace Armonia.Workspace.ViewModels.RubberBand
         }
 
         /// <summary>
+        /// Called when the mouse wheel turns over an entity shown outside the columns (the global bar).
+        /// To be overridden with the desired behaviour
+        /// </summary>
+        public virtual void OnEntityPreviewMouseWheel(ContentControl entityControl, MouseWheelEventArgs args)
+        {
+        }
+
+        /// <summary>
         /// Called in BaseWorkspaceState when the leftListBox (SpeakerFlow, GroupsView) is being cleared.
         /// To be overridden with the desired behaviour
         /// </summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Documents;
+using Armonia.Workspace.ViewModels;
 using Armonia.Workspace.ViewModels.RubberBand.Config.InputSub;
 using Caliburn.Micro;
 using DalroVio.Controls.DragDrop;

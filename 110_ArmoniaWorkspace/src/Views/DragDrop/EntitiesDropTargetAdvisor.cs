@@ -14,6 +14,8 @@ using DalroVio.Entities;
 using DalroVio.Security;
 using DalroVio.Windows;
 using VisualTreeHelper = DalroVio.Windows.VisualTreeHelper;
+using Armonia.Workspace.ViewModels;
+using IAudioPluginHost = DalroVio.Audio.Windows.IAudioPluginHost;
 
 namespace Armonia.Workspace.Views.DragDrop
 {
@@ -84,7 +86,7 @@ namespace Armonia.Workspace.Views.DragDrop
                         // and when the audio system allows the pair. Otherwise the result is None,
                         // not Copy.
                         var audioPluginHost = IoC.Get<IAudioPluginHost>();
-                        if (AccessManager.Instance.Check("ARMONIA.AUDIOSYSTEM", Permissions.Write, "Audiosystem modification") &&
+                        if (AccessManager.Instance.Check("ARMONIA.AUDIOSYSTEM", (int)AccessModes.Write, "Audiosystem modification") &&
                             audioPluginHost.AudioSystem.CanBeLinked(entity, remoteableEntity))
                             return DragDropEffects.Link;
 

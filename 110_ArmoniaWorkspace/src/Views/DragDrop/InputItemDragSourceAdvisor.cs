@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
+using Armonia.Workspace.ViewModels;
 using Armonia.Workspace.ViewModels.RubberBand.Config.InputSub;
 using Caliburn.Micro;
 using DalroVio.Audio.Entities;

@@ -4,6 +4,7 @@ using Armonia.Workspace.ViewModels;
 using Armonia.Workspace.Views.Entity;
 using DalroVio.Entities;
 using DalroVio.Entities.Grouping;
+using DalroVio.Windows.Grouping;
 
 namespace Armonia.Workspace.Views.Selectors
 {

@@ -15,6 +15,7 @@ namespace Armonia.Workspace.Views.Selectors
     using Armonia.Workspace.Themes;
     using Armonia.Workspace.Views.Entity;
     using ITouchPanelEntity = DalroVio.Audio.Windows.PhysicalEntities.ITouchPanelEntity;
+    using ISourceEntity = DalroVio.Audio.Entities.SourceEntities.ISourceEntity;
 
 
     /// <summary>

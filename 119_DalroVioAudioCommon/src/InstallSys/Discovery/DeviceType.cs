@@ -20,6 +20,9 @@ namespace DalroVio.Audio.Common.InstallSys.Discovery
         // no source gives their bits: the next free bits, in the order the callers first meet them.
         Vehicle = 64,
         CCAV = 128,
-        WMCP = 256
+        WMCP = 256,
+
+        // The name 001's system-mode manager gives to Server (the PC that serves the installation system).
+        ServerPc = Server
     }
 }

@@ -87,7 +87,16 @@ namespace DalroVio.Audio.Common.InstallSys.Statuses
                 GpiDeviceJump,
 
                 // Sent by 130's priority source (number not given by the sources).
-                AMPLIFIER_ZONE_LED_STATUS
+                AMPLIFIER_ZONE_LED_STATUS,
+
+                // Handled by 001's system-mode manager when it compares scenes (numbers not given by the sources).
+                MuteSubZone,
+                MuteZone,
+                UnmuteZone,
+                TogglemuteZone,
+                SetZoneSourcePriorityAbsolute,
+                UnmuteSource,
+                TogglemuteSource
             }
 
             #endregion Public Enums

@@ -22,6 +22,7 @@ using Armonia.Workspace.States;
 using Armonia.Workspace.ViewModels.RubberBand.Config.PresetSub;
 using Armonia.Workspace.Views;
 using DalroVio.Controls.Extensions;
+using DalroVio.Controls.Interfaces;
 using ISourceEntity = DalroVio.Audio.Entities.SourceEntities.ISourceEntity;
 using ITouchPanelEntity = DalroVio.Audio.Windows.PhysicalEntities.ITouchPanelEntity;
 

@@ -353,7 +353,7 @@ public class SourceSettings : Name
         SeletedChQty = SourceChQtys.FirstOrDefault();
 
         m_selectedSources = new BindableCollection<ISourceEntity>();
-        SelectedSources = m_selectedSources.AsReadOnly();
+        SelectedSources = DalroVio.MVVM.Windows.Collections.IObservableListExtensions.AsReadOnly(m_selectedSources);
         // Keeps SelectedSourcesFirst in step with every change. Clear then AddRange sets it to
         // null and then to the new first source.
         SelectedSources.CollectionChanged += SelectedSources_CollectionChanged;

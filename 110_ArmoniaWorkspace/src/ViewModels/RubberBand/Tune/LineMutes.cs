@@ -19,6 +19,7 @@ using DalroVio.Globalization;
 using DalroVio.MVVM.Windows;
 using DalroVio.MVVM.Windows.Interfaces;
 using DalroVio.Windows.Dialogs;
+using IProvideOverallMute = DalroVio.Audio.Common.Interfaces.IProvideOverallMute;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Tune
 {

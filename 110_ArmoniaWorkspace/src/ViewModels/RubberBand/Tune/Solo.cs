@@ -279,7 +279,7 @@ using Armonia.Workspace.States.Tune;
                 System.Windows.MessageBoxButton.OKCancel,
                 System.Windows.MessageBoxImage.Warning,
                 System.Windows.MessageBoxResult.OK,
-                null);
+                (object)null);
             if (res == System.Windows.MessageBoxResult.OK)
             {
                 SoloOn = false;

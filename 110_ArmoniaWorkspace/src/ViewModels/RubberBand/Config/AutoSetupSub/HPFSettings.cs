@@ -4,6 +4,7 @@ using Armonia.Workspace.States.Config;
 using Armonia.Workspace.ViewModels.RubberBand.Common;
 using Caliburn.Micro;
 using DalroVio.Audio.Common.Equalizers.Interfaces;
+using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Windows.Speakers;
 using DalroVio.Events.Interfaces;

@@ -12,6 +12,7 @@ using DalroVio.Audio.Common.Extensions;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.Audio.Common.Localization;
 using DalroVio.Audio.Common.Windows.ViewModels.Sources;
+using DalroVio.Audio.Common.Wrappers;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Config.InputSub
 {

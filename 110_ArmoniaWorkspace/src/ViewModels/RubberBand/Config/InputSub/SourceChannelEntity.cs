@@ -22,7 +22,7 @@ using DalroVio.Audio.Components.Details;
 
 namespace Armonia.Workspace.ViewModels.RubberBand.Config.InputSub
 {
-    public class SourceChannelEntity : DalroVio.Entities.BaseEntity
+    public class SourceChannelEntity : DalroVio.Entities.Entity, DalroVio.Entities.Interfaces.IProvidePtpDomain, DalroVio.Audio.Common.Interfaces.IProvideEnumStateDetails
     {
         #region Fields
 
@@ -52,7 +52,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config.InputSub
         {
             return BaseEntitySystem.ResolveLocalCommunicationAddress(CommunicationId);
         }
-        public DalroVio.Entities.CommunicationAddress CommunicationAddress { get; set; }
+        public DalroVio.Entities.Communication.CommunicationAddress CommunicationAddress { get; set; }
 
         #endregion
 
@@ -157,6 +157,8 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config.InputSub
                 { DalroVio.Audio.Common.Components.Alarm.StateDetailsEnum.GenericInstabilitySeverity, new DalroVio.Audio.Components.Details.ThresholdStateDetails<AlarmSeverity>(default(AlarmSeverity),
                     new DalroVio.Generic.ThresholdValueCoercer<AlarmSeverity>(new AlarmSeverity[] { default(AlarmSeverity), AlarmSeverity.Major })) },
 
+                // The stand-alone source blocks' signal-detect threshold, with the range the Flexa model gives it.
+                { SourceBlock.StateDetailsEnum.CustomThresholdSignalDetect, new DalroVio.Audio.Components.Details.NumericalChangeableStateDetails(-60, -100, 0, 0.1, 1, UnitMeasure.Decibel) },
                 { SourceBlock.StateDetailsEnum.ReferenceVoltage, new DalroVio.Audio.Components.Details.NumericalChangeableStateDetails(0, 0, 4, 0.01, 1, UnitMeasure.Volt) },
 
                 { DalroVio.Audio.Common.Equalizers.Filters.CustomFIRFilter.StateDetailsEnum.SamplingRate, new DalroVio.Audio.Components.Details.EnumerableStateDetails<SamplingRate>(SamplingRate.Sr48kHz,
@@ -261,6 +263,11 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config.InputSub
             public override Type GetCreateEntityType()
             {
                 return typeof(SourceChannelEntity);
+            }
+
+            protected override IEntity InternalCreateEntity(Guid? id)
+            {
+                return new SourceChannelEntity(this, id);
             }
         }
     }

@@ -190,7 +190,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls
                                               MessageBoxButton.OKCancel,
                                               MessageBoxImage.Warning,
                                               MessageBoxResult.Cancel,
-                                              null) == MessageBoxResult.Cancel)
+                                              (object)null) == MessageBoxResult.Cancel)
             {
                 return true;
             }
@@ -258,7 +258,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls
 
         public void FloatingGPIPatchingDropDownOpened()
         {
-            ZoneGpiPatchingPopup.UpdateControllers(SelectedEntity, null);
+            ZoneGpiPatchingPopup.UpdateControllers(SelectedEntity as DalroVio.Audio.Common.Windows.PhysicalEntities.ICanControlZones, null);
         }
 
         public void FloatingSourcePatchingDropDownOpened(object sender)

@@ -8,6 +8,8 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Threading;
+using DalroVio.Audio.Models.Torvaza.Resources;
+using DalroVio.Audio.Models.Torvaza.ViewModels;
 using DalroVio.Controls.Decorators;
 using DalroVio.Windows.Input;
 using DataRow = Xceed.Wpf.DataGrid.DataRow;

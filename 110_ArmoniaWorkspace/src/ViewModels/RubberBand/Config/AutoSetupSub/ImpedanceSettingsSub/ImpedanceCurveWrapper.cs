@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows;
 using DalroVio.Audio.Common.Interfaces;
 using DalroVio.BaseImplementations;
+using DalroVio.Audio.Features.ImpedanceMonitor;
 using DalroVio.Graphics.PointGenerators;
 using DalroVio.Graphics.Windows.Extensions;
 

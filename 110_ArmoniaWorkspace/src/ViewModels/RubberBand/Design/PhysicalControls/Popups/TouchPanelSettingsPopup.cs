@@ -24,6 +24,7 @@ using System.Windows.Input;
 using DalroVio.Entities;
 using ITouchPanelEntity = DalroVio.Audio.Windows.PhysicalEntities.ITouchPanelEntity;
 using TouchPanelLogo = DalroVio.Audio.Common.PhysicalEntities.TouchPanelLogo;
+using TouchPanelLogoType = DalroVio.Audio.Common.Enums.TouchPanelLogoType;
 using File = System.IO.File;
 using Path = System.IO.Path;
 
@@ -280,7 +281,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls.Popups
         public TouchPanelSettingsPopup(Workspace currentWorkspace, BaseWorkspaceState parent) : base(currentWorkspace)
         {
             m_selectedLogos = new ThreadSafeObservableCollection<TouchPanelLogo>();
-            SelectedLogos = m_selectedLogos.AsReadOnlyBindable();
+            SelectedLogos = m_selectedLogos.AsReadOnly().AsBindable();
 
             m_parent = parent;
             m_parent.SelectedItemsChanged += onSelectedItemsChanged;

@@ -1,0 +1,111 @@
+using System.ComponentModel.Composition.Hosting;
+using System.Reflection;
+using Armonia.Tests.AudioCommonWindows;
+using Armonia.Tests.Equalizers;
+using DalroVio.Audio.Models.Flexa;
+using DalroVio.Audio.Models.Flexa.Helpers;
+using DalroVio.Audio.Models.Torvaza.ViewModels;
+using DalroVio.Audio.Windows.RoutingLayout;
+using DalroVio.Utilities;
+using Xunit;
+using FlexaEntity = DalroVio.Audio.Models.Flexa.Flexa;
+
+namespace Armonia.Tests.ModelsFlexa
+{
+    // The internal routing of a Flexa read as a routing layout, edited and applied back (the engine of the
+    // internal-routing screens and of the active-speaker preset load).
+    [Collection("Caliburn IoC")]
+    public class FlexaRoutingTests : IDisposable
+    {
+        private class Model : FlexaBasedModel
+        {
+            public Model() : base("T4-4") { }
+            public override string Name => "T4";
+            public override string ShortName => "T4";
+            public override string Description => "T4";
+            public override string Category => "Amplifiers";
+        }
+
+        private static readonly FieldInfo ProviderField = typeof(PIoC).GetField("m_provider", BindingFlags.NonPublic | BindingFlags.Static)!;
+        private readonly object m_previousProvider = ProviderField.GetValue(null);
+
+        public FlexaRoutingTests() => new PIoCServiceProvider(new[] { new TypeCatalog(typeof(AoipPatchableTests.CultureHost), typeof(EqualizerFilterTests.Curves)) });
+
+        public void Dispose() => ProviderField.SetValue(null, m_previousProvider);
+
+        private static FlexaEntity NewFlexa() => (FlexaEntity)new Model().CreateEntity(Guid.NewGuid());
+
+        // Job 025-entity (internal routing): joining ways 1 and 2 of a four-way Flexa gives them one speaker on the
+        // device; splitting them gives each its own speaker again.
+        [Fact]
+        public void JoinAndSplitWaysApplyToTheDevice()
+        {
+            var flexa = NewFlexa();
+            var layout = SpeakersConfigurationHelper.GetRoutingConfiguration(flexa, false, false, false, false);
+            SpeakersConfigurationHelper.JoinConfiguration(layout, flexa, 1, 2);
+            Assert.True(SpeakersConfigurationHelper.ActualizeRoutingConfig(flexa, layout));
+
+            Assert.Equal("0 1 1 2", flexa.InternalRouting.Configuration.EditableState);
+            Assert.Equal(new[] { 1, 2 }, flexa.Speakers[1].Ways.Select(w => w.GlobalIndex));
+            Assert.Same(flexa.Speakers[2], flexa.Ways[3].Speaker);
+
+            layout = SpeakersConfigurationHelper.GetRoutingConfiguration(flexa, false, false, false, false);
+            SpeakersConfigurationHelper.SplitConfiguration(layout, flexa, 1, 2);
+            Assert.True(SpeakersConfigurationHelper.ActualizeRoutingConfig(flexa, layout));
+            Assert.Equal("0 1 2 3", flexa.InternalRouting.Configuration.EditableState);
+        }
+
+        // A layout that leaves a way of the device unrouted is refused and changes nothing; a speaker preset with
+        // more ways than remain from the target way does not merge; a bridge starts on an even channel only.
+        [Fact]
+        public void LayoutsThatDoNotFitTheDeviceAreRefused()
+        {
+            var flexa = NewFlexa();
+            var routing = flexa.InternalRouting.Configuration.EditableState;
+            var layout = SpeakersConfigurationHelper.GetRoutingConfiguration(flexa, false, false, false, false);
+            layout.RemoveSpeaker(layout.Speakers[3]);
+            Assert.False(SpeakersConfigurationHelper.ActualizeRoutingConfig(flexa, layout));
+            Assert.Equal(routing, flexa.InternalRouting.Configuration.EditableState);
+
+            layout = SpeakersConfigurationHelper.GetRoutingConfiguration(flexa, false, false, false, false);
+            var preset = new SpeakerConfiguration(0);
+            preset.ResetInfosToDefault();
+            preset.AddWays(new[] { new WayConfiguration(0), new WayConfiguration(1) });
+            Assert.False(SpeakersConfigurationHelper.MergeConfiguration(layout, flexa, preset, 3));
+            Assert.True(SpeakersConfigurationHelper.MergeConfiguration(layout, flexa, preset, 2));
+            Assert.Equal("0 1 2 2", SpeakersConfigurationHelper.GetRoutingString(layout, 4));
+
+            Assert.False(SpeakersConfigurationHelper.BridgeConfiguration(layout, flexa, 1, 2));
+            Assert.True(SpeakersConfigurationHelper.BridgeConfiguration(layout, flexa, 0, 1));
+            Assert.Equal("0 0 1 1", SpeakersConfigurationHelper.GetRoutingString(layout, 4));
+        }
+
+        // Job 025-torvaza (internal-routing view): a speaker-library row dropped on way 2 is read for the device and
+        // its two ways (from way 2 on) become one speaker on the device, with the preset's names.
+        [Fact]
+        public void LibraryPresetDroppedOnAWayIsAppliedToTheDevice()
+        {
+            var flexa = NewFlexa();
+            var preset = new SpeakerConfiguration(0);
+            preset.ResetInfosToDefault();
+            preset.BrandName = "Acme";
+            preset.AddWays(new[] { new WayConfiguration(0), new WayConfiguration(1) });
+            preset.SpeakerPreset = flexa.SpeakerToV2Dictionary(0);
+
+            var library = new System.Data.DataTable();
+            library.Columns.Add("Data", typeof(object));
+            library.Rows.Add(preset);
+
+            var vm = new InternalRoutingViewModel(flexa, library) { SelectedRow = library.DefaultView[0] };
+            vm.LoadActualConfigToTemp();
+            vm.ConvertSelectedRowDictionaryToEntity();
+            vm.SnapToWay = 2;
+
+            Assert.True(vm.ImportSpeakerStatusFromSnap());
+            Assert.Equal("0 1 2 2", flexa.InternalRouting.Configuration.EditableState);
+            Assert.Equal("Acme", flexa.Speakers[2].BrandName.EditableState);
+            Assert.Equal(-1, vm.SnapToWay);
+            Assert.Equal(new[] { 0, 1, 2, 3 }, vm.Ways.Select(w => w.Index));
+        }
+    }
+}
