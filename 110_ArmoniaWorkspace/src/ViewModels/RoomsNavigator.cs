@@ -13,6 +13,8 @@ using DalroVio.MVVM.Windows;
 using DalroVio.MVVM.Windows.Collections.Advanced;
 using System;
 using System.Linq;
+using System.Windows.Input;
+using DalroVio.Windows.Input;
 using DalroVio.Entities;
 
 namespace Armonia.Workspace.ViewModels
@@ -158,7 +160,7 @@ namespace Armonia.Workspace.ViewModels
             m_filter = string.Empty;
             m_roomType = roomType;
 
-            RoomsManager = new RoomsManager(roomType);
+            RoomsManager = new WorkspaceRoomsManager(roomType, parent);
             RoomsManager.Reset += RoomsManager_Reset;
 
             SelectedRoomItems = new WrappedBindableCollection<IEntity, Armonia.Workspace.Controls.PositionAwareContentControl>(null, WorkspaceContentControlsWrapper.Instance);
@@ -307,7 +309,7 @@ namespace Armonia.Workspace.ViewModels
 
             var roomType = Workspace.IsSpeakerSide(entity)
                 ? RoomType.Speaker
-                : RoomType.Mic;
+                : RoomType.Amp;
 
             var selectedRoom = SelectedRoom;
 
@@ -479,6 +481,122 @@ namespace Armonia.Workspace.ViewModels
 
             return found;
         }
+
+        #region The view's tree (a desktop workspace's root rooms, both sides)
+
+        private object m_currentSelectedItem;
+        private ICommand m_addAmplifierRoomCommand;
+        private ICommand m_addSpeakerRoomCommand;
+        private ICommand m_addRoomContainerCommand;
+        private ICommand m_deleteItemCommand;
+
+        /// <summary>
+        /// The item chosen in the view (a desktop workspace of <see cref="WorkspaceRoomsManager.WorkspaceList"/> or an
+        /// item of its root rooms). A folder or room is selected in the rooms navigator of its side, so the column of
+        /// that side shows the room chosen.
+        /// </summary>
+        public object CurrentSelectedItem
+        {
+            get => m_currentSelectedItem;
+            set
+            {
+                if (m_currentSelectedItem == value)
+                {
+                    return;
+                }
+
+                if (m_currentSelectedItem is RoomsNavigatorItem oldItem)
+                {
+                    oldItem.IsSelected = false;
+                }
+
+                m_currentSelectedItem = value;
+
+                if (value is RoomsNavigatorItem newItem)
+                {
+                    newItem.IsSelected = true;
+                    if (newItem.Room != null)
+                    {
+                        getNavigator(newItem.RoomType).SelectItem(newItem.Room);
+                    }
+                }
+
+                OnPropertyChanged(nameof(CurrentSelectedItem));
+            }
+        }
+
+        /// <summary>
+        /// Adds a room on the amplifier side, beside the room (or into the folder) chosen there.
+        /// </summary>
+        public ICommand AddAmplifierRoomCommand => m_addAmplifierRoomCommand ?? (m_addAmplifierRoomCommand = new DelegateCommand(() => addRoom(Parent.AmpliRooms)));
+
+        /// <summary>
+        /// Adds a room on the speaker side, beside the room (or into the folder) chosen there.
+        /// </summary>
+        public ICommand AddSpeakerRoomCommand => m_addSpeakerRoomCommand ?? (m_addSpeakerRoomCommand = new DelegateCommand(() => addRoom(Parent.SpeakerRooms)));
+
+        /// <summary>
+        /// Adds a folder (a root of the tree) on the side of the current item (on this navigator's side when none is
+        /// chosen).
+        /// </summary>
+        public ICommand AddRoomContainerCommand => m_addRoomContainerCommand ?? (m_addRoomContainerCommand = new DelegateCommand(addRoomContainer));
+
+        private static void addRoom(RoomsNavigator navigator)
+        {
+            // A room cannot stand in the home folder itself: with the home or nothing chosen, the room goes beside the
+            // room shown.
+            if (navigator.SelectedItem == null || navigator.SelectedItem is RoomsManager)
+            {
+                navigator.SelectItem(navigator.SelectedRoom);
+            }
+
+            navigator.AddRoom();
+        }
+
+        private void addRoomContainer()
+        {
+            var navigator = getCurrentNavigator();
+            var selectedItem = navigator.SelectedItem;
+
+            navigator.SelectItem(navigator.RoomsManager);
+            navigator.AddRoomContainer();
+            navigator.SelectItem(selectedItem);
+        }
+
+        /// <summary>
+        /// Deletes the current folder or room (with the entities in it) from its side.
+        /// </summary>
+        public ICommand DeleteItemCommand => m_deleteItemCommand ?? (m_deleteItemCommand = new DelegateCommand(deleteCurrentItem));
+
+        private void deleteCurrentItem()
+        {
+            if (!(CurrentSelectedItem is RoomsNavigatorItem item) || item.Room == null)
+            {
+                return;
+            }
+
+            var navigator = getNavigator(item.RoomType);
+            CurrentSelectedItem = null;
+            navigator.SelectItem(item.Room);
+            navigator.DeleteItem();
+        }
+
+        private RoomsNavigator getCurrentNavigator()
+        {
+            return CurrentSelectedItem is RoomsNavigatorItem item ? getNavigator(item.RoomType) : this;
+        }
+
+        private RoomsNavigator getNavigator(RoomType roomType)
+        {
+            if (roomType == m_roomType)
+            {
+                return this;
+            }
+
+            return roomType == RoomType.Amp ? Parent.AmpliRooms : Parent.SpeakerRooms;
+        }
+
+        #endregion
 
         protected virtual void OnSelectedRoomChanging()
         {

@@ -625,6 +625,19 @@ namespace Armonia.Workspace.ViewModels
         /// </summary>
         public RoomsNavigator AmpliRooms => m_ampliRooms ?? (m_ampliRooms = new RoomsNavigator(this, RoomType.Amp));
 
+        /// <summary>
+        /// The name the rooms navigator shows for this desktop workspace.
+        /// </summary>
+        public string WorkspaceName => DisplayName;
+
+        /// <summary>
+        /// The root rooms of both sides as the rooms navigator shows them (made on first use).
+        /// </summary>
+        public DalroVio.MVVM.Windows.Collections.ReadOnlyBindableCollection<RoomsNavigatorItem> RootRooms =>
+            m_rootRooms ?? (m_rootRooms = new DalroVio.MVVM.Windows.Collections.ReadOnlyBindableCollection<RoomsNavigatorItem>((DalroVio.Collections.ObjectModel.IObservableCollection<RoomsNavigatorItem>)new WorkspaceRootRooms(AmpliRooms.RoomsManager, SpeakerRooms.RoomsManager)));
+
+        private DalroVio.MVVM.Windows.Collections.ReadOnlyBindableCollection<RoomsNavigatorItem> m_rootRooms;
+
         public IEnumerable<RoomsManager> GetRoomsManagers()
         {
             yield return SpeakerRooms.RoomsManager;
