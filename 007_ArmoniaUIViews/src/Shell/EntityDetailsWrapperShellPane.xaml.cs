@@ -9,7 +9,7 @@ namespace Armonia.UI.Views.Shell
     {
         public EntityDetailsWrapperShellPane()
         {
-            // The XAML declares no child elements, so this builds an empty control.
+            // The XAML shows the pane's entity through its details template.
             InitializeComponent();
         }
     }

@@ -200,6 +200,24 @@ namespace Armonia.UI.Views.Shell
             e.Handled = true;
         }
 
+        private void OnShowEntityDetailsCanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = IoC.Get<IShell>().CanShowDetails(e.Parameter as IEntity);
+            e.Handled = true;
+        }
+
+        private void OnShowEntityDetailsFromWidgetCanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = IoC.Get<IShell>().CanShowDetailsFromWidget(e.Parameter as IEntity);
+            e.Handled = true;
+        }
+
+        private void OnShowEntityDetailsExecuted(object sender, ExecutedRoutedEventArgs e)
+        {
+            IoC.Get<IShell>().ShowDetails((IEntity)e.Parameter);
+            e.Handled = true;
+        }
+
         private void OnHideEntityDetailsCanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             e.CanExecute = e.Parameter is IEntity;
