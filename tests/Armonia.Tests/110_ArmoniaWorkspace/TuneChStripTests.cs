@@ -44,7 +44,12 @@ public class TuneChStripTests
         IoC.GetInstance = (type, key) => type == typeof(IAudioSystemManagementService) ? projects : null;
         var workspace = new Armonia.Workspace.ViewModels.Workspace();
         var state = new TuneChStrip(workspace);
-        var eqController = Assert.IsType<ChStrip>(state.RubberBand).EQController;
+        var chStrip = Assert.IsType<ChStrip>(state.RubberBand);
+        var eqController = chStrip.EQController;
+        // the strip's gain and delay controllers detach from the project service in their finalizer, which would
+        // run after IoC has moved on: they are disposed while it still answers
+        chStrip.GainController.Dispose();
+        chStrip.DelayController.Dispose();
         IoC.GetInstance = getInstance;
         eqController.Activate();
 
