@@ -6,6 +6,7 @@ namespace DalroVio.Graphics;
 /// <summary>
 /// A point of a plane (for example a curve's frequency and value), free of any UI library.
 /// </summary>
+[Serializable]
 public struct Point : IEquatable<Point>
 {
     public double X { get; set; }

@@ -3,6 +3,7 @@ using Xunit;
 
 namespace Armonia.Tests.WebSDK
 {
+    [Collection("Application version")]
     public class PackagesClientTests
     {
         [Fact]
