@@ -47,7 +47,7 @@ namespace DalroVio.Audio.Models.QuattroCanaliNonDSP
     /// Entity representing a 4-channel amplifier with no DSP capabilities.
     /// </summary>
     public class QuattroCanaliNonDSP : SynchronizableEntity, IProvideTemperature, IProvideTemperatureThresholds,
-        IFirmwareVersionsAwareComponentContainer, IProvideMacAddress, IRackableModule, IProvideReady, ISupportStandby,
+        IFirmwareVersionsAwareComponentContainer, IProvideMacAddress, IRackableModule, IRackableEntity, IProvideReady, ISupportStandby,
         IProvideWsMutes, IProvideNetworkConfig, IProvideNetworkApplying, IProvideMainMute, IProvideWaysCount, ISupportTuneSystemTest,
         ISupportWorkspaceMainsControl, IProvideMainsLimit, IProvideMainsPhases, IHaveAudioProcessing
     {

@@ -12,7 +12,7 @@ namespace DalroVio.Entities
     /// </summary>
     public abstract class BaseRemoteableEntityModel :
         BaseEntityModel.ComponentAware,
-        IRemoteableEntityModel,
+        IRemoteableEntityModel, IRackableEntityModel,
         IProvidePeriodicCommands
     {
 
