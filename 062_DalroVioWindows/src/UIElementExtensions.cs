@@ -37,19 +37,7 @@ namespace DalroVio.Windows
         /// </summary>
         public static HitTestResult HitTest<T>(this UIElement element, Point point) where T : DependencyObject
         {
-            HitTestResult result = null;
-            // Fully qualified: DalroVio.Windows has its own VisualTreeHelper.
-            System.Windows.Media.VisualTreeHelper.HitTest(element,
-                null,
-                hit =>
-                {
-                    if (!(hit.VisualHit is T))
-                        return HitTestResultBehavior.Continue;
-                    result = hit;
-                    return HitTestResultBehavior.Stop;
-                },
-                new PointHitTestParameters(point));
-            return result;
+            return VisualTreeHelper.HitTest<T>(element, point);
         }
     }
 }
