@@ -72,6 +72,8 @@ namespace Armonia.AutoTest.Tests
         public override void ExecuteTest(Host host)
         {
             m_entitiesToAdd = m_remoteEntities.Count;
+            m_entitiesAddedd = 0;
+            m_autoReset.Reset();
             AutoTestLogger.GetInstance().AddLog(
                 string.Format("{0} Remote entity found! I'll try to add all.", m_entitiesToAdd), LogMessageType.Information);
             // Subscribed before adding so no EntityAdded event is missed. AfterExecuteTest
