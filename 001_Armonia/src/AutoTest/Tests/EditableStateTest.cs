@@ -40,13 +40,15 @@ namespace Armonia.AutoTest.Tests
 
         public override void ExecuteTest(Model.Host host)
         {
+            m_internalFail = false;
+
             // All stops at the first entity whose auto test returns false, so later entities are
             // not tested.
             if (m_entities.All(entity => ((IMainAutoTesets)entity).ExecuteAutoTest((DalroVio.Audio.Entities.AutoTests.AutoTestType)Type, ValuesDictionary)))
                 return;
 
-            // The flag is never reset here, so a failure carries over if the same instance runs
-            // again.
+            // The flag is reset at the start of each run, so a failure does not carry over if the
+            // same instance runs again.
             m_internalFail = true;
         }
 
