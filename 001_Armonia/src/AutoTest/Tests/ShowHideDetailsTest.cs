@@ -28,6 +28,7 @@ namespace Armonia.AutoTest.Tests
 
         public override void ExecuteTest(Model.Host host)
         {
+            m_internalTestsFailed = false;
             // Collecting twice also frees objects whose finalizers ran during the first pass,
             // which makes the baseline steadier.
             PGC.Collect();
