@@ -1174,8 +1174,8 @@ namespace Armonia.Framework
         /// Shared save path for the user save and the auto-save. suppressMessage selects auto-save
         /// behaviour: it passes the flag to the busy check, so no "busy" box appears, and on
         /// success it clears only the auto-save modified flag, with no error dialog shown. The
-        /// return value is the busy-wrapper result. It is true whenever the save ran, even if
-        /// writing failed, and false only for the early exits, including a cancelled dialog.
+        /// return value is the busy-wrapper result. It is true only when the file was written,
+        /// and false for a failed write and for the early exits, including a cancelled dialog.
         /// </summary>
         private bool SaveAudioSystemStatus(string path, bool suppressMessage, string sourcePath = null)
         {
@@ -1267,7 +1267,7 @@ namespace Armonia.Framework
                     }
                 }
 
-                return true;
+                return success == true;
             });
         }
 
