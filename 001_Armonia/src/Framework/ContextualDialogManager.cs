@@ -309,7 +309,10 @@ namespace Armonia.Framework
 
             private void OnDeactivated(object sender, DeactivationEventArgs e)
             {
-                ((IDeactivate)m_ViewModel).Deactivated -= OnDeactivated;
+                if (e.WasClosed)
+                {
+                    ((IDeactivate)m_ViewModel).Deactivated -= OnDeactivated;
+                }
 
                 // Only a real close of the view-model, and not one started by the view, closes the
                 // overlay and runs the callback.
