@@ -914,7 +914,7 @@ namespace Armonia.Framework
             /// </summary>
             private void OnGroupPinnedChanged(object sender, EventArgs args)
             {
-                if(m_IsChangingPinnedFromViewModel)
+                if(m_IsChangingPinnedFromViewModel || !(m_ViewModel is IDockable))
                 {
                     return;
                 }
