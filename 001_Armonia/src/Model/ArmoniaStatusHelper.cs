@@ -532,16 +532,21 @@ class ArmoniaStatusHelper
             LogManager.WriteWarning("LoadArmoniaStatus: loading entities");
             var failedEntities = new ThreadSafeList<AudioSystemStatusEntity>();
             var loadedEntities = new ThreadSafeList<AudioSystemStatusEntity>();
+            var newGuidsLock = new object();
             if (!await LoadingWithProgressAsync(armoniaStatus.Entities, "Entities", data =>
             {
                 var guid = data.Key;
-                var status = loadAsTemplate
-                    ? newGuidsMap == null
-                                  ? null
-                                  : guidsAlreadyChanged
-                                      ? newGuidsMap[guid]
-                                      : newGuidsMap[guid] = Guid.NewGuid().ToString()
-                    : null;
+                string? status;
+                lock (newGuidsLock)
+                {
+                    status = loadAsTemplate
+                        ? newGuidsMap == null
+                                      ? null
+                                      : guidsAlreadyChanged
+                                          ? newGuidsMap[guid]
+                                          : newGuidsMap[guid] = Guid.NewGuid().ToString()
+                        : null;
+                }
                 if (addEntity(data.Value, status, loadAsTemplate, audioSystem))
                 {
                     loadedEntities.Add(data.Value);
