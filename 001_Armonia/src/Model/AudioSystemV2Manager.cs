@@ -79,6 +79,8 @@ namespace Armonia.Model
                 string fileName = Path.GetFileName(file) ?? file;
                 AudioSystemStatusEntity status = null;
                 LogManager.WriteTrace($"Adding entity from file {fileName}");
+                try
+                {
                 using (var fs = File.OpenRead(file))
                 {
                     try
@@ -135,6 +137,12 @@ namespace Armonia.Model
                         m_addEntityProgressPercentual += singleStepIncrement;
                         IoC.Get<ShowLocalizedSaveStatusMessage>().Invoke(true, false, (int)m_addEntityProgressPercentual, TextKeysArmonia.LoadingElement.LocalizationSource, TextKeysArmonia.LoadingElement.Key, new object[] { "Entities" });
                     }
+                }
+                }
+                catch (Exception e) when (!tcs.Task.IsCompleted)
+                {
+                    LogManager.WriteWarning(e.GetLogMessage($"Exception on add entity from file {fileName}"));
+                    tcs.SetResult(null);
                 }
             });
             return tcs.Task;
