@@ -138,7 +138,7 @@ namespace Armonia.Model
                     .ToList());
 
                 // The reopened path goes to index 0, keeping the list ordered newest first.
-                m_lastProjects.Insert(0, new RecentFile(path, System.DateTime.Now, false));
+                m_lastProjects.Insert(0, new RecentFile(path, System.DateTime.Now, Directory.Exists(path)));
 
                 this.store();
             }
