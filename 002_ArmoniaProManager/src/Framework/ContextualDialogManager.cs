@@ -54,6 +54,7 @@ namespace ArmoniaProManager.Framework
                 if (object.Equals(e.Item, viewModel))
                 {
                     ((IConductor)s).ActivationProcessed -= handler;
+                    if (!e.Success) { return; }
                     Overlay.TryShowAsOverlay(GetRootView(container, context), CreateOverlayContent(viewModel, callback, context));
                 }
             };
@@ -179,10 +180,10 @@ namespace ArmoniaProManager.Framework
             }
             private void OnDeactivated(object sender, DeactivationEventArgs e)
             {
-                ((IDeactivate)m_ViewModel).Deactivated -= OnDeactivated;
-                // A plain deactivation without closing keeps the overlay open, although the
-                // handler has already been removed.
+                // A plain deactivation without closing keeps the overlay open and the handler
+                // attached.
                 if (!e.WasClosed) { return; }
+                ((IDeactivate)m_ViewModel).Deactivated -= OnDeactivated;
                 if (!m_IsDeactivatingFromView)
                 {
                     m_IsDeactivatingFromViewModel = true;
