@@ -387,7 +387,7 @@ namespace ArmoniaProManager.Model
                 // example, "<dir>\Armonia.exe" "%1" loses its quotes to become <dir>\Armonia.exe
                 // %1, loses " %1" to become <dir>\Armonia.exe, and ends as <dir>\ with a trailing
                 // separator.
-                if (commandLinePath != "")
+                if (!string.IsNullOrEmpty(commandLinePath))
                 {
                     // Remove unwanted data
                     commandLinePath = commandLinePath.Replace("\"", "");
