@@ -59,7 +59,8 @@ namespace Armonia.WCFService
 
             // Make sure policies are not output as external resources
             metadataBehavior.MetadataExporter.PolicyVersion = PolicyVersion.Policy15;
-            m_WCFServiceHost.Description.Behaviors.Add(metadataBehavior);
+            if (!m_WCFServiceHost.Description.Behaviors.Contains(metadataBehavior))
+                m_WCFServiceHost.Description.Behaviors.Add(metadataBehavior);
             // The "mex" address is relative to m_Uri, so the metadata endpoint is the base address
             // plus "mex".
             m_WCFServiceHost.AddServiceEndpoint("IMetadataExchange", MetadataExchangeBindings.CreateMexHttpBinding(), "mex");
@@ -78,6 +79,7 @@ namespace Armonia.WCFService
 
             // An empty address puts this endpoint at the base address m_Uri.
             m_WCFServiceHost.AddServiceEndpoint(typeof(IArmoniaWCFService), wsBinding, "");
+            m_WCFServiceHost.AddServiceEndpoint(typeof(IArmoniaWCFService), netPipeBinding, m_NetUri);
 
 
             // Keep exception details out of faults returned to clients
