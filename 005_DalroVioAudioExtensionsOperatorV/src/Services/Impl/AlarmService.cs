@@ -35,14 +35,16 @@ namespace DalroVio.Audio.Extensions.OperatorView.Services.Impl
         {           
             LastAlarmType = AlarmType.NoAlarm;
             m_audioPluginHost = audioPluginHost;                       
+            m_concurrentRemotableBag = new ConcurrentDictionary<Guid, RemotableEntityDecorator>();
             // Subscribed before the initial snapshot is taken, so an entity added in between is
             // still caught; TryAdd keeps it from being counted twice.
             m_audioPluginHost.AudioSystem.EntityAdded += AudioSystemOnEntityAdded;
             m_audioPluginHost.AudioSystem.EntityRemoved += AudioSystemOnEntityRemoved;
             var dabase = m_audioPluginHost.AudioSystem.Entities.OfType<RemoteableEntity>()
                 .Select(s => new KeyValuePair<Guid, RemotableEntityDecorator>(s.Id, new RemotableEntityDecorator(s)));
-            m_concurrentRemotableBag = new ConcurrentDictionary<Guid, RemotableEntityDecorator>(dabase);
-            m_concurrentRemotableBag.ForEach(f => f.Value.OnAlarmRelevantPropertyChanged += OnOnAlarmRelevantPropertyChanged);
+            foreach (var entry in dabase)
+                if (m_concurrentRemotableBag.TryAdd(entry.Key, entry.Value))
+                    entry.Value.OnAlarmRelevantPropertyChanged += OnOnAlarmRelevantPropertyChanged;
             // First evaluation runs in the background; LastAlarmType stays NoAlarm until a
             // listener has received a result.
             Task.Factory.StartNew(EvaluateAlarm);           
