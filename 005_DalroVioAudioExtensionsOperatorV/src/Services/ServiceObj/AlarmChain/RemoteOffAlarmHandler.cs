@@ -1,12 +1,14 @@
 using System;
 using System.Collections.Concurrent;
 using DalroVio.Audio.Common.Interfaces;
+using DalroVio.Entities;
 using DalroVio.Entities.Components.Generic;
 
 namespace DalroVio.Audio.Extensions.OperatorView.Services.ServiceObj.AlarmChain
 {
     /// <summary>
-    /// Reports an online, switchable entity whose on/off state is remotely true.
+    /// Reports an online, switchable entity that is remotely off: its standby status true, or its
+    /// on/off state false.
     /// </summary>
     public class RemoteOffAlarmHandler : EntityAlarmHandler
     {
@@ -16,8 +18,9 @@ namespace DalroVio.Audio.Extensions.OperatorView.Services.ServiceObj.AlarmChain
             {
                 if (current.Value.Entity.IsLinked && current.Value.Entity.IsLinkActive && current.Value.CanOnOff)
                 {
-                    // A null component, or a false state, is not counted as off here.
-                    if (current.Value.OnOff?.RemoteState == true)
+                    // The standby status reads true when off, an on/off component false. A null
+                    // component is not counted as off here.
+                    if (current.Value.OnOff?.RemoteState == (current.Value.Entity is ISupportStandby))
                         return AlarmType.RemoteOff;
                 }
             }
