@@ -71,13 +71,15 @@ namespace DalroVio.Audio.Extensions.OperatorView.Services.ServiceObj
         }
 
         /// <summary>
-        /// Ready is never subscribed here, so its changes raise no event; UnSubscribe removes a
-        /// handler that was never added, which is harmless.
+        /// Subscribes to each component that was found and to the entity itself; UnSubscribe
+        /// removes the same handlers.
         /// </summary>
         private void SubscribeEvents()
         {
             if (OnOff != null)
                 OnOff.PropertyChanged += OnOffOnPropertyChanged;
+            if (Ready != null)
+                Ready.PropertyChanged += ReadyOnPropertyChanged;
             if (Temperature != null)
                 Temperature.PropertyChanged += TemperatureOnPropertyChanged;
             Entity.PropertyChanged += EntityOnPropertyChanged;
