@@ -168,6 +168,8 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels
             // again.
             if (AssignedGroup == advancedGroup) return;
 
+            if (AssignedGroup != null)
+                AssignedGroup.PropertyChanged -= advancedGroup_PropertyChanged;
             AssignedGroup = advancedGroup;
             advancedGroup.PropertyChanged += advancedGroup_PropertyChanged;
             evaluateAlarmLevel();
