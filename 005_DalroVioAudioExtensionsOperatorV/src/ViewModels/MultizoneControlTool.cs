@@ -320,6 +320,10 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels
             // entity changes.
             m_host.AudioSystem.EntityAdded -= audioSystemOnEntityAdded;
             m_host.AudioSystem.EntityRemoved -= audioSystemOnEntityRemoved;
+            foreach (var s in Sources)
+                s.PropertyChanged -= sourceOnPropertyChanged;
+            foreach (var z in Zones)
+                z.PropertyChanged -= zoneOnPropertyChanged;
             base.Unregister();
         }
 
