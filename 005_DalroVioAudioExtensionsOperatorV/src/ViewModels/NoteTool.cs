@@ -161,10 +161,10 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels
             get
             {
                 // Before the view exists, the requested hidden state is kept in fields. With none
-                // requested, the note reports itself as hidden.
+                // requested, the note reports itself as visible.
                 if (DesignerBoxItem == null)
                 {
-                    return this.m_shouldApplyHiddenStatus == false ? true : this.m_hiddenStatus;
+                    return this.m_shouldApplyHiddenStatus == false ? false : this.m_hiddenStatus;
                 }
                 return DesignerBoxItem.Visibility == Visibility.Hidden;
             }
