@@ -122,7 +122,10 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels.Options
                 IsWebServerEnabled = (bool)m_configuration.Fields["IsWebServerEnabled"];
             else
             {
-                m_configuration.Fields.Add("IsWebServerEnabled", false);
+                if (m_configuration.Fields.ContainsKey("IsWebServerEnabled"))
+                    m_configuration.Fields["IsWebServerEnabled"] = false;
+                else
+                    m_configuration.Fields.Add("IsWebServerEnabled", false);
                 IsWebServerEnabled = false;
             }
 
@@ -130,7 +133,10 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels.Options
                 LockStartupStatus = (bool)m_configuration.Fields["LockStartupStatus"];
             else
             {
-                m_configuration.Fields.Add("LockStartupStatus", false);
+                if (m_configuration.Fields.ContainsKey("LockStartupStatus"))
+                    m_configuration.Fields["LockStartupStatus"] = false;
+                else
+                    m_configuration.Fields.Add("LockStartupStatus", false);
                 LockStartupStatus = false;
             }
         }
