@@ -457,7 +457,8 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels.ToolsProperties
             }
             else
             {
-                SelectedItem = null;
+                m_selectedItem = null;
+                NotifyOfPropertyChange(() => SelectedItem);
             }
         }
         #endregion
@@ -510,10 +511,9 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels.ToolsProperties
         }
 
         /// <summary>
-        /// Clamps to the tightest range shared by all selected widgets. Both bounds take the
-        /// smallest value, so with ranges 0..100 and 10..50 the result lies between 0 and 50; a
-        /// value of 5 is kept even though it is below the second widget's lower bound. Min throws
-        /// on an empty selection.
+        /// Clamps to the tightest range shared by all selected widgets. The lower bound takes the
+        /// largest value and the upper bound the smallest, so with ranges 0..100 and 10..50 the
+        /// result lies between 10 and 50. Min and Max throw on an empty selection.
         /// </summary>
         public double Maximum
         {
@@ -521,9 +521,9 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels.ToolsProperties
             set
             {
                 //Outside limits
-                if (value < Tool.Min(m => m.AllowedMaxRange.LowerBound))
+                if (value < Tool.Max(m => m.AllowedMaxRange.LowerBound))
                 {
-                    value = Tool.Min(m => m.AllowedMaxRange.LowerBound);
+                    value = Tool.Max(m => m.AllowedMaxRange.LowerBound);
                 }
                 if (value > Tool.Min(m => m.AllowedMaxRange.UpperBound))
                 {
