@@ -102,7 +102,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels.ToolsProperties
 
             // If any tool has no group, the list stays empty and the selected channel keeps its
             // previous value.
-            if(AssegnableTool.All(a => a.AssignedGroup != null))
+            if(AssegnableTool != null && AssegnableTool.All(a => a.AssignedGroup != null))
             {
                 // Each group's members are ordered by amplifier name, then concatenated; Distinct
                 // keeps the first occurrence, so with two groups the result is sorted only within
