@@ -15,10 +15,11 @@ namespace DalroVio.Audio.Extensions.OperatorView.Web.OAuth
         private static OperatorViewSessionManager m_istance;
 
         /// <summary>
-        /// This is static and shared by every instance. Nothing here locks it, so callers must not
-        /// touch it from several threads at once.
+        /// This is static and shared by every instance. Every access holds UsersLoggedInLock.
         /// </summary>
         private static Dictionary<string, string> UsersLoggedIn = new Dictionary<string, string>();
+
+        private static readonly object UsersLoggedInLock = new object();
 
         private void OnAccessControlChanged(object sender, System.EventArgs e)
         {
@@ -46,7 +47,10 @@ namespace DalroVio.Audio.Extensions.OperatorView.Web.OAuth
         public void AddUserSession(string token, string user)
         {
             // Dictionary.Add throws if the token is already registered.
-            UsersLoggedIn.Add(token, user);
+            lock (UsersLoggedInLock)
+            {
+                UsersLoggedIn.Add(token, user);
+            }
         }
 
         public void AttachAccessManagerEvents()
@@ -77,19 +81,28 @@ namespace DalroVio.Audio.Extensions.OperatorView.Web.OAuth
 
         public bool IsTokenRegistered(string token)
         {
-            return UsersLoggedIn.ContainsKey(token);
+            lock (UsersLoggedInLock)
+            {
+                return UsersLoggedIn.ContainsKey(token);
+            }
         }
 
         public void RemoveAllUsersSessions()
         {
             // Replacing the dictionary drops all tokens at once. Every later request fails its
             // token check until the user signs in again.
-            UsersLoggedIn = new Dictionary<string, string>();
+            lock (UsersLoggedInLock)
+            {
+                UsersLoggedIn = new Dictionary<string, string>();
+            }
         }
 
         public void RemoveUserSessionByToken(string token)
         {
-            UsersLoggedIn.Remove(token);
+            lock (UsersLoggedInLock)
+            {
+                UsersLoggedIn.Remove(token);
+            }
 
             // notify all user about removed session
 
@@ -100,9 +113,12 @@ namespace DalroVio.Audio.Extensions.OperatorView.Web.OAuth
         {
             // The matches are copied to a list first, because removing entries while enumerating
             // the dictionary would throw.
-            foreach (var usertoken in UsersLoggedIn.Where(usertoken => usertoken.Value == user).ToList())
+            lock (UsersLoggedInLock)
             {
-                UsersLoggedIn.Remove(usertoken.Key);
+                foreach (var usertoken in UsersLoggedIn.Where(usertoken => usertoken.Value == user).ToList())
+                {
+                    UsersLoggedIn.Remove(usertoken.Key);
+                }
             }
         }
     }
