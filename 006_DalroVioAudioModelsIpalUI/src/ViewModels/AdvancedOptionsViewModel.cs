@@ -86,6 +86,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
                 VoltageRmsLimiter.ShouldApply() ||
                 VoltagePeakLimiter.ShouldApply() ||
                 EnergySave.ShouldApply() ||
+                EfficiencyProtection.ShouldApply() ||
                 OverCurrentProtectionThreshold.ShouldApply() ||
                 Rp.ShouldApply() ||
                 SafeModePowerLimiter.ShouldApply() ||
@@ -107,6 +108,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
             VoltageRmsLimiter.Apply();
             VoltagePeakLimiter.Apply();
             EnergySave.Apply();
+            EfficiencyProtection.Apply();
             OverCurrentProtectionThreshold.Apply();
             Rp.Apply();
             SafeModePowerLimiter.Apply();
@@ -126,6 +128,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
             VoltageRmsLimiter.Reset();
             VoltagePeakLimiter.Reset();
             EnergySave.Reset();
+            EfficiencyProtection.Reset();
             // These components have no Reset of their own. Assigning the model's EditableState
             // back to Value discards pending edits.
             OverCurrentProtectionThreshold.Value = Model.OverCurrentProtectionThreshold.EditableState;
