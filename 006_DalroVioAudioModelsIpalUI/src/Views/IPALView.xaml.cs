@@ -12,6 +12,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.Views
 		/// </summary>
 		public IPALView()
 		{
+			InitializeComponent();
 		}
 	}  
 }
