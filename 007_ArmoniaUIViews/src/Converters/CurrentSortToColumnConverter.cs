@@ -35,7 +35,7 @@ namespace Armonia.UI.Views.Converters
             )
                 return System.Windows.Data.Binding.DoNothing;
 
-            return System.Convert.ChangeType(sortColumnIndex, t);
+            return t.IsEnum ? Enum.ToObject(t, sortColumnIndex) : System.Convert.ChangeType(sortColumnIndex, t);
         }
 
         #endregion
