@@ -1527,7 +1527,7 @@ namespace Armonia.UI.Views.Localization {
 		/// A text for 'Reset' for RESET COMBO BOX
 		/// </summary>
 		/// <value>Reset</value>
-		public static TextKey RESETCOMBOBOXOPTION_Reset => getKey("RESETCOMBOBOXOPTION_DoNotChange");
+		public static TextKey RESETCOMBOBOXOPTION_Reset => getKey("RESETCOMBOBOXOPTION_Reset");
 
 		/// <summary>
 		/// A text for 'Reset To Dhcp' for RESET COMBO BOX
