@@ -150,7 +150,7 @@ namespace Armonia.UI.Views.ProjectBrowser
                 // After a sync the opened folder may be a stale instance. It is looked up again by
                 // ID, first under root and then in the bin, and falls back to root if it no longer
                 // exists. Root and bin themselves are kept as they are.
-                if (OpenedFolder != CloudProjectsManagerViewModel.Instance.RootFolder && OpenedFolder != CloudProjectsManagerViewModel.Instance.BinFolder)
+                if (OpenedFolder != null && OpenedFolder != CloudProjectsManagerViewModel.Instance.RootFolder && OpenedFolder != CloudProjectsManagerViewModel.Instance.BinFolder)
                 {
                     var guid = OpenedFolder.GetModel().ID;
                     OpenedFolder =
@@ -223,7 +223,7 @@ namespace Armonia.UI.Views.ProjectBrowser
         {
             var text = "";
             var folderName = $"New Folder{text}";
-            var list = f.Items.ToList();
+            var list = (f ?? CloudProjectsManager.Istance.RootFolder).Items.ToList();
             for (var index = 0; list.FirstOrDefault(p => string.Equals(p.Name, folderName, StringComparison.InvariantCultureIgnoreCase)) != null;)
                 folderName = $"New Folder{text} ({++index})";
             return folderName;
