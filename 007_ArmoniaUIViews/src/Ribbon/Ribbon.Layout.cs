@@ -490,17 +490,32 @@ namespace Armonia.UI.Views.Ribbon
 
             /// <summary>
             /// After a Reset the sender's former children can no longer be enumerated. The whole
-            /// list, not only the sender's part, is removed, and then only the sender's present
-            /// content is walked again. Other actions remove OldItems and then add NewItems, so a
+            /// list, not only the sender's part, is removed, and then the whole ribbon is walked
+            /// again. Other actions remove OldItems and then add NewItems, so a
             /// Move removes and re-adds the same items.
             /// </summary>
             private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
             {
                 if (e.Action == NotifyCollectionChangedAction.Reset)
                 {
+                    var ribbon = m_RibbonReference.Target as IRibbon;
+                    if (ribbon != null)
+                    {
+                        RemovePotentialChildren(ribbon.Menu.Items);
+                        RemovePotentialChildren(ribbon.Sections);
+                    }
+
                     // ToArray takes a snapshot because RemoveItem changes Items during the walk.
                     RemovePotentialChildren(Items.ToArray());
-                    AddPotentialChildren((IEnumerable)sender);
+                    if (ribbon != null)
+                    {
+                        AddPotentialChildren(ribbon.Menu.Items);
+                        AddPotentialChildren(ribbon.Sections);
+                    }
+                    else
+                    {
+                        AddPotentialChildren((IEnumerable)sender);
+                    }
                 }
                 else
                 {
@@ -730,8 +745,23 @@ namespace Armonia.UI.Views.Ribbon
             {
                 if (e.Action == NotifyCollectionChangedAction.Reset)
                 {
+                    var ribbon = m_RibbonReference.Target as IRibbon;
+                    if (ribbon != null)
+                    {
+                        RemovePotentialChildren(ribbon.Menu.Items);
+                        RemovePotentialChildren(ribbon.Sections);
+                    }
+
                     RemovePotentialChildren(Items.ToArray());
-                    AddPotentialChildren((IEnumerable)sender);
+                    if (ribbon != null)
+                    {
+                        AddPotentialChildren(ribbon.Menu.Items);
+                        AddPotentialChildren(ribbon.Sections);
+                    }
+                    else
+                    {
+                        AddPotentialChildren((IEnumerable)sender);
+                    }
                 }
                 else
                 {
@@ -936,8 +966,23 @@ namespace Armonia.UI.Views.Ribbon
             {
                 if (e.Action == NotifyCollectionChangedAction.Reset)
                 {
+                    var ribbon = m_RibbonReference.Target as IRibbon;
+                    if (ribbon != null)
+                    {
+                        RemovePotentialChildren(ribbon.Menu.Items);
+                        RemovePotentialChildren(ribbon.Sections);
+                    }
+
                     RemovePotentialChildren(Items.ToArray());
-                    AddPotentialChildren((IEnumerable)sender);
+                    if (ribbon != null)
+                    {
+                        AddPotentialChildren(ribbon.Menu.Items);
+                        AddPotentialChildren(ribbon.Sections);
+                    }
+                    else
+                    {
+                        AddPotentialChildren((IEnumerable)sender);
+                    }
                 }
                 else
                 {
