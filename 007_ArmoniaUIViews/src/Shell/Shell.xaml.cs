@@ -140,7 +140,7 @@ namespace Armonia.UI.Views.Shell
                 // element and drops B's and C's.
                 layoutCache[guid] = Regex.Replace(
                     layoutString, 
-                    String.Format(@"(?i)\<Window\s*Guid\s*=\s*(?!""{0}"") ContentSize[^/]*/\>", guid),
+                    String.Format(@"(?i)\<Window\s*Guid\s*=\s*(?!""{0}"")""[^""]*"" ContentSize[^/]*/\>", guid),
                     String.Empty);
             }
             m_LayoutCache = layoutCache;
@@ -581,7 +581,8 @@ namespace Armonia.UI.Views.Shell
 
         private void CanBypassInputEq(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = e.Parameter != null && IoC.Get<IShell>().CanBypassInputEq(GetContentCollection(e.Parameter).AsList());
+            Tuple<IList, List<bool>> selectionTuple = e.Parameter as Tuple<IList, List<bool>>;
+            e.CanExecute = e.Parameter != null && IoC.Get<IShell>().CanBypassInputEq(GetContentCollection(selectionTuple?.Item1 ?? e.Parameter).AsList());
             e.Handled = true;
         }
 
