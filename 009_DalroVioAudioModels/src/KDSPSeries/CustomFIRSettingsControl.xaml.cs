@@ -278,11 +278,13 @@ namespace DalroVio.Audio.Models.KDSPSeries
                                         {
                                             // The text after the last ':' is parsed as a
                                             // SamplingRate enum name, the same form the export
-                                            // writes. If parsing fails, sampleRate is left at its
-                                            // default from the out-parameter and the rate still
-                                            // counts as present.
-                                            Enum.TryParse(line.Split(':').Last(), out sampleRate);
-                                            missingTapsSamplingRate = false;
+                                            // writes. If parsing fails or the rate is not allowed
+                                            // by the filter, the rate counts as missing and the
+                                            // user is asked to choose one.
+                                            if (Enum.TryParse(line.Split(':').Last(), out sampleRate) == true && ((EnumerableStateDetails<SamplingRate>)filter.SampleRate.StateDetails).AllowedValues.Contains(sampleRate) == true)
+                                            {
+                                                missingTapsSamplingRate = false;
+                                            }
                                             headerLines = 1;
                                         }
                                         else
