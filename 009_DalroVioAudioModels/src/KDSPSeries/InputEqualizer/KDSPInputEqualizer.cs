@@ -645,23 +645,26 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer {
         /// </summary>
         internal void _ForceSynchronizeFromCachedRemote() {
             m_ForceMustSynchronizeFromRemote = true;
-            // Iterates a copy, so the list may change during the replay.
-            foreach(UpdateFilter filterOperation in m_PendingUpdateFilterOperations.ToArray()) {
-                _UpdateInputEqualizerFilterOperationHandler(filterOperation);
-            }
-            if(m_PendingUpdateLayerModesOperation != null) {
-                _UpdateInputEqualizerLayersModesOperationHandler(m_PendingUpdateLayerModesOperation);
-            }
-            if(m_PendingUpdateDelayOperation != null) {
-                _UpdateInputEqualizerDelayOperationHandler(m_PendingUpdateDelayOperation);
-            }
-            if(m_PendingUpdateGainOperation != null) {
-                _UpdateInputEqualizerGainOperationHandler(m_PendingUpdateGainOperation);
-            }
-            m_ForceMustSynchronizeFromRemote = false;
+            try {
+                // Iterates a copy, so the list may change during the replay.
+                foreach(UpdateFilter filterOperation in m_PendingUpdateFilterOperations.ToArray()) {
+                    _UpdateInputEqualizerFilterOperationHandler(filterOperation);
+                }
+                if(m_PendingUpdateLayerModesOperation != null) {
+                    _UpdateInputEqualizerLayersModesOperationHandler(m_PendingUpdateLayerModesOperation);
+                }
+                if(m_PendingUpdateDelayOperation != null) {
+                    _UpdateInputEqualizerDelayOperationHandler(m_PendingUpdateDelayOperation);
+                }
+                if(m_PendingUpdateGainOperation != null) {
+                    _UpdateInputEqualizerGainOperationHandler(m_PendingUpdateGainOperation);
+                }
+            } finally {
+                m_ForceMustSynchronizeFromRemote = false;
 
-            // The cached reports are dropped once applied, so they are never applied twice.
-            _ClearSynchronizeCache();
+                // The cached reports are dropped once applied, so they are never applied twice.
+                _ClearSynchronizeCache();
+            }
         }
         internal void _ClearSynchronizeCache() {
             m_PendingUpdateFilterOperations.Clear();
