@@ -166,6 +166,7 @@ public class KDSPModule : KModule, IProvideId
 		// Synchronization requests are suppressed while the amplifier is initializing, so loading
 		// the initial state does not push commands back to the device.
 		AES3Gain.RequestSynchronizeOnEditableStateChanging(IsNotInitializing);
+		AES3Gain.RequestSynchronizeLockingOnEditableLockingStateChanging(IsNotInitializing);
 		AES3NoLinkBehaviour.RequestSynchronizeOnEditableStateChanging(IsNotInitializing);
 		AES3NoLinkBehaviour.RequestSynchronizeLockingOnEditableLockingStateChanging(IsNotInitializing);
 		ChannelSource.RequestSynchronizeOnEditableStateChanging(IsNotInitializing);
