@@ -254,7 +254,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
             (
                 this,
                 equalizer.GetStateDetails<NumericalChangeableStateDetails>(ParametricSlopeStateDescriptor.Instance),
-                value => equalizer.Channel.Module.Amplifier.InvokeCommand(new SetSlope(equalizer.Channel._GetDSPIdentifier(), (byte)Id, value)),
+                value => ((KDSPAmplifier)equalizer.Channel.Module.Amplifier).InvokeCommandAndUpdateKDSPCounter(new SetSlope(equalizer.Channel._GetDSPIdentifier(), (byte)Id, value)),
                 IsNotInitializing,
                 "Parametric filter slope"
             );
@@ -263,7 +263,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
             (
                 this,
                 equalizer.GetStateDetails<EnumerableStateDetails<ParametricFilterType>>(ParametricTypeStateDescriptor.Instance),
-                value => equalizer.Channel.Module.Amplifier.InvokeCommand(new SetType(equalizer.Channel._GetDSPIdentifier(), (byte)Id, value)),
+                value => ((KDSPAmplifier)equalizer.Channel.Module.Amplifier).InvokeCommandAndUpdateKDSPCounter(new SetType(equalizer.Channel._GetDSPIdentifier(), (byte)Id, value)),
                 IsNotInitializing,
                 "Parametric filter type"
             );
