@@ -284,11 +284,10 @@ namespace DalroVio.Audio.Models.KSeries
                 yield return new AlarmSentry(module.Temperature, value =>
                 {
                     double temp = (double)value;
-                    // A value exactly equal to the high threshold matches neither branch and is
-                    // reported as Clear.
+                    // A value exactly equal to the high threshold is reported as Error.
                     if (temp > Amplifier.TemperatureLowThreshold && temp < Amplifier.TemperatureHighThreshold)
                         return AlarmSeverity.Warning;
-                    else if (temp > Amplifier.TemperatureHighThreshold)
+                    else if (temp >= Amplifier.TemperatureHighThreshold)
                         return AlarmSeverity.Error;
                     return AlarmSeverity.Clear;
                 }, LocalizationManager.GetResource(Common.Localization.AudioCommonTextKeys.Temperature));
