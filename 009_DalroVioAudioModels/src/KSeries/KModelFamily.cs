@@ -72,14 +72,14 @@ namespace DalroVio.Audio.Models.KSeries
 				{
 					Description     = "SmartCard1",
 					MemoryAccess    = MemoryAccessEnum.SaveAndLoad,
-					MemoryType      = MemoryTypeEnum.BackupRam0,
+					MemoryType      = MemoryTypeEnum.BackupRam1,
 					NumberOfPresets = 50
 				},
 				new DeviceFamilyMemorySlot
 				{
 					Description     = "SmartCard2",
 					MemoryAccess    = MemoryAccessEnum.SaveAndLoad,
-					MemoryType      = MemoryTypeEnum.BackupRam0,
+					MemoryType      = MemoryTypeEnum.BackupRam2,
 					NumberOfPresets = 50
 				}
 			};
