@@ -224,9 +224,9 @@ namespace DalroVio.Audio.Models.KSeries
                 // Background priority.
                 if (Dispatcher.Thread != Thread.CurrentThread)
                 {
-                    // DataContext is read when the delegate runs, not when the event fired. It is
-                    // cast directly, so it must still be a KChannel at that point.
-                    Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Background, new Action(() => { UpdateClipLimiterEnabling((KChannel)DataContext); }));
+                    // DataContext is read when the delegate runs, not when the event fired. It may
+                    // have been cleared by then, in which case there is nothing to update.
+                    Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Background, new Action(() => { KChannel current = DataContext as KChannel; if (null != current) { UpdateClipLimiterEnabling(current); } }));
                 }
                 else
                 {
@@ -241,7 +241,7 @@ namespace DalroVio.Audio.Models.KSeries
             {
                 if (Dispatcher.Thread != Thread.CurrentThread)
                 {
-                    Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Background, new Action(() => { UpdateThreshold((KChannel)DataContext); }));
+                    Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Background, new Action(() => { KChannel current = DataContext as KChannel; if (null != current) { UpdateThreshold(current); } }));
                 }
                 else
                 {
