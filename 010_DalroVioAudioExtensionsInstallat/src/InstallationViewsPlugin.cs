@@ -352,7 +352,12 @@ namespace DalroVio.Audio.Extensions.InstallationViews
         {
             base.OnDeactivate();
 
-            IoC.Get<IProvideProjectMode>().ProjectModeChanged -= ProjModeProv_ProjectModeChanged;
+            var projectMode = IoC.Get<IProvideProjectMode>();
+            projectMode.ProjectModeChanged -= ProjModeProv_ProjectModeChanged;
+            if (projectMode.ProjectMode == ProjectMode.Project)
+            {
+                deactivateInstallationView();
+            }
             AudioSystem.Resetted -= AudioSystemOnResetted;
         }
 
@@ -698,9 +703,10 @@ namespace DalroVio.Audio.Extensions.InstallationViews
                         {
                             var src = Path.Combine(webViewsImgPath, fileName);
                             // Background images are copied flat into the temp folder root.
-                            // ImageSource still holds only the file name.
+                            // ImageSource is set to the copied file.
                             var dst = Path.Combine(GetTempFolder(), fileName);
                             DalroVio.IO.File.TryCopy(src, dst, true);
+                            page.BackgroundImage.ImageSource = dst;
                         }
                     }
 
