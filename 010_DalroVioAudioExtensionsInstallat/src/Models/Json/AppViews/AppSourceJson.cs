@@ -29,6 +29,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.Models.Json.AppViews
             return other != null
                    && other.ReadOnlyGain == ReadOnlyGain
                    && other.ReadOnlyMute == ReadOnlyMute
+                   && other.IsHidden == IsHidden
                    && PartialSupportedZones.SequenceEqual(other.PartialSupportedZones)
                    && base.IsEqual(other);
         }
