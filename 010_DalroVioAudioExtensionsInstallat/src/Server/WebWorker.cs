@@ -78,6 +78,8 @@ namespace DalroVio.Audio.Extensions.InstallationViews.Server
 		{
 			if (Running)
 				return;
+			// Wait for a previous worker to release its host before binding the address again.
+			m_workerThread?.Join();
 			m_workerThread = new System.Threading.Thread(new System.Threading.ThreadStart(Start));
 			m_workerThread.Start();
 		}
