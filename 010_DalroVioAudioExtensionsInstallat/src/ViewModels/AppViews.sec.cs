@@ -69,7 +69,11 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels
             int num = this.ActiveItem == toRemove ? this.Items.IndexOf(toRemove) : -1;
             this.Items.Remove(toRemove);
             if (this.ActiveItem == toRemove)
+            {
                 this.DeactivateItem(toRemove, false);
+                if (this.Items.Count == 0)
+                    this.ActiveItem = null;
+            }
             // Removed views are disposed here, so a view passed in must not be used afterwards.
             toRemove.Dispose();
             if (num == -1 || this.Items.Count == 0)
