@@ -129,11 +129,10 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UICont
 
         private void clearAmplifiers()
         {
-            // Casts every device to ISupportStandby; this assumes each tracked device supports
-            // standby.
-            foreach (var amplifier in m_amplifiers)
+            // Only devices that support standby have a handler to remove.
+            foreach (var amplifier in m_amplifiers.OfType<ISupportStandby>())
             {
-                ((ISupportStandby)amplifier).DesiredStandby.PropertyChanged -= onAmplifierDesiredStandbyPropertyChanged;
+                amplifier.DesiredStandby.PropertyChanged -= onAmplifierDesiredStandbyPropertyChanged;
             }
             m_amplifiers.Clear();
         }
@@ -148,7 +147,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UICont
                     toStandby.DesiredStandby.PropertyChanged -= onAmplifierDesiredStandbyPropertyChanged;
                     // Recomputed from the remaining devices instead of simply set to false, since
                     // other devices may still be out of standby.
-                    IsOnline = m_amplifiers.Any(a => !((ISupportStandby)a).DesiredStandby.EditableState);
+                    IsOnline = m_amplifiers.OfType<ISupportStandby>().Any(a => !a.DesiredStandby.EditableState);
                 }
             }
         }
@@ -164,7 +163,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UICont
                     // one handler.
                     toStandby.DesiredStandby.PropertyChanged -= onAmplifierDesiredStandbyPropertyChanged;
                     toStandby.DesiredStandby.PropertyChanged += onAmplifierDesiredStandbyPropertyChanged;
-                    IsOnline = m_amplifiers.Any(a => !((ISupportStandby)a).DesiredStandby.EditableState);
+                    IsOnline = m_amplifiers.OfType<ISupportStandby>().Any(a => !a.DesiredStandby.EditableState);
                 }
             }
         }
@@ -178,7 +177,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UICont
             if (e.PropertyName.Equals(nameof(Enable.EditableState))
                 && sender is Enable enableComp && enableComp.Parent.RootEntity is IInstSysDeployableDevice)
             {
-                IsOnline = m_amplifiers.Any(a => !((ISupportStandby)a).DesiredStandby.EditableState);
+                IsOnline = m_amplifiers.OfType<ISupportStandby>().Any(a => !a.DesiredStandby.EditableState);
             }
         }
         #endregion
