@@ -350,6 +350,8 @@ public class SpeakerControl : BaseAppearanceControl
         // This sets Gain and GainMismatch from the loaded speakers only.
         setGain();
 
+        setMute();
+
     }
 
     /// <summary>   Constructor. </summary>
