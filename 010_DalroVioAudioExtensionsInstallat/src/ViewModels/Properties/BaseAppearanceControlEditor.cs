@@ -16,7 +16,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Properties
 
         /// <summary>
         /// Gates whether colour and, in the zones editor, zone changes reach the selected controls;
-        /// Loaded sets it, Unloaded and the derived EditItemsProperties clear it.
+        /// Loaded sets it and Unloaded clears it.
         /// </summary>
         protected bool m_raiseChanges;
         private Color m_selectedColor;
@@ -126,6 +126,8 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Properties
                     // every control.
                     m_selectedSize = controls[0].Size;
                     m_selectedColor = controls[0].Background;
+                    NotifyOfPropertyChange(() => SelectedSize);
+                    NotifyOfPropertyChange(() => SelectedColor);
 
                     foreach (var appearanceControl in controls)
                     {
