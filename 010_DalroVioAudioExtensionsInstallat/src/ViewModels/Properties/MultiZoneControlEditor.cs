@@ -225,13 +225,14 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Properties
                     LevelAdjustmentVisibileMismatch = false;
                     MuteVisibileMismatch = false;
                     SelectedZonesMismatch = false;
-                    // Already computed by the base call; resetting it here drops any colour
-                    // mismatch it found.
-                    SelectedColorMismatch = false;
+                    // SelectedColorMismatch is left as computed by the base call.
 
                     m_sourceSelection = m_selectedItems[0].SourceSelection;
                     m_levelAdjustmentVisibile = m_selectedItems[0].LevelAdjustmentVisibile;
                     m_muteVisibile = m_selectedItems[0].MuteVisibile;
+                    NotifyOfPropertyChange(() => SourceSelection);
+                    NotifyOfPropertyChange(() => LevelAdjustmentVisibile);
+                    NotifyOfPropertyChange(() => MuteVisibile);
                     m_selectedZones.Clear();
                     // Copied with ToList so the editor's collection is not the first control's own
                     // zone list.
@@ -249,6 +250,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Properties
 
                     // Turned off before TrySelect so the popup's change events are not applied
                     // back to the controls.
+                    var raiseChanges = m_raiseChanges;
                     m_raiseChanges = false;
                     // The popup is only set when every control has the same zones; if it cannot
                     // select them all, the list is emptied.
@@ -257,6 +259,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Properties
                     {
                         m_selectedZones.Clear();
                     }
+                    m_raiseChanges = raiseChanges;
                 }
             }
         }
