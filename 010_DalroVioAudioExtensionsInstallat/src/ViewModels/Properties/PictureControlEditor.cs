@@ -158,6 +158,9 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Properties
                 {
                     m_opacity = 1;
                 }
+
+                NotifyOfPropertyChange(() => Opacity);
+                NotifyOfPropertyChange(() => ImageSource);
             }
         }
 
