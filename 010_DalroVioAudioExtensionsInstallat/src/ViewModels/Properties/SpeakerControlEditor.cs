@@ -338,8 +338,8 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Properties
             SelectedSizeMismatch = false;
 
             // Backing fields are written directly, not through the setters, so loading a selection
-            // never pushes the first widget's values back onto the whole selection. No change
-            // notification is raised for them here either.
+            // never pushes the first widget's values back onto the whole selection. Change
+            // notifications for them are raised once the values are final.
             m_textLabelActive = m_selectedItems[0].TextLabelVisible;
             m_levelAdjustmentActive = m_selectedItems[0].GainVisible;
             m_muteActive = m_selectedItems[0].MuteVisible;
@@ -370,6 +370,13 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Properties
             // mismatch flag marks the difference.
             if (SelectedOrientationMismatch) m_selectedOrientation = null;
             if (SelectedSizeMismatch) m_selectedSize = null;
+
+            NotifyOfPropertyChange(() => TextLabelActive);
+            NotifyOfPropertyChange(() => LevelAdjustmentActive);
+            NotifyOfPropertyChange(() => MuteActive);
+            NotifyOfPropertyChange(() => SelectedColor);
+            NotifyOfPropertyChange(() => SelectedOrientation);
+            NotifyOfPropertyChange(() => SelectedSize);
         }
 
         public void SetOrientationVertical() => SelectedOrientation = Orientation.Vertical;
