@@ -528,8 +528,8 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Properties
                 m_selectedSubZone = null;
             }
 
-            // Raised explicitly because the field was set directly above. The other values get no
-            // notification here.
+            // Raised explicitly because the field was set directly above. The other values are
+            // notified below.
             NotifyOfPropertyChange(() => SelectedSubZone);
 
             // The orientation and size are cleared only after the loop, because the loop compares
@@ -543,6 +543,12 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Properties
             {
                 m_selectedSize = null;
             }
+
+            NotifyOfPropertyChange(() => TextLabelActive);
+            NotifyOfPropertyChange(() => LevelAdjustmentActive);
+            NotifyOfPropertyChange(() => SelectedColor);
+            NotifyOfPropertyChange(() => SelectedOrientation);
+            NotifyOfPropertyChange(() => SelectedSize);
         }
 
         /// <summary>
