@@ -411,6 +411,13 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Properties
             {
                 m_selectedSize = null;
             }
+            NotifyOfPropertyChange(() => TextLabelActive);
+            NotifyOfPropertyChange(() => SourceSelectionActive);
+            NotifyOfPropertyChange(() => LevelAdjustmentActive);
+            NotifyOfPropertyChange(() => MuteActive);
+            NotifyOfPropertyChange(() => SelectedColor);
+            NotifyOfPropertyChange(() => SelectedOrientation);
+            NotifyOfPropertyChange(() => SelectedSize);
         }
 
         public void SetOrientationVertical()
