@@ -32,7 +32,8 @@ namespace DalroVio.Audio.Extensions.InstallationViews.Views.DragAndDrop
         public void OnDragEnter(UIElement dropTarget, DragEventArgs e)
         {
             // Ignores pages dragged onto a navigator and items dragged onto their own children, so
-            // no highlight or target is recorded for them.
+            // no highlight or target is recorded for them, and any earlier target is dropped.
+            e.Data.SetData("TargetItem", new object());
             if (!(e.OriginalSource is FrameworkElement originalSource) || !(originalSource.DataContext is ICanBeInFolder targetItem) || !(e.Data.GetData("SelectedItem") is ICanBeInFolder selectedItem) || selectedItem is Page && targetItem is PagesNavigator || targetItem.Parent == selectedItem)
                 return;
             // The target is stored on the data object because OnDropCompleted gets no event args
