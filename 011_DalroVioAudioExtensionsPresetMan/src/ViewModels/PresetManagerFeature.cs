@@ -123,17 +123,17 @@ namespace DalroVio.Audio.Extensions.PresetManager.ViewModels
 
 		private void StatusLibrary_RowChanged(Object sender, DataRowChangeEventArgs e)
 		{
-			RefreshSpeakerLibrary();
+			RefreshSpeakerLibrary(true);
 		}
 
 		private void StatusLibrary_TableNewRow(Object sender, DataTableNewRowEventArgs e)
 		{
-			RefreshSpeakerLibrary();
+			RefreshSpeakerLibrary(true);
 		}
 
 		private void StatusLibrary_RowDeleted(Object sender, DataRowChangeEventArgs e)
 		{
-			RefreshSpeakerLibrary();
+			RefreshSpeakerLibrary(true);
 		}
 
 		[ImportingConstructor]
@@ -473,8 +473,8 @@ namespace DalroVio.Audio.Extensions.PresetManager.ViewModels
 		private void SetSpeakerLibrary(Boolean force = false)
 		{
 			// The table is rebuilt only when the manufacturer changes, unless force is set.
-			// Library change events call without force, so the table is not rebuilt unless the
-			// manufacturer has changed.
+			// Library change events call with force, so the table is rebuilt on every library
+			// change.
 			if (SelectedFamily.ManufacturerId == m_lastManufacturerId && !force) return;
 
 			m_lastManufacturerId = SelectedFamily.ManufacturerId;
