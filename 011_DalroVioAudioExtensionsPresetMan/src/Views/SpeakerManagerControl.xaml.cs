@@ -174,10 +174,9 @@ namespace DalroVio.Audio.Extensions.PresetManager.Views
             UpdateSelectedCount();
             m_isSelectingAll = false;
 
-            // Compares the visible row count with the count of rows whose first column is true,
-            // not the column just set; the result is true only when the two counts match, so it
-            // depends on the table's first column being a bool.
-            return r.Count == ((ViewModels.PresetManagerFeature)DataContext).SpeakersLibrary.Rows.OfType<DataRow>().Count(item => (bool)item[0]);
+            // Compares the visible row count with the count of visible rows whose column just set
+            // is true; the result is true only when the two counts match.
+            return r.Count == r.Count(item => (bool)item[column]);
         }
 
         private void UpdateSelectedCount() {
