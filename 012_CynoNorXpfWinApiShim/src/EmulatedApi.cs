@@ -241,8 +241,8 @@ internal static partial class EmulatedApi
         if (module == IntPtr.Zero)
         {
             var fileName = Process.GetCurrentProcess().MainModule!.FileName;
-            // The name is truncated to nSize chars and no terminating null is written. The return
-            // value is the number of chars copied.
+            // The name is truncated to nSize chars and a terminating null is written only when it
+            // fits. The return value is the number of chars copied.
             if (fileName.Length > nSize)
             {
                 fileName = fileName.Substring(0, nSize);
@@ -250,6 +250,10 @@ internal static partial class EmulatedApi
             fixed (char* ptr = fileName)
             {
                 Buffer.MemoryCopy(ptr, lpFilename, fileName.Length * sizeof(char), fileName.Length * sizeof(char));
+            }
+            if (fileName.Length < nSize)
+            {
+                lpFilename[fileName.Length] = '\0';
             }
             return fileName.Length;
         }
