@@ -14,10 +14,11 @@ namespace DalroVio.Audio.Common.WCFService.DataContracts.ProcessingConfiguration
         /// <summary>
         /// Enable / Disable block state
         /// </summary>
+        [DataMember]
         public bool Enabled
         {
-            // Under [DataContract] only [DataMember] members are serialized, and Enabled has none,
-            // so its value is neither sent nor received.
+            // Under [DataContract] only [DataMember] members are serialized, and Enabled has one,
+            // so its value is both sent and received.
             get;
             set;
         }
