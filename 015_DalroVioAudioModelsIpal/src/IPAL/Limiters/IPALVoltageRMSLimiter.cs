@@ -27,7 +27,7 @@ namespace DalroVio.Audio.Models.Ipal.IPAL.Limiters
         public static readonly IStateDetails<double> InputModeAttacktimeSd = new NumericalChangeableStateDetails(1000, 1, 1000, 1, 10, UnitMeasure.Millisecond)
         {
             NormalizedMaximum = 1,
-            NormalizedMinimum = 0.01d
+            NormalizedMinimum = 0.001d
         };
         /// <summary>
         /// In input mode the threshold runs from 1 to 100 V, against 10 to 150 V in normal mode.
