@@ -100,9 +100,21 @@ namespace Armonia.UI.ViewModels.OfflineObjectsFinder
             m_audioSystem.EntityRemoved += this.audioSystem_EntityRemoved;
 
             // Picks up entities that already exist, since EntityAdded fires only for later
-            // additions. This call does not attach the per-entity handlers, so those entities will
-            // not raise the change notifications handled below.
+            // additions, and attaches the same per-entity handlers as audioSystem_EntityAdded.
+            foreach (var canSupportSpeakerMate in m_audioSystem.Entities.OfType<ICanSupportSpeakerMate>())
+            {
+                if (canSupportSpeakerMate is ISupportStandby supportStandby)
+                    supportStandby.StandbyStatus.PropertyChanged += this.standbyStatus_PropertyChanged;
+
+                canSupportSpeakerMate.InitializationSucceeded += this.supportSpeakerMate_InitializationSucceeded;
+                canSupportSpeakerMate.PropertyChanged += this.supportSpeakerMate_PropertyChanged;
+
+                foreach (var speakerable in canSupportSpeakerMate.Speakerables)
+                    speakerable.SpeakerMates.CollectionChanged += this.speakerMates_CollectionChanged;
+            }
+
             this.updateSupportingDevicesAsync();
+            this.updateAnyInStandbyAsync();
         }
 
         private void audioSystem_EntityAdded(object sender, EntityAddedEventArgs e)
