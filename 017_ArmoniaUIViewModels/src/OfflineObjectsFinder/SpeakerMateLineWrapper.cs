@@ -72,7 +72,7 @@ namespace Armonia.UI.ViewModels.OfflineObjectsFinder
 			m_isAdded = speakerable.IsAssigned;
 			m_amplifierName = speakerableEntity.Name;
 
-			updateAvailablePositions();
+			OnMatePositionChanged();
 		}
 
 
@@ -153,7 +153,7 @@ namespace Armonia.UI.ViewModels.OfflineObjectsFinder
 			long totalItems = Math.Max(mobilePositionMates.Max(x => x.Position), orderedMates.Count) + 1;
 			int famI = 0, mpmI = 0;
 
-			for (uint i = 1; i < totalItems; i++)
+			for (uint i = 1; i < totalItems || mpmI < mobilePositionMates.Count; i++)
 			{
 				// "<=" lets a mate whose slot was already taken by an equal position land on the
 				// next slot, e.g. two mates at 2 get 2 and 3.
