@@ -127,10 +127,13 @@ namespace Armonia.UI.ViewModels.Options
             base.OnCultureChanged(oldValue, newValue);
 
             // Update "off" item localization.
+            bool wasOff = Value == m_AvailablePorts[0];
             ILocalizationService localizationService = IoC.Get<ILocalizationService>();
             m_AvailablePorts[0] = localizationService.GetResource<string>(TextKeys.Instance.SerialOff);
 
             RefreshAvailablePorts();
+            if (wasOff)
+                Value = m_AvailablePorts[0];
         }
 
         public override void ApplyOption()
@@ -162,7 +165,7 @@ namespace Armonia.UI.ViewModels.Options
                     system.CommunicationManager.RemoveLinkManager(serialPort);
 
                 // If a port is selected, create new instance and add it to the communication manager.
-                if (Value != m_AvailablePorts[0])
+                if (Value != m_AvailablePorts[0] && system != null)
                 {
                     // For example, selecting "COM3" when "COM1" is attached removes COM1 and adds
                     // a new link for COM3.
