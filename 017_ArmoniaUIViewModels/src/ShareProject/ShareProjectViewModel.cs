@@ -532,9 +532,18 @@ namespace Armonia.UI.ViewModels.ShareProject
 			{
 				IsBusy = true;
 
-				await RefreshData();
-
-				IsBusy = false;
+				try
+				{
+					await RefreshData();
+				}
+				catch (Exception e)
+				{
+					LogManager.WriteWarning(e.GetLogMessage("Can't load the sharing data"));
+				}
+				finally
+				{
+					IsBusy = false;
+				}
 			});
 		}
 
