@@ -262,7 +262,14 @@ public class SplashScreen : LocalizableScreen, Armonia.UI.SplashScreen.ISplashSc
 		}
 		ShowNowSupportingLabel = true;
 		m_oemImagesFound.Shuffle();
-		SetOemImageSource(m_oemImagesFound[m_currentOemImage = 0]);
+		try
+		{
+			SetOemImageSource(m_oemImagesFound[m_currentOemImage = 0]);
+		}
+		catch (System.Exception exc)
+		{
+			exc.LogAsWarning("Exception while loading oem images");
+		}
 		// About 10 seconds per full cycle, with at least 2 seconds per image. 2 images gives 5000
 		// ms each, and 8 images gives 1250 ms, raised to 2000 ms.
 		m_imageSelectorTimer.Interval = Math.Max(10000 / m_oemImagesFound.Count, 2000);
