@@ -43,7 +43,7 @@ namespace DalroVio.Audio.Models.Windows.Converters
             // Separators are removed before parsing, so "00:1A:2B:3C:4D:5E" parses as
             // "001A2B3C4D5E". Invalid text makes Parse throw. Empty input gives
             // PhysicalAddress.None.
-            return !String.IsNullOrEmpty(str) ? PhysicalAddress.Parse(str.Replace(separator, String.Empty)) : PhysicalAddress.None;
+            return !String.IsNullOrEmpty(str) ? PhysicalAddress.Parse(separator.Length > 0 ? str.Replace(separator, String.Empty) : str) : PhysicalAddress.None;
         }
 
         #endregion
