@@ -87,12 +87,12 @@ public abstract class HttpProtocolHandler : EasyProtocolHandler
         {
             // A frame runs from an SOH byte through the next STX byte inclusive; e.g. SOH at 10
             // and STX at 40 give length 31.
-            var startIndex = Array.IndexOf(buffer, HttpMessage.SOH, index);
+            var startIndex = Array.IndexOf(buffer, HttpMessage.SOH, index, offset + count - index);
 
             if (startIndex == -1)
                 break;
 
-            var endIndex = Array.IndexOf(buffer, HttpMessage.STX, startIndex);
+            var endIndex = Array.IndexOf(buffer, HttpMessage.STX, startIndex, offset + count - startIndex);
 
             if (endIndex == -1)
                 break;
@@ -124,10 +124,10 @@ public abstract class HttpProtocolHandler : EasyProtocolHandler
             // Scanning resumes after the STX even when the frame failed to parse, so one bad frame
             // does not stall the loop.
             index = endIndex + 1;
-        } while (index < count);
+        } while (index < offset + count);
 
         // Bytes from the first incomplete frame onward go to the base slicer.
-        result.AddRange(base.Slice(link, buffer, index, count));
+        result.AddRange(base.Slice(link, buffer, index, offset + count - index));
 
         return result.ToArray();
     }
