@@ -132,8 +132,8 @@ namespace DalroVio.Audio.Protocols.Http4221.SubProtocols
             // An empty list becomes null so the field is omitted rather than sent as []. For
             // example, with only NTP set the body holds just the ntp field.
             var optWriteInterfaces = interfaces.Count > 0 ? interfaces : null;
-            // The whole NTP string becomes one list entry and is not split on spaces.
-            var optWriteNtp = set.NTP == null ? null : new List<string> { set.NTP };
+            // The NTP string is split on spaces, one list entry per server.
+            var optWriteNtp = set.NTP == null ? null : set.NTP.Split(' ', StringSplitOptions.RemoveEmptyEntries).ToList();
             var content = JsonConvert.SerializeObject(new PutNetworkRequest(optWriteInterfaces, optWriteNtp), m_jsonSerializerSettings);
 
             yield return new HttpOutgoingMessage(
