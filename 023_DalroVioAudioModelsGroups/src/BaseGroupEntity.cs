@@ -158,9 +158,8 @@ public abstract class BaseGroupEntity : BlockBased<BaseGroupWrapper>, IGroup
         updateAlarmLevel();
         updateAlarmDescription();
         updateIsAnyMemberZoned();
-        // Linked means at least one member belongs to some group; every member counts here,
-        // including this group.
-        IsLinked = Members.Any(m => m.Groups.Any());
+        // Linked means at least one member belongs to some group other than this one.
+        IsLinked = Members.Any(m => m.Groups.Any(g => !ReferenceEquals(g, this)));
     }
 
     private void provideAlarm_PropertyChanged(object sender, PropertyChangedEventArgs e)
