@@ -270,7 +270,7 @@ public abstract class EasyProtocolHandler : IProtocolHandler
         {
             // Trailing bytes with no zero terminator are dropped, not carried over to the next
             // read.
-            var i = Array.IndexOf(buffer, (byte)0, scan);
+            var i = Array.IndexOf(buffer, (byte)0, scan, offset + count - scan);
             if (i is -1) break;
             // Example: scan 10 and a zero at 14 give length 5, bytes 10 to 14.
             var length = i + 1 - scan;
@@ -309,7 +309,7 @@ public abstract class EasyProtocolHandler : IProtocolHandler
 
             // Always advances past the terminator, so a bad message never stalls the loop.
             scan += length;
-        } while (scan < count);
+        } while (scan < offset + count);
 
         return r.ToArray();
     }
