@@ -123,6 +123,7 @@ namespace DalroVio.Audio.Protocols.PBusX.Messages.Responses
             out string sourceId)
         {
             sourceId = "00";
+            var end = offset + count;
             // 15 bytes is the minimum accepted length; the header alone takes 6 (version 1, flags
             // 1, tag 4).
             if (count < 15 ||
@@ -176,12 +177,12 @@ namespace DalroVio.Audio.Protocols.PBusX.Messages.Responses
                         return false;
                 }
 
-                // The remaining length is passed as count minus offset, which counts from the
-                // start of the buffer, so this holds only when the frame starts at offset 0.
+                // The remaining length is passed as the frame end minus offset, so it holds
+                // wherever the frame starts in the buffer.
                 if (!x.Decode(
                     buffer,
                     offset,
-                    count - offset,
+                    end - offset,
                     out var payloadSize))
                 {
                     return false;
@@ -193,7 +194,7 @@ namespace DalroVio.Audio.Protocols.PBusX.Messages.Responses
                 // code byte.
                 offset += payloadSize;
             }
-            while (offset < count);
+            while (offset < end);
 
             return true;
         }
