@@ -43,15 +43,17 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
             IComponentContainer parent
         ) : base(blockId, components, parent)
         {
-            // These components are not passed to AddComponent here, unlike the other blocks.
+            // These components are passed to AddComponent here, like the other blocks.
             Active = new RemoteComponent<bool>(
                 this,
                 new StateDetails<bool>(false),
                 "ModuleActive");
+            AddComponent(Active);
             Enabled = new RemoteComponent<bool>(
                 this,
                 new StateDetails<bool>(false),
                 "ModuleEnabled"); 
+            AddComponent(Enabled);
         }
     }
 }
