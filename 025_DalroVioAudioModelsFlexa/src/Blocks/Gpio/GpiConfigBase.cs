@@ -87,9 +87,10 @@ namespace DalroVio.Audio.Models.Flexa.Blocks.Gpio
 
         public override void SetStatus(BaseStatus status, StatusOperation operation = StatusOperation.None)
         {
+            var wasUpdating = m_isUpdating;
             m_isUpdating = true;
             base.SetStatus(status, operation);
-            m_isUpdating = false;
+            m_isUpdating = wasUpdating;
         }
         #endregion
 
