@@ -49,6 +49,6 @@ namespace DalroVio.Audio.Models.Flexa.Blocks.Gpio
         SsForcePolarity = (1 << 28),
         SsForcePriority1 = (1 << 29),
         SsForcePriority2 = (1 << 30),
-        SsForcePriority3 = unchecked((int)(1U << 31)),
+        SsForcePriority3 = (1L << 31),
     }
 }
