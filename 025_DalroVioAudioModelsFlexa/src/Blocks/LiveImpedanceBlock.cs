@@ -99,10 +99,10 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
 		{
 			BaseStatus result = base.GetStatus(operation);
 
-			// The registry holds references to the live lists, not snapshots.
-			result.Registry[ "RefFrequency" ] = RefFrequency;
-			result.Registry[ "RefMagnitude" ] = RefMagnitude;
-			result.Registry[ "RefPhase" ] = RefPhase;
+			// The registry holds snapshots of the lists, not references to the live lists.
+			result.Registry[ "RefFrequency" ] = RefFrequency == null ? null : new List<double>( RefFrequency );
+			result.Registry[ "RefMagnitude" ] = RefMagnitude == null ? null : new List<double>( RefMagnitude );
+			result.Registry[ "RefPhase" ] = RefPhase == null ? null : new List<double>( RefPhase );
 
 			return result;
 		}
