@@ -46,7 +46,7 @@ public class SpeakerRaisedCosineEqualizer : Equalizer, IRestrictedComponentConta
     #region - Fields -
 
     readonly Boolean m_isSupported;
-    private static readonly Dictionary<Enum, IStateDetails>? m_stateDetailsRegister;
+    private static readonly Dictionary<Enum, IStateDetails>? m_stateDetailsRegister = new Dictionary<Enum, IStateDetails>();
 
     #endregion
 
