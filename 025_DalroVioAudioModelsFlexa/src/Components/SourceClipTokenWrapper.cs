@@ -110,13 +110,15 @@ namespace DalroVio.Audio.Models.Flexa.Components
 			// also clips.
 			if (!skipEventForceRefresh && IsClipping)
 			{
+				Clip       = null;
 				IsClipping = !IsClipping;
 				Thread.Sleep(m_deactivateDelay + TimeSpan.FromMilliseconds(500));
+				isClipping = clip != null && clip.RemoteState;
 			}
 
 			CurentSource = source;
-			IsClipping   = isClipping;
 			Clip         = clip;
+			IsClipping   = clip != null ? clip.RemoteState : isClipping;
 		}
 
 		protected override void DisposeManagedResources()
