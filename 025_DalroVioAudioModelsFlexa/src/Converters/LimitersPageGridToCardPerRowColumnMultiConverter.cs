@@ -44,7 +44,7 @@ namespace DalroVio.Audio.Models.Flexa.Converters
                     // gives 2 and 300 by 400 gives 1.
                     return (int)Math.Max(viewHeight.Value / viewWidth.Value, 1);
                 case ResultType.Columns:
-                    return (int)Math.Max(viewHeight.Value / viewWidth.Value, 1);
+                    return (int)Math.Max(viewWidth.Value / viewHeight.Value, 1);
                 default:
                     return 1;
             }
