@@ -47,9 +47,9 @@ namespace DalroVio.Audio.Models.Flexa.Converters
             // range gives 2 per dB.
             double singleDbSize = yMax / totalAbsRange;
 
-            // Larger values move toward the top. For example, with yMax 120, yMin -60 and val -30,
+            // Larger values move toward the top. For example, with yMax 120, min -60 and val -30,
             // the result is 120 - 2 * 30 = 60.
-            return yMax - singleDbSize * (val - yMin);
+            return yMax - singleDbSize * (val - minValue);
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
