@@ -76,7 +76,7 @@ namespace DalroVio.Audio.Models.Flexa
                 // either criterion.
                 List<string> transmitters = zone.Zoned
                     .OfType<ISourceEntity>()
-                    .Where(x => x.Channels.Count <= 1)
+                    .Where(x => x.Channels.Count == 1)
                     .Select(x => x.Channels[0].DanteTransmitterName)
                     .Where(x => !string.IsNullOrWhiteSpace(x))
                     .Distinct()
@@ -238,7 +238,7 @@ namespace DalroVio.Audio.Models.Flexa
                     .Take(getSharedSourcesWeight(sources))
                     .ToList(),
 
-                MinFirmwareVersion = ((IProvideFirmwareReferences)Model)?.ReferenceFwVersion.ReferenceFirmwareVersion.ToString(),
+                MinFirmwareVersion = (Model as IProvideFirmwareReferences)?.ReferenceFwVersion.ReferenceFirmwareVersion.ToString(),
             };
         }
 
