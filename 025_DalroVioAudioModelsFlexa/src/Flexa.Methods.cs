@@ -193,6 +193,7 @@ namespace DalroVio.Audio.Models.Flexa
             }
 
             List<SignalLink> signalLinks = this.InputMatrix.GetSpeakerLinks(speakerIndex);
+            List<SignalLink> originalLinks = new List<SignalLink>(signalLinks);
 
             //Filter audio players and internal generator as they will be monitored differently
             if (this.Model is ISupportInternalSignalGenerator internalGenerator)
@@ -206,11 +207,11 @@ namespace DalroVio.Audio.Models.Flexa
                 // Models without a known generator line ID fall back to matching by position: link
                 // i is paired with processing line i, and only the shorter of the two lists is
                 // scanned.
-                for (int i = 0; i < signalLinks.Count && i < this.InputSource.ProcessingLines.Count; i++)
+                for (int i = 0; i < originalLinks.Count && i < this.InputSource.ProcessingLines.Count; i++)
                 {
                     if (this.InputSource.ProcessingLines[i] is SignalGeneratorSignalProcessingLine)
                     {
-                        signalLinks.RemoveAt(i);
+                        signalLinks.Remove(originalLinks[i]);
                     }
                 }
             }
@@ -232,11 +233,11 @@ namespace DalroVio.Audio.Models.Flexa
             }
             else if (this.InputSource != null)
             {
-                for (int i = 0; i < signalLinks.Count && i < this.InputSource.ProcessingLines.Count; i++)
+                for (int i = 0; i < originalLinks.Count && i < this.InputSource.ProcessingLines.Count; i++)
                 {
                     if (this.InputSource.ProcessingLines[i] is AudioPlayerSignalProcessingLine)
                     {
-                        signalLinks.RemoveAt(i);
+                        signalLinks.Remove(originalLinks[i]);
                     }
                 }
             }
