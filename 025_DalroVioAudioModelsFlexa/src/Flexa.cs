@@ -195,7 +195,7 @@ namespace DalroVio.Audio.Models.Flexa
 
             // Capped at the input channel count so SourceSelection and ProcessingLines are indexed
             // only within both.
-            int sourceCount = Math.Min(op.SourceSelection.Count, InputSource.NumberOfChannels);
+            int sourceCount = Math.Min(op.SourceSelection.Count, InputSource?.NumberOfChannels ?? 0);
 
             var iSource = InputSource;
             if (iSource?.ProcessingLines != null)
@@ -291,9 +291,9 @@ namespace DalroVio.Audio.Models.Flexa
                 chan.IsImpedanceDiagnosisBusy = data.IsLoadImpedanceBusy;
             }
 
-            // PreOutputProcessing.ProcessingLines.Count is read here, so a null list fails before
-            // the null check inside the loop is reached.
-            int preOutputCount = Math.Min(op.PreOutputProcess.Count, PreOutputProcessing.ProcessingLines.Count);
+            // PreOutputProcessing.ProcessingLines.Count is read here; a null list counts as empty,
+            // so the loop does not run.
+            int preOutputCount = Math.Min(op.PreOutputProcess.Count, PreOutputProcessing.ProcessingLines?.Count ?? 0);
             for (int l = 0; l < preOutputCount; l++)
             {
                 if (PreOutputProcessing.ProcessingLines != null)
