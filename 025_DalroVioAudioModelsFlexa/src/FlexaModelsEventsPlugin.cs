@@ -1210,6 +1210,10 @@ namespace DalroVio.Audio.Models.Flexa
 						continue;
 					}
 					int num = eventDeclarationCollection.IndexOf(item);
+					if (m_declarations == null || num >= m_declarations.Count)
+					{
+						continue;
+					}
 					EventDeclarationBase eventDeclarationBase = m_declarations[num];
 					if (!singleValueMultiObservableEventDeclaration.Equals(eventDeclarationBase))
 					{
