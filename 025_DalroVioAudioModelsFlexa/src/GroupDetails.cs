@@ -101,6 +101,7 @@ namespace DalroVio.Audio.Models.Flexa
 
             // Enable and Polarity have private setters, so only this class can assign them before
             // registration.
+            AddBlock(Equalizer);
             AddBlock(Mute);
             AddBlock(Gain);
             AddBlock(Delay);
