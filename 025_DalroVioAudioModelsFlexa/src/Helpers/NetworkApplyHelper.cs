@@ -242,7 +242,7 @@ public static class NetworkApplyHelper
 
                 // Audio cards must be sent next, since they can influence port config.
 
-                if( settingsToApply.Dante0 != null )
+                if( settingsToApply.Dante0 != null || settingsToApply.Dante1 != null )
                 {
                     LogManager.WriteTrace( $"{flexa.GetLogInfos()} NETWORK APPLY: sending dante0 and dante1 settings" );
                     LogManager.WriteTrace( flexa.InvokeCommandSynchronousWithRetries(
