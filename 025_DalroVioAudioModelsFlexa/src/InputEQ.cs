@@ -273,14 +273,14 @@ namespace DalroVio.Audio.Models.Flexa
                 };
 
                 List<Filter> filtersCloned = new List<Filter>();
-                // This runs on every CancelAvailable query, so each call adds ten more shelf
-                // filters, with ids "0" to "9", to Layers[0].
+                // Each CancelAvailable query returns ten new shelf filters, with ids "0" to "9",
+                // built against Layers[0].
                 for (int i = 0; i < 10; i++)
                 {
                     DualRaisedCosineShelfFilter filter = new DualRaisedCosineShelfFilter(
                         i.ToString(), null, (Layer)Layers[0]);
                     filter.Initialize();
-                    ((Layer)Layers[0]).AddFilterToCollection(filter);
+                    filtersCloned.Add(filter);
                 }
                
                 capBag.Parameters.Add("filters", filtersCloned);
@@ -430,10 +430,14 @@ namespace DalroVio.Audio.Models.Flexa
         {
             // Undoes the subscriptions made in GetOthersEq. Removing a handler that was never
             // added leaves the event unchanged.
-            foreach (var speaker in ((Flexa)RootEntity).Speakers)
+            var speakers = ((Flexa)RootEntity)?.Speakers;
+            if (speakers != null)
             {
-                speaker.PropertyChanged -= speaker_PropertyChanged;
-            }            
+                foreach (var speaker in speakers)
+                {
+                    speaker.PropertyChanged -= speaker_PropertyChanged;
+                }
+            }
             
             base.DisposeComponents();
         }
