@@ -115,6 +115,8 @@ namespace DalroVio.Audio.Models.Flexa
         private void AddReferenceLayerReadOnlyFilter(InputEqualizerEditableFilter filter, int id)
         {
             var readOnlyFilter = CreateReferenceLayerReadOnlyFilter(filter, id);
+            if (readOnlyFilter == null)
+                return;
             (readOnlyFilter as BlockBase).Initialize();
             Add(readOnlyFilter);
         }
