@@ -39,7 +39,7 @@ namespace DalroVio.Audio.Models.Flexa
                 {BaseSignalOutput.StateDetailsEnum.Gain, new NumericalChangeableStateDetails(-60, -60, 26, 0.01, 5, UnitMeasure.DecibelUnspecified)},
                 {BaseSignalOutput.StateDetailsEnum.Current, new NumericalStateDetails(0, 0, 100, 2, UnitMeasure.Ampere)},
                 {BaseSignalOutput.StateDetailsEnum.Level, new NumericalChangeableStateDetails(-60, -60, 26, 0.01, 5, UnitMeasure.DecibelUnspecified)},
-                {BaseSignalOutput.StateDetailsEnum.Voltage, new NumericalStateDetails(0, 0, 100, 2, UnitMeasure.Ampere)},
+                {BaseSignalOutput.StateDetailsEnum.Voltage, new NumericalStateDetails(0, 0, 100, 2, UnitMeasure.Volt)},
                 {PriorityBlock.StateDetailsEnum.PriorityActive, new DiscreteStateDetails(0, 0, 3)},
 
                 {StateDetailsEnum.AuxInputEnable, new BooleanStateDetails(false)},
