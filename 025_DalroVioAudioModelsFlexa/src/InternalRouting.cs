@@ -227,17 +227,32 @@ namespace DalroVio.Audio.Models.Flexa
                 // Falls back to 8 ways when the PreOutputProcessing lines are unavailable.
                 int length = Math.Min(newws.Length, ((FlexaWrapper)Parent).PreOutputProcessing?.ProcessingLines?.Count ?? 8);
                 string[] oldws = oldConfiguration.Split(' ');
+                if (oldws.Length == 1 && !oldConfiguration.Contains(' '))
+                {
+                    oldws = new string[oldConfiguration.Length];
+                    for (var i = 0; i < oldConfiguration.Length; i++)
+                    {
+                        oldws[i] = oldConfiguration[i].ToString();
+                    }
+                }
                 for (var i = 0; i < length; i++)
                 {
                     // Only changed positions move a way. Each one moves from the old speaker index
                     // to the new one, both parsed as integers.
-                    if (newws[i] == oldws[i]) continue;
+                    if (i < oldws.Length && newws[i] == oldws[i]) continue;
 
                     var wayIndex = int.Parse(newws[i]);
-                    var oldwayIndex = int.Parse(oldws[i]);
 
                     var mappedWay = ((FlexaWrapper)Parent).Ways[i];
-                    Speakers[oldwayIndex].RemoveWay(mappedWay);
+                    if (i < oldws.Length)
+                    {
+                        var oldwayIndex = int.Parse(oldws[i]);
+                        Speakers[oldwayIndex].RemoveWay(mappedWay);
+                    }
+                    else
+                    {
+                        mappedWay.Speaker?.RemoveWay(mappedWay);
+                    }
                     Speakers[wayIndex].AddWay(mappedWay);
                 }
 
