@@ -159,7 +159,7 @@ namespace DalroVio.Audio.Models.Flexa
                 {
                     var filter = new DualRaisedCosineShelfFilter(i.ToString(), null, (Layer)Layers[0]);
                     filter.Initialize();
-                    ((Layer)Layers[0]).AddFilterToCollection(filter);
+                    filters.Add(filter);
                 }
 
                 returnValue.Parameters.Add("filters", filters);
