@@ -302,7 +302,7 @@ namespace DalroVio.Audio.Models.Flexa
 			this.Headroom = new Meter(this, base.GetStateDetails<double>(OutputProcessingLine.StateDetailsEnum.Headroom), "Headroom")
 			{
 				EncodeValue = ((double x) => -ConversionHelper.LinearToDB(x)),
-				DecodeValue = ((double x) => -ConversionHelper.DbToLinear(x))
+				DecodeValue = ((double x) => ConversionHelper.DbToLinear(-x))
 			};
 			// Each limiter is paired with the output meter it acts on and with its own user
 			// gain-reduction meter. The clip and peak limiters both watch VPeak, so one VPeak
