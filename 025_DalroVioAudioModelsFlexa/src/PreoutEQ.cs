@@ -89,12 +89,12 @@ namespace DalroVio.Audio.Models.Flexa
                 var filters = new List<Filter>();
 
                 // Each call creates ten dual raised-cosine shelf filters with ids "0" to "9",
-                // initializes them and adds them to the first layer.
+                // initializes them and collects them in the bag's filter list.
                 for (int i = 0; i < 10; i++)
                 {
                     var dualRaisedCosineShelfFilter = new DualRaisedCosineShelfFilter(i.ToString(), null, (Layers[0] as Layer));
                     dualRaisedCosineShelfFilter.Initialize();
-                    (Layers[0] as Layer).AddFilterToCollection(dualRaisedCosineShelfFilter);
+                    filters.Add(dualRaisedCosineShelfFilter);
                 }
                 bag.Parameters.Add("filters", filters);
             }
