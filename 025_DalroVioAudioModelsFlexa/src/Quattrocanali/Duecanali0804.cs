@@ -46,11 +46,11 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
             },
             {
                 StateDetailsMaxSupportedThresholdEnum.PowerLimiter,
-                new NumericalChangeableStateDetails(0, 0, 800, 0.1, 1, UnitMeasure.Celsius)
+                new NumericalChangeableStateDetails(0, 0, 800, 0.1, 1, UnitMeasure.Watt)
             },
             {
                 StateDetailsMaxSupportedThresholdEnum.CurrentLimiter,
-                new NumericalChangeableStateDetails(0, 0, 30, .1, 1, UnitMeasure.Volt)
+                new NumericalChangeableStateDetails(0, 0, 30, .1, 1, UnitMeasure.Ampere)
             }
         };
 
