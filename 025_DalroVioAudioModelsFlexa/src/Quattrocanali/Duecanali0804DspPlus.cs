@@ -69,7 +69,7 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
             {
                 {
                     StateDetailsMaxSupportedThresholdEnum.RmsLimiter,
-                    new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, UnitMeasure.Watt)
+                    new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, UnitMeasure.Volt)
                 },
                 {
                     StateDetailsMaxSupportedThresholdEnum.PeakLimiter,
@@ -81,7 +81,7 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
                 },
                 {
                     StateDetailsMaxSupportedThresholdEnum.PowerLimiter,
-                    new NumericalChangeableStateDetails(0, 0, 800, 0.1, 1, UnitMeasure.Celsius)
+                    new NumericalChangeableStateDetails(0, 0, 800, 0.1, 1, UnitMeasure.Watt)
                 },
                 {
                     StateDetailsMaxSupportedThresholdEnum.CurrentLimiter,
