@@ -101,7 +101,7 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
                         maximum: 1600d,
                         increment: 0.1,
                         step: 1d,
-                        unitMeasure: Globalization.UnitMeasure.Celsius
+                        unitMeasure: Globalization.UnitMeasure.Watt
                     )
                 },
                 {
@@ -112,7 +112,7 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
                         maximum: 30d,
                         increment: 0.1,
                         step: 1d,
-                        unitMeasure: Globalization.UnitMeasure.Volt
+                        unitMeasure: Globalization.UnitMeasure.Ampere
                     )
                 },
             };
