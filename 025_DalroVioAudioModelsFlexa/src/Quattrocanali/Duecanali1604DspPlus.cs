@@ -48,11 +48,11 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
             // RmsLimiter reaching 100 here but 70 under switch II.
             m_stateDetailsRegister = new Dictionary<System.Enum, IStateDetails>
             {
-                { FlexaEnums.StateDetailsMaxSupportedThresholdEnum.RmsLimiter, new ComponentsDetails.NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, Globalization.UnitMeasure.Watt) },
-                { FlexaEnums.StateDetailsMaxSupportedThresholdEnum.PeakLimiter, new ComponentsDetails.NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, Globalization.UnitMeasure.Ampere) },
+                { FlexaEnums.StateDetailsMaxSupportedThresholdEnum.RmsLimiter, new ComponentsDetails.NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, Globalization.UnitMeasure.Volt) },
+                { FlexaEnums.StateDetailsMaxSupportedThresholdEnum.PeakLimiter, new ComponentsDetails.NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, Globalization.UnitMeasure.Volt) },
                 { FlexaEnums.StateDetailsMaxSupportedThresholdEnum.ClipLimiter, new ComponentsDetails.NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, Globalization.UnitMeasure.Volt) },
-                { FlexaEnums.StateDetailsMaxSupportedThresholdEnum.PowerLimiter, new ComponentsDetails.NumericalChangeableStateDetails(0, 0, 1600, 0.1, 1, Globalization.UnitMeasure.Celsius) },
-                { FlexaEnums.StateDetailsMaxSupportedThresholdEnum.CurrentLimiter, new ComponentsDetails.NumericalChangeableStateDetails(0, 0, 30, 0.1, 1, Globalization.UnitMeasure.Volt) },
+                { FlexaEnums.StateDetailsMaxSupportedThresholdEnum.PowerLimiter, new ComponentsDetails.NumericalChangeableStateDetails(0, 0, 1600, 0.1, 1, Globalization.UnitMeasure.Watt) },
+                { FlexaEnums.StateDetailsMaxSupportedThresholdEnum.CurrentLimiter, new ComponentsDetails.NumericalChangeableStateDetails(0, 0, 30, 0.1, 1, Globalization.UnitMeasure.Ampere) },
             };
 
             // This is the only descriptor this model overrides. Any other descriptor falls through
