@@ -22,10 +22,10 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali {
 			m_stateDetailsRegister = new Dictionary<System.Enum, DalroVio.Entities.Components.IStateDetails>()
 			{
 			{Audio.Models.Flexa.Enums.StateDetailsMaxSupportedThresholdEnum.RmsLimiter, new DalroVio.Audio.Components.Details.NumericalChangeableStateDetails( 0, 0, 100.0, 0.1, 1.0, Globalization.UnitMeasure.Watt)},
-			{Audio.Models.Flexa.Enums.StateDetailsMaxSupportedThresholdEnum.PeakLimiter, new DalroVio.Audio.Components.Details.NumericalChangeableStateDetails( 0, 0, 140.0, 0.1, 1.0, Globalization.UnitMeasure.Ampere)},
+			{Audio.Models.Flexa.Enums.StateDetailsMaxSupportedThresholdEnum.PeakLimiter, new DalroVio.Audio.Components.Details.NumericalChangeableStateDetails( 0, 0, 140.0, 0.1, 1.0, Globalization.UnitMeasure.Volt)},
 			{Audio.Models.Flexa.Enums.StateDetailsMaxSupportedThresholdEnum.ClipLimiter, new DalroVio.Audio.Components.Details.NumericalChangeableStateDetails( 0, 0, 140.0, 0.1, 1.0, Globalization.UnitMeasure.Volt)},
-			{Audio.Models.Flexa.Enums.StateDetailsMaxSupportedThresholdEnum.PowerLimiter, new DalroVio.Audio.Components.Details.NumericalChangeableStateDetails( 0, 0, 4000, 0.1, 1.0, Globalization.UnitMeasure.Celsius)},
-			{Audio.Models.Flexa.Enums.StateDetailsMaxSupportedThresholdEnum.CurrentLimiter, new DalroVio.Audio.Components.Details.NumericalChangeableStateDetails( 0, 0, 60, 0.1, 1.0, Globalization.UnitMeasure.Volt)}
+			{Audio.Models.Flexa.Enums.StateDetailsMaxSupportedThresholdEnum.PowerLimiter, new DalroVio.Audio.Components.Details.NumericalChangeableStateDetails( 0, 0, 4000, 0.1, 1.0, Globalization.UnitMeasure.Watt)},
+			{Audio.Models.Flexa.Enums.StateDetailsMaxSupportedThresholdEnum.CurrentLimiter, new DalroVio.Audio.Components.Details.NumericalChangeableStateDetails( 0, 0, 60, 0.1, 1.0, Globalization.UnitMeasure.Ampere)}
 			};
 
 			// Descriptor-keyed entries live apart from the enum-keyed ones because each set is
