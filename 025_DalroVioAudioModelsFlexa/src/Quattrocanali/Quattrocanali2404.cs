@@ -59,10 +59,10 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
             m_stateDetailsRegister = new Dictionary<Enum, IStateDetails>
             {
                 { StateDetailsMaxSupportedThresholdEnum.RmsLimiter, new StateDetails.NumericalChangeableStateDetails(minimum: 0, startingPoint: 0, maximum: 100, minimumStep: 0.1, maximumStep: 1, UnitMeasure.Watt) },
-                { StateDetailsMaxSupportedThresholdEnum.PeakLimiter, new StateDetails.NumericalChangeableStateDetails(minimum: 0, startingPoint: 0, maximum: 140, minimumStep: 0.1, maximumStep: 1, UnitMeasure.Ampere) },
+                { StateDetailsMaxSupportedThresholdEnum.PeakLimiter, new StateDetails.NumericalChangeableStateDetails(minimum: 0, startingPoint: 0, maximum: 140, minimumStep: 0.1, maximumStep: 1, UnitMeasure.Volt) },
                 { StateDetailsMaxSupportedThresholdEnum.ClipLimiter, new StateDetails.NumericalChangeableStateDetails(minimum: 0, startingPoint: 0, maximum: 140, minimumStep: 0.1, maximumStep: 1, UnitMeasure.Volt) },
-                { StateDetailsMaxSupportedThresholdEnum.PowerLimiter, new StateDetails.NumericalChangeableStateDetails(minimum: 0, startingPoint: 0, maximum: 2000, minimumStep: 0.1, maximumStep: 1, UnitMeasure.Celsius) },
-                { StateDetailsMaxSupportedThresholdEnum.CurrentLimiter, new StateDetails.NumericalChangeableStateDetails(minimum: 0, startingPoint: 0, maximum: 30, minimumStep: 0.1, maximumStep: 1, UnitMeasure.Volt) },
+                { StateDetailsMaxSupportedThresholdEnum.PowerLimiter, new StateDetails.NumericalChangeableStateDetails(minimum: 0, startingPoint: 0, maximum: 2000, minimumStep: 0.1, maximumStep: 1, UnitMeasure.Watt) },
+                { StateDetailsMaxSupportedThresholdEnum.CurrentLimiter, new StateDetails.NumericalChangeableStateDetails(minimum: 0, startingPoint: 0, maximum: 30, minimumStep: 0.1, maximumStep: 1, UnitMeasure.Ampere) },
             };
 
             // Keyed on the shared descriptor instance, so a lookup hits only with that same
