@@ -54,11 +54,11 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali {
                 },
                 {
                     EnumsStateDetailsEnum.PowerLimiter,
-                    new NumericalChangeableStateDetails(0, 0, 2000, 0.1, 1, UnitMeasure.Celsius)
+                    new NumericalChangeableStateDetails(0, 0, 2000, 0.1, 1, UnitMeasure.Watt)
                 },
                 {
                     EnumsStateDetailsEnum.CurrentLimiter,
-                    new NumericalChangeableStateDetails(0, 0, 30, 0.1, 1, UnitMeasure.Volt)
+                    new NumericalChangeableStateDetails(0, 0, 30, 0.1, 1, UnitMeasure.Ampere)
                 }
             };
 
