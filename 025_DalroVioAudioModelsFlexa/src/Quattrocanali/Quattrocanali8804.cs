@@ -43,7 +43,7 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
                 StateDetailsMaxSupportedThresholdEnum.ClipLimiter, new NumericalChangeableStateDetails(0, 0, 170, .1, 1, UnitMeasure.Volt)
             },
             {
-                StateDetailsMaxSupportedThresholdEnum.PowerLimiter, new NumericalChangeableStateDetails(0, 0, 3000, .1, 1, UnitMeasure.Celsius)
+                StateDetailsMaxSupportedThresholdEnum.PowerLimiter, new NumericalChangeableStateDetails(0, 0, 3000, .1, 1, UnitMeasure.Watt)
             },
             {
                 StateDetailsMaxSupportedThresholdEnum.CurrentLimiter, new NumericalChangeableStateDetails(0, 0, 30, .1, 1, UnitMeasure.Volt)
