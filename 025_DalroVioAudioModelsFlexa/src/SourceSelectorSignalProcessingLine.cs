@@ -229,7 +229,7 @@ namespace DalroVio.Audio.Models.Flexa
             }
 
             // The wrappers are created by this line, so it disposes them.
-            foreach(var item in AvailableSources)
+            foreach(var item in AvailableSources ?? Enumerable.Empty<BaseSourceWrapper>())
             {
                 item.Dispose();
             }
