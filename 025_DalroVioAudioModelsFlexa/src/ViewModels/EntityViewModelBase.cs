@@ -73,6 +73,11 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
         public void AddItem(object item)
         {
             m_items.Add(item);
+
+            var notifier = item as INotifyPropertyChanged;
+            if (notifier != null)
+                notifier.PropertyChanged += OnItemPropertyChanged;
+
             OnItemAdded(item);
         }
 
@@ -94,6 +99,10 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 
             if (!result)
                 return false;
+
+            var notifier = item as INotifyPropertyChanged;
+            if (notifier != null)
+                notifier.PropertyChanged -= OnItemPropertyChanged;
 
             (item as IDisposable)?.Dispose();
 
