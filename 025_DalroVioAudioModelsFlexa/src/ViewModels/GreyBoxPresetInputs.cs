@@ -67,8 +67,9 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             ResetToDefault();
             var model1 = model;
             var preset = AmplifierPresets.SingleOrDefault(s => s.Ids.Contains(model1));
-            // If the chosen preset equals the current one, the setter returns early and
-            // ApplyPreset does not run again. The values from ResetToDefault then remain.
+            // The current selection is cleared first so that the setter always runs ApplyPreset,
+            // even when the chosen preset equals the current one.
+            m_selectedAmplifierPreset = null;
             SelectedAmplifierPreset = preset ?? AmplifierPresets.First();
         }
 
