@@ -276,15 +276,15 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                 MessageBoxButton.YesNo,
                 MessageBoxImage.Question);
 
-            // Only None cancels here; both Yes and No go on to delete.
-            if (result == MessageBoxResult.None)
+            // Only Yes goes on to delete; any other answer cancels.
+            if (result != MessageBoxResult.Yes)
             { 
                 return;
             }
 
-            var presetPath = Path.Combine(getHarmonicsPresetPath(), this.SelectedValue.Key);
-            // ChangeExtension replaces any text after the last dot in the key, so a name like
-            // "a.b" resolves to "a.hrm".
+            var presetPath = Path.Combine(getHarmonicsPresetPath(), this.SelectedValue.Key + ".hrm");
+            // The .hrm extension is appended to the whole key, so ChangeExtension leaves a name
+            // like "a.b" as "a.b.hrm".
             presetPath = Path.ChangeExtension(presetPath, "hrm");
             if (File.Exists(presetPath))
             {
