@@ -447,7 +447,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                 // The Peak entry and the speaker are matched by the same index, which assumes Peak
                 // has no more entries than InternalRouting.Speakers.
                 if (rootEntity.InternalRouting.Speakers[visibleWaysIndex].Ways != null && 
-                    rootEntity.InternalRouting.Speakers[visibleWaysIndex].Ways.Count > 0)
+                    rootEntity.InternalRouting.Speakers[visibleWaysIndex].Ways.Count(x => x.State.IsVisible) > 0)
                 {
                     yield return ViewModelManager.GetViewModel<MeterViewModel>(item);
                 }
