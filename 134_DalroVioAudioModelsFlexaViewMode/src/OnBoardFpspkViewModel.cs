@@ -85,11 +85,15 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             {
                 IsLoading = true;
 
-                // Runs on a worker thread; if LoadPspk throws, IsLoading stays true and later
-                // loads and refreshes stay blocked.
-                Model.LoadPspk(obj.Id);
-
-                IsLoading = false;
+                // Runs on a worker thread; IsLoading is cleared even if LoadPspk throws.
+                try
+                {
+                    Model.LoadPspk(obj.Id);
+                }
+                finally
+                {
+                    IsLoading = false;
+                }
             });
         }
 
@@ -115,15 +119,20 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             {
                 IsLoading = true;
                 
-                var pspkList = Model.PspkPresetList(MemoryTypeEnum.OnBoardFpspk).ToList();
+                try
+                {
+                    var pspkList = Model.PspkPresetList(MemoryTypeEnum.OnBoardFpspk).ToList();
 
-                //Sort items by index
-                pspkList.Sort((x, y) => x.Id.CompareTo(y.Id));
-                // A new list instance is assigned so the reference check in the setter raises the
-                // change notification.
-                Presets = pspkList;
-                
-                IsLoading = false;
+                    //Sort items by index
+                    pspkList.Sort((x, y) => x.Id.CompareTo(y.Id));
+                    // A new list instance is assigned so the reference check in the setter raises the
+                    // change notification.
+                    Presets = pspkList;
+                }
+                finally
+                {
+                    IsLoading = false;
+                }
             });
         }
         
