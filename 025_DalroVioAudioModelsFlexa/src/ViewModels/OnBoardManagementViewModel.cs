@@ -118,9 +118,9 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             Tabs.IsNotifying = true;
             Tabs.Refresh();
 
-            // The previous index is capped by the new tab count, e.g. index 4 with 3 tabs becomes
-            // 3.
-            SelectedTabIndex = Math.Min(safeIndex, Tabs.Count);
+            // The previous index is capped by the last tab index, e.g. index 4 with 3 tabs becomes
+            // 2.
+            SelectedTabIndex = Math.Min(safeIndex, Tabs.Count - 1);
         }
 
         private bool m_userCanAccess;
