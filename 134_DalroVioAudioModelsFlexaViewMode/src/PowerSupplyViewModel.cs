@@ -261,7 +261,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 			get
 			{
 				// The standby group holds only the +15 V standby peak.
-				yield return V15PPeak;
+				yield return V15StdbyPPeak;
 			}
 		}
 
