@@ -139,6 +139,10 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 					{
 						action.Invoke();
 					}
+					catch (Exception ex)
+					{
+						Caliburn.Micro.Execute.OnUIThread(() => MessageBox.Show(ex.Message));
+					}
 					finally
 					{
 						IsApplying = false;
