@@ -41,13 +41,13 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                     // The tab that is being left is deactivated before the index changes, and the
                     // new tab is activated only after the change notification, so at most one tab
                     // is active at a time.
-                    if (Items.ElementAt(m_selectedIndexTab) is IDeactivate)
+                    if (Items.ElementAtOrDefault(m_selectedIndexTab) is IDeactivate)
                         ((IDeactivate)Items.ElementAt(m_selectedIndexTab)).Deactivate(false);
 
                     m_selectedIndexTab = value;
                     NotifyOfPropertyChange("SelectedIndexTab");
 
-                    if (Items.ElementAt(m_selectedIndexTab) is IActivate)
+                    if (Items.ElementAtOrDefault(m_selectedIndexTab) is IActivate)
                         ((IActivate)Items.ElementAt(m_selectedIndexTab)).Activate();
                 }
             }
@@ -156,10 +156,23 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             base.OnItemRemoved(item);
         }
 
+        protected override void OnActivate()
+        {
+            base.OnActivate();
+
+            // Restores the Standby subscription dropped on deactivation and refreshes the value.
+            foreach (var systemInfoGeneralViewmodelItem in Items.OfType<BaseViewModel.Item<SystemInfoGeneralViewModel>>())
+            {
+                systemInfoGeneralViewmodelItem.PropertyChanged -= OnSystemInfoGeneralViewModelPropertyChanged;
+                systemInfoGeneralViewmodelItem.PropertyChanged += OnSystemInfoGeneralViewModelPropertyChanged;
+                Standby = ((SystemInfoGeneralViewModel)systemInfoGeneralViewmodelItem.ViewModel).Standby;
+            }
+        }
+
         protected override void OnDeactivate(bool close)
         {
-            // Also drops the Standby subscription on deactivation. Because the subscription is
-            // added only in CreateItems, it returns only after a model is assigned again.
+            // Also drops the Standby subscription on deactivation. The subscription is restored
+            // in OnActivate.
             foreach (var systemInfoGeneralViewmodelItem in Items.OfType<BaseViewModel.Item<SystemInfoGeneralViewModel>>())
                 systemInfoGeneralViewmodelItem.PropertyChanged -= OnSystemInfoGeneralViewModelPropertyChanged;
 
