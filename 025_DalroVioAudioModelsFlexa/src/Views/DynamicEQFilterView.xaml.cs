@@ -24,6 +24,7 @@ namespace DalroVio.Audio.Models.Flexa.Views
             this.Loaded += this.DynamicEQFilterView_Loaded;
             this.Unloaded += this.DynamicEQFilterView_Unloaded;
             this.DataContextChanged += this.DynamicEQFilterView_DataContextChanged;
+            this.IsVisibleChanged += (s, e) => this.updateMonitor();
         }
 
         private void DynamicEQFilterView_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
