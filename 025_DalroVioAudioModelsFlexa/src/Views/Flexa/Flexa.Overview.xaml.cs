@@ -132,13 +132,14 @@ namespace DalroVio.Audio.Models.Flexa.Views.Flexa
                         spkWaysLinkedWithLineOutWaysList.Unassign();
 
                         // Queried again rather than reusing the earlier list, so Split sees the
-                        // speakers as they stand after unassigning. Min and Max throw if none
+                        // speakers as they stand after unassigning. Split is skipped if none
                         // remains.
                         speakersWithLineOutEnabled = viewModel.Model.Speakers.Where(s => s.Ways.Any(w => w.ImLineOut)).ToList();
 
                         // Splits across the GlobalIndex span, e.g. line-out speakers at 2 and 5
                         // give Split(model, 2, 5).
-                        SpeakersConfigurationHelper.Split(viewModel.Model, speakersWithLineOutEnabled.Min(x => x.GlobalIndex), speakersWithLineOutEnabled.Max(x => x.GlobalIndex));
+                        if (speakersWithLineOutEnabled.Count > 0)
+                            SpeakersConfigurationHelper.Split(viewModel.Model, speakersWithLineOutEnabled.Min(x => x.GlobalIndex), speakersWithLineOutEnabled.Max(x => x.GlobalIndex));
                     }
 
                     // For UsedAsInput this is set only after the speakers are rearranged; other
