@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.InteropServices;
 using DalroVio.Wrapper.Audinate.Internal;
 
@@ -50,8 +51,10 @@ namespace DalroVio.Wrapper.Audinate.Models.Internal
             this.ipAddress = NativeMarshalling.ToFixedAnsi(ipAddress, 16);
             this.port = port;
             this.reachable = reachable;
-            this.txChannels = tx;
-            this.rxChannels = rx;
+            this.txChannels = new TxChannelStruct[128];
+            this.rxChannels = new RxChannelStruct[128];
+            if (tx != null) Array.Copy(tx, this.txChannels, Math.Min(tx.Length, 128));
+            if (rx != null) Array.Copy(rx, this.rxChannels, Math.Min(rx.Length, 128));
             this.numberOfTxChannels = (uint)(tx?.Length ?? 0);
             this.numberOfRxChannels = (uint)(rx?.Length ?? 0);
         }
