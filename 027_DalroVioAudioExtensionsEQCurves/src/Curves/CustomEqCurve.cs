@@ -302,6 +302,7 @@ namespace DalroVio.Audio.Extensions.EQCurves.Curves
             m_lfDisplay = curve.LFDisplay;
             m_hfDisplay = curve.HFDisplay;
             m_eqInteract = curve.EqInteract;
+            m_linkedEq = curve is CustomEQCurve customCurve ? customCurve.LinkedEq : string.Empty;
             m_invert = curve.Invert;
             m_isPhaseVisible = curve.IsPhaseVisible;
             m_isMagnitudeVisible = curve.IsMagnitudeVisible;
@@ -374,9 +375,9 @@ namespace DalroVio.Audio.Extensions.EQCurves.Curves
             {
                 eqInteract = false;
             }
-            // This goes through the setter, so a saved true with no linked equalizer, or while
-            // interaction is disabled, does not stick and may show the message box.
-            EqInteract = eqInteract;
+            // This writes the field directly, so a saved true with no linked equalizer does not
+            // report interaction and no equalizer is linked.
+            m_eqInteract = eqInteract;
 
             bool invert;
             if (!bool.TryParse(reader["Invert"], out invert))
