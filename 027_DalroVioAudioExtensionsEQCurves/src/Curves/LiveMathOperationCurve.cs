@@ -71,6 +71,7 @@ namespace DalroVio.Audio.Extensions.EQCurves.Curves
                     return;
                 }
                 m_mathOperation = value;
+                UpdateLiveCurve();
                 OnPropertyChanged("MathOperation");
             }
         }
