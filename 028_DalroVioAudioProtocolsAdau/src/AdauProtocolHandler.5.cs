@@ -167,15 +167,15 @@ namespace DalroVio.Audio.Protocols.Adau
                     // The loop steps by 30 regardless of how many bytes Read returned. When the
                     // length is not a multiple of 30, for example 70, three requests are sent: 30,
                     // 30 and a final one whose first 10 bytes are new and whose last 20 still hold
-                    // the previous chunk's bytes, because the buffer is reused and always sent
-                    // whole.
+                    // the previous chunk's bytes, because the buffer is reused; only the bytes
+                    // that Read returned are sent, so the final request holds 10 bytes.
                     while (index < stream.Length)
                     {
-                        stream.Read(data, 0, 30);
+                        var read = stream.Read(data, 0, 30);
                         // ToArray copies the shared buffer, so each yielded request keeps its own
                         // bytes even though the next Read overwrites the buffer.
                         yield return new SetDspParameterRequest(context.RemoteEntity.ProtocolId,
-                            context.GetUniqueMessageId(), setParametersCommand.ModuleId, data.ToArray());
+                            context.GetUniqueMessageId(), setParametersCommand.ModuleId, data.Take(read).ToArray());
                         index += 30;
                     }
                 }
