@@ -26,9 +26,10 @@ namespace DalroVio.Audio.Protocols.Adau.Messages.Outgoing
         {
             Name = new byte[15];
             Name.Fill((byte)0);
-            // Copies exactly NameInfo.LENGTH_NAME bytes from the encoded name, so a name shorter
-            // than that would make the copy fail.
-            Encoding.ASCII.GetBytes(name).CopyTo(0, Name, 0, NameInfo.LENGTH_NAME);
+            // Copies at most NameInfo.LENGTH_NAME bytes from the encoded name; a shorter name
+            // leaves the remaining bytes zero-filled.
+            byte[] encodedName = Encoding.ASCII.GetBytes(name);
+            encodedName.CopyTo(0, Name, 0, Math.Min(encodedName.Length, NameInfo.LENGTH_NAME));
         }
 
         #endregion
