@@ -36,7 +36,7 @@ namespace DalroVio.Audio.Features.PresetManagement.Converters
 		/// </summary>
 		public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
 		{
-			if (values[0] != null && (bool)values[0])
+			if (values[0] != null && !Equals(values[0], DependencyProperty.UnsetValue) && (bool)values[0])
 			{
 				// Bright green for the active preset; it is checked before values[1] and wins when
 				// both flags are set.
