@@ -33,14 +33,14 @@ namespace DalroVio.Audio.Features.PresetManagement.Converters
 		public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
 		{
 			if (values != null && values.Length == 2 &&
-				values[0].TryConvertTo(out PresetEntry newValue) &&
+				values[0].TryConvertTo(out PresetEntry newValue) && newValue != null &&
 				values[1].TryConvertTo(out IPresetManageable manageableObject))
 			{
 				// This hard cast throws InvalidCastException when the owner does not also
 				// implement ISupportPresetImport.
 				var presetManageable = ((ISupportPresetImport)manageableObject);
 				// Index is one-based here while the owner expects a zero-based slot, so entry 1
-				// maps to slot 0. newValue is dereferenced without a null check.
+				// maps to slot 0.
 				return presetManageable.CanPresetImport((int)newValue.ModuleId, newValue.Index - 1);
 			}
 
