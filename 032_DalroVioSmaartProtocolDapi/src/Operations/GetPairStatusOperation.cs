@@ -25,9 +25,19 @@ namespace DalroVio.SmaartProtocol.Dapi.Operations
                 IsValid = false;
                 return;
             }
-            // Each name must exactly match a DAPI_MEAS_ID member; an unknown name throws from
-            // Enum.Parse instead of marking the reply invalid.
-            Running = running.Select(x => (DAPI_MEAS_ID)Enum.Parse(typeof(DAPI_MEAS_ID), x)).ToList();
+            // Each name must exactly match a DAPI_MEAS_ID member; an unknown name marks
+            // the reply invalid.
+            var parsed = new List<DAPI_MEAS_ID>();
+            foreach (var x in running)
+            {
+                if (!Enum.TryParse(x, out DAPI_MEAS_ID id))
+                {
+                    IsValid = false;
+                    return;
+                }
+                parsed.Add(id);
+            }
+            Running = parsed;
         }
 
 
