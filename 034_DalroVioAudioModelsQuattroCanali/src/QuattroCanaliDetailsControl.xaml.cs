@@ -120,7 +120,14 @@ namespace DalroVio.Audio.Models.QuattroCanaliNonDSP.UI
         private void OnFeaturesCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             // Removals run before additions, so a Replace or Move ends with one tab per affected
-            // feature. A Reset carries neither list, so it changes no tabs.
+            // feature. A Reset carries neither list, so all feature tabs are rebuilt from the collection.
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                RemoveFeatureTabs(tabControlMain.Items.OfType<TabItem>().Select(t => t.Content).OfType<Feature>().ToList());
+                AddFeatureTabs((IEnumerable)sender);
+                return;
+            }
+
             if (e.OldItems != null)
             {
                 RemoveFeatureTabs(e.OldItems);
