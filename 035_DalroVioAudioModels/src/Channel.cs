@@ -57,9 +57,9 @@ namespace DalroVio.Audio.Models
         #region ISupportGlobalIndex
 
         /// <summary>
-        /// Returns the module-local index, not GlobalIndex.
+        /// Returns the amplifier-wide GlobalIndex.
         /// </summary>
-        public int GroupableGlobalIndex { get { return Index; } }
+        public int GroupableGlobalIndex { get { return GlobalIndex; } }
 
         public virtual int Size { get { return 1; } }
 
