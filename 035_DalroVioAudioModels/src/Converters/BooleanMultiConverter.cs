@@ -56,7 +56,7 @@ namespace DalroVio.Audio.Models.Converters
 					result = false;
 				}
 			}
-			catch { }
+			catch { result = false; }
 
 			return result;
 		}
