@@ -17,10 +17,10 @@ namespace DalroVio.Audio.Models.Converters
 		/// The binding structure should be:
     /// converterParameter="{x:Static pwrfltr:PivotType.Low or pwrfltr:PivotType.Mid or pwrfltr:PivotType.High}">
 		/// <Binding ElementName="m_Host" Path="SelectedFilter.Type" FallbackValue="-1"/>
-		/// <Binding ElementName="m_Host" Path="MinX" FallbackValue="-2000"/>
-    /// <Binding ElementName="m_Host" Path="MaxX" FallbackValue="2000"/>
-    /// <Binding ElementName="m_Host" Path="MinY" FallbackValue="-120"/>
-    /// <Binding ElementName="m_Host" Path="MaxY" FallbackValue="24"/>
+		/// <Binding ElementName="m_Host" Path="SelectedFilter.Frequency.EditableState"/>
+    /// <Binding ElementName="m_Host" Path="SelectedFilter.Q.EditableState"/>
+    /// <Binding ElementName="m_Host" Path="SelectedFilter.Gain.EditableState"/>
+    /// <Binding ElementName="m_Host" Path="SelectedFilter.Slope.EditableState"/>
 		/// <Binding ElementName="m_Host" Path="SelectedFilter" FallbackValue="-1"/>
 		/// </summary>
 		public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
@@ -29,14 +29,14 @@ namespace DalroVio.Audio.Models.Converters
 			if (values.Length == 6 && values[0] != DependencyProperty.UnsetValue && values[1] != DependencyProperty.UnsetValue && values[2] != DependencyProperty.UnsetValue && values[3] != DependencyProperty.UnsetValue && values[4] != DependencyProperty.UnsetValue && values[5] != DependencyProperty.UnsetValue)
 			{
 				var type = (ParametricFilterType)values[0];
-				var minX = (Double)values[1];
-        var maxX = (Double)values[2];
-        var minY = (Double)values[3];
-        var maxY = (Double)values[4];
+				var frequency = (Double)values[1];
+        var q = (Double)values[2];
+        var gain = (Double)values[3];
+        var slope = (Double)values[4];
 				m_Filter = (ParametricFilter)values[5];
 				var pivotToSet = new Point();
-				// Axis bounds are passed so the pivot can be placed within the graph range.
-				var result = Parametric.TryGetPivotFromParams((PivotType)parameter, type, minX, maxX, minY, maxY, ref pivotToSet);
+				// The filter parameters are passed so the pivot is placed from the filter itself.
+				var result = Parametric.TryGetPivotFromParams((PivotType)parameter, type, frequency, q, gain, slope, ref pivotToSet);
 				if (result)
 					return pivotToSet;
 				else
