@@ -35,9 +35,9 @@ namespace DalroVio.Audio.Models.Converters
           // result.
           foreach (var item in values)
           {
-            // A null, UnsetValue or non-Visibility item makes the cast throw; the catch then gives
-            // Collapsed even if a later item is Visible.
-            if ((Visibility)item == Visibility.Visible)
+            // A null, UnsetValue or non-Visibility item is skipped, so a later Visible item still
+            // counts.
+            if (item is Visibility && (Visibility)item == Visibility.Visible)
               return Visibility.Visible;
           }
         }
