@@ -13,6 +13,8 @@ namespace DalroVio.Audio.Models.DSeries
 		/// </summary>
 		private bool m_PropagateOutputAttenuationChange;
 
+		private bool m_ChannelsLinked;
+
 		public DGeneralDetailsControl()
 		{
 			InitializeComponent();
@@ -32,6 +34,11 @@ namespace DalroVio.Audio.Models.DSeries
 
 		private void OnLoaded(object sender, RoutedEventArgs e)
 		{
+			if (m_ChannelsLinked)
+			{
+				DetachEvents();
+				AttachEvents();
+			}
 		}
 
 		/// <summary>
@@ -39,11 +46,13 @@ namespace DalroVio.Audio.Models.DSeries
 		/// </summary>
 		private void OnChannelLinkButtonChecked(object sender, RoutedEventArgs e)
 		{
+			m_ChannelsLinked = true;
 			AttachEvents();
 		}
 
 		private void OnChannelLinkButtonUnchecked(object sender, RoutedEventArgs e)
 		{
+			m_ChannelsLinked = false;
 			DetachEvents();
 		}
 
