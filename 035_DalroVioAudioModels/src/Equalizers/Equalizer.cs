@@ -499,6 +499,8 @@ namespace DalroVio.Audio.Models.Equalizers
             // After this call the layer must not be reused.
             layer._Removed();
 
+            updateEnabledFiltersCount();
+
             return true;
         }
 
