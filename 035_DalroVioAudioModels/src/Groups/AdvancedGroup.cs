@@ -52,7 +52,7 @@ namespace DalroVio.Audio.Models.Groups
 		/// </summary>
 		protected override void InitializeChildren()
 		{
-			base.Initialize();
+			base.InitializeChildren();
 
 			m_InputEqualizer = new GroupInputEqualizer();
 			m_InputEqualizer.Initialize(this);
