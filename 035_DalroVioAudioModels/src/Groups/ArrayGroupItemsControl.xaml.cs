@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using DalroVio.Controls.Designer;
@@ -27,6 +28,8 @@ namespace DalroVio.Audio.Models.Groups
             set { SetValue(OrientationProperty, value); }
         }
        
+        readonly List<ISupportOrientation> orientationEntities = new List<ISupportOrientation>();
+
         public ArrayGroupItemsControl()
         {
             this.InitializeComponent();
@@ -42,6 +45,8 @@ namespace DalroVio.Audio.Models.Groups
         void ArrayGroupItemsControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             detachEvents(e.OldValue as IEntityContainer);
+            setOrientationHandlers(false);
+            lock (orientationEntities) orientationEntities.Clear();
             if (!IsLoaded)
                 return;
 
@@ -55,7 +60,10 @@ namespace DalroVio.Audio.Models.Groups
         void DataContext_EntityRemoving(object sender, EntityRemovingEventArgs e)
         {
             if (e.Entity is ISupportOrientation)
+            {
                 ((ISupportOrientation)e.Entity).Orientation.PropertyChanged -= Orientation_PropertyChanged;
+                lock (orientationEntities) orientationEntities.Remove((ISupportOrientation)e.Entity);
+            }
 
             Execute.OnUIThread(() =>
             {
@@ -78,11 +86,13 @@ namespace DalroVio.Audio.Models.Groups
         void ArrayGroupItemsControl_Unloaded(object sender, RoutedEventArgs e)
         {
             detachEvents(DataContext as IEntityContainer);
+            setOrientationHandlers(false);
         }
 
         void ArrayGroupItemsControl_Loaded(object sender, RoutedEventArgs e)
         {
             attachEvents(DataContext as IEntityContainer);
+            setOrientationHandlers(true);
         }
 
         void attachEvents(IEntityContainer container)
@@ -102,6 +112,11 @@ namespace DalroVio.Audio.Models.Groups
             {
                 ((ISupportOrientation)e.Entity).Orientation.PropertyChanged -= Orientation_PropertyChanged;
                 ((ISupportOrientation)e.Entity).Orientation.PropertyChanged += Orientation_PropertyChanged;
+                lock (orientationEntities)
+                {
+                    if (!orientationEntities.Contains((ISupportOrientation)e.Entity))
+                        orientationEntities.Add((ISupportOrientation)e.Entity);
+                }
             }
         }
 
@@ -126,6 +141,19 @@ namespace DalroVio.Audio.Models.Groups
             if (container == null) return;
             container.EntityRemoving -= DataContext_EntityRemoving;
             container.EntityAdded -= container_EntityAdded;
+        }
+
+        void setOrientationHandlers(bool attach)
+        {
+            lock (orientationEntities)
+            {
+                foreach (var entity in orientationEntities)
+                {
+                    entity.Orientation.PropertyChanged -= Orientation_PropertyChanged;
+                    if (attach)
+                        entity.Orientation.PropertyChanged += Orientation_PropertyChanged;
+                }
+            }
         }
 
         static void onOrientationChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
