@@ -463,6 +463,13 @@ namespace DalroVio.Audio.Models.InputEqualizer
                         SlopeA.EditableState = ((EnumerableStateDetails<double>)SlopeA.StateDetails).Default;
                     }
                 }
+                else
+                {
+                    GainA.UpdateStateDetails(((Equalizer)Layer.Equalizer).GetStateDetails<NumericalChangeableStateDetails>(
+                        DualRaisedCosineShelfGainAStateDescriptor.Instance));
+                    SlopeA.UpdateStateDetails(((Equalizer)Layer.Equalizer).GetStateDetails<NumericalChangeableStateDetails>(
+                        DualRaisedCosineShelfSlopeAStateDescriptor.Instance));
+                }
             }
         }
 
