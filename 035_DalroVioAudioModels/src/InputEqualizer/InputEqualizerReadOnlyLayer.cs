@@ -242,6 +242,7 @@ namespace DalroVio.Audio.Models.InputEqualizer
             }
 
 
+            usedIds = usedIds.Distinct().ToList();
             usedIds.Sort();
             var availableId = (uint)usedIds.Count;
 
