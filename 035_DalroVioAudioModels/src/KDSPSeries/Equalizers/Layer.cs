@@ -314,9 +314,9 @@ namespace DalroVio.Audio.Models.KDSPSeries.Equalizers
 
             m_filters.Insert(index, filter);
 
-            // Unlike Add, this calls the overridden AddChild, which returns early because the Id
-            // is already present.
-            AddChild(filter);
+            // base.AddChild is called directly, as in Add; the overridden AddChild would return
+            // early because the Id is already present.
+            base.AddChild(filter);
 
             MergeGenerators(filter);
 
