@@ -100,6 +100,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.Equalizers.PointGenerators
             foreach (var generator in m_PointGenerators)
             {
                 AttachEvents(generator);
+                Merge(generator.GetOutputValues().AsList());
             }
         }
 
