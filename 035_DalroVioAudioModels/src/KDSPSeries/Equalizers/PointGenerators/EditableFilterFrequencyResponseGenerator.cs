@@ -218,7 +218,10 @@ namespace DalroVio.Audio.Models.KDSPSeries.Equalizers.PointGenerators
         {
             // Invalidated before notifying, so handlers reacting to Points changed get freshly
             // computed samples.
-            m_ArePointsCachesInvalid = true;
+            lock (m_SyncRoot)
+            {
+                m_ArePointsCachesInvalid = true;
+            }
 
             ((SimpleFilterPointGenerator)Magnitude)._EndPointsUpdate();
             ((SimpleFilterPointGenerator)Phase)._EndPointsUpdate();
