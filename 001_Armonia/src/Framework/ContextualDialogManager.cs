@@ -103,6 +103,11 @@ namespace Armonia.Framework
                 }
 
                 ((IConductor)s).ActivationProcessed -= handler;
+                if (!e.Success)
+                {
+                    return;
+                }
+
                 Overlay.TryShowAsOverlay(GetRootView(container, null), CreateOverlayContent(viewModel, callback, context), null);
             };
 
