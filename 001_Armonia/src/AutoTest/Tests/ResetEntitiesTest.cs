@@ -26,6 +26,7 @@ namespace Armonia.AutoTest.Tests
 
 		public override void ExecuteTest(Host host)
 		{
+			m_failInitialize = false;
 			m_resettedEntities.AddRange(m_entities);
 
 			var management = IoC.Get<IAudioSystemManagementService>();
