@@ -80,6 +80,7 @@ namespace Armonia.AutoTest.Tests
         {
             // Reset before subscribing, so only connections made during this run are counted.
             m_connectedEntities = 0;
+            m_autoReset.Reset();
             host.AudioSystem.CommunicationManager.RemoteEntityFound += CommunicationManager_RemoteEntityFound;
             host.AudioSystem.CommunicationManager.Discovery();
 
