@@ -65,5 +65,16 @@ namespace Armonia.Tests.MainApp
             reloaded.RemoveRecentFiles();
             Assert.Equal(new[] { folder }, Open(ex).Paths.Select(p => p.Path).ToArray());
         }
+
+        [Fact]
+        public void AFolderAddedInThisSessionIsKeptByRemoveRecentFiles()
+        {
+            var file = File("a.pawx"); var folder = Directory.CreateDirectory(Path.Combine(m_dir, "f")).FullName;
+            var m = Open();
+            m.AddPath(file); m.AddPath(folder);
+
+            m.RemoveRecentFiles();
+            Assert.Equal(new[] { folder }, m.Paths.Select(p => p.Path).ToArray());
+        }
     }
 }
