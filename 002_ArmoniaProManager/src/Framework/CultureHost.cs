@@ -50,9 +50,18 @@ namespace ArmoniaProManager.Framework
         {
             // A null or empty saved name means nothing was stored yet, so the thread's current
             // culture is used instead of failing in CultureInfo.GetCultureInfo.
-            CultureInfo ci = string.IsNullOrEmpty(cultureName)
-                                 ? Thread.CurrentThread.CurrentCulture
-                                 : CultureInfo.GetCultureInfo(cultureName);
+            CultureInfo ci;
+            try
+            {
+                ci = string.IsNullOrEmpty(cultureName)
+                         ? Thread.CurrentThread.CurrentCulture
+                         : CultureInfo.GetCultureInfo(cultureName);
+            }
+            catch (ArgumentException)
+            {
+                // A saved name not known on this machine also falls back to the current culture.
+                ci = Thread.CurrentThread.CurrentCulture;
+            }
             return ci;
         }
         #region ICultureHost
