@@ -297,9 +297,17 @@ namespace ArmoniaProManager.Model
 
         private static CultureInfo GetCultureInfo(string cultureName)
         {
-            // A null or empty name means the current thread culture is used. An unknown name makes
-            // CultureInfo.GetCultureInfo throw CultureNotFoundException.
-            CultureInfo culture = string.IsNullOrEmpty(cultureName) ? Thread.CurrentThread.CurrentCulture : CultureInfo.GetCultureInfo(cultureName);
+            // A null or empty name, or a name not known on this machine, means the current thread
+            // culture is used.
+            CultureInfo culture;
+            try
+            {
+                culture = string.IsNullOrEmpty(cultureName) ? Thread.CurrentThread.CurrentCulture : CultureInfo.GetCultureInfo(cultureName);
+            }
+            catch (ArgumentException)
+            {
+                culture = Thread.CurrentThread.CurrentCulture;
+            }
             return culture;
         }
 
