@@ -155,6 +155,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels
                 s.PropertyChanged += sourceOnPropertyChanged;
                 Sources.Add(s);
             }
+            Zones = new BindableCollection<IZoneGroup>();
 
             // Removing the handler before adding it keeps at most one subscription from this
             // instance on each event.
@@ -163,7 +164,6 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels
             host.AudioSystem.EntityRemoved -= audioSystemOnEntityRemoved;
             host.AudioSystem.EntityRemoved += audioSystemOnEntityRemoved;
 
-            Zones = new BindableCollection<IZoneGroup>();
             foreach (var z in host.AudioSystem.Entities.OfType<IZoneGroup>().OrderBy(z => z.Name))
             {
                 z.PropertyChanged += zoneOnPropertyChanged;
