@@ -1,7 +1,13 @@
 using System.Collections.Concurrent;
 using Armonia.Tests.Entities;
+using DalroVio.Audio.Components.Descriptors;
 using DalroVio.Audio.Extensions.OperatorView.Services.ServiceObj;
 using DalroVio.Audio.Extensions.OperatorView.Services.ServiceObj.AlarmChain;
+using DalroVio.Audio.Models.Components.Descriptors;
+using DalroVio.Entities;
+using DalroVio.Entities.Components;
+using DalroVio.Entities.Components.Base;
+using DalroVio.Entities.Components.Generic;
 using Xunit;
 
 namespace Armonia.Tests.OperatorView;
@@ -66,5 +72,54 @@ public class AlarmChainTests
         raised = 0;
         linker.SetActive(amp, true);
         Assert.Equal(0, raised);
+    }
+
+    // A device with a standby status, true while in standby (Flexa, Quattro Canali, Adau).
+    sealed class StandbyAmp : TestAmp, ISupportStandby
+    {
+        public StandbyAmp() : base(new TestModel())
+        {
+            DesiredStandby = new RemoteableComponent<bool>(this, new StateDetails<bool>(false), "DesiredStandby");
+            StandbyStatus = new RemoteComponent<bool>(this, new StateDetails<bool>(false), "StandbyStatus");
+        }
+        public bool CanStandby => true;
+        public IRemoteableComponent<bool> DesiredStandby { get; }
+        public IRemoteComponent<bool> StandbyStatus { get; }
+    }
+
+    // A device switched by an on/off component, true while on, with a hub voltage that allows it (K series).
+    sealed class OnOffAmp : TestAmp
+    {
+        public readonly RemoteableComponent<bool> OnOff;
+        readonly RemoteComponent<double> m_hubVoltage;
+        public OnOffAmp() : base(new TestModel())
+        {
+            OnOff = new RemoteableComponent<bool>(this, new StateDetails<bool>(OnOffStateDescriptor.Instance, false), "OnOff");
+            m_hubVoltage = new RemoteComponent<double>(this, new StateDetails<double>(HubVoltageStateDescriptor.Instance, 0), "HubVoltage");
+            m_hubVoltage.UpdateRemoteState(12);
+        }
+        protected override IEnumerable<IComponent> GetComponents() => base.GetComponents().Append(OnOff).Append(m_hubVoltage);
+    }
+
+    // Only a device that is off raises the remote-off alarm, whichever way it reports its state.
+    [Fact]
+    public void RemoteOffAlarmOnlyForDevicesThatAreOff()
+    {
+        var standby = new StandbyAmp();
+        new TestLinker().Link(standby);
+        standby.Gain.UpdateRemoteState(0);
+        var onOff = new OnOffAmp();
+        new TestLinker().Link(onOff);
+        onOff.Gain.UpdateRemoteState(0);
+
+        ((RemoteComponent<bool>)standby.StandbyStatus).UpdateRemoteState(false);
+        onOff.OnOff.UpdateRemoteState(true);
+        Assert.Equal(AlarmType.NoAlarm, Evaluate(new RemotableEntityDecorator(standby)));
+        Assert.Equal(AlarmType.NoAlarm, Evaluate(new RemotableEntityDecorator(onOff)));
+
+        ((RemoteComponent<bool>)standby.StandbyStatus).UpdateRemoteState(true);
+        onOff.OnOff.UpdateRemoteState(false);
+        Assert.Equal(AlarmType.RemoteOff, Evaluate(new RemotableEntityDecorator(standby)));
+        Assert.Equal(AlarmType.RemoteOff, Evaluate(new RemotableEntityDecorator(onOff)));
     }
 }
