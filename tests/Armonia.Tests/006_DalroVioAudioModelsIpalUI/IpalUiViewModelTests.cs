@@ -71,6 +71,26 @@ namespace Armonia.Tests.IpalUI
             Assert.False(options.ShouldApply());
         }
 
+        // Job 006-options: the advanced page's efficiency protection is checked, reset and applied with the rest.
+        [Fact]
+        public void AdvancedEfficiencyProtectionEdit_IsPending_ResetAndApplied()
+        {
+            var ipal = NewIpal();
+            var options = ipal.Channel.GetViewModel<AdvancedOptionsViewModel>();
+            options.Reset();
+            var enable = ipal.Channel.EfficiencyProtection.Enable.EditableState;
+
+            options.EfficiencyProtection.Enable.Value = !enable;
+            Assert.True(options.ShouldApply());
+            options.Reset();
+            Assert.Equal(enable, options.EfficiencyProtection.Enable.Value);
+
+            options.EfficiencyProtection.Enable.Value = !enable;
+            options.Apply();
+            Assert.Equal(!enable, ipal.Channel.EfficiencyProtection.Enable.EditableState);
+            Assert.False(options.ShouldApply());
+        }
+
         // Job 006-options (limiters): the RMS voltage limiter's spare flag switched to input mode gives its threshold
         // and attack time the input-mode ranges; switched back, the limiter's own ranges (looked up by their ids) return.
         [Fact]
