@@ -50,8 +50,6 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Properties
                 m_selectedItems.AddRange(controls);
                 // Shared size and colour are taken from the scene controls alone.
                 base.EditItemsProperties(controls);
-                // Leaves write-back off after a new selection until Loaded is called again.
-                m_raiseChanges = false;
             }
         }
 
