@@ -209,6 +209,10 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels
             if (ActiveItem == toRemove)
             {
                 DeactivateItem(toRemove, false);
+                if (Items.Count == 0)
+                {
+                    ActiveItem = null;
+                }
             }
 
             // The view is disposed only after it has left Items and been deactivated, so nothing
