@@ -81,6 +81,19 @@ namespace Armonia.Tests.InstallationViews
             }
         }
 
+        // A source hidden in the project's view but not in the server's (a priority GPI source) is a difference the
+        // desync check sees, not an equal view.
+        [Fact]
+        public void SourceHiddenOnOneSideOnly_IsADifference()
+        {
+            var project = view("Lobby", 3);
+            var server = view("Lobby", 3);
+            project.Sources.Add(new AppSourceJson { Id = 2, Name = "Paging", IsHidden = true, PartialSupportedZones = new List<uint>() });
+            server.Sources.Add(new AppSourceJson { Id = 2, Name = "Paging", IsHidden = false, PartialSupportedZones = new List<uint>() });
+
+            Assert.False(new List<AppViewJson> { project }.IsEqual(new List<AppViewJson> { server }));
+        }
+
         // A server that does not hold the app views (or cannot be reached) gives no list: the check then
         // counts a major difference.
         [Fact]
