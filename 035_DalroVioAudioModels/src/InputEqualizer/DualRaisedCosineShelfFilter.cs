@@ -450,7 +450,7 @@ namespace DalroVio.Audio.Models.InputEqualizer
                                 DualRaisedCosineShelfBoundaryLowSlopeStateDescriptor.Instance));
                         // With BoundaryLow, gain A is pinned to the top of its new range and slope
                         // A goes to its default.
-                        GainA.EditableState = ((RangedStateDetails<double>)GainA.StateDetails).Maximum;
+                        GainA.EditableState = ((IRangedStateDetails<double>)GainA.StateDetails).Maximum;
                         SlopeA.EditableState = ((EnumerableStateDetails<double>)SlopeA.StateDetails).Default;         
                     }
                     else
@@ -459,7 +459,7 @@ namespace DalroVio.Audio.Models.InputEqualizer
                             ((Equalizer)Layer.Equalizer).GetStateDetails<EnumerableStateDetails<double>>(
                                 DualRaisedCosineShelfBoundaryHighSlopeStateDescriptor.Instance));
                         // With BoundaryHigh, gain A is pinned to the bottom of its new range.
-                        GainA.EditableState = ((RangedStateDetails<double>)GainA.StateDetails).Minimum;
+                        GainA.EditableState = ((IRangedStateDetails<double>)GainA.StateDetails).Minimum;
                         SlopeA.EditableState = ((EnumerableStateDetails<double>)SlopeA.StateDetails).Default;
                     }
                 }
