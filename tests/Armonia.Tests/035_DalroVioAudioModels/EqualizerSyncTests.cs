@@ -56,6 +56,7 @@ namespace Armonia.Tests.AudioModels
             }
 
             public DualRaisedCosineShelfFilter Filter => (DualRaisedCosineShelfFilter)Layers[0].Filters[0];
+            public bool RemoveLayer(Layer layer) => Remove(layer);
 
             private static NumericalChangeableStateDetails Range(double def, double min, double max, UnitMeasure unit) =>
                 new NumericalChangeableStateDetails(def, min, max, 0.1, 1, unit);
@@ -109,6 +110,17 @@ namespace Armonia.Tests.AudioModels
             target.Sync(source, synchOnlyFilters: false);
             Assert.Equal(-3, target.Gain.EditableState);
             Assert.True(target.IsProcessingEqual(source, checkOnlyFilters: false));
+        }
+
+        [Fact]
+        public void RemovingALayer_TakesItsEnabledFiltersOutOfTheCount()
+        {
+            var equalizer = new TestEqualizer();
+            Assert.Equal(1, equalizer.EnabledFiltersCount);
+
+            Assert.True(equalizer.RemoveLayer((Layer)equalizer.Layers[0]));
+
+            Assert.Equal(0, equalizer.EnabledFiltersCount);
         }
     }
 }
