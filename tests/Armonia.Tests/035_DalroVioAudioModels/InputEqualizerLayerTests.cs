@@ -33,6 +33,9 @@ namespace Armonia.Tests.AudioModels
                 [DualRaisedCosineShelfGainBStateDescriptor.Instance] = Range(0, -30, 15, UnitMeasure.Decibel),
                 [DualRaisedCosineShelfSlopeAStateDescriptor.Instance] = Range(1, 0.1, 10, UnitMeasure.DecibelPerOctave),
                 [DualRaisedCosineShelfSlopeBStateDescriptor.Instance] = Range(1, 0.1, 10, UnitMeasure.DecibelPerOctave),
+                [DalroVio.Audio.Common.Components.Descriptors.DualRaisedCosineShelfBoundaryGainStateDescriptor.Instance] = Range(0, -6, 0, UnitMeasure.Decibel),
+                [DalroVio.Audio.Common.Components.Descriptors.DualRaisedCosineShelfBoundaryLowSlopeStateDescriptor.Instance] = new EnumerableStateDetails<double>(12.0, 12.0, 24.0),
+                [DalroVio.Audio.Common.Components.Descriptors.DualRaisedCosineShelfBoundaryHighSlopeStateDescriptor.Instance] = new EnumerableStateDetails<double>(12.0, 12.0, 24.0),
             };
 
             public TestInputEqualizer() => Initialize(new DynamicComponentContainer(null, "Device", null));
@@ -85,6 +88,20 @@ namespace Armonia.Tests.AudioModels
             Assert.Null(refused);
             Assert.True(first.TryAdd(5, DualRaisedCosineShelfType.HighShelfFilter, out var taken));
             Assert.Equal(5u, taken.Id);
+        }
+
+        [Fact]
+        public void LeavingABoundaryType_GivesShelfAItsOwnGainAndSlopeRangesBack()
+        {
+            var filter = new TestInputEqualizer().Editable(0).Add(DualRaisedCosineShelfType.LowShelfFilter);
+
+            filter.Type.EditableState = DualRaisedCosineShelfType.LowBoundaryShelfFilter;
+            Assert.Equal((0.0, 12.0), (filter.GainA.EditableState, filter.SlopeA.EditableState)); // pinned to the boundary ranges
+
+            filter.Type.EditableState = DualRaisedCosineShelfType.LowShelfFilter;
+            filter.GainA.EditableState = -20;
+            filter.SlopeA.EditableState = 3;
+            Assert.Equal((-20.0, 3.0), (filter.GainA.EditableState, filter.SlopeA.EditableState));
         }
 
         [Fact]
