@@ -34,11 +34,11 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
         {
             {
                 StateDetailsMaxSupportedThresholdEnum.RmsLimiter,
-                new NumericalChangeableStateDetails(0, 0, 100, .1, 1, UnitMeasure.Watt)
+                new NumericalChangeableStateDetails(0, 0, 100, .1, 1, UnitMeasure.Volt)
             },
             {
                 StateDetailsMaxSupportedThresholdEnum.PeakLimiter,
-                new NumericalChangeableStateDetails(0, 0, 140, .1, 1, UnitMeasure.Ampere)
+                new NumericalChangeableStateDetails(0, 0, 140, .1, 1, UnitMeasure.Volt)
             },
             {
                 StateDetailsMaxSupportedThresholdEnum.ClipLimiter,
