@@ -73,7 +73,7 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
                 },
                 {
                     StateDetailsMaxSupportedThresholdEnum.PeakLimiter,
-                    new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, UnitMeasure.Ampere)
+                    new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, UnitMeasure.Volt)
                 },
                 {
                     StateDetailsMaxSupportedThresholdEnum.ClipLimiter,
@@ -85,7 +85,7 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
                 },
                 {
                     StateDetailsMaxSupportedThresholdEnum.CurrentLimiter,
-                    new NumericalChangeableStateDetails(0, 0, 30, 0.1, 1, UnitMeasure.Volt)
+                    new NumericalChangeableStateDetails(0, 0, 30, 0.1, 1, UnitMeasure.Ampere)
                 }
             };
 
