@@ -36,10 +36,10 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
             m_stateDetailsRegister = new Dictionary<Enum, IStateDetails>()
             {
                 { StateDetailsMaxSupportedThresholdEnum.RmsLimiter               , new Components.Details.NumericalChangeableStateDetails(0, 0, 100.00000, 0.1000000, 1.000000, UnitMeasure.Volt) },
-                { StateDetailsMaxSupportedThresholdEnum.PeakLimiter              , new Components.Details.NumericalChangeableStateDetails(0,0, 140.00000, 0.1000000, 1.000000, UnitMeasure.Ampere)},
+                { StateDetailsMaxSupportedThresholdEnum.PeakLimiter              , new Components.Details.NumericalChangeableStateDetails(0,0, 140.00000, 0.1000000, 1.000000, UnitMeasure.Volt)},
                 { StateDetailsMaxSupportedThresholdEnum.ClipLimiter              , new Components.Details.NumericalChangeableStateDetails(0,0, 140.00000, 0.1000000, 1.000000, UnitMeasure.Volt)  },
                 { StateDetailsMaxSupportedThresholdEnum.PowerLimiter             , new Components.Details.NumericalChangeableStateDetails(0,0, 800.00000, 0.1000000, 1.000000, UnitMeasure.Watt) },
-                { StateDetailsMaxSupportedThresholdEnum.CurrentLimiter           , new Components.Details.NumericalChangeableStateDetails(0,0,  30.00000, 0.1000000, 1.000000, UnitMeasure.Volt)  },
+                { StateDetailsMaxSupportedThresholdEnum.CurrentLimiter           , new Components.Details.NumericalChangeableStateDetails(0,0,  30.00000, 0.1000000, 1.000000, UnitMeasure.Ampere)  },
             };
 
             // Mains current limit, adjustable from 3 to 9 A in steps of 1 with 9 as the first
