@@ -68,7 +68,7 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
                         maximum: 100d,
                         increment: 0.1,
                         step: 1d,
-                        unitMeasure: Globalization.UnitMeasure.Watt
+                        unitMeasure: Globalization.UnitMeasure.Volt
                     )
                 },
                 {
@@ -79,7 +79,7 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
                         maximum: 140d,
                         increment: 0.1,
                         step: 1d,
-                        unitMeasure: Globalization.UnitMeasure.Ampere
+                        unitMeasure: Globalization.UnitMeasure.Volt
                     )
                 },
                 {
