@@ -46,11 +46,11 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
             // the base class.
             m_stateDetailsRegister = new Dictionary<Enum, IStateDetails>
             {
-                { StateDetailsMaxSupportedThresholdEnum.RmsLimiter, new NumericalChangeableStateDetails(0d, 0d, 100d, 0.1, 1d, UnitMeasure.Watt) },
-                { StateDetailsMaxSupportedThresholdEnum.PeakLimiter, new NumericalChangeableStateDetails(0d, 0d, 140d, 0.1, 1d, UnitMeasure.Ampere) },
+                { StateDetailsMaxSupportedThresholdEnum.RmsLimiter, new NumericalChangeableStateDetails(0d, 0d, 100d, 0.1, 1d, UnitMeasure.Volt) },
+                { StateDetailsMaxSupportedThresholdEnum.PeakLimiter, new NumericalChangeableStateDetails(0d, 0d, 140d, 0.1, 1d, UnitMeasure.Volt) },
                 { StateDetailsMaxSupportedThresholdEnum.ClipLimiter, new NumericalChangeableStateDetails(0d, 0d, 140d, 0.1, 1d, UnitMeasure.Volt) },
-                { StateDetailsMaxSupportedThresholdEnum.PowerLimiter, new NumericalChangeableStateDetails(0d, 0d, 4000d, 0.1, 1d, UnitMeasure.Celsius) },
-                { StateDetailsMaxSupportedThresholdEnum.CurrentLimiter, new NumericalChangeableStateDetails(0d, 0d, 60d, 0.1, 1d, UnitMeasure.Volt) },
+                { StateDetailsMaxSupportedThresholdEnum.PowerLimiter, new NumericalChangeableStateDetails(0d, 0d, 4000d, 0.1, 1d, UnitMeasure.Watt) },
+                { StateDetailsMaxSupportedThresholdEnum.CurrentLimiter, new NumericalChangeableStateDetails(0d, 0d, 60d, 0.1, 1d, UnitMeasure.Ampere) },
             };
 
             // The only descriptor-keyed override this model has is mains current. Every other
