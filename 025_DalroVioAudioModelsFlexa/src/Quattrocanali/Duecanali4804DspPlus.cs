@@ -45,11 +45,11 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
             // separate from the per-mode entries in initChangeableRange.
             m_stateDetailsRegister = new Dictionary<Enum, IStateDetails>
             {
-                {StateDetailsMaxSupportedThresholdEnum.RmsLimiter, new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, UnitMeasure.Watt)},
-                {StateDetailsMaxSupportedThresholdEnum.PeakLimiter, new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, UnitMeasure.Ampere)},
+                {StateDetailsMaxSupportedThresholdEnum.RmsLimiter, new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, UnitMeasure.Volt)},
+                {StateDetailsMaxSupportedThresholdEnum.PeakLimiter, new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, UnitMeasure.Volt)},
                 {StateDetailsMaxSupportedThresholdEnum.ClipLimiter, new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, UnitMeasure.Volt)},
-                {StateDetailsMaxSupportedThresholdEnum.PowerLimiter, new NumericalChangeableStateDetails(0, 0, 4000, 0.1, 1, UnitMeasure.Celsius)},
-                {StateDetailsMaxSupportedThresholdEnum.CurrentLimiter, new NumericalChangeableStateDetails(0, 0, 60, 0.1, 1, UnitMeasure.Volt)}
+                {StateDetailsMaxSupportedThresholdEnum.PowerLimiter, new NumericalChangeableStateDetails(0, 0, 4000, 0.1, 1, UnitMeasure.Watt)},
+                {StateDetailsMaxSupportedThresholdEnum.CurrentLimiter, new NumericalChangeableStateDetails(0, 0, 60, 0.1, 1, UnitMeasure.Ampere)}
             };
 
             // The mains current limit is keyed by its descriptor instance rather than an enum id.
