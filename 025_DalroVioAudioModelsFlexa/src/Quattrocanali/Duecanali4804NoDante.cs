@@ -21,7 +21,7 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali {
 		static Duecanali4804NoDante() {
 			m_stateDetailsRegister = new Dictionary<System.Enum, DalroVio.Entities.Components.IStateDetails>()
 			{
-			{Audio.Models.Flexa.Enums.StateDetailsMaxSupportedThresholdEnum.RmsLimiter, new DalroVio.Audio.Components.Details.NumericalChangeableStateDetails( 0, 0, 100.0, 0.1, 1.0, Globalization.UnitMeasure.Watt)},
+			{Audio.Models.Flexa.Enums.StateDetailsMaxSupportedThresholdEnum.RmsLimiter, new DalroVio.Audio.Components.Details.NumericalChangeableStateDetails( 0, 0, 100.0, 0.1, 1.0, Globalization.UnitMeasure.Volt)},
 			{Audio.Models.Flexa.Enums.StateDetailsMaxSupportedThresholdEnum.PeakLimiter, new DalroVio.Audio.Components.Details.NumericalChangeableStateDetails( 0, 0, 140.0, 0.1, 1.0, Globalization.UnitMeasure.Volt)},
 			{Audio.Models.Flexa.Enums.StateDetailsMaxSupportedThresholdEnum.ClipLimiter, new DalroVio.Audio.Components.Details.NumericalChangeableStateDetails( 0, 0, 140.0, 0.1, 1.0, Globalization.UnitMeasure.Volt)},
 			{Audio.Models.Flexa.Enums.StateDetailsMaxSupportedThresholdEnum.PowerLimiter, new DalroVio.Audio.Components.Details.NumericalChangeableStateDetails( 0, 0, 4000, 0.1, 1.0, Globalization.UnitMeasure.Watt)},
