@@ -43,11 +43,11 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
             {
                 {
                     StateDetailsMaxSupportedThresholdEnum.RmsLimiter,
-                    new NumericalChangeableStateDetails(0, 0, 120, 0.1, 1 ,UnitMeasure.Watt)
+                    new NumericalChangeableStateDetails(0, 0, 120, 0.1, 1 ,UnitMeasure.Volt)
                 },
                 {
                     StateDetailsMaxSupportedThresholdEnum.PeakLimiter,
-                    new NumericalChangeableStateDetails(0, 0, 170, 0.1, 1 ,UnitMeasure.Ampere)
+                    new NumericalChangeableStateDetails(0, 0, 170, 0.1, 1 ,UnitMeasure.Volt)
                 },
                 {
                     StateDetailsMaxSupportedThresholdEnum.ClipLimiter,
@@ -55,11 +55,11 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
                 },
                 {
                     StateDetailsMaxSupportedThresholdEnum.PowerLimiter,
-                    new NumericalChangeableStateDetails(0, 0, 4000, 0.1, 1, UnitMeasure.Celsius)
+                    new NumericalChangeableStateDetails(0, 0, 4000, 0.1, 1, UnitMeasure.Watt)
                 },
                 {
                     StateDetailsMaxSupportedThresholdEnum.CurrentLimiter,
-                    new NumericalChangeableStateDetails(0, 0, 60, 0.1, 1, UnitMeasure.Volt)
+                    new NumericalChangeableStateDetails(0, 0, 60, 0.1, 1, UnitMeasure.Ampere)
                 }
             };
 
