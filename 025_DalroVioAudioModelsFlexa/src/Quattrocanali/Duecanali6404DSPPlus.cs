@@ -47,11 +47,11 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
             // the per-switch ranges in initChangeableRange.
             m_stateDetailsRegister = new Dictionary<Enum, IStateDetails>
             {
-                {StateDetailsMaxSupportedThresholdEnum.RmsLimiter, new Components.Details.NumericalChangeableStateDetails(0.0, 0, 120, 0.1, 1, UnitMeasure.Watt)},
-                {StateDetailsMaxSupportedThresholdEnum.PeakLimiter, new Components.Details.NumericalChangeableStateDetails(0.0, 0, 170, 0.1, 1, UnitMeasure.Ampere)},
+                {StateDetailsMaxSupportedThresholdEnum.RmsLimiter, new Components.Details.NumericalChangeableStateDetails(0.0, 0, 120, 0.1, 1, UnitMeasure.Volt)},
+                {StateDetailsMaxSupportedThresholdEnum.PeakLimiter, new Components.Details.NumericalChangeableStateDetails(0.0, 0, 170, 0.1, 1, UnitMeasure.Volt)},
                 {StateDetailsMaxSupportedThresholdEnum.ClipLimiter, new Components.Details.NumericalChangeableStateDetails(0.0, 0, 170, 0.1, 1, UnitMeasure.Volt)},
-                {StateDetailsMaxSupportedThresholdEnum.PowerLimiter, new Components.Details.NumericalChangeableStateDetails(0.0, 0, 4000, 0.1, 1, UnitMeasure.Celsius)},
-                {StateDetailsMaxSupportedThresholdEnum.CurrentLimiter, new Components.Details.NumericalChangeableStateDetails(0.0, 0, 60, 0.1, 1, UnitMeasure.Volt)}
+                {StateDetailsMaxSupportedThresholdEnum.PowerLimiter, new Components.Details.NumericalChangeableStateDetails(0.0, 0, 4000, 0.1, 1, UnitMeasure.Watt)},
+                {StateDetailsMaxSupportedThresholdEnum.CurrentLimiter, new Components.Details.NumericalChangeableStateDetails(0.0, 0, 60, 0.1, 1, UnitMeasure.Ampere)}
 
             };
             // Adjustable mains current limit. It is the only descriptor-keyed entry this model
