@@ -58,7 +58,7 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
             // and are built before any instance lookup can reach them.
             m_stateDetailsRegister = new Dictionary<Enum, IStateDetails>
             {
-                { StateDetailsMaxSupportedThresholdEnum.RmsLimiter, new StateDetails.NumericalChangeableStateDetails(minimum: 0, startingPoint: 0, maximum: 100, minimumStep: 0.1, maximumStep: 1, UnitMeasure.Watt) },
+                { StateDetailsMaxSupportedThresholdEnum.RmsLimiter, new StateDetails.NumericalChangeableStateDetails(minimum: 0, startingPoint: 0, maximum: 100, minimumStep: 0.1, maximumStep: 1, UnitMeasure.Volt) },
                 { StateDetailsMaxSupportedThresholdEnum.PeakLimiter, new StateDetails.NumericalChangeableStateDetails(minimum: 0, startingPoint: 0, maximum: 140, minimumStep: 0.1, maximumStep: 1, UnitMeasure.Volt) },
                 { StateDetailsMaxSupportedThresholdEnum.ClipLimiter, new StateDetails.NumericalChangeableStateDetails(minimum: 0, startingPoint: 0, maximum: 140, minimumStep: 0.1, maximumStep: 1, UnitMeasure.Volt) },
                 { StateDetailsMaxSupportedThresholdEnum.PowerLimiter, new StateDetails.NumericalChangeableStateDetails(minimum: 0, startingPoint: 0, maximum: 2000, minimumStep: 0.1, maximumStep: 1, UnitMeasure.Watt) },
