@@ -42,11 +42,11 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali {
             m_stateDetailsRegister = new Dictionary<Enum, IStateDetails> {
                 { 
                     EnumsStateDetailsEnum.RmsLimiter,
-                    new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, UnitMeasure.Watt)
+                    new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, UnitMeasure.Volt)
                 },
                 {
                     EnumsStateDetailsEnum.PeakLimiter,
-                    new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, UnitMeasure.Ampere)
+                    new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, UnitMeasure.Volt)
                 },
                 {
                     EnumsStateDetailsEnum.ClipLimiter,
