@@ -43,11 +43,11 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
             {
                 {
                     StateDetailsMaxSupportedThresholdEnum.RmsLimiter,
-                    new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, UnitMeasure.Watt)
+                    new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, UnitMeasure.Volt)
                 },
                 {
                     StateDetailsMaxSupportedThresholdEnum.PeakLimiter,
-                    new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, UnitMeasure.Ampere)
+                    new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, UnitMeasure.Volt)
                 },
                 {
                     StateDetailsMaxSupportedThresholdEnum.ClipLimiter,
@@ -55,11 +55,11 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
                 },
                 {
                     StateDetailsMaxSupportedThresholdEnum.PowerLimiter,
-                    new NumericalChangeableStateDetails(0, 0, 2000, 0.1, 1, UnitMeasure.Celsius)
+                    new NumericalChangeableStateDetails(0, 0, 2000, 0.1, 1, UnitMeasure.Watt)
                 },
                 {
                     StateDetailsMaxSupportedThresholdEnum.CurrentLimiter,
-                    new NumericalChangeableStateDetails(0, 0, 30, 0.1, 1, UnitMeasure.Volt)
+                    new NumericalChangeableStateDetails(0, 0, 30, 0.1, 1, UnitMeasure.Ampere)
                 }
             };
             // The mains-current limit is keyed by the descriptor singleton, so lookups only match
