@@ -34,10 +34,10 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
         private static readonly Dictionary<Enum, IStateDetails> m_stateDetailsRegister = new Dictionary<Enum, IStateDetails>
         {
             {
-                StateDetailsMaxSupportedThresholdEnum.RmsLimiter, new NumericalChangeableStateDetails(0, 0, 120, .1, 1, UnitMeasure.Watt)
+                StateDetailsMaxSupportedThresholdEnum.RmsLimiter, new NumericalChangeableStateDetails(0, 0, 120, .1, 1, UnitMeasure.Volt)
             },
             {
-                StateDetailsMaxSupportedThresholdEnum.PeakLimiter, new NumericalChangeableStateDetails(0, 0, 170, .1, 1, UnitMeasure.Ampere)
+                StateDetailsMaxSupportedThresholdEnum.PeakLimiter, new NumericalChangeableStateDetails(0, 0, 170, .1, 1, UnitMeasure.Volt)
             },
             {
                 StateDetailsMaxSupportedThresholdEnum.ClipLimiter, new NumericalChangeableStateDetails(0, 0, 170, .1, 1, UnitMeasure.Volt)
@@ -46,7 +46,7 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
                 StateDetailsMaxSupportedThresholdEnum.PowerLimiter, new NumericalChangeableStateDetails(0, 0, 3000, .1, 1, UnitMeasure.Watt)
             },
             {
-                StateDetailsMaxSupportedThresholdEnum.CurrentLimiter, new NumericalChangeableStateDetails(0, 0, 30, .1, 1, UnitMeasure.Volt)
+                StateDetailsMaxSupportedThresholdEnum.CurrentLimiter, new NumericalChangeableStateDetails(0, 0, 30, .1, 1, UnitMeasure.Ampere)
             },
         };
 
