@@ -24,12 +24,12 @@ namespace DalroVio.Audio.Models.Flexa.Quattrocanali
         /// </summary>
         private static readonly Dictionary<Enum, IStateDetails> m_stateDetailsRegister = new Dictionary<Enum, IStateDetails>()
         {
-            {StateDetailsMaxSupportedThresholdEnum.RmsLimiter,new NumericalChangeableStateDetails(0, 0, 120, 0.1, 1, UnitMeasure.Watt)},
-            {StateDetailsMaxSupportedThresholdEnum.PeakLimiter,new NumericalChangeableStateDetails(0, 0, 170, 0.1, 1, UnitMeasure.Ampere)},
+            {StateDetailsMaxSupportedThresholdEnum.RmsLimiter,new NumericalChangeableStateDetails(0, 0, 120, 0.1, 1, UnitMeasure.Volt)},
+            {StateDetailsMaxSupportedThresholdEnum.PeakLimiter,new NumericalChangeableStateDetails(0, 0, 170, 0.1, 1, UnitMeasure.Volt)},
             {StateDetailsMaxSupportedThresholdEnum.ClipLimiter,new NumericalChangeableStateDetails(0, 0, 170, 0.1, 1, UnitMeasure.Volt)},
             
-            { StateDetailsMaxSupportedThresholdEnum.PowerLimiter, new NumericalChangeableStateDetails(0, 0, 3000, 0.1, 1, UnitMeasure.Celsius) },
-            { StateDetailsMaxSupportedThresholdEnum.CurrentLimiter, new NumericalChangeableStateDetails(0, 0, 30, 0.1, 1, UnitMeasure.Volt) }
+            { StateDetailsMaxSupportedThresholdEnum.PowerLimiter, new NumericalChangeableStateDetails(0, 0, 3000, 0.1, 1, UnitMeasure.Watt) },
+            { StateDetailsMaxSupportedThresholdEnum.CurrentLimiter, new NumericalChangeableStateDetails(0, 0, 30, 0.1, 1, UnitMeasure.Ampere) }
         };
 
         public override int SortingIndex
