@@ -41,11 +41,11 @@ namespace DalroVio.Audio.Models.Flexa.TSeries
             // for the current limiter, against 2000 and 30 on T302.
             m_overridableStateDetailsRegister = new Dictionary<Enum, IStateDetails>
             {
-                {ThresholdEnum.StateDetailsMaxSupportedThresholdEnum.RmsLimiter       , new NumericalChangeableStateDetails(0, 0,     100, 0.1, 1.0, UnitMeasure.Watt) },
-                {ThresholdEnum.StateDetailsMaxSupportedThresholdEnum.PeakLimiter      , new NumericalChangeableStateDetails(0, 0,     142, 0.1, 1.0, UnitMeasure.Ampere) },
+                {ThresholdEnum.StateDetailsMaxSupportedThresholdEnum.RmsLimiter       , new NumericalChangeableStateDetails(0, 0,     100, 0.1, 1.0, UnitMeasure.Volt) },
+                {ThresholdEnum.StateDetailsMaxSupportedThresholdEnum.PeakLimiter      , new NumericalChangeableStateDetails(0, 0,     142, 0.1, 1.0, UnitMeasure.Volt) },
                 {ThresholdEnum.StateDetailsMaxSupportedThresholdEnum.ClipLimiter      , new NumericalChangeableStateDetails(0, 0,     142, 0.1, 1.0, UnitMeasure.Volt) },
-                {ThresholdEnum.StateDetailsMaxSupportedThresholdEnum.PowerLimiter     , new NumericalChangeableStateDetails(0, 0,    4000, 0.1, 1.0, UnitMeasure.Celsius) },
-                {ThresholdEnum.StateDetailsMaxSupportedThresholdEnum.CurrentLimiter   , new NumericalChangeableStateDetails(0, 0,      60, 0.1, 1.0, UnitMeasure.Volt) },
+                {ThresholdEnum.StateDetailsMaxSupportedThresholdEnum.PowerLimiter     , new NumericalChangeableStateDetails(0, 0,    4000, 0.1, 1.0, UnitMeasure.Watt) },
+                {ThresholdEnum.StateDetailsMaxSupportedThresholdEnum.CurrentLimiter   , new NumericalChangeableStateDetails(0, 0,      60, 0.1, 1.0, UnitMeasure.Ampere) },
             };
         }
     }
