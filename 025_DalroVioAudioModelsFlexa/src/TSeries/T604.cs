@@ -24,11 +24,11 @@ namespace DalroVio.Audio.Models.Flexa.TSeries
             // and T304.
             m_overridableStateDetailsRegister = new Dictionary<Enum, IStateDetails>
             {
-                {ThresholdEnum.StateDetailsMaxSupportedThresholdEnum.RmsLimiter       , new NumericalChangeableStateDetails(0, 0,     100, 0.1, 1.0, UnitMeasure.Watt) },
-                {ThresholdEnum.StateDetailsMaxSupportedThresholdEnum.PeakLimiter      , new NumericalChangeableStateDetails(0, 0,     142, 0.1, 1.0, UnitMeasure.Ampere) },
+                {ThresholdEnum.StateDetailsMaxSupportedThresholdEnum.RmsLimiter       , new NumericalChangeableStateDetails(0, 0,     100, 0.1, 1.0, UnitMeasure.Volt) },
+                {ThresholdEnum.StateDetailsMaxSupportedThresholdEnum.PeakLimiter      , new NumericalChangeableStateDetails(0, 0,     142, 0.1, 1.0, UnitMeasure.Volt) },
                 {ThresholdEnum.StateDetailsMaxSupportedThresholdEnum.ClipLimiter      , new NumericalChangeableStateDetails(0, 0,     142, 0.1, 1.0, UnitMeasure.Volt) },
                 {ThresholdEnum.StateDetailsMaxSupportedThresholdEnum.PowerLimiter     , new NumericalChangeableStateDetails(0, 0,    2000, 0.1, 1.0, UnitMeasure.Watt) },
-                {ThresholdEnum.StateDetailsMaxSupportedThresholdEnum.CurrentLimiter   , new NumericalChangeableStateDetails(0, 0,      30, 0.1, 1.0, UnitMeasure.Volt) },
+                {ThresholdEnum.StateDetailsMaxSupportedThresholdEnum.CurrentLimiter   , new NumericalChangeableStateDetails(0, 0,      30, 0.1, 1.0, UnitMeasure.Ampere) },
             };
         }
     }
