@@ -205,9 +205,13 @@ namespace DalroVio.Audio.Models.Flexa
         protected override void DisposeComponents()
         {
             // This detaches the handlers attached in GetOthersEq.
-            foreach (var speaker in ((Flexa)RootEntity).Speakers)
+            var speakers = ((Flexa)RootEntity)?.Speakers;
+            if (speakers != null)
             {
-                speaker.PropertyChanged -= speaker_PropertyChanged;
+                foreach (var speaker in speakers)
+                {
+                    speaker.PropertyChanged -= speaker_PropertyChanged;
+                }
             }
             base.DisposeComponents();
         }
