@@ -80,6 +80,28 @@ namespace Armonia.Tests.ModelsFlexa
             Assert.Equal("0 0 1 1", SpeakersConfigurationHelper.GetRoutingString(layout, 4));
         }
 
+        // Job 025-entity (internal routing): a configuration written one digit per way, or one naming fewer ways
+        // than the next, is still the previous configuration the next one moves the ways from; each way ends on
+        // one speaker only.
+        [Fact]
+        public void WaysMoveFromAnUnspacedOrShorterPreviousConfiguration()
+        {
+            var flexa = NewFlexa();
+            var configuration = flexa.InternalRouting.Configuration;
+
+            configuration.EditableState = "0011";
+            Assert.Equal(new[] { 2, 3 }, flexa.Speakers[1].Ways.Select(w => w.GlobalIndex));
+            configuration.EditableState = "0 1 2 3";
+            Assert.All(flexa.Ways, w => Assert.Equal(new[] { w }, w.Speaker.Ways));
+
+            configuration.EditableState = "0 1";
+            configuration.EditableState = "0 0 1 1";
+            Assert.Equal(new[] { 0, 1 }, flexa.Speakers[0].Ways.Select(w => w.GlobalIndex));
+            Assert.Equal(new[] { 2, 3 }, flexa.Speakers[1].Ways.Select(w => w.GlobalIndex));
+            Assert.Empty(flexa.Speakers[2].Ways);
+            Assert.Empty(flexa.Speakers[3].Ways);
+        }
+
         // Job 025-torvaza (internal-routing view): a speaker-library row dropped on way 2 is read for the device and
         // its two ways (from way 2 on) become one speaker on the device, with the preset's names.
         [Fact]
