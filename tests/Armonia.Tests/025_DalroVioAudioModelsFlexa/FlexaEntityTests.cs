@@ -6,6 +6,8 @@ using Armonia.Tests.Entities;
 using Armonia.Tests.Equalizers;
 using DalroVio.Audio.Models.Flexa;
 using DalroVio.Audio.Models.Flexa.Base;
+using DalroVio.Audio.Models.Flexa.Blocks;
+using DalroVio.Audio.Entities.Status;
 using DalroVio.Audio.Models.Flexa.Helpers;
 using DalroVio.Audio.Models.Flexa.Interfaces;
 using DalroVio.Diagnostics.Logging;
@@ -36,6 +38,10 @@ namespace Armonia.Tests.ModelsFlexa
         }
 
         private sealed class BridgeableModel : Model, ISupportBridge
+        {
+        }
+
+        private sealed class RaisedCosineModel : Model, ISupportSpeakerRaisedCosineEqualizer
         {
         }
 
@@ -102,6 +108,36 @@ namespace Armonia.Tests.ModelsFlexa
             Assert.True(flexa.TryUnbridgeWays(pair));
             Assert.Null(flexa.Ways[0].BridgedWay);
             Assert.False(flexa.Ways[1].IsBridgeSlave);
+        }
+
+        // Job 025-entity: a model with the speaker raised-cosine equalizer creates its entity, each speaker with its
+        // own equalizer.
+        [Fact]
+        public void RaisedCosineModelCreatesItsEntity()
+        {
+            var flexa = (FlexaEntity)new RaisedCosineModel().CreateEntity(Guid.NewGuid());
+
+            Assert.All(flexa.Speakers, s => Assert.NotNull(s.RaisedCosineEqualizer));
+        }
+
+        // Job 025-entity: a way's live-impedance reference curves survive their own status tree applied back (a
+        // restore or an undo).
+        [Fact]
+        public void LiveImpedanceReferenceCurvesSurviveTheirOwnStatus()
+        {
+            var curves = ((FlexaEntity)new Model().CreateEntity(Guid.NewGuid())).Ways[0].LiveImpedance;
+            for (int i = 0; i < LiveImpedanceBlock.MAX_POINTS; i++)
+            {
+                curves.RefFrequency[i] = 20 + i;
+                curves.RefMagnitude[i] = 8;
+                curves.RefPhase[i] = -10;
+            }
+
+            Assert.True(curves.SetStatusTree(curves.GetStatusTree()));
+
+            Assert.True(curves.AreRefCurvesOk);
+            Assert.Equal(Enumerable.Range(20, LiveImpedanceBlock.MAX_POINTS).Select(f => (double)f), curves.RefFrequency);
+            Assert.All(curves.RefMagnitude, m => Assert.Equal(8, m));
         }
 
         private sealed class Host : IEntityModelPluginHost
