@@ -14,6 +14,7 @@ using DalroVio.Diagnostics.Logging;
 using DalroVio.Entities;
 using DalroVio.Entities.Interfaces;
 using DalroVio.Events;
+using DalroVio.Events.Declarations;
 using DalroVio.Plugins;
 using DalroVio.Utilities;
 using DalroVio.Audio.Windows.Speakers;
@@ -174,6 +175,20 @@ namespace Armonia.Tests.ModelsFlexa
 
             flexa.Ways[1].ThermalProtection.UpdateRemoteState(false);
             Assert.Equal(Severity.Warning, token.SeverityRaw);
+        }
+
+        // Job 025-events: a stored configuration holding a user's multi-observable declaration loads; the plug-in keeps
+        // its built-in definitions.
+        [Fact]
+        public void StoredConfigurationWithAMultiObservableDeclarationLoads()
+        {
+            var plugin = (Plugin)Activator.CreateInstance(typeof(FlexaModelsEventsPlugin), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { new Host() }, null);
+            typeof(Plugin).GetMethod("_Activate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(plugin, null);
+            var configuration = new PluginConfiguration();
+            configuration.Fields["Declarations"] = new FlexaModelsEventsPlugin.EventDeclarationCollection { new SingleValueMultiObservableEventDeclaration() };
+            typeof(Plugin).GetMethod("_LoadConfiguration", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(plugin, new object[] { configuration });
+
+            Assert.Equal(7 + 16 * 7, FlexaModelsEventsPlugin.GetEventDefinitions().Count());
         }
 
         // Job 025-files: a speaker preset (the key=value dictionary of a .spk2) loads into a way of a device whose
