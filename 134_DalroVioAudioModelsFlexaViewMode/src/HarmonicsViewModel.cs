@@ -195,9 +195,8 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             }
 
             // Library keys carry no extension, so ".hrm" is added back here. For example, the key
-            // "Warm" maps to "<CommonDocs>\HarmonicsPresets\Warm.hrm".
-            string path = Path.Combine(getHarmonicsPresetPath(), SelectedValue.Key);
-            path = Path.ChangeExtension(path, "hrm");
+            // "Warm" maps to "<CommonDocs>\HarmonicsPresets\Warm.hrm", and "Warm.v2" to "Warm.v2.hrm".
+            string path = Path.Combine(getHarmonicsPresetPath(), SelectedValue.Key + ".hrm");
             // The folder is only re-listed when a file was actually removed.
             if (File.Exists(path))
             {
