@@ -74,8 +74,9 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             // SingleOrDefault throws if a model id is listed under more than one preset. An
             // unknown or null model falls back to the first entry.
             var preset = AmplifierPresets.SingleOrDefault(s => s.Ids.Contains(model)) ?? AmplifierPresets.First();
-            // If the preset found is the one already selected, the setter returns early.
-            // ApplyPreset is skipped, and the defaults from ResetToDefault stay in place.
+            // The current selection is cleared first so that the setter always runs ApplyPreset,
+            // even when the preset found is the one already selected.
+            m_selectedAmplifierPreset = null;
             SelectedAmplifierPreset = preset;
         }
 
