@@ -153,8 +153,8 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 			Tabs.IsNotifying = true;
 			Tabs.Refresh();
 
-			// Clamps the restored index to the new count; e.g. index 5 with 3 tabs becomes 3.
-			SelectedTabIndex = Math.Min(currentIndex, Tabs.Count);
+			// Clamps the restored index to the last tab; e.g. index 5 with 3 tabs becomes 2.
+			SelectedTabIndex = Math.Min(currentIndex, Tabs.Count - 1);
 		}
 
 		#endregion Private Methods
