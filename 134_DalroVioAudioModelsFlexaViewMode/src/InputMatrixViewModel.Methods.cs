@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using DalroVio.Audio.Common.Windows.ViewModels;
@@ -120,7 +121,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             int idx = 0;
             foreach ( var meter in InputMatrixModel.Peak )
             {
-                if ( root.InternalRouting.Speakers[ idx ].Ways != null && root.InternalRouting.Speakers[ idx ].Ways.Count > 0 )
+                if ( root.InternalRouting.Speakers[ idx ].Ways != null && root.InternalRouting.Speakers[ idx ].Ways.Count( x => x.State.IsVisible ) > 0 )
                 {
                     yield return meter.GetViewModel< MeterViewModel >(); 
                 }
