@@ -53,6 +53,12 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
         public void AddItem(object item)
         {
             m_items.Add(item);
+
+            if (item is INotifyPropertyChanged notifier)
+            {
+                notifier.PropertyChanged += OnItemPropertyChanged;
+            }
+
             OnItemAdded(item);
         }
 
@@ -74,6 +80,11 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             if (!m_items.Remove(item))
             {
                 return false;
+            }
+
+            if (item is INotifyPropertyChanged notifier)
+            {
+                notifier.PropertyChanged -= OnItemPropertyChanged;
             }
 
             if (item is IDisposable disposable)
