@@ -463,6 +463,14 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 
                     }
 
+                    catch (Exception ex)
+
+                    {
+
+                        Execute.OnUIThread(() => System.Windows.MessageBox.Show(ex.Message));
+
+                    }
+
                     finally
 
                     {
