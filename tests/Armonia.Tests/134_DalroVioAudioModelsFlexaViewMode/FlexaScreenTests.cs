@@ -129,5 +129,21 @@ namespace Armonia.Tests.FlexaViewModels
 
             Assert.Equal(new[] { order[0], order[3], order[1], order[2] }, selector.Priorities.Take(4).Select(p => p.SourceIndex.EditableState));
         }
+
+        // Job 134-speakers (grey-box preset inputs): resetting the inputs for an amplifier model applies that model's
+        // preset power every time, also when its preset is already the selected one (T-Series: 1200 W, not the 1600 W
+        // of the reset).
+        [Fact]
+        public void GreyBoxResetForTheSameModelAppliesItsPresetPowerAgain()
+        {
+            var inputs = new GreyBoxPresetInputs();
+
+            inputs.ResetPresetByModel("D302");
+            Assert.Equal(1200, inputs.AmpPower);
+
+            inputs.ResetPresetByModel("D302");
+            Assert.Equal("T-Series", inputs.SelectedAmplifierPreset.Name);
+            Assert.Equal(1200, inputs.AmpPower);
+        }
     }
 }
