@@ -306,7 +306,7 @@ public class VersoProtocolHandler : HttpProtocolHandler
         // An empty interface list and a missing NTP are sent as null, and the serializer settings
         // leave null properties out, so only the parts the command sets appear in the request
         // body.
-        var reqBody = JsonConvert.SerializeObject(new PutNetworkRequest(interfaces.Count > 0 ? interfaces : null, setCmd.NTP == null ? null : new() { setCmd.NTP }), m_jsonSerializerSettings);
+        var reqBody = JsonConvert.SerializeObject(new PutNetworkRequest(interfaces.Count > 0 ? interfaces : null, setCmd.NTP == null ? null : setCmd.NTP.Split(' ', StringSplitOptions.RemoveEmptyEntries).ToList()), m_jsonSerializerSettings);
 
         yield return new HttpOutgoingMessage(context.GetUniqueMessageId(), context.RemoteEntity.InstSysServerPort, HttpMethod.Put, Api.NETWORK)
         {
