@@ -418,7 +418,14 @@ namespace Armonia.UI.ViewModels.ShareProject
 
 			// The collaborator and link lists are reloaded before the staging rows are cleared, so
 			// the new users appear once the adding stage closes.
-			await RefreshData();
+			try
+			{
+				await RefreshData();
+			}
+			catch (Exception e)
+			{
+				LogManager.WriteWarning(e.GetLogMessage("Can't load the sharing data"));
+			}
 
 			ClearNewCollaborators();
 			IsBusy = false;
