@@ -2,6 +2,7 @@ namespace DalroVio.Audio.Features.PresetManagement.Converters
 {
 	using System;
 	using System.Globalization;
+	using System.Windows;
 	using System.Windows.Data;
 	using DalroVio.Audio.Entities.Presets;
 	using DalroVio.Extensions;
@@ -32,8 +33,9 @@ namespace DalroVio.Audio.Features.PresetManagement.Converters
 
 		public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
 		{
-			// With a single binding, the value is passed through as a bool and must not be null.
-			if (values != null && values.Length == 1)
+			// With a single binding, the value is passed through as a bool and must not be null; an
+			// unresolved binding leaves the target untouched.
+			if (values != null && values.Length == 1 && !Equals(values[0], DependencyProperty.UnsetValue))
 			{
 				return (bool)values[0];
 			}
