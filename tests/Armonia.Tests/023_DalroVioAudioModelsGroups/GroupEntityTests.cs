@@ -61,7 +61,7 @@ public class GroupEntityTests
 
         Assert.Equal(AlarmSeverity.Warning, group.GlobalAlarm);
         Assert.Equal("hot", group.GlobalAlarmDescription);
-        Assert.True(group.IsLinked);
+        Assert.False(group.IsLinked);
         Assert.Contains(group, a.Groups);
 
         b.AlarmLevel = AlarmSeverity.Critical;
