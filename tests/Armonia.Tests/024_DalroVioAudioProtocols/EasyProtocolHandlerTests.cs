@@ -181,6 +181,20 @@ namespace Armonia.Tests.Easy
                 easy.Answer(context, null, EasyLink.Frame(EasyLink.Device, EasyLink.Pc, "BLINKRESP", "2")))).Reason);
         }
 
+        // A receive window that starts part-way into the buffer, after a frame already handled, has all its
+        // frames read.
+        [Fact]
+        public void Slicer_ReadsEveryFrameOfAWindowStartingPartWayIntoTheBuffer()
+        {
+            using var easy = new EasyLink();
+            var frame = EasyLink.Frame(EasyLink.Device, EasyLink.Pc, "BLINKRESP", "1");
+            var buffer = frame.Concat(frame).Concat(frame).ToArray();
+
+            var entries = easy.Handler.Slice(easy.Link, buffer, frame.Length, 2 * frame.Length);
+
+            Assert.Equal(new[] { frame.Length, 2 * frame.Length }, entries.Select(e => e.Offset));
+        }
+
         // A device's identify request asks the program to show it ("0" asks nothing); its discovery answer
         // gives its MAC, and one with an unreadable MAC is refused.
         [Fact]

@@ -55,6 +55,22 @@ namespace Armonia.Tests.Easy
             Assert.Equal(-6f, (float)value.Values["amp.gain"]);
         }
 
+        // A reply that starts part-way into the receive buffer, after a reply already handled, gives the value
+        // like one at the buffer's start.
+        [Fact]
+        public void ReplyPartWayIntoTheBuffer_GivesTheValue()
+        {
+            var context = m_handler.CreateConversionContext(EasyLink.Entity());
+            var read = (PBusXOutgoingMessage)Assert.Single(m_handler.Convert(context, new GetValueCommand("amp.gain")));
+            var sent = read.Encode();
+            var earlier = Reply(sent, 'W', 0x2000);
+            var buffer = earlier.Concat(Reply(sent, 'R', 0x2000, BitConverter.GetBytes(-6f))).ToArray();
+
+            var entry = Assert.Single(m_handler.Slice(null, buffer, earlier.Length, buffer.Length - earlier.Length));
+            var value = Assert.IsType<GetValueOperation>(Assert.Single(m_handler.Convert(context, read, m_handler.Translate(null, entry))));
+            Assert.Equal(-6f, (float)value.Values["amp.gain"]);
+        }
+
         // A reply about another address is refused, a reply too short for a collection is dropped, and a text
         // frame on the same link goes on to the text protocol.
         [Fact]
