@@ -115,6 +115,33 @@ namespace Armonia.Tests.Http4221
             var entry = Assert.Single(new VersoProtocolHandler().Slice(null, buffer, 0, buffer.Length));
             Assert.Equal(bad.Length, entry.Offset);
         }
+
+        // A receive window that starts after a frame already handled has all its frames read as HTTP messages.
+        [Fact]
+        public void Slice_ReadsEveryFrameOfAWindowStartingPartWayIntoTheBuffer()
+        {
+            byte[] frame = HttpLinkManager.Encapsulate(HttpMessageType.Websocket, HttpLinkManager.GetWebsocketMessageId("/meters/ws"), HttpStatusCode.OK, Encoding.UTF8.GetBytes("{}"));
+            byte[] buffer = frame.Concat(frame).Concat(frame).ToArray();
+
+            var entries = new VersoProtocolHandler().Slice(null, buffer, frame.Length, 2 * frame.Length);
+
+            Assert.Equal(new[] { frame.Length, 2 * frame.Length }, entries.Select(e => e.Offset));
+        }
+
+        // Job 022-verso: the NTP servers read from the device come back as one space-separated text; writing that
+        // text back sends the servers as separate entries again.
+        [Fact]
+        public void Verso_NtpServersReadFromTheDevice_AreWrittenBackAsSeparateServers()
+        {
+            var (_, _, read) = HttpDevice.Exchange(new VersoProtocolHandler(), new GetNetworkingConfigurationCommand(), HttpStatusCode.OK,
+                "{\"code\":0,\"result\":{\"interfaces\":[],\"dns\":[],\"ntp\":[\"0.pool.ntp.org\",\"1.pool.ntp.org\"]}}");
+            var ntp = Assert.IsType<GetNetworkingConfigurationOperation>(Assert.Single(read)).NTP;
+
+            var (_, body, written) = HttpDevice.Exchange(new VersoProtocolHandler(), new SetNetworkingConfigurationCommand(null, null, ntp), HttpStatusCode.OK, "{\"code\":0}");
+
+            Assert.Equal("{\"ntp\":[\"0.pool.ntp.org\",\"1.pool.ntp.org\"]}", body);
+            Assert.IsType<ReportAccept>(Assert.Single(written));
+        }
     }
 
     [Collection("Caliburn IoC")]
