@@ -109,6 +109,14 @@ namespace Armonia.Tests.AdauProtocol
             Assert.Equal(AdauDevice.Collection('W', 0x05110028, 6, 1, 1, 0, 0, 0, 0x40), AdauDevice.Body(request)[7..]);
         }
 
+        // A device name shorter than the name field is written zero-filled to the field's 15 bytes.
+        [Fact]
+        public void NameEdit_ShortNameIsWrittenZeroFilled()
+        {
+            var request = Assert.Single(AdauDevice.Handler.Convert(AdauDevice.Context(), new SetDeviceNameCommand("Stage")));
+            Assert.Equal(System.Text.Encoding.ASCII.GetBytes("Stage").Concat(new byte[10]), AdauDevice.Body(request)[^15..]);
+        }
+
         // Job 028-adau (alarm poll): the current preset's definition table read from the module gives the context
         // each block's readback key; an alarm poll (147's OttoCanali GetTfAlarmDspParameters) writes the key to the
         // GPIO register and reads it back, and the reply gives the channel's readback. Without a table nothing goes out.
