@@ -102,5 +102,16 @@ namespace Armonia.Tests.SmaartProtocolDapi
             Assert.True(status.IsValid);
             Assert.Equal(expected, status.Running);
         }
+
+        // A running measurement the program does not know makes the pair status invalid instead of failing the reply.
+        [Fact]
+        public void PairStatusWithAnUnknownMeasurementIsInvalid()
+        {
+            using var analyzer = Connect(request => new SAPI_MESSAGE((int)request.Command, new Dictionary<string, object> { { "Running", "0,DapiIDNoise" } }));
+
+            var status = analyzer.ExecuteCommand<GetPairStatusOperation>(new GetPairStatusCommand("P1"));
+
+            Assert.False(status.IsValid);
+        }
     }
 }
