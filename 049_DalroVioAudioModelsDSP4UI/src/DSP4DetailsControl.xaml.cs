@@ -107,10 +107,17 @@ namespace DalroVio.Audio.Models.DSP4.UI
         }
 
         /// <summary>
-        /// A Reset notification carries no OldItems or NewItems, so it removes and adds nothing.
+        /// A Reset notification carries no OldItems or NewItems, so all feature tabs are rebuilt from the collection.
         /// </summary>
         private void OnFeaturesCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                RemoveFeatureTabs(tabControlMain.Items.OfType<TabItem>().Select(t => t.Content).OfType<Feature>().ToList());
+                AddFeatureTabs((IEnumerable)sender);
+                return;
+            }
+
             if (e.OldItems != null)
             {
                 RemoveFeatureTabs(e.OldItems);
