@@ -17,6 +17,7 @@ namespace DalroVio.Audio.Models.Flexa.Views
             this.Loaded += DynamicEQFilterView_Loaded;
             this.Unloaded += DynamicEQFilterView_Unloaded;
             this.DataContextChanged += DynamicEQFilterView_DataContextChanged;
+            this.IsVisibleChanged += (s, e) => updateMonitor();
         }
         #endregion
 
