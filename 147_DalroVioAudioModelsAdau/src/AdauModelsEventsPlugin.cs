@@ -201,9 +201,10 @@ namespace DalroVio.Audio.Models.Adau
                             // IndexOf finds the first equal element, so with duplicate
                             // declarations the same slot may be compared more than once.
                             int index = declarations.IndexOf(declaration);
-                            // This assumes the defaults built in OnCreateDefaultConfiguration
-                            // reach at least as far as every loaded index; a longer loaded list
-                            // throws here.
+                            // A loaded index past the defaults built in OnCreateDefaultConfiguration
+                            // has no default to compare with and is kept.
+                            if (m_Declarations == null || index >= m_Declarations.Count)
+                                continue;
                             EventDeclarationBase cached = m_Declarations[index];
                             // A loaded single-value declaration that differs from the cached one
                             // at the same position is replaced by the cached one.
