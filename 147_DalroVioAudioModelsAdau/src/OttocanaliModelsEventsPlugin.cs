@@ -82,9 +82,11 @@ namespace DalroVio.Audio.Models.Adau
                         continue;
 
                     // The position in the collection is used as the index into m_Declarations, so
-                    // both must list the defaults in the same order and m_Declarations must be at
-                    // least as long.
+                    // both must list the defaults in the same order; a position past its end has no
+                    // default and is kept.
                     var originalIndex = collection.IndexOf(declaration);
+                    if (m_Declarations == null || originalIndex >= m_Declarations.Count)
+                        continue;
                     var defaultDeclaration = m_Declarations[originalIndex];
 
                     // Equal declarations are kept as they are; any difference sends the entry back
