@@ -41,6 +41,11 @@ public partial class DGeneralDetailsControl : UserControl
 
    private void OnLoaded(object sender, RoutedEventArgs e)
    {
+      if (toggleButtonChannelLink.IsChecked == true)
+      {
+         DetachEvents();
+         AttachEvents();
+      }
    }
 
    /// <summary>
