@@ -197,7 +197,10 @@ namespace DalroVio.Audio.Common.Equalizers.PointGenerators
         {
             // Marked invalid before Changed is raised, so handlers that read Points get recomputed
             // values.
-            ArePointsCachesInvalid = true;
+            lock (SyncRoot)
+            {
+                ArePointsCachesInvalid = true;
+            }
             ((SimpleFilterPointGenerator) Magnitude)._EndPointsUpdate();
             ((SimpleFilterPointGenerator) Phase)._EndPointsUpdate();
         }

@@ -201,7 +201,10 @@ namespace DalroVio.Audio.Common.Equalizers
         {
             // Invalidated before "Points" changed is raised, so handlers that read the points at
             // once get recomputed values, not the old cache.
-            m_ArePointsCachesInvalid = true;
+            lock (m_SyncRoot)
+            {
+                m_ArePointsCachesInvalid = true;
+            }
             ((SimpleFilterPointGenerator)this.Magnitude)._EndPointsUpdate();
             ((SimpleFilterPointGenerator)this.Phase)._EndPointsUpdate();
         }
