@@ -95,7 +95,10 @@ namespace DalroVio.Audio.Common.Equalizers.PointGenerators
 
             // Subscribes so that later Points changes on each child are mirrored into the cache.
             foreach (IAdvancedPointGenerator pointGenerator in m_PointGenerators)
+            {
                 AttachEvents(pointGenerator);
+                Merge(pointGenerator.GetOutputValues().AsList());
+            }
         }
         #endregion //Instance Constructors
 
