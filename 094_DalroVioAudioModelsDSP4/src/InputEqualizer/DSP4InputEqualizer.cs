@@ -1194,30 +1194,35 @@ namespace DalroVio.Audio.Models.DSP4.InputEqualizer
 			// cached operation is applied once.
 			m_ForceMustSynchronizeFromRemote = true;
 
-			// A copy is iterated because the handlers may add to the cached list while replaying.
-			foreach (UpdateFilter filterOperation in m_PendingUpdateFilterOperations.ToArray())
+			try
 			{
-				_UpdateInputEqualizerFilterOperationHandler(filterOperation);	
-			}
+				// A copy is iterated because the handlers may add to the cached list while replaying.
+				foreach (UpdateFilter filterOperation in m_PendingUpdateFilterOperations.ToArray())
+				{
+					_UpdateInputEqualizerFilterOperationHandler(filterOperation);	
+				}
 			
-			if (m_PendingUpdateLayerModesOperation != null)
-			{
-				_UpdateInputEqualizerLayersModesOperationHandler(m_PendingUpdateLayerModesOperation);
-			}
+				if (m_PendingUpdateLayerModesOperation != null)
+				{
+					_UpdateInputEqualizerLayersModesOperationHandler(m_PendingUpdateLayerModesOperation);
+				}
 			
-			if (m_PendingUpdateDelayOperation != null)
-			{
-				_UpdateInputEqualizerDelayOperationHandler(m_PendingUpdateDelayOperation);
-			}
+				if (m_PendingUpdateDelayOperation != null)
+				{
+					_UpdateInputEqualizerDelayOperationHandler(m_PendingUpdateDelayOperation);
+				}
 			
-			if (m_PendingUpdateGainOperation != null)
-			{
-				_UpdateInputEqualizerGainOperationHandler(m_PendingUpdateGainOperation);
+				if (m_PendingUpdateGainOperation != null)
+				{
+					_UpdateInputEqualizerGainOperationHandler(m_PendingUpdateGainOperation);
+				}
 			}
+			finally
+			{
+				m_ForceMustSynchronizeFromRemote = false;
 
-			m_ForceMustSynchronizeFromRemote = false;
-
-			_ClearSynchronizeCache();
+				_ClearSynchronizeCache();
+			}
 		}
 
 		internal void _ClearSynchronizeCache()
