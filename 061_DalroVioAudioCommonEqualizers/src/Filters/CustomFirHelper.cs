@@ -221,8 +221,8 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 									{
 										if (line.Contains("Taps"))
 										{
-											Enum.TryParse(line.Split(':').Last(), out sampleRate);
-											requestSamplingFrequency = false;
+											if (Enum.TryParse(line.Split(':').Last(), out sampleRate) && ((EnumerableStateDetails<SamplingRate>)filter.SampleRate.StateDetails).AllowedValues.Contains(sampleRate))
+												requestSamplingFrequency = false;
 											state = 1;
 										}
 										else

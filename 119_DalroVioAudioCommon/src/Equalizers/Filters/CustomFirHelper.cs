@@ -245,8 +245,8 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
                                 {
                                     if (line.Contains("Taps"))
                                     {
-                                        Enum.TryParse(line.Split(':').Last(), out sampleRate);
-                                        lookForSampleRateSetting = false;
+                                        if (Enum.TryParse(line.Split(':').Last(), out sampleRate) && filter.SampleRate.StateDetails.AllowedValues.Contains(sampleRate))
+                                            lookForSampleRateSetting = false;
 
                                         step = 1;
                                     }
