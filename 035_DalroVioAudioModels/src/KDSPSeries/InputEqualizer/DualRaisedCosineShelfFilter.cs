@@ -82,7 +82,8 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer
                 // is the enable flag, so an old buffer with enable true (stored as 1) would be
                 // taken as the current layout; keep the version byte distinct from a true boolean
                 // when adding layouts.
-                if (reader.ReadByte() == 1)
+                var version = reader.ReadByte();
+                if (version == 1)
                 {
                     var type = (DualRaisedCosineShelfType)reader.ReadUInt32();
                     var fa = reader.ReadDouble();
@@ -97,7 +98,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer
                 else
                 {
                     // Previous Version compatibility
-                    var en = reader.ReadBoolean();
+                    var en = version != 0;
                     var fa = reader.ReadDouble();
                     var fb = reader.ReadDouble();
                     var ga = reader.ReadDouble();
