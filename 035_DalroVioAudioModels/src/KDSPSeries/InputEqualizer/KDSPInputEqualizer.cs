@@ -909,6 +909,9 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer
 			// again.
 			m_ForceMustSynchronizeFromRemote = true;
 
+			try
+			{
+
 			// This iterates a snapshot, because the handlers could otherwise add to the list while
 			// it is being walked.
 			foreach (var operation in m_PendingUpdateFilterOperations.ToArray())
@@ -931,11 +934,15 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer
 				_UpdateInputEqualizerGainOperationHandler(m_PendingUpdateGainOperation);
 			}
 
-			m_ForceMustSynchronizeFromRemote = false;
+			}
+			finally
+			{
+				m_ForceMustSynchronizeFromRemote = false;
 
-			// The caches are cleared after the replay, so each cached operation is applied at most
-			// once.
-			_ClearSynchronizeCache();
+				// The caches are cleared after the replay, so each cached operation is applied at most
+				// once.
+				_ClearSynchronizeCache();
+			}
 		}
 
 		internal void _ClearSynchronizeCache()
