@@ -163,7 +163,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
 
         /// <summary>
         /// Mirrors changes from the layer's collection into m_Filters. On Reset the mirror is
-        /// cleared but not refilled, so it stays empty until the next add. A Replace removes the
+        /// cleared and refilled from the layer's collection. A Replace removes the
         /// old items and then appends the new ones at the end.
         /// </summary>
         private void OnFiltersCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
@@ -191,6 +191,10 @@ namespace DalroVio.Audio.Models.KDSPSeries
                 else
                 {
                     m_Filters.Clear();
+                    if (sender is System.Collections.IEnumerable source)
+                    {
+                        m_Filters.AddRange(source.Cast<Filter>());
+                    }
                 }
             });
 
