@@ -362,7 +362,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
 
         public override CacheKey GetCacheKey()
         {
-            return new CacheKey(Taps.EditableState);
+            return new CacheKey(Taps.EditableState, SampleRate.EditableState);
         }
 
 
