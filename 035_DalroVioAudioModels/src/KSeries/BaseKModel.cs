@@ -151,7 +151,7 @@ namespace DalroVio.Audio.Models.KSeries
 				if (getReferenceFwVersion(versions, out fwVersion)) return fwVersion;
 
 				// If Min throws, for example on an empty dictionary or a part that fails to parse,
-				// fwVersion keeps whatever getReferenceFwVersion set, which may be null.
+				// the result is version "0".
 				try
 				{
 					var referenceVersion = versions.Min(x => Common.Utilities.ParseVersionNumber(x.Value));
@@ -159,6 +159,7 @@ namespace DalroVio.Audio.Models.KSeries
 				}
 				catch (Exception)
 				{
+					fwVersion = new FirmwareVersion("0");
 				}
 				return fwVersion;
 			}
