@@ -579,9 +579,9 @@ namespace DalroVio.Audio.Models.KSeries
 		private bool CheckEntry(EntityGenerationEntry entry, EntityData data, out bool reEvaluate)
 		{
 			reEvaluate = false;
-			// This is a named event keyed by the entity id, so every waiter on the same id shares
-			// one handle. AutoReset releases a single waiter per Set.
-			m_WaitHandle = new EventWaitHandle(false, EventResetMode.AutoReset, entry.Entity.Id.ToString(), out bool createdNew);
+			// Each check uses its own unnamed event, so only this command's waiter is released.
+			// AutoReset releases a single waiter per Set.
+			m_WaitHandle = new EventWaitHandle(false, EventResetMode.AutoReset);
 			m_IsHandleDisposed = false;
 			entry.PropertyChanged += OnEntryPropertyChanged;
 
@@ -614,12 +614,12 @@ namespace DalroVio.Audio.Models.KSeries
 
 		private void OnEntryPropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			((EntityGenerationEntry)sender).PropertyChanged -= OnEntryPropertyChanged;
 			// Only a change to the pending or aborted state wakes the waiter. The handler detaches
-			// on the first notification of any kind.
+			// on the first such notification.
 			if (e.PropertyName.Equals("IsAborted") ||
 				e.PropertyName.Equals("IsPending"))
 			{
+				((EntityGenerationEntry)sender).PropertyChanged -= OnEntryPropertyChanged;
 				SignalHandle();
 			}
 		}
