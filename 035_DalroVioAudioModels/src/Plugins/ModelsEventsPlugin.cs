@@ -165,6 +165,7 @@ namespace DalroVio.Audio.Models.Plugins {
                             itemsTag = true;
 
                             if (reader.IsEmptyElement) {
+                                ReadPastWrapper(reader);
                                 return;
                             }
 
@@ -197,14 +198,24 @@ namespace DalroVio.Audio.Models.Plugins {
                             Add(declaration);
                             break;
                         }
-                        // Returning on the closing Items tag leaves the reader on that tag, so the
-                        // caller can go on with whatever follows it.
+                        // Reading past the closing Items tag and the enclosing element's end tag
+                        // lets the caller go on with whatever follows it.
                         case System.Xml.XmlNodeType.EndElement when reader.Name.Equals("Items"):
                             itemsTag = false;
+                            ReadPastWrapper(reader);
 
                             return;
                     }
                 } while (reader.Read());
+            }
+
+            private static void ReadPastWrapper(System.Xml.XmlReader reader) {
+                reader.Read();
+                reader.MoveToContent();
+
+                if (reader.NodeType == System.Xml.XmlNodeType.EndElement) {
+                    reader.ReadEndElement();
+                }
             }
 
 
