@@ -16,12 +16,13 @@ namespace DalroVio.UI.ViewModels.Shell
         protected Shell shell;
 
         /// <summary>
-        /// Init runs in the constructor, so the parent lookup happens before this pane is attached
-        /// anywhere.
+        /// Init runs in the constructor and again whenever the parent of this pane changes.
         /// </summary>
         public RootShellPane(Guid? guid = null) : base(guid)
         {
             Init();
+            if (this is System.ComponentModel.INotifyPropertyChanged notifier)
+                notifier.PropertyChanged += (s, e) => { if (e.PropertyName == "Parent") Init(); };
 
             // A root pane is its own root.
             m_Root = this;
