@@ -11,6 +11,10 @@ namespace DalroVio.Macroing
 	{
 		private Command m_Command;
 		/// <summary>
+		/// Whether this token paused the communication link and therefore owns its resume.
+		/// </summary>
+		private bool m_PausedLink;
+		/// <summary>
 		/// Held between the acknowledgement and the reinitialization event, so that success can
 		/// report the operation.
 		/// </summary>
@@ -67,10 +71,13 @@ namespace DalroVio.Macroing
 		/// <inheritdoc/>
 		protected override void OnExecute(MacroActionArgs actionArgs)
 		{
-			// The link is paused only when it is not already paused, and Clean resumes it whenever
-			// RequiresCommunicationPause is set and it is paused.
+			// The link is paused only when it is not already paused, and Clean resumes it only if
+			// this token paused it.
 			if(Action.RequiresCommunicationPause && !RemoteableTarget.IsCommunicationLinkPaused)
+			{
 				RemoteableTarget.PauseCommunicationLink();
+				m_PausedLink = true;
+			}
 
 			// Handlers are attached before the command is created and invoked, so no matching
 			// event raised during the invoke call is missed.
@@ -117,10 +124,12 @@ namespace DalroVio.Macroing
 		{
 			DetachEvents();
 
-			// Resumes whenever the link is paused and the action requires a pause, whoever paused
-			// it.
-			if(Action.RequiresCommunicationPause && RemoteableTarget.IsCommunicationLinkPaused)
+			// Resumes the link only if this token paused it.
+			if(m_PausedLink)
+			{
+				m_PausedLink = false;
 				RemoteableTarget.ResumeCommunicationLink(Action.IgnoreDesynchronizationOnResume, true);
+			}
 		}
 
 		private void AttachEvents()
@@ -224,9 +233,9 @@ namespace DalroVio.Macroing
 		{
 			m_ResultOperation = operation;
 
-			// With a pause, success waits for the link to initialize again after the resume in
-			// Clean; the handlers are attached before Clean triggers that resume.
-			if(Action.RequiresCommunicationPause)
+			// When this token paused the link, success waits for the link to initialize again after
+			// the resume in Clean; the handlers are attached before Clean triggers that resume.
+			if(m_PausedLink)
 				AttachInitializationEvents();
 			else
 				SignalSuccess(m_ResultOperation);
