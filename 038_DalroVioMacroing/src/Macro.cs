@@ -387,8 +387,8 @@ namespace DalroVio.Macroing
         }
 
         /// <summary>
-        /// Takes no lock of its own. It is entered from Play under m_SyncRoot and from token state
-        /// changes on whatever thread signalled them.
+        /// Takes no lock of its own. Every caller, Play, the queued step and the token state
+        /// changes, holds m_SyncRoot when entering it.
         /// </summary>
         private void PerformStep(bool resume = false)
         {
@@ -468,13 +468,16 @@ namespace DalroVio.Macroing
 
                                 waitCallback = (state) =>
                                 {
-                                    ((Macro)state!).PerformStep();
+                                    lock (m_SyncRoot)
+                                    {
+                                        ((Macro)state!).PerformStep();
+                                    }
                                 };
                             }
 
                             // Each action starts on the thread pool, so this call returns without
-                            // waiting for the action. A token that signals synchronously starts
-                            // the next step on that pool thread.
+                            // waiting for the action. A token that signals synchronously queues
+                            // the next step to the pool.
                             ThreadPool.QueueUserWorkItem(waitCallback, state);
 
                             // The run continues; Stop is reached only when it ends.
@@ -507,15 +510,35 @@ namespace DalroVio.Macroing
 
                 if (macroActionCustomParameter.State == MacroActionState.Succeeded || macroActionCustomParameter.State == MacroActionState.Skipped)
                 {
-                    // A skipped token adds Undefined, so entry i still belongs to action i.
-                    m_Results.Add(macroActionCustomParameter.Result);
-                    PerformStep();
+                    var result = macroActionCustomParameter.Result;
+
+                    ThreadPool.QueueUserWorkItem((obj) =>
+                    {
+                        lock (m_SyncRoot)
+                        {
+                            if (ReferenceEquals(m_CurrentToken, macroActionCustomParameter))
+                            {
+                                // A skipped token adds Undefined, so entry i still belongs to action i.
+                                m_Results.Add(result);
+                                PerformStep();
+                            }
+                        }
+                    });
                 }
                 else if (macroActionCustomParameter.State == MacroActionState.Failed)
                 {
                     // PerformStep sees the Failed token and ends the run through Stop(false),
                     // which raises Failed.
-                    PerformStep();
+                    ThreadPool.QueueUserWorkItem((obj) =>
+                    {
+                        lock (m_SyncRoot)
+                        {
+                            if (ReferenceEquals(m_CurrentToken, macroActionCustomParameter))
+                            {
+                                PerformStep();
+                            }
+                        }
+                    });
                 }
             }
         }
