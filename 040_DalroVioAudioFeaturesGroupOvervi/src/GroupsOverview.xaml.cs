@@ -258,8 +258,8 @@ namespace DalroVio.Audio.Features.GroupOverview
             {
                 try
                 {
-                    CurrentGroupMembers.Remove((IGroupable)sender);
-                    CurrentGroupMembers.AddSorted(sender, ChannelComparer.Default);
+                    if (CurrentGroupMembers.Remove((IGroupable)sender))
+                        CurrentGroupMembers.AddSorted(sender, ChannelComparer.Default);
                 }
                 catch (Exception)
                 {
