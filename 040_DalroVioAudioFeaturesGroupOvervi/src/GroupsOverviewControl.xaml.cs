@@ -297,8 +297,8 @@ namespace DalroVio.Audio.Features.GroupOverview
                 {
                     Action action = () =>
                     {
-                        CurrentGroupMembers.Remove((IGroupable)sender);
-                        CurrentGroupMembers.AddSorted(sender, ChannelComparer.Default);
+                        if (CurrentGroupMembers.Remove((IGroupable)sender))
+                            CurrentGroupMembers.AddSorted(sender, ChannelComparer.Default);
                     };
 
                     if (Dispatcher.Thread == Thread.CurrentThread)
