@@ -93,7 +93,15 @@ namespace DalroVio.Audio.Windows.CloudProjects.Models
                 // the cloud has answered.
                 Task.Factory.StartNew(async () =>
                 {
-                    var oldNameSet = await UpdateCloudName(oldName, newName);
+                    bool oldNameSet;
+                    try
+                    {
+                        oldNameSet = await UpdateCloudName(oldName, newName);
+                    }
+                    catch (Exception)
+                    {
+                        oldNameSet = false;
+                    }
                     if (!oldNameSet)
                         SetName(oldName, false);
                 });
