@@ -213,6 +213,7 @@ namespace DalroVio.Audio.Windows
                                 target.Registry.Add("enable", buffer.ReadBoolean());
                                 target.Registry.Add("samplingrate", SamplingRate.FS_32000);
                                 int numTaps = buffer.ReadInt32();
+                                savedTaps = numTaps;
                                 for (int tapsCount = 0; tapsCount < numTaps; tapsCount++)
                                 {
                                     firTaps[tapsCount] = buffer.ReadDouble();
