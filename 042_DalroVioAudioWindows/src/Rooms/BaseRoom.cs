@@ -52,8 +52,11 @@ namespace DalroVio.Audio.Windows.Rooms
             get { return m_name; }
             set
             {
+                var nameChanged = value != m_name;
+                SetPropertyValueWithPropertyEvents(value, ref m_name, NAME_REGISTRY_KEY);
+
                 // Reorder items A-Z in the ITEM container if it is active sorting
-                if (value != m_name && Parent != null)
+                if (nameChanged && Parent != null)
                 {
                     // Get Manager
                     var sortAz = false;
@@ -67,8 +70,6 @@ namespace DalroVio.Audio.Windows.Rooms
                     // Reorder in ITEM parent container
                     Parent.ReorderItemsAz(sortAz);
                 }
-
-                SetPropertyValueWithPropertyEvents(value, ref m_name, NAME_REGISTRY_KEY);
             }
         }
 
