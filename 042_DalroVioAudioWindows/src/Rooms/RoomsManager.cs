@@ -80,6 +80,8 @@ public class RoomsManager : BaseRoomContainer<RoomContainer>, ICanLoadTemplate
     {
         base.SetStatus (status, operation);
 
+        if (status.Registry.TryGetValue ("SortAz", out bool inputSortAz)) SortAz = inputSortAz;
+
         // Listeners are told after the restore so they see the new tree.
         Reset?.Invoke (this, EventArgs.Empty);
     }
