@@ -248,7 +248,7 @@ namespace DalroVio.Audio.Windows.RoutingLayout
       foreach(var way in newWays)
       {
         if(m_ways.Contains(way))
-          return;
+          continue;
 
         m_ways.Add(way);
         way.Parent = this;
