@@ -43,6 +43,13 @@ public static class AudioSystemV3Helper
         BinaryWriter bw = null;
         try
         {
+            //crypt actual document path contents
+            byte[] encData;
+            // Encrypted before the destination is opened, so a failure leaves the existing file
+            // untouched.
+            if (Cypher.Encrypt(sourcePath, out encData) == false)
+                return false;
+
             fs = new FileStream(destinationPath, FileMode.Create);
             bw = new BinaryWriter(fs);
 
@@ -55,13 +62,6 @@ public static class AudioSystemV3Helper
             byte[] v = Encoding.ASCII.GetBytes(VersionHandler.GlobalVersion.ToString());
             bw.Write(v.Length);
             bw.Write(v);
-
-            //crypt actual document path contents
-            byte[] encData;
-            // Returning false here leaves a partially written destination file, since it was
-            // already created and truncated.
-            if (Cypher.Encrypt(sourcePath, out encData) == false)
-                return false;
 
             bw.Write(encData.Length);
             bw.Write(encData);
@@ -304,9 +304,8 @@ public static class AudioSystemV3Helper
             // The "N" format is 32 hex digits with no hyphens.
             actualInfo.ProjectVersionId = newVersionId.ToString("N");
 
-            // OpenWrite does not truncate, so bytes past the new length of an existing longer file
-            // would remain.
-            using (Stream stream = System.IO.File.OpenWrite(Path.Combine(tempDir, "SystemInfos.bin")))
+            // Create truncates an existing file, so no bytes of a longer previous content remain.
+            using (Stream stream = System.IO.File.Create(Path.Combine(tempDir, "SystemInfos.bin")))
             {
                 Serializer<AudioSystemInfoStatus>.SaveBinary(actualInfo, stream, VersionAgnosticSerializationBinder.Default);
                 stream.Flush();
