@@ -141,8 +141,9 @@ namespace DalroVio.Audio.Windows.Status.Converters
                         for (var i = 0; i < count; i++)
                             taps[i] = reader.ReadDouble();
 
-                        // For version 0, "tapsnumber" stays 0 even when taps were read, while
-                        // "taps" holds all 384 slots.
+                        // For version 0, "taps" and "tapsnumber" carry only the taps that were read.
+                        Array.Resize(ref taps, count);
+                        version = count;
                         break;
 
                     case 1:
