@@ -446,7 +446,7 @@ namespace DalroVio.Audio.Windows.Status
                         }
                         if (data.SpeakerPreset.TryGetNormalizedValue("speaker.0.image.opacity", out var opacity))
                         {
-                            data.Image.Opacity = double.Parse(opacity);
+                            data.Image.Opacity = double.Parse(opacity, CultureInfo.InvariantCulture);
                         }
 
                         if (loadImage)
