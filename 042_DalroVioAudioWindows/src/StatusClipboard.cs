@@ -31,18 +31,20 @@ namespace DalroVio.Audio.Windows
 		{
 			List<AudioSystemStatusEntity> Entitys = new List<AudioSystemStatusEntity>();
 			List<EntityContainerClipboardData> entityContainerClipboardData = new List<EntityContainerClipboardData>();
+			bool hasPlain = false;
 
 			foreach (var entity in collection)
 			{
 				if (entity is IEntityContainer)
 				{
-					entityContainerClipboardData.Add(ClipboardDataHelper.PackEntityStatusAndLayout(((IEntity)entity).GetStatusTree(true, StatusOperation.Export)));
-					// Set again after each container, so the key ends up holding every container
-					// packed so far.
-					MultiClipboard.Set(key, new List<EntityContainerClipboardData>(entityContainerClipboardData));
+					AudioSystemStatusEntity containerTree = ((IEntity)entity).GetStatusTree(true, StatusOperation.Export);
+					entityContainerClipboardData.Add(ClipboardDataHelper.PackEntityStatusAndLayout(containerTree));
+					// Also kept as a plain status tree, in case the selection holds plain entities too.
+					Entitys.Add(containerTree);
 				}
 				else 
 				{
+					hasPlain = true;
 					if (entity is IEntity)
 					{
 						Entitys.Add(((IEntity)entity).GetStatusTree(true, StatusOperation.Export));
@@ -53,11 +55,19 @@ namespace DalroVio.Audio.Windows
 						Entitys.Add(((IStatusAware)entity).ExtractStatusEntity(StatusOperation.Export));
 					}
 
-					// Calls the overload taking status entities, so the key is overwritten with
-					// the plain list so far.
-					SetStatusTreeList(key, Entitys);
 				}
 
+			}
+
+			// A selection with any plain entity is stored as plain status trees; containers only
+			// are stored as packs with layout.
+			if (hasPlain)
+			{
+				SetStatusTreeList(key, Entitys);
+			}
+			else if (entityContainerClipboardData.Count > 0)
+			{
+				MultiClipboard.Set(key, new List<EntityContainerClipboardData>(entityContainerClipboardData));
 			}
 
 		}
