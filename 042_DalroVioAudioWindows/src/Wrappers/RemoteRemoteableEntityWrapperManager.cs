@@ -150,6 +150,10 @@ namespace DalroVio.Audio.Windows.Wrappers
 					}
 				}
 
+				// The same wrapper already holds both sides, so the link is already reflected.
+				if (entityWrapper == remoteWrapper)
+					return;
+
 				// Remove Remote wrapper
 				m_items.Remove(remoteWrapper);
 				remoteWrapper.Dispose();
