@@ -22,7 +22,7 @@ namespace DalroVio.Audio.Protocols.QuattroCanaliNonDSP
         private static int m_TagCounter = -1;
         private static readonly object m_SyncRoot = new object();
 
-        private readonly List<BaseRCPAdvParametersCollection> m_Collections;
+        private readonly List<BaseRCPAdvParametersCollection> m_Collections = new List<BaseRCPAdvParametersCollection>();
         private readonly int m_Tag;
         private readonly byte m_MessageId;
 
@@ -84,6 +84,8 @@ namespace DalroVio.Audio.Protocols.QuattroCanaliNonDSP
             {
                 this.m_Tag = (Int32)tag;
             }
+
+            this.Tag = this.m_Tag;
 
             this.m_Collections = new List<BaseRCPAdvParametersCollection>();
             this.m_Collections.AddRange(collection);
