@@ -91,7 +91,8 @@ namespace DalroVio.Audio.Common.Adau
                 byte version = buffer[offset];
                 offset++;
                 count--;
-                if (version == CurrentVersion && count >= BinarySize)
+                // BinarySize counts the version byte, so 16 bytes must remain after it.
+                if (version == CurrentVersion && count >= BinarySize - 1)
                 {
                     int originalOffset = offset;
                     offset += Utilities.ReadBinary(buffer, offset, out m_IsEnabled);
