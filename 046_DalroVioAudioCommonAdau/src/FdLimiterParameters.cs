@@ -91,9 +91,8 @@ namespace DalroVio.Audio.Common.Adau
         /// <param name="isFdLimiter"></param>
         public void SetFdLimiterConfig(bool isFdLimiter)
         {
-            // The fixed part is 1 enable flag plus four floats: 1 + 4 * 4 = 17 bytes, one less
-            // than the 18 set here. The version byte is read before the size check and is not
-            // counted in this 18.
+            // The fixed part is the version byte, 1 enable flag and four floats: 1 + 1 + 4 * 4 = 18
+            // bytes. Decode reads the version byte before the size check and so needs one less.
             BinarySize = 18;
 
             List<ParametricFilterParameters> filters = new List<ParametricFilterParameters>();
@@ -129,12 +128,12 @@ namespace DalroVio.Audio.Common.Adau
             if (count > 0)
             {
                 // The first byte is a version tag. A version other than CurrentVersion, or fewer
-                // than BinarySize bytes after the tag, makes Decode return false with decodedCount
-                // of 0.
+                // than BinarySize - 1 bytes after the tag, makes Decode return false with
+                // decodedCount of 0.
                 byte version = buffer[offset];
                 offset++;
                 count--;
-                if (version == CurrentVersion && count >= BinarySize)
+                if (version == CurrentVersion && count >= BinarySize - 1)
                 {
                     int originalOffset = offset;
                     // The read order (enable, threshold, attack, release, hold) must match the
@@ -165,7 +164,7 @@ namespace DalroVio.Audio.Common.Adau
                     }
 
                     // Adding 1 counts the version byte. For example, 17 header bytes plus two
-                    // filters of 21 each plus 1 gives 60.
+                    // filters of 20 each plus 1 gives 58.
                     decodedCount = offset - originalOffset + 1;
                     return true;
 
