@@ -44,7 +44,7 @@ namespace DalroVio.Audio.Common.Adau
                 byte version = buffer[offset];
                 offset++;
                 count--;
-                if (version == CurrentVersion && count >= BinarySize)
+                if (version == CurrentVersion && count >= BinarySize - 1)
                 {
                     int originalOffset = offset;
                     bool isEnabled;
