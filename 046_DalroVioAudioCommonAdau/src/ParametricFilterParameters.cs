@@ -88,9 +88,9 @@ namespace DalroVio.Audio.Common.Adau
                 byte version = buffer[offset];
                 offset++;
                 count--;
-                // BinarySize of 20 is larger than the 19 bytes actually read (1 + 2 + 4 * 4), so a
-                // buffer needs at least 21 bytes including the version.
-                if (version == CurrentVersion && count >= BinarySize)
+                // BinarySize of 20 includes the version byte, so the 19 bytes actually read
+                // (1 + 2 + 4 * 4) must remain after it.
+                if (version == CurrentVersion && count >= BinarySize - 1)
                 {
                     int originalOffset = offset;
                     offset += Utilities.ReadBinary(buffer, offset, out m_IsEnabled);
