@@ -101,7 +101,7 @@ namespace DalroVio.Audio.Common.Adau
 					// count of 0.
 					case 0x01:
 						{
-							if (count >= BinarySize)
+							if (count >= BinarySize - 1)
 							{
 								Int32 storedOffset = offset;
 
