@@ -343,7 +343,7 @@ namespace DalroVio.Audio.Common.Adau
 
 					case CurrentVersion:
 						{
-							if (count >= BinarySize)
+							if (count >= BinarySize - 1)
 							{
 								Int32 storedOffset = offset;
 
