@@ -221,16 +221,14 @@ namespace DalroVio.Entities.Windows
 
 		private void OnComponentPropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			// The recomputation runs on a thread-pool work item, so the handler returns at once
-			// and MergedEditableState and EditableState are updated later on a pool thread, not on
-			// the thread that raised the event. The event arguments are passed as the work item's
-			// state object.
-			System.Threading.ThreadPool.QueueUserWorkItem(
+			// Member changes are processed immediately, on the thread that raised the event, so
+			// the merged and editable states update in step with the member and in order.
+			new System.Threading.WaitCallback(
 				obj => {
 					var e = (PropertyChangedEventArgs)obj;
-					// Only changes to EditableState affect the merged value; other property
-					// notifications from members are ignored.
-					if(e.PropertyName.Equals("EditableState"))
+					// Only changes to EditableState (or to all properties) affect the merged value;
+					// other property notifications from members are ignored.
+					if(string.IsNullOrEmpty(e.PropertyName) || e.PropertyName.Equals("EditableState"))
 					{
 						var args = e as PropertyChangedEventArgs<T>;
 						// A full recompute is used when there is no unmerge callback, or when the
@@ -248,9 +246,8 @@ namespace DalroVio.Entities.Windows
 							UpdateMergedEditableState(args.OldValue, args.NewValue);
 						}
 					}
-				},
-				e
-			);
+				}
+			).Invoke(e);
 		}
 
 		/// <summary>
