@@ -259,14 +259,13 @@ namespace DalroVio.Entities.Windows
 
 		private void OnComponentPropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			// Member changes are processed on a thread-pool work item, so the merged and editable
-			// states update later and on a pool thread rather than on the thread that raised the
-			// event.
-			System.Threading.ThreadPool.QueueUserWorkItem(
+			// Member changes are processed immediately, on the thread that raised the event, so
+			// the merged and editable states update in step with the member.
+			new System.Threading.WaitCallback(
 				obj => {
 					var e = (PropertyChangedEventArgs)obj;
-					// Only EditableState notifications from members cause an update.
-					if(e.PropertyName.Equals("EditableState"))
+					// Only EditableState (or all-properties) notifications from members cause an update.
+					if(string.IsNullOrEmpty(e.PropertyName) || e.PropertyName.Equals("EditableState"))
 					{
 						var args = e as PropertyChangedEventArgs<T>;
 						// Without an unmerge callback, or without typed old and new values in the
@@ -282,9 +281,8 @@ namespace DalroVio.Entities.Windows
 							UpdateMergedEditableState(args.OldValue, args.NewValue);
 						}
 					}
-				},
-				e
-			);
+				}
+			).Invoke(e);
 		}
 
 		/// <summary>
