@@ -430,9 +430,14 @@ namespace DalroVio.Audio.Models.Zones
             foreach (var zoned in Zoned.ToList())
             {
                 // Removing first makes the collection-changed handler clear any priority slot held
-                // by a removed source. The TryAdd that follows raises the add path again.
+                // by a removed source. The TryAdd that follows raises the add path again, and the
+                // slot the source held is then given back when the add succeeds.
+                var priority = zoned is ISourceEntity source ? m_activeSourceByPriority.IndexOf(source) : -1;
                 Zoned.Remove(zoned);
-                Zoned.TryAdd(zoned);
+                if (Zoned.TryAdd(zoned) && priority >= 0)
+                {
+                    SetActiveSourceByPriority((ISourceEntity)zoned, priority);
+                }
             }
 
             IsRelinking = false;
@@ -451,8 +456,12 @@ namespace DalroVio.Audio.Models.Zones
 
             IsRelinking = true;
 
+            var priority = zoneable is ISourceEntity source ? m_activeSourceByPriority.IndexOf(source) : -1;
             Zoned.Remove(zoneable);
-            Zoned.TryAdd(zoneable);
+            if (Zoned.TryAdd(zoneable) && priority >= 0)
+            {
+                SetActiveSourceByPriority((ISourceEntity)zoneable, priority);
+            }
 
             IsRelinking = false;
         }
