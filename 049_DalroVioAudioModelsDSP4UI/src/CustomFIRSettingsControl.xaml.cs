@@ -300,6 +300,8 @@ namespace DalroVio.Audio.Models.DSP4.UI
 				this.m_Random.NextColor();
 			}
       // A new wrapper replaces the current one on each filter change.
+      if (this.CurrentWrapper is IDisposable)
+        ((IDisposable)(object)this.CurrentWrapper).Dispose();
       RealCustomFIRWrapper realCustomFiRwrapper = new RealCustomFIRWrapper("Current", filter);
       this.CurrentWrapper = ((DalroVio.Audio.Common.Equalizers.Filters.CustomFIRWrapper)realCustomFiRwrapper);
       this.m_Wrappers = new SimpleObservableCollection<DalroVio.Audio.Common.Equalizers.Filters.CustomFIRWrapper>(
