@@ -236,8 +236,8 @@ namespace DalroVio.Audio.Models.DSP4.UI
 
         /// <summary>
         /// Converts the displayed length and swaps the gauge list whenever the system flips, then
-        /// recomputes. The length is converted from the previous unit, so running this twice for
-        /// the same system converts it twice.
+        /// recomputes. The length is converted only when the displayed unit differs from the
+        /// system's unit, so running this twice for the same system converts it once.
         /// </summary>
         private void evaluateSystem()
         {
@@ -252,15 +252,21 @@ namespace DalroVio.Audio.Models.DSP4.UI
                     // Sets the maximum to 1000 in both systems. In feet it is the converted 1000
                     // metres, about 3281.
                     numberBoxWireLength.Maximum = 1000;
-                    currentLength = UnitMeasure.Foot.ConvertTo(currentLength, UnitMeasure.Meter);
-                    numberBoxWireLength.Value = currentLength;
+                    if (LengthUnitMeasure == UnitMeasure.Foot)
+                    {
+                        currentLength = UnitMeasure.Foot.ConvertTo(currentLength, UnitMeasure.Meter);
+                        numberBoxWireLength.Value = currentLength;
+                    }
                 }
                 else
                 {
                     SetWireGauge((double)comboBoxWireSize.SelectedItem, m_ImperialGauges);
                     numberBoxWireLength.Maximum = UnitMeasure.Meter.ConvertTo(1000, UnitMeasure.Foot);
-                    currentLength = UnitMeasure.Meter.ConvertTo(currentLength, UnitMeasure.Foot);
-                    numberBoxWireLength.Value = currentLength;
+                    if (LengthUnitMeasure == UnitMeasure.Meter)
+                    {
+                        currentLength = UnitMeasure.Meter.ConvertTo(currentLength, UnitMeasure.Foot);
+                        numberBoxWireLength.Value = currentLength;
+                    }
                 }
                 computeImpedance();
             }
