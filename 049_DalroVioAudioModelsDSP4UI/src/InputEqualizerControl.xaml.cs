@@ -100,8 +100,8 @@ namespace DalroVio.Audio.Models.DSP4.UI
 		{
 			Action action = () =>
 			{
-				// On Reset, OldItems and NewItems carry nothing, so the mirror is cleared. Items
-				// the model still holds after a Reset are not copied back.
+				// On Reset, OldItems and NewItems carry nothing, so the mirror is cleared and
+				// refilled from the items the model holds after the Reset.
 				if (e.Action != NotifyCollectionChangedAction.Reset)
 				{
 					if (e.OldItems != null)
@@ -115,6 +115,7 @@ namespace DalroVio.Audio.Models.DSP4.UI
 				else
 				{
 					m_Layers.Clear();
+					m_Layers.AddRange(((System.Collections.IEnumerable)sender).Cast<Layer>());
 				}
 			};
 
