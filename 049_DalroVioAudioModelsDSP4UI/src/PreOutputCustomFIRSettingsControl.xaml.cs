@@ -295,6 +295,9 @@ namespace DalroVio.Audio.Models.DSP4.UI
             // It follows later edits through its event handlers.
             var currentWrapper = new RealCustomFIRWrapper("Current", filter);
 
+            if (CurrentWrapper is IDisposable)
+                ((IDisposable) CurrentWrapper).Dispose();
+
             CurrentWrapper = currentWrapper;
 
             // The list is a copy of the library. Import and remove below must change both so the
