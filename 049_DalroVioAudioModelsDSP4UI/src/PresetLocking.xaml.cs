@@ -210,6 +210,7 @@ namespace DalroVio.Audio.Models.DSP4.UI
                 }
                 else
                 {
+                    IsGloballyLocked = false;
                     // The flags are copied from the amplifier, so an area that was unlocked in the
                     // panel but is still locked on the amplifier shows its prompt again after a
                     // data context change.
@@ -401,6 +402,7 @@ namespace DalroVio.Audio.Models.DSP4.UI
                 {
                     textBlockSourceWarning.Visibility = Visibility.Hidden;
                     IsSourceLocked = false;
+                    CanLockGlobally = !IsSourceLocked && !IsOutputEqLocked && !IsChannelLocked;
                     textBoxSourceLock.Focus();
                 }
                 else
@@ -419,6 +421,7 @@ namespace DalroVio.Audio.Models.DSP4.UI
                 {
                     textBlockOutputEqWarning.Visibility = Visibility.Hidden;
                     IsOutputEqLocked = false;
+                    CanLockGlobally = !IsSourceLocked && !IsOutputEqLocked && !IsChannelLocked;
                     textBoxOutputEqLock.Focus();
                 }
                 else
@@ -437,6 +440,7 @@ namespace DalroVio.Audio.Models.DSP4.UI
                 {
                     textBlockChannelWarning.Visibility = Visibility.Hidden;
                     IsChannelLocked = false;
+                    CanLockGlobally = !IsSourceLocked && !IsOutputEqLocked && !IsChannelLocked;
                     textBoxChannelLock.Focus();
                 }
                 else
