@@ -109,8 +109,8 @@ namespace DalroVio.Audio.Models.PhysicalControls
 
       var splitted = targetGpiText.Split('_');
       var guidText = splitted.First();
-      if (newGuidsMap != null)
-        guidText = newGuidsMap[guidText];
+      if (newGuidsMap != null && newGuidsMap.TryGetValue(guidText, out var mappedGuidText))
+        guidText = mappedGuidText;
 
       Guid? entityId;
       if (!Guid.TryParse(guidText, out var entityGuid))
