@@ -263,6 +263,13 @@ public class CanControlSubZonesEntityHelper : DisposableBase, ICanControlSubZone
 		audioSystem.EntityAdded -= audioZoneAdded;
 		audioSystem.EntityRemoved -= AudioSystem_EntityRemoved;
 
+		foreach (IZone zone in audioSystem.Entities.OfType<IZone>())
+		{
+			zone.SubZones.CollectionChanged -= AddSubzoneOnSubZones_CollectionChanged;
+		}
+
+		m_waitingSubZones.Clear();
+
 		ClearControlledSubZones();
 
 		base.DisposeManagedResources();
@@ -362,7 +369,10 @@ public class CanControlSubZonesEntityHelper : DisposableBase, ICanControlSubZone
 		if (!m_controlledSubZones.Any(x => x.RootEntity == subZone.RootEntity))
 		{
 			subZone.RootEntity.SubZones.CollectionChanged -= SubZones_CollectionChanged;
-			subZone.RootEntity.SubZones.CollectionChanged -= AddSubzoneOnSubZones_CollectionChanged;
+			if (!m_waitingSubZones.TryGetValue(subZone.RootEntity.Id, out _))
+			{
+				subZone.RootEntity.SubZones.CollectionChanged -= AddSubzoneOnSubZones_CollectionChanged;
+			}
 		}
 	}
 }
