@@ -88,6 +88,11 @@ namespace DalroVio.Audio.Models.PhysicalControls
                     scenes.CollectionChanged += scenesOnCollectionChanged;
                 }
             }
+            else
+            {
+                InstallationSystemManager.Instance.Scenes.CollectionChanged -= scenesOnCollectionChanged;
+                AssociatedScene = null;
+            }
         }
     }
 }
