@@ -323,6 +323,8 @@ namespace DalroVio.Audio.Models.PhysicalControls
             // The handler is detached first so that no network change during teardown rebuilds the
             // port protocols.
             this.NetworkConfig.PropertyChanged -= this.networkConfig_PropertyChanged;
+            PIoC.Get<IManageRemoteLogo>().AvailableTouchPanelsScreenLogos
+                .CollectionChanged -= this.availableLogosOnCollectionChanged;
             
             base.DisposeComponents();
             this.m_controlZonesHelper.Dispose();
