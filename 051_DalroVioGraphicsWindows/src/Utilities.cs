@@ -90,7 +90,7 @@ namespace DalroVio.Graphics.Windows
         /// <summary>
         /// Widens a degenerate range so later divisions by its size are never zero. A zero value
         /// becomes 0 to 1; any other value is spread by the factor, 10 with factor 0.05 giving 9.5
-        /// to 10.5. For a negative value min ends up above max.
+        /// to 10.5. A negative value is spread the same way, so min stays below max.
         /// </summary>
         public static void EnsureNonZeroBounding(ref Point min, ref Point max, double ensureFactor)
         {
@@ -108,8 +108,8 @@ namespace DalroVio.Graphics.Windows
                 }
                 else
                 {
-                    max.Y *= 1 + ensureFactor;
-                    min.Y *= 1 - ensureFactor;
+                    max.Y += Math.Abs(max.Y) * ensureFactor;
+                    min.Y -= Math.Abs(min.Y) * ensureFactor;
                 }
             }
 
@@ -122,8 +122,8 @@ namespace DalroVio.Graphics.Windows
                 }
                 else
                 {
-                    max.X *= 1 + ensureFactor;
-                    min.X *= 1 - ensureFactor;
+                    max.X += Math.Abs(max.X) * ensureFactor;
+                    min.X -= Math.Abs(min.X) * ensureFactor;
                 }
             }
         }
