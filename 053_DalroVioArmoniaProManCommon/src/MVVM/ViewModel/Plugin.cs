@@ -103,8 +103,11 @@ namespace DalroVio.ArmoniaProMan.Common.MVVM.ViewModel
 
         public virtual void MoveToNextStep()
         {
-            m_currentIndex++;
-            ActivateCurrentPage();
+            if (m_currentIndex < m_pages.Count - 1)
+            {
+                m_currentIndex++;
+                ActivateCurrentPage();
+            }
         }
 
         public virtual void MoveToBackStep()
