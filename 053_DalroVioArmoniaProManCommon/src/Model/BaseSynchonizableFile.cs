@@ -88,6 +88,8 @@ namespace DalroVio.ArmoniaProMan.Common.Model
         /// </summary>
         public virtual async void ResolveDesync(ResolveType type)
         {
+            try
+            {
             // The reason is the one recorded by the last Sync call, and m_remoteFile is the remote
             // entry passed to that call.
             if (this.DesyncReason == DesyncReason.BothModified)
@@ -137,6 +139,11 @@ namespace DalroVio.ArmoniaProMan.Common.Model
                 }
             }
             OnDesyncResolved?.Invoke(this, default);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex);
+            }
         }
 
         /// <summary>
