@@ -37,7 +37,7 @@ public static class FileProvider
     }
 
     /// <summary>
-    /// Errors are swallowed, so a failed write leaves no trace for the caller.
+    /// Errors are passed on to the caller, so a failed write is reported.
     /// </summary>
     public static void StoreFileData(List<GenericFile> files, string filePath)
     {
@@ -49,6 +49,7 @@ public static class FileProvider
         }
         catch (Exception)
         {
+            throw;
         }
     }
 }
