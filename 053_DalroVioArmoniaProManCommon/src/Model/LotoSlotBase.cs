@@ -40,13 +40,14 @@ namespace DalroVio.ArmoniaProMan.Common.Model
                     return;
 
                 // With a validator, the check runs on a background task and Analyzing is reset
-                // right after starting it, not after it finishes. The path is applied later, from
+                // once it finishes. The path is applied later, from
                 // that thread, and only when the validator accepts it.
                 Analyzing = true;
 
                 if (Validator == null)
                 {
                     onFilePathIsValidated(value);
+                    Analyzing = false;
                 }
                 else
                 {
@@ -56,10 +57,8 @@ namespace DalroVio.ArmoniaProMan.Common.Model
                             return;
 
                         onFilePathIsValidated(value);
-                    });
+                    }).ContinueWith(t => Analyzing = false);
                 }
-
-                Analyzing = false;
             }
         }
 
