@@ -296,8 +296,8 @@ namespace DalroVio.ArmoniaProMan.Common.Model
                                      ModelDataProvider.GetModelDataTypeFromDspType(DSPType));
                 try
                 {
-                    // If deserializing fails the error is only logged and tmpFile stays empty,
-                    // which is then copied over the index below.
+                    // If deserializing fails the error is logged and rethrown, so the extracted
+                    // index is not replaced.
                     var deserializedModelData = (ModelData) serializer.Deserialize(reader);
 
                     // The downloaded copy is marked in sync with the remote file before it is
@@ -309,6 +309,7 @@ namespace DalroVio.ArmoniaProMan.Common.Model
                 catch (Exception ex)
                 {
                     LogManager.WriteError(ex.GetLogMessage());
+                    throw;
                 }
             }
 
@@ -347,8 +348,8 @@ namespace DalroVio.ArmoniaProMan.Common.Model
 
                 var imagePath = SettingsManager.Istance.GetImagePath(false, UniqueId, DSPType);
 
-                // Image must not be null here; only its Source is checked.
-                if (Image.Source != null && imagePath != null)
+                // A missing Image or Source skips the image file delete.
+                if (Image?.Source != null && imagePath != null)
                 {
 
                     var imageFile = Path.Combine(imagePath, Image.Source);
