@@ -258,7 +258,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP
             {
                 yield return new UpdateUserMemoryCRC(responseCollection.Address, responseCollection.Size, responseCollection.CRC);
             }
-            else if ((responseCollection.Address >= 0x03600000u && responseCollection.Address <= 0x03603FFFu && responseCollection.Address + responseCollection.Size <= 0x03603FFFu) || (responseCollection.Address >= 0x03604000u && responseCollection.Address <= 0x03607FFFu && responseCollection.Address + responseCollection.Size <= 0x03607FFFu))
+            else if ((responseCollection.Address >= 0x03600000u && responseCollection.Address <= 0x03603FFFu && responseCollection.Address + responseCollection.Size - 1 <= 0x03603FFFu) || (responseCollection.Address >= 0x03604000u && responseCollection.Address <= 0x03607FFFu && responseCollection.Address + responseCollection.Size - 1 <= 0x03607FFFu))
             {
                 // Because the range test above passed, any address up to 0x03603FFF is input and
                 // the rest is output.
