@@ -158,14 +158,14 @@ namespace DalroVio.Audio.Network.Protocols.RCP
                 address = 0x03600000;
                 // Each tap is a 4-byte float, and the end is capped at the channel's 16 KiB tap
                 // region (4096 taps). For example, 100 taps gives 0x03600000 + 400 = 0x03600190.
-                maxAddress = Math.Min((uint)(address + 4 * request.TapsCount), 0x03603FFF);
+                maxAddress = Math.Min((uint)(address + 4 * request.TapsCount), 0x03604000);
             }
             else
             {
                 address = 0x03604000;
                 // The digital tap region follows the analog one and ends at 0x03607FFF, again room
                 // for 4096 taps.
-                maxAddress = Math.Min((uint)(address + 4 * request.TapsCount), 0x03607FFF);
+                maxAddress = Math.Min((uint)(address + 4 * request.TapsCount), 0x03608000);
             }
             // The offset counts taps, so it is scaled by 4 and applied after the cap. The read
             // then covers taps from Offset up to TapsCount.
