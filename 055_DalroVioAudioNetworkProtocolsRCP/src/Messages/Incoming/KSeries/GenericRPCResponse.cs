@@ -71,10 +71,11 @@ public sealed class GenericRPCResponse : BaseKSeriesResponse
             offset += decodedCount;
             count -= decodedCount;
 
-            // The tag is read with BitConverter in machine byte order, and count is not reduced by
-            // these four bytes, so the loop below still sees them as remaining.
+            // The tag is read with BitConverter in machine byte order, and count is reduced by
+            // these four bytes, so the loop below sees only what follows the tag.
             m_Tag = BitConverter.ToInt32(buffer, offset);
             offset += sizeof(Int32);
+            count -= sizeof(Int32);
             decodedCount += sizeof(Int32);
 
             // Five bytes is the smallest remainder treated as another collection; a shorter tail
