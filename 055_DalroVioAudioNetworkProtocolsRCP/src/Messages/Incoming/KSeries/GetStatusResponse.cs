@@ -443,8 +443,8 @@ public sealed class GetStatusResponse : BaseKSeriesResponse
                     KAESOPCRC = kaesopCRC;
                 }
 
-                // 76 characters adds one more byte holding the groups CRC.
-                if (count >= 76)
+                // 74 characters adds one more byte holding the groups CRC.
+                if (count >= 74)
                 {
                     ++m_Version;
 
@@ -474,9 +474,8 @@ public sealed class GetStatusResponse : BaseKSeriesResponse
 
         payload += m_OutputAttenuations[0].ToHexString() + m_OutputAttenuations[1].ToHexString();
         payload += m_Mutes.ToHexString();
-        // Temperature is written in decimal, unlike the hex fields around it, so this text is not
-        // the wire form.
-        payload += Temperature.ToString();
+        // Temperature is written in hex, like the fields around it.
+        payload += Temperature.ToHexString();
         payload += m_Protection.ToHexString();
         payload += m_ChannelsStatus.ToHexString();
         payload += m_SignalPresence.ToHexString();
