@@ -254,7 +254,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP.Messages.Incoming.KSeries
 
         public bool IsIGBTOk => Utilities.ConvertToBoolean(m_Status, (byte)0x04);
 
-        public bool IsBoostOk => Utilities.ConvertToBoolean(m_Status, (byte)0x02);
+        public bool IsBoostOk => Utilities.ConvertToBoolean(m_Status, (byte)0x08);
 
         public LedStatus TemperatureLed => (LedStatus)m_TemperatureLed;
         #endregion
