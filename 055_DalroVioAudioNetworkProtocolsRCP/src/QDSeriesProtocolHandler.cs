@@ -493,7 +493,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP
             {
                 // The conversion is lazy. Entries are converted only as the result is enumerated,
                 // and each entry's own conversion runs at that point.
-                var operations = entries.SelectMany(entry => Convert(context, entry.OutgoingMessage, entry.IncomingMessage));
+                var operations = entries.SelectMany(entry => Convert(context, entry.OutgoingMessage, entry.IncomingMessage) ?? Enumerable.Empty<Operation>());
                 foreach (var operation in operations)
                 {
                     yield return operation;
