@@ -516,11 +516,12 @@ namespace DalroVio.Audio.Features.PresetManager
         }
 
         /// <summary>
-        /// Goes through the manufacturer check, so nothing changes unless the selected family's
-        /// manufacturer differs from the last build.
+        /// Clears the last manufacturer first, so the library is always rebuilt for the selected
+        /// family.
         /// </summary>
         public void RefreshSpeakerLibrary() 
         {
+            m_lastManufacturerId = null;
             SetSpeakerLibrary();
         }
 
@@ -623,8 +624,8 @@ namespace DalroVio.Audio.Features.PresetManager
         
 
         /// <summary>
-        /// The three status library handlers all route through RefreshSpeakerLibrary and its
-        /// manufacturer check.
+        /// The three status library handlers all route through RefreshSpeakerLibrary, which
+        /// rebuilds the library.
         /// </summary>
         private void StatusLibrary_RowChanged(object sender, System.Data.DataRowChangeEventArgs e)
         {
