@@ -175,8 +175,8 @@ public static class ProtobufHelper
         {
             Type? type = propertyInfo.PropertyType;
             object? value;
-            // Strings are always reset to empty, even when they already hold a value.
-            if (type == typeof(string))
+            // Null strings are set to empty; strings that already hold a value are kept.
+            if (type == typeof(string) && propertyInfo.GetValue(obj) is null)
             {
                 value = string.Empty;
             }
