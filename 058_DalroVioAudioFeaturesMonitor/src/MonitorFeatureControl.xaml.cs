@@ -67,6 +67,17 @@ namespace DalroVio.Audio.Features.Monitor
 
                 // update ui
 
+                foreach (var bag in m_Plots.Values)
+                {
+                    bag.LeftPlot = "";
+                    bag.RightPlot = "";
+                    bag.RuleBarLeft.Visibility = System.Windows.Visibility.Collapsed;
+                    if (bag.RuleBarRight != null)
+                    {
+                        bag.RuleBarRight.Visibility = System.Windows.Visibility.Collapsed;
+                    }
+                }
+
                 foreach (var generator in feature.Generators)
                 {
                     if (generator.Visible)
@@ -79,17 +90,24 @@ namespace DalroVio.Audio.Features.Monitor
                 }
 
                 // Count() enumerates the whole sequence. A channel with no generators has its
-                // whole grid collapsed. Nothing here makes it visible again if a later DataContext
-                // has generators.
+                // whole grid collapsed, and a channel with generators is shown.
                 if (feature.GeneratorsChannel1.Count() == 0)
                 {
                     gridChannel1.Visibility = Visibility.Collapsed; // If channel has no generators, removes it from screen                 
+                }
+                else
+                {
+                    gridChannel1.Visibility = Visibility.Visible;
                 }
 
                 if (feature.GeneratorsChannel2.Count() == 0)
                 {
                     gridChannel2.Visibility = Visibility.Collapsed; // If channel has no generators, removes it from screen                 
-                }       
+                }
+                else
+                {
+                    gridChannel2.Visibility = Visibility.Visible;
+                }
             }
         }
 
@@ -99,10 +117,10 @@ namespace DalroVio.Audio.Features.Monitor
             lock (o)
             {
                 // The event can be raised off the UI thread, and RulerBar may only be changed on
-                // the dispatcher thread. Invoke is synchronous and runs while the lock is held.
+                // the dispatcher thread. BeginInvoke queues the update without waiting for it.
                 if (System.Threading.Thread.CurrentThread != Dispatcher.Thread)
                 {
-                    Dispatcher.Invoke(new ParameterizedThreadStart(Update), newReference);
+                    Dispatcher.BeginInvoke(new ParameterizedThreadStart(Update), newReference);
                 }
                 else
                 {
