@@ -232,8 +232,8 @@ namespace DalroVio.Audio.Features.Monitor
             m_Index = index;
             
             // x runs from 0 to historySize - 1, one unit per slot; e.g. 600 slots give 0 to 599.
-            m_Bounds = new Rect(0, min, m_HistorySize - 1, max);
-            Bounds = new Rect(0, min, m_HistorySize - 1, max);
+            m_Bounds = new Rect(0, min, m_HistorySize - 1, max - min);
+            Bounds = new Rect(0, min, m_HistorySize - 1, max - min);
 
             m_RemoteComponent1 = remoteComponent1;
             m_Random = new Random();
