@@ -37,9 +37,9 @@ namespace DalroVio.Audio.Features.Events.Converters
             // leaves the target unchanged.
             if (values != null && values.Length > 1)
             {
-                // This is a direct cast, so a first value that is not a CultureInfo, such as
-                // UnsetValue, throws.
-                CultureInfo cult = (CultureInfo)values[0];
+                // A first value that is not a CultureInfo, such as UnsetValue, falls back to
+                // the culture of the conversion.
+                CultureInfo cult = values[0] as CultureInfo ?? culture;
                 string portName = values[1] as String;
                 // An empty or missing port name shows the localized off text in the bound culture
                 // instead of a blank.
