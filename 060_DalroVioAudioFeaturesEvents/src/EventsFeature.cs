@@ -466,6 +466,13 @@ namespace DalroVio.Audio.Features.Events
 
 			// Removal runs even when no sentry was found for the target.
 			m_Sentries.Remove(target);
+
+			var reconfigurable = target as IReconfigurableEntity;
+
+			if (reconfigurable != null)
+			{
+				reconfigurable.Reconfigured -= OnEventsFeatureReconfigured;
+			}
 		}
 
 
@@ -565,7 +572,7 @@ namespace DalroVio.Audio.Features.Events
 				{
 					if (File.Exists(Factory.NotificationSettingsPath))
 					{
-						SetNotificationManager(Serializer<NotificationManager>.LoadXml(Factory.NotificationSettingsPath));
+						SetNotificationManager(Serializer<NotificationManager>.LoadXml(Factory.NotificationSettingsPath) ?? new NotificationManager());
 					}
 					else
 					{
@@ -702,6 +709,24 @@ namespace DalroVio.Audio.Features.Events
 		protected override void OnDetached()
 		{
 			Factory._Shutdown -= OnShutdown;
+
+			var system = Target;
+
+			system.EntityAdded -= OnEntityAdded;
+			system.EntityRemoved -= OnEntityRemoved;
+			system.ModelManager.ModelAdded -= OnModelAdded;
+			system.ModelManager.ModelRemoved -= OnModelRemoved;
+
+			foreach (var remoteable in system.Entities.OfType<RemoteableEntity>())
+			{
+				remoteable.RealignSucceeded -= re_RealignSucceeded;
+
+				var reconfigurable = remoteable as IReconfigurableEntity;
+				if (reconfigurable != null)
+				{
+					reconfigurable.Reconfigured -= ric_Reconfigured;
+				}
+			}
 
 			foreach (var sentry in m_Sentries.Keys)
 			{
