@@ -41,7 +41,7 @@ namespace DalroVio.Audio.Features.Events
 			try
 			{
 				_mm = new MailMessage ( _fromMail, new MailAddress ( to ) );
-				if ( cc.Length > 0 )
+				if ( !String.IsNullOrEmpty ( cc ) )
 				{
 					if ( cc.IndexOf ( ';' ) > -1 )
 					{
@@ -82,7 +82,7 @@ namespace DalroVio.Audio.Features.Events
 		/// </summary>
 		public static bool CheckMail ( String mail )
 		{
-			Regex _tmpregex = new Regex ( "^[\\w\\-\\.]*[\\w\\.]\\@[\\w\\.]*[\\w\\-\\.]+[\\w\\-]+[\\w]\\.+[\\w]+[\\w $]" );
+			Regex _tmpregex = new Regex ( "^[\\w\\-\\.]*[\\w\\.]\\@[\\w\\.]*[\\w\\-\\.]*[\\w\\-]*[\\w]\\.+[\\w]+[\\w]$" );
 			return _tmpregex.Match ( mail ).Success;
 		}
 
