@@ -165,9 +165,11 @@ namespace DalroVio.Audio.Common.Equalizers
                 try
                 {
                     XmlSerializer s = new XmlSerializer(typeof(AdvancedEqLayer));
-                    var sr = new StreamReader(path);
-                    result = (AdvancedEqLayer)s.Deserialize(sr);
-                    sr.Close();
+                    using (var sr = new StreamReader(path))
+                    {
+                        result = (AdvancedEqLayer)s.Deserialize(sr);
+                        sr.Close();
+                    }
                 }
                 catch (InvalidOperationException)
                 {
