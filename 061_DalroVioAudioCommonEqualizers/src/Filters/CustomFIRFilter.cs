@@ -378,10 +378,14 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
             {
                 return false;
             }
-            // The loop runs over this filter's length only and relies on equal counts having been
-            // checked first; an other set shorter than this one would index out of range.
+            // The loop runs over this filter's length only after the two coefficient lists have
+            // been checked to have the same length.
             var thisTaps = Taps.EditableState.ToList();
             var otherTaps = other.Taps.EditableState.ToList();
+            if (thisTaps.Count != otherTaps.Count)
+            {
+                return false;
+            }
             for (int i = 0; i < thisTaps.Count; ++i)
             {
                 if (thisTaps[i] != otherTaps[i])
