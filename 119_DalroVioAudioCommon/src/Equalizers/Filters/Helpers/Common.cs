@@ -170,7 +170,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
                 {
                     res = Math.Round(GetFrequencyFromIndex(index + baseChange));
                     baseChange += sign;
-                } while (res == value && !double.IsInfinity(res) && !double.IsNaN(res));
+                } while (res == value && !double.IsInfinity(index) && !double.IsInfinity(res) && !double.IsNaN(res));
 
                 return res;
             }
