@@ -71,9 +71,9 @@ namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
         public static double ShelfFreq2CutFreq(double f0, double gain, double slope, DualRaisedCosineShelfType type, object XSLOPE_GAINFC)
         {
             double dGain = -1*gain;
-            // The integer cast truncates gain/slope toward zero, so when |gain| < slope the
-            // divisor is 0 and dTheta becomes infinite or NaN.
-            double dTheta = (dGain) / (int)(-1 * gain/ slope);
+            // The integer cast truncates gain/slope toward zero; when |gain| < slope no whole
+            // step fits, so the whole gain is taken as a single step.
+            double dTheta = GetShelfTheta(dGain, slope);
             // Example: gain -6 with slope 2 gives dGain 6, divisor (int)3, dTheta 2, so the ratio
             // is 4.
             double dGainDesired = Math.Pow(2, dTheta);
@@ -102,7 +102,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
         public static double CutFreqToShelfFreq(double fC, double gain, double slope, DualRaisedCosineShelfType type, object XSLOPE_GAINFC)
         {
             double dGain = -1 * gain;
-            double dTheta = (dGain) / (int)(-1 * gain / slope);
+            double dTheta = GetShelfTheta(dGain, slope);
             double dGainDesired = Math.Pow(2, dTheta);
             double fShelfFreq = 0;
             double XSlopeGainFCValutation;
@@ -149,6 +149,12 @@ namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
         public static IFilterCoefficients GetCoefficients(DualRaisedCosineShelfType type, double frequencyA, double frequencyB, double gainA, double gainB, double slopeA, double slopeB)
         {
             return new DualRaisedCosineShelfCoefficients(COEFF_RESOLUTION, type, frequencyA, frequencyB, gainA, gainB, slopeA, slopeB);
+        }
+
+        private static double GetShelfTheta(double dGain, double slope)
+        {
+            int steps = (int)(dGain / slope);
+            return steps == 0 ? Math.Abs(dGain) : dGain / steps;
         }
 
         /// <summary>
