@@ -43,6 +43,7 @@ namespace DalroVio.Audio.Common.Equalizers
         readonly string m_description;
         readonly ThreadSafeObservableCollection<IFilter> m_filters;
         int m_enabledFiltersCount;
+        Filter m_filterBeingAdded;
 
         #endregion
 
@@ -247,7 +248,8 @@ namespace DalroVio.Audio.Common.Equalizers
                 case NotifyCollectionChangedAction.Add:
                     if (e.NewItems != null)
                         foreach (Filter item in e.NewItems)
-                            Add(item);
+                            if (item != m_filterBeingAdded)
+                                Add(item);
                     break;
                 case NotifyCollectionChangedAction.Replace:
                     if (e.OldItems != null)
@@ -324,10 +326,11 @@ namespace DalroVio.Audio.Common.Equalizers
                 throw new InvalidOperationException("The filter is already owned by another layer");
 
             // The parent is set before AddBlock, because OnBlockAdded pushes the filter into
-            // m_filters and the collection-changed handler calls Add again; the ownership check
-            // then sees this layer and passes.
+            // m_filters; the collection-changed handler skips the filter being added here.
             filter.SetParent(this);
-            AddBlock(filter);
+            m_filterBeingAdded = filter;
+            try { AddBlock(filter); }
+            finally { m_filterBeingAdded = null; }
             OnAdded(filter);
             filter.Initialize();
             filter._Added();
@@ -635,17 +638,16 @@ namespace DalroVio.Audio.Common.Equalizers
                         layerToLookUp = Equalizer.Layers[layerStart] as Layer;
                     }
                     else { layerToLookUp = this; }
-                    // The match uses a prefix, so "filters.1" also matches a block with the id
-                    // "filters.12" when that block comes first.
-                    var block = layerToLookUp.Blocks.FirstOrDefault(x => x.Id.StartsWith(realPath));
+                    // The match requires the exact id, so "filters.1" does not match a block with
+                    // the id "filters.12".
+                    var block = layerToLookUp.Blocks.FirstOrDefault(x => x.Id == realPath);
                     if (block == null)
                     {
-                        // A missing block is created on demand. It is generated with this layer as
-                        // owner but added to the looked-up layer, so the two can differ when the
-                        // step points elsewhere.
-                        block = ((Equalizer)Equalizer).GenerateFilter(realPath, this);
+                        // A missing block is created on demand. It is generated with the looked-up
+                        // layer as owner and added to that same layer.
+                        block = ((Equalizer)Equalizer).GenerateFilter(realPath, layerToLookUp);
                         if (block is DualRaisedCosineShelfFilter flag)
-                            flag.Flags.PropertyChanged += Flags_PropertyChanged;
+                            flag.Flags.PropertyChanged += layerToLookUp.Flags_PropertyChanged;
                         layerToLookUp.AddBlock(block);
                     }
                     return block;
