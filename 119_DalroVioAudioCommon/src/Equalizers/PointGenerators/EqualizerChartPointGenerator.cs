@@ -110,11 +110,12 @@ public class EqualizerChartPointGenerator : DisposableBase
                     MergeFilter(filter.Layer, filter);
                 }
                 break;
-            // The reset path reads OldItems and unmerges by each old filter's layer.
+            // The reset path carries no old items, so the whole curve is rebuilt.
             case NotifyCollectionChangedAction.Reset:
-                foreach (IFilter filter in e.OldItems!.Cast<IFilter>())
                 {
-                    UnmergeFilters(filter.Layer);
+                    IEqualizer? eq = m_eq;
+                    StopMonitor();
+                    Monitor(eq!);
                 }
                 break;
         }
@@ -286,11 +287,11 @@ public class EqualizerChartPointGenerator : DisposableBase
             generator = registerNewLayerGenerator(layer);
             if (generator == null)
                 return;
-        }
 
-        // Filters are merged into the layer composite before the composite is added to the
-        // equalizer composite.
-        MergeFilters(layer);
+            // Filters are merged into the layer composite before the composite is added to the
+            // equalizer composite.
+            MergeFilters(layer);
+        }
 
         ((CompositePointGenerator)EqGenerator!.Magnitude)._Add(generator.Magnitude);
         ((CompositePointGenerator)EqGenerator.Phase)._Add(generator.Phase);
@@ -403,7 +404,7 @@ public class EqualizerChartPointGenerator : DisposableBase
     /// </summary>
     public void Monitor(IEqualizer eq)
     {
-        if (m_eq != null && m_eq != eq)
+        if (m_eq != null)
             StopMonitor();
 
         if (eq == null)
