@@ -176,6 +176,8 @@ namespace DalroVio.Windows.Data
         /// </summary>
         protected class Trigger : SortTriggerBase
         {
+            private readonly Dictionary<DependencyObject, DependencyProperty> listenedProperties = new Dictionary<DependencyObject, DependencyProperty>();
+
             #region Constructors
 
             public Trigger(DependencyPropertySortDescription description, CollectionViewSource source)
@@ -198,12 +200,13 @@ namespace DalroVio.Windows.Data
                 DependencyObject dependencyObject = item as DependencyObject;
                 if (dependencyObject != null)
                 {
-                    // The property is read again here; if it changes between start and stop, the
-                    // remove call targets a different property than the add call.
+                    // The property is remembered per item so the remove call targets the same
+                    // property as the add call, even if it changes in between.
                     DependencyProperty dependencyProperty = ((DependencyPropertySortDescription)Description).DependencyProperty;
                     if (dependencyProperty != null)
                     {
                         DependencyPropertyDescriptor.FromProperty(dependencyProperty, item.GetType()).AddValueChanged(item, OnDependencyPropertyChanged);
+                        listenedProperties[dependencyObject] = dependencyProperty;
                     }
                 }
             }
@@ -219,7 +222,15 @@ namespace DalroVio.Windows.Data
                 DependencyObject dependencyObject = item as DependencyObject;
                 if (dependencyObject != null)
                 {
-                    DependencyProperty dependencyProperty = ((DependencyPropertySortDescription)Description).DependencyProperty;
+                    DependencyProperty dependencyProperty;
+                    if (listenedProperties.TryGetValue(dependencyObject, out dependencyProperty))
+                    {
+                        listenedProperties.Remove(dependencyObject);
+                    }
+                    else
+                    {
+                        dependencyProperty = ((DependencyPropertySortDescription)Description).DependencyProperty;
+                    }
                     if (dependencyProperty != null)
                     {
                         DependencyPropertyDescriptor.FromProperty(dependencyProperty, item.GetType()).RemoveValueChanged(item, OnDependencyPropertyChanged);
