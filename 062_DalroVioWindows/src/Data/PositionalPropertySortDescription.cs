@@ -101,10 +101,10 @@ namespace DalroVio.Windows.Data
             }
             else
             {
-                var t = customComparer.GetType();
+                var t = typeof(IComparer);
                 var cmp = Expression.Constant(customComparer);
                 var compareMethod = t.GetMethod("Compare", BindingFlags.Public | BindingFlags.Instance) ?? throw new MissingMethodException($"Cant find method Compare in {t}");
-                // A custom comparer gets boxed values through its public Compare method.
+                // A custom comparer gets boxed values through IComparer.Compare.
                 comparePropertyValues = Expression.Call(cmp, compareMethod, Expression.Convert(x_cast_prop, typeof(object)), Expression.Convert(y_cast_prop, typeof(object)));
             }
             // Reached when X is not null: a null Y (a missing item or one of another type) makes X
