@@ -107,15 +107,22 @@ namespace DalroVio.Windows.Data
         protected class Trigger : FilterTriggerBase
         {
             /// <summary>
-            /// Keys are identity hashes, so items that override GetHashCode or Equals are still
-            /// tracked per instance.
+            /// Keys are compared by reference identity, so items that override GetHashCode or Equals
+            /// are still tracked per instance.
             /// </summary>
-            private readonly Dictionary<int, Watcher> m_Watchers;
+            private readonly Dictionary<object, Watcher> m_Watchers;
+
+            private sealed class IdentityComparer : IEqualityComparer<object>
+            {
+                bool IEqualityComparer<object>.Equals(object x, object y) => ReferenceEquals(x, y);
+
+                int IEqualityComparer<object>.GetHashCode(object obj) => RuntimeHelpers.GetHashCode(obj);
+            }
 
             public Trigger(PropertyPathFilterDescription description, CollectionViewSource source) : base(
                 description, source)
             {
-                m_Watchers = new Dictionary<int, Watcher>();
+                m_Watchers = new Dictionary<object, Watcher>(new IdentityComparer());
             }
             protected override void StartListenToItemEvents(object item)
             {
@@ -129,7 +136,7 @@ namespace DalroVio.Windows.Data
                 var watcher = new Watcher(dependencyObject, ((PropertyPathFilterDescription)Description).Path ?? throw new NullReferenceException("Null path"));
                 // Add throws on a duplicate key. Start must not run twice for one item without a
                 // Stop in between.
-                m_Watchers.Add(RuntimeHelpers.GetHashCode(item),
+                m_Watchers.Add(item,
                     watcher);
                 watcher.WatchedValueChanged += OnItemValueChanged;
             }
@@ -139,7 +146,7 @@ namespace DalroVio.Windows.Data
                 base.StopListenToItemEvents(item);
                 if (!(item is DependencyObject))
                     return;
-                var key = RuntimeHelpers.GetHashCode(item);
+                var key = item;
                 // Items that were never watched are skipped.
                 if (!m_Watchers.TryGetValue(key, out var watcher))
                     return;
