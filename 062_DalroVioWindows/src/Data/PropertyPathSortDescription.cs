@@ -161,15 +161,15 @@ namespace DalroVio.Windows.Data
         protected class Trigger : SortTriggerBase
         {
             /// <summary>
-            /// Keys are identity hashes, giving one watcher per item instance. Adding the same item
+            /// Keys are the item instances, compared by reference, giving one watcher per item instance. Adding the same item
             /// twice without removing it throws.
             /// </summary>
-            private readonly Dictionary<int, Watcher> m_Watchers;
+            private readonly Dictionary<DependencyObject, Watcher> m_Watchers;
 
             public Trigger(PropertyPathSortDescription description, CollectionViewSource source) : base(
                 description, source)
             {
-                m_Watchers = new Dictionary<int, Watcher>();
+                m_Watchers = new Dictionary<DependencyObject, Watcher>();
             }
             protected override void StartListenToItemEvents(object item)
             {
@@ -179,7 +179,7 @@ namespace DalroVio.Windows.Data
                 // Unlike the compare function, which tolerates a null Path, watching items
                 // requires Path to be set.
                 var watcher = new Watcher(dependencyObject, ((PropertyPathSortDescription)Description).Path ?? throw new NullReferenceException("Null property path"));
-                m_Watchers.Add(RuntimeHelpers.GetHashCode(item),
+                m_Watchers.Add(dependencyObject,
                     watcher);
                 watcher.ValueChanged += OnItemValueChanged;
             }
@@ -187,9 +187,9 @@ namespace DalroVio.Windows.Data
             protected override void StopListenToItemEvents(object item)
             {
                 base.StopListenToItemEvents(item);
-                if (!(item is DependencyObject))
+                if (!(item is DependencyObject dependencyObject))
                     return;
-                var key = RuntimeHelpers.GetHashCode(item);
+                var key = dependencyObject;
                 if (!m_Watchers.TryGetValue(key, out var watcher))
                     return;
                 watcher.ValueChanged -= OnItemValueChanged;
