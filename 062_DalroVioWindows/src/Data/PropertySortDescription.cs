@@ -120,8 +120,8 @@ namespace DalroVio.Windows.Data
             else
             {
                 var comparerType = customComparer.GetType();
-                compareExpression = Expression.Constant(customComparer);
-                System.Reflection.MethodInfo? compareFunction = comparerType.GetMethod("Compare", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public) ?? throw new System.MissingMethodException($"Cant find method Compare in {comparerType}");
+                compareExpression = Expression.Constant(customComparer, typeof(IComparer));
+                System.Reflection.MethodInfo? compareFunction = typeof(IComparer).GetMethod("Compare", new[] { typeof(object), typeof(object) }) ?? throw new System.MissingMethodException($"Cant find method Compare in {comparerType}");
                 // Custom comparers take object arguments, so the property values are boxed.
                 compareExpression = Expression.Call(compareExpression, compareFunction, Expression.Convert(XAsCastPropertyExpression, typeof(object)), Expression.Convert(YAsCastPropertyExpression, typeof(object)));
             }
