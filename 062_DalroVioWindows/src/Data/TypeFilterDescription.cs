@@ -69,7 +69,7 @@ namespace DalroVio.Windows.Data
         return x => true;
       // Type is read each time the predicate runs, not captured. IsAssignableFrom keeps derived
       // types and implementers, e.g. Type = Shape keeps a Rectangle.
-      return x => Type.IsAssignableFrom(x.GetType());
+      return x => x != null && Type.IsAssignableFrom(x.GetType());
       }
 
     /// <summary>
