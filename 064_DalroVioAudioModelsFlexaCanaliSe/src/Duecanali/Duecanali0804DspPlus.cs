@@ -32,8 +32,8 @@ namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Duecanali
         /// </summary>
         private static readonly Dictionary<Enum, IStateDetails> m_stateDetailsRegister = new Dictionary<Enum, IStateDetails>
         {
-            { StateDetailsMaxSupportedThresholdEnum.LineIn, new StandardStateDetails.NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, UnitMeasure.Watt) },
-            { StateDetailsMaxSupportedThresholdEnum.Output, new StandardStateDetails.NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, UnitMeasure.Ampere) },
+            { StateDetailsMaxSupportedThresholdEnum.LineIn, new StandardStateDetails.NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, UnitMeasure.Volt) },
+            { StateDetailsMaxSupportedThresholdEnum.Output, new StandardStateDetails.NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, UnitMeasure.Volt) },
             { StateDetailsMaxSupportedThresholdEnum.OutputVoltage, new StandardStateDetails.NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, UnitMeasure.Volt) },
             { StateDetailsMaxSupportedThresholdEnum.RackTemperature, new StandardStateDetails.NumericalChangeableStateDetails(0, 0, 800, 0.1, 1, UnitMeasure.Celsius) },
             { StateDetailsMaxSupportedThresholdEnum.RemoteVoltage, new StandardStateDetails.NumericalChangeableStateDetails(0, 0, 30, 0.1, 1, UnitMeasure.Volt) }
