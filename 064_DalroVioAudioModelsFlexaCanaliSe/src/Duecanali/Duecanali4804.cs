@@ -29,7 +29,7 @@ namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Duecanali
         {
             m_stateDetailsRegister = new()
             {
-                { StateDetailsMaxSupportedThresholdEnum.I1,                     new NumericalChangeableStateDetails(0.0, 0.0, 100.0, 0.1, 1.0, UnitMeasure.Watt) },
+                { StateDetailsMaxSupportedThresholdEnum.I1,                     new NumericalChangeableStateDetails(0.0, 0.0, 100.0, 0.1, 1.0, UnitMeasure.Volt) },
                 { StateDetailsMaxSupportedThresholdEnum.I2,                     new NumericalChangeableStateDetails(0.0, 0.0, 140.0, 0.1, 1.0, UnitMeasure.Ampere) },
                 { StateDetailsMaxSupportedThresholdEnum.D,                      new NumericalChangeableStateDetails(0.0, 0.0, 140.0, 0.1, 1.0, UnitMeasure.Volt) },
                 { StateDetailsMaxSupportedThresholdEnum.T,                      new NumericalChangeableStateDetails(0.0, 0.0, 4000.0, 0.1, 1.0, UnitMeasure.Celsius) },
