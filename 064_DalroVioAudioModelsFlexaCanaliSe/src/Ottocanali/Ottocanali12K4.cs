@@ -38,8 +38,8 @@ namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Ottocanali
             {
                 { StateDetailsMaxSupportedThresholdEnum.SubRelease, new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, UnitMeasure.Watt) },
                 { StateDetailsMaxSupportedThresholdEnum.Release, new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, UnitMeasure.Ampere) },
-                { StateDetailsMaxSupportedThresholdEnum.Temperature, new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, UnitMeasure.Volt) },
-                { StateDetailsMaxSupportedThresholdEnum.OutputIndex, new NumericalChangeableStateDetails(0, 0, 1500, 0.1, 1, UnitMeasure.Celsius) },
+                { StateDetailsMaxSupportedThresholdEnum.Temperature, new NumericalChangeableStateDetails(0, 0, 1500, 0.1, 1, UnitMeasure.Celsius) },
+                { StateDetailsMaxSupportedThresholdEnum.OutputIndex, new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, UnitMeasure.Volt) },
                 { StateDetailsMaxSupportedThresholdEnum.MainsIndex, new NumericalChangeableStateDetails(0, 0, 30, 0.1, 1, UnitMeasure.Volt)}
             };
         }
