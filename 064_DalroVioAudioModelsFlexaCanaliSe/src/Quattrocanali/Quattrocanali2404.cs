@@ -134,8 +134,8 @@ namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Quattrocanali
         /// </summary>
         private static readonly Dictionary<Enum, IStateDetails> m_stateDetailsRegister = new Dictionary<Enum, IStateDetails>
         {
-            { Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedCurrent,                  new NumericalChangeableStateDetails(  0, 0, 100, 0.1, 1, Globalization.UnitMeasure.Watt) } ,
-            { Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedPower,                    new NumericalChangeableStateDetails(  0, 0, 140, 0.1, 1, Globalization.UnitMeasure.Ampere) } ,
+            { Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedCurrent,                  new NumericalChangeableStateDetails(  0, 0, 100, 0.1, 1, Globalization.UnitMeasure.Ampere) } ,
+            { Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedPower,                    new NumericalChangeableStateDetails(  0, 0, 140, 0.1, 1, Globalization.UnitMeasure.Watt) } ,
             { Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedVoltageWithoutLoad,       new NumericalChangeableStateDetails(  0, 0, 140, 0.1, 1, Globalization.UnitMeasure.Volt) } ,
             { Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedThermoremovalThreshold,   new NumericalChangeableStateDetails(  0, 0, 2000, 0.1, 1, Globalization.UnitMeasure.Celsius) } ,
             { Enums.StateDetailsMaxSupportedThresholdEnum.MaxSupportedVoltageWithLoad,          new NumericalChangeableStateDetails(  0, 0, 30, 0.1, 1, Globalization.UnitMeasure.Volt) } ,
