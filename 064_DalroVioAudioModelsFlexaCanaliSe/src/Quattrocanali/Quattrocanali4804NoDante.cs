@@ -97,8 +97,8 @@ namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Quattrocanali
         private static readonly Dictionary<System.Enum, IStateDetails> m_stateDetailsRegister =
             new Dictionary<System.Enum, IStateDetails>()
             {
-                { StateDetailsMaxSupportedThresholdEnum.VoltageMaxValue, new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, UnitMeasure.Watt) },
-                { StateDetailsMaxSupportedThresholdEnum.VoltageTransientThreshold, new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, UnitMeasure.Ampere) },
+                { StateDetailsMaxSupportedThresholdEnum.VoltageMaxValue, new NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, UnitMeasure.Volt) },
+                { StateDetailsMaxSupportedThresholdEnum.VoltageTransientThreshold, new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, UnitMeasure.Volt) },
                 { StateDetailsMaxSupportedThresholdEnum.VoltageFaultThreshold, new NumericalChangeableStateDetails(0, 0, 140, 0.1, 1, UnitMeasure.Volt) },
                 { StateDetailsMaxSupportedThresholdEnum.TemperatureMaxValue, new NumericalChangeableStateDetails(0, 0, 2000, 0.1, 1, UnitMeasure.Celsius) },
                 { StateDetailsMaxSupportedThresholdEnum.VoltageWarningThreshold, new NumericalChangeableStateDetails(0, 0, 30, 0.1, 1, UnitMeasure.Volt) }
