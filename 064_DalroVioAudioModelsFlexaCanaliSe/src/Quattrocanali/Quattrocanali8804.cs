@@ -32,8 +32,8 @@ public class Quattrocanali8804 : QuattrocanaliDante
     {
         m_stateDetailsRegister = new Dictionary<Enum, IStateDetails>
         {
-            { StateDetailsMaxSupportedThresholdEnum.VoltageMaxV16, new NumericalChangeableStateDetails(0, 0, 120, 0.1, 1, UnitMeasure.Watt) },
-            { StateDetailsMaxSupportedThresholdEnum.VoltageMaxV27, new NumericalChangeableStateDetails(0, 0, 170, 0.1, 1, UnitMeasure.Ampere) },
+            { StateDetailsMaxSupportedThresholdEnum.VoltageMaxV16, new NumericalChangeableStateDetails(0, 0, 120, 0.1, 1, UnitMeasure.Volt) },
+            { StateDetailsMaxSupportedThresholdEnum.VoltageMaxV27, new NumericalChangeableStateDetails(0, 0, 170, 0.1, 1, UnitMeasure.Volt) },
             { StateDetailsMaxSupportedThresholdEnum.VoltageMaxV54, new NumericalChangeableStateDetails(0, 0, 170, 0.1, 1, UnitMeasure.Volt) },
             { StateDetailsMaxSupportedThresholdEnum.VoltageMaxV88, new NumericalChangeableStateDetails(0, 0, 3000, 0.1, 1, UnitMeasure.Celsius) },
             { StateDetailsMaxSupportedThresholdEnum.VoltageMaxV176, new NumericalChangeableStateDetails(0, 0, 30, 0.1, 1, UnitMeasure.Volt) },
