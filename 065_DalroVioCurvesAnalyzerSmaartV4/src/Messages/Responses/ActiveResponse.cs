@@ -9,6 +9,7 @@ internal class ActiveResponse
 {
     [JsonInclude]
     [JsonRequired]
+    [JsonPropertyName("active")]
     public bool Active { get; }
 
     public ActiveResponse(
