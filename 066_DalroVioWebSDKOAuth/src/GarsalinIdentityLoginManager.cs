@@ -369,7 +369,15 @@ namespace DalroVio.WebSDK.OAuth
 
                     if (loginResult != null && GarsalinIdentityTokenManager.Istance.UpdateToken(loginResult))
                     {
-                        var userInfo = await GarsalinIdentityTokenManager.Istance.GetUserInfo();
+                        UserInfo? userInfo = null;
+                        try
+                        {
+                            userInfo = await GarsalinIdentityTokenManager.Istance.GetUserInfo();
+                        }
+                        catch (Exception ex)
+                        {
+                            ex.LogAsError("Error getting user info");
+                        }
 
                         LoggedUserInfo = userInfo;
                     }
