@@ -152,9 +152,8 @@ namespace DalroVio.WebSDK.CloudProjects
 				// with project first, then user.
 				ProjectsUserShare = ProjectsGetProjectShareInfosEndpoint + "user/{1}";   // guid, guid
 				ProjectsResendShareInvite = ProjectsUserShare + "/resend";   // guid, guid
-				// Formats as "{0}" project, "{1}" user, "{2}" role, but the role is passed as a
-				// SharedRole enum, so the path gets its member name, not the number used by the
-				// link endpoints below.
+				// Formats as "{0}" project, "{1}" user, "{2}" role, with the role passed as its
+				// integer value, like the link endpoints below.
 				ProjectsUpdateShareRole = ProjectsUserShare + "/role/{2}";   // guid, guid, int
 				ProjectsShareLinks = ProjectsGetProjectShareInfosEndpoint + "links/";
 				// Path for one link by role: "{0}" project guid, "{1}" integer role.
@@ -268,7 +267,7 @@ namespace DalroVio.WebSDK.CloudProjects
 
 		public async Task<ShareInfo> ResendInvitationToProject(Guid projectId, Guid userId) => await TryPost<ShareInfo>(string.Format(CurrentApi.ProjectsResendShareInvite, projectId, userId), new { });
 
-		public async Task<ShareInfo> UpdateUserRoleInShare(Guid projectId, Guid userId, SharedRole newRole) => await TryPost<ShareInfo>(string.Format(CurrentApi.ProjectsUpdateShareRole, projectId, userId, newRole), new { });
+		public async Task<ShareInfo> UpdateUserRoleInShare(Guid projectId, Guid userId, SharedRole newRole) => await TryPost<ShareInfo>(string.Format(CurrentApi.ProjectsUpdateShareRole, projectId, userId, (int)newRole), new { });
 
 		public async Task<List<ShareLink>> GetShareLinks(Guid projectId) => await TryGet<List<ShareLink>>(string.Format(CurrentApi.ProjectsShareLinks, projectId));
 
