@@ -108,7 +108,7 @@ namespace DalroVio.Graphics.Media
 			{
 				// Splits the hue into a 60-degree sector and a fraction within it: hue 90 gives
 				// sector 1 and fraction 0.5.
-				hue = hue / 60;
+				hue = (hue % 360) / 60;
 				var horizontalComponent = (int)Math.Floor(hue).Wrap(0, 5.0, true);
 				double fractionalComponent = hue - horizontalComponent;
 				// For hue 90 with full saturation and value, these give 0, 0.5 and 0.5, so sector
