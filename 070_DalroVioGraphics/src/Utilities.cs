@@ -164,8 +164,8 @@ namespace DalroVio.Graphics
 				{
 					// Pads in proportion to the coordinate: both at 10 with factor 0.05 become min
 					// 9.5 and max 10.5. A factor of 0 leaves the span unchanged.
-					max.Y *= 1 + ensureFactor;
-					min.Y *= 1 - ensureFactor;
+					max.Y += Math.Abs(max.Y) * ensureFactor;
+					min.Y -= Math.Abs(min.Y) * ensureFactor;
 				}
 			}
 
@@ -180,8 +180,8 @@ namespace DalroVio.Graphics
 				}
 				else
 				{
-					max.X *= 1 + ensureFactor;
-					min.X *= 1 - ensureFactor;
+					max.X += Math.Abs(max.X) * ensureFactor;
+					min.X -= Math.Abs(min.X) * ensureFactor;
 				}
 			}
 		}
