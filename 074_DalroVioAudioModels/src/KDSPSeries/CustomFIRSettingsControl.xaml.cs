@@ -219,6 +219,9 @@ namespace DalroVio.Audio.Models.KDSPSeries {
 
 			// The current wrapper is created before the library list, so the "Current" traces
 			// exist as soon as a filter becomes the data context.
+			if (CurrentWrapper is IDisposable previousDisposable)
+				previousDisposable.Dispose();
+
 			var currentWrapper = new RealCustomFIRWrapper("Current", filter);
 
 			CurrentWrapper = currentWrapper;
