@@ -30,6 +30,8 @@ namespace DalroVio.Audio.Models.KDSPSeries
         };
         private const double MIN_IMPEDANCE = -2.0;
         private const double MAX_IMPEDANCE = 2.0;
+        // System whose unit the length editor currently holds; the editor starts in metres.
+        private MeasureSystem m_LengthSystem = MeasureSystem.International;
 
 
         #region LengthMU
@@ -195,8 +197,8 @@ namespace DalroVio.Audio.Models.KDSPSeries
 
         /// <summary>
         /// Switches the gauge list, the length limit, the current length and the unit labels to the
-        /// current measure system. The length conversion assumes the editor still holds the other
-        /// system's unit, so this must run only when the system actually changes or on load.
+        /// current measure system. The length is converted only when the editor still holds the
+        /// other system's unit.
         /// </summary>
         private void evaluateSystem()
         {
@@ -211,7 +213,9 @@ namespace DalroVio.Audio.Models.KDSPSeries
 
                     numberBoxWireLength.Maximum = 1000;
 
-                    length = UnitMeasure.Foot.ConvertTo(length, UnitMeasure.Meter);
+                    if (m_LengthSystem != MeasureSystem.International)
+                        length = UnitMeasure.Foot.ConvertTo(length, UnitMeasure.Meter);
+                    m_LengthSystem = MeasureSystem.International;
                     numberBoxWireLength.Value = length;
                 }
                 else
@@ -221,7 +225,9 @@ namespace DalroVio.Audio.Models.KDSPSeries
                     // The length cap stays 1000 m in either system, expressed in feet here.
                     numberBoxWireLength.Maximum = UnitMeasure.Meter.ConvertTo(1000.0, UnitMeasure.Foot);
 
-                    length = UnitMeasure.Meter.ConvertTo(length, UnitMeasure.Foot);
+                    if (m_LengthSystem == MeasureSystem.International)
+                        length = UnitMeasure.Meter.ConvertTo(length, UnitMeasure.Foot);
+                    m_LengthSystem = MeasureSystem.CurrentMeasureSystem;
                     numberBoxWireLength.Value = length;
                 }
                 ComputeImpedance();
