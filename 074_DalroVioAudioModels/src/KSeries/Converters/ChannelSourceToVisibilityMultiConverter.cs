@@ -29,6 +29,7 @@ namespace DalroVio.Audio.Models.KSeries.Converters
                 values[0] == null ||
                 values[1] == null ||
                 values[2] == null ||
+                (values.Length == 4 && values[3] == null) ||
                 parameter == null)
                 return Visibility.Visible;
 
