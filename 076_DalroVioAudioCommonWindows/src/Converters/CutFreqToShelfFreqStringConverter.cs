@@ -11,9 +11,12 @@ namespace DalroVio.Audio.Common.Windows.Converters
     /// </summary>
     public class CutFreqToShelfFreqStringConverter : IMultiValueConverter
     {
+        // Kept across calls: ConvertBack maps back with the filter that Convert cached in it.
+        private readonly CutFreqToShelfFreqConverter m_converter = new CutFreqToShelfFreqConverter();
+
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
-            var converter = new CutFreqToShelfFreqConverter();
+            var converter = m_converter;
             var post = new NumberToCompactDecimalTextConverter();
             object value = converter.Convert(values, targetType, parameter, culture);
             if(value is double dValue)
@@ -23,9 +26,13 @@ namespace DalroVio.Audio.Common.Windows.Converters
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
         {
-            // Expects a double back rather than text, and passes it on without mapping it back to
-            // a cut frequency.
-            return new object[] { (double)value, Binding.DoNothing };
+            // Parses the text back to a number, then maps it back to a cut frequency.
+            var converter = m_converter;
+            var post = new NumberToCompactDecimalTextConverter();
+            object number = post.ConvertBack(value, typeof(double), "{None, Kilo}", culture);
+            if(number is double)
+                return converter.ConvertBack(number, targetTypes, parameter, culture);
+            return new object[] { Binding.DoNothing, Binding.DoNothing };
         }
     }
 }
