@@ -194,7 +194,7 @@ namespace DalroVio.Audio.Common.Windows.HistoryMonitor
                         {
                             if (datum == MinValue)
                             {
-                                MinValue = m_values.Min();
+                                MinValue = m_values.Where(x => !double.IsNaN(x)).DefaultIfEmpty(double.NaN).Min();
                             }
                             else if (datum == MaxValue)
                             {
