@@ -462,9 +462,19 @@ namespace DalroVio.Audio.Common.Windows.ViewModels.Sources
 
             Task.Factory.StartNew(() =>
             {
-                // With no target set, no patch is made and the flag is simply reset.
-                m_patchable?.Patch(patching);
-                IsPatching = false;
+                try
+                {
+                    // With no target set, no patch is made and the flag is simply reset.
+                    m_patchable?.Patch(patching);
+                }
+                catch (Exception ex)
+                {
+                    LogManager.GetLog(typeof(AoipDevicePatcherViewModel)).Error(ex);
+                }
+                finally
+                {
+                    IsPatching = false;
+                }
             });
         }
         
