@@ -115,7 +115,7 @@ namespace DalroVio.Audio.Extensions.HealthPlus.Converter
                         {
                             case 0:
                                 // Cold
-                                source.Where(x => x.Temperature >= 10).ForEach(x =>
+                                source.Where(x => x.Temperature >= 10 && x.Temperature < 100).ForEach(x =>
                                 {
                                     if (!listAmpli.Contains(x))
                                     {
@@ -125,7 +125,7 @@ namespace DalroVio.Audio.Extensions.HealthPlus.Converter
                                 break;
                             case 1:
                                  // Normal
-                                source.Where(x => x.Temperature >= 100).ForEach(x =>
+                                source.Where(x => x.Temperature >= 100 && x.Temperature < 150).ForEach(x =>
                                 {
                                     if (!listAmpli.Contains(x))
                                     {
