@@ -132,7 +132,7 @@ namespace DalroVio.Audio.Extensions.HealthPlus.Converter
 
                 // The value is parsed from its invariant-culture text, so strings and any numeric
                 // type are accepted; "3.5" parses, while "3,5" does not parse as three and a half.
-                if (Double.TryParse(value.ToString(),
+                if (Double.TryParse(System.Convert.ToString(value, CultureInfo.InvariantCulture),
                     NumberStyles.Any,
                     CultureInfo.InvariantCulture, out doubleResult))
                 {
@@ -187,9 +187,9 @@ namespace DalroVio.Audio.Extensions.HealthPlus.Converter
             {
                 double doubleResult;
 
-                if (Double.TryParse(value.ToString(),
+                if (Double.TryParse(System.Convert.ToString(value, culture),
                     NumberStyles.Any,
-                    CultureInfo.InvariantCulture, out doubleResult))
+                    culture, out doubleResult))
                 {
                     // Only the sign is flipped back, so the rounding applied in Convert is not
                     // undone; -3.46 returns as 3.46, not 3.456.
