@@ -131,7 +131,7 @@ namespace DalroVio.Audio.Extensions.HealthPlus {
 		/// </summary>
 		public static int RemoveWhere<T>( this IList coll, Func<T,bool> condition)
 		{
-		    var junk = ((IEnumerable<T>)coll).Where(condition).ToList();
+		    var junk = coll.Cast<T>().Where(condition).ToList();
             foreach (var o in junk)
                 coll.Remove(o);
 
