@@ -271,12 +271,12 @@ namespace DalroVio.Audio.Extensions.HealthPlus.Helpers
             }
             else if (outsideMax)
             {
-                newMin = newMin + (absMax - newMax);
+                newMin = System.Math.Max(absMin, newMin + (absMax - newMax));
                 newMax = absMax;
             }
             else if (outsideMin)
             {
-                newMax = newMax + (absMin - newMin);
+                newMax = System.Math.Min(absMax, newMax + (absMin - newMin));
                 newMin = absMin;
             }
         }
@@ -321,12 +321,12 @@ namespace DalroVio.Audio.Extensions.HealthPlus.Helpers
             }
             else if (outsideMax)
             {
-                newMin = newMin + (absMax - newMax);
+                newMin = System.Math.Max(absMin, newMin + (absMax - newMax));
                 newMax = absMax;
             }
             else if (outsideMin)
             {
-                newMax = newMax + (absMin - newMin);
+                newMax = System.Math.Min(absMax, newMax + (absMin - newMin));
                 newMin = absMin;
             }
             // A zoom-in large enough to invert the window is rejected, and the original range is
