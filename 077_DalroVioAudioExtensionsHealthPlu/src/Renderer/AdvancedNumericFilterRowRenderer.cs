@@ -196,7 +196,7 @@ namespace DalroVio.Audio.Extensions.HealthPlus.Renderer
         {
             double numberValue;
 
-            if (double.TryParse(stringValue, NumberStyles.Any, CultureInfo.InvariantCulture, out numberValue))
+            if (double.TryParse(stringValue?.Replace(',', '.'), NumberStyles.Any, CultureInfo.InvariantCulture, out numberValue))
             {
                 value = numberValue;
                 return true;
