@@ -804,11 +804,13 @@ namespace DalroVio.Audio.Extensions.HealthPlus.ViewModels {
                     }
                 });
 
-                // Remove measuring status from all measuring items.
+                // Remove measuring status from all measuring items when returning to the data view.
 
-                foreach (var item in measureGroups.Values.SelectMany((x) => x)) {
-                    item.MeasurementSessionResult = DiagnosticsMeasureResult.Ready;
-                    item.MeasurementSessionResultDescription = string.Empty;
+                if (!hasErrors) {
+                    foreach (var item in measureGroups.Values.SelectMany((x) => x)) {
+                        item.MeasurementSessionResult = DiagnosticsMeasureResult.Ready;
+                        item.MeasurementSessionResultDescription = string.Empty;
+                    }
                 }
 
                 // Focus back to the data view mode.
