@@ -260,9 +260,16 @@ namespace DalroVio.DataMining
 			/// <param name="data">The data.</param>
 			internal void WaitForResponse(object data)
 			{
-				// Any exception thrown here is raised on a thread-pool thread with nothing to
-				// catch it, and the response object is never disposed.
-				this.Request.GetResponse();
+				// Upload failures are ignored here, since no caller waits on the result.
+				try
+				{
+					using (this.Request.GetResponse())
+					{
+					}
+				}
+				catch (WebException)
+				{
+				}
 			}
 		}
 	}
