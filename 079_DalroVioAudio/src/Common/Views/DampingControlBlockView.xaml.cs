@@ -41,6 +41,11 @@ namespace DalroVio.Audio.Common.Views
 		const double MIN_IMPEDANCE = -2;
 		const double MAX_IMPEDANCE = 2;
 
+		/// <summary>
+		/// System in which the shown length is currently expressed.
+		/// </summary>
+		private MeasureSystem m_DisplayedSystem;
+
 		#endregion
 
 		#region [Private Static Fields]
@@ -98,6 +103,7 @@ namespace DalroVio.Audio.Common.Views
 			// evaluateSystem swaps lists on load.
 			comboBoxWireSize.ItemsSource = m_InternationalGauges.AsReadOnly();
 			comboBoxWireSize.SelectedIndex = 0;
+			m_DisplayedSystem = MeasureSystem.International;
 			Loaded += DampingControlBlockView_Loaded;
 			Unloaded += DampingControlBlockView_Unloaded;
 			MeasureSystem = MeasureSystem.CurrentMeasureSystem;
@@ -127,7 +133,7 @@ namespace DalroVio.Audio.Common.Views
 
 		/// <summary>
 		/// Converts the shown length and remaps the gauge to the other system's nearest entry, then
-		/// recomputes. Called on every load too, so each load converts the length again.
+		/// recomputes. Called on every load too; the length is converted only when its system differs.
 		/// </summary>
 		private void evaluateSystem()
 		{
@@ -145,16 +151,19 @@ namespace DalroVio.Audio.Common.Views
 						SetWireGauge(wireSize, m_InternationalGauges);
 						// Length limit is 1000 m; the imperial branch sets the same limit in feet.
 						numberBoxWireLength.Maximum = 1000;
-						length = UnitMeasure.Foot.ConvertTo(length, UnitMeasure.Meter);
+						if (m_DisplayedSystem != MeasureSystem.CurrentMeasureSystem)
+							length = UnitMeasure.Foot.ConvertTo(length, UnitMeasure.Meter);
 						numberBoxWireLength.Value = length;
 					}
 					else
 					{
 						SetWireGauge(wireSize, m_ImperialGauges);
 						numberBoxWireLength.Maximum = UnitMeasure.Meter.ConvertTo(1000, UnitMeasure.Foot);
-						length = UnitMeasure.Meter.ConvertTo(length, UnitMeasure.Foot);
+						if (m_DisplayedSystem != MeasureSystem.CurrentMeasureSystem)
+							length = UnitMeasure.Meter.ConvertTo(length, UnitMeasure.Foot);
 						numberBoxWireLength.Value = length;
 					}
+					m_DisplayedSystem = MeasureSystem.CurrentMeasureSystem;
 					ComputeImpedance();
 				}
 			}
