@@ -242,7 +242,8 @@ namespace DalroVio.Audio.Common.Windows.Views
                     // in under the new unit's limit: 1000 m here, or its foot equivalent in the
                     // other branch.
                     numberBoxWireLength.Maximum = 1000;
-                    wireGauge = UnitMeasure.Foot.ConvertTo(wireGauge, UnitMeasure.Meter);
+                    wireGauge = LengthUnitMeasure == UnitMeasure.Foot
+                        ? UnitMeasure.Foot.ConvertTo(wireGauge, UnitMeasure.Meter) : wireGauge;
                     numberBoxWireLength.Value = wireGauge;
                 }
                 else
@@ -250,7 +251,8 @@ namespace DalroVio.Audio.Common.Windows.Views
                     SetWireGauge(oldValue, m_ImperialGauges);
 
                     numberBoxWireLength.Maximum = UnitMeasure.Meter.ConvertTo(1000, UnitMeasure.Foot);
-                    wireGauge = UnitMeasure.Meter.ConvertTo(wireGauge, UnitMeasure.Foot);
+                    wireGauge = LengthUnitMeasure == UnitMeasure.Meter
+                        ? UnitMeasure.Meter.ConvertTo(wireGauge, UnitMeasure.Foot) : wireGauge;
                     numberBoxWireLength.Value = wireGauge;
                 }
 
