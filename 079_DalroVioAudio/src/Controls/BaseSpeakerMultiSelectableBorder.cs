@@ -198,7 +198,10 @@ namespace DalroVio.Audio.Controls
             if (m_adorner == null || layer == null)
                 return;
             layer.Remove(m_adorner);
-            this.MouseMove -= m_mouseMoveHandler;
+            m_adorner = null;
+            Window w = RootWindow;
+            if (w != null)
+                w.MouseMove -= m_mouseMoveHandler;
         }
     }
 }
