@@ -225,6 +225,7 @@ namespace DalroVio.Audio.Controls.Controls
     {
       OnControlIsVisibleChanged((bool)e.OldValue, (bool)e.NewValue);
       tryRiseControlActivated();
+      tryRiseControlDectivated();
     }
 
     private void onControlUnloaded(object sender, RoutedEventArgs e)
