@@ -13,7 +13,7 @@ namespace DalroVio.Audio.Controls.Converters
 	{
 		/// <summary>
 		/// Step changer for values in dBu: a step that moves the linear value by less than
-		/// SmallChange is widened to exactly SmallChange in linear units.
+		/// SmallChange is widened to exactly SmallChange in linear units, where the result stays above zero.
 		/// </summary>
 		private class dbuValueChanger : IValueChanger<double>
 		{
@@ -45,7 +45,7 @@ namespace DalroVio.Audio.Controls.Converters
 						// Round to not display something like 21.0000000000001
 						changedValue = changedValue.RoundCeiling(1);
 					}
-					else
+					else if (originalLinearValue - m_component.SmallChange > 0)
 					{
 						changedValue = ConversionHelper.LinearVToDbu(originalLinearValue - m_component.SmallChange);
 						// Round to not display something like -50.99999999999
