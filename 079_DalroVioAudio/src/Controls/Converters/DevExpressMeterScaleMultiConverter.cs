@@ -10,7 +10,7 @@ namespace DalroVio.Audio.Controls.Converters
 
         public virtual object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            if (values != null)
+            if (values != null && Array.IndexOf(values, DependencyProperty.UnsetValue) < 0)
             {
                 // Divides the span between values[0] and values[1], rounded up to a whole number,
                 // by values[2]. For example 10.5 and 0 with 2 give 11 / 2 = 5.5.
