@@ -196,6 +196,8 @@ namespace DalroVio.Audio.Controls
 			var currentWrapper = new RealCustomFIRWrapper("Current", filter);
 
 			CurrentWrapper = currentWrapper;
+			if (IsLoaded)
+				currentWrapper.AttachEvents();
 			// This is a copy of the library, so import and remove must update both this list and
 			// the equalizer library.
 			m_Wrappers = new SimpleObservableCollection<CustomFIRWrapper>(filter.Layer.Equalizer.GetCustomFIRWrappersLibrary().ToList());
