@@ -39,9 +39,9 @@ namespace DalroVio.Audio.Controls.DragAndDrop
                 return;
 
             // With 4 items across 400 pixels each item is 100 wide, and a drop at X = 260 gives
-            // Round(2.6) = 3.
+            // Floor(2.6) = 2.
             double containerItemWidth = container.ActualWidth / container.Items.Count;
-            int containerItemIndex = (int)Math.Round(point.X / containerItemWidth);
+            int containerItemIndex = (int)Math.Floor(point.X / containerItemWidth);
 
             // Clamping keeps a drop just past either edge on the first or last slot instead of
             // indexing outside the list.
