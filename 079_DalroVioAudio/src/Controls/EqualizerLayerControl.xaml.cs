@@ -362,10 +362,10 @@ namespace DalroVio.Audio.Controls
 
         private void SwitchInputEQLayerMode_CanExecute( object sender, CanExecuteRoutedEventArgs e )
         {
-            // Switching is offered from any mode other than graphical; from graphical mode only
+            // Switching is offered from any mode other than standard; from standard mode only
             // when CanBeGraphical() returns true.
             e.CanExecute = Layer is IAdvancedLayer advanced &&
-                           ( advanced.Mode.EditableState != LayerMode.GraphicalEqualizer || advanced.CanBeGraphical() );
+                           ( advanced.Mode.EditableState != LayerMode.Standard || advanced.CanBeGraphical() );
             e.Handled = true;
         }
 
@@ -553,8 +553,14 @@ namespace DalroVio.Audio.Controls
             if (currentFilter == null)
                 return;
 
-            // The target order is a snapshot taken now; it may be applied later if the reorder is
-            // re-queued to the dispatcher.
+            // The target order is a snapshot taken on the dispatcher thread, where m_filters is
+            // changed.
+            if (Dispatcher.Thread != Thread.CurrentThread)
+            {
+                Dispatcher.BeginInvoke( DispatcherPriority.Background, (Action)( () => sortFilters( currentFilter ) ) );
+                return;
+            }
+
             IList<IFilter> sortedList = m_filters.ToSortedList(genericFilterFrequencyComparer.Default);
 
             sortFilters(currentFilter, sortedList);
