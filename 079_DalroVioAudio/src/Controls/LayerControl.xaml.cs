@@ -206,10 +206,10 @@ namespace DalroVio.Audio.Controls
 
         private void ChangeAppearanceByMode(DalroVio.Audio.Common.Equalizers.LayerMode mode)
         {
-            if (mode == DalroVio.Audio.Common.Equalizers.LayerMode.Graphical)
+            if (mode != DalroVio.Audio.Common.Equalizers.LayerMode.Graphical)
             {
-                // In graphical mode the button text offers graphical mode and the filter panels
-                // are shown; the parametric branch mirrors this. Only the visible panels and the
+                // Outside graphical mode the button text offers graphical mode and the filter panels
+                // are shown; the graphical branch mirrors this. Only the visible panels and the
                 // text change with the mode.
                 buttonLayerMode.Content = "Switch to graphical mode";
 
@@ -410,12 +410,12 @@ namespace DalroVio.Audio.Controls
         #region SwitchInputEQLayerMode
 
         /// <summary>
-        /// Always enabled, even without a Layer; Execute then fails on its cast.
+        /// Enabled only when this control shows a Layer; Execute depends on this for its cast.
         /// </summary>
         private void SwitchInputEQLayerMode_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             Layer layer = DataContext as Layer;
-            bool ok = true;
+            bool ok = layer != null;
 
             e.CanExecute = ok;
             e.Handled = true;
