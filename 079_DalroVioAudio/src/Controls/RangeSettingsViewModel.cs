@@ -272,8 +272,8 @@ namespace DalroVio.Audio.Controls
 
 		public void Cancel()
 		{
-			// Each setter whose value changes already calls Apply. The Apply that follows also
-			// pushes the spaces, whose setters do not apply anything.
+			// Restoring the bounds already calls Apply. The Apply that follows also pushes the
+			// spaces, whose setters do not apply anything.
 			ResotreInitialSettings();
 			Apply();
 			TryClose();
@@ -287,16 +287,24 @@ namespace DalroVio.Audio.Controls
 
 		public void ResotreInitialSettings()
 		{
-			// Each setter clamps against the other bound as it stands at that moment, so the order
-			// of these assignments affects the restored values.
-			FrequencyMin = m_initialStatus.FrequencyMin;
-			FrequencyMax = m_initialStatus.FrequencyMax;
+			// The bounds are written to the fields together, so neither bound is clamped against
+			// the other one as it stands at that moment.
+			m_frequencyMin = m_initialStatus.FrequencyMin;
+			m_frequencyMax = m_initialStatus.FrequencyMax;
 
-			MagnitudeMin = m_initialStatus.MagnitudeMin;
-			MagnitudeMax = m_initialStatus.MagnitudeMax;
+			m_magnitudeMin = m_initialStatus.MagnitudeMin;
+			m_magnitudeMax = m_initialStatus.MagnitudeMax;
 
-			PhaseMin = m_initialStatus.PhaseMin;
-			PhaseMax = m_initialStatus.PhaseMax;
+			m_phaseMin = m_initialStatus.PhaseMin;
+			m_phaseMax = m_initialStatus.PhaseMax;
+
+			Apply();
+			NotifyOfPropertyChange("FrequencyMin");
+			NotifyOfPropertyChange("FrequencyMax");
+			NotifyOfPropertyChange("MagnitudeMin");
+			NotifyOfPropertyChange("MagnitudeMax");
+			NotifyOfPropertyChange("PhaseMin");
+			NotifyOfPropertyChange("PhaseMax");
 
 			PhaseSpaces = m_initialStatus.PhaseSpaces;
 			ZoomSpaces = m_initialStatus.ZoomSpaces;
