@@ -26,8 +26,8 @@ namespace DalroVio.Audio.Controls.Renderer
 		/// </summary>
 		private static readonly Regex m_filterConditionRegex = new("^(=|<>|>=|<=|>|<)", RegexOptions.Compiled);
 		/// <summary>
-		/// Both '.' and ',' are accepted as the decimal separator here, but TryGetValue parses with
-		/// the invariant culture.
+		/// Both '.' and ',' are accepted as the decimal separator here, and TryGetValue reads both
+		/// as one.
 		/// </summary>
 		private static readonly Regex m_filterTextRegex = new(@"^(=|<>|>=|<=|>|<)?-?\d+((\.|\,)\d+)?", RegexOptions.Compiled);
 		private static readonly Regex m_valueRegex = new(@"-?\d+((\.|\,)\d+)?", RegexOptions.Compiled);
@@ -184,12 +184,12 @@ namespace DalroVio.Audio.Controls.Renderer
 		}
 
 		/// <summary>
-		/// Parses with NumberStyles.Any and the invariant culture, so "1,5" is read with ',' as a
-		/// thousands separator and gives 15, not 1.5.
+		/// Parses with NumberStyles.Any and the invariant culture after reading ',' as the decimal
+		/// separator, so "1,5" gives 1.5.
 		/// </summary>
 		protected static bool TryGetValue(string stringValue, out object value)
 		{
-			if (double.TryParse(stringValue, NumberStyles.Any, CultureInfo.InvariantCulture, out double result))
+			if (double.TryParse(stringValue?.Replace(',', '.'), NumberStyles.Any, CultureInfo.InvariantCulture, out double result))
 			{
 				{
 					value = result;
