@@ -114,7 +114,7 @@ namespace DalroVio.Audio.Controls
         /// </summary>
         private void assignGroupProvider_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName != nameof(IProvideAssignItem.SelectionItem))
+            if (e.PropertyName == nameof(IProvideAssignItem.SelectionItem))
                 Execute.OnUIThread(evaluateIsEnabledOnSelection);
         }
 
