@@ -67,6 +67,12 @@ namespace DalroVio.MVVM.Windows
 			{
 				var task = itemTask.GetShutdownTask();
 
+				if (task == null)
+				{
+					Evaluate(enumerator, callback);
+					return;
+				}
+
 				EventHandler<ResultCompletionEventArgs>? completed = null;
 				completed = (s, e) =>
 				{
@@ -76,9 +82,9 @@ namespace DalroVio.MVVM.Windows
 						Evaluate(enumerator, callback);
 				};
 
-				// Nothing is executed here; the walk resumes only when this task raises Completed
-				// on its own.
+				// The walk resumes when this task raises Completed.
 				task.Completed += completed;
+				task.Execute(new ActionExecutionContext());
 			}
 			else
 			{

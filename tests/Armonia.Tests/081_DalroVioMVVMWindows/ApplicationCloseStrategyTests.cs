@@ -12,14 +12,15 @@ namespace Armonia.Tests.MvvmWindows
         private sealed class Step : IResult
         {
             private readonly List<string> m_log;
-            public Step(string name, List<string> log, bool cancel = false) { Name = name; m_log = log; Cancel = cancel; }
+            public Step(string name, List<string> log, bool cancel = false, bool manual = false) { Name = name; m_log = log; Cancel = cancel; Manual = manual; }
             public string Name { get; }
             public bool Cancel { get; }
+            public bool Manual { get; }
             public event EventHandler<ResultCompletionEventArgs> Completed;
             public void Execute(ActionExecutionContext context)
             {
                 m_log.Add(Name);
-                Completed?.Invoke(this, new ResultCompletionEventArgs { WasCancelled = Cancel });
+                if (!Manual) Completed?.Invoke(this, new ResultCompletionEventArgs { WasCancelled = Cancel });
             }
             public void Finish() => Completed?.Invoke(this, new ResultCompletionEventArgs());
         }
@@ -50,12 +51,12 @@ namespace Armonia.Tests.MvvmWindows
         public void Execute_RunsConductorThenChildrenTasks_AndWaitsForItemTasksToFinish()
         {
             var (shell, log) = MakeShell(false);
-            var itemTask = new Step("item", log);
+            var itemTask = new Step("item", log, manual: true);
             var results = new List<bool>();
 
             new ApplicationCloseStrategy<object>().Execute(new object[] { shell, new WithTask { Task = itemTask } }, (ok, _) => results.Add(ok));
 
-            Assert.Equal(new[] { "shell", "child" }, log);
+            Assert.Equal(new[] { "shell", "child", "item" }, log);
             Assert.Empty(results);
             itemTask.Finish();
             Assert.Equal(new[] { true }, results);
