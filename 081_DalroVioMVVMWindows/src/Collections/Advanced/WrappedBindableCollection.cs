@@ -236,6 +236,11 @@ namespace DalroVio.MVVM.Windows.Collections.Advanced
             }
             else if (m_wrapperFunction != null)
             {
+                if (m_dictionary.ContainsKey(item))
+                {
+                    return;
+                }
+
                 toAdd = m_wrapperFunction(item);
             }
             else
