@@ -16,22 +16,21 @@ namespace DalroVio.MVVM.Windows.Collections
 
 		public override void AddRange(IEnumerable<T> items)
 		{
-			// Notices are turned off during the loop so that one batched Add notice is raised
+			// Notices are turned off during the loop so that one Reset notice is raised
 			// instead of one per item.
 			Execute.OnUIThread(() =>
 			{
 				var wasNotifying = IsNotifying;
 				IsNotifying = false;
 				var index = Count;
-				// items is enumerated twice, here and in ToList below, so it must give the same
-				// sequence each time.
+				// items is enumerated once, here.
 				foreach ( var item in items )
 				{
 					InsertItemBase(index, item);
 					++index;
 				}
 				IsNotifying = wasNotifying;
-				this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, items.ToList()));
+				this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
 				// An empty property name tells listeners that every property, Count included, may
 				// have changed.
 				this.OnPropertyChanged(new PropertyChangedEventArgs(String.Empty));
@@ -48,11 +47,13 @@ namespace DalroVio.MVVM.Windows.Collections
 				{
 					// Each item is looked up by IndexOf, so for duplicates only the first match is
 					// removed each pass.
-					RemoveItemBase(IndexOf(item));
+					var index = IndexOf(item);
+					if ( index >= 0 )
+						RemoveItemBase(index);
 				}
 
 				IsNotifying = wasNotifying;
-				this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, items.ToList()));
+				this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
 				this.OnPropertyChanged(new PropertyChangedEventArgs(String.Empty));
 			});
 		}
