@@ -97,8 +97,9 @@ public class SyncronizedReadOnlyBindableCollection<T>
                     using (var lt = m_queuedOperations.Lock.CreateWriteToken())
                     {
                         lt.Acquire();
+                        int addOffset = 0;
                         foreach (object newItem in e.NewItems)
-                            m_queuedOperations.Enqueue(new KeyValuePair<QueueableOperation, object>(QueueableOperation.Add, new Tuple<int, object>(e.NewStartingIndex, newItem)));
+                            m_queuedOperations.Enqueue(new KeyValuePair<QueueableOperation, object>(QueueableOperation.Add, new Tuple<int, object>(e.NewStartingIndex < 0 ? e.NewStartingIndex : e.NewStartingIndex + addOffset++, newItem)));
                     }
                 }
                 break;
@@ -130,8 +131,9 @@ public class SyncronizedReadOnlyBindableCollection<T>
                     using (var lt = m_queuedOperations.Lock.CreateWriteToken())
                     {
                         lt.Acquire();
+                        int replaceOffset = 0;
                         foreach (object obj in e.NewItems)
-                            m_queuedOperations.Enqueue(new KeyValuePair<QueueableOperation, object>(QueueableOperation.Add, new Tuple<int, object>(e.NewStartingIndex, obj)));
+                            m_queuedOperations.Enqueue(new KeyValuePair<QueueableOperation, object>(QueueableOperation.Add, new Tuple<int, object>(e.NewStartingIndex < 0 ? e.NewStartingIndex : e.NewStartingIndex + replaceOffset++, obj)));
                         break;
                     }
                 }
