@@ -30,9 +30,10 @@ namespace DalroVio.MVVM.Windows
 
         public void Execute(ActionExecutionContext context)
         {
-            // Queued on the calling thread's dispatcher, so Execute returns before the action
-            // runs.
-            Dispatcher.CurrentDispatcher.BeginInvoke(new Action(() =>
+            // Queued on the application's dispatcher (or the calling thread's when there is no
+            // application), so Execute returns before the action runs.
+            var dispatcher = System.Windows.Application.Current?.Dispatcher ?? Dispatcher.CurrentDispatcher;
+            dispatcher.BeginInvoke(new Action(() =>
             {
                 Exception error = null;
                 try
