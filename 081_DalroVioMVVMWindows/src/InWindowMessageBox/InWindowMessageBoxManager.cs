@@ -55,8 +55,8 @@ namespace DalroVio.MVVM.Windows.InWindowMessageBox
 		{
 			// Queued boxes are force-closed first so that none of them gets promoted while the
 			// active box is being closed.
-			foreach (var messageBox in m_queued)
-				messageBox.ForceClose();
+			while (m_queued.Count > 0)
+				m_queued.Dequeue().ForceClose();
 
 			ActiveMessageBox?.ForceClose();
 
@@ -78,7 +78,8 @@ namespace DalroVio.MVVM.Windows.InWindowMessageBox
 				using (var sentry = m_queued.Lock.CreateWriteToken())
 				{
 					sentry.Acquire();
-					ActiveMessageBox = null;
+					if (ReferenceEquals(ActiveMessageBox, sender))
+						ActiveMessageBox = null;
 				}
 				(sender as IInWindowMessageBox).Closed -= handler;
 				evt.Set();
