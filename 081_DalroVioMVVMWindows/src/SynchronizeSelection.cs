@@ -96,7 +96,7 @@ namespace DalroVio.MVVM.Windows
             if (oldCollChanged != null)
             {
                 CollectionChangedEventManager.RemoveListener(oldCollChanged, this);
-                AssociatedObject.SelectedItems.Clear();
+                ClearSelectionFromViewModel();
             }
 
             CreateActions(newValue);
@@ -179,12 +179,12 @@ namespace DalroVio.MVVM.Windows
 
         /// <summary>
         /// CreateActions runs only from the ViewModelCollection change callback. Until that value
-        /// has changed at least once, this throws.
+        /// has changed at least once, this does nothing.
         /// </summary>
         private void UpdateSelectionFromView(IEnumerable removedItems, IEnumerable addedItems)
         {
             if (m_Add == null || m_Remove == null)
-                throw new InvalidOperationException("Add and remove methods are not initialized");
+                return;
 
 			if (m_IsUpdatingFromViewModel) return;
 
@@ -234,16 +234,19 @@ namespace DalroVio.MVVM.Windows
             }
             else if (collectionType.IsImplementationOf(typeof(ICollection<>)))
             {
-                // The element type is the collection type's own first generic argument. For
+                // The element type is the argument of the ICollection<T> the type implements. For
                 // example, HashSet<string> gives Add<HashSet<string>, string>.
+                Type elementType = collectionType.GetInterfaces()
+                    .First(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(ICollection<>))
+                    .GetGenericArguments()[0];
                 m_Add = (Action<object, object>) Delegate.CreateDelegate(typeof(Action<object, object>),
                     GetType()
                         .GetMethod("Add", BindingFlags.Static | BindingFlags.NonPublic)
-                        .MakeGenericMethod(collectionType, collectionType.GetGenericArguments()[0]));
+                        .MakeGenericMethod(collectionType, elementType));
                 m_Remove = (Action<object, object>) Delegate.CreateDelegate(typeof(Action<object, object>),
                     GetType()
                         .GetMethod("Remove", BindingFlags.Static | BindingFlags.NonPublic)
-                        .MakeGenericMethod(collectionType, collectionType.GetGenericArguments()[0]));
+                        .MakeGenericMethod(collectionType, elementType));
             }
             else
             {
