@@ -27,7 +27,7 @@ namespace DalroVio.MVVM.Windows
         private static ViewCachingMode? m_Mode;
 
         /// <summary>
-        /// Keyed by RuntimeHelpers.GetHashCode, an identity hash, so a view model's own
+        /// Keyed by a per-instance id from GetKey, so a view model's own
         /// Equals/GetHashCode overrides do not affect lookup. The views are held strongly until
         /// flushed.
         /// </summary>
@@ -111,9 +111,14 @@ namespace DalroVio.MVVM.Windows
                 yield return dependencyObject;
         }
 
+        private static readonly ConditionalWeakTable<object, object> m_Keys = new ConditionalWeakTable<object, object>();
+        private static int m_NextKey;
+
         private static int GetKey(object viewModel)
         {
-            return RuntimeHelpers.GetHashCode(viewModel);
+            if (viewModel == null)
+                return 0;
+            return (int)m_Keys.GetValue(viewModel, _ => ++m_NextKey);
         }
 
         public static void SetCachedView(object viewModel, DependencyObject view, object context = null)
