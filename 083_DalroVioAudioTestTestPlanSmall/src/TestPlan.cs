@@ -130,8 +130,7 @@ namespace DalroVio.Audio.Test.TestPlanSmall
         {
              try
             {
-                XmlSerializer mySerializer = XmlSerializer.FromTypes(
-                                    new Type[] { typeof(TestPlan) })[0];
+                XmlSerializer mySerializer = new XmlSerializer(typeof(TestPlan));
 
                 FileStream fs = new FileStream(fileName, FileMode.Open,
                 FileAccess.Read, FileShare.Read);
@@ -158,8 +157,7 @@ namespace DalroVio.Audio.Test.TestPlanSmall
         {
             try
             {
-                XmlSerializer mySerializer = XmlSerializer.FromTypes(
-                                    new Type[] { typeof(TestPlan) })[0];
+                XmlSerializer mySerializer = new XmlSerializer(typeof(TestPlan));
 
                 TestPlan tp = mySerializer.Deserialize(fileStream) as TestPlan;
 
@@ -180,8 +178,7 @@ namespace DalroVio.Audio.Test.TestPlanSmall
             // update timestamp
             this.TimeStamp = new TimeStamp();
 
-            XmlSerializer mySerializer = XmlSerializer.FromTypes(
-                                    new Type[] { typeof(TestPlan) })[0];
+            XmlSerializer mySerializer = new XmlSerializer(typeof(TestPlan));
 
             //Serialize the TestPlan instance, and write it
             //to the XML file.
