@@ -79,8 +79,8 @@ namespace DalroVio.XceedEx
                         // that column again until the user types.
                         m_GridPropertyTextFilter[gridHash][propertyName] = string.Empty;
                     }
-                    // The filter delegate takes no grid argument, so it reads this last-touched
-                    // grid to pick its table of texts.
+                    // The filter delegate takes no grid argument, so it reads this field to pick
+                    // its table of texts.
                     m_CurrentGrid = gridHash;
 
                     var collecView = GetCollectionView(column);                    
@@ -92,7 +92,7 @@ namespace DalroVio.XceedEx
                             // The delegate is set only when the ItemsSource is already a
                             // DataGridCollectionView; a source set later gets no filter from this
                             // call.
-                            collecView.Filter = OnDataGridCollectionViewSourceFilter;
+                            collecView.Filter = item => { m_CurrentGrid = gridHash; return OnDataGridCollectionViewSourceFilter(item); };
                         }
                     }
                     else
