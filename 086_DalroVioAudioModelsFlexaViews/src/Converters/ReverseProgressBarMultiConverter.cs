@@ -34,8 +34,8 @@ namespace DalroVio.Audio.Models.Flexa.Views.Converters
             }
 
             // The result is minimum plus the distance below maximum. For example, with min -60,
-            // value -10 and max 0, the result is -70.
-            return gainMinimum.Value + (gainValue.Value - gainMaximum.Value);
+            // value -10 and max 0, the result is -50.
+            return gainMinimum.Value + (gainMaximum.Value - gainValue.Value);
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
