@@ -48,12 +48,13 @@ namespace DalroVio.Audio.Models.Flexa.Views.Converters
             }
 
             // The scale span is the sum of the magnitudes of both ends. For example, min -60 and
-            // max 0 give 60 dB, and with a height of 300 that is 5 units per dB. A current value
-            // of -30 with offset 0 then gives 300 - 5 * -30 = 450.
+            // max 0 give 60 dB, and with a height of 300 that is 5 units per dB. The dimension is
+            // measured from the minimum, so a current value of -30 gives 300 - 5 * 30 = 150, 0 dB
+            // gives 0 and -60 gives 300.
             double totalDb = minDbValue < 0 ? -minDbValue : minDbValue;
             totalDb += maxDbValue < 0 ? -maxDbValue : maxDbValue;
             double perDbValue = heightBase / totalDb;
-            return heightBase - perDbValue * (currentDbValue - topOffset);
+            return heightBase - perDbValue * (currentDbValue - minDbValue);
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)
