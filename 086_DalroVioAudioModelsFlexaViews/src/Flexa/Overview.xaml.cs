@@ -35,8 +35,36 @@ public partial class Overview
     /// </summary>
     public Overview()
     {
+        InitializeComponent();
         Loaded += Overview_Loaded;
         Unloaded += Overview_Unloaded;
+        DataContextChanged += Overview_DataContextChanged;
+    }
+
+    private void Overview_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+    {
+        FlexaViewModel? oldVm = e.OldValue as FlexaViewModel;
+        FlexaEntity? oldRoot = oldVm?.RootEntity;
+        if (oldRoot is not null)
+        {
+            foreach (KeyValuePair<InputProcessingLineViewModel, EqualizerViewModel> metric in m_eqByLine.ToList())
+            {
+                metric.Value?.Model?.MonitorManager?.UnregisterMonitor(getMonitorKey(oldRoot));
+            }
+
+            m_eqByLine.Clear();
+        }
+
+        var oldLines = oldVm?.InputProcessing?.InputProcessingLines;
+        if (oldLines is not null)
+        {
+            oldLines.CollectionChanged -= InputProcessingLines_CollectionChanged;
+        }
+
+        if (IsLoaded)
+        {
+            Overview_Loaded(this, new RoutedEventArgs());
+        }
     }
 
     /// <summary>
