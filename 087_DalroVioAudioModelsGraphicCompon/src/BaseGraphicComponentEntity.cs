@@ -136,9 +136,12 @@ namespace DalroVio.Audio.Models.GraphicComponents
 		protected override void InnerSetStatus(BaseStatus status,
 			StatusOperation operation = StatusOperation.None)
 		{
-			// IsSpeakerSide is written by GetStatus but not read back here, so restoring a status
-			// leaves the current side value in place.
+			// IsSpeakerSide is written by GetStatus and read back here when present, so restoring a status
+			// applies the saved side value.
 			base.InnerSetStatus(status, operation);
+
+			if (status.Registry.TryGetValue(nameof(IsSpeakerSide), out bool isSpeakerSide))
+				IsSpeakerSide = isSpeakerSide;
 
 			SetDesignerBoxItemStatus(status);
 		}
