@@ -18,7 +18,7 @@ namespace DalroVio.Audio.Common.Flexa.Commands
         public byte Id { get; private set; }
 
         public LoadPresetAndReadValues(MemoryTypeEnum storageArea, byte id, Command readValuesCommand, int timeout = 30, PresetKindEnum kind = PresetKindEnum.Both)
-            : base(new PresetPlayCommand(id, string.Empty, timeout, memory: MemoryTypeEnum.Both, kind: kind))
+            : base(new PresetPlayCommand(id, string.Empty, timeout, memory: storageArea, kind: kind))
         {
             // Loading a preset changes device state, so falling out of sync after this command is
             // not treated as an error.
