@@ -100,11 +100,11 @@ namespace DalroVio.Audio.Common.Flexa.Helpers
         }
 
         /// <summary>
-        /// The value is parsed using the current culture, but the result is written with the
+        /// The value is parsed using the invariant culture, and the result is written with the
         /// invariant culture.
         /// </summary>
         private static string
-            convertDbToLinearTo(string db) => ConversionHelper.DbToLinear((double.Parse(db))).ToString(CultureInfo.InvariantCulture);
+            convertDbToLinearTo(string db) => ConversionHelper.DbToLinear((double.Parse(db, CultureInfo.InvariantCulture))).ToString(CultureInfo.InvariantCulture);
         #endregion
 
         #region Public Methods
