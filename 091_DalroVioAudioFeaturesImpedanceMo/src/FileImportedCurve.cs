@@ -105,9 +105,11 @@ namespace DalroVio.Audio.Features.ImpedanceMonitor
 									// the current points and offset stay unchanged.
 									return;
 								}
-								// Offset is parsed with the current culture, while x and y use the
-								// fixed en-US culture.
-								if (!double.TryParse(reader["Offset"], out result))
+								// Offset, x and y are all written with the fixed en-US culture; an
+								// offset that en-US cannot read is from an older file written with
+								// the current culture.
+								if (!double.TryParse(reader["Offset"], NumberStyles.Float, m_CultureInfo, out result) &&
+									!double.TryParse(reader["Offset"], out result))
 								{
 									result = 0.0;
 								}
@@ -151,7 +153,7 @@ namespace DalroVio.Audio.Features.ImpedanceMonitor
 				// The raw list is written, including samples outside 10 Hz to 25 kHz and without
 				// the offset applied.
 				writer.WriteAttributeString("Count", m_Points.Count.ToString());
-				writer.WriteAttributeString("Offset", m_Offset.ToString());
+				writer.WriteAttributeString("Offset", m_Offset.ToString(m_CultureInfo));
 				foreach (Point m_Point in m_Points)
 				{
 					writer.WriteStartElement("Point");
@@ -323,17 +325,18 @@ namespace DalroVio.Audio.Features.ImpedanceMonitor
 
 		public void WriteText(TextWriter writer)
 		{
-			writer.WriteLine("#Magnitude samples");
+			writer.WriteLine("#Frequency, magnitude and phase samples");
 			// The points written here come from the Points getter, so they are range-filtered and
-			// shifted by the offset, with two columns per line.
+			// shifted by the offset, with frequency, magnitude and phase on each line.
+			List<Point> phasePoints = new List<Point>(m_PhaseGenerator.Points);
+			int index = 0;
 			foreach (Point point in m_MagnitudeGenerator.Points)
 			{
-				writer.WriteLine(point.X.ToString(m_CultureInfo) + "\t" + point.Y.ToString(m_CultureInfo));
-			}
-			writer.WriteLine("#Phase samples");
-			foreach (Point point2 in m_PhaseGenerator.Points)
-			{
-				writer.WriteLine(point2.X.ToString(m_CultureInfo) + "\t" + point2.Y.ToString(m_CultureInfo));
+				if (index < phasePoints.Count)
+				{
+					writer.WriteLine(point.X.ToString(m_CultureInfo) + "\t" + point.Y.ToString(m_CultureInfo) + "\t" + phasePoints[index].Y.ToString(m_CultureInfo));
+				}
+				index++;
 			}
 		}
 
@@ -404,6 +407,10 @@ namespace DalroVio.Audio.Features.ImpedanceMonitor
 							m_PhaseGenerator.ReadXml(reader);
 							flag2 = true;
 						}
+					}
+					else if (reader.NodeType == XmlNodeType.EndElement && reader.Name.Equals("Curve"))
+					{
+						break;
 					}
 				}
 			}
