@@ -18,6 +18,8 @@ namespace DalroVio.Audio.Features.ImpedanceMonitor
 
         public bool IsCompleted { get; private set; }
 
+        private bool _varianceConverted;
+
         public List<float> Frequency { get; }
 
         public List<float> Phase { get; }
@@ -60,10 +62,11 @@ namespace DalroVio.Audio.Features.ImpedanceMonitor
             // may be absent (count 0) or hold 128 or more.
             IsCompleted = (Frequency.Count >= 128 || Frequency.Count == 0) &&
                           (Phase.Count >= 128 && Magnitude.Count >= 128) && Variance.Count >= 128;
-            if (IsCompleted)
+            if (IsCompleted && !_varianceConverted)
             {
-                // Runs on every call once complete, so each later AddValues recomputes the first
-                // 128 variance entries from values already converted.
+                // Runs only the first time the values become complete, so the first 128 variance
+                // entries are converted exactly once.
+                _varianceConverted = true;
                 for (var i = 0; i < 128; i++)
                 {
                     if (Magnitude[i] != 0)
