@@ -66,7 +66,7 @@ namespace DalroVio.Audio.Protocols.Nota.Requests
                     var field = LockingArea.BaseLockingArea.LOCKING_PASSWORD_READ_ADDRESS;
                     // Splits the hex string into two-character pairs and parses each pair as a
                     // byte, so "0A1F" becomes {0x0A, 0x1F}.
-                    var elements = Regex.Split(hashTable, @"(?<=\G..)").Select(a => (byte)Convert.ToInt32(a, 16)).ToArray();
+                    var elements = Regex.Split(hashTable, @"(?<=\G..)").Where(a => a.Length > 0).Select(a => (byte)Convert.ToInt32(a, 16)).ToArray();
                     // The 30-byte field is cleared first, so a shorter hash leaves its remaining
                     // bytes at zero instead of keeping older data.
                     Message.SetMessageField((field, new byte[30]));
