@@ -128,7 +128,7 @@ public partial class DSP4 : SynchronizableEntity, IFeatureable, IPresetManageabl
                             // filters are already in FiltersOperations completes at once. The
                             // recursion stops because the token either completes or makes the
                             // method return false.
-                            TryRetrieveEntity(operation, out entity);
+                            return TryRetrieveEntity(operation, out entity);
                         }
                     }
                     else
@@ -673,8 +673,8 @@ public partial class DSP4 : SynchronizableEntity, IFeatureable, IPresetManageabl
     {
         List<Command> commands = new List<Command>();
 
-        // Here the editable flag is passed as it is, whereas save and delete pass its inverse.
-        bool internalLocking = entry.IsEditable;
+        // As in save and delete, the lock flag is the inverse of the editable flag.
+        bool internalLocking = !entry.IsEditable;
         ushort password = 0;
 
         if (m_PresetEntryList != null)
