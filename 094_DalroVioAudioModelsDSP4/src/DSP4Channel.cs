@@ -51,14 +51,14 @@ namespace DalroVio.Audio.Models.DSP4
                 if (rootEntity == null)
                     return false;
                 // Models that are not single-output treat every channel as active; single-output
-                // models activate only the channel with GlobalIndex 0.
+                // models activate only the channel with Index 0.
                 if (!(rootEntity.Model is IUseSingleOutput))
                 {
                     return true;
                 }
                 else
                 {
-                    return (this.GlobalIndex == 0);
+                    return (this.Index == 0);
                 }
 
             }
@@ -306,10 +306,10 @@ namespace DalroVio.Audio.Models.DSP4
         {
             get
             {
-                // GlobalIndex is Index times (1 + owner sorting index). With Index 2 and sorting
-                // index 3, this gives 8; a missing owner model counts as 0.
+                // GlobalIndex is the owner sorting index times the 4 channels per board, plus Index.
+                // With Index 2 and sorting index 3, this gives 14; a missing owner model counts as 0.
                 var otherIndex = DSP4Board.OwnerModel != null ? DSP4Board.OwnerModel.SortingIndex : 0;
-                return Index * (1 + otherIndex);
+                return otherIndex * 4 + Index;
             }
             set
             {
