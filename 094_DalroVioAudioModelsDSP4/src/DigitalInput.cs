@@ -194,7 +194,8 @@ namespace DalroVio.Audio.Models.DSP4
         /// </summary>
         public void ResetRemoteState()
         {
-            // Presence and Frequency are not reset here, only the two streams.
+            Presence.ResetRemoteState();
+            Frequency.ResetRemoteState();
             Left.ResetRemoteState();
             Right.ResetRemoteState();
         }
