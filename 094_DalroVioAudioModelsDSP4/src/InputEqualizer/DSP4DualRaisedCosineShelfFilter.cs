@@ -335,12 +335,12 @@ namespace DalroVio.Audio.Models.DSP4.InputEqualizer
 						SlopeA.EditableState = ((EnumerableStateDetails<double>)SlopeA.StateDetails).Default;
 					}
 				}
+				this.OnTypeEditableStateChanging(e2.OldValue, e2.NewValue);
 			}
 		}
 		/// <summary>
-		/// No subscription routes a type change to this method. The type handler above only adjusts
-		/// limits, so on a type change the new type goes out only inside the commands raised by the
-		/// GainA and SlopeA assignments.
+		/// The type handler above calls this method after adjusting limits, so on a type change the
+		/// new type goes out together with the updated GainA and SlopeA values.
 		/// </summary>
 		private void OnTypeEditableStateChanging(DualRaisedCosineShelfType oldValue, DualRaisedCosineShelfType newValue)
         {
