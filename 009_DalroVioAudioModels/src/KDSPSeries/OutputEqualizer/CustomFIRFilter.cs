@@ -399,12 +399,12 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
         }
 
         /// <summary>
-        /// Only the taps form the cache key, so a change of sample rate alone does not change the
-        /// key.
+        /// The taps and the sample rate form the cache key, so a change of sample rate alone changes
+        /// the key.
         /// </summary>
         public override CacheKey GetCacheKey()
         {
-            return new CacheKey(Taps.EditableState);
+            return new CacheKey(Taps.EditableState, SampleRate.EditableState);
         }
 
         protected override string GetContainerName()
