@@ -347,7 +347,7 @@ namespace DalroVio.Audio.Models.DSP4.OutputEqualizer
 
         public override CacheKey GetCacheKey()
         {
-            return new CacheKey(Taps.EditableState);
+            return new CacheKey(Taps.EditableState, SampleRate.EditableState);
         }
 
         public override void Reset()
