@@ -325,7 +325,7 @@ namespace DalroVio.Audio.Models.DSP4.PreOutputEqualizer
 
         public override CacheKey GetCacheKey()
         {
-            return new CacheKey(Taps.EditableState);
+            return new CacheKey(Taps.EditableState, SampleRate.EditableState);
         }
 
         public override void Reset()
