@@ -291,8 +291,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 
         public override CacheKey GetCacheKey()
         {
-            // The cache key depends only on the coefficients; sample rate is not part of it.
-            return new CacheKey(Taps.EditableState);
+            return new CacheKey(Taps.EditableState, SampleRate.EditableState);
         }
 
         /// <summary>
