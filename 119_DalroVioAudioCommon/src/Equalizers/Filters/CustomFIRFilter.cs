@@ -242,10 +242,9 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 
 		public override CacheKey GetCacheKey()
 		{
-			// Only the taps form the cache key, and sample rate changes are handled by the
-			// invalidation above.
 			return new CacheKey(
-				Taps.EditableState
+				Taps.EditableState,
+				SampleRate.EditableState
 			);
 		}
 
