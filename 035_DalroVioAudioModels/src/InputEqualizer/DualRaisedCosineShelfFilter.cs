@@ -335,8 +335,10 @@ namespace DalroVio.Audio.Models.InputEqualizer
                     double slopeB;
                     bool enable;
                     // A leading byte of 1 selects the layout with the type first and enable last.
-                    // Any other value selects the layout with enable first and the type last.
-                    if (reader.ReadByte() == 1)
+                    // Any other value is the enable flag of the layout with enable first and the
+                    // type last.
+                    var version = reader.ReadByte();
+                    if (version == 1)
                     {
                         type = (DualRaisedCosineShelfType)reader.ReadUInt32();
                         frequencyA = reader.ReadDouble();
@@ -349,7 +351,7 @@ namespace DalroVio.Audio.Models.InputEqualizer
                     }
                     else
                     {
-                        enable = reader.ReadBoolean();
+                        enable = version != 0;
                         frequencyA = reader.ReadDouble();
                         frequencyB = reader.ReadDouble();
                         gainA = reader.ReadDouble();
