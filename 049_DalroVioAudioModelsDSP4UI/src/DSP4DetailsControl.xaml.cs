@@ -81,11 +81,13 @@ namespace DalroVio.Audio.Models.DSP4.UI
         }
 
         /// <summary>
-        /// Only features that have a details template get a tab. This method adds to the tab
-        /// control directly, without UI-thread marshalling.
+        /// Only features that have a details template get a tab. Like the removal, it is
+        /// marshalled to the UI thread.
         /// </summary>
         private void AddFeatureTabs(IEnumerable features)
         {
+            Execute.OnUIThread(() =>
+            {
             foreach (Feature feature in features.OfType<Feature>().Where(Armonia.Common.TemplateSelectors.FeatureDetailsTemplateSelector.HasDataTemplate))
             {
                 TabItem tab = new TabItem();
@@ -104,6 +106,7 @@ namespace DalroVio.Audio.Models.DSP4.UI
                 tab.ContentTemplateSelector = Armonia.Common.TemplateSelectors.FeatureDetailsTemplateSelector.Default;
                 tabControlMain.Items.Add(tab);
             }
+            });
         }
 
         /// <summary>
@@ -140,15 +143,14 @@ namespace DalroVio.Audio.Models.DSP4.UI
         }
 
         /// <summary>
-        /// The command parameter is an optional sub-tab index. A non-numeric or out-of-range
-        /// parameter still switches to the output EQ tab, but leaves the inner tab unchanged. A
-        /// null parameter throws at ToString.
+        /// The command parameter is an optional sub-tab index. A non-numeric, out-of-range
+        /// or null parameter still switches to the output EQ tab, but leaves the inner tab unchanged.
         /// </summary>
         private void OnShowOutputEqExecuted(object sender, ExecutedRoutedEventArgs e)
         {
             if (outputEqTab.Content is OutputEqualizersControl control)
             {
-                if (int.TryParse(e.Parameter.ToString(), out int index))
+                if (int.TryParse(e.Parameter?.ToString(), out int index))
                 {
                     if (control.outputEqualizersTab.Items.Count > index)
                     {
