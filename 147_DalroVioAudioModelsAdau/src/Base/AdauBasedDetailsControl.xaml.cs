@@ -40,7 +40,7 @@ public partial class AdauBasedDetailsControl
             // The command parameter is read as a tab index. If it does not parse, or is at or past
             // the item count, the current equalizer stays selected, but the main tab still
             // switches.
-            if(equalizers != null && int.TryParse(e.Parameter.ToString(), out int desiredIdx) && equalizers.Items.Count > desiredIdx)
+            if(equalizers != null && int.TryParse(e.Parameter?.ToString(), out int desiredIdx) && equalizers.Items.Count > desiredIdx)
             {
                 equalizers.SelectedItem = equalizers.Items[desiredIdx];
             }
@@ -63,7 +63,7 @@ public partial class AdauBasedDetailsControl
         if (target != null)
         {
             var equalizers = target.outputEqualizerTab.Content as TabControl;
-            if (equalizers != null && int.TryParse(e.Parameter.ToString(), out int desiredIdx) && equalizers.Items.Count > desiredIdx)
+            if (equalizers != null && int.TryParse(e.Parameter?.ToString(), out int desiredIdx) && equalizers.Items.Count > desiredIdx)
             {
                 equalizers.SelectedItem = equalizers.Items[desiredIdx];
             }
