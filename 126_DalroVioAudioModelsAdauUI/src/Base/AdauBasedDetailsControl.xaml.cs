@@ -63,7 +63,7 @@ public partial class AdauBasedDetailsControl : RemoteableEntityDetailsControl
             // number or is too large, the inner selection stays as it was, but the main tab still
             // switches.
             if (ctrl.outputEqualizerTab.Content is TabControl tc &&
-                int.TryParse(e.Parameter.ToString(), out int ch) && tc.Items.Count > ch)
+                int.TryParse(e.Parameter?.ToString(), out int ch) && tc.Items.Count > ch)
                 tc.SelectedItem = tc.Items[ch];
             ctrl.tabControlMain.SelectedItem = ctrl.outputEqualizerTab;
             e.Handled = true;
@@ -88,7 +88,7 @@ public partial class AdauBasedDetailsControl : RemoteableEntityDetailsControl
             // number or is too large, the inner selection stays as it was, but the main tab still
             // switches.
             if (ctrl.inputEqualizerTab.Content is TabControl tc &&
-                int.TryParse(e.Parameter.ToString(), out int ch) && tc.Items.Count > ch)
+                int.TryParse(e.Parameter?.ToString(), out int ch) && tc.Items.Count > ch)
                 tc.SelectedItem = tc.Items[ch];
             ctrl.tabControlMain.SelectedItem = ctrl.inputEqualizerTab;
             e.Handled = true;
