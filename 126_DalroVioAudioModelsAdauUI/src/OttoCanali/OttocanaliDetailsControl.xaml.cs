@@ -89,9 +89,7 @@ namespace DalroVio.Audio.Models.Adau.UI.OttoCanali {
 				var eqsTabs = di.inputEqualizerTab.Content as TabControl;
 				if ((eqsTabs != null)) {
 					Int32 outIndex;
-					// e.Parameter is not checked for null before ToString, so every caller must
-					// pass a parameter.
-					if (Int32.TryParse(e.Parameter.ToString(), out outIndex)) {
+					if (Int32.TryParse(e.Parameter?.ToString(), out outIndex)) {
 						if (eqsTabs.Items.Count > outIndex) {
 							eqsTabs.SelectedItem = eqsTabs.Items[outIndex];
 						}
@@ -117,7 +115,7 @@ namespace DalroVio.Audio.Models.Adau.UI.OttoCanali {
 				var eqsTabs = di.outputEqualizerTab.Content as TabControl;
 				if ((eqsTabs != null)) {
 					Int32 outIndex;
-					if (Int32.TryParse(e.Parameter.ToString(), out outIndex)) {
+					if (Int32.TryParse(e.Parameter?.ToString(), out outIndex)) {
 						if (eqsTabs.Items.Count > outIndex) {
 							eqsTabs.SelectedItem = eqsTabs.Items[outIndex];
 						}
