@@ -308,10 +308,13 @@ namespace DalroVio.Audio.Models.Adau.UI.Base
                     // m expressed in feet.
                     this.numberBoxWireLength.Maximum = 1000;
 
-                    // The current value is treated as feet and converted to meters, so this branch
-                    // assumes the editor held an imperial length.
-                    wireLength = UnitMeasure.Foot.ConvertTo(wireLength, UnitMeasure.Meter);
-                    this.numberBoxWireLength.Value = wireLength;
+                    // The current value is converted from feet only when the editor held an
+                    // imperial length.
+                    if (this.LengthUnitMeasure == UnitMeasure.Foot)
+                    {
+                        wireLength = UnitMeasure.Foot.ConvertTo(wireLength, UnitMeasure.Meter);
+                        this.numberBoxWireLength.Value = wireLength;
+                    }
                 }
                 else
                 {
@@ -319,8 +322,11 @@ namespace DalroVio.Audio.Models.Adau.UI.Base
                     // table, not converted between units.
                     this.SetWireGauge((double)this.comboBoxWireSize.SelectedItem, m_ImperialGauges);
                     this.numberBoxWireLength.Maximum = UnitMeasure.Meter.ConvertTo(1000, UnitMeasure.Foot);
-                    wireLength = UnitMeasure.Meter.ConvertTo(wireLength, UnitMeasure.Foot);
-                    this.numberBoxWireLength.Value = wireLength;
+                    if (this.LengthUnitMeasure == UnitMeasure.Meter)
+                    {
+                        wireLength = UnitMeasure.Meter.ConvertTo(wireLength, UnitMeasure.Foot);
+                        this.numberBoxWireLength.Value = wireLength;
+                    }
                 }
                 // The length and gauge both changed while the selection handler was detached, so
                 // the impedance is recomputed once here.
