@@ -95,7 +95,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
 			Action lAction = () =>
 			{
 				// Reset carries no item lists, so the only way to follow it is to clear
-				// everything.
+				// everything and re-read the source.
 				if( e.Action != NotifyCollectionChangedAction.Reset )
 				{
 					if( e.OldItems != null )
@@ -107,7 +107,10 @@ namespace DalroVio.Audio.Models.KDSPSeries
 							m_Layers.Add( lLayer );
 				}
 				else
+				{
 					m_Layers.Clear();
+					m_Layers.AddRange( ((System.Collections.IEnumerable)sender).Cast<Layer>() );
+				}
 			};
 
 			// Model events may come from a worker thread; the change is queued to the UI thread
