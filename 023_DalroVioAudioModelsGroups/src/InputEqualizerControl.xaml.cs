@@ -65,7 +65,7 @@ namespace DalroVio.Audio.Models.Groups
 		}
 
 		/// <summary>
-		/// Reset clears everything; otherwise removals happen before additions, so a Replace keeps
+		/// Reset clears everything and re-reads the source; otherwise removals happen before additions, so a Replace keeps
 		/// the new layer and a moved layer ends up last.
 		/// </summary>
 		private void OnLayersCollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
@@ -75,6 +75,7 @@ namespace DalroVio.Audio.Models.Groups
 				if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Reset)
 				{
 					m_Layers.Clear();
+					m_Layers.AddRange(((System.Collections.IEnumerable)sender).Cast<Equalizers.Layer>());
 				}
 				else
 				{
