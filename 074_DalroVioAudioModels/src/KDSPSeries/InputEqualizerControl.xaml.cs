@@ -78,7 +78,7 @@ namespace DalroVio.Audio.Models.KDSPSeries {
 
         private void OnLayersCollectionChanged(object? sender, NotifyCollectionChangedEventArgs e) {
             void Call() {
-                // Reset carries no item lists, so the mirror is cleared rather than patched.
+                // Reset carries no item lists, so the mirror is cleared and refilled.
                 if (e.Action != NotifyCollectionChangedAction.Reset) {
                     if (e.OldItems != null) {
                         foreach (Layer item in e.OldItems) {
@@ -96,6 +96,7 @@ namespace DalroVio.Audio.Models.KDSPSeries {
                 }
                 else {
                     m_Layers.Clear();
+                    m_Layers.AddRange(((System.Collections.IEnumerable)sender).Cast<Layer>());
                 }
             }
 
