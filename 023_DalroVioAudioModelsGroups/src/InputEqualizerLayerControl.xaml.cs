@@ -170,8 +170,8 @@ namespace DalroVio.Audio.Models.Groups
             Action action = 
                 () =>
                 {
-                    // Reset carries no item lists, so the mirror is emptied instead of diffed; any
-                    // items left in the source after a Reset are not re-added here.
+                    // Reset carries no item lists, so the mirror is emptied instead of diffed and
+                    // refilled from the items left in the source.
                     if(e.Action != NotifyCollectionChangedAction.Reset)
                     {
                         if (e.OldItems != null)
@@ -196,6 +196,7 @@ namespace DalroVio.Audio.Models.Groups
                     else
                     {
                         m_Filters.Clear();
+                        m_Filters.AddRange(((System.Collections.IEnumerable)sender).Cast<Filter>());
                     }
                 };
 
