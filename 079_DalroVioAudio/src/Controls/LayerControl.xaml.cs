@@ -163,14 +163,15 @@ namespace DalroVio.Audio.Controls
 
         private void OnFiltersCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // Applies a layer collection change to the private mirror. Reset clears everything;
-            // otherwise old items are removed before new ones are added, so a Replace ends with
-            // the new item at the end of the mirror, not in its old slot.
+            // Applies a layer collection change to the private mirror. Reset clears everything and
+            // re-reads the source; otherwise old items are removed before new ones are added, so a
+            // Replace ends with the new item at the end of the mirror, not in its old slot.
             Action action = () =>
                 {
                     if (e.Action == NotifyCollectionChangedAction.Reset)
                     {
                         m_Filters.Clear();
+                        m_Filters.AddRange(((System.Collections.IEnumerable)sender).Cast<DalroVio.Audio.Common.Equalizers.Filter>());
                     }
                     else
                     {
