@@ -65,8 +65,8 @@ namespace DalroVio.Audio.Models.KDSPSeries
         }
 
         /// <summary>
-        /// Applies incremental changes to the mirror. A Reset clears it, and items are not re-read
-        /// from the source then. Changes arriving off the UI thread are marshalled to the
+        /// Applies incremental changes to the mirror. A Reset clears it and re-reads the items
+        /// from the source. Changes arriving off the UI thread are marshalled to the
         /// dispatcher, because m_Filters backs a bound dependency property.
         /// </summary>
         private void OnFiltersCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
@@ -83,7 +83,10 @@ namespace DalroVio.Audio.Models.KDSPSeries
                             m_Filters.Add(item);
                 }
                 else
+                {
                     m_Filters.Clear();
+                    m_Filters.AddRange(((System.Collections.IEnumerable)sender).OfType<KDSPOutputEqualizerFilter>());
+                }
             });
             if (Thread.CurrentThread != Dispatcher.Thread)
                 Dispatcher.BeginInvoke(action);
