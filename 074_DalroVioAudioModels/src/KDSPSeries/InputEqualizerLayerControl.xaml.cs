@@ -148,7 +148,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
         {
             Action process = () =>
             {
-                // Reset carries no item lists, so the mirror is cleared rather than patched. Other
+                // Reset carries no item lists, so the mirror is cleared and refilled. Other
                 // actions remove OldItems and then append NewItems. This means a replaced or moved
                 // item ends up at the end of m_Filters.
                 if (e.Action != NotifyCollectionChangedAction.Reset)
@@ -172,6 +172,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
                 else
                 {
                     m_Filters.Clear();
+                    m_Filters.AddRange(((System.Collections.IEnumerable)sender).Cast<Filter>());
                 }
             };
 
