@@ -131,8 +131,8 @@ namespace DalroVio.Audio.Models.Windows.Equalizers
         {
             System.Action code = () =>
             {
-                // Reset carries no item lists, so it can only clear. Items left in the model after
-                // a Reset are not copied back.
+                // Reset carries no item lists, so the mirror is cleared and refilled from the
+                // items left in the model.
                 if (e.Action != NotifyCollectionChangedAction.Reset)
                 {
                     if (e.OldItems != null)
@@ -154,6 +154,7 @@ namespace DalroVio.Audio.Models.Windows.Equalizers
                 else
                 {
                     m_Filters.Clear();
+                    m_Filters.AddRange(((System.Collections.IEnumerable)sender).Cast<Filter>());
                 }
             };
 
