@@ -70,7 +70,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
         private void OnFiltersCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             // Mirrors the layer's collection change: removals first, then additions. A Reset
-            // clears the list without reloading, so it stays empty until further adds arrive.
+            // clears the list and reloads it from the layer's collection.
             Action action = () =>
             {
                 if (e.Action != NotifyCollectionChangedAction.Reset)
@@ -94,6 +94,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
                 else
                 {
                     m_Filters.Clear();
+                    m_Filters.AddRange(((System.Collections.IEnumerable)sender).OfType<KDSPOutputEqualizerFilter>());
                 }
             };
 
