@@ -154,7 +154,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
             Action action = () =>
                 {
                     // Reset carries no item lists. The mirror is emptied, and existing items are
-                    // not re-read from the source.
+                    // re-read from the source.
                     if (e.Action != NotifyCollectionChangedAction.Reset)
                     {
                         if (e.OldItems != null)
@@ -178,6 +178,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
                     else
                     {
                         m_Filters.Clear();
+                        m_Filters.AddRange(((System.Collections.IEnumerable)sender).Cast<Models.KDSPSeries.Equalizers.Filter>());
                     }
                 };
 
