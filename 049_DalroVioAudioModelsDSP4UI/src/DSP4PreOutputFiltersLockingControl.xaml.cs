@@ -99,7 +99,8 @@ namespace DalroVio.Audio.Models.DSP4.UI
         {
             Action action = () =>
             {
-                // Reset events have no OldItems or NewItems, so the whole mirror is cleared.
+                // Reset events have no OldItems or NewItems, so the whole mirror is cleared and
+                // refilled from the source.
                 if (e.Action != NotifyCollectionChangedAction.Reset)
                 {
                     if (e.OldItems != null)
@@ -117,6 +118,7 @@ namespace DalroVio.Audio.Models.DSP4.UI
                 else
                 {
                     m_Filters.Clear();
+                    m_Filters.AddRange(((System.Collections.IEnumerable)sender).OfType<DSP4PreOutputEqualizerFilter>());
                 }
             };
 
