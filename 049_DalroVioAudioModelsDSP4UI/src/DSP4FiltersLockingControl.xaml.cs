@@ -100,7 +100,7 @@ namespace DalroVio.Audio.Models.DSP4.UI
         {
             Action action = () =>
             {
-                // Reset carries no item lists, so the mirror is emptied instead.
+                // Reset carries no item lists, so the mirror is emptied and refilled instead.
                 if (e.Action != NotifyCollectionChangedAction.Reset)
                 {
                     if (e.OldItems != null)
@@ -118,6 +118,7 @@ namespace DalroVio.Audio.Models.DSP4.UI
                 else
                 {
                     m_Filters.Clear();
+                    m_Filters.AddRange(((System.Collections.IEnumerable)sender).OfType<DSP4OutputEqualizerFilter>());
                 }
             };
 
