@@ -130,7 +130,7 @@ namespace DalroVio.Audio.Models.DSP4.UI
 		{
 			Action action = () =>
 			{
-				// Reset carries no item lists, so the mirror is cleared instead of diffed.
+				// Reset carries no item lists, so the mirror is cleared and refilled.
 				if (e.Action != NotifyCollectionChangedAction.Reset)
 				{
 					if (e.OldItems != null)
@@ -142,7 +142,10 @@ namespace DalroVio.Audio.Models.DSP4.UI
 							m_Filters.Add(filter);
 				}
 				else
+				{
 					m_Filters.Clear();
+					m_Filters.AddRange(((System.Collections.IEnumerable)sender).Cast<Filter>());
+				}
 			};
 
 			// Layer collection changes may be raised off the UI thread, but m_Filters is bound to
