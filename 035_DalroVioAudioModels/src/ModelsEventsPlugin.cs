@@ -76,6 +76,7 @@ namespace DalroVio.Audio.Models
               // the list left empty.
               if (reader.IsEmptyElement)
               {
+                ReadPastWrapper(reader);
                 return;
               }
             }
@@ -94,13 +95,25 @@ namespace DalroVio.Audio.Models
               this.Add(eventDeclaration);
             }
           }
-          // The loop stops at the closing "Items" tag, leaving the reader positioned on it.
+          // The loop stops at the closing "Items" tag and reads past the enclosing element's end
+          // tag, so the caller goes on with whatever follows it.
           if (reader.NodeType == XmlNodeType.EndElement && reader.Name.Equals("Items"))
           {
             foundItems = false;
+            ReadPastWrapper(reader);
             break;
           }
         } while (reader.Read());
+      }
+
+      private static void ReadPastWrapper(XmlReader reader)
+      {
+        reader.Read();
+        reader.MoveToContent();
+        if (reader.NodeType == XmlNodeType.EndElement)
+        {
+          reader.ReadEndElement();
+        }
       }
 
       /// <see cref="IXmlSerializable.WriteXml" />
