@@ -258,7 +258,10 @@ namespace DalroVio.Audio.Models.Adau
                             doRead = true;
 
                             if (reader.IsEmptyElement)
+                            {
+                                ReadPastWrapper(reader);
                                 return;
+                            }
                         }
                         else if (reader.Name.Equals("Item") && doRead && !reader.IsEmptyElement)
                         {
@@ -279,9 +282,18 @@ namespace DalroVio.Audio.Models.Adau
                     }
                     else if (reader.NodeType == XmlNodeType.EndElement && reader.Name.Equals("Items"))
                     {
+                        ReadPastWrapper(reader);
                         return;
                     }
                 } while (reader.Read());
+            }
+
+            private static void ReadPastWrapper(XmlReader reader)
+            {
+                reader.Read();
+                reader.MoveToContent();
+                if (reader.NodeType == XmlNodeType.EndElement)
+                    reader.ReadEndElement();
             }
 
             public void WriteXml(XmlWriter writer)
