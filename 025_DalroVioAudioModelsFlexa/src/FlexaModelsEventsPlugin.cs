@@ -53,6 +53,7 @@ namespace DalroVio.Audio.Models.Flexa
 							flag = true;
 							if (reader.IsEmptyElement)
 							{
+								ReadPastWrapper(reader);
 								break;
 							}
 						}
@@ -72,12 +73,23 @@ namespace DalroVio.Audio.Models.Flexa
 					}
 					else if (reader.NodeType == XmlNodeType.EndElement && reader.Name.Equals("Items"))
 					{
+						ReadPastWrapper(reader);
 						break;
 					}
 					if (!reader.Read())
 					{
 						break;
 					}
+				}
+			}
+
+			private static void ReadPastWrapper(XmlReader reader)
+			{
+				reader.Read();
+				reader.MoveToContent();
+				if (reader.NodeType == XmlNodeType.EndElement)
+				{
+					reader.ReadEndElement();
 				}
 			}
 
