@@ -115,5 +115,24 @@ namespace Armonia.Tests.AudioModels
             Assert.Null(layer.Add(DualRaisedCosineShelfType.HighShelfFilter));
             Assert.False(layer.CanAddFilter());
         }
+
+        // A status buffer in the older layout (enable first, the type last) restores every field.
+        [Fact]
+        public void OlderLayoutStatusBuffer_RestoresTheFilter()
+        {
+            var filter = new TestInputEqualizer().Editable(0).Add(DualRaisedCosineShelfType.HighShelfFilter);
+            using var writer = new DalroVio.FastSerialization.SerializationWriter();
+            writer.Write(false);
+            foreach (var value in new[] { 500.0, 2000.0, -3.0, 2.0, 2.0, 3.0 })
+                writer.Write(value);
+            writer.Write((uint)DualRaisedCosineShelfType.LowShelfFilter);
+            var status = new BaseStatus();
+            status.Registry["buf"] = writer.ToArray();
+
+            filter.SetStatus(status, StatusOperation.Undefined);
+
+            Assert.Equal(DualRaisedCosineShelfType.LowShelfFilter, filter.Type.EditableState);
+            Assert.Equal((false, 500.0, 2000.0, -3.0), (filter.Enable.EditableState, filter.FrequencyA.EditableState, filter.FrequencyB.EditableState, filter.GainA.EditableState));
+        }
     }
 }
