@@ -149,5 +149,18 @@ namespace Armonia.Tests.Dsp4Model
             var reject = Assert.IsType<ReportReject>(Assert.Single(Answer(request, area.Take(430).ToArray())));
             Assert.Equal("Invalid size", reject.Reason);
         }
+
+        // Job 094-dsp4 (presets): an import writes the slot's lock flag as a save does, so an editable preset
+        // stays editable.
+        [Fact]
+        public void PresetImport_WritesTheLockFlagAsASaveDoes()
+        {
+            var entry = new DalroVio.Audio.Entities.Presets.PresetEntry(MemoryTypeEnum.User, 4, string.Empty) { IsEditable = true };
+
+            var import = Assert.IsType<SavePresetData>(m_dsp4.GetPresetImportCommand(entry).Commands[0]);
+            m_dsp4.PresetSave(entry);
+
+            Assert.Equal(Assert.IsType<SavePresetData>(m_device.Sent.Last()).IsEditable, import.IsEditable);
+        }
     }
 }
