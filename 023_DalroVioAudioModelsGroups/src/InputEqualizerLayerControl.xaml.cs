@@ -390,9 +390,9 @@ namespace DalroVio.Audio.Models.Groups
         private void SwitchInputEQLayerMode_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             var item = this.DataContext as InputEqualizerEditableLayer;
-            // Switching is always allowed from Filters mode but depends on CanBeGraphical in
-            // Graphic mode. Every other mode is treated like Graphic here.
-            bool canExecute = item != null && (item.Mode.EditableState != LayerMode.Graphical || item.CanBeGraphical());
+            // Switching to Filters mode is always allowed; switching from Filters mode to Graphic
+            // depends on CanBeGraphical.
+            bool canExecute = item != null && (item.Mode.EditableState != LayerMode.Parametric || item.CanBeGraphical());
             e.CanExecute = canExecute;
             e.Handled = true;
         }
