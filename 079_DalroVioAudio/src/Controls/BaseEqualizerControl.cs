@@ -450,10 +450,11 @@ namespace DalroVio.Audio.Controls
     }
     private void onControlIsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
     {
-      // Only activation is attempted here. Deactivation is driven from Unloaded.
+      // Showing activates and hiding deactivates.
       OnControlIsVisibleChanged((bool)e.OldValue, (bool)e.NewValue);
 
       tryRiseControlActivated();
+      tryRiseControlDectivated();
     }
     private void onControlLoaded(object sender, RoutedEventArgs e)
     {
@@ -771,8 +772,8 @@ namespace DalroVio.Audio.Controls
       OnControlActivated();
     }
     /// <summary>
-    /// This deactivates only if currently active and either unloaded or hidden. It is reached only
-    /// from Unloaded.
+    /// This deactivates only if currently active and either unloaded or hidden. It is reached from
+    /// Unloaded and IsVisibleChanged.
     /// </summary>
     private void tryRiseControlDectivated()
     {
