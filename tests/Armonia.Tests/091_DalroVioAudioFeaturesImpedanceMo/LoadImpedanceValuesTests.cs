@@ -20,6 +20,18 @@ public class LoadImpedanceValuesTests
         Assert.All(values.Variance, v => Assert.Equal(0.75f, v, 5));
     }
 
+    [Fact]
+    public void LaterValues_DoNotConvertTheVarianceAgain()
+    {
+        var values = new LoadImpedanceValues();
+        values.AddValues(Fill(128, 8), LoadImpedanceValues.ValueTypes.Magnitude);
+        values.AddValues(Fill(128, 45), LoadImpedanceValues.ValueTypes.Phase);
+        values.AddValues(Fill(128, 4), LoadImpedanceValues.ValueTypes.Variance);
+        values.AddValues(Fill(128, 1000), LoadImpedanceValues.ValueTypes.Frequency);
+
+        Assert.All(values.Variance, v => Assert.Equal(0.75f, v, 5));
+    }
+
     [Theory]
     [InlineData(0, true)]     // the frequency list may be absent
     [InlineData(64, false)]   // a partial frequency list keeps the sweep open
