@@ -64,9 +64,8 @@ namespace DalroVio.Audio.Common.Adau
                 byte version = buffer[offset];
                 offset++;
                 count--;
-                // BinarySize compares against the sizes of the children without their version
-                // bytes, so the real stream is longer than this check.
-                if (version == CurrentVersion && count >= BinarySize)
+                // BinarySize counts this object's version byte, already read here.
+                if (version == CurrentVersion && count >= BinarySize - 1)
                 {
                     var originalOffset = offset;
                     byte b32;
