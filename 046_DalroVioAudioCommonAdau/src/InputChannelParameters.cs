@@ -116,9 +116,9 @@ namespace DalroVio.Audio.Common.Adau
 					case CurrentVersion:
 						{
 							// The remaining count, taken after the version byte, must cover
-							// BinarySize before anything is read. Any other version returns false
-							// and leaves the values unchanged.
-							if (count >= BinarySize)
+							// BinarySize less that byte before anything is read. Any other version
+							// returns false and leaves the values unchanged.
+							if (count >= BinarySize - 1)
 							{
 								Int32 storedOffset = offset;
 
