@@ -170,7 +170,7 @@ namespace DalroVio.Audio.Common.Adau
 					// values when this version is decoded.
 					case 0x01: // OutputChannelParameters without damping control parameters
 						{
-							if (count >= BinarySize)
+							if (count >= BinarySize - 1)
 							{
 								Int32 storedOffset = offset;
 
@@ -248,7 +248,7 @@ namespace DalroVio.Audio.Common.Adau
 					// the damping block added last.
 					case CurrentVersion: // OutputChannelParameters
 						{
-							if (count >= BinarySize)
+							if (count >= BinarySize - 1)
 							{
 								Int32 storedOffset = offset;
 
