@@ -1,5 +1,8 @@
+using System.IO;
+using DalroVio.Audio.Common;
 using DalroVio.Audio.Common.Adau;
 using DalroVio.Audio.Common.Adau.Operations;
+using DalroVio.Audio.Common.Filters.Enums;
 using DalroVio.Entities.Components;
 using Xunit;
 
@@ -40,6 +43,54 @@ namespace Armonia.Tests.Adau
             buf[0] = 2;
             Assert.False(new PeakLimiterParameters().Decode(buf, 0, buf.Length, out int n));
             Assert.Equal(0, n);
+        }
+
+        // Each parameter block decodes its own encoding when the buffer holds exactly that record.
+        [Theory]
+        [InlineData("filter")]
+        [InlineData("crossover")]
+        [InlineData("fd")]
+        [InlineData("peak")]
+        [InlineData("damping")]
+        [InlineData("threshold")]
+        [InlineData("tone")]
+        [InlineData("gpio")]
+        public void BlockDecodesItsOwnExactEncoding(string kind)
+        {
+            ParametersCollection p = kind switch
+            {
+                "filter" => new ParametricFilterParameters(),
+                "crossover" => new CrossoverFilterParameters(CrossoverFilterKind.HighPass),
+                "fd" => new FdLimiterParameters(),
+                "peak" => new PeakLimiterParameters(),
+                "damping" => new DampingControlParameters(),
+                "threshold" => new GpioThresholdParameters(),
+                "tone" => new GpioToneGeneratorParameters(),
+                _ => new GpioChannelParameters(),
+            };
+            var ms = new MemoryStream();
+            p.Encode(ms);
+            var buf = ms.ToArray();
+            Assert.True(p.Decode(buf, 0, buf.Length, out int n));
+            Assert.Equal(buf.Length, n);
+        }
+
+        // The settings image is as long as BinarySize says (offsets into device memory use it) and
+        // decodes from a buffer of exactly that length.
+        [Fact]
+        public void UiParametersImageMatchesBinarySizeAndDecodes()
+        {
+            var ui = new UiParameters(1, 1, 1) { MonoMix = true };
+            ui.CheckUiParametersSize();
+            var ms = new MemoryStream();
+            ui.Encode(ms);
+            var buf = ms.ToArray();
+            Assert.Equal(ui.BinarySize, buf.Length);
+            var got = new UiParameters(1, 1, 1);
+            got.CheckUiParametersSize();
+            Assert.True(got.Decode(buf, 0, buf.Length, out int n));
+            Assert.Equal(buf.Length, n);
+            Assert.True(got.MonoMix);
         }
     }
 }
