@@ -114,6 +114,25 @@ namespace Armonia.Tests.RcpProtocol
             Assert.StartsWith("Read failed", Assert.IsType<ReportReject>(Assert.Single(KDevice.Answer(request, Read(1, 0x85)))).Reason);
         }
 
+        // Reading all 4096 custom filter taps of a channel asks for its whole 16 KiB tap region.
+        [Fact]
+        public void CustomFilterTapsRead_CoversTheWholeTapRegion()
+        {
+            var requests = KDevice.Handler.Convert(KDevice.Handler.CreateConversionContext(KDevice.Entity()),
+                new DalroVio.Audio.Common.Commands.CustomFilter.GetCustomFilterTaps(DSPChannelIdentifier.Analog, 4096));
+            Assert.Equal(0x4000, requests.Sum(r => (int)BitConverter.ToUInt16(KDevice.Body(r)[^2..])));
+        }
+
+        // A 74-character status reply carries the groups CRC in its last byte.
+        [Fact]
+        public void StatusReplyOf74Characters_GivesTheGroupsCrc()
+        {
+            var reply = KDevice.Reply('S', Encoding.ASCII.GetBytes(new string('0', 72) + "5A"));
+            var status = new DalroVio.Audio.Network.Protocols.RCP.Messages.Incoming.KSeries.GetStatusResponse(reply, 0, reply.Length);
+            Assert.True(status.IsValid);
+            Assert.Equal(0x5A, status.GroupsCRC);
+        }
+
         // A frame whose checksum is wrong, or one too short to hold a K frame, is not sliced; a nickname reply
         // shorter than its 20 characters is refused when decoded.
         [Fact]
