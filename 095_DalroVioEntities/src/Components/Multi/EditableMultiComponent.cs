@@ -154,9 +154,9 @@ namespace DalroVio.Entities.Components.Multi
 
 		private void OnComponentPropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			// Recalculation runs on a thread pool thread, so the merged state updates after the
-			// notifying call returns and concurrent updates are not serialized.
-			ThreadPool.QueueUserWorkItem(delegate (object obj)
+			// Recalculation runs at once on the notifying thread, so member changes are applied one
+			// at a time and in order.
+			new WaitCallback(delegate (object obj)
 			{
 				PropertyChangedEventArgs propertyChangedEventArgs = (PropertyChangedEventArgs)obj;
 				if (propertyChangedEventArgs != null && propertyChangedEventArgs.PropertyName != null && propertyChangedEventArgs.PropertyName.Equals("EditableState"))
@@ -171,7 +171,7 @@ namespace DalroVio.Entities.Components.Multi
 					}
 					UpdateMergedEditableState(propertyChangedEventArgs2.OldValue, propertyChangedEventArgs2.NewValue);
 				}
-			}, e);
+			}).Invoke(e);
 		}
 
 		protected T ComputeEditableState(T baseState)
