@@ -156,9 +156,9 @@ public abstract class RemoteableMultiComponent<T> : Base.RemoteableComponent<T>,
 
     private void OnComponentPropertyChanged(object sender, PropertyChangedEventArgs e)
     {
-        // Recalculation runs on a thread pool thread, so the merged state updates after the
-        // notifying call returns and concurrent updates are not serialized.
-        ThreadPool.QueueUserWorkItem(delegate (object obj)
+        // Recalculation runs at once on the notifying thread, so member changes are applied one
+        // at a time and in order.
+        new WaitCallback(delegate (object obj)
         {
             PropertyChangedEventArgs propertyChangedEventArgs = (PropertyChangedEventArgs)obj;
             if (propertyChangedEventArgs != null && propertyChangedEventArgs.PropertyName != null && propertyChangedEventArgs.PropertyName.Equals("EditableState"))
@@ -172,7 +172,7 @@ public abstract class RemoteableMultiComponent<T> : Base.RemoteableComponent<T>,
                 }
                 UpdateMergedEditableState(propertyChangedEventArgs2.OldValue, propertyChangedEventArgs2.NewValue);
             }
-        }, e);
+        }).Invoke(e);
     }
 
     protected T ComputeEditableState(T baseState)
