@@ -91,7 +91,16 @@ namespace DalroVio.Audio.Projects.Cloud.Models
                 // comes back, without a second cloud call.
                 Task.Factory.StartNew(async () =>
                 {
-                    if (!await UpdateCloudName(oldName, newName))
+                    bool oldNameSet;
+                    try
+                    {
+                        oldNameSet = await UpdateCloudName(oldName, newName);
+                    }
+                    catch (Exception)
+                    {
+                        oldNameSet = false;
+                    }
+                    if (!oldNameSet)
                     {
                         //If the update fails, restore the old name
                         SetName(oldName, updateCloudInfo: false);
