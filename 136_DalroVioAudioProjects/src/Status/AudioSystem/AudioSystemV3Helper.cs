@@ -27,6 +27,9 @@ public static class AudioSystemV3Helper
 		BinaryWriter? outStatus = null;
 		try
 		{
+			if (!Cypher.Encrypt(sourcePath, out byte[] encryptedData))
+				return false;
+
 			outStream = new FileStream(destinationPath, FileMode.Create);
 			outStatus = new BinaryWriter(outStream);
 
@@ -37,9 +40,6 @@ public static class AudioSystemV3Helper
 			outStatus.Write(writeVersion.Length);
 			outStatus.Write(writeVersion);
 
-			if (!Cypher.Encrypt(sourcePath, out byte[] encryptedData))
-				return false;
-			
 			outStatus.Write(encryptedData.Length);
 			outStatus.Write(encryptedData);
 
@@ -253,7 +253,7 @@ public static class AudioSystemV3Helper
 			SevenZipHelper.Extract(paw3file!, unpackFolder);
 			projectInfo!.ProjectVersionId = newVersionId.ToString("N");
 
-			using (var file = File.OpenWrite(Path.Combine(unpackFolder, "SystemInfos.bin")))
+			using (var file = File.Create(Path.Combine(unpackFolder, "SystemInfos.bin")))
 			{
 				Serializer<AudioSystemInfoStatus>.SaveBinary(projectInfo, file, VersionAgnosticSerializationBinder.Default);
 				file.Flush();
