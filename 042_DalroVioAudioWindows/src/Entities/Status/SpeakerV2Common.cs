@@ -444,7 +444,7 @@ namespace DalroVio.Audio.Entities.Status
 
             if (speakerPreset.ContainsKey(HP_FILTER_KEY))
             {
-                speakerConfig.HPFilter = double.Parse(Normalize(speakerPreset[HP_FILTER_KEY]));
+                speakerConfig.HPFilter = double.Parse(Normalize(speakerPreset[HP_FILTER_KEY]), System.Globalization.CultureInfo.InvariantCulture);
             }
 
             var waysCount = int.Parse(Normalize(speakerPreset[WAYSCOUNT_KEY]));
