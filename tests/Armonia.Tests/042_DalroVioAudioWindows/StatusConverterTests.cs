@@ -46,6 +46,20 @@ namespace Armonia.Tests.AudioWindows
         }
 
         [Fact]
+        public void VersionZeroFir_KeepsItsTapCount()
+        {
+            var blob = new MemoryStream();
+            using (var w = new BinaryWriter(blob)) { w.Write((byte)0); w.Write(true); w.Write(3); w.Write(0.5); w.Write(0.25); w.Write(0.125); }
+            var entry = KOutput(0);
+            entry.ChildrenStatus[0].Registry["id0_buf"] = blob.ToArray();
+
+            var fir = (BaseStatus)((BaseStatus)Converter.Convert(entry, "KSERIES", "FLEXA").Registry["layers.0"]).Registry["filters.0"];
+
+            Assert.Equal(3, fir.Registry["tapsnumber"]);
+            Assert.Equal(new[] { 0.5, 0.25, 0.125 }, (List<double>)fir.Registry["taps"]);
+        }
+
+        [Fact]
         public void HybridFirCrossover_StopsTheConversion()
         {
             Assert.Throws<HybridFirMissingException>(() => Converter.Convert(KOutput((short)CrossoverFilterAlignment.HybridFIR), "KSERIES", "FLEXA"));
