@@ -38,7 +38,7 @@ namespace DalroVio.ArmoniaProMan.Common.Model
         }
 
         /// <summary>
-        /// Errors are swallowed, so a failed write leaves no trace for the caller.
+        /// Errors are passed on to the caller, so a failed write is reported.
         /// </summary>
         public static void StorePresetData(List<PresetData> presets, string filePath)
         {
@@ -50,6 +50,7 @@ namespace DalroVio.ArmoniaProMan.Common.Model
             }
             catch (Exception)
             {
+                throw;
             }
         }
     }
