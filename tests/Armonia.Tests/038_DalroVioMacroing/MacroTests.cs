@@ -176,6 +176,23 @@ public class MacroTests
     }
 
     [Fact]
+    public void InvokeCommandWithPause_LeavesALinkPausedByAnotherPaused()
+    {
+        var (amp, dev) = LinkedAmp();
+        amp.CommandInvoked += (s, a) =>
+        {
+            if (a.Command is SetGain g) dev.Reply(amp, new GainReport { Gain = g.Value }, g);
+            else if (a.Command is GetAll all) dev.Reply(amp, new GainReport { Gain = -1 }, all);
+        };
+        amp.PauseCommunicationLink();
+        var macro = new Macro(amp);
+        macro.Import(new InvokeCommandMacroAction(new SetGain(-1)));
+
+        Assert.Equal(MacroState.Succeeded, Run(macro, m => m.Play()));
+        Assert.True(amp.IsCommunicationLinkPaused);
+    }
+
+    [Fact]
     public void PausedDelay_WaitsOnlyTheRestAfterResume()
     {
         var macro = new Macro(new TestAmp(new TestModel()));
