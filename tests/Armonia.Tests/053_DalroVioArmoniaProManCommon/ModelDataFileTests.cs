@@ -49,5 +49,12 @@ namespace Armonia.Tests.ProManCommon
             File.WriteAllText(library, "<ArrayOfGenericFile><GenericFile");
             Assert.Null(FileProvider.LoadFileDataFromDir(library));
         }
+
+        // A write that fails is reported to the caller, not dropped.
+        [Fact]
+        public void FailedLibraryWrite_IsReported()
+        {
+            Assert.ThrowsAny<IOException>(() => FileProvider.StoreFileData(new List<GenericFile>(), Path.Combine(m_root, "missing", "files.xml")));
+        }
     }
 }
