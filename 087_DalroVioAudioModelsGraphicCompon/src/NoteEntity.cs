@@ -246,7 +246,7 @@ namespace DalroVio.Audio.Models.GraphicComponents
             // renumbering these enums would change restored layouts.
             _status.Registry["TextHorizontalAlignment"] = (int)TextHorizontalAlignment.EditableState;
             _status.Registry["TextVerticalAlignment"] = (int)TextVerticalAlignment.EditableState;            
-            // IsSpeakerSide is written here but is not read back in InnerSetStatus.
+            // IsSpeakerSide is written here and read back in InnerSetStatus.
             _status.Registry["IsSpeakerSide"] = IsSpeakerSide;
 
             // Designer box fields sit between the text and border keys; SetDesignerBoxItemStatus
@@ -287,6 +287,9 @@ namespace DalroVio.Audio.Models.GraphicComponents
             // only applied when present, so older statuses keep current or default values for
             // anything they lack.
             SetDesignerBoxItemStatus(status);
+
+            if (status.Registry.TryGetValue("IsSpeakerSide", out bool isSpeakerSide))
+                IsSpeakerSide = isSpeakerSide;
 
             if (status.Registry.ContainsKey("FontFamily"))
             {
