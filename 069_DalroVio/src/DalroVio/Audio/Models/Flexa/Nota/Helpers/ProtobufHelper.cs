@@ -225,8 +225,8 @@ namespace DalroVio.Audio.Models.Flexa.Nota.Helpers
 
                 object value;
 
-                // Strings are always reset to empty, even when they already have a value.
-                if (type == typeof (string))
+                // Null strings are set to empty; strings that already have a value are kept.
+                if (type == typeof (string) && property.GetValue(obj) == null)
                 {
                     value = string.Empty;
                 }
