@@ -1,6 +1,8 @@
+using System.Globalization;
 using System.IO.Compression;
 using DalroVio.Audio.Common._Amplifier.Commands;
 using DalroVio.Audio.Common.Commands;
+using DalroVio.Audio.Common.Flexa.Commands;
 using DalroVio.Audio.Common.Flexa.Helpers;
 using DalroVio.Entities;
 using DalroVio.Entities.Components;
@@ -113,6 +115,34 @@ namespace Armonia.Tests.Flexa
             Assert.Equal("Loud/warm", sets["flexa.internalrouting.speaker.0.meq.layers.0.activecurve"]);
             Assert.Equal(6.0, (double)sets["flexa.internalrouting.speaker.0.meq.layers.0.filters.3.gaina"], 9);
             Assert.Equal(true, sets["flexa.internalrouting.speaker.0.meq.layers.0.filters.3.enable"]);
+        }
+
+        // A curve's gains are written with a point; on a computer set to Italian they still load as written, not tenfold.
+        [Fact]
+        public void ManufacturerEqGain_UnderACommaCulture_LoadsAsWritten()
+        {
+            var previous = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("it-IT");
+            try
+            {
+                var preset = s_Preset.Select(l => l.Split(';')).ToDictionary(p => p[0], p => p[1]);
+                var meq = new SpeakerV3ToFlexaCommandHelper.ManufacturerEQInfo { MeqA = new() { ["layers.0.filters.3.gaina"] = "1.5" }, MeqAName = "Loud" };
+                var sets = values(SpeakerV3ToFlexaCommandHelper.GenerateCommandForSpeakerPreset(preset, 0, new bool[4], SpeakerPresetFeatures.Flexa, false, 0, meq), out _);
+                Assert.Equal(1.5, (double)sets["flexa.internalrouting.speaker.0.meq.layers.0.filters.3.gaina"], 9);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = previous;
+            }
+        }
+
+        // Loading a preset plays it from the memory the caller names (the user memory), not from both memories.
+        [Fact]
+        public void LoadPreset_PlaysFromTheNamedMemory()
+        {
+            var load = new LoadPresetAndReadValues(MemoryTypeEnum.UserMemory, 3, null);
+            var play = Assert.IsType<PresetPlayCommand>(Assert.Single(load.Commands));
+            Assert.Equal((MemoryTypeEnum.UserMemory, 3), (play.MemoryType, play.SlotNumber));
         }
 
         [Fact]
