@@ -172,11 +172,19 @@ namespace DalroVio.Audio.Features.Monitor
 				{
 					this.gridChannel1.Visibility = Visibility.Collapsed;
 				}
+				else
+				{
+					this.gridChannel1.Visibility = Visibility.Visible;
+				}
 
 				// A channel has no toggles at all -> hide the bottom plot
 				if (monitorFeature.GeneratorsChannel2.Count() == 0)
 				{
 					this.gridChannel2.Visibility = Visibility.Collapsed;
+				}
+				else
+				{
+					this.gridChannel2.Visibility = Visibility.Visible;
 				}
 			}
 		}
