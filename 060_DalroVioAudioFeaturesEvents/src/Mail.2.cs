@@ -105,7 +105,7 @@ namespace DalroVio.Audio.Features.Events
 
         public static bool CheckMail(string mail)
         {
-            Regex emailRegex = new Regex(@"^[\w\-\.]*[\w\.]\@[\w\.]*[\w\-\.]+[\w\-]+[\w]\.+[\w]+[\w $]");
+            Regex emailRegex = new Regex(@"^[\w\-\.]*[\w\.]\@[\w\.]*[\w\-\.]*[\w\-]*[\w]\.+[\w]+[\w]$");
             return emailRegex.Match(mail).Success;
         }
 
