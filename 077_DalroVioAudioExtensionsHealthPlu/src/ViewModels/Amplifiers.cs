@@ -28,7 +28,7 @@ namespace DalroVio.Audio.Extensions.HealthPlus.ViewModels
     [Export]
     public class Amplifiers : HealthPlusModel
     {
-        /// <summary>The temperatures (°C) from which the filter converter keeps a row, one a legend entry.</summary>
+        /// <summary>The temperatures (°C) from which the filter converter keeps a row up to the next one, one a legend entry.</summary>
         private static readonly double[] TEMPERATURE_THRESHOLDS = { 10, 100, 150 };
 
         private readonly IAudioPluginHost m_audioPluginHost;
@@ -122,7 +122,8 @@ namespace DalroVio.Audio.Extensions.HealthPlus.ViewModels
             for (int i = 0; i < TEMPERATURE_THRESHOLDS.Length; i++)
             {
                 var threshold = TEMPERATURE_THRESHOLDS[i];
-                TemperatureClasses[i].Value = rows.Count(x => x.Temperature >= threshold);
+                var upper = i + 1 < TEMPERATURE_THRESHOLDS.Length ? TEMPERATURE_THRESHOLDS[i + 1] : double.MaxValue;
+                TemperatureClasses[i].Value = rows.Count(x => x.Temperature >= threshold && x.Temperature < upper);
             }
             FirmwareClasses[0].Value = rows.Count(x => !x.IsFirmwareOutdated && !x.IsFirmwareNotSupported);
             FirmwareClasses[1].Value = rows.Count(x => x.IsFirmwareOutdated);
