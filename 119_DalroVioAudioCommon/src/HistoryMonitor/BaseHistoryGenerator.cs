@@ -178,7 +178,7 @@ namespace DalroVio.Audio.Common.HistoryMonitor
                         if (!double.IsNaN(removed))
                         {
                             if (removed == MinValue)
-                                MinValue = m_values.Min();
+                                MinValue = m_values.Where(x => !double.IsNaN(x)).DefaultIfEmpty(double.NaN).Min();
                             else if (removed == MaxValue)
                                 MaxValue = m_values.Max();
                         }
