@@ -175,7 +175,7 @@ namespace DalroVio.Audio.Common.Filters
                     newValue = Math.Round(Common.GetFrequencyFromIndex(currentIndex + baseChange));
                     baseChange += increment;
                 }
-                while (newValue == value && !double.IsInfinity(newValue) && !double.IsNaN(newValue));
+                while (newValue == value && !double.IsInfinity(currentIndex) && !double.IsInfinity(newValue) && !double.IsNaN(newValue));
 
                 return newValue;
             }
