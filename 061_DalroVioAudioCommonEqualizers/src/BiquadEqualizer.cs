@@ -49,9 +49,8 @@ namespace DalroVio.Audio.Common.Equalizers
             try
             {
                 XmlSerializer s = new XmlSerializer(typeof(OutputEq));
-                var sr = new StreamReader(path);
-                result = (OutputEq)s.Deserialize(sr);
-                sr.Close();
+                using (var sr = new StreamReader(path))
+                    result = (OutputEq)s.Deserialize(sr);
             }
             catch (InvalidOperationException)
             {
