@@ -78,5 +78,16 @@ namespace Armonia.Tests.Equalizers
             Assert.Equal(0d, before, 1);
             Assert.Equal(6d, after, 1);
         }
+
+        // A shelf gain smaller than its slope is one step of that gain: 1 dB cut or boost at slope
+        // 2 gives the cut frequency 1000 / sqrt(2), not 0 or NaN.
+        [Theory]
+        [InlineData(-1d)]
+        [InlineData(1d)]
+        public void ShelfGainBelowSlopeGivesAFiniteCutFrequency(double gain)
+        {
+            var type = DalroVio.Audio.Common.Filters.Enums.DualRaisedCosineShelfType.LowShelfDown;
+            Assert.Equal(1000 / Math.Sqrt(2), DalroVio.Audio.Common.Equalizers.Filters.Helpers.DualRaisedCosineShelf.ShelfFreq2CutFreq(1000, gain, 2, type), 6);
+        }
     }
 }
