@@ -26,5 +26,13 @@ namespace Armonia.Tests.AudioCommon
             Assert.Equal(expected, FilterMath.WrapDegrees(degrees), 9);
             Assert.Equal(expected * Math.PI / 180, FilterMath.WrapRadiants(degrees * Math.PI / 180), 9);
         }
+
+        // A step from 0 Hz, whose grid index is infinite, returns at once instead of looping.
+        [Fact]
+        public void FrequencyStepFromZeroReturns()
+        {
+            Assert.True(Task.Run(() => FilterMath.FrequencyChanger.ApplyChange(0, 1)).Wait(5000));
+            Assert.True(Task.Run(() => DalroVio.Audio.Common.Equalizers.Filters.Helpers.Common.FrequencyChanger.ApplyChange(0, 1)).Wait(5000));
+        }
     }
 }
