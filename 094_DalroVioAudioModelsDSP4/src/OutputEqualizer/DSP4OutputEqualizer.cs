@@ -153,6 +153,7 @@ public sealed class DSP4OutputEqualizer : Equalizer, IProvideCustomFirLibrary
             });
 
         PhaseReverse.RequestSynchronizeOnEditableStateChanging(IsNotInitializing);
+        PhaseReverse.RequestSynchronizeLockingOnEditableLockingStateChanging(IsNotInitializing);
 
         PhaseReverse.ExecuteOnEditableStateChanged((s, e) =>
         {
