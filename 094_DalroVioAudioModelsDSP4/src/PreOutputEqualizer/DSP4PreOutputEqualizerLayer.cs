@@ -282,8 +282,8 @@ namespace DalroVio.Audio.Models.DSP4.PreOutputEqualizer
 
 		internal PreOutputParametricFilter GetParametricFilter(byte p)
 		{
-			// The index skips two leading entries in Filters; p = 0 reads Filters[2].
-			return (PreOutputParametricFilter)this.Filters[p + 2];
+			// The index skips the leading FIR in Filters; p = 0 reads Filters[1].
+			return (PreOutputParametricFilter)this.Filters[p + 1];
 		}
 
 		/// <summary>
