@@ -321,6 +321,8 @@ namespace DalroVio.Entities.Components.Base
                 throw new ArgumentException(string.Format("{0} => LinkComponent", GetType()));
 
             var oldValue = IamLinked;
+            if (m_LinkedComponent != null)
+                m_LinkedComponent.PropertyChanged -= OnLinkedComponentPropertyChanged;
             m_LinkedComponent = linkedComponent;
             m_SourcePropertyLinked = sourcePropertyLinked;
             m_DestinationPropertyLinked = destPropertyLinked;
