@@ -71,12 +71,18 @@ namespace DalroVio.Entities.Components.Base
         private void checkComponents()
         {
             // With no components the flag is left unchanged rather than reset.
-            if (m_components != null && m_components.Count > 0)
+            bool? equals = null;
+            lock (m_LockComponents)
             {
-                T initValue = m_components[0].RemoteState;
-                // Equality is judged against the first component's value.
-                AreComponentsEquals = m_components.TrueForAll(x => x.RemoteState.Equals(initValue));
+                if (m_components != null && m_components.Count > 0)
+                {
+                    T initValue = m_components[0].RemoteState;
+                    // Equality is judged against the first component's value.
+                    equals = m_components.TrueForAll(x => x.RemoteState.Equals(initValue));
+                }
             }
+            if (equals.HasValue)
+                AreComponentsEquals = equals.Value;
         }
 
         private void OnPropertyChanged(string propertyName)
