@@ -109,8 +109,10 @@ namespace DalroVio.Entities.Components.Base
             if (!EqualityComparer<T>.Default.Equals(m_ComputedState, value))
             {
                 T oldValue = m_ComputedState;
+                OnPropertyChanging("State", oldValue, value);
                 OnPropertyChanging(nameof(ComputedState), oldValue, value);
                 m_ComputedState = value;
+                OnPropertyChanged("State", oldValue, value);
                 OnPropertyChanged(nameof(ComputedState), oldValue, value);
                 retValue = true;
             }
