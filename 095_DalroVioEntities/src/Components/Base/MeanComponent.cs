@@ -145,9 +145,13 @@ namespace DalroVio.Entities.Components.Base
                 m_AccomulatedState = 0;
                 m_SamplesCount = 0;
                 SetIsComputing(true);
-                // Takes the current value as the first sample before subscribing, so the
+                // Takes the current value, when valid, as the first sample before subscribing, so the
                 // time-weighted interval starts now and not at the first change.
-                OnSourceStateChanged(GetSourceValue());
+                double initialValue = GetSourceValue();
+                if (m_ValidationCallback(initialValue))
+                {
+                    OnSourceStateChanged(initialValue);
+                }
                 m_StateSource.PropertyChanged += OnStateSourcePropertyChanged;
                 return true;
             }
