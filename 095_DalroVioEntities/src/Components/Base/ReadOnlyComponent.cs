@@ -254,10 +254,9 @@ namespace DalroVio.Entities.Components.Base
 					OnPropertyChanging(argument.PropertyName, eventArgs.OldValue, eventArgs.NewValue);
 				}
 			}
-			// Forwarding runs on a thread-pool thread after this handler has returned. Subscribers
-			// must not assume the caller's thread, or that queued notifications arrive in the
-			// order raised.
-			System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(EventRely), e);
+			// Forwarding runs on the caller's thread before this handler returns, so subscribers
+			// are notified before the change happens.
+			EventRely(e);
 		}
 
 		void OnComponentPropertyChanged(object sender, PropertyChangedEventArgs e)
