@@ -100,10 +100,17 @@ namespace DalroVio.Entities.Components.Base
 
                 // The coerced array is copied before storing, so callers that later mutate their
                 // array do not change the state.
-                var value_bytearray = (byte[])Convert.ChangeType(value, typeof(byte[])!);
-                var buffer = new byte[value_bytearray!.Length];
-                value_bytearray.CopyTo(buffer, 0);
-                m_EditableState = (byte[])Convert.ChangeType(buffer, typeof(byte[])!);
+                if (value == null)
+                {
+                    m_EditableState = null;
+                }
+                else
+                {
+                    var value_bytearray = (byte[])Convert.ChangeType(value, typeof(byte[])!);
+                    var buffer = new byte[value_bytearray!.Length];
+                    value_bytearray.CopyTo(buffer, 0);
+                    m_EditableState = (byte[])Convert.ChangeType(buffer, typeof(byte[])!);
+                }
 
                 if (fireEvent)
                 {
@@ -218,7 +225,7 @@ namespace DalroVio.Entities.Components.Base
         {
             return (state1, state2) switch
             {
-                (byte[] bytes1, byte[] bytes2) => CRC16.Compute(0, bytes1) == CRC16.Compute(0, bytes2),
+                (byte[] bytes1, byte[] bytes2) => bytes1.AsSpan().SequenceEqual(bytes2),
                 _ => EqualityComparer<byte[]>.Default.Equals(state1, state2)
             };
         }
