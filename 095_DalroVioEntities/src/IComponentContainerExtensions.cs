@@ -223,6 +223,8 @@ namespace DalroVio.Entities
                         //re-clone children in src
                         foreach (IComponentContainer cc in source_Children)
                             dsc.CloneChildren(cc);
+
+                        dest_Children = dest.Children.ToArray();
                     }
                 }
                 // Set even when not master, so dest always points back to the source it was linked
