@@ -150,11 +150,12 @@ namespace DalroVio.Entities
 
         /// <summary>
         /// All Active gives Active, all NotLinked gives NotLinked, and any mix gives NotActive.
-        /// With no children, All returns true, so the result is Active and the First call below
-        /// throws.
+        /// With no children, the link state is left as it is.
         /// </summary>
         protected void UpdateLinkStatus()
         {
+            if (SynchronizableChildrens.Count == 0)
+                return;
             LinkState newStatus;
             if (SynchronizableChildrens.All(se => se.LinkState == LinkState.Active))
                 newStatus = LinkState.Active;
