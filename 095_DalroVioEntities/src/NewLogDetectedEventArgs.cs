@@ -5,7 +5,7 @@ namespace DalroVio.Entities
     /// <summary>
     /// The alarm passed in is not stored, so handlers get no alarm data.
     /// </summary>
-    public class NewLogDetectedEventArgs : EventArgs
+    public class NewLogDetectedEventArgs : System.EventArgs
     {
         public NewLogDetectedEventArgs(CollectedAlarm alarm) 
         {
