@@ -60,11 +60,11 @@ namespace DalroVio.Entities.Restrictions
             {
                 // Once one rule fails, restricted stays true for the rest of the loop because it
                 // is OR-ed.
-                restricted |= !restriction.VerifyRestriction(rootEntity);
-                // Permissions narrow only from the first failing rule onward. With rules A
-                // (passes, forbids commands) and B (fails, allows commands), commands stay
-                // allowed, because A is read while restricted is still false.
-                if (restricted)
+                bool failed = !restriction.VerifyRestriction(rootEntity);
+                restricted |= failed;
+                // Permissions narrow only by the rules that fail, whatever their order in the
+                // list; passing rules never narrow them.
+                if (failed)
                 {
                     allowCommandSend &= restriction.AllowsDefaultCommandSend;
                     allowEditableSet &= restriction.AllowsVirtualStatusSet;
