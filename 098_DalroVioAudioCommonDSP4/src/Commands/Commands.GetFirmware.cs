@@ -38,9 +38,9 @@ namespace DalroVio.Audio.Common.DSP4.Commands
             {
                 counter++;
                 FirmwareData = FirmwareData.Concat(((UpdateFirmwarePart)operation).Data).ToArray();
-                // The fourth request asks for 2288 bytes instead of 3000, while offsets still
+                // The last request asks only for the bytes left up to FIRMWARE_SIZE, while offsets
                 // advance in 3000 steps.
-                int l = counter == 4 ? 2288 : 3000;
+                int l = counter == FIRMWARE_SIZE / 3000 + 1 ? FIRMWARE_SIZE - (counter - 1) * 3000 : 3000;
                 Add(new ReadFirmwarePart((counter - 1) * 3000, l));
             }
             else if (counter == FIRMWARE_SIZE / 3000 + 1)
