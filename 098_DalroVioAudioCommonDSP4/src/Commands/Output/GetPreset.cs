@@ -24,8 +24,8 @@ public class GetPreset : AggregatedCommand
 
     protected override void OnInnerCommandSucceeded(Entities.Command command, Operation operation)
     {
-        // The first callback only moves the counter to 1. The checks below then run in sequence
-        // within the same call, so one success can queue more than one step.
+        // The first callback only moves the counter to 1. The checks below then form one chain,
+        // so each success queues only the next step.
         if (outputChannelRead == 0)
         {
             outputChannelRead++ ;
@@ -35,18 +35,18 @@ public class GetPreset : AggregatedCommand
             Add(new GetOutputChannel(presetNumber, DSPChannelIdentifier.Channel2));
             outputChannelRead++ ;
         }
-        if (command is GetOutputChannel && outputChannelRead == 2)
+        else if (command is GetOutputChannel && outputChannelRead == 2)
         {
             Add(new GetOutputChannel(presetNumber, DSPChannelIdentifier.Channel3));
             outputChannelRead++ ;
         }
-        if (command is GetOutputChannel && outputChannelRead == 3)
+        else if (command is GetOutputChannel && outputChannelRead == 3)
         {
             Add(new GetOutputChannel(presetNumber, DSPChannelIdentifier.Channel4));
             outputChannelRead++ ;
         }
-        // Any callback reaching this point with the counter at 4 queues another user-area read.
-        if (command is GetOutputChannel && outputChannelRead == 4)
+        // The fourth channel's success queues the user-area read.
+        else if (command is GetOutputChannel && outputChannelRead == 4)
         {
             Add(new GetPresetUserArea(presetNumber));
         }
