@@ -241,17 +241,17 @@ namespace DalroVio.Audio.Test.Measurement
         {
         }
         /// <summary>
-        /// Copy constructor: the four limit string lists are shared with the source, not copied, so
-        /// clearing one instance's limits clears the other's. The double limit lists, the value
+        /// Copy constructor: the four limit string lists are copied from the source, so clearing
+        /// one instance's limits leaves the other's intact. The double limit lists, the value
         /// lists and the subclass fields are not carried over.
         /// </summary>
         public LGTxMeasurement(LGTxMeasurement lGTxMeasurement)
             : base()
         {
-            LowerLimitValues_L = lGTxMeasurement.LowerLimitValues_L;
-            LowerLimitValues_R = lGTxMeasurement.LowerLimitValues_R;
-            UpperLimitValues_L = lGTxMeasurement.UpperLimitValues_L;
-            UpperLimitValues_R = lGTxMeasurement.UpperLimitValues_R;
+            LowerLimitValues_L = new List<string>(lGTxMeasurement.LowerLimitValues_L);
+            LowerLimitValues_R = new List<string>(lGTxMeasurement.LowerLimitValues_R);
+            UpperLimitValues_L = new List<string>(lGTxMeasurement.UpperLimitValues_L);
+            UpperLimitValues_R = new List<string>(lGTxMeasurement.UpperLimitValues_R);
 
             m_description = lGTxMeasurement.m_description;
             m_MeasIndex = lGTxMeasurement.m_MeasIndex;
