@@ -48,9 +48,9 @@ namespace DalroVio.Audio.Test.Measurement
             double dt = TimeStamp.DifferenceSeconds(StartTime);
 
             s = Measurement.Measures + Separator;
-            // dt is formatted with the current culture, so with ',' as the separator a decimal
-            // comma here splits the field.
-            s = s + dt.ToString() + Separator;
+            // dt is formatted with the invariant culture, so the decimal point is always '.'
+            // and cannot split the field.
+            s = s + dt.ToString(System.Globalization.CultureInfo.InvariantCulture) + Separator;
             s = s + TestplanReference.AsString() + Separator;
             s = s + Measurement.PassLowerLimits + Separator;
             s = s + Measurement.PassUpperLimits + Separator;
