@@ -784,8 +784,8 @@ namespace CloudMonitorGateway.Bridge
 
         /// <summary>
         /// Replays offline history as one RecoveredFaultsMessage. For each device, only fault
-        /// values that changed from the previous line are emitted. The files are read in GetFiles
-        /// order, not by creation time, so "previous" depends on the order the directory returns.
+        /// values that changed from the previous line are emitted. The files are read oldest first,
+        /// by creation time, so "previous" is the line saved before it.
         /// </summary>
         private async Task readAndSendHistory()
         {
@@ -796,7 +796,9 @@ namespace CloudMonitorGateway.Bridge
             }
             try
             {
-                var historyFiles = System.IO.Directory.GetFiles(m_historyPath, $"*{HISTORY_FILE_EXTENSION}");
+                var historyFiles = System.IO.Directory.GetFiles(m_historyPath, $"*{HISTORY_FILE_EXTENSION}")
+                                                      .OrderBy(f => File.GetCreationTimeUtc(f))
+                                                      .ToArray();
                 // Checked before reading, and deleted only after a successful send, so a data loss
                 // that happens during the replay is still reported later.
                 var hasDataLoss = File.Exists(m_historyDataLossFile);
