@@ -162,11 +162,11 @@ namespace CloudMonitorGateway.Managers.Collectors
 			fastMetricsData.Counter++;
 			for (int i = 0; i < 8; i++)
 			{
-				if (i >= base.ModelInfo.OutChannels)
+				if (i >= base.ModelInfo.OutChannels || i >= fastMeter.OutputProcess.Count)
 				{
 					continue;
 				}
-				// The index into OutputProcess is not bounds-checked here, unlike in
+				// Channels missing from OutputProcess are skipped, as in
 				// updateFastMeterPeaks.
 				double num = ConversionHelper.LinearToDbFormula.Apply(fastMeter.OutputProcess[i].Headroom);
 				// Keeps the lowest headroom in dB seen since the last CollectMetrics. The first
