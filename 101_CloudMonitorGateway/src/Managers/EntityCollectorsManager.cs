@@ -453,6 +453,11 @@ namespace CloudMonitorGateway.Managers
                     // monitored.
                     entity.PropertyChanged -= Entity_PropertyChanged;
 
+                    if (m_entities.ContainsKey(entity.UniqueId))
+                    {
+                        return;
+                    }
+
                     // A value of -1 means the collector does not poll on its own. Only PerEntity
                     // gives each collector the shared interval. Under Default, the single
                     // m_pollingTimer polls all collectors.
@@ -475,8 +480,8 @@ namespace CloudMonitorGateway.Managers
                     if (collector != null)
                     {
                         // Add comes before Initialize, so the collector is registered even if
-                        // Initialize throws. A second start for the same UniqueId reaches Add with
-                        // a key that already exists.
+                        // Initialize throws. A second start for the same UniqueId returns before
+                        // a collector is created.
                         m_entities.Add(entity.UniqueId, collector);
 
                         collector.Initialize();
