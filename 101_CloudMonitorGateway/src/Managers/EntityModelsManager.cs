@@ -71,7 +71,14 @@ public class EntityModelsManager : ManagerBase
 	/// </summary>
 	private async void OnModelsUpdateTimeout(object state)
 	{
-		await UpdateModelsInfo();
+		try
+		{
+			await UpdateModelsInfo();
+		}
+		catch (Exception e)
+		{
+			LogManager.WriteError(e.GetLogMessage("Exception while updating models infos"));
+		}
 		if (Disposed || Disposing)
 			return;
 		m_modelsInfoUpdateTimer.Change(m_modelsInfoUpdateInterval, Timeout.Infinite);
