@@ -223,6 +223,7 @@ namespace DalroVio.Network.Abstraction.Serial
 
 		private void OnPortCommunicationFailed()
 		{
+			closePort();
 			// The flag stops repeated failures from scheduling several reconnect timers at once.
 			if (!m_autoReconnecting)
 			{
@@ -254,6 +255,10 @@ namespace DalroVio.Network.Abstraction.Serial
 							if (success)
 							{
 								Link = serialLink = new SerialLink(port.PortName, this);
+							}
+							else
+							{
+								closePort();
 							}
 							m_autoReconnecting = false;
 						}
@@ -310,18 +315,14 @@ namespace DalroVio.Network.Abstraction.Serial
 			{
 				var timer = m_reconnectTimer;
 				// The timer is created once and fires one time per Change call; a failed attempt
-				// calls this method again but finds the timer already set, so it is not rearmed
-				// here.
+				// calls this method again, which rearms the existing timer.
 				if (timer == null)
 				{
 					timer = new Timer(OnReconnect, null, -1, -1);
 					m_reconnectTimer = timer;
-					if (!m_autoReconnecting)
-					{
-						m_autoReconnecting = true;
-						timer.Change(AUTO_RECONNECT_DELAY, -1);
-					}
 				}
+				m_autoReconnecting = true;
+				timer.Change(AUTO_RECONNECT_DELAY, -1);
 			}
 		}
 
@@ -389,6 +390,7 @@ namespace DalroVio.Network.Abstraction.Serial
 				if (!m_isRunning.Value)
 				{
 					var port = createPort();
+					m_port = port;
 
 					// Start still succeeds when the port cannot be opened. The manager runs
 					// without a link and relies on the reconnect timer.
@@ -400,9 +402,9 @@ namespace DalroVio.Network.Abstraction.Serial
 					else
 					{
 						connected = false;
+						closePort();
 					}
 
-					m_port = port;
 					m_isRunning.Value = true;
 					started = true;
 				}
