@@ -134,7 +134,10 @@ namespace DalroVio.Network.Abstraction.ZMQ
         {
             // The poller passes one command at a time, so the one queued here is the one just sent.
             if (m_commandQueue.TryDequeue(out PendingCommand _pendingCommand))
-            { _pendingCommand.SignalSent(); }
+            {
+                _pendingCommand.IsSent = true;
+                _pendingCommand.SignalSent();
+            }
 
             // Busy goes true after the sender is released, so a listener sees the socket busy only
             // once the command is out.
@@ -206,7 +209,7 @@ namespace DalroVio.Network.Abstraction.ZMQ
         /// The socket's reply timeout.
         /// </param>
         /// <returns>
-        /// The number of bytes sent - the command's length - or <c>0</c> when nothing was queued.
+        /// The number of bytes sent - the command's length - or <c>0</c> when nothing was sent.
         /// </returns>
         public int SendCommand(byte[] command, TimeSpan timeout)
         {
@@ -234,9 +237,9 @@ namespace DalroVio.Network.Abstraction.ZMQ
             // itself is not awaited.
             _pendingCommand.WaitSent();
 
-            // The command's length is returned even when the send failed or the close released the
-            // waiter.
-            return command.Length;
+            // The command's length is returned only when the command actually went out; a failed send or a
+            // close that released the waiter yields 0.
+            return _pendingCommand.IsSent ? command.Length : 0;
         }
 
         /// <summary>
@@ -347,6 +350,11 @@ namespace DalroVio.Network.Abstraction.ZMQ
             /// The socket's reply timeout.
             /// </summary>
             public TimeSpan Timeout { get; }
+
+            /// <summary>
+            /// Whether the command was actually transmitted.
+            /// </summary>
+            public bool IsSent { get; set; }
 
             #endregion
 
