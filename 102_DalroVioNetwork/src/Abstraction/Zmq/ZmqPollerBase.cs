@@ -91,6 +91,15 @@ namespace DalroVio.Network.Abstraction.ZMQ
 
                     lock (m_listLocker)
                     {
+                        // Keeps the entry when it was registered again after its socket was closed.
+                        lock (socket.SocketOperationLocker)
+                        {
+                            if (socket.SocketOperation != enSocketOperationRequired.Close)
+                            {
+                                continue;
+                            }
+                        }
+
                         // Removes the key only if it still maps to this entry, so a replacement
                         // registered under the same ID is not dropped.
                         if (m_entries.TryGetValue(socket.UniqueID, out TEntry? tentry) && tentry == entry)
