@@ -136,9 +136,9 @@ namespace DalroVio.Network
                {
                   r.Add(c);
                }
-               // Inner levels always pass true, so with keepAggregated false only the top level
+               // Inner levels pass the same flag, so with keepAggregated false every level
                // drops its aggregate entries.
-               r.AddRange(aggregated.GetAllSubCommands(true));
+               r.AddRange(aggregated.GetAllSubCommands(keepAggregated));
             }
             else
             {
