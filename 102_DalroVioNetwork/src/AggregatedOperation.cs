@@ -66,9 +66,9 @@ namespace DalroVio.Network
                {
                   r.Add(c);
                }
-               // Inner levels always pass true, so nested aggregates below the first level appear
-               // even when keepAggregated is false.
-               r.AddRange(aggregated.GetAllSubOperations(true));
+               // Inner levels receive the same flag, so nested aggregates at any level appear
+               // only when keepAggregated is true.
+               r.AddRange(aggregated.GetAllSubOperations(keepAggregated));
             }
             else
             {
