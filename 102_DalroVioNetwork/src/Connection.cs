@@ -481,7 +481,7 @@ namespace DalroVio.Network
                     }
 
                     // This is one-shot: each tick ends by re-arming through UpdateTimer, called
-                    // from InnerSend or from the error path.
+                    // from InnerSend, at the end of the tick or from the error path.
                     if (!m_TimeoutTimer.Change((long)currentInterval.TotalMilliseconds, Timeout.Infinite))
                     {
                         throw new InvalidOperationException("Timer could not be started!");
@@ -647,6 +647,11 @@ namespace DalroVio.Network
                                     }
                                 }
                             }
+                        }
+
+                        lock (m_PendingRequests)
+                        {
+                            UpdateTimer();
                         }
                     }
                     catch (Exception ex)
