@@ -23,10 +23,9 @@ namespace DalroVio.Network
 
         public int GetUniqueMessageId()
         {
-            // The increment is not atomic, so concurrent callers can get the same id. Past
+            // The increment is atomic, so concurrent callers get distinct ids. Past
             // Int32.MaxValue it wraps to negative values.
-            m_seed++; // Ignore overflow
-            return m_seed;
+            return System.Threading.Interlocked.Increment(ref m_seed); // Ignore overflow
         }
 
         /// <summary>
