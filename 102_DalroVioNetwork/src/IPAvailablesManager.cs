@@ -271,11 +271,11 @@ namespace DalroVio.Network
 
 			int maxValue = (int)Math.Pow(2, ipsCount);
 
-			for (int currentBlock = startRange; currentBlock < maxRangeIps && result.Count < count; currentBlock += blockSize)
+			for (int currentBlock = startRange; currentBlock < startRange + maxValue && result.Count < count; currentBlock += blockSize)
 			{
 				taskList.Clear();
 
-				for (int i = currentBlock; i < currentBlock + blockSize; i++)
+				for (int i = currentBlock; i < currentBlock + blockSize && i < startRange + maxValue; i++)
 				{
 					// Wrap keeps the index inside the host range, so a scan that starts high wraps
 					// round to the low addresses.
@@ -286,7 +286,7 @@ namespace DalroVio.Network
 
 					// These suffixes look only at the last octet, so .0 and .255 are skipped even
 					// when the prefix is shorter than /24.
-					if (binaryIP.EndsWith("00000000") || binaryIP.EndsWith("11111111"))
+					if (binaryIP.EndsWith("00000000") || binaryIP.EndsWith("11111111") || v == 0 || v == maxValue - 1)
 					{
 						continue;
 					}
