@@ -107,6 +107,9 @@ namespace SollaZa
             try
             {
                 m_currentProcess.Start();
+                // Drain the redirected output streams so the server never blocks on a full pipe.
+                m_currentProcess.BeginOutputReadLine();
+                m_currentProcess.BeginErrorReadLine();
                 // Set only after a successful start, so a failed launch reports Disabled.
                 m_running = true;
             }
