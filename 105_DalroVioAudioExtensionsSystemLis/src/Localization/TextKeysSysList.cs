@@ -139,16 +139,16 @@ namespace DalroVio.Audio.Extensions.SystemList.Localization
         public static TextKey InvalidNumberOfWeeksError => getKey("ERROR_InvalidNumberOfWeeks");
 
         /// <summary>
-        /// This member reads the EndTime resource name; the key string, not the property name,
-        /// decides which text is shown.
-        /// </summary>
-        public static TextKey InvalidPowerOnStartTimeError => getKey("ERROR_InvalidPowerOnEndTime");
-
-        /// <summary>
         /// This member reads the StartTime resource name; the key string, not the property name,
         /// decides which text is shown.
         /// </summary>
-        public static TextKey InvalidPowerOnEndTimeError => getKey("ERROR_InvalidPowerOnStartTime");
+        public static TextKey InvalidPowerOnStartTimeError => getKey("ERROR_InvalidPowerOnStartTime");
+
+        /// <summary>
+        /// This member reads the EndTime resource name; the key string, not the property name,
+        /// decides which text is shown.
+        /// </summary>
+        public static TextKey InvalidPowerOnEndTimeError => getKey("ERROR_InvalidPowerOnEndTime");
 
         public static TextKey PowerOnStartTimeAndEndTimeIncompatibleError => getKey("ERROR_PowerOnStartTimeAndEndTimeIncompatible");
 
