@@ -106,7 +106,7 @@ public class SystemListWrapper : SystemListBaseWrapper
             // list with different channels is not rebuilt.
             if (card.Channels.Count() == m_channels.Count)
                 return;
-            m_channels.Clear();
+            m_channels.DisposeAllThenClear();
             foreach (var ch in card.Channels)
             {
                 var w = new AudioChannelWrapper(this, ch);
@@ -123,7 +123,7 @@ public class SystemListWrapper : SystemListBaseWrapper
             var channel_changed = well_know_channels.Count != Channels.Count ||
                                   well_know_channels.Where((t, i) => t != Channels[i].Channel).Any();
             if (!channel_changed) return;
-            m_channels.Clear();
+            m_channels.DisposeAllThenClear();
             foreach (var c in well_know_channels)
             {
                 // Items that are activable but inactive are left out; anything not activable is
