@@ -34,6 +34,17 @@ public class SpeakerMateListManager : DisposablePropertyChangedBase
 
         m_audioSystem.EntityAdded += audioSystem_EntityAdded;
         m_audioSystem.EntityRemoved += audioSystem_EntityRemoved;
+
+        foreach (var supportSpeakerMate in m_audioSystem.Entities.OfType<ICanSupportSpeakerMate>())
+        {
+            supportSpeakerMate.PropertyChanged += supportSpeakerMate_PropertyChanged;
+            foreach (ISpeakerable speakerable in supportSpeakerMate.Speakerables)
+                speakerable.SpeakerMates.CollectionChanged += speakerMates_CollectionChanged;
+        }
+
+        // Built before the constructor returns, so an owner that lists Items and then subscribes
+        // to their changes misses none.
+        updateSupportingDevices();
     }
 
     private void audioSystem_EntityAdded(object sender, EntityAddedEventArgs e)
