@@ -503,11 +503,13 @@ namespace DalroVio.Audio.Extensions.SystemList.ViewModels
             this.Discovered = this.m_discovered.AsReadOnlyBindable();
             foreach (var item in this.m_entityWrapperManager.Items)
             {
+                item.PropertyChanged += this.Item_OnPropertyChanged;
                 this.addItem(item);
             }
 
             foreach (var mate in this.m_speakerMatesManager.Items)
             {
+                mate.PropertyChanged += this.Item_OnPropertyChanged;
                 this.addItem(mate);
             }
 
