@@ -134,13 +134,18 @@ namespace IPALProtocol.Commands
             // The counter advances on every success, before the error flag of the reply is
             // checked.
             CurrentChunk++;
-            // When a reply reports an error, nothing more is queued, so the transfer stops without
-            // raising a failure event.
+            // When a reply reports an error, nothing more is queued and the step is reported as
+            // failed.
             if (operation is Operations.DSPFirmwareTransferBlockOperation)
             {
                 if (!((Operations.DSPFirmwareTransferBlockOperation)operation).GetError)
                 {
                     AddNextCmd();
+                }
+                else
+                {
+                    OnInnerCommandFailed(command);
+                    return;
                 }
             }
             else if (operation is Operations.DSPFirmwareFinalizeOperation)
@@ -148,6 +153,11 @@ namespace IPALProtocol.Commands
                 if (!((Operations.DSPFirmwareFinalizeOperation)operation).GetError)
                 {
                     AddNextCmd();
+                }
+                else
+                {
+                    OnInnerCommandFailed(command);
+                    return;
                 }
             }
 
