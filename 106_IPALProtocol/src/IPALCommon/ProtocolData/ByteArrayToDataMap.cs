@@ -57,9 +57,9 @@ namespace IPALCommon.ProtocolData
 
             for (int i = 0; i < result.Length; i++)
             {
-                msbLocationOffset = data.Length - 1 - (2 * i);
-                lsbLocationOffset = data.Length - 1 - (2 * i) - 1;
-                result[i] = (byte)((hexValue(data[msbLocationOffset]) << 4) & (0xf0 + hexValue(data[lsbLocationOffset])));
+                msbLocationOffset = data.Length - 1 - (2 * i) - 1;
+                lsbLocationOffset = data.Length - 1 - (2 * i);
+                result[i] = (byte)((hexValue(data[msbLocationOffset]) << 4) | hexValue(data[lsbLocationOffset]));
             }
             return result;
         }
