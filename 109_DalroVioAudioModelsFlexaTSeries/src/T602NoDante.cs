@@ -69,8 +69,8 @@ namespace DalroVio.Audio.Models.Flexa.TSeries
             // for this model only. Key order here does not affect lookup.
             m_stateDetailsRegister = new()
             {
-                { Enums.StateDetailsMaxSupportedThresholdEnum.MainsCurrent,           new Audio.Components.Details.NumericalChangeableStateDetails(0, 0, 100, 0.1, 1, UnitMeasure.Watt) },
-                { Enums.StateDetailsMaxSupportedThresholdEnum.MaxMainsVoltage,        new Audio.Components.Details.NumericalChangeableStateDetails(0, 0, 142, 0.1, 1, UnitMeasure.Ampere) },
+                { Enums.StateDetailsMaxSupportedThresholdEnum.MainsCurrent,           new Audio.Components.Details.NumericalChangeableStateDetails(0, 0, 15, 0.1, 1, UnitMeasure.Ampere) },
+                { Enums.StateDetailsMaxSupportedThresholdEnum.MaxMainsVoltage,        new Audio.Components.Details.NumericalChangeableStateDetails(0, 0, 142, 0.1, 1, UnitMeasure.Volt) },
                 { Enums.StateDetailsMaxSupportedThresholdEnum.MaxMainsVoltageOutput0, new Audio.Components.Details.NumericalChangeableStateDetails(0, 0, 142, 0.1, 1, UnitMeasure.Volt) },
                 { Enums.StateDetailsMaxSupportedThresholdEnum.MaxTemperature,         new Audio.Components.Details.NumericalChangeableStateDetails(0, 0, 4000, 0.1, 1, UnitMeasure.Celsius) },
                 { Enums.StateDetailsMaxSupportedThresholdEnum.MaxVoltage,             new Audio.Components.Details.NumericalChangeableStateDetails(0, 0, 60, 0.1, 1, UnitMeasure.Volt) },
