@@ -54,7 +54,7 @@ namespace Armonia.Workspace.Controls
 		}
 
 		/// <summary>
-		/// The only remaining room cannot be deleted, and neither can any container that holds it.
+		/// The only remaining room cannot be deleted, and neither can any container that holds every remaining room.
 		/// An empty container is deleted at once. Anything else waits for ConfirmDelete.
 		/// </summary>
 		private void onDeleteSelected()
@@ -64,25 +64,30 @@ namespace Armonia.Workspace.Controls
 			var selectedRoom = Navigator.SelectedItem as Room;
 			var selectedRoomContainer = Navigator.SelectedItem as RoomContainer;
 
-			if (rooms.Count == 1)
+			if (rooms.Count == 1 && selectedRoom != null)
 			{
-				if (selectedRoom != null)
+				CannotDeleteItemShowPopup = true;
+				return;
+			}
+			if (selectedRoomContainer != null && rooms.Count > 0)
+			{
+				// Walks up from each room. If the selected container is an ancestor of every
+				// room, deleting it would remove the last room.
+				var holdsEveryRoom = rooms.All(room =>
 				{
-					CannotDeleteItemShowPopup = true;
-					return;
-				}
-				if (selectedRoomContainer != null)
-				{
-					// Walks up from the sole room. If the selected container is one of its
-					// ancestors, deleting it would remove the last room.
-					for (var parentContainer = rooms.First().Parent; parentContainer != null; parentContainer = parentContainer.Parent)
+					for (var parentContainer = room.Parent; parentContainer != null; parentContainer = parentContainer.Parent)
 					{
 						if (parentContainer == selectedRoomContainer)
 						{
-							CannotDeleteItemShowPopup = true;
-							return;
+							return true;
 						}
 					}
+					return false;
+				});
+				if (holdsEveryRoom)
+				{
+					CannotDeleteItemShowPopup = true;
+					return;
 				}
 			}
 
