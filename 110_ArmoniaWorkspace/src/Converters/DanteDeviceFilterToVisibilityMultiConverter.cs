@@ -68,8 +68,8 @@ namespace Armonia.Workspace.Converters
             if (values == null || values.Length < 2)
                 return Binding.DoNothing;
 
-            string filterString = (string)values[0];
-            string deviceName = (string)values[1];
+            string filterString = values[0] as string;
+            string deviceName = values[1] as string;
 
             if (_fromType == FromType.Device)
             {
@@ -83,7 +83,7 @@ namespace Armonia.Workspace.Converters
                     values[2] != null && 
                     values[3] != null)
                 {
-                    preferredNonPrimaryTxDeviceName = (string)values[2];
+                    preferredNonPrimaryTxDeviceName = values[2] as string ?? string.Empty;
 
                     // A flag that does not parse as a boolean leaves the value false.
                     bool.TryParse(values[3].ToString(), out isNonPrimaryTxDeviceNamePowerSoft);
@@ -137,7 +137,7 @@ namespace Armonia.Workspace.Converters
                 if (values.Length != 3)
                     return Binding.DoNothing;
 
-                string channelName = (string)values[2];
+                string channelName = values[2] as string;
 
                 // A channel without a name is always shown.
                 if (string.IsNullOrWhiteSpace(channelName))
