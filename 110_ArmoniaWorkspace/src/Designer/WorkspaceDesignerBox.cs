@@ -266,7 +266,7 @@ namespace Armonia.Workspace.Designer
             m_changesComesFromViewModel = true;
             // Matching is by reference equality between view-model objects and item contents;
             // view-model entries with no item are ignored.
-            var containers = Items.OfType<ContentControl>().Where(item => BindableSelectedItems.Any(bsi => bsi == item.Content)).ToList();
+            var containers = Items.OfType<ContentControl>().Where(item => BindableSelectedItems != null && BindableSelectedItems.Any(bsi => bsi == item.Content)).ToList();
             SetSelectedItems(containers);
 
             if (containers.Any() && !isAnyItemInViewport(containers)) {
@@ -280,7 +280,7 @@ namespace Armonia.Workspace.Designer
 
         private void updateSorting() {
             // Only states that ask for sorted selection reorder the list.
-            if (!(State is BaseWorkspaceState state) || !state.RequireEntitiesSortedSelection)
+            if (!(State is BaseWorkspaceState state) || !state.RequireEntitiesSortedSelection || BindableSelectedItems == null)
                 return;
 
             m_changesComesFromUI = true;
