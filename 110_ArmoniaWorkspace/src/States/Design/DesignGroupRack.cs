@@ -8,6 +8,7 @@ using DalroVio.Controls.Designer;
 using DalroVio.Entities;
 using DalroVio.Entities.Interfaces;
 using DalroVio.MVVM;
+using DalroVio.MVVM.Windows.Extensions;
 using DalroVio.Network;
 using DalroVio.Windows.Globalization;
 using DalroVio.Windows.Grouping;
@@ -99,7 +100,7 @@ namespace Armonia.Workspace.States.Design
 			return;
 		}
 
-			Task.Factory.StartNew(() =>
+			Task.Factory.StartOnNextUiCycle(() =>
 				{
 					var amplifiers = items.OfType<IRackableEntity>().ToList();
 					if(amplifiers.Count == 0)
