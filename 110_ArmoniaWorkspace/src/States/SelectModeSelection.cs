@@ -105,9 +105,9 @@ namespace Armonia.Workspace.States
 		/// <returns>The automatic <see cref="P:Armonia.Workspace.States.BaseWorkspaceState.SelectedViewMode" />.</returns>
 		protected override WorkspaceViewMode GetAutomaticViewMode()
 		{
-			// The automatic mode is Amplifiers even though SupportedViewMode is Speakers, so the
-			// layout picked automatically differs from the declared one.
-			return WorkspaceViewMode.Amplifiers;
+			// The automatic mode matches SupportedViewMode, so the layout picked automatically is
+			// the declared one.
+			return WorkspaceViewMode.Speakers;
 		}
 
 		/// <summary>
