@@ -406,7 +406,7 @@ namespace Armonia.Workspace.ViewModels
 
         public void DeleteItem()
         {
-            if (SelectedItem == null)
+            if (SelectedItem?.Parent == null)
             {
                 return;
             }
