@@ -35,7 +35,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand
 
                 m_actualViewModel = value;
 
-                if (m_actualViewModel != null)
+                if (m_actualViewModel != null && IsActive)
                     m_actualViewModel.Activate();
 
                 NotifyOfPropertyChange(nameof(ActualViewModel));
