@@ -555,7 +555,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Common
             }
             // When the maximum limit cannot change, the maximum limit entry alone is held back
             // from the paste.
-            if (!CanChangeMaxLimit && m_clipboard.TryGetValue("MaxLimit", out maxLimit))
+            if (maxLimit == null && !CanChangeMaxLimit && m_clipboard.TryGetValue("MaxLimit", out maxLimit))
             {
                 m_clipboard.Remove("MaxLimit");
             }
