@@ -304,7 +304,10 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config
             if (ActualViewModel == Impedance)
             {
                 var selectedItems = tree.Where(x => x.IsSelected).SelectMany(x => (List<object>)x.GetFullItemsToSelect());
-                var referenceValue = selectedItems.OfType<IProvideMeasuredImpedance>().Distinct().Average(x => x.MeasuredImpedance.RemoteState);
+                var measuredItems = selectedItems.OfType<IProvideMeasuredImpedance>().Distinct().ToList();
+                if (measuredItems.Count == 0)
+                    return;
+                var referenceValue = measuredItems.Average(x => x.MeasuredImpedance.RemoteState);
                 // Candidates match when their measured impedance lies within ±5 of the average
                 // over the selected items, bounds included. For example, selected values 6 and 10
                 // average to 8, so 3 through 13 match.
@@ -382,10 +385,16 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config
                     return;
 
                 IsAutoSetupRunning = true;
-                // Items are started one after another, in selection order.
-                foreach (var item in selectedItems)
-                    item.StartAutoSetup();
-                IsAutoSetupRunning = false;
+                try
+                {
+                    // Items are started one after another, in selection order.
+                    foreach (var item in selectedItems)
+                        item.StartAutoSetup();
+                }
+                finally
+                {
+                    IsAutoSetupRunning = false;
+                }
             });
         }
     }
