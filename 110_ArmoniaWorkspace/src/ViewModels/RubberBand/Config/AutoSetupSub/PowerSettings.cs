@@ -93,6 +93,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config.AutoSetupSub
             /// </summary>
             protected override void UpdateComponentValue(double value)
             {
+                value = Math.Round(value, 0);
                 var oldPower = Value;
 
                 //Arrotonda il voltaggio
