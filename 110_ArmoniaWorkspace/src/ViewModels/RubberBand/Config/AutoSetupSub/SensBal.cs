@@ -68,7 +68,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config.AutoSetupSub
             parent.EnsureSelectionItems += Parent_EnsureSelectionItems;
 
             // Gain
-            m_timer = new Timer(updateGainValue);
+            m_timer = new Timer(_ => Task.Factory.StartOnNextUiCycle(() => updateGainValue(null)));
             UpdateGainTimer();
 
             Father.PropertyChanged += Father_PropertyChanged;
@@ -182,7 +182,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config.AutoSetupSub
                 {
                     if (processedItems.Contains(link))
                         mixedSelection = true;
-                    else
+                    else if (!itemsSense.Contains(link))
                         selectionFullyLinked = false;
                 }
 
