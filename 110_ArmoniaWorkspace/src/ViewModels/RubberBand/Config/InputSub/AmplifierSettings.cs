@@ -74,7 +74,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config.InputSub
 			get { return m_forceAuxIn; }
 			set
 			{
-				if (m_forceAuxIn == value)
+				if (m_forceAuxIn == value && !IsAuxInMismatch)
 					return;
 
 				m_forceAuxIn = value;
@@ -92,7 +92,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config.InputSub
 			get { return m_noiseGateEnable; }
 			set
 			{
-				if (m_noiseGateEnable == value)
+				if (m_noiseGateEnable == value && !IsNoiseGateMismatch)
 					return;
 
 				m_noiseGateEnable = value;
