@@ -508,8 +508,11 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config
                 // below.
                 var validEntities = m_entities.Where(x => x.HasValidMaxMin).ToList();
 
-                Max = validEntities.Max(x => x.Maximum);
-                Min = validEntities.Min(x => x.Minimum);
+                if (validEntities.Count > 0)
+                {
+                    Max = validEntities.Max(x => x.Maximum);
+                    Min = validEntities.Min(x => x.Minimum);
+                }
 
                 var sampleValue = m_entities.First().Value;
 
