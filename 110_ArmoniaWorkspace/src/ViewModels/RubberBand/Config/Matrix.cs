@@ -214,16 +214,15 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config
                         if (value.RootEntity is ISupportSpeakerMatrix supptSpkMatrix)
                         {
                             var speakerLinks = supptSpkMatrix.GetSpeakerLinks(speakerIndex);
-                            // The loop index i, the position of a link in this block's list, is
-                            // compared with the item's input GlobalIndex. The two agree only when
-                            // a block's links are listed in input order starting at zero.
+                            // Each link is matched to the item whose GlobalIndex equals the
+                            // link's input GlobalIndex.
                             for (int i = 0; i < speakerLinks.Count; i++)
                             {
                                 // With several blocks selected, the last block in the selection
                                 // decides the value and mute shown for each input.
                                 foreach (var matrixItem in m_matrixItems)
                                 {
-                                    if (matrixItem.GlobalIndex == i)
+                                    if (matrixItem.GlobalIndex == speakerLinks[i].Input.GlobalIndex)
                                     {
                                         matrixItem.BoxValue = speakerLinks[i].Weight.EditableState;
                                         matrixItem.BoxMute = speakerLinks[i].MuteState.EditableState;
