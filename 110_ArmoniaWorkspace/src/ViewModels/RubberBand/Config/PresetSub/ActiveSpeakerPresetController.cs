@@ -18,6 +18,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config.PresetSub
         #region Private Members
         IActiveSpeakerModel m_model;
         private readonly Dictionary<string, AudioSystemStatusEntity> m_selectedApplicationsRegistry;
+        private bool m_isLoadingDetails;
         #endregion
 
         #region Public Properties
@@ -157,8 +158,16 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config.PresetSub
                 return;
 
             // The shared application is selected only when all items agree. Setting it also calls
-            // OnApplicationChanged, which applies it if it is a listed name.
-            Application = refApplication;
+            // OnApplicationChanged, which shows it if it is a listed name without applying it.
+            m_isLoadingDetails = true;
+            try
+            {
+                Application = refApplication;
+            }
+            finally
+            {
+                m_isLoadingDetails = false;
+            }
         }
 
         /// <summary>
@@ -184,9 +193,9 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config.PresetSub
             // applied to every item.
             IsApplicationMismatch = false;
 
-            // Also runs when LoadDetails sets the selection's current application, so that preset
-            // is sent to the speakers again.
-            if (!IsGlobalMismatch)
+            // Also runs when LoadDetails sets the selection's current application; that preset
+            // is not sent to the speakers again.
+            if (!IsGlobalMismatch && !m_isLoadingDetails)
                 Apply();
 
         }
