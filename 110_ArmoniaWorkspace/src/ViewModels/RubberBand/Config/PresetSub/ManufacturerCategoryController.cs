@@ -234,8 +234,8 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config.PresetSub
                     }
                 }
 
-                // On a mismatch no wrappers are built, so Wrappers stays empty and IsMismatch ends
-                // up false.
+                // On a mismatch no wrappers are built, so Wrappers stays empty and IsMismatch is
+                // set from the mismatch below.
                 if(references != null && !mismatched)
                 {
                     var hasBeenSet = false;
@@ -273,8 +273,8 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config.PresetSub
                 // Set before IsMismatch because the setter clears the mismatch; m_isUpdating keeps
                 // it from applying the preset.
                 SelectedWrapper = wrapper;
-                // Curves are listed but none, or more than one, is active.
-                IsMismatch      = (wrapper == null) && (Wrappers.Count != 0);
+                // The categories differ, or curves are listed but none, or more than one, is active.
+                IsMismatch      = mismatched || ((wrapper == null) && (Wrappers.Count != 0));
             }
             catch(Exception ex)
             {
