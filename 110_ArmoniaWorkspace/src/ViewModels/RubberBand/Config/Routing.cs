@@ -320,7 +320,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config
             get { return m_multiChValue; }
             set
             {
-                if (m_multiChValue == value)
+                if (m_multiChValue == value && (m_updatingStatus || !m_multiChMismatch))
                     return;
 
                 // During a refresh the value only mirrors the speakers; any other write is a user
@@ -488,9 +488,10 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config
             StereoMix = list_Stereo == SpeakerStereoSourceEnum.Mix && !stereo_mis;
 
             // MultiChValue keeps the first speaker's value even on a mismatch; the index is set to
-            // -1 so no entry shows as selected.
+            // -1 so no entry shows as selected, otherwise to the matching entry.
             MultiChValue = list_Multi;
             if (mult_mis) MultiChSelectedIndex = -1;
+            else MultiChSelectedIndex = MultiChSources.IndexOf(list_Multi);
 
 
             // The guard is closed before the mismatch flags are set, because those setters are
