@@ -76,7 +76,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls.Popups
             if(e.ClickCount != 1) return;
             // The position is cleared directly because setting SelectedScene to null does not
             // touch the position.
-            SelectedPosition.AssociatedScene = null;
+            if(SelectedPosition != null) SelectedPosition.AssociatedScene = null;
             SelectedScene = null;
         }
 
