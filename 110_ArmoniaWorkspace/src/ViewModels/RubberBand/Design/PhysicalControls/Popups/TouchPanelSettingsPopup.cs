@@ -333,7 +333,10 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls.Popups
             {
                 // is passcode active
                 if (m_touchPanels.All(x => x.IsPasscodeActive.EditableState == tp.IsPasscodeActive.EditableState))
+                {
+                    IsPasscodeActiveMismatch = false;
                     m_isPasscodeActive = tp.IsPasscodeActive.EditableState;
+                }
                 else
                 {
                     IsPasscodeActiveMismatch = true;
@@ -395,23 +398,32 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Design.PhysicalControls.Popups
                     IsScreenLockTimerUpdating = true;
                     Task.Factory.StartNew(() =>
                     {
-                        var connectedTP = m_touchPanels.Where(t => t.LinkState == LinkState.Established).ToList();
-                        // The edited value is stored on every panel, but only connected panels get
-                        // the command; offline panels keep the value in their editable state.
-                        m_touchPanels.ForEach(x => x.ScreenLockTimer.EditableState = ScreenLockTimer.Value);
-                        
-                        if (connectedTP.Count > 0)
+                        try
                         {
-                            var tasks = new Task[connectedTP.Count];
-                            for (var i = 0; i < tasks.Length; i++)
-                            {
-                                var t = connectedTP[i];
-                                tasks[i] = InstallationSystemCommandsHelper.SetTouchPanelScreenLockTimer(t, ScreenLockTimer.Value);
-                            }
-                            Task.WaitAll(tasks);
-                        }
+                            var connectedTP = m_touchPanels.Where(t => t.LinkState == LinkState.Established).ToList();
+                            // The edited value is stored on every panel, but only connected panels get
+                            // the command; offline panels keep the value in their editable state.
+                            m_touchPanels.ForEach(x => x.ScreenLockTimer.EditableState = ScreenLockTimer.Value);
 
-                        IsScreenLockTimerUpdating = false;
+                            if (connectedTP.Count > 0)
+                            {
+                                var tasks = new Task[connectedTP.Count];
+                                for (var i = 0; i < tasks.Length; i++)
+                                {
+                                    var t = connectedTP[i];
+                                    tasks[i] = InstallationSystemCommandsHelper.SetTouchPanelScreenLockTimer(t, ScreenLockTimer.Value);
+                                }
+                                Task.WaitAll(tasks);
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            LogManager.WriteError(ex.GetLogMessage("Error setting wallmount screen lock timer"));
+                        }
+                        finally
+                        {
+                            IsScreenLockTimerUpdating = false;
+                        }
                     });
                     break;
                 case "Logo":
