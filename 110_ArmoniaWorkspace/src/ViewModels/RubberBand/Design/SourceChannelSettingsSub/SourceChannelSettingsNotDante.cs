@@ -72,7 +72,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Design.SourceChannelSettingsSu
             // The list is rebuilt on every activation because amplifiers and links may have
             // changed while inactive.
             this.m_amplifiers.Clear();
-            this.m_amplifiers.AddRange(this.getCurrentValidAmplifiers());
+            if (this.SelectedChannel != null) this.m_amplifiers.AddRange(this.getCurrentValidAmplifiers());
             this.attachEvents();
         }
 
