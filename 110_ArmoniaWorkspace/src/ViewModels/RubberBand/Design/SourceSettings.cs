@@ -700,7 +700,7 @@ public class SourceSettings : Name
                 {
                     var channel = source.Channels[i];
                     channel.AssociatedSignalSourceIndex = -1;
-                    channel.UpdateLinkedAmplifiers(channel.AssociatedAmplifiersId);
+                    channel.UpdateLinkedAmplifiers(new List<Guid>());
                     channel.DanteChannelName = string.Empty;
                     channel.DanteTransmitterName = string.Empty;
                 }
