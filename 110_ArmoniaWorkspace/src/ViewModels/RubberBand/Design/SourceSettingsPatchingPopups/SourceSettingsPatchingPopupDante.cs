@@ -467,7 +467,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Design.SourceSettingsPatchingP
 
                 // In AES67 mode flows are converted to device models, so new wrappers are created
                 // on every refresh and references differ from earlier ones.
-                var devices = UseAES67 ? DanteApiManager.Instance.AES67Flows.Where(x => x.Channels != 0).Select(x => new DanteDeviceWrapper() { Device = x.ToDanteDevice() }) :
+                var devices = UseAES67 ? DanteApiManager.Instance.AES67Flows.Where(x => x.Channels != 0 && !x.IsRawDiscovered()).Select(x => new DanteDeviceWrapper() { Device = x.ToDanteDevice() }) :
                     DanteApiManager.Instance.Devices.Where(d => d.CreatedByUser || d.TxChannels.Count > 0).Select(d => new DanteDeviceWrapper() { Device = d });
                 m_danteDevices.Add(m_emptyDanteDeviceWrapper);
                 m_danteDevices.AddRange(devices);
