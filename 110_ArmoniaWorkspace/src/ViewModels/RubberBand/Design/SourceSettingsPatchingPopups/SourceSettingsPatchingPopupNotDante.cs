@@ -289,11 +289,11 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Design.SourceSettingsPatchingP
 			{
 				if (channel != SelectedSourceChannel)
 				{
-					// The loop stops at the first sibling whose amplifiers already cover the
-					// current selection, so later siblings are left as they are.
+					// A sibling whose amplifiers already cover the current selection is skipped,
+					// and the loop goes on with the later siblings.
 					if (!m_selectedAmplifiers.Select((IEntity a) => a.Id).Except(channel.AssociatedAmplifiersId).Any())
 					{
-						break;
+						continue;
 					}
 					// The linked amplifiers are updated with the old id list before that list is
 					// cleared.
