@@ -197,9 +197,10 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Design
         protected override void OnActivate()
         {
             base.OnActivate();
-            // Subscribing does not refresh the panel; the values are recomputed only on the next
-            // change to the selection.
+            // Subscribe, then refresh the panel from the current selection, which may have
+            // changed while the panel was inactive.
             attachEvents();
+            selectionChanged();
         }
         protected override void OnDeactivate(bool close)
         {
