@@ -390,7 +390,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Design
 				}
 			}
 
-			updateGlobal(GlobalTap);
+			updateGlobal((GlobalTap as MixedTransformerTap)?.MainTap ?? GlobalTap);
 		}
 
 		/// <inheritdoc cref="BaseRubberBand.EvaluateOverallMismatch()" />
