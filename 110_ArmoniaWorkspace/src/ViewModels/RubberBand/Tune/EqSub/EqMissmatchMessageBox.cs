@@ -57,8 +57,8 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Tune.EqSub
           continue;
 
         // GetDetailValueName can return null for an id with two or fewer dot-separated parts, and
-        // Trim then throws.
-        Options.Add(equal, GetDetailValueName(equal).Trim());
+        // the unique id is shown then.
+        Options.Add(equal, (GetDetailValueName(equal) ?? equal.UniqueId ?? string.Empty).Trim());
       }
     }
 
