@@ -542,8 +542,11 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Tune
             InstallationSystemManager.Instance.PropertyChanged -= installationSystemManagerOnPropertyChanged;
             CurrentWorkspace.PropertyChanged -= CurrentWorkspace_PropertyChanged;
 
-            this.CurrentWorkspace.WorkspaceToolBar.WorkspaceStateGroupChangeRequested -= WorkspaceToolBar_WorkspaceStateGroupChangeRequested;
-            this.CurrentWorkspace.WorkspaceToolBar.WorkspaceStateChangeRequested -= WorkspaceToolBar_WorkspaceStateChangeRequested;
+            if (this.CurrentWorkspace.WorkspaceToolBar != null)
+            {
+                this.CurrentWorkspace.WorkspaceToolBar.WorkspaceStateGroupChangeRequested -= WorkspaceToolBar_WorkspaceStateGroupChangeRequested;
+                this.CurrentWorkspace.WorkspaceToolBar.WorkspaceStateChangeRequested -= WorkspaceToolBar_WorkspaceStateChangeRequested;
+            }
 
             if (this.SelectedSoloMode == SoloMode.Off)
             {
