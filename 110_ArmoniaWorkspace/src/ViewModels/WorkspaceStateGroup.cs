@@ -92,6 +92,7 @@ namespace Armonia.Workspace.ViewModels
                 this.m_workspaceStates.Insert(index, workspaceState);
 
             workspaceState.PropertyChanged += baseWorkspaceState_PropertyChanged;
+            this.UpdateIsInAlarm();
         }
 
         /// <summary>
@@ -102,6 +103,7 @@ namespace Armonia.Workspace.ViewModels
         {
             this.m_workspaceStates.Remove(workspaceState);
             workspaceState.PropertyChanged -= baseWorkspaceState_PropertyChanged;
+            this.UpdateIsInAlarm();
         }
     }
 }
