@@ -246,6 +246,7 @@ namespace Armonia.Workspace.ViewModels
             m_currentSelectedIndex = -1;
             m_selectModeChecked = true;
             Parent.WorkspaceState = m_selectMode;
+            EvaluateCanDeleteEntities();
             // The subscription comes after the initial state is assigned, so the handler only sees
             // later state and install-mode changes.
             Parent.PropertyChanged += WorkspaceState_PropertyChanged;
