@@ -68,6 +68,9 @@ namespace Armonia.Workspace.Views.DragDrop
         {
             if (((RoutedEventArgs)e).OriginalSource is not FrameworkElement frameworkElement) return;
 
+            // Any previously accepted target is replaced, so a drop on a rejected item does nothing.
+            e.Data.SetData("TargetItem", string.Empty);
+
             // The highlight is skipped when the target is the dragged item itself, a descendant of
             // it, its direct parent, or a RoomsManager while a plain Room is dragged.
             if (!((frameworkElement.DataContext is not BaseRoom targetItem) ||
