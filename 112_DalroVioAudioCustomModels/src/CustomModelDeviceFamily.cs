@@ -152,7 +152,8 @@ namespace DalroVio.Audio.CustomModels
                     case DspType.DIGIMOD: return "DigiMod";
                     case DspType.ICEPOWER: return "DCell";
                     case DspType.DIGIMOD_DSP_D: return "DigiModDspD";
-                    case DspType.DIGIMOD_PLUS: return "DspLite";
+                    case DspType.DIGIMOD_PLUS:
+                    case DspType.DSP_LITE: return "DspLite";
                     default: return string.Empty;
                 }
             }
