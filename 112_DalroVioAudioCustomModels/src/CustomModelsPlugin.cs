@@ -117,10 +117,14 @@ namespace DalroVio.Audio.CustomModels
                     // Passes deferred = true, so the new model is registered with the model
                     // manager and its resources are merged right away, even before activation
                     // completes.
-                    createDerivedEntityModel(entry.Info, args.Model, true, entry.BasePath);
                     m_deferredModelCreationEntries.RemoveAt(x);
+                    createDerivedEntityModel(entry.Info, args.Model, true, entry.BasePath);
 
                     LogManager.WriteTrace($"The model '{entry.Info.UniqueId}' based on '{entry.Info.BasedOn}' has been loaded");
+
+                    // Adding the model can run this handler again and change the queue, so the
+                    // walk starts over from the current end.
+                    x = m_deferredModelCreationEntries.Count;
                 }
             }
 
