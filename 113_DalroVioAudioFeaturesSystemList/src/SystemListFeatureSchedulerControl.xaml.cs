@@ -276,8 +276,8 @@ namespace DalroVio.Audio.Features.SystemList
                 newTask.DurationFromDate = dpStart.SelectedDate.Value;
             }
 
-            // The end date is copied whenever one is picked, even if the End box is unchecked.
-            if (dpEnd.SelectedDate != null)
+            // The end date is copied only when the End box is checked and a date is picked.
+            if ((cbEndDate.IsChecked == true) && dpEnd.SelectedDate != null)
             {
                 newTask.DurationToDate = dpEnd.SelectedDate.Value;
             }
