@@ -201,7 +201,7 @@ namespace DalroVio.Audio.Protocols.Mezzo.Handlers
 			}
 
 			// The locking type is taken from the low byte of the first 32-bit word. The password
-			// text starts at an offset equal to the size of the password field, and trailing NUL
+			// text follows that word and spans the size of the password field, and trailing NUL
 			// padding is stripped so a short password compares as plain text.
 			var type = (LockingType)(byte)message.Collections[0].GetInt32(0);
 			var passwordRead = message.Collections[0].GetString((int)area.Password.Size, 4).Trim('\0');
@@ -276,9 +276,9 @@ namespace DalroVio.Audio.Protocols.Mezzo.Handlers
 			var sourceSelectionArea = Metadata.Map.Readings.SlowMeters.SlowMeterSourceSelection;
 			var muteCodeArea = Metadata.Map.Readings.SlowMeters.SlowMeterMuteCodes;
 
-			// Only the ambient temperature is read from collection 2 at offset 0. The same
-			// collection is then read again per channel for the ways meters below.
-			operation.External.TempAmbPeak = (double)response.Collections[2].GetSingle();
+			// Only the ambient temperature is read from the external meter block in collection 1
+			// at offset 0. Collection 2 is read per channel for the ways meters below.
+			operation.External.TempAmbPeak = (double)response.Collections[1].GetSingle();
 
 			operation.AlarmStatus.Fan = response.Collections[5].GetBoolean(getOffset(alarmStatusArea, alarmStatusArea.Fan));
 			operation.AlarmStatus.FaultCode = (int)response.Collections[5].GetByte(getOffset(alarmStatusArea, alarmStatusArea.FaultCode));
@@ -328,8 +328,7 @@ namespace DalroVio.Audio.Protocols.Mezzo.Handlers
 				{
 					// The pilot-tone levels are located with the offset of the field in the area
 					// alone, without a per-channel step, because each channel has its own named
-					// sub-area. The detected flags below do add a per-channel step through
-					// getInChOffset, so the two halves of this block use different offset rules.
+					// sub-area. The detected flags below are located the same way.
 					sss.PilotToneDetectActual0 = (double)response.Collections[8].GetSingle(getOffset(sourceSelectionArea, pilotArea.PilotToneDetectActualCHSource1));
 					sss.PilotToneDetectActual1 = (double)response.Collections[8].GetSingle(getOffset(sourceSelectionArea, pilotArea.PilotToneDetectActualCHSource2));
 					sss.PilotToneDetectActual2 = (double)response.Collections[8].GetSingle(getOffset(sourceSelectionArea, pilotArea.PilotToneDetectActualCHSource3));
@@ -337,10 +336,10 @@ namespace DalroVio.Audio.Protocols.Mezzo.Handlers
 				}
 				if (pilotDetectedArea != null)
 				{
-					sss.PilotToneDetectedActual0 = response.Collections[8].GetBoolean(getInChOffset(ch, sourceSelectionArea, pilotDetectedArea.PilotToneDetectedActualCHSource1));
-					sss.PilotToneDetectedActual1 = response.Collections[8].GetBoolean(getInChOffset(ch, sourceSelectionArea, pilotDetectedArea.PilotToneDetectedActualCHSource2));
-					sss.PilotToneDetectedActual2 = response.Collections[8].GetBoolean(getInChOffset(ch, sourceSelectionArea, pilotDetectedArea.PilotToneDetectedActualCHSource3));
-					sss.PilotToneDetectedActual3 = response.Collections[8].GetBoolean(getInChOffset(ch, sourceSelectionArea, pilotDetectedArea.PilotToneDetectedActualCHSource4));
+					sss.PilotToneDetectedActual0 = response.Collections[8].GetBoolean(getOffset(sourceSelectionArea, pilotDetectedArea.PilotToneDetectedActualCHSource1));
+					sss.PilotToneDetectedActual1 = response.Collections[8].GetBoolean(getOffset(sourceSelectionArea, pilotDetectedArea.PilotToneDetectedActualCHSource2));
+					sss.PilotToneDetectedActual2 = response.Collections[8].GetBoolean(getOffset(sourceSelectionArea, pilotDetectedArea.PilotToneDetectedActualCHSource3));
+					sss.PilotToneDetectedActual3 = response.Collections[8].GetBoolean(getOffset(sourceSelectionArea, pilotDetectedArea.PilotToneDetectedActualCHSource4));
 				}
 
 				operation.SourceSelection.Add(sss);
@@ -418,7 +417,7 @@ namespace DalroVio.Audio.Protocols.Mezzo.Handlers
 					if (muteCode.HasFlag(MuteCode.ErrorFansMalfunction))
 						mainsStatus = MainsStatus.OutOfRange;
 					else if (muteCode.HasFlag(MuteCode.ErrorInvalidMains))
-						mainsStatus = MainsStatus.Normal;
+						mainsStatus = MainsStatus.OutOfRange;
 				}
 			}
 
