@@ -291,13 +291,13 @@ namespace DalroVio.Audio.Protocols.Mezzo.MemoryMap
                     public SourceIdCH_Area (MainBaseArea parent, uint startAddress, uint endAddress, int index = 0, int? blockIndex = null)
                         : base(parent, startAddress, endAddress, index, blockIndex)
                     {
-                        // The channel part of each key comes from BlockIndex, not from the index
-                        // argument the parent passes. The source slot is fixed at 0 to 3 in the
-                        // key.
-                        Source1IdCH = AddField (sizeof(SByte), Types.SByte, "flexa.inputsource." + BlockIndex + ".sourceselector.sources.0.source");
-                        Source2IdCH = AddField (sizeof(SByte), Types.SByte, "flexa.inputsource." + BlockIndex + ".sourceselector.sources.1.source");
-                        Source3IdCH = AddField (sizeof(SByte), Types.SByte, "flexa.inputsource." + BlockIndex + ".sourceselector.sources.2.source");
-                        Source4IdCH = AddField (sizeof(SByte), Types.SByte, "flexa.inputsource." + BlockIndex + ".sourceselector.sources.3.source");
+                        // The channel part of each key comes from blockIndex, or from the index
+                        // argument the parent passes when blockIndex is not given. The source slot
+                        // is fixed at 0 to 3 in the key.
+                        Source1IdCH = AddField (sizeof(SByte), Types.SByte, "flexa.inputsource." + (blockIndex ?? index) + ".sourceselector.sources.0.source");
+                        Source2IdCH = AddField (sizeof(SByte), Types.SByte, "flexa.inputsource." + (blockIndex ?? index) + ".sourceselector.sources.1.source");
+                        Source3IdCH = AddField (sizeof(SByte), Types.SByte, "flexa.inputsource." + (blockIndex ?? index) + ".sourceselector.sources.2.source");
+                        Source4IdCH = AddField (sizeof(SByte), Types.SByte, "flexa.inputsource." + (blockIndex ?? index) + ".sourceselector.sources.3.source");
                     }
                 }
                 
@@ -317,10 +317,10 @@ namespace DalroVio.Audio.Protocols.Mezzo.MemoryMap
                     public PrioritySourceIndexCH_Area (MainBaseArea parent, uint startAddress, uint endAddress, int index = 0, int? blockIndex = null)
                         : base(parent, startAddress, endAddress, index, blockIndex)
                     {
-                        Priority1SourceIndexCH = AddField (sizeof(Byte), Types.Byte, "flexa.inputsource." + BlockIndex + ".sourceselector.priorities.0.sourceindex");
-                        Priority2SourceIndexCH = AddField (sizeof(Byte), Types.Byte, "flexa.inputsource." + BlockIndex + ".sourceselector.priorities.1.sourceindex");
-                        Priority3SourceIndexCH = AddField (sizeof(Byte), Types.Byte, "flexa.inputsource." + BlockIndex + ".sourceselector.priorities.2.sourceindex");
-                        Priority4SourceIndexCH = AddField (sizeof(Byte), Types.Byte, "flexa.inputsource." + BlockIndex + ".sourceselector.priorities.3.sourceindex");
+                        Priority1SourceIndexCH = AddField (sizeof(Byte), Types.Byte, "flexa.inputsource." + (blockIndex ?? index) + ".sourceselector.priorities.0.sourceindex");
+                        Priority2SourceIndexCH = AddField (sizeof(Byte), Types.Byte, "flexa.inputsource." + (blockIndex ?? index) + ".sourceselector.priorities.1.sourceindex");
+                        Priority3SourceIndexCH = AddField (sizeof(Byte), Types.Byte, "flexa.inputsource." + (blockIndex ?? index) + ".sourceselector.priorities.2.sourceindex");
+                        Priority4SourceIndexCH = AddField (sizeof(Byte), Types.Byte, "flexa.inputsource." + (blockIndex ?? index) + ".sourceselector.priorities.3.sourceindex");
                     }
                 }
                 
