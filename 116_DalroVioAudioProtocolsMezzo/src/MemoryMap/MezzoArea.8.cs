@@ -37,7 +37,7 @@ namespace DalroVio.Audio.Protocols.Mezzo.MemoryMap {
                     : base(parent, startAddress, endAddress, index, blockIndex)
                 {
                     // ManufacturerID
-                    ManufacturerID = AddField(32, Types.Char);
+                    ManufacturerID = AddField(32, Types.String);
                     // ModelID
                     ModelID = AddField(32, Types.String);
                     // SoftwareVersion
