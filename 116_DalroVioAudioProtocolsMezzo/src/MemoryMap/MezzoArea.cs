@@ -445,34 +445,34 @@ namespace DalroVio.Audio.Protocols.Mezzo.MemoryMap
 							// RMS limiter, peak limiter and clip limiter. Each block is 0x20 long
 							// and starts where the previous one ends. The index argument counts 0
 							// to 3 within each group and restarts for the next group.
-							Way1Eq = AddField(new Way_EqArea(this, CalculateChildAddress(0x144), CalculateChildAddress(0x164), 0, null));
-							Way2Eq = AddField(new Way_EqArea(this, CalculateChildAddress(0x164), CalculateChildAddress(0x184), 1, null));
-							Way3Eq = AddField(new Way_EqArea(this, CalculateChildAddress(0x184), CalculateChildAddress(0x1a4), 2, null));
+							Way1Eq = AddField(new Way_EqArea(this, CalculateChildAddress(0x144), CalculateChildAddress(0x164), 0, 0));
+							Way2Eq = AddField(new Way_EqArea(this, CalculateChildAddress(0x164), CalculateChildAddress(0x184), 1, 1));
+							Way3Eq = AddField(new Way_EqArea(this, CalculateChildAddress(0x184), CalculateChildAddress(0x1a4), 2, 2));
 							// The last way EQ block ends at 0x1c4, where Speaker1Eq begins. For
 							// example, 0x144 + 4 × 0x20 = 0x1c4.
-							Way4Eq = AddField(new Way_EqArea(this, CalculateChildAddress(0x1a4), CalculateChildAddress(0x1c4), 3, null));
-							Speaker1Eq = AddField(new Speaker_EqArea(this, CalculateChildAddress(0x1c4), CalculateChildAddress(0x1e4), 0, null));
-							Speaker2Eq = AddField(new Speaker_EqArea(this, CalculateChildAddress(0x1e4), CalculateChildAddress(0x204), 1, null));
-							Speaker3Eq = AddField(new Speaker_EqArea(this, CalculateChildAddress(0x204), CalculateChildAddress(0x224), 2, null));
-							Speaker4Eq = AddField(new Speaker_EqArea(this, CalculateChildAddress(0x224), CalculateChildAddress(0x244), 3, null));
-							Way1Damping = AddField(new Way_DampingArea(this, CalculateChildAddress(0x244), CalculateChildAddress(0x264), 0, null));
-							Way2Damping = AddField(new Way_DampingArea(this, CalculateChildAddress(0x264), CalculateChildAddress(0x284), 1, null));
-							Way3Damping = AddField(new Way_DampingArea(this, CalculateChildAddress(0x284), CalculateChildAddress(0x2a4), 2, null));
-							Way4Damping = AddField(new Way_DampingArea(this, CalculateChildAddress(0x2a4), CalculateChildAddress(0x2c4), 3, null));
-							Way1RMSLimiter = AddField(new Way_RMSLimiterArea(this, CalculateChildAddress(0x2c4), CalculateChildAddress(0x2e4), 0, null));
-							Way2RMSLimiter = AddField(new Way_RMSLimiterArea(this, CalculateChildAddress(0x2e4), CalculateChildAddress(0x304), 1, null));
-							Way3RMSLimiter = AddField(new Way_RMSLimiterArea(this, CalculateChildAddress(0x304), CalculateChildAddress(0x324), 2, null));
-							Way4RMSLimiter = AddField(new Way_RMSLimiterArea(this, CalculateChildAddress(0x324), CalculateChildAddress(0x344), 3, null));
-							Way1PeakLimiter = AddField(new Way_PeakLimiterArea(this, CalculateChildAddress(0x344), CalculateChildAddress(0x364), 0, null));
-							Way2PeakLimiter = AddField(new Way_PeakLimiterArea(this, CalculateChildAddress(0x364), CalculateChildAddress(0x384), 1, null));
-							Way3PeakLimiter = AddField(new Way_PeakLimiterArea(this, CalculateChildAddress(0x384), CalculateChildAddress(0x3a4), 2, null));
-							Way4PeakLimiter = AddField(new Way_PeakLimiterArea(this, CalculateChildAddress(0x3a4), CalculateChildAddress(0x3c4), 3, null));
-							Way1ClipLimiter = AddField(new Way_ClipLimiterArea(this, CalculateChildAddress(0x3c4), CalculateChildAddress(0x3e4), 0, null));
-							Way2ClipLimiter = AddField(new Way_ClipLimiterArea(this, CalculateChildAddress(0x3e4), CalculateChildAddress(0x404), 1, null));
-							Way3ClipLimiter = AddField(new Way_ClipLimiterArea(this, CalculateChildAddress(0x404), CalculateChildAddress(0x424), 2, null));
+							Way4Eq = AddField(new Way_EqArea(this, CalculateChildAddress(0x1a4), CalculateChildAddress(0x1c4), 3, 3));
+							Speaker1Eq = AddField(new Speaker_EqArea(this, CalculateChildAddress(0x1c4), CalculateChildAddress(0x1e4), 0, 0));
+							Speaker2Eq = AddField(new Speaker_EqArea(this, CalculateChildAddress(0x1e4), CalculateChildAddress(0x204), 1, 1));
+							Speaker3Eq = AddField(new Speaker_EqArea(this, CalculateChildAddress(0x204), CalculateChildAddress(0x224), 2, 2));
+							Speaker4Eq = AddField(new Speaker_EqArea(this, CalculateChildAddress(0x224), CalculateChildAddress(0x244), 3, 3));
+							Way1Damping = AddField(new Way_DampingArea(this, CalculateChildAddress(0x244), CalculateChildAddress(0x264), 0, 0));
+							Way2Damping = AddField(new Way_DampingArea(this, CalculateChildAddress(0x264), CalculateChildAddress(0x284), 1, 1));
+							Way3Damping = AddField(new Way_DampingArea(this, CalculateChildAddress(0x284), CalculateChildAddress(0x2a4), 2, 2));
+							Way4Damping = AddField(new Way_DampingArea(this, CalculateChildAddress(0x2a4), CalculateChildAddress(0x2c4), 3, 3));
+							Way1RMSLimiter = AddField(new Way_RMSLimiterArea(this, CalculateChildAddress(0x2c4), CalculateChildAddress(0x2e4), 0, 0));
+							Way2RMSLimiter = AddField(new Way_RMSLimiterArea(this, CalculateChildAddress(0x2e4), CalculateChildAddress(0x304), 1, 1));
+							Way3RMSLimiter = AddField(new Way_RMSLimiterArea(this, CalculateChildAddress(0x304), CalculateChildAddress(0x324), 2, 2));
+							Way4RMSLimiter = AddField(new Way_RMSLimiterArea(this, CalculateChildAddress(0x324), CalculateChildAddress(0x344), 3, 3));
+							Way1PeakLimiter = AddField(new Way_PeakLimiterArea(this, CalculateChildAddress(0x344), CalculateChildAddress(0x364), 0, 0));
+							Way2PeakLimiter = AddField(new Way_PeakLimiterArea(this, CalculateChildAddress(0x364), CalculateChildAddress(0x384), 1, 1));
+							Way3PeakLimiter = AddField(new Way_PeakLimiterArea(this, CalculateChildAddress(0x384), CalculateChildAddress(0x3a4), 2, 2));
+							Way4PeakLimiter = AddField(new Way_PeakLimiterArea(this, CalculateChildAddress(0x3a4), CalculateChildAddress(0x3c4), 3, 3));
+							Way1ClipLimiter = AddField(new Way_ClipLimiterArea(this, CalculateChildAddress(0x3c4), CalculateChildAddress(0x3e4), 0, 0));
+							Way2ClipLimiter = AddField(new Way_ClipLimiterArea(this, CalculateChildAddress(0x3e4), CalculateChildAddress(0x404), 1, 1));
+							Way3ClipLimiter = AddField(new Way_ClipLimiterArea(this, CalculateChildAddress(0x404), CalculateChildAddress(0x424), 2, 2));
 							// The last clip limiter block ends at 0x444, which equals the end
 							// given to LockingArea.
-							Way4ClipLimiter = AddField(new Way_ClipLimiterArea(this, CalculateChildAddress(0x424), CalculateChildAddress(0x444), 3, null));
+							Way4ClipLimiter = AddField(new Way_ClipLimiterArea(this, CalculateChildAddress(0x424), CalculateChildAddress(0x444), 3, 3));
 						}
 
                         /// <summary>
@@ -517,8 +517,7 @@ namespace DalroVio.Audio.Protocols.Mezzo.MemoryMap
 								get
 								{
 									// The identifier is built as "flexa.ways.", then BlockIndex,
-									// then ".eq". A null BlockIndex concatenates as an empty
-									// string, giving "flexa.ways..eq".
+									// then ".eq".
 									return "flexa.ways." + this.BlockIndex + ".eq";
 								}
 							}
