@@ -68,6 +68,7 @@ namespace DalroVio.Audio.Protocols.Mezzo.Requests
         public BaseOutgoingMessage(string destinationId, byte messageId, int priority, int maxRetries) : base(destinationId, priority, maxRetries)
         {
             m_messageId = messageId;
+            m_collections = new List<BaseRCPAdvParametersCollection>();
         }
 
         /// <summary>
