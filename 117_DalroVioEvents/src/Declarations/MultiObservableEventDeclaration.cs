@@ -147,13 +147,13 @@ namespace DalroVio.Events.Declarations
         }
         else
           if (reader.Name.Equals("Extractor") && _Exit[0] == true)
-            _Extractors.Add(reader.IsEmptyElement == false ? System.Web.HttpUtility.HtmlDecode(reader.ReadElementContentAsString()) : string.Empty);
+            _Extractors.Add(reader.IsEmptyElement == false ? System.Web.HttpUtility.HtmlDecode(reader.ReadString()) : string.Empty);
           else
             if (reader.Name.Equals("EvaluableChecker"))
             {
               // Extract tuple value
               if (reader.IsEmptyElement == false)
-                m_EvaluableChecker = System.Web.HttpUtility.HtmlDecode(reader.ReadElementContentAsString());
+                m_EvaluableChecker = System.Web.HttpUtility.HtmlDecode(reader.ReadString());
             }
             else
               if (reader.Name.Equals("EventFilters"))
@@ -172,7 +172,7 @@ namespace DalroVio.Events.Declarations
                 }
                 else
                   if (reader.Name.Equals("EventFilter") && _Exit[1] == true)
-                    _EventFilters.Add(reader.IsEmptyElement == false ? System.Web.HttpUtility.HtmlDecode(reader.ReadElementContentAsString()) : string.Empty);
+                    _EventFilters.Add(reader.IsEmptyElement == false ? System.Web.HttpUtility.HtmlDecode(reader.ReadString()) : string.Empty);
       }
       else
         if (reader.NodeType == XmlNodeType.EndElement)
