@@ -54,7 +54,7 @@ namespace DalroVio.Events.Declarations
 "            return {7};\r\n" +
 "        }}\r\n" +
 "\r\n" +
-"        public static Evaluate<MultiValueObservableSnapshot<{2}, {3}>, MultiValueObservableEvaluation<{2}, {3}>> CreateEvaluator()\r\n" +
+"        public static Evaluate<MultiValueObservableSnapshot<{2}>, MultiValueObservableEvaluation<{2}>> CreateEvaluator()\r\n" +
 "        {{\r\n" +
 "            return {8};\r\n" +
 "        }}\r\n" +
