@@ -233,9 +233,17 @@ namespace DalroVio.Events.Manager
                                };
                     }));
                 }
-                // In an async void method an exception thrown here is not caught, so the timer
-                // below would not be re-armed and the taken events would not be requeued.
-                var sent = await EventsClient.Istance.Notify(request);
+                // In an async void method an exception would not be caught by any caller, so a
+                // call that throws is treated as not sent.
+                bool sent;
+                try
+                {
+                    sent = await EventsClient.Istance.Notify(request);
+                }
+                catch (Exception)
+                {
+                    sent = false;
+                }
                 if (!sent)
                 {
                     // On failure the batch is put back and retried at the next tick. Events queued
