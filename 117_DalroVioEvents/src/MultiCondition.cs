@@ -72,7 +72,7 @@ public class MultiCondition : DelayedCondition
     {
         // The inner snapshots keep the order of the inner conditions, so index i matches
         // m_Conditions[i].
-        return new(DateTime.Now, token, token.Tokens.Select(innerToken => token.Condition._GetSnapshot(target, innerToken)).ToArray());
+        return new(DateTime.Now, token, token.Tokens.Select((innerToken, i) => m_Conditions[i]._GetSnapshot(target, innerToken)).ToArray());
     }
 
     protected sealed override DelayedEvaluation OnEvaluateRaw(Snapshot snapshot)
