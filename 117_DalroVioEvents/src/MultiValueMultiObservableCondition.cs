@@ -30,7 +30,8 @@ namespace DalroVio.Events
             if (valuesExtractors.Length < 1) throw new ArgumentException("At least one value extractor must be specified", nameof(valuesExtractors));
             // Index i of the value extractors reads from the observable produced by extractor i,
             // so the counts must be equal.
-            if (extractors.Length != valuesExtractors.Length) throw new ArgumentException($"Value extractors length must match extractors length ({valuesExtractors.Length} != {extractors.Length})");
+            var extractorsCount = extractors == null ? 1 : extractors.Length;
+            if (extractorsCount != valuesExtractors.Length) throw new ArgumentException($"Value extractors length must match extractors length ({valuesExtractors.Length} != {extractorsCount})");
             for (int i = 0; i < valuesExtractors.Length; i++)
             {
                 if (valuesExtractors[i] == null) throw new ArgumentNullException($"{nameof(valuesExtractors)}[{i}]");
