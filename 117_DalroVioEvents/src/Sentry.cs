@@ -136,12 +136,15 @@ namespace DalroVio.Events
         }
 
         /// <summary>
-        /// Auto-evaluation goes straight to the condition without taking the per-token lock that
+        /// Auto-evaluation goes straight to the condition, taking the same per-token lock that
         /// Evaluate(definition, out snapshot) takes.
         /// </summary>
         private void OnEvaluateRequested(ConditionToken token)
         {
-            token.Condition._Evaluate(Target, token, out _);
+            lock (token)
+            {
+                token.Condition._Evaluate(Target, token, out _);
+            }
         }
 
         public int RemoveAllEvents()
