@@ -195,10 +195,13 @@ namespace DalroVio.WebSDK
                 {
                     // Masks each password value in a string or form body before it is traced. For
                     // example, "user=a&password=secret&x=1" is logged as
-                    // "user=a&password=*******&x=1". The check is case-insensitive, but the regex
-                    // is case-sensitive, so only a lowercase "password=" key is masked.
+                    // "user=a&password=*******&x=1". Both the check and the patterns are
+                    // case-insensitive, and a JSON "password" string value is masked as well.
                     if (data.Contains("password", StringComparison.OrdinalIgnoreCase))
-                        data = Regex.Replace(data, @"password=(.*?)(&|$)", "password=*******&");
+                    {
+                        data = Regex.Replace(data, @"(password=)(.*?)(&|$)", "$1*******$3", RegexOptions.IgnoreCase);
+                        data = Regex.Replace(data, @"(""password""\s*:\s*)""(?:[^""\\]|\\.)*""", @"$1""*******""", RegexOptions.IgnoreCase);
+                    }
                 }
 
                 // The client's ToString value prefixes each entry, so traces can be told apart by
