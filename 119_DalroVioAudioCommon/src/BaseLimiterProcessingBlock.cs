@@ -352,7 +352,7 @@ namespace DalroVio.Audio.Common
                 // Hold is resent only when the model supports it.
                 if (UseHold)
                 {
-                    Hold.InvokeCommand.Invoke(Hold.EditableState);
+                    Hold.InvokeCommand.Invoke(Hold.DecodedEditableState);
                 }
             }
 
