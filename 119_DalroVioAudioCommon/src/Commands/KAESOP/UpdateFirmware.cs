@@ -61,6 +61,7 @@ namespace DalroVio.Audio.Common.Commands.KAESOP
         public UpdateFirmware(byte[] firmwareStream) : base(generateCommands(firmwareStream))
         {
             m_FirmwareStream = firmwareStream;
+            m_TotalSteps = (firmwareStream.Length + BLOCK_SIZE - 1) / BLOCK_SIZE + 1;
             CurrentStep = 0;
         }
 
