@@ -44,7 +44,7 @@ namespace DalroVio.Audio.Common.Commands
         {
             // The id uses the start address and the byte count, but not the contents. Two writes
             // of the same length to the same address share an id. A null data array throws here.
-            get { return base.CommandId + m_Address + m_Data.Length; }
+            get { return base.CommandId + m_Address + ":" + m_Data.Length; }
         }
     }
 }
