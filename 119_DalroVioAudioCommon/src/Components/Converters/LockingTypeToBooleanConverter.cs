@@ -79,7 +79,7 @@ namespace DalroVio.Audio.Common.Components.Converters
         }
 
         /// <summary>
-        /// Round trips are lossy: true maps only to Blocked and false only to Unlocked, so Total
+        /// Round trips are lossy: true maps only to Unlocked and false only to Blocked, so Total
         /// and ProtectedArea are never produced.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
@@ -90,7 +90,7 @@ namespace DalroVio.Audio.Common.Components.Converters
 
             // A non-null value that is not a bool throws here.
             bool checkedValue = m_isNot ? !(bool)value : (bool)value;
-            return checkedValue ? LockingType.Blocked : LockingType.Unlocked;
+            return checkedValue ? LockingType.Unlocked : LockingType.Blocked;
         }
         #endregion
     }
