@@ -27,7 +27,10 @@ namespace DalroVio.Audio.Common.Converters
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
         {
             // Only the first source receives the edited value; the second source is left as it is.
-            return new object[] {(double) value, Binding.DoNothing};
+            double number;
+            if (double.TryParse(value as string, NumberStyles.Float, culture, out number))
+                return new object[] {number, Binding.DoNothing};
+            return new object[] {Binding.DoNothing, Binding.DoNothing};
         }
     }
 }
