@@ -30,15 +30,15 @@ namespace DalroVio.Audio.Common
             var sdOnOff = (BooleanStateDetails)GetStateDetails<bool>(Components.StateDetailsEnum.OnOff);
 
             // On sets the gain to its maximum and off to its minimum, each normalized through
-            // OnOff's state details. The command only carries the gain path.
+            // the gain state details. The command only carries the gain path.
             OnOff = new OnOff(this, sdOnOff, x =>
             {
                 if (x) {
-                    InvokeCommand(new Commands.SetGain(((NumericalChangeableStateDetails)(object)OnOff.StateDetails).GetNormalizedValue(sdGain.Maximum), GetBlockPath() + ".Gain"));
+                    InvokeCommand(new Commands.SetGain(sdGain.GetNormalizedValue(sdGain.Maximum), GetBlockPath() + ".Gain"));
                 }
                 else
                 {
-                    InvokeCommand(new Commands.SetGain(((NumericalChangeableStateDetails)(object)OnOff.StateDetails).GetNormalizedValue(sdGain.Minimum), GetBlockPath() + ".Gain"));
+                    InvokeCommand(new Commands.SetGain(sdGain.GetNormalizedValue(sdGain.Minimum), GetBlockPath() + ".Gain"));
                 }
             }, IsNotInitializing, "Gain");
             AddComponent(OnOff);
