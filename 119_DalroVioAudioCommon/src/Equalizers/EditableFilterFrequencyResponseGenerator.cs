@@ -69,6 +69,7 @@ namespace DalroVio.Audio.Common.Equalizers
         /// once. It is cleared completely once it holds more than 200 entries.
         /// </summary>
         private static readonly Dictionary<DalroVio.CacheKey, Tuple<List<double>, List<double>>> m_sampleGlobalCache = new Dictionary<DalroVio.CacheKey, Tuple<List<double>, List<double>>>();
+        private static readonly object m_sampleGlobalCacheLock = new object();
 
         public EditableFilterFrequencyResponseGenerator(IFilter filter)
             : base(new SimpleFilterPointGenerator(filter), new SimpleFilterPointGenerator(filter))
@@ -150,7 +151,12 @@ namespace DalroVio.Audio.Common.Equalizers
             var key = currentEditabileFilter.GetCacheKey();
 
             Tuple<List<double>, List<double>> tupleRes;
-            if (!m_sampleGlobalCache.TryGetValue(key, out tupleRes))
+            bool found;
+            lock (m_sampleGlobalCacheLock)
+            {
+                found = m_sampleGlobalCache.TryGetValue(key, out tupleRes);
+            }
+            if (!found)
             {
                 double[] coefficients = currentEditabileFilter.GetCoefficients();
 
@@ -165,12 +171,15 @@ namespace DalroVio.Audio.Common.Equalizers
 
                 try
                 {
-                    if (m_sampleGlobalCache.Count > 200)
+                    lock (m_sampleGlobalCacheLock)
                     {
-                        m_sampleGlobalCache.Clear();
-                    }
+                        if (m_sampleGlobalCache.Count > 200)
+                        {
+                            m_sampleGlobalCache.Clear();
+                        }
 
-                    m_sampleGlobalCache[key] = new Tuple<List<double>, List<double>>(magnitudeList, phaseList);
+                        m_sampleGlobalCache[key] = new Tuple<List<double>, List<double>>(magnitudeList, phaseList);
+                    }
                 }
                 catch { } // dictionary concurrency
 
