@@ -734,15 +734,15 @@ namespace DalroVio.Audio.Common.Equalizers
             if (!synchOnlyFilters)
             {
                 var gain = basedOn as IProvideGain;
-                if (gain != null)
+                if (gain != null && Gain != null && gain.ProvideGain != null)
                 {
-                    // Assumes Gain and Delay are set on this equalizer; the source's values are
-                    // copied only when it provides them.
+                    // Gain and Delay are copied only when both this equalizer and the source
+                    // provide them.
                     Gain.EditableState = gain.ProvideGain.EditableState;
                 }
 
                 var delay = basedOn as IProvideDelay;
-                if (delay != null)
+                if (delay != null && Delay != null && delay.ProvideDelay != null)
                 {
                     Delay.EditableState = delay.ProvideDelay.EditableState;
                 }
@@ -790,7 +790,8 @@ namespace DalroVio.Audio.Common.Equalizers
                 // An other equalizer without gain or delay never counts as equal when those are
                 // compared.
                 if (otherGain == null ||
-                    Gain.EditableState != otherGain.ProvideGain.EditableState)
+                    (Gain == null) != (otherGain.ProvideGain == null) ||
+                    (Gain != null && Gain.EditableState != otherGain.ProvideGain.EditableState))
                 {
                     return false;
                 }
@@ -798,7 +799,8 @@ namespace DalroVio.Audio.Common.Equalizers
                 var delay = otherEqualizer as IProvideDelay;
 
                 if (delay == null ||
-                    Delay.EditableState != delay.ProvideDelay.EditableState)
+                    (Delay == null) != (delay.ProvideDelay == null) ||
+                    (Delay != null && Delay.EditableState != delay.ProvideDelay.EditableState))
                 {
                     return false;
                 }
