@@ -135,6 +135,11 @@ namespace DalroVio.Audio.Common.Equalizers
 
             m_eq.PropertyChanged -= eq_PropertyChanged;
 
+            if (m_generator.IsMonitoring)
+            {
+                m_generator.StopMonitor();
+            }
+
             base.DisposeManagedResources();
         }
 
