@@ -181,7 +181,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
         public static Double[] GetCoefficients(CrossoverFilterAlignment alignment, CrossoverFilterKind kind, double frequency, double slope)
         {
             // Non-multiples of 6 round up. For example, 20 dB/oct gives the same step as 24.
-            int step = (int)Math.Ceiling(slope / 6); // step equals 0 for 6dB, 1 for 12dB ...
+            int step = (int)Math.Ceiling(slope / 6) - 1; // step equals 0 for 6dB, 1 for 12dB ...
             // The buffer is sized with the alignment as passed, before the HybridFIR lowpass swap
             // below. The native call writes into it, so it must not be smaller than the count.
             var coefficients = new Double[GetCoefficientsCount(step, (int)alignment, frequency, (int)kind)];
