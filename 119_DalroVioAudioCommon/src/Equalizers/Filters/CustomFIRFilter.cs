@@ -318,6 +318,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 
 			SampleRate.EditableState = customFIRBasedOn.SampleRate.EditableState;
 			Enable.EditableState = customFIRBasedOn.Enable.EditableState;
+			TapsNumber.EditableState = customFIRBasedOn.TapsNumber.EditableState;
 			// The taps are copied into a new list, so this filter does not share the source
 			// filter's collection.
 			Taps.EditableState = customFIRBasedOn.Taps.EditableState.ToList();
@@ -331,7 +332,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 				return false;
 			if (Enable.EditableState != customFIR.Enable.EditableState)
 				return false;
-			// Unlike InnerSynch, the tap count is compared here as well.
+			// The tap count is compared here as well.
 			if (TapsNumber.EditableState != customFIR.TapsNumber.EditableState)
 				return false;
 
