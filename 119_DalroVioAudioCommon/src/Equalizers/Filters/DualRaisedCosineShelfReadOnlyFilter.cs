@@ -132,6 +132,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
             this.Type.Dispose();
             this.SlopeA.Dispose();
             this.SlopeB.Dispose();
+            this.Flags.Dispose();
 
             base.DisposeComponents();
         }
