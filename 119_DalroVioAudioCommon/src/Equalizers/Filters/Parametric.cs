@@ -579,8 +579,17 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
                         }
                         break;
                     }
-                // Only the plain shelving types appear here. The numbered shelving types fall
-                // through and return false, leaving every parameter unchanged.
+                // The plain and numbered shelving types share the same handle mapping.
+                case ParametricFilterType.LowShelving6:
+                case ParametricFilterType.HighShelving6:
+                case ParametricFilterType.LowShelving12:
+                case ParametricFilterType.HighShelving12:
+                case ParametricFilterType.LowShelving3:
+                case ParametricFilterType.HighShelving3:
+                case ParametricFilterType.LowShelving9:
+                case ParametricFilterType.HighShelving9:
+                case ParametricFilterType.LowShelving15:
+                case ParametricFilterType.HighShelving15:
                 case ParametricFilterType.LowShelving:
                 case ParametricFilterType.HighShelving:
                     {
