@@ -249,9 +249,10 @@ namespace DalroVio.Audio.Common.Filters
             var GAIN = -1.0 * gain;
             // The cast truncates gain/slope toward zero, so SLOPE is the gain split into a whole
             // number of steps. For example, gain -6 and slope 4 give GAIN 6, 6/4 = 1.5 truncated
-            // to 1, so SLOPE = 6. When |gain| is smaller than slope the divisor is 0, and double
-            // division then yields infinity or NaN.
-            var SLOPE = GAIN / (int)(-1.0 * gain / slope);
+            // to 1, so SLOPE = 6. When |gain| is smaller than slope the truncated count is 0 and
+            // is taken as one step instead.
+            var steps = (int)(-1.0 * gain / slope);
+            var SLOPE = GAIN / (steps == 0 ? 1 : steps);
             double RHO;
             double FC;
             double XSLOPE;
@@ -307,7 +308,8 @@ namespace DalroVio.Audio.Common.Filters
             object XSLOPE_GAINFC)
         {
             var GAIN = -1.0 * gain;
-            var SLOPE = GAIN / (int)(-1.0 * gain / slope);
+            var steps = (int)(-1.0 * gain / slope);
+            var SLOPE = GAIN / (steps == 0 ? 1 : steps);
             double RHO;
             double FC;
             double XSLOPE;
