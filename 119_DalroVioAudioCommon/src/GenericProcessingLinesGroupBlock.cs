@@ -21,6 +21,8 @@ namespace DalroVio.Audio.Common
         #region Properties
 
         public ObservableCollection<ISignalProcessingLine> ProcessingLines { get; private set; }
+
+        private readonly List<ISignalProcessingLine> trackedLines = new List<ISignalProcessingLine>();
         #endregion
 
         #region Constructors
@@ -39,12 +41,23 @@ namespace DalroVio.Audio.Common
 
         private void OnProcessingLinesCollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                foreach (ISignalProcessingLine line in trackedLines.ToList())
+                {
+                    RemoveBlock(line);
+                }
+
+                trackedLines.Clear();
+            }
+
             if (e.OldItems != null)
             {
                 foreach (ISignalProcessingLine line in e.OldItems)
                 {
                     // Removals are handled before additions, so a Replace action swaps the blocks
                     // cleanly.
+                    trackedLines.Remove(line);
                     RemoveBlock(line);
                 }
             }
@@ -54,6 +67,7 @@ namespace DalroVio.Audio.Common
                 foreach (ISignalProcessingLine line in e.NewItems)
                 {
                     // We want to preserve the hierarchy even if the original order is broken
+                    trackedLines.Add(line);
                     AddBlock(line);
                 }
             }
