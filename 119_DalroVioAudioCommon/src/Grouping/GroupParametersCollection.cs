@@ -49,9 +49,9 @@ namespace DalroVio.Audio.Common.Grouping
 		public override Boolean Decode(Byte[] buffer, int offset, int count, out int decodedCount)
 		{
 			decodedCount = 0;
-			// A block that is short of the trailing delay float still passes this check, though
-			// the read below still consumes it.
-			if (count >= SIZE - DELAY_SIZE)
+			// The block must hold every field, the trailing delay float included, since
+			// the read below consumes it.
+			if (count >= SIZE)
 			{
 				int start = offset;
 
