@@ -38,8 +38,8 @@ namespace DalroVio.Audio.Common.Grouping
 		public override Boolean Decode(Byte[] buffer, int offset, int count, out int decodedCount)
 		{
 			decodedCount = 0;
-			// Only the version byte is required here, yet two bytes are read below.
-			if (count >= VERSION_SIZE)
+			// Both the version byte and the bitmap byte are required here.
+			if (count >= SIZE)
 			{
 				int start = offset;
 				m_Version = buffer[offset];
