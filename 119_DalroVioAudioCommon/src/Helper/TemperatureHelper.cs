@@ -31,9 +31,9 @@ namespace DalroVio.Audio.Common.Helper
                 //oltre soglia bassa
                 if (temperature > warningThreshold)
                 {
-                    // Above warning it scales linearly, 100 to 200 across warning to alarm; with
-                    // warning 70 and alarm 90, 80 °C gives 150.
-                    result = (int)((temperature - warningThreshold) * PERCENTAGE_WARNING / (alarmThreshold - warningThreshold) + PERCENTAGE_WARNING);
+                    // Above warning it scales linearly, 100 to 150 across warning to alarm; with
+                    // warning 70 and alarm 90, 80 °C gives 125.
+                    result = (int)((temperature - warningThreshold) * (PERCENTAGE_ALARM - PERCENTAGE_WARNING) / (alarmThreshold - warningThreshold) + PERCENTAGE_WARNING);
                 }
                 else
                 {
