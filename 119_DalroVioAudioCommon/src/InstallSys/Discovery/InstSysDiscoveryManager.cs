@@ -347,7 +347,7 @@ namespace DalroVio.Audio.Common.InstallSys.Discovery
                     // A null client means the interface was never started, so there is nothing to
                     // dispose and devices are left as they are.
                     if( !m_discoveringNics.TryGetValue(nic, out var client) || client == null ) return;
-                    m_discoveringNics.Remove(nic);
+                    m_discoveringNics[nic] = null;
                     client.Dispose();
                     // Devices lose this interface from their discovered set so ChangeIp will not
                     // pick a closed socket.
@@ -640,6 +640,19 @@ namespace DalroVio.Audio.Common.InstallSys.Discovery
                 catch( Exception ex )
                 {
                     LogManager.WriteWarning(ex.GetLogMessage("Could not start receive data from 4221 discovery"));
+                }
+            }
+            catch( SocketException ex ) when( ex.SocketErrorCode == SocketError.ConnectionReset )
+            {
+                LogManager.WriteWarning(ex.GetLogMessage("Could not receive data from 4221 discovery"));
+                try
+                {
+                    var args = (object[])ar.AsyncState;
+                    ((UdpClient)args[0]).BeginReceive(DiscoveryReceived, new object[] {args[0], args[1], 0});
+                }
+                catch( Exception ex2 )
+                {
+                    LogManager.WriteWarning(ex2.GetLogMessage("Could not start receive data from 4221 discovery"));
                 }
             }
             catch( Exception ex )
