@@ -42,6 +42,8 @@ namespace DalroVio.Audio.Common.InstallSys.Statuses
                 IsAES67 = IsAES67,
                 Sources = Sources.Select(x => x.Clone()).ToList(),
                 Speakers = new List<uint>(Speakers),
+                AvailableSourceChannels = AvailableSourceChannels?.ToList(),
+                AvailableTxTransmitterChannels = AvailableTxTransmitterChannels?.ToList(),
                 MinFirmwareVersion = MinFirmwareVersion
             };
         }
