@@ -67,7 +67,7 @@ namespace DalroVio.Audio.Common.InstallSys.Statuses
                 Mute == other.Mute &&
                 ActiveSource == other.ActiveSource && 
                 Filters.IsEqual(other.Filters) &&
-                (ActiveSourceByPriority?.SequenceEqual(other.ActiveSourceByPriority) ?? other.ActiveSourceByPriority == null);
+                (other.ActiveSourceByPriority == null ? ActiveSourceByPriority == null : ActiveSourceByPriority?.SequenceEqual(other.ActiveSourceByPriority) ?? false);
         }
     }
 }
