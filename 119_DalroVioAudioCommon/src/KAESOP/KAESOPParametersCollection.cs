@@ -41,8 +41,8 @@ namespace DalroVio.Audio.Common.KAESOP
                 {
                     ushort temporaryValue;
                     offset += Utilities.ReadBinary(buffer, offset, out temporaryValue);
-                    // An id with no case here reads 0 value bytes, so the next pass treats the
-                    // following bytes as the next id.
+                    // An id with no case here skips its 4 value bytes, so the next pass reads the
+                    // following id.
                     offset += DecodeValue((KAESOPParameter)(temporaryValue), buffer, offset);
 
                 }
@@ -128,7 +128,7 @@ namespace DalroVio.Audio.Common.KAESOP
                     }
 
                 default:
-                    read = 0;
+                    read = 4;
                     break;
             }
             return read;
@@ -258,7 +258,7 @@ namespace DalroVio.Audio.Common.KAESOP
 
             if (IfNoLink != null)
             {
-                result = CRC16.Compute(result, (short)IfNoLink.Value);
+                result = CRC16.Compute(result, (int)(short)IfNoLink.Value);
             }
 
             return result;
