@@ -164,7 +164,7 @@ namespace DalroVio.Audio.Common.KDSP
                         offset++;
                     }
 
-                    offset += Utilities.ReadBinary(buffer, offset, out short delay);
+                    offset += Utilities.ReadBinary(buffer, offset, out ushort delay);
                     // Stored in microseconds, so a raw 1500 decodes to a delay of 0.0015 s.
                     Delay = delay * TO_SECONDS_EQ_DELAY_CONVERSION_FACTOR;
 
