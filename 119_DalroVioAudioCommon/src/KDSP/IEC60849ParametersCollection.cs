@@ -116,8 +116,8 @@ namespace DalroVio.Audio.Common.KDSP
             // one byte and each value a ushort, so negative values do not fit.
             stream.Write(IsToneInputAlarmEnabled.ToByte());
             stream.Write((ushort)ToneInputFrequency);
-            stream.Write((ushort)(ToneInputAmplitudeMinimum * 100.0));
-            stream.Write((ushort)(ToneInputAmplitudeMaximum * 100.0));
+            stream.Write((ushort)System.Math.Round(ToneInputAmplitudeMinimum * 100.0));
+            stream.Write((ushort)System.Math.Round(ToneInputAmplitudeMaximum * 100.0));
             stream.Write(IsToneOutputGeneratorEnabled.ToByte());
             stream.Write((ushort)ToneOutputAmplitude);
             stream.Write((ushort)ToneOutputFrequency);
@@ -125,9 +125,9 @@ namespace DalroVio.Audio.Common.KDSP
             stream.Write((ushort)ToneOutputAmplitudeMinimum);
             stream.Write((ushort)ToneOutputAmplitudeMaximum);
             stream.Write(IsLoadAlarmEnabled.ToByte());
-            stream.Write((ushort)(LoadImpedenceMinimum * 10.0));
-            stream.Write((ushort)(LoadImpedenceMaximum * 10.0));
-            stream.Write((ushort)(AuxDelay * 10000.0));
+            stream.Write((ushort)System.Math.Round(LoadImpedenceMinimum * 10.0));
+            stream.Write((ushort)System.Math.Round(LoadImpedenceMaximum * 10.0));
+            stream.Write((ushort)System.Math.Round(AuxDelay * 10000.0));
             stream.Write((ushort)AveragingInputSpeed);
             stream.Write((ushort)AveragingOutputSpeed);
             stream.Write((ushort)AveragingImpedenceSpeed);
