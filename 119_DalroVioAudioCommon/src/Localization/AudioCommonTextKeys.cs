@@ -1649,10 +1649,9 @@ namespace DalroVio.Audio.Common.Localization
         public static TextKey Emulate => getKey("COMMON_Emulate");
 
         /// <summary>
-        /// Derived from Reference's string form, but with the suffix "~1" instead of the "__1" used
-        /// by the other derived keys. The two spellings produce different key names.
+        /// Derived from Reference's string form with the suffix "__1", like the other derived keys.
         /// </summary>
-        public static TextKey ReferenceFormat => getKey(Reference + "~1");
+        public static TextKey ReferenceFormat => getKey(Reference + "__1");
 
         /// <summary> Safe:SAFE </summary>
         public static TextKey Safe => getKey("COMMON_Safe");
