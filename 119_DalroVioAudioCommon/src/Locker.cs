@@ -81,7 +81,7 @@ namespace DalroVio.Audio.Common
                 m_LocalCode = value;
                 // The null check on old must come first; the Equals call runs only when old is not
                 // null.
-                if ((old == null && m_LocalCode != null) || !old.Equals(m_LocalCode))
+                if ((old == null && m_LocalCode != null) || (old != null && !old.Equals(m_LocalCode)))
                 {
                     //Notify change to all the property that strictly depends on Local Code
                     OnPropertyChanged(nameof(LocalCode));
@@ -99,7 +99,7 @@ namespace DalroVio.Audio.Common
         {
             // Unlock is sent only when both codes are null or the local code equals the remote
             // one; otherwise the call does nothing.
-            if ((m_LocalCode == null && m_RemoteCode.RemoteState == null) || m_LocalCode.Equals(m_RemoteCode.RemoteState))
+            if ((m_LocalCode == null && m_RemoteCode.RemoteState == null) || (m_LocalCode != null && m_LocalCode.Equals(m_RemoteCode.RemoteState)))
             {
                 InvokeCommand(new SetLockerUnlocked(this.GetBlockPath()));
             }
