@@ -81,7 +81,8 @@ namespace DalroVio.Audio.Common
 
             #region Decode the starting addres
 
-            base.Decode(buffer, offset, count, out decodedCount);
+            if (!base.Decode(buffer, offset, count, out decodedCount))
+                return false;
             count -= decodedCount;
             offset += decodedCount;
 
