@@ -57,7 +57,9 @@ namespace DalroVio.Audio.Common {
         /// <param name="decodedCount">Decoded amount of bytes.</param>
         /// <returns>True if the command have been decoded, false otherwise.</returns>
         public override bool Decode(byte[] buffer, int offset, int count, out Int32 decodedCount) {
-            base.Decode(buffer, offset, count, out decodedCount);
+            if (!base.Decode(buffer, offset, count, out decodedCount)) {
+                return false;
+            }
             count -= decodedCount;
             offset += decodedCount;
 
