@@ -43,12 +43,15 @@ namespace DalroVio.Audio.Common
         #region Methods
 
         /// <summary>
-        /// The result of the header decode is ignored, and the payload is checked only for length.
-        /// A failed header decode still proceeds using whatever decodedCount it reported.
+        /// The header must decode first, and the payload is checked only for length.
+        /// A failed header decode returns false without reading a payload.
         /// </summary>
         public override bool Decode(byte[] buffer, int offset, int count, out int decodedCount)
         {
-            base.Decode(buffer, offset, count, out decodedCount);
+            if (!base.Decode(buffer, offset, count, out decodedCount))
+            {
+                return false;
+            }
 
             count -= decodedCount;
             offset += decodedCount;
