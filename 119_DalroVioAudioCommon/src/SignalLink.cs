@@ -232,7 +232,11 @@ namespace DalroVio.Audio.Common
         /// </summary>
         protected override void DisposeReferences()
         {
-            // Drops the references to both ends but does not remove this link from their Links.
+            // Removes this link from both ends' Links and drops the references to them.
+            if (m_Input != null)
+                m_Input.Links.Remove(this);
+            if (m_Output != null)
+                m_Output.Links.Remove(this);
             m_Input = null;
             m_Output = null;
 
