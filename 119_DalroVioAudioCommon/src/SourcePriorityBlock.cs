@@ -97,17 +97,20 @@ namespace DalroVio.Audio.Common
         {
             var status = base.GetStatus(operation);
 
-            // Saved under the lowercased name, e.g. "sourcepriority", as the id string; a selected
-            // source is required here.
-            status.Registry[Priority.Name.ToLower()] = Priority.EditableState.AbsoluteId.ToString();
+            // Saved under the lowercased name, e.g. "sourcepriority", as the id string when a
+            // source is selected.
+            if (Priority.EditableState != null)
+                status.Registry[Priority.Name.ToLower()] = Priority.EditableState.AbsoluteId.ToString();
 
             return status;
         }
 
         public override void SetStatus(BaseStatus status, StatusOperation operation = StatusOperation.Undefined)
         {
-            // Kept so the caller's registry holds the id again after the base call.
-            var savedPriority = status.Registry[Priority.Name.ToLower()];
+            // Kept so the caller's registry holds the id again after the base call. A status
+            // saved with no source selected has no id and, like an unknown id, applies nothing.
+            if (!status.Registry.TryGetValue(Priority.Name.ToLower(), out var savedPriority))
+                return;
             // Parent must implement IBackupStrategy, or this cast throws.
             var bckStrat = (IBackupStrategy)Parent;
 
