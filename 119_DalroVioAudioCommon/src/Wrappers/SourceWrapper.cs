@@ -31,6 +31,12 @@ namespace DalroVio.Audio.Common.Wrappers
             if (other == null)
                 return 1;
 
+            if (Source == null)
+                return other.Source == null ? 0 : -1;
+
+            if (other.Source == null)
+                return 1;
+
             // Orders by GlobalIndex + Offset. For example, 10 + 2 = 12 sorts after 11 + 0 = 11.
             return (Source.GlobalIndex + Source.Offset).CompareTo(other.Source.GlobalIndex + other.Source.Offset);
         }
