@@ -44,7 +44,7 @@ namespace DalroVio.Audio.Models.Flexa.Nova._4XLSeries.Aes67 {
         private static readonly Dictionary<Enum, IStateDetails> m_stateDetailsRegister = new Dictionary<Enum, IStateDetails> {
             { StateDetailsMaxSupportedThresholdEnum.Voltage_Warning_Threshold, new NumericalChangeableStateDetails(0, 0, 210, 0.1, 1, UnitMeasure.Volt) },
             { StateDetailsMaxSupportedThresholdEnum.Voltage_Error_Threshold, new NumericalChangeableStateDetails(0, 0, 210, 0.1, 1, UnitMeasure.Volt) },
-            { StateDetailsMaxSupportedThresholdEnum.Current_Error_Threshold, new NumericalChangeableStateDetails(0, 0, 210, 0.1, 1, UnitMeasure.Volt) },
+            { StateDetailsMaxSupportedThresholdEnum.Current_Error_Threshold, new NumericalChangeableStateDetails(0, 0, 70, 0.1, 1, UnitMeasure.Ampere) },
             { StateDetailsMaxSupportedThresholdEnum.Power_Value_in_Watts, new NumericalChangeableStateDetails(0, 0, 5200, 0.1, 1, UnitMeasure.Watt) },
             { StateDetailsMaxSupportedThresholdEnum.Current_Warning_Threshold, new NumericalChangeableStateDetails(0, 0, 70, 0.1, 1, UnitMeasure.Ampere) },
         };
