@@ -115,7 +115,7 @@ namespace IPALProtocol.Messages.Incoming
                     dspModelString = idFields[1];
                     vendorModel = idFields[2];
 
-                    if (NetworkDiscoveryHelper.ShouldIgnoreVendorString() == false && ModelId != vendorModel)
+                    if (NetworkDiscoveryHelper.ShouldIgnoreVendorString() == false && string.IsNullOrEmpty(vendorModel) == false && ModelId != vendorModel)
                     {
                         ModelId = vendorModel;
                     }
