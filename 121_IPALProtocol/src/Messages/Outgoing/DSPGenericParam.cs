@@ -31,7 +31,7 @@ public abstract class DSPGenericParam : BaseOutgoingMessage
             AppendDSPMessageDetails(sb);
     }
 
-    protected override string GetMessageReferenceDetail() => $"|{72}";
+    protected override string GetMessageReferenceDetail() => $"|{72}{GetDspMessageReferenceDetail()}";
     protected override void OnEncode(Stream stream)
         {
             OnDSPEncode(stream);
