@@ -60,7 +60,7 @@ namespace IPALProtocol.Messages.Outgoing
 
         protected override void OnEncode(Stream stream)
         {
-            stream.Write(0.ToString());
+            stream.WriteByte(0);
             stream.Write(Address);
             stream.Write(Size);
             stream.Write(Data);
