@@ -119,7 +119,7 @@ namespace DalroVio.SpeakerPreset
                 // is decrypted into memory and then gunzipped.
                 if (m_isPlainText)
                 {
-                    streamReader = new StreamReader(m_stream);
+                    streamReader = new StreamReader(m_stream, leaveOpen: true);
                 }
                 else
                 {
