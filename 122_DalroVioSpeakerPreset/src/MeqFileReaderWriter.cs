@@ -179,8 +179,8 @@ namespace DalroVio.SpeakerPreset
         /// <inheritdoc />
         protected override void PrepareToWrite(Dictionary<string, string> preset)
         {
-            // The writer also passes true, which is the same import replacement the reader uses.
-            MeqCommon.ReplaceBadCharsInStatusDictionary(true, preset);
+            // The writer passes false, which applies the export replacement.
+            MeqCommon.ReplaceBadCharsInStatusDictionary(false, preset);
         }
     }
 }
