@@ -25,7 +25,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages
 		{
 			get
 			{
-				if (m_Tag.ToString() + "|" + ((Collections != null) ? Collections.ToString() : null) == null)
+				if (Collections == null)
 				{
 					return "NONE";
 				}
@@ -59,7 +59,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages
 
 		public int Tag32 => m_Tag;
 
-		public System.Collections.ObjectModel.ReadOnlyCollection<BaseRCPParametersCollection> Collections => m_Collections.AsReadOnly();
+		public System.Collections.ObjectModel.ReadOnlyCollection<BaseRCPParametersCollection> Collections => m_Collections?.AsReadOnly();
 
 		protected BaseIncomingMessage(int priority, byte[] buffer, int offset, int count)
 			: base(priority, buffer, offset, count)
@@ -188,13 +188,14 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages
 		}
 
 		/// <summary>
-		/// Channels occupy consecutive 0x2800-byte blocks after the preset base. Example: 0x4812900
-		/// is preset 0, offset 0x2900, so CHANNEL2.
+		/// Channels occupy consecutive 0x2800-byte blocks after the preset base, which PresetArea
+		/// places at 0x4810000 plus 0x20000 per preset. Example: 0x4812900 is preset 0, offset
+		/// 0x2900, so CHANNEL2.
 		/// </summary>
 		protected DSPChannelIdentifier GetDspChannelIdentifier(uint address, bool considerPreset)
 		{
 			var presetNumber = (uint)GetPresetNumber(address);
-			var addressToSearch = address - 0x4810000u * (presetNumber + 1);
+			var addressToSearch = address - 0x4810000u - 0x20000u * presetNumber;
 			if (addressToSearch.IsInsideRange(0x0000u, 0x27FFu))
 				return DSPChannelIdentifier.Channel1;
 			if (addressToSearch.IsInsideRange(0x2800u, 0x4FFFu))
