@@ -27,7 +27,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages
 
 		private static readonly object m_SyncRoot = new object();
 
-		private readonly List<BaseRCPParametersCollection> m_Collections;
+		private readonly List<BaseRCPParametersCollection> m_Collections = new List<BaseRCPParametersCollection>();
 
 		private readonly int m_Tag;
 
