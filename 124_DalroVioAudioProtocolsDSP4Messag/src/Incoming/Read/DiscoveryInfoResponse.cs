@@ -56,9 +56,8 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read
         {
             if (!base.DecodePayload(buffer, offset, count, out decodedCount))
                 return false;
-            // Only three collections are checked, but index 3 is read below, so a reply with
-            // exactly three collections throws.
-            if (Collections.Count >= 3 && Collections[0] is RCPReadParametersCollection && Collections[1] is RCPReadParametersCollection && Collections[2] is RCPReadParametersCollection)
+            // Four collections are required, since index 3 is read below.
+            if (Collections.Count >= 4 && Collections[0] is RCPReadParametersCollection && Collections[1] is RCPReadParametersCollection && Collections[2] is RCPReadParametersCollection)
             {
                 DiscoveryString = ((IRCPParametersCollection)Collections[0]).GetString(50, 0).Trim('\0');
                 VendorString = ((IRCPParametersCollection)Collections[2]).GetString(50, 0).Trim('\0');
