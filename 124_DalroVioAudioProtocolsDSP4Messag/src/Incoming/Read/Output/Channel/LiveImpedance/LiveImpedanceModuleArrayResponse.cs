@@ -27,9 +27,10 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.Output.Channel.Li
                     this.Modules[i] = BitConverter.ToSingle(coll.Data, i * sizeof(float));
 
                 }
+                return true;
             }
-            // Returns true even when the base decode fails, leaving Modules and Channel unset.
-            return true;
+            // Returns false when the base decode fails, leaving Modules and Channel unset.
+            return false;
         }
     }
 }
