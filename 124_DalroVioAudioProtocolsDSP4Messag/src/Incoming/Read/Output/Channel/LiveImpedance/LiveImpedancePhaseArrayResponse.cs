@@ -28,9 +28,10 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.Output.Channel.Li
                     this.Phases[i] = BitConverter.ToSingle(coll.Data, i * sizeof(float));
 
                 }
+                return true;
             }
-            // Returns true even when the base decode fails, leaving Phases and Channel unset.
-            return true;
+            // Returns false when the base decode fails, leaving Phases and Channel unset.
+            return false;
         }
     }
 }
