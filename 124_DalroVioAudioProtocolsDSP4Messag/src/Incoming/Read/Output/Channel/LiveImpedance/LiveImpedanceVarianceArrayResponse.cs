@@ -28,9 +28,10 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.Output.Channel.Li
                     this.Variances[i] = BitConverter.ToSingle(coll.Data, i * sizeof(float));
 
                 }
+                return true;
             }
-            // Returns true even when the base decode fails, leaving Variances and Channel unset.
-            return true;
+            // Returns false when the base decode fails, leaving Variances and Channel unset.
+            return false;
         }
     }
 }
