@@ -18,7 +18,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
 			: base(tag32,
 				new RCPWriteParametersCollection(
 					AddressUtil.CalcAddress(0),
-					new byte[1]))
+					new byte[] { (byte)value }))
 		{
 			Value = value;
 		}
