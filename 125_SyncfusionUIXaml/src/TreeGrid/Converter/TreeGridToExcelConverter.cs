@@ -375,14 +375,15 @@ namespace Syncfusion.UI.Xaml.TreeGrid.Converter
             foreach (StackedColumn stackedColumn in stackedHeaderRow.StackedColumns)
             {
                 var index = stackedHeaderRow.StackedColumns.IndexOf(stackedColumn);
-                List<int> childSequence = Syncfusion.UI.Xaml.Grid.Helpers.StackedHeadersHelper.GetChildSequence(grid, stackedColumn, exportingOptions.ExcelStartColumnIndex);
+                var rowIndex = grid.StackedHeaderRows.IndexOf(stackedHeaderRow);
+                List<int> childSequence = Syncfusion.UI.Xaml.Grid.Helpers.StackedHeadersHelper.GetChildSequence(grid, stackedColumn, rowIndex);
                 childSequence.Sort();
                 childSequence = childSequence.Except(Syncfusion.UI.Xaml.Grid.Helpers.StackedHeadersHelper.IntersectedChildColumn(grid, childSequence, stackedHeaderRow, stackedColumn)).ToList();
-                // Reads grid.StackedHeaderRows at ExcelStartColumnIndex - 1, so this filter runs
+                // Reads grid.StackedHeaderRows at rowIndex - 1, so this filter runs
                 // only when that index is 0 or more.
-                if (exportingOptions.ExcelStartColumnIndex - 1 >= 0)
+                if (rowIndex - 1 >= 0)
                 {
-                    List<int> columnIndexList = Syncfusion.UI.Xaml.Grid.Helpers.StackedHeadersHelper.CheckChildSequence(grid, childSequence, grid.StackedHeaderRows[exportingOptions.ExcelStartColumnIndex - 1], stackedColumn);
+                    List<int> columnIndexList = Syncfusion.UI.Xaml.Grid.Helpers.StackedHeadersHelper.CheckChildSequence(grid, childSequence, grid.StackedHeaderRows[rowIndex - 1], stackedColumn);
                     childSequence = columnIndexList.Intersect(childSequence).ToList();
                 }
                 // Splits the sorted indexes into runs of consecutive numbers: each index is keyed
