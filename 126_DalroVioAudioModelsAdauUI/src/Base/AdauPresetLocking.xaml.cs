@@ -201,10 +201,21 @@ namespace DalroVio.Audio.Models.Adau.UI.Base
                         break;
 
                     // A reset carries no old items, so entries are removed by matching their
-                    // module index against the module in DataContext.
+                    // module index against the module of the device in DataContext that owns the sender.
                     case NotifyCollectionChangedAction.Reset:
-                        // This cast throws if DataContext is an object that is not a module.
-                        AdauBasedModule module = (AdauBasedModule)this.DataContext;
+                        // The owning module is looked up among the device's modules.
+                        AdauBasedModule module = null;
+                        AdauBased adau = this.DataContext as AdauBased;
+                        if (adau != null)
+                        {
+                            foreach (AdauBasedModule m in adau.Modules)
+                            {
+                                if (m.InputEqualizers == sender)
+                                {
+                                    module = m;
+                                }
+                            }
+                        }
                         if (module != null && module.InputEqualizers == sender)
                         {
                             // Iterates over a copy because entries are removed from InEqualizers
@@ -253,8 +264,19 @@ namespace DalroVio.Audio.Models.Adau.UI.Base
                         break;
 
                     case NotifyCollectionChangedAction.Reset:
-                        // This cast throws if DataContext is an object that is not a module.
-                        AdauBasedModule module = (AdauBasedModule)this.DataContext;
+                        // The owning module is looked up among the device's modules.
+                        AdauBasedModule module = null;
+                        AdauBased adau = this.DataContext as AdauBased;
+                        if (adau != null)
+                        {
+                            foreach (AdauBasedModule m in adau.Modules)
+                            {
+                                if (m.Channels == sender)
+                                {
+                                    module = m;
+                                }
+                            }
+                        }
                         if (module != null && module.Channels == sender)
                         {
                             // Iterates over a copy because channels are removed from OutChannels
