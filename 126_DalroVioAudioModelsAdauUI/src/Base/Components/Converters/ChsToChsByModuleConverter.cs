@@ -30,6 +30,8 @@ namespace DalroVio.Audio.Models.Adau.UI.Base.Components.Converters
     {
       if (values != null && values.Count() == 2)
       {
+        if (!(values[0] is int))
+          return Binding.DoNothing;
         int moduleIndex = (int)values[0];
 
         var each_roomLinkChannels = values[1] as ObservableCollections.SimpleObservableCollection<AdauBase.AdauBasedChannel>;
