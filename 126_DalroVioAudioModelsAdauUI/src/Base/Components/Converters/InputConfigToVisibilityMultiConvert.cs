@@ -24,8 +24,12 @@ namespace DalroVio.Audio.Models.Adau.UI.Base.Components.Converters
 
     public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
     {
-      if (values == null || values.Length < 5)
+      if (values == null || values.Length < 6)
         return Binding.DoNothing;
+
+      for (int i = 0; i < 6; i++)
+        if (values[i] == null || values[i] == DependencyProperty.UnsetValue)
+          return Binding.DoNothing;
 
       int scheme = (int)values[0];
       bool consiliated = (bool)values[1];
