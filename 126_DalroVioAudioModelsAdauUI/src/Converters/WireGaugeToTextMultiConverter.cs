@@ -74,7 +74,7 @@ namespace DalroVio.Audio.Models.Adau.UI.Converters
         /// </summary>
         public virtual object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            if (values != null && values.Length == 2 && values[0] != null && values[1] != null && values[0] is double)
+            if (values != null && values.Length == 2 && values[0] != null && values[1] != null && values[0] is double && values[1] is MeasureSystem)
             {
                 double valueValue = (double)values[0];
 
