@@ -42,6 +42,8 @@ namespace DalroVio.Audio.Models.Adau.UI.OttoCanali {
 
 		public static readonly BooleanToVisibilityConverter VisibilityConverter = new BooleanToVisibilityConverter();
 
+		private readonly List<TabItem> featureTabs = new List<TabItem>();
+
 		public static readonly RoutedUICommand ShowOutputEq = new RoutedUICommand(
 				"Show output EQ", "ShowOutputEQ", typeof(OttocanaliDetailsControl)
 			);
@@ -169,6 +171,10 @@ namespace DalroVio.Audio.Models.Adau.UI.OttoCanali {
 			}
 			OutChannels.Clear();
 			InEqualizers.Clear();
+			foreach (var tab in featureTabs) {
+				tabControlMain.Items.Remove(tab);
+			}
+			featureTabs.Clear();
 			if (newModel != null) {
 				foreach (var module in newModel.Modules) {
 					module.Channels.CollectionChanged += OnChannelsCollectionChanged;
@@ -183,7 +189,7 @@ namespace DalroVio.Audio.Models.Adau.UI.OttoCanali {
 				}
 
 				// One tab is added for each feature that has a details template. Tabs added for an
-				// earlier model are not removed here, so repeated context changes keep appending.
+				// earlier model are removed above, before the new ones are appended.
 				foreach (var feature in newModel.Features) {
 					if (FeatureDetailsTemplateSelector.HasDataTemplate(feature)) {
 
@@ -195,6 +201,7 @@ namespace DalroVio.Audio.Models.Adau.UI.OttoCanali {
 						newTabItem.SetBinding(ContentProperty, feature, null, null, null, BindingMode.Default);
 						newTabItem.ContentTemplateSelector = FeatureDetailsTemplateSelector.Default;
 						tabControlMain.Items.Add(newTabItem);
+						featureTabs.Add(newTabItem);
 					}
 				}
 			}
