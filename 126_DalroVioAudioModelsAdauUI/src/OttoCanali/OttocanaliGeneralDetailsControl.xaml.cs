@@ -84,15 +84,19 @@ namespace DalroVio.Audio.Models.Adau.UI.OttoCanali {
 							}
 						}
 						break;
-					// Reset removes the sender module's meters but never re-adds the items now in
-					// the sender. After a reset that module shows no meters until the data context
-					// changes again.
+					// Reset removes the sender module's meters and then re-adds the meter items now
+					// in the sender.
 					case NotifyCollectionChangedAction.Reset:
 						foreach (var model in (DataContext as AdauBased).Modules) {
 							if (model.Channels == sender) {
 								foreach (var channel in MetersChannels.ToArray()) {
 									if (channel.Module.Index == model.Index) {
 										MetersChannels.Remove(channel);
+									}
+								}
+								foreach (var item in model.Channels) {
+									if (item is AdauBasedChannelMeter) {
+										MetersChannels.Add((AdauBasedChannelMeter)item);
 									}
 								}
 								break;
