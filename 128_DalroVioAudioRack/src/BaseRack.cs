@@ -284,8 +284,8 @@ namespace DalroVio.Audio.Rack
             {
                 for (int i = 0; i < this.Entities.Count(); i++)
                 {
-                    var entityStatus = ((Dictionary<string, object>)status.Registry).ElementAt(i);
-                    if (entityStatus.Key.Split('_').First() != this.Entities.ElementAt(i).Model.UniqueId)
+                    var entityStatus = ((Dictionary<string, object>)status.Registry).ElementAtOrDefault(i);
+                    if (entityStatus.Key == null || entityStatus.Key.Split('_').First() != this.Entities.ElementAt(i).Model.UniqueId)
                     {
                         isEqual = false;
                         break;
