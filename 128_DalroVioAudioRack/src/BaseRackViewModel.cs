@@ -137,7 +137,7 @@ namespace DalroVio.Audio.Rack
             {
                 foreach (var singleChannel in module.Channels)
                 {
-                    if (singleChannel.Channel is DalroVio.Audio.Common.Interfaces.IProvideGain)
+                    if (singleChannel.Channel is DalroVio.Audio.Common.Interfaces.IProvideGain && singleChannel.Gain != null && ((DalroVio.Audio.Common.Interfaces.IProvideGain)singleChannel.Channel).ProvideGain != null)
                     {
                         singleChannel.Gain.UnLinkComponent();
                         ((DalroVio.Audio.Common.Interfaces.IProvideGain)singleChannel.Channel).ProvideGain.UnLinkComponent();
