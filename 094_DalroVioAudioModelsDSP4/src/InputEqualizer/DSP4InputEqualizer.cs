@@ -308,6 +308,7 @@ namespace DalroVio.Audio.Models.DSP4.InputEqualizer
 			});
 
 			PhaseReverse.RequestSynchronizeOnEditableStateChanging(amplifier.IsNotInitializing);
+			PhaseReverse.RequestSynchronizeLockingOnEditableLockingStateChanging(amplifier.IsNotInitializing);
 			PhaseReverse.ExecuteOnEditableStateChanged((s, e) =>
 																			{
 																				// The phase curve is rebuilt only when the polarity
