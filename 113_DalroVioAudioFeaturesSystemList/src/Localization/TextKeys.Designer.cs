@@ -406,7 +406,7 @@ namespace DalroVio.Audio.Features.SystemList.Localization
         {
             get
             {
-                return "ERROR_InvalidPowerOnEndTime";
+                return "ERROR_InvalidPowerOnStartTime";
             }
         }
 
@@ -414,7 +414,7 @@ namespace DalroVio.Audio.Features.SystemList.Localization
         {
             get
             {
-                return "ERROR_InvalidPowerOnStartTime";
+                return "ERROR_InvalidPowerOnEndTime";
             }
         }
 
