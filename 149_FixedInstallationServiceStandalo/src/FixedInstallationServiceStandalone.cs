@@ -122,6 +122,9 @@ namespace FixedInstallationServiceStandalone
             try
             {
                 currentProcess.Start();
+                // Drain the redirected output streams so the server never blocks on a full pipe.
+                currentProcess.BeginOutputReadLine();
+                currentProcess.BeginErrorReadLine();
                 running = false;
             }
             catch (Exception ex)
