@@ -63,13 +63,13 @@ namespace DalroVio.Audio.Models.Flexa.TSeries
         /// </summary>
         static T902NoDante()
         {
-            // This model has higher upper bounds than the T602, 120 and 175 against 100 and 142,
-            // and the same temperature and voltage maxima. Identifiers not listed fall back to the
-            // series defaults.
+            // This model has higher mains voltage bounds than the T602, 175 against 142, and the
+            // same mains current, temperature and voltage maxima. Identifiers not listed fall back
+            // to the series defaults.
             m_stateDetailsRegister = new()
             {
-                { Enums.StateDetailsMaxSupportedThresholdEnum.MainsCurrent,           new Audio.Components.Details.NumericalChangeableStateDetails(0, 0, 120, 0.1, 1, UnitMeasure.Watt) },
-                { Enums.StateDetailsMaxSupportedThresholdEnum.MaxMainsVoltage,        new Audio.Components.Details.NumericalChangeableStateDetails(0, 0, 175, 0.1, 1, UnitMeasure.Ampere) },
+                { Enums.StateDetailsMaxSupportedThresholdEnum.MainsCurrent,           new Audio.Components.Details.NumericalChangeableStateDetails(0, 0, 15, 0.1, 1, UnitMeasure.Ampere) },
+                { Enums.StateDetailsMaxSupportedThresholdEnum.MaxMainsVoltage,        new Audio.Components.Details.NumericalChangeableStateDetails(0, 0, 175, 0.1, 1, UnitMeasure.Volt) },
                 { Enums.StateDetailsMaxSupportedThresholdEnum.MaxMainsVoltageOutput0, new Audio.Components.Details.NumericalChangeableStateDetails(0, 0, 175, 0.1, 1, UnitMeasure.Volt) },
                 { Enums.StateDetailsMaxSupportedThresholdEnum.MaxTemperature,         new Audio.Components.Details.NumericalChangeableStateDetails(0, 0, 4000, 0.1, 1, UnitMeasure.Celsius) },
                 { Enums.StateDetailsMaxSupportedThresholdEnum.MaxVoltage,             new Audio.Components.Details.NumericalChangeableStateDetails(0, 0, 60, 0.1, 1, UnitMeasure.Volt) },
