@@ -70,7 +70,7 @@ namespace DalroVio.Audio.Protocols.Mezzo.Responses
 
         public ReadOnlyCollection<BaseRCPAdvParametersCollection> Collections
         {
-            get { return m_collections.AsReadOnly(); }
+            get { return m_collections?.AsReadOnly(); }
         }
 
         protected BaseIncomingMessage(int priority, byte[] buffer, int offset, int count)
