@@ -17,9 +17,7 @@ namespace DalroVio.Audio.Protocols.QuattroCanaliNonDSP.Messages
         {
             get
             {
-                // String concatenation never yields null, so this branch never returns; the Count
-                // check below decides "NONE".
-                if (m_Tag.ToString() + "|" + this.Collections?.ToString() == null)
+                if (this.Collections == null)
                     return "NONE";
 
                 // Format has no {2} placeholder, so Size is not included; ReferenceId carries only
@@ -48,7 +46,7 @@ namespace DalroVio.Audio.Protocols.QuattroCanaliNonDSP.Messages
 
         public System.Collections.ObjectModel.ReadOnlyCollection<BaseRCPAdvParametersCollection> Collections
         {
-            get { return m_Collections.AsReadOnly(); }
+            get { return m_Collections?.AsReadOnly(); }
         }
 
         protected BaseIncomingMessage(int priority, byte[] buffer, int offset, int count)
