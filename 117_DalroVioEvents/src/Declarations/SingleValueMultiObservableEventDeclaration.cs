@@ -184,7 +184,7 @@ namespace DalroVio.Events.Declarations
         }
         else
           if (reader.Name.Equals("ValueExtractor") && _Exit[0] == true)
-            _ValueExtractors.Add(reader.IsEmptyElement == false ? System.Web.HttpUtility.HtmlDecode(reader.ReadElementContentAsString()) : string.Empty);
+            _ValueExtractors.Add(reader.IsEmptyElement == false ? System.Web.HttpUtility.HtmlDecode(reader.ReadString()) : string.Empty);
           else
           {
             // An empty <Evaluator/> leaves the current evaluator unchanged.
@@ -192,7 +192,7 @@ namespace DalroVio.Events.Declarations
             {
               // Extract tuple value
               if (reader.IsEmptyElement == false)
-                m_Evaluator = System.Web.HttpUtility.HtmlDecode(reader.ReadElementContentAsString());
+                m_Evaluator = System.Web.HttpUtility.HtmlDecode(reader.ReadString());
             }
           }
       }
