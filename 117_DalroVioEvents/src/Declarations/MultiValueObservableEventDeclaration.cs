@@ -163,7 +163,7 @@ namespace DalroVio.Events.Declarations
             _Exit[0] = true;
 
             if (reader.IsEmptyElement == false)
-              m_ValueExtractor = System.Web.HttpUtility.HtmlDecode(reader.ReadElementContentAsString());
+              m_ValueExtractor = System.Web.HttpUtility.HtmlDecode(reader.ReadString());
           }
         }
         else
@@ -171,7 +171,7 @@ namespace DalroVio.Events.Declarations
           {
             // Get expression
             if (reader.IsEmptyElement == false)
-              m_Evaluator = System.Web.HttpUtility.HtmlDecode(reader.ReadElementContentAsString());
+              m_Evaluator = System.Web.HttpUtility.HtmlDecode(reader.ReadString());
           }
       }
     }
