@@ -99,21 +99,21 @@ namespace DalroVio.Events.Declarations
         {
           // Get expression
           if (reader.IsEmptyElement == false)
-            m_Extractor = System.Web.HttpUtility.HtmlDecode(reader.ReadElementContentAsString());
+            m_Extractor = System.Web.HttpUtility.HtmlDecode(reader.ReadString());
         }
         else
           if (reader.Name.Equals("EvaluableChecker"))
           {
             // Get expression
             if (reader.IsEmptyElement == false)
-              m_EvaluableChecker = System.Web.HttpUtility.HtmlDecode(reader.ReadElementContentAsString());
+              m_EvaluableChecker = System.Web.HttpUtility.HtmlDecode(reader.ReadString());
           }
           else
             if (reader.Name.Equals("EventFilter"))
             {
               // Get expression
               if (reader.IsEmptyElement == false)
-                m_EventFilter = System.Web.HttpUtility.HtmlDecode(reader.ReadElementContentAsString());
+                m_EventFilter = System.Web.HttpUtility.HtmlDecode(reader.ReadString());
             }
       }
     }
