@@ -47,7 +47,7 @@ namespace DalroVio.Events.Declarations
       if (reader.NodeType == XmlNodeType.Element && reader.Name.Equals("ValueExtractor"))
       {
         if (reader.IsEmptyElement == false)
-          m_ValueExtractor = System.Web.HttpUtility.HtmlDecode(reader.ReadElementContentAsString());
+          m_ValueExtractor = System.Web.HttpUtility.HtmlDecode(reader.ReadString());
       }
     }
 
