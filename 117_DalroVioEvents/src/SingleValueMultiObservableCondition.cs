@@ -30,9 +30,10 @@ namespace DalroVio.Events
             // Value extractors are paired with extractors by index, so both arrays must have the
             // same length.
             if (valueExtractors.Length < 1) throw new ArgumentException("At least one value extractor must be specified", "valueExtractors");
-            if (extractors.Length != valueExtractors.Length)
+            var extractorsCount = extractors == null ? 1 : extractors.Length;
+            if (extractorsCount != valueExtractors.Length)
             {
-                throw new ArgumentException("Value extractors length must match extractors length (" + valueExtractors.Length + " != " + extractors.Length);
+                throw new ArgumentException("Value extractors length must match extractors length (" + valueExtractors.Length + " != " + extractorsCount);
             }
             for (int i = 0; i < valueExtractors.Length; ++i)
             {
