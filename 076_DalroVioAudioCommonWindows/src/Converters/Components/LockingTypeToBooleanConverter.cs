@@ -59,10 +59,10 @@ namespace DalroVio.Audio.Common.Windows.Converters.Components
 			if (value == null)
 				return false;
 
-			// The inversion is undone first, so true with the default instance gives Locked, and
-			// with NotBoolean gives UnLocked.
+			// The inversion is undone first, so true with the default instance gives Unlocked, and
+			// with NotBoolean gives Locked, as Convert maps them.
 			var b = m_isNot ? !((bool)value) : ((bool)value);
-			return Equals(b, true) ? LockingType.Locked : LockingType.Unlocked;
+			return Equals(b, true) ? LockingType.Unlocked : LockingType.Locked;
 		}
 	}
 }
