@@ -531,9 +531,9 @@ namespace DalroVio.Audio.Common.Equalizers
 
         protected virtual void syncGain(IProvideGain provideGain)
         {
-            if (provideGain != null)
+            // Copied only when both this equalizer and the source have a gain component.
+            if (provideGain?.ProvideGain != null && Gain != null)
             {
-                // Assumes Gain is non-null whenever the source provides gain.
                 Gain.EditableState = provideGain.ProvideGain.EditableState;
             }
         }
@@ -709,10 +709,9 @@ namespace DalroVio.Audio.Common.Equalizers
             {
                 syncGain(basedOn as IProvideGain);
                 IProvideDelay provideDelay = basedOn as IProvideDelay;
-                if (provideDelay?.ProvideDelay != null)
+                if (provideDelay?.ProvideDelay != null && Delay != null)
                 {
-                    // Assumes Delay is non-null whenever the source provides one. DelayEnable and
-                    // Polarity are not copied.
+                    // DelayEnable and Polarity are not copied.
                     Delay.EditableState = provideDelay.ProvideDelay.EditableState;
                 }
             }
