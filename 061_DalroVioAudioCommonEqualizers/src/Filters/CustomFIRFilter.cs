@@ -357,8 +357,9 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
             var source = (CustomFIRFilter)basedOn;
             SampleRate.EditableState = source.SampleRate.EditableState;
             Enable.EditableState = source.Enable.EditableState;
+            TapsNumber.EditableState = source.TapsNumber.EditableState;
             // The coefficients are copied into a new list so this filter does not share the
-            // source's collection. The coefficient count is not copied.
+            // source's collection.
             Taps.EditableState = source.Taps.EditableState.ToList();
         }
 
