@@ -89,9 +89,9 @@ namespace DalroVio.Audio.Common.Filters
 
         public static double[] GetCoefficients(CrossoverFilterAlignment alignment, CrossoverFilterKind kind, double frequency, double slope)
         {
-            // Slope is turned into a filter order in 6 dB/oct units, rounding up, so 18 gives step
-            // 3 and 20 gives step 4.
-            var step = (int)Math.Ceiling(slope / 6);   // 06, 12, 18, ... dB/oct.
+            // Slope is turned into a step in 6 dB/oct units, rounding up, where the native library
+            // takes 0 for 6 dB/oct: 18 gives step 2 and 20 gives step 3.
+            var step = (int)Math.Ceiling(slope / 6) - 1;   // 06, 12, 18, ... dB/oct -> 0, 1, 2, ...
             // The count query is made before any HybridFIR remap, so the array is sized for the
             // alignment the caller passed.
             var count = GetCoefficientsCount(step, (int)alignment, frequency, (int)kind);
