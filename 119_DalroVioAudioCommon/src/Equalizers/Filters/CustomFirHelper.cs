@@ -301,8 +301,8 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
                                 sampleRate = filter.ForcedSampleRate;
                             }
 
-                            // The user is asked for a rate only when there was no header and no
-                            // forced rate.
+                            // The user is asked for a rate only when there was no header naming
+                            // an allowed rate and no forced rate.
                             if (!lookForSampleRateSetting || requestAcceptUnknownTapsSamplingFrequency(filter, out sampleRate))
                                 return true;
                         }
