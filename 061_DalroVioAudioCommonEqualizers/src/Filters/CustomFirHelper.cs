@@ -256,7 +256,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 									sampleRate = limitations.ForcedSampleRate;
 								}
 								// The user is asked for a rate only when the file had no "Taps"
-								// header and no rate is forced.
+								// header naming an allowed rate and no rate is forced.
 								if (!requestSamplingFrequency || requestAcceptUnknownTapsSamplingFrequency(filter, out sampleRate))
 									return true;
 								break;
