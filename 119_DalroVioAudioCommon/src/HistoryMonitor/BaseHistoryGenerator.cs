@@ -165,7 +165,16 @@ namespace DalroVio.Audio.Common.HistoryMonitor
 
                 // An index below zero is passed straight to the list indexer.
                 if (index < HistorySize)
+                {
+                    double replaced = m_values[index];
                     m_values[index] = tickValue;
+
+                    // An overwritten extreme is recomputed over the window, NaN gaps left out.
+                    if (replaced == MinValue)
+                        MinValue = m_values.Where(x => !double.IsNaN(x)).DefaultIfEmpty(double.NaN).Min();
+                    if (replaced == MaxValue)
+                        MaxValue = m_values.Max();
+                }
                 else
                 {
                     if (m_values.Count >= HistorySize)
