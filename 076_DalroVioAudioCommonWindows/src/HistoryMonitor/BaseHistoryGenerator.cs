@@ -176,7 +176,18 @@ namespace DalroVio.Audio.Common.Windows.HistoryMonitor
                 // scrolls: the oldest entry is dropped and the new value is appended.
                 if (index < HistorySize)
                 {
+                    var replaced = m_values[index];
                     m_values[index] = value;
+
+                    // An overwritten extreme is recomputed over the window, NaN gaps left out.
+                    if (replaced == MinValue)
+                    {
+                        MinValue = m_values.Where(x => !double.IsNaN(x)).DefaultIfEmpty(double.NaN).Min();
+                    }
+                    if (replaced == MaxValue)
+                    {
+                        MaxValue = m_values.Max();
+                    }
                 }
                 else
                 {
