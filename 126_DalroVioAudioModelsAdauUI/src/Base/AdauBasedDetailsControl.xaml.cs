@@ -164,6 +164,8 @@ public partial class AdauBasedDetailsControl : RemoteableEntityDetailsControl
         OutChannels.Clear();
         MetersChannels.Clear();
         InEqualizers.Clear();
+        foreach (TabItem featureTab in tabControlMain.Items.OfType<TabItem>().Where(t => t.Tag is Feature).ToList())
+            tabControlMain.Items.Remove(featureTab);
 
         if (e.NewValue is AdauBased adau)
         {
@@ -199,7 +201,7 @@ public partial class AdauBasedDetailsControl : RemoteableEntityDetailsControl
             {
                 if (Armonia.Common.TemplateSelectors.FeatureDetailsTemplateSelector.HasDataTemplate(feature))
                 {
-                    var item = new TabItem();
+                    var item = new TabItem { Tag = feature };
                     item.SetLocalized(HeaderedContentControl.HeaderProperty,
                         feature.GetType().Assembly.GetName().Name,
                         Armonia.Common.Features.Localization.Helper.ExtractTableName(feature.Factory),
