@@ -80,11 +80,10 @@ namespace DalroVio.Audio.Common.Components.Converters
         /// </summary>
         public virtual object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
-            if (values != null && values.Length == 2 && values[0] != null && values[1] != null && values[0] is double)
+            if (values != null && values.Length == 2 && values[0] != null && values[1] != null && values[0] is double && values[1] is MeasureSystem)
             {
                 var diameter = (double)values[0];
 
-                // This is an unboxing cast, so a second value that is not a MeasureSystem throws.
                 var system = (MeasureSystem)values[1];
 
                 string text;
