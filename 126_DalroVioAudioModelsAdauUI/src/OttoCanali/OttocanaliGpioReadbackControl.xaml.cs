@@ -180,9 +180,8 @@ public partial class OttocanaliGpioReadbackControl
                     break;
 
                 case NotifyCollectionChangedAction.Reset:
-                    // The cast throws if the data context is an amplifier rather than a module,
-                    // which is what OnDataContextChanged subscribes for.
-                    var currentDevice = (AdauBasedModule)DataContext;
+                    // The reset module is looked up among the amplifier's modules.
+                    var currentDevice = DataContext is OttoCanaliAmp amp ? Array.Find(amp.Modules, m => ReferenceEquals(m.Channels, sender)) : null;
 
                     if (currentDevice is not null && ReferenceEquals(currentDevice.Channels, sender))
                     {
