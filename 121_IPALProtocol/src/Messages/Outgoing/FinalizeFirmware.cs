@@ -41,11 +41,11 @@ namespace IPALProtocol.Messages.Outgoing
         }
 
         /// <summary>
-        /// Subcommand "1" marks the finish step and tells it apart from the "0" data transfer.
+        /// Step byte 0x01 marks the finish step and tells it apart from the 0x00 data transfer.
         /// </summary>
         protected override void OnEncode(Stream stream)
         {
-            stream.Write(0x01.ToString());
+            stream.WriteByte(0x01);
             stream.Write(TotalSize);
             stream.Write(FirmwareCKS);
         }
