@@ -112,6 +112,15 @@ namespace Armonia.Tests.Dsp4Model
             Assert.Equal(1f, BitConverter.ToSingle(body, 11 + 20));
         }
 
+        // Job 094-dsp4 (locking): locking a channel's phase reverse writes the output EQ locking to the device.
+        [Fact]
+        public void OutputPhaseReverseLocking_IsWrittenToTheDevice()
+        {
+            m_dsp4.Modules[0].Channels[0].OutputEqualizer.PhaseReverse.EditableLocking = DalroVio.Entities.Components.LockingType.Locked;
+
+            Assert.Equal(DalroVio.Entities.Components.LockingType.Locked, WaitSent<DalroVio.Audio.Common.DSP4.Commands.PresetLocking.SetOutputEqLocking>().Parameters.Channel1PhaseReverse);
+        }
+
         // Job 094-dsp4 (presets): loading preset n copies device slot n + 2 (slots 0 and 1 are the device's own)
         // into the running slot 0.
         [Fact]

@@ -219,6 +219,33 @@ public class EntityTests
         Assert.Equal(lastSent, sent.Count == 0 ? null : sent.Last());
     }
 
+    private class Rule : DalroVio.Entities.Restrictions.Restriction
+    {
+        private readonly bool m_passes;
+        public Rule(bool passes) { m_passes = passes; }
+        public override bool VerifyRestriction(IEntity entity) => m_passes;
+    }
+
+    private class Rules : IProvideRestrictions
+    {
+        public bool TryGetBlockRestrictions(string restrictionId, out IList<DalroVio.Entities.Restrictions.Restriction> restrictions)
+        {
+            restrictions = new List<DalroVio.Entities.Restrictions.Restriction> { new Rule(false) { AllowsDefaultCommandSend = true, AllowsVirtualStatusSet = true }, new Rule(true) { AllowsDefaultCommandSend = false, AllowsVirtualStatusSet = false } };
+            return true;
+        }
+    }
+
+    // Only the failing rule sets the permissions; a passing rule after it narrows none.
+    [Fact]
+    public void Restrictions_NarrowPermissionsOnlyByFailingRules()
+    {
+        Assert.True(DalroVio.Entities.Restrictions.BlockAvailability.TryGetRestrictionInfos("block", new TestAmp(new TestModel()), new Rules(), out var restricted, out var allowCommandSend, out var allowEditableSet));
+
+        Assert.True(restricted);
+        Assert.True(allowCommandSend);
+        Assert.True(allowEditableSet);
+    }
+
     [Fact]
     public void Locker_UnlocksOnlyWithItsCode()
     {

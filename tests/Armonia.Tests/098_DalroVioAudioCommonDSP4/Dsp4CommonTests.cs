@@ -1,6 +1,10 @@
 using DalroVio.Audio.Common.DSP4;
+using DalroVio.Audio.Common.DSP4.Commands;
+using DalroVio.Audio.Common.DSP4.Commands.Output;
 using DalroVio.Audio.Common.DSP4.Locking;
 using DalroVio.Audio.Common.DSP4.MemoryMap;
+using DalroVio.Audio.Common.DSP4.Operations;
+using DalroVio.Audio.Common.DSP4.ParameterClasses;
 using DalroVio.Entities.Components;
 using Xunit;
 
@@ -62,5 +66,50 @@ public class Dsp4CommonTests
         Assert.Equal(sent.PreOutputCustomFir, read.PreOutputCustomFir);
         Assert.Equal((LockingType)1, read.ChannelParametricFilters[63]);
         Assert.Equal(0x1234, read.OutputEqLockCode);
+    }
+
+    // Each success queues only the next step, so a preset read asks for the user area once.
+    [Fact]
+    public void GetPreset_ReadsTheUserAreaOnce()
+    {
+        var read = new ProbedPreset();
+        for (int i = 0; i < 4; i++)
+            read.Succeed(read.Commands[i]);
+
+        Assert.Equal(4, read.Commands.OfType<GetOutputChannel>().Count());
+        Assert.Single(read.Commands.OfType<GetPresetUserArea>());
+    }
+
+    // The parts follow each other without a gap and end at the 0x80000-byte image size.
+    [Fact]
+    public void GetFirmware_ReadsTheWholeImageInContiguousParts()
+    {
+        var read = new ProbedFirmware();
+        for (int i = 0; i < read.Commands.Count; i++)
+            read.Succeed(read.Commands[i], new UpdateFirmwarePart(new Part { Data = new byte[((ReadFirmwarePart)read.Commands[i]).Length] }));
+
+        int next = 0;
+        foreach (ReadFirmwarePart part in read.Commands)
+        {
+            Assert.Equal(next, part.Offset);
+            next += part.Length;
+        }
+        Assert.Equal(0x80000, next);
+    }
+
+    private class ProbedPreset : GetPreset
+    {
+        public ProbedPreset() : base(PresetNumberEnum.User1) { }
+        public void Succeed(DalroVio.Entities.Command command) => OnInnerCommandSucceeded(command, new Armonia.Tests.Entities.OtherReport());
+    }
+
+    private class ProbedFirmware : GetFirmware
+    {
+        public void Succeed(DalroVio.Entities.Command command, DalroVio.Entities.Operation operation) => OnInnerCommandSucceeded(command, operation);
+    }
+
+    private class Part : IFirmwarePart
+    {
+        public byte[] Data { get; set; }
     }
 }

@@ -22,6 +22,27 @@ namespace Armonia.Tests.Measurement
             Assert.Equal("MEASUREMENT Name= 'Vout' Lower= 1 Upper= 2 Channels= CH3_4", m.EncodeCommandString());
         }
 
+        // The elapsed time keeps its decimal point under a decimal-comma culture, so a
+        // comma-separated line reads back into the same columns.
+        [Fact]
+        public void CsvWithCommaSeparatorUnderACommaCultureKeepsItsColumns()
+        {
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            try
+            {
+                System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("it-IT");
+                var m = new DalroVio.Audio.Test.Measurement.Measurement("Vout") { Measures = "Vout", PassLowerLimits = "1", PassUpperLimits = "2", Channels = enMeasurementChannels.CH3_4 };
+                var start = new DateTime(2024, 1, 1);
+                var result = new MeasurementResult(2, 5, 0, 3, m, "d", new List<string> { "1.7" }, new TimeStamp(start.AddSeconds(1.5)));
+
+                var back = new MeasurementResult();
+                back.GetCSV(result.ToCSV(new TimeStamp(start), ","), ",");
+                Assert.Equal(enMeasurementChannels.CH3_4, back.Measurement.Channels);
+                Assert.Equal(new[] { "1.7" }, back.MeasurementValues);
+            }
+            finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+        }
+
         [Fact]
         public void TooFewColumnsOrAnUnknownChannelAreRejected()
         {
