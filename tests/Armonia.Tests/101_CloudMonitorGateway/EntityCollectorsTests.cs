@@ -82,6 +82,11 @@ namespace Armonia.Tests.CloudMonitorGateway
             Assert.False(collectors.TryGetCollector("M1:S2", out _));   // not deployed
             Assert.False(collectors.TryGetCollector("X1:S1", out _));   // model unknown to the cloud
             Assert.Null(flexa.Collect());                               // offline: nothing to report
+
+            // Starting the collection goes over the devices already found: each keeps its collector.
+            collectors.StartCollectingData();
+            Assert.True(collectors.TryGetCollector("M1:S1", out var again));
+            Assert.Same(flexa, again);
             communication.Stop();
             models.Dispose();
         }
