@@ -107,6 +107,20 @@ namespace Armonia.Tests.SollaZa
         }
 
         [Fact]
+        public void AServerThatWritesMuchOutput_IsNotBlockedOnAFullPipe()
+        {
+            WaitFor(() => m_client.Status is EnableStatus.Enabled && ServerPid() != null);
+            Assert.IsType<EmptyServiceMessage>(m_client.Ask(new EnableServer { Param = EnableStatus.Disabled }, m_output));
+            WaitFor(() => m_client.Status is EnableStatus.Disabled);
+
+            // The server writes about 600 KB to each of its outputs before it records its pid.
+            File.WriteAllText(Path.Combine(m_dir, "GarsalinArmoniaPlusServer.exe"), "#!/bin/sh\nseq 100000\nseq 100000 >&2\necho $$ > pid\nexec sleep 120\n");
+            File.Delete(Path.Combine(m_dir, "pid"));
+            Assert.IsType<EmptyServiceMessage>(m_client.Ask(new EnableServer { Param = EnableStatus.Enabled }, m_output));
+            WaitFor(() => ServerPid() != null);
+        }
+
+        [Fact]
         public void DanteRequestsAreAnsweredWithoutTheNativeBridge()
         {
             Assert.IsType<EmptyServiceMessage>(m_client.Ask(new StartDanteDiscovery { Param = new StartDanteDiscovery.Params(new[] { "lo" }, 1) }, m_output));
