@@ -16,9 +16,10 @@ public class ConfigMainsTests
 {
     private sealed class Amplifier : IProvideMainsLimit
     {
-        public Amplifier(double limit)
+        public Amplifier(double limit, bool ranged = true)
         {
-            var c = new RemoteableComponent<double>(null, new StateDetails<double>(0, new DoubleChangeableValueCoercer(10, 30, 1, 0)));
+            // unranged: the device has not sent its limits yet
+            var c = new RemoteableComponent<double>(null, new StateDetails<double>(0, ranged ? new DoubleChangeableValueCoercer(10, 30, 1, 0) : null));
             c.EditableState = limit;
             MainsCurrentLimit = c;
         }
@@ -54,5 +55,22 @@ public class ConfigMainsTests
         state.ClearSelectedItems();
         Assert.False(mains.IsEnabled);
         mains.Dispose(); // detaches from the project service now, not in a finalizer after IoC has moved on
+    }
+
+    [Fact]
+    public void MainsLimit_ShowsAndWrites_BeforeAnyDeviceReportsItsRange()
+    {
+        var projects = DispatchProxy.Create<IAudioSystemManagementService, Projects>();
+        IoC.GetInstance = (type, key) => type == typeof(IAudioSystemManagementService) ? projects : null;
+        var state = new ConfigMains(null);
+        var mains = (Mains)state.RubberBand;
+        var a = new Amplifier(16, ranged: false);
+
+        state.SelectItem(a);
+        Assert.Equal(16, mains.MainsLimit);
+
+        mains.MainsLimit = 20; // the selection update finished, so the edit reaches the device
+        Assert.Equal(20, a.MainsCurrentLimit.EditableState);
+        mains.Dispose();
     }
 }
