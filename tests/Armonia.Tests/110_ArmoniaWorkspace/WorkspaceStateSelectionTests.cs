@@ -1,3 +1,4 @@
+using Armonia.Workspace.Enums;
 using Armonia.Workspace.States;
 using Xunit;
 
@@ -23,5 +24,13 @@ public class WorkspaceStateSelectionTests
         Assert.Empty(state.SelectedItems);
         state.DeselectItem("other"); // not selected: no change
         Assert.Equal(2, changes);
+    }
+
+    [Fact]
+    public void ManualSelection_ShowsTheSpeakersLayout()
+    {
+        var ws = new Armonia.Workspace.ViewModels.Workspace { IsAutomaticViewModeEnabled = true, ViewMode = WorkspaceViewMode.DualView };
+        ws.WorkspaceState = new SelectModeSelection(ws) { TypeToSelect = typeof(object) };
+        Assert.Equal(WorkspaceViewMode.Speakers, ws.ViewMode); // the speakers it picks from
     }
 }
