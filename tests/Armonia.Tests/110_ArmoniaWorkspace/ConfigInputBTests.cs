@@ -65,6 +65,7 @@ public class ConfigInputBTests
         public readonly Selector[] Selectors;
         public readonly AnalogSourceGroup Analog;
         public readonly DigitalSourceGroup Dante;
+        public readonly Enable Aux;
 
         private readonly bool m_dantePatch;
 
@@ -75,10 +76,11 @@ public class ConfigInputBTests
             Analog = new AnalogSourceGroup("analog", device, 2, 1, 0, 0);
             Dante = new DigitalSourceGroup("dante", device, 2, 1, 2, 0);
             Selectors = new[] { new Selector(device, 0, levels), new Selector(device, 1, levels) };
+            Aux = new Enable(device, new StateDetails<bool>(false), _ => { });
             for (var channel = 0; channel < 2; channel++)
                 Selectors[channel].Sources[0].Source.EditableState = Analog.Sources[channel];
         }
-        public AuxInputInfos GetAuxInputInfos() => new AuxInputInfos { AuxInputEnable = new List<Enable>() };
+        public AuxInputInfos GetAuxInputInfos() => new AuxInputInfos { AuxInputEnable = new List<Enable> { Aux }, ImplementIAuxInput = true };
         public InputInfos GetInputsInfos(int globalIndex) =>
             new InputInfos(this, Id + "" + globalIndex, globalIndex) { CustomThresholdSignalDetectEnable = Selectors.Single(s => s.GlobalIndex == globalIndex).UserThreshold };
         public bool GetNoiseGateEnable() => false;
@@ -172,6 +174,31 @@ public class ConfigInputBTests
         amplifiers.Gains[0].Value = -6;
         Assert.Equal((-6d, -6d), (a.Analog.Gain.Gain.EditableState, b.Analog.Gain.Gain.EditableState));
         Assert.False(amplifiers.OverallMismatch);
+        input.Dispose();
+    }
+
+    // Pasting the first amplifier's aux input state while the amplifiers differ writes it to all.
+    [Fact]
+    public void AmplifierSettings_AuxInputSetWhileMismatched_ReachesEveryAmplifier()
+    {
+        var ws = new Armonia.Workspace.ViewModels.Workspace();
+        var a = new Amp();
+        var b = new Amp();
+        ws.AmplifiersEntities.Add(a);
+        ws.AmplifiersEntities.Add(b);
+        var state = new ConfigInput(ws);
+        ws.WorkspaceState = state;
+        var input = Assert.IsType<Input>(state.RubberBand);
+        input.ShowAmplifierSettings();
+        var amplifiers = Assert.IsType<AmplifierSettings>(input.ActualViewModel);
+
+        a.Aux.EditableState = true;
+        state.SelectRange(new object[] { a, b });
+        Assert.True(amplifiers.IsAuxInMismatch);
+
+        amplifiers.ForceAuxIn = true; // what the paste of a copy from the first amplifier sets
+        Assert.True(b.Aux.EditableState);
+        Assert.False(amplifiers.IsAuxInMismatch);
         input.Dispose();
     }
 
