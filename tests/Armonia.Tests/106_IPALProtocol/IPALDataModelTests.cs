@@ -15,5 +15,18 @@ namespace Armonia.Tests.IPALProtocol
             copy.PressureModParams.PressureCtrlSlope = 12;
             Assert.Equal((7, (byte)3, (ushort)0), (copy.Delay, original.GateParams.Threshold, original.PressureModParams.PressureCtrlSlope));
         }
+
+        private sealed class Decoder : ByteArrayToDataMap
+        {
+            public static byte[] Decode(byte[] text) => decodeHexArray(text);
+        }
+
+        // Hex text read back from a reply gives the value it was written from.
+        [Fact]
+        public void HexText_DecodesBackToItsValue()
+        {
+            var text = DataToByteArrayMap.Convert(0x12A5C30Fu);
+            Assert.Equal(0x12A5C30Fu, ByteArrayToDataMap.CastTo(0u, Decoder.Decode(text)));
+        }
     }
 }
