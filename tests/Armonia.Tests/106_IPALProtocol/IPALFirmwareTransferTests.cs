@@ -49,6 +49,21 @@ namespace Armonia.Tests.IPALProtocol
         }
 
         [Fact]
+        public void FinalizeErrorReply_ReportsTheUpdateFailed()
+        {
+            var transfer = new Transfer(new byte[50]);
+            transfer.Answer(transfer.Commands[0], new DSPFirmwareTransferBlockOperation(false));
+            Command failed = null;
+            var succeeded = false;
+            transfer.InnerCommandFailed += (s, e) => failed = e.Command;
+            transfer.InnerCommandSucceded += (s, e) => succeeded = true;
+
+            transfer.Answer(transfer.Commands[1], new DSPFirmwareFinalizeOperation(true));
+            Assert.Same(transfer.Commands[1], failed);
+            Assert.False(succeeded);
+        }
+
+        [Fact]
         public void EmptySpareArea_ZeroesAddresses0To1022_ThenWritesTheHeader()
         {
             var parts = new EmptySpareAreaCommand().Commands.Cast<BaseSetSpareAreaCommand>().ToList();
