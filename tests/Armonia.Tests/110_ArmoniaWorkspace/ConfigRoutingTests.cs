@@ -65,4 +65,22 @@ public class ConfigRoutingTests
         Assert.False(routing.IsMonoView);
         routing.Dispose();
     }
+
+    [Fact]
+    public void MixedMultiCh_PickingTheFirstSpeakersValue_WritesItToAll()
+    {
+        var state = new ConfigRouting(new Armonia.Workspace.ViewModels.Workspace());
+        var routing = Assert.IsType<Routing>(state.RubberBand);
+        var a = NewSpeaker(SpeakerMonoSourceEnum.On, SpeakerStereoSourceEnum.L, 3);
+        var b = NewSpeaker(SpeakerMonoSourceEnum.On, SpeakerStereoSourceEnum.L, 5);
+        state.SelectRange(new object[] { a, b });
+        Assert.True(routing.MultiChMismatch);
+        Assert.Equal(-1, routing.MultiChSelectedIndex);
+
+        routing.MultiChValue = 3;
+        Assert.Equal(3, b.MultiChSource);
+        Assert.False(routing.MultiChMismatch);
+        Assert.Equal(routing.MultiChSources.IndexOf(3), routing.MultiChSelectedIndex);
+        routing.Dispose();
+    }
 }
