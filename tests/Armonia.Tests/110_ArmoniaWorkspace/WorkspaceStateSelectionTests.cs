@@ -1,5 +1,7 @@
 using Armonia.Workspace.Enums;
 using Armonia.Workspace.States;
+using Armonia.Workspace.States.Config;
+using Armonia.Workspace.ViewModels;
 using Xunit;
 
 namespace Armonia.Tests.Workspace;
@@ -32,5 +34,19 @@ public class WorkspaceStateSelectionTests
         var ws = new Armonia.Workspace.ViewModels.Workspace { IsAutomaticViewModeEnabled = true, ViewMode = WorkspaceViewMode.DualView };
         ws.WorkspaceState = new SelectModeSelection(ws) { TypeToSelect = typeof(object) };
         Assert.Equal(WorkspaceViewMode.Speakers, ws.ViewMode); // the speakers it picks from
+    }
+
+    [Fact]
+    public void Group_FollowsTheAlarmOfStatesAddedAndRemoved()
+    {
+        var state = new ConfigRouting(new Armonia.Workspace.ViewModels.Workspace());
+        state.RubberBand.UpdateOverallMismatch(); // nothing selected: the routing panel is in alarm
+        Assert.True(state.IsInAlarm);
+        var group = new WorkspaceStateGroup("Config", new BaseWorkspaceState[0]);
+
+        group.AddWorkspaceState(state);
+        Assert.True(group.IsInAlarm);
+        group.RemoveWorkspaceState(state);
+        Assert.False(group.IsInAlarm);
     }
 }
