@@ -2,6 +2,7 @@ using DalroVio.Audio.Common.DSP4;
 using DalroVio.Audio.Common.DSP4.Enum;
 using DalroVio.Audio.Common.KDSP;
 using DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.Output.Channel;
+using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Output.Channel.CrossoverFilter;
 using Xunit;
 
@@ -75,6 +76,27 @@ public class Dsp4MessageTests
         var frame = Reply(0x04815000, PowerLimiterData(2), 10);
 
         Assert.False(new PowerLimiterResponse(frame, 0, frame.Length).IsValid);
+    }
+
+    // The second preset block starts at 0x04830000; channel 2's damping words sit 0x2800 + 0x410 in.
+    [Fact]
+    public void DampingReplyOfTheSecondPreset_NamesItsChannel()
+    {
+        byte[] data = [1, 0, 0, 0, .. BitConverter.GetBytes(3.5f)];
+        var frame = Reply(0x04832C10, data, data.Length);
+        var reply = new OutputDampingValuesResponse(frame, 0, frame.Length);
+
+        Assert.True(reply.IsValid);
+        Assert.Equal(DSPChannelIdentifier.Channel2, reply.Channel);
+        Assert.Equal(PresetNumberEnum.User1, reply.PresetNumber);
+    }
+
+    [Fact]
+    public void InputSelectionWrite_CarriesTheSelection()
+    {
+        var write = (DalroVio.Audio.Common.RCPWriteParametersCollection)new InputSelectionRequest(1, InputChannelSelectionEnum.DigitalStreamA).Collections[0];
+
+        Assert.Equal(new[] { (byte)InputChannelSelectionEnum.DigitalStreamA }, write.Data);
     }
 
     [Fact]
