@@ -153,6 +153,59 @@ namespace Armonia.Tests.Events
             Assert.Equal(Severity.Error, sentry.GetConditionToken(definition).Severity);
         }
 
+        [Fact]
+        public void MultiValueDeclarationCompilesItsEvaluator()
+        {
+            Assert.NotNull(typeof(DalroVio.Entities.LinkState).Assembly.Location);
+            string level = typeof(Level).FullName;
+            var declaration = new MultiValueObservableEventDeclaration<Level>("E-mv", "G", null,
+                $"(object t, out {level} o) => {{ o = t as {level}; return o != null; }}", null,
+                "o => new object[] { o.Value }", $"s => new MultiValueObservableEvaluation<{level}>(s, (double)s.Values[0] > 100, Severity.Error)",
+                TimeSpan.Zero, TimeSpan.Zero, AutoEvaluationMode.Forced);
+
+            EventDefinition definition = declaration.Build(out string[] messages);
+            Assert.True(definition != null, string.Join(Environment.NewLine, messages));
+
+            var target = new Level();
+            var sentry = new Sentry(target, definition);
+            target.Value = 150;
+            Assert.True(sentry.GetConditionToken(definition).IsActive);
+        }
+
+        [Fact]
+        public void MultiDeclarationReadsBackFromXmlWithoutIndentation()
+        {
+            var written = new SingleValueMultiObservableEventDeclaration("E-xml", "G", null, new[] { "a", "b", "c" }, new[] { "f", "g", "h" },
+                new[] { "x", "y", "z" }, "e", TimeSpan.Zero, TimeSpan.Zero, AutoEvaluationMode.Forced);
+            var xml = new System.Text.StringBuilder();
+            using (var writer = System.Xml.XmlWriter.Create(xml, new System.Xml.XmlWriterSettings { OmitXmlDeclaration = true }))
+                written.WriteXml(writer);
+
+            var read = new SingleValueMultiObservableEventDeclaration();
+            using (var reader = System.Xml.XmlReader.Create(new StringReader(xml.ToString())))
+            {
+                reader.MoveToContent();
+                read.ReadXml(reader);
+            }
+            Assert.Equal(written.Extractors, read.Extractors);
+            Assert.Equal(written.EventFilters, read.EventFilters);
+            Assert.Equal(written.ValueExtractors, read.ValueExtractors);
+            Assert.Equal(written.Evaluator, read.Evaluator);
+        }
+
+        [Fact]
+        public void MultiConditionIsActiveWhenAllItsConditionsAre()
+        {
+            var level = new Level { Value = 120 };
+            var definition = new EventDefinition("E-multi", "G",
+                new MultiCondition(TimeSpan.Zero, TimeSpan.Zero, OutOfRange("a").Condition, OutOfRange("b", Severity.Error).Condition));
+            var sentry = new Sentry(level, definition);
+
+            var evaluation = sentry.Evaluate(definition);
+            Assert.True(evaluation.IsActive);
+            Assert.Equal(Severity.Error, evaluation.Severity);
+        }
+
         static void Until(Func<bool> done)
         {
             var end = DateTime.UtcNow.AddSeconds(10);
