@@ -185,6 +185,22 @@ namespace Armonia.Tests.Equalizers
             Assert.DoesNotContain(dropped, eq.Layer.Filters);
         }
 
+        // Copying one speaker equalizer onto another, gain and delay included, copies the filters
+        // when neither equalizer has a gain or delay of its own.
+        [Fact]
+        public void SyncWithoutGainOrDelayCopiesTheFilters()
+        {
+            var source = new ShelfEq(new Host());
+            source.Initialize();
+            source.Layer.Add(DualRaisedCosineShelfType.HighShelfFilter);
+            var target = new ShelfEq(new Host());
+            target.Initialize();
+
+            target.Sync(source, false);
+
+            Assert.Single(target.Layer.Filters);
+        }
+
         // The layer's XML import rebuilds it: each filter of the file is added with its type and
         // values; a cut shelf keeps its own gain and turns the file's cut frequency into its shelf
         // frequency (6 dB cut, slope 2: one octave up).
