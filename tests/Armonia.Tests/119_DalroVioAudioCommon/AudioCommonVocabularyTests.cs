@@ -1,5 +1,7 @@
 using DalroVio.Audio;
 using DalroVio.Audio.Common;
+using DalroVio.Audio.Common.Grouping;
+using DalroVio.Audio.Common.Helper;
 using DalroVio.Audio.Common.InstallSys.Statuses;
 using DalroVio.Audio.Common.KDSP;
 using DalroVio.Entities.Components;
@@ -95,6 +97,21 @@ namespace Armonia.Tests.AudioCommon
             Assert.Equal(-3, status.Gain);
             Assert.True(status.IsEqual(status.Clone()));
             Assert.False(status.IsEqual(clone));
+        }
+
+        // On the percentage scale the warning threshold is 100 and the alarm threshold 150.
+        [Fact]
+        public void TemperatureAtTheAlarmThresholdIsTheAlarmPercentage()
+        {
+            Assert.Equal(TemperatureHelper.PERCENTAGE_ALARM, TemperatureHelper.ConvertDegreesToPercentage(90, 30, 70, 90));
+        }
+
+        // The groups block is a version byte and a bitmap byte; one byte alone is too short and decodes nothing.
+        [Fact]
+        public void GroupsBlockOfOneByteDecodesNothing()
+        {
+            Assert.False(new GroupsParametersCollection().Decode(new byte[] { 3 }, 0, 1, out var decoded));
+            Assert.Equal(0, decoded);
         }
 
         private static T Roundtrip<T>(T value)

@@ -31,6 +31,22 @@ namespace Armonia.Tests.AudioCommon
             Assert.Null(received.StaticGateway);
         }
 
+        // A reply entry whose id this version does not know (newer firmware) is skipped with its 4 value bytes.
+        [Fact]
+        public void UnknownEntryIsSkippedAndTheNextOneDecoded()
+        {
+            var stream = new MemoryStream();
+            stream.Write(new byte[] { 0xFF, 0x7F, 1, 2, 3, 4 });
+            new KAESOPParametersCollection { AES3Gain = 6.0 }.Encode(stream);
+            var bytes = stream.ToArray();
+
+            var received = new KAESOPParametersCollection();
+            Assert.True(received.Decode(bytes, 0, bytes.Length, out var decoded));
+            Assert.Equal(12, decoded);
+            Assert.Equal(6.0, received.AES3Gain.Value, 6);
+            Assert.Null(received.StaticIpAddress);
+        }
+
         [Fact]
         public void EmptySettingsHaveZeroCrcAndShortReplyDecodesNothing()
         {

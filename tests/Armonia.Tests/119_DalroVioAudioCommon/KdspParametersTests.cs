@@ -24,6 +24,19 @@ namespace Armonia.Tests.AudioCommon
             Assert.Equal(0.25, received.DecayTime, 6);
         }
 
+        // A channel delay is sent as unsigned microseconds, so 40 ms (above the signed 16-bit range) reads back as 40 ms.
+        [Fact]
+        public void ChannelDelayAboveSignedRangeRoundTrips()
+        {
+            var stream = new MemoryStream();
+            new ChannelParametersCollection { Delay = 0.04 }.Encode(stream);
+            var bytes = stream.ToArray();
+
+            var received = new ChannelParametersCollection();
+            Assert.True(received.Decode(bytes, 0, bytes.Length, out _));
+            Assert.Equal(0.04, received.Delay, 6);
+        }
+
         [Fact]
         public void ShortPeakLimiterReplyDecodesNothing()
         {
