@@ -113,6 +113,18 @@ namespace Armonia.Tests.IPAL
             Assert.Equal(0x00, bytes[13 + 11]);
         }
 
+        // A firmware block goes out with step byte 0x00 and the finishing message with 0x01
+        // (TransferFirmwareStep), after STX "07" and command 'F' (70).
+        [Fact]
+        public void FirmwareTransfer_SendsTheStepAsAByte()
+        {
+            var block = m_handler.Convert(Device(), new FirmwareDSPTransferBlockCommand(0x100, 2, new byte[] { 0x11, 0x22 })).Single().Encode();
+            var finish = m_handler.Convert(Device(), new FirmwareDSPFinalizeCommand(2, 0x33)).Single().Encode();
+
+            Assert.Equal(new byte[] { 0x46, 0x00 }, block.Skip(3).Take(2));
+            Assert.Equal(new byte[] { 0x46, 0x01 }, finish.Skip(3).Take(2));
+        }
+
         [Theory]
         [InlineData(false)]   // checksum byte spoiled
         [InlineData(true)]    // frame shorter than the 8-byte minimum
