@@ -64,5 +64,17 @@ namespace Armonia.Tests.SpeakerPreset
             }, purged);
             Assert.Equal(10, preset.Count);
         }
+
+        // Job 122-io: a reader over the caller's stream leaves it open, for plain text as well.
+        [Fact]
+        public void MeqReader_LeavesTheCallersStreamOpen()
+        {
+            using var stream = new MemoryStream("FILE_VERSION;1;\nname;\"Sub\";\n"u8.ToArray());
+
+            using (var reader = new MeqReader(stream, true))
+                Assert.True(reader.TryRead(out _));
+
+            Assert.True(stream.CanRead);
+        }
     }
 }
