@@ -5,6 +5,7 @@ using Armonia.Tests.Equalizers;
 using DalroVio.Audio.Components.Details;
 using DalroVio.Audio.Models.Components.Descriptors;
 using DalroVio.Audio.Models.Flexa;
+using DalroVio.Audio.Models.Flexa.Enums;
 using DalroVio.Audio.Models.Flexa.Nova;
 using DalroVio.Audio.Models.Flexa.Nova._4XLSeries.Aes67;
 using DalroVio.Audio.Models.Flexa.Nova._4XLSeries.Dante;
@@ -66,6 +67,15 @@ namespace Armonia.Tests.ModelsFlexaNova
             var mains = new Nova8L2KModel().GetStateDetails<NumericalChangeableStateDetails>(MaxMainsCurrentStateDescriptor.Instance);
 
             Assert.Equal((4d, 6d), (mains.Minimum, mains.Maximum));
+        }
+
+        // The 4XL 12K AES67 model's current error threshold is a current, at most 70 A.
+        [Fact]
+        public void CurrentErrorThreshold_IsInAmperes()
+        {
+            var limit = new Nova4XL12KAes67Model().GetStateDetails<NumericalChangeableStateDetails>(StateDetailsMaxSupportedThresholdEnum.Current_Error_Threshold);
+
+            Assert.Equal((70d, DalroVio.Globalization.UnitMeasure.Ampere), (limit.Maximum, limit.UnitMeasure));
         }
     }
 }
