@@ -82,6 +82,8 @@ namespace DalroVio.Audio.Rack
             else if (e.PropertyName.Equals("Speakers"))
             {
                 //clear collection
+                foreach (var item in Channels)
+                    item.Dispose();
                 Channels.Clear();
                 //repopulate
                 foreach (var child in Module.FindChildren<IComponentContainer>(x => x is IRackableChannel).ToArray())
