@@ -128,9 +128,20 @@ namespace DalroVio.AutoUpdate
                             UpdateAvailable = true, VersionsAvailable = newVersions } );
 					}
 				}
+				else if ( CheckCompleted != null )
+				{
+					CheckCompleted( this, new CheckCompletedEventArgs { Success = false,
+                        UpdateAvailable = false, VersionsAvailable = null } );
+				}
 			}
 			catch
-			{ }
+			{
+				if ( CheckCompleted != null )
+				{
+					CheckCompleted( this, new CheckCompletedEventArgs { Success = false,
+                        UpdateAvailable = false, VersionsAvailable = null } );
+				}
+			}
 		}
 
 		#endregion
