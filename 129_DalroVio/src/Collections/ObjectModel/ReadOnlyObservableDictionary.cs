@@ -69,6 +69,8 @@ namespace DalroVio.Collections.ObjectModel
 		{
 			// Removing each handler before adding it again leaves exactly one subscription, even
 			// if one survived deserialization.
+			m_isNotifying = true;
+
 			if (m_observable is not null)
 			{
 				m_observable.PropertyChanged -= dictionary_PropertyChanged;
