@@ -255,7 +255,7 @@ namespace DalroVio.Collections.ObjectModel
         /// <summary>
         /// Removes the specified item from the collection.
         /// </summary>
-        bool ICollection<KeyValuePair<TK, TV>>.Remove(KeyValuePair<TK, TV> item) => Remove(item.Key);
+        bool ICollection<KeyValuePair<TK, TV>>.Remove(KeyValuePair<TK, TV> item) => Contains(item) && Remove(item.Key);
 
         #endregion
 
