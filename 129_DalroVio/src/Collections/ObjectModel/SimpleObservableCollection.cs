@@ -1,6 +1,7 @@
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Runtime.Serialization;
 using DalroVio.Extensions;
 
 namespace DalroVio.Collections.ObjectModel;
@@ -29,6 +30,12 @@ public class SimpleObservableCollection<T> : SimpleCollection<T>,
 
     [NonSerialized]
     private bool m_isNotifying = true;
+
+    [OnDeserialized]
+    private void OnDeserializedRestoreNotifying(StreamingContext context)
+    {
+        m_isNotifying = true;
+    }
 
     public SimpleObservableCollection()
     {
