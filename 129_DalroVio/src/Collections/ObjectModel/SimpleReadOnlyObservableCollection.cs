@@ -73,6 +73,7 @@ public class SimpleReadOnlyObservableCollection<T> : SimpleReadOnlyCollection<T>
     [OnDeserialized]
     private void OnDeserialized(StreamingContext c)
     {
+        m_isNotifying = true;
         // Removing before adding leaves exactly one subscription, whether or not the source kept
         // the handler through deserialization.
         if (m_collectionChanged != null)
