@@ -82,8 +82,12 @@ namespace DalroVio.Collections
         public new bool Remove(TKey key)
         {
             bool cancel = false;
-            // An absent key throws KeyNotFoundException here, before any handler runs.
-            TValue value = this[key];
+            // An absent key returns false here, before any handler runs.
+            TValue value;
+            if (!this.TryGetValue(key, out value))
+            {
+                return false;
+            }
 
             OnElementRemoving?.Invoke(value, out cancel);
 
