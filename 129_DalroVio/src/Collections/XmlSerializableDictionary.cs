@@ -72,7 +72,12 @@ namespace DalroVio.Collections
 							reader.IsEmptyElement
 						)
 						{
-							break;
+							reader.Read();
+							if (reader.MoveToContent() == XmlNodeType.EndElement)
+							{
+								reader.ReadEndElement();
+							}
+							return;
 						}
 
 						inDictionaryNode = true;
@@ -172,6 +177,11 @@ namespace DalroVio.Collections
 					)
 					{
 						inDictionaryNode = false;
+						reader.ReadEndElement();
+						if (reader.MoveToContent() == XmlNodeType.EndElement)
+						{
+							reader.ReadEndElement();
+						}
 						return;
 					}
 
