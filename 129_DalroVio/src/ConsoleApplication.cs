@@ -153,7 +153,10 @@ namespace DalroVio
                 Task.Factory.StartNew(
                         ()=>
                             {
-                                ExecuteCommand(Console.ReadLine());
+                                var line = Console.ReadLine();
+                                if(line == null)
+                                    m_isRunning = false;
+                                ExecuteCommand(line);
                                 m_executeCommandWaiter.Set();
                             },
                         m_mainThreadCancellationToken?.Token ?? CancellationToken.None);
