@@ -66,7 +66,14 @@ namespace DalroVio.Diagnostics.Logging.Writers
                     m_currentSize = 0;
                 }
 
-                OnDoWrite(messages);
+                try
+                {
+                    OnDoWrite(messages);
+                }
+                catch (Exception)
+                {
+                    // A failed batch is dropped so the worker keeps running and later flushes can still start.
+                }
                 m_lastWrite = DateTime.Now;
 
                 lock (m_waitingQueue)
