@@ -22,7 +22,7 @@ namespace DalroVio.Extensions
                 throw new ArgumentException($"Not enough bytes to create a {typeof(T)} array");
             }
             var array = new T[count / sizeOfT];
-            for (int i = startIndex; i < max; i += sizeOfT)
+            for (int i = startIndex; i + sizeOfT <= max; i += sizeOfT)
             {
                 array[(i - startIndex) / sizeOfT] = convert(data, i);
             }
