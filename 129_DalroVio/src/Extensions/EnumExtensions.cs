@@ -33,7 +33,7 @@ namespace DalroVio.Extensions
             if (e.GetAttributeOfType<DescriptionAttribute>()?.Description is string description)
                 return description;
 
-            if (e.GetType().GetCustomAttribute<FlagsAttribute>() == null)
+            if (e.GetType().GetCustomAttribute<FlagsAttribute>() == null || !e.GetFlags().Any())
                 return e.ToString();
 
             IEnumerable<string> GetDescriptions()
