@@ -11,7 +11,7 @@ namespace DalroVio.Extensions
             {
                 // The body of getValue is reused in every comparison, so the lambda keeps the same
                 // parameters.
-                var equalSomeidExpression = Expression.Equal(getValue.Body, Expression.Constant(value));
+                var equalSomeidExpression = Expression.Equal(getValue.Body, Expression.Constant(value, typeof(TValue)));
 
                 expression = expression == null ? equalSomeidExpression : Expression.OrElse(expression, equalSomeidExpression);
             }
