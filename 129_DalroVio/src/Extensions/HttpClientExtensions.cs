@@ -53,8 +53,9 @@ namespace DalroVio.Extensions
         /// <returns>Success</returns>
         public static async Task<bool> Download(this HttpClient client, HttpRequestMessage request, string outputPath, DownloadProgress downloadProgress = null, DownloadCompleted downloadCompleted = null)
         {
-            // The response from the request is passed straight on and never disposed here.
-            return (await (await client.BeginDownload(request)).DownloadFile(outputPath, downloadProgress, downloadCompleted));
+            // The response from the request is disposed once the file has been read.
+            using var response = await client.BeginDownload(request);
+            return await response.DownloadFile(outputPath, downloadProgress, downloadCompleted);
         }
 
         /// <summary>
