@@ -43,6 +43,8 @@ public static class ICollectionExtensions
 
         var writeLock = threadSafeCurrent?.Lock.CreateWriteToken();
         writeLock?.Acquire();
+        try
+        {
 
         if (removeInsteadOfClear)
         {
@@ -83,7 +85,11 @@ public static class ICollectionExtensions
             }
         }
 
-        writeLock?.Dispose();
+        }
+        finally
+        {
+            writeLock?.Dispose();
+        }
     }
 
     public static ThreadSafeList<T> ToThreadSafe<T>(this ICollection<T> current, ReaderWriterLockSlim readWriteLock)
