@@ -99,6 +99,10 @@ namespace DalroVio.Extensions
             {
                 // Both ends are included, so AA-..-01 to AA-..-03 yields three addresses.
                 yield return new(i);
+                if (i.Compare(endBytes) == 0)
+                {
+                    yield break;
+                }
             }
         }
 
