@@ -47,9 +47,9 @@ namespace DalroVio.Extensions
         /// <param name="stream">The stream</param>
         public static byte[] ToArray(this Stream stream)
         {
-            // The caller's position is remembered only when it is non-zero, because a stream
-            // already at zero needs no rewind or restore.
-            long? position = null;
+            // The caller's position is always remembered so it can be restored, while a stream
+            // already at zero needs no rewind.
+            long? position = stream.Position;
             if (stream.Position != 0)
             {
                 position = stream.Position;
@@ -59,7 +59,12 @@ namespace DalroVio.Extensions
             // Convert.ToInt32 throws OverflowException for streams longer than int.MaxValue bytes,
             // so this only supports streams under 2 GiB.
             var bytes = new byte[Convert.ToInt32(stream.Length)];
-            stream.Read(bytes, 0, Convert.ToInt32(stream.Length));
+            var offset = 0;
+            int read;
+            while (offset < bytes.Length && (read = stream.Read(bytes, offset, bytes.Length - offset)) > 0)
+            {
+                offset += read;
+            }
             if (position != null)
             {
                 // The caller's position is put back, so reading the contents does not move the
