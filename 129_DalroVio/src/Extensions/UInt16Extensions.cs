@@ -55,7 +55,7 @@ public static class UInt16Extensions {
     }
 
     public static ushort WraparoundAdd(this ushort current, ushort value) {
-        return (ushort)((current + value) % 0xffff);
+        return (ushort)((current + value) % 0x10000);
     }
 
     /// <summary>
