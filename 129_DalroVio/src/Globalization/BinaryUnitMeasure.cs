@@ -907,9 +907,9 @@ namespace DalroVio.Globalization
         /// <returns>A <see cref="string"/> value representing the symbol of the multiple of the unit measure.</returns>
         public string GetMultipleSymbol(BinaryUnitMeasurePrefix prefix)
         {
-            // The prefix symbol is put in front of DefaultSymbol, and DefaultSymbol already
-            // includes the default prefix.
-            return $"{prefix.GetSymbol()}{this.DefaultSymbol}";
+            // The prefix symbol is put in front of DefaultBaseSymbol, which does not include the
+            // default prefix.
+            return $"{prefix.GetSymbol()}{this.DefaultBaseSymbol}";
         }
 
         /// <summary>
@@ -919,9 +919,9 @@ namespace DalroVio.Globalization
         /// <returns>A <see cref="string"/> value representing the symbol of the multiple of the unit measure.</returns>
         public string GetMultipleSymbol(DecimalUnitMeasurePrefix prefix)
         {
-            // The decimal prefix symbol is put in front of DefaultSymbol, and DefaultSymbol
-            // already includes the default prefix.
-            return $"{prefix.GetSymbol()}{this.DefaultSymbol}";
+            // The decimal prefix symbol is put in front of DefaultBaseSymbol, which does not
+            // include the default prefix.
+            return $"{prefix.GetSymbol()}{this.DefaultBaseSymbol}";
         }
 
         /// <summary>
@@ -938,7 +938,7 @@ namespace DalroVio.Globalization
             if (!this.BaseSymbols.Contains(baseSymbol))
                 throw new InvalidOperationException($"The symbol '{baseSymbol}' is not valid for {this.BaseName} unit measure");
 
-            // Unlike the single-argument overload, only the given prefix is used here. The default
+            // As in the single-argument overload, only the given prefix is used here. The default
             // prefix is not added.
             return $"{prefix.GetSymbol()}{baseSymbol}";
         }
