@@ -559,9 +559,8 @@ namespace DalroVio.Globalization
         /// <returns>A <see cref="string"/> value representing the symbol of the multiple of the unit measure.</returns>
         public string GetMultipleSymbol(DecimalUnitMeasurePrefix prefix)
         {
-            // The prefix symbol is put in front of DefaultSymbol, and DefaultSymbol already
-            // includes the default prefix.
-            return $"{prefix.GetSymbol()}{this.DefaultSymbol}";
+            // The prefix symbol is put in front of the base symbol, without the default prefix.
+            return $"{prefix.GetSymbol()}{this.DefaultBaseSymbol}";
         }
 
         /// <summary>
