@@ -242,8 +242,8 @@ namespace DalroVio.Globalization
             SquaredMillimiter = new UnitMeasure(UnitMeasureGroup.Area,                          // Unit Group
                 "Squared millimiter",                                                          // Name
                 "Squared millimeters",                                                         // Discription
-                input => input * Math.Pow(1000, 2),                                            // Square Conversion to SI function
-                input => input * 1e-06,                                                        // Square Conversion from SI function
+                input => input * 1e-06,                                                        // Square Conversion to SI function
+                input => input * Math.Pow(1000, 2),                                            // Square Conversion from SI function
                 "mm^2");    // DefaultSymbol
             #endregion
 
