@@ -40,6 +40,14 @@ namespace DalroVio.Plugins
             }
             public PluginConfiguration Configuration
             { get { return GetConfiguration(); } }
+            public String ConfigurationTypeName
+            {
+                get
+                {
+                    lock (m_SyncRoot)
+                        return m_ConfigurationTypeName;
+                }
+            }
 
             #endregion
 
@@ -232,7 +240,7 @@ namespace DalroVio.Plugins
                     {
                         writer.WriteStartElement("Configuration");
                         writer.WriteAttributeString("Id", key.ToString());
-                        writer.WriteAttributeString("Type", value.Configuration.GetType().AssemblyQualifiedName);
+                        writer.WriteAttributeString("Type", value.Configuration?.GetType().AssemblyQualifiedName ?? value.ConfigurationTypeName);
                         writer.WriteEndElement();
                     }
                     writer.WriteEndElement();
