@@ -23,7 +23,7 @@ namespace DalroVio.ScaleProviders
             {
                 if (m_Factor != value)
                 {
-                    if (m_Factor <= 0d)
+                    if (value <= 0d)
                         throw new ArgumentOutOfRangeException("factor", "Must be greather than zero");
 
                     m_Factor = value;
