@@ -51,7 +51,7 @@ namespace DalroVio.Serialization {
       // Get the number of nested types
       // Note: It is assumed that this index is maxed at 99.
       var hashTagIndex = typeString.IndexOf('+', leftBracketIndex); // stops when encountering a nested object
-      var tildeIndex = hashTagIndex < 0 ? argumentsIndex : hashTagIndex;
+      var tildeIndex = hashTagIndex < 0 || hashTagIndex > argumentsIndex ? argumentsIndex : hashTagIndex;
 
       var numTypesStr = typeString.Substring(leftBracketIndex + 1, tildeIndex - leftBracketIndex - 1);
       if (!int.TryParse(numTypesStr, out var numTypes)) {
