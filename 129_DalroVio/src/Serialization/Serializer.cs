@@ -3,6 +3,7 @@ using System.Xml;
 using DalroVio.Extensions;
 using DalroVio.Xml.Serialization;
 using System.Runtime.Serialization;
+using System.Reflection;
 using System.IO;
 using System;
 
@@ -77,7 +78,8 @@ namespace DalroVio.Serialization
               }
 
               // _ = unitySerializationHolder.InstanceType; We need to know it's an unsupported type before calling this as it throws an exception when no proper data is saved.
-              return data;
+              var unitySerializationHolder = (IObjectReference)Activator.CreateInstance(Type.GetType("System.UnitySerializationHolder"), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { m_info, context }, null);
+              return unitySerializationHolder.GetRealObject(context);
             }
             catch (Exception ex)
             {
