@@ -15,10 +15,9 @@ public class TimeSpanFormatter : IFormatProvider, ICustomFormatter
     public static TimeSpanFormatter Default => TimeSpanFormatter.Instancer._Instance;
 
     /// <summary>
-    /// The [s] at the start is read as the Seconds field, because only 'k' means sign. [c:d?.]
-    /// prints "." only when the day count is non-zero.
+    /// The [k] at the start is the sign. [c:d?.] prints "." only when the day count is non-zero.
     /// </summary>
-    private const string TIMESPAN_DEFAULT_FORMAT         = "[s][d:00][c:d?.][h:00]:[m:00]:[s:00].[f:000]";
+    private const string TIMESPAN_DEFAULT_FORMAT         = "[k][d:00][c:d?.][h:00]:[m:00]:[s:00].[f:000]";
     private const char   SUBFORMAT_SEPARATOR_CHAR        = '|';
     private const string DEFAULT_SIGN_FORMAT             = "+;-";
 
@@ -36,7 +35,7 @@ public class TimeSpanFormatter : IFormatProvider, ICustomFormatter
 
         // Up to three sections are split on '|': positive, negative, zero. Any sections after the
         // third are ignored.
-        string[] formats = format.Split(SUBFORMAT_SEPARATOR_CHAR);
+        string[] formats = (format ?? TIMESPAN_DEFAULT_FORMAT).Split(SUBFORMAT_SEPARATOR_CHAR);
         switch (formats.Length)
         {
             case 1:     // Only one format specified fo both negative and positive values
@@ -91,8 +90,8 @@ public class TimeSpanFormatter : IFormatProvider, ICustomFormatter
     {
         var result = new StringBuilder();
 
-        // Text outside brackets is copied as is. An unmatched '[' starts a pending sub-part that
-        // swallows the text after it.
+        // Text outside brackets is copied as is. An unmatched '[' starts a pending sub-part whose
+        // text is copied as is once it is abandoned.
         int? formatStart = null;
         int endIndex = 0;
         for (int idx = 0; idx < format.Length; idx++)
@@ -158,11 +157,10 @@ public class TimeSpanFormatter : IFormatProvider, ICustomFormatter
             }
         }
 
-        // endIndex only records the last ']', so this tail append repeats text that was already
-        // copied. Any literal text after the final sub-part is affected.
-        if (endIndex < format.Length - 1)
+        // A sub-part still open at the end is copied as is; other text was already copied.
+        if (formatStart.HasValue)
         {
-            result.Append(format, endIndex, format.Length - endIndex + 1);
+            result.Append(format, formatStart.Value, format.Length - formatStart.Value);
         }
 
         return result.ToString();
@@ -228,16 +226,16 @@ public class TimeSpanFormatter : IFormatProvider, ICustomFormatter
                     {
                         // With two signs, zero prints nothing.
                         if (negative)
-                            builder.Append(signs[0]);
-                        else if (span != TimeSpan.Zero)
                             builder.Append(signs[1]);
+                        else if (span != TimeSpan.Zero)
+                            builder.Append(signs[0]);
                     }
                     else
                     {
                         if (negative)
-                            builder.Append(signs[0]);
-                        else if (span != TimeSpan.Zero)
                             builder.Append(signs[1]);
+                        else if (span != TimeSpan.Zero)
+                            builder.Append(signs[0]);
                         else
                             builder.Append(signs[2]);
                     }
