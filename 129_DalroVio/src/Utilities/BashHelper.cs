@@ -19,6 +19,7 @@ public static class BashHelper
             Arguments = $"-c \"{escapedArgs}\""
         };
         process.Start();
+        process.StandardOutput.ReadToEnd();
         process.WaitForExit();
     }
 }
