@@ -123,7 +123,7 @@ namespace DalroVio.Utilities {
                                     long uploadSize = 0;
 
                                     m_uploader.UploadProgress?.Invoke(m_uploader, new ProgressEvtArgs(0, m_token));
-                                    using (m_content) {
+                                    {
                                         while (true) {
                                             try {
                                                 var length = m_content.Read(buffer, 0, buffer.Length);
@@ -139,13 +139,10 @@ namespace DalroVio.Utilities {
                                                 );
                                             }
                                             catch (Exception e) {
-                                                // A read or write error is reported through
-                                                // UploadCompleted with this token. The copy then
-                                                // stops, and the error is not rethrown from this
-                                                // task.
-                                                m_uploader.UploadCompleted?.Invoke(m_uploader, new CompletedEvtArgs(m_token, e));
-
-                                                return; // Stop the uploading job here.
+                                                // A read or write error stops the copy and is
+                                                // rethrown from this task, so it fails the send
+                                                // and reaches the caller's completed result.
+                                                throw new IOException(e.Message, e);
                                             }
                                         }
                                     }
