@@ -256,12 +256,15 @@ namespace DalroVio
 				hasLock = m_Table.Lock.TryEnterReadLock( -1 );
 				if ( m_Table.TryGetValueBySource( source, out trow ) )
 				{
+					WeakReference[] items = trow.ToArray();
+					m_Table.Lock.ExitReadLock();
+					hasLock = false;
 					bool hasLiveListeners = false;
 					System.Type type = this.GetType();
-					for ( int i = 0; i < trow.Count; i++ )
+					for ( int i = 0; i < items.Length; i++ )
 					{
 						// get listener
-						IWeakEventListener listener = (trow[i].Target as IWeakEventListener);
+						IWeakEventListener listener = (items[i].Target as IWeakEventListener);
 						if ( listener != null )
 						{
 							hasLiveListeners = true;
@@ -454,18 +457,40 @@ namespace DalroVio
 			public TableRow AddBySource( object source )
 			{
 				TableRow trow = new TableRow( source );
-				Add( GetKey( source ), trow );
+				int key = GetKey( source );
+				while ( ContainsKey( key ) ) key++;
+				Add( key, trow );
 				return trow;
 			}
 
 			public bool RemoveBySource( object source )
 			{
-				return Remove( GetKey( source ) );
+				int key;
+				return TryGetKeyBySource( source, out key ) && Remove( key );
 			}
 
 			public bool TryGetValueBySource( object source, out TableRow value )
 			{
-				return TryGetValue( GetKey( source ), out value );
+				int key;
+				if ( TryGetKeyBySource( source, out key ) ) return TryGetValue( key, out value );
+				value = null;
+				return false;
+			}
+
+			private bool TryGetKeyBySource( object source, out int key )
+			{
+				key = GetKey( source );
+				TableRow trow;
+				if ( TryGetValue( key, out trow ) && trow.Source.Target == source ) return true;
+				foreach ( KeyValuePair<int, TableRow> kvp in this )
+				{
+					if ( kvp.Value.Source.Target == source )
+					{
+						key = kvp.Key;
+						return true;
+					}
+				}
+				return false;
 			}
 
 			/// <docgenerated source="property">
@@ -487,7 +512,7 @@ namespace DalroVio
 
 				public void Add( IWeakEventListener listener )
 				{
-					Add( new WeakReference<IWeakEventListener>( listener ) );
+					Add( new WeakReference( listener ) );
 				}
 
 				public bool Remove( IWeakEventListener listener )
