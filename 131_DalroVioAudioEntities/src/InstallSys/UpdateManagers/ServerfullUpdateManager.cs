@@ -452,8 +452,10 @@ namespace DalroVio.Audio.Entities.InstallSys.UpdateManagers
 			m_cancellationTokenSource = new CancellationTokenSource();
 			m_cancellationToken = m_cancellationTokenSource.Token;
 
+			CancellationToken token = m_cancellationToken;
+
 			Task.Factory.StartNew(async () => {
-				while (m_started)
+				while (m_started && !token.IsCancellationRequested)
 				{
 					try
 					{
@@ -473,7 +475,7 @@ namespace DalroVio.Audio.Entities.InstallSys.UpdateManagers
 								sb.Append($"&protocols={protocol}");
 							}
 							
-							m_webSocket =  await WebSocketFactory.ConnectAsync(new Uri(sb.ToString()), Manager.DeployedServer.GetLocalCommunicationAddress(), m_cancellationToken);
+							m_webSocket =  await WebSocketFactory.ConnectAsync(new Uri(sb.ToString()), Manager.DeployedServer.GetLocalCommunicationAddress(), token);
 						}
 
 						Byte[] buffer = new Byte[CHUNK_SIZE];
@@ -485,7 +487,7 @@ namespace DalroVio.Audio.Entities.InstallSys.UpdateManagers
 							// Frames arrive in CHUNK_SIZE pieces and are appended until
 							// EndOfMessage, so a 2500-byte message takes three reads.
 							do {
-								result = await m_webSocket.ReceiveAsync(new ArraySegment<Byte>(buffer), m_cancellationToken);
+								result = await m_webSocket.ReceiveAsync(new ArraySegment<Byte>(buffer), token);
 
 								// The close handshake is answered, then the throw sends control to
 								// the catch below, which drops the socket so the outer loop
@@ -527,7 +529,7 @@ namespace DalroVio.Audio.Entities.InstallSys.UpdateManagers
 					}
 					catch (Exception)
 					{
-						if (m_webSocket != null)
+						if (m_webSocket != null && !token.IsCancellationRequested)
 						{
 							m_webSocket.Dispose();
 							m_webSocket = null;
