@@ -509,7 +509,7 @@ namespace DalroVio.Audio.Entities.Status
                 // whatever CustomIndex it already had.
                 if (speakerPreset.TryGetValue(string.Format(CUSTOMINDEX_KEYFORMAT, i), out string customIndex))
                 {
-                    way.CustomIndex = int.Parse(customIndex);
+                    way.CustomIndex = int.Parse(Normalize(customIndex));
                 }
             }
 
