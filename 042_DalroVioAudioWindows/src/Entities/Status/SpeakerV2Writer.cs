@@ -73,11 +73,10 @@ namespace DalroVio.Audio.Entities.Status
 			m_HeaderPropertiesWritten = 0;
 		}
 		/// <summary>
-		/// Dispose leads to Flush, which is guarded by m_IsFlushed, so a second call does nothing.
+		/// The finalizer does not flush: the managed streams may already have been finalized.
 		/// </summary>
 		~SpeakerV2Writer()
 		{
-			this.Dispose();
 		}
 
 		#endregion =============================================================================================
@@ -190,6 +189,7 @@ namespace DalroVio.Audio.Entities.Status
 		public void Dispose()
 		{
 			this.Close();
+			GC.SuppressFinalize(this);
 		}
 		#endregion
 	}
