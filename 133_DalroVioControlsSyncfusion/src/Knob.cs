@@ -133,8 +133,8 @@ namespace DalroVio.Controls.Syncfusion
         public double Value
         {
             get => (double)GetValue(ValueProperty);
-            // The clamp to MinValue..MaxValue runs only through this setter. Bindings and direct
-            // SetValue calls write the dependency property without it.
+            // The setter clamps to MinValue..MaxValue, and the property's coercion applies the
+            // same clamp to bindings and direct SetValue calls.
             set
             {
                 var newValue = value;
@@ -276,7 +276,7 @@ namespace DalroVio.Controls.Syncfusion
                 new UIPropertyMetadata(string.Empty));
 
             //Value
-            ValueProperty = DependencyProperty.Register("Value", typeof(double), typeof(Knob), new UIPropertyMetadata(double.MinValue));
+            ValueProperty = DependencyProperty.Register("Value", typeof(double), typeof(Knob), new UIPropertyMetadata(double.MinValue, null, CoerceValueToRange));
 
             //Progress
             ProgressProperty = DependencyProperty.Register("Progress", typeof(double), typeof(Knob), new UIPropertyMetadata(double.MinValue));
@@ -330,6 +330,19 @@ namespace DalroVio.Controls.Syncfusion
             DefaultStyleKeyProperty.OverrideMetadata(typeof(Knob), new FrameworkPropertyMetadata(typeof(Knob)));
         }
 
+        private static object CoerceValueToRange(DependencyObject d, object baseValue)
+        {
+            var knob = (Knob)d;
+            var value = (double)baseValue;
+
+            if (value > knob.MaxValue)
+                return knob.MaxValue;
+            if (value < knob.MinValue)
+                return knob.MinValue;
+
+            return value;
+        }
+
         private IEventAggregator _eventAggregator;
 
         /// <summary>
@@ -377,6 +390,11 @@ namespace DalroVio.Controls.Syncfusion
         protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
         {
             base.OnPropertyChanged(e);
+
+            if (e.Property == MaxValueProperty || e.Property == MinValueProperty)
+            {
+                CoerceValue(ValueProperty);
+            }
 
             // If MaxValue equals MinValue, these divisions yield NaN or infinity.
             if (e.Property == ValueProperty || e.Property == MaxValueProperty || e.Property == MinValueProperty)
