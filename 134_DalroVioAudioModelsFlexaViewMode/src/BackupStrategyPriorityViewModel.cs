@@ -494,6 +494,12 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 				m_sourceEditableState.SignalClip.PropertyChanged -= SignalClip_PropertyChanged;
 				m_sourceEditableState.SignalClip.PropertyChanged += SignalClip_PropertyChanged;
 
+				if (SourceGroup != null)
+				{
+					SourceGroup.Gain.Gain.PropertyChanged -= Gain_PropertyChanged;
+					SourceGroup.Gain.Gain.PropertyChanged += Gain_PropertyChanged;
+				}
+
 				var digitalSignalSource = m_sourceEditableState as DigitalSignalSource;
 				if (digitalSignalSource != null)
 				{
@@ -513,6 +519,11 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 				return;
 
 			signalSource.SignalClip.PropertyChanged -= SignalClip_PropertyChanged;
+
+			if (signalSource.Parent is ISignalSourceGroup oldGroup)
+			{
+				ViewModelManager.GetViewModel<SourceGroupViewModel>(oldGroup).Gain.Gain.PropertyChanged -= Gain_PropertyChanged;
+			}
 
 			var digitalSignalSource = signalSource as DigitalSignalSource;
 			if (digitalSignalSource != null)
@@ -634,7 +645,10 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 			// Runs outside the null check because it uses the stored source rather than Model.
 			detachEventsStatus();
 
-			Model.CustomThresholdSignalDetect.PropertyChanged -= CustomThresholdSignalDetect_PropertyChanged;
+			if (block != null)
+			{
+				block.CustomThresholdSignalDetect.PropertyChanged -= CustomThresholdSignalDetect_PropertyChanged;
+			}
 
 			if (SourceGroup != null)
 			{
