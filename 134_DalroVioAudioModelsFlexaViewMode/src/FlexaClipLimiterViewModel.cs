@@ -169,6 +169,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                     // attack and release are not overwritten by the Custom profile's defaults.
                     m_selectedProfile = Profile.Custom;
                     OnPropertyChanged(nameof(SelectedProfile));
+                    OnPropertyChanged(nameof(UseRelease));
                 }
                 else
                 {
