@@ -78,7 +78,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             }
 
             var path = row["Path"];
-            var library = IoC.Get<IProvideSpeakerPresetLibrary>();
+            var library = IoC.Get<IProvideActiveSpeakerPresetLibrary>();
 
             // Some entries cannot be removed. In that case the user is warned and no confirmation
             // is asked.
