@@ -248,18 +248,22 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                         Model.InputProcessing.ProcessingLines[anewtempConfigurationForWayOnly.Index].SetStatusTree(stat, false);
 
                         // imposto sempre l'equalizzazione di preout
-                        BaseStatus equalizerstatus = tempspeaker.Status.Registry["PreOut"] as BaseStatus;
-                        Model.Speakers[anewtempConfigurationForWayOnly.Index].PreoutProcessing.SetStatus(equalizerstatus);
+                        if (tempspeaker != null)
+                        {
+                            BaseStatus equalizerstatus = tempspeaker.Status.Registry["PreOut"] as BaseStatus;
+                            Model.Speakers[anewtempConfigurationForWayOnly.Index].PreoutProcessing.SetStatus(equalizerstatus);
+                        }
                     }
 
                     //Carico la configurazione per MyWay
                     // selezione programma
-                    var listpreset = SpeakersConfigurationHelper.GetWayStatuses(tempspeaker);
-                    BaseStatus preset = way.Index < listpreset.Count ? listpreset[way.Index] : listpreset[0];
+                    var listpreset = tempspeaker != null ? SpeakersConfigurationHelper.GetWayStatuses(tempspeaker) : null;
+                    BaseStatus preset = listpreset == null ? null : way.Index < listpreset.Count ? listpreset[way.Index] : listpreset[0];
 
                     var MyWay = Model.Ways[way.Index];
 
-                    MyWay.SetStatus(preset);
+                    if (preset != null)
+                        MyWay.SetStatus(preset);
 
                     // bridging
                     if (MyWay.IsBridgeEnabled.EditableState != way.IsBridged)
@@ -325,6 +329,10 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             catch (Exception e)
             {
                 Console.WriteLine(e);
+                CanSave = false;
+                ShowMessageBox showMessage = IoC.Get<ShowMessageBox>();
+                showMessage(e.Message, LocalizationManager.GetResource<string>(AudioCommonTextKeys.Warning),
+                            MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK);
             }
             finally
             {
