@@ -299,7 +299,8 @@ public class SpeakerLockingViewModel : GenericProcessingBlockViewModel<Speaker>
     /// IsSomeoneLocked. With lockValues true, each area is first unlocked with the stored unlock
     /// password. Only if that succeeds is it relocked with Password when its TempLocking is not
     /// Unlock, and its TempLocking committed to EditableLocking. With lockValues false, nothing is
-    /// unlocked here; the password is only checked against every area marked for locking.
+    /// unlocked here; the password is only checked against every area marked for locking or
+    /// currently locked.
     /// </summary>
     private bool setLockData(bool lockValues, IEnumerable<SupportLockProcessAreaUI> lockingComponents)
     {
@@ -324,7 +325,8 @@ public class SpeakerLockingViewModel : GenericProcessingBlockViewModel<Speaker>
                 // The first area whose lock rejects Password clears the stored unlock password and
                 // ends the loop. The method then returns true, so IsSomeoneLocked stays set.
                 // RequestFireLocking is not reached for that area or any after it.
-                if (processAreaUi.TempLocking != LockingType.Unlock &&
+                if ((processAreaUi.TempLocking != LockingType.Unlock ||
+                     processAreaUi.LockingState.EditableLocking != LockingType.Unlock) &&
                     !processAreaUi.LockingComponent.IsCodeValid(Password))
                 {
                     this.m_unlockPwd = "";
