@@ -648,7 +648,8 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                 // Without a module block every flag is reset, so nothing carries over from a model
                 // that had one.
                 SupportsHarmonica = false;
-                IsHarmonicaDiscoveryEnabled = false;
+                m_isHarmonicaDiscoveryEnabled = false;
+                NotifyOfPropertyChange(() => this.IsHarmonicaDiscoveryEnabled);
                 IsHarmonicaEnabled = false;
                 IsHarmonicaPresent = false;
                 IsHarmonicaUpdateEnabled = false;
