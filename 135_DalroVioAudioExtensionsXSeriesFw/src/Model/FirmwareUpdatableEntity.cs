@@ -312,7 +312,14 @@ namespace DalroVio.Audio.Extensions.XSeriesFwUpdater.Model
                         IoC.Get<IAudioPluginHost>().LogManager.Write(LogMessageType.INFORMATION, "Unsuccessfull side-retry to get updated fw from " + this.Entity);
                     else
                     {
-                        m_CheckIfInstallationIsSuccessfullTimer.Change(m_IntervalBetweenCheck, -1);
+                        try
+                        {
+                            m_CheckIfInstallationIsSuccessfullTimer.Change(m_IntervalBetweenCheck, -1);
+                        }
+                        catch (ObjectDisposedException)
+                        {
+                            // il timer è già stato rilasciato da un controllo concluso
+                        }
                         IoC.Get<IAudioPluginHost>().LogManager.Write(LogMessageType.INFORMATION, m_ActualCheckRetry + "° unsuccessfull retry to get updated fw from " + this.Entity);
                     }
 
