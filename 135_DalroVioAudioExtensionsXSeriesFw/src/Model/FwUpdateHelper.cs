@@ -190,7 +190,7 @@ namespace DalroVio.Audio.Extensions.XSeriesFwUpdater.Model
                     // and an empty string if decryption reports failure.
                     actualFilename = DecryptFile(e.Model, actualFilename, System.IO.Path.GetDirectoryName(actualFilename));
                 }
-                isValid = true;
+                isValid = !string.IsNullOrEmpty(actualFilename);
             }
 
             if (DownloadCompleted != null)
