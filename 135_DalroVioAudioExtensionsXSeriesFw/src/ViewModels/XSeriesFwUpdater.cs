@@ -307,6 +307,7 @@ namespace DalroVio.Audio.Extensions.XSeriesFwUpdater.ViewModels
                 Host.LogManager.Write(LogMessageType.INFO, "Fw upload finished for device " + m_UploadingDevices[sender.IpConnected].Entity);
 
                 lock (m_FinishedUploadsLock)
+                lock (m_UploadsInProgressLock)
                 {
                     m_UploadsToFinish--;
                     m_UploadsInProgress--;
@@ -331,6 +332,7 @@ namespace DalroVio.Audio.Extensions.XSeriesFwUpdater.ViewModels
             m_UploadingDevices[sender.IpConnected].IsUpdateInProgress = false;
 
             lock (m_FinishedUploadsLock)
+            lock (m_UploadsInProgressLock)
             {
                 m_UploadsToFinish--;
                 m_UploadsInProgress--;
@@ -389,7 +391,7 @@ namespace DalroVio.Audio.Extensions.XSeriesFwUpdater.ViewModels
                 if (checkKnown)
                     SaveKnownDevicesFile(KnownDevicesFilePath);
 
-                if (!m_LatestDownloadableFirmwaresInfo.ContainsKey(fmwName))
+                if (!m_LatestDownloadableFirmwaresInfo.ContainsKey(fmwName) && File.Exists(FeedFilePath))
                 {
                     LoadFeedFile(FeedFilePath, fmwName);
                     SetCanUpdateAccordingToEntityList(fmwName);
