@@ -283,13 +283,13 @@ namespace DalroVio.Audio.Projects.Cloud
         /// </summary>
         private async Task refreshCloudTreeStructure(Guid? ignoreProjectId)
         {
+            if (IsRefreshing)
+            {
+                return;
+            }
+
             try
             {
-                if (IsRefreshing)
-                {
-                    return;
-                }
-
                 IsRefreshing = true;
                 var oldFolder = loadLocalCloudFolder();
                 var oldProjects = new Dictionary<Guid, Project>();
@@ -519,8 +519,8 @@ namespace DalroVio.Audio.Projects.Cloud
                 return false;
             }
 
-            // m_synching is static and is only reset on the success path, so an exception thrown
-            // inside this method leaves it set and blocks every later synch.
+            // m_synching is static and is reset in the finally below, so an exception thrown
+            // inside this method does not block later synchs.
             if (m_synching)
             {
                 // only one synch can be made at a time
@@ -528,6 +528,8 @@ namespace DalroVio.Audio.Projects.Cloud
             }
 
             m_synching = true;
+            try
+            {
             //conflicts that needs the user interaction to be solved
             var eventArgs = new RefreshCloudDesyncEventArgs(false);
 
@@ -694,7 +696,7 @@ namespace DalroVio.Audio.Projects.Cloud
                     CloudProjectDesynchResult result = desynchProject.Result;
                     // KeepBoth first moves the local file under a new GUID and writes that GUID
                     // into the file itself, so the local edit survives as a separate version. The
-                    // upload below still sends the request built from the original version ID.
+                    // upload below sends the request with that new version ID and file path.
                     if (result == CloudProjectDesynchResult.KeepBoth)
                     {
                         Guid newVersionId = Guid.NewGuid();
@@ -703,6 +705,8 @@ namespace DalroVio.Audio.Projects.Cloud
                         string newLocalPath = Path.Combine(m_localCloudFolderPath, desynchProject.Project.ID.ToString(), $"{newVersionId}{extension}");
                         File.Move(oldLocalPath, newLocalPath, true);
                         offlineVersionsDic[versionId].FilePath = newLocalPath;
+                        request.FilePath = newLocalPath;
+                        request.VersionId = newVersionId;
 
                         // The version ID is embedded in the project file, so the format-specific
                         // helper must match the file's extension.
@@ -744,9 +748,13 @@ namespace DalroVio.Audio.Projects.Cloud
                 }
             }
 
-            // The flag is cleared only here, after all conflict handling has finished.
-            m_synching = false;
             return true;
+            }
+            finally
+            {
+                // The flag is cleared here, after all conflict handling has finished or on failure.
+                m_synching = false;
+            }
         }
 
         /// <summary>
@@ -1059,6 +1067,10 @@ namespace DalroVio.Audio.Projects.Cloud
 
             m_initialized = true;
 
+            string localCloudFolder = m_localCloudFolderPath;
+            Directory.Ensure(localCloudFolder);
+            m_localCloudFolderSyncFilePath = Path.Combine(localCloudFolder, LOCAL_CLOUD_SYNC_FILE);
+
             ILoginManager loginManager = Utilities.PIoC.Get<ILoginManager>();
             loginManager.LoginSucceeded += CloudProjectsManager_LoginSucceded;
             loginManager.LogoutSucceeded += CloudProjectsManager_LogoutSucceded;
@@ -1068,10 +1080,6 @@ namespace DalroVio.Audio.Projects.Cloud
             {
                 CloudProjectsManager_LoginSucceded(loginManager, loginManager.LoggedUserInfo);
             }
-
-            string localCloudFolder = m_localCloudFolderPath;
-            Directory.Ensure(localCloudFolder);
-            m_localCloudFolderSyncFilePath = Path.Combine(localCloudFolder, LOCAL_CLOUD_SYNC_FILE);
         }
 
         /// <summary>
