@@ -26,7 +26,7 @@ public class AudioSystemInfoStatus : IOwnedDataSerializableAndRecreatable
 
     public void SerializeOwnedData(SerializationWriter writer, object context)
     {
-        writer.Write(Version);
+        writer.Write(CURRENT_VERSION);
         writer.Write(ProjectId);
         writer.Write(SystemName);
         writer.Write(IsInstallationMode);
