@@ -211,10 +211,9 @@ namespace DalroVio.FirmwareUpdate
 
             // Decremented before the count is read, so the device finalized last in a group passes
             // zero to Finalize.
-            m_waitForFinalizeCount--;
+            var otherUploads = Interlocked.Decrement(ref m_waitForFinalizeCount);
 
             device.OnFirmwareUpdateFinalizing();
-            var otherUploads = m_waitForFinalizeCount;
             LogManager.WriteInformation("Sending reboot command to {0}", device.Entity);
 
 
