@@ -31,6 +31,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
             bool Check3G = false;
             string mandVal = "";
             bool MACMeasure = false;
+            bool Logged = false;
 
             UInt16 activeOutputsMatrix = (UInt16)S.TestPlan.DUT.NumOutputs2Matrix;
             UInt16 nOutputsTP = (UInt16)S.TestPlan.DUT.NumOutputs;
@@ -152,6 +153,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                             if (S.Measurements.Count > 0 && S.Measurements.Last().TestplanReference.AsString() == res.TestplanReference.AsString())
                                 S.Measurements.RemoveAt(S.Measurements.Count - 1);
                             S.AppendMeasurementResult(res);
+                            Logged = true;
                         }
                     }
                     else
@@ -179,6 +181,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                             if (S.Measurements.Count > 0 && S.Measurements.Last().TestplanReference.AsString() == res.TestplanReference.AsString())
                                 S.Measurements.RemoveAt(S.Measurements.Count - 1);
                             S.AppendMeasurementResult(res);
+                            Logged = true;
                         }
                     }
                 }
@@ -191,10 +194,10 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                 S.ActionDetail = m.Measures + ":    " + mandVal;
                 S.ActiveStep.IRISFailureDescription = S.ActionDetail;
                 UpdateDisplay();
-                // Each limit failure marks the last logged measurement as failed and returns at
-                // once, so later channels are not checked. Last() is this measurement's entry only
-                // when it was logged above.
-                if (!m_AlwaysPASS)
+                // Each limit failure marks this measurement's entry, when it was logged above, as
+                // failed and returns at once, so later channels are not checked. A failed read
+                // skips the limit checks.
+                if (!m_AlwaysPASS && Result)
                 {
                     if (!MezzoMeasure)
                     {
@@ -209,12 +212,12 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                                     {
                                         if (!DoCheckLowerLimit(S, m, (i + 1), Value[i]))
                                         {
-                                            S.Measurements.Last().Measurement.Result = false;
+                                            if (Logged) S.Measurements.Last().Measurement.Result = false;
                                             return false;
                                         }
                                         if (!DoCheckUpperLimit(S, m, (i + 1), Value[i]))
                                         {
-                                            S.Measurements.Last().Measurement.Result = false;
+                                            if (Logged) S.Measurements.Last().Measurement.Result = false;
                                             return false;
                                         }
                                     }
@@ -226,12 +229,12 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                                     {
                                         if (!DoCheckLowerLimit(S, m, (i + 1), Value[i]))
                                         {
-                                            S.Measurements.Last().Measurement.Result = false;
+                                            if (Logged) S.Measurements.Last().Measurement.Result = false;
                                             return false;
                                         }
                                         if (!DoCheckUpperLimit(S, m, (i + 1), Value[i]))
                                         {
-                                            S.Measurements.Last().Measurement.Result = false;
+                                            if (Logged) S.Measurements.Last().Measurement.Result = false;
                                             return false;
                                         }
                                     }
@@ -245,12 +248,12 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                                         {
                                             if (!DoCheckLowerLimit(S, m, (i + 3), Value[2+i]))
                                             {
-                                                S.Measurements.Last().Measurement.Result = false;
+                                                if (Logged) S.Measurements.Last().Measurement.Result = false;
                                                 return false;
                                             }
                                             if (!DoCheckUpperLimit(S, m, (i + 3), Value[2+i]))
                                             {
-                                                S.Measurements.Last().Measurement.Result = false;
+                                                if (Logged) S.Measurements.Last().Measurement.Result = false;
                                                 return false;
                                             }
                                         }
@@ -259,12 +262,12 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                                             // this shouldn't happen
                                             if (!DoCheckLowerLimit(S, m, (i + 3), Value[i]))
                                             {
-                                                S.Measurements.Last().Measurement.Result = false;
+                                                if (Logged) S.Measurements.Last().Measurement.Result = false;
                                                 return false;
                                             }
                                             if (!DoCheckUpperLimit(S, m, (i + 3), Value[i]))
                                             {
-                                                S.Measurements.Last().Measurement.Result = false;
+                                                if (Logged) S.Measurements.Last().Measurement.Result = false;
                                                 return false;
                                             }
 
@@ -280,12 +283,12 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                                         {
                                             if (!DoCheckLowerLimit(S, m, (i + 5), Value[4+i]))
                                             {
-                                                S.Measurements.Last().Measurement.Result = false;
+                                                if (Logged) S.Measurements.Last().Measurement.Result = false;
                                                 return false;
                                             }
                                             if (!DoCheckUpperLimit(S, m, (i + 5), Value[4+i]))
                                             {
-                                                S.Measurements.Last().Measurement.Result = false;
+                                                if (Logged) S.Measurements.Last().Measurement.Result = false;
                                                 return false;
                                             }
                                         }
@@ -294,12 +297,12 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                                             // this shouldn't happen
                                             if (!DoCheckLowerLimit(S, m, (i + 5), Value[i]))
                                             {
-                                                S.Measurements.Last().Measurement.Result = false;
+                                                if (Logged) S.Measurements.Last().Measurement.Result = false;
                                                 return false;
                                             }
                                             if (!DoCheckUpperLimit(S, m, (i + 5), Value[i]))
                                             {
-                                                S.Measurements.Last().Measurement.Result = false;
+                                                if (Logged) S.Measurements.Last().Measurement.Result = false;
                                                 return false;
                                             }
                                         }
@@ -314,12 +317,12 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                                         {
                                             if (!DoCheckLowerLimit(S, m, (i + 7), Value[6+i]))
                                             {
-                                                S.Measurements.Last().Measurement.Result = false;
+                                                if (Logged) S.Measurements.Last().Measurement.Result = false;
                                                 return false;
                                             }
                                             if (!DoCheckUpperLimit(S, m, (i + 7), Value[6+i]))
                                             {
-                                                S.Measurements.Last().Measurement.Result = false;
+                                                if (Logged) S.Measurements.Last().Measurement.Result = false;
                                                 return false;
                                             }
                                         }
@@ -328,12 +331,12 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                                             // this shouldn't happen
                                             if (!DoCheckLowerLimit(S, m, (i + 7), Value[i]))
                                             {
-                                                S.Measurements.Last().Measurement.Result = false;
+                                                if (Logged) S.Measurements.Last().Measurement.Result = false;
                                                 return false;
                                             }
                                             if (!DoCheckUpperLimit(S, m, (i + 7), Value[i]))
                                             {
-                                                S.Measurements.Last().Measurement.Result = false;
+                                                if (Logged) S.Measurements.Last().Measurement.Result = false;
                                                 return false;
                                             }
                                         }
@@ -348,17 +351,17 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                                     if (Value.Length < chAsIndex)
                                     {
                                         DisplayMessage("Measurement error: unable to check limits for channel " + chAsIndex.ToString() + ", too few values!");
-                                        S.Measurements.Last().Measurement.Result = false;
+                                        if (Logged) S.Measurements.Last().Measurement.Result = false;
                                         return false;
                                     }
                                     if (!DoCheckLowerLimit(S, m, chAsIndex, Value[chAsIndex - 1]))
                                     {
-                                        S.Measurements.Last().Measurement.Result = false;
+                                        if (Logged) S.Measurements.Last().Measurement.Result = false;
                                         return false;
                                     }
                                     if (!DoCheckUpperLimit(S, m, chAsIndex, Value[chAsIndex - 1]))
                                     {
-                                        S.Measurements.Last().Measurement.Result = false;
+                                        if (Logged) S.Measurements.Last().Measurement.Result = false;
                                         return false;
                                     }
                                     break;
@@ -369,12 +372,12 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                             // Only the first value is checked, always as channel 1.
                             if (!DoCheckLowerLimit(S, m, 1, Value[0]))
                             {
-                                S.Measurements.Last().Measurement.Result = false;
+                                if (Logged) S.Measurements.Last().Measurement.Result = false;
                                 return false;
                             }
                             if (!DoCheckUpperLimit(S, m, 1, Value[0]))
                             {
-                                S.Measurements.Last().Measurement.Result = false;
+                                if (Logged) S.Measurements.Last().Measurement.Result = false;
                                 return false;
                             }
                         }
@@ -386,12 +389,12 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                             // String limits are checked on the first text only, as channel 1.
                             if (!DoCheckLowerLimitString(S, m, 1, sValue[0]))
                             {
-                                S.Measurements.Last().Measurement.Result = false;
+                                if (Logged) S.Measurements.Last().Measurement.Result = false;
                                 return false;
                             }
                             if (!DoCheckUpperLimitString(S, m, 1, sValue[0]))
                             {
-                                S.Measurements.Last().Measurement.Result = false;
+                                if (Logged) S.Measurements.Last().Measurement.Result = false;
                                 return false;
                             }
                         }
@@ -399,12 +402,12 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                         {
                             if (!DoCheckLowerLimitMACString(S, m, 1, sValue[0]))
                             {
-                                S.Measurements.Last().Measurement.Result = false;
+                                if (Logged) S.Measurements.Last().Measurement.Result = false;
                                 return false;
                             }
                             if (!DoCheckUpperLimitMACString(S, m, 1, sValue[0]))
                             {
-                                S.Measurements.Last().Measurement.Result = false;
+                                if (Logged) S.Measurements.Last().Measurement.Result = false;
                                 return false;
                             }
                         }
@@ -420,12 +423,12 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                                 {
                                     if (!DoCheckLowerLimitString(S, m, (i + 1), sValue[i]))
                                     {
-                                        S.Measurements.Last().Measurement.Result = false;
+                                        if (Logged) S.Measurements.Last().Measurement.Result = false;
                                         return false;
                                     }
                                     if (!DoCheckUpperLimitString(S, m, (i + 1), sValue[i]))
                                     {
-                                        S.Measurements.Last().Measurement.Result = false;
+                                        if (Logged) S.Measurements.Last().Measurement.Result = false;
                                         return false;
                                     }
                                 }
@@ -436,12 +439,12 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                                 {
                                     if (!DoCheckLowerLimitString(S, m, (i + 1), sValue[i]))
                                     {
-                                        S.Measurements.Last().Measurement.Result = false;
+                                        if (Logged) S.Measurements.Last().Measurement.Result = false;
                                         return false;
                                     }
                                     if (!DoCheckUpperLimitString(S, m, (i + 1), sValue[i]))
                                     {
-                                        S.Measurements.Last().Measurement.Result = false;
+                                        if (Logged) S.Measurements.Last().Measurement.Result = false;
                                         return false;
                                     }
                                 }
@@ -454,12 +457,12 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                                     {
                                         if (!DoCheckLowerLimitString(S, m, (i + 3), sValue[2+i]))
                                         {
-                                            S.Measurements.Last().Measurement.Result = false;
+                                            if (Logged) S.Measurements.Last().Measurement.Result = false;
                                             return false;
                                         }
                                         if (!DoCheckUpperLimitString(S, m, (i + 3), sValue[2+i]))
                                         {
-                                            S.Measurements.Last().Measurement.Result = false;
+                                            if (Logged) S.Measurements.Last().Measurement.Result = false;
                                             return false;
                                         }
                                     }
@@ -468,12 +471,12 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                                         // this shouldn't happen
                                         if (!DoCheckLowerLimitString(S, m, (i + 3), sValue[i]))
                                         {
-                                            S.Measurements.Last().Measurement.Result = false;
+                                            if (Logged) S.Measurements.Last().Measurement.Result = false;
                                             return false;
                                         }
                                         if (!DoCheckUpperLimitString(S, m, (i + 3), sValue[i]))
                                         {
-                                            S.Measurements.Last().Measurement.Result = false;
+                                            if (Logged) S.Measurements.Last().Measurement.Result = false;
                                             return false;
                                         }
                                     }
@@ -487,12 +490,12 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                                     {
                                         if (!DoCheckLowerLimitString(S, m, (i + 5), sValue[4+i]))
                                         {
-                                            S.Measurements.Last().Measurement.Result = false;
+                                            if (Logged) S.Measurements.Last().Measurement.Result = false;
                                             return false;
                                         }
                                         if (!DoCheckUpperLimitString(S, m, (i + 5), sValue[4+i]))
                                         {
-                                            S.Measurements.Last().Measurement.Result = false;
+                                            if (Logged) S.Measurements.Last().Measurement.Result = false;
                                             return false;
                                         }
                                     }
@@ -501,12 +504,12 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                                         // this shouldn't happen
                                         if (!DoCheckLowerLimitString(S, m, (i + 5), sValue[i]))
                                         {
-                                            S.Measurements.Last().Measurement.Result = false;
+                                            if (Logged) S.Measurements.Last().Measurement.Result = false;
                                             return false;
                                         }
                                         if (!DoCheckUpperLimitString(S, m, (i + 5), sValue[i]))
                                         {
-                                            S.Measurements.Last().Measurement.Result = false;
+                                            if (Logged) S.Measurements.Last().Measurement.Result = false;
                                             return false;
                                         }
                                     }
@@ -520,12 +523,12 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                                     {
                                         if (!DoCheckLowerLimitString(S, m, (i + 7), sValue[6+i]))
                                         {
-                                            S.Measurements.Last().Measurement.Result = false;
+                                            if (Logged) S.Measurements.Last().Measurement.Result = false;
                                             return false;
                                         }
                                         if (!DoCheckUpperLimitString(S, m, (i + 7), sValue[6+i]))
                                         {
-                                            S.Measurements.Last().Measurement.Result = false;
+                                            if (Logged) S.Measurements.Last().Measurement.Result = false;
                                             return false;
                                         }
                                     }
@@ -534,12 +537,12 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                                         // this shouldn't happen
                                         if (!DoCheckLowerLimitString(S, m, (i + 7), sValue[i]))
                                         {
-                                            S.Measurements.Last().Measurement.Result = false;
+                                            if (Logged) S.Measurements.Last().Measurement.Result = false;
                                             return false;
                                         }
                                         if (!DoCheckUpperLimitString(S, m, (i + 7), sValue[i]))
                                         {
-                                            S.Measurements.Last().Measurement.Result = false;
+                                            if (Logged) S.Measurements.Last().Measurement.Result = false;
                                             return false;
                                         }
                                     }
@@ -552,17 +555,17 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                                 if (sValue.Length < chAsIndex)
                                 {
                                     DisplayMessage("Measurement error: unable to check limits for channel " + chAsIndex.ToString() + ", too few values!");
-                                    S.Measurements.Last().Measurement.Result = false;
+                                    if (Logged) S.Measurements.Last().Measurement.Result = false;
                                     return false;
                                 }
                                 if (!DoCheckLowerLimitString(S, m, chAsIndex, sValue[chAsIndex - 1]))
                                 {
-                                    S.Measurements.Last().Measurement.Result = false;
+                                    if (Logged) S.Measurements.Last().Measurement.Result = false;
                                     return false;
                                 }
                                 if (!DoCheckUpperLimitString(S, m, chAsIndex, sValue[chAsIndex - 1]))
                                 {
-                                    S.Measurements.Last().Measurement.Result = false;
+                                    if (Logged) S.Measurements.Last().Measurement.Result = false;
                                     return false;
                                 }
                                 break;
@@ -570,7 +573,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                     }
                     // This is reached only when every applicable limit passed, and it marks the
                     // logged entry as passed.
-                    S.Measurements.Last().Measurement.Result = true;
+                    if (Logged) S.Measurements.Last().Measurement.Result = true;
                 }
             }
             // The inter-measurement delay also runs for disabled measurements and failed reads. A
