@@ -349,8 +349,8 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                 //System.Globalization is used to handle SNR '-' with right culture
                 double.TryParse(m.PassLowerLimits, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out Limit);
 
-                // A NaN value fails neither comparison, so it passes both limit checks.
-                if (v < Limit)
+                // A NaN value fails neither comparison, so it is failed explicitly.
+                if (v < Limit || double.IsNaN(v))
                 {
                     string msg = "FAIL: [" + m.Measures
                                + "], CH" + Ch
@@ -375,7 +375,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                 // Likewise, an unparsable upper limit leaves Limit at 0 after TryParse, not 10000.
                 double Limit = 10000; //default maximum value == check pass
                 double.TryParse(m.PassUpperLimits, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out Limit);
-                if (v > Limit)
+                if (v > Limit || double.IsNaN(v))
                 {
                     string msg = "FAIL: [" + m.Measures
                                + "], CH" + Ch
