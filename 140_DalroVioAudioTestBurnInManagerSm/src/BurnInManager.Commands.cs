@@ -630,10 +630,9 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                     frameResp.clearCmd();
 
                     int timer = 0;
-                    int timeout = 1;
-                    // With timeout = 1 the loop makes one pass per interface: a single broadcast,
-                    // a 1 ms wait, and one check of the replies received so far. A reply that
-                    // arrives later is lost for this run.
+                    int timeout = 100;
+                    // Each pass sends a broadcast, waits 1 ms and checks the replies received so
+                    // far; passes repeat until a batch of replies arrives or timeout is reached.
                     do  //look for the snatch!
                     {
                         try
