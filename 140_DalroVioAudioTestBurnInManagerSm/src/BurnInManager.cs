@@ -217,7 +217,6 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
         public void DoEmergencyStop(bool DoFail)
             {
             m_StopRequested = true;
-            m_BurnInRunning = false;
 
             if (m_BurnInRunning)
                 {
@@ -235,7 +234,6 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
             {
             m_StopRequested = true;
 
-            m_BurnInRunning = false;
 
             if (m_BurnInRunning)
                 {
