@@ -242,7 +242,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                    
                 }
                 
-                while (tcpSocket.Available > 0);
+                while (false);
                 rxbuf = buf;
 
                 return true;
@@ -385,7 +385,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
         private void ParseTelnetOutBytes(byte[] buf)
         {
             int i = 0;
-            while (tcpSocket.Available > 0)
+            while (i < buf.Length && tcpSocket.Available > 0)
             {
                 int b = tcpSocket.GetStream().ReadByte();
                 if (b != -1)
@@ -652,8 +652,8 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
             {
 
                 m_LocalIP = LocalIP;
-                // A port string that does not parse becomes port 0. m_LocalEndpoint is built here
-                // but the socket is never bound to it.
+                // A port string that does not parse becomes port 0. The socket is bound to
+                // m_LocalEndpoint below.
                 Int32.TryParse(LocalPort, out m_LocalPort);
                 m_LocalEndpoint = new IPEndPoint(IPAddress.Parse(m_LocalIP), m_LocalPort);
 
@@ -665,6 +665,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                 server = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
 
                 server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, ReceiveTimeoutMs);
+                server.Bind(m_LocalEndpoint);
                 m_InterfaceRunning = true;
             }
             catch (Exception)
@@ -710,7 +711,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                 {
 
                     int len = server.ReceiveFrom(data, ref newRemoteEndpoint);
-                    return Encoding.ASCII.GetString(data);
+                    return Encoding.ASCII.GetString(data, 0, len);
                 }
 
             }
@@ -775,8 +776,10 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
 
         public void StopReceive()
         {
-            // This drops only the reference. A receive that is still pending then fails in
-            // OnReceive, and that failure is caught, which ends the receive loop.
+            // This closes the socket and drops the reference. A receive that is still pending then
+            // fails in OnReceive, and that failure is caught, which ends the receive loop.
+            if (m_serverSocket != null)
+                m_serverSocket.Close();
             m_serverSocket = null;
         }
 
@@ -786,12 +789,11 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
             {
                 EndPoint epSender = new IPEndPoint(IPAddress.Any, 0);
 
-                m_serverSocket.EndReceiveFrom(ar, ref epSender);
+                int len = m_serverSocket.EndReceiveFrom(ar, ref epSender);
 
-                // The whole 1024-byte buffer is decoded, so the message carries trailing NUL
-                // characters after the received text. The buffer is cleared after the handler runs
+                // Only the received bytes are decoded. The buffer is cleared after the handler runs
                 // so the next, shorter datagram is not mixed with older bytes.
-                string msg = Encoding.ASCII.GetString(m_byteData);
+                string msg = Encoding.ASCII.GetString(m_byteData, 0, len);
 
                 if (NewMessageReceived != null)
                 {
@@ -805,6 +807,19 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                 //wait for the next messge
                 m_serverSocket.BeginReceiveFrom(m_byteData, 0, m_byteData.Length, SocketFlags.None, ref epSender,
                     new AsyncCallback(OnReceive), epSender);
+            }
+            catch (SocketException)
+            {
+                //keep listening after a receive error
+                try
+                {
+                    EndPoint epAny = new IPEndPoint(IPAddress.Any, 0);
+                    m_serverSocket.BeginReceiveFrom(m_byteData, 0, m_byteData.Length, SocketFlags.None, ref epAny,
+                        new AsyncCallback(OnReceive), epAny);
+                }
+                catch (Exception)
+                {
+                }
             }
             catch (Exception)
             {
