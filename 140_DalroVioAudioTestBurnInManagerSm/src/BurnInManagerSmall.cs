@@ -999,9 +999,12 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
             // does not report twice.
             lock (httpCompletedObj)
             {
-                // e.Result is read before the error check. On WebClient a failed upload throws
-                // from Result, so the error list is only reached when Result is readable.
-                httpCompletedMessageListener.Add(e.Result);
+                // e.Result is read only when there is no error. On WebClient a failed upload throws
+                // from Result.
+                if (e.Error == null)
+                {
+                    httpCompletedMessageListener.Add(e.Result);
+                }
                 if (e.Error != null && e.Error.Message != null)
                 {
                     httpCompletedMessageErrorListener.Add(e.Error.Message);
