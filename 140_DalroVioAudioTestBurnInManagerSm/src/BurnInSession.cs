@@ -752,6 +752,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
 		{
 			string strAbsFile = "";
 			string str_File = "";
+			exmsg = "";
 
 			try
 			{
@@ -807,7 +808,8 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
 					// The ticket name must match the XML log name, with the same status prefix and
 					// IRIS codes, so the database import can pair the two files.
 					this.SaveTicket(strAbsFile, out msgs);
-					exmsg = msgs;
+					if (exmsg == "")
+						exmsg = msgs;
 				}
 			}
 			catch (Exception e)
@@ -815,9 +817,10 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
 				exmsg = e.Message;
 				return "";
 			}
-			// This always overwrites exmsg with "OK", so errors from SaveXML or SaveTicket are not
-			// reported. It also returns the ticket path, or "" when no base file name is set.
-			exmsg = "OK";
+			// exmsg becomes "OK" only when SaveXML and SaveTicket reported no error. It also
+			// returns the ticket path, or "" when no base file name is set.
+			if (exmsg == "")
+				exmsg = "OK";
 			return strAbsFile;
 		}
 
