@@ -29,7 +29,8 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
         /* Construct Object */
         public FtpClient(string hostIP, string userName, string password) 
         {
-            host = hostIP;
+            // Every request adds the ftp:// scheme itself, so a host given with it is taken without.
+            host = hostIP.StartsWith("ftp://", StringComparison.OrdinalIgnoreCase) ? hostIP.Substring(6) : hostIP;
             user = userName;
             pass = password;
         }
@@ -40,7 +41,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
             try
             {
                 /* Create an FTP Request */
-                ftpRequest = (FtpWebRequest)WebRequest.Create(host + "/" + remoteFile);
+                ftpRequest = (FtpWebRequest)WebRequest.Create("ftp://" + host + "/" + remoteFile);
                 /* Log in to the FTP Server with the User Name and Password Provided */
                 ftpRequest.Credentials = new NetworkCredential(user, pass);
                 /* When in doubt, use these options */
@@ -194,7 +195,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
             try
             {
                 /* Create an FTP Request */
-                ftpRequest = (FtpWebRequest)FtpWebRequest.Create(host + "/" + currentRemoteFile);
+                ftpRequest = (FtpWebRequest)FtpWebRequest.Create("ftp://" + host + "/" + currentRemoteFile);
                 /* Log in to the FTP Server with the User Name and Password Provided */
                 ftpRequest.Credentials = new NetworkCredential(user, pass);
                 /* When in doubt, use these options */
@@ -223,7 +224,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
             try
             {
                 /* Create an FTP Request */
-                ftpRequest = (FtpWebRequest)WebRequest.Create(host + "/" + newRemoteDirectory);
+                ftpRequest = (FtpWebRequest)WebRequest.Create("ftp://" + host + "/" + newRemoteDirectory);
                 /* Log in to the FTP Server with the User Name and Password Provided */
                 ftpRequest.Credentials = new NetworkCredential(user, pass);
                 /* When in doubt, use these options */
@@ -249,7 +250,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
             try
             {
                 /* Create an FTP Request */
-                ftpRequest = (FtpWebRequest)FtpWebRequest.Create(host + "/" + remoteFile);
+                ftpRequest = (FtpWebRequest)FtpWebRequest.Create("ftp://" + host + "/" + remoteFile);
                 /* Log in to the FTP Server with the User Name and Password Provided */
                 ftpRequest.Credentials = new NetworkCredential(user, pass);
                 /* When in doubt, use these options */
@@ -266,8 +267,8 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                 StreamReader ftpReader = new StreamReader(ftpStream);
                 /* Store the Raw Response */
                 string fileInfo = null;
-                /* Read the Full Response Stream */
-                try { fileInfo = ftpReader.ReadToEnd(); }
+                /* Read the Timestamp from the Response */
+                try { fileInfo = ftpResponse.LastModified.ToString(); }
                 catch (Exception ex) 
                 { Console.WriteLine(ex.ToString()); }
                 /* Resource Cleanup */
@@ -290,7 +291,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
             try
             {
                 /* Create an FTP Request */
-                ftpRequest = (FtpWebRequest)FtpWebRequest.Create(host + "/" + remoteFile);
+                ftpRequest = (FtpWebRequest)FtpWebRequest.Create("ftp://" + host + "/" + remoteFile);
                 /* Log in to the FTP Server with the User Name and Password Provided */
                 ftpRequest.Credentials = new NetworkCredential(user, pass);
                 /* When in doubt, use these options */
@@ -307,9 +308,8 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                 StreamReader ftpReader = new StreamReader(ftpStream);
                 /* Store the Raw Response */
                 string fileInfo = null;
-                /* Read the Full Response Stream */
-                try { while (ftpReader.Peek() != -1) { 
-                        fileInfo = ftpReader.ReadToEnd(); } } 
+                /* Read the Size from the Response */
+                try { fileInfo = ftpResponse.ContentLength.ToString(); } 
                 catch (Exception ex) 
                 { Console.WriteLine(ex.ToString()); }
                 /* Resource Cleanup */
@@ -332,7 +332,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
             try
             {
                 /* Create an FTP Request */
-                ftpRequest = (FtpWebRequest)WebRequest.Create(host + "/" + remoteDirectory);
+                ftpRequest = (FtpWebRequest)WebRequest.Create("ftp://" + host + "/" + remoteDirectory);
                 /* Log in to the FTP Server with the User Name and Password Provided */
                 ftpRequest.Credentials = new NetworkCredential(user, pass);
                 /* When in doubt, use these options */
@@ -388,7 +388,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
             try
             {
                 /* Create an FTP Request */
-                ftpRequest = (FtpWebRequest)WebRequest.Create(host + "/" + remoteDirectory);
+                ftpRequest = (FtpWebRequest)WebRequest.Create("ftp://" + host + "/" + remoteDirectory);
                 /* Log in to the FTP Server with the User Name and Password Provided */
                 ftpRequest.Credentials = new NetworkCredential(user, pass);
                 /* When in doubt, use these options */
