@@ -78,11 +78,12 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                 return false;
 
             // Fields are split on plain commas with no quote handling, so a description containing
-            // a comma shifts the columns. A row shorter than the highest index found throws
-            // IndexOutOfRangeException.
+            // a comma shifts the columns. A row shorter than the highest index found is skipped.
             for (int i = 1; i < sLines.Length; ++i)
             {
                 sLineSplitted = sLines[i].Split(',');
+                if (sLineSplitted.Length <= Math.Max(iIdxField1, Math.Max(iIdxField2, iIdxField3)))
+                    continue;
                 IRISCode IR = new IRISCode();
                 IR.Type = sLineSplitted[iIdxField1];
                 IR.Description = sLineSplitted[iIdxField2];
