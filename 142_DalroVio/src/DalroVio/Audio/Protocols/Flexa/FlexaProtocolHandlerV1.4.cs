@@ -574,11 +574,13 @@ namespace DalroVio.Audio.Protocols.Flexa
                                 // reported; any others in a successful Get are ignored.
                                 if (l.key.EndsWithAny(StringComparison.Ordinal, m_lockDeviceKeys))
                                 {
-                                    // LockingHidden becomes LockedHard, and every other enable
-                                    // value, unlocking included, becomes LockedManual.
+                                    // LockingHidden becomes LockedHard, Unlocking becomes Unlocked,
+                                    // and every other enable value becomes LockedManual.
                                     var state = l.enable == SpecialAction.LockManagement.Lock.Enable.LockingHidden
                                         ? LockingType.LockedHard
-                                        : LockingType.LockedManual;
+                                        : l.enable == SpecialAction.LockManagement.Lock.Enable.Unlocking
+                                            ? LockingType.Unlocked
+                                            : LockingType.LockedManual;
                                     yield return new GetLockOperation(DalroVio.Audio.Common.Flexa.Helpers.ProtocolHelperV1.ToArmonia(l.key),
                                         state, l.password);
                                 }
