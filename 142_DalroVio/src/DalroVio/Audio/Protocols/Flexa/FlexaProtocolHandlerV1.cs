@@ -223,20 +223,20 @@ namespace DalroVio.Audio.Protocols.Flexa
             if (messageSize >= 6) {
                 // A frame whose first three bytes and last byte match these fixed values is taken
                 // as a status request. It is checked before any protobuf decoding, so such frames
-                // never reach the deserializer. The entry covers the buffer from index 0 for count
+                // never reach the deserializer. The entry covers the buffer from offset for count
                 // bytes, and the flag true marks it as a status request.
-                if ((buffer[2] == 68) && (buffer[0] == 64) && (buffer[1] == 63) && (buffer[messageSize - 1] == 33)) {
+                if ((buffer[offset + 2] == 68) && (buffer[offset] == 64) && (buffer[offset + 1] == 63) && (buffer[offset + messageSize - 1] == 33)) {
                     // default status request
-                    entries.Add(new FlexaHandleableEntry(this, buffer, 0, messageSize, true) {
+                    entries.Add(new FlexaHandleableEntry(this, buffer, offset, messageSize, true) {
                         Priority = HandleableEntry.HandleableEntryPriorityEnum.Normal
                     });
                 }
                 else {
                     // Deserialize data between offset and size LENGTH
                     Envelope e = null;
-                    // The whole received span, from index 0 for count bytes, is decoded as one
+                    // The whole received span, from offset for count bytes, is decoded as one
                     // Envelope; one call yields at most one entry.
-                    var sequence = new ReadOnlySequence<byte>(buffer, 0, messageSize);
+                    var sequence = new ReadOnlySequence<byte>(buffer, offset, messageSize);
                     // Any decoding failure leaves e null, so an undecodable frame yields no entry
                     // instead of an exception.
                     try {
@@ -250,7 +250,7 @@ namespace DalroVio.Audio.Protocols.Flexa
                     // Envelopes without a payload are dropped here. HandleOperations reads
                     // e.payload.type without a null check, so it depends on this filter.
                     if ((e != null) && (e.payload != null)) {
-                        entries.Add(new FlexaHandleableEntry(this, buffer, 0, messageSize, false) {
+                        entries.Add(new FlexaHandleableEntry(this, buffer, offset, messageSize, false) {
                             Priority = HandleableEntry.HandleableEntryPriorityEnum.Normal,
                             Envelope = e
                         });
