@@ -286,8 +286,8 @@ namespace DalroVio.Audio.Protocols.Flexa
                 
                 operation.Preset.DspSystemMode.RedundancyAudinateDevice = rx.payload.specialAction.getActivePresetResponse.audinateStandbyConfig.ToEntityAudinateDevice();
                 // Name and description are set again here from the same preset fields as above.
-                operation.Preset.Name = rx.payload.specialAction.getActivePresetResponse.preset.name;
-                operation.Preset.Description = rx.payload.specialAction.getActivePresetResponse.preset.description;
+                operation.Preset.Name = rx.payload.specialAction.getActivePresetResponse.preset?.name ?? operation.Preset.Name;
+                operation.Preset.Description = rx.payload.specialAction.getActivePresetResponse.preset?.description ?? operation.Preset.Description;
                 operation.Success = true;
 
                 yield return operation;
