@@ -61,7 +61,7 @@ public class AddressBox : BaseTextBoxSuggested
 			Suggestions.Clear();
 			// Results with a business status show "DisplayName - FormattedAddress". Coordinates
 			// use seven decimals, e.g. "48.8583700,2.2944810".
-			Suggestions.AddRange(suggestions.Select(x => new Suggestion(string.IsNullOrWhiteSpace(x.BusinessStatus) ? x.FormattedAddress : x.DisplayName.Text + " - " + x.FormattedAddress, $"{x.Location.Latitude:0.0000000},{x.Location.Longitude:0.0000000}")));
+			Suggestions.AddRange(suggestions.Select(x => new Suggestion(string.IsNullOrWhiteSpace(x.BusinessStatus) ? x.FormattedAddress : x.DisplayName.Text + " - " + x.FormattedAddress, System.FormattableString.Invariant($"{x.Location.Latitude:0.0000000},{x.Location.Longitude:0.0000000}"))));
 			Suggestions.IsNotifying = true;
 			Suggestions.Refresh();
 		});
