@@ -331,12 +331,14 @@ namespace DalroVio.Controls
         protected virtual double OnCoerceConvertedValue(double baseValue)
         {
             // Ensure that ConvertedValue is between ConvertedMinimum and ConvertedMaximum
-            if (baseValue < ConvertedMinimum)
-                baseValue = ConvertedMinimum;
-            // If the converted bounds come out inverted (a decreasing formula), this check runs
-            // last, so the maximum wins.
-            if (baseValue > ConvertedMaximum)
-                baseValue = ConvertedMaximum;
+            double lower = Math.Min(ConvertedMinimum, ConvertedMaximum);
+            double upper = Math.Max(ConvertedMinimum, ConvertedMaximum);
+            if (baseValue < lower)
+                baseValue = lower;
+            // If the converted bounds come out inverted (a decreasing formula), the clamp uses the
+            // smaller and the larger of the two bounds.
+            if (baseValue > upper)
+                baseValue = upper;
             return baseValue;
         }
 
