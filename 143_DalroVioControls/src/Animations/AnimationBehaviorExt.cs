@@ -28,8 +28,9 @@ namespace DalroVio.Controls.Animations
               new PropertyMetadata(false, onStartOnlyWhenVisibleChanged));
 
         /// <summary>
-        /// A shared descriptor used to watch IsVisible on any element. The subscription lasts until
-        /// StartOnlyWhenVisible is set back to false.
+        /// A shared descriptor used to watch IsVisible on an element that is not a UIElement. A
+        /// UIElement is watched through its own IsVisibleChanged event, so no static reference
+        /// keeps it alive.
         /// </summary>
         private static readonly DependencyPropertyDescriptor m_isVisibleDescriptor =
             DependencyPropertyDescriptor.FromProperty(UIElement.IsVisibleProperty, typeof(UIElement));
@@ -46,6 +47,11 @@ namespace DalroVio.Controls.Animations
         private static void onIsVisibleChanged(object sender, EventArgs e)
         {
             tryUpdateAnimationStatus((DependencyObject)sender);
+        }
+
+        private static void onElementIsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            onIsVisibleChanged(sender, EventArgs.Empty);
         }
 
         private static void onRunAnimationChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -72,7 +78,14 @@ namespace DalroVio.Controls.Animations
 
                 // The visibility subscription belongs to this mode alone, so it is added whether
                 // or not manual mode is on.
-                m_isVisibleDescriptor.AddValueChanged(d, onIsVisibleChanged);
+                if (d is UIElement visibleElement)
+                {
+                    visibleElement.IsVisibleChanged += onElementIsVisibleChanged;
+                }
+                else
+                {
+                    m_isVisibleDescriptor.AddValueChanged(d, onIsVisibleChanged);
+                }
                 // With auto-start off, the animation plays only when tryUpdateAnimationStatus
                 // decides it should.
                 XamlAnimatedGif.AnimationBehavior.SetAutoStart(d, false);
@@ -81,7 +94,14 @@ namespace DalroVio.Controls.Animations
             }
             else
             {
-                m_isVisibleDescriptor.RemoveValueChanged(d, onIsVisibleChanged);
+                if (d is UIElement visibleElement)
+                {
+                    visibleElement.IsVisibleChanged -= onElementIsVisibleChanged;
+                }
+                else
+                {
+                    m_isVisibleDescriptor.RemoveValueChanged(d, onIsVisibleChanged);
+                }
 
                 // Manual mode still needs the shared handlers, so they stay registered.
                 if (GetUseManualStartStop(d))
