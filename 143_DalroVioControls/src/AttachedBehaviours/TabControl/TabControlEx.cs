@@ -45,7 +45,7 @@ namespace DalroVio.Controls.AttachedBehaviours.TabControl
             {
                 e.Handled = true;
             }
-            else if (e.Key == Key.Left || e.Key == Key.Right || e.Key == Key.Home || e.Key == Key.End)
+            else if ((e.Key == Key.Left || e.Key == Key.Right || e.Key == Key.Home || e.Key == Key.End) && e.OriginalSource is TabItem)
             {
                 e.Handled = true;
             }
