@@ -5,6 +5,7 @@ using System.Windows.Data;
 using System.Windows.Controls.Primitives;
 using System.Collections;
 using System.Collections.Specialized;
+using System.Runtime.CompilerServices;
 using System.Collections.Generic;
 using System.Linq;
 using DalroVio.Extensions;
@@ -18,6 +19,8 @@ namespace DalroVio.Controls.AttachedProperties.Generic
         private const string INDEXED_PROPERTY_SIGN = "[i]";
 
         private const char PROPERTY_SEPARATOR = '.';
+
+        private static readonly ConditionalWeakTable<CollectionViewSource, NotifyCollectionChangedEventHandler> LiveFilterHandlers = new();
 
         public static readonly DependencyProperty BindableLiveFilterPropertiesProperty = DependencyProperty.RegisterAttached("BindableLiveFilterProperties", typeof(IEnumerable<string>), typeof(CollectionViewSourceHelper), new PropertyMetadata(null, OnBindableLiveFilterPropertiesChanged));
 
@@ -258,9 +261,9 @@ namespace DalroVio.Controls.AttachedProperties.Generic
                 return;
             }
 
-            if (e.OldValue is INotifyCollectionChanged oldCollection)
+            if (e.OldValue is INotifyCollectionChanged oldCollection && LiveFilterHandlers.TryGetValue(source, out var oldHandler))
             {
-                oldCollection.CollectionChanged -= collectionChanged;
+                oldCollection.CollectionChanged -= oldHandler;
             }
 
             // Clear old contents.
@@ -269,7 +272,9 @@ namespace DalroVio.Controls.AttachedProperties.Generic
 
             if (e.NewValue is INotifyCollectionChanged newCollection)
             {
-                newCollection.CollectionChanged += collectionChanged;
+                NotifyCollectionChangedEventHandler handler = collectionChanged;
+                LiveFilterHandlers.AddOrUpdate(source, handler);
+                newCollection.CollectionChanged += handler;
             }
 
             if (e.NewValue is not IEnumerable<string> values)
