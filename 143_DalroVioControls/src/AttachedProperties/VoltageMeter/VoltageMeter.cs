@@ -46,6 +46,32 @@ namespace DalroVio.Controls.AttachedProperties.VoltageMeter
 
          calculate(vMeter, GetTicksCount(vMeter));
       }
+      private static void onLoaded(object sender, RoutedEventArgs e)
+      {
+         DalroVio.Controls.VoltageMeter ruler = (DalroVio.Controls.VoltageMeter)sender;
+         int ticks = GetTicksCount(ruler);
+
+         if (ticks > 0 && !getTicksCountAttached(ruler))
+         {
+            setTicksCountAttached(ruler, true);
+            m_minimumDescriptor.AddValueChanged(ruler, onPropertyChanged);
+            m_maximumDescriptor.AddValueChanged(ruler, onPropertyChanged);
+            m_majorTickPassDescriptor.AddValueChanged(ruler, onPropertyChanged);
+            calculate(ruler, ticks);
+         }
+      }
+      private static void onUnloaded(object sender, RoutedEventArgs e)
+      {
+         DalroVio.Controls.VoltageMeter ruler = (DalroVio.Controls.VoltageMeter)sender;
+
+         if (getTicksCountAttached(ruler))
+         {
+            m_minimumDescriptor.RemoveValueChanged(ruler, onPropertyChanged);
+            m_maximumDescriptor.RemoveValueChanged(ruler, onPropertyChanged);
+            m_majorTickPassDescriptor.RemoveValueChanged(ruler, onPropertyChanged);
+            setTicksCountAttached(ruler, false);
+         }
+      }
       /// <summary>
       /// Example: Minimum 0, Maximum 100, ticks 10 and MajorTicksPass 5 give 100 / 10 / 5 = 2. A
       /// MajorTicksPass of zero or less counts as 1. Both callers pass a positive ticks.
@@ -74,6 +100,10 @@ namespace DalroVio.Controls.AttachedProperties.VoltageMeter
             m_minimumDescriptor.AddValueChanged(ruler, onPropertyChanged);
             m_maximumDescriptor.AddValueChanged(ruler, onPropertyChanged);
             m_majorTickPassDescriptor.AddValueChanged(ruler, onPropertyChanged);
+            ruler.Loaded -= onLoaded;
+            ruler.Loaded += onLoaded;
+            ruler.Unloaded -= onUnloaded;
+            ruler.Unloaded += onUnloaded;
          }
          // Zero or below unhooks the handlers and leaves the last computed TickFrequency in place.
          if (ticksNew <= 0)
