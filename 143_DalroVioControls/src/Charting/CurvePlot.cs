@@ -647,14 +647,14 @@ namespace DalroVio.Controls.Charting
                 var bounds = m_geometry.Bounds;
                 m_geometry.Transform = tempT;
 
-                Bounds = ScaleHelper.AntiTransform(new Rect(bounds.Left, bounds.Top,
+                Bounds = bounds.IsEmpty ? Rect.Empty : ScaleHelper.AntiTransform(new Rect(bounds.Left, bounds.Top,
                                                         bounds.Width, bounds.Height),
                                                h, v);
             }
             else
             {
                 var bounds = m_geometry.Bounds;
-                Bounds = ScaleHelper.AntiTransform(new Rect(bounds.Left, bounds.Top,
+                Bounds = bounds.IsEmpty ? Rect.Empty : ScaleHelper.AntiTransform(new Rect(bounds.Left, bounds.Top,
                                        bounds.Width, bounds.Height),
                                        h, v);
             }
@@ -1107,6 +1107,10 @@ namespace DalroVio.Controls.Charting
         {
             // listen for linked curve changes
             listenToLinkedCurve(newCurve);
+
+            // the combined curve depends on the linked curve when EQ interactive
+            if (Curve != null && Curve.EqInteract)
+                invalidateGeometry(true);
         }
         /// <summary>
         ///     Called when the <see cref="Smoothing" /> property has
