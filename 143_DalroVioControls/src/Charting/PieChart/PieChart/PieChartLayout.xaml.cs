@@ -55,6 +55,7 @@ namespace DalroVio.Controls.Charting.PieChart.PieChart
 			InitializeComponent();
 			PiePlotterElement.ChartElementClicked += PiePlotterOnChartElementClicked;
 			Loaded                                += PieChartLayout_Loaded;
+			Unloaded                              += PieChartLayout_Unloaded;
 		}
 
 		/// <summary>
@@ -163,7 +164,7 @@ namespace DalroVio.Controls.Charting.PieChart.PieChart
 
 		public FrameworkElement CenterControl
 		{
-			get { return (ContentControl) GetValue(CenterControlProperty); }
+			get { return (FrameworkElement) GetValue(CenterControlProperty); }
 			set { SetValue(CenterControlProperty, value); }
 		}
 
@@ -200,8 +201,17 @@ namespace DalroVio.Controls.Charting.PieChart.PieChart
 			set { SetValue(IsAnomalyProperty, value); }
 		}
 
+		private List<AssetClass> _watchedItems;
+
+		private void PieChartLayout_Unloaded(object sender, RoutedEventArgs e)
+		{
+			_watchedItems?.ForEach(x => x.PropertyChanged -= XOnPropertyChanged);
+			_watchedItems = null;
+		}
+
 		private void PieChartLayout_Loaded(object sender, RoutedEventArgs e)
 		{
+			PieChartLayout_Unloaded(sender, e);
 			// HoleSize is copied only here. Later HoleSizeChart changes reach the plotter only on
 			// the next Loaded.
 			PiePlotterElement.HoleSize = HoleSizeChart;
@@ -219,7 +229,8 @@ namespace DalroVio.Controls.Charting.PieChart.PieChart
 
 				// Only items in the list at load time are watched. Items added afterwards do not
 				// update the totals.
-				dataCtx.ForEach(x => x.PropertyChanged += XOnPropertyChanged);
+				_watchedItems = new List<AssetClass>(dataCtx);
+				_watchedItems.ForEach(x => x.PropertyChanged += XOnPropertyChanged);
 			}
 		}
 
