@@ -314,7 +314,7 @@ namespace DalroVio.Controls.Charting.PieChart.PieChart
 			var action = new Action(
 				() =>
 				{
-					if (e.PropertyName.Equals(PlottedProperty))
+					if (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName.Equals(PlottedProperty))
 					{
 						ConstructPiePieces();
 					}
@@ -420,8 +420,13 @@ namespace DalroVio.Controls.Charting.PieChart.PieChart
 
 		private void ItemOnPropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			if (e.PropertyName == "FilterActive")
+			if (e.PropertyName != "FilterActive")
+				return;
+
+			if (Dispatcher.Thread == System.Threading.Thread.CurrentThread)
 				evaluatePiePieces();
+			else
+				Dispatcher.BeginInvoke(new Action(evaluatePiePieces));
 		}
 
 		protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
