@@ -20,7 +20,7 @@ namespace DalroVio.Controls.Charting.PieChart.Util
 				return string.Format(culture, format, value);
 			}
 
-			return value.ToString();
+			return value != null ? value.ToString() : string.Empty;
 		}
 
 		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
