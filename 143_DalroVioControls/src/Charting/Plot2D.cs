@@ -337,6 +337,11 @@ namespace DalroVio.Controls.Charting
 				m_weakOnPointGeneratorPropertyChanged = null;
 			}
 
+			if(oldGenerator != null)
+			{
+				oldGenerator.PropertyChanged -= this.OnPointGeneratorPropertyChanged;
+			}
+
 			if(newGenerator != null)
 			{
 				// The registration is bound to this plot and forwards to the virtual hook, so
