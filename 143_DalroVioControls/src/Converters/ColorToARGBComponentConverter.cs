@@ -10,12 +10,12 @@ namespace DalroVio.Controls.Converters
         {
             internal static readonly ColorToARGBComponentConverter _Instance = new ColorToARGBComponentConverter();
         }
-        public static ColorToARGBComponentConverter Default => Instancer._Instance;
+        public static ColorToARGBComponentConverter Default => new ColorToARGBComponentConverter();
 
         /// <summary>
         /// The last converted colour is stored so that ConvertBack can change one channel while
-        /// keeping the other three. The state is per instance, so the shared Default shares one
-        /// cache across all bindings.
+        /// keeping the other three. The state is per instance, and each access to Default returns
+        /// a new instance with its own cache.
         /// </summary>
         private Color m_CachedColor;
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
