@@ -30,14 +30,14 @@ namespace DalroVio.Controls.Converters
             {
                 CornerRadius SrcRadius = (CornerRadius)value;
                 // Fewer than four comma-separated entries make the indexing below throw; each
-                // fixed entry is parsed with the current culture.
+                // fixed entry is parsed with the invariant culture.
                 string[] Values = parameter.ToString().Split(',');
                 CornerRadius DstRadius = new CornerRadius
                 {
-                    TopLeft = Values[0].Equals("*") ? SrcRadius.TopLeft : double.Parse(Values[0]),
-                    TopRight = Values[1].Equals("*") ? SrcRadius.TopRight : double.Parse(Values[1]),
-                    BottomRight = Values[2].Equals("*") ? SrcRadius.BottomRight : double.Parse(Values[2]),
-                    BottomLeft = Values[3].Equals("*") ? SrcRadius.BottomLeft : double.Parse(Values[3])
+                    TopLeft = Values[0].Equals("*") ? SrcRadius.TopLeft : double.Parse(Values[0], CultureInfo.InvariantCulture),
+                    TopRight = Values[1].Equals("*") ? SrcRadius.TopRight : double.Parse(Values[1], CultureInfo.InvariantCulture),
+                    BottomRight = Values[2].Equals("*") ? SrcRadius.BottomRight : double.Parse(Values[2], CultureInfo.InvariantCulture),
+                    BottomLeft = Values[3].Equals("*") ? SrcRadius.BottomLeft : double.Parse(Values[3], CultureInfo.InvariantCulture)
                 };
                 return DstRadius;
             }
