@@ -44,7 +44,11 @@ namespace DalroVio.Controls.Converters
             }
             
             // A gap under 1e-6 counts as equal, so float noise near the floor still shows "-∞".
-            if (considerEquialy && Math.Abs((double)values[0] - (double)values[1]) < 0.000001)
+            if (!(values[0] is double level))
+            {
+                return DependencyProperty.UnsetValue;
+            }
+            if (considerEquialy && values[1] is double floor && Math.Abs(level - floor) < 0.000001)
             {
                 return "-∞";
             }
