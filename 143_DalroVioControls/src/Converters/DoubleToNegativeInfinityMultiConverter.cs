@@ -66,9 +66,10 @@ namespace DalroVio.Controls.Converters
             var conversionsResults = new object[] { -250d };
             try
             {
-                if (value != null && CheckValueFormat(value.ToString()) && CheckForInfinite(value.ToString()))
+                string text = value?.ToString().Replace(',', '.');
+                if (text != null && CheckValueFormat(text) && CheckForInfinite(text))
                 {
-                    double val = System.Convert.ToDouble(value);
+                    double val = System.Convert.ToDouble(text, CultureInfo.InvariantCulture);
                     conversionsResults[0] = val;
                 }
             }
