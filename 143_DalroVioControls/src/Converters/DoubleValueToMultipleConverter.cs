@@ -53,8 +53,8 @@ namespace DalroVio.Controls.Converters
                 }
 
                 double valueToBeSubstituded = value.ConvertTo<double>();
-                // A zero value returns the int 0, not a double.
-                if (valueToBeSubstituded == 0) return 0;
+                // A zero value returns the double 0.
+                if (valueToBeSubstituded == 0) return 0d;
                 return valueToBeSubstituded * valueToMultiply;
             }
             else
