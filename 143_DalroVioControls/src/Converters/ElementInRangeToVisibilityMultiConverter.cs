@@ -39,10 +39,10 @@ namespace DalroVio.Controls.Converters
         /// <param name="culture">Specifies the culture information to use nuring the conversion. This value is not used.</param>
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
-            // Exactly five values are required. Values 0 and 1 feed the index lookup, and values 2
-            // and 3 give the range start and length. Any other count returns false.
+            // At least four values are required. Values 0 and 1 feed the index lookup, and values 2
+            // and 3 give the range start and length. Fewer values return false.
             if(values == null
-                || values.Length != 5)
+                || values.Length < 4)
                 return false;
 
 
