@@ -23,7 +23,7 @@ namespace DalroVio.Controls.Converters
 
 		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
 		{
-			if (string.IsNullOrEmpty((string)parameter) || !double.TryParse((string)parameter, out var mult))
+			if (string.IsNullOrEmpty((string)parameter) || !double.TryParse((string)parameter, NumberStyles.Float, CultureInfo.InvariantCulture, out var mult))
 			{
 				mult = 0.5;
 			}
@@ -34,7 +34,7 @@ namespace DalroVio.Controls.Converters
 		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
 		{
 			// A parameter of "0" makes ConvertBack divide by zero, which gives infinity or NaN.
-			if (string.IsNullOrEmpty((string)parameter) || !double.TryParse((string)parameter, out var mult))
+			if (string.IsNullOrEmpty((string)parameter) || !double.TryParse((string)parameter, NumberStyles.Float, CultureInfo.InvariantCulture, out var mult))
 			{
 				mult = 0.5;
 			}
