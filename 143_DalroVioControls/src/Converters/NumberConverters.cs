@@ -69,9 +69,14 @@ namespace DalroVio.Controls.Converters
 
             if (value is string str && !string.IsNullOrEmpty(str))
             {
-                // The last character is taken as the prefix symbol and the rest as the number, so
-                // a symbol must be exactly one character to round-trip. Input without a matching
-                // symbol yields Binding.DoNothing.
+                // Text that parses whole as a number has no prefix, as for zero or unprefixed
+                // values, and is returned unscaled.
+                if (double.TryParse(str, out double plainValue))
+                    return plainValue;
+
+                // Otherwise the last character is taken as the prefix symbol and the rest as the
+                // number, so a symbol must be exactly one character to round-trip. Other input
+                // without a matching symbol yields Binding.DoNothing.
                 var strValue = str[..^1];
                 var strPrefix = str.Substring(str.Length - 1, 1);
 
@@ -330,8 +335,12 @@ namespace DalroVio.Controls.Converters
 
             if (value is string str && !string.IsNullOrEmpty(str))
             {
-                // Same single-character suffix rule as the binary converter: the final character
-                // must be a prefix symbol.
+                // Text that parses whole as a number has no prefix and is returned unscaled.
+                if (double.TryParse(str, out double plainValue))
+                    return plainValue;
+
+                // Same single-character suffix rule as the binary converter: otherwise the final
+                // character must be a prefix symbol.
                 var strValue = str[..^1];
                 var strPrefix = str.Substring(str.Length - 1, 1);
 
@@ -969,10 +978,10 @@ namespace DalroVio.Controls.Converters
             // value.
             var param = parameter?.ToString() ?? "*";
 
-            var strVal = param.Replace("*", value.ToString());
+            var strVal = param.Replace("*", System.Convert.ToString(value, CultureInfo.InvariantCulture));
 
-            // Invariant culture is used because the value is inserted through ToString in the
-            // current culture, and the template must still parse as a Thickness.
+            // Invariant culture is used both to insert the value and to parse, so the template
+            // still parses as a Thickness whatever the current culture.
             return new ThicknessConverter().ConvertFrom(null, CultureInfo.InvariantCulture, strVal);
         }
 
