@@ -52,15 +52,15 @@ namespace DalroVio.Controls.Converters
                 {//if the ruler is horizontal
                     for (int i = 0; i < (nDataDivisions / alpha); i++)
                     {
-                        // The numbers are formatted with the current culture, so a decimal comma
-                        // in size would break the path markup.
-                        y += "M 0," + (alpha * i).ToString() + " L" + size.ToString() + "," + (alpha * i).ToString() + " ";
+                        // The numbers are formatted with the invariant culture, so a decimal comma
+                        // cannot enter the path markup.
+                        y += "M 0," + (alpha * i).ToString() + " L" + size.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + (alpha * i).ToString() + " ";
                     }
                 }
                 else
                 {   //if the ruler is vertical
                     for (int i = 0; i < size / alpha; i++)
-                        y += "M" + (alpha * i).ToString() + ",0 L" + (alpha * i).ToString() + "," + nDataDivisions.ToString() + " ";
+                        y += "M" + (alpha * i).ToString() + ",0 L" + (alpha * i).ToString() + "," + nDataDivisions.ToString(System.Globalization.CultureInfo.InvariantCulture) + " ";
                 }
 
                 return y;
