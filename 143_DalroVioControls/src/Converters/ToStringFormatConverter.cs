@@ -33,8 +33,8 @@ namespace DalroVio.Controls.Converters
 				return string.Format(culture, format, value);
 			}
 
-			// With no format, value must be non-null.
-			return value.ToString();
+			// With no format, a null value gives an empty string.
+			return value == null ? string.Empty : value.ToString();
 		}
 
 		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
