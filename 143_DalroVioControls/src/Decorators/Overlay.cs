@@ -520,7 +520,7 @@ namespace DalroVio.Controls.Decorators
                     },500);
                 }
                 // Clearing the reference lets the same element be shown again later.
-                SetAdorner(element, null);
+                SetAdorner(adorner.Content, null);
                 return true;
             }
 
