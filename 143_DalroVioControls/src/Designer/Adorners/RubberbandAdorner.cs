@@ -156,7 +156,7 @@ namespace DalroVio.Controls.Designer.Adorners
         }
 
         /// <summary>
-        /// When a new rubber band loads on an element that already has one, every RubberbandAdorner
+        /// When a new rubber band loads on an element that already has one, every other RubberbandAdorner
         /// on that element is removed from the layer, and this one is recorded as the active one.
         /// </summary>
         private void OnRubberbandAdornerLoaded(object sender, RoutedEventArgs e)
@@ -179,7 +179,7 @@ namespace DalroVio.Controls.Designer.Adorners
                     {
                         foreach (Adorner item in adorners)
                         {
-                            if (item is RubberbandAdorner)
+                            if (item is RubberbandAdorner && item != this)
                             { 
                                 parent.Remove(item);
                             }
