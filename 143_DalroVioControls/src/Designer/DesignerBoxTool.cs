@@ -49,7 +49,14 @@ namespace DalroVio.Controls.Designer
 
         internal void _AttachTo(DesignerBox designerBox)
         {
-            AttachTo(designerBox);
+            if (designerBox.IsLoaded)
+            {
+                AttachTo(designerBox);
+            }
+            else
+            {
+                StartListenToLoadedEventToAttach(designerBox);
+            }
         }
 
         private void AttachOnDesignerBoxLoaded(object sender, RoutedEventArgs e)
@@ -98,6 +105,8 @@ namespace DalroVio.Controls.Designer
 
         internal void _DetachFrom(DesignerBox designerBox)
         {
+            // A detach before the box has loaded cancels the pending attach.
+            StopListenToLoadedEventToAttach(designerBox);
             DetachFrom(designerBox);
         }
 
