@@ -180,7 +180,9 @@ namespace DalroVio.Controls.Designer
             {
                 GroupEditState state = designerbox.State as GroupEditState;
                 // A new group reflects whether the box is already editing it.
+                m_Ignore = true;
                 IsHighlighted = (state != null) && (state.Group == group);
+                m_Ignore = false;
             }
         }
 
