@@ -627,7 +627,7 @@ namespace DalroVio.Controls.Designer
 
                         if ((LinkedGroupableControl != null) && (e.Source == this))
                         {
-                            LinkedGroupableControl.OnMouseMove(e);
+                            LinkedGroupableControl.OnMouseEnter(e);
                         }
                     }
                 }
