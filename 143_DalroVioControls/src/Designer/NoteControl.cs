@@ -134,12 +134,12 @@ public class NoteControl : Control, IHaveLayoutId
     }
 
     /// <summary>
-    /// Runs on every Loaded, not just the first one, so with UsePlaceholder true any Text set
-    /// before loading is overwritten by the placeholder.
+    /// Runs on every Loaded, not just the first one; with UsePlaceholder true an empty Text is
+    /// replaced by the placeholder.
     /// </summary>
     private void NoteControl_Loaded(object sender, RoutedEventArgs e)
     {
-        if (UsePlaceholder)
+        if (UsePlaceholder && string.IsNullOrEmpty(Text))
         {
             Text = m_defaultText;
         }
