@@ -411,7 +411,10 @@ namespace DalroVio.Controls.Designer
 					nu.Height = nu.ActualHeight * ratio;
 				}
 
-				DesignerBox.SetGroupID(nu, ParentRack.Id);
+				if (ParentRack != null)
+				{
+					DesignerBox.SetGroupID(nu, ParentRack.Id);
+				}
 
 				CenterRackedItem();
 
@@ -437,6 +440,12 @@ namespace DalroVio.Controls.Designer
 
 						if (l != null)
 						{
+							if (m_Adorner != null)
+							{
+								l.Remove(m_Adorner);
+								m_Adorner.ClearValue(VisibilityProperty);
+							}
+
 							m_Adorner = new RackItemAdorner(AdornerArea);
 							m_Adorner.ClearValue(VisibilityProperty);
 
