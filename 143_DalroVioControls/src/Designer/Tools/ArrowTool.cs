@@ -605,6 +605,7 @@ namespace DalroVio.Controls.Designer.Tools
                     state._DragStartPoint = null;
 
                     TryRemoveRubberband(designerBox);
+                    designerBox.ReleaseMouseCapture();
                     state._SetCurrentStatus(ArrowToolState.ArrowStatus.Idle);
 
                     return true;
