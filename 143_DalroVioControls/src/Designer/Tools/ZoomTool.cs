@@ -360,10 +360,10 @@ namespace DalroVio.Controls.Designer.Tools
                 DesignerBox designerBox = VisualTreeHelper.FindParent<DesignerBox>(designerCanvas);
                 if (designerBox != null)
                 {
-                    // e.Delta and 120 are both integers, so the division truncates before scaling:
-                    // a delta of 120 gives one step of 0.1, 240 gives 0.2, and any delta under 120
-                    // in size (as some precision wheels send) gives no zoom change at all.
-                    double zoomDelta = e.Delta / 120 * DEFAULT_ZOOM_INCREMENT;
+                    // e.Delta is divided as a double, so partial notches scale proportionally:
+                    // a delta of 120 gives one step of 0.1, 240 gives 0.2, and a delta under 120
+                    // in size (as some precision wheels send) gives a matching fraction of a step.
+                    double zoomDelta = e.Delta / 120.0 * DEFAULT_ZOOM_INCREMENT;
                     ScrollViewer scrollViewer = designerBox.ScrollViewer;
                     FrameworkElement itemsPresenter = designerBox.ItemsPresenter;
 
