@@ -210,6 +210,7 @@ namespace DalroVio.Controls
                     }
                 }
             }
+            base.OnValueChanged(oldValue, newValue);
         }
     }
 }
