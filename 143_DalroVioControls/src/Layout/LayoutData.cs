@@ -531,10 +531,9 @@ namespace DalroVio.Controls.Layout
         /// </remarks>
         public virtual object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // A null or unset value, or a missing parameter, returns Binding.DoNothing and the
-            // target keeps its current value. A binding with no ConverterParameter therefore never
-            // gets a LayoutData from this converter.
-            if (value is null || Equals(value, DependencyProperty.UnsetValue) || parameter is null)
+            // A null or unset value returns Binding.DoNothing and the target keeps its current
+            // value. A missing parameter falls through to the value-only ID below.
+            if (value is null || Equals(value, DependencyProperty.UnsetValue))
                 return Binding.DoNothing;
 
             // The value's ToString output forms the ID, so the same value and parameter always
@@ -750,8 +749,10 @@ namespace DalroVio.Controls.Layout
         /// </remarks>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Only a string value is accepted. A boxed Guid or any other non-string value falls
+            // A boxed Guid value is read as its string form. Any other non-string value falls
             // through to Binding.DoNothing, and so does a missing parameter.
+            if (value is Guid guidValue)
+                value = guidValue.ToString();
             if (value is string && parameter is not null)
             {
                 // With length 1, the value alone is the ID and element 0 supplies the settings.
