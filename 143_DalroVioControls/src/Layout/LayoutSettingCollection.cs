@@ -292,10 +292,14 @@ namespace DalroVio.Controls.Layout
                 try {
                     var collection = ((System.Collections.IList) propInfo.GetValue(obj, null));
 
-                    // A null collection is created from the property type, but the new instance is
-                    // never assigned back to the property.
+                    // A null collection is created from the property type and assigned back to the
+                    // property when it has a setter.
                     if (collection == null)
+                    {
                         collection = Activator.CreateInstance(propInfo.PropertyType) as System.Collections.IList;
+                        if (propInfo.CanWrite)
+                            propInfo.SetValue(obj, collection, null);
+                    }
 
                     var list = (System.Collections.IList)value;
 
