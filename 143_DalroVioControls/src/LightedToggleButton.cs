@@ -170,7 +170,9 @@ namespace DalroVio.Controls
             // the base handler from processing the same key again.
             if (e.Key == Key.Enter || e.Key == Key.Space) {
                 if (IsKeyboardFocusWithin) {
-                    IsChecked = !IsChecked;
+                    if (!IsPopupAbilitated || Caliburn.Micro.IoC.Get<ShowAdvancedMessageBox>().Invoke(PopupMessage, PopupTitle, AdvancedMessageBoxButton.YesNo, MessageBoxImage.Warning, AdvancedMessageBoxResult.No) == AdvancedMessageBoxResult.Yes) {
+                        IsChecked = !IsChecked;
+                    }
                     e.Handled = true;
                     return;
                 }
