@@ -64,4 +64,14 @@ public class PasswordBoxEye : Control
 
         base.OnMouseLeftButtonUp(e);
     }
+
+    protected override void OnLostMouseCapture(MouseEventArgs e)
+    {
+        foreach (KeyValuePair<PasswordBox, Style> entry in m_cacheStyle)
+            entry.Key.Style = entry.Value;
+
+        m_cacheStyle.Clear();
+
+        base.OnLostMouseCapture(e);
+    }
 }
