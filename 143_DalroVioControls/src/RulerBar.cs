@@ -596,7 +596,7 @@ namespace DalroVio.Controls
 					{
 						var selectionHeight = ratio * renderSize.Height;
 						{
-							var start = transformProvider.Transform(SelectionStart, 0);
+							var start = transformProvider.Transform(ApplyMath(SelectionStart), 0);
 							// Selection markers are triangles starting at the t1 edge and as deep
 							// as the minor tick length. The start and end markers point in
 							// opposite directions.
@@ -613,7 +613,7 @@ namespace DalroVio.Controls
 							dc.DrawGeometry(SelectionBrush, selectionFillPen, geometry);
 						}
 						{
-							var start = transformProvider.Transform(SelectionEnd, 0);
+							var start = transformProvider.Transform(ApplyMath(SelectionEnd), 0);
 							var end = t1.Y + (placement == TickBarPlacement.Bottom ? selectionHeight : -selectionHeight);
 							var c1 = new Point(start.X, t1.Y);
 							var c2 = new Point(start.X, end);
@@ -848,7 +848,7 @@ namespace DalroVio.Controls
 					{
 						var selectionWidth = ratio * renderSize.Width;
 						{
-							var start = transformProvider.Transform(0, SelectionStart);
+							var start = transformProvider.Transform(0, ApplyMath(SelectionStart));
 							var end = t1.X + (placement == TickBarPlacement.Left ? -selectionWidth : selectionWidth);
 							var c1 = new Point(t1.X, start.Y);
 							var c2 = new Point(end, start.Y);
@@ -862,7 +862,7 @@ namespace DalroVio.Controls
 							dc.DrawGeometry(SelectionBrush, selectionFillPen, geometry);
 						}
 						{
-							var start = transformProvider.Transform(0, SelectionEnd);
+							var start = transformProvider.Transform(0, ApplyMath(SelectionEnd));
 							var end = t1.X + (placement == TickBarPlacement.Left ? -selectionWidth : selectionWidth);
 							var c1 = new Point(t1.X, start.Y);
 							var c2 = new Point(end, start.Y);
