@@ -813,6 +813,11 @@ namespace DalroVio.Controls
                         ItemContainerGenerator.RemoveAll();
                         RemoveInternalChildRange(0, InternalChildren.Count);
                         m_RealizedIndices.Clear();
+                        var currentItems = new HashSet<object>(ItemsControl.GetItemsOwner(this).Items.Cast<object>());
+                        foreach (var staleItem in m_Register.Keys.Where(k => !currentItems.Contains(k)).ToList())
+                        {
+                            m_Register.Remove(staleItem);
+                        }
                         break;
                 }
 
@@ -968,9 +973,10 @@ namespace DalroVio.Controls
         protected override Size MeasureOverride(Size availableSize)
         {
             UpdateViewportAndBounds(availableSize);
-            // The panel always claims the whole available size, so with infinite available size it
-            // returns infinity.
-            return availableSize;
+            // The panel claims the whole available size; an infinite dimension falls back to the
+            // extent.
+            return new Size(double.IsInfinity(availableSize.Width) ? ExtentWidth : availableSize.Width,
+                double.IsInfinity(availableSize.Height) ? ExtentHeight : availableSize.Height);
         }
         #endregion
 
