@@ -830,6 +830,7 @@ namespace DalroVio.Controls
 			// OnDecayTickTimeChanged.
 			m_growTimer = new DispatcherTimer { Interval = TimeSpan.FromSeconds( GrowthTickTime ) };
 			m_decayTimer = new DispatcherTimer { Interval = TimeSpan.FromSeconds( DecayTickTime ) };
+			m_decayEnabled = DecayRate < 1 && DecayRate > 0;
 			// The reset timer polls every 1.4 s. A peak therefore falls back up to about 1.4 s
 			// after PeakholdTime has passed, not exactly at it.
 			m_peakHoldResetTimer = new DispatcherTimer( ) { Interval = TimeSpan.FromSeconds(1.4) };
