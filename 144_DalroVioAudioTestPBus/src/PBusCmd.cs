@@ -416,9 +416,9 @@ namespace DalroVio.Audio.Test.PBus
                 return false;
             }
 
-            // The two reply bytes are turned into two ASCII characters, not a hex number, so bytes
-            // outside 0..127 decode as '?'.
-            crc = Encoding.ASCII.GetString(payload());
+            // The two reply bytes are turned into two characters, not a hex number; each byte maps
+            // to the character with the same code, so every value 0..255 is kept.
+            crc = Encoding.GetEncoding(28591).GetString(payload());
             return true;
         }
     }
