@@ -289,7 +289,7 @@ namespace DalroVio.Audio.Test.PBus
 
             //ensure we have enough data in the buffer to completely
             //construct our command, if not return 0
-            if (inputStream.Count() < (9 + Size))
+            if (inputStream.Count() < (9 + (opCode == (int)OpCodes.PBusWrite ? Size : 0u)))
                 return 0;
 
             //set our payload size
