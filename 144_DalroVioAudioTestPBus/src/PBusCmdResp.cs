@@ -58,8 +58,8 @@ namespace DalroVio.Audio.Test.PBus
             //accordingly
             if (opCodeChar == Convert.ToChar((int)OpCodes.PBusRead))
             {
-                // Only a read response carries Size bytes of data, so the length check is done
-                // only for reads.
+                // Only a read response carries Size bytes of data, so only this length check
+                // uses Size.
                 if (inputStream.Count() < (9 + Size))
                     return 0;
                 // Example: a read of 6 bytes needs at least 15 bytes in the stream, and the method
@@ -69,7 +69,11 @@ namespace DalroVio.Audio.Test.PBus
             else if (opCodeChar == Convert.ToChar((int)OpCodes.PBusWrite))
                 payloadSize = 0;
             else if (opCodeChar == Convert.ToChar((int)OpCodes.PBusCrc))
+            {
+                if (inputStream.Count() < (9 + 2))
+                    return 0;
                 payloadSize = 2;
+            }
             else if (opCodeChar == Convert.ToChar((int)OpCodes.PBusErase))
                 payloadSize = 0;
             else
@@ -84,8 +88,8 @@ namespace DalroVio.Audio.Test.PBus
             {
                 // A CRC response always takes 2 payload bytes, whatever its Size field says.
                 m_payload = new byte[payloadSize];
-                // The CRC branch does not check the stream length first, so fewer than 11 bytes
-                // makes CopyTo throw.
+                // The CRC branch checks the stream length first, so fewer than 11 bytes
+                // returns 0 before reaching CopyTo.
                 inputStream.CopyTo(9, m_payload, 0, (int)payloadSize);
             }
             //Set our command values
