@@ -27,7 +27,7 @@ namespace DalroVio.Audio.Test.PBus
         public TaldetecEncapsulation m_taldetecEncapsulation;
 
         /// <summary>
-        /// Never assigned here, so it keeps its default value and selects the response-frame branch
+        /// Set from the constructor's mode argument; it selects the request or response branch
         /// of validateAndParseFrame.
         /// </summary>
         private PBusMode m_mode;
@@ -76,6 +76,7 @@ namespace DalroVio.Audio.Test.PBus
             // processPendingData paths work with it.
             socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
             m_expectedMagic = expMGC;
+            m_mode = mode;
         }
 
         public PBusTransport(PBusMode mode = PBusMode.Client)
@@ -93,6 +94,7 @@ namespace DalroVio.Audio.Test.PBus
             // "WFS" makes sendFrame add the Taldetec wrapper and send through the client on port
             // 5060.
             m_expectedMagic = "WFS";
+            m_mode = mode;
         }
 
         public PBusTransport(bool isBroadcast, PBusMode mode = PBusMode.Client, int port = 8002, string expMGC = "QCA", string localIPInterface = "192.168.10.1")
@@ -115,6 +117,7 @@ namespace DalroVio.Audio.Test.PBus
             // Replies arrive one port above the destination port, so the receiver binds to port +
             // 1 on the chosen interface.
             updCLientReceiver.Client.Bind(new IPEndPoint(IPAddress.Parse(localIPInterface), port + 1));
+            m_mode = mode;
 
 
             m_expectedMagic = expMGC;
