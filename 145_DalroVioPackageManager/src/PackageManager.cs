@@ -302,21 +302,21 @@ public class PackageManager
             IEnumerable<PackageDependency> usageList = m_installedPackages.Values.SelectMany(x => x.Dependencies)
                 .Where(x => x.Id == id);
             // When updating, the old copy may only be removed if every installed dependant accepts
-            // its version. With no update, any dependant at all blocks removal.
+            // the incoming version. With no update, any dependant at all blocks removal.
             if (isUpdating != null)
             {
                 if (!usageList.All(x =>
                     {
                         if (manifest.Type == PackageType.Package)
                         {
-                            return manifest.Version >= x.MinVersion;
+                            return isUpdating.Version >= x.MinVersion;
                         }
 
                         // For every type other than Package, a dependant only accepts versions in
                         // the same major.minor line as its minimum. For a MinVersion of 2.3.0 the
                         // upper bound is 2.3.999.999999, so 2.3.7 is accepted and 2.4.0 is not.
                         var minNextVersion = new Version(x.MinVersion.Major, x.MinVersion.Minor, 999, 999999);
-                        return manifest.Version >= x.MinVersion && manifest.Version <= minNextVersion;
+                        return isUpdating.Version >= x.MinVersion && isUpdating.Version <= minNextVersion;
                     }))
                 {
                     return result.Fail();
