@@ -940,7 +940,7 @@ namespace DalroVio.Audio.Models.Adau.Base
                         {
                             var otherModule = targetDevice.Modules[thisModule.Index];
                             sameAsDevice = thisModule.Architecture == otherModule.Architecture;
-                            sameAsDevice |= thisModule.MonoMix.Exist == otherModule.MonoMix.Exist;
+                            sameAsDevice &= thisModule.MonoMix.Exist == otherModule.MonoMix.Exist;
 
                             if (sameAsDevice)
                             {
@@ -950,9 +950,9 @@ namespace DalroVio.Audio.Models.Adau.Base
 
                                     sameAsDevice = inputEqualizer.Layer.Filters.Count() ==
                                                   otherInputEqualizer.Layer.Filters.Count();
-                                    sameAsDevice |= inputEqualizer.Delay.Exist == otherInputEqualizer.Delay.Exist;
-                                    sameAsDevice |= inputEqualizer.Mute.Exist == otherInputEqualizer.Mute.Exist;
-                                    sameAsDevice |= inputEqualizer.Gain.Exist == otherInputEqualizer.Gain.Exist;
+                                    sameAsDevice &= inputEqualizer.Delay.Exist == otherInputEqualizer.Delay.Exist;
+                                    sameAsDevice &= inputEqualizer.Mute.Exist == otherInputEqualizer.Mute.Exist;
+                                    sameAsDevice &= inputEqualizer.Gain.Exist == otherInputEqualizer.Gain.Exist;
 
                                     if (!sameAsDevice)
                                     {
@@ -968,15 +968,15 @@ namespace DalroVio.Audio.Models.Adau.Base
 
                                         sameAsDevice = channel.OutputEqualizer.Layer.Filters.Count() ==
                                                       otherChannel.OutputEqualizer.Layer.Filters.Count();
-                                        sameAsDevice |=
+                                        sameAsDevice &=
                                             channel.OutputEqualizer.Delay.Exist == otherChannel.OutputEqualizer.Delay.Exist;
-                                        sameAsDevice |=
+                                        sameAsDevice &=
                                             channel.OutputEqualizer.Mute.Exist == otherChannel.OutputEqualizer.Mute.Exist;
-                                        sameAsDevice |=
+                                        sameAsDevice &=
                                             channel.OutputEqualizer.Gain.Exist == otherChannel.OutputEqualizer.Gain.Exist;
-                                        sameAsDevice |=
+                                        sameAsDevice &=
                                             channel.PeakLimiter.Exist == otherChannel.PeakLimiter.Exist;
-                                        sameAsDevice |=
+                                        sameAsDevice &=
                                          channel.RMSLimiter.Exist == otherChannel.RMSLimiter.Exist;
 
                                         if (!sameAsDevice)
