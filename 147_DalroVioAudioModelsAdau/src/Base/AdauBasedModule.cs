@@ -37,8 +37,8 @@ namespace DalroVio.Audio.Models.Adau.Base {
                 // Non-standard DSP tables have no input delay entry of their own. A
                 // DSP2_IEQControlBlock entry is added for every MuteSwitch channel so the input
                 // delay block shows up in the availability table later.
-                if (Device!.AdauDspType != AdauDspType.StandardDSP) {
-                    for (int i = 0; i < definitionTable[DSPProcessingBlocks.MuteSwitch].Count; i++) {
+                if (Device!.AdauDspType != AdauDspType.StandardDSP && definitionTable.TryGetValue(DSPProcessingBlocks.MuteSwitch, out var muteSwitchBlock)) {
+                    for (int i = 0; i < muteSwitchBlock.Count; i++) {
                         if (!definitionTable.TryGetValue(DSPProcessingBlocks.DSP2_IEQControlBlock, out var inputDelayBlock)) {
                             definitionTable[DSPProcessingBlocks.DSP2_IEQControlBlock] = inputDelayBlock = new Dictionary<ChannelIdentifier, DefinitionTableParameter>();
                         }
