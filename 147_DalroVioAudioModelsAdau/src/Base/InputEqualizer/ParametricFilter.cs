@@ -653,8 +653,8 @@ namespace DalroVio.Audio.Models.Adau.Base.InputEqualizer
 		}
 
 		/// <summary>
-		/// Null checks allow Reset before InitializeComponents. Type is reset last, so its handler
-		/// may change Q's range after Q already took its default.
+		/// Null checks allow Reset before InitializeComponents. Type is reset last; its handler may
+		/// change Q's range after Q took its default, so Q is re-evaluated in the new range.
 		/// </summary>
 		public override void Reset()
 		{
@@ -686,6 +686,7 @@ namespace DalroVio.Audio.Models.Adau.Base.InputEqualizer
 			if (Type != null && Type.StateDetails != null)
 			{
 				Type.EditableState = Type.StateDetails.Default;
+				Q?.ReEvaluateEditableState();
 			}
 		}
 
