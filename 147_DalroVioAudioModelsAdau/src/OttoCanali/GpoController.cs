@@ -399,6 +399,16 @@ namespace DalroVio.Audio.Models.Adau.OttoCanali
                     module.InvokeUiDspSetCommands(
                         new SetPtDetectTgUiParameters((UInt32)module.Index, ToneOutputEnable.EditableState, ToneOutputFrequency.EditableState, value, module.UiParameters.GetUiAreaOffset(ProcessingBlocks.GpioToneGenerator, Channel.Index, -1, false)),
                         new SetPtDetectTgGainDspParameters((UInt32)module.Index, value, module.DefinitionTableInfo), false);
+                    // The load current thresholds depend on the amplitude, so they follow it while
+                    // the load impedance alarm is enabled.
+                    if (LoadImpedanceAlarmEnable.EditableState)
+                    {
+                        var chId = (ChannelIdentifier)(Byte)(Channel.Index + 1);
+                        module.InvokeUiDspSetCommands(null,
+                            new SetPtDetectIoutThDspParameters((uint)module.Index, chId, ThresholdType.High, value / LoadImpedenceMinimum.EditableState, module.DefinitionTableInfo), false);
+                        module.InvokeUiDspSetCommands(null,
+                            new SetPtDetectIoutThDspParameters((uint)module.Index, chId, ThresholdType.Low, value / LoadImpedenceMaximum.EditableState, module.DefinitionTableInfo), false);
+                    }
                 }
             });
 
