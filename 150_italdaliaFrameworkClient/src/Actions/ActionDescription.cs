@@ -85,7 +85,10 @@ namespace it.aldalia.Framework.Client.Actions
                 {
                     using (MemoryStream stream = new MemoryStream(Convert.FromBase64String(encodedImage)))
                     {
-                        image = new Bitmap(stream);
+                        using (Bitmap decoded = new Bitmap(stream))
+                        {
+                            image = new Bitmap(decoded);
+                        }
                         stream.Close();
                     }
                 }
