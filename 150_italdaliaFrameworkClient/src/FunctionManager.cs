@@ -236,6 +236,10 @@ namespace it.aldalia.Framework.Client
             {
                 Console.WriteLine(mex.StackTrace);
             }
+            catch (ArgumentException aex)
+            {
+                Console.WriteLine(aex.StackTrace);
+            }
 
             // Set on every successful return, even when the init or exec method could not be
             // bound.
