@@ -238,6 +238,7 @@ namespace it.aldalia.Framework.Client.Functions
 			set
 			{
 				encodedImage = value;
+				image = null;
 				OnPropertyChanged(new PropertyChangedEventArgs("EncodedImage"));
 				// Image is derived from EncodedImage, so listeners of Image are told as well.
 				OnPropertyChanged(new PropertyChangedEventArgs("Image"));
@@ -259,7 +260,7 @@ namespace it.aldalia.Framework.Client.Functions
 				{
 					using (MemoryStream ms = new MemoryStream (Convert.FromBase64String(encodedImage)))
 					{
-						image = new Bitmap (ms);
+						using (Bitmap decoded = new Bitmap (ms)) image = new Bitmap (decoded);
 						ms.Close();
 					}
 				}
