@@ -349,12 +349,12 @@ namespace it.aldalia.Framework.Client.Layers.DCO
         }
 
         /// <summary>
-        /// The new list has no owner and no wrapped DTO, so adding items to it depends on a
-        /// WrappedEntity being set first.
+        /// The new list has no owner; it wraps a new, empty DTO list before the matches are added.
         /// </summary>
         public ListDCO<IDCO, DCO, DTO> FindAll(Predicate<IDCO> pred)
         {
             ListDCO<IDCO, DCO, DTO> newList = new ListDCO<IDCO, DCO, DTO>();
+            newList.WrappedEntity = new ListDTO<DTO>();
 
             foreach (IDCO item in this)
             {
