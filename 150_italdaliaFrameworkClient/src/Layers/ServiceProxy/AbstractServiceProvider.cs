@@ -460,7 +460,7 @@ namespace it.aldalia.Framework.Client.Layers.ServiceProxy
 
             // Goes through the static Instance property of ServiceProxyType rather than this
             // object, so the search runs on the shared proxy.
-            ServiceProxyType proxyInstance = (ServiceProxyType)typeof(ServiceProxyType).InvokeMember("Instance", BindingFlags.Public | BindingFlags.Static | BindingFlags.GetProperty, null, null, null);
+            ServiceProxyType proxyInstance = (ServiceProxyType)typeof(ServiceProxyType).InvokeMember("Instance", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy | BindingFlags.GetProperty, null, null, null);
             // A null result makes the Items read throw NullReferenceException.
             ISearchResults results = proxyInstance.GetType().InvokeMember("Search", BindingFlags.Public | BindingFlags.Instance | BindingFlags.InvokeMethod, null, proxyInstance, new object[] { sp }) as ISearchResults;
 
