@@ -102,9 +102,9 @@ namespace it.aldalia.Framework.Client.Menu {
           return null;
         System.Drawing.Bitmap result = null;
         try {
-          using (System.IO.MemoryStream stream = new System.IO.MemoryStream(Image)) {
-            result = new System.Drawing.Bitmap(stream);
-          }
+          // GDI+ reads from the stream for the bitmap's whole lifetime, so it is left open here.
+          System.IO.MemoryStream stream = new System.IO.MemoryStream(Image);
+          result = new System.Drawing.Bitmap(stream);
         } catch {
         }
         return result;
