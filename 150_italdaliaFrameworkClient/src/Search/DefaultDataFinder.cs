@@ -16,7 +16,7 @@ namespace it.aldalia.Framework.Client.Search {
     }
 
     public List<object> Search(DataFinderParams searchData) {
-      return Search(searchData.ClientSearchId, searchData.Filters, searchData.SortProperties, searchData.CurrentPage, searchData.ItemPerPage, 0);
+      return Search(searchData.ClientSearchId, searchData.Filters, searchData.SortProperties, searchData.CurrentPage, searchData.ItemPerPage, searchData.Culture);
     }
 
     /// <summary>
