@@ -21,7 +21,7 @@ namespace it.aldalia.Framework.Commons.Authentication
 
         public bool IsInRole(string role)
         {
-            return true;
+            return false;
 
         }
 
