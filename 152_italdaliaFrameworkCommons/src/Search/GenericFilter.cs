@@ -45,7 +45,7 @@ namespace it.aldalia.Framework.Commons.Search
             }
             set
             {
-                if (typeof(FilterArgumentType).IsAssignableFrom(value.GetType()))
+                if ((value == null && default(FilterArgumentType) == null) || (value != null && typeof(FilterArgumentType).IsAssignableFrom(value.GetType())))
                     this.value = (FilterArgumentType)value;
                 else
                     throw new Exception("Non posso assegnare il valore al parametro in quanto non rispetta il tipo con cui è stato tipizzato questo filtro.");
