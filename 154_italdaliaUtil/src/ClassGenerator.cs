@@ -57,9 +57,10 @@ namespace it.aldalia.Util {
                 MethodInfo getter = typeof(BaseProxyObject).GetMethod("GetPropertyValue", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
                 _ilGenerator.Emit(OpCodes.Ldarg_0);
                 _ilGenerator.Emit(OpCodes.Ldstr, cgpd.Name);
-                // GetPropertyValue returns object; no unbox or cast is emitted, so this path fits
-                // only reference-typed descriptors.
+                // GetPropertyValue returns object; value-typed descriptors are unboxed after the
+                // call.
                 _ilGenerator.Emit(OpCodes.Call, getter);
+                if(cgpd.Type.IsValueType) _ilGenerator.Emit(OpCodes.Unbox_Any, cgpd.Type);
                 _ilGenerator.Emit(OpCodes.Ret);
 
                 MethodInfo setter = typeof(BaseProxyObject).GetMethod("SetPropertyValue", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
@@ -68,9 +69,9 @@ namespace it.aldalia.Util {
                 _ilGenerator = _methSetBuilder.GetILGenerator();
                 _ilGenerator.Emit(OpCodes.Ldarg_0);
                 _ilGenerator.Emit(OpCodes.Ldstr, cgpd.Name);
-                // The value is passed as object with no boxing emitted, so this, too, assumes a
-                // reference-typed descriptor.
+                // The value is passed as object, so value-typed descriptors are boxed first.
                 _ilGenerator.Emit(OpCodes.Ldarg_1);
+                if(cgpd.Type.IsValueType) _ilGenerator.Emit(OpCodes.Box, cgpd.Type);
                 _ilGenerator.Emit(OpCodes.Call, setter);
                 _ilGenerator.Emit(OpCodes.Ret);
 
