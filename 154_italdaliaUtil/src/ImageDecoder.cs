@@ -20,9 +20,12 @@ namespace it.aldalia.Util
 
                 using (MemoryStream _ms = new MemoryStream(imageToByteConvert))
                 {
-                    // The Bitmap is built while the stream is open, and the stream is disposed
-                    // right after the using block.
-                    decodedImage = new Bitmap(_ms);
+                    // The Bitmap is copied from a temporary image while the stream is open, so it
+                    // does not depend on the stream, which is disposed right after the using block.
+                    using (Image _tmp = Image.FromStream(_ms))
+                    {
+                        decodedImage = new Bitmap(_tmp);
+                    }
                 }
             }
 
