@@ -134,15 +134,18 @@ namespace it.aldalia.Util
             mm.Subject = subject.Replace('\r', ' ').Replace('\n', ' ');
             mm.BodyEncoding = System.Text.Encoding.UTF8;
 
-            // Both views are always attached with plain first. Mail clients prefer the last
-            // alternative they can render, so HTML wins where it is supported.
+            // The plain view is always attached first, and the HTML view follows when an HTML body
+            // is given. Mail clients prefer the last alternative they can render, so HTML wins where it is supported.
             AlternateView plainView = AlternateView.CreateAlternateViewFromString(plainBody,
                  System.Text.Encoding.UTF8, "text/plain");
             mm.AlternateViews.Add(plainView);
 
-            AlternateView htmlView = AlternateView.CreateAlternateViewFromString(htmlBody,
-                 System.Text.Encoding.UTF8, "text/html");
-            mm.AlternateViews.Add(htmlView);
+            if (htmlBody != null)
+            {
+                AlternateView htmlView = AlternateView.CreateAlternateViewFromString(htmlBody,
+                     System.Text.Encoding.UTF8, "text/html");
+                mm.AlternateViews.Add(htmlView);
+            }
 
             mm.IsBodyHtml = isBodyHtml;
 
