@@ -73,7 +73,7 @@ namespace it.aldalia.Util.Xml.Xsl
           int index = e.NewIndex != -1 ? e.NewIndex : e.OldIndex;
           int foundAt, i;
           // Each item in the range is looked for by reference, first before the range and then
-          // after it. A match outside the range gets its ParentDocument cleared. Example: OldIndex
+          // after it. An item with no match outside the range gets its ParentDocument cleared. Example: OldIndex
           // 3 and NewIndex -1 search positions 0-2, then 4 to Count-1.
           for (i = index; i <= e.OldIndex; i++)
           {
@@ -92,8 +92,8 @@ namespace it.aldalia.Util.Xml.Xsl
               }
             }
             // foundAt equals Count only when neither search matched.
-            if (foundAt != _elements.Count && (foundAt < index || foundAt > e.OldIndex))
-              _elements[foundAt].ParentDocument = null;
+            if (foundAt == _elements.Count)
+              _elements[i].ParentDocument = null;
           }
         }
       }
@@ -102,7 +102,7 @@ namespace it.aldalia.Util.Xml.Xsl
     private void _elements_ListChanged(object sender, ListChangedEventArgs e)
     {
       // Every added item is linked to this document. A removed item with no other copy in the list
-      // keeps its ParentDocument.
+      // has its ParentDocument cleared by the ListChanging handler.
       if (e.ListChangedType == ListChangedType.ItemAdded)
       {
         _elements[e.NewIndex].ParentDocument = this;
