@@ -22,8 +22,8 @@ namespace it.aldalia.Util.Config
 	}
 
 	/// <summary>
-	/// Names the assembly whose embedded resources hold the verification certificate and the
-	/// fallback key.
+	/// A required attribute of the file; the verification certificate and key are taken from the
+	/// application's entry assembly, not from the assembly named here.
 	/// </summary>
 	[ConfigurationProperty("mainAssembly", IsRequired = true)]
 	public string MainAssembly

@@ -25,7 +25,7 @@ namespace it.aldalia.Util.Config
 	private static object certificateSync = new object();
 
 	/// <summary>
-	/// Built once from the embedded resource of the assembly named by signSection's mainAssembly.
+	/// Built once from the embedded resource of the application's entry assembly.
 	/// Later calls return the cached instance under the lock.
 	/// </summary>
 	private static X509Certificate2 Certificate
@@ -39,7 +39,7 @@ namespace it.aldalia.Util.Config
 		    {
 			System.Configuration.Configuration cfg = System.Configuration.ConfigurationManager.OpenExeConfiguration(DefaultExeConfig.Level);
 			SignSection signs = (SignSection)cfg.GetSection("signSection");
-			certificate = new X509Certificate2(AssemblyHelper.GetEmbeddedResourcesBytesFromAssemblyName(signs.MainAssembly, CONFIG_SIGN_CERT_RES_NAME));
+			certificate = new X509Certificate2(AssemblyHelper.GetEmbeddedResourcesBytesFromAssemblyName(System.Reflection.Assembly.GetEntryAssembly()?.FullName, CONFIG_SIGN_CERT_RES_NAME));
 
 		    }
 		}
@@ -67,7 +67,7 @@ namespace it.aldalia.Util.Config
 		    {
 			System.Configuration.Configuration cfg = System.Configuration.ConfigurationManager.OpenExeConfiguration(DefaultExeConfig.Level);
 			SignSection signs = (SignSection)cfg.GetSection("signSection");
-			byte[] bytes = AssemblyHelper.GetEmbeddedResourcesBytesFromAssemblyName(signs.MainAssembly, CONFIG_SIGN_KEY_RES_NAME);
+			byte[] bytes = AssemblyHelper.GetEmbeddedResourcesBytesFromAssemblyName(System.Reflection.Assembly.GetEntryAssembly()?.FullName, CONFIG_SIGN_KEY_RES_NAME);
 			if (bytes == null || bytes.Length == 0)
 			{
 			    signingKey = DefaultSigningKey.key;
