@@ -60,7 +60,7 @@ namespace DalroVio.Audio.Extensions.Events
                 // it is cleared to null.
                 this.comboBoxSpeed.SelectedItem = ModemSettings.BaudRates.FirstOrDefault();
                 this.comboBoxParity.SelectedItem = Parity.None;
-                this.comboBoxStopBits.SelectedItem = StopBits.None;
+                this.comboBoxStopBits.SelectedItem = StopBits.One;
                 // Default buffer size when there is no model. It lies inside the editor's 0 to
                 // 65535 range.
                 this.numericEditorBufferSize.Value = 512;
