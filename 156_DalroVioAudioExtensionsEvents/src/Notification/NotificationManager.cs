@@ -145,9 +145,10 @@ namespace DalroVio.Audio.Extensions.Events.Notification {
                     }
                 }
                 else if (reader.NodeType == System.Xml.XmlNodeType.EndElement) {
-                    // Returning on the closing tag leaves the reader positioned on that end
-                    // element for the caller.
+                    // The closing tag is consumed before returning, so the caller continues
+                    // after this element.
                     if (reader.Name.Equals("NotificationManager")) {
+                        reader.ReadEndElement();
                         return;
                     }
 
