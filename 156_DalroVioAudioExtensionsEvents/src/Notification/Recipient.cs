@@ -125,6 +125,9 @@ namespace DalroVio.Audio.Extensions.Events.Notification
 			// Scans forward from the reader's current position until the RecipientData element is
 			// found. If none is found, it stops at the end of input and the current values stay as
 			// they are.
+			bool wrapped = reader.NodeType == XmlNodeType.Element && !reader.Name.Equals("RecipientData");
+			int depth = reader.Depth;
+
 			while (true)
 			{
 				if (reader.NodeType == XmlNodeType.Element)
@@ -181,6 +184,17 @@ namespace DalroVio.Audio.Extensions.Events.Notification
 
 				if (!reader.Read())
 					break;
+			}
+
+			// When started on an enclosing element, move past its end tag as well.
+			if (wrapped)
+			{
+				while (reader.Depth > depth && reader.Read())
+				{
+				}
+
+				if (reader.NodeType == XmlNodeType.EndElement && reader.Depth == depth)
+					reader.Read();
 			}
 		}
 
