@@ -30,8 +30,8 @@ namespace DalroVio.Audio.Extensions.Events
         #region Private Fields
 
         /// <summary>
-        /// Filtering is applied only once, on the grid's first items-source change; later filter
-        /// updates come from the Display* property callbacks.
+        /// Filtering is applied on every items-source change; other filter updates come from the
+        /// Display* property callbacks.
         /// </summary>
         private bool m_IsFirstTime = true;
 
@@ -225,14 +225,14 @@ namespace DalroVio.Audio.Extensions.Events
 
         /// <summary>
         /// Handled at the control level for any double-click; it acts only when the click lands
-        /// inside a ListViewItem whose sentry target is an entity.
+        /// inside a grid row whose sentry target is an entity.
         /// </summary>
         private static void OnListViewItemDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            var item = DalroVio.Windows.VisualTreeHelper.FindParent<ListViewItem>((DependencyObject)e.OriginalSource, (Predicate<ListViewItem>)null, -1);
+            var item = DalroVio.Windows.VisualTreeHelper.FindParent<Xceed.Wpf.DataGrid.DataRow>((DependencyObject)e.OriginalSource, (Predicate<Xceed.Wpf.DataGrid.DataRow>)null, -1);
             if (item != null)
             {
-                var data = item.Content as ActivatedEventData;
+                var data = item.DataContext as ActivatedEventData;
                 if (data != null && data.Token.Sentry.Target is DalroVio.Entities.IEntity)
                 {
                     Armonia.Common.UICommands.ShowEntityDetails.Execute(data.Token.Sentry.Target, Application.Current.MainWindow);
@@ -243,9 +243,9 @@ namespace DalroVio.Audio.Extensions.Events
 
         private void OnItemsSourceChangeCompleted(object sender, EventArgs e)
         {
+            UpdateFilter();
             if (m_IsFirstTime)
             {
-                UpdateFilter();
                 m_IsFirstTime = false;
             }
         }
