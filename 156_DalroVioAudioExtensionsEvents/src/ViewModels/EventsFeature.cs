@@ -190,6 +190,7 @@ namespace DalroVio.Audio.Extensions.Events.ViewModels
             var definitions = args.Model as IEventDefinitionProvider;
             if (definitions != null)
             {
+                MergeEvents(definitions.GetEventDefinitions());
                 foreach (var definition in definitions.GetEventDefinitions())
                 {
                     AddEvent(definition);
@@ -461,7 +462,7 @@ namespace DalroVio.Audio.Extensions.Events.ViewModels
             try
             {
                 SetNotificationManager(File.Exists(NotificationSettingsPath) ?
-                                           Serializer<NotificationManager>.LoadXml(NotificationSettingsPath) :
+                                           (Serializer<NotificationManager>.LoadXml(NotificationSettingsPath) ?? new NotificationManager()) :
                                            new NotificationManager());
             }
             catch (Exception)
@@ -696,6 +697,10 @@ namespace DalroVio.Audio.Extensions.Events.ViewModels
                 sentry.EventActivated -= OnEventActivated;
                 sentry.EventDeactivated -= OnEventDectivated;
                 sentry.RemoveAllEvents();
+            }
+            if (target is IReconfigurableEntity)
+            {
+                ((IReconfigurableEntity)target).Reconfigured -= OnEventsFeatureReconfigured;
             }
             m_sentries.Remove(target);
         }
