@@ -291,7 +291,7 @@ namespace DalroVio.SmaartProtocol
                     while (readDataSize < packageHeader.PacketSize)
                     {
                         byte[] buff = new byte[Math.Min(packageHeader.PacketSize - readDataSize, m_sapiClient.ReceiveBufferSize)];
-                        if (!m_sapiClient.Client.Poll(10000, SelectMode.SelectRead)) { return null; }
+                        if (!m_sapiClient.Client.Poll(m_sapiClient.Client.ReceiveTimeout * 1000, SelectMode.SelectRead)) { return null; }
                         int readed = m_sapiClient.Client.Receive(buff);
                         readDataSize += readed;
                         allData.AddRange(buff.Take(readed));
