@@ -264,7 +264,7 @@ namespace DalroVio.Audio.Models.PhysicalControls.ViewModels
             string fileName = null;
             try
             {
-                var response = await client.BeginDownload(uri);
+                using var response = await client.BeginDownload(uri);
                 if (!response.IsSuccessStatusCode)
                     return false;
 
