@@ -78,7 +78,12 @@ namespace DalroVio.Collections
 							reader.IsEmptyElement
 						)
 						{
-							break;
+							reader.Read();
+							if (reader.MoveToContent() == XmlNodeType.EndElement)
+							{
+								reader.ReadEndElement();
+							}
+							return;
 						}
 
 						inListNode = true;
@@ -120,6 +125,11 @@ namespace DalroVio.Collections
 					)
 					{
 						inListNode = false;
+						reader.ReadEndElement();
+						if (reader.MoveToContent() == XmlNodeType.EndElement)
+						{
+							reader.ReadEndElement();
+						}
 						return;
 					}
 
