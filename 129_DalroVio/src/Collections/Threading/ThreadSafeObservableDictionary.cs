@@ -28,6 +28,12 @@ namespace DalroVio.Collections.Threading
         [NonSerialized]
         private bool m_isNotifying = true;
 
+        [System.Runtime.Serialization.OnDeserialized]
+        private void OnDeserializedRestoreNotifying(System.Runtime.Serialization.StreamingContext context)
+        {
+            m_isNotifying = true;
+        }
+
         /// <summary>
         /// While false, changes apply but no notice is raised; call <see cref="Refresh" /> after
         /// turning it back on.
