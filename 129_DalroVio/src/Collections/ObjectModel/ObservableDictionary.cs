@@ -25,6 +25,12 @@ namespace DalroVio.Collections.ObjectModel
         [NonSerialized]
         private bool m_isNotifying = true;
 
+        [System.Runtime.Serialization.OnDeserialized]
+        private void OnDeserializedRestoreNotifying(System.Runtime.Serialization.StreamingContext context)
+        {
+            m_isNotifying = true;
+        }
+
         /// <summary>
         /// While false, changes are made without notifications; call <see cref="Refresh" />
         /// afterwards to resync listeners.
