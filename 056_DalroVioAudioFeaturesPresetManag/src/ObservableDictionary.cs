@@ -138,8 +138,9 @@ namespace DalroVio.Audio.Features.PresetManager
             Boolean cancel = false;
             bool retValue = false;
 
-            // The key must exist. The indexer throws KeyNotFoundException before any event fires.
-            TValue element = base[key];
+            // An absent key returns false before any event fires.
+            TValue element;
+            if (!base.TryGetValue(key, out element)) return false;
 
             //OnElementRemove event
             if (_OnElementRemoving != null) _OnElementRemoving(element, out cancel);
