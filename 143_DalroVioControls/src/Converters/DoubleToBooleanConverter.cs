@@ -113,7 +113,7 @@ namespace DalroVio.Controls.Converters
         #region Private methods
         /// <summary>
         /// The threshold is 0 when the parameter is missing, unparsable, or neither a double nor a
-        /// string. A string is parsed with the current culture, so "0.5" can read differently per
+        /// string. A string is parsed with the invariant culture, so "0.5" reads the same in every
         /// locale.
         /// </summary>
         private double GetThreshold(object parameter)
@@ -127,7 +127,7 @@ namespace DalroVio.Controls.Converters
                 }
                 else if (parameter is string)
                 {
-                    double.TryParse((string)parameter, out threshold);
+                    double.TryParse((string)parameter, NumberStyles.Float, CultureInfo.InvariantCulture, out threshold);
                 }
             }
 
