@@ -64,9 +64,9 @@ namespace DalroVio.Controls.Converters
         {
             if (parameter is not null)
             {
-                // A string parameter is parsed with the current culture before the general
+                // A string parameter is parsed with the invariant culture before the general
                 // conversion is tried.
-                if (parameter is string && double.TryParse((string)parameter, out double threshold))
+                if (parameter is string && double.TryParse((string)parameter, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double threshold))
                     return threshold;
                 if (parameter.TryConvertTo<double>(out threshold))
                     return threshold;
