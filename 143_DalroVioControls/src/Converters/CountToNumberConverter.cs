@@ -44,8 +44,8 @@ namespace DalroVio.Controls.Converters
                 // only for itself.
                 if (parameters.Length == 3)
                 {
-                    if (!double.TryParse(parameters[0], out precValue)) precValue = 1;
-                    if (!double.TryParse(parameters[1], out succValue)) succValue = 0;
+                    if (!double.TryParse(parameters[0], NumberStyles.Float, CultureInfo.InvariantCulture, out precValue)) precValue = 1;
+                    if (!double.TryParse(parameters[1], NumberStyles.Float, CultureInfo.InvariantCulture, out succValue)) succValue = 0;
                     if (!int.TryParse(parameters[2], out filter)) filter = 0;
                 }
                 else
