@@ -29,8 +29,8 @@ namespace DalroVio.Controls.AttachedProperties.RulerBars
       private static readonly DependencyPropertyDescriptor m_minimumDescriptor = DependencyPropertyDescriptor.FromProperty(TickBar.MinimumProperty,
                                                                                                                             typeof(DalroVio.Controls.RulerBar));
       /// <summary>
-      /// Per-ruler flag that keeps the add and remove calls paired. It is private, so only the
-      /// TicksCount callback changes it.
+      /// Per-ruler flag that keeps the add and remove calls paired. It is private, so only this
+      /// class changes it.
       /// </summary>
       private static readonly DependencyProperty TicksCountAttachedProperty = DependencyProperty.RegisterAttached("TicksCountAttached",
                                                                                                                   typeof(bool),
@@ -45,6 +45,32 @@ namespace DalroVio.Controls.AttachedProperties.RulerBars
          DalroVio.Controls.RulerBar ruler = (DalroVio.Controls.RulerBar)sender;
 
          calculate(ruler, GetTicksCount(ruler));
+      }
+      private static void onLoaded(object sender, RoutedEventArgs e)
+      {
+         DalroVio.Controls.RulerBar ruler = (DalroVio.Controls.RulerBar)sender;
+         int ticks = GetTicksCount(ruler);
+
+         if (ticks > 0 && !getTicksCountAttached(ruler))
+         {
+            setTicksCountAttached(ruler, true);
+            m_minimumDescriptor.AddValueChanged(ruler, onPropertyChanged);
+            m_maximumDescriptor.AddValueChanged(ruler, onPropertyChanged);
+            m_majorTickPassDescriptor.AddValueChanged(ruler, onPropertyChanged);
+            calculate(ruler, ticks);
+         }
+      }
+      private static void onUnloaded(object sender, RoutedEventArgs e)
+      {
+         DalroVio.Controls.RulerBar ruler = (DalroVio.Controls.RulerBar)sender;
+
+         if (getTicksCountAttached(ruler))
+         {
+            m_minimumDescriptor.RemoveValueChanged(ruler, onPropertyChanged);
+            m_maximumDescriptor.RemoveValueChanged(ruler, onPropertyChanged);
+            m_majorTickPassDescriptor.RemoveValueChanged(ruler, onPropertyChanged);
+            setTicksCountAttached(ruler, false);
+         }
       }
       /// <summary>
       /// Example: Minimum 0, Maximum 50, ticks 5 and MajorTicksPass 2 give 50 / 5 / 2 = 5. A
@@ -74,6 +100,10 @@ namespace DalroVio.Controls.AttachedProperties.RulerBars
             m_minimumDescriptor.AddValueChanged(ruler, onPropertyChanged);
             m_maximumDescriptor.AddValueChanged(ruler, onPropertyChanged);
             m_majorTickPassDescriptor.AddValueChanged(ruler, onPropertyChanged);
+            ruler.Loaded -= onLoaded;
+            ruler.Loaded += onLoaded;
+            ruler.Unloaded -= onUnloaded;
+            ruler.Unloaded += onUnloaded;
          }
          // Going to zero or below unsubscribes the handlers and keeps whatever TickFrequency was
          // last set.
