@@ -672,11 +672,12 @@ namespace DalroVio.Audio.Windows.InstallSys.UpdateManagers
             }
             m_cancellationTokenSource = new CancellationTokenSource();
             m_cancellationToken = m_cancellationTokenSource.Token;
+            CancellationToken token = m_cancellationToken;
             Task.Factory.StartNew(async () =>
             {
                 // m_started is read without synchronization. Stop setting it false, together with
                 // cancelling the token, is what ends this loop.
-                while (m_started)
+                while (m_started && !token.IsCancellationRequested)
                 {
                     try
                     {
@@ -696,7 +697,7 @@ namespace DalroVio.Audio.Windows.InstallSys.UpdateManagers
                             {
                                 sb.Append($"&protocols={protocol}");
                             }
-                            await m_webSocket.ConnectAsync(new Uri(sb.ToString()), m_cancellationToken);
+                            await m_webSocket.ConnectAsync(new Uri(sb.ToString()), token);
                         }
                         Byte[] buffer = new Byte[CHUNK_SIZE];
                         while (m_webSocket.State == WebSocketState.Open)
@@ -710,7 +711,7 @@ namespace DalroVio.Audio.Windows.InstallSys.UpdateManagers
                             // two halves.
                             do
                             {
-                                result = await m_webSocket.ReceiveAsync(new ArraySegment<byte>(buffer), m_cancellationToken);
+                                result = await m_webSocket.ReceiveAsync(new ArraySegment<byte>(buffer), token);
                                 // A Close frame is turned into an exception on purpose. The outer
                                 // catch then disposes the socket and nulls it, and the loop
                                 // reconnects after the one-second delay.
@@ -748,8 +749,13 @@ namespace DalroVio.Audio.Windows.InstallSys.UpdateManagers
                     }
                     catch (Exception)
                     {
-                        m_webSocket.Dispose();
-                        m_webSocket = null;
+                        // A cancelled loop leaves the socket alone: Stop disposes it, and the
+                        // field may already hold the socket of the next start.
+                        if (m_webSocket != null && !token.IsCancellationRequested)
+                        {
+                            m_webSocket.Dispose();
+                            m_webSocket = null;
+                        }
                     }
                     // Checking m_started again skips the wait when Stop ran during this iteration.
                     // While still started, the delay caps reconnect attempts at about one per
