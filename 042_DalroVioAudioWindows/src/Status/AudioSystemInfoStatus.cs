@@ -37,7 +37,7 @@ public class AudioSystemInfoStatus : IOwnedDataSerializableAndRecreatable
 
 	public void SerializeOwnedData(SerializationWriter writer, object context)
 	{
-		writer.Write(this.Version);
+		writer.Write(CURRENT_VERSION);
 		writer.Write(this.ProjectId);
 		writer.Write(this.SystemName);
 		writer.Write(this.IsInstallationMode);
