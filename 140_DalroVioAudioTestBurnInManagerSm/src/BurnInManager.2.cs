@@ -593,7 +593,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                         string tempfilename;
                         string tempfullfilename = S.SaveSessionLog(m_StopRequested, this.DBInputFolder, S, out tempfilename, areXmlEncrypted);
 
-                        if (tempfullfilename != "")
+                        if (tempfullfilename != "" && tempfilename == "OK")
                         {
                             DisplayMessage("Session Log saved in file: " + tempfullfilename);
                         }
