@@ -719,8 +719,8 @@ namespace DalroVio.Audio.Models.Adau.Base.OutputEqualizer
 
         /// <summary>
         /// Each field is reset only when its component and state details exist, so Reset is
-        /// harmless before initialization. Type is reset last, after Q already took its default
-        /// under the previous type's Q range.
+        /// harmless before initialization. Type is reset last, after Q took its default under the
+        /// previous type's Q range, so Q is then re-evaluated in the new type's range.
         /// </summary>
         public override void Reset()
         {
@@ -740,7 +740,10 @@ namespace DalroVio.Audio.Models.Adau.Base.OutputEqualizer
                 this.Enable.EditableState = this.Enable.StateDetails.Default;
 
             if (this.Type != null && this.Type.StateDetails != null)
+            {
                 this.Type.EditableState = this.Type.StateDetails.Default;
+                this.Q?.ReEvaluateEditableState();
+            }
         }
     }
 }
