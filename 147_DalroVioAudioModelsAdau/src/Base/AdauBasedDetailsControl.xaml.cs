@@ -93,6 +93,8 @@ public partial class AdauBasedDetailsControl
         set { SetValue(InEqualizersProperty, value); }
     }
 
+    private readonly System.Collections.Generic.List<TabItem> featureTabs = new System.Collections.Generic.List<TabItem>();
+
     public AdauBasedDetailsControl()
     {
         this.InitializeComponent();
@@ -125,11 +127,17 @@ public partial class AdauBasedDetailsControl
             }
         }
 
-        // The lists are emptied before subscribing to the new device, so they only ever hold items
-        // of the current device. A context that is not AdauBased leaves them empty.
+        // The lists and the feature tabs are emptied before subscribing to the new device, so they
+        // only ever hold items of the current device. A context that is not AdauBased leaves them
+        // empty.
         this.OutChannels.Clear();
         this.MetersChannels.Clear();
         this.InEqualizers.Clear();
+        foreach (var tab in this.featureTabs)
+        {
+            this.tabControlMain.Items.Remove(tab);
+        }
+        this.featureTabs.Clear();
 
         if (newEntity != null)
         {
@@ -170,6 +178,7 @@ public partial class AdauBasedDetailsControl
                     featureTab.ContentTemplateSelector = FeatureDetailsTemplateSelector.Default;
 
                     this.tabControlMain.Items.Add(featureTab);
+                    this.featureTabs.Add(featureTab);
                 }
             }
         }
