@@ -34,7 +34,7 @@ namespace it.aldalia.Framework.Client
         {
             // Reads the static Instance property. The cast throws if that value is not an
             // IServiceProviderObj.
-            object service = serviceType.InvokeMember("Instance", BindingFlags.Static | BindingFlags.Public | BindingFlags.GetProperty, null, null, null);
+            object service = serviceType.InvokeMember("Instance", BindingFlags.Static | BindingFlags.Public | BindingFlags.FlattenHierarchy | BindingFlags.GetProperty, null, null, null);
             return (IServiceProviderObj)service;
         }
 
@@ -53,7 +53,7 @@ namespace it.aldalia.Framework.Client
                 {
 					// Types lacking either EntityType or a public static Instance are skipped
 					// without error.
-					if(serviceProxyType.GetProperty("EntityType")!=null && serviceProxyType.GetProperty("Instance", BindingFlags.Static|BindingFlags.Public) !=null){
+					if(serviceProxyType.GetProperty("EntityType")!=null && serviceProxyType.GetProperty("Instance", BindingFlags.Static|BindingFlags.Public|BindingFlags.FlattenHierarchy) !=null){
 						IServiceProviderObj service = GetServiceFromServiceType(serviceProxyType);
 						Type type = (Type)serviceProxyType.GetProperty("EntityType").GetValue(service, null);
 						// Add throws if two proxies report the same EntityType, or if it is null.
