@@ -137,8 +137,8 @@ namespace it.aldalia.Util.Xml.Xsl
           int index = e.NewIndex != -1 ? e.NewIndex : e.OldIndex;
           int foundAt, i;
           // Each item in the range is looked for by reference, before the range and then after it.
-          // A match outside the range gets its ParentSection cleared. Example: OldIndex 2 and
-          // NewIndex -1 search 0-1, then 3 to Count-1.
+          // An element with no match outside the range gets its ParentSection cleared. Example:
+          // OldIndex 2 and NewIndex -1 search 0-1, then 3 to Count-1.
           for (i = index; i <= e.OldIndex; i++)
           {
             for (foundAt = 0; foundAt < index; foundAt++)
@@ -156,8 +156,8 @@ namespace it.aldalia.Util.Xml.Xsl
               }
             }
             // foundAt equals Count only when neither search matched.
-            if (foundAt != _elements.Count && (foundAt < index || foundAt > e.OldIndex))
-              _elements[foundAt].ParentSection = null;
+            if (foundAt == _elements.Count)
+              _elements[i].ParentSection = null;
           }
         }
       }
@@ -165,8 +165,8 @@ namespace it.aldalia.Util.Xml.Xsl
 
     private void _elements_ListChanged(object sender, ListChangedEventArgs e)
     {
-      // Every added element is linked to this section. A removed element with no other copy keeps
-      // its ParentSection.
+      // Every added element is linked to this section. A removed element with no other copy has
+      // its ParentSection cleared by the ListChanging handler.
       if (e.ListChangedType == ListChangedType.ItemAdded)
         _elements[e.NewIndex].ParentSection = this;
       // Raised for any list change, including moves and resets.
