@@ -130,6 +130,7 @@ namespace FixedInstallationServiceStandalone
             catch (Exception ex)
             {
                 Logger.TraceWarning("RunServer" + ex?.ToString());
+                return;
             }
 
             running = true;
