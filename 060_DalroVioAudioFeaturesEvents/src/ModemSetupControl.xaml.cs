@@ -115,7 +115,7 @@ namespace DalroVio.Audio.Features.Events
                 // speed is selected.
                 comboBoxSpeed.SelectedItem = ModemSettings.BaudRates.FirstOrDefault();
                 comboBoxParity.SelectedItem = Parity.None;
-                comboBoxStopBits.SelectedItem = StopBits.None;
+                comboBoxStopBits.SelectedItem = StopBits.One;
                 numericEditorBufferSize.Value = 512;
                 passwordBoxPIN.Password = string.Empty;
                 InitCommands = new SimpleObservableCollection<InitCommandEntry>();
