@@ -64,8 +64,8 @@ namespace DalroVio.Audio.Features.Events.Notification
 		public void ReadXml(System.Xml.XmlReader reader)
 		{
 			// Hand-rolled reader: flags track which container element is open, so Notification and
-			// Recipient elements count only inside their parents, and reading stops at the
-			// NotificationManager end tag.
+			// Recipient elements count only inside their parents, and reading stops after the
+			// NotificationManager end tag, which is consumed.
 			bool readingRecipients = false, readingRoot = false;
 			bool readingNotifications = false;
 
@@ -136,7 +136,10 @@ namespace DalroVio.Audio.Features.Events.Notification
 				else if (reader.NodeType == System.Xml.XmlNodeType.EndElement)
 				{
 					if (reader.Name.Equals("NotificationManager"))
+					{
+						reader.ReadEndElement();
 						return;
+					}
 
 					if (reader.Name.Equals("Notifications"))
 						readingNotifications = false;
