@@ -88,8 +88,8 @@ namespace DalroVio.Audio.Features.Events
         }
 
         /// <summary>
-        /// Set until the grid first reports a completed items source change, so the filter is
-        /// applied once the view exists.
+        /// Set until the grid first reports a completed items source change; the filter is
+        /// applied on every such change, so each new view is filtered.
         /// </summary>
         bool m_IsFirstTime = true;
 
@@ -179,14 +179,14 @@ namespace DalroVio.Audio.Features.Events
 
         /// <summary>
         /// Handles double clicks anywhere in the control and acts only when the click came from
-        /// inside a list view item holding an event whose sentry target is an entity.
+        /// inside a grid row holding an event whose sentry target is an entity.
         /// </summary>
         private static void OnListViewItemDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            var listViewItem = ((DependencyObject)e.OriginalSource).FindParent<ListViewItem>();
+            var listViewItem = ((DependencyObject)e.OriginalSource).FindParent<Xceed.Wpf.DataGrid.DataRow>();
             if (listViewItem != null)
             {
-                var eventData = listViewItem.Content as ActivatedEventData;
+                var eventData = listViewItem.DataContext as ActivatedEventData;
                 if (eventData != null && eventData.Token.Sentry.Target is IEntity)
                 {
                     Armonia.Common.UICommands.ShowEntityDetails.Execute(eventData.Token.Sentry.Target, Application.Current.MainWindow);
@@ -254,13 +254,13 @@ namespace DalroVio.Audio.Features.Events
         }
 
         /// <summary>
-        /// Applies the toggles once the grid's first items source is in place.
+        /// Applies the toggles each time the grid's items source is in place.
         /// </summary>
         private void OnItemsSourceChangeCompleted(object sender, EventArgs e)
         {
+            UpdateFilter();
             if (m_IsFirstTime)
             {
-                UpdateFilter();
                 m_IsFirstTime = false;
             }
         }
