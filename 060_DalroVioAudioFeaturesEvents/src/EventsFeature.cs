@@ -670,6 +670,7 @@ namespace DalroVio.Audio.Features.Events
 
 			if (provider != null)
 			{
+				MergeEvents(provider.GetEventDefinitions());
 				foreach (var definition in provider.GetEventDefinitions())
 				{
 					AddEvent(definition);
