@@ -45,6 +45,28 @@ public class AudioSystemInfoStatusTests
             (info.ProjectId, info.SystemName, info.IsInstallationMode, info.ProjectVersionId, info.IsCloudProject, info.Version));
     }
 
+    // A block read from an older file is written back in the current layout, so the data after it stays aligned.
+    [Fact]
+    public void VersionOneBlockIsWrittenBackInTheCurrentLayout()
+    {
+        var old = new SerializationWriter();
+        old.Write((byte)1);
+        old.Write("p1");
+        old.Write("Old");
+        old.Write(true);
+        var info = new AudioSystemInfoStatus();
+        info.DeserializeOwnedData(new SerializationReader(old.ToArray()), null);
+
+        var writer = new SerializationWriter();
+        info.SerializeOwnedData(writer, null);
+        writer.Write("next block");
+        var reader = new SerializationReader(writer.ToArray());
+        var read = new AudioSystemInfoStatus();
+        read.DeserializeOwnedData(reader, null);
+
+        Assert.Equal(("p1", "Old", true, "next block"), (read.ProjectId, read.SystemName, read.IsInstallationMode, reader.ReadString()));
+    }
+
     [Theory]
     [InlineData(ProjectVersionFileFormat.Paw3, ".paw3")]
     [InlineData(ProjectVersionFileFormat.Paw4, ".paw4")]
