@@ -123,6 +123,16 @@ namespace Armonia.Tests.Flexa
             Assert.Throws<InvalidDataException>(() => FlexaDevice.Answer(context, request, reply));
         }
 
+        // A frame that sits at an offset in a larger receive buffer is decoded from that offset.
+        [Fact]
+        public void Slice_DecodesTheFrameAtItsOffset()
+        {
+            var frame = FlexaDevice.Bytes(new Envelope { version = "1", clientId = "c", payload = new Payload { type = Payload.Type.Metering } });
+            var buffer = new byte[] { 0xFF, 0xFF, 0xFF }.Concat(frame).ToArray();
+            var entry = Assert.IsType<FlexaHandleableEntry>(Assert.Single(FlexaDevice.Handler.Slice(null, buffer, 3, frame.Length)));
+            Assert.Equal("c", entry.Envelope.clientId);
+        }
+
         // Job 142-flexa: the login carries the credentials; a successful reply authenticates and gives the private
         // ports, a failed one does not authenticate; the logout's reply ends the session.
         [Fact]

@@ -101,6 +101,13 @@ namespace Armonia.Tests.PBus
             Assert.Equal(("192.168.10.109", "0:1a:2b:3:4:5"), (ip, mac));
         }
 
+        [Fact]
+        public void AReadRequestIsParsedFromItsHeaderAlone()
+        {
+            var read = new PBusMezzoCmd_Name();
+            Assert.Equal(9u, new PBusCmdReq().inByteStream(read.outByteStream()));
+        }
+
         [Theory]
         [InlineData(OpCodes.PBusWrite, 1)]
         [InlineData(OpCodes.PBusRead, 2)]

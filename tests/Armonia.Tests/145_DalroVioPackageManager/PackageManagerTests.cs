@@ -62,6 +62,30 @@ namespace Armonia.Tests.PackageManagement
             Assert.Null(Manager.FindPackage(id, true));
         }
 
+        // An update is checked against the installed dependants with the incoming version, so one below a
+        // dependant's minimum is refused and the installed version stays.
+        [Fact]
+        public void InstallPackage_RefusesAnUpdateBelowADependantsMinimumVersion()
+        {
+            var (root, workingDir, apkg) = MakePackage("pkg.upd.lib", new Version(0, 1));
+            string Apkg(string id, Version version, params PackageDependency[] dependencies)
+            {
+                var content = Directory.CreateTempSubdirectory().FullName;
+                var manifest = new PackageManifest(id, version, PackageType.Package, "Test", "Tester", Guid.NewGuid(), new Version(0, 1));
+                manifest.Dependencies.AddRange(dependencies);
+                Assert.True(PackageManifest.Export(manifest, Path.Combine(content, "manifest.json")));
+                var file = Path.Combine(root, id + "_" + version + ".apkg");
+                ZipFile.CreateFromDirectory(content, file);
+                return file;
+            }
+
+            Assert.True(Manager.InstallPackage(Apkg("pkg.upd.lib", new Version(2, 0)), workingDir).Result);
+            Assert.True(Manager.InstallPackage(Apkg("pkg.upd.app", new Version(1, 0), new PackageDependency("pkg.upd.lib", new Version(2, 0))), workingDir).Result);
+
+            Assert.False(Manager.InstallPackage(apkg, workingDir).Result);
+            Assert.Equal(new Version(2, 0), Manager.FindPackage("pkg.upd.lib", false).Version);
+        }
+
         [Fact]
         public void InstallPackage_FailingAction_RevertsTheEarlierOnes()
         {
