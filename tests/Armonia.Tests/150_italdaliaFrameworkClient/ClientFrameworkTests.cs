@@ -1,7 +1,9 @@
+using it.aldalia.Framework.Client;
 using it.aldalia.Framework.Client.Layers.DCO;
 using it.aldalia.Framework.Client.Layers.ServiceProxy;
 using it.aldalia.Framework.Commons;
 using it.aldalia.Framework.Commons.Layers.DTO;
+using it.aldalia.Framework.Commons.Search;
 using Xunit;
 
 namespace Armonia.Tests.ItAldaliaFrameworkClient
@@ -12,6 +14,22 @@ namespace Armonia.Tests.ItAldaliaFrameworkClient
         public class OrderDco : AbstractDco<OrderDto> { }
         public class ProxyA { }
         public class ProxyB { }
+        public class OrderProxy : AbstractServiceProvider<OrderDto, IDco<OrderDto>, OrderDco, object, OrderProxy>
+        {
+            public override OrderDco ConvertDTOtoDCO(OrderDto dto)
+            {
+                var dco = new OrderDco();
+                ((IEntityWrapper<OrderDto>)dco).WrappedEntity = dto;
+                return dco;
+            }
+
+            public override ISearchResults<IDco<OrderDto>> Search(SearchParameters sp)
+            {
+                var results = new SearchResults<IDco<OrderDto>>();
+                results.Items.Add(ConvertDTOtoDCO(new OrderDto { Code = "A" }));
+                return results;
+            }
+        }
 
         [Fact]
         public void Service_client_cache_keeps_one_client_per_proxy_type()
@@ -45,6 +63,27 @@ namespace Armonia.Tests.ItAldaliaFrameworkClient
             list.Clear();
             Assert.Empty(dtos.Elements);
             Assert.Equal(2, dtos.RemovedElements.Count);
+        }
+
+        [Fact]
+        public void Dco_list_FindAll_returns_the_matches_in_a_new_list()
+        {
+            var dtos = new ListDTO<OrderDto>();
+            dtos.Elements.AddRange(new[] { new OrderDto { Code = "A" }, new OrderDto { Code = "B" } });
+            var list = new ListDCO<IDco<OrderDto>, OrderDco, OrderDto>(null) { WrappedEntity = dtos };
+
+            var found = list.FindAll(d => ((IEntityWrapper<OrderDto>)d).WrappedEntity.Code == "B");
+
+            Assert.Equal("B", Assert.Single(found.WrappedEntity.Elements).Code);
+            Assert.Equal(2, dtos.Elements.Count);
+        }
+
+        [Fact]
+        public void Proxy_static_instance_is_found_from_the_concrete_proxy_type()
+        {
+            var found = ((IServiceProviderObj)OrderProxy.Instance).Search(new List<IFilter>(), new List<ISortProperty>(), 0, 10, 0);
+            Assert.Single(found);
+            Assert.Same(OrderProxy.Instance, ServiceProviderFactory.Instance.GetServiceFromServiceType(typeof(OrderProxy)));
         }
     }
 }

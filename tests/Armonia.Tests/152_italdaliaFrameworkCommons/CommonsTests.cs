@@ -93,6 +93,12 @@ public class CommonsTests
     }
 
     [Fact]
+    public void AnonymousPrincipal_HoldsNoRole()
+    {
+        Assert.False(new it.aldalia.Framework.Commons.Authentication.Principal().IsInRole("Administrators"));
+    }
+
+    [Fact]
     public void SearchParameters_CloneIsDeepCopy()
     {
         // Clone goes through BinaryFormatter, which the host has to allow
