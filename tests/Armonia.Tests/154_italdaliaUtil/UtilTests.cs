@@ -52,6 +52,38 @@ namespace Armonia.Tests.ItAldaliaUtil
             Assert.NotEqual(a, b);
         }
 
+        [Fact]
+        public void EmittedProxyUnboxesAndBoxesValueTypedProperties()
+        {
+            var proxyType = ClassGenerator.EmitProxy(new[] { new ClassGeneratorPropertyDescriptor("Qty", typeof(int?)) }, "V" + Guid.NewGuid().ToString("N"));
+            var row = new Row { Qty = 5 };
+            var proxy = (BaseProxyObject)Activator.CreateInstance(proxyType);
+            proxy.WrappedObject = row;
+            var prop = proxyType.GetProperty("Qty");
+            Assert.Equal(5, prop.GetValue(proxy));
+            prop.SetValue(proxy, 7);
+            Assert.Equal(7, row.Qty);
+        }
+
+        [Fact]
+        public void RemovedElementsLoseTheirParentAndMovedOnesKeepIt()
+        {
+            var doc = new TextFlowXslDocument();
+            TextFlowXslSection a = new TextFlowXslSection(), b = new TextFlowXslSection();
+            doc.Elements.Add(a);
+            doc.Elements.Add(b);
+            doc.Elements.Add(a); // a bound list moves a: added at its new place, then removed from the old one
+            doc.Elements.RemoveAt(0);
+            Assert.Same(doc, a.ParentDocument);
+            doc.Elements.Remove(b);
+            Assert.Null(b.ParentDocument);
+
+            var field = new TextFlowXslField();
+            a.Elements.Add(field);
+            a.Elements.Remove(field);
+            Assert.Null(field.ParentSection);
+        }
+
         [Theory]
         [InlineData(ListSortDirection.Ascending, new[] { -1, 1, 3 })]
         [InlineData(ListSortDirection.Descending, new[] { 3, 1, -1 })]

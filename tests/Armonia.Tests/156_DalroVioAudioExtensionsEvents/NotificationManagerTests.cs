@@ -5,6 +5,13 @@ using Xunit;
 
 namespace Armonia.Tests.EventsExtension;
 
+public class NotificationHolder
+{
+    public NotificationManager NotificationManager { get; set; }
+    public List<Recipient> Recipients { get; set; }
+    public string After { get; set; }
+}
+
 public class NotificationManagerTests
 {
     // Job 156-events (notification settings): the events pane saves and loads its notification manager
@@ -22,6 +29,20 @@ public class NotificationManagerTests
         Assert.Equal((true, true, false), (setting.IsEnabled, setting.UseEmailNotification, setting.UseSmsNotification));
         var recipient = Assert.Single(read.Recipients);
         Assert.Equal(("Desk", "desk@site.example", true), (recipient.Name, recipient.Email, recipient.NotifyByEmail));
+    }
+
+    [Fact]
+    public void ManagerAndRecipientsInsideALargerDocument_LeaveTheFollowingMembersReadable()
+    {
+        var manager = new NotificationManager();
+        manager.Recipients.Add(new Recipient { Name = "Desk" });
+        var holder = new NotificationHolder { NotificationManager = manager, Recipients = new List<Recipient> { new Recipient { Name = "A" }, new Recipient { Name = "B" } }, After = "end" };
+
+        var read = Serializer<NotificationHolder>.LoadXmlString(Serializer<NotificationHolder>.GetXml(holder));
+
+        Assert.Equal("Desk", Assert.Single(read.NotificationManager.Recipients).Name);
+        Assert.Equal(new[] { "A", "B" }, read.Recipients.Select(r => r.Name));
+        Assert.Equal("end", read.After);
     }
 
     [Fact]

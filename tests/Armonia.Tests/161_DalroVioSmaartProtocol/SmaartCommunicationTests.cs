@@ -10,8 +10,9 @@ namespace Armonia.Tests.SmaartProtocol
 {
     public class SmaartCommunicationTests
     {
-        // A one-shot Smaart peer on 127.0.0.1: reads one request and answers with reply(request).
-        static (SmaartCommunicationManager, Task) Connect(Func<byte[], byte[]> reply)
+        // A one-shot Smaart peer on 127.0.0.1: reads one request and answers with reply(request),
+        // sending the body pauseMs after the 8-byte header when pauseMs is given.
+        static (SmaartCommunicationManager, Task) Connect(Func<byte[], byte[]> reply, int pauseMs = 0)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -20,7 +21,11 @@ namespace Armonia.Tests.SmaartProtocol
                 using var client = listener.AcceptTcpClient();
                 var buffer = new byte[4096];
                 int n = client.GetStream().Read(buffer, 0, buffer.Length);
-                client.GetStream().Write(reply(buffer.Take(n).ToArray()));
+                var answer = reply(buffer.Take(n).ToArray());
+                int first = pauseMs > 0 ? 8 : answer.Length;
+                client.GetStream().Write(answer, 0, first);
+                Thread.Sleep(pauseMs);
+                client.GetStream().Write(answer, first, answer.Length - first);
                 Thread.Sleep(300);
                 listener.Stop();
             }, TaskCreationOptions.LongRunning);
@@ -36,6 +41,16 @@ namespace Armonia.Tests.SmaartProtocol
             var echo = Assert.IsType<EchoOperation>(manager.Echo());
             Assert.True(echo.IsValid);
             Assert.Equal((int)SAPI_AVGFORM.SapiAvgFormPolar, echo.ParmetersDictionary[SAPIConstants.SAPI_PARAM_AVGFORM]);
+            manager.Dispose();
+            peer.Wait();
+        }
+
+        [Fact]
+        public void AReplyWhoseBodyFollowsTheHeaderAfterAPauseIsRead()
+        {
+            var (manager, peer) = Connect(request => request, pauseMs: 100);
+            var echo = Assert.IsType<EchoOperation>(manager.Echo());
+            Assert.True(echo.IsValid);
             manager.Dispose();
             peer.Wait();
         }
