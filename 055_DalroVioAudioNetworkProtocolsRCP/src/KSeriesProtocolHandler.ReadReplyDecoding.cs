@@ -348,11 +348,11 @@ namespace DalroVio.Audio.Network.Protocols.RCP
             {
                 // Bit 7 of each byte is split out as a flag, and the remaining seven bits form the
                 // value. For example, 0x85 gives value 5 with the flag set.
-                short num = (short)((int)responseCollection.Data[0] & -129);
-                bool num2 = ((int)responseCollection.Data[0] & 0x80) == 128;
-                short num3 = (short)((int)responseCollection.Data[1] & -129);
-                bool num4 = ((int)responseCollection.Data[1] & 0x80) == 128;
-                yield return new UpdateBaseValues(num, num2, num3, num4);
+                short outputAttenuationCh1 = (short)((int)responseCollection.Data[0] & -129);
+                bool muteCh1 = ((int)responseCollection.Data[0] & 0x80) == 128;
+                short outputAttenuationCh2 = (short)((int)responseCollection.Data[1] & -129);
+                bool muteCh2 = ((int)responseCollection.Data[1] & 0x80) == 128;
+                yield return new UpdateBaseValues(outputAttenuationCh1, muteCh1, outputAttenuationCh2, muteCh2);
             }
             else if (responseCollection.Address >= 65536 && responseCollection.Address <= 68659) // KFRONT Control Groups
             {
@@ -373,20 +373,20 @@ namespace DalroVio.Audio.Network.Protocols.RCP
                 else if (responseCollection.Size == 67)
                 {
                     ChannelIdentifier channelId;
-                    uint num6;
+                    uint groupBaseAddress;
                     if (responseCollection.Address < 67100)
                     {
                         channelId = ChannelIdentifier.Channel1;
-                        num6 = 65538u;
+                        groupBaseAddress = 65538u;
                     }
                     else
                     {
                         channelId = ChannelIdentifier.Channel2;
-                        num6 = 67100u;
+                        groupBaseAddress = 67100u;
                     }
                     // The group index is the offset from the channel base divided by the record
                     // size. For example, 65538 + 2 * 67 gives group 2 on Channel1.
-                    ushort sourceGroupId = (ushort)((responseCollection.Address - num6) / 67);
+                    ushort sourceGroupId = (ushort)((responseCollection.Address - groupBaseAddress) / 67);
                     GroupParametersCollection groupParametersCollection = new GroupParametersCollection();
                     if (groupParametersCollection.Decode(responseCollection.Data, 0, responseCollection.Data.Length, out _))
                     {
@@ -399,25 +399,25 @@ namespace DalroVio.Audio.Network.Protocols.RCP
                 }
                 else if (responseCollection.Size == 128)
                 {
-                    ChannelIdentifier channelId2;
-                    uint num8;
+                    ChannelIdentifier channelId;
+                    uint groupFiltersBaseAddress;
                     // The filter records begin after the parameter records, so the filter base is
                     // offset 67 bytes from the parameter base (65605 = 65538 + 67).
                     if (responseCollection.Address < 67167)
                     {
-                        channelId2 = ChannelIdentifier.Channel1;
-                        num8 = 65605u;
+                        channelId = ChannelIdentifier.Channel1;
+                        groupFiltersBaseAddress = 65605u;
                     }
                     else
                     {
-                        channelId2 = ChannelIdentifier.Channel2;
-                        num8 = 67167u;
+                        channelId = ChannelIdentifier.Channel2;
+                        groupFiltersBaseAddress = 67167u;
                     }
-                    ushort sourceGroupId = (ushort)((responseCollection.Address - num8) / 128);
+                    ushort sourceGroupId = (ushort)((responseCollection.Address - groupFiltersBaseAddress) / 128);
                     GroupFiltersParametersCollection groupFiltersParametersCollection = new GroupFiltersParametersCollection();
                     if (groupFiltersParametersCollection.Decode(responseCollection.Data, 0, responseCollection.Data.Length, out _))
                     {
-                        yield return new UpdateGroupFiltersData(channelId2, sourceGroupId, groupFiltersParametersCollection);
+                        yield return new UpdateGroupFiltersData(channelId, sourceGroupId, groupFiltersParametersCollection);
                     }
                     else
                     {
