@@ -83,20 +83,20 @@ namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
                             {
                                 // The Q pivot sits at f/(2q)*(1+sqrt(1+4q^2)), above the centre
                                 // frequency; for f=1000 and q=1 that is about 1618 Hz.
-                                var num1 = 4 * q * q;
-                                var num2 = 2 * q;
-                                var x = frequency / num2 * (1 + Math.Sqrt(1 + num1));
+                                var fourQSquared = 4 * q * q;
+                                var twoQ = 2 * q;
+                                var x = frequency / twoQ * (1 + Math.Sqrt(1 + fourQSquared));
                                 pivot = new Point(x, 0);
                                 return true;
                             }
                         case PivotType.REVERSE_Q:
                             {
-                                var num1 = 4 * q * q;
-                                var num2 = 2 * q;
+                                var fourQSquared = 4 * q * q;
+                                var twoQ = 2 * q;
                                 // The reverse pivot is the mirror point f*2q/(1+sqrt(1+4q^2)), so
                                 // the product of the two points equals f^2; for f=1000 and q=1 it
                                 // is about 618 Hz.
-                                var x = num2 * frequency / (1 + Math.Sqrt(1 + num1));
+                                var x = twoQ * frequency / (1 + Math.Sqrt(1 + fourQSquared));
                                 pivot = new Point(x, 0);
                                 return true;
                             }
@@ -112,9 +112,9 @@ namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
                             return true;
                         case PivotType.Q:
                             {
-                                var num1 = 4 * q * q;
-                                var num2 = 2 * q;
-                                var x = frequency / num2 * (1 + Math.Sqrt(1 + num1));
+                                var fourQSquared = 4 * q * q;
+                                var twoQ = 2 * q;
+                                var x = frequency / twoQ * (1 + Math.Sqrt(1 + fourQSquared));
                                 // The Highpass Q pivots sit at -3 dB, while Lowpass ones sit at 0
                                 // dB.
                                 pivot = new Point(x, -3);
@@ -122,9 +122,9 @@ namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
                             }
                         case PivotType.REVERSE_Q:
                             {
-                                var num1 = 4 * q * q;
-                                var num2 = 2 * q;
-                                var x = num2 * frequency / (1 + Math.Sqrt(1 + num1));
+                                var fourQSquared = 4 * q * q;
+                                var twoQ = 2 * q;
+                                var x = twoQ * frequency / (1 + Math.Sqrt(1 + fourQSquared));
                                 pivot = new Point(x, -3);
                                 return true;
                             }
@@ -157,11 +157,11 @@ namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
                             return true;
                         case PivotType.REVERSE_Q:
                             {
-                                var num = 5 * (MAX_SLOPE - slope + MIN_SLOPE);
+                                var pivotRatio = 5 * (MAX_SLOPE - slope + MIN_SLOPE);
                                 // The low shelf reverse pivot uses MIN_SLOPE (0.25) as its gain
                                 // fraction; the high shelf swaps the 0.75 and 0.25 fractions
                                 // between Q and REVERSE_Q.
-                                pivot = new Point(frequency / num, MIN_SLOPE * gain);
+                                pivot = new Point(frequency / pivotRatio, MIN_SLOPE * gain);
                                 return true;
                             }
                     }
@@ -189,8 +189,8 @@ namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
                             return true;
                         case PivotType.REVERSE_Q:
                             {
-                                var num = 5 * (MAX_SLOPE - slope + MIN_SLOPE);
-                                pivot = new Point(frequency / num, .75 * gain);
+                                var pivotRatio = 5 * (MAX_SLOPE - slope + MIN_SLOPE);
+                                pivot = new Point(frequency / pivotRatio, .75 * gain);
                                 return true;
                             }
                     }
@@ -229,9 +229,9 @@ namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
                             return true;
                         case PivotType.Q:
                             {
-                                var num1 = 4 * q * q;
-                                var num2 = 2 * q;
-                                var x = frequency / num2 * (1 + Math.Sqrt(1 + num1));
+                                var fourQSquared = 4 * q * q;
+                                var twoQ = 2 * q;
+                                var x = frequency / twoQ * (1 + Math.Sqrt(1 + fourQSquared));
                                 // Bandpass Q pivots sit 3 dB below the gain, while Peaking ones
                                 // sit at half the gain.
                                 pivot = new Point(x, gain - 3);
@@ -240,9 +240,9 @@ namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
 
                         case PivotType.REVERSE_Q:
                             {
-                                var num1 = 4 * q * q;
-                                var num2 = 2 * q;
-                                var x = num2 * frequency / (1 + Math.Sqrt(1 + num1));
+                                var fourQSquared = 4 * q * q;
+                                var twoQ = 2 * q;
+                                var x = twoQ * frequency / (1 + Math.Sqrt(1 + fourQSquared));
                                 pivot = new Point(x, gain - 3);
                                 return true;
                             }
@@ -263,17 +263,17 @@ namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
                             return true;
                         case PivotType.Q:
                             {
-                                var num1 = 4 * q * q;
-                                var num2 = 2 * q;
-                                var x = frequency / num2 * (1 + Math.Sqrt(1 + num1));
+                                var fourQSquared = 4 * q * q;
+                                var twoQ = 2 * q;
+                                var x = frequency / twoQ * (1 + Math.Sqrt(1 + fourQSquared));
                                 pivot = new Point(x, gain / 2);
                                 return true;
                             }
                         case PivotType.REVERSE_Q:
                             {
-                                var num1 = 4 * q * q;
-                                var num2 = 2 * q;
-                                var x = num2 * frequency / (1 + Math.Sqrt(1 + num1));
+                                var fourQSquared = 4 * q * q;
+                                var twoQ = 2 * q;
+                                var x = twoQ * frequency / (1 + Math.Sqrt(1 + fourQSquared));
                                 pivot = new Point(x, gain / 2);
                                 return true;
                             }
@@ -360,8 +360,8 @@ namespace DalroVio.Audio.Common.Equalizers.Filters.Helpers
                             return true;
                         case PivotType.REVERSE_Q:
                             {
-                                var num = frequency / pivot.X;
-                                slope = MAX_SLOPE - .2 * num + MIN_SLOPE;
+                                var pivotRatio = frequency / pivot.X;
+                                slope = MAX_SLOPE - .2 * pivotRatio + MIN_SLOPE;
                                 return true;
                             }
                     }
