@@ -16,11 +16,11 @@ namespace DalroVio.Audio.Common.Converters
         /// </summary>
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
-            var converterNumb2 = new CutFreqToShelfFreqConverter();
-            var converterNumb1 = new NumberToCompactDecimalTextConverter();
-            object obj2 = converterNumb2.Convert(values, targetType, parameter, culture);
-            if (obj2 is double)
-                return converterNumb1.Convert(obj2, targetType, "{None, Kilo}", culture);
+            var shelfFreqConverter = new CutFreqToShelfFreqConverter();
+            var textConverter = new NumberToCompactDecimalTextConverter();
+            object shelfFreq = shelfFreqConverter.Convert(values, targetType, parameter, culture);
+            if (shelfFreq is double)
+                return textConverter.Convert(shelfFreq, targetType, "{None, Kilo}", culture);
             return Binding.DoNothing;
         }
 
