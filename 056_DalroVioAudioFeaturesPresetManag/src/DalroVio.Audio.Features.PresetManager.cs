@@ -40,7 +40,7 @@ namespace DalroVio.Audio.Features.PresetManager
 		#endregion
 
 		#region PropertyChangedEventHandler
-		PropertyChangedEventHandler ch;
+		PropertyChangedEventHandler m_PropertyChanged;
 		/// <summary>
 		/// Lock-free add and remove: each loop retries when another thread replaced the handler
 		/// between the read and the CompareExchange, so no subscription is lost.
@@ -49,27 +49,27 @@ namespace DalroVio.Audio.Features.PresetManager
 		{
 			add
 			{
-				PropertyChangedEventHandler originalHandler = this.ch;
-				PropertyChangedEventHandler handler3;
+				PropertyChangedEventHandler originalHandler = this.m_PropertyChanged;
+				PropertyChangedEventHandler expectedHandler;
 				do
 				{
-					handler3 = originalHandler;
-					PropertyChangedEventHandler handler4 = (PropertyChangedEventHandler)Delegate.Combine(handler3, value);
-					originalHandler = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.ch, handler4, handler3);
+					expectedHandler = originalHandler;
+					PropertyChangedEventHandler updatedHandler = (PropertyChangedEventHandler)Delegate.Combine(expectedHandler, value);
+					originalHandler = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.m_PropertyChanged, updatedHandler, expectedHandler);
 				}
-				while (originalHandler != handler3);
+				while (originalHandler != expectedHandler);
 			}
 			remove
 			{
-				PropertyChangedEventHandler originalHandler = this.ch;
-				PropertyChangedEventHandler handler3;
+				PropertyChangedEventHandler originalHandler = this.m_PropertyChanged;
+				PropertyChangedEventHandler expectedHandler;
 				do
 				{
-					handler3 = originalHandler;
-					PropertyChangedEventHandler handler4 = (PropertyChangedEventHandler)Delegate.Remove(handler3, value);
-					originalHandler = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.ch, handler4, handler3);
+					expectedHandler = originalHandler;
+					PropertyChangedEventHandler updatedHandler = (PropertyChangedEventHandler)Delegate.Remove(expectedHandler, value);
+					originalHandler = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.m_PropertyChanged, updatedHandler, expectedHandler);
 				}
-				while (originalHandler != handler3);
+				while (originalHandler != expectedHandler);
 			}
 		}
 		#endregion
@@ -118,7 +118,7 @@ namespace DalroVio.Audio.Features.PresetManager
 		{
 			// Copied to a local so a concurrent unsubscribe after the null check cannot leave a
 			// null delegate to invoke.
-			PropertyChangedEventHandler ourHandler = this.ch;
+			PropertyChangedEventHandler ourHandler = this.m_PropertyChanged;
 			if(ourHandler != null)
 			{
 				ourHandler(this, args);
