@@ -655,11 +655,11 @@ namespace DalroVio.Audio.Protocols.QuattroCanaliNonDSP
                         // Only the first five bytes after the start marker are copied for the
                         // series check. The Math.Min bound stops short frames from reading past
                         // the end marker and leaves the rest of the array zero.
-                        byte[] array = new byte[5];
+                        byte[] leadingBytes = new byte[5];
                         for (var j = 0; j < Math.Min(5, size - 1); ++j)
-                            array[j] = buffer[start + 1 + j];
+                            leadingBytes[j] = buffer[start + 1 + j];
 
-                        if (size >= 12 && DalroVio.Audio.Network.Protocols.RCP.Utilities.IsQuattroCanaliNonDSPSeriesData(array, 0, 5))
+                        if (size >= 12 && DalroVio.Audio.Network.Protocols.RCP.Utilities.IsQuattroCanaliNonDSPSeriesData(leadingBytes, 0, 5))
                         {
                             // The escaped payload between the markers is undone before the
                             // checksum is read, so the checksum is taken over the decoded bytes

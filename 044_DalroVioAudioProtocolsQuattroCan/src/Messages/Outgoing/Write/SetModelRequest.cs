@@ -24,9 +24,9 @@ namespace DalroVio.Audio.Protocols.QuattroCanaliNonDSP.Messages.Outgoing.Write
         private static byte[] ComputeValue(string value)
         {
             var result = new List<byte>();
-            var value2 = value.Length < 32 ? value : value.Substring(0, 31);
-            var padding = new byte[32 - value2.Length];
-            result.AddRange(Encoding.ASCII.GetBytes(value2));
+            var truncated = value.Length < 32 ? value : value.Substring(0, 31);
+            var padding = new byte[32 - truncated.Length];
+            result.AddRange(Encoding.ASCII.GetBytes(truncated));
             result.AddRange(padding);
             return result.ToArray();
         }

@@ -24,9 +24,9 @@ namespace DalroVio.Audio.Protocols.QuattroCanaliNonDSP.Messages.Outgoing.Write
         private static byte[] ComputeValue(string name)
         {
             var result = new List<byte>();
-            var value2 = name.Length < 32 ? name : name.Substring(0, 31);
-            var padding = new byte[32 - value2.Length];
-            result.AddRange(Encoding.ASCII.GetBytes(value2));
+            var truncated = name.Length < 32 ? name : name.Substring(0, 31);
+            var padding = new byte[32 - truncated.Length];
+            result.AddRange(Encoding.ASCII.GetBytes(truncated));
             result.AddRange(padding);
             return result.ToArray();
         }
