@@ -510,11 +510,11 @@ namespace DalroVio.Audio.Models.Zones
             }
 
             // Passing 0 always gets the lowest free subzone number.
-            var num = EnsureUniqueSubZoneNumber(0);
+            var subZoneNumber = EnsureUniqueSubZoneNumber(0);
             var subZoneId = InstSysUniqueIdHelper.EnsureUniqueSubZoneId(1);
             // The status key "subzones.{id}" must match the prefix that InnerSetStatus scans for
             // when it rebuilds subzones.
-            var subZone = new SubZone($"subzones.{subZoneId}", Wrapper, num, subZoneId) { Name = name };
+            var subZone = new SubZone($"subzones.{subZoneId}", Wrapper, subZoneNumber, subZoneId) { Name = name };
            
             m_subZones.Add(subZone);
             Wrapper.AddBlock(subZone);
