@@ -294,8 +294,8 @@ namespace DalroVio.Audio.Models.DSP4.UI
       // where it would be had those entries been drawn in this session. The next import then takes
       // the colors that follow them, so colors repeat the same way every time a filter is shown.
       this.m_Random = new Random(0);
-      int num = CustomFIRSettingsControl.GetLibrary(((Filter)filter).Layer.Equalizer).Count();
-			for (int i = 0; i < num; i++) {
+      int libraryCount = CustomFIRSettingsControl.GetLibrary(((Filter)filter).Layer.Equalizer).Count();
+			for (int i = 0; i < libraryCount; i++) {
 				this.m_Random.NextColor();
 				this.m_Random.NextColor();
 			}

@@ -63,17 +63,17 @@ namespace DalroVio.Audio.Models.DSP4.UI
 		/// <param name="needUnloadEvents">Whether unload events are needed.</param>
 		protected override bool CanSetLastEqPoints(IEqualizer equalizer, bool needLoadEvents, bool needUnloadEvents)
 		{
-			bool flag = base.CanSetLastEqPoints(equalizer, needLoadEvents, needUnloadEvents);
+			bool canSet = base.CanSetLastEqPoints(equalizer, needLoadEvents, needUnloadEvents);
 
 			TabControl tabControl = VisualTreeHelper.FindParent<TabControl>(this);
 			if (tabControl == null)
-				return flag;
+				return canSet;
 
-			flag &= tabControl.SelectedContent == this;
+			canSet &= tabControl.SelectedContent == this;
 
 			// The tab check only blocks when load events are needed. Without them the result is
 			// true, even if the base check failed.
-			return !needLoadEvents | flag;
+			return !needLoadEvents | canSet;
 		}
 
 		private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
