@@ -90,11 +90,11 @@ namespace DalroVio.Audio.Features.Events.Notification
 					Name = reader["Name"];
 					Email = reader["Email"];
 					PhoneNumber = reader["Phone"];
-					bool flag;
-					if (bool.TryParse(reader["NotifyByEmail"], out flag))
-						NotifyByEmail = flag;
-					if (bool.TryParse(reader["NotifyBySMS"], out flag))
-						NotifyBySMS = flag;
+					bool notify;
+					if (bool.TryParse(reader["NotifyByEmail"], out notify))
+						NotifyByEmail = notify;
+					if (bool.TryParse(reader["NotifyBySMS"], out notify))
+						NotifyBySMS = notify;
 					Culture = ParseCulture(reader["Culture"]);
 				}
 				reader.Skip();
