@@ -19,8 +19,7 @@ namespace DalroVio.Audio.Models.PhysicalControls.ViewModels
             var subnet = mode == NetworkRouting.Static ? SubnetMask : null;
             var gateway = mode == NetworkRouting.Static ? Gateway : null;
 
-            var cmd = new SetNetworkingConfigurationCommand(new NetInterfaceSettings(mode, ip, subnet, gateway, null), null, null);
-            return cmd;
+            return new SetNetworkingConfigurationCommand(new NetInterfaceSettings(mode, ip, subnet, gateway, null), null, null);
         }
     }
 }
