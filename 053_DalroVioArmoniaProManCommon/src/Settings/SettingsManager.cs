@@ -934,8 +934,7 @@ namespace DalroVio.ArmoniaProMan.Common.Settings
         {
             // If no module file is found, the path handed to the loader may be null or point to a
             // missing file.
-            var data = ModuleDataProvider.LoadModuleData(GetModulePath(dspType, selectedModelName, fileName));
-            return data;
+            return ModuleDataProvider.LoadModuleData(GetModulePath(dspType, selectedModelName, fileName));
         }
 
         /// <summary>
