@@ -207,8 +207,7 @@ public abstract partial class IIRFilter : EditableFilter
         // The coefficients depend on exactly the five values listed in GetCacheKey; if a parameter
         // is added to one of these two methods, it must be added to the other too, or cached
         // coefficients go stale.
-        IFilterCoefficients coefficients = Helpers.Parametric.GetCoefficients(FiltersDefinition.BIQUADRATIC, Type.EditableState, Frequency.EditableState, Gain.EditableState, Q.EditableState, Slope.EditableState);
-        return coefficients;
+        return Helpers.Parametric.GetCoefficients(FiltersDefinition.BIQUADRATIC, Type.EditableState, Frequency.EditableState, Gain.EditableState, Q.EditableState, Slope.EditableState);
     }
 
     /// <summary>
