@@ -107,8 +107,7 @@ public class TextPropertyFilterDescription : FilterDescriptionBase
     var lambda = Lambda(block, itemParam);
     // Compilation happens on every GetFilterFunction call, which follows every change to the four
     // properties.
-    var predicate = (Func<object, bool>)lambda.Compile();
-    return predicate;
+    return (Func<object, bool>)lambda.Compile();
     }
 
   private static void OnItemsTypeChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
