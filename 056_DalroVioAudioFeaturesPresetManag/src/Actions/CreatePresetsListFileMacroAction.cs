@@ -106,7 +106,7 @@ namespace DalroVio.Audio.Features.PresetManager.Actions
                     {
                         // This always equals 8 channels, so each module block holds 10 results:
                         // name, 8 data results and the file.
-                        var numberOfChannels = Math.Max((int)1, (int)8);
+                        var numberOfChannels = Math.Max(1, 8);
                         if (((object[])actionArgs.Results).Length % (2 + numberOfChannels) == 0)
                         {
                             for (int i = 0; i < ((object[])actionArgs.Results).Length; )
