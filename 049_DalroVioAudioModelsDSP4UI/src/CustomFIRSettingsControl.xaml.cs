@@ -351,9 +351,9 @@ namespace DalroVio.Audio.Models.DSP4.UI
 		}
 
     private void CanImportTaps(object sender, CanExecuteRoutedEventArgs e) {
-      // Caps the library at 100 entries, the same value as MAX_ALLOWED_IMPORTED_TAPS. Keep the two
-      // in step. With no filter shown, m_Wrappers is null and import is disabled.
-      e.CanExecute = this.m_Wrappers != null && this.m_Wrappers.Count < 100;
+      // Caps the library at MAX_ALLOWED_IMPORTED_TAPS entries. With no filter shown, m_Wrappers
+      // is null and import is disabled.
+      e.CanExecute = this.m_Wrappers != null && this.m_Wrappers.Count < MAX_ALLOWED_IMPORTED_TAPS;
     }
 
     private void CanExportTaps(object sender, CanExecuteRoutedEventArgs e) {
