@@ -131,7 +131,7 @@ namespace DalroVio.Audio.Common.Adau
         /// <param name="stream"></param>
         public override void Encode(System.IO.Stream stream)
         {
-            stream.Write((byte)CurrentVersion);
+            stream.Write(CurrentVersion);
             stream.Write(IsEnabled);
             stream.Write((short)Alignment);
             stream.Write((byte)Kind);

@@ -81,7 +81,7 @@ namespace DalroVio.Audio.Common.Adau
         /// <param name="stream"></param>
         public override void Encode(System.IO.Stream stream)
         {
-            stream.Write((byte)CurrentVersion);
+            stream.Write(CurrentVersion);
             stream.Write(IsEnabled);
             // The double is narrowed to float to match the 4 bytes that Decode reads.
             stream.Write((float)DampingFactor);

@@ -113,7 +113,7 @@ namespace DalroVio.Audio.Common.Adau
         /// <param name="stream"></param>
         public override void Encode(System.IO.Stream stream)
         {
-            stream.Write((byte)CurrentVersion);
+            stream.Write(CurrentVersion);
             stream.Write(MuteLed);
 
             // The children must be encoded in the same order in which Decode reads them.

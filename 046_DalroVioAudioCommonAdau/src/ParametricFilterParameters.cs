@@ -118,7 +118,7 @@ namespace DalroVio.Audio.Common.Adau
         /// <param name="stream"></param>
         public override void Encode(System.IO.Stream stream)
         {
-            stream.Write((byte)CurrentVersion);
+            stream.Write(CurrentVersion);
             stream.Write(IsEnabled);
             // The field order and widths written here must match Decode exactly.
             stream.Write((short)Type);
