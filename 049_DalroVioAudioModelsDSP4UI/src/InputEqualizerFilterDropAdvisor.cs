@@ -61,9 +61,9 @@ namespace DalroVio.Audio.Models.DSP4.UI
 			FrameworkElement obtained = obj.GetData("FrameworkElement") as FrameworkElement;
 			if (obtained != null)
 			{
-				if (((FrameworkElement)obtained).DataContext != null && ((FrameworkElement)obtained).DataContext is DualRaisedCosineShelfType)
+				if (obtained.DataContext != null && obtained.DataContext is DualRaisedCosineShelfType)
 				{
-					return ((FrameworkElement)obtained).DataContext is DualRaisedCosineShelfType;
+					return obtained.DataContext is DualRaisedCosineShelfType;
 				}
 			}
 			return false;
@@ -81,7 +81,7 @@ namespace DalroVio.Audio.Models.DSP4.UI
 			FrameworkElement obtained = e.Data.GetData("FrameworkElement") as FrameworkElement;
 			if (obtained != null)
 			{
-				if (((FrameworkElement)obtained).DataContext != null && ((FrameworkElement)obtained).DataContext is DualRaisedCosineShelfType)
+				if (obtained.DataContext != null && obtained.DataContext is DualRaisedCosineShelfType)
 				{
 					return DragDropEffects.Move;
 				}
