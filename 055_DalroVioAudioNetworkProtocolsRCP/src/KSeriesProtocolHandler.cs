@@ -56,7 +56,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP
         {
             var cmd = (GetDebugSection)command;
 
-            return GenerateReadMessages(int.MaxValue, entity.ProtocolId, 0x00, (uint)cmd.Offset, (ushort)cmd.Size);
+            return GenerateReadMessages(int.MaxValue, entity.ProtocolId, 0x00, cmd.Offset, cmd.Size);
         }
 
         private static IEnumerable<OutgoingMessage> SetCustomFilterCommandHandler(RemoteEntity entity, Command command)
@@ -250,7 +250,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP
         {
             var cmd = (GetUserMemory)command;
 
-            return GenerateReadMessages(entity.ProtocolId, 0x03E00006, (uint)cmd.Offset, (ushort)cmd.Size);
+            return GenerateReadMessages(entity.ProtocolId, 0x03E00006, cmd.Offset, cmd.Size);
         }
         private static IEnumerable<OutgoingMessage> GetUserMemoryCRCCommandHandler(RemoteEntity entity, Command command)
         {
