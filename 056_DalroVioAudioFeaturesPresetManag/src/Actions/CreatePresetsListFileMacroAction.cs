@@ -48,15 +48,15 @@ namespace DalroVio.Audio.Features.PresetManager.Actions
                         // KSeries layout: one leading result followed by groups of four, with the
                         // name at offset 0 and the exported file at offset 3. For example, 9
                         // results give 8, which is 2 groups, read at i=1 and i=5.
-                        var count = ((object[]) actionArgs.Results).Length - 1;
+                        var count = actionArgs.Results.Length - 1;
                         if (count % 4 == 0)
                         {
-                            for (int i = 1; i < ((object[]) actionArgs.Results).Length - 1; i += 4)
+                            for (int i = 1; i < actionArgs.Results.Length - 1; i += 4)
                             {
-                                if (((object[]) actionArgs.Results)[i] is UpdatePresetName name)
+                                if (actionArgs.Results[i] is UpdatePresetName name)
                                 {
                                     var presetName = name.Name;
-                                    string presetFile = ((object[]) actionArgs.Results)[i + 3] as string;
+                                    string presetFile = actionArgs.Results[i + 3] as string;
                                     presetFiles.Add(presetFile);
                                     AudioSystemStatusEntity.Import(presetFile, kseries.Model.DeviceFamily.ID, out AudioSystemStatusEntity status);
                                     var presetEntry = new PresetEntry();
@@ -79,20 +79,20 @@ namespace DalroVio.Audio.Features.PresetManager.Actions
                     }
                     else if (dsp4 != null)
                     {
-                        var presetList = ((object[]) actionArgs.Results)[0] as UpdatePresetList;
+                        var presetList = actionArgs.Results[0] as UpdatePresetList;
                         if (presetList != null)
                         {
                             // DSP4 layout: the preset list comes first, then pairs whose second
                             // item is the file. Names are 30 bytes at offset 1+43*idx, so idx 2
                             // starts at byte 87.
-                            for (int i = 1, idx = 0; i < ((object[]) actionArgs.Results).Length - 1; i += 2, idx++)
+                            for (int i = 1, idx = 0; i < actionArgs.Results.Length - 1; i += 2, idx++)
                             {
                                 var presetName = System.Text.Encoding.ASCII.GetString(presetList.UserMemoryArea, 1 + 43 * idx, 30).Trim(new char[] {'\0'});
                                 if (string.IsNullOrEmpty(presetName))
                                 {
                                     presetName = "-";
                                 }
-                                string presetFile = ((object[]) actionArgs.Results)[i + 1] as string;
+                                string presetFile = actionArgs.Results[i + 1] as string;
                                 presetFiles.Add(presetFile);
                                 AudioSystemStatusEntity.Import(presetFile, dsp4.Model.DeviceFamily.ID, out AudioSystemStatusEntity status);
                                 var presetEntry = new PresetEntry();
@@ -107,9 +107,9 @@ namespace DalroVio.Audio.Features.PresetManager.Actions
                         // This always equals 8 channels, so each module block holds 10 results:
                         // name, 8 data results and the file.
                         var numberOfChannels = Math.Max(1, 8);
-                        if (((object[])actionArgs.Results).Length % (2 + numberOfChannels) == 0)
+                        if (actionArgs.Results.Length % (2 + numberOfChannels) == 0)
                         {
-                            for (int i = 0; i < ((object[])actionArgs.Results).Length; )
+                            for (int i = 0; i < actionArgs.Results.Length; )
                             {
                                 var moduleIndex = 0;
                                 var presetEntry = new PresetEntry();
@@ -124,12 +124,12 @@ namespace DalroVio.Audio.Features.PresetManager.Actions
                                 }
                                 foreach (var module in adauBased.Modules)
                                 {
-                                    if (((object[])actionArgs.Results)[i] is UpdateCurrentPresetNameOperation name)
+                                    if (actionArgs.Results[i] is UpdateCurrentPresetNameOperation name)
                                     {
                                         string oldName = name.PresetName;
                                         presetName += oldName.Substring(0, Math.Min(nums, oldName.Length)) + "/";
 
-                                        var presetFile = ((object[])actionArgs.Results)[i + numberOfChannels + 1] as string;
+                                        var presetFile = actionArgs.Results[i + numberOfChannels + 1] as string;
                                         presetFiles.Add(presetFile);
                                         AudioSystemStatusEntity.Import(presetFile, adauBased.Model.DeviceFamily.ID, out AudioSystemStatusEntity newStatus);
                                         // Only the first module's file supplies the status. Later
@@ -140,7 +140,7 @@ namespace DalroVio.Audio.Features.PresetManager.Actions
                                         var presetBytes = new List<Byte>();
                                         for (var channel = 0; channel < numberOfChannels; channel++)
                                         {
-                                            var op = ((object[])actionArgs.Results)[i + channel + 1] as UpdatePresetDataOperation;
+                                            var op = actionArgs.Results[i + channel + 1] as UpdatePresetDataOperation;
                                             presetBytes.AddRange(op.PresetEntry);
                                         }
                                         presetEntry.Status.Status.Registry["Module_" + moduleIndex] = presetBytes.ToArray();
@@ -169,7 +169,7 @@ namespace DalroVio.Audio.Features.PresetManager.Actions
                     {
                         // Generic devices: every string result is an exported file; all other
                         // results are ignored.
-                        foreach (var obj in (Object[]) actionArgs.Results)
+                        foreach (var obj in actionArgs.Results)
                         {
                             string presetFile = obj as String;
                             if (presetFile == null)

@@ -25,7 +25,7 @@ namespace DalroVio.Audio.Features.PresetManager.Actions
             // Results is expected to be an object array of earlier outcomes. If several
             // GetLockStatus results are present, the last one wins. If none is present, state and
             // size stay 0 and only the password changes.
-            foreach (var obj in (object[])actionArgs.Results)
+            foreach (var obj in actionArgs.Results)
             {
                 if (obj is DalroVio.Audio.Common.Operations.KFRONT.GetLockStatus)
                 {

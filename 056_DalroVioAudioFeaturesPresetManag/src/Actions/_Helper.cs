@@ -77,7 +77,7 @@ namespace DalroVio.Audio.Features.PresetManager.Actions
             // The first result is the availability list. Either the preset ids are listed
             // directly, or it is an aggregate in which element presetIndex+1 is the reply for that
             // preset.
-            var firstResult = ((object[])actionArgs.Results).FirstOrDefault();
+            var firstResult = actionArgs.Results.FirstOrDefault();
             if (firstResult is UpdateAvailablePreset)
             {
                 var aggregateResult = (UpdateAvailablePreset)firstResult;
@@ -101,7 +101,7 @@ namespace DalroVio.Audio.Features.PresetManager.Actions
 
         public static bool CanExecuteIfLastResultNotUndefined(MacroActionArgs actionArgs, out bool skip)
         {
-            var lastResult = ((object[])actionArgs.Results).LastOrDefault();
+            var lastResult = actionArgs.Results.LastOrDefault();
             // Undefined or Ignore as the previous result means the preceding step produced nothing
             // usable for this slot.
             skip = MacroAction.Undefined.Equals(lastResult) || GetPresetNameMacroAction.Ignore.Equals(lastResult);
