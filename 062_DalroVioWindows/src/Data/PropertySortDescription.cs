@@ -177,25 +177,25 @@ namespace DalroVio.Windows.Data
 
         public Type ComparandsType
         {
-            get { return (Type)(object)GetValue(ComparandsTypeProperty); }
+            get { return (Type)GetValue(ComparandsTypeProperty); }
             set { SetValue(ComparandsTypeProperty, (object)value); }
         }
 
         public ListSortDirection Direction
         {
-            get { return (ListSortDirection)(object)GetValue(DirectionProperty); }
+            get { return (ListSortDirection)GetValue(DirectionProperty); }
             set { SetValue(DirectionProperty, (object)value); }
         }
 
         public IComparer CustomComparer
         {
-            get { return (IComparer)(object)GetValue(CustomComparerProperty); }
+            get { return (IComparer)GetValue(CustomComparerProperty); }
             set { SetValue(CustomComparerProperty, (object)value); }
         }
 
         public string PropertyName
         {
-            get { return (string)(object)GetValue(PropertyNameProperty); }
+            get { return (string)GetValue(PropertyNameProperty); }
             set { SetValue(PropertyNameProperty, (object)value); }
         }
 

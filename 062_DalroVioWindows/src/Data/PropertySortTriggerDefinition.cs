@@ -15,7 +15,7 @@ namespace DalroVio.Windows.Data
 
         public string PropertyName
         {
-            get { return (string)(object)GetValue(PropertyNameProperty); }
+            get { return (string)GetValue(PropertyNameProperty); }
             set { SetValue(PropertyNameProperty, (object)value); }
         }
 
