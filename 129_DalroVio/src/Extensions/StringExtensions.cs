@@ -396,28 +396,28 @@ namespace DalroVio.Extensions{
         public static unsafe int GetOldHashCode(this String str)
         {
             // Pinning the string lets its UTF-16 characters be read two at a time as ints.
-            fixed (char* str2 = str)
+            fixed (char* chars = str)
             {
-                int num = 352654597;
-                int num2 = num;
-                int* numPtr = (int*)str2;
+                int hash1 = 352654597;
+                int hash2 = hash1;
+                int* intPtr = (int*)chars;
                 int i = str.Length;
                 // Each iteration consumes four characters, as two ints feeding two separate
                 // accumulators. A remainder of one or two characters is folded into the first
                 // accumulator only.
                 for (; i > 2; i -= 4)
                 {
-                    num = (((num << 5) + num) + (num >> 27)) ^ numPtr[0];
-                    num2 = (((num2 << 5) + num2) + (num2 >> 27)) ^ numPtr[1];
-                    numPtr += 2;
+                    hash1 = (((hash1 << 5) + hash1) + (hash1 >> 27)) ^ intPtr[0];
+                    hash2 = (((hash2 << 5) + hash2) + (hash2 >> 27)) ^ intPtr[1];
+                    intPtr += 2;
                 }
                 if (i > 0)
                 {
-                    num = (((num << 5) + num) + (num >> 27)) ^ numPtr[0];
+                    hash1 = (((hash1 << 5) + hash1) + (hash1 >> 27)) ^ intPtr[0];
                 }
                 // The result is deterministic across runs and processes, unlike string.GetHashCode
                 // on .NET Core, which is randomized per process.
-                return (num + (num2 * 1566083941));
+                return (hash1 + (hash2 * 1566083941));
             }
         }
 
