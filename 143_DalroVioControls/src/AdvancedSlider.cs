@@ -383,41 +383,41 @@ namespace DalroVio.Controls {
 			var value = ConvertedValue;
 			// Clamp first, then snap, so a step past either end lands on that end or on the
 			// nearest tick inside the range.
-			var minimum = snapToTick(Math.Max(ConvertedMinimum, Math.Min(ConvertedMaximum, value + direction)));
+			var next = snapToTick(Math.Max(ConvertedMinimum, Math.Min(ConvertedMaximum, value + direction)));
 			var goToNext = direction > 0;
 			// Search for the next tick only when snapping undid the step and the value is not
 			// already at the end it is moving toward. At that end there is nothing further to
 			// reach.
-			if (minimum == value && (!goToNext || value != ConvertedMaximum) && (goToNext || value != ConvertedMinimum)) {
+			if (next == value && (!goToNext || value != ConvertedMaximum) && (goToNext || value != ConvertedMinimum)) {
 				var ticks = Ticks;
 				if (ticks != null && ticks.Count > 0) {
 					for (var i = 0; i < ticks.Count; ++i) {
-						var num = ApplyMath(ticks[i]);
+						var tick = ApplyMath(ticks[i]);
 						// Ticks need not be sorted: the tick closest to the value on the moving
 						// side is kept. The comparison with value lets the first tick beyond it
 						// replace the undone step as the starting candidate.
-						if (goToNext && DoubleUtil.GreaterThan(num, value) && (DoubleUtil.LessThan(num, minimum) || minimum == value))
-							minimum = num;
-						else if (!goToNext && DoubleUtil.LessThan(num, value) && (DoubleUtil.GreaterThan(num, minimum) || minimum == value))
-							minimum = num;
+						if (goToNext && DoubleUtil.GreaterThan(tick, value) && (DoubleUtil.LessThan(tick, next) || next == value))
+							next = tick;
+						else if (!goToNext && DoubleUtil.LessThan(tick, value) && (DoubleUtil.GreaterThan(tick, next) || next == value))
+							next = tick;
 					}
 				} else if (DoubleUtil.GreaterThan(TickFrequency, 0.0)) {
 					// Grid index of the current value, counted from Minimum in unconverted units.
 					// Example: Minimum 0, TickFrequency 2, value 4, small change 0.5: 4.5 snaps
 					// back to 4, so index round(4 / 2) = 2 becomes 3, giving 6.
-					var num1 = Math.Round((ReverseMath(value) - Minimum) / TickFrequency);
+					var tickNumber = Math.Round((ReverseMath(value) - Minimum) / TickFrequency);
 					if (goToNext)
-						++num1;
+						++tickNumber;
 					else
-						--num1;
+						--tickNumber;
 					// Not capped at Maximum here; the clamp below limits the result.
-					minimum = ApplyMath(Minimum + num1 * TickFrequency);
+					next = ApplyMath(Minimum + tickNumber * TickFrequency);
 				}
 			}
 			// Assigns only on a real change, so a step at either end leaves ConvertedValue
 			// untouched.
-			if (minimum != value)
-				ConvertedValue = ClampConvertedValue(minimum);
+			if (next != value)
+				ConvertedValue = ClampConvertedValue(next);
 		}
 
 		private static object OnCoerceValueProperty(DependencyObject d, object basevalue) {
@@ -440,17 +440,17 @@ namespace DalroVio.Controls {
 			// a TickFrequency of zero or less, the range ends are the only snap targets.
 			if (ticks != null && ticks.Count > 0) {
 				for (var i = 0; i < ticks.Count; ++i) {
-					var num = ApplyMath(ticks[i]);
+					var tick = ApplyMath(ticks[i]);
 					// A value already on a tick is returned as given, not replaced by the tick's
 					// own value.
-					if (DoubleUtil.AreClose(num, value))
+					if (DoubleUtil.AreClose(tick, value))
 						return value;
 					// Ticks outside the converted range never narrow the bounds, since a tick must
 					// lie strictly inside the current minimum and maximum to count.
-					if (DoubleUtil.LessThan(num, value) && DoubleUtil.GreaterThan(num, minimum))
-						minimum = num;
-					else if (DoubleUtil.GreaterThan(num, value) && DoubleUtil.LessThan(num, maximum))
-						maximum = num;
+					if (DoubleUtil.LessThan(tick, value) && DoubleUtil.GreaterThan(tick, minimum))
+						minimum = tick;
+					else if (DoubleUtil.GreaterThan(tick, value) && DoubleUtil.LessThan(tick, maximum))
+						maximum = tick;
 				}
 			} else if (DoubleUtil.GreaterThan(TickFrequency, 0.0)) {
 				// Nearest grid point to the value. Math.Round rounds halves to even, but the
@@ -470,9 +470,9 @@ namespace DalroVio.Controls {
 		/// before it is stored. An unchanged result is not reassigned.
 		/// </summary>
 		private void updateConvertedValue(double value) {
-			var snapToTick = this.snapToTick(value);
-			if (snapToTick != ConvertedValue)
-				ConvertedValue = ClampConvertedValue(snapToTick);
+			var snapped = this.snapToTick(value);
+			if (snapped != ConvertedValue)
+				ConvertedValue = ClampConvertedValue(snapped);
 		}
 
 		/// <summary>

@@ -166,10 +166,10 @@ namespace DalroVio.Controls
         private static object CoerceMaximum(System.Windows.DependencyObject d, object value)
         {
             LedsMeterIgnorant ledsMeterIgnorant = (LedsMeterIgnorant)d;
-            double num = ledsMeterIgnorant.Minimum;
-            if ((double)value < num)
+            double minimum = ledsMeterIgnorant.Minimum;
+            if ((double)value < minimum)
             {
-                return num;
+                return minimum;
             }
             return value;
         }
@@ -179,8 +179,8 @@ namespace DalroVio.Controls
         /// </summary>
         private static bool IsValidDoubleValue(object value)
         {
-            double num = (double)value;
-            return !double.IsNaN(num) && !double.IsInfinity(num);
+            double number = (double)value;
+            return !double.IsNaN(number) && !double.IsInfinity(number);
         }
         private static void OnClipBrushChanged(System.Windows.DependencyObject d, System.Windows.DependencyPropertyChangedEventArgs e)
         {
@@ -253,26 +253,26 @@ namespace DalroVio.Controls
             // The LED count follows the rendered height and is clamped to the count limits. For
             // example, a height of 160 with LedHeight 15 gives 10 LEDs. The clip LED, when shown,
             // is counted within this number.
-            int num = (int)(base.ActualHeight / this.LedHeight);
-            if (num > this.MaxLedCount)
+            int ledCount = (int)(base.ActualHeight / this.LedHeight);
+            if (ledCount > this.MaxLedCount)
             {
-                num = this.MaxLedCount;
+                ledCount = this.MaxLedCount;
             }
-            else if (num < this.MinLedCount)
+            else if (ledCount < this.MinLedCount)
             {
-                num = this.MinLedCount;
+                ledCount = this.MinLedCount;
             }
             // The list is rebuilt only when the count changes or a rebuild is forced. Changes to
             // range and threshold go through rebuildLedsSoft, which keeps the existing LED
             // objects.
-            if (!force && num == this.LedsList.Items.Count)
+            if (!force && ledCount == this.LedsList.Items.Count)
             {
                 return;
             }
             // The items are cleared and then regenerated, so any reference to an old MeterLed goes
             // stale after this point.
             this.LedsList.Items.Clear();
-            foreach (LedsMeterIgnorant.MeterLed current in this.GenerateLeds(num))
+            foreach (LedsMeterIgnorant.MeterLed current in this.GenerateLeds(ledCount))
             {
                 this.LedsList.Items.Add(current);
             }
@@ -314,24 +314,24 @@ namespace DalroVio.Controls
             // Each non-clip LED covers an equal slice of Maximum - Minimum, for example a range of
             // 0 to 1 over 10 LEDs gives 0.1 per LED. With the clip LED shown it takes index 0 and
             // is left out of the divisor.
-            double num = (this.Maximum - this.Minimum) / (double)(this.LedsList.Items.Count - i);
-            double num2 = this.Maximum;
+            double step = (this.Maximum - this.Minimum) / (double)(this.LedsList.Items.Count - i);
+            double threshold = this.Maximum;
             for (int j = i; j < this.LedsList.Items.Count; j++)
             {
                 // The flag is taken from the LED's upper edge before stepping down. So an LED is
                 // Normal only when the slice above it had already reached the warning threshold or
                 // less and its own lower edge is below the threshold. Otherwise it gets the
                 // warning brush.
-                bool num3 = num2 <= this.WarningThreshold;
+                bool previousFillWarning = threshold <= this.WarningThreshold;
                 // Threshold holds the lower edge of the slice, so the top LED lights once Value
                 // passes Maximum - step. Clamping to Minimum stops rounding from pushing the last
                 // edge below the range.
-                num2 -= num;
-                if (num2 < this.Minimum)
+                threshold -= step;
+                if (threshold < this.Minimum)
                 {
-                    num2 = this.Minimum;
+                    threshold = this.Minimum;
                 }
-                rebuildLeds((LedsMeterIgnorant.MeterLed)this.LedsList.Items[j], num2, num3);
+                rebuildLeds((LedsMeterIgnorant.MeterLed)this.LedsList.Items[j], threshold, previousFillWarning);
             }
         }
         /// <summary>
@@ -341,16 +341,16 @@ namespace DalroVio.Controls
         internal static object ConstrainToRange(System.Windows.DependencyObject d, object value)
         {
             LedsMeterIgnorant ledsMeterIgnorant = (LedsMeterIgnorant)d;
-            double num = ledsMeterIgnorant.Minimum;
-            double num2 = (double)value;
-            if (num2 < num)
+            double minimum = ledsMeterIgnorant.Minimum;
+            double number = (double)value;
+            if (number < minimum)
             {
-                return num;
+                return minimum;
             }
-            double num3 = ledsMeterIgnorant.Maximum;
-            if (num2 > num3)
+            double maximum = ledsMeterIgnorant.Maximum;
+            if (number > maximum)
             {
-                return num3;
+                return maximum;
             }
             return value;
         }
@@ -367,21 +367,21 @@ namespace DalroVio.Controls
             // This must stay the same as the slicing in rebuildLedsSoft, because that method
             // re-thresholds the LEDs made here in place. If totalLeds falls to zero after the clip
             // LED is taken out, the step is infinite and the loop adds no LEDs.
-            double num = (this.Maximum - this.Minimum) / (double)totalLeds;
-            double num2 = this.Maximum;
+            double step = (this.Maximum - this.Minimum) / (double)totalLeds;
+            double threshold = this.Maximum;
             for (int i = 0; i < totalLeds; i++)
             {
-                LedsMeterIgnorant.MeterLed meterLed2 = new LedsMeterIgnorant.MeterLed();
+                LedsMeterIgnorant.MeterLed led = new LedsMeterIgnorant.MeterLed();
                 // The upper edge is checked before it is decremented. Compare with
                 // rebuildLedsSoft, which keeps the same order.
-                bool num3 = num2 <= this.WarningThreshold;
-                num2 -= num;
-                if (num2 < this.Minimum)
+                bool previousFillWarning = threshold <= this.WarningThreshold;
+                threshold -= step;
+                if (threshold < this.Minimum)
                 {
-                    num2 = this.Minimum;
+                    threshold = this.Minimum;
                 }
-                this.rebuildLeds(meterLed2, num2, num3);
-                list.Add(meterLed2);
+                this.rebuildLeds(led, threshold, previousFillWarning);
+                list.Add(led);
             }
             return list;
         }
@@ -465,11 +465,11 @@ namespace DalroVio.Controls
             {
                 return;
             }
-            int num = this.LedsList.Items.Count - 1;
-            int num2 = (!this.ShowClipLed) ? 0 : 1;
+            int lastIndex = this.LedsList.Items.Count - 1;
+            int firstIndex = (!this.ShowClipLed) ? 0 : 1;
             // The loop stops before index 0 when the clip LED is shown, so the clip LED is driven
             // only by IsClipping.
-            for (int i = num; i >= num2; i--)
+            for (int i = lastIndex; i >= firstIndex; i--)
             {
                 ((LedsMeterIgnorant.MeterLed)this.LedsList.Items[i]).UpdateIsEnabled(newValue);
             }

@@ -852,14 +852,14 @@ namespace DalroVio.Controls.Converters
 
         #region private fields
 
-        private readonly NumberOperation m_status;
+        private readonly NumberOperation m_operation;
         #endregion
 
         #region constructors
 
-        private NumberToOperationConverter(NumberOperation status)
+        private NumberToOperationConverter(NumberOperation operation)
         {
-            m_status = status;
+            m_operation = operation;
         }
 
         #endregion
@@ -871,29 +871,29 @@ namespace DalroVio.Controls.Converters
             if (value == null || parameter == null)
                 return Binding.DoNothing;
 
-            double num1, num2;
+            double number, operand;
 
             // Parse failures are ignored and leave the operand at 0, so bad text computes with 0;
             // division then yields infinity or NaN rather than throwing, since these are doubles.
-            double.TryParse(value.ToString(), out num1);
-            double.TryParse(parameter.ToString(), out num2);
+            double.TryParse(value.ToString(), out number);
+            double.TryParse(parameter.ToString(), out operand);
 
-            switch (m_status)
+            switch (m_operation)
             {
                 case NumberOperation.Sum:
-                    return num1 + num2;
+                    return number + operand;
                 case NumberOperation.Subtraction:
-                    return num1 - num2;
+                    return number - operand;
                 case NumberOperation.Multiplication:
-                    return num1 * num2;
+                    return number * operand;
                 case NumberOperation.Division:
-                    return num1 / num2;
+                    return number / operand;
                 case NumberOperation.SubtractionReversed:
-                    return num2 - num1;
+                    return operand - number;
                 case NumberOperation.DivisionReversed:
-                    return num2 / num1;
+                    return operand / number;
                 case NumberOperation.Module:
-                    return num1 % num2;
+                    return number % operand;
             }
 
             return Binding.DoNothing;
@@ -904,30 +904,30 @@ namespace DalroVio.Controls.Converters
             if (value == null || parameter == null)
                 return Binding.DoNothing;
 
-            double num1, num2;
+            double number, operand;
 
-            double.TryParse(value.ToString(), out num1);
-            double.TryParse(parameter.ToString(), out num2);
+            double.TryParse(value.ToString(), out number);
+            double.TryParse(parameter.ToString(), out operand);
 
             // Each case inverts its Convert counterpart. Reversed subtraction and reversed
             // division are their own inverses, so the same expression is used; modulo cannot be
             // inverted and repeats the forward operation.
-            switch (m_status)
+            switch (m_operation)
             {
                 case NumberOperation.Sum:
-                    return num1 - num2;
+                    return number - operand;
                 case NumberOperation.Subtraction:
-                    return num1 + num2;
+                    return number + operand;
                 case NumberOperation.Multiplication:
-                    return num1 / num2;
+                    return number / operand;
                 case NumberOperation.Division:
-                    return num1 * num2;
+                    return number * operand;
                 case NumberOperation.SubtractionReversed:
-                    return num2 - num1;
+                    return operand - number;
                 case NumberOperation.DivisionReversed:
-                    return num2 / num1;
+                    return operand / number;
                 case NumberOperation.Module:
-                    return num1 % num2;
+                    return number % operand;
             }
 
             return Binding.DoNothing;
