@@ -10,8 +10,8 @@ public static class SbyteExtensions
     /// </summary>
     public static bool IsBitOn(this sbyte me, int bitPosition)
     {
-        var flag = 1 << bitPosition;
-        return (me & flag) != 0;
+        var mask = 1 << bitPosition;
+        return (me & mask) != 0;
     }
 
     public static bool ToBoolean(this sbyte value) => value is not 0;
@@ -24,19 +24,19 @@ public static class SbyteExtensions
 
     public static string ToHexString(this sbyte[] array)
     {
-        var str = "";
+        var hex = "";
         for (var index = 0; index < array.Length; ++index)
         {
-            str += array[index].ToHexString();
+            hex += array[index].ToHexString();
         }
-        return str;
+        return hex;
     }
 
     public static sbyte WithBit(this sbyte me, int bitPosition, bool value)
     {
         // Position 7 yields -128, the sign bit; higher positions wrap on the sbyte cast.
-        var num = (sbyte)(1 << bitPosition);
-        return value ? (sbyte)(me | num) : (sbyte)(me & ~num);
+        var mask = (sbyte)(1 << bitPosition);
+        return value ? (sbyte)(me | mask) : (sbyte)(me & ~mask);
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
