@@ -149,14 +149,14 @@ public class FlatNumberBox : System.Windows.Controls.Primitives.RangeBase
 
 	private void m_mismatchTextBox_KeyDown(object sender, KeyEventArgs e)
 	{
-		int num = true switch
+		int digit = true switch
 		{
 			_ when e.Key >= Key.D0 && e.Key <= Key.D9 => (int)e.Key - 34, 
 			_ when e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9 => (int)e.Key - 74, 
 			_ => -1, 
 		};
 		// Any other key is marked handled and leaves the mismatch state as it is.
-		if (num == -1)
+		if (digit == -1)
 		{
 			e.Handled = true;
 			return;
@@ -168,7 +168,7 @@ public class FlatNumberBox : System.Windows.Controls.Primitives.RangeBase
 		m_mismatchTextBox.Visibility = Visibility.Collapsed;
 		// Only one digit is taken, because the text box is hidden after it. RangeBase coerces
 		// Value, so 9 with Maximum 5 becomes 5.
-		base.Value = num;
+		base.Value = digit;
 	}
 
 	private void MismatchBorder_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
