@@ -74,7 +74,7 @@ public static class SharpZipLibHelper
         {
             // The entry names are joined only for the log message; the same names become the paths
             // inside the archive.
-            LogManager.WriteError(exception.GetLogMessage($"Can't compress files '{String.Join(" , ", files.Select((Func<StreamEntry, string>)(x => x.Name)))}' in zip file {zipFilename}"));
+            LogManager.WriteError(exception.GetLogMessage($"Can't compress files '{String.Join(" , ", files.Select(x => x.Name))}' in zip file {zipFilename}"));
             return false;
         }
         finally
@@ -115,7 +115,7 @@ public static class SharpZipLibHelper
         }
         catch (Exception exception)
         {
-            LogManager.WriteError(exception.GetLogMessage($"Can't compress files '{String.Join(" , ", files.Select((Func<StreamEntry, string>)(x => x.Name)))}' in zip file"));
+            LogManager.WriteError(exception.GetLogMessage($"Can't compress files '{String.Join(" , ", files.Select(x => x.Name))}' in zip file"));
             return false;
         }
         finally
