@@ -121,8 +121,7 @@ public static class IListExtensions
 	/// </summary>
 	public static IList<T> ToSortedList<T>(this IList<T> source, bool distinct) {
 		if (source.Count <= 1) {
-			IList<T> newList = new List<T>(source);
-			return newList;
+			return new List<T>(source);
 		} else {
 			return source.AsSortedList((IComparer<T>)Comparer<T>.Default, distinct);
 		}
@@ -134,8 +133,7 @@ public static class IListExtensions
 
 	public static IList<T> ToSortedList<T>(this IList<T> source, IComparer<T> comparer, bool distinct) {
 		if (source.Count <= 1) {
-			IList<T> newList = new List<T>(source);
-			return newList;
+			return new List<T>(source);
 		} else {
 			return source.AsSortedList(comparer, distinct);
 		}

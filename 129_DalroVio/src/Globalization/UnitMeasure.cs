@@ -795,8 +795,7 @@ namespace DalroVio.Globalization
             {
                 // Conversion always passes through the group's SI unit. For example, 1 ft becomes
                 // 0.3048 m, and 0.3048 / 0.0254 gives 12 in.
-                var result = toUnitMeasure.ConvertFromSI(this.ConvertToSI(value));
-                return result;
+                return toUnitMeasure.ConvertFromSI(this.ConvertToSI(value));
             }
             // Cannot convert from the current to the newUnitMeasure
             else

@@ -76,15 +76,13 @@ namespace DalroVio.Plugins
 
             int indexOfComa = args.Name.IndexOf(',');
 
-            var resolvedAssembly = TryResolveAssembly(MatchByName, args.Name.Substring(0, indexOfComa < 0 ? args.Name.Length : indexOfComa));
-            return resolvedAssembly;
+            return TryResolveAssembly(MatchByName, args.Name.Substring(0, indexOfComa < 0 ? args.Name.Length : indexOfComa));
         }
 
         private static Assembly OnCurrentDomainReflectionOnlyAssemblyResolve(object sender, ResolveEventArgs args)
         {
             // Split always yields at least one element, so this is the simple name and never null.
-            var resolvedAssembly = TryResolveReflectionOnlyAssembly(MatchByName, args.Name.Split(',').FirstOrDefault());
-            return resolvedAssembly;
+            return TryResolveReflectionOnlyAssembly(MatchByName, args.Name.Split(',').FirstOrDefault());
         }
 
         #endregion
