@@ -125,8 +125,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                     return null;
                 }
 
-                var ivm = inputSource.GetViewModel<InputSourceViewModel>();
-                return ivm;
+                return inputSource.GetViewModel<InputSourceViewModel>();
             }
         }
 
