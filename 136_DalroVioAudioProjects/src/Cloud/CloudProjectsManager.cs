@@ -160,8 +160,7 @@ namespace DalroVio.Audio.Projects.Cloud
         /// </summary>
         private async Task<DalroVio.WebSDK.CloudProjects.Models.ProjectVersion> forceUploadVersion(SaveVersionRequest request)
         {
-            DalroVio.WebSDK.CloudProjects.Models.ProjectVersion newVersion = await CloudProjectsClient.Istance.SaveVersions(request);
-            return newVersion;
+            return await CloudProjectsClient.Istance.SaveVersions(request);
         }
 
         /// <summary>
