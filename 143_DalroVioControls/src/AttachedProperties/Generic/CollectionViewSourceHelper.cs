@@ -167,8 +167,7 @@ namespace DalroVio.Controls.AttachedProperties.Generic
                             return false;
                         }
 
-                        bool isMatchingResult = isMatch(valueFromPath, text);
-                        return isMatchingResult;
+                        return isMatch(valueFromPath, text);
                     }
                     catch (Exception ex)
                     {
