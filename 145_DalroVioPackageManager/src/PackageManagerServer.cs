@@ -39,8 +39,7 @@ namespace DalroVio.PackageManager
                 if (maxVersion is null)
                     return null;
 
-                var file = await PackagesClient.Istance.DownloadVersion(maxVersion.PackageVersionId);
-                return file;
+                return await PackagesClient.Istance.DownloadVersion(maxVersion.PackageVersionId);
             }
             catch (Exception fe)
             {
