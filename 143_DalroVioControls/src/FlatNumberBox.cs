@@ -151,8 +151,8 @@ public class FlatNumberBox : System.Windows.Controls.Primitives.RangeBase
 	{
 		int digit = true switch
 		{
-			_ when e.Key >= Key.D0 && e.Key <= Key.D9 => (int)e.Key - 34, 
-			_ when e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9 => (int)e.Key - 74, 
+			_ when e.Key >= Key.D0 && e.Key <= Key.D9 => (int)e.Key - (int)Key.D0, 
+			_ when e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9 => (int)e.Key - (int)Key.NumPad0, 
 			_ => -1, 
 		};
 		// Any other key is marked handled and leaves the mismatch state as it is.

@@ -246,7 +246,7 @@ namespace DalroVio.Controls
             clipLed.Type = LedsMeterIgnorant.MeterLed.LedType.Clip;
             // The clip LED has a threshold of 0, so passing plus or minus double.MaxValue lights
             // it or darkens it whatever the meter range is. It never follows Value.
-            clipLed.UpdateIsEnabled(this.IsClipping ? 1.7976931348623157E+308 : -1.7976931348623157E+308);
+            clipLed.UpdateIsEnabled(this.IsClipping ? double.MaxValue : -double.MaxValue);
         }
         private void rebuildLeds(bool force)
         {
@@ -413,7 +413,7 @@ namespace DalroVio.Controls
             }
             // This uses the same extreme-value trick as rebuildClipLed, so the lit state depends
             // only on IsClipping.
-            meterLed.UpdateIsEnabled(newValue ? 1.7976931348623157E+308 : -1.7976931348623157E+308);
+            meterLed.UpdateIsEnabled(newValue ? double.MaxValue : -double.MaxValue);
         }
         protected virtual void OnLedHeightChanged(double oldValue, double newValue)
         {
@@ -492,11 +492,11 @@ namespace DalroVio.Controls
             LedsMeterIgnorant.LedHeightProperty = System.Windows.DependencyProperty.Register("LedHeight", typeof(double), typeof(LedsMeterIgnorant), new FrameworkPropertyMetadata(15.0, new System.Windows.PropertyChangedCallback(LedsMeterIgnorant.OnLedHeightChanged)));
             // The default limits are int.MaxValue and int.MinValue, so by default the LED count
             // follows the height without bound.
-            LedsMeterIgnorant.MaxLedCountProperty = System.Windows.DependencyProperty.Register("MaxLedCount", typeof(int), typeof(LedsMeterIgnorant), new FrameworkPropertyMetadata(2147483647, new System.Windows.PropertyChangedCallback(LedsMeterIgnorant.OnMaxLedCountChanged)));
-            LedsMeterIgnorant.MinLedCountProperty = System.Windows.DependencyProperty.Register("MinLedCount", typeof(int), typeof(LedsMeterIgnorant), new FrameworkPropertyMetadata(-2147483648, new System.Windows.PropertyChangedCallback(LedsMeterIgnorant.OnMinLedCountChanged)));
+            LedsMeterIgnorant.MaxLedCountProperty = System.Windows.DependencyProperty.Register("MaxLedCount", typeof(int), typeof(LedsMeterIgnorant), new FrameworkPropertyMetadata(int.MaxValue, new System.Windows.PropertyChangedCallback(LedsMeterIgnorant.OnMaxLedCountChanged)));
+            LedsMeterIgnorant.MinLedCountProperty = System.Windows.DependencyProperty.Register("MinLedCount", typeof(int), typeof(LedsMeterIgnorant), new FrameworkPropertyMetadata(int.MinValue, new System.Windows.PropertyChangedCallback(LedsMeterIgnorant.OnMinLedCountChanged)));
             // The default threshold is double.MaxValue, so no warning colouring appears unless a
             // threshold is set.
-            LedsMeterIgnorant.WarningThresholdProperty = System.Windows.DependencyProperty.Register("WarningThreshold", typeof(double), typeof(LedsMeterIgnorant), new FrameworkPropertyMetadata(1.7976931348623157E+308, new System.Windows.PropertyChangedCallback(LedsMeterIgnorant.OnWarningThresholdChanged)));
+            LedsMeterIgnorant.WarningThresholdProperty = System.Windows.DependencyProperty.Register("WarningThreshold", typeof(double), typeof(LedsMeterIgnorant), new FrameworkPropertyMetadata(double.MaxValue, new System.Windows.PropertyChangedCallback(LedsMeterIgnorant.OnWarningThresholdChanged)));
             LedsMeterIgnorant.ShowClipLedProperty = System.Windows.DependencyProperty.Register("ShowClipLed", typeof(bool), typeof(LedsMeterIgnorant), new FrameworkPropertyMetadata(false, new System.Windows.PropertyChangedCallback(LedsMeterIgnorant.OnShowClipLedChanged)));
             LedsMeterIgnorant.IsClippingProperty = System.Windows.DependencyProperty.Register("IsClipping", typeof(bool), typeof(LedsMeterIgnorant), new FrameworkPropertyMetadata(false, new System.Windows.PropertyChangedCallback(LedsMeterIgnorant.OnIsClippingChanged)));
             LedsMeterIgnorant.NormalBrushProperty = System.Windows.DependencyProperty.Register("NormalBrush", typeof(Brush), typeof(LedsMeterIgnorant), new FrameworkPropertyMetadata(Brushes.Aquamarine, new System.Windows.PropertyChangedCallback(LedsMeterIgnorant.OnNormalBrushChanged)));
