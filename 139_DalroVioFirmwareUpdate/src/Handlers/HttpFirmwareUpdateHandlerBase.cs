@@ -136,9 +136,9 @@ namespace DalroVio.FirmwareUpdate.Handlers
                     {
                         response = httpClient.SendAsync(httpRequestMessage).GetAwaiter().GetResult();
                     }
-                    catch (Exception ex2)
+                    catch (Exception ex)
                     {
-                        LogManager.WriteError(ex2.GetLogMessage($"Exception while finalizing update on {Entity.CommunicationAddress}:"));
+                        LogManager.WriteError(ex.GetLogMessage($"Exception while finalizing update on {Entity.CommunicationAddress}:"));
                         return false;
                     }
                     using (response)
@@ -182,9 +182,9 @@ namespace DalroVio.FirmwareUpdate.Handlers
                 {
                     await client.UploadLargeFileAsync(url, HttpMethod.Post, firmwarePath, ContentType, Entity, UploadTimeout, headers, IsMultipart, multipartOptions, default(CancellationToken));
                 }
-                catch (System.Exception ex3)
+                catch (System.Exception ex)
                 {
-                    Error?.Invoke(this, new FirmwareUpdatingErrorEventArgs(Entity.CommunicationAddress.ToString(), ex3));
+                    Error?.Invoke(this, new FirmwareUpdatingErrorEventArgs(Entity.CommunicationAddress.ToString(), ex));
                 }
             });
         }
