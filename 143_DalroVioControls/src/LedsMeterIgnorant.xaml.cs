@@ -512,8 +512,8 @@ namespace DalroVio.Controls
 
         public class MeterLed : Border
         {
-            private static readonly System.Windows.Media.Color m_borderBrushColor = System.Windows.Media.Color.FromArgb((byte)255, (byte)33, (byte)33, (byte)33);
-            private static readonly System.Windows.Media.Color m_overlayColor = System.Windows.Media.Color.FromArgb((byte)170, (byte)0, (byte)0, (byte)0);
+            private static readonly System.Windows.Media.Color m_borderBrushColor = System.Windows.Media.Color.FromArgb(255, 33, 33, 33);
+            private static readonly System.Windows.Media.Color m_overlayColor = System.Windows.Media.Color.FromArgb(170, 0, 0, 0);
             private readonly Border m_innerBorder;
             public double Threshold { get; set; }
             /// <summary>

@@ -15,32 +15,32 @@ public class Switch : ToggleButton
     /// <summary>
     /// The <see cref="P:DalroVio.Controls.Switch.CornerRadius" /> dependency property.
     /// </summary>
-    public static readonly DependencyProperty CornerRadiusProperty = DependencyProperty.Register("CornerRadius", typeof(CornerRadius), typeof(Switch), (PropertyMetadata)new FrameworkPropertyMetadata((object)new CornerRadius(4.0), FrameworkPropertyMetadataOptions.AffectsRender));
+    public static readonly DependencyProperty CornerRadiusProperty = DependencyProperty.Register("CornerRadius", typeof(CornerRadius), typeof(Switch), new FrameworkPropertyMetadata(new CornerRadius(4.0), FrameworkPropertyMetadataOptions.AffectsRender));
 
     /// <summary>
     /// The <see cref="P:DalroVio.Controls.Switch.IsInMismatch" /> dependency property.
     /// </summary>
-    public static readonly DependencyProperty IsInMismatchProperty = DependencyProperty.Register(nameof(IsInMismatch), typeof(bool), typeof(Switch), new PropertyMetadata((object)false));
+    public static readonly DependencyProperty IsInMismatchProperty = DependencyProperty.Register(nameof(IsInMismatch), typeof(bool), typeof(Switch), new PropertyMetadata(false));
 
     /// <summary>
     /// The <see cref="P:DalroVio.Controls.Switch.KnobBorderBrush" /> dependency property
     /// </summary>
-    public static readonly DependencyProperty KnobBorderBrushProperty = DependencyProperty.Register("KnobBorderBrush", typeof(Brush), typeof(Switch), (PropertyMetadata)new FrameworkPropertyMetadata((object)null, FrameworkPropertyMetadataOptions.AffectsRender));
+    public static readonly DependencyProperty KnobBorderBrushProperty = DependencyProperty.Register("KnobBorderBrush", typeof(Brush), typeof(Switch), new FrameworkPropertyMetadata((object)null, FrameworkPropertyMetadataOptions.AffectsRender));
 
     /// <summary>
     /// The <see cref="P:DalroVio.Controls.Switch.KnobBorderThickness" /> dependency property
     /// </summary>
-    public static readonly DependencyProperty KnobBorderThicknessProperty = DependencyProperty.Register("KnobBorderThickness", typeof(Thickness), typeof(Switch), (PropertyMetadata)new FrameworkPropertyMetadata((object)new Thickness(2.0), FrameworkPropertyMetadataOptions.AffectsRender));
+    public static readonly DependencyProperty KnobBorderThicknessProperty = DependencyProperty.Register("KnobBorderThickness", typeof(Thickness), typeof(Switch), new FrameworkPropertyMetadata(new Thickness(2.0), FrameworkPropertyMetadataOptions.AffectsRender));
 
     /// <summary>
     /// The <see cref="P:DalroVio.Controls.Switch.KnobBrush" /> dependency property.
     /// </summary>
-    public static readonly DependencyProperty KnobBrushProperty = DependencyProperty.Register("KnobBrush", typeof(Brush), typeof(Switch), (PropertyMetadata)new FrameworkPropertyMetadata((object)Brushes.White, FrameworkPropertyMetadataOptions.AffectsRender));
+    public static readonly DependencyProperty KnobBrushProperty = DependencyProperty.Register("KnobBrush", typeof(Brush), typeof(Switch), new FrameworkPropertyMetadata(Brushes.White, FrameworkPropertyMetadataOptions.AffectsRender));
 
     /// <summary>
     /// The <see cref="P:DalroVio.Controls.Switch.KnobCornerRadius" /> dependency property.
     /// </summary>
-    public static readonly DependencyProperty KnobCornerRadiusProperty = DependencyProperty.Register("KnobCornerRadius", typeof(CornerRadius), typeof(Switch), (PropertyMetadata)new FrameworkPropertyMetadata((object)new CornerRadius(4.0), FrameworkPropertyMetadataOptions.AffectsRender));
+    public static readonly DependencyProperty KnobCornerRadiusProperty = DependencyProperty.Register("KnobCornerRadius", typeof(CornerRadius), typeof(Switch), new FrameworkPropertyMetadata(new CornerRadius(4.0), FrameworkPropertyMetadataOptions.AffectsRender));
 
     /// <summary>
     /// The <see cref="P:DalroVio.Controls.Switch.MismatchBackground" /> dependency property.
@@ -55,27 +55,27 @@ public class Switch : ToggleButton
     /// <summary>
     /// The <see cref="P:DalroVio.Controls.Switch.NegativeBackground" /> dependency property.
     /// </summary>
-    public static readonly DependencyProperty NegativeBackgroundProperty = DependencyProperty.Register("NegativeBackground", typeof(Brush), typeof(Switch), (PropertyMetadata)new FrameworkPropertyMetadata((object)Brushes.Transparent, FrameworkPropertyMetadataOptions.AffectsRender));
+    public static readonly DependencyProperty NegativeBackgroundProperty = DependencyProperty.Register("NegativeBackground", typeof(Brush), typeof(Switch), new FrameworkPropertyMetadata(Brushes.Transparent, FrameworkPropertyMetadataOptions.AffectsRender));
 
     /// <summary>
     /// The <see cref="P:DalroVio.Controls.Switch.NegativeText" /> dependency property.
     /// </summary>
-    public static readonly DependencyProperty NegativeTextProperty = DependencyProperty.Register("NegativeText", typeof(string), typeof(Switch), (PropertyMetadata)new FrameworkPropertyMetadata((object)"0", FrameworkPropertyMetadataOptions.AffectsRender));
+    public static readonly DependencyProperty NegativeTextProperty = DependencyProperty.Register("NegativeText", typeof(string), typeof(Switch), new FrameworkPropertyMetadata("0", FrameworkPropertyMetadataOptions.AffectsRender));
 
     /// <summary>
     /// The <see cref="P:DalroVio.Controls.Switch.PositiveBackground" /> dependency property.
     /// </summary>
-    public static readonly DependencyProperty PositiveBackgroundProperty = DependencyProperty.Register("PositiveBackground", typeof(Brush), typeof(Switch), (PropertyMetadata)new FrameworkPropertyMetadata((object)Brushes.Transparent, FrameworkPropertyMetadataOptions.AffectsRender));
+    public static readonly DependencyProperty PositiveBackgroundProperty = DependencyProperty.Register("PositiveBackground", typeof(Brush), typeof(Switch), new FrameworkPropertyMetadata(Brushes.Transparent, FrameworkPropertyMetadataOptions.AffectsRender));
 
     /// <summary>
     /// The <see cref="P:DalroVio.Controls.Switch.PositiveText" /> dependency property.
     /// </summary>
-    public static readonly DependencyProperty PositiveTextProperty = DependencyProperty.Register("PositiveText", typeof(string), typeof(Switch), (PropertyMetadata)new FrameworkPropertyMetadata((object)"1", FrameworkPropertyMetadataOptions.AffectsRender));
+    public static readonly DependencyProperty PositiveTextProperty = DependencyProperty.Register("PositiveText", typeof(string), typeof(Switch), new FrameworkPropertyMetadata("1", FrameworkPropertyMetadataOptions.AffectsRender));
 
     /// <summary>
     /// The <see cref="P:DalroVio.Controls.Switch.SwitchType" /> dependency property.
     /// </summary>
-    public static readonly DependencyProperty SwitchTypeProperty = DependencyProperty.Register("SwitchType", typeof(SwitchType), typeof(Switch), (PropertyMetadata)new FrameworkPropertyMetadata((object)SwitchType.Default, FrameworkPropertyMetadataOptions.AffectsRender));
+    public static readonly DependencyProperty SwitchTypeProperty = DependencyProperty.Register("SwitchType", typeof(SwitchType), typeof(Switch), new FrameworkPropertyMetadata(SwitchType.Default, FrameworkPropertyMetadataOptions.AffectsRender));
 
     /// <summary>
     /// The <see cref="P:DalroVio.Controls.Switch.MismatchTooltip" /> dependency property.
@@ -85,22 +85,22 @@ public class Switch : ToggleButton
     /// <summary>
     /// The <see cref="P:DalroVio.Controls.Switch.AlwaysShowText" /> dependency property.
     /// </summary>
-    public static readonly DependencyProperty AlwaysShowTextProperty = DependencyProperty.Register("AlwaysShowText", typeof(bool), typeof(Switch), new PropertyMetadata((object)false));
+    public static readonly DependencyProperty AlwaysShowTextProperty = DependencyProperty.Register("AlwaysShowText", typeof(bool), typeof(Switch), new PropertyMetadata(false));
 
     /// <summary>
     /// The <see cref="P:DalroVio.Controls.Switch.AlwaysShowTextBackground" /> dependency property.
     /// </summary>
-    public static readonly DependencyProperty AlwaysShowTextBackgroundProperty = DependencyProperty.Register("AlwaysShowTextBackground", typeof(Brush), typeof(Switch), (PropertyMetadata)new FrameworkPropertyMetadata((object)Brushes.Transparent, FrameworkPropertyMetadataOptions.AffectsRender));
+    public static readonly DependencyProperty AlwaysShowTextBackgroundProperty = DependencyProperty.Register("AlwaysShowTextBackground", typeof(Brush), typeof(Switch), new FrameworkPropertyMetadata(Brushes.Transparent, FrameworkPropertyMetadataOptions.AffectsRender));
 
     /// <summary>
     /// The <see cref="P:DalroVio.Controls.Switch.AlwaysShowTextBorderBrush" /> dependency property.
     /// </summary>
-    public static readonly DependencyProperty AlwaysShowTextBorderBrushProperty = DependencyProperty.Register("AlwaysShowTextBorderBrush", typeof(Brush), typeof(Switch), (PropertyMetadata)new FrameworkPropertyMetadata((object)Brushes.Transparent, FrameworkPropertyMetadataOptions.AffectsRender));
+    public static readonly DependencyProperty AlwaysShowTextBorderBrushProperty = DependencyProperty.Register("AlwaysShowTextBorderBrush", typeof(Brush), typeof(Switch), new FrameworkPropertyMetadata(Brushes.Transparent, FrameworkPropertyMetadataOptions.AffectsRender));
 
     /// <summary>
     /// The <see cref="P:DalroVio.Controls.Switch.KnobMargin" /> dependency property.
     /// </summary>
-    public static readonly DependencyProperty KnobMarginProperty = DependencyProperty.Register("KnobMargin", typeof(Thickness), typeof(Switch), new PropertyMetadata((object)default(Thickness)));
+    public static readonly DependencyProperty KnobMarginProperty = DependencyProperty.Register("KnobMargin", typeof(Thickness), typeof(Switch), new PropertyMetadata(default(Thickness)));
 
     /// <summary>
     /// Gets or sets the <see cref="T:System.Object" /> to be displayed when the switch is in mismatch.
@@ -121,7 +121,7 @@ public class Switch : ToggleButton
         // This defaults to false. The mismatch state is a separate flag and does not change
         // IsChecked, so the on/off value is kept while a mismatch is shown.
         get { return (bool)GetValue(IsInMismatchProperty); }
-        set { SetValue(IsInMismatchProperty, (object)value); }
+        set { SetValue(IsInMismatchProperty, value); }
     }
 
     /// <summary>
@@ -130,7 +130,7 @@ public class Switch : ToggleButton
     public Brush KnobBrush
     {
         get { return (Brush)GetValue(KnobBrushProperty); }
-        set { SetValue(KnobBrushProperty, (object)value); }
+        set { SetValue(KnobBrushProperty, value); }
     }
 
     /// <summary>
@@ -141,7 +141,7 @@ public class Switch : ToggleButton
         // This defaults to null, so no border is drawn until a brush is supplied, even though the
         // border thickness defaults to 2.
         get { return (Brush)GetValue(KnobBorderBrushProperty); }
-        set { SetValue(KnobBorderBrushProperty, (object)value); }
+        set { SetValue(KnobBorderBrushProperty, value); }
     }
 
     /// <summary>
@@ -152,7 +152,7 @@ public class Switch : ToggleButton
         // The default is a uniform 2 on each side. Changes re-render the control because the
         // metadata sets AffectsRender.
         get { return (Thickness)GetValue(KnobBorderThicknessProperty); }
-        set { SetValue(KnobBorderThicknessProperty, (object)value); }
+        set { SetValue(KnobBorderThicknessProperty, value); }
     }
 
     /// <summary>
@@ -163,7 +163,7 @@ public class Switch : ToggleButton
         // The default of 4 matches the default CornerRadius of the switch itself, so knob and
         // track are rounded alike unless one of them is changed.
         get { return (CornerRadius)GetValue(KnobCornerRadiusProperty); }
-        set { SetValue(KnobCornerRadiusProperty, (object)value); }
+        set { SetValue(KnobCornerRadiusProperty, value); }
     }
 
     /// <summary>
@@ -174,7 +174,7 @@ public class Switch : ToggleButton
         // This defaults to an all-zero Thickness. Its metadata has no AffectsRender flag, unlike
         // most other knob properties.
         get { return (Thickness)GetValue(KnobMarginProperty); }
-        set { SetValue(KnobMarginProperty, (object)value); }
+        set { SetValue(KnobMarginProperty, value); }
     }
 
     /// <summary>
@@ -184,7 +184,7 @@ public class Switch : ToggleButton
     {
         // The default is Transparent, so the unchecked state shows no fill until a brush is set.
         get { return (Brush)GetValue(NegativeBackgroundProperty); }
-        set { SetValue(NegativeBackgroundProperty, (object)value); }
+        set { SetValue(NegativeBackgroundProperty, value); }
     }
 
     /// <summary>
@@ -195,7 +195,7 @@ public class Switch : ToggleButton
         // The default is Transparent, as for NegativeBackground, so both states look alike until
         // they are styled.
         get { return (Brush)GetValue(PositiveBackgroundProperty); }
-        set { SetValue(PositiveBackgroundProperty, (object)value); }
+        set { SetValue(PositiveBackgroundProperty, value); }
     }
 
     /// <summary>
@@ -206,7 +206,7 @@ public class Switch : ToggleButton
     {
         // Registered with AffectsRender and defaulting to Transparent.
         get { return (Brush)GetValue(AlwaysShowTextBackgroundProperty); }
-        set { SetValue(AlwaysShowTextBackgroundProperty, (object)value); }
+        set { SetValue(AlwaysShowTextBackgroundProperty, value); }
     }
 
     /// <summary>
@@ -216,7 +216,7 @@ public class Switch : ToggleButton
     public Brush AlwaysShowTextBorderBrush
     {
         get { return (Brush)GetValue(AlwaysShowTextBorderBrushProperty); }
-        set { SetValue(AlwaysShowTextBorderBrushProperty, (object)value); }
+        set { SetValue(AlwaysShowTextBorderBrushProperty, value); }
     }
 
     /// <summary>
@@ -227,7 +227,7 @@ public class Switch : ToggleButton
     {
         // This defaults to false. Its metadata has no AffectsRender flag.
         get { return (bool)GetValue(AlwaysShowTextProperty); }
-        set { SetValue(AlwaysShowTextProperty, (object)value); }
+        set { SetValue(AlwaysShowTextProperty, value); }
     }
 
     /// <summary>
@@ -237,7 +237,7 @@ public class Switch : ToggleButton
     {
         // This defaults to "1", and NegativeText defaults to "0".
         get { return (string)GetValue(PositiveTextProperty); }
-        set { SetValue(PositiveTextProperty, (object)value); }
+        set { SetValue(PositiveTextProperty, value); }
     }
 
     /// <summary>
@@ -248,7 +248,7 @@ public class Switch : ToggleButton
         // This defaults to null, and it is registered with plain PropertyMetadata, without
         // AffectsRender.
         get { return (string)GetValue(MismatchTextProperty); }
-        set { SetValue(MismatchTextProperty, (object)value); }
+        set { SetValue(MismatchTextProperty, value); }
     }
 
     /// <summary>
@@ -259,7 +259,7 @@ public class Switch : ToggleButton
         // This defaults to null, unlike the Positive and Negative backgrounds, which default to
         // Transparent.
         get { return (Brush)GetValue(MismatchBackgroundProperty); }
-        set { SetValue(MismatchBackgroundProperty, (object)value); }
+        set { SetValue(MismatchBackgroundProperty, value); }
     }
 
     /// <summary>
@@ -268,7 +268,7 @@ public class Switch : ToggleButton
     public string NegativeText
     {
         get { return (string)GetValue(NegativeTextProperty); }
-        set { SetValue(NegativeTextProperty, (object)value); }
+        set { SetValue(NegativeTextProperty, value); }
     }
 
     /// <summary>
@@ -277,7 +277,7 @@ public class Switch : ToggleButton
     public CornerRadius CornerRadius
     {
         get { return (CornerRadius)GetValue(CornerRadiusProperty); }
-        set { SetValue(CornerRadiusProperty, (object)value); }
+        set { SetValue(CornerRadiusProperty, value); }
     }
 
     /// <summary>
@@ -287,7 +287,7 @@ public class Switch : ToggleButton
     {
         // This defaults to SwitchType.Default and re-renders the control when changed.
         get { return (SwitchType)GetValue(SwitchTypeProperty); }
-        set { SetValue(SwitchTypeProperty, (object)value); }
+        set { SetValue(SwitchTypeProperty, value); }
     }
 
     /// <summary>
@@ -298,6 +298,6 @@ public class Switch : ToggleButton
         // Without this override the control would keep the ToggleButton default style key and take
         // the ToggleButton template. Keying the style to typeof(Switch) makes WPF look up the
         // theme style defined for Switch.
-        FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(Switch), (PropertyMetadata)new FrameworkPropertyMetadata((object)typeof(Switch)));
+        FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(Switch), new FrameworkPropertyMetadata(typeof(Switch)));
     }
 }

@@ -27,7 +27,7 @@ public class TextBoxSuggested : BaseTextBoxSuggested
     public IEnumerable SuggestionsSource
     {
         get { return (IEnumerable)GetValue(SuggestionsSourceProperty); }
-        set { SetValue(SuggestionsSourceProperty, (object)value); }
+        set { SetValue(SuggestionsSourceProperty, value); }
     }
 
     /// <summary>

@@ -13,7 +13,7 @@ namespace DalroVio.Controls
     {
         static nint getNotificationHandle(DependencyObject dependencyObject)
         {
-            return (nint)(object)dependencyObject.GetValue(NotificationHandleProperty);
+            return (nint)dependencyObject.GetValue(NotificationHandleProperty);
         }
         static void setNotificationHandle(DependencyObject dependencyObject, nint value)
         {

@@ -48,7 +48,7 @@ namespace DalroVio.Controls.Converters
                 // GlobalIndex is narrowed to int, and no range check keeps the result inside A to
                 // Z.
                 case ISupportGlobalIndex valueGlobalIndex:
-                    charCode += (int)valueGlobalIndex.GlobalIndex;
+                    charCode += valueGlobalIndex.GlobalIndex;
                     break;
                 default:
                     return Binding.DoNothing;

@@ -134,7 +134,7 @@ namespace DalroVio.Controls.Designer.Tools
                 Cursor zoomInCursor = Application.Current?.TryFindResource(m_CursorZoomInKey) as Cursor;
                 if (zoomInCursor != null)
                 {
-                    ((QueryCursorEventArgs)e).Cursor = zoomInCursor;
+                    e.Cursor = zoomInCursor;
                 }
             }
 
@@ -144,7 +144,7 @@ namespace DalroVio.Controls.Designer.Tools
                 Cursor zoomOutCursor = Application.Current?.TryFindResource(m_CursorZoomOutKey) as Cursor;
                 if (zoomOutCursor != null)
                 {
-                    ((QueryCursorEventArgs)e).Cursor = zoomOutCursor;
+                    e.Cursor = zoomOutCursor;
                 }
             }
 
@@ -154,7 +154,7 @@ namespace DalroVio.Controls.Designer.Tools
                 Cursor normalCursor = Application.Current?.TryFindResource(m_CursorNormalKey) as Cursor;
                 if (normalCursor != null)
                 {
-                    ((QueryCursorEventArgs)e).Cursor = normalCursor;
+                    e.Cursor = normalCursor;
                 }
             }
 
@@ -185,7 +185,7 @@ namespace DalroVio.Controls.Designer.Tools
                         designerCanvas.CaptureMouse();
 
                         // Does not propagate.
-                        ((MouseButtonEventArgs)e).Handled = true;
+                        e.Handled = true;
                     }
                 }
             }
@@ -216,7 +216,7 @@ namespace DalroVio.Controls.Designer.Tools
                             designerCanvas.ReleaseMouseCapture();
 
                             // Does not propagate.
-                            ((MouseButtonEventArgs)e).Handled = true;
+                            e.Handled = true;
                         }
                     }
                 }
@@ -251,7 +251,7 @@ namespace DalroVio.Controls.Designer.Tools
                             designerCanvas.CaptureMouse();
 
                             // Does not propagate.
-                            ((MouseButtonEventArgs)e).Handled = true;
+                            e.Handled = true;
                         }
                     }
                 }
@@ -296,7 +296,7 @@ namespace DalroVio.Controls.Designer.Tools
                                         state._SetCurrentStatus(ZoomToolState.ZoomStatus.ZoomAreaIn);
 
                                         // Does not propagate.
-                                        ((MouseEventArgs)e).Handled = true;
+                                        e.Handled = true;
                                     }
                                 }
                             }
@@ -343,7 +343,7 @@ namespace DalroVio.Controls.Designer.Tools
                                 designerCanvas.ReleaseMouseCapture();
 
                                 // Does not propagate.
-                                ((MouseButtonEventArgs)e).Handled = true;
+                                e.Handled = true;
                             }
                         }
                     }
@@ -379,7 +379,7 @@ namespace DalroVio.Controls.Designer.Tools
                     }
 
                     // Does not propagate.
-                    ((MouseWheelEventArgs)e).Handled = true;
+                    e.Handled = true;
                 }
             }
         }
@@ -391,25 +391,25 @@ namespace DalroVio.Controls.Designer.Tools
         private void OnPreviewMouseUp(object sender, MouseButtonEventArgs e)
         {
             // Does not propagate.
-            ((MouseButtonEventArgs)e).Handled = true;
+            e.Handled = true;
         }
 
         private void OnPreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
             // Does not propagate.
-            ((MouseButtonEventArgs)e).Handled = true;
+            e.Handled = true;
         }
 
         private void OnPreviewKeyUp(object sender, KeyEventArgs e)
         {
             // Does not propagate.
-            ((KeyEventArgs)e).Handled = true;
+            e.Handled = true;
         }
 
         private void OnPreviewKeyDown(object sender, KeyEventArgs e)
         {
             // Does not propagate.
-            ((KeyEventArgs)e).Handled = true;
+            e.Handled = true;
         }
 
         #endregion
