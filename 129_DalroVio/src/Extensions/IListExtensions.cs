@@ -150,17 +150,17 @@ public static class IListExtensions
 	public static IList<T> AsSortedList<T>(this IList<T> source, IComparer<T> comparer, bool distinct) {
 		if (source.Count > 1) {
 			int middle = source.Count / 2;
-			var list0 = source.ToSubList(0, middle).AsSortedList(comparer, distinct);
-			var list1 = source.ToSubList(middle, source.Count - middle).AsSortedList(comparer, distinct);
+			var left = source.ToSubList(0, middle).AsSortedList(comparer, distinct);
+			var right = source.ToSubList(middle, source.Count - middle).AsSortedList(comparer, distinct);
 
 			// When the last item of the left half is not greater than the first item of the right
 			// half, the halves are already in order and are just concatenated. Equal neighbours
 			// take this path too, so distinct does not drop them here.
-			if (list0.Count == 0 || list1.Count == 0 || comparer.Compare(list0[list0.Count - 1], list1[0]) > 0) {
-				return list0.MergeSort(list1, comparer, distinct);
+			if (left.Count == 0 || right.Count == 0 || comparer.Compare(left[left.Count - 1], right[0]) > 0) {
+				return left.MergeSort(right, comparer, distinct);
 			} else {
-				var newList = new List<T>(list0);
-				newList.AddRange(list1);
+				var newList = new List<T>(left);
+				newList.AddRange(right);
 				return newList;
 			}
 		} else {
