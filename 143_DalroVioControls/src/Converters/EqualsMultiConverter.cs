@@ -79,9 +79,7 @@ namespace DalroVio.Controls.Converters
             if (values != null)
                 for (int i = 1; i < values.Length; i++)
                 {
-                    object item0;
-                    object item1;
-                    if (!Equals(item0 = values[i - 1], item1 = values[i]))
+                    if (!Equals(values[i - 1], values[i]))
                         return false;
                 }
             else
