@@ -87,7 +87,7 @@ namespace DalroVio.Audio.Models.SourceEntity {
             var globalControlIndex = ginOdiInController.ToList();
 
             PhysicalEntityId = InstSysUniqueIdHelper.EnsureUniquePhysicalControlId(
-                            (uint) (globalControlIndex.Count > 0 ? globalControlIndex.Max() + 1 : 1));
+                            (globalControlIndex.Count > 0 ? globalControlIndex.Max() + 1 : 1));
 
             ControlledZones = AssignedZones;
 
