@@ -780,7 +780,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             // insertion from above    
             if (currentIndex < targetIndex)
             {
-                for (var i = (int)currentIndex; i < targetIndex; i++)
+                for (var i = currentIndex; i < targetIndex; i++)
                 {
                     sourceSelector.Priorities[i].SourceIndex.EditableState = sourceSelector.Priorities[i + 1].SourceIndex.EditableState;
                 }
@@ -790,7 +790,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             {
                 // Each slot from currentIndex down to targetIndex+1 takes the value of the slot
                 // above it. Example: current 3, target 1 with [A,B,C,D] gives [A,D,B,C].
-                for (var i = (int)currentIndex; i > targetIndex; i--)
+                for (var i = currentIndex; i > targetIndex; i--)
                 {
                     sourceSelector.Priorities[i].SourceIndex.EditableState = sourceSelector.Priorities[i - 1].SourceIndex.EditableState;
                 }
@@ -917,7 +917,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 				return;
 			}
 
-			PriorityIndex = (int)priorityIndex.GlobalIndex;
+			PriorityIndex = priorityIndex.GlobalIndex;
 			// Forced status depends on the slot number, so it must be rechecked whenever the slot
 			// changes.
 			UpdateIsForced();
