@@ -810,7 +810,7 @@ namespace DalroVio.Audio.Protocols.Flexa
             if (e.payload.MeteringOfFlowDspAndState != null)
             {
                 if (e.payload.MeteringOfFlowDspAndState.Id ==
-                    (int) global::Flexa.Protocol.SpecialAction.MeteringOfFlow.Key.Meterids.Statecontrol.Id)
+                    global::Flexa.Protocol.SpecialAction.MeteringOfFlow.Key.Meterids.Statecontrol.Id)
                 {
                     // DirectionalMeters fills dsp and state with the limiter keys; any other
                     // asserts value is treated as forcelink and uses the conform keys.

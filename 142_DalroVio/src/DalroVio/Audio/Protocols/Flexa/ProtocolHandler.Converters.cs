@@ -281,7 +281,7 @@ namespace DalroVio.Audio.Protocols.Flexa
 
                 // The wire source value is cast to int before ToHubSource converts it to the hub's
                 // source type.
-                operation.Preset.DspSystemMode.SourceSelection = ((int)rx.payload.specialAction.getActivePresetResponse.sourceselection).ToHubSource();
+                operation.Preset.DspSystemMode.SourceSelection = rx.payload.specialAction.getActivePresetResponse.sourceselection.ToHubSource();
                 operation.Preset.FilterModeId = (FilterModebyId)rx.payload.specialAction.getActivePresetResponse.filtermode;
                 
                 operation.Preset.DspSystemMode.RedundancyAudinateDevice = rx.payload.specialAction.getActivePresetResponse.audinateStandbyConfig.ToEntityAudinateDevice();
