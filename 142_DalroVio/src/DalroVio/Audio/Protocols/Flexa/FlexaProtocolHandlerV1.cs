@@ -225,7 +225,7 @@ namespace DalroVio.Audio.Protocols.Flexa
                 // as a status request. It is checked before any protobuf decoding, so such frames
                 // never reach the deserializer. The entry covers the buffer from offset for count
                 // bytes, and the flag true marks it as a status request.
-                if ((buffer[offset + 2] == 68) && (buffer[offset] == 64) && (buffer[offset + 1] == 63) && (buffer[offset + messageSize - 1] == 33)) {
+                if ((buffer[offset + 2] == 68) && (buffer[offset] == Constants.STX) && (buffer[offset + 1] == 63) && (buffer[offset + messageSize - 1] == Constants.ETX)) {
                     // default status request
                     entries.Add(new FlexaHandleableEntry(this, buffer, offset, messageSize, true) {
                         Priority = HandleableEntry.HandleableEntryPriorityEnum.Normal

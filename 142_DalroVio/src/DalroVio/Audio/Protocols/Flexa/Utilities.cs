@@ -19,8 +19,8 @@ namespace DalroVio.Audio.Protocols.Flexa
                 {
                     if (IsReserved(character))
                     {
-                        stream.WriteByte((byte)0x1b);
-                        stream.WriteByte((byte)(96 + character));
+                        stream.WriteByte(Constants.ESCAPE);
+                        stream.WriteByte((byte)(Constants.ESCAPEOFF + character));
                     }
                     else
                     {
@@ -46,8 +46,8 @@ namespace DalroVio.Audio.Protocols.Flexa
                         stream.WriteByte(buffer[i]);
                     else
                     {
-                        stream.WriteByte((byte)0x1b);
-                        stream.WriteByte((byte)(96 + buffer[i]));
+                        stream.WriteByte(Constants.ESCAPE);
+                        stream.WriteByte((byte)(Constants.ESCAPEOFF + buffer[i]));
                     }
                 }
 
@@ -57,7 +57,7 @@ namespace DalroVio.Audio.Protocols.Flexa
 
         public static bool IsReserved(byte b)
         {
-            return b == 0x40 || b == 0x21 || b == 0x1b || b == 0x7b || b == 0x7d;
+            return b == Constants.STX || b == Constants.ETX || b == Constants.ESCAPE || b == Constants.START_DEBUG || b == Constants.END_DEBUG;
         }
 
         /// <summary>
@@ -72,12 +72,12 @@ namespace DalroVio.Audio.Protocols.Flexa
 
                 for (int i = offset; i < end; i++)
                 {
-                    if (buffer[i] == 0x1b)
+                    if (buffer[i] == Constants.ESCAPE)
                     {
                         if (i != end - 1)
                         {
                             i++;
-                            stream.WriteByte((byte)(buffer[i] - 96));
+                            stream.WriteByte((byte)(buffer[i] - Constants.ESCAPEOFF));
                         }
                         else
                         {
@@ -108,8 +108,8 @@ namespace DalroVio.Audio.Protocols.Flexa
             switch (checksum)
             {
                 case 0: // 0
-                case 0x40: // @
-                case 0x21: // !
+                case Constants.STX: // @
+                case Constants.ETX: // !
                     checksum += 10; // change the result of the xor
                     break;
             }
