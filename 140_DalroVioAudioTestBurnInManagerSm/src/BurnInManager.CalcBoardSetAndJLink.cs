@@ -454,7 +454,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                 {
                     try
                     {
-                        MacComp = (long)Int64.Parse(sComp, System.Globalization.NumberStyles.HexNumber);
+                        MacComp = Int64.Parse(sComp, System.Globalization.NumberStyles.HexNumber);
                     }
                     catch
                     {
@@ -475,7 +475,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                 {
                     try
                     {
-                        MacLimit = (long)Int64.Parse(sLim, System.Globalization.NumberStyles.HexNumber);
+                        MacLimit = Int64.Parse(sLim, System.Globalization.NumberStyles.HexNumber);
                     }
                     catch
                     {
@@ -528,7 +528,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                 {
                     try
                     {
-                        MacComp = (long)Int64.Parse(sComp, System.Globalization.NumberStyles.HexNumber);
+                        MacComp = Int64.Parse(sComp, System.Globalization.NumberStyles.HexNumber);
                     }
                     catch
                     {
@@ -547,7 +547,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                 {
                     try
                     {
-                        MacLimit = (long)Int64.Parse(sLim, System.Globalization.NumberStyles.HexNumber);
+                        MacLimit = Int64.Parse(sLim, System.Globalization.NumberStyles.HexNumber);
                     }
                     catch
                     {

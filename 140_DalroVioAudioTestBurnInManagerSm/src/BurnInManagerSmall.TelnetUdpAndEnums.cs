@@ -313,7 +313,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
         /// </summary>
         public byte getchar(ref string s)
         {
-            byte c = (byte)EOF;
+            byte c = EOF;
 
             if (s != "")
             {
