@@ -71,7 +71,7 @@ namespace DalroVio.Audio.Protocols.DCRider.Requests
 
             // The helper turns the read collections into the actual messages, possibly packing or
             // splitting them.
-            return ((DCRiderProtocolHelper)DCRiderProtocolHelper.Instance).ConvertToMessages(context, m_advParametersList);
+            return DCRiderProtocolHelper.Instance.ConvertToMessages(context, m_advParametersList);
         }
 
         /// <summary>
