@@ -762,7 +762,7 @@ namespace DalroVio.Audio.Test.PBus
             else {
                 // Steps are 512 bytes apart while only 256 are read, e.g. step 3 reads
                 // 0x60600..0x606FF.
-                setAddr((UInt32)(0x60000 + 512 * step));
+                setAddr(0x60000 + 512 * step);
                 setSize(256);
             }
         }

@@ -97,7 +97,7 @@ namespace DalroVio.Audio.Test.PBus
             setAddr(Addr);
             setSize(Size);
             //Set our commanded return value to the amount of bytes we used
-            UInt32 returnValue = (UInt32)(9 + payloadSize);
+            UInt32 returnValue = 9 + payloadSize;
             //return how many bytes we used in the buffer, the calling function
             //should properly manage its buffer from here.
             return returnValue;

@@ -1222,7 +1222,7 @@ namespace DalroVio.Audio.Test.PBus
             setSize(0x4);
             byte[] buf = new byte[0x4];
             // Compression is sent as a 32-bit 1 or 0 in host byte order.
-            uint data = enable ? ((uint)1U) : 0U;
+            uint data = enable ? 1U : 0U;
             Array.Copy( BitConverter.GetBytes(data), buf, BitConverter.GetBytes(data).Count());
             setPayload(buf);
         }

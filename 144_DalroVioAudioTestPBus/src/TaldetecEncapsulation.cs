@@ -57,7 +57,7 @@ namespace DalroVio.Audio.Test.PBus
             byte a0 = data[1];
             UInt32 a1 = (UInt32)data[2];
             UInt32 a2 = (UInt32)data[3];
-            UInt32 addr = (UInt32)(a0 + (a1 << 8) + (a2 << 16));
+            UInt32 addr = a0 + (a1 << 8) + (a2 << 16);
             if(DEF_UNIT_ADDRESS!=addr)
                 return outputData;
             //appears that we have valid data, collect the payload now
