@@ -82,9 +82,9 @@ namespace DalroVio.Audio.Models.SourceEntity {
             // The new control id is one above the highest id already in the audio system, or 1
             // when none exist, and is then passed through the uniqueness helper. For example,
             // existing ids 3 and 7 give a candidate of 8.
-            var ginOdiInController = Caliburn.Micro.IoC.Get<IAudioPluginHost>().AudioSystem.Entities.OfType<IProvidePhysicalEntityId>()
+            var physicalEntityIds = Caliburn.Micro.IoC.Get<IAudioPluginHost>().AudioSystem.Entities.OfType<IProvidePhysicalEntityId>()
                                 .Select(x => x.PhysicalEntityId);
-            var globalControlIndex = ginOdiInController.ToList();
+            var globalControlIndex = physicalEntityIds.ToList();
 
             PhysicalEntityId = InstSysUniqueIdHelper.EnsureUniquePhysicalControlId(
                             (globalControlIndex.Count > 0 ? globalControlIndex.Max() + 1 : 1));
