@@ -71,8 +71,8 @@ namespace DalroVio.Audio.Test.PBus
                 return false;
             }
             // get the payload and decode
-            UInt32 rawauoTurnONEnableStatus = BitConverter.ToUInt32(this.m_payload, 0);
-            autoTurnONEnableStatus = rawauoTurnONEnableStatus.ToString();
+            UInt32 rawAutoTurnONEnableStatus = BitConverter.ToUInt32(this.m_payload, 0);
+            autoTurnONEnableStatus = rawAutoTurnONEnableStatus.ToString();
 
             // no error - return.
             return true;
