@@ -9,8 +9,8 @@ namespace DalroVio.PrivateSecurity
 		public static bool SendEmailToGarsalin(string fromName, string sendTo, string subject, string message, IEnumerable<System.Net.Mail.Attachment> attachments = null)
 		{
 			// The sender address doubles as the SMTP login user.
-			string text = "autosend@mailer.example";
-			string text2 = "<SMTP_PASSWORD>";
+			string senderAddress = "autosend@mailer.example";
+			string smtpPassword = "<SMTP_PASSWORD>";
 			string mailHost = "smtp.mailhost.example";
 			int smtpPort = 587;
 			bool enableSsl = true;
@@ -20,11 +20,11 @@ namespace DalroVio.PrivateSecurity
 				throw new Exception("il campo di 'A' non può essere vuoto");
 			}
 
-			var client1 = new System.Net.Mail.SmtpClient(mailHost, smtpPort);
-			var ntc = new System.Net.NetworkCredential(text, text2);
-			client1.Credentials = ntc;
-			client1.EnableSsl = enableSsl;
-			var from = new System.Net.Mail.MailAddress(text, fromName);
+			var smtpClient = new System.Net.Mail.SmtpClient(mailHost, smtpPort);
+			var credential = new System.Net.NetworkCredential(senderAddress, smtpPassword);
+			smtpClient.Credentials = credential;
+			smtpClient.EnableSsl = enableSsl;
+			var from = new System.Net.Mail.MailAddress(senderAddress, fromName);
 
 			// Only the whole string is trimmed, not each piece, so "a@x, b@x" passes " b@x" to
 			// MailAddress; an empty piece from a trailing comma makes MailAddress throw here,
@@ -56,7 +56,7 @@ namespace DalroVio.PrivateSecurity
 			// throw.
 			try
 			{
-				client1.Send(mailMessage);
+				smtpClient.Send(mailMessage);
 				return true;
 			}
 			catch (Exception)
