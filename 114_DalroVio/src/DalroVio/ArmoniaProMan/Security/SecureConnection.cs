@@ -45,8 +45,8 @@ public abstract class SecureConnection
             do
             {
                 comparand = handler;
-                ScpErrorHandler value2 = (ScpErrorHandler)Delegate.Combine(comparand, value);
-                handler = Interlocked.CompareExchange(ref _scpErrorOccurred, value2, comparand);
+                ScpErrorHandler newHandler = (ScpErrorHandler)Delegate.Combine(comparand, value);
+                handler = Interlocked.CompareExchange(ref _scpErrorOccurred, newHandler, comparand);
             } while (handler != comparand);
         }
         remove
@@ -56,8 +56,8 @@ public abstract class SecureConnection
             do
             {
                 comparand = handler;
-                ScpErrorHandler value2 = (ScpErrorHandler)Delegate.Remove(comparand, value);
-                handler = Interlocked.CompareExchange(ref _scpErrorOccurred, value2, comparand);
+                ScpErrorHandler newHandler = (ScpErrorHandler)Delegate.Remove(comparand, value);
+                handler = Interlocked.CompareExchange(ref _scpErrorOccurred, newHandler, comparand);
             } while (handler != comparand);
         }
     }
@@ -72,8 +72,8 @@ public abstract class SecureConnection
             do
             {
                 comparand = handler;
-                ScpUploadCompletedHandler value2 = (ScpUploadCompletedHandler)Delegate.Combine(comparand, value);
-                handler = Interlocked.CompareExchange(ref _scpUploadCompleted, value2, comparand);
+                ScpUploadCompletedHandler newHandler = (ScpUploadCompletedHandler)Delegate.Combine(comparand, value);
+                handler = Interlocked.CompareExchange(ref _scpUploadCompleted, newHandler, comparand);
             } while (handler != comparand);
         }
         remove
@@ -83,8 +83,8 @@ public abstract class SecureConnection
             do
             {
                 comparand = handler;
-                ScpUploadCompletedHandler value2 = (ScpUploadCompletedHandler)Delegate.Remove(comparand, value);
-                handler = Interlocked.CompareExchange(ref _scpUploadCompleted, value2, comparand);
+                ScpUploadCompletedHandler newHandler = (ScpUploadCompletedHandler)Delegate.Remove(comparand, value);
+                handler = Interlocked.CompareExchange(ref _scpUploadCompleted, newHandler, comparand);
             } while (handler != comparand);
         }
     }
@@ -99,8 +99,8 @@ public abstract class SecureConnection
             do
             {
                 comparand = handler;
-                ScpUploadProgressHandler value2 = (ScpUploadProgressHandler)Delegate.Combine(comparand, value);
-                handler = Interlocked.CompareExchange(ref _scpUploadProgress, value2, comparand);
+                ScpUploadProgressHandler newHandler = (ScpUploadProgressHandler)Delegate.Combine(comparand, value);
+                handler = Interlocked.CompareExchange(ref _scpUploadProgress, newHandler, comparand);
             } while (handler != comparand);
         }
         remove
@@ -110,8 +110,8 @@ public abstract class SecureConnection
             do
             {
                 comparand = handler;
-                ScpUploadProgressHandler value2 = (ScpUploadProgressHandler)Delegate.Remove(comparand, value);
-                handler = Interlocked.CompareExchange(ref _scpUploadProgress, value2, comparand);
+                ScpUploadProgressHandler newHandler = (ScpUploadProgressHandler)Delegate.Remove(comparand, value);
+                handler = Interlocked.CompareExchange(ref _scpUploadProgress, newHandler, comparand);
             } while (handler != comparand);
         }
     }
@@ -172,29 +172,29 @@ public abstract class SecureConnection
                 success = true;
                 sshClient = new SshClient(_connectionInfo);
                 sshClient.Connect();
-                SshCommand _sshCommand = sshClient.CreateCommand(command);
-                _sshCommand.Execute();
+                SshCommand sshCommand = sshClient.CreateCommand(command);
+                sshCommand.Execute();
                 // Any stderr output counts as failure, even when the command also produced a
                 // result.
-                if (_sshCommand.Error != string.Empty)
+                if (sshCommand.Error != string.Empty)
                 {
                     success = false;
-                    error = _sshCommand.Error;
+                    error = sshCommand.Error;
                 }
 
-                result = _sshCommand.Result;
+                result = sshCommand.Result;
                 sshClient.Disconnect();
             }
-            catch (SshOperationTimeoutException ex2)
+            catch (SshOperationTimeoutException timeout)
             {
                 retry = true;
                 success = false;
-                error = ex2.GetLogMessage(null);
+                error = timeout.GetLogMessage(null);
             }
-            catch (Exception ex3)
+            catch (Exception ex)
             {
                 success = false;
-                error = ex3.GetLogMessage(null);
+                error = ex.GetLogMessage(null);
             }
             finally
             {
@@ -218,11 +218,11 @@ public abstract class SecureConnection
     {
         ThreadPool.QueueUserWorkItem(delegate
         {
-            Exception ex2 = null;
+            Exception lastError = null;
             for (int i = 0; i < 3; i++)
             {
                 ScpClient scpClient = null;
-                bool flag = false;
+                bool retry = false;
                 try
                 {
                     scpClient = new ScpClient(_connectionInfo);
@@ -236,16 +236,16 @@ public abstract class SecureConnection
                     scpClient.Disconnect();
                     // Clears a timeout recorded by an earlier attempt so that success raises the
                     // completed event.
-                    ex2 = null;
+                    lastError = null;
                 }
-                catch (SshOperationTimeoutException ex3)
+                catch (SshOperationTimeoutException timeout)
                 {
-                    ex2 = ex3;
-                    flag = true;
+                    lastError = timeout;
+                    retry = true;
                 }
-                catch (Exception ex4)
+                catch (Exception ex)
                 {
-                    ex2 = ex4;
+                    lastError = ex;
                 }
                 finally
                 {
@@ -258,16 +258,16 @@ public abstract class SecureConnection
                     }
                 }
 
-                if (!flag)
+                if (!retry)
                 {
                     break;
                 }
             }
 
-            // After three timeouts, ex2 holds the last timeout exception.
-            if (ex2 != null)
+            // After three timeouts, lastError holds the last timeout exception.
+            if (lastError != null)
             {
-                _scpErrorOccurred?.Invoke(this, new ExceptionEventArgs(ex2));
+                _scpErrorOccurred?.Invoke(this, new ExceptionEventArgs(lastError));
             }
             else
             {
