@@ -141,8 +141,8 @@ namespace DalroVio.Audio.Rack
                 entity.IsRacked = false;
             }
 
-            var handler2 = EntityRemoved;
-            handler2?.Invoke(this, new EntityRemovedEventArgs(entity));
+            var removedHandler = EntityRemoved;
+            removedHandler?.Invoke(this, new EntityRemovedEventArgs(entity));
             return true;
         }
 
