@@ -80,13 +80,13 @@ namespace DalroVio.Events.Manager
         {
             // Nothing is queued when the change carries neither new nor old items, as with a Reset
             // from Clear.
-            var flag = false;
+            var hasChanges = false;
 
             IEnumerable<EventLogEntry> activateQueueEntries;
 
             if (e.NewItems != null && e.NewItems.Count > 0)
             {
-                flag = true;
+                hasChanges = true;
                 // OfType skips items that are not ActivatedEventData, and Select is lazy, so the
                 // timestamp for each entry is taken only when AddRange enumerates it.
                 activateQueueEntries = e.NewItems.OfType<ActivatedEventData>().Select(x => createLogEntry(x, true));
@@ -100,7 +100,7 @@ namespace DalroVio.Events.Manager
 
             if (e.OldItems != null && e.OldItems.Count > 0)
             {
-                flag = true;
+                hasChanges = true;
                 deactivateQueueEntries = e.OldItems.OfType<ActivatedEventData>().Select(x => createLogEntry(x, false));
             }
             else
@@ -108,7 +108,7 @@ namespace DalroVio.Events.Manager
                 deactivateQueueEntries = new List<EventLogEntry>();
             }
 
-            if (flag)
+            if (hasChanges)
                 m_eventQueue.AddRange(activateQueueEntries.Merge(deactivateQueueEntries));
         }
 
