@@ -86,11 +86,11 @@ namespace DalroVio.Audio.Common.Components.Converters
 
                 var system = (MeasureSystem)values[1];
 
-                string text;
+                string gauge;
 
-                if (system == MeasureSystem.Imperial && m_WireGaugeTable.TryGetValue(diameter, out text))
+                if (system == MeasureSystem.Imperial && m_WireGaugeTable.TryGetValue(diameter, out gauge))
                 {
-                    return text;
+                    return gauge;
                 }
 
                 // ToString uses the current thread culture, not the culture argument, so the
