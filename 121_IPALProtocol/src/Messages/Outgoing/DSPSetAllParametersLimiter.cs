@@ -57,8 +57,8 @@ namespace IPALProtocol.Messages.Outgoing
             OnDSPEncode(stream);
             // The first three bytes are the header already written above as "j|03", so they are
             // skipped here.
-            var array = stream.ToArray().Skip(3);
-            foreach (var b in array)
+            var payloadBytes = stream.ToArray().Skip(3);
+            foreach (var b in payloadBytes)
             {
                 sb.Append('x');
                 sb.Append(b.ToString("X2"));
