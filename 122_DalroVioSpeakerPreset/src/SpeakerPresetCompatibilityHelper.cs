@@ -135,15 +135,15 @@ public static partial class SpeakerPresetCompatibilityHelper
 	private static bool usesOutputEqFir(Dictionary<string, string> preset, int wayIndex)
 	{
 		// The root ends with "filters." so that appending an index gives a full filter key prefix.
-		string text = $"speaker.0.WaysStauses.ways.{wayIndex}.eq.layers.0.filters.";
+		string filtersKeyPrefix = $"speaker.0.WaysStauses.ways.{wayIndex}.eq.layers.0.filters.";
 		string value;
 		// Filter 0 holds the custom FIR. The HPF and LPF slots also count as FIR when their
 		// alignment is FIR, which is checked below.
-		if (preset.TryGetValue(text + 0 + ".enable", out value) && value == "1")
+		if (preset.TryGetValue(filtersKeyPrefix + 0 + ".enable", out value) && value == "1")
 		{
 			return true;
 		}
-		if (usesXOverFirFilter(preset, text, 1) || usesXOverFirFilter(preset, text, 18))
+		if (usesXOverFirFilter(preset, filtersKeyPrefix, 1) || usesXOverFirFilter(preset, filtersKeyPrefix, 18))
 		{
 			return true;
 		}
