@@ -145,8 +145,8 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages
 
 		public override string ToString()
 		{
-			string text = GetPayloadString();
-			return "{" + CreationTime.ToANSIString() + "} [STX|" + (string.IsNullOrEmpty(text) ? string.Empty : text) + "|?|ETX]";
+			string payload = GetPayloadString();
+			return "{" + CreationTime.ToANSIString() + "} [STX|" + (string.IsNullOrEmpty(payload) ? string.Empty : payload) + "|?|ETX]";
 		}
 
 		public sealed override byte[] Encode()

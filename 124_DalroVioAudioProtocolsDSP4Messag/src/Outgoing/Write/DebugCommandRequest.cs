@@ -22,8 +22,8 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
         private static byte[] ComputeValue(string message)
         {
             var value = new byte[new DebugAddress().Size];
-            var text = Encoding.ASCII.GetBytes(message ?? string.Empty);
-            Array.Copy(text, value, Math.Min(value.Length, text.Length));
+            var messageBytes = Encoding.ASCII.GetBytes(message ?? string.Empty);
+            Array.Copy(messageBytes, value, Math.Min(value.Length, messageBytes.Length));
             return value;
         }
     }
