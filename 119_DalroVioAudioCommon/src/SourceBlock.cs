@@ -112,8 +112,7 @@ namespace DalroVio.Audio.Common
             // The available choices depend on both this block's global index and the parent's, so
             // they must be rebuilt whenever either index changes. The cast assumes the parent
             // implements ISupportGlobalIndex.
-            var stateDetails = new StateDetails<ISignalSource>(parent.GetSourceFromIndex(GlobalIndex, ((ISupportGlobalIndex)Parent).GlobalIndex));
-            return stateDetails;
+            return new StateDetails<ISignalSource>(parent.GetSourceFromIndex(GlobalIndex, ((ISupportGlobalIndex)Parent).GlobalIndex));
         }
 
         private void updateSourceStateDetails(bool init)
