@@ -25,8 +25,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
 		/// </summary>
 		private static byte[] ComputeValue(string macaddress)
 		{
-			var value = macaddress.FromHexStringToByteArray();
-			return value;
+			return macaddress.FromHexStringToByteArray();
 		}
 	}
 }
