@@ -21,8 +21,7 @@ namespace DalroVio.PrivateSecurity
 			}
 
 			var smtpClient = new System.Net.Mail.SmtpClient(mailHost, smtpPort);
-			var credential = new System.Net.NetworkCredential(senderAddress, smtpPassword);
-			smtpClient.Credentials = credential;
+			smtpClient.Credentials = new System.Net.NetworkCredential(senderAddress, smtpPassword);
 			smtpClient.EnableSsl = enableSsl;
 			var from = new System.Net.Mail.MailAddress(senderAddress, fromName);
 
