@@ -80,16 +80,16 @@ namespace DalroVio.Audio.Common
 			m_PortsStatus = new RJ45Status[linkStates.Length];
 			// The port flags start at bit 5, with 2 bits per port: presence first, then AES3
 			// support. Port 0 uses bits 5–6 and port 1 uses bits 7–8.
-			int flag = 5;
+			int bitOffset = 5;
 			int state;
 			for (int i = 0; i < m_PortsStatus.Length; i++)
 			{
-				state = (m_State >> flag) & 3;
+				state = (m_State >> bitOffset) & 3;
 				m_PortsStatus[i] = new RJ45Status(
 					(state & 1).ToBoolean(),
 					(state & 2).ToBoolean(),
 					linkStates[i]);
-				flag += 2;
+				bitOffset += 2;
 			}
 
 			// this is done since we're forcing AES3IN1 and AES3IN2 to correspond to RJ45LinkA/B, instead of C/D, while the KAESOP
