@@ -21,10 +21,10 @@ namespace IPALProtocol.Messages
             public AllParametersType ReqType { get; }
             public override TimeSpan Timeout => TimeSpan.FromMilliseconds(1000);
 
-            public DSPGetAllParameters(byte destinationId, AllParametersType o)
+            public DSPGetAllParameters(byte destinationId, AllParametersType type)
                 : base(destinationId, 6)
             {
-                ReqType = o;
+                ReqType = type;
             }
 
             protected override void AppendDSPMessageDetails(StringBuilder sb)

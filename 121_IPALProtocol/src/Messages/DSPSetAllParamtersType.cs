@@ -17,10 +17,10 @@ namespace IPALProtocol.Messages
             public ChannelParameters Parameters { get; }
             public override TimeSpan Timeout => TimeSpan.FromMilliseconds(1000);
 
-            public DSPSetAllParametersChannel(byte destinationId, ChannelParameters p)
+            public DSPSetAllParametersChannel(byte destinationId, ChannelParameters parameters)
                 : base(destinationId, 6)
             {
-                Parameters = p;
+                Parameters = parameters;
             }
 
             protected override void AppendDSPMessageDetails(StringBuilder sb)
@@ -121,10 +121,10 @@ namespace IPALProtocol.Messages
             public EqualizerParameters Parameters { get; }
             public override TimeSpan Timeout => TimeSpan.FromMilliseconds(1000);
 
-            public DSPSetAllParametersEqualizer(byte destinationId, EqualizerParameters p)
+            public DSPSetAllParametersEqualizer(byte destinationId, EqualizerParameters parameters)
                 : base(destinationId, 6)
             {
-                Parameters = p;
+                Parameters = parameters;
             }
 
             protected override void AppendDSPMessageDetails(StringBuilder sb)

@@ -20,10 +20,10 @@ namespace IPALProtocol.Messages.Outgoing
 
         public LimiterParameters Parameters { get; }
 
-        public DSPSetAllParametersLimiter(byte destinationId, LimiterParameters p) 
+        public DSPSetAllParametersLimiter(byte destinationId, LimiterParameters parameters) 
         : base(destinationId, 6)
         {
-            this.Parameters = p;
+            this.Parameters = parameters;
         }
 
         /// <summary>
