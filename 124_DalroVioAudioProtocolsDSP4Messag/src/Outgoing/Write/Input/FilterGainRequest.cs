@@ -23,13 +23,13 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Input
         /// <summary>
         /// This helper is not called, because GainShelving supplies the address.
         /// </summary>
-        private static uint ComputeShelfOffset(uint p, uint shelfId)
+        private static uint ComputeShelfOffset(uint address, uint shelfId)
         {
             if (shelfId != 1)
             {
-                return p;
+                return address;
             }
-            return p + 12;
+            return address + 12;
         }
 
         public FilterGainRequest(int tag32, uint id, byte shelfId, double value) : base(tag32, 

@@ -20,15 +20,15 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Input
         public uint Id { get; private set; }
         public uint Value { get; private set; }
 
-        private static uint ComputeShelfOffset(uint p, uint shelfId)
+        private static uint ComputeShelfOffset(uint address, uint shelfId)
         {
             switch (shelfId) {
                 case 0:
-                    return p;
+                    return address;
                 case 1:
-                    return p + 12;
+                    return address + 12;
                 default:
-                    return p;
+                    return address;
             }
         }
 
