@@ -327,7 +327,7 @@ namespace DalroVio.Audio.CustomModels
                     // without conversion.
                     foreach (PropertyInfo customProperty in modelInformation.CustomProperties.Where(x => !string.IsNullOrWhiteSpace(x.Name)))
                     {
-                        typeBuilder.OverrideGetProperty(modelType, customProperty.Name, (object)customProperty.Value);
+                        typeBuilder.OverrideGetProperty(modelType, customProperty.Name, customProperty.Value);
                     }
                 }
 
