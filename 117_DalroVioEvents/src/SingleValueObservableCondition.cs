@@ -74,7 +74,7 @@ namespace DalroVio.Events
         private readonly V? m_Value;
 
         public V? Value { get { return m_Value; } }
-        public new ObservableConditionToken<T> Token { get { return (ObservableConditionToken<T>)base.Token; } }
+        public new ObservableConditionToken<T> Token { get { return base.Token; } }
         public SingleValueObservableSnapshot(DateTime timestamp, ObservableConditionToken<T> token, V? value)
             : base (timestamp, token) 
         {
