@@ -65,8 +65,8 @@ namespace DalroVio.Audio.Common.Components
         {
             // The delegates must be set before registration below, so a registered component never
             // has null converters.
-            this.DecodeValue = (ConversionFunction<T>)StandardRemoteComponent<T>.defaultDecodeValue;
-            this.EncodeValue = (ConversionFunction<T>)StandardRemoteComponent<T>.defaultEncodeValue;
+            this.DecodeValue = StandardRemoteComponent<T>.defaultDecodeValue;
+            this.EncodeValue = StandardRemoteComponent<T>.defaultEncodeValue;
             if (!(container is DynamicComponentContainer))
                 return;
             ((DynamicComponentContainer)container).AddComponent(this);

@@ -37,7 +37,7 @@ namespace DalroVio.Audio.Common.InstallSys.Commands
                 return await getResult(null);
             }
 
-            uint port = (uint)(device is IProvideInstSysServerPort instSysDevice ? instSysDevice.InstSysServerPort : 80);
+            uint port = device is IProvideInstSysServerPort instSysDevice ? instSysDevice.InstSysServerPort : 80;
             return await sendCommand(device.CommunicationAddress, port, action, getResult);
         }
 
