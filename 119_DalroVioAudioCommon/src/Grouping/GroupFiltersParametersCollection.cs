@@ -149,12 +149,12 @@ namespace DalroVio.Audio.Common.Grouping
 				{
 					int activationMaskIndex = i / INVERSE_BIT_SIZE;
 					int layersMaskIndex = 2 * i / INVERSE_BIT_SIZE;
-					int t1 = FILTERS_ACTIVATION_MASK << i % INVERSE_BIT_SIZE;
+					int activationBit = FILTERS_ACTIVATION_MASK << i % INVERSE_BIT_SIZE;
 					// Only the low two bits of LayerId are kept, so layers above 3 wrap.
-					int t2 = (LAYERS_ASSOCIATION_MASK & entry.LayerId) << 2 * i % INVERSE_BIT_SIZE;
+					int layerBits = (LAYERS_ASSOCIATION_MASK & entry.LayerId) << 2 * i % INVERSE_BIT_SIZE;
 
-					activationMask[activationMaskIndex] |= (Byte)t1;
-					layersMask[layersMaskIndex] |= (Byte)t2;
+					activationMask[activationMaskIndex] |= (Byte)activationBit;
+					layersMask[layersMaskIndex] |= (Byte)layerBits;
 
 					// Each active slot contributes (FilterId - 96) * 160^i; ids must lie in
 					// 96..255 for the digit to fit in base 160 and decode back unchanged.
