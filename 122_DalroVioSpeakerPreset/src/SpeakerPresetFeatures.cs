@@ -87,7 +87,7 @@ namespace DalroVio.SpeakerPreset
             var tokenCurrentLimiter = false;
             var tokenPowerLimiter = false;
             var tokenClipLimiter = false;
-            var tokenClipLimiter2 = false;
+            var tokenClipLimiterFlags = false;
             var tokenVoltageLimiter = false;
             var tokenVoltageLimiterFreqShape = false;
             var tokenVoltageLimiterSoftKnee = false;
@@ -162,7 +162,7 @@ namespace DalroVio.SpeakerPreset
                     }
                     else if (t == TOKEN_CLIP_LIMITER_FLAGS)
                     {
-                        tokenClipLimiter2 = true;
+                        tokenClipLimiterFlags = true;
                     }
                     else if (t == TOKEN_VOLTAGE_LIMITER)
                     {
@@ -244,7 +244,7 @@ namespace DalroVio.SpeakerPreset
                     MaxRaisedCosineCount = tokenMaxRaisedCosine,
                     VoltageLimiter = new AdvLimiterFeatures(tokenVoltageLimiter, tokenVoltageLimiterFreqShape, tokenVoltageLimiterSoftKnee),
                     PeakLimiter = new AdvLimiterFeatures(tokenPeakLimiter, tokenPeakLimiterFreqShape, tokenPeakLimiterSoftKnee),
-                    ClipLimiter = new ClipLimiterFeatures(tokenClipLimiter, tokenClipLimiter2),
+                    ClipLimiter = new ClipLimiterFeatures(tokenClipLimiter, tokenClipLimiterFlags),
                     DampingControl = tokenDampingControl,
                     CurrentLimiter = tokenCurrentLimiter,
                     PowerLimiter = tokenPowerLimiter,
