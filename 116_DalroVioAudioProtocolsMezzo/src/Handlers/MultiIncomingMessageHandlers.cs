@@ -194,7 +194,7 @@ namespace DalroVio.Audio.Protocols.Mezzo.Handlers
                 var tmpModel = MezzoMemoryMap.Map.DanteSettings.GeneralInfo.ModuleIDString.GetString(collections[i++]);
                 var tmpAudinateFirmware = collections[i++].GetBytes();
                 var buildDante =
-                    (uint)MezzoMemoryMap.Map.DanteSettings.GeneralInfo.FirmwareBuild.GetUInt32(collections[i++]);
+                    MezzoMemoryMap.Map.DanteSettings.GeneralInfo.FirmwareBuild.GetUInt32(collections[i++]);
                 operation.Model = tmpModel;
                 // The firmware bytes are read as: byte 3 is the major part, byte 2 the minor part,
                 // and the low two bytes form a UInt16 for the third part. The build number becomes
@@ -212,7 +212,7 @@ namespace DalroVio.Audio.Protocols.Mezzo.Handlers
             {
                 var tmpModelFirmware = collections[i++].GetBytes();
                 var buildModel =
-                    (uint)MezzoMemoryMap.Map.DanteSettings.ModelManufacturerInfo.FirmwareBuild.GetUInt32(collections[i++]);
+                    MezzoMemoryMap.Map.DanteSettings.ModelManufacturerInfo.FirmwareBuild.GetUInt32(collections[i++]);
                 operation.GarsalinVersion = new Entities.Firmware.FirmwareVersion(
                     new Version(tmpModelFirmware[3], tmpModelFirmware[2], BitConverter.ToUInt16(tmpModelFirmware, 0), Convert.ToInt32(buildModel)));
             }
@@ -317,8 +317,8 @@ namespace DalroVio.Audio.Protocols.Mezzo.Handlers
                         ? EncodingType.L16
                         : EncodingType.L24;
 
-                    var sampleRate = (uint) rxRawChannelsSettingsArea.SampleRate.GetUInt32(collections[i++]);
-                    var offset = (uint)rxRawChannelsSettingsArea.MediaClockOffset.GetUInt32(collections[i++]);
+                    var sampleRate = rxRawChannelsSettingsArea.SampleRate.GetUInt32(collections[i++]);
+                    var offset = rxRawChannelsSettingsArea.MediaClockOffset.GetUInt32(collections[i++]);
                     // Tapping is read, changed and written back, so raw data is added to whatever
                     // this slot already holds from the Rx pass. This depends on the Rx pass above
                     // running first.
