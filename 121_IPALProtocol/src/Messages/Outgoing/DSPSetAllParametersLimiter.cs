@@ -38,9 +38,9 @@ namespace IPALProtocol.Messages.Outgoing
             // their offsets.
             UInt16 dummy = 0;
             stream.Write(dummy);
-            stream.Write((UInt16)limiter.GainFactor);
-            stream.Write((UInt16)limiter.AttackTime);
-            stream.Write((UInt16)limiter.DecayTime);
+            stream.Write(limiter.GainFactor);
+            stream.Write(limiter.AttackTime);
+            stream.Write(limiter.DecayTime);
         }
         
         protected override void AppendDSPMessageDetails(StringBuilder sb)
