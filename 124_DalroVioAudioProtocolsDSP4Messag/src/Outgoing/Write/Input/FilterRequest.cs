@@ -103,7 +103,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Input
             // Bit 16 of type is moved down into bit 15, so it fits in 16 bits. For example 0x10002
             // becomes 0x8002. This collides with a type whose own bit 15 is already set, and bits
             // above 16 are dropped.
-            uint typeValue = (uint)((type & 0b1111_1111_1111_1111) | ((type & 0b1_0000_0000_0000_0000) >> 1)); 
+            uint typeValue = (type & 0b1111_1111_1111_1111) | ((type & 0b1_0000_0000_0000_0000) >> 1); 
 
             data.AddRange(BitConverter.GetBytes((UInt16)typeValue));
             // The layer is sent as its raw 32-bit pattern, so -1 becomes 0xFFFFFFFF.

@@ -32,9 +32,9 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.Output.Channel
 
                 var result = BitConverter.ToUInt16(coll.Data, 0);
                 // Bit 0 of the flags word is the enable flag.
-                IsEnabled = (result & 0x01) == (Int32)0x1;
+                IsEnabled = (result & 0x01) == 0x1;
                 // Bit 1 selects Volts when set; otherwise the mode is dBV.
-                Mode = (result & 0x02) == (Int32)0x2 ? Dsp4PeakLimiterMode.Volts : Dsp4PeakLimiterMode.dBV;
+                Mode = (result & 0x02) == 0x2 ? Dsp4PeakLimiterMode.Volts : Dsp4PeakLimiterMode.dBV;
                 Threshold = BitConverter.ToSingle(coll.Data, 4);
                 AttackTime = BitConverter.ToSingle(coll.Data, 8);
                 DecayTime = BitConverter.ToSingle(coll.Data, 12);
