@@ -284,7 +284,7 @@ namespace DalroVio.Audio.Rack
             {
                 for (int i = 0; i < this.Entities.Count(); i++)
                 {
-                    var entityStatus = ((Dictionary<string, object>)status.Registry).ElementAtOrDefault(i);
+                    var entityStatus = status.Registry.ElementAtOrDefault(i);
                     if (entityStatus.Key == null || entityStatus.Key.Split('_').First() != this.Entities.ElementAt(i).Model.UniqueId)
                     {
                         isEqual = false;
@@ -298,7 +298,7 @@ namespace DalroVio.Audio.Rack
                 for (int i = 0; i < this.Entities.Count(); i++)
                 {
                     var entity = this.Entities.ElementAt(i);
-                    var entityStatus = ((Dictionary<string, object>)status.Registry).ElementAt(i);
+                    var entityStatus = status.Registry.ElementAt(i);
                     entity.SetStatusTree((AudioSystemStatusEntity)entityStatus.Value, false, false, operation: operation);
                 }
 
@@ -367,7 +367,7 @@ namespace DalroVio.Audio.Rack
         public void HandleTemplatePostOperation(BaseStatus status,
                                                 IReadOnlyDictionary<string, string> newGuidsMap)
         {
-            if (!((Dictionary<string, object>)status.Registry).TryGetValue("RackItems",
+            if (!status.Registry.TryGetValue("RackItems",
                                                                             out Dictionary<Guid, int> rackItems))
                 return;
             
