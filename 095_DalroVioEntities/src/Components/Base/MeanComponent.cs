@@ -132,15 +132,15 @@ namespace DalroVio.Entities.Components.Base
         {
             // Only the flag is changed under the lock, so of two concurrent starts exactly one
             // sees false and goes on to reset and subscribe.
-            bool flag1 = false;
+            bool started = false;
             lock (m_SyncRoot)
             {
                 if (!m_IsComputingInnerFlag)
                 {
-                    flag1 = m_IsComputingInnerFlag = true;
+                    started = m_IsComputingInnerFlag = true;
                 }
             }
-            if (flag1)
+            if (started)
             {
                 m_AccomulatedState = 0;
                 m_SamplesCount = 0;
@@ -167,18 +167,18 @@ namespace DalroVio.Entities.Components.Base
         /// <returns>True if the computation has been successfully stopped.</returns>
         public override bool StopComputation(bool aborted)
         {
-            bool flag1 = false;
+            bool stopped = false;
             lock (m_SyncRoot)
             {
                 // Mirrors the start: only the call that clears the flag unsubscribes and finishes,
                 // so a second stop returns false.
                 if (m_IsComputingInnerFlag)
                 {
-                    flag1 = true;
+                    stopped = true;
                     m_IsComputingInnerFlag = false;
                 }
             }
-            if (flag1)
+            if (stopped)
             {
                 // Unsubscribing before the final read keeps a late change event from adding a
                 // sample after the closing one.
