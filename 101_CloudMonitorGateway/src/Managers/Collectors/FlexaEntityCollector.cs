@@ -206,7 +206,7 @@ namespace CloudMonitorGateway.Managers.Collectors
 			// Mains severity has three codes: 1 for high voltage, error, short circuit or
 			// disabled; 2 for low voltage or a main-phase alarm; 3 for frequency out of range.
 			// Zero means no mains fault. Lower non-zero codes take precedence over higher ones.
-			int num = slowMeter.Ali.MainsStatus switch
+			int mainsCode = slowMeter.Ali.MainsStatus switch
 			{
 				MainsStatus.InputVoltageTooLow => 2, 
 				MainsStatus.InputVoltageTooHigh => 1, 
@@ -216,20 +216,20 @@ namespace CloudMonitorGateway.Managers.Collectors
 				MainsStatus.InputFreqOutOfRange => 3, 
 				_ => slowMeter.AlarmStatus.PowerSupplyMainPhases ? 2 : 0, 
 			};
-			int num2 = num;
+			int mainsCode2 = mainsCode;
 			// Zero is never stored over an existing value, and a smaller non-zero code replaces a
 			// larger one. If 3 is seen and then 1, the period reports 1.
-			if (num2 != 0 && (slowMetersPeaks.Mains == 0 || slowMetersPeaks.Mains > num2))
+			if (mainsCode2 != 0 && (slowMetersPeaks.Mains == 0 || slowMetersPeaks.Mains > mainsCode2))
 			{
-				slowMetersPeaks.Mains = num2;
+				slowMetersPeaks.Mains = mainsCode2;
 			}
 			// Temperature level 2 is severe: over-temperature, a disabled power supply, a
 			// power-supply over-temp mute code, or a channel thermal alarm. Level 1 is moderate or
 			// SOA thermal. The stored level only rises until the next CollectMetrics.
-			int num3 = (slowMeter.AlarmStatus.HighOverTemperature || slowMeter.AlarmStatus.DigiTempStatus || slowMeter.AlarmStatus.PsTempAlarmStatus || slowMeter.Ali.PowerSupplyStatus == PowerSupplyStatus.Disabled || slowMeter.MuteCodes.Any((MuteCode x) => x.HasFlag(MuteCode.MUTE_CODE_POWER_SUPPLY_OVER_TEMP)) || slowMeter.ChannelAlarmStatuses.Take(base.ModelInfo.OutChannels).Any((ReadingsSlowOperation.ChannelAlarmStatus x) => x.Temp || x.ProtectionThermalLimiting == true)) ? 2 : ((slowMeter.AlarmStatus.ModerateOverTemperature || slowMeter.ChannelAlarmStatuses.Take(base.ModelInfo.OutChannels).Any((ReadingsSlowOperation.ChannelAlarmStatus x) => x.SoaThermal)) ? 1 : 0);
-			if (num3 > slowMetersPeaks.Temperature)
+			int temperatureLevel = (slowMeter.AlarmStatus.HighOverTemperature || slowMeter.AlarmStatus.DigiTempStatus || slowMeter.AlarmStatus.PsTempAlarmStatus || slowMeter.Ali.PowerSupplyStatus == PowerSupplyStatus.Disabled || slowMeter.MuteCodes.Any((MuteCode x) => x.HasFlag(MuteCode.MUTE_CODE_POWER_SUPPLY_OVER_TEMP)) || slowMeter.ChannelAlarmStatuses.Take(base.ModelInfo.OutChannels).Any((ReadingsSlowOperation.ChannelAlarmStatus x) => x.Temp || x.ProtectionThermalLimiting == true)) ? 2 : ((slowMeter.AlarmStatus.ModerateOverTemperature || slowMeter.ChannelAlarmStatuses.Take(base.ModelInfo.OutChannels).Any((ReadingsSlowOperation.ChannelAlarmStatus x) => x.SoaThermal)) ? 1 : 0);
+			if (temperatureLevel > slowMetersPeaks.Temperature)
 			{
-				slowMetersPeaks.Temperature = num3;
+				slowMetersPeaks.Temperature = temperatureLevel;
 			}
 			for (int i = 0; i < base.ModelInfo.OutChannels; i++)
 			{
@@ -241,36 +241,36 @@ namespace CloudMonitorGateway.Managers.Collectors
 				{
 					slowMetersPeaks.HwFaultCH = slowMetersPeaks.HwFaultCH.WithBit(i, value: true);
 				}
-				bool flag = channelAlarmStatus?.Other == true || muteCode != MuteCode.NO_MUTE || (base.ModelInfo.ModelOsType != ModelOsType.Unica && slowMeter.AlarmStatus.GenericHwFault) || channelAlarmStatus?.IAux == true || channelAlarmStatus?.VRail == true || slowMeter.AlarmStatus.GlobalAd || slowMeter.AlarmStatus.GlobalDa || slowMeter.AlarmStatus.VAuxAlarmStatus;
-				bool flag2 = slowMeter.Ali.MainsStatus == MainsStatus.InputVoltageTooHigh || slowMeter.Ali.MainsStatus == MainsStatus.Error || slowMeter.Ali.MainsStatus == MainsStatus.Disabled;
-				bool flag3 = channelAlarmStatus?.ProtectionUnrecoverable == true || channelAlarmStatus?.LowLoadProt == true || slowMeter.Ali.PowerSupplyStatus == PowerSupplyStatus.Disabled;
-				bool flag4 = base.ModelInfo.ModelOsType != ModelOsType.Unica && (slowMeter.Ali.FanStatus == FanStatus.OverTemp || slowMeter.Ali.FanStatus == FanStatus.Faulty);
-				if (flag || flag2 || flag3 || flag4)
+				bool hasChannelFault = channelAlarmStatus?.Other == true || muteCode != MuteCode.NO_MUTE || (base.ModelInfo.ModelOsType != ModelOsType.Unica && slowMeter.AlarmStatus.GenericHwFault) || channelAlarmStatus?.IAux == true || channelAlarmStatus?.VRail == true || slowMeter.AlarmStatus.GlobalAd || slowMeter.AlarmStatus.GlobalDa || slowMeter.AlarmStatus.VAuxAlarmStatus;
+				bool hasMainsFault = slowMeter.Ali.MainsStatus == MainsStatus.InputVoltageTooHigh || slowMeter.Ali.MainsStatus == MainsStatus.Error || slowMeter.Ali.MainsStatus == MainsStatus.Disabled;
+				bool hasPowerFault = channelAlarmStatus?.ProtectionUnrecoverable == true || channelAlarmStatus?.LowLoadProt == true || slowMeter.Ali.PowerSupplyStatus == PowerSupplyStatus.Disabled;
+				bool hasFanFault = base.ModelInfo.ModelOsType != ModelOsType.Unica && (slowMeter.Ali.FanStatus == FanStatus.OverTemp || slowMeter.Ali.FanStatus == FanStatus.Faulty);
+				if (hasChannelFault || hasMainsFault || hasPowerFault || hasFanFault)
 				{
 					slowMetersPeaks.ProtectionCH = slowMetersPeaks.ProtectionCH.WithBit(i, value: true);
 				}
-				bool flag5 = false;
+				bool hasLoadProblem = false;
 				if (channelAlarmStatus?.LowLoadProt == true || muteCode.HasFlag(MuteCode.MUTE_CODE_NO_LOAD))
 				{
-					flag5 = true;
+					hasLoadProblem = true;
 					slowMetersPeaks.ShortCircuitCH = slowMetersPeaks.ShortCircuitCH.WithBit(i, value: true);
 				}
 				ReadingsSlowOperation.OutputProcessValue outputProcessValue = ((slowMeter.OutputProcess.Count > i) ? slowMeter.OutputProcess[i] : null);
 				if (outputProcessValue != null && (!outputProcessValue.PilotToneDetectedRms || !outputProcessValue.PilotToneDetectedImpedanceRms))
 				{
-					flag5 = true;
+					hasLoadProblem = true;
 					slowMetersPeaks.PilotToneCH = slowMetersPeaks.PilotToneCH.WithBit(i, value: true);
 				}
 				if (outputProcessValue != null && !outputProcessValue.DetectedNominalImpedanceRms)
 				{
-					flag5 = true;
+					hasLoadProblem = true;
 					slowMetersPeaks.NominalImpedanceCH = slowMetersPeaks.NominalImpedanceCH.WithBit(i, value: true);
 				}
 				// A load alarm is raised when the channel has a short or no load, a missing pilot
 				// tone, a wrong nominal impedance, unstable damping from the fast meters, or a
 				// generic load alarm. The damping check uses whatever fast peaks have built up so
 				// far.
-				if (!flag5 && m_fastPeaks?.DampingCH.IsBitOn(i) != true && channelAlarmStatus?.GenericLoadAlarm != true)
+				if (!hasLoadProblem && m_fastPeaks?.DampingCH.IsBitOn(i) != true && channelAlarmStatus?.GenericLoadAlarm != true)
 				{
 					continue;
 				}
@@ -565,7 +565,7 @@ namespace CloudMonitorGateway.Managers.Collectors
 
 		public override bool[] GetBridgeInformation()
 		{
-			bool[] array = new bool[base.ModelInfo.OutChannels];
+			bool[] bridged = new bool[base.ModelInfo.OutChannels];
 			switch (base.ModelInfo.ModelOsType)
 			{
 			case ModelOsType.Flexa:
@@ -576,24 +576,24 @@ namespace CloudMonitorGateway.Managers.Collectors
 				// null rather than partial.
 				for (int i = 0; i < base.ModelInfo.OutChannels; i += 2)
 				{
-					string text = $"flexa.ways.{i}.isbridgeenabled";
-					if (!m_readKeys.TryGetValueAndConvert(text, out bool value))
+					string key = $"flexa.ways.{i}.isbridgeenabled";
+					if (!m_readKeys.TryGetValueAndConvert(key, out bool value))
 					{
-						bool num = m_readKeys.TryGetValue(text, out var value2);
-						LogManager.WriteError($"Cannot read {text}. Exists: {num}, Value: {value2}");
+						bool exists = m_readKeys.TryGetValue(key, out var rawValue);
+						LogManager.WriteError($"Cannot read {key}. Exists: {exists}, Value: {rawValue}");
 						return null;
 					}
-					array[i] = false;
+					bridged[i] = false;
 					// Assumes an even OutChannels count; with an odd count this index would go
 					// past the array.
-					array[i + 1] = value;
+					bridged[i + 1] = value;
 				}
 				break;
 			}
 			default:
 				break;
 			}
-			return array;
+			return bridged;
 		}
 
 		public override void ReadDiagnostics(string uploadUrl, Dictionary<string, string> headers, int timeout)
@@ -696,14 +696,14 @@ namespace CloudMonitorGateway.Managers.Collectors
 
 		public override bool SupportsSendLogs()
 		{
-			if (!Version.TryParse(base.Entity.FirmwareVersionString, out var result))
+			if (!Version.TryParse(base.Entity.FirmwareVersionString, out var firmwareVersion))
 			{
 				return false;
 			}
 			bool result2 = base.ModelInfo.ModelOsType switch
 			{
 				ModelOsType.Flexa => true, 
-				ModelOsType.Unica => result > Version.Parse("1.12.0.562"), 
+				ModelOsType.Unica => firmwareVersion > Version.Parse("1.12.0.562"), 
 				_ => false, 
 			};
 			return result2;
