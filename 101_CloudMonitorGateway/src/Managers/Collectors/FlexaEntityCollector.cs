@@ -216,12 +216,11 @@ namespace CloudMonitorGateway.Managers.Collectors
 				MainsStatus.InputFreqOutOfRange => 3, 
 				_ => slowMeter.AlarmStatus.PowerSupplyMainPhases ? 2 : 0, 
 			};
-			int mainsCode2 = mainsCode;
 			// Zero is never stored over an existing value, and a smaller non-zero code replaces a
 			// larger one. If 3 is seen and then 1, the period reports 1.
-			if (mainsCode2 != 0 && (slowMetersPeaks.Mains == 0 || slowMetersPeaks.Mains > mainsCode2))
+			if (mainsCode != 0 && (slowMetersPeaks.Mains == 0 || slowMetersPeaks.Mains > mainsCode))
 			{
-				slowMetersPeaks.Mains = mainsCode2;
+				slowMetersPeaks.Mains = mainsCode;
 			}
 			// Temperature level 2 is severe: over-temperature, a disabled power supply, a
 			// power-supply over-temp mute code, or a channel thermal alarm. Level 1 is moderate or
@@ -700,13 +699,12 @@ namespace CloudMonitorGateway.Managers.Collectors
 			{
 				return false;
 			}
-			bool result2 = base.ModelInfo.ModelOsType switch
+			return base.ModelInfo.ModelOsType switch
 			{
 				ModelOsType.Flexa => true, 
 				ModelOsType.Unica => firmwareVersion > Version.Parse("1.12.0.562"), 
 				_ => false, 
 			};
-			return result2;
 		}
 
 		private class fastMetersPeaks
