@@ -149,7 +149,7 @@ namespace CloudMonitorGateway.Managers.Collectors
 				}
 				// The limiter readings are linear gain factors where 1 means no reduction. Any
 				// value under 0.99 (about -0.09 dB) marks the channel as limiting.
-				if (outputProcessValue != null && (outputProcessValue.UserGainReductionVoltageLimiterRms < 0.99 || outputProcessValue.UserGainReductionVoltageLimiterPeak < 0.99 || outputProcessValue.UserGainReductionThermalLimiter < 0.99 || outputProcessValue.UserGainReductionCurrentClamp < 0.99 || outputProcessValue.UserGainReductionVoltageClampLimiter < 0.99 || outputProcessValue.UserGainReductionCurrentLimiterRms < 0.99 || outputProcessValue.UserGainReductionPowerLimiter < 0.99 || outputProcessValue.UserGainReductionClipLimiter < 0.99))
+				if (outputProcessValue != null && (outputProcessValue.UserGainReductionVoltageLimiterRms < LINEAR_GAIN_REDUCTION_LIMIT || outputProcessValue.UserGainReductionVoltageLimiterPeak < LINEAR_GAIN_REDUCTION_LIMIT || outputProcessValue.UserGainReductionThermalLimiter < LINEAR_GAIN_REDUCTION_LIMIT || outputProcessValue.UserGainReductionCurrentClamp < LINEAR_GAIN_REDUCTION_LIMIT || outputProcessValue.UserGainReductionVoltageClampLimiter < LINEAR_GAIN_REDUCTION_LIMIT || outputProcessValue.UserGainReductionCurrentLimiterRms < LINEAR_GAIN_REDUCTION_LIMIT || outputProcessValue.UserGainReductionPowerLimiter < LINEAR_GAIN_REDUCTION_LIMIT || outputProcessValue.UserGainReductionClipLimiter < LINEAR_GAIN_REDUCTION_LIMIT))
 				{
 					fastMetersPeaks.LimitingCH = fastMetersPeaks.LimitingCH.WithBit(i, value: true);
 				}
@@ -160,7 +160,7 @@ namespace CloudMonitorGateway.Managers.Collectors
 		{
 			fastMetricsData fastMetricsData = m_fastMetricsData ?? (m_fastMetricsData = new fastMetricsData());
 			fastMetricsData.Counter++;
-			for (int i = 0; i < 8; i++)
+			for (int i = 0; i < METRICS_CHANNEL_COUNT; i++)
 			{
 				if (i >= base.ModelInfo.OutChannels || i >= fastMeter.OutputProcess.Count)
 				{
@@ -281,7 +281,7 @@ namespace CloudMonitorGateway.Managers.Collectors
 		{
 			slowMetricsData slowMetricsData = m_slowMetricsData ?? (m_slowMetricsData = new slowMetricsData());
 			slowMetricsData.Counter++;
-			for (int i = 0; i < 8; i++)
+			for (int i = 0; i < METRICS_CHANNEL_COUNT; i++)
 			{
 				if (i < base.ModelInfo.OutChannels)
 				{
@@ -549,12 +549,12 @@ namespace CloudMonitorGateway.Managers.Collectors
 				{
 					FW = base.Entity.FirmwareVersionString,
 					Headroom = fastMetricsData.Headroom,
-					Bridge = new short[8]
+					Bridge = new short[METRICS_CHANNEL_COUNT]
 				}
 			};
 			// All 8 slots are filled. Keys that are missing or can't be converted read as false,
 			// so channels the model lacks report 0.
-			for (int i = 0; i < 8; i++)
+			for (int i = 0; i < METRICS_CHANNEL_COUNT; i++)
 			{
 				m_readKeys.TryGetValueAndConvert($"flexa.ways.{i}.isbridgeenabled", out bool value);
 				deviceMetricsData.Metrics.Bridge[i] = (short)(value ? 1 : 0);
@@ -719,13 +719,13 @@ namespace CloudMonitorGateway.Managers.Collectors
 			[JsonIgnore]
 			public int Counter { get; set; }
 
-			public double?[] Headroom { get; } = new double?[8];
+			public double?[] Headroom { get; } = new double?[METRICS_CHANNEL_COUNT];
 
 
-			public double?[] IOutPeak { get; } = new double?[8];
+			public double?[] IOutPeak { get; } = new double?[METRICS_CHANNEL_COUNT];
 
 
-			public double?[] VOutPeak { get; } = new double?[8];
+			public double?[] VOutPeak { get; } = new double?[METRICS_CHANNEL_COUNT];
 
 		}
 
@@ -770,7 +770,7 @@ namespace CloudMonitorGateway.Managers.Collectors
 			public long CurrentMoment { get; set; } = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 
 
-			public double?[] VMainsRms { get; } = new double?[8];
+			public double?[] VMainsRms { get; } = new double?[METRICS_CHANNEL_COUNT];
 
 		}
 	}
