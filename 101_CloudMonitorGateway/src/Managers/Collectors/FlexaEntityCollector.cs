@@ -90,37 +90,37 @@ namespace CloudMonitorGateway.Managers.Collectors
 			{
 				return value;
 			}
-			List<string> list = new List<string>();
+			List<string> keys = new List<string>();
 			for (int i = 0; i < modelInfo.InChannels; i++)
 			{
 				for (int j = 0; j < 4; j++)
 				{
-					list.Add($"flexa.inputsource.{i}.sourceselector.sources.{j}.source");
+					keys.Add($"flexa.inputsource.{i}.sourceselector.sources.{j}.source");
 				}
-				list.Add($"flexa.inputsource.{i}.sourceselector.manualsource");
-				list.Add($"flexa.inputsource.{i}.sourceselector.pilottone.enable");
+				keys.Add($"flexa.inputsource.{i}.sourceselector.manualsource");
+				keys.Add($"flexa.inputsource.{i}.sourceselector.pilottone.enable");
 			}
-			for (int k = 0; k < modelInfo.OutChannels; k++)
+			for (int wayIndex = 0; wayIndex < modelInfo.OutChannels; wayIndex++)
 			{
-				list.Add($"flexa.ways.{k}.name");
-				list.Add($"flexa.ways.{k}.isbridgeenabled");
-				list.Add($"flexa.internalrouting.speaker.{k}.brandname");
-				list.Add($"flexa.internalrouting.speaker.{k}.familyname");
-				list.Add($"flexa.internalrouting.speaker.{k}.modelname");
-				list.Add($"flexa.internalrouting.speaker.{k}.applicationname");
-				list.Add($"flexa.ways.{k}.mute.mute");
+				keys.Add($"flexa.ways.{wayIndex}.name");
+				keys.Add($"flexa.ways.{wayIndex}.isbridgeenabled");
+				keys.Add($"flexa.internalrouting.speaker.{wayIndex}.brandname");
+				keys.Add($"flexa.internalrouting.speaker.{wayIndex}.familyname");
+				keys.Add($"flexa.internalrouting.speaker.{wayIndex}.modelname");
+				keys.Add($"flexa.internalrouting.speaker.{wayIndex}.applicationname");
+				keys.Add($"flexa.ways.{wayIndex}.mute.mute");
 			}
-			list.Add("flexa.name");
-			list.Add("flexa.internalrouting.configuration");
-			for (int l = 0; l < modelInfo.InChannels; l++)
+			keys.Add("flexa.name");
+			keys.Add("flexa.internalrouting.configuration");
+			for (int inputIndex = 0; inputIndex < modelInfo.InChannels; inputIndex++)
 			{
-				for (int m = 0; m < modelInfo.OutChannels; m++)
+				for (int wayIndex = 0; wayIndex < modelInfo.OutChannels; wayIndex++)
 				{
-					list.Add($"flexa.inputmatrix.matrixnode.{l}.{m}.gain");
-					list.Add($"flexa.inputmatrix.matrixnode.{l}.{m}.mute");
+					keys.Add($"flexa.inputmatrix.matrixnode.{inputIndex}.{wayIndex}.gain");
+					keys.Add($"flexa.inputmatrix.matrixnode.{inputIndex}.{wayIndex}.mute");
 				}
 			}
-			value = list.ToArray();
+			value = keys.ToArray();
 			m_keysCache[modelInfo] = value;
 			return value;
 		}
@@ -168,12 +168,12 @@ namespace CloudMonitorGateway.Managers.Collectors
 				}
 				// Channels missing from OutputProcess are skipped, as in
 				// updateFastMeterPeaks.
-				double num = ConversionHelper.LinearToDbFormula.Apply(fastMeter.OutputProcess[i].Headroom);
+				double headroomDb = ConversionHelper.LinearToDbFormula.Apply(fastMeter.OutputProcess[i].Headroom);
 				// Keeps the lowest headroom in dB seen since the last CollectMetrics. The first
 				// sample always initializes the value.
-				if (!fastMetricsData.Headroom[i].HasValue || num < fastMetricsData.Headroom[i])
+				if (!fastMetricsData.Headroom[i].HasValue || headroomDb < fastMetricsData.Headroom[i])
 				{
-					fastMetricsData.Headroom[i] = num;
+					fastMetricsData.Headroom[i] = headroomDb;
 				}
 			}
 		}
@@ -329,15 +329,15 @@ namespace CloudMonitorGateway.Managers.Collectors
 
 		protected override Command CreatePollCommand(ModelInfo modelInfo, RemoteEntity entity)
 		{
-			string[] array = getKeysToPoll(modelInfo);
+			string[] keys = getKeysToPoll(modelInfo);
 			// The login-conditioned variants wrap the reads so they only run after a successful
 			// login. Only Unica also sends the CloudConnected keep-alive.
 			return modelInfo.ModelOsType switch
 			{
-				ModelOsType.Unica => new LoginConditionedCommand(new LoginCommand("<username>", "<password>", entity.DiscoveryString) { NoLock = true }, new AggregatedCommand(createCloudControlledByGatewayCommand(), new GetValuesCommand(array), new GetDanteInfoCommand((DanteParams)192))), 
-				ModelOsType.Flexa => new LoginConditionedCommand(new LoginCommand("<username>", "<password>", entity.DiscoveryString) { NoLock = true }, new AggregatedCommand(new GetValuesCommand(array), new GetDanteInfoCommand((DanteParams)192))), 
-				ModelOsType.Nota => new AggregatedCommand(new GetDanteInfoCommand((DanteParams)192), new GetValuesCommand(array)), 
-				ModelOsType.Mezzo => new AggregatedCommand(new GetDanteInfoCommand((DanteParams)192), new GetValuesCommand(array)), 
+				ModelOsType.Unica => new LoginConditionedCommand(new LoginCommand("<username>", "<password>", entity.DiscoveryString) { NoLock = true }, new AggregatedCommand(createCloudControlledByGatewayCommand(), new GetValuesCommand(keys), new GetDanteInfoCommand((DanteParams)192))), 
+				ModelOsType.Flexa => new LoginConditionedCommand(new LoginCommand("<username>", "<password>", entity.DiscoveryString) { NoLock = true }, new AggregatedCommand(new GetValuesCommand(keys), new GetDanteInfoCommand((DanteParams)192))), 
+				ModelOsType.Nota => new AggregatedCommand(new GetDanteInfoCommand((DanteParams)192), new GetValuesCommand(keys)), 
+				ModelOsType.Mezzo => new AggregatedCommand(new GetDanteInfoCommand((DanteParams)192), new GetValuesCommand(keys)), 
 				_ => null, 
 			};
 		}
