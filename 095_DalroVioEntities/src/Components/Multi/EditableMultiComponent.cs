@@ -354,15 +354,15 @@ namespace DalroVio.Entities.Components.Multi
 
 		public virtual bool Unmerge(IEditableComponent<T> component)
 		{
-			bool flag = m_mergedComponents.Remove(component);
-			if (flag)
+			bool removed = m_mergedComponents.Remove(component);
+			if (removed)
 			{
 				component.PropertyChanged -= OnComponentPropertyChanged;
 
 				if (UsesBatchUpdate)
 				{
 					UpdateMergedEditableState();
-					return flag;
+					return removed;
 				}
 
 				// Incremental removal relies on unmerge being the inverse of merge for the
@@ -370,7 +370,7 @@ namespace DalroVio.Entities.Components.Multi
 				Unmerge(component.EditableState);
 			}
 
-			return flag;
+			return removed;
 		}
 
 		object IEditableMultiComponent.PreviewEditableState(object baseState)

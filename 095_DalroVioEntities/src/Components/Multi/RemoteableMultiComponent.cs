@@ -356,15 +356,15 @@ public abstract class RemoteableMultiComponent<T> : Base.RemoteableComponent<T>,
 
     public virtual bool Unmerge(IEditableComponent<T> component)
     {
-        bool flag = m_mergedComponents.Remove(component);
-        if (flag)
+        bool removed = m_mergedComponents.Remove(component);
+        if (removed)
         {
             component.PropertyChanged -= OnComponentPropertyChanged;
 
             if (UsesBatchUpdate)
             {
                 UpdateMergedEditableState();
-                return flag;
+                return removed;
             }
 
             // Incremental removal relies on unmerge being the inverse of merge for the component's
@@ -372,7 +372,7 @@ public abstract class RemoteableMultiComponent<T> : Base.RemoteableComponent<T>,
             Unmerge(component.EditableState);
         }
 
-        return flag;
+        return removed;
     }
 
     object IEditableMultiComponent.PreviewEditableState(object baseState)
