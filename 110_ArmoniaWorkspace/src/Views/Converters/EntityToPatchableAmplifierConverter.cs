@@ -135,26 +135,26 @@ namespace Armonia.Workspace.Views.Converters
             {
                 if (sources.Sources.Any((ISignalSource s) => s is AnalogSignalSource))
                 {
-                    List<Int32> list;
+                    List<Int32> usedChannels;
                     // Accepted when the amplifier has nothing patched, when the patched count
                     // differs from its analog source count, or when this channel's index is
                     // already in the list. With 4 analog sources and [0,1,2,3] used, only channels
                     // with one of those indexes pass.
-                    return !usedAmplifiersChannel.TryGetValue(entity.Id, out list) || list.Count != sources.Sources.OfType<AnalogSignalSource>().Count() || list.Contains(channel.AssociatedSignalSourceIndex);
+                    return !usedAmplifiersChannel.TryGetValue(entity.Id, out usedChannels) || usedChannels.Count != sources.Sources.OfType<AnalogSignalSource>().Count() || usedChannels.Contains(channel.AssociatedSignalSourceIndex);
                 }
             }
             else if (sourceFormat == SourceFormat.Aes3)
             {
                 if (sources.Sources.Any((ISignalSource s) => s is AES3SignalSource))
                 {
-                    List<Int32> list2;
-                    return !usedAmplifiersChannel.TryGetValue(entity.Id, out list2) || list2.Count != sources.Sources.OfType<AES3SignalSource>().Count() || list2.Contains(channel.AssociatedSignalSourceIndex);
+                    List<Int32> usedChannels;
+                    return !usedAmplifiersChannel.TryGetValue(entity.Id, out usedChannels) || usedChannels.Count != sources.Sources.OfType<AES3SignalSource>().Count() || usedChannels.Contains(channel.AssociatedSignalSourceIndex);
                 }
             }
             else if (sourceFormat == SourceFormat.Usb && sources.Sources.Any((ISignalSource s) => s is USBSignalSource))
             {
-                List<Int32> list3;
-                return !usedAmplifiersChannel.TryGetValue(entity.Id, out list3) || list3.Count != sources.Sources.OfType<USBSignalSource>().Count() || list3.Contains(channel.AssociatedSignalSourceIndex);
+                List<Int32> usedChannels;
+                return !usedAmplifiersChannel.TryGetValue(entity.Id, out usedChannels) || usedChannels.Count != sources.Sources.OfType<USBSignalSource>().Count() || usedChannels.Contains(channel.AssociatedSignalSourceIndex);
             }
 
             // Other formats, or an amplifier without a source of the matching type, are rejected.

@@ -354,8 +354,8 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Tune
 
                         if (component.ItemsToSelect != null)
                         {
-                            foreach (var item1 in component.ItemsToSelect)
-                                yield return item1;
+                            foreach (var itemToSelect in component.ItemsToSelect)
+                                yield return itemToSelect;
                         }
                     }
                 }

@@ -113,12 +113,12 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Tune.Controllers
             {
                 // ToList takes a snapshot so that handler changes do not run against a collection
                 // modified during enumeration.
-                foreach (var item2 in item.MainPolarities.ToList())
+                foreach (var mainPolarity in item.MainPolarities.ToList())
                 {
-                    item2.Polarity.PropertyChanged -= Polarity_PropertyChanged;
+                    mainPolarity.Polarity.PropertyChanged -= Polarity_PropertyChanged;
 
                     if (newAmpli)
-                        item2.Polarity.PropertyChanged += Polarity_PropertyChanged;
+                        mainPolarity.Polarity.PropertyChanged += Polarity_PropertyChanged;
                 }
             }
         }
