@@ -246,11 +246,11 @@ namespace Armonia.Workspace.States.Design
         /// </summary>
         public override bool CanMove(DesignerBoxItem item)
         {
-            bool flag = !SelectionMode.Equals(AssignMode.None);
+            bool isAssigning = !SelectionMode.Equals(AssignMode.None);
             // Throws InvalidCastException if the item is not a ContentControl; the cast with 'as'
             // only guards the inner content.
             ContentControl contentControl = ((ContentControl)item).Content as ContentControl;
-            if (!flag || contentControl == null)
+            if (!isAssigning || contentControl == null)
             {
                 return base.CanMove(item);
             }

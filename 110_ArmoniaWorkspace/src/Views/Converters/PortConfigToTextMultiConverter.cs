@@ -37,17 +37,17 @@ namespace Armonia.Workspace.Views.Converters
                 return string.Empty;
             }
 
-            Dictionary<int, string> values0 = values[0] as Dictionary<int, string>;
-            if (values0 == null)
+            Dictionary<int, string> modeTexts = values[0] as Dictionary<int, string>;
+            if (modeTexts == null)
             {
                 return "-";
             }
 
-            int values1;
+            int mode;
             object val = values[1];
             if (val is int)
             {
-                values1 = (int)val;
+                mode = (int)val;
             }
             else
             {
@@ -67,7 +67,7 @@ namespace Armonia.Workspace.Views.Converters
 
             string text;
             // A mode number missing from the dictionary also falls back to "-".
-            bool isTextLoaded = values0.TryGetValue(values1, out text);
+            bool isTextLoaded = modeTexts.TryGetValue(mode, out text);
             if (!isTextLoaded)
             {
                 return "-";
