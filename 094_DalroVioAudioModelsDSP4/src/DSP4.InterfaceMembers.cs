@@ -174,24 +174,24 @@ namespace DalroVio.Audio.Models.DSP4
         /// </summary>
         public IEnumerable<IComponentContainer> GetAllChildrens()
         {
-            foreach (var item in GetChildren())
+            foreach (var child in GetChildren())
             {
-                yield return item;
-                foreach (var item2 in GetAllChildrens(item))
+                yield return child;
+                foreach (var descendant in GetAllChildrens(child))
                 {
-                    yield return item2;
+                    yield return descendant;
                 }
             }
         }
 
         public IEnumerable<IComponentContainer> GetAllChildrens(IComponentContainer container)
         {
-            foreach (var item in container.Children)
+            foreach (var child in container.Children)
             {
-                yield return item;
-                foreach (var item2 in GetAllChildrens(item))
+                yield return child;
+                foreach (var descendant in GetAllChildrens(child))
                 {
-                    yield return item2;
+                    yield return descendant;
                 }
             }
         }

@@ -43,19 +43,19 @@ namespace DalroVio.Audio.Models.DSP4
             // Six zero bytes are passed to SetGlobalLock when "ChannelCollection" is present but
             // does not hold a byte array.
             var channelLockingBytes = new byte[6];
-            if (status.Registry.TryGetValue("SourceCollection", out registryValue) && registryValue is byte[] bytes)
+            if (status.Registry.TryGetValue("SourceCollection", out registryValue) && registryValue is byte[] sourceBytes)
             {
                 // DecodeBytes returns the collection that is kept; if a key is missing or holds no
                 // bytes, the empty collection created above is used.
-                sourceLockingParametersCollection = sourceLockingParametersCollection.DecodeBytes(bytes);
+                sourceLockingParametersCollection = sourceLockingParametersCollection.DecodeBytes(sourceBytes);
             }
-            if (status.Registry.TryGetValue("OutputCollection", out registryValue) && registryValue is byte[] bytes2)
+            if (status.Registry.TryGetValue("OutputCollection", out registryValue) && registryValue is byte[] outputBytes)
             {
-                outputEqParametersCollection = outputEqParametersCollection.DecodeBytes(bytes2);
+                outputEqParametersCollection = outputEqParametersCollection.DecodeBytes(outputBytes);
             }
-            if (status.Registry.TryGetValue("ChannelCollection", out registryValue) && registryValue is byte[] bytes3)
+            if (status.Registry.TryGetValue("ChannelCollection", out registryValue) && registryValue is byte[] channelBytes)
             {
-                channelLockingBytes = bytes3;
+                channelLockingBytes = channelBytes;
             }
 
             // The lock is applied only when all three keys are present, even if a value is not a

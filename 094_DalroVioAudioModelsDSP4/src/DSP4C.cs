@@ -273,13 +273,13 @@ namespace DalroVio.Audio.Models.DSP4
 
         private bool UpdateFirmwareInfoOperationHandler(Operation operation)
         {
-            var value1 = (UpdateFirmwareInfo) operation;
+            var firmwareInfo = (UpdateFirmwareInfo) operation;
             var command = (BaseCommand) operation.Command;
-            if (value1 != null && command != null)
+            if (firmwareInfo != null && command != null)
             {
                 // NUL padding is stripped from both ends of the firmware string before the version
                 // is parsed.
-                var vFirmwareInfo = value1.FirmwareInfo.Trim('\0');
+                var vFirmwareInfo = firmwareInfo.FirmwareInfo.Trim('\0');
                 UpdateFirmwareVersion(vFirmwareInfo);
                 return true;
             }
