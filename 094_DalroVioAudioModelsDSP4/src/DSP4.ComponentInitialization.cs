@@ -74,9 +74,9 @@ namespace DalroVio.Audio.Models.DSP4
 			// SourceLockCode and SlotLockingCode are built from the same general lock code
 			// details. SourceLockCode guards the input routing, digital mode, gain trim, backup
 			// and A routing components created below.
-			SourceLockCode = new RemoteableLockerComponent<ushort>(this, (StateDetails<ushort>)model.GetStateDetails<StateDetails<ushort>>(GeneralLockCodeStateDescriptor.Instance), (value) => { });
-			OutputEqLockCode = new RemoteableLockerComponent<ushort>(this, (StateDetails<ushort>)model.GetStateDetails<StateDetails<ushort>>(OutputEqLockCodeStateDescriptor.Instance), (value) => { });
-			ChannelLockCode = new RemoteableLockerComponent<ushort>(this, (StateDetails<ushort>)model.GetStateDetails<StateDetails<ushort>>(ChannelLockCodeStateDescriptor.Instance), (value) => { }, () => IsNotInitializing(), "channelLockCode");
+			SourceLockCode = new RemoteableLockerComponent<ushort>(this, model.GetStateDetails<StateDetails<ushort>>(GeneralLockCodeStateDescriptor.Instance), (value) => { });
+			OutputEqLockCode = new RemoteableLockerComponent<ushort>(this, model.GetStateDetails<StateDetails<ushort>>(OutputEqLockCodeStateDescriptor.Instance), (value) => { });
+			ChannelLockCode = new RemoteableLockerComponent<ushort>(this, model.GetStateDetails<StateDetails<ushort>>(ChannelLockCodeStateDescriptor.Instance), (value) => { }, () => IsNotInitializing(), "channelLockCode");
 
 			// Each lockable source setting takes two handlers. The first sends the full system
 			// parameter set, built from this value plus the editable states of the other five
