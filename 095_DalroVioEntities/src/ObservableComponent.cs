@@ -133,8 +133,7 @@ namespace DalroVio.Entities
                 return null;
             }
 
-            bool result = value(operation);
-            return result;
+            return value(operation);
         }
         #endregion
 
