@@ -303,8 +303,7 @@ namespace CloudMonitorGateway.Managers.Collectors
 			case ModelOsType.Nota:
 			case ModelOsType.Mezzo:
 			{
-				ReadFastMetersCommand readFastMetersCommand = new ReadFastMetersCommand();
-				return readFastMetersCommand;
+				return new ReadFastMetersCommand();
 			}
 			default:
 				return null;
@@ -349,8 +348,7 @@ namespace CloudMonitorGateway.Managers.Collectors
 			case ModelOsType.Nota:
 			case ModelOsType.Mezzo:
 			{
-				ReadSlowMetersCommand readSlowMetersCommand = new ReadSlowMetersCommand();
-				return readSlowMetersCommand;
+				return new ReadSlowMetersCommand();
 			}
 			default:
 				return null;
