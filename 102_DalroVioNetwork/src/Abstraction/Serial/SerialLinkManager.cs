@@ -492,8 +492,7 @@ namespace DalroVio.Network.Abstraction.Serial
 
 			public override LinkManager Reconnect(Infos.InterfaceInfo interfaceInfo)
 			{
-				var mgr = new SerialLinkManager(UniqueId, BaudRate, Parity, DataBits, StopBits, Timeout);
-				return mgr;
+				return new SerialLinkManager(UniqueId, BaudRate, Parity, DataBits, StopBits, Timeout);
 			}
 		}
 	}

@@ -184,8 +184,7 @@ namespace DalroVio.Network.Abstraction.Zmq
 			ZmqCommandSocket authSocket = m_authSocket;
 			// Returns 0 bytes written when no authentication socket exists, without throwing.
 			if (authSocket == null) return 0;
-			var retval = authSocket.SendCommand(command, timeout);
-			return retval;
+			return authSocket.SendCommand(command, timeout);
 		}
 
 		/// <summary>
