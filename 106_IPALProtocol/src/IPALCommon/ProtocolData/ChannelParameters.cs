@@ -110,8 +110,7 @@ namespace IPALCommon.ProtocolData
 
         public ChannelParameters Clone()
         {
-            var p = new ChannelParameters(this);
-            return p;
+            return new ChannelParameters(this);
         }
     }
 }

@@ -83,8 +83,7 @@ namespace IPALCommon.ProtocolData
 
         public EqualizerParameters Clone()
         {
-            var p = new EqualizerParameters(this);
-            return p;
+            return new EqualizerParameters(this);
         }
     }
 }

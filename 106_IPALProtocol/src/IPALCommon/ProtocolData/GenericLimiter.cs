@@ -55,8 +55,7 @@ namespace IPALCommon.ProtocolData
 
         public GenericLimiter Clone()
         {
-            var p = new GenericLimiter(this);
-            return p;
+            return new GenericLimiter(this);
         }
     }
 }

@@ -80,8 +80,7 @@ namespace IPALCommon.ProtocolData
 
         public LimiterParameters Clone()
         {
-            var p = new LimiterParameters(this);
-            return p;
+            return new LimiterParameters(this);
         }
     }
 }
