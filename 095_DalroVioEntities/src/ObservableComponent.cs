@@ -125,15 +125,15 @@ namespace DalroVio.Entities
             // Pending awaitable-command interfaces are cleared before the handler lookup, so they
             // are dropped even when no handler is registered and null is returned.
             ClearAwaitableCommand(operation.Command);
-            OperationHandlerCallback value;
+            OperationHandlerCallback handler;
             // Lookup uses the exact runtime type of the operation; a handler registered for a base
             // operation type does not match a derived one.
-            if (!m_register.TryGetValue(operation.GetType(), out value))
+            if (!m_register.TryGetValue(operation.GetType(), out handler))
             {
                 return null;
             }
 
-            return value(operation);
+            return handler(operation);
         }
         #endregion
 
