@@ -37,13 +37,13 @@ namespace DalroVio.Audio.Models.DSP4.Converters
         /// </summary>
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
-            // Expected order: alignment, frequency (x), slope (y), filter. Any unset source gives
+            // Expected order: alignment, frequency, slope, filter. Any unset source gives
             // the origin point instead of a pivot.
             if (values.Length == 4 && (values[0] != DependencyProperty.UnsetValue) && (values[1] != DependencyProperty.UnsetValue) && (values[2] != DependencyProperty.UnsetValue) && (values[3] != DependencyProperty.UnsetValue))
             {
                 CrossoverFilterAlignment alignment = (CrossoverFilterAlignment) values[0];
-                double x = (double)values[1];
-                double y = (double)values[2];
+                double frequency = (double)values[1];
+                double slope = (double)values[2];
 
                 m_Filter = (OutputEqualizer.CrossoverFilter)values[3];
 
@@ -51,7 +51,7 @@ namespace DalroVio.Audio.Models.DSP4.Converters
                 PivotType pivotKind = (PivotType)parameter;
      
                 DalroVio.Graphics.Point pivot;
-                return (Crossover.TryGetPivotFromParams(pivotKind, alignment, m_Filter.Kind, x, y, out pivot))
+                return (Crossover.TryGetPivotFromParams(pivotKind, alignment, m_Filter.Kind, frequency, slope, out pivot))
                    ? pivot.ToWpfPoint()
                    : new Point();
             }

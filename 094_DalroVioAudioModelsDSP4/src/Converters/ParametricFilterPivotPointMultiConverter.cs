@@ -35,16 +35,16 @@ namespace DalroVio.Audio.Models.DSP4.Converters
         /// </summary>
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
-            // Expected order: type, frequency (x), Q (y), gain (z), slope (v), filter. Any unset
+            // Expected order: type, frequency, Q, gain, slope, filter. Any unset
             // source gives the origin point.
             if (values.Length == 6 && (values[0] != DependencyProperty.UnsetValue) && (values[1] != DependencyProperty.UnsetValue)
                 && (values[2] != DependencyProperty.UnsetValue) && (values[3] != DependencyProperty.UnsetValue) && (values[4] != DependencyProperty.UnsetValue) && (values[5] != DependencyProperty.UnsetValue))
             {
                 ParametricFilterType alignment = (ParametricFilterType)values[0];
-                double x = (double)values[1];
-                double y = (double)values[2];
-                double z = (double)values[3];
-                double v = (double)values[4];
+                double frequency = (double)values[1];
+                double q = (double)values[2];
+                double gain = (double)values[3];
+                double slope = (double)values[4];
 
                 if (values[5] is OutputEqualizer.ParametricFilter)
                 {
@@ -59,7 +59,7 @@ namespace DalroVio.Audio.Models.DSP4.Converters
 
                 PivotType pivotKind = (PivotType)parameter;
 
-                return Parametric.TryGetPivotFromParams(pivotKind, alignment, x, y, z, v, out DalroVio.Graphics.Point pivot)
+                return Parametric.TryGetPivotFromParams(pivotKind, alignment, frequency, q, gain, slope, out DalroVio.Graphics.Point pivot)
                     ? pivot.ToWpfPoint()
                     : new Point();
             }
