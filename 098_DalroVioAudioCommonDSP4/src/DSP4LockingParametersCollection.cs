@@ -19,8 +19,8 @@ namespace DalroVio.Audio.Common.DSP4
             if (count >= 9)
             {
                 int startOffset = offset;
-                byte b = buffer[offset];
-                InputRouting = (LockingType)Utilities.GetBitFlag(b, 0, 1);
+                byte flagByte = buffer[offset];
+                InputRouting = (LockingType)Utilities.GetBitFlag(flagByte, 0, 1);
                 offset += 1;
                 offset += Utilities.ReadBinary(buffer, offset, out m_GeneralLockCode);
 

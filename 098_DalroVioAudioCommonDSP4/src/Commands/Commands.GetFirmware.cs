@@ -40,8 +40,8 @@ namespace DalroVio.Audio.Common.DSP4.Commands
                 FirmwareData = FirmwareData.Concat(((UpdateFirmwarePart)operation).Data).ToArray();
                 // The last request asks only for the bytes left up to FIRMWARE_SIZE, while offsets
                 // advance in 3000 steps.
-                int l = counter == FIRMWARE_SIZE / 3000 + 1 ? FIRMWARE_SIZE - (counter - 1) * 3000 : 3000;
-                Add(new ReadFirmwarePart((counter - 1) * 3000, l));
+                int partLength = counter == FIRMWARE_SIZE / 3000 + 1 ? FIRMWARE_SIZE - (counter - 1) * 3000 : 3000;
+                Add(new ReadFirmwarePart((counter - 1) * 3000, partLength));
             }
             else if (counter == FIRMWARE_SIZE / 3000 + 1)
             {
