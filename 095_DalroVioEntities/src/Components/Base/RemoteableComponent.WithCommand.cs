@@ -21,11 +21,11 @@ namespace DalroVio.Entities.Components.Base
 				}
 				set
 				{
-					var c = m_IsUsable;
+					var previous = m_IsUsable;
 					m_IsUsable = value;
-					if (m_IsUsable != c)
+					if (m_IsUsable != previous)
 					{
-						OnPropertyChanged(nameof(IsUsable), c, m_IsUsable);
+						OnPropertyChanged(nameof(IsUsable), previous, m_IsUsable);
 					}
 				}
 			}
@@ -38,19 +38,19 @@ namespace DalroVio.Entities.Components.Base
 				}
 				set
 				{
-					var c = m_IsWaiting;
+					var previous = m_IsWaiting;
 					// Flushing runs while m_IsWaiting is still true, so the held-back value is
 					// sent when waiting ends even though OnRequestSynchronize would skip it; it
 					// sends the current EditableState, not the value that was requested during the
 					// wait.
-					if (c && !value)
+					if (previous && !value)
 					{
 						ExecuteCommand();
 					}
 					m_IsWaiting = value;
-					if (m_IsWaiting != c)
+					if (m_IsWaiting != previous)
 					{
-						OnPropertyChanged(nameof(IsWaiting), c, m_IsWaiting);
+						OnPropertyChanged(nameof(IsWaiting), previous, m_IsWaiting);
 					}
 				}
 			}

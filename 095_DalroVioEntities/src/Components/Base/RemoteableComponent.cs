@@ -275,21 +275,21 @@ namespace DalroVio.Entities.Components.Base
 
         public void RequestSynchronize(T value)
         {
-            var v = value;
+            var syncValue = value;
             // A restricted component only ever requests synchronization with the default value.
             // Without state details, no request is made.
             if (this.IsRestricted())
             {
-                var old = StateDetails;
-                if (old == null)
+                var details = StateDetails;
+                if (details == null)
                 {
                     return;
                 }
 
-                v = old.Default;
+                syncValue = details.Default;
             }
 
-            OnRequestSynchronize(v);
+            OnRequestSynchronize(syncValue);
         }
 
         public virtual void ReEvaluateEditableState()
@@ -301,10 +301,10 @@ namespace DalroVio.Entities.Components.Base
         {
             if (this.IsRestricted())
             {
-                var old = StateDetails;
-                if (old != null)
+                var details = StateDetails;
+                if (details != null)
                 {
-                    OnRequestSynchronize(old.Default);
+                    OnRequestSynchronize(details.Default);
                 }
             }
             else
