@@ -279,14 +279,14 @@ namespace DalroVio.Network
 				{
 					// Wrap keeps the index inside the host range, so a scan that starts high wraps
 					// round to the low addresses.
-					int v = i.Wrap(0, maxValue);
-					string postFix = Convert.ToString(v, 2).PadLeft(ipsCount, '0');
+					int hostNumber = i.Wrap(0, maxValue);
+					string postFix = Convert.ToString(hostNumber, 2).PadLeft(ipsCount, '0');
 
 					string binaryIP = m_barIpPrefix + postFix;
 
 					// These suffixes look only at the last octet, so .0 and .255 are skipped even
 					// when the prefix is shorter than /24.
-					if (binaryIP.EndsWith("00000000") || binaryIP.EndsWith("11111111") || v == 0 || v == maxValue - 1)
+					if (binaryIP.EndsWith("00000000") || binaryIP.EndsWith("11111111") || hostNumber == 0 || hostNumber == maxValue - 1)
 					{
 						continue;
 					}
