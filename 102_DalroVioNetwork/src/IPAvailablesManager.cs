@@ -312,9 +312,7 @@ namespace DalroVio.Network
 
 				if(checkNetwork)
 				{
-					Task[] tmp = taskList.ToArray();
-
-					Task.WaitAll(tmp);
+					Task.WaitAll(taskList.ToArray());
 
 					// An address counts as free only when nobody answered it: the ping timed out
 					// or failed to send. Any other status drops it.
