@@ -75,57 +75,57 @@ namespace DalroVio.Audio.Models.DSP4
 
         bool UpdatePreOutputFilters(Operation operation)
         {
-            UpdatePreOutputParametricFilters temp = (UpdatePreOutputParametricFilters)operation;
-            PreOutputEqualizer.UpdateParametricFilters(temp);
+            UpdatePreOutputParametricFilters update = (UpdatePreOutputParametricFilters)operation;
+            PreOutputEqualizer.UpdateParametricFilters(update);
 
             return true;
         }
 
         bool UpdateChannelCrossoverFilter(Operation operation)
         {
-            UpdateCrossoverFilter temp = (UpdateCrossoverFilter)operation;
+            UpdateCrossoverFilter update = (UpdateCrossoverFilter)operation;
 
             foreach (DSP4Channel channel in GetChannels())
             {
-                channel.UpdateCrossOverFilters(temp);
+                channel.UpdateCrossOverFilters(update);
             }
             return true;
         }
 
         private bool UpdateInputGainOperationHandler(Operation operation)
         {
-            UpdateInputGain temp = (UpdateInputGain)operation;
-            return InputEqualizer._UpdateInputEqualizerGainOperationHandler(temp);
+            UpdateInputGain update = (UpdateInputGain)operation;
+            return InputEqualizer._UpdateInputEqualizerGainOperationHandler(update);
         }
 
         private bool UpdateInputDelayOperationHandler(Operation operation)
         {
-            UpdateInputDelay temp = (UpdateInputDelay)operation;
-            return InputEqualizer._UpdateInputEqualizerDelayOperationHandler(temp);
+            UpdateInputDelay update = (UpdateInputDelay)operation;
+            return InputEqualizer._UpdateInputEqualizerDelayOperationHandler(update);
         }
 
         private bool UpdateInputEqualizerFilterOperationHandler(Operation operation)
         {
-            UpdateFilter temp = (UpdateFilter)operation;
-            return InputEqualizer._UpdateInputEqualizerFilterOperationHandler(temp);
+            UpdateFilter update = (UpdateFilter)operation;
+            return InputEqualizer._UpdateInputEqualizerFilterOperationHandler(update);
         }
 
         private bool UpdateInputMuteAndPolarityOperationHandler(Operation operation)
         {
-            UpdateInputMuteAndPolarity temp = (UpdateInputMuteAndPolarity)operation;
-            Mute.UpdateRemoteState(temp.Mute);
+            UpdateInputMuteAndPolarity update = (UpdateInputMuteAndPolarity)operation;
+            Mute.UpdateRemoteState(update.Mute);
             // The input polarity flag is stored as the input equalizer's phase reverse state.
-            InputEqualizer.PhaseReverse.UpdateRemoteState(temp.Polarity);
+            InputEqualizer.PhaseReverse.UpdateRemoteState(update.Polarity);
             return true;
         }
 
         bool UpdatePowerLimiterOperationHandler(Operation operation)
         {
-            UpdatePowerLimiter temp = (UpdatePowerLimiter)operation;
+            UpdatePowerLimiter update = (UpdatePowerLimiter)operation;
 
             foreach(var channel in GetChannels())
             {
-                channel.PowerLimiter.UpdatePowerLimiterOperationHandler(temp);
+                channel.PowerLimiter.UpdatePowerLimiterOperationHandler(update);
             }
 
             return true;
@@ -133,11 +133,11 @@ namespace DalroVio.Audio.Models.DSP4
 
         bool UpdatePeakLimiterOperationHandler(Operation operation)
         {
-            Common.DSP4.Operations.Output.Channel.PeakLimiter.UpdatePeakLimiter temp = (Common.DSP4.Operations.Output.Channel.PeakLimiter.UpdatePeakLimiter)operation;
+            Common.DSP4.Operations.Output.Channel.PeakLimiter.UpdatePeakLimiter update = (Common.DSP4.Operations.Output.Channel.PeakLimiter.UpdatePeakLimiter)operation;
 
             foreach (var channel in GetChannels())
             {
-                channel.PeakLimiter.UpdatePeakLimiterOperationHandler(temp);
+                channel.PeakLimiter.UpdatePeakLimiterOperationHandler(update);
             }
 
             return true;
@@ -145,11 +145,11 @@ namespace DalroVio.Audio.Models.DSP4
 
         bool UpdateChannelGainOperationHandler(Operation operation)
         {
-            UpdateChannelGain temp = (UpdateChannelGain)operation;
+            UpdateChannelGain update = (UpdateChannelGain)operation;
 
             foreach (DSP4Channel channel in GetChannels())
             {
-                channel.UpdateGainOperationHandler(temp);
+                channel.UpdateGainOperationHandler(update);
             }
 
             return true;
@@ -157,11 +157,11 @@ namespace DalroVio.Audio.Models.DSP4
 
         bool UpdateChannelDelayOperationHandler(Operation operation)
         {
-            UpdateChannelDelay temp = (UpdateChannelDelay)operation;
+            UpdateChannelDelay update = (UpdateChannelDelay)operation;
 
             foreach (DSP4Channel channel in GetChannels())
             {
-                channel.UpdateDelayOperationHandler(temp);
+                channel.UpdateDelayOperationHandler(update);
             }
 
             return true;
@@ -169,11 +169,11 @@ namespace DalroVio.Audio.Models.DSP4
 
         bool UpdateMuteAndPolarityOperationHandler(Operation operation)
         {
-            UpdateMuteAndPolarity temp = (UpdateMuteAndPolarity)operation;
+            UpdateMuteAndPolarity update = (UpdateMuteAndPolarity)operation;
 
             foreach (var channel in GetChannels())
             {
-                channel.UpdateMuteAndPolarityOperationHandler(temp);
+                channel.UpdateMuteAndPolarityOperationHandler(update);
             }
 
             return true;
@@ -236,14 +236,14 @@ namespace DalroVio.Audio.Models.DSP4
 
         bool UpdateAggregatedOperationHandler(Operation operation)
         {
-            AggregatedOperation temp = (AggregatedOperation)operation;
+            AggregatedOperation aggregated = (AggregatedOperation)operation;
 
             // A live impedance reply is handed to the matching active channel as a whole, because
             // its payload spans several inner operations; channels that are not active, or a list
             // not yet built, drop the reply silently.
-            if (temp.Command is GetChannelLiveImpedance)
+            if (aggregated.Command is GetChannelLiveImpedance)
             {
-                GetChannelLiveImpedance cmd = temp.Command as GetChannelLiveImpedance;
+                GetChannelLiveImpedance cmd = aggregated.Command as GetChannelLiveImpedance;
 
                 if (m_availableChannels != null)
                 {
@@ -251,12 +251,12 @@ namespace DalroVio.Audio.Models.DSP4
                     DSP4Channel ch = m_availableChannels.FirstOrDefault(c => c.Index == cmd.Channel);
 
                     if (ch != null)
-                        ch.LiveImpedanceController.UpdateStatus(temp);
+                        ch.LiveImpedanceController.UpdateStatus(aggregated);
                 }
             }
             else
             {
-                foreach (var internalOperation in temp.Operations)
+                foreach (var internalOperation in aggregated.Operations)
                 {
                     // Frequency, module, phase and variance arrays are skipped here rather than
                     // executed as individual operations, so they do not reach this entity's
@@ -276,47 +276,47 @@ namespace DalroVio.Audio.Models.DSP4
 
         private bool UpdateDiscoveryInfoOperationHandler(Operation operation)
         {
-            UpdateDiscoveryInfo temp = (UpdateDiscoveryInfo)operation;
-            SetSerial(temp.SerialNumber);
+            UpdateDiscoveryInfo update = (UpdateDiscoveryInfo)operation;
+            SetSerial(update.SerialNumber);
 
             return true;
         }
 
         private bool UpdateSystemParametersOperationHandler(Operation operation)
         {
-            UpdateSystemParametersData temp = (UpdateSystemParametersData)operation;
+            UpdateSystemParametersData update = (UpdateSystemParametersData)operation;
 
-            InputRouting.UpdateRemoteState(temp.InputSel);
-            ARoutingMode.UpdateRemoteState(temp.ARoutingMode);
-            BRoutingMode.UpdateRemoteState(temp.BRoutingMode);
-            DigitalBackup.UpdateRemoteState(temp.DigitalBackup);
+            InputRouting.UpdateRemoteState(update.InputSel);
+            ARoutingMode.UpdateRemoteState(update.ARoutingMode);
+            BRoutingMode.UpdateRemoteState(update.BRoutingMode);
+            DigitalBackup.UpdateRemoteState(update.DigitalBackup);
             // The device sends the trim as a linear factor while the property holds decibels; a
             // factor of 1 maps to 0 dB.
-            DigitalGainTrim.UpdateRemoteState(temp.DigitalGainTrim.LinearToDB());
-            DigitalMode.UpdateRemoteState(temp.DigitalMode);
+            DigitalGainTrim.UpdateRemoteState(update.DigitalGainTrim.LinearToDB());
+            DigitalMode.UpdateRemoteState(update.DigitalMode);
 
             return true;
         }
 
         private bool UpdateCurrentPresetnameOperationHandler(Operation operation)
         {
-            UpdateSpecificPreset temp = (UpdateSpecificPreset)operation;
-            CurrentPresetName.UpdateRemoteState(temp.PresetName);
+            UpdateSpecificPreset update = (UpdateSpecificPreset)operation;
+            CurrentPresetName.UpdateRemoteState(update.PresetName);
 
             return true;
         }
 
         private bool ReportAcceptOperationHandler(Operation operation)
         {
-            ReportAccept temp = (ReportAccept)operation;
+            ReportAccept report = (ReportAccept)operation;
             // An accept report goes to every custom FIR layer and every channel; each receiver
             // decides whether the accepted command is its own.
-            PreOutputEqualizer.Layer.CustomFIR._ReportAcceptOperationHandler(temp);
+            PreOutputEqualizer.Layer.CustomFIR._ReportAcceptOperationHandler(report);
 
             foreach (DSP4Channel channel in GetChannels())
             {
-                channel.ReportAcceptOperationHandler(temp);
-                channel.OutputEqualizer.Layer.CustomFIR._ReportAcceptOperationHandler(temp);
+                channel.ReportAcceptOperationHandler(report);
+                channel.OutputEqualizer.Layer.CustomFIR._ReportAcceptOperationHandler(report);
             }
 
             return true;
@@ -324,9 +324,9 @@ namespace DalroVio.Audio.Models.DSP4
 
         private bool ReportRejectOperationHandler(Operation operation)
         {
-            ReportReject temp = (ReportReject)operation;
+            ReportReject report = (ReportReject)operation;
 
-            LogManager.WriteTrace($"DSP4:ReportReject -> {LinkId} Command:{temp.Command.CommandId} Reason:{temp.Reason}");
+            LogManager.WriteTrace($"DSP4:ReportReject -> {LinkId} Command:{report.Command.CommandId} Reason:{report.Reason}");
 
             return true;
         }
@@ -357,41 +357,41 @@ namespace DalroVio.Audio.Models.DSP4
 
         bool UpdateStatusOperationHandler(Operation operation)
         {
-            UpdateStatus temp = (UpdateStatus)operation;
+            UpdateStatus update = (UpdateStatus)operation;
 
-            Ready.UpdateRemoteState(temp.Ready);
-            CurrentInputPlaying.UpdateRemoteState(temp.CurrentInputPlaying);
-            SignalPresence.UpdateRemoteState(temp.SignalPresence);
+            Ready.UpdateRemoteState(update.Ready);
+            CurrentInputPlaying.UpdateRemoteState(update.CurrentInputPlaying);
+            SignalPresence.UpdateRemoteState(update.SignalPresence);
             // The plain flag is kept alongside the synchronizable value so it can be read without
             // going through remote-state handling.
-            SignalPresenceActive = temp.SignalPresence;
-            AnalogSignalPresence.UpdateRemoteState(temp.AnalogSignalPresence);
-            DigitalLeftSignalPresence.UpdateRemoteState(temp.DigitalLeftSignalPresence);
-            DigitalRightSignalPresence.UpdateRemoteState(temp.DigitalRightSignalPresence);
-            CurrentPresetNumber.UpdateRemoteState(temp.PresetNumber);
-            CurrentPresetModified.UpdateRemoteState(temp.PresetModified);
-            V12Positive.UpdateRemoteState(temp.V12Positive);
-            V12Negative.UpdateRemoteState(temp.V12Negative);
-            VExt.UpdateRemoteState(temp.VExt);
-            Touched.UpdateRemoteState(temp.KeyPressed);
-            ExternalInputGain.UpdateRemoteState(temp.ExternalInputGain);
-            DSPLoad.UpdateRemoteState(temp.DspLoad);
-            DSPLoadPeak.UpdateRemoteState(temp.DspLoadPeak);
+            SignalPresenceActive = update.SignalPresence;
+            AnalogSignalPresence.UpdateRemoteState(update.AnalogSignalPresence);
+            DigitalLeftSignalPresence.UpdateRemoteState(update.DigitalLeftSignalPresence);
+            DigitalRightSignalPresence.UpdateRemoteState(update.DigitalRightSignalPresence);
+            CurrentPresetNumber.UpdateRemoteState(update.PresetNumber);
+            CurrentPresetModified.UpdateRemoteState(update.PresetModified);
+            V12Positive.UpdateRemoteState(update.V12Positive);
+            V12Negative.UpdateRemoteState(update.V12Negative);
+            VExt.UpdateRemoteState(update.VExt);
+            Touched.UpdateRemoteState(update.KeyPressed);
+            ExternalInputGain.UpdateRemoteState(update.ExternalInputGain);
+            DSPLoad.UpdateRemoteState(update.DspLoad);
+            DSPLoadPeak.UpdateRemoteState(update.DspLoadPeak);
 
             // The status message carries protection flags in fixed device order, channels 1 and 2
             // on the first module and 3 and 4 on the second, so this assumes at least two modules
             // with two channels each.
-            Modules[0].Channels[0].Protection.UpdateRemoteState(temp.ProtectionCh1);
-            Modules[0].Channels[1].Protection.UpdateRemoteState(temp.ProtectionCh2);
-            Modules[1].Channels[0].Protection.UpdateRemoteState(temp.ProtectionCh3);
-            Modules[1].Channels[1].Protection.UpdateRemoteState(temp.ProtectionCh4);
+            Modules[0].Channels[0].Protection.UpdateRemoteState(update.ProtectionCh1);
+            Modules[0].Channels[1].Protection.UpdateRemoteState(update.ProtectionCh2);
+            Modules[1].Channels[0].Protection.UpdateRemoteState(update.ProtectionCh3);
+            Modules[1].Channels[1].Protection.UpdateRemoteState(update.ProtectionCh4);
 
             // Temperatures arrive in tenths of a degree, so a raw 452 becomes 45. If both values
             // are integers this division truncates the fraction.
-            Modules[0].Temperature.UpdateRemoteState(temp.TemperatureCh1Ch2 / 10);
-            Modules[1].Temperature.UpdateRemoteState(temp.TemperatureCh3Ch4 / 10);
+            Modules[0].Temperature.UpdateRemoteState(update.TemperatureCh1Ch2 / 10);
+            Modules[1].Temperature.UpdateRemoteState(update.TemperatureCh3Ch4 / 10);
 
-            GPS.UpdateStatusOperationHandler(temp);
+            GPS.UpdateStatusOperationHandler(update);
 
             // The device temperature reported to the user is the hotter of the two modules, and it
             // must be computed after both module readings above are updated.
@@ -402,8 +402,8 @@ namespace DalroVio.Audio.Models.DSP4
 
         private bool UpdateAccelerometerDataOperationHandler(Operation operation)
         {
-            UpdateAccelerometerData temp = (UpdateAccelerometerData)operation;
-            Accelerometer.UpdateAccelerometerDataOperationHandler(temp);
+            UpdateAccelerometerData update = (UpdateAccelerometerData)operation;
+            Accelerometer.UpdateAccelerometerDataOperationHandler(update);
             return true;
         }
 
@@ -424,9 +424,9 @@ namespace DalroVio.Audio.Models.DSP4
 
         private bool UpdateMetersOperationHandler(Operation operation)
         {
-            UpdateMeters temp = (UpdateMeters)operation;
+            UpdateMeters update = (UpdateMeters)operation;
 
-            double linearValue = temp.InputSelected / Math.Sqrt(2);
+            double linearValue = update.InputSelected / Math.Sqrt(2);
             // The meter reading is treated as a peak and divided by sqrt(2) to get RMS, then
             // expressed in dBu against 0.775 V; for example a peak of 1.096 gives about 0.775 RMS,
             // which is 0 dBu. A zero reading would make Log10 return negative infinity, so silence
@@ -435,17 +435,17 @@ namespace DalroVio.Audio.Models.DSP4
 
             foreach (var input in DigitalInputs)
             {
-                input.UpdateStatusOperationHandler(temp);
+                input.UpdateStatusOperationHandler(update);
             }
 
             foreach (var input in AnalogInputs)
             {
-                input.UpdateMetersOperationHandler(temp);
+                input.UpdateMetersOperationHandler(update);
             }
 
             foreach (DSP4Channel channel in Modules.SelectMany(x => x.Channels))
             {
-                channel.UpdateMeterOperationHandler(temp);
+                channel.UpdateMeterOperationHandler(update);
             }
 
             // The summary values combine all channels, active or not: the highest output voltage,
