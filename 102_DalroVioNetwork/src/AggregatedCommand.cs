@@ -127,25 +127,25 @@ namespace DalroVio.Network
       /// </summary>
       public Command[] GetAllSubCommands(bool keepAggregated = true)
       {
-         List<Command> r = new List<Command>();
+         List<Command> subCommands = new List<Command>();
          foreach (Command c in m_Commands)
          {
             if (c is AggregatedCommand aggregated)
             {
                if (keepAggregated)
                {
-                  r.Add(c);
+                  subCommands.Add(c);
                }
                // Inner levels pass the same flag, so with keepAggregated false every level
                // drops its aggregate entries.
-               r.AddRange(aggregated.GetAllSubCommands(keepAggregated));
+               subCommands.AddRange(aggregated.GetAllSubCommands(keepAggregated));
             }
             else
             {
-               r.Add(c);
+               subCommands.Add(c);
             }
          }
-         return r.ToArray();
+         return subCommands.ToArray();
       }
    }
 }

@@ -57,25 +57,25 @@ namespace DalroVio.Network
 
       public Operation[] GetAllSubOperations(bool keepAggregated = true)
       {
-         List<Operation> r = new List<Operation>();
+         List<Operation> subOperations = new List<Operation>();
          foreach (Operation c in m_Operations)
          {
             if (c is AggregatedOperation aggregated)
             {
                if (keepAggregated)
                {
-                  r.Add(c);
+                  subOperations.Add(c);
                }
                // Inner levels receive the same flag, so nested aggregates at any level appear
                // only when keepAggregated is true.
-               r.AddRange(aggregated.GetAllSubOperations(keepAggregated));
+               subOperations.AddRange(aggregated.GetAllSubOperations(keepAggregated));
             }
             else
             {
-               r.Add(c);
+               subOperations.Add(c);
             }
          }
-         return r.ToArray();
+         return subOperations.ToArray();
       }
    }
 }
