@@ -163,8 +163,7 @@ namespace IPALProtocol.Commands
 
             if (InnerCommandSucceded != null)
             {
-                var x = new InnerCommandSuccededEventArgs(command, operation);
-                InnerCommandSucceded(this, x);
+                InnerCommandSucceded(this, new InnerCommandSuccededEventArgs(command, operation));
             }
         }
 
@@ -177,8 +176,7 @@ namespace IPALProtocol.Commands
             base.OnInnerCommandFailed(command);
             if (InnerCommandFailed != null)
             {
-                var x = new InnerCommandFailedEventArgs(command);
-                InnerCommandFailed(this, x);
+                InnerCommandFailed(this, new InnerCommandFailedEventArgs(command));
             }
         }
     }
