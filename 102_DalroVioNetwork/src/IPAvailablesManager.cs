@@ -75,8 +75,8 @@ namespace DalroVio.Network
 			this.IPChosen = ip;
 			this.SubnetMask = mask;
 
-			this.Network = geIpStringFromIpArray(ipAdd[0] & maskAdd[0], ipAdd[1] & maskAdd[1], ipAdd[2] & maskAdd[2], ipAdd[3] & maskAdd[3]);
-			this.MinIP = geIpStringFromIpArray(ipAdd[0] & maskAdd[0], ipAdd[1] & maskAdd[1], ipAdd[2] & maskAdd[2], (ipAdd[3] & maskAdd[3]) + 1);
+			this.Network = getIpFromOctets(ipAdd[0] & maskAdd[0], ipAdd[1] & maskAdd[1], ipAdd[2] & maskAdd[2], ipAdd[3] & maskAdd[3]);
+			this.MinIP = getIpFromOctets(ipAdd[0] & maskAdd[0], ipAdd[1] & maskAdd[1], ipAdd[2] & maskAdd[2], (ipAdd[3] & maskAdd[3]) + 1);
 
 			this.m_barIpPrefix = GetBinaryIPStringFromIp(this.MinIP).Substring(0, this.m_barMaskCIDR);
 
@@ -96,7 +96,7 @@ namespace DalroVio.Network
 		/// <param name="c">The c.</param>
 		/// <param name="d">The d.</param>
 		/// <returns></returns>
-		private static IPAddress geIpStringFromIpArray(int a, int b, int c, int d)
+		private static IPAddress getIpFromOctets(int a, int b, int c, int d)
 		{
 			// Carries any overflow into the next octet. It subtracts 255 instead of 256, so 256
 			// becomes 1 in the lower octet plus a carry of one.
