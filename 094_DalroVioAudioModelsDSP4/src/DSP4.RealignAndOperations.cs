@@ -92,9 +92,7 @@ public partial class DSP4 : SynchronizableEntity, IFeatureable, IPresetManageabl
         // per-module index. With two modules of four channels, the second module's first channel
         // is sent as 4. It is a byte and wraps past 255.
         byte index = default;
-        // The cast only retypes the sequence. Every channel must really be a DSP4Channel, or
-        // enumeration throws InvalidCastException.
-        foreach (var channel in (IEnumerable<DSP4Channel>)Modules.SelectMany(x => x.Channels))
+        foreach (var channel in Modules.SelectMany(x => x.Channels))
         {
             var channelIdentifier = (DSPChannelIdentifier)index;
             set.Add(new SetChannelGain(default(PresetNumberEnum), channelIdentifier,

@@ -551,16 +551,16 @@ namespace DalroVio.Audio.Models.DSP4
             yield return "Current preset";
             foreach (DSP4Module c in Modules.OfType<DSP4Module>())
             {
-                yield return $"Temperature Mod {(int)c.Index + 1} (°C)";
+                yield return $"Temperature Mod {c.Index + 1} (°C)";
 
                 foreach (DSP4Channel channel in c.Channels.OfType<DSP4Channel>())
                 {
-                    yield return $"Output Voltage (VPeak) Ch {(int)channel.Index + 1}";
-                    yield return $"Output Current (IPeak) Ch {(int)channel.Index + 1}";
-                    yield return $"Output Power (VA) Ch {(int)channel.Index + 1}";
-                    yield return $"Real Power (W) Ch {(int)channel.Index + 1}";
-                    yield return $"Gain Reduction (dB) Ch {(int)channel.Index + 1}";
-                    yield return $"Load Impedance (Ohm) Ch {(int)channel.Index + 1}";
+                    yield return $"Output Voltage (VPeak) Ch {channel.Index + 1}";
+                    yield return $"Output Current (IPeak) Ch {channel.Index + 1}";
+                    yield return $"Output Power (VA) Ch {channel.Index + 1}";
+                    yield return $"Real Power (W) Ch {channel.Index + 1}";
+                    yield return $"Gain Reduction (dB) Ch {channel.Index + 1}";
+                    yield return $"Load Impedance (Ohm) Ch {channel.Index + 1}";
                 }
             }
         }

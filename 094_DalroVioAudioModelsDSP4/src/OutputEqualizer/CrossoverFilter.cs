@@ -427,10 +427,10 @@ namespace DalroVio.Audio.Models.DSP4.OutputEqualizer
         {
             var status = base.GetStatus(operation);
 
-            ((Dictionary<string, object>)status.Registry)["Alignment"] = (short)Alignment.EditableState;
-            ((Dictionary<string, object>)status.Registry)["Frequency"] = Frequency.EditableState;
-            ((Dictionary<string, object>)status.Registry)["Slope"] = Slope.EditableState;
-            ((Dictionary<string, object>)status.Registry)["Enable"] = Enable.EditableState;
+            status.Registry["Alignment"] = (short)Alignment.EditableState;
+            status.Registry["Frequency"] = Frequency.EditableState;
+            status.Registry["Slope"] = Slope.EditableState;
+            status.Registry["Enable"] = Enable.EditableState;
 
             return status;
         }
@@ -443,7 +443,7 @@ namespace DalroVio.Audio.Models.DSP4.OutputEqualizer
             if (status == null)
                 return;
 
-            if (((Dictionary<string, object>)status.Registry).TryGetValue("buf", out var value))
+            if (status.Registry.TryGetValue("buf", out var value))
             {
                 if (value is byte[] bytes)
                 {
@@ -481,10 +481,10 @@ namespace DalroVio.Audio.Models.DSP4.OutputEqualizer
                 // A status without a "buf" entry must hold all four keys with the exact boxed
                 // types that GetStatus writes: short, double, double and bool. Otherwise the casts
                 // or the lookups throw.
-                var alignment = (CrossoverFilterAlignment)(short)((Dictionary<string, object>)status.Registry)["Alignment"];
-                var frequency = (double)((Dictionary<string, object>)status.Registry)["Frequency"];
-                var slope = (double)((Dictionary<string, object>)status.Registry)["Slope"];
-                var isEnabled = (bool)((Dictionary<string, object>)status.Registry)["Enable"];
+                var alignment = (CrossoverFilterAlignment)(short)status.Registry["Alignment"];
+                var frequency = (double)status.Registry["Frequency"];
+                var slope = (double)status.Registry["Slope"];
+                var isEnabled = (bool)status.Registry["Enable"];
 
                 SetFilterState(alignment, frequency, slope, isEnabled);
             }

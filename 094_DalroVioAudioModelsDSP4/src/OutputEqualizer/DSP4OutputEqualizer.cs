@@ -837,7 +837,7 @@ public sealed class DSP4OutputEqualizer : Equalizer, IProvideCustomFirLibrary
                         {
                             case 0:
                                 {
-                                    enable = (bool)reader.ReadBoolean();
+                                    enable = reader.ReadBoolean();
 
                                     taps = new double[reader.ReadInt32()];
 
@@ -852,7 +852,7 @@ public sealed class DSP4OutputEqualizer : Equalizer, IProvideCustomFirLibrary
                             // only to advance the reader to the tap count.
                             case 1:
                                 {
-                                    enable = (bool)reader.ReadBoolean();
+                                    enable = reader.ReadBoolean();
 
                                     var sr = (Audio.Common.Filters.Enums.SamplingRate)reader.ReadUInt32();
 

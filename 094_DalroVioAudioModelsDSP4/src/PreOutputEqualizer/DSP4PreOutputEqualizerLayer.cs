@@ -41,9 +41,9 @@ namespace DalroVio.Audio.Models.DSP4.PreOutputEqualizer
 			BaseStatus bs;
 
 			//Find old version status for this child
-			if (((Dictionary<string, object>)layerStatus.Registry).TryGetValue($"pre_id{id}", out bs))
+			if (layerStatus.Registry.TryGetValue($"pre_id{id}", out bs))
 			{
-				return (BaseStatus)bs;
+				return bs;
 			}
 			else
 			{
@@ -52,7 +52,7 @@ namespace DalroVio.Audio.Models.DSP4.PreOutputEqualizer
 
 				bs = new BaseStatus();
 
-				foreach (KeyValuePair<string, object> kv in (Dictionary<string, object>)layerStatus.Registry)
+				foreach (KeyValuePair<string, object> kv in layerStatus.Registry)
 				{
 					prefix = $"pre_id{id.ToString()}_";
 
@@ -316,12 +316,12 @@ namespace DalroVio.Audio.Models.DSP4.PreOutputEqualizer
 						{
 							// The casts throw if any key is missing or holds a different boxed
 							// type.
-							bool enabled = (bool)((Dictionary<string, object>)bs.Registry)["Enable"];
-							double frequency = (double)((Dictionary<string, object>)bs.Registry)["Frequency"];
-							double gain = (double)((Dictionary<string, object>)bs.Registry)["Gain"];
-							double q = (double)((Dictionary<string, object>)bs.Registry)["Q"];
-							double slope = (double)((Dictionary<string, object>)bs.Registry)["Slope"];
-							var type = (ParametricFilterType)(short)((Dictionary<string, object>)bs.Registry)["Type"];
+							bool enabled = (bool)bs.Registry["Enable"];
+							double frequency = (double)bs.Registry["Frequency"];
+							double gain = (double)bs.Registry["Gain"];
+							double q = (double)bs.Registry["Q"];
+							double slope = (double)bs.Registry["Slope"];
+							var type = (ParametricFilterType)(short)bs.Registry["Type"];
 
 							List<byte> preOutParametricFilterbyte = new List<byte>();
 							preOutParametricFilterbyte.AddRange(BitConverter.GetBytes((short)(enabled == false ? 0 : 1)));
