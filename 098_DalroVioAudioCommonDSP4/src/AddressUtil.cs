@@ -8,7 +8,7 @@ namespace DalroVio.Audio.Common.DSP4
         /// </summary>
         public static uint CalcAddress(uint memoryMapAddress)
         {
-            return 0x04000000u | (uint)memoryMapAddress;
+            return 0x04000000u | memoryMapAddress;
         }
     }
 }

@@ -12,9 +12,9 @@ namespace DalroVio.Audio.Common.DSP4.MemoryMap
         {
             // The record stride of 12 must match SloveShelving and GainShelving, or the three
             // fields drift apart.
-            uint metricId = (uint)(SLOVE_OFFSET + sloveId * 12);
+            uint metricId = SLOVE_OFFSET + sloveId * 12;
             CalculateStart(metricId);
-            AddressOffset = (uint)(SLOVE_OFFSET + sloveId * 12);
+            AddressOffset = SLOVE_OFFSET + sloveId * 12;
             Size = 4;
         }
     }

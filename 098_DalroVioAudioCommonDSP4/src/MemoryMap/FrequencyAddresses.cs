@@ -26,7 +26,7 @@ namespace DalroVio.Audio.Common.DSP4.MemoryMap
         {
             CalculateStart();
 
-            AddressOffset = (uint)(channel * 4096u + FREQUENCY_OFFSET);
+            AddressOffset = channel * 4096u + FREQUENCY_OFFSET;
             // Byte count is 4 per sample, truncated to ushort.
             Size = (ushort)(4 * samples);
         }         

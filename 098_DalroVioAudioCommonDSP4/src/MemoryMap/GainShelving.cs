@@ -11,9 +11,9 @@ namespace DalroVio.Audio.Common.DSP4.MemoryMap
         {
             // Stride and offset mirror SloveShelving and FcShelving. All three fields lie inside
             // one record.
-            uint metricId = (uint)(SLOVE_OFFSET + sloveId * 12);
+            uint metricId = SLOVE_OFFSET + sloveId * 12;
             CalculateStart(metricId);
-            AddressOffset = (uint)(SLOVE_OFFSET + sloveId * 12);
+            AddressOffset = SLOVE_OFFSET + sloveId * 12;
             Size = 4;
         }
     }

@@ -15,7 +15,7 @@ namespace DalroVio.Audio.Common.DSP4.MemoryMap
         public InputEqualizerStruct(uint eqId) : base()
         {
             // The uint multiply wraps silently for very large ids.
-            var channelId = (uint)eqId * INPUT_EQ_SIZE;
+            var channelId = eqId * INPUT_EQ_SIZE;
 
             CalculateStart(channelId);
             AddressOffset = 0x0;

@@ -21,7 +21,7 @@ namespace DalroVio.Audio.Common.DSP4.MemoryMap
 			m_channelId = channelId;
 			// The channel stride is passed to CalculateStart rather than added to AddressOffset.
 			// AddressOffset stays 0.
-			uint currentStart = (uint)((channelId) * OUTPUT_CHANNEL_SIZE);
+			uint currentStart = (channelId) * OUTPUT_CHANNEL_SIZE;
 			CalculateStart(currentStart);
 			AddressOffset = OUTPUT_CHANNEL_OFFSET;
 			Size = 0x200;

@@ -26,7 +26,7 @@ namespace DalroVio.Audio.Common.DSP4.MemoryMap
             CalculateStart();
 
             // Channel 1 gives 4096 + 0x810 = 0x1810.
-            AddressOffset = (uint)(channel * 4096u + PHASE_IMPEDANCE_OFFSET);
+            AddressOffset = channel * 4096u + PHASE_IMPEDANCE_OFFSET;
             Size = (ushort)(4 * samples);         
         }           
     }

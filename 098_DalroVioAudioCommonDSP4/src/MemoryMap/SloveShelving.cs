@@ -12,9 +12,9 @@ namespace DalroVio.Audio.Common.DSP4.MemoryMap
         {
             // The record stride is 12 bytes. The same value goes to CalculateStart and to
             // AddressOffset, so keep the two in step.
-            uint metricId = (uint)(SLOVE_OFFSET + sloveId * 12);
+            uint metricId = SLOVE_OFFSET + sloveId * 12;
             CalculateStart(metricId);
-            AddressOffset = (uint)(SLOVE_OFFSET + sloveId * 12);
+            AddressOffset = SLOVE_OFFSET + sloveId * 12;
             Size = 4;
         }
     }
