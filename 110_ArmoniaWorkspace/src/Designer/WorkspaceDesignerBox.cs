@@ -270,7 +270,7 @@ namespace Armonia.Workspace.Designer
             SetSelectedItems(containers);
 
             if (containers.Any() && !isAnyItemInViewport(containers)) {
-                ScrollIntoView((ContentControl)containers.First());
+                ScrollIntoView(containers.First());
             }
             // Sorting is deferred to the next UI cycle so it works on the selection that was just
             // applied.

@@ -62,7 +62,7 @@ namespace Armonia.Workspace.Views.Converters
                 .Concat(orderBy.OfType<Room>().OfType<object>()).ToList();
 
             if (useEmptyRoomContainer)
-                containersWithEntities.Insert(0, new RoomContainer((string)string.Empty));
+                containersWithEntities.Insert(0, new RoomContainer(string.Empty));
 
             return containersWithEntities;
         }

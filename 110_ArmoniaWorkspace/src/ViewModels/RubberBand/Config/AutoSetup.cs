@@ -202,7 +202,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config
 
             var leftTree = view.designerBoxEntities.GetValidSelectableControls();
             var rightTree = view.designerBoxEntitiesRight.GetValidSelectableControls();
-            var selectingItems = leftTree.Merge(rightTree).Where(x => x.IsSelected).Select(x => (List<object>)x.GetFullItemsToSelect()).ToList();
+            var selectingItems = leftTree.Merge(rightTree).Where(x => x.IsSelected).Select(x => x.GetFullItemsToSelect()).ToList();
 
             // No selected group means nothing to match against, and a single group is always
             // accepted.
@@ -298,12 +298,12 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config
 
             // Only groups not yet selected supply candidates, so the current selection is extended
             // rather than replaced.
-            var selectableItems = tree.Where(x => !x.IsSelected).SelectMany(x => (List<object>)x.GetFullItemsToSelect());
+            var selectableItems = tree.Where(x => !x.IsSelected).SelectMany(x => x.GetFullItemsToSelect());
             IEnumerable<object> itemsToSelect;
 
             if (ActualViewModel == Impedance)
             {
-                var selectedItems = tree.Where(x => x.IsSelected).SelectMany(x => (List<object>)x.GetFullItemsToSelect());
+                var selectedItems = tree.Where(x => x.IsSelected).SelectMany(x => x.GetFullItemsToSelect());
                 var measuredItems = selectedItems.OfType<IProvideMeasuredImpedance>().Distinct().ToList();
                 if (measuredItems.Count == 0)
                     return;
