@@ -88,9 +88,8 @@ namespace DalroVio.Audio.Models.DSeries
         {
             if (base.OnUpdateMetersOperation(operation))
             {
-                // The meter value is narrowed to a byte. The 0 to 15 range is applied by the
-                // discrete details and is not checked here.
-                byte inputVoltage = (byte)operation.OtherMeters[Module.Index][Index];
+                // The 0 to 15 range is applied by the discrete details and is not checked here.
+                byte inputVoltage = operation.OtherMeters[Module.Index][Index];
                 InputVoltageLevel.UpdateRemoteState(inputVoltage);
                 return true;
             }
