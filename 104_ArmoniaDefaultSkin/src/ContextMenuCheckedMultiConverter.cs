@@ -51,7 +51,7 @@ namespace Armonia.DefaultSkin
                         // In single selection mode the lone SelectedItem is wrapped in an array,
                         // so consumers always receive an IList, even when it holds a single null.
                         var                              list                = designerBox.SelectionMode != SelectionMode.Single
-                                                                                ? (IList)designerBox.SelectedItems
+                                                                                ? designerBox.SelectedItems
                                                                                 : new[] { designerBox.SelectedItem };
 
                         return new Tuple<IList, List<bool>>(list, flags);
@@ -68,7 +68,7 @@ namespace Armonia.DefaultSkin
                             preset--;
 
                         var list                 = designerBox.SelectionMode != SelectionMode.Single
-                                                    ? (IList)designerBox.SelectedItems
+                                                    ? designerBox.SelectedItems
                                                     : new[] { designerBox.SelectedItem };
 
                         return new Tuple<IList, int>(list, preset);

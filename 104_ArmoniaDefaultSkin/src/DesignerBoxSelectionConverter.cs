@@ -60,7 +60,7 @@ namespace Armonia.DefaultSkin
                 {
                     // Single mode wraps SelectedItem in an array so the result is always an IList.
                     var list = designerBox.SelectionMode != SelectionMode.Single
-                        ? (IList)designerBox.SelectedItems
+                        ? designerBox.SelectedItems
                         : new[] { designerBox.SelectedItem };
 
                     //if we have additional arguments like preset display etc ... include it in the tuple
@@ -72,7 +72,7 @@ namespace Armonia.DefaultSkin
                 // No usable parameter or an empty selection: only the list is returned, with no
                 // tuple.
                 return designerBox.SelectionMode != SelectionMode.Single
-                       ? (IList) designerBox.SelectedItems
+                       ? designerBox.SelectedItems
                        : new[] { designerBox.SelectedItem };
             }
 
