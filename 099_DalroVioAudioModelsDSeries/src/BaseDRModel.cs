@@ -108,10 +108,10 @@ namespace DalroVio.Audio.Models.DSeries
         /// <inheritdoc/>
         public virtual bool TryGetStateDetails<T>(StateDescriptor descriptor, out T details) where T : IStateDetails
         {
-            IStateDetails temp;
-            if (m_StateDetailsRegister.TryGetValue(descriptor, out temp) && temp is T)
+            IStateDetails registered;
+            if (m_StateDetailsRegister.TryGetValue(descriptor, out registered) && registered is T)
             {
-                details = (T)temp;
+                details = (T)registered;
                 return true;
             }
             details = default;
