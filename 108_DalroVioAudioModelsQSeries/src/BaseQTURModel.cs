@@ -136,13 +136,13 @@ namespace DalroVio.Audio.Models.QSeries
         public virtual bool TryGetStateDetails<T>(StateDescriptor descriptor, out T details)
             where T : IStateDetails
         {
-            IStateDetails temp;
+            IStateDetails registered;
 
-            if (m_StateDetailsRegister.TryGetValue(descriptor, out temp))
+            if (m_StateDetailsRegister.TryGetValue(descriptor, out registered))
             {
-                if (temp is T)
+                if (registered is T)
                 {
-                    details = (T)temp;
+                    details = (T)registered;
                     return true;
                 }
             }
@@ -207,11 +207,11 @@ namespace DalroVio.Audio.Models.QSeries
         /// </summary>
         public Func<Command, ICommandProducer, bool> GetInvokePredicate(Type commandType)
         {
-            Func<Command, ICommandProducer, bool> temp;
+            Func<Command, ICommandProducer, bool> predicate;
 
-            if (m_InvokePredicates.TryGetValue(commandType, out temp))
+            if (m_InvokePredicates.TryGetValue(commandType, out predicate))
             {
-                return temp;
+                return predicate;
             }
             return null;
         }
