@@ -17,7 +17,7 @@ namespace DalroVio.Audio.Common.DSP4.MemoryMap
         {
             CalculateStart();
             // A uint multiply wraps silently for very large filter ids.
-            AddressOffset = filterId * 0x20;
+            AddressOffset = filterId * GROUP_START_OFFSET;
             Size = GROUP_START_OFFSET;
         }
     }

@@ -7,12 +7,11 @@ public class MainBaseArea : MemoryArea
     private const int MAINBASE_START = 0x04000000;
 
     /// <summary>
-    /// The base constructor is given zeros; the real values are set in the body, and the constant
-    /// above is not used for this.
+    /// The base constructor is given zeros; the real values are set in the body.
     /// </summary>
     public MainBaseArea() : base(0, 0, 0)
     {
-        StartAddress = 0x04000000;
+        StartAddress = MAINBASE_START;
         AddressOffset = 0x00000000;
         Size = 6;
     }
