@@ -33,40 +33,40 @@ public class GarsalinIdentityWebLogin : BaseOAuthWebLogin
 	{
 		// The double-brace placeholders stay literal, and the whole return URL is escaped as one
 		// value so its ? and & do not split the login query.
-		string text = Uri.EscapeDataString(listenerLoginEndpoint + "?token={{token}}&refreshToken={{refresh}}&expiresIn={{exp}}");
-		string text2 = (SkipCookie ? "&skipcookie=true" : "");
-		return $"https://identity.example/login/#/en/login?clientId={m_clientId}{text2}&returnUrl={text}";
+		string returnUrl = Uri.EscapeDataString(listenerLoginEndpoint + "?token={{token}}&refreshToken={{refresh}}&expiresIn={{exp}}");
+		string skipCookieQuery = (SkipCookie ? "&skipcookie=true" : "");
+		return $"https://identity.example/login/#/en/login?clientId={m_clientId}{skipCookieQuery}&returnUrl={returnUrl}";
 	}
 
 	protected override Task<Login?> ParseLoginResult(HttpListenerRequest request)
 	{
-		string text = request.QueryString.Get("token");
-		string text2 = request.QueryString.Get("refreshToken");
-		string text3 = request.QueryString.Get("expiresIn");
+		string token = request.QueryString.Get("token");
+		string refreshToken = request.QueryString.Get("refreshToken");
+		string expiresInText = request.QueryString.Get("expiresIn");
 		// Both tokens are required; expiresIn is optional.
-		if (string.IsNullOrEmpty(text) || string.IsNullOrEmpty(text2))
+		if (string.IsNullOrEmpty(token) || string.IsNullOrEmpty(refreshToken))
 		{
 			return Task.FromResult<Login?>(null);
 		}
 		// A missing or non-numeric expiresIn falls back to 10.
-		if (!int.TryParse(text3, out var result))
+		if (!int.TryParse(expiresInText, out var expiresIn))
 		{
-			result = 10;
+			expiresIn = 10;
 		}
 		return Task.FromResult<Login?>(new Login
 		{
-			access_token = text,
-			refresh_token = text2,
-			expires_in = result
+			access_token = token,
+			refresh_token = refreshToken,
+			expires_in = expiresIn
 		});
 	}
 
 	protected override async Task PrepareSuccessfulResponse(HttpListenerResponse response, CancellationToken cancellationToken)
 	{
-		string s;
+		string page;
 		if (!string.IsNullOrWhiteSpace(m_cachedLoginSucceededPage))
 		{
-			s = m_cachedLoginSucceededPage;
+			page = m_cachedLoginSucceededPage;
 		}
 		else
 		{
@@ -74,15 +74,15 @@ public class GarsalinIdentityWebLogin : BaseOAuthWebLogin
 			if (string.IsNullOrWhiteSpace(loginLandingPage))
 			{
 				// Shown when no landing page could be fetched.
-				s = "Login succeeded! You can close this page now";
+				page = "Login succeeded! You can close this page now";
 			}
 			else
 			{
 				m_cachedLoginSucceededPage = loginLandingPage;
-				s = loginLandingPage;
+				page = loginLandingPage;
 			}
 		}
-		byte[] bytes = Encoding.UTF8.GetBytes(s);
+		byte[] bytes = Encoding.UTF8.GetBytes(page);
 		response.ContentType = "text/html";
 		response.ContentEncoding = Encoding.UTF8;
 		// The length is in UTF-8 bytes, not characters: "é" is 1 character but 2 bytes.
