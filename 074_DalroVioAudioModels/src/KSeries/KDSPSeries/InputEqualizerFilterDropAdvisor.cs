@@ -89,19 +89,19 @@ namespace DalroVio.Audio.Models.KSeries.KDSPSeries
 
         public UIElement GetVisualFeedback(System.Windows.IDataObject obj)
         {
-            var obj2 = obj.GetData("FrameworkElement") as UIElement;
-            if (obj2 != null)
+            var element = obj.GetData("FrameworkElement") as UIElement;
+            if (element != null)
             {
                 // Size is read by reflection, so any element exposing double ActualWidth and
                 // ActualHeight works.
-                var btn = obj2.GetType();
+                var elementType = element.GetType();
                 // A half-transparent snapshot that ignores hit testing, so it does not block the
                 // drop target under the mouse.
                 var x = new Rectangle()
                 {
-                    Width = (double)btn.GetProperty("ActualWidth").GetValue(obj2, null),
-                    Height = (double)btn.GetProperty("ActualHeight").GetValue(obj2, null),
-                    Fill = new VisualBrush(obj2),
+                    Width = (double)elementType.GetProperty("ActualWidth").GetValue(element, null),
+                    Height = (double)elementType.GetProperty("ActualHeight").GetValue(element, null),
+                    Fill = new VisualBrush(element),
                     Opacity = 0.5,
                     IsHitTestVisible = false,
                 };
