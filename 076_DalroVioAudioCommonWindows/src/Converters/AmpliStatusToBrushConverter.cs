@@ -48,27 +48,27 @@ namespace DalroVio.Audio.Common.Windows.Converters
         private static Dictionary<AmplifierStatus, Brush> getBrushAssociations(object data)
         {
             Dictionary<AmplifierStatus, Brush> dict = new Dictionary<AmplifierStatus, Brush>();
-            if (data is IEnumerable<EnumBrushThreshold> flag1) {
+            if (data is IEnumerable<EnumBrushThreshold> thresholds) {
                 // Add throws on a duplicate status here, unlike the text form, where a later entry
                 // overwrites an earlier one.
-                foreach (var association in flag1)
+                foreach (var association in thresholds)
                     dict.Add((AmplifierStatus)association.Value!, association.Brush);
-            } else if (data is IEnumerable<Brush> flag2) {
+            } else if (data is IEnumerable<Brush> brushes) {
                 // Brushes are paired with statuses in declaration order; surplus brushes are
                 // ignored and missing ones leave later statuses unmapped.
                 var statuses = Enum.GetValues<AmplifierStatus>();
                 var i = 0;
-                foreach (var brush in flag2) {
+                foreach (var brush in brushes) {
                     dict.Add(statuses[i], brush);
                     i++;
                     if (statuses.Length <= i)
                         break;
                 }
-            } else if (data is string data2) {
-                var str = data2.Split('|');
+            } else if (data is string text) {
+                var pairs = text.Split('|');
                 var brushConverter = new BrushConverter();
-                foreach (var s in str) {
-                    var values = s.Split(':');
+                foreach (var pair in pairs) {
+                    var values = pair.Split(':');
                     // Status names match case-insensitively; malformed pairs and unknown names are
                     // skipped silently.
                     if (values.Length == 2 && Enum.TryParse(values[0], true, out AmplifierStatus statusParsed))
@@ -95,9 +95,9 @@ namespace DalroVio.Audio.Common.Windows.Converters
             if (dict.TryGetValue(status, out var brush))
                 return brush;
             // A status found in neither table throws instead of returning a default brush.
-            if (!m_conversionDict.TryGetValue(status, out var brush2))
+            if (!m_conversionDict.TryGetValue(status, out var ownBrush))
                 throw new ArgumentException($"Unhandled status value '{status}'");
-            return brush2;
+            return ownBrush;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

@@ -52,10 +52,10 @@ namespace DalroVio.Audio.Common.Windows.Converters
                             bEvenPositionIsActive = bThereshold;
                             break;
                         case 3:
-                            if(!bool.TryParse(tokens[1], out bool b1) || !bool.TryParse(tokens[2], out bool b2))
+                            if(!bool.TryParse(tokens[1], out bool bOddActive) || !bool.TryParse(tokens[2], out bool bEvenActive))
                                 break;
-                            bOddPositionIsActive = b1;
-                            bEvenPositionIsActive = b2;
+                            bOddPositionIsActive = bOddActive;
+                            bEvenPositionIsActive = bEvenActive;
                             break;
                         default: break;
                     }

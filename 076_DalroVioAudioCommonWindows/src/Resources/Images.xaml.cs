@@ -372,21 +372,21 @@ namespace DalroVio.Audio.Common.Windows.Resources {
                                   // frozen before it is stored. A frozen brush can be shared by
                                   // any number of elements and read from any thread. Trying to
                                   // change it throws InvalidOperationException.
-                                  var (key2, value2) = pair;
+                                  var (brushKey, brush) = pair;
                                   // A brush that cannot be frozen, for example one holding a
                                   // binding or an animation, is kept as it is. That single mutable
                                   // instance is then shared by every caller, so changing it
                                   // changes every place it is shown. It also stays tied to the
                                   // thread that created it.
-                                  if (value2.CanFreeze && !value2.IsFrozen)
+                                  if (brush.CanFreeze && !brush.IsFrozen)
                                   {
-                                      value2.Freeze();
+                                      brush.Freeze();
                                   }
-                                  return key2;
+                                  return brushKey;
                               }, ((KeyValuePair<string, Brush> pair) =>
                               {
-                                  var (_, value3) = pair;
-                                  return value3;
+                                  var (_, brush) = pair;
+                                  return brush;
                               }));
         }
         /// <summary>
