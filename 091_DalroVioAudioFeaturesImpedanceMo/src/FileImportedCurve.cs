@@ -89,8 +89,8 @@ namespace DalroVio.Audio.Features.ImpedanceMonitor
 
 			public void ReadXml(XmlReader reader)
 			{
-				List<Point> list = new List<Point>();
-				double result = 0.0;
+				List<Point> points = new List<Point>();
+				double offset = 0.0;
 				try
 				{
 					while (reader.Read())
@@ -108,19 +108,19 @@ namespace DalroVio.Audio.Features.ImpedanceMonitor
 								// Offset, x and y are all written with the fixed en-US culture; an
 								// offset that en-US cannot read is from an older file written with
 								// the current culture.
-								if (!double.TryParse(reader["Offset"], NumberStyles.Float, m_CultureInfo, out result) &&
-									!double.TryParse(reader["Offset"], out result))
+								if (!double.TryParse(reader["Offset"], NumberStyles.Float, m_CultureInfo, out offset) &&
+									!double.TryParse(reader["Offset"], out offset))
 								{
-									result = 0.0;
+									offset = 0.0;
 								}
 							}
 							else if (reader.Name.Equals("Point"))
 							{
 								// A value that fails to parse becomes 0, and the point is still
 								// added. An x of 0 is later hidden by the 10 Hz lower bound.
-								double.TryParse(reader["x"], m_NumberStyle, m_CultureInfo, out var result2);
-								double.TryParse(reader["y"], m_NumberStyle, m_CultureInfo, out var result3);
-								list.Add(new Point(result2, result3));
+								double.TryParse(reader["x"], m_NumberStyle, m_CultureInfo, out var x);
+								double.TryParse(reader["y"], m_NumberStyle, m_CultureInfo, out var y);
+								points.Add(new Point(x, y));
 							}
 						}
 						else if (reader.NodeType == XmlNodeType.EndElement && reader.Name.Equals("Points"))
@@ -135,15 +135,15 @@ namespace DalroVio.Audio.Features.ImpedanceMonitor
 				// Exceptions are swallowed above, so the points read before a failure are still
 				// applied. The list is stored before Offset is set so that the "Points"
 				// notification raised by the Offset setter already sees the new list.
-				if (m_Offset != result)
+				if (m_Offset != offset)
 				{
-					m_Points = list;
-					Offset = result;
+					m_Points = points;
+					Offset = offset;
 				}
 				else
 				{
-					m_Offset = result;
-					Points = list;
+					m_Offset = offset;
+					Points = points;
 				}
 			}
 
@@ -303,24 +303,24 @@ namespace DalroVio.Audio.Features.ImpedanceMonitor
 
 		public void ReadText(TextReader reader)
 		{
-			string text;
+			string line;
 			char[] separator = new char[2] { ' ', '\t' };
-			List<Point> list = new List<Point>();
-			List<Point> list2 = new List<Point>();
+			List<Point> magnitudePoints = new List<Point>();
+			List<Point> phasePoints = new List<Point>();
 			// Reading stops at the first empty line or at the end of the text. Any line that is
 			// not exactly three numbers, such as a '#' header, is skipped. Each line gives
 			// frequency, magnitude and phase, and both curves share the frequency.
-			while (!string.IsNullOrEmpty(text = reader.ReadLine()))
+			while (!string.IsNullOrEmpty(line = reader.ReadLine()))
 			{
-				string[] array = text.Split(separator, StringSplitOptions.RemoveEmptyEntries);
-				if (array.Length == 3 && double.TryParse(array[0], m_NumberStyle, m_CultureInfo, out var result) && double.TryParse(array[1], m_NumberStyle, m_CultureInfo, out var result2) && double.TryParse(array[2], m_NumberStyle, m_CultureInfo, out var result3))
+				string[] fields = line.Split(separator, StringSplitOptions.RemoveEmptyEntries);
+				if (fields.Length == 3 && double.TryParse(fields[0], m_NumberStyle, m_CultureInfo, out var frequency) && double.TryParse(fields[1], m_NumberStyle, m_CultureInfo, out var magnitude) && double.TryParse(fields[2], m_NumberStyle, m_CultureInfo, out var phase))
 				{
-					list.Add(new Point(result, result2));
-					list2.Add(new Point(result, result3));
+					magnitudePoints.Add(new Point(frequency, magnitude));
+					phasePoints.Add(new Point(frequency, phase));
 				}
 			}
-			m_MagnitudeGenerator.Points = list;
-			m_PhaseGenerator.Points = list2;
+			m_MagnitudeGenerator.Points = magnitudePoints;
+			m_PhaseGenerator.Points = phasePoints;
 		}
 
 		public void WriteText(TextWriter writer)
@@ -348,8 +348,8 @@ namespace DalroVio.Audio.Features.ImpedanceMonitor
 		public void ReadXml(XmlReader reader)
 		{
 			new List<Point>();
-			bool flag = false;
-			bool flag2 = false;
+			bool hasMagnitude = false;
+			bool hasPhase = false;
 			try
 			{
 				while (reader.Read())
@@ -361,16 +361,16 @@ namespace DalroVio.Audio.Features.ImpedanceMonitor
 							// The name is set without a change notification. If the attribute is
 							// missing, the name becomes null.
 							m_Name = reader.GetAttribute("Name");
-							if (!bool.TryParse(reader["IsMagnitudeVisible"], out var result))
+							if (!bool.TryParse(reader["IsMagnitudeVisible"], out var isVisible))
 							{
-								result = true;
+								isVisible = true;
 							}
-							IsMagnitudeVisible = result;
-							if (!bool.TryParse(reader["IsPhaseVisible"], out result))
+							IsMagnitudeVisible = isVisible;
+							if (!bool.TryParse(reader["IsPhaseVisible"], out isVisible))
 							{
-								result = false;
+								isVisible = false;
 							}
-							IsPhaseVisible = result;
+							IsPhaseVisible = isVisible;
 							string attribute = reader.GetAttribute("MagnitudeColor");
 							// A missing or unparsable colour keeps the current colour.
 							if (!string.IsNullOrEmpty(attribute))
@@ -400,12 +400,12 @@ namespace DalroVio.Audio.Features.ImpedanceMonitor
 							// The inner reader moves forward to the nested Points element and
 							// stops at its end tag.
 							m_MagnitudeGenerator.ReadXml(reader);
-							flag = true;
+							hasMagnitude = true;
 						}
 						else if (reader.Name.Equals("Phase"))
 						{
 							m_PhaseGenerator.ReadXml(reader);
-							flag2 = true;
+							hasPhase = true;
 						}
 					}
 					else if (reader.NodeType == XmlNodeType.EndElement && reader.Name.Equals("Curve"))
@@ -419,11 +419,11 @@ namespace DalroVio.Audio.Features.ImpedanceMonitor
 			}
 			// A curve whose element is absent from the XML is cleared, not left with the old
 			// points.
-			if (!flag)
+			if (!hasMagnitude)
 			{
 				m_MagnitudeGenerator.Points = new List<Point>();
 			}
-			if (!flag2)
+			if (!hasPhase)
 			{
 				m_PhaseGenerator.Points = new List<Point>();
 			}
