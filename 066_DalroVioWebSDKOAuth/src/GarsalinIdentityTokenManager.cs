@@ -48,8 +48,8 @@ public sealed class GarsalinIdentityTokenManager : BaseOAuthTokenManager
 		{
 			return (login, false, false);
 		}
-		bool item = m_oauthClient.LastResponse?.StatusCode == HttpStatusCode.Unauthorized || m_oauthClient.LastResponse?.StatusCode == HttpStatusCode.BadRequest || m_oauthClient.LastResponse?.StatusCode == HttpStatusCode.Forbidden;
-		return (null, m_oauthClient.HasLastRequestFailedDueToInternetConnection(), item);
+		bool isRejected = m_oauthClient.LastResponse?.StatusCode == HttpStatusCode.Unauthorized || m_oauthClient.LastResponse?.StatusCode == HttpStatusCode.BadRequest || m_oauthClient.LastResponse?.StatusCode == HttpStatusCode.Forbidden;
+		return (null, m_oauthClient.HasLastRequestFailedDueToInternetConnection(), isRejected);
 	}
 
 	/// <summary>
