@@ -55,10 +55,10 @@ namespace DalroVio.Audio.Models.Flexa.Views.Converters
             removeMultiRoutingLines = (bool)values[1];
 
 
-            object obj = values[2];
+            object entity = values[2];
             // If the entity reports its generator line id, only that id is removed; otherwise
             // every signal generator line is removed by type.
-            var supportInternalGenerator = obj as ISupportInternalSignalGenerator;
+            var supportInternalGenerator = entity as ISupportInternalSignalGenerator;
             if (supportInternalGenerator != null)
             {
                 inputs = inputs.Where(l => l.ID != supportInternalGenerator.InternalGeneratorProcessingLineId);
