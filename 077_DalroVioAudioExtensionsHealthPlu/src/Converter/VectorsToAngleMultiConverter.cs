@@ -33,10 +33,10 @@ namespace DalroVio.Audio.Extensions.HealthPlus.Converter
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
             // ElementAtOrDefault tolerates a values array shorter than two entries.
-            if (values.ElementAtOrDefault(0) is not Vector3 val3 || values.ElementAtOrDefault(1) is not Vector3 val)
+            if (values.ElementAtOrDefault(0) is not Vector3 first || values.ElementAtOrDefault(1) is not Vector3 second)
                 return Binding.DoNothing;
 
-            return ConversionHelper.RadiantToDegree(VectorHelper.Angle(val3, val)).ToString("0.#");
+            return ConversionHelper.RadiantToDegree(VectorHelper.Angle(first, second)).ToString("0.#");
         }
 
         #endregion
