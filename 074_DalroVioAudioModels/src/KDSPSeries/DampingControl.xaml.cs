@@ -122,8 +122,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
             // CONVERSION_FACTOR is ohm·mm²/m, wireSize is the cross-section in mm² and wireLength
             // is in metres. Example: 10 m of 1.5 mm² gives 2*0.0175*10/1.5 = 0.233, rounded to
             // 0.2.
-            var result = System.Math.Round(2 * CONVERSION_FACTOR * wireLength / wireSize, 1);
-            return result;
+            return System.Math.Round(2 * CONVERSION_FACTOR * wireLength / wireSize, 1);
         }
 
         private void ComputeImpedance()

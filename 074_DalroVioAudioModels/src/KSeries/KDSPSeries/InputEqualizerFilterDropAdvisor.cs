@@ -97,7 +97,7 @@ namespace DalroVio.Audio.Models.KSeries.KDSPSeries
                 var elementType = element.GetType();
                 // A half-transparent snapshot that ignores hit testing, so it does not block the
                 // drop target under the mouse.
-                var x = new Rectangle()
+                return new Rectangle()
                 {
                     Width = (double)elementType.GetProperty("ActualWidth").GetValue(element, null),
                     Height = (double)elementType.GetProperty("ActualHeight").GetValue(element, null),
@@ -105,8 +105,6 @@ namespace DalroVio.Audio.Models.KSeries.KDSPSeries
                     Opacity = 0.5,
                     IsHitTestVisible = false,
                 };
-
-                return x;
             }
             return null;
         }
