@@ -112,8 +112,7 @@ namespace DalroVio.Audio.Common.Windows.Helpers
 					content.Children.Add(new TextBox { Text = $"'{textKey.GetString()}' in {textKey.LocalizationSource} ({type.Name}.{propertyInfo.Name})", IsReadOnly = true, IsReadOnlyCaretVisible = true, Margin = new Thickness(15d, 5d, 5d, 5d), TextWrapping = TextWrapping.Wrap });
 				}
 			}
-			var scroll = new ScrollViewer { Content = content, HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled };
-			return scroll;
+			return new ScrollViewer { Content = content, HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled };
 		}
 
 		static UIElement buildDuplicatedTexts(Dictionary<string, List<(Type Type, PropertyInfo PropertyInfo, TextKey TextKey)>> sameTextLocalizations)
@@ -131,8 +130,7 @@ namespace DalroVio.Audio.Common.Windows.Helpers
 					content.Children.Add(new TextBox { Text = $"{textKey.Key} in {textKey.LocalizationSource} ({type.Name}.{propertyInfo.Name})", IsReadOnly = true, IsReadOnlyCaretVisible = true, Margin = new Thickness(15d, 5d, 5d, 5d) });
 				}
 			}
-			var scroll = new ScrollViewer { Content = content, HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled };
-			return scroll;
+			return new ScrollViewer { Content = content, HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled };
 		}
 
 		public static void ShowAllLocalizations()
