@@ -17,8 +17,7 @@ namespace DalroVio.Audio.Extensions.HealthPlus.Converter
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            var nullObj = value == null ? Visibility.Collapsed : Visibility.Visible;
-            return nullObj;
+            return value == null ? Visibility.Collapsed : Visibility.Visible;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
