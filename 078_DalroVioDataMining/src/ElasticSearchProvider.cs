@@ -201,8 +201,7 @@ namespace DalroVio.DataMining
 			// envelope class is sent automatically.
 			uploadString.Append(JsonConvert.SerializeObject(item, Formatting.None));
 			uploadString.Append(Environment.NewLine);
-			string searchString = uploadString.ToString();
-			return searchString;
+			return uploadString.ToString();
 		}
 
 		/// <summary>
