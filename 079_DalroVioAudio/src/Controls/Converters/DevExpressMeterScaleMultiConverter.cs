@@ -14,8 +14,7 @@ namespace DalroVio.Audio.Controls.Converters
             {
                 // Divides the span between values[0] and values[1], rounded up to a whole number,
                 // by values[2]. For example 10.5 and 0 with 2 give 11 / 2 = 5.5.
-                double ret = (int)Math.Ceiling(System.Convert.ToDouble(values[0]) - System.Convert.ToDouble(values[1])) / System.Convert.ToDouble(values[2]);
-                return ret;
+                return (int)Math.Ceiling(System.Convert.ToDouble(values[0]) - System.Convert.ToDouble(values[1])) / System.Convert.ToDouble(values[2]);
             }
             return Binding.DoNothing;
         }
