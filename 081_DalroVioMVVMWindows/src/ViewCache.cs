@@ -97,8 +97,7 @@ namespace DalroVio.MVVM.Windows
         public static DependencyObject GetCachedView(object viewModel, object context = null)
         {
             var contextsAndViews = m_Cache.GetValueOrDefault(GetKey(viewModel));
-            var view = contextsAndViews?.GetValueOrDefault(context ?? DefaultContext);
-            return view;
+            return contextsAndViews?.GetValueOrDefault(context ?? DefaultContext);
         }
 
         public static IEnumerable<DependencyObject> GetCachedViews(object viewModel)
