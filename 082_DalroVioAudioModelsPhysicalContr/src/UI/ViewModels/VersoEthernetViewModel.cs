@@ -19,7 +19,6 @@ public class VersoEthernetViewModel : BaseVersoEthernetViewModel<Ethernet>
         var settings = new NetInterfaceSettings(mode, ip, subnet, gateway, null);
         // The settings go in the first argument; the other two stay null because this variant has
         // no DNS or NTP.
-        var command = new SetNetworkingConfigurationCommand(settings, null, null);
-        return command;
+        return new SetNetworkingConfigurationCommand(settings, null, null);
     }
 }
