@@ -15,9 +15,9 @@ namespace DalroVio.Audio.Common.Windows.Converters
     {
         private bool m_visibility;
 
-        private AnySourceGroupWrapperViewModelSelectedToVisibilityConverter(bool b)
+        private AnySourceGroupWrapperViewModelSelectedToVisibilityConverter(bool visibility)
         {
-            m_visibility = b;
+            m_visibility = visibility;
         }
 
         private static class Instancer
