@@ -53,11 +53,11 @@ namespace DalroVio.Audio.Controls
         /// </summary>
         private static readonly ZoomEntry[] m_MagnitudeZooms = new ZoomEntry[] 
             { 
-                new ZoomEntry("[-24, 24]", new Rect(10, -24, 24990,  48), 8, 6),
-                new ZoomEntry("[-18, 18]", new Rect(10, -18, 24990,  36), 8, 6), 
-                new ZoomEntry("[-15, 15]", new Rect(10, -15, 24990,  30), 8, 6), 
-                new ZoomEntry("[-12, 12]", new Rect(10, -12, 24990,  24), 8, 6), 
-                new ZoomEntry("[-42,  6]", new Rect(10, -42, 24990,  48), 8, 6),
+                new ZoomEntry("[-24, 24]", new Rect(10, -24, 24990,  48), IEQ_SPACES, IEQ_MAG_SPACES),
+                new ZoomEntry("[-18, 18]", new Rect(10, -18, 24990,  36), IEQ_SPACES, IEQ_MAG_SPACES), 
+                new ZoomEntry("[-15, 15]", new Rect(10, -15, 24990,  30), IEQ_SPACES, IEQ_MAG_SPACES), 
+                new ZoomEntry("[-12, 12]", new Rect(10, -12, 24990,  24), IEQ_SPACES, IEQ_MAG_SPACES), 
+                new ZoomEntry("[-42,  6]", new Rect(10, -42, 24990,  48), IEQ_SPACES, IEQ_MAG_SPACES),
             };
 
         /// <summary>
@@ -66,9 +66,9 @@ namespace DalroVio.Audio.Controls
         /// </summary>
         private static readonly ZoomEntry[] m_PhaseZooms = new ZoomEntry[] 
             { 
-                new ZoomEntry("[-180, 180]", new Rect(10, -180, 24990, 360), 8, 9),
-                new ZoomEntry("[-90, 90]", new Rect(10,  -90, 24990, 180), 8, 9),
-                new ZoomEntry("[-45, 45]", new Rect(10,  -45, 24990,  90), 8, 9),
+                new ZoomEntry("[-180, 180]", new Rect(10, -180, 24990, 360), IEQ_SPACES, IEQ_PHASE_SPACES),
+                new ZoomEntry("[-90, 90]", new Rect(10,  -90, 24990, 180), IEQ_SPACES, IEQ_PHASE_SPACES),
+                new ZoomEntry("[-45, 45]", new Rect(10,  -45, 24990,  90), IEQ_SPACES, IEQ_PHASE_SPACES),
             };
 
         private const int IEQ_SPACES = 8;
