@@ -114,11 +114,11 @@ where T : IComponent where V : struct, IComparable, IFormattable, IConvertible, 
     }
 
     protected virtual IChangeableStateDetails<V>? GetChangeableStateDetails() {
-        IChangeableStateDetails<V>? measurable = null;
+        IChangeableStateDetails<V>? changeable = null;
         if (Model!.StateDetails is IChangeableStateDetails<V>) {
-            measurable = (IChangeableStateDetails<V>)Model!.StateDetails;
+            changeable = (IChangeableStateDetails<V>)Model!.StateDetails;
         }
-        return measurable;
+        return changeable;
     }
 
     protected virtual IMeasurableStateDetails? GetMeasurableStateDetails() {
