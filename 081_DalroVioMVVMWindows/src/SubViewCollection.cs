@@ -22,7 +22,7 @@ namespace DalroVio.MVVM.Windows
         /// The inner list is held as a read-only dependency property value instead of a field. Only
         /// this class can replace it, through the key.
         /// </summary>
-        private static readonly DependencyPropertyKey CollectionPropertyKey = DependencyProperty.RegisterReadOnly("Collection", typeof(FreezableCollection<SubView>), typeof(SubViewCollection), (PropertyMetadata)new FrameworkPropertyMetadata((object)null));
+        private static readonly DependencyPropertyKey CollectionPropertyKey = DependencyProperty.RegisterReadOnly("Collection", typeof(FreezableCollection<SubView>), typeof(SubViewCollection), new FrameworkPropertyMetadata((object)null));
 
         private static readonly DependencyProperty CollectionProperty = SubViewCollection.CollectionPropertyKey.DependencyProperty;
 
