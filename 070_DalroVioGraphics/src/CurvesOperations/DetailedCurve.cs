@@ -114,7 +114,7 @@ public class DetailedCurve : BaseCurve, IDetailedCurve
 
     public override IBaseCurve Clone()
     {
-        return new DetailedCurve((IDetailedCurve)this);
+        return new DetailedCurve(this);
     }
 
     /// <summary>
