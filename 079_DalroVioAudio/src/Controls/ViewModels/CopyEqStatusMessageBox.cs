@@ -90,7 +90,7 @@ public class CopyEqStatusMessageBox : LocalizableScreen, IMessageBox, ILocalized
     {
         get
         {
-            return ILocalizationAwareExtensions.GetCurrentCulture((ILocalizationAware)this);
+            return ILocalizationAwareExtensions.GetCurrentCulture(this);
         }
     }
 
