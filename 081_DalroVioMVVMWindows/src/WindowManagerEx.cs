@@ -48,7 +48,7 @@ namespace DalroVio.MVVM.Windows
                 // OpenFile and OpenFiles share one dialog. They differ only in Multiselect.
                 case SelectPathDialogMode.OpenFiles:
                 #region code
-                var openfileDialog = new OpenFileDialog()
+                return new OpenFileDialog()
                 {
                     Title = options.Title ?? string.Empty,
                     Multiselect = options.Mode == SelectPathDialogMode.OpenFiles,
@@ -58,12 +58,11 @@ namespace DalroVio.MVVM.Windows
                     InitialDirectory = options.InitialDirectory ?? string.Empty,
 
                 };
-                return openfileDialog;
                 #endregion
 
                 case SelectPathDialogMode.SaveFile:
                 #region code
-                var savefileDialog = new SaveFileDialog()
+                return new SaveFileDialog()
                 {
                     Title = options.Title ?? string.Empty,
                     Filter = options.Filter ?? string.Empty,
@@ -74,21 +73,17 @@ namespace DalroVio.MVVM.Windows
                     OverwritePrompt = true,
                     DefaultExt = GetDefaultExtension(options.Filter ?? string.Empty, options.FilterIndex),
                 };
-
-                return savefileDialog;
                 #endregion
 
                 case SelectPathDialogMode.SelectFolder:
                 #region code
-                var folderbrowserdialog = new FolderBrowserDialog()
+                return new FolderBrowserDialog()
                 {
                     Description = options.Title ?? string.Empty,
                     UseDescriptionForTitle = true,
                     SelectedPath = options.FileName ?? string.Empty,
                     InitialDirectory = options.InitialDirectory ?? string.Empty,
                 };
-
-                return folderbrowserdialog;
                 #endregion
 
                 default:
