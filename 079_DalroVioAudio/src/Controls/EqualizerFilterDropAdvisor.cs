@@ -96,7 +96,7 @@ public class EqualizerFilterDropAdvisor : IDropTargetAdvisor
             var type = element.GetType();
             // A half-opaque VisualBrush copy of the element; not hit-testable, so it never blocks
             // the drop target under the mouse.
-            var rect = new System.Windows.Shapes.Rectangle
+            return new System.Windows.Shapes.Rectangle
             {
                 Width = (double)type.GetProperty("ActualWidth").GetValue(element, null),
                 Height = (double)type.GetProperty("ActualHeight").GetValue(element, null),
@@ -104,7 +104,6 @@ public class EqualizerFilterDropAdvisor : IDropTargetAdvisor
                 Opacity = 0.5,
                 IsHitTestVisible = false
             };
-            return rect;
         }
         else
         {
