@@ -280,38 +280,38 @@ namespace DalroVio.Audio.Models.Flexa.Views.Converters
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             IList ret;
-            var wv1 = value as IEnumerable<WayViewModel>;
-            if (wv1 != null)
+            var wayViewModels = value as IEnumerable<WayViewModel>;
+            if (wayViewModels != null)
             {
-                ret = generateList(wv1, getWay, getWayIndex, getWayBridge);
+                ret = generateList(wayViewModels, getWay, getWayIndex, getWayBridge);
             }
             else
             {
-                var wv2 = value as IEnumerable<BaseViewModel.Item<WayViewModel>>;
-                if (wv2 != null)
+                var wayItems = value as IEnumerable<BaseViewModel.Item<WayViewModel>>;
+                if (wayItems != null)
                 {
-                    ret = generateList(wv2, getWay, getWayIndex, getWayBridge);
+                    ret = generateList(wayItems, getWay, getWayIndex, getWayBridge);
                 }
                 else
                 {
-                    var wc = value as IEnumerable<WayConfiguration>;
-                    if (wc != null)
+                    var wayConfigurations = value as IEnumerable<WayConfiguration>;
+                    if (wayConfigurations != null)
                     {
-                        ret = generateList(wc, getWay, getWayIndex, getWayBridge);
+                        ret = generateList(wayConfigurations, getWay, getWayIndex, getWayBridge);
                     }
                     else
                     {
-                        var cw = value as IEnumerable<CustomLoadWay>;
-                        if (cw != null)
+                        var customLoadWays = value as IEnumerable<CustomLoadWay>;
+                        if (customLoadWays != null)
                         {
-                            ret = generateList(cw, getWay, getWayIndex, getWayBridge);
+                            ret = generateList(customLoadWays, getWay, getWayIndex, getWayBridge);
                         }
                         else
                         {
-                            var wv3 = value as IEnumerable<object>;
-                            if (wv3 != null)
+                            var items = value as IEnumerable<object>;
+                            if (items != null)
                             {
-                                ret = generateList(wv3, getWay, getWayIndex, getWayBridge);
+                                ret = generateList(items, getWay, getWayIndex, getWayBridge);
                             }
                             else
                             {
