@@ -17,9 +17,8 @@ namespace DalroVio.Audio.Controls.Converters
                 {
                     // Linear interpolation between values[1] and values[0] by the fraction
                     // values[2]; for example 100, 0 and 0.25 give 25.
-                    double ret = ((System.Convert.ToDouble(values[0]) - System.Convert.ToDouble(values[1])) * System.Convert.ToDouble(values[2])
+                    return ((System.Convert.ToDouble(values[0]) - System.Convert.ToDouble(values[1])) * System.Convert.ToDouble(values[2])
                         + System.Convert.ToDouble(values[1]));  
-                    return ret;
                 }
             }
             return Binding.DoNothing;
