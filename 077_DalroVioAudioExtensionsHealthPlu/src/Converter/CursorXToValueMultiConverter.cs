@@ -44,11 +44,8 @@ namespace DalroVio.Audio.Extensions.HealthPlus.Converter
             // value.
             if (parameter != null && parameter.ToString() == "isnan") return double.IsNaN(value);
 
-            object valueAdjusted = AdjustGraphicValuesFromParameterConverter.Default.Convert(value, value.GetType(),
+            return AdjustGraphicValuesFromParameterConverter.Default.Convert(value, value.GetType(),
                 values[2], CultureInfo.CurrentCulture);
-
-
-            return valueAdjusted;
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
