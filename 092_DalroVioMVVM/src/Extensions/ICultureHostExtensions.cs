@@ -28,28 +28,26 @@ namespace DalroVio.MVVM.Extensions {
         public static WeakEventHandlerToken SyncWithCultureHost(this Thread thread, ICultureHost cultureHost) {
             thread.CurrentCulture = cultureHost.Culture;
             thread.CurrentUICulture = cultureHost.Culture;
-            var token = WeakEventHandler<ValueChangedEventArgs<CultureInfo>>.Register(
+            return WeakEventHandler<ValueChangedEventArgs<CultureInfo>>.Register(
                 cultureHost,
                 thread,
                 cultureStartListening,
                 cultureStopListening,
                 cultureForward,
                 true);
-            return token;
         }
         /// <summary>
         /// Unlike the thread overload, no culture is applied now. Only later host changes reach
         /// NotifyOfCultureChange.
         /// </summary>
         public static WeakEventHandlerToken SyncWithCultureHost(this ILocalizationAware current, ICultureHost cultureHost) {
-            var token = WeakEventHandler<ValueChangedEventArgs<CultureInfo>>.Register(
+            return WeakEventHandler<ValueChangedEventArgs<CultureInfo>>.Register(
                 cultureHost,
                 current,
                 cultureStartListening,
                 cultureStopListening,
                 cultureForward,
                 true);
-            return token;
         }
     }
 }
