@@ -613,10 +613,10 @@ namespace DalroVio.Audio.Extensions.HealthPlus.ViewModels {
 
             status.RestoreProperty<Dictionary<string, object>>("Measures", (dict) => {
                 foreach (var (id, data) in dict) {
-                    if (data is IList<BaseStatus> data2) {
+                    if (data is IList<BaseStatus> measurementStatuses) {
                         var measures = new List<DiagnosticsMeasureData>();
 
-                        foreach (var measurement in data2) {
+                        foreach (var measurement in measurementStatuses) {
                             measurement.Registry.TryAdd("ItemId", id);
 
                             switch (measurement.Registry["Type"] as string) {
