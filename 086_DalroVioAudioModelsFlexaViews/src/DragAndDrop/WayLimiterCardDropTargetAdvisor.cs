@@ -35,13 +35,13 @@ public class WayLimiterCardDropTargetAdvisor : IDropTargetAdvisor
     /// </summary>
     private bool tryGetDragTarget(object originalSource, out WayLimitersViewModel.IDraggableLimiterCard target)
     {
-        if (originalSource is FrameworkElement fromElement && fromElement.DataContext is WayLimitersViewModel.IDraggableLimiterCard fromcard1)
+        if (originalSource is FrameworkElement fromElement && fromElement.DataContext is WayLimitersViewModel.IDraggableLimiterCard elementCard)
         {
-            target = fromcard1;
+            target = elementCard;
         }
-        else if (originalSource is Inline fromInitline && fromInitline.DataContext is WayLimitersViewModel.IDraggableLimiterCard fromcard2)
+        else if (originalSource is Inline fromInline && fromInline.DataContext is WayLimitersViewModel.IDraggableLimiterCard inlineCard)
         {
-            target = fromcard2;
+            target = inlineCard;
         }
         else if (originalSource is DependencyObject fromDependency)
         {
