@@ -49,8 +49,8 @@ namespace DalroVio.Audio.Extensions.HealthPlus.Models
 		{
 			// Missing or mistyped entries fall back to an empty column name and direction 0, so a
 			// restore never fails on partial data.
-			ColumnName = status.Registry.TryGetValue<string, object, string>("ColumnName", out var outValue1) ? outValue1 : string.Empty;
-			SortDirection = status.Registry.TryGetValue<string, object, int>("SortDirection", out var outValue2) ? outValue2 : default;
+			ColumnName = status.Registry.TryGetValue<string, object, string>("ColumnName", out var columnName) ? columnName : string.Empty;
+			SortDirection = status.Registry.TryGetValue<string, object, int>("SortDirection", out var sortDirection) ? sortDirection : default;
 		}
 	}
 }

@@ -656,7 +656,7 @@ namespace DalroVio.Audio.Extensions.HealthPlus.ViewModels {
                 ImpedanceGraphBounds.UpdateBounds(min, max, false);
             }
 
-            ImpedanceGraphAutoscale = status.Registry.TryGetValue(nameof(ImpedanceGraphAutoscale), out bool impedanceGraphAutoscale2) && impedanceGraphAutoscale2;
+            ImpedanceGraphAutoscale = status.Registry.TryGetValue(nameof(ImpedanceGraphAutoscale), out bool autoscale) && autoscale;
 
             base.SetStatus(status, operation);
         }
