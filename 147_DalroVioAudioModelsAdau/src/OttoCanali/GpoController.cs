@@ -204,88 +204,62 @@ namespace DalroVio.Audio.Models.Adau.OttoCanali
 
                     // The read order is the blob layout and must match the writer field for field.
                     // It is the same order as the properties are declared.
-                    bool b = sr.ReadBoolean();
-                    ToneInputAlarmEnable.EditableState = b;
+                    ToneInputAlarmEnable.EditableState = sr.ReadBoolean();
 
-                    double value = sr.ReadDouble();
-                    ToneInputFrequency.EditableState = value;
+                    ToneInputFrequency.EditableState = sr.ReadDouble();
 
-                    double value1 = sr.ReadDouble();
-                    ToneInputAmplitudeMinimum.EditableState = value1;
+                    ToneInputAmplitudeMinimum.EditableState = sr.ReadDouble();
 
-                    double value2 = sr.ReadDouble();
-                    ToneInputAmplitudeMaximum.EditableState = value2;
+                    ToneInputAmplitudeMaximum.EditableState = sr.ReadDouble();
 
-                    b = sr.ReadBoolean();
-                    ToneOutputEnable.EditableState = b;
+                    ToneOutputEnable.EditableState = sr.ReadBoolean();
 
-                    double value3 = sr.ReadDouble();
-                    ToneOutputAmplitude.EditableState = value3;
+                    ToneOutputAmplitude.EditableState = sr.ReadDouble();
 
-                    double value4 = sr.ReadDouble();
-                    ToneOutputFrequency.EditableState = value4;
+                    ToneOutputFrequency.EditableState = sr.ReadDouble();
 
-                    b = sr.ReadBoolean();
-                    ToneOutputAlarmEnable.EditableState = b;
+                    ToneOutputAlarmEnable.EditableState = sr.ReadBoolean();
 
-                    double value5 = sr.ReadDouble();
-                    ToneOutputAmplitudeMinimum.EditableState = value5;
+                    ToneOutputAmplitudeMinimum.EditableState = sr.ReadDouble();
 
-                    double value6 = sr.ReadDouble();
-                    ToneOutputAmplitudeMaximum.EditableState = value6;
+                    ToneOutputAmplitudeMaximum.EditableState = sr.ReadDouble();
 
-                    b = sr.ReadBoolean();
-                    LoadImpedanceAlarmEnable.EditableState = b;
+                    LoadImpedanceAlarmEnable.EditableState = sr.ReadBoolean();
 
-                    double value7 = sr.ReadDouble();
-                    LoadImpedenceMinimum.EditableState = value7;
+                    LoadImpedenceMinimum.EditableState = sr.ReadDouble();
 
-                    double value8 = sr.ReadDouble();
-                    LoadImpedenceMaximum.EditableState = value8;
+                    LoadImpedenceMaximum.EditableState = sr.ReadDouble();
                 }
             }
             else
             {
                 // Every key must be present and hold exactly a bool or a double. A missing key
                 // throws KeyNotFoundException, and a wrong boxed type throws InvalidCastException.
-                bool b = (bool)status.Registry["ToneInputAlarmEnable"];
-                ToneInputAlarmEnable.EditableState = b;
+                ToneInputAlarmEnable.EditableState = (bool)status.Registry["ToneInputAlarmEnable"];
 
-                double value = (double)status.Registry["ToneInputFrequency"];
-                ToneInputFrequency.EditableState = value;
+                ToneInputFrequency.EditableState = (double)status.Registry["ToneInputFrequency"];
 
-                double value1 = (double)status.Registry["ToneInputAmplitudeMinimum"];
-                ToneInputAmplitudeMinimum.EditableState = value1;
+                ToneInputAmplitudeMinimum.EditableState = (double)status.Registry["ToneInputAmplitudeMinimum"];
 
-                double value2 = (double)status.Registry["ToneInputAmplitudeMaximum"];
-                ToneInputAmplitudeMaximum.EditableState = value2;
+                ToneInputAmplitudeMaximum.EditableState = (double)status.Registry["ToneInputAmplitudeMaximum"];
 
-                b = (bool)status.Registry["ToneOutputEnable"];
-                ToneOutputEnable.EditableState = b;
+                ToneOutputEnable.EditableState = (bool)status.Registry["ToneOutputEnable"];
 
-                double value3 = (double)status.Registry["ToneOutputAmplitude"];
-                ToneOutputAmplitude.EditableState = value3;
+                ToneOutputAmplitude.EditableState = (double)status.Registry["ToneOutputAmplitude"];
 
-                double value4 = (double)status.Registry["ToneOutputFrequency"];
-                ToneOutputFrequency.EditableState = value4;
+                ToneOutputFrequency.EditableState = (double)status.Registry["ToneOutputFrequency"];
 
-                b = (bool)status.Registry["ToneOutputAlarmEnable"];
-                ToneOutputAlarmEnable.EditableState = b;
+                ToneOutputAlarmEnable.EditableState = (bool)status.Registry["ToneOutputAlarmEnable"];
 
-                double value5 = (double)status.Registry["ToneOutputAmplitudeMinimum"];
-                ToneOutputAmplitudeMinimum.EditableState = value5;
+                ToneOutputAmplitudeMinimum.EditableState = (double)status.Registry["ToneOutputAmplitudeMinimum"];
 
-                double value6 = (double)status.Registry["ToneOutputAmplitudeMaximum"];
-                ToneOutputAmplitudeMaximum.EditableState = value6;
+                ToneOutputAmplitudeMaximum.EditableState = (double)status.Registry["ToneOutputAmplitudeMaximum"];
 
-                b = (bool)status.Registry["LoadImpedanceAlarmEnable"];
-                LoadImpedanceAlarmEnable.EditableState = b;
+                LoadImpedanceAlarmEnable.EditableState = (bool)status.Registry["LoadImpedanceAlarmEnable"];
 
-                double value7 = (double)status.Registry["LoadImpedenceMinimum"];
-                LoadImpedenceMinimum.EditableState = value7;
+                LoadImpedenceMinimum.EditableState = (double)status.Registry["LoadImpedenceMinimum"];
 
-                double value8 = (double)status.Registry["LoadImpedenceMaximum"];
-                LoadImpedenceMaximum.EditableState = value8;
+                LoadImpedenceMaximum.EditableState = (double)status.Registry["LoadImpedenceMaximum"];
             }
         }
 
