@@ -744,8 +744,7 @@ namespace DalroVio.Audio.Models.Adau.Base
         /// <returns></returns>
         protected override bool ValidateInitializeCommandResult(Operation operation)
         {
-            var result = !((AggregatedOperation)operation).Contains<ReportReject>();
-            return result;
+            return !((AggregatedOperation)operation).Contains<ReportReject>();
         }
 
         /// <summary>
