@@ -99,8 +99,7 @@ namespace it.aldalia.Framework.Client.Excel {
                 return cs.InternalConverterMethod(value);
             } else {
                 PropertyInfo pi = et.GetProperty(pn);
-                object res = TypeDescriptor.GetConverter(pi.PropertyType).ConvertFromString(value);
-                return res;
+                return TypeDescriptor.GetConverter(pi.PropertyType).ConvertFromString(value);
             }
         }
 
@@ -210,8 +209,7 @@ namespace it.aldalia.Framework.Client.Excel {
 
             // Parameters are passed in the order of the matched permutation, not the order given
             // by the caller.
-            WblEntityGetter res = new WblEntityGetter(sp, mi, searchedPhrases[searchedPhrase]);
-            return res;
+            return new WblEntityGetter(sp, mi, searchedPhrases[searchedPhrase]);
         }
     }
 }

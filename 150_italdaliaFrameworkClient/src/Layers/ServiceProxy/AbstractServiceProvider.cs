@@ -154,8 +154,7 @@ namespace it.aldalia.Framework.Client.Layers.ServiceProxy
                 throw new Exception("Il tipo di ritorno del metodo GetByExample dell'oggetto " + ServiceClient + "\n" +
                     "non corrisponde con il tipo che ci si aspetterebbe");
 
-            List<IDCO> ilist = ConvertDTOListToDCOList(dtoList);
-            return ilist;
+            return ConvertDTOListToDCOList(dtoList);
         }
 
         /// <summary>
