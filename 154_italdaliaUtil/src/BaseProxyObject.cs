@@ -17,8 +17,7 @@ namespace it.aldalia.Util {
         public BaseProxyObject() : this(null) { }
 
         protected object GetPropertyValue(string propertyName) {
-            object result = PropertyNavigator.GetPropertyValue(wrappedObject, propertyName);
-            return result;
+            return PropertyNavigator.GetPropertyValue(wrappedObject, propertyName);
         }
 
         protected void SetPropertyValue(string propertyName, object value) {

@@ -143,8 +143,7 @@ namespace it.aldalia.Util.Collection
                     // changes with the dictionary and can be enumerated freely.
                     var arr = new TValue[_dictionary.Count];
                     _dictionary.Values.CopyTo(arr, 0);
-                    var list = new List<TValue>(arr);
-                    return list;
+                    return new List<TValue>(arr);
                 }
                 finally
                 {
@@ -165,8 +164,7 @@ namespace it.aldalia.Util.Collection
                 {
                     var arr = new TKey[_dictionary.Count];
                     _dictionary.Keys.CopyTo(arr, 0);
-                    var list = new List<TKey>(arr);
-                    return list;
+                    return new List<TKey>(arr);
                 }
                 finally
                 {
