@@ -155,8 +155,7 @@ namespace DalroVio.Audio.Extensions.Events
 
         private bool HasErrors()
         {
-            bool hasErrors = false;
-            return hasErrors;
+            return false;
         }
 
         #endregion
