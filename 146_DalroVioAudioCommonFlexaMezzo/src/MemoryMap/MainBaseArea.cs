@@ -326,7 +326,7 @@ namespace DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap
         /// <summary>
         /// The collection must also implement IRCPParametersCollection, or the cast throws.
         /// </summary>
-        public object GetValue(IRCPReadParametersCollection collection, MainBaseArea subArea) => GetValue(((IRCPParametersCollection)collection).GetBytes(), subArea);
+        public object GetValue(IRCPReadParametersCollection collection, MainBaseArea subArea) => GetValue(collection.GetBytes(), subArea);
         /// <summary>
         /// Reads a sub-field out of a buffer that starts at this area's StartAddress. A sub-field
         /// located before this area gives null.
@@ -345,7 +345,7 @@ namespace DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap
             return subArea.GetValue(data.Skip((int)offset).Take((int)subArea.Size).ToArray());
         }
 
-        public object GetValue(IRCPReadParametersCollection collection) => GetValue(((IRCPParametersCollection)collection).GetBytes());
+        public object GetValue(IRCPReadParametersCollection collection) => GetValue(collection.GetBytes());
         /// <summary>
         /// Decodes this field from bytes that begin at its own start address.
         /// </summary>

@@ -67,7 +67,7 @@ namespace DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap
                         // plus this padding always takes 16 bytes. UsedSize must not exceed 16. A
                         // larger value turns negative, and the uint cast then wraps to a huge
                         // size.
-                        AddSpace((uint)(16 - UsedSize));
+                        AddSpace(16 - UsedSize);
                         SwitchStatusEnabledPortsValues = AddField(2, MemoryAreaDetailed.Types.MultyField);
                         SwitchStatusPortsNumber = AddField(1, MemoryAreaDetailed.Types.ByteOnly);
                         SwitchStatusPortsSpareArea = AddField(1, MemoryAreaDetailed.Types.ByteOnly);
@@ -141,7 +141,7 @@ namespace DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap
                         // 112 bytes of fields. That is 4+2+2+4+4+2+2 = 20 bytes of values plus 92
                         // spare. If any size here changes, RawSpareFields must shrink or grow by
                         // the same amount or the end address no longer matches.
-                        AddSpace((uint)(16 - UsedSize));
+                        AddSpace(16 - UsedSize);
                         // Starts at offset 16, right after the padding. Port is at 20,
                         // TxFlowChannelNumber at 22, SampleRate at 24, MediaClockOffset at 28,
                         // Encoding at 32, RawLink at 34 and the spare bytes at 36.

@@ -24,10 +24,10 @@ namespace DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap
 							// No offset is passed to AddField, so each channel's position follows
 							// call order: four 4-byte floats, CH1 at the area start and CH4 at
 							// offset 12.
-							UserGainReductionTotalCH1 = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
-							UserGainReductionTotalCH2 = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
-							UserGainReductionTotalCH3 = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
-							UserGainReductionTotalCH4 = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
+							UserGainReductionTotalCH1 = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
+							UserGainReductionTotalCH2 = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
+							UserGainReductionTotalCH3 = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
+							UserGainReductionTotalCH4 = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
 						}
 					}
 
@@ -44,10 +44,10 @@ namespace DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap
 						{
 							// Each flag takes sizeof(bool), which is 1 byte, so the four channels
 							// fill 4 consecutive bytes in CH1 to CH4 order.
-							SignalPresenceCH1 = AddField(firmwareTypeSize: (int)sizeof(bool), type: Types.Bool);
-							SignalPresenceCH2 = AddField(firmwareTypeSize: (int)sizeof(bool), type: Types.Bool);
-							SignalPresenceCH3 = AddField(firmwareTypeSize: (int)sizeof(bool), type: Types.Bool);
-							SignalPresenceCH4 = AddField(firmwareTypeSize: (int)sizeof(bool), type: Types.Bool);
+							SignalPresenceCH1 = AddField(firmwareTypeSize: sizeof(bool), type: Types.Bool);
+							SignalPresenceCH2 = AddField(firmwareTypeSize: sizeof(bool), type: Types.Bool);
+							SignalPresenceCH3 = AddField(firmwareTypeSize: sizeof(bool), type: Types.Bool);
+							SignalPresenceCH4 = AddField(firmwareTypeSize: sizeof(bool), type: Types.Bool);
 						}
 					}
 					//-----------------------------------------------
@@ -65,10 +65,10 @@ namespace DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap
 						{
 							// The clipping flags are 1 byte each, like the signal-presence flags.
 							// Reordering these calls would swap which channel a byte is read as.
-							SignalClippingCH1 = AddField(firmwareTypeSize: (int)sizeof(bool), type: Types.Bool);
-							SignalClippingCH2 = AddField(firmwareTypeSize: (int)sizeof(bool), type: Types.Bool);
-							SignalClippingCH3 = AddField(firmwareTypeSize: (int)sizeof(bool), type: Types.Bool);
-							SignalClippingCH4 = AddField(firmwareTypeSize: (int)sizeof(bool), type: Types.Bool);
+							SignalClippingCH1 = AddField(firmwareTypeSize: sizeof(bool), type: Types.Bool);
+							SignalClippingCH2 = AddField(firmwareTypeSize: sizeof(bool), type: Types.Bool);
+							SignalClippingCH3 = AddField(firmwareTypeSize: sizeof(bool), type: Types.Bool);
+							SignalClippingCH4 = AddField(firmwareTypeSize: sizeof(bool), type: Types.Bool);
 						}
 					}
      
@@ -84,10 +84,10 @@ namespace DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap
 						{
 							// There are four 4-byte float headroom values, so this area spans 16
 							// bytes.
-							HeadroomCH1 = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
-							HeadroomCH2 = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
-							HeadroomCH3 = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
-							HeadroomCH4 = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
+							HeadroomCH1 = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
+							HeadroomCH2 = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
+							HeadroomCH3 = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
+							HeadroomCH4 = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
 						}
 					}
 				}
@@ -106,9 +106,9 @@ namespace DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap
 					public FastMeterPowerSupplyArea(MemoryAreaDetailed parent, uint startAddress, uint endAddress, int index = 0, int? blockIndex = null, string minFwVersion = null) : base(parent, startAddress, endAddress, index, blockIndex, minFwVersion)
 					{
 						//Add Soa Meter fields
-						SoaGainReductionPowerLimiter = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
-						SoaGainReductionTempTrLimiter = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
-						SoaGainReductionTempHSLimiter = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
+						SoaGainReductionPowerLimiter = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
+						SoaGainReductionTempTrLimiter = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
+						SoaGainReductionTempHSLimiter = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
 					}
 				}
                   
@@ -125,11 +125,11 @@ namespace DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap
 					
 					public FastMeterDspTaskManagerArea(MemoryAreaDetailed parent, uint startAddress, uint endAddress, int index = 0, int? blockIndex = null, string minFwVersion = null) : base(parent, startAddress, endAddress, index, blockIndex, minFwVersion)
 					{
-						AverageUsage = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
-						PeakUsage = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
+						AverageUsage = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
+						PeakUsage = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
 						// OperatingState is read as a bit-flag word sized like a uint, not as a
 						// number.
-						OperatingState = AddField(firmwareTypeSize: (int)sizeof(uint), type: Types.Flags);
+						OperatingState = AddField(firmwareTypeSize: sizeof(uint), type: Types.Flags);
 					}
 				}
     
@@ -169,10 +169,10 @@ namespace DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap
 
 						public FastMeterSoaTotalGainReductionArea(MemoryAreaDetailed parent, uint startAddress, uint endAddress, int index = 0, int? blockIndex = null, string minFwVersion = null) : base(parent, startAddress, endAddress, index, blockIndex, minFwVersion)
 						{
-							SoaTotalGainReductionCH1 = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
-							SoaTotalGainReductionCH2 = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
-							SoaTotalGainReductionCH3 = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
-							SoaTotalGainReductionCH4 = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
+							SoaTotalGainReductionCH1 = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
+							SoaTotalGainReductionCH2 = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
+							SoaTotalGainReductionCH3 = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
+							SoaTotalGainReductionCH4 = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
 						}
 					}
 
@@ -191,10 +191,10 @@ namespace DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap
 
 						public FastMeterTotalGainReductionArea(MemoryAreaDetailed parent, uint startAddress, uint endAddress, int index = 0, int? blockIndex = null, string minFwVersion = null) : base(parent, startAddress, endAddress, index, blockIndex, minFwVersion)
 						{
-							TotalGainReductionCH1 = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
-							TotalGainReductionCH2 = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
-							TotalGainReductionCH3 = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
-							TotalGainReductionCH4 = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
+							TotalGainReductionCH1 = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
+							TotalGainReductionCH2 = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
+							TotalGainReductionCH3 = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
+							TotalGainReductionCH4 = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
 						}
 					}
 				}
@@ -291,9 +291,9 @@ namespace DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap
 				{
 					// The identifier embeds BlockIndex, so each way's fields get distinct names
 					// only if BlockIndex differs per way.
-					AutoSetupFlagParameterWay = AddField(firmwareTypeSize: (int)sizeof(uint), type: Types.Flags, comlynxIdentifier: $"flexa.ways.{BlockIndex}.autosetup.parameters.flag");
-					SpeakerVoltageWay = AddField(firmwareTypeSize: (int)sizeof(uint), type: Types.Flags, comlynxIdentifier: $"flexa.ways.{BlockIndex}.autosetup.parameters.voltage");
-					Sensitivity = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float, comlynxIdentifier: $"flexa.ways.{BlockIndex}.autosetup.parameters.sensitivity");
+					AutoSetupFlagParameterWay = AddField(firmwareTypeSize: sizeof(uint), type: Types.Flags, comlynxIdentifier: $"flexa.ways.{BlockIndex}.autosetup.parameters.flag");
+					SpeakerVoltageWay = AddField(firmwareTypeSize: sizeof(uint), type: Types.Flags, comlynxIdentifier: $"flexa.ways.{BlockIndex}.autosetup.parameters.voltage");
+					Sensitivity = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float, comlynxIdentifier: $"flexa.ways.{BlockIndex}.autosetup.parameters.sensitivity");
 				}
 			}
   
@@ -345,21 +345,21 @@ namespace DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap
 						int index = 0, int? blockIndex = null, string minFwVersion = null) : base(parent, startAddress, endAddress, index, blockIndex, minFwVersion)
 					{
 						// The completion indicator is sized like an int but read as a flag word.
-						AutoSetupImpMeasChannelDone = AddField(firmwareTypeSize: (int)sizeof(int), type: Types.Flags);
-						AutoSetupStateResult = AddField(firmwareTypeSize: (int)sizeof(uint), type: Types.Flags);
-						AutoSetupGain = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
-						AutoSetupHiPassFc = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
+						AutoSetupImpMeasChannelDone = AddField(firmwareTypeSize: sizeof(int), type: Types.Flags);
+						AutoSetupStateResult = AddField(firmwareTypeSize: sizeof(uint), type: Types.Flags);
+						AutoSetupGain = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
+						AutoSetupHiPassFc = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
 						// The slope and filter type are enumerations stored as 4-byte flag words,
 						// not as floats.
-						AutoSetupHiPassSlope = AddField(firmwareTypeSize: (int)sizeof(uint), type: Types.Flags);
-						AutoSetupHiPassType = AddField(firmwareTypeSize: (int)sizeof(uint), type: Types.Flags);
-						AutoSetupZNom = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
-						AutoSetupPeakLimiterThr = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
-						AutoSetupPeakLimiterAttackTime = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
-						AutoSetupPeakLimiterReleaseTime = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
-						AutoSetupRmsLimiterThr = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
-						AutoSetupRmsLimiterAttackTime = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
-						AutoSetupRmsLimiterReleaseTime = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float);
+						AutoSetupHiPassSlope = AddField(firmwareTypeSize: sizeof(uint), type: Types.Flags);
+						AutoSetupHiPassType = AddField(firmwareTypeSize: sizeof(uint), type: Types.Flags);
+						AutoSetupZNom = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
+						AutoSetupPeakLimiterThr = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
+						AutoSetupPeakLimiterAttackTime = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
+						AutoSetupPeakLimiterReleaseTime = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
+						AutoSetupRmsLimiterThr = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
+						AutoSetupRmsLimiterAttackTime = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
+						AutoSetupRmsLimiterReleaseTime = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float);
 					}
 				}
     
@@ -379,14 +379,14 @@ namespace DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap
 					public AutoSetupImpedanceResultArea(MemoryAreaDetailed parent, uint startAddress, uint endAddress,
 						int index = 0, int? blockIndex = null, string minFwVersion = null) : base(parent, startAddress, endAddress, index, blockIndex, minFwVersion)
 					{
-						AutoSetupImpedanceChannel = AddField(firmwareTypeSize: (int)sizeof(int), type: Types.Flags);
+						AutoSetupImpedanceChannel = AddField(firmwareTypeSize: sizeof(int), type: Types.Flags);
 						// NumFreq gives how many of the 272 fixed slots are meaningful. The arrays
 						// always reserve room for all 272.
-						AutoSetupImpedanceNumFreq = AddField(firmwareTypeSize: (int)sizeof(int), type: Types.Flags);
+						AutoSetupImpedanceNumFreq = AddField(firmwareTypeSize: sizeof(int), type: Types.Flags);
 						// These are 272 frequency points stored as 2-byte unsigned values, 544
 						// bytes in total.
-						AutoSetupImpedanceFreq = AddField(firmwareTypeSize: 272 * (int)sizeof(UInt16), type: Types.UInt16);
-						AutoSetupImpedanceZ = AddField(firmwareTypeSize: 272 * (int)sizeof(Single), type: Types.Double); // convert from float to double
+						AutoSetupImpedanceFreq = AddField(firmwareTypeSize: 272 * sizeof(UInt16), type: Types.UInt16);
+						AutoSetupImpedanceZ = AddField(firmwareTypeSize: 272 * sizeof(Single), type: Types.Double); // convert from float to double
 					}
 				}
 			}
@@ -404,7 +404,7 @@ namespace DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap
 				public AutoSetupStartArea(MemoryAreaDetailed parent, uint startAddress, uint endAddress,
 					int index = 0, int? blockIndex = null, string minFwVersion = null) : base(parent, startAddress, endAddress, index, blockIndex, minFwVersion)
 				{
-					AutoSetupStartOnChannel = AddField(firmwareTypeSize: (int)sizeof(int), type: Types.Flags);
+					AutoSetupStartOnChannel = AddField(firmwareTypeSize: sizeof(int), type: Types.Flags);
 				}
 			}
 		}
@@ -492,10 +492,10 @@ namespace DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap
                     {
                         // The field is sized as a bool but typed UInt8, so the raw byte value is
                         // exposed rather than a true or false value.
-                        ZoneEnable1 = AddField(firmwareTypeSize: (int)sizeof(bool), type: Types.UInt8, comlynxIdentifier: "flexa.inputprocess.lines.0.zone.enable");
-						ZoneEnable2 = AddField(firmwareTypeSize: (int)sizeof(bool), type: Types.UInt8, comlynxIdentifier: "flexa.inputprocess.lines.1.zone.enable");
-						ZoneEnable3 = AddField(firmwareTypeSize: (int)sizeof(bool), type: Types.UInt8, comlynxIdentifier: "flexa.inputprocess.lines.2.zone.enable");
-						ZoneEnable4 = AddField(firmwareTypeSize: (int)sizeof(bool), type: Types.UInt8, comlynxIdentifier: "flexa.inputprocess.lines.3.zone.enable");
+                        ZoneEnable1 = AddField(firmwareTypeSize: sizeof(bool), type: Types.UInt8, comlynxIdentifier: "flexa.inputprocess.lines.0.zone.enable");
+						ZoneEnable2 = AddField(firmwareTypeSize: sizeof(bool), type: Types.UInt8, comlynxIdentifier: "flexa.inputprocess.lines.1.zone.enable");
+						ZoneEnable3 = AddField(firmwareTypeSize: sizeof(bool), type: Types.UInt8, comlynxIdentifier: "flexa.inputprocess.lines.2.zone.enable");
+						ZoneEnable4 = AddField(firmwareTypeSize: sizeof(bool), type: Types.UInt8, comlynxIdentifier: "flexa.inputprocess.lines.3.zone.enable");
 					}
                 }
               
@@ -514,10 +514,10 @@ namespace DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap
 					public MuteArea(MemoryAreaDetailed parent, uint startAddress, uint endAddress, 
                         int index = 0, int? blockIndex = null, string minFwVersion = null) : base(parent, startAddress, endAddress, index, blockIndex, minFwVersion)
                     {
-						ZoneMute1 = AddField(firmwareTypeSize: (int)sizeof(bool), type: Types.UInt8, comlynxIdentifier: "flexa.inputprocess.lines.0.zone.mute.mute");
-						ZoneMute2 = AddField(firmwareTypeSize: (int)sizeof(bool), type: Types.UInt8, comlynxIdentifier: "flexa.inputprocess.lines.1.zone.mute.mute");
-						ZoneMute3 = AddField(firmwareTypeSize: (int)sizeof(bool), type: Types.UInt8, comlynxIdentifier: "flexa.inputprocess.lines.2.zone.mute.mute");
-						ZoneMute4 = AddField(firmwareTypeSize: (int)sizeof(bool), type: Types.UInt8, comlynxIdentifier: "flexa.inputprocess.lines.3.zone.mute.mute");
+						ZoneMute1 = AddField(firmwareTypeSize: sizeof(bool), type: Types.UInt8, comlynxIdentifier: "flexa.inputprocess.lines.0.zone.mute.mute");
+						ZoneMute2 = AddField(firmwareTypeSize: sizeof(bool), type: Types.UInt8, comlynxIdentifier: "flexa.inputprocess.lines.1.zone.mute.mute");
+						ZoneMute3 = AddField(firmwareTypeSize: sizeof(bool), type: Types.UInt8, comlynxIdentifier: "flexa.inputprocess.lines.2.zone.mute.mute");
+						ZoneMute4 = AddField(firmwareTypeSize: sizeof(bool), type: Types.UInt8, comlynxIdentifier: "flexa.inputprocess.lines.3.zone.mute.mute");
 					}
 				}
 
@@ -537,10 +537,10 @@ namespace DalroVio.Audio.Common.Flexa.Mezzo.MemoryMap
 					public GainArea(MemoryAreaDetailed parent, uint startAddress, uint endAddress, 
                         int index = 0, int? blockIndex = null, string minFwVersion = null) : base(parent, startAddress, endAddress, index, blockIndex, minFwVersion)
                     {
-						ZoneGain1 = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float, comlynxIdentifier: "flexa.inputprocess.lines.0.zone.gain.gain");
-						ZoneGain2 = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float, comlynxIdentifier: "flexa.inputprocess.lines.1.zone.gain.gain");
-						ZoneGain3 = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float, comlynxIdentifier: "flexa.inputprocess.lines.2.zone.gain.gain");
-						ZoneGain4 = AddField(firmwareTypeSize: (int)sizeof(Single), type: Types.Float, comlynxIdentifier: "flexa.inputprocess.lines.3.zone.gain.gain");
+						ZoneGain1 = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float, comlynxIdentifier: "flexa.inputprocess.lines.0.zone.gain.gain");
+						ZoneGain2 = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float, comlynxIdentifier: "flexa.inputprocess.lines.1.zone.gain.gain");
+						ZoneGain3 = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float, comlynxIdentifier: "flexa.inputprocess.lines.2.zone.gain.gain");
+						ZoneGain4 = AddField(firmwareTypeSize: sizeof(Single), type: Types.Float, comlynxIdentifier: "flexa.inputprocess.lines.3.zone.gain.gain");
 					}
 				}
 
