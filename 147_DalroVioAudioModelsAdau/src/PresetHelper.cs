@@ -32,12 +32,12 @@ namespace DalroVio.Audio.Models.Adau
 
             foreach (var path in presetDesc.PresetsDirectories)
             {
-                var p = Path.Combine(path, familySubFolderName);
+                var familyFolder = Path.Combine(path, familySubFolderName);
                 // Missing family folders are skipped. Files from every presets directory are
                 // merged in directory order.
-                if (System.IO.Directory.Exists(p))
+                if (System.IO.Directory.Exists(familyFolder))
                 {
-                    allPresetFiles.AddRange(System.IO.Directory.GetFiles(p, "*.preset"));
+                    allPresetFiles.AddRange(System.IO.Directory.GetFiles(familyFolder, "*.preset"));
                 }
             }
 

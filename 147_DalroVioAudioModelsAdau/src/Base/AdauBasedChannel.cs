@@ -227,11 +227,11 @@ namespace DalroVio.Audio.Models.Adau.Base
             // Input equalizers are subscribed with remove-then-add so repeated initialization
             // never registers the handler twice.
             m_overallGroupMute = false;
-            foreach (var inputEqualizers in Module.InputEqualizers)
+            foreach (var inputEqualizer in Module.InputEqualizers)
             {
                 // The cast result is not checked; each input equalizer must derive from
                 // DisposablePropertyChangedBase.
-                var adauBasedInputEqualizer = inputEqualizers as DalroVio.BaseImplementations.DisposablePropertyChangedBase;
+                var adauBasedInputEqualizer = inputEqualizer as DalroVio.BaseImplementations.DisposablePropertyChangedBase;
                 adauBasedInputEqualizer.PropertyChanged -= adauBasedInputEqualizer_PropertyChanged;
                 adauBasedInputEqualizer.PropertyChanged += adauBasedInputEqualizer_PropertyChanged;
             }
@@ -396,7 +396,7 @@ namespace DalroVio.Audio.Models.Adau.Base
         /// </summary>
         public int GetStatusValidationId()
         {
-            var f = new[]
+            var existFlags = new[]
             {
                 this.RMSLimiter.Exist,
                 this.RMSLimiter.FrequencyShaping.Exist,
@@ -404,7 +404,7 @@ namespace DalroVio.Audio.Models.Adau.Base
                 this.PeakLimiter.Exist
             };
 
-            return f.ToBitwise<int>();
+            return existFlags.ToBitwise<int>();
         }
         public BaseStatusData CheckBaseStatusData(BaseStatus status)
         {
@@ -467,8 +467,8 @@ namespace DalroVio.Audio.Models.Adau.Base
 
         bool CheckFamily(int familyId)
         {
-            var c = GetParent() as AdauBasedModule;
-            return c != null && c.Device.CheckFamily(familyId);
+            var module = GetParent() as AdauBasedModule;
+            return module != null && module.Device.CheckFamily(familyId);
         }
 
         #region IAccessManagedObject
@@ -515,9 +515,9 @@ namespace DalroVio.Audio.Models.Adau.Base
 
         public void onChildrenStatusSet()
         {
-            var m = GetParent() as AdauBasedModule;
-            if (m != null)
-                m.RefreshUIFromDefinitionTable();
+            var module = GetParent() as AdauBasedModule;
+            if (module != null)
+                module.RefreshUIFromDefinitionTable();
         }
 
         public void onChildrenStatusStarted()
@@ -626,9 +626,9 @@ namespace DalroVio.Audio.Models.Adau.Base
             string overallInputMuteDescription = String.Empty;
 
 
-            var c = GetInEq();
+            var inputEqualizers = GetInEq();
             bool isMuteGrouped = false;
-            foreach (var inEq in c)
+            foreach (var inEq in inputEqualizers)
             {
                 isMuteGrouped |= inEq.OverallGroupMute;
                 localOverallInputMute |= inEq.OverallInputMute;
@@ -647,20 +647,20 @@ namespace DalroVio.Audio.Models.Adau.Base
         /// </summary>
         public List<AdauBasedInputEqualizer> GetInEq()
         {
-            var d = Module;
-            if (d == null)
+            var module = Module;
+            if (module == null)
                 return new List<AdauBasedInputEqualizer>();
-            if (d.Architecture == AdauBasedConfig.FourInputsFourOutputs)
-                return d.InputEqualizers.ToList();
-            if (d.Architecture == AdauBasedConfig._8IN8OUT_8CH)
+            if (module.Architecture == AdauBasedConfig.FourInputsFourOutputs)
+                return module.InputEqualizers.ToList();
+            if (module.Architecture == AdauBasedConfig._8IN8OUT_8CH)
             {
                 if (Index < 2)
-                    return new List<AdauBasedInputEqualizer>() { d.InputEqualizers[0] };
+                    return new List<AdauBasedInputEqualizer>() { module.InputEqualizers[0] };
                 else
-                    return new List<AdauBasedInputEqualizer>() { d.InputEqualizers[1] };
+                    return new List<AdauBasedInputEqualizer>() { module.InputEqualizers[1] };
             }
-            var c = Index < d.InputEqualizers.Count ? d.InputEqualizers[Index] : d.InputEqualizers[d.InputEqualizers.Count - 1];
-            return new List<AdauBasedInputEqualizer>() { c };
+            var inputEqualizer = Index < module.InputEqualizers.Count ? module.InputEqualizers[Index] : module.InputEqualizers[module.InputEqualizers.Count - 1];
+            return new List<AdauBasedInputEqualizer>() { inputEqualizer };
         }
 
         private void adauBasedInputEqualizer_PropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -731,15 +731,15 @@ namespace DalroVio.Audio.Models.Adau.Base
         /// </summary>
         public virtual bool CanPasteStatus(DalroVio.Audio.Entities.Status.AudioSystemStatusEntity status)
         {
-            var l = this.Module?.Locker;
-            if (l == null)
+            var locker = this.Module?.Locker;
+            if (locker == null)
                 return true;
-            if(!l.IsLocked)
+            if(!locker.IsLocked)
                 return true;
             ushort code;
             if (!status.Status.Registry.TryGetValue("LockingCode", out code))
                 return false;
-            return l.GetCode() == code;
+            return locker.GetCode() == code;
         }
         #endregion
     }

@@ -812,9 +812,9 @@ namespace DalroVio.Audio.Models.Adau.OttoCanali
                 yield return new SetPtDetectVinThDspParameters((UInt32)module.Index, chId, ThresholdType.Low, lo, module.DefinitionTableInfo);
                 yield return new SetPtDetectVinThDspParameters((UInt32)module.Index, chId, ThresholdType.High, hi, module.DefinitionTableInfo);
 
-                var v = ToneInputFrequency.EditableState;
-                yield return new SetPtDetectVinThUiParameters((UInt32)module.Index, chId, ToneInputAlarmEnable.EditableState, v, ToneInputAmplitudeMinimum.EditableState, ToneInputAmplitudeMaximum.EditableState, module.UiParameters.GetUiAreaOffset(ProcessingBlocks.GpioInputVoltageThreshold, Channel.Index, -1, false));
-                yield return new SetPtDetectVinFilterDspParameters((UInt32)module.Index, (ChannelIdentifier)(byte)(Channel.Index + 1), v, module.DefinitionTableInfo);
+                var inputFrequency = ToneInputFrequency.EditableState;
+                yield return new SetPtDetectVinThUiParameters((UInt32)module.Index, chId, ToneInputAlarmEnable.EditableState, inputFrequency, ToneInputAmplitudeMinimum.EditableState, ToneInputAmplitudeMaximum.EditableState, module.UiParameters.GetUiAreaOffset(ProcessingBlocks.GpioInputVoltageThreshold, Channel.Index, -1, false));
+                yield return new SetPtDetectVinFilterDspParameters((UInt32)module.Index, (ChannelIdentifier)(byte)(Channel.Index + 1), inputFrequency, module.DefinitionTableInfo);
             }
 
             // The generator commands are yielded without a module check, since they read the
