@@ -19,15 +19,15 @@ namespace FixedInstallationServiceStandalone
             }
 
             // The constructor loads settings, so the port is known before the server task starts.
-            FixedInstallationServiceStandalone myServ = new FixedInstallationServiceStandalone();
+            FixedInstallationServiceStandalone service = new FixedInstallationServiceStandalone();
 
             // ServiceBase.Run blocks until the service stops, so the server runs on a pool thread.
             var serviceTask = Task.Run(() =>
             {
-                ServiceServer.Startup.Start(myServ.AppSettings.ServiceServerPort);
+                ServiceServer.Startup.Start(service.AppSettings.ServiceServerPort);
             });
 
-            ServiceBase.Run(myServ);
+            ServiceBase.Run(service);
         }
     }
 }
