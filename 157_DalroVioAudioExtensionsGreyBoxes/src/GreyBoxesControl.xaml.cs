@@ -109,20 +109,20 @@ namespace DalroVio.Audio.Extensions.GreyBoxes
 				&& MessageBox.Show(LocalizationManager.GetResource<string>(Localization.Helper.LocalizationSource, TextKeys.ConfirmOverrideSettings), LocalizationManager.GetResource<string>(Localization.Helper.LocalizationSource, TextKeys.OverrideSettingsQuestion),
 									MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes, Helper.GetMessageBoxOptions()) == MessageBoxResult.Yes)
 			{
-				foreach (var e1 in this.Entities)
+				foreach (var wrapper in this.Entities)
 				{
 					// Matching is by Id, not by reference, so an amplifier held by a wrapper still
 					// reaches its entity in the audio system.
 					foreach (var entity in ctx.AudioSystem.Entities)
 					{
-						if (entity.Id == e1.Entity.Id)
+						if (entity.Id == wrapper.Entity.Id)
 						{
 							// Presets are written into the wrapper's amplifier, then that
 							// amplifier's status is copied onto the matching audio-system entity;
 							// without the second step the system-side amplifier would keep its old
 							// settings.
-							PELLARAHelper.FillAmplifierWithGreyBox(this.GreyBox, e1.ChannelsPresets.Select(ch => (Leg)ch.Leg).ToArray(), (KDSPAmplifier)e1.Entity);
-                            ((KDSPAmplifier)entity).SetStatus(((KDSPAmplifier)e1.Entity).GetStatus());
+							PELLARAHelper.FillAmplifierWithGreyBox(this.GreyBox, wrapper.ChannelsPresets.Select(ch => (Leg)ch.Leg).ToArray(), (KDSPAmplifier)wrapper.Entity);
+                            ((KDSPAmplifier)entity).SetStatus(((KDSPAmplifier)wrapper.Entity).GetStatus());
 						}
 					}
 				}
@@ -146,32 +146,32 @@ namespace DalroVio.Audio.Extensions.GreyBoxes
 		private void AddEntityExecuted(object sender, ExecutedRoutedEventArgs e)
 		{
 			var ctx = this.DataContext as GreyBoxesExtensionPlugin;
-			var b = (Button)e.OriginalSource;
-			if (ctx != null && b != null)
+			var button = (Button)e.OriginalSource;
+			if (ctx != null && button != null)
 			{
-				var wedList = new List<GreyBoxEntityWrapper>();
+				var wrappers = new List<GreyBoxEntityWrapper>();
 				// Only a button whose name contains "All" adds one wrapper per free amplifier; any
 				// other button adds a single wrapper built from the whole free list.
-				if (b.Name.Contains("All"))
+				if (button.Name.Contains("All"))
 				{
 					foreach (var entity in this.FreeEntities)
 					{
-						var newWed = new GreyBoxEntityWrapper(entity);
-						wedList.Add(newWed);
+						var newWrapper = new GreyBoxEntityWrapper(entity);
+						wrappers.Add(newWrapper);
 					}
 				}
 				else
 				{
-					var newWed = new GreyBoxEntityWrapper(this.FreeEntities);
-					wedList.Add(newWed);
+					var newWrapper = new GreyBoxEntityWrapper(this.FreeEntities);
+					wrappers.Add(newWrapper);
 				}
 
 				// Wrappers are added after the loop over FreeEntities ends, because each Add
 				// raises CollectionChanged, which removes from FreeEntities and would break that
 				// enumeration.
-				foreach (var wed in wedList)
+				foreach (var wrapper in wrappers)
 				{
-					this.Entities.Add(wed);
+					this.Entities.Add(wrapper);
 				}
 			}
 
@@ -238,17 +238,17 @@ namespace DalroVio.Audio.Extensions.GreyBoxes
 					this.FreeEntities.Remove(entity);
 					// The copy from ToList lets a row be removed during the loop; break stops
 					// after the first matching row, since one amplifier fills at most one row.
-					foreach (var e1 in this.Entities.ToList())
+					foreach (var wrapper in this.Entities.ToList())
 					{
-						if (e1.Entity.Id == entity.Id)
+						if (wrapper.Entity.Id == entity.Id)
 						{
-							this.Entities.Remove(e1);
+							this.Entities.Remove(wrapper);
 							break;
 						}
 					}
-					foreach (var wed in this.Entities)
+					foreach (var wrapper in this.Entities)
 					{
-						wed.OthersAmplifiers.Remove(entity);
+						wrapper.OthersAmplifiers.Remove(entity);
 					}
 				}
 			};
@@ -269,17 +269,17 @@ namespace DalroVio.Audio.Extensions.GreyBoxes
 			switch (nea.Action)
 			{
 				case NotifyCollectionChangedAction.Add:
-					foreach (var w in nea.NewItems)
+					foreach (var newItem in nea.NewItems)
 					{
-						var e = ((GreyBoxEntityWrapper)w).Entity;
+						var addedEntity = ((GreyBoxEntityWrapper)newItem).Entity;
 						// An amplifier picked by one row leaves the free list and the choices of
 						// every other row, so no amplifier is chosen twice.
-						this.FreeEntities.Remove(e);
-						foreach (var entity in this.Entities)
+						this.FreeEntities.Remove(addedEntity);
+						foreach (var wrapper in this.Entities)
 						{
-							if (entity.Entity != e)
+							if (wrapper.Entity != addedEntity)
 							{
-								entity.OthersAmplifiers.Remove(e);
+								wrapper.OthersAmplifiers.Remove(addedEntity);
 							}
 						}
 					}
@@ -332,12 +332,12 @@ namespace DalroVio.Audio.Extensions.GreyBoxes
 				{
 					this.FreeEntities.Add(removedEntity);
 					this.FreeEntities.Remove(selectedEntity);
-					foreach (var wed in this.Entities)
+					foreach (var wrapper in this.Entities)
 					{
-						if (wed.Entity.Id != selectedEntity.Id)
+						if (wrapper.Entity.Id != selectedEntity.Id)
 						{
-							wed.OthersAmplifiers.Add(removedEntity);
-							wed.OthersAmplifiers.Remove(selectedEntity);
+							wrapper.OthersAmplifiers.Add(removedEntity);
+							wrapper.OthersAmplifiers.Remove(selectedEntity);
 						}
 					}
 				}
