@@ -164,16 +164,16 @@ namespace it.aldalia.Framework.Client.Layers.ServiceProxy
         {
             if (dtoList == null) return null;
 
-            List<IDCO> ilist = new List<IDCO>();
-            DCO icto;
+            List<IDCO> dcoList = new List<IDCO>();
+            DCO dco;
 
             foreach (DTO dto in dtoList)
             {
-                icto = this.ConvertDTOtoDCO(dto);
+                dco = this.ConvertDTOtoDCO(dto);
 
-                ilist.Add(icto);
+                dcoList.Add(dco);
             }
-            return ilist;
+            return dcoList;
         }
 
         public virtual IDCO GetById(TId id)
