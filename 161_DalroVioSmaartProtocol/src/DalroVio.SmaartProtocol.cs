@@ -238,7 +238,7 @@ namespace DalroVio.SmaartProtocol
                 {
                     //send discovery message.
                     UdpClient udpClient = new UdpClient(new IPEndPoint(a.Address, LISTEN_PORT));
-                    IPEndPoint destIp = new IPEndPoint(IPAddress.Broadcast, 25000);
+                    IPEndPoint destIp = new IPEndPoint(IPAddress.Broadcast, (int)SAPIConstants.SAPI_PING_PORT);
                     SAPI_PING message = new SAPI_PING(LISTEN_PORT);
                     Byte[] bmsg = message.GetBytes();
                     udpClient.Send(bmsg, bmsg.Length, destIp);
@@ -273,7 +273,7 @@ namespace DalroVio.SmaartProtocol
 
                 List<byte> allData = new List<byte>();
                 DalroVio.SmaartProtocol.MessageParts.SAPI_PACKETHDR packageHeader = new DalroVio.SmaartProtocol.MessageParts.SAPI_PACKETHDR();
-                byte[] headerBuff = new byte[8];
+                byte[] headerBuff = new byte[MessageParts.SAPI_PACKETHDR.SIZE];
                 int readDataSize = 0;
                 lock (m_synchNetworkOperations)
                 {
