@@ -776,7 +776,7 @@ namespace DalroVio.Audio.Models.Adau.Base
                 // The name is padded with spaces to at least 30 characters before it is written; a
                 // longer name is not shortened by PadRight. It is the remote state, not the
                 // editable state, that goes into the image.
-                this.UpdatePresetNameInBinary(binaryData, this.ActivePresetName.RemoteState.PadRight(30, ' '));
+                this.UpdatePresetNameInBinary(binaryData, this.ActivePresetName.RemoteState.PadRight(PRESET_NAME_LENGTH, ' '));
                 // The checksum is computed last, after every other write, so that it covers the
                 // final bytes; any write added below this call would leave the stored checksum out
                 // of step with the data.
