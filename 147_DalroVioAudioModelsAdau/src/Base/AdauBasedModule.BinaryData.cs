@@ -58,7 +58,7 @@ namespace DalroVio.Audio.Models.Adau.Base
                 var uiData = this.UiParameters.Encode();
 
                 // The encoded interface parameters go to the fixed offset 10334.
-                this.WriteData(binaryData, 10334, uiData);
+                this.WriteData(binaryData, (int)Addresses.UiParametersOFFS, uiData);
 
                 // Each optional block is written only when its feature exists on this module;
                 // otherwise its bytes stay as copied from the preset.
@@ -754,7 +754,7 @@ namespace DalroVio.Audio.Models.Adau.Base
                             var data = AdauHelper.GetHighDspDelayDspParams(
                                 cmd: delayParamCommand);
 
-                            this.WriteData(binaryData, 581, data);
+                            this.WriteData(binaryData, (int)Addresses.HighDspInputDelayOFFS, data);
                         }
                         else
                         {
@@ -771,7 +771,7 @@ namespace DalroVio.Audio.Models.Adau.Base
                 // Locking data is written at the fixed offset 160, after all DSP parameters and
                 // before the name.
                 var lockingData = this.GetLockingData();
-                this.WriteData(binaryData, 160, lockingData.Data.ToArray());
+                this.WriteData(binaryData, (int)Addresses.LockingParametersOFFS, lockingData.Data.ToArray());
 
                 // The name is padded with spaces to at least 30 characters before it is written; a
                 // longer name is not shortened by PadRight. It is the remote state, not the
