@@ -1,8 +1,7 @@
 namespace DalroVio.Audio.Extensions.GreyBoxes
 {
     /// <summary>
-    /// Sizes of the record layout. The parsers allocate their own literal sizes, so the two must be
-    /// changed together.
+    /// Sizes and values of the record layout, which the parsers and the preset conversion use.
     /// </summary>
     public static class Constants
     {

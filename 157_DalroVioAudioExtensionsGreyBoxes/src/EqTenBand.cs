@@ -14,7 +14,7 @@ namespace DalroVio.Audio.Extensions.GreyBoxes
         public EqTenBand(Boolean enable = false)
         {
             Enable = enable;
-            TenBands = new EqBand[10];
+            TenBands = new EqBand[Constants.EQBAND_NUM];
             for (int i = 0; i < TenBands.Length; ++i)
                 TenBands[i] = new EqBand(false, 0, 0, 0, EqBandFilterType.LowPass);
         }

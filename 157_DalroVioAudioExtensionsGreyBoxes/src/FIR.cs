@@ -22,8 +22,8 @@ namespace DalroVio.Audio.Extensions.GreyBoxes
 
         public FIR()
         {
-            Coefs = new float[250];
-            ExpandedCoefs = new float[134];
+            Coefs = new float[Constants.EFFECTIDFIR_COEFS];
+            ExpandedCoefs = new float[Constants.EFFECTIDEXPANDFIR_COEFS];
 
             Enable = false;
             Points = 0;

@@ -37,17 +37,17 @@ namespace DalroVio.Audio.Extensions.GreyBoxes
         public GreyBox()
         {
             Header = new Header();
-            Series = new Byte[4];
-            Revision = new Byte[4];
-            Description = new Byte[16];
-            GunnessFocusing = new Byte[16];
+            Series = new Byte[Constants.SERIES_SIZE];
+            Revision = new Byte[Constants.REVISION_SIZE];
+            Description = new Byte[Constants.DESCRIPTION_SIZE];
+            GunnessFocusing = new Byte[Constants.GUNNESS_SIZE];
             BoundedFilter = new BoundedFilter();
-            ExtraMemory = new UInt32[64];
+            ExtraMemory = new UInt32[Constants.EXTRAMEMORY_SIZE];
             // The placeholder leg with Id -1 is always first, so lists built from Legs always
             // offer a "No Changes" choice.
             Legs = new SimpleObservableCollection<Leg>()
             {
-                new Leg(){Id = -1, Label = "No Changes"}
+                new Leg(){Id = Constants.LEG_INVALID_ID, Label = "No Changes"}
             };
         }
 
@@ -95,7 +95,7 @@ namespace DalroVio.Audio.Extensions.GreyBoxes
 
             // Only legs already in the list, apart from the placeholder, are filled. The buffer
             // overload adds no legs.
-            foreach (Leg leg in Legs.Where(x => x.Id != -1))
+            foreach (Leg leg in Legs.Where(x => x.Id != Constants.LEG_INVALID_ID))
             {
                 offNext += leg.Parse(buffer, offset + offNext);
             }
@@ -133,7 +133,7 @@ namespace DalroVio.Audio.Extensions.GreyBoxes
 
             // Always consumes eight fixed-size leg slots. Slots whose Id is -1 are skipped and not
             // added.
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < Constants.LEGS_NUM; i++)
             {
                 Leg leg = new Leg();
                 if (leg.Parse(reader))

@@ -19,7 +19,7 @@ namespace DalroVio.Audio.Extensions.GreyBoxes
 
         public Header()
         {
-            GreyBoxName = new Byte[32];
+            GreyBoxName = new Byte[Constants.GREYBOXNAME_CHAR];
         }
 
         public Int32 Parse(Byte[] buffer, Int32 offset)

@@ -12,7 +12,7 @@ namespace DalroVio.Audio.Extensions.GreyBoxes
 
         public IIR()
         {
-            Biquads = new Biquad[32];
+            Biquads = new Biquad[Constants.BIQUAD_NUM];
 
             for (int i = 0; i < Biquads.Length; ++i)
                 Biquads[i] = new Biquad();

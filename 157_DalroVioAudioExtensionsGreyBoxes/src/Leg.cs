@@ -63,7 +63,7 @@ namespace DalroVio.Audio.Extensions.GreyBoxes
 
         public Leg()
         {
-            m_Label = new Byte[32];
+            m_Label = new Byte[Constants.LABEL_SIZE];
             XoverFilter = new GenericFilter();
             TenBandsEq = new EqTenBand(false);
             Fir = new FIR();
@@ -71,7 +71,7 @@ namespace DalroVio.Audio.Extensions.GreyBoxes
             DynamicEq1 = new DynamicEq(0, 0);
             DynamicEq2 = new DynamicEq(0, 0);
             CompressorLimiter = new ComprExc();
-            ExtraMemory = new UInt32[64];
+            ExtraMemory = new UInt32[Constants.EXTRAMEMORY_SIZE];
         }
 
         public Int32 Parse(Byte[] buffer, Int32 offset)
@@ -129,9 +129,9 @@ namespace DalroVio.Audio.Extensions.GreyBoxes
 
             // An Id of -1 marks an empty slot. The remaining 3148 bytes are skipped so the next
             // slot starts at a multiple of 3152.
-            if (Id == -1)
+            if (Id == Constants.LEG_INVALID_ID)
             {
-                reader.ReadBytes(3152 - Marshal.SizeOf(Id.GetType()));
+                reader.ReadBytes(Constants.LEG_DIM - Marshal.SizeOf(Id.GetType()));
 
                 return false;
             }

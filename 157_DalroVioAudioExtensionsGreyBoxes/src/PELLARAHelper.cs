@@ -310,14 +310,14 @@ namespace DalroVio.Audio.Extensions.GreyBoxes
                 hpf.Enable.EditableState = false;
                 hpf.FrequencyA.EditableState = boundedFilter.Hpf.Freq;
                 hpf.SlopeA.EditableState = boundedFilter.Hpf.Slope;
-                hpf.GainA.EditableState = -40.0;
+                hpf.GainA.EditableState = Constants.INPUTEQ_HP_ATTENUATION;
 
                 //INPUT EQ LP FILTER
                 DualRaisedCosineShelfFilter lpf = layer.Add(DualRaisedCosineShelfType.LowPass);
                 lpf.Enable.EditableState = false;
                 lpf.FrequencyA.EditableState = boundedFilter.Lpf.Freq;
                 lpf.SlopeA.EditableState = boundedFilter.Lpf.Slope;
-                lpf.GainA.EditableState = -30.0;
+                lpf.GainA.EditableState = Constants.INPUTEQ_LP_ATTENUATION;
             }
         }
 
@@ -452,14 +452,14 @@ namespace DalroVio.Audio.Extensions.GreyBoxes
                 case EqBandFilterType.HighShelf12dB:
                     parametricFilter.Type.EditableState = ParametricFilterType.HighShelfAlternative;
                     // The slope steps from 14.4 to 13.8 once the absolute gain goes above 13 dB.
-                    parametricFilter.Slope.EditableState = System.Math.Abs(eqBand.Gain) <= 13.0 ? 14.4 : 13.8;
+                    parametricFilter.Slope.EditableState = System.Math.Abs(eqBand.Gain) <= Constants.SHELV_SLOPE_TH ? Constants.SHELV_SLOPE_TH_DOWN : Constants.SHELV_SLOPE_TH_UP;
                     // The 12 dB shelf uses a fourth root of g. For example, +12 dB gives a factor
                     // of about 1.41.
                     parametricFilter.Frequency.EditableState = (eqBand.Freq / System.Math.Pow(linearGain, 0.25));
                     break;
                 case EqBandFilterType.LowShelf12dB:
                     parametricFilter.Type.EditableState = ParametricFilterType.LowShelfAlternative;
-                    parametricFilter.Slope.EditableState = System.Math.Abs(eqBand.Gain) <= 13.0 ? 14.4 : 13.8;
+                    parametricFilter.Slope.EditableState = System.Math.Abs(eqBand.Gain) <= Constants.SHELV_SLOPE_TH ? Constants.SHELV_SLOPE_TH_DOWN : Constants.SHELV_SLOPE_TH_UP;
                     parametricFilter.Frequency.EditableState = (eqBand.Freq * System.Math.Pow(linearGain, 0.25));
                     break;
             }
@@ -474,10 +474,10 @@ namespace DalroVio.Audio.Extensions.GreyBoxes
             powerLimiter.Locking.EditableState = LIMITER_VISIBILITY;
             // Attack is converted to seconds, clamped to at least 1 ms, then multiplied by 100.
             // For example, 5 ms becomes 0.5 s.
-            powerLimiter.AttackTime.EditableState = ms2s(compressorLimiter.AttackTime) * 100.0; // PELLARA Val + thr correction
+            powerLimiter.AttackTime.EditableState = ms2s(compressorLimiter.AttackTime) * Constants.POWERLIMITER_ATTACKTIME_FACTOR; // PELLARA Val + thr correction
             // Decay is derived from the attack just written, 16 times it. For example, 0.5 s gives
             // 8 s.
-            powerLimiter.DecayTime.EditableState = powerLimiter.AttackTime.EditableState * 16;
+            powerLimiter.DecayTime.EditableState = powerLimiter.AttackTime.EditableState * Constants.POWERLIMITER_DECAYTIME_FACTOR;
 
             // The threshold sums three dB terms into dBu and converts to watts into 8 ohms. For
             // example, a total of +20 dBu gives 7.5 W.
