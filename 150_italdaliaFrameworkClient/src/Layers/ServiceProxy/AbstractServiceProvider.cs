@@ -109,8 +109,8 @@ namespace it.aldalia.Framework.Client.Layers.ServiceProxy
         /// </summary>
         public virtual void Delete(IDCO entity)
         {
-            ((SERVICECLIENT)ServiceClient).GetType().GetMethod("Delete").Invoke(
-                ((SERVICECLIENT)ServiceClient),
+            ServiceClient.GetType().GetMethod("Delete").Invoke(
+                ServiceClient,
                 new object[] {(entity as DCO).WrappedEntity});
         }
 
@@ -119,15 +119,15 @@ namespace it.aldalia.Framework.Client.Layers.ServiceProxy
         /// </summary>
         public virtual void DeleteById(TId id)
         {
-            ((SERVICECLIENT)ServiceClient).GetType().GetMethod("DeleteById", new Type[] {typeof(TId)}).Invoke(
-                ((SERVICECLIENT)ServiceClient),
+            ServiceClient.GetType().GetMethod("DeleteById", new Type[] {typeof(TId)}).Invoke(
+                ServiceClient,
                 new object[] {id});
         }
 
         public virtual void DeleteByIds(List<TId> ids)
         {
-            ((SERVICECLIENT)ServiceClient).GetType().GetMethod("DeleteByIds", new Type[] { typeof(List<TId>) }).Invoke(
-                ((SERVICECLIENT)ServiceClient),
+            ServiceClient.GetType().GetMethod("DeleteByIds", new Type[] { typeof(List<TId>) }).Invoke(
+                ServiceClient,
                 new object[] { ids });
         }
 
@@ -135,7 +135,7 @@ namespace it.aldalia.Framework.Client.Layers.ServiceProxy
         {            
             // A null or differently typed return from GetAll ends in the exception below instead
             // of an empty list.
-            List<DTO> dtoList = ((SERVICECLIENT)ServiceClient).GetType().GetMethod("GetAll").Invoke(((SERVICECLIENT)ServiceClient), new object[0]) as List<DTO>;
+            List<DTO> dtoList = ServiceClient.GetType().GetMethod("GetAll").Invoke(ServiceClient, new object[0]) as List<DTO>;
             if (dtoList == null)
                 throw new Exception("Il tipo di ritorno del metodo GetAll dell'oggetto " + ServiceClient + "\n" +
                     "non corrisponde con il tipo che ci si aspetterebbe");
@@ -147,7 +147,7 @@ namespace it.aldalia.Framework.Client.Layers.ServiceProxy
         {
             // The example must be a DCO; any other IDCO becomes null here and the WrappedEntity
             // read throws.
-            List<DTO> dtoList = ((SERVICECLIENT)ServiceClient).GetType().GetMethod("GetByExample").Invoke(((SERVICECLIENT)ServiceClient), 
+            List<DTO> dtoList = ServiceClient.GetType().GetMethod("GetByExample").Invoke(ServiceClient, 
                 new object[] { (exampleInstance as DCO).WrappedEntity, propertiesToInclude }) as List<DTO>;
 
             if (dtoList == null)
@@ -180,21 +180,21 @@ namespace it.aldalia.Framework.Client.Layers.ServiceProxy
         {
             // A null or non-DTO result is passed on to ConvertDTOtoDCO as null, so the subclass
             // decides what that yields.
-            return ConvertDTOtoDCO(((SERVICECLIENT)ServiceClient).
-                GetType().GetMethod("GetById", new Type[] { typeof(TId) }).Invoke(((SERVICECLIENT)ServiceClient), new object[] { id }) as DTO) as IDCO;
+            return ConvertDTOtoDCO(ServiceClient.
+                GetType().GetMethod("GetById", new Type[] { typeof(TId) }).Invoke(ServiceClient, new object[] { id }) as DTO) as IDCO;
         }
 
         public virtual IDCO GetUniqueByExample(IDCO exampleInstance, string[] propertiesToInclude)
         {
-            return ConvertDTOtoDCO(((SERVICECLIENT)ServiceClient).
-                GetType().GetMethod("GetUniqueByExample").Invoke(((SERVICECLIENT)ServiceClient),
+            return ConvertDTOtoDCO(ServiceClient.
+                GetType().GetMethod("GetUniqueByExample").Invoke(ServiceClient,
                 new object[] { (exampleInstance as DCO).WrappedEntity, propertiesToInclude }) as DTO) as IDCO;
         }
 
         public virtual List<IDCO> GetByIds(List<TId> ids)
         {
-            List<DTO> dtoList = ((SERVICECLIENT)ServiceClient).GetType().GetMethod(
-                "GetByIds", new Type[] { typeof(List<TId>) }).Invoke(((SERVICECLIENT)ServiceClient), new object[] { ids }) as List<DTO>;
+            List<DTO> dtoList = ServiceClient.GetType().GetMethod(
+                "GetByIds", new Type[] { typeof(List<TId>) }).Invoke(ServiceClient, new object[] { ids }) as List<DTO>;
             // The message names GetAll although the call was GetByIds.
             if (dtoList == null)
                 throw new Exception("Il tipo di ritorno del metodo GetAll dell'oggetto " + ServiceClient + "\n" +
@@ -208,30 +208,30 @@ namespace it.aldalia.Framework.Client.Layers.ServiceProxy
             // The DTO built here is replaced by the service result at once.
             DTO dto = new DTO();
 
-            dto = (DTO)((SERVICECLIENT)ServiceClient).GetType().GetMethod("Save").Invoke(
-                ((SERVICECLIENT)ServiceClient),
+            dto = (DTO)ServiceClient.GetType().GetMethod("Save").Invoke(
+                ServiceClient,
                 new object[] { (entity as DCO).WrappedEntity });
 
-            DCO icto = (DCO)ConvertDTOtoDCO(dto);
-            return (IDCO)icto;
+            DCO icto = ConvertDTOtoDCO(dto);
+            return icto;
         }
 
         public virtual IDCO SaveOrUpdate(IDCO entity)
         {
             DTO dto = new DTO();
-            dto = (DTO)((SERVICECLIENT)ServiceClient).GetType().GetMethod("SaveOrUpdate").Invoke(
-                ((SERVICECLIENT)ServiceClient),
+            dto = (DTO)ServiceClient.GetType().GetMethod("SaveOrUpdate").Invoke(
+                ServiceClient,
                 new object[] { (entity as DCO).WrappedEntity });
 
-            DCO icto = (DCO)ConvertDTOtoDCO(dto);
-            return (IDCO)icto;
+            DCO icto = ConvertDTOtoDCO(dto);
+            return icto;
         }
 
         public virtual IDCO Create()
         {
             // A new entity is just an empty DTO wrapped as a DCO; nothing goes to the service.
             DTO dto = new DTO();
-            return (IDCO)ConvertDTOtoDCO(dto);
+            return ConvertDTOtoDCO(dto);
         }
 
         /// <summary>
@@ -445,7 +445,7 @@ namespace it.aldalia.Framework.Client.Layers.ServiceProxy
 
         object IServiceProviderObj.GetUniqueByExample(object exampleInstance, string[] propertiesToExclude)
         {
-            return (object)GetUniqueByExample((IDCO)exampleInstance, propertiesToExclude);
+            return GetUniqueByExample((IDCO)exampleInstance, propertiesToExclude);
         }
 
         List<object> IServiceProviderObj.Search(List<IFilter> filters, List<ISortProperty> sortProperties, int pageNum, int itemPerPage, int culture)
