@@ -212,8 +212,7 @@ namespace it.aldalia.Framework.Client.Layers.ServiceProxy
                 ServiceClient,
                 new object[] { (entity as DCO).WrappedEntity });
 
-            DCO icto = ConvertDTOtoDCO(dto);
-            return icto;
+            return ConvertDTOtoDCO(dto);
         }
 
         public virtual IDCO SaveOrUpdate(IDCO entity)
@@ -223,8 +222,7 @@ namespace it.aldalia.Framework.Client.Layers.ServiceProxy
                 ServiceClient,
                 new object[] { (entity as DCO).WrappedEntity });
 
-            DCO icto = ConvertDTOtoDCO(dto);
-            return icto;
+            return ConvertDTOtoDCO(dto);
         }
 
         public virtual IDCO Create()
