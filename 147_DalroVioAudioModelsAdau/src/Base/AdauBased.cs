@@ -236,13 +236,13 @@ namespace DalroVio.Audio.Models.Adau.Base
         protected override RemoteableComponent.WithCommand<string> CreateNameComponent()
         {
             var dspModel = (IComponentAwareEntityModel)Model;
-            return new RemoteableComponent.WithCommand<string>((IComponentContainer)this,
-                                               (IStateDetails<string>)dspModel.GetStateDetails<StateDetails<string>>(DeviceNameStateDescriptor.Instance),
+            return new RemoteableComponent.WithCommand<string>(this,
+                                               dspModel.GetStateDetails<StateDetails<string>>(DeviceNameStateDescriptor.Instance),
                                                SetDeviceNameHandler);
 
             void SetDeviceNameHandler(string value)
             {
-                InvokeCommand((Command)new SetDeviceNameCommand(value), m_InvokeDelay);
+                InvokeCommand(new SetDeviceNameCommand(value), m_InvokeDelay);
             }
         }
         #endregion
@@ -257,8 +257,8 @@ namespace DalroVio.Audio.Models.Adau.Base
             var dspModel = (IComponentAwareEntityModel)Model;
             Lantronix._Initialize(this);
 
-            OnOff = new RemoteableComponent.WithCommand<bool>((IComponentContainer)this,
-                                                              (IStateDetails<bool>)dspModel.GetStateDetails<BooleanStateDetails>(OnOffSoftwareStateDescriptor.Instance),
+            OnOff = new RemoteableComponent.WithCommand<bool>(this,
+                                                              dspModel.GetStateDetails<BooleanStateDetails>(OnOffSoftwareStateDescriptor.Instance),
                                                               OnResynchronizeOnOff)
             { Serializable = false };
 
@@ -266,12 +266,12 @@ namespace DalroVio.Audio.Models.Adau.Base
             OnOff.UpdateRemoteState(true);
             OnOff.PropertyChanging += OnOnOffPropertyChanging;
 
-            CurrentPresetModified = new RemoteComponent<bool>((IComponentContainer)this, (IStateDetails<bool>)dspModel.GetStateDetails<BooleanStateDetails>(CurrentPresetModifiedStateDescriptor.Instance), null);
+            CurrentPresetModified = new RemoteComponent<bool>(this, dspModel.GetStateDetails<BooleanStateDetails>(CurrentPresetModifiedStateDescriptor.Instance), null);
 
             RemoteableName.RequestSynchronizeOnEditableStateChanging(IsNotInitializing);
 
             Temperature = new RemoteComponent<double>(this,
-                                                      (IStateDetails<double>)dspModel.GetStateDetails<NumericalStateDetails>(ModuleTemperatureStateDescriptor.Instance),
+                                                      dspModel.GetStateDetails<NumericalStateDetails>(ModuleTemperatureStateDescriptor.Instance),
                                                       nameof(Temperature));
             TemperaturePercentage = new RemoteComponent<int>(this,
                                                              new RangedStateDetails<int>(-1, -1, 1000),

@@ -218,7 +218,7 @@ namespace DalroVio.Audio.Models.Adau.Base
             );
             ChannelLockCode = new RemoteableLockerComponent<ushort>(
                     this,
-                    (StateDetails<ushort>)model.GetStateDetails<DalroVio.Entities.Components.Base.StateDetails<ushort>>(DalroVio.Audio.Models.Components.Descriptors.ChannelLockCodeStateDescriptor.Instance),
+                    model.GetStateDetails<DalroVio.Entities.Components.Base.StateDetails<ushort>>(DalroVio.Audio.Models.Components.Descriptors.ChannelLockCodeStateDescriptor.Instance),
                      value => { });
             this.AddComponent(Protection);
             this.AddComponent(RMSCurrent);
@@ -491,7 +491,7 @@ namespace DalroVio.Audio.Models.Adau.Base
         public bool IsEditable
         {
             // Editability is decided by the access-control check for write access on this object.
-            get { return ((IAccessManagedObject)this).Check((int)AccessModes.Write); }
+            get { return this.Check((int)AccessModes.Write); }
         }
 
         #endregion

@@ -20,7 +20,7 @@ namespace DalroVio.Audio.Models.Adau.Base
         /// The channel the equalizer belongs to: the output equalizer's parent, the frequency shaping's
         /// limiter's channel. Input equalizers belong to the module and have none (null).
         /// </summary>
-        public AdauBasedChannel Parent => ((IComponentContainer)this).ParentOrDefault<AdauBasedChannel>();
+        public AdauBasedChannel Parent => this.ParentOrDefault<AdauBasedChannel>();
 
         /// <summary>
         /// Whether the preset's definition table holds this equalizer; its gain and delay components

@@ -150,7 +150,7 @@ namespace DalroVio.Audio.Models.Adau.Base
                 Module.GetHighDspDelayValues(Index, value, out var first, out var second);
                 Module.InvokeUiDspSetCommands(
                     new SetInputDelayUiParameters((uint)Module.Index, ChannelId, value, Module.UiParameters.GetUiAreaOffset(ProcessingBlocks.InputDelay, Index)),
-                    new SetInputDelayDspParameters((uint)Module.Index, ChannelId, first, second, (int)Module.Device.AdauDspType, Module.DefinitionTableInfo));
+                    new SetInputDelayDspParameters((uint)Module.Index, ChannelId, first, second, Module.Device.AdauDspType, Module.DefinitionTableInfo));
             }, nameof(Delay));
             delay.RequestSynchronizeOnEditableStateChanging(IsNotInitializing);
 

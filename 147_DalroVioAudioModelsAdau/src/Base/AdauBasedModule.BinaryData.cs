@@ -303,7 +303,7 @@ namespace DalroVio.Audio.Models.Adau.Base
                                 (ChannelIdentifier)(byte)(channel.Index + 1),
                                 rmsLimiter.Enable.EditableState,
                                 rmsLimiter.Threshold.EditableState,
-                                (NumericalChangeableStateDetails)rmsLimiter.Threshold.StateDetails,
+                                rmsLimiter.Threshold.StateDetails,
                                 this.Device.Model,
                                 out enabled,
                                 out threshold);
@@ -348,7 +348,7 @@ namespace DalroVio.Audio.Models.Adau.Base
                             peakLimiter.Threshold.EditableState,
                             peakLimiter.HoldTime.EditableState,
                             peakLimiter.ReleaseTime.EditableState,
-                            (NumericalChangeableStateDetails)peakLimiter.Threshold.StateDetails,
+                            peakLimiter.Threshold.StateDetails,
                             this.Device.Model,
                             out enabled,
                             out threshold,

@@ -28,7 +28,7 @@ namespace DalroVio.Audio.Models.Adau.Base.OutputEqualizer
         /// The cast cannot fail after Initialize, which throws unless Parent is an
         /// AdauBasedChannel.
         /// </summary>
-        public AdauBasedChannel Channel => (AdauBasedChannel)Parent;
+        public AdauBasedChannel Channel => Parent;
 
         public new RemoteableComponent.WithCommand<bool> PhaseReverse { get; private set; } 
         

@@ -72,9 +72,9 @@ namespace DalroVio.Audio.Models.Adau.Base.OutputEqualizer
         /// Resolves through the equalizer layer when one is attached, otherwise through the
         /// component parent chain; the parent lookup may return null.
         /// </summary>
-        public AdauBasedChannel Channel => (this.Layer != null) ? ((AdauBasedOutputEqualizer)this.Layer.Equalizer).Channel : ((IComponentContainer)this).ParentOrDefault<AdauBasedChannel>();
+        public AdauBasedChannel Channel => (this.Layer != null) ? ((AdauBasedOutputEqualizer)this.Layer.Equalizer).Channel : this.ParentOrDefault<AdauBasedChannel>();
 
-        public AdauBasedModule Module => (this.Layer != null) ? ((AdauBasedOutputEqualizer)this.Layer.Equalizer).Channel.Module : ((IComponentContainer)this).ParentOrDefault<AdauBasedModule>();
+        public AdauBasedModule Module => (this.Layer != null) ? ((AdauBasedOutputEqualizer)this.Layer.Equalizer).Channel.Module : this.ParentOrDefault<AdauBasedModule>();
 
         internal ParametricFilter(int id)
         {
@@ -548,7 +548,7 @@ namespace DalroVio.Audio.Models.Adau.Base.OutputEqualizer
             {
                 if (value is byte[] buf)
                 {
-                    using (SerializationReader reader = new SerializationReader((byte[])buf))
+                    using (SerializationReader reader = new SerializationReader(buf))
                     {
                         // The first byte selects the field layout. Version 1 writes enable first
                         // and type last as an Int16; version 2 writes type first and enable last;

@@ -19,7 +19,7 @@ namespace DalroVio.Audio.Models.Adau.Base.OutputEqualizer
            var ss = base.CheckSynchronizationOnEditableStateChange(newEditableState);
 
            // specific case of this class
-           ss = (m_EditableState < 0) && (((DalroVio.Entities.Components.Base.RemoteComponent<int>)this).RemoteState < 0) ? StateSynchronization.Synchronized : ss;
+           ss = (m_EditableState < 0) && (this.RemoteState < 0) ? StateSynchronization.Synchronized : ss;
 
            // Only push a state that actually changed, so listeners are not notified again for the
            // same value.
@@ -36,7 +36,7 @@ namespace DalroVio.Audio.Models.Adau.Base.OutputEqualizer
            var ss = base.CheckSynchronizationAfterRemoteStateChange();
 
            // specific case of this class
-           ss = (m_EditableState < 0) && (((DalroVio.Entities.Components.Base.RemoteComponent<int>)this).RemoteState < 0) ? StateSynchronization.Synchronized : ss;
+           ss = (m_EditableState < 0) && (this.RemoteState < 0) ? StateSynchronization.Synchronized : ss;
 
            if (Synchronization != ss)
            {
