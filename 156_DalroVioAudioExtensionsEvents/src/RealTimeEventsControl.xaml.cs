@@ -351,8 +351,7 @@ namespace DalroVio.Audio.Extensions.Events
 
             foreach (Xceed.Wpf.DataGrid.ColumnBase column in xcdgEventsDataGrid.Columns)
             {
-                var c = column;
-                var tempColumn = EventsFeaturePlugin.ColumnSettingsRealTime.FirstOrDefault(cs => string.Equals(cs.Header, c.FieldName, StringComparison.CurrentCultureIgnoreCase));
+                var tempColumn = EventsFeaturePlugin.ColumnSettingsRealTime.FirstOrDefault(cs => string.Equals(cs.Header, column.FieldName, StringComparison.CurrentCultureIgnoreCase));
 
                 if (tempColumn != null)
                 {

@@ -69,8 +69,7 @@ namespace DalroVio.Audio.Extensions.Events.Definitions
             /// </summary>
             private static SingleValueObservableEvaluation<EventsFeature, bool> Evaluate(SingleValueObservableSnapshot<EventsFeature, bool> snapshot)
             {
-                var x = snapshot.Value;
-                return new SingleValueObservableEvaluation<EventsFeature, bool>(snapshot, x, DalroVio.Events.Severity.Information);
+                return new SingleValueObservableEvaluation<EventsFeature, bool>(snapshot, snapshot.Value, DalroVio.Events.Severity.Information);
             }
         }
 
