@@ -255,7 +255,7 @@ public sealed class CrossoverFilter : AdauBasedOutputEqualizerFilter, ICrossover
         {
             // The pattern match skips this when the parent is not an AdauBasedChannel or its
             // Module is null.
-            if (((IComponentContainer)Layer.Equalizer).Parent is AdauBasedChannel {Module: { }} channel)
+            if (Layer.Equalizer.Parent is AdauBasedChannel {Module: { }} channel)
                 channel.Module.SignalEvaluateChannelsLinkableState();
         }
     }
@@ -438,7 +438,7 @@ public sealed class CrossoverFilter : AdauBasedOutputEqualizerFilter, ICrossover
             Slope.UpdateStateDetails(((IProvideStateDetails)Layer.Equalizer).GetStateDetails<NumericalChangeableStateDetails>(
                 CrossoverSlopeStateDescriptor.Instance));
 
-        if (((IComponentContainer) Layer.Equalizer).Parent is AdauBasedChannel adauBasedChannel)
+        if (Layer.Equalizer.Parent is AdauBasedChannel adauBasedChannel)
         {
             // This assumes the channel's Module is not null once the parent is an
             // AdauBasedChannel.
@@ -490,7 +490,7 @@ public sealed class CrossoverFilter : AdauBasedOutputEqualizerFilter, ICrossover
             AdauBasedChannel channel = ((AdauBasedOutputEqualizer)Layer.Equalizer).Channel;
             yield return new SetXOverDspParameters((uint) channel.Module.Index, (ChannelIdentifier) (byte) (channel.Index + 1), Enable.EditableState,
                 Kind, Alignment.EditableState, Frequency.EditableState, Slope.EditableState,
-                ((AdauBasedChannel) ((IComponentContainer) Layer.Equalizer).Parent).Module.DefinitionTableInfo,
+                ((AdauBasedChannel) Layer.Equalizer.Parent).Module.DefinitionTableInfo,
                 FiltersIndexes.GetEditableStatesArray().Where(x => x != -1).ToArray());
         }
     }
