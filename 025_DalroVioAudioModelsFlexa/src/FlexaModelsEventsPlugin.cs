@@ -40,7 +40,7 @@ namespace DalroVio.Audio.Models.Flexa
 				// Reading always replaces the contents. Items whose element is empty are skipped,
 				// and an empty <Items/> yields an empty collection.
 				Clear();
-				bool flag = false;
+				bool itemsStarted = false;
 				while (true)
 				{
 					if (reader.NodeType == XmlNodeType.Element)
@@ -50,14 +50,14 @@ namespace DalroVio.Audio.Models.Flexa
 						// input.
 						if (reader.Name.Equals("Items"))
 						{
-							flag = true;
+							itemsStarted = true;
 							if (reader.IsEmptyElement)
 							{
 								ReadPastWrapper(reader);
 								break;
 							}
 						}
-						else if (reader.Name.Equals("Item") && flag && !reader.IsEmptyElement)
+						else if (reader.Name.Equals("Item") && itemsStarted && !reader.IsEmptyElement)
 						{
 							// The concrete type comes from the assembly-qualified "Type" attribute
 							// written by WriteXml. An unresolvable name throws instead of silently
@@ -1221,15 +1221,15 @@ namespace DalroVio.Audio.Models.Flexa
 					{
 						continue;
 					}
-					int num = eventDeclarationCollection.IndexOf(item);
-					if (m_declarations == null || num >= m_declarations.Count)
+					int index = eventDeclarationCollection.IndexOf(item);
+					if (m_declarations == null || index >= m_declarations.Count)
 					{
 						continue;
 					}
-					EventDeclarationBase eventDeclarationBase = m_declarations[num];
+					EventDeclarationBase eventDeclarationBase = m_declarations[index];
 					if (!singleValueMultiObservableEventDeclaration.Equals(eventDeclarationBase))
 					{
-						eventDeclarationCollection[num] = eventDeclarationBase;
+						eventDeclarationCollection[index] = eventDeclarationBase;
 					}
 				}
 				base.Configuration.Fields["Declarations"] = eventDeclarationCollection;

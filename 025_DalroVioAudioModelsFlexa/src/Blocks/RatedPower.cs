@@ -133,10 +133,10 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
         {
             if (toRemove == null) return false;
 
-            var b1 = m_tapses.Remove(toRemove);
-            var b2 = RemoveBlock(toRemove);
+            var removedFromTapses = m_tapses.Remove(toRemove);
+            var removedFromBlocks = RemoveBlock(toRemove);
             toRemove.Dispose();
-            return b1 && b2;
+            return removedFromTapses && removedFromBlocks;
         }
 
         /// <summary>

@@ -25,15 +25,15 @@ namespace DalroVio.Audio.Models.Flexa.Converters
 
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            double num;
+            double fraction;
             if (value is double)
-                num = (double)value;
+                fraction = (double)value;
             else
                 return Binding.DoNothing;
             // The input is read as a fraction and shown as its reciprocal, e.g. 0.25 gives "1 : 4"
             // and 0.3 gives "1 : 3". Zero or negative input shows "1 : inf" instead of dividing by
             // zero.
-            var str = num <= 0 ? "inf" : Math.Round(1 / num).ToString("0");
+            var str = fraction <= 0 ? "inf" : Math.Round(1 / fraction).ToString("0");
             return "1 : " + str;
         }
 

@@ -34,24 +34,24 @@ namespace DalroVio.Audio.Models.Flexa.Converters
         /// </summary>
         public Object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            double num;
+            double qFactor;
             if (value is double)
-                num = (double)value;
+                qFactor = (double)value;
             else
                 return Binding.DoNothing;
             // A zero input gives positive infinity rather than an exception, and negative values
             // stay negative.
-            return 1 / num;
+            return 1 / qFactor;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            double num;
+            double bandwidth;
             if (value is double)
-                num = (double)value;
+                bandwidth = (double)value;
             else
                 return Binding.DoNothing;
-            return 1 / num;
+            return 1 / bandwidth;
         }
 
         #endregion

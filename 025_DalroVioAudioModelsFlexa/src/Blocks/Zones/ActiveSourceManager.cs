@@ -527,8 +527,8 @@ namespace DalroVio.Audio.Models.Flexa.Blocks.Zones
                 if (!x.IsReservedForZone)
                     return false;
 
-                var obj = x.SourceSelector.ManualSource.EditableState - 1;
-                if (obj < 0)
+                var sourceId = x.SourceSelector.ManualSource.EditableState - 1;
+                if (sourceId < 0)
                     return false;
 
                 // A missing mono-mix selector reads as 0, which becomes -1, meaning "no partner".
@@ -544,7 +544,7 @@ namespace DalroVio.Audio.Models.Flexa.Blocks.Zones
                     case SourceFormat.Wult:
                     case SourceFormat.Dante:
                         {
-                            if (!isDanteChannelUsingTx(obj, sourceChannel))
+                            if (!isDanteChannelUsingTx(sourceId, sourceChannel))
                                 return false;
 
                             return (sourceChannelToMonoMix == null) || isDanteChannelUsingTx(monoId, sourceChannelToMonoMix);
@@ -553,7 +553,7 @@ namespace DalroVio.Audio.Models.Flexa.Blocks.Zones
                     case SourceFormat.Generator:
                     case SourceFormat.Internal:
                         {
-                            if (obj != sourceChannel.AssociatedSignalSourceIndex)
+                            if (sourceId != sourceChannel.AssociatedSignalSourceIndex)
                                 return false;
 
                             if (sourceChannelToMonoMix == null)
