@@ -20,36 +20,36 @@ namespace DalroVio.Audio.Protocols.Adau
         /// </summary>
         public static uint ToMapAddress(byte[] completeAddress, out int? presetNum)
         {
-            uint num = (1048575u & BitConverter.ToUInt32(completeAddress, 0));
+            uint address = (1048575u & BitConverter.ToUInt32(completeAddress, 0));
             // Any address in this range maps to the start of the UI parameter block.
-            if ((num >= 65536u) && (num <= 96255u))
-                num = 65536u;
+            if ((address >= 65536u) && (address <= 96255u))
+                address = 65536u;
             presetNum = null;
             // Presets 0 to 3 each span 9303 addresses from their base; an address in a gap between
             // regions is returned unchanged with no preset number.
-            if ((num >= 4096u) && (num <= 13398u))
+            if ((address >= 4096u) && (address <= 13398u))
             {
                 presetNum = 0;
-                num = 4096u;
+                address = 4096u;
             }
-            else if ((num >= 16384u) && (num <= 25686u))
+            else if ((address >= 16384u) && (address <= 25686u))
             {
                 presetNum = 1;
-                num = 16384u;
+                address = 16384u;
             }
-            else if ((num >= 28672u) && (num <= 37974u))
+            else if ((address >= 28672u) && (address <= 37974u))
             {
                 presetNum = 2;
-                num = 28672u;
+                address = 28672u;
             }
-            else if ((num >= 40960u) && (num <= 50262u))
+            else if ((address >= 40960u) && (address <= 50262u))
             {
                 presetNum = 3;
-                num = 40960u;
+                address = 40960u;
             }
-            else if ((num >= 53248u) && (num <= 62550u))
-                num = 53248u;
-            return num;
+            else if ((address >= 53248u) && (address <= 62550u))
+                address = 53248u;
+            return address;
         }
     }
 }

@@ -68,14 +68,14 @@ namespace DalroVio.Audio.Protocols.Adau
         {
             using (MemoryStream memoryStream = new MemoryStream())
             {
-                int num = offset + count;
-                for (int i = offset; i < num; i++)
+                int end = offset + count;
+                for (int i = offset; i < end; i++)
                 {
                     // Reverses escaping by subtracting 64 from the byte after each 27; a 27 as the
                     // final byte has no partner and is copied as is.
                     if (buffer[i] == 27)
                     {
-                        if (i != num - 1)
+                        if (i != end - 1)
                         {
                             i++;
                             memoryStream.WriteByte((byte)(buffer[i] - 64));
@@ -101,12 +101,12 @@ namespace DalroVio.Audio.Protocols.Adau
         /// </summary>
         public static byte ComputeChecksum(byte[] buffer, int lenght)
         {
-            byte b = 0;
+            byte checksum = 0;
             for (int i = 0; i < lenght; i++)
-                b ^= buffer[i];
-            if (b == 0 || b == 2 || b == 3)
-                b += 10;
-            return b;
+                checksum ^= buffer[i];
+            if (checksum == 0 || checksum == 2 || checksum == 3)
+                checksum += 10;
+            return checksum;
         }
     }
 }

@@ -85,39 +85,39 @@ namespace DalroVio.Audio.Protocols.Adau.Messages
         {
             decodedCount = 0;
             List<BaseRCPParametersCollection> list = new List<BaseRCPParametersCollection>();
-            int num = default;
+            int consumedCount = default;
             while (count >= 5)
             {
-                byte b = buffer[offset];
+                byte collectionType = buffer[offset];
                 BaseRCPParametersCollection baseRCPParametersCollection;
-                switch (b)
+                switch (collectionType)
                 {
                     case 82:
                         baseRCPParametersCollection = new RCPReadParametersCollection();
-                        ((ParametersCollection)baseRCPParametersCollection).Decode(buffer, offset, count, out num);
+                        ((ParametersCollection)baseRCPParametersCollection).Decode(buffer, offset, count, out consumedCount);
                         break;
                     case 87:
                         baseRCPParametersCollection = new RCPWriteParametersCollection();
-                        ((ParametersCollection)baseRCPParametersCollection).Decode(buffer, offset, count, out num);
+                        ((ParametersCollection)baseRCPParametersCollection).Decode(buffer, offset, count, out consumedCount);
                         break;
                     case 67:
                         baseRCPParametersCollection = new RCPReadCRCParametersCollection();
-                        ((ParametersCollection)baseRCPParametersCollection).Decode(buffer, offset, count, out num);
+                        ((ParametersCollection)baseRCPParametersCollection).Decode(buffer, offset, count, out consumedCount);
                         break;
                     case 69:
                         baseRCPParametersCollection = new RCPEraseParametersCollection();
-                        ((ParametersCollection)baseRCPParametersCollection).Decode(buffer, offset, count, out num);
+                        ((ParametersCollection)baseRCPParametersCollection).Decode(buffer, offset, count, out consumedCount);
                         break;
                     default:
                         return false;
                 }
 
                 list.Add(baseRCPParametersCollection);
-                // Each Decode reports through num how many bytes it consumed, which advances the
+                // Each Decode reports through consumedCount how many bytes it consumed, which advances the
                 // cursor; a zero would loop forever.
-                decodedCount += num;
-                offset               += num;
-                count                -= num;
+                decodedCount += consumedCount;
+                offset               += consumedCount;
+                count                -= consumedCount;
             }
 
             // Collections is only set when every collection decoded, so on failure it stays as
