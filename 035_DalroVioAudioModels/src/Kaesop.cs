@@ -650,7 +650,7 @@ namespace DalroVio.Audio.Models
 
             // Children
 
-            var b = false;
+            var handled = false;
 
             // Children are updated only when the reported counts match the local arrays; on a
             // mismatch that group is skipped and cannot set the result.
@@ -658,16 +658,16 @@ namespace DalroVio.Audio.Models
             {
                 // Non-short-circuit OR makes every child process the operation even after one has
                 // already returned true.
-                b = m_Streams.Aggregate(false, (current, t) => current | t._UpdateKAESOPStatusOperationHandler(operation));
+                handled = m_Streams.Aggregate(false, (current, t) => current | t._UpdateKAESOPStatusOperationHandler(operation));
             }
             if (m_Ports.Length == status.PortStatuses.Count)
             {
-                b = m_Ports.Aggregate(b, (current, t) => current | t._UpdateKAESOPStatusOperationHandler(operation));
+                handled = m_Ports.Aggregate(handled, (current, t) => current | t._UpdateKAESOPStatusOperationHandler(operation));
             }
 
             // Done
 
-            return b;
+            return handled;
         }
         /// <summary>
         /// Optional parameters update only when present, but the static addresses are always

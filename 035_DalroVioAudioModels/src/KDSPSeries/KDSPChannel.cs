@@ -1043,8 +1043,8 @@ namespace DalroVio.Audio.Models.KDSPSeries
 						throw new InvalidOperationException("Channel identifier is not supported");
 				}
 
-				ushort value2;
-				ushort? newCRC = status.CRCs.TryGetValue(moduleIndex, out value2) ? value2 : default(ushort?);
+				ushort crc;
+				ushort? newCRC = status.CRCs.TryGetValue(moduleIndex, out crc) ? crc : default(ushort?);
 				var oldCRC = GetCRC();
 
 				// There is no baseline CRC yet, either after link down or after

@@ -97,10 +97,10 @@ namespace DalroVio.Audio.Models.KDSPSeries
             // setting unchanged.
             if ((status != null) && (status.Registry.TryGetValue("buflim", out writerStatus)))
             {
-                var obj = writerStatus as byte[];
-                if (obj != null)
+                var buffer = writerStatus as byte[];
+                if (buffer != null)
                 {
-                    using (SerializationReader sr = new SerializationReader(obj))
+                    using (SerializationReader sr = new SerializationReader(buffer))
                     {
                         byte preVers = sr.ReadByte();
                         // A blob with any other format byte is ignored as a whole rather than read
