@@ -50,7 +50,7 @@ namespace DalroVio.Audio.Models.Flexa
     public RemoteComponent<double> Aes3Carrier { get; private set; }
 
     /// <summary>
-    /// Alarm raised on the incoming sample rate; its threshold is set through dt by block path
+    /// Alarm raised on the incoming sample rate; its threshold is set through setSampleRateAlarmThreshold by block path
     /// rather than through this property.
     /// </summary>
     public Audio.Common.Components.Alarm SampleRateAlarm { get; private set; }
@@ -60,9 +60,9 @@ namespace DalroVio.Audio.Models.Flexa
     /// path plus ".SampleRateAlarm.AlarmThreshold", so renaming the property alone would leave the
     /// command addressing the old path.
     /// </summary>
-    private void dt(double x)
+    private void setSampleRateAlarmThreshold(double threshold)
     {
-      this.InvokeCommand(new Audio.Common.Commands.SetThreshold(x, GetBlockPath()  + ".SampleRateAlarm" + ".AlarmThreshold",
+      this.InvokeCommand(new Audio.Common.Commands.SetThreshold(threshold, GetBlockPath()  + ".SampleRateAlarm" + ".AlarmThreshold",
         AlarmSeverity.Warning, (int)0));
     }
   }
