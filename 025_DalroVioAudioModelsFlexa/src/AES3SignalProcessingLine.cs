@@ -63,7 +63,7 @@ namespace DalroVio.Audio.Models.Flexa
     private void setSampleRateAlarmThreshold(double threshold)
     {
       this.InvokeCommand(new Audio.Common.Commands.SetThreshold(threshold, GetBlockPath()  + ".SampleRateAlarm" + ".AlarmThreshold",
-        AlarmSeverity.Warning, (int)0));
+        AlarmSeverity.Warning, 0));
     }
   }
 }
