@@ -686,7 +686,7 @@ namespace DalroVio.Audio.Models.Flexa
         /// The replacement data being restored (the path-to-value dictionary the replaced unit
         /// gave), passed by reference to the helpers that read it.
         /// </summary>
-        private struct bx
+        private struct ReplacementData
         {
             public Dictionary<string, object> replacementData;
         }
@@ -700,13 +700,13 @@ namespace DalroVio.Audio.Models.Flexa
             if (replacementData == null)
                 return false;
 
-            var b = new bx { replacementData = replacementData };
+            var replacement = new ReplacementData { replacementData = replacementData };
             NetInterfaceSettings eth = null, dante0 = null, dante1 = null;
             int? portMode = null;
 
             if (Networking != null)
             {
-                if (!TryGetNetInterfaceSettings(Networking.Eth0, out var ethSettings, ref b))
+                if (!TryGetNetInterfaceSettings(Networking.Eth0, out var ethSettings, ref replacement))
                     return false;
                 eth = ethSettings;
             }
@@ -714,18 +714,18 @@ namespace DalroVio.Audio.Models.Flexa
             var dante = Dante;
             if (dante != null)
             {
-                if (TryGetReplacementValue(dante.NetworkConfiguration.CurrentPortConfiguration, out int mode, ref b))
+                if (TryGetReplacementValue(dante.NetworkConfiguration.CurrentPortConfiguration, out int mode, ref replacement))
                     portMode = mode;
-                if (dante.NetworkConfiguration.Dante0 != null && TryGetNetInterfaceSettings(dante.NetworkConfiguration.Dante0, out var dante0Settings, ref b))
+                if (dante.NetworkConfiguration.Dante0 != null && TryGetNetInterfaceSettings(dante.NetworkConfiguration.Dante0, out var dante0Settings, ref replacement))
                     dante0 = dante0Settings;
-                if (dante.NetworkConfiguration.Dante1 != null && TryGetNetInterfaceSettings(dante.NetworkConfiguration.Dante1, out var dante1Settings, ref b))
+                if (dante.NetworkConfiguration.Dante1 != null && TryGetNetInterfaceSettings(dante.NetworkConfiguration.Dante1, out var dante1Settings, ref replacement))
                     dante1 = dante1Settings;
 
                 var danteSettings = new Helpers.NetworkApplyHelper.DanteSettings
                 {
-                    Name = TryGetReplacementValue(dante.Name, out string name, ref b) ? name : null,
-                    Latency = TryGetReplacementValue(dante.Latency, out int latency, ref b) ? latency : null,
-                    SampleRate = TryGetReplacementValue(dante.CurrentSampleRate, out int sampleRate, ref b) ? sampleRate : null,
+                    Name = TryGetReplacementValue(dante.Name, out string name, ref replacement) ? name : null,
+                    Latency = TryGetReplacementValue(dante.Latency, out int latency, ref replacement) ? latency : null,
+                    SampleRate = TryGetReplacementValue(dante.CurrentSampleRate, out int sampleRate, ref replacement) ? sampleRate : null,
                 };
                 Helpers.NetworkApplyHelper.ApplyDanteSettings(dante, danteSettings, BeginBusy, EndBusy);
             }

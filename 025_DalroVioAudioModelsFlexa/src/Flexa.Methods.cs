@@ -293,14 +293,14 @@ namespace DalroVio.Audio.Models.Flexa
         /// holds an entry for its path. Unrestricted components are looked up by their component
         /// path.
         /// </summary>
-        private static bool TryGetReplacementValue<T>(IComponent<T> component, out T value, ref bx b) {
+        private static bool TryGetReplacementValue<T>(IComponent<T> component, out T value, ref ReplacementData replacement) {
             if (component is IRestricted) {
                 if ((component as IRestricted).Restricted) {
                     value = default(T);
                     return false;
                 }
             }
-            return b.replacementData.TryGetValue<string, object, T>(component.GetComponentPath(), out value);
+            return replacement.replacementData.TryGetValue<string, object, T>(component.GetComponentPath(), out value);
         }
 
         /// <summary>
@@ -308,13 +308,13 @@ namespace DalroVio.Audio.Models.Flexa
         /// replacement data. It returns false with null settings as soon as any required value
         /// cannot be read, so a caller never gets settings that are partly filled.
         /// </summary>
-        private static bool TryGetNetInterfaceSettings(DalroVio.Audio.Models.Flexa.Interfaces.Network.INetworkInterface netInterface, out NetInterfaceSettings settings, ref bx b) {
+        private static bool TryGetNetInterfaceSettings(DalroVio.Audio.Models.Flexa.Interfaces.Network.INetworkInterface netInterface, out NetInterfaceSettings settings, ref ReplacementData replacement) {
             IPAddress staticGateway;
             // Gateway and DNS are only required when the interface exposes them. Otherwise they
             // stay null and do not cause a failure.
             if (netInterface is DalroVio.Audio.Models.Flexa.Interfaces.Network.INetworkInterfaceWithGateway) {
                 IComponent<IPAddress> gatewayComponent = (netInterface as DalroVio.Audio.Models.Flexa.Interfaces.Network.INetworkInterfaceWithGateway).StaticGateway;
-                if (!TryGetReplacementValue<IPAddress>(gatewayComponent, out staticGateway, ref b)) {
+                if (!TryGetReplacementValue<IPAddress>(gatewayComponent, out staticGateway, ref replacement)) {
                     settings = null;
                     return false;
                 }
@@ -324,7 +324,7 @@ namespace DalroVio.Audio.Models.Flexa
             IPAddress staticDNS;
             if (netInterface is DalroVio.Audio.Models.Flexa.Interfaces.Network.INetworkInterfaceWithDNS) {
                 IComponent<IPAddress> dnsComponent = (netInterface as DalroVio.Audio.Models.Flexa.Interfaces.Network.INetworkInterfaceWithDNS).StaticDNS;
-                if (!TryGetReplacementValue<IPAddress>(dnsComponent, out staticDNS, ref b)) {
+                if (!TryGetReplacementValue<IPAddress>(dnsComponent, out staticDNS, ref replacement)) {
                     settings = null;
                     return false;
                 }
@@ -337,7 +337,7 @@ namespace DalroVio.Audio.Models.Flexa
             // Each value is read in order (routing, then IP, then mask), and the first one that is
             // restricted or missing from the replacement data makes the whole interface report no
             // settings.
-            if (!TryGetReplacementValue<NetworkRouting>(netInterface.AddressingMode, out staticRouting, ref b) || !TryGetReplacementValue<IPAddress>(netInterface.StaticIp, out staticIp, ref b) || !TryGetReplacementValue<IPAddress>(netInterface.StaticNetMask, out staticNetMask, ref b)) {
+            if (!TryGetReplacementValue<NetworkRouting>(netInterface.AddressingMode, out staticRouting, ref replacement) || !TryGetReplacementValue<IPAddress>(netInterface.StaticIp, out staticIp, ref replacement) || !TryGetReplacementValue<IPAddress>(netInterface.StaticNetMask, out staticNetMask, ref replacement)) {
                 settings = null;
                 return false;
             }
