@@ -341,10 +341,6 @@ namespace DalroVio.Audio.Models.Flexa
                 settings = null;
                 return false;
             }
-            NetworkRouting routing = staticRouting;
-            IPAddress ipAddress = staticIp;
-            IPAddress netMask = staticNetMask;
-            IPAddress gateway = staticGateway;
             List<IPAddress> dnsServers;
             // A single static DNS address becomes a one-item list. With no DNS value the list
             // stays null rather than empty.
@@ -355,7 +351,7 @@ namespace DalroVio.Audio.Models.Flexa
                 dnsList.Add(staticDNS);
                 dnsServers = dnsList;
             }
-            settings = new NetInterfaceSettings(routing, ipAddress, netMask, gateway, dnsServers?.FirstOrDefault());
+            settings = new NetInterfaceSettings(staticRouting, staticIp, staticNetMask, staticGateway, dnsServers?.FirstOrDefault());
             return true;
         }
 
