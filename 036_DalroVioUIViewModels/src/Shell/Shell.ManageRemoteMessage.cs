@@ -13,7 +13,7 @@ namespace DalroVio.UI.ViewModels.Shell
         private ISupportRemoteControl m_currentRootRemotlyControlled;
         private IRemoteControllerManager m_manager;
 
-        bool t(DalroVio.UI.WizardShell.IWizardShellPane x) => x != Browser && x != OptionsPane;
+        bool isNotBrowserOrOptionsPane(DalroVio.UI.WizardShell.IWizardShellPane pane) => pane != Browser && pane != OptionsPane;
 
         /// <summary>
         /// The first root that lists the request ID gets it. A request that is unowned, invalid or
