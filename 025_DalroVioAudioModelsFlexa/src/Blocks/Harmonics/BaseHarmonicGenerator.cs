@@ -107,7 +107,7 @@ namespace DalroVio.Audio.Models.Flexa.Blocks.Harmonics
                 // low-pass value back. Example: FrequencyLoPass 35 with FrequencyHighPass 20 gives
                 // a gap of 15, so FrequencyHighPass becomes 15, below its 10..60 default-range
                 // start only if low-pass drops under 30.
-                FrequencyHighPass.EditableState = FrequencyLoPass.EditableState - 20;
+                FrequencyHighPass.EditableState = FrequencyLoPass.EditableState - MIN_RANGE_DIFF;
                 FrequencyHighPass.PropertyChanged += FrequencyHighPass_PropertyChanged;
             }
         }
@@ -120,7 +120,7 @@ namespace DalroVio.Audio.Models.Flexa.Blocks.Harmonics
                 // Mirror of the low-pass handler: raising FrequencyHighPass to 30 while
                 // FrequencyLoPass is 40 moves FrequencyLoPass to 50, restoring the 20 Hz gap
                 // without triggering the other handler.
-                FrequencyLoPass.EditableState = FrequencyHighPass.EditableState + 20;
+                FrequencyLoPass.EditableState = FrequencyHighPass.EditableState + MIN_RANGE_DIFF;
                 FrequencyLoPass.PropertyChanged += FrequencyLoPass_PropertyChanged;
             }
         }
@@ -131,7 +131,7 @@ namespace DalroVio.Audio.Models.Flexa.Blocks.Harmonics
         /// </summary>
         private bool frequencyCanChange()
         {
-            return FrequencyLoPass.EditableState - FrequencyHighPass.EditableState >= 20;
+            return FrequencyLoPass.EditableState - FrequencyHighPass.EditableState >= MIN_RANGE_DIFF;
         }
 
         /// <summary>
