@@ -375,8 +375,7 @@ namespace DalroVio.Audio.Models.Flexa
             var sourceGroup = SourceGroups.FirstOrDefault(x => x.AbsoluteId == sourceBlockIndex);
             if (sourceGroup == null) return null;
 
-             var sourceSelected = sourceGroup.Sources.FirstOrDefault(x => x.GlobalIndex == channelIndex);
-             return sourceSelected;
+             return sourceGroup.Sources.FirstOrDefault(x => x.GlobalIndex == channelIndex);
         }
 
         /// <summary>

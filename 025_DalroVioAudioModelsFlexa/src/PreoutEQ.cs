@@ -218,8 +218,7 @@ namespace DalroVio.Audio.Models.Flexa
 
         public bool CustomImport(string path, out bool validFormat, out string errorMessage)
         {
-            var toRetValue = this.Import(path, out validFormat, out errorMessage);
-            return toRetValue;
+            return this.Import(path, out validFormat, out errorMessage);
         }
 
         /// <summary>
