@@ -69,8 +69,7 @@ public class NotRemoteableModel : BaseEntityModel
     /// </summary>
     protected override IEntity InternalCreateEntity(Guid? id)
     {
-        IEntity entity = new NotRemoteableEntity(this, id);
-        return entity;
+        return new NotRemoteableEntity(this, id);
     }
 
     public override Type GetCreateEntityType()
