@@ -197,7 +197,7 @@ namespace DalroVio.Audio.Protocols.Adau
         {
             // This must build the exact string format used by the KeyFields overload, or the
             // registry lookup misses.
-            return incomingMessage.Collections.ToSequenceString(string.Empty, string.Empty, "|", x => $"{((GenericRCPParametersCollection<ushort>)x).ID}*{((GenericRCPParametersCollection<ushort>)x).Address}*{((GenericRCPParametersCollection<ushort>)x).Size}").GetHashCode();
+            return incomingMessage.Collections.ToSequenceString(string.Empty, string.Empty, "|", x => $"{x.ID}*{x.Address}*{x.Size}").GetHashCode();
         }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace DalroVio.Audio.Protocols.Adau
                         // An escaped byte is sent as 27 followed by the byte plus 64, so no
                         // reserved value appears inside the payload.
                         memoryStream.WriteByte(27);
-                        memoryStream.WriteByte((byte)(64U + (uint)b));
+                        memoryStream.WriteByte((byte)(64U + b));
                     }
                     else
                     {
@@ -43,7 +43,7 @@ namespace DalroVio.Audio.Protocols.Adau
                     if (i != 0 && i != buffer.Length - 1 && IsReserved(buffer[i]))
                     {
                         memoryStream.WriteByte(27);
-                        memoryStream.WriteByte((byte)(64U + (uint)buffer[i]));
+                        memoryStream.WriteByte((byte)(64U + buffer[i]));
                     }
                     else
                     {

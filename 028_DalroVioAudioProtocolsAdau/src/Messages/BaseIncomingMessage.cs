@@ -52,7 +52,7 @@ namespace DalroVio.Audio.Protocols.Adau.Messages
             get
             {
                 if (Collections == null || Collections.Count <= 0) return 0;
-                return (((GenericRCPParametersCollection<ushort>)Collections[0]).Address & 0xf00000) >> 20;
+                return (Collections[0].Address & 0xf00000) >> 20;
             }
         }
 
@@ -72,7 +72,7 @@ namespace DalroVio.Audio.Protocols.Adau.Messages
             return
                 Collections.ToSequenceString(string.Empty, string.Empty, "|", delegate (BaseRCPParametersCollection x)
                     {
-                        return $"{(char)((GenericRCPParametersCollection<ushort>)x).ID}*{((GenericRCPParametersCollection<ushort>)x).Address:X4}";
+                        return $"{(char)x.ID}*{x.Address:X4}";
                     });
         }
 
@@ -94,19 +94,19 @@ namespace DalroVio.Audio.Protocols.Adau.Messages
                 {
                     case 82:
                         baseRCPParametersCollection = new RCPReadParametersCollection();
-                        ((ParametersCollection)baseRCPParametersCollection).Decode(buffer, offset, count, out consumedCount);
+                        baseRCPParametersCollection.Decode(buffer, offset, count, out consumedCount);
                         break;
                     case 87:
                         baseRCPParametersCollection = new RCPWriteParametersCollection();
-                        ((ParametersCollection)baseRCPParametersCollection).Decode(buffer, offset, count, out consumedCount);
+                        baseRCPParametersCollection.Decode(buffer, offset, count, out consumedCount);
                         break;
                     case 67:
                         baseRCPParametersCollection = new RCPReadCRCParametersCollection();
-                        ((ParametersCollection)baseRCPParametersCollection).Decode(buffer, offset, count, out consumedCount);
+                        baseRCPParametersCollection.Decode(buffer, offset, count, out consumedCount);
                         break;
                     case 69:
                         baseRCPParametersCollection = new RCPEraseParametersCollection();
-                        ((ParametersCollection)baseRCPParametersCollection).Decode(buffer, offset, count, out consumedCount);
+                        baseRCPParametersCollection.Decode(buffer, offset, count, out consumedCount);
                         break;
                     default:
                         return false;

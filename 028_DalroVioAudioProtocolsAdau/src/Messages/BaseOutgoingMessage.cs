@@ -71,7 +71,7 @@ namespace DalroVio.Audio.Protocols.Adau.Messages
                 GetParameterCollections().ToSequenceString(string.Empty, string.Empty, "|", delegate (BaseRCPParametersCollection x)
                     {
 #pragma warning disable CA1305 // Specify IFormatProvider
-                        return $"{(char)((GenericRCPParametersCollection<ushort>)x).ID}*{((GenericRCPParametersCollection<ushort>)x).Address:X4}";
+                        return $"{(char)x.ID}*{x.Address:X4}";
 #pragma warning restore CA1305 // Specify IFormatProvider
                     });
         }

@@ -17,7 +17,7 @@ namespace DalroVio.Audio.Protocols.Adau.Messages.Outgoing
         {
             // Checksums the auxiliary region, 11870 bytes from 53248, the same size as a non-full
             // preset.
-            yield return new RCPReadCRCParametersCollection(Address.Compute(ModuleId, 53248u), (ushort)11870);
+            yield return new RCPReadCRCParametersCollection(Address.Compute(ModuleId, 53248u), 11870);
         }
     }
 }

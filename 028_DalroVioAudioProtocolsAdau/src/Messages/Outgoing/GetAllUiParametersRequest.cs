@@ -13,7 +13,7 @@ namespace DalroVio.Audio.Protocols.Adau.Messages.Outgoing
         protected override IEnumerable<BaseRCPParametersCollection> GetParameterCollections()
         {
             // Reads 1536 values from the UI parameter block that ToMapAddress collapses to 65536.
-            yield return new RCPReadParametersCollection(Address.Compute(ModuleId, 65536u), (ushort)1536);
+            yield return new RCPReadParametersCollection(Address.Compute(ModuleId, 65536u), 1536);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace DalroVio.Audio.Protocols.Adau.Messages.Outgoing
         protected override IEnumerable<BaseRCPParametersCollection> GetParameterCollections()
         {
             // Reads 8 values from map address 2048.
-            yield return new RCPReadParametersCollection(Address.Compute(ModuleId, 2048u), (ushort)8);
+            yield return new RCPReadParametersCollection(Address.Compute(ModuleId, 2048u), 8);
         }
     }
 }

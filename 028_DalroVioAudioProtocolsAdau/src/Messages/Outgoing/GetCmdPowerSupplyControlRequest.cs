@@ -14,7 +14,7 @@ namespace DalroVio.Audio.Protocols.Adau.Messages.Outgoing
         {
             // Reads a single value at map address 262224, which exceeds 20 bits and so spills into
             // the module bits when ORed.
-            yield return new RCPReadParametersCollection(Address.Compute(ModuleId, 262224u), (ushort)1);
+            yield return new RCPReadParametersCollection(Address.Compute(ModuleId, 262224u), 1);
         }
     }
 }

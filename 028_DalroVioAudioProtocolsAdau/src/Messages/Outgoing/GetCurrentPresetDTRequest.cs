@@ -19,7 +19,7 @@ namespace DalroVio.Audio.Protocols.Adau.Messages.Outgoing
             // The offset 9822 is added after Compute, so a carry can reach the module and fixed
             // bits.
             yield return new RCPReadParametersCollection(
-                Address.Compute(ModuleId, _address) + 9822, (ushort)512);
+                Address.Compute(ModuleId, _address) + 9822, 512);
         }
     }
 }
