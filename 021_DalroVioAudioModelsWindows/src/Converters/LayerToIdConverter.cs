@@ -40,7 +40,7 @@ namespace DalroVio.Audio.Models.Windows.Converters
                 }
                 else
                 {
-                    layerIndex = layer.Equalizer.Layers.IndexOf(layer as ILayer);
+                    layerIndex = layer.Equalizer.Layers.IndexOf(layer);
                 }
 
                 // Shown one-based, so the first layer reads "1". A layer not found in its list
