@@ -14,7 +14,7 @@ namespace DalroVio.Audio.Models.Groups.ViewModels
         {
             get
             {
-                return ViewModelManager.GetViewModel<GainViewModel>(Model.ProvideGain as IViewModelable);
+                return ViewModelManager.GetViewModel<GainViewModel>(Model.ProvideGain);
             }
         }
 
@@ -22,7 +22,7 @@ namespace DalroVio.Audio.Models.Groups.ViewModels
         {
             get
             {
-                return ViewModelManager.GetViewModel<MuteViewModel>(Model.Mute as IViewModelable);
+                return ViewModelManager.GetViewModel<MuteViewModel>(Model.Mute);
             }
         }
     }

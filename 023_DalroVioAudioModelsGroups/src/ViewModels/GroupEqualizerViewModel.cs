@@ -23,9 +23,9 @@ namespace DalroVio.Audio.Models.Groups.ViewModels
             base.OnModelAssigned();
 
             // The casts throw if the equalizer or mute does not implement IViewModelable.
-            Equalizer = MVVM.ViewModelManager.GetViewModel<EqualizerViewModel>((DalroVio.Entities.IViewModelable)Model.Equalizer);
+            Equalizer = MVVM.ViewModelManager.GetViewModel<EqualizerViewModel>(Model.Equalizer);
             // Must follow the equalizer assignment, which this line dereferences.
-            Equalizer.Mute = MVVM.ViewModelManager.GetViewModel<MuteViewModel>((DalroVio.Entities.IViewModelable)Model.Mute);
+            Equalizer.Mute = MVVM.ViewModelManager.GetViewModel<MuteViewModel>(Model.Mute);
         }
 
         #endregion Protected Methods
