@@ -92,7 +92,7 @@ public abstract class MemoryMappedProtocolHelper<TOutgoing, TIncoming>
             }
 
             any = true;
-            yield return new RCPAdvReadParametersCollection((MemoryAreaAdv)element);
+            yield return new RCPAdvReadParametersCollection(element);
         }
 
         // Reached when no key matched an area and no prefix match was found, including an empty
@@ -126,14 +126,14 @@ public abstract class MemoryMappedProtocolHelper<TOutgoing, TIncoming>
                 if (Map.ToArmoniaKey(subElement) != null)
                 {
                     any = true;
-                    yield return new RCPAdvReadParametersCollection((MemoryAreaAdv)subElement);
+                    yield return new RCPAdvReadParametersCollection(subElement);
                 }
             }
 
             // An area without child fields for this firmware is read as a whole.
             if (!hasChild) {
                 any = true;
-                yield return new RCPAdvReadParametersCollection((MemoryAreaAdv)element);
+                yield return new RCPAdvReadParametersCollection(element);
             }
         }
 
@@ -176,7 +176,7 @@ public abstract class MemoryMappedProtocolHelper<TOutgoing, TIncoming>
             }
         }
 
-        yield return new RCPAdvWriteParametersCollection((MemoryAreaAdv)memoryArea,
+        yield return new RCPAdvWriteParametersCollection(memoryArea,
             memoryArea.GetBytes(setCommand.Value));
     }
 
@@ -210,7 +210,7 @@ public abstract class MemoryMappedProtocolHelper<TOutgoing, TIncoming>
         var res = Map
             .GetArmoniaTree(FirmwareVersion.Parse(context.RemoteEntity.FirmwareVersionString))
             .Where(x => x.Key.StartsWith(armoniaKey))
-            .Select(mainBaseArea => new RCPAdvReadParametersCollection((MemoryAreaAdv)mainBaseArea.Value));
+            .Select(mainBaseArea => new RCPAdvReadParametersCollection(mainBaseArea.Value));
 
         return res;
     }
@@ -360,7 +360,7 @@ public abstract class MemoryMappedProtocolHelper<TOutgoing, TIncoming>
             var memoryArea = Map.ToMemoryArea(blockId);
             // Unknown block ids are skipped; if none is known, no message is produced.
             if (memoryArea != null)
-                collections.Add(new RCPAdvReadCRCParametersCollection((MemoryAreaAdv)memoryArea));
+                collections.Add(new RCPAdvReadCRCParametersCollection(memoryArea));
         }
 
         return ConvertToMessages(collections,
@@ -375,7 +375,7 @@ public abstract class MemoryMappedProtocolHelper<TOutgoing, TIncoming>
         }
 
         var collections =
-            readAreaCommand.Areas.Select(x => new RCPAdvReadParametersCollection((MemoryAreaAdv)x));
+            readAreaCommand.Areas.Select(x => new RCPAdvReadParametersCollection(x));
 
         foreach (var message in ConvertToMessages(collections,
                      group => CreateReadRawAreaMessage(ConversionContext.GetUniqueMessageId(context), group)))
