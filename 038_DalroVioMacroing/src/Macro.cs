@@ -734,7 +734,7 @@ namespace DalroVio.Macroing
             // full run (index 4) it is 1.0.
             if (currentActionIndex >= 0)
             {
-                return (double)currentActionIndex / (double)count;
+                return currentActionIndex / (double)count;
             }
 
             // This relies on the enum order: Idle and Running give 0.0, and Failed or Paused with
