@@ -147,7 +147,7 @@ namespace DalroVio.Audio.Models.Flexa
         {
             // Sends the current editable lock state together with the component's valid code; both
             // casts throw if LockingState is not of those lockable types.
-            InvokeCommand(new SetLockConfigCommand(LockingOperation.Set, GetBlockPath(), ((LockableRemoteableComponent<string, bool>)LockingState).EditableLocking, ((LockableRemoteableComponent.DefaultLockableComponent)(object)LockingState).GetValidCode(), default(float?), default(float?), false));
+            InvokeCommand(new SetLockConfigCommand(LockingOperation.Set, GetBlockPath(), LockingState.EditableLocking, ((LockableRemoteableComponent.DefaultLockableComponent)(object)LockingState).GetValidCode(), default(float?), default(float?), false));
         }
 
         #endregion

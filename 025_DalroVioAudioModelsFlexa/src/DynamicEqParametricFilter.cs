@@ -169,7 +169,7 @@ namespace DalroVio.Audio.Models.Flexa
 
             // A status that leaves the filter enabled also makes it visible, matching the Enable
             // change handler.
-            if ((bool)Enable.EditableState)
+            if (Enable.EditableState)
                 IsVisible.EditableState = true;
         }
 

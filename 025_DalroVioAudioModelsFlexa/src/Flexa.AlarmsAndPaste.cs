@@ -258,7 +258,7 @@ namespace DalroVio.Audio.Models.Flexa
                 {
                     yield return new AlarmSentry(source.SignalClip,
                         new AlarmEvaluator<object>(AlarmSentry.BoolEvaluator),
-                        string.Format(TextKeyExtensions.GetString(TextKeysFlexa.InputXClip), ((IComponentContainer)source).Description));
+                        string.Format(TextKeyExtensions.GetString(TextKeysFlexa.InputXClip), source.Description));
                 }
             }
 

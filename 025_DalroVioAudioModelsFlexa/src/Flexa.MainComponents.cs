@@ -448,7 +448,7 @@ namespace DalroVio.Audio.Models.Flexa
                                     ItemsToSelect = signalProcessingLine.Speaker.Ways.Merge<object>(signalProcessingLine),
                                     Groupables = signalProcessingLine.Speaker.Groupables
                                 })
-                            : (IEnumerable<EqualizerComponentWrapper>)new List<EqualizerComponentWrapper>();
+                            : new List<EqualizerComponentWrapper>();
 
 
 
@@ -484,7 +484,7 @@ namespace DalroVio.Audio.Models.Flexa
             // in step.
             var mainDamping =
                 !(Model is ISupportDampingControl) ?
-                    (IEnumerable<DampingControlComponentWrapper>)new List<DampingControlComponentWrapper>() : this.InitFromWay(
+                    new List<DampingControlComponentWrapper>() : this.InitFromWay(
                     (way, globalIndex, isVisible, size) =>
                     new DampingControlComponentWrapper(way.DampingControl, globalIndex, isVisible, size)
                     {

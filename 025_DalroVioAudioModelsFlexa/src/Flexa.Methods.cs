@@ -200,7 +200,7 @@ namespace DalroVio.Audio.Models.Flexa
             {
                 // Links whose input is the internal generator's processing line are dropped by ID,
                 // so the position of that line in the list does not matter.
-                signalLinks = signalLinks.Where(l => ((ISignalTermination)l.Input).ID != internalGenerator.InternalGeneratorProcessingLineId).ToList();
+                signalLinks = signalLinks.Where(l => l.Input.ID != internalGenerator.InternalGeneratorProcessingLineId).ToList();
             }
             else if (this.InputSource != null)
             {
@@ -227,8 +227,8 @@ namespace DalroVio.Audio.Models.Flexa
                     int leftId = playerData.PlayerProcessingLineId;
                     int rightId = leftId + 1;
                     signalLinks = signalLinks.Where(x =>
-                        ((ISignalTermination)x.Input).ID != leftId &&
-                        ((ISignalTermination)x.Input).ID != rightId).ToList();
+                        x.Input.ID != leftId &&
+                        x.Input.ID != rightId).ToList();
                 }
             }
             else if (this.InputSource != null)

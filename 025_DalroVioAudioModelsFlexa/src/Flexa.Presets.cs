@@ -213,7 +213,7 @@ namespace DalroVio.Audio.Models.Flexa
             // The number-to-name lookup matches the remote preset number against the cached list's
             // ids; when there is no match, the name falls back to its default value rather than
             // keeping a stale name.
-            var info = m_presetList.FirstOrDefault(x => (int)x.Id == presetNumberComponent.RemoteState);
+            var info = m_presetList.FirstOrDefault(x => x.Id == presetNumberComponent.RemoteState);
 
             if (info == null)
             {
@@ -385,7 +385,7 @@ namespace DalroVio.Audio.Models.Flexa
 
         public bool CheckSlotLockingPassword(string password, PresetEntry entry)
         {
-            this.InvokeCommandSynchronous(new PresetUnlockCommand((int)entry.Id, password, MemoryTypeEnum.UserMemory, PresetKindEnum.PSPK), out Operation operation);
+            this.InvokeCommandSynchronous(new PresetUnlockCommand(entry.Id, password, MemoryTypeEnum.UserMemory, PresetKindEnum.PSPK), out Operation operation);
 
             // Only a ReportAccept counts as unlocked. The accepted password is kept so the next
             // import can lock the slot again.
@@ -408,13 +408,13 @@ namespace DalroVio.Audio.Models.Flexa
             var cmds = new List<Command>
             {
                 // first delete old data
-                new PresetDeleteCommand((int)entry.Id, MemoryTypeEnum.UserMemory, PresetKindEnum.PSPK),
+                new PresetDeleteCommand(entry.Id, MemoryTypeEnum.UserMemory, PresetKindEnum.PSPK),
                 new PresetUpload(handleUploadPresetCommand, entry)
             };
 
             if (!string.IsNullOrWhiteSpace(m_presetLockPsw))
             {
-                cmds.Add(new PresetLockCommand((int)entry.Id, m_presetLockPsw, MemoryTypeEnum.UserMemory, PresetKindEnum.PSPK));
+                cmds.Add(new PresetLockCommand(entry.Id, m_presetLockPsw, MemoryTypeEnum.UserMemory, PresetKindEnum.PSPK));
 
                 // The stored password is used by one import only: it is cleared here, together
                 // with the pending-lock flag, so a later import does not re-lock with it.
@@ -441,7 +441,7 @@ namespace DalroVio.Audio.Models.Flexa
             {
                 if (m_needPresetLock)
                 {
-                    return new AggregatedCommand(new[] { new PresetLockCommand((int)entry.Id, password, MemoryTypeEnum.UserMemory, PresetKindEnum.PSPK) });
+                    return new AggregatedCommand(new[] { new PresetLockCommand(entry.Id, password, MemoryTypeEnum.UserMemory, PresetKindEnum.PSPK) });
                 }
 
                 m_needPresetLock = true;
@@ -449,7 +449,7 @@ namespace DalroVio.Audio.Models.Flexa
             }
 
             m_needPresetLock = true;
-            return new AggregatedCommand(new[] { new PresetUnlockCommand((int)entry.Id, entry.SlotUnLockingPassword, MemoryTypeEnum.UserMemory, PresetKindEnum.PSPK) });
+            return new AggregatedCommand(new[] { new PresetUnlockCommand(entry.Id, entry.SlotUnLockingPassword, MemoryTypeEnum.UserMemory, PresetKindEnum.PSPK) });
 
         }
 
@@ -544,7 +544,7 @@ namespace DalroVio.Audio.Models.Flexa
 
         public void OnPresetLoading(PresetEntry preset)
         {
-            OnPresetLoading((int)preset.Id);
+            OnPresetLoading(preset.Id);
         }
         public void OnPresetLoading(int presetNumber)
         {
@@ -561,7 +561,7 @@ namespace DalroVio.Audio.Models.Flexa
 
         public void PresetLoad(PresetEntry preset)
         {
-            PresetLoad((int)preset.Id);
+            PresetLoad(preset.Id);
         }
 
         public bool CanPresetLock()
@@ -571,7 +571,7 @@ namespace DalroVio.Audio.Models.Flexa
 
         public bool PresetIsLocked(int moduleId, int presetId)
         {
-            var info = m_presetList.FirstOrDefault(x => (int)x.Id == presetId);
+            var info = m_presetList.FirstOrDefault(x => x.Id == presetId);
 
             // Unknown ids are reported as unlocked.
             return info?.IsLocked ?? false;
@@ -607,8 +607,8 @@ namespace DalroVio.Audio.Models.Flexa
 
         public void PresetSave(PresetEntry preset)
         {
-            var delCmd = new PresetDeleteCommand((int)preset.Id, MemoryTypeEnum.UserMemory, PresetKindEnum.PSPK);
-            var storeCmd = new PresetStoreCommand((int)preset.Id, preset.Name, MemoryTypeEnum.UserMemory, PresetKindEnum.PSPK);
+            var delCmd = new PresetDeleteCommand(preset.Id, MemoryTypeEnum.UserMemory, PresetKindEnum.PSPK);
+            var storeCmd = new PresetStoreCommand(preset.Id, preset.Name, MemoryTypeEnum.UserMemory, PresetKindEnum.PSPK);
 
             // The delete runs first and the store follows, so saving overwrites an existing slot.
             var cmd = new ConditionalAggregatedCommand(delCmd, null, null, storeCmd);

@@ -268,7 +268,7 @@ namespace DalroVio.Audio.Models.Flexa
             // Links are matched by GlobalIndex, not by reference, so every link fed by the
             // generator input follows the on/off state.
             foreach (var signalLink in AmplifierBlock.InputMatrix.Blocks.OfType<SignalLink>().
-                Where(x => x.InputSginal.GlobalIndex == ((DalroVio.Entities.ISupportGlobalIndex)signalGeneratorMatrixSignalInput).GlobalIndex))
+                Where(x => x.InputSginal.GlobalIndex == signalGeneratorMatrixSignalInput.GlobalIndex))
             {
                 if (active)
                 {

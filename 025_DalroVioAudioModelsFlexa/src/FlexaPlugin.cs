@@ -60,7 +60,7 @@ namespace DalroVio.Audio.Models.Flexa
         #region Event Handler
         private void onEntityAdded(Object sender, EntityAddedEventArgs e)
         {
-            IEntity ent = ((EntityEventArgs)e).Entity;
+            IEntity ent = e.Entity;
             if ((ent is Flexa) && (this.Host is IAudioPluginHost))
             {
                 ((IAudioPluginHost)this.Host).AudioSystem.RegisterProbePredicate(ent, Flexa.CanProbe);

@@ -123,7 +123,7 @@ namespace DalroVio.Audio.Models.Flexa
                 // The layer is added before Initialize runs, so initialization sees it already in
                 // Layers.
                 Add(readOnlyLayer);
-                ((BlockBase)readOnlyLayer).Initialize();
+                readOnlyLayer.Initialize();
 
                 return true;
             }

@@ -147,7 +147,7 @@ namespace DalroVio.Audio.Models.Flexa
 
         public bool CanBeGroupedBy(IGroup group)
         {
-            return (RootEntity?.Model as FlexaBasedModel)?.CanBeGroupedBy(group) ?? group != null;
+            return RootEntity?.Model?.CanBeGroupedBy(group) ?? group != null;
         }
 
         public string AmplifierName

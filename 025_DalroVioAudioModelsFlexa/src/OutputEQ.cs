@@ -264,7 +264,7 @@ namespace DalroVio.Audio.Models.Flexa
 
         private static void addComponentToStatus<T>(BaseStatus status, IEditableComponent<T> component)
         {
-            status.Registry.Add(((IComponent)component).Name.ToLower(), component.EditableState);
+            status.Registry.Add(component.Name.ToLower(), component.EditableState);
         }
 
         public override void SetStatus(BaseStatus status, StatusOperation operation = StatusOperation.All)
@@ -292,14 +292,14 @@ namespace DalroVio.Audio.Models.Flexa
             // The lower-case key written by GetStatus is tried first, then the exact component
             // name. If neither exists, the component keeps its value. A stored value of another
             // type throws InvalidCastException.
-            var key = ((IComponent)component).Name.ToLower();
+            var key = component.Name.ToLower();
             if (status.Registry.ContainsKey(key))
             {
                 component.EditableState = (T)status.Registry[key];
             }
             else
             {
-                key = ((IComponent)component).Name;
+                key = component.Name;
                 if (status.Registry.ContainsKey(key))
                 {
                     component.EditableState = (T)status.Registry[key];

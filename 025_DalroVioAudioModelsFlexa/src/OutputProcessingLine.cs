@@ -110,7 +110,7 @@ namespace DalroVio.Audio.Models.Flexa
 			},
 			{
 				global::DalroVio.Audio.Common.DampingControlBlock.StateDetailsEnum.Stability,
-				new global::DalroVio.Entities.Components.Base.StateDetails<string>((string)null)
+				new global::DalroVio.Entities.Components.Base.StateDetails<string>(null)
 			},
 			{
 				OutputProcessingLine.StateDetailsEnum.SignalPresence,

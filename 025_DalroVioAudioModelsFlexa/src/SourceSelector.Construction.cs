@@ -65,9 +65,9 @@ public partial class SourceSelector
         if (m_supportAuxBackup)
             AuxAnalogSource = new AnalogSignalSource(nameof(AuxAnalogSource), this) { GlobalIndex = GlobalIndex };
 
-        ((INotifyPropertyChanged)SelectedBackup).PropertyChanged += SelectedBackup_PropertyChanged;
-        ((INotifyPropertyChanged)BackupStrategyEnable).PropertyChanged += BackupStrategyEnable_PropertyChanged;
-        ((INotifyPropertyChanged)DefaultPriority).PropertyChanged += DefaultPriority_PropertyChanged;
+        SelectedBackup.PropertyChanged += SelectedBackup_PropertyChanged;
+        BackupStrategyEnable.PropertyChanged += BackupStrategyEnable_PropertyChanged;
+        DefaultPriority.PropertyChanged += DefaultPriority_PropertyChanged;
         ManualSource.PropertyChanged += ManualSource_PropertyChanged;
         ManualSourceToMonoMix.PropertyChanged += ManualSourceToMonoMix_PropertyChanged;
 

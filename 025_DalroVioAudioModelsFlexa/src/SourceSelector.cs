@@ -327,8 +327,8 @@ public partial class SourceSelector : LockableBlockBase, ISourceSelector
                 dante.Configuration.PropertyChanged -= DanteConfiguration_PropertyChanged;
         }
 
-        ((INotifyPropertyChanged)SelectedBackup).PropertyChanged -= SelectedBackup_PropertyChanged;
-        ((INotifyPropertyChanged)BackupStrategyEnable).PropertyChanged -= BackupStrategyEnable_PropertyChanged;
+        SelectedBackup.PropertyChanged -= SelectedBackup_PropertyChanged;
+        BackupStrategyEnable.PropertyChanged -= BackupStrategyEnable_PropertyChanged;
 
         // Handlers are detached before each block is disposed, so disposal cannot start a new
         // source evaluation.

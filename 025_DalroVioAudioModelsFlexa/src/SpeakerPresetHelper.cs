@@ -160,7 +160,7 @@ namespace DalroVio.Audio.Models.Flexa
           return false;
         }
 
-        FlexaBasedModel flexaModel = (FlexaBasedModel)flexa.Model;
+        FlexaBasedModel flexaModel = flexa.Model;
         // Presets that name a different manufacturer are rejected; presets with no manufacturer
         // key are accepted.
         if (speakerPreset.ContainsKey("speaker.0.Manufacter"))

@@ -267,12 +267,12 @@ namespace DalroVio.Audio.Models.Flexa
 
         RemoteComponent<double> IProvideImpedence.ProvideImpedence
         {
-            get { return LoadDetect?.Amplitude as RemoteComponent<double>; }
+            get { return LoadDetect?.Amplitude; }
         }
 
         RemoteComponent<bool> IProvideImpedence.IsImpedanceNotValid
         {
-            get { return LoadDetect?.IsNotValid as RemoteComponent<bool>; }
+            get { return LoadDetect?.IsNotValid; }
         }
 
         #endregion

@@ -45,7 +45,7 @@ namespace DalroVio.Audio.Models.Flexa.Base
                         // A UInt32-backed enum is written as a signed int, so a value above
                         // int.MaxValue, e.g. 0xFFFFFFFF, comes out as "-1".
                         if (((Enum)editable.EditableState).GetTypeCode() == TypeCode.UInt32)
-                            valueString = ((int)(uint)((object)(editable.EditableState))).ToString();
+                            valueString = ((int)(uint)editable.EditableState).ToString();
                         else
                             valueString = ConvertObjectToDeviceString(editable.EditableState);
                     }

@@ -51,7 +51,7 @@ namespace DalroVio.Audio.Models.Flexa.Base
                             // A UInt32-backed enum is written as a signed int, so 0xFFFFFFFF
                             // becomes "-1".
                             if (((Enum)(stateToUse)).GetTypeCode() == TypeCode.UInt32)
-                                valueString = ((int)(uint)((object)(stateToUse))).ToString();
+                                valueString = ((int)(uint)stateToUse).ToString();
                             else
                                 valueString = ConvertObjectToDeviceString(stateToUse);
                         }

@@ -92,7 +92,7 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
         protected override void InnerInitialize()
         {
             base.InnerInitialize();
-            ((Component)Enable).PropertyChanged += Enable_PropertyChanged;
+            Enable.PropertyChanged += Enable_PropertyChanged;
         }
 
         /// <summary>
@@ -119,7 +119,7 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
         protected override void DisposeComponents()
         {
             base.DisposeComponents();
-            ((Component)Enable).PropertyChanged -= Enable_PropertyChanged;
+            Enable.PropertyChanged -= Enable_PropertyChanged;
         }
         #endregion
 

@@ -75,7 +75,7 @@ namespace DalroVio.Audio.Models.Flexa.Converters
             try
             {
                 // A non-null second value is treated as an absolute image URI.
-                return new ImageBrush((ImageSource)new BitmapImage(new Uri(size)));
+                return new ImageBrush(new BitmapImage(new Uri(size)));
             }
             catch (Exception)
             {

@@ -429,7 +429,7 @@ namespace DalroVio.Audio.Models.Flexa.Blocks.Zones
                     // The stored value is AbsoluteId plus one, so one is taken off to find the
                     // source.
                     var srcId = manualId - 1;
-                    ((DigitalSignalSource)inputSource.Sources.OfType<DigitalSignalSource>().FirstOrDefault(x => x.AbsoluteId == srcId))
+                    inputSource.Sources.OfType<DigitalSignalSource>().FirstOrDefault(x => x.AbsoluteId == srcId)
                         ?.PatchDanteSync(PatchingData.None);
                 }
 

@@ -292,7 +292,7 @@ namespace DalroVio.Audio.Models.Flexa.Blocks.Zones
                 List<FilterSynch> filtersSynch = new List<FilterSynch>();
                 // One link per active source EQ filter, matched by index: source filter i drives
                 // zone filter i.
-                for (int i = 0; i < (int)ActiveSourceEq.Layers[0].Filters.Count; i++)
+                for (int i = 0; i < ActiveSourceEq.Layers[0].Filters.Count; i++)
                 {
                     IParametricFilter sourceFilter = (IParametricFilter)source.Equalizer.Layers[0].Filters[i];
                     IParametricFilter zoneFilter = (IParametricFilter)ActiveSourceEq.Layers[0].Filters[i];
