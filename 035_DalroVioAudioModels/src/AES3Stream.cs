@@ -92,7 +92,7 @@ namespace DalroVio.Audio.Models
 		{
 			// Initialization is allowed once: a second call throws instead of rebinding the stream
 			// to another parent or index.
-			if ((object)Kaesop != null)
+			if (Kaesop != null)
 				throw new InvalidOperationException("The AES3Stream is already initialized");
 
 			Kaesop = parent;

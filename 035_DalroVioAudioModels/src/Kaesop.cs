@@ -564,7 +564,7 @@ namespace DalroVio.Audio.Models
         {
             var status = operation.Status as AdvancedAudioDeviceStatus;
             ushort counter;
-            ushort? deviceCounter = status != null && status.Counters.TryGetValue((byte)StatusCounters.KAESOPModificationsCounter, out counter) ? counter : (ushort?)null;
+            ushort? deviceCounter = status != null && status.Counters.TryGetValue((byte)StatusCounters.KAESOPModificationsCounter, out counter) ? counter : null;
             if (!CheckCanModify(deviceCounter))
             {
                 return false;

@@ -41,7 +41,7 @@ namespace DalroVio.Audio.Models.Converters
             // Wrap brings the index after the last mode back to 0, so the last mode's next label
             // is the first mode's.
             int nextIndex = (m_ModeValues.IndexOf(mode) + 1).Wrap(0, m_ModeValues.Count - 1);
-            return ((LayerMode)m_ModeValues[nextIndex]).GetDescription();
+            return m_ModeValues[nextIndex].GetDescription();
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

@@ -624,7 +624,7 @@ namespace DalroVio.Audio.Models.Equalizers
 
         public IAccessManagedObject AclParent => ((IComponentContainer)this).Parent as IAccessManagedObject;
 
-        public bool IsEditable => ((IAccessManagedObject)this).Check((int)AccessModes.Write);
+        public bool IsEditable => this.Check((int)AccessModes.Write);
 
         #endregion
 

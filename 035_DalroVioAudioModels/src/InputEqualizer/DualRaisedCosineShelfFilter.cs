@@ -207,7 +207,7 @@ namespace DalroVio.Audio.Models.InputEqualizer
             stream.Write((float) GainB.EditableState);
             stream.Write((float) SlopeB.EditableState);
             // The enable word is 3 when enabled and 1 when disabled, so bit 0 is always set.
-            stream.Write(Enable.EditableState ? (uint) (1u << 1 | 1u << 0) : (uint) (0x01 << 0));
+            stream.Write(Enable.EditableState ? 1u << 1 | 1u << 0 : 0x01 << 0);
             // The CRC starts from a seed of 0 over the whole buffer.
             return CRC16.Compute(0,
                 stream.ToArray());
@@ -298,13 +298,13 @@ namespace DalroVio.Audio.Models.InputEqualizer
                 Registry =
                 {                    
                     ["Type"] = (uint)Type.EditableState,
-                    ["FrequencyA"] = (double)FrequencyA.EditableState,
-                    ["FrequencyB"] = (double)FrequencyB.EditableState,
-                    ["GainA"] = (double)GainA.EditableState,
-                    ["GainB"] = (double)GainB.EditableState,
-                    ["SlopeA"] = (double)SlopeA.EditableState,
-                    ["SlopeB"] = (double)SlopeB.EditableState,
-                    ["Enable"] = (bool)Enable.EditableState
+                    ["FrequencyA"] = FrequencyA.EditableState,
+                    ["FrequencyB"] = FrequencyB.EditableState,
+                    ["GainA"] = GainA.EditableState,
+                    ["GainB"] = GainB.EditableState,
+                    ["SlopeA"] = SlopeA.EditableState,
+                    ["SlopeB"] = SlopeB.EditableState,
+                    ["Enable"] = Enable.EditableState
 
                 }
             };

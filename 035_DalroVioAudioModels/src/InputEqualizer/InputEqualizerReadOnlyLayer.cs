@@ -47,7 +47,7 @@ namespace DalroVio.Audio.Models.InputEqualizer
         {
             // The mode component wraps the reference layer's editable mode, so the mirror always
             // shows the source layer's mode.
-            return new ReadOnlyComponent<LayerMode>(this, (IEditableComponent<LayerMode>)((IAdvancedLayer)ReferenceLayer).Mode);
+            return new ReadOnlyComponent<LayerMode>(this, ((IAdvancedLayer)ReferenceLayer).Mode);
         }
 
         public override bool CanBeGraphical()

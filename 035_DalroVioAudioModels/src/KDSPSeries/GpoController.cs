@@ -805,13 +805,13 @@ namespace DalroVio.Audio.Models.KDSPSeries
 
                 this.SetCRC(actual);
             }
-            else if ((int?)currentCRC != (int)actual)
+            else if (currentCRC != actual)
             {
                 // Requested by CENTERA or NOCE (DSP) but needs to be checked against the expected CRC
                 currentCRC = this.GetIEC60849ParametersCollection().GetCRC();
                 // The device already holds exactly the local editable settings, so the remote
                 // states are marked as matching them instead of asking the device again.
-                if ((int?)currentCRC == (int)actual)
+                if (currentCRC == actual)
                 {
                     this.RealignRemoteStateFromEditableState();
                 }

@@ -201,7 +201,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
 			}
 			private set
 			{
-				if (object.Equals((object)m_wayHeadroom, (object)value))
+				if (object.Equals(m_wayHeadroom, value))
 				{
 					return;
 				}
@@ -1006,7 +1006,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
 			{
 				// With no signal the device does not refresh the meters, so they are forced to
 				// their defaults. A zero goes into the history so that it keeps advancing in time.
-				if (!((ChannelStatus)status.Modules[Module.Index].Channels[Index]).IsSignalPresent)
+				if (!status.Modules[Module.Index].Channels[Index].IsSignalPresent)
 				{
 					Headroom.UpdateRemoteState(Headroom.StateDetails.Default);
 					GainReduction.UpdateRemoteState(GainReduction.StateDetails.Default);

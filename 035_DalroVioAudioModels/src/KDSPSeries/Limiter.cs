@@ -114,7 +114,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
                         DecayTime.EditableState = sr.ReadDouble();
                         // Only editable states are restored here; pushing them to the device is
                         // left to the synchronize requests set up in InitializeComponents.
-                        Locking.EditableState = (LockingType)((byte)sr.ReadByte());
+                        Locking.EditableState = (LockingType)sr.ReadByte();
                     }
                 }
             }

@@ -848,7 +848,7 @@ namespace DalroVio.Audio.Models.KSeries
 			UInt16 counter;
 			// Counter slot 0 holds the device's modification counter. If it is absent, the counter
 			// is null and every status report is accepted.
-			UInt16? deviceModificationCounter = status.Counters.TryGetValue(0, out counter) ? counter : (UInt16?)null;
+			UInt16? deviceModificationCounter = status.Counters.TryGetValue(0, out counter) ? counter : null;
 			TimeSpan? maximumRefreshDelay = GetMaximumRefreshDelay();
 
 			// GetMaximumRefreshDelay always returns null here, so the time-based branch never

@@ -467,7 +467,7 @@ namespace DalroVio.Audio.Models.KSeries
 						}
 					}
 
-					if (generator.TryStartGeneration(data.ModelId, data.Id, true, out entry, out sameEntityCreatedInParallel, (Func<IEntity, bool>)null))
+					if (generator.TryStartGeneration(data.ModelId, data.Id, true, out entry, out sameEntityCreatedInParallel, null))
 					{
 						// The parallel-created entity keeps its own id, and the device id becomes
 						// an alias for it.

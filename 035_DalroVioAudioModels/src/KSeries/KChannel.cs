@@ -356,7 +356,7 @@ namespace DalroVio.Audio.Models.KSeries
             //Gets the operation counter value
             ushort? operationCounterValue =
                 ((AdvancedAudioDeviceStatus)operation.Status).Counters.TryGetValue(0, out var operationCounterValueAsRawValue)
-                ? operationCounterValueAsRawValue : (ushort?)null;
+                ? operationCounterValueAsRawValue : null;
 
             // GetMaximumRefreshDelay always returns null here, so remote editable states are
             // refreshed only when the amplifier's operation counter allows it. This keeps device
