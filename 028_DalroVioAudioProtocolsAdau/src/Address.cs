@@ -1,4 +1,5 @@
 using System;
+using DalroVio.Audio.Common.Adau;
 
 namespace DalroVio.Audio.Protocols.Adau
 {
@@ -22,33 +23,33 @@ namespace DalroVio.Audio.Protocols.Adau
         {
             uint address = (1048575u & BitConverter.ToUInt32(completeAddress, 0));
             // Any address in this range maps to the start of the UI parameter block.
-            if ((address >= 65536u) && (address <= 96255u))
-                address = 65536u;
+            if ((address >= Addresses.UiParametersADDR) && (address <= 96255u))
+                address = Addresses.UiParametersADDR;
             presetNum = null;
             // Presets 0 to 3 each span 9303 addresses from their base; an address in a gap between
             // regions is returned unchanged with no preset number.
-            if ((address >= 4096u) && (address <= 13398u))
+            if ((address >= Addresses.Preset0ADDR) && (address <= 13398u))
             {
                 presetNum = 0;
-                address = 4096u;
+                address = Addresses.Preset0ADDR;
             }
-            else if ((address >= 16384u) && (address <= 25686u))
+            else if ((address >= Addresses.Preset1ADDR) && (address <= 25686u))
             {
                 presetNum = 1;
-                address = 16384u;
+                address = Addresses.Preset1ADDR;
             }
-            else if ((address >= 28672u) && (address <= 37974u))
+            else if ((address >= Addresses.Preset2ADDR) && (address <= 37974u))
             {
                 presetNum = 2;
-                address = 28672u;
+                address = Addresses.Preset2ADDR;
             }
-            else if ((address >= 40960u) && (address <= 50262u))
+            else if ((address >= Addresses.Preset3ADDR) && (address <= 50262u))
             {
                 presetNum = 3;
-                address = 40960u;
+                address = Addresses.Preset3ADDR;
             }
-            else if ((address >= 53248u) && (address <= 62550u))
-                address = 53248u;
+            else if ((address >= Addresses.PresetAuxADDR) && (address <= 62550u))
+                address = Addresses.PresetAuxADDR;
             return address;
         }
     }
