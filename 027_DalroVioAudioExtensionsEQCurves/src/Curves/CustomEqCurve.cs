@@ -446,7 +446,7 @@ namespace DalroVio.Audio.Extensions.EQCurves.Curves
         /// <returns>The cloned object.</returns>
         public override IBaseCurve Clone()
         {
-            return new CustomEQCurve((ICustomCurve)this);
+            return new CustomEQCurve(this);
         }
 
         /// <summary>

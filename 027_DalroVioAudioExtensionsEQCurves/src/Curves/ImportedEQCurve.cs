@@ -143,7 +143,7 @@ namespace DalroVio.Audio.Extensions.EQCurves.Curves
         public ImportedEQCurve(ICustomCurve curve)
             : base(curve)
         {
-            m_name = ((IDetailedCurve)curve).Name;
+            m_name = curve.Name;
         }
 
         /// <summary>
@@ -164,7 +164,7 @@ namespace DalroVio.Audio.Extensions.EQCurves.Curves
         /// <returns>The cloned object.</returns>
         public override IBaseCurve Clone()
         {
-            return new ImportedEQCurve((ICustomCurve)this);
+            return new ImportedEQCurve(this);
         }
 
         /// <summary>

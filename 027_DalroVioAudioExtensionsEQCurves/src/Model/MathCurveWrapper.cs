@@ -16,7 +16,7 @@ public class MathCurveWrapper : BaseMathWrapper<CurveListItem>
         {
             // Clone first so the EQ interaction and trimming below never alter the stored curve;
             // each read builds a fresh copy.
-            var curve = ((IBaseCurve)m_rawCurve).Clone();
+            var curve = m_rawCurve.Clone();
             if (m_rawCurve.EqInteract)
             {
                 // Only when EqInteract is set is the magnitude, phase and coherence replaced by
