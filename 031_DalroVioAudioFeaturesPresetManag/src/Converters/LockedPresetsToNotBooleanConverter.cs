@@ -53,7 +53,7 @@ namespace DalroVio.Audio.Features.PresetManagement.Converters
 
 				// This hard cast requires the owner to implement ISupportPresetLock. The one-based
 				// Index is shifted to a zero-based slot, so entry 3 maps to slot 2.
-				var presetIsLocked = ((ISupportPresetLock)presetManageable)
+				var presetIsLocked = presetManageable
 					.PresetIsLocked((int)newValue.ModuleId,
 						newValue.Index - 1);
 				// Enabled only when the slot is unlocked and the third value is true; values[2]
