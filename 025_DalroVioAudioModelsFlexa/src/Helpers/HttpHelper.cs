@@ -115,13 +115,13 @@ public static class HttpHelper
 			}
 			using Stream stream = httpResponseMessage.Content.ReadAsStream();
 			using StreamReader streamReader = new StreamReader(stream);
-			string text = streamReader.ReadToEnd();
-			if (string.IsNullOrWhiteSpace(text))
+			string responseText = streamReader.ReadToEnd();
+			if (string.IsNullOrWhiteSpace(responseText))
 			{
 				return false;
 			}
-			LogManager.WriteTrace("HTTPUpload response:" + Environment.NewLine + text);
-			if (!tryGetFlexaResponses(text, out Dictionary<string, FlexaWebResponse> responses))
+			LogManager.WriteTrace("HTTPUpload response:" + Environment.NewLine + responseText);
+			if (!tryGetFlexaResponses(responseText, out Dictionary<string, FlexaWebResponse> responses))
 			{
 				return false;
 			}
@@ -174,10 +174,10 @@ public static class HttpHelper
 
 	public static bool UploadSpeakerPreset(Flexa flexa, string filePath, string fileName = "")
 	{
-		string text = (string.IsNullOrWhiteSpace(fileName) ? Path.GetFileName(filePath) : fileName);
+		string paramName = (string.IsNullOrWhiteSpace(fileName) ? Path.GetFileName(filePath) : fileName);
 		// Backslashes are turned into underscores after the other character replacement, so the
 		// name sent to the device never holds one.
-		text = SpeakerV2Common.ReplaceBadChars(text, keepIpV4: false).Replace("\\", "_");
-		return flexa.HttpUploadFileByUrlPath("/sp/upload/flash", filePath, text, 100000);
+		paramName = SpeakerV2Common.ReplaceBadChars(paramName, keepIpV4: false).Replace("\\", "_");
+		return flexa.HttpUploadFileByUrlPath("/sp/upload/flash", filePath, paramName, 100000);
 	}
 }
