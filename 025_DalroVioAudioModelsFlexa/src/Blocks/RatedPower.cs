@@ -108,12 +108,12 @@ namespace DalroVio.Audio.Models.Flexa.Blocks
             {
                 var taps = config.Tapses[i];
                 // For example, index 2 gives the key "tapses.2".
-                var key2 = string.Format(TAPSES_KEY_FORMAT, i);
-                var tapsBaseStatus = RatedPowerTaps.GetDefaultStatus(key2, null);
+                var tapsKey = string.Format(TAPSES_KEY_FORMAT, i);
+                var tapsBaseStatus = RatedPowerTaps.GetDefaultStatus(tapsKey, null);
                 tapsBaseStatus.Registry["voltage"] = taps.Voltage;
                 tapsBaseStatus.Registry["taps"] = taps.Taps;
 
-                status.Registry[key2] = tapsBaseStatus;
+                status.Registry[tapsKey] = tapsBaseStatus;
             }
         }
 
