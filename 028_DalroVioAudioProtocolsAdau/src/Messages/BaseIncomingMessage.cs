@@ -148,8 +148,8 @@ namespace DalroVio.Audio.Protocols.Adau.Messages
                 Checksum = buffer[buffer.Length - 2];
                 int decodedCount;
                 // The 12 bytes are the 10 header bytes plus checksum and end byte.
-                int count2 = count - 12;
-                return DecodePayload(buffer, offset + 10, count2, out decodedCount);
+                int payloadCount = count - 12;
+                return DecodePayload(buffer, offset + 10, payloadCount, out decodedCount);
             }
 
             sourceId = null;
