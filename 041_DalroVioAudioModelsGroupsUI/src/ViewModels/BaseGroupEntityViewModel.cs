@@ -70,8 +70,8 @@ namespace DalroVio.Audio.Models.Groups.UI.ViewModels
                 var viewModel = ViewModelManager.GetViewModel<AdvancedGroupDetailsViewModel>(Model);
                 Tabs.Add(viewModel);
 
-                var viewModel2 = ViewModelManager.GetViewModel<GroupEqualizerViewModel>(Model);
-                Tabs.Add(viewModel2);
+                var equalizerViewModel = ViewModelManager.GetViewModel<GroupEqualizerViewModel>(Model);
+                Tabs.Add(equalizerViewModel);
 
                 SelectedTabIndex = 1;
             }
