@@ -17,25 +17,25 @@ namespace DalroVio.Audio.Extensions.OperatorView.Web.Controller
         /// is layer * 32 + index in the layer). Filter gains are kept within the range of the
         /// filter's type. An unknown group, type or filter throws, so PUT answers 500.
         /// </summary>
-        private void SetValueFromWeb(ref Common.Groups.IAdvancedGroup m_assignedGroup, ResultEQWrapper value)
+        private void SetValueFromWeb(ref Common.Groups.IAdvancedGroup assignedGroup, ResultEQWrapper value)
         {
-            if (m_assignedGroup == null)
+            if (assignedGroup == null)
                 throw new InvalidOperationException("Group not found!");
 
             switch (value.ObjectType)
             {
                 case MagnifierTool.MUTE_VALUE:
-                    m_assignedGroup.Mute.EditableState = Convert.ToBoolean(value.ObjectValue, CultureInfo.InvariantCulture);
+                    assignedGroup.Mute.EditableState = Convert.ToBoolean(value.ObjectValue, CultureInfo.InvariantCulture);
                     break;
                 case MagnifierTool.GAIN_VALUE:
-                    m_assignedGroup.Equalizer.Gain.EditableState = Convert.ToDouble(value.ObjectValue, CultureInfo.InvariantCulture);
+                    assignedGroup.Equalizer.Gain.EditableState = Convert.ToDouble(value.ObjectValue, CultureInfo.InvariantCulture);
                     break;
                 case MagnifierTool.DELAY_VALUE:
-                    m_assignedGroup.Equalizer.Delay.EditableState = Convert.ToDouble(value.ObjectValue, CultureInfo.InvariantCulture);
+                    assignedGroup.Equalizer.Delay.EditableState = Convert.ToDouble(value.ObjectValue, CultureInfo.InvariantCulture);
                     break;
                 case FILTER_VALUE:
                     var eqFilter = ((JObject)value.ObjectValue).ToObject<EQ_Filter>();
-                    var filter = getFilterFromId(ref m_assignedGroup, (int)eqFilter.id);
+                    var filter = getFilterFromId(ref assignedGroup, (int)eqFilter.id);
                     if (filter == null)
                         throw new ArgumentException($"Filter {eqFilter.id} not found");
 

@@ -20,11 +20,11 @@ namespace DalroVio.Audio.Extensions.OperatorView.Web.Controller
             m_operatorViewWebService = IoC.Get<IOperatorViewWebService>();
         }
 
-        private DualRaisedCosineShelfFilter getFilterFromId(ref Common.Groups.IAdvancedGroup m_assignedGroup, int filterId)
+        private DualRaisedCosineShelfFilter getFilterFromId(ref Common.Groups.IAdvancedGroup assignedGroup, int filterId)
         {
             int layer = (int)(filterId / 32);
             string filterBlockId = $"filters.{filterId - layer * 32}";
-            DualRaisedCosineShelfFilter drc_filter = m_assignedGroup.Equalizer.Layers[layer].Filters.OfType<DualRaisedCosineShelfFilter>().FirstOrDefault(x => x.Id == filterBlockId);
+            DualRaisedCosineShelfFilter drc_filter = assignedGroup.Equalizer.Layers[layer].Filters.OfType<DualRaisedCosineShelfFilter>().FirstOrDefault(x => x.Id == filterBlockId);
 
             return drc_filter;
         }
@@ -51,7 +51,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.Web.Controller
         {
             try
             {
-                var m_assignedGroup = m_operatorViewWebService.GetAdvancedGroup(magnifierId);
+                var assignedGroup = m_operatorViewWebService.GetAdvancedGroup(magnifierId);
 
                 string jsonString = string.Empty;
 
@@ -68,7 +68,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.Web.Controller
                 value.ObjectValue = Newtonsoft.Json.JsonConvert.DeserializeObject(jsonString);
                 lock (Lock)
                 {
-                    SetValueFromWeb(ref m_assignedGroup, value);
+                    SetValueFromWeb(ref assignedGroup, value);
                 }
                 return Ok();
             }
@@ -81,23 +81,23 @@ namespace DalroVio.Audio.Extensions.OperatorView.Web.Controller
         [HttpGet()]
         public IActionResult Get([FromQuery] Guid magnifierId)
         {
-            var m_assignedGroup = m_operatorViewWebService.GetAdvancedGroup(magnifierId);
-            if (m_assignedGroup == null)
+            var assignedGroup = m_operatorViewWebService.GetAdvancedGroup(magnifierId);
+            if (assignedGroup == null)
             {
                 return StatusCode(500, new Exception($"Group not found!"));
             }
 
-            var _eq = new OwEqualizerDto()
+            var equalizerDto = new OwEqualizerDto()
             {
-                name = m_assignedGroup.Equalizer.Group.Name,
-                muteValue = m_assignedGroup.Mute.EditableState,
-                gainValue = m_assignedGroup.Equalizer.Gain.EditableState,
-                delayValue = m_assignedGroup.Equalizer.Delay.EditableState,
+                name = assignedGroup.Equalizer.Group.Name,
+                muteValue = assignedGroup.Mute.EditableState,
+                gainValue = assignedGroup.Equalizer.Gain.EditableState,
+                delayValue = assignedGroup.Equalizer.Delay.EditableState,
             };
 
-            _eq.LoadFiltersLayers(m_assignedGroup.Equalizer.Layers);
+            equalizerDto.LoadFiltersLayers(assignedGroup.Equalizer.Layers);
 
-            return Ok(_eq);
+            return Ok(equalizerDto);
         }
 
         private static readonly object Lock = new object();
