@@ -22,11 +22,9 @@ namespace DalroVio.Audio.Extensions.OperatorView.Web.Controller
 
         private DualRaisedCosineShelfFilter getFilterFromId(ref Common.Groups.IAdvancedGroup assignedGroup, int filterId)
         {
-            int layer = (int)(filterId / 32);
+            int layer = filterId / 32;
             string filterBlockId = $"filters.{filterId - layer * 32}";
-            DualRaisedCosineShelfFilter drc_filter = assignedGroup.Equalizer.Layers[layer].Filters.OfType<DualRaisedCosineShelfFilter>().FirstOrDefault(x => x.Id == filterBlockId);
-
-            return drc_filter;
+            return assignedGroup.Equalizer.Layers[layer].Filters.OfType<DualRaisedCosineShelfFilter>().FirstOrDefault(x => x.Id == filterBlockId);
         }
 
         private double getValidMinGainFromType(Common.Filters.Enums.DualRaisedCosineShelfType type, double choosedValue)
