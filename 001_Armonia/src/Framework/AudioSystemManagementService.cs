@@ -79,8 +79,8 @@ namespace Armonia.Framework
             // Adding or removing a handler uses a compare-exchange loop, so concurrent
             // subscriptions are not lost. This matches the code C# generates for field-like
             // events.
-            add { EventHandler<ValueChangedEventArgs<string>> handler2, handler1 = currentPathChanged; do { handler2 = handler1; EventHandler<ValueChangedEventArgs<string>> handler3 = (EventHandler<ValueChangedEventArgs<string>>)Delegate.Combine(handler2, value); handler1 = System.Threading.Interlocked.CompareExchange(ref currentPathChanged, handler3, handler2); } while (handler1 != handler2); }
-            remove { EventHandler<ValueChangedEventArgs<string>> handler2, handler1 = currentPathChanged; do { handler2 = handler1; EventHandler<ValueChangedEventArgs<string>> handler3 = (EventHandler<ValueChangedEventArgs<string>>)Delegate.Remove(handler2, value); handler1 = System.Threading.Interlocked.CompareExchange(ref currentPathChanged, handler3, handler2); } while (handler1 != handler2); }
+            add { EventHandler<ValueChangedEventArgs<string>> original, current = currentPathChanged; do { original = current; EventHandler<ValueChangedEventArgs<string>> updated = (EventHandler<ValueChangedEventArgs<string>>)Delegate.Combine(original, value); current = System.Threading.Interlocked.CompareExchange(ref currentPathChanged, updated, original); } while (current != original); }
+            remove { EventHandler<ValueChangedEventArgs<string>> original, current = currentPathChanged; do { original = current; EventHandler<ValueChangedEventArgs<string>> updated = (EventHandler<ValueChangedEventArgs<string>>)Delegate.Remove(original, value); current = System.Threading.Interlocked.CompareExchange(ref currentPathChanged, updated, original); } while (current != original); }
         }
 
         #endregion

@@ -192,13 +192,13 @@ public static class AudioSystemImportExportCommon
                                 foreach (var item in designer.Items)
                                 {
 
-                                    if (item is System.Windows.Controls.Control item2)
+                                    if (item is System.Windows.Controls.Control control)
                                     {
                                         var originX = 0d;
 #pragma warning disable IDISP007 //Don't dispose injected
                                         try
                                         {
-                                            originX = designer.GetElementPosition(item2, new Point(0, 0), true, true).X;
+                                            originX = designer.GetElementPosition(control, new Point(0, 0), true, true).X;
                                         }
                                         catch (Exception ex)
                                         {
@@ -207,7 +207,7 @@ public static class AudioSystemImportExportCommon
                                         }
 #pragma warning restore IDISP007
                                         minX = Math.Min(minX, originX);
-                                        designerTags[designerTag] = Math.Max(designerTags[designerTag], item2.ActualWidth + originX + 10);
+                                        designerTags[designerTag] = Math.Max(designerTags[designerTag], control.ActualWidth + originX + 10);
                                     }
                                 }
                             }

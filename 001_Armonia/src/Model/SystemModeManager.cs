@@ -1449,9 +1449,9 @@ public class SystemModeManager : PropertyChangedBase, IProvideSystemMode, IProvi
                     InstallationSystemManager.Instance.DeployStarted += Instance_DeployStarted;
                 }
 
-                var result2 = await ActivateSystemMode(mode);
+                var activated = await ActivateSystemMode(mode);
 
-                if (result2)
+                if (activated)
                 {
                     // Leaving Deployed restores the local state that deploy changed on the
                     // entities. The order matters: the source patching is set first, then the
