@@ -350,9 +350,9 @@ namespace Armonia.UI.ViewModels.ProjectVersions
                     m_audioSystemManagementService.ContactEmail = activeProject.ContactEmail;
                     m_audioSystemManagementService.ContactName = activeProject.ContactName;
                     m_audioSystemManagementService.ContactPhone = activeProject.ContactPhone;
-                    var text1 = LocalizationManager.GetResource<string>(TextKeysArmoniaVm.VersionRestored);
-                    var text2 = $"{selectedVersion.Version.Name} - {selectedVersion.Version.LastModifiedDateTime:g}";
-                    IoC.Get<INotificationCenter>().ShowNotification(text1, text2, NotificationType.Positive);
+                    var title = LocalizationManager.GetResource<string>(TextKeysArmoniaVm.VersionRestored);
+                    var message = $"{selectedVersion.Version.Name} - {selectedVersion.Version.LastModifiedDateTime:g}";
+                    IoC.Get<INotificationCenter>().ShowNotification(title, message, NotificationType.Positive);
                 })
                 });
             }
@@ -362,11 +362,11 @@ namespace Armonia.UI.ViewModels.ProjectVersions
                 {
                     if (!result)
                         return;
-                    var text1 = LocalizationManager.GetResource<string>(TextKeysArmoniaVm.VersionRestored);
+                    var title = LocalizationManager.GetResource<string>(TextKeysArmoniaVm.VersionRestored);
                     // Only named versions show their name, followed by the last modified date in
                     // short format, for example "Stage - 3/14/2024 10:05 PM".
-                    var text2 = $"{(selectedVersion.IsNamed ? selectedVersion.Version.Name + " - " : "")}{selectedVersion.Version.LastModifiedDateTime:g}";
-                    IoC.Get<INotificationCenter>().ShowNotification(text1, text2, NotificationType.Positive);
+                    var message = $"{(selectedVersion.IsNamed ? selectedVersion.Version.Name + " - " : "")}{selectedVersion.Version.LastModifiedDateTime:g}";
+                    IoC.Get<INotificationCenter>().ShowNotification(title, message, NotificationType.Positive);
                 })
                 });
             }
