@@ -271,9 +271,9 @@ public class KDSPModule : KModule, IProvideId
 	/// </summary>
 	private void RealignRemoteStateUsingEditableState()
 	{
-		var kDSPAmplifier = (KDSPAmplifier)base.Amplifier;
-		kDSPAmplifier.DSPEnable.UpdateRemoteState(kDSPAmplifier.DSPEnable.EditableState);
-		kDSPAmplifier.InputRouting.UpdateRemoteState(kDSPAmplifier.InputRouting.EditableState);
+		var amplifier = (KDSPAmplifier)base.Amplifier;
+		amplifier.DSPEnable.UpdateRemoteState(amplifier.DSPEnable.EditableState);
+		amplifier.InputRouting.UpdateRemoteState(amplifier.InputRouting.EditableState);
 		if (MainDelay != null)
 		{
 			MainDelay.UpdateRemoteState(MainDelay.EditableState);
@@ -347,8 +347,8 @@ public class KDSPModule : KModule, IProvideId
 			{
 				amplifier._GetKDSPModificationsCounter();
 				m_LastRefresh = DateTime.Now;
-				ushort value2;
-				ushort? inputProcessingCRC = status.CRCs.TryGetValue(0, out value2) ? new ushort?(value2) : null;
+				ushort crcValue;
+				ushort? inputProcessingCRC = status.CRCs.TryGetValue(0, out crcValue) ? new ushort?(crcValue) : null;
 				ushort? remoteCRC = GetCRC();
 				// With no stored CRC, or no CRC in slot 0 of this status, there is nothing to
 				// compare. A full input-processing status is requested, except during amplifier
