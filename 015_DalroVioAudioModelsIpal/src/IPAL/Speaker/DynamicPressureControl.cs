@@ -151,11 +151,11 @@ namespace DalroVio.Audio.Models.Ipal.IPAL.Speaker
 			AddComponent(PressureCtrlGainPolarity);
 			PressureCtrlGain = new Gain(this, GetStateDetails<double>(StateDetailsEnum.PressureCtrlGain), value =>
 			{
-				float value2 = (float)value;
+				float gain = (float)value;
 				// Values at or below 0.00001, including any negative value, are sent as exactly 0;
 				// the sign is carried only by the polarity argument.
-				if (value2 <= 0.00001) value2 = 0;
-				InvokeCommand(new SetPressureCtrlGainCommand(value2, PressureCtrlGainPolarity.EditableState));
+				if (gain <= 0.00001) gain = 0;
+				InvokeCommand(new SetPressureCtrlGainCommand(gain, PressureCtrlGainPolarity.EditableState));
 			}, IsNotInitializing, nameof(PressureCtrlGain));
 			AddComponent(PressureCtrlGain);
 			PressureCtrlIntegralGainPolarity = new Polarity(this, GetStateDetails<BooleanStateDetails>(PhaseReverseStateDescriptor.Instance), value =>
@@ -167,9 +167,9 @@ namespace DalroVio.Audio.Models.Ipal.IPAL.Speaker
 			AddComponent(PressureCtrlIntegralGainPolarity);
 			PressureCtrlIntegralGain = new Gain(this, GetStateDetails<double>(StateDetailsEnum.PressureCtrlIntegralGain), value =>
 			{
-				float value2 = (float)value;
-				if (value2 <= 0.00001) value2 = 0;
-				InvokeCommand(new SetPressureCtrlIntegralGainCommand(value2, PressureCtrlIntegralGainPolarity.EditableState));
+				float gain = (float)value;
+				if (gain <= 0.00001) gain = 0;
+				InvokeCommand(new SetPressureCtrlIntegralGainCommand(gain, PressureCtrlIntegralGainPolarity.EditableState));
 			}, IsNotInitializing, nameof(PressureCtrlIntegralGain));
 			AddComponent(PressureCtrlIntegralGain);
 			PressureCtrlDerivativeGainPolarity = new Polarity(this, GetStateDetails<BooleanStateDetails>(PhaseReverseStateDescriptor.Instance), value =>
@@ -181,9 +181,9 @@ namespace DalroVio.Audio.Models.Ipal.IPAL.Speaker
 			AddComponent(PressureCtrlDerivativeGainPolarity);
 			PressureCtrlDerivativeGain = new Gain(this, GetStateDetails<double>(StateDetailsEnum.PressureCtrlDerivativeGain), value =>
 			{
-				float value2 = (float)value;
-				if (value2 <= 0.00001) value2 = 0;
-				InvokeCommand(new SetPressureCtrlDerivativeGainCommand(value2, PressureCtrlDerivativeGainPolarity.EditableState));
+				float gain = (float)value;
+				if (gain <= 0.00001) gain = 0;
+				InvokeCommand(new SetPressureCtrlDerivativeGainCommand(gain, PressureCtrlDerivativeGainPolarity.EditableState));
 			}, IsNotInitializing, nameof(PressureCtrlDerivativeGain));
 			AddComponent(PressureCtrlDerivativeGain);
 			PressureCtrlSlope = new DoubleComponent(this, GetStateDetails<double>(StateDetailsEnum.PressureCtrlSlope), value =>
