@@ -495,9 +495,9 @@ namespace DalroVio.Images
 
 			foreach (var md in dict.MergedDictionaries)
 			{
-				foreach (DictionaryEntry item2 in enumerateRecursive(md))
+				foreach (DictionaryEntry entry in enumerateRecursive(md))
 				{
-					yield return item2;
+					yield return entry;
 				}
 			}
 		}
