@@ -364,11 +364,10 @@ public class KDSPModule : KModule, IProvideId
 				else if (remoteCRC.Value != inputProcessingCRC.Value)
 				{
 					var crc = ComputeEditableStateCRC();
-					var num = crc;
 					// If the device CRC equals the CRC of the local editable state, the device
 					// already holds what is being edited. Remote states are then copied from
 					// editable states with no status request.
-					if (num == inputProcessingCRC.Value)
+					if (crc == inputProcessingCRC.Value)
 					{
 						RealignRemoteStateUsingEditableState();
 					}
