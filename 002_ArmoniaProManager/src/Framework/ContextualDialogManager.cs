@@ -70,8 +70,7 @@ namespace ArmoniaProManager.Framework
         {
             // DownOnly shrinks a dialog larger than the host view but never enlarges a smaller
             // one.
-            var viewbox = new Viewbox { FocusVisualStyle = null, StretchDirection = StretchDirection.DownOnly, Child = CreateOverlayWindow(viewModel, callback, context) };
-            return viewbox;
+            return new Viewbox { FocusVisualStyle = null, StretchDirection = StretchDirection.DownOnly, Child = CreateOverlayWindow(viewModel, callback, context) };
         }
 
         private OverlayWindow CreateOverlayWindow<T>(T viewModel, Action<T> callback, object context)
