@@ -35,9 +35,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.Web.Service.Impl
 
             // Any id is accepted and answered with a "Mute" element in state 0, so unknown ids
             // never yield null here.
-            var dto = new OwElementDto() { ElementType = "Mute", Guid = guid, StateValue = 0 };
-
-            return dto;
+            return new OwElementDto() { ElementType = "Mute", Guid = guid, StateValue = 0 };
         }
 
         public IAdvancedGroup GetAdvancedGroup(Guid guid)
