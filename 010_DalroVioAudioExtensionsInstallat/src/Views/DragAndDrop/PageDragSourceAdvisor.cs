@@ -105,7 +105,6 @@ public class PageDragSourceAdvisor : IDragSourceAdvisor
     /// </summary>
     public UIElement GetTopContainer()
     {
-        var adorner = ((UIElement)IoC.Get<ViewModels.InstallationViews>().GetView()).FindChild<AdornerDecorator>();
-        return adorner;
+        return ((UIElement)IoC.Get<ViewModels.InstallationViews>().GetView()).FindChild<AdornerDecorator>();
     }
 }
