@@ -29,9 +29,7 @@ namespace DalroVio.Audio.Common.WCFService.DataContracts.ProcessingConfiguration
         /// </summary>
         public override string ToString()
         {
-            string s = string.Format("{0} => {1} ", this.GetType(), Enabled);
-
-            return s;
+            return string.Format("{0} => {1} ", this.GetType(), Enabled);
         }
     }
 }
