@@ -29,10 +29,10 @@ namespace Armonia.Framework
             // The culture host is resolved on every call, so a culture change made at runtime is
             // picked up by the next lookup.
             var cultureHost = IoC.Get<ICultureHost>();
-            var c = cultureHost.Culture;
+            var hostCulture = cultureHost.Culture;
             // An explicit culture argument wins; the host culture is only the fallback when it is
             // null.
-            return LocalizationManager.GetResource<T>(source, key, culture ?? c);
+            return LocalizationManager.GetResource<T>(source, key, culture ?? hostCulture);
         }
 
         /// <summary>

@@ -29,10 +29,10 @@ namespace Armonia.Framework
                 // No is the default button, so accepting the default keeps the application open.
                 ctm.ShowMessageBox(context.Target, "Do you really want to exit from the application?", "Exit from the application?", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No, (box) =>
                 {
-                    var h = this.Completed;
-                    if (h != null)
+                    var handler = this.Completed;
+                    if (handler != null)
                     {
-                        h(this, new ResultCompletionEventArgs
+                        handler(this, new ResultCompletionEventArgs
                         {
                             WasCancelled = box.GetResult() != MessageBoxResult.Yes
                         });

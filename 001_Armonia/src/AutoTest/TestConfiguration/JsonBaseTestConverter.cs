@@ -22,9 +22,9 @@ namespace Armonia.AutoTest.TestConfiguration
         {
             // Type must name an AutoTestType member exactly; an unknown name makes Enum.Parse
             // throw before the switch.
-            var t = (AutoTestType)Enum.Parse(typeof(AutoTestType), (string)jObject.Property("Type"));
+            var testType = (AutoTestType)Enum.Parse(typeof(AutoTestType), (string)jObject.Property("Type"));
 
-            switch (t)
+            switch (testType)
             {
                 case AutoTestType.Discovery:
                     return new DiscoveryTest();
@@ -42,7 +42,7 @@ namespace Armonia.AutoTest.TestConfiguration
                 case AutoTestType.ResetEntities:
                     return new ResetEntitiesTest();
                 default:
-                    throw new ApplicationException($"The given test type {t} is not supported!");
+                    throw new ApplicationException($"The given test type {testType} is not supported!");
             }
         }
 
