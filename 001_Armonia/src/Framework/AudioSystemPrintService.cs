@@ -254,7 +254,7 @@ namespace Armonia.Framework
 				}
 				else
 				{
-					var tables = GenerateTables(eachEntity as PSDKE.IComponentContainer, Orientation.Vertical);
+					var tables = GenerateTables(eachEntity, Orientation.Vertical);
 					if (tables != null)
 					{
 						foreach (var table in tables)

@@ -775,7 +775,7 @@ namespace Armonia.Framework
 		private void OnStartupNextInstance(object sender, StartupNextInstanceEventArgs e)
 		{
 			IShell shell = Caliburn.Micro.IoC.Get<IShell>();
-			((Caliburn.Micro.IActivate)shell).Activate();
+			shell.Activate();
 
 			m_LogService.WriteInformation("Launched another instance of the '{0}' application (args: {1})", m_Host.Name, e.Args.ToSequenceString(" "));
 

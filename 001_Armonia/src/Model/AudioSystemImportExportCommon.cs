@@ -171,7 +171,7 @@ public static class AudioSystemImportExportCommon
                             var pluginStatus = loadRoomsStatus(tempFolder);
                             var workspace = IoC.Get<IWorkspace>();
                             workspace.Show();
-                            var originDesigners = VisualTreeHelper.FindChildren<DesignerBox>(((IViewAware)workspace).GetView(null) as DependencyObject, null, -1);
+                            var originDesigners = VisualTreeHelper.FindChildren<DesignerBox>(workspace.GetView(null) as DependencyObject, null, -1);
                             var designerTags = new Dictionary<string, double>();
                             foreach (var designer in originDesigners)
                             {

@@ -322,12 +322,12 @@ namespace Armonia.Model
             IoC.Get<ShowLocalizedDownloadStatusMessage>().Invoke(true, false, 0, Helper.LocalizationSource, TextKeys.LoadingElement, "Groups");
             foreach (var entity in audioSystem.Entities.OfType<IGroup>())
             {
-                var group = entity as IGroup;
+                var group = entity;
                 audioSystem.RestoreGroup(group, savedGroupsRelationship[((IEntity)group).Id.ToString()]);
             }
             foreach (var entity in audioSystem.Entities.OfType<INeedRelinkGroup>())
             {
-                var group = entity as INeedRelinkGroup;
+                var group = entity;
                 group.RelinkGroups();
             }
             foreach (var pair in savedRemoteEntityLinks)

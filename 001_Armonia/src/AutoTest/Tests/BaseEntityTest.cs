@@ -60,7 +60,7 @@ namespace Armonia.AutoTest.Tests
 
             // Entities are matched by LinkId against the wrapper's UniqueId; entities with no
             // LinkId are skipped.
-            entity = ((BaseEntitySystem)host.AudioSystem).Entities.OfType<RemoteableEntity>().FirstOrDefault(x => x.LinkId != null && x.LinkId.Equals(wrapper.UniqueId));
+            entity = host.AudioSystem.Entities.OfType<RemoteableEntity>().FirstOrDefault(x => x.LinkId != null && x.LinkId.Equals(wrapper.UniqueId));
             if (entity != null)
                 return IsInitialized(entity);
 
@@ -81,7 +81,7 @@ namespace Armonia.AutoTest.Tests
             if (EntitiesIds.Any() == false)
             {
                 //Take all entities
-                foreach (var entity in ((BaseEntitySystem)host.AudioSystem).Entities.OfType<RemoteableEntity>())
+                foreach (var entity in host.AudioSystem.Entities.OfType<RemoteableEntity>())
                 {
                     if (IsInitialized(entity))
                         m_entities.Add(entity);
@@ -98,7 +98,7 @@ namespace Armonia.AutoTest.Tests
             //take from list
             foreach (var entitiesId in EntitiesIds)
             {
-                var entity = ((BaseEntitySystem)host.AudioSystem).Entities.OfType<RemoteableEntity>().FirstOrDefault(x => x.LinkId != null && x.LinkId.Equals(entitiesId));
+                var entity = host.AudioSystem.Entities.OfType<RemoteableEntity>().FirstOrDefault(x => x.LinkId != null && x.LinkId.Equals(entitiesId));
                 // One missing or unready entity drops the whole list, so the fallback below
                 // rebuilds it from the remote entities rather than mixing in partial results.
                 if (entity == null || IsInitialized(entity) == false)
@@ -123,7 +123,7 @@ namespace Armonia.AutoTest.Tests
             // failure.
             foreach (var remoteEntity in m_remoteEntities.ToList())
             {
-                var entity = ((BaseEntitySystem)host.AudioSystem).Entities.OfType<RemoteableEntity>().FirstOrDefault(x => x.LinkId != null && x.LinkId.Equals(remoteEntity.UniqueId));
+                var entity = host.AudioSystem.Entities.OfType<RemoteableEntity>().FirstOrDefault(x => x.LinkId != null && x.LinkId.Equals(remoteEntity.UniqueId));
                 if (entity != null)
                 {
                     m_entities.Add(entity);

@@ -16,7 +16,7 @@ namespace Armonia.AutoTest.Tests
             m_removeResult = true;
             foreach (var entity in m_entities)
             {
-                if (((BaseEntitySystem)host.AudioSystem).RemoveEntity(entity) == false)
+                if (host.AudioSystem.RemoveEntity(entity) == false)
                 {
                     m_removeResult = false;
                     m_uniqueId = entity.UniqueId;
