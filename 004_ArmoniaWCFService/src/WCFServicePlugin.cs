@@ -44,8 +44,8 @@ namespace Armonia.WCFService
             m_ArmoniaWCFServiceSingleton.GetDeviceTypeSchemaInvoked += new EventHandler<Common.GetDeviceTypeSchemaEventArgs>(Host.AudioSystem.WCFGetModelFeatures);
             m_ArmoniaWCFServiceSingleton.GetProcessingConfigurationInvoked += new EventHandler<Common.GetProcessingConfigurationEventArgs>(Host.AudioSystem.WCFGetSystemArchitecture);
 
-            ((BaseEntitySystem)Host.AudioSystem).EntityAdded += new EventHandler<EntityAddedEventArgs>(m_ArmoniaWCFServiceSingleton.OnAudioSystemEntityAdded);
-            ((BaseEntitySystem)Host.AudioSystem).EntityRemoved += new EventHandler<EntityRemovedEventArgs>(m_ArmoniaWCFServiceSingleton.OnAudioSystemEntityRemoved);
+            Host.AudioSystem.EntityAdded += new EventHandler<EntityAddedEventArgs>(m_ArmoniaWCFServiceSingleton.OnAudioSystemEntityAdded);
+            Host.AudioSystem.EntityRemoved += new EventHandler<EntityRemovedEventArgs>(m_ArmoniaWCFServiceSingleton.OnAudioSystemEntityRemoved);
 
 
             // Metadata support on HTTP
@@ -109,8 +109,8 @@ namespace Armonia.WCFService
             m_ArmoniaWCFServiceSingleton.GetDeviceTypeSchemaInvoked -= new EventHandler<Common.GetDeviceTypeSchemaEventArgs>(Host.AudioSystem.WCFGetModelFeatures);
             m_ArmoniaWCFServiceSingleton.GetProcessingConfigurationInvoked -= new EventHandler<Common.GetProcessingConfigurationEventArgs>(Host.AudioSystem.WCFGetSystemArchitecture);
 
-            ((BaseEntitySystem)Host.AudioSystem).EntityAdded -= new EventHandler<EntityAddedEventArgs>(m_ArmoniaWCFServiceSingleton.OnAudioSystemEntityAdded);
-            ((BaseEntitySystem)Host.AudioSystem).EntityRemoved -= new EventHandler<EntityRemovedEventArgs>(m_ArmoniaWCFServiceSingleton.OnAudioSystemEntityRemoved);
+            Host.AudioSystem.EntityAdded -= new EventHandler<EntityAddedEventArgs>(m_ArmoniaWCFServiceSingleton.OnAudioSystemEntityAdded);
+            Host.AudioSystem.EntityRemoved -= new EventHandler<EntityRemovedEventArgs>(m_ArmoniaWCFServiceSingleton.OnAudioSystemEntityRemoved);
         }
 
     }
