@@ -87,13 +87,13 @@ namespace DalroVio.Audio.Extensions.OperatorView.Services
                         return;
                     // The actual sizes are read before the swap is laid out, so the box takes its
                     // transposed size.
-                    var tmpLeft = ((DesignerBoxItem) m_container).ActualWidth;
-                    var tmpTop = ((DesignerBoxItem) m_container).ActualHeight;
-                    ((DesignerBoxItem)m_container).Height = tmpLeft;
-                    ((DesignerBoxItem)m_container).Width = tmpTop;
+                    var tmpLeft = m_container.ActualWidth;
+                    var tmpTop = m_container.ActualHeight;
+                    m_container.Height = tmpLeft;
+                    m_container.Width = tmpTop;
                     if (m_slaveContainer == null)
                     {
-                        ((DesignerBoxItem)m_container).UpdateLayout();
+                        m_container.UpdateLayout();
                         return;
                     }
 
@@ -101,15 +101,15 @@ namespace DalroVio.Audio.Extensions.OperatorView.Services
                     // new width.
                     var left = (double)m_container.GetValue(DesignerCanvas.LeftProperty);
                     var top = (double)m_container.GetValue(DesignerCanvas.TopProperty);
-                    var actualHeightOther = ((DesignerBoxItem)m_container).ActualWidth;
-                    var actualWidthOther = ((DesignerBoxItem)m_container).ActualHeight;
+                    var actualHeightOther = m_container.ActualWidth;
+                    var actualWidthOther = m_container.ActualHeight;
 
                     m_slaveContainer.SetValue(DesignerCanvas.LeftProperty, left);
                     m_slaveContainer.SetValue(DesignerCanvas.TopProperty, top + actualHeightOther + 2);
-                    ((DesignerBoxItem) m_slaveContainer).Width = actualWidthOther;
+                    m_slaveContainer.Width = actualWidthOther;
 
-                    ((DesignerBoxItem) m_container).UpdateLayout();
-                    ((DesignerBoxItem) m_slaveContainer).UpdateLayout();
+                    m_container.UpdateLayout();
+                    m_slaveContainer.UpdateLayout();
 
                 }
             }

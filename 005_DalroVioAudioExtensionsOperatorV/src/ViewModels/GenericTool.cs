@@ -322,15 +322,15 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels
                 DesignerBoxItem.SetValue(Panel.ZIndexProperty, zindex);
             }
 
-            if (((Dictionary<string, object>)m_lastStatus.Registry).ContainsKey("Width"))
+            if (m_lastStatus.Registry.ContainsKey("Width"))
             {
-                var width = ((double)((Dictionary<string, object>)m_lastStatus.Registry)["Width"]);
+                var width = ((double)m_lastStatus.Registry["Width"]);
                 DesignerBoxItem.Width = width;
             }
 
-            if (((Dictionary<string, object>)m_lastStatus.Registry).ContainsKey("Height"))
+            if (m_lastStatus.Registry.ContainsKey("Height"))
             {
-                var height = ((double)((Dictionary<string, object>)m_lastStatus.Registry)["Height"]);
+                var height = ((double)m_lastStatus.Registry["Height"]);
                 DesignerBoxItem.Height = height;
             }
 
@@ -580,7 +580,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels
             {
                 if (m_lastStatus != null)
                 {
-                    var keys = m_lastStatus.Registry as Dictionary<string, object>;
+                    var keys = m_lastStatus.Registry;
                     if (keys.ContainsKey("Left"))
                     {
                         dto.X = (double)keys["Left"];

@@ -136,7 +136,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels
 		public override OwElementDto GetElementDto()
 		{
 			var result = base.GetElementDto();
-			result.StateValue = AssignedGroup != null ? 1 : (object)null;
+			result.StateValue = AssignedGroup != null ? 1 : null;
 			return result;
 		}
 

@@ -177,7 +177,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels
             // Pages is the zone count divided by Size, rounded up. For example, 12 zones with Size
             // 5 give 3 pages. With no zones it comes out as 0, so it is raised to 1 and page 1
             // always exists.
-            Pages = (int)System.Math.Ceiling((double)Zones.Count / (double)Size);
+            Pages = (int)System.Math.Ceiling((double)Zones.Count / Size);
 
             if (Pages == 0)
                 Pages = 1;
@@ -220,7 +220,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels
                 // After a removal the page count can shrink. For example, going from 11 to 10
                 // zones drops it from 3 to 2. The current page and Skip are then pulled back to
                 // the last page that still exists.
-                Pages = (int)System.Math.Ceiling((double)Zones.Count / (double)Size);
+                Pages = (int)System.Math.Ceiling((double)Zones.Count / Size);
 
                 if (Pages == 0)
                 {
@@ -269,7 +269,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels
                 Zones.Add(z);
                 // An added zone can only add a page, so the current page and Skip stay where they
                 // are.
-                Pages = (int)System.Math.Ceiling((double)Zones.Count / (double)Size);
+                Pages = (int)System.Math.Ceiling((double)Zones.Count / Size);
 
                 // Notify
                 OwWebHubWrapper.UpdateElement(Id, new

@@ -200,7 +200,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels
 		public override OwElementDto GetElementDto()
 		{
 			var result = base.GetElementDto();
-			result.StateValue = AssignedChannel != null ? Value : (object)null;
+			result.StateValue = AssignedChannel != null ? Value : null;
 			result.Properties.Add("Orientation", Orienter.Orientation.ToString());
 			result.Properties.Add("MeterType", MeterType.ToString());
 			result.Properties.Add("Max", Maximum);

@@ -28,7 +28,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels.ToolsProperties
             {
                 // The cast throws InvalidCastException if a selected tool does not implement the
                 // interface. The query runs again each time Tools is read.
-                return SelectedTools.Select((Func<GenericTool, IHaveDescription>)(s => (IHaveDescription)s));
+                return SelectedTools.Select(s => (IHaveDescription)s);
             }
         }
 
@@ -102,7 +102,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels.ToolsProperties
         {
             get
             {
-                return SelectedTools.Select((Func<GenericTool, IHavefontFamily>)(s => (IHavefontFamily)s));
+                return SelectedTools.Select(s => (IHavefontFamily)s);
             }
         }
 
@@ -174,7 +174,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels.ToolsProperties
         {
             get
             {
-                return SelectedTools.Select((Func<GenericTool, IHaveFontSizeProperty>)(s => (IHaveFontSizeProperty)s));
+                return SelectedTools.Select(s => (IHaveFontSizeProperty)s);
             }
         }
 
@@ -254,7 +254,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels.ToolsProperties
         {
             get
             {
-                return SelectedTools.Select((Func<GenericTool, IHaveForegroundColor>)(s => (IHaveForegroundColor)s));
+                return SelectedTools.Select(s => (IHaveForegroundColor)s);
             }
         }
 
@@ -330,7 +330,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels.ToolsProperties
         {
             get
             {
-                return SelectedTools.Select((Func<GenericTool, IHaveListOfDefaultImages>)(s => (IHaveListOfDefaultImages)s));
+                return SelectedTools.Select(s => (IHaveListOfDefaultImages)s);
             }
         }
 
@@ -506,7 +506,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels.ToolsProperties
         {
             get
             {
-                return SelectedTools.Select((Func<GenericTool, IHaveMaximumProperty>)(s => (IHaveMaximumProperty)s));
+                return SelectedTools.Select(s => (IHaveMaximumProperty)s);
             }
         }
 

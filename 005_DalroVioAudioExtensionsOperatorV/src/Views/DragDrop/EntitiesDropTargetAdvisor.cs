@@ -131,7 +131,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.Views.DragDrop
             var adornerDecorator =
                 DalroVio.Windows.VisualTreeHelper.FindChild<AdornerDecorator>(
                     (UIElement)((IViewAware)IoC.Get<ViewModels.OperatorView>()).GetView(null));
-            return (UIElement)adornerDecorator.Child;
+            return adornerDecorator.Child;
         }
 
         #endregion Public Methods

@@ -77,7 +77,7 @@ namespace DalroVio.Audio.Extensions.OperatorView.Views.DragDrop
 				{
 					// The top container is the child of the first AdornerDecorator in that pane's
 					// view.
-					result = ((Decorator)VisualTreeHelper.FindChild<AdornerDecorator>((UIElement)((IViewAware)IoC.Get<IShell>().SelectedPane).GetView(null), null, -1)).Child;
+					result = VisualTreeHelper.FindChild<AdornerDecorator>((UIElement)((IViewAware)IoC.Get<IShell>().SelectedPane).GetView(null), null, -1).Child;
 				}
 				else
 				{
