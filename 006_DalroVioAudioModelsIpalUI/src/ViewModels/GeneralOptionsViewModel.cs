@@ -19,7 +19,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
         /// The hard cast throws if the channel's Ipal is not an AmplifierWrapperProcessingBlock;
         /// the result only depends on whether its wrapped model implements IHaveVirtualSpeaker.
         /// </summary>
-        public bool CanVitrualSpeaker => ((AmplifierWrapperProcessingBlock)this.Model.Ipal).Model is IHaveVirtualSpeaker;
+        public bool CanVitrualSpeaker => this.Model.Ipal.Model is IHaveVirtualSpeaker;
 
         public IPALLimiterViewModel CurrentClamp { get; private set; }
         public IPALLimiterViewModel CurrentLimiter { get; private set; }

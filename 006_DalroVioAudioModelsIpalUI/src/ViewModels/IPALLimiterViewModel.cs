@@ -29,15 +29,15 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
         /// These accessors cast Model to BaseLimiterProcessingBlock and throw if the assigned
         /// limiter does not derive from it.
         /// </summary>
-        public GainWithApplyViewModel Gain => ((BaseLimiterProcessingBlock)this.Model).Gain.GetViewModel<GainWithApplyViewModel>();
-        public EnableWithApplyViewModel Enable => ((BaseLimiterProcessingBlock)this.Model).Enable.GetViewModel<EnableWithApplyViewModel>();
-        public ThresholdWithApplyViewModel Threshold => ((BaseLimiterProcessingBlock)this.Model).Threshold.GetViewModel<ThresholdWithApplyViewModel>();
-        public DoubleComponentWithApplyViewModel AttackTime => ((BaseLimiterProcessingBlock)this.Model).AttackTime.GetViewModel<DoubleComponentWithApplyViewModel>();
-        public DoubleComponentWithApplyViewModel ReleaseTime => ((BaseLimiterProcessingBlock)this.Model).ReleaseTime.GetViewModel<DoubleComponentWithApplyViewModel>();
+        public GainWithApplyViewModel Gain => this.Model.Gain.GetViewModel<GainWithApplyViewModel>();
+        public EnableWithApplyViewModel Enable => this.Model.Enable.GetViewModel<EnableWithApplyViewModel>();
+        public ThresholdWithApplyViewModel Threshold => this.Model.Threshold.GetViewModel<ThresholdWithApplyViewModel>();
+        public DoubleComponentWithApplyViewModel AttackTime => this.Model.AttackTime.GetViewModel<DoubleComponentWithApplyViewModel>();
+        public DoubleComponentWithApplyViewModel ReleaseTime => this.Model.ReleaseTime.GetViewModel<DoubleComponentWithApplyViewModel>();
 
-        public bool UseGain => ((BaseLimiterProcessingBlock)this.Model).UseGain;
-        public bool UseAttack => ((BaseLimiterProcessingBlock)this.Model).UseAttack;
-        public bool UseRelease => ((BaseLimiterProcessingBlock)this.Model).UseRelease;
+        public bool UseGain => this.Model.UseGain;
+        public bool UseAttack => this.Model.UseAttack;
+        public bool UseRelease => this.Model.UseRelease;
         public bool UseSpareEnable0 => this.Model.UseSpareEnable0;
         /// <summary>
         /// Pending value of the model's Enable0; ShouldApply compares the two and Apply copies this
@@ -62,8 +62,8 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
                 if (this.Model is IPALVoltageRMSLimiter)
                 {
                     this.ThresholdMath = value ? IPALVoltageRMSLimiter.InputModeForumula : MathematicalFormula.Nothing;
-                    ((BaseLimiterProcessingBlock)this.Model).AttackTime.UpdateStateDetails(value ? IPALVoltageRMSLimiter.InputModeAttacktimeSd : this.Model.GetStateDetails<double>((System.Enum)BaseLimiterProcessingBlock.StateDetailsEnum.ATTACK_TIME));
-                    ((BaseLimiterProcessingBlock)this.Model).Threshold.UpdateStateDetails(value ? IPALVoltageRMSLimiter.InputModeThresholdSd : this.Model.GetStateDetails<double>((System.Enum)BaseLimiterProcessingBlock.StateDetailsEnum.THRESHOLD));
+                    this.Model.AttackTime.UpdateStateDetails(value ? IPALVoltageRMSLimiter.InputModeAttacktimeSd : this.Model.GetStateDetails<double>(BaseLimiterProcessingBlock.StateDetailsEnum.ATTACK_TIME));
+                    this.Model.Threshold.UpdateStateDetails(value ? IPALVoltageRMSLimiter.InputModeThresholdSd : this.Model.GetStateDetails<double>(BaseLimiterProcessingBlock.StateDetailsEnum.THRESHOLD));
                 }
             }
         }
@@ -79,7 +79,7 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
         /// </summary>
         public FirmwareVersion SpareEnable0MinFwVersion => this.Model.SpareEnable0MinFwVersion ?? FirmwareVersion.Empty;
 
-        public string Description => ((BlockBase)this.Model).Description;
+        public string Description => this.Model.Description;
 
         public bool ShowEnable
         {
@@ -146,11 +146,11 @@ namespace DalroVio.Audio.Models.Ipal.UI.ViewModels
 
         public void Reset()
         {
-            this.Gain.Value = ((BaseLimiterProcessingBlock)this.Model).Gain.EditableState;
-            this.Enable.Value = ((BaseLimiterProcessingBlock)this.Model).Enable.EditableState;
-            this.Threshold.Value = ((BaseLimiterProcessingBlock)this.Model).Threshold.EditableState;
-            this.AttackTime.Value = ((BaseLimiterProcessingBlock)this.Model).AttackTime.EditableState;
-            this.ReleaseTime.Value = ((BaseLimiterProcessingBlock)this.Model).ReleaseTime.EditableState;
+            this.Gain.Value = this.Model.Gain.EditableState;
+            this.Enable.Value = this.Model.Enable.EditableState;
+            this.Threshold.Value = this.Model.Threshold.EditableState;
+            this.AttackTime.Value = this.Model.AttackTime.EditableState;
+            this.ReleaseTime.Value = this.Model.ReleaseTime.EditableState;
             // Re-running the setter restores the RMS limiter's ranges and formula to match the
             // stored flag.
             this.SpareEnable0 = this.Model.Enable0;
