@@ -63,7 +63,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
                     // different constructor overload is chosen than the one used for the damping
                     // factor.
                     i[VoltageProtectionStateDescriptor.Instance] =
-                        new NumericalChangeableStateDetails(12000, 13200, (uint)100);
+                        new NumericalChangeableStateDetails(12000, 13200, 100);
                     i[MuteAllChannelsStateDescriptor.Instance] = new ChangeableStateDetails();
                     i[MuteSelectedChannelsStateDescriptor.Instance] = new ChangeableStateDetails();
                     i[CrossOverPreviewLockingStateDescriptor.Instance] =

@@ -83,7 +83,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
 
                 // The count is read before the import and used in the default name, so with three
                 // stored entries the new one is named "Taps 3". After a removal, names can repeat.
-                count = ((KDSPOutputEqualizer)filter.Layer.Equalizer).GetCustomFIRWrappersLibrary().Count();
+                count = filter.Layer.Equalizer.GetCustomFIRWrappersLibrary().Count();
                 if (MessageBox.Show(ImportTapsRequirements + "\r\n" + ImportTapsMaxTaps, ImportTapsQuestion, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes, Helper.GetMessageBoxOptions()) == MessageBoxResult.Yes)
                 {
                     OpenFileDialog dialog;
@@ -144,7 +144,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
                             // equalizer's library. Both are kept in step the same way in the
                             // remove handler.
                             m_Wrappers.Add(wrapper);
-                            ((KDSPOutputEqualizer)filter.Layer.Equalizer).AddCustomFIRWrapperToLibrary(wrapper);
+                            filter.Layer.Equalizer.AddCustomFIRWrapperToLibrary(wrapper);
                         }
                     }
                 }
@@ -467,7 +467,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
                 filter = DataContext as CustomFIRFilter;
                 if (filter != null)
                 {
-                    ((KDSPOutputEqualizer)filter.Layer.Equalizer).RemoveCustomFIRWrapperFromLibrary(wrapper);
+                    filter.Layer.Equalizer.RemoveCustomFIRWrapperFromLibrary(wrapper);
                 }
             }
         }
@@ -915,7 +915,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
             // Reseeding with 0 for every new filter keeps the color sequence repeatable across
             // data context changes, which the replay loop below depends on.
             m_Random = new Random(0);
-            for (int i = 0, length = ((KDSPOutputEqualizer)filter.Layer.Equalizer).GetCustomFIRWrappersLibrary().Count(); i < length; i++)
+            for (int i = 0, length = filter.Layer.Equalizer.GetCustomFIRWrappersLibrary().Count(); i < length; i++)
             {
                 /* We want to preserve the color scheme.
                  */
@@ -926,7 +926,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
             var wrapper = new RealCustomFIRWrapper("Current", filter);
             CurrentWrapper = wrapper;
 
-            m_Wrappers = new SimpleObservableCollection<CustomFIRWrapper>(((KDSPOutputEqualizer)filter.Layer.Equalizer).GetCustomFIRWrappersLibrary().ToList());
+            m_Wrappers = new SimpleObservableCollection<CustomFIRWrapper>(filter.Layer.Equalizer.GetCustomFIRWrappersLibrary().ToList());
             Wrappers = m_Wrappers.AsReadOnlyObservable();
         }
 

@@ -694,7 +694,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
 
 				// A status without the KDSP counter yields null, and CheckKDSPCanModify then
 				// always allows the refresh.
-				ushort? newCounter = status.Counters.TryGetValue((byte)StatusCounters.KDSPModificationsCounter, out var counter) ? counter : (ushort?)null;
+				ushort? newCounter = status.Counters.TryGetValue((byte)StatusCounters.KDSPModificationsCounter, out var counter) ? counter : null;
 
 				// GetMaximumRefreshDelay always returns null here, so only the counter check
 				// decides whether DSP state is refreshed.

@@ -444,7 +444,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
                             {
                                 // The layer index comes from the stored layer id; an out-of-range
                                 // index yields null and that filter is skipped.
-                                DynamicLayer filterLayer = (DynamicLayer)advancedGroup.Equalizer.Layers.ElementAtOrDefault((int)filterData.LayerId);
+                                DynamicLayer filterLayer = (DynamicLayer)advancedGroup.Equalizer.Layers.ElementAtOrDefault(filterData.LayerId);
                                 if (filterLayer != null)
                                 {
                                     DualRaisedCosineShelfFilter filter = filterLayer.GetDefaultSubItem("filters." + filterData.GroupFilterId) as DualRaisedCosineShelfFilter;

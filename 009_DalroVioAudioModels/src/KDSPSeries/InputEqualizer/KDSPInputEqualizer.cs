@@ -401,7 +401,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer {
                 KDSPInputEqualizerEditableLayer editableLayer = (KDSPInputEqualizerEditableLayer)Layers.ElementAt((int)(operation.FilterId / 32));
                 if(editableLayer != null) {
                     KDSPDualRaisedCosineShelfFilter filter = editableLayer.Filters.FirstOrDefault(f => {
-                        return f is KDSPDualRaisedCosineShelfFilter && ((InputEqualizerEditableFilter)(KDSPDualRaisedCosineShelfFilter)f).Id == operation.FilterId;
+                        return f is KDSPDualRaisedCosineShelfFilter && ((KDSPDualRaisedCosineShelfFilter)f).Id == operation.FilterId;
                     }) as KDSPDualRaisedCosineShelfFilter;
 
                     if(CheckMustSynchronizeFromRemote()) {

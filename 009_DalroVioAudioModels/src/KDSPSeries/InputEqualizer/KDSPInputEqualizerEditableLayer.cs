@@ -46,7 +46,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer
 		{
 			base.InitializeComponents();
 
-			((INotifyPropertyChanged)Mode).PropertyChanged += OnModePropertyChanged;
+			Mode.PropertyChanged += OnModePropertyChanged;
 		}
 
 		private void OnModePropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -94,7 +94,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer
 				// with the fresh filter's values, not the cloned ones.
 				base.Add(copied);
 
-				((ComponentContainer)copied).SetStatus(((ComponentContainer)typed).GetStatus(StatusOperation.Clone), StatusOperation.Clone);
+				copied.SetStatus(typed.GetStatus(StatusOperation.Clone), StatusOperation.Clone);
 			}
 		}
 
@@ -198,7 +198,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.InputEqualizer
 
 			// Adds the device family ID to the status registry. This throws if the equalizer,
 			// channel, module or amplifier model is missing.
-			_Status.Registry.Add("DeviceFamilyId", ((KDSPChannel)((KDSPInputEqualizer)Equalizer).Channel).Module.Amplifier.Model.DeviceFamily.ID);
+			_Status.Registry.Add("DeviceFamilyId", ((KDSPInputEqualizer)Equalizer).Channel.Module.Amplifier.Model.DeviceFamily.ID);
 
 			return _Status;
 		}

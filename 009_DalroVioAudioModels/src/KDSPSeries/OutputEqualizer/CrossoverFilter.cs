@@ -86,8 +86,8 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
         /// </summary>
         private bool IsNotInitializing()
         {
-            var module = ((KDSPOutputEqualizer)Layer.Equalizer).Channel.Module;
-            RemoteableEntity amplifier = (RemoteableEntity)module.Amplifier;
+            var module = Layer.Equalizer.Channel.Module;
+            RemoteableEntity amplifier = module.Amplifier;
 
             if (amplifier.IsInitializing)
             {
@@ -105,11 +105,11 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
             // slope details unchanged.
             if(newValue == CrossoverFilterAlignment.LinkwitzRileyDeadline)
             {
-                Slope.UpdateStateDetails((IStateDetails<double>)Layer.Equalizer.GetStateDetails<NumericalChangeableStateDetails>(CrossoverLinkwitzRileySlopeStateDescriptor.Instance));
+                Slope.UpdateStateDetails(Layer.Equalizer.GetStateDetails<NumericalChangeableStateDetails>(CrossoverLinkwitzRileySlopeStateDescriptor.Instance));
             }
             else if(oldValue == CrossoverFilterAlignment.LinkwitzRileyDeadline)
             {
-                Slope.UpdateStateDetails((IStateDetails<double>)Layer.Equalizer.GetStateDetails<NumericalChangeableStateDetails>(CrossoverSlopeStateDescriptor.Instance));
+                Slope.UpdateStateDetails(Layer.Equalizer.GetStateDetails<NumericalChangeableStateDetails>(CrossoverSlopeStateDescriptor.Instance));
             }
 
             // Re-evaluate after the details change so current values are checked against the new
@@ -121,11 +121,11 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
             // switching between the two FIR variants keeps the FIR range.
             if (IsFIR(newValue) && !IsFIR(oldValue))
             {
-                Frequency.UpdateStateDetails((IStateDetails<double>)Layer.Equalizer.GetStateDetails<NumericalChangeableStateDetails>(CrossoverFIRFrequencyStateDescriptor.Instance));
+                Frequency.UpdateStateDetails(Layer.Equalizer.GetStateDetails<NumericalChangeableStateDetails>(CrossoverFIRFrequencyStateDescriptor.Instance));
             }
             else if(IsFIR(oldValue) && !IsFIR(newValue))
             {
-                Frequency.UpdateStateDetails((IStateDetails<double>)Layer.Equalizer.GetStateDetails<NumericalChangeableStateDetails>(CrossoverFrequencyStateDescriptor.Instance));
+                Frequency.UpdateStateDetails(Layer.Equalizer.GetStateDetails<NumericalChangeableStateDetails>(CrossoverFrequencyStateDescriptor.Instance));
             }
 
             Frequency.ReEvaluateEditableState();
@@ -198,13 +198,13 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
         {
             return new RemoteableComponent.WithCommand<LockingType>(
                 this,
-                (IStateDetails<LockingType>)Layer.Equalizer.GetStateDetails<EnumerableStateDetails<LockingType>>(CrossoverLockingStateDescriptor.Instance),
+                Layer.Equalizer.GetStateDetails<EnumerableStateDetails<LockingType>>(CrossoverLockingStateDescriptor.Instance),
                 (value) =>
                 {
                     var amplifier = this.ParentOrDefault<KDSPAmplifier>();
                     if (amplifier is not null)
                     {
-                        var channel = ((KDSPOutputEqualizer)Layer.Equalizer).Channel;
+                        var channel = Layer.Equalizer.Channel;
                         ChannelLockingParametersCollection parameters = channel._GetChannelLockingParameters();
                         parameters.CrossoverFilters[this._GetId()] = value;
                         amplifier.InvokeCommandAndUpdateKDSPCounter(new SetChannelLocking(channel._GetDSPIdentifier(), parameters), m_InvokeDelay, RESET_DEADLINE);
@@ -261,32 +261,32 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
         {
             base.InitializeComponents();
 
-            var equalizer = (KDSPOutputEqualizer)Layer.Equalizer;
+            var equalizer = Layer.Equalizer;
             #region Command properties definition
             Alignment = new RemoteableComponent.WithCommand<CrossoverFilterAlignment>(
                 this,
-                (IStateDetails<CrossoverFilterAlignment>)equalizer.GetStateDetails<EnumerableStateDetails<CrossoverFilterAlignment>>(CrossoverAlignmentStateDescriptor.Instance),
+                equalizer.GetStateDetails<EnumerableStateDetails<CrossoverFilterAlignment>>(CrossoverAlignmentStateDescriptor.Instance),
                 value => ((KDSPAmplifier)equalizer.Channel.Module.Amplifier).InvokeCommandAndUpdateKDSPCounter(new SetAlignment(equalizer.Channel._GetDSPIdentifier(), (byte)this._GetId(), value)),
                 this.IsNotInitializing,
                 "Crossover filter alignment");
 
             Enable = new RemoteableComponent.WithCommand<bool>(
                 this,
-                (IStateDetails<bool>)equalizer.GetStateDetails<BooleanStateDetails>(CrossoverEnableStateDescriptor.Instance),
+                equalizer.GetStateDetails<BooleanStateDetails>(CrossoverEnableStateDescriptor.Instance),
                 value => ((KDSPAmplifier)equalizer.Channel.Module.Amplifier).InvokeCommandAndUpdateKDSPCounter(new SetEnable(equalizer.Channel._GetDSPIdentifier(), (byte)this._GetId(), value)),
                 this.IsNotInitializing,
                 "Crossover filter enable");
 
             Frequency = new RemoteableComponent.WithCommand<double>(
                 this,
-                (IStateDetails<double>)equalizer.GetStateDetails<NumericalChangeableStateDetails>(CrossoverFrequencyStateDescriptor.Instance),
+                equalizer.GetStateDetails<NumericalChangeableStateDetails>(CrossoverFrequencyStateDescriptor.Instance),
                 value => ((KDSPAmplifier)equalizer.Channel.Module.Amplifier).InvokeCommandAndUpdateKDSPCounter(new SetFrequency(equalizer.Channel._GetDSPIdentifier(), (byte)this._GetId(), value)),
                 this.IsNotInitializing,
                 "Crossover filter frequency");
 
             Slope = new RemoteableComponent.WithCommand<double>(
                 this,
-                (IStateDetails<double>)equalizer.GetStateDetails<NumericalChangeableStateDetails>(CrossoverSlopeStateDescriptor.Instance),
+                equalizer.GetStateDetails<NumericalChangeableStateDetails>(CrossoverSlopeStateDescriptor.Instance),
                 value => ((KDSPAmplifier)equalizer.Channel.Module.Amplifier).InvokeCommandAndUpdateKDSPCounter(new SetSlope(equalizer.Channel._GetDSPIdentifier(), (byte)this._GetId(), value)),
                 this.IsNotInitializing,
                 "Crossover filter slope");

@@ -131,7 +131,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
                                                             // phase reverse contributes to the displayed
                                                             // response.
                                                             if (IsPhaseReverseContributeApplied)
-                                                                 ((CompositePointGenerator)((DalroVio.Audio.Common.Equalizers.PointGenerators.FrequencyResponseGenerator)FrequencyResponseGenerator).Phase).ModifierFunction = CreatePhaseModifierFunction();
+                                                                 ((CompositePointGenerator)FrequencyResponseGenerator.Phase).ModifierFunction = CreatePhaseModifierFunction();
                                                        });
 
             AddComponent(m_FiltersDefinition);
@@ -142,7 +142,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
         {
             // The route through the layer reaches this same equalizer's channel, so it requires
             // the layer to be attached already.
-            return !((KDSPOutputEqualizer)Layer.Equalizer).Channel.Module.Amplifier.IsInitializing;
+            return !Layer.Equalizer.Channel.Module.Amplifier.IsInitializing;
         }
 
         protected override IEditableComponent<double> CreateGainComponent()
@@ -237,8 +237,8 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
         {
             ((RemoteComponent<double>)Delay).InvalidateRemoteState();
             ((RemoteComponent<double>)Gain).InvalidateRemoteState();
-            ((RemoteComponent<FiltersDefinition>)m_FiltersDefinition).InvalidateRemoteState();
-            ((RemoteComponent<bool>)PhaseReverse).InvalidateRemoteState();
+            m_FiltersDefinition.InvalidateRemoteState();
+            PhaseReverse.InvalidateRemoteState();
 
             Layer._OnLinkDown();
         }
@@ -250,11 +250,11 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
         internal void _RealignRemoteStateFromEditableState()
         {
             LockableRemoteableComponent.WithCommand<double> gain = (LockableRemoteableComponent.WithCommand<double>)Gain;
-            ((RemoteComponent<double>)gain).UpdateRemoteState(gain.EditableState);
+            gain.UpdateRemoteState(gain.EditableState);
             LockableRemoteableComponent.WithCommand<double> delay = (LockableRemoteableComponent.WithCommand<double>)Delay;
-            ((RemoteComponent<double>)delay).UpdateRemoteState(delay.EditableState);
-            ((RemoteComponent<FiltersDefinition>)m_FiltersDefinition).UpdateRemoteState(m_FiltersDefinition.EditableState);
-            ((RemoteComponent<bool>)PhaseReverse).UpdateRemoteState(PhaseReverse.EditableState);
+            delay.UpdateRemoteState(delay.EditableState);
+            m_FiltersDefinition.UpdateRemoteState(m_FiltersDefinition.EditableState);
+            PhaseReverse.UpdateRemoteState(PhaseReverse.EditableState);
 
             // Locks are realigned after values. Phase reverse, gain and delay are the only
             // lockable settings here.
@@ -476,10 +476,10 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
             LockableRemoteableComponent.WithCommand<double> gain = (LockableRemoteableComponent.WithCommand<double>)Gain;
             LockableRemoteableComponent.WithCommand<double> delay = (LockableRemoteableComponent.WithCommand<double>)Delay;
 
-            ((RemoteComponent<double>)gain).UpdateRemoteState(operation.Parameters.Gain);
-            ((RemoteComponent<double>)delay).UpdateRemoteState(operation.Parameters.Delay);
-            ((RemoteComponent<FiltersDefinition>)m_FiltersDefinition).UpdateRemoteState(operation.Parameters.FiltersDefinition);
-            ((RemoteComponent<bool>)PhaseReverse).UpdateRemoteState(operation.Parameters.IsPhaseReversed);
+            gain.UpdateRemoteState(operation.Parameters.Gain);
+            delay.UpdateRemoteState(operation.Parameters.Delay);
+            m_FiltersDefinition.UpdateRemoteState(operation.Parameters.FiltersDefinition);
+            PhaseReverse.UpdateRemoteState(operation.Parameters.IsPhaseReversed);
 
             gain.UpdateRemoteLocking(operation.Parameters.Locking.Gain);
             delay.UpdateRemoteLocking(operation.Parameters.Locking.Delay);

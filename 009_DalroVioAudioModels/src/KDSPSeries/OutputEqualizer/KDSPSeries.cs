@@ -37,7 +37,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
         /// The lock code belongs to the channel, so every filter of the channel is checked against
         /// the same code.
         /// </summary>
-        public ILockerComponent<ushort> Locker => ((KDSPOutputEqualizer)Layer.Equalizer).Channel.ChannelLockCode;
+        public ILockerComponent<ushort> Locker => Layer.Equalizer.Channel.ChannelLockCode;
 
         /// <summary>
         /// The output-equalizer layer the filter belongs to, typed as such.
@@ -375,7 +375,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
             // statuses use lowercase "version" and "lock"; lookups are case-sensitive as written.
             var registry = new BaseStatus { Id = StatusHelper.GetContainerFullName(this) };
             registry.Registry["Version"] = 1;
-            registry.Registry.Add("DeviceFamilyId", ((KDSPOutputEqualizer)Equalizer).Channel.Module.Amplifier.Model.DeviceFamily.ID);
+            registry.Registry.Add("DeviceFamilyId", Equalizer.Channel.Module.Amplifier.Model.DeviceFamily.ID);
 
             var index = 0;
             foreach (IStatusAware filter in Filters)

@@ -92,7 +92,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
         /// </summary>
         private bool IsNotInitializing()
         {
-            return !((KDSPOutputEqualizer)Layer.Equalizer).Channel.Module.Amplifier.IsInitializing;
+            return !Layer.Equalizer.Channel.Module.Amplifier.IsInitializing;
         }
 
         private void ReEvaluateEditableStates()
@@ -156,7 +156,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
                     // sent.
                     if (amplifier != null)
                     {
-                        var channel = ((KDSPOutputEqualizer)Layer.Equalizer).Channel;
+                        var channel = Layer.Equalizer.Channel;
                         var parameters = channel._GetChannelLockingParameters();
                         // Only this filter's entry in the channel's locking parameters is
                         // replaced; the full set is then sent, so the other filters' locks are
@@ -212,7 +212,7 @@ namespace DalroVio.Audio.Models.KDSPSeries.OutputEqualizer
         {
             base.InitializeComponents();
 
-            var equalizer = (KDSPOutputEqualizer)Layer.Equalizer;
+            var equalizer = Layer.Equalizer;
 
             Enable = new WithCommand<bool>
             (
