@@ -21,7 +21,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels
         public new InstallationViews Parent
         {
             get => (InstallationViews)base.Parent;
-            set => base.Parent = (object)value;
+            set => base.Parent = value;
         }
         public new BindableCollection<T> Items => base.Items;
 

@@ -193,7 +193,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels
         {
             ActiveItem.CurrentPage.DeleteSelectedItems(
                 SelectedDesignerBoxEntities.Select(
-                        item => (object)item.Content)
+                        item => item.Content)
                     .OfType<BaseControl>().ToList());
         }
 

@@ -138,7 +138,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.Server.Models
             return new ZoneControlValuesZone
             {
                 Id = zone.ZoneId,
-                ActiveSource = (uint)(zone.ActiveSource?.SourceId ?? 0),
+                ActiveSource = zone.ActiveSource?.SourceId ?? 0,
                 Gain = zone.ProvideGain.EditableState.DbToLinear(),
                 Mute = zone.ProvideMute.EditableState,
                 Name = zone.Name,

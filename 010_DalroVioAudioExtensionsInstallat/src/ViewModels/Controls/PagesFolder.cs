@@ -262,7 +262,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls
                                                     .Select(x => x.Value)
                                                     .OfType<BaseStatus>())
             {
-                Type type = Type.GetType(((Dictionary<string, object>)baseStatus.Registry)["Type"].ToString());
+                Type type = Type.GetType(baseStatus.Registry["Type"].ToString());
                 if (type == typeof(PagesFolder))
                 {
                     RemapStatus(baseStatus, map);
@@ -374,7 +374,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls
                                                     .OfType<BaseStatus>())
             {
                 ICanBeInFolder item;
-                Type type = Type.GetType(((Dictionary<string, object>)baseStatus.Registry)["Type"].ToString());
+                Type type = Type.GetType(baseStatus.Registry["Type"].ToString());
 
                 if (type == typeof(PagesFolder) && baseStatus.Registry.ContainsKey("Name"))
                 {

@@ -344,7 +344,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UICont
                         IsReadOnly = item.IsGainBlocked,
                         Value = ((IProvideGain)item).ProvideGain.EditableState.DbToLinear()
                     },
-                    Mute = ((IProvideRbMute)item).ProvideMute.EditableState,
+                    Mute = item.ProvideMute.EditableState,
                     AvailableSources = item.Zoned.OfType<ISourceEntity>().ToDictionary(k => k.SourceId, v => new ZoneControlJson.AvailableSourceJson()
                     {
                         Name = v.Name,

@@ -196,7 +196,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UICont
         {
             // Writes the backing fields directly so that setting defaults does not raise change
             // notifications or mark the page modified.
-            m_background = Color.FromArgb(200, (byte)51, (byte)51, (byte)51);
+            m_background = Color.FromArgb(200, 51, 51, 51);
             m_orientation = System.Windows.Controls.Orientation.Horizontal;
             m_gainVisible = true;
             m_textLabelVisible = true;

@@ -204,7 +204,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UICont
         {
             // Sets the backing fields so defaults raise no notifications and do not mark the page
             // modified.
-            m_background = Color.FromArgb(200, (byte)51, (byte)51, (byte)51);
+            m_background = Color.FromArgb(200, 51, 51, 51);
             m_orientation = Orientation.Horizontal;
             m_gainVisible = true;
             m_muteVisible = true;
@@ -275,7 +275,7 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls.UICont
                 ActiveSource = new ReadOnlyVisibleValueJson<uint>()
                 {
                     Visible = SourceVisible,
-                    Value = (uint)(Zone?.ActiveSource?.SourceId ?? 0),
+                    Value = Zone?.ActiveSource?.SourceId ?? 0,
                     IsReadOnly = Zone != null && Zone.IsActiveSourceBlocked
                 },
                 Size = (int)Size,
