@@ -49,21 +49,21 @@ namespace DalroVio.Audio.Extensions.PresetManager.Actions
                         // K-series results are one leading entry followed by groups of 4 with one
                         // trailing entry, so the length minus 1 must divide by 4; for example, 9
                         // results give 2 groups.
-                        if ((((Object[])actionArgs.Results).Length - 1) % 4 == 0)
+                        if ((actionArgs.Results.Length - 1) % 4 == 0)
                         {
                             DalroVio.Audio.Entities.Status.AudioSystemStatusEntity currentStatus = null;
                             // Within a group, slot i holds the preset name and slot i + 3 holds
                             // the exported temp file path.
-                            for (int i = 1; i < (((Object[])actionArgs.Results).Length - 1); i = i + 4)  //jumping every 4 results and skipping the first result and the last one
+                            for (int i = 1; i < (actionArgs.Results.Length - 1); i = i + 4)  //jumping every 4 results and skipping the first result and the last one
                             {
                                 PresetEntry current = null;
                                 // A missing name marks an unavailable slot, and that slot still
                                 // gets an empty entry so the slot positions stay aligned.
-                                UpdatePresetName preset = ((Object[])actionArgs.Results)[i] as UpdatePresetName;
+                                UpdatePresetName preset = actionArgs.Results[i] as UpdatePresetName;
                                 if (preset != null)
                                 {
                                     String presetName = preset.Name;
-                                    string presetFilePath = (string)((Object[])actionArgs.Results)[i + 3];
+                                    string presetFilePath = (string)actionArgs.Results[i + 3];
                                     presetFiles.Add(presetFilePath);
                                     // currentStatus is reused across iterations and passed out,
                                     // so each import overwrites the previous status.
@@ -90,11 +90,11 @@ namespace DalroVio.Audio.Extensions.PresetManager.Actions
                         // DSP4 names all come from the user memory area in the first result, and
                         // each preset after that takes a pair of results with the file path
                         // second.
-                        UpdatePresetList preset = ((Object[])actionArgs.Results)[0] as UpdatePresetList;
+                        UpdatePresetList preset = actionArgs.Results[0] as UpdatePresetList;
                         if (preset != null)
                         {
                             DalroVio.Audio.Entities.Status.AudioSystemStatusEntity currentStatus = null;
-                            for (int i = 1, k = 0; i < ((Object[])actionArgs.Results).Length - 1; i = i + 2, k++)
+                            for (int i = 1, k = 0; i < actionArgs.Results.Length - 1; i = i + 2, k++)
                             {
                                 // Each name record is 43 bytes with the name at offset 1, up to 30
                                 // ASCII bytes padded with NULs; for k = 2 the name starts at byte
@@ -105,7 +105,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.Actions
                                     // Empty names get "-" so the list never shows a blank entry.
                                     presetName = "-";
                                 }
-                                string presetFilePath = (string)((Object[])actionArgs.Results)[i + 1];
+                                string presetFilePath = (string)actionArgs.Results[i + 1];
                                 presetFiles.Add(presetFilePath);
                                 ftm.TryImport("Entity", presetFilePath, out currentStatus);
                                 currentStatus.ValidateWithFamily(target_dsp4.Model.DeviceFamily.ID);
@@ -122,10 +122,10 @@ namespace DalroVio.Audio.Extensions.PresetManager.Actions
                         int presetsInAmplifierPreset = Math.Max(1, 8);
                         // Each module's block is a name, 8 data results and a file path, 10
                         // results in all, so the total length must be a multiple of 10.
-                        if ((((Object[])actionArgs.Results).Length % (2 + presetsInAmplifierPreset)) == 0)
+                        if ((actionArgs.Results.Length % (2 + presetsInAmplifierPreset)) == 0)
                         {
                             DalroVio.Audio.Entities.Status.AudioSystemStatusEntity currentStatus = null;
-                            for (int i = 0; i < ((Object[])actionArgs.Results).Length;)
+                            for (int i = 0; i < actionArgs.Results.Length;)
                             {
                                 int k = 0;
                                 PresetEntry current = new PresetEntry();
@@ -135,18 +135,18 @@ namespace DalroVio.Audio.Extensions.PresetManager.Actions
                                 {
                                     // The module names are joined with "/" inside 30 characters;
                                     // with 3 modules, floor((30 - 3 - 1) / 3) = 8 characters each.
-                                    presetLength = (Int32)Math.Floor((decimal)(30 - target_adaubased.Modules.Length - 1) / (decimal)target_adaubased.Modules.Length);
+                                    presetLength = (Int32)Math.Floor((decimal)(30 - target_adaubased.Modules.Length - 1) / target_adaubased.Modules.Length);
                                 }
                                 foreach (var module in target_adaubased.Modules)
                                 {
-                                    var preset = ((Object[])actionArgs.Results)[i] as UpdateCurrentPresetNameOperation;
+                                    var preset = actionArgs.Results[i] as UpdateCurrentPresetNameOperation;
                                     if (preset != null)
                                     {
                                         string name = preset.PresetName;
                                         presetName += name.Substring(0, Math.Min(presetLength, name.Length)) + "/";
                                         // The file path is the last entry of the module block,
                                         // after the name and the 8 data results.
-                                        string presetFilePath = (string)((Object[])actionArgs.Results)[i + presetsInAmplifierPreset + 1];
+                                        string presetFilePath = (string)actionArgs.Results[i + presetsInAmplifierPreset + 1];
                                         presetFiles.Add(presetFilePath);
                                         ftm.TryImport("Entity", presetFilePath, out currentStatus);
                                         currentStatus.ValidateWithFamily(target_adaubased.Model.DeviceFamily.ID);
@@ -160,7 +160,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.Actions
                                         List<byte> module_bytes = new List<byte>();
                                         for (int v = 0; v < presetsInAmplifierPreset; v++)
                                         {
-                                            UpdatePresetDataOperation present_data = ((Object[])actionArgs.Results)[i + v + 1] as UpdatePresetDataOperation;
+                                            UpdatePresetDataOperation present_data = actionArgs.Results[i + v + 1] as UpdatePresetDataOperation;
                                             module_bytes.AddRange(present_data.PresetEntry);
                                         }
                                         // Each module's 8 data chunks are concatenated under the
@@ -197,7 +197,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.Actions
                         DalroVio.Audio.Entities.Status.AudioSystemStatusEntity currentStatus = null;
                         // Generic families take every string result as a preset file path and
                         // ignore results of any other type.
-                        foreach (object o in (Object[])actionArgs.Results)
+                        foreach (object o in actionArgs.Results)
                         {
                             string presetFilePath = o as string;
                             if (presetFilePath != null)

@@ -17,7 +17,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.Actions
         /// Name and description are shown as given for the command this action invokes.
         /// </summary>
         public GenericMacroAction(Command command, string name, string description, MacroActionIsSupportedByCallback isSupportedBy, MacroActionCanExecuteCallback canExecute, InvokeCommandMacroActionHasSuccededCallback hasSucceded, bool requiresCommunicationPause, bool ignoreDesynchronization, int maxRetries = -1)
-            : base(command, (TimeSpan?)null, requiresCommunicationPause, ignoreDesynchronization, isSupportedBy, canExecute, hasSucceded, maxRetries)
+            : base(command, null, requiresCommunicationPause, ignoreDesynchronization, isSupportedBy, canExecute, hasSucceded, maxRetries)
         {
             m_Name = name;
             m_Description = description;

@@ -22,7 +22,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.Actions
         /// No success callback: the token turns a rejected reply into Ignore. The slot is shown 1-based.
         /// </summary>
         public GetPresetNameMacroAction(Command command, MemoryTypeEnum storage, byte presetId, MacroActionIsSupportedByCallback isSupportedBy, MacroActionCanExecuteCallback canExecute)
-            : base(command, (TimeSpan?)null, false, false, isSupportedBy, canExecute, null)
+            : base(command, null, false, false, isSupportedBy, canExecute, null)
         {
             m_Description = "Get preset name from " + storage + " @ slot " + (presetId + 1);
         }

@@ -40,7 +40,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.Actions
         {
             byte lockState = 0;
             byte lockedSectionSize = 0;
-            foreach (Object o in (Object[])actionArgs.Results)
+            foreach (Object o in actionArgs.Results)
             {
                 if (o is Audio.Common.Operations.KFRONT.GetLockStatus)
                 {

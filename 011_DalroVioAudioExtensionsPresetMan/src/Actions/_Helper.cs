@@ -72,7 +72,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.Actions
         /// </summary>
         public static bool CanExecuteIfPresetIsAvailable(MacroActionArgs actionArgs, byte presetIndex, out bool skip)
         {
-            var firstResult = ((Object[])actionArgs.Results).FirstOrDefault();
+            var firstResult = actionArgs.Results.FirstOrDefault();
             if (firstResult is UpdateAvailablePreset)
             {//adaubased & K
                 var availablePreset = (UpdateAvailablePreset)firstResult;
@@ -101,7 +101,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.Actions
         /// </summary>
         public static bool CanExecuteIfLastResultNotUndefined(MacroActionArgs actionArgs, out bool skip)
         {
-            skip = MacroAction.Undefined.Equals(((Object[])actionArgs.Results).LastOrDefault()) || GetPresetNameMacroAction.Ignore.Equals(((Object[])actionArgs.Results).LastOrDefault());
+            skip = MacroAction.Undefined.Equals(actionArgs.Results.LastOrDefault()) || GetPresetNameMacroAction.Ignore.Equals(actionArgs.Results.LastOrDefault());
             return !skip;
         }
 

@@ -25,7 +25,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.Converters
         /// Null or unconvertible input keeps the current list, so the destination choices never get
         /// cleared to empty.
         /// </summary>
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => value != null && value.TryConvertTo(out SourceOrDestination sourceOrDestinationToken) && sourceOrDestinationToken != null ? sourceOrDestinationToken.getAvailableDestinations() : (object)Binding.DoNothing;
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => value != null && value.TryConvertTo(out SourceOrDestination sourceOrDestinationToken) && sourceOrDestinationToken != null ? sourceOrDestinationToken.getAvailableDestinations() : Binding.DoNothing;
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException("Cannot convert back a collection of presets destinations to a presets source");
     }

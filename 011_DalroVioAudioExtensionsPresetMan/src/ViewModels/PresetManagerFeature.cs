@@ -1126,7 +1126,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.ViewModels
 			{
 				// The DSP4 load command takes the slot number shifted by 2, and its can-execute
 				// always allows the action.
-				yield return new Actions.LoadPresetMacroAction(new Common.DSP4.Commands.LoadPresetAndReadValues((Byte)(sourceSlot + 2), (Byte)0), source, ((Byte)sourceSlot), Actions._Helper.IsDsp4, (MacroActionArgs actionArgs, out Boolean skip) => { skip = false; return true; }, true);
+				yield return new Actions.LoadPresetMacroAction(new Common.DSP4.Commands.LoadPresetAndReadValues((Byte)(sourceSlot + 2), 0), source, ((Byte)sourceSlot), Actions._Helper.IsDsp4, (MacroActionArgs actionArgs, out Boolean skip) => { skip = false; return true; }, true);
 			}
 
 			yield return new Actions.ExportPresetMacroAction();

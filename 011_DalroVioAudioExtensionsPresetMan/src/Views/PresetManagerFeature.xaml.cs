@@ -639,7 +639,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.Views
             // Plays every device currently shown in the featureables grid, using its ItemsSource
             // rather than the view model's collection.
             SfDataGrid control = this.getControl("listViewFeatureables");
-            viewModel?.Play(GetAdauSlotsLockingState(), ((IEnumerable)control.ItemsSource).ToArray<IFeatureable>());
+            viewModel?.Play(GetAdauSlotsLockingState(), control.ItemsSource.ToArray<IFeatureable>());
         }
 
         private void PlaySelected()
@@ -844,7 +844,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.Views
         {
             SfDataGrid control = this.getControl("listViewPresets");
 
-            foreach (PresetEntry item in ((SfDataGrid)control).SelectedItems.ToArray<PresetEntry>())
+            foreach (PresetEntry item in control.SelectedItems.ToArray<PresetEntry>())
             {
                 item.IsActive = true;
             }
@@ -867,7 +867,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.Views
         {
             SfDataGrid control = this.getControl("listViewPresets");
 
-            foreach (PresetEntry item in ((SfDataGrid)control).SelectedItems.ToArray<PresetEntry>())
+            foreach (PresetEntry item in control.SelectedItems.ToArray<PresetEntry>())
             {
                 item.IsActive = false;
             }
@@ -1011,7 +1011,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.Views
         private void commandBindingPlaySelected_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             SfDataGrid control = this.getControl("listViewFeatureables");
-            e.CanExecute = (control != null) && (((SfDataGrid)control).SelectedItems != null) && (((SfDataGrid)control).SelectedItems.Count > 0);
+            e.CanExecute = (control != null) && (control.SelectedItems != null) && (control.SelectedItems.Count > 0);
             e.Handled = true;
         }
 
@@ -1048,7 +1048,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.Views
         private void commandBindingPauseSelected_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             SfDataGrid control = this.getControl("listViewFeatureables");
-            e.CanExecute = (control != null) && (((SfDataGrid)control).SelectedItems != null) && (((SfDataGrid)control).SelectedItems.Count > 0);
+            e.CanExecute = (control != null) && (control.SelectedItems != null) && (control.SelectedItems.Count > 0);
             e.Handled = true;
         }
 
@@ -1086,7 +1086,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.Views
         private void commandBindingStopSelected_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             SfDataGrid control = this.getControl("listViewFeatureables");
-            e.CanExecute = (control != null) && (((SfDataGrid)control).SelectedItems != null) && (((SfDataGrid)control).SelectedItems.Count > 0);
+            e.CanExecute = (control != null) && (control.SelectedItems != null) && (control.SelectedItems.Count > 0);
             e.Handled = true;
         }
 
@@ -1110,7 +1110,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.Views
         private void commandBindingActivateSelected_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             SfDataGrid control = this.getControl("listViewPresets");
-            e.CanExecute = (control != null) && (((SfDataGrid)control).SelectedItems != null) && (((SfDataGrid)control).SelectedItems.Count > 0);
+            e.CanExecute = (control != null) && (control.SelectedItems != null) && (control.SelectedItems.Count > 0);
             e.Handled = true;
         }
 
@@ -1135,7 +1135,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.Views
         private void commandBindingDeactivateSelected_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             SfDataGrid control = this.getControl("listViewPresets");
-            e.CanExecute = (control != null) && (((SfDataGrid)control).SelectedItems != null) && (((SfDataGrid)control).SelectedItems.Count > 0);
+            e.CanExecute = (control != null) && (control.SelectedItems != null) && (control.SelectedItems.Count > 0);
             e.Handled = true;
         }
 
@@ -1210,7 +1210,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.Views
             SfDataGrid control = this.getControl("listViewFeatureables");
             // Retry is also enabled with no selection when a single proxy feature is passed as the
             // parameter. That parameter then takes precedence over the grid selection.
-            e.CanExecute = (control != null && ((SfDataGrid)control).SelectedItems != null && ((SfDataGrid)control).SelectedItems.Count > 0) || e.Parameter is PresetManagerProxyFeature;
+            e.CanExecute = (control != null && control.SelectedItems != null && control.SelectedItems.Count > 0) || e.Parameter is PresetManagerProxyFeature;
             e.Handled = true;
         }
 
