@@ -50,7 +50,7 @@ namespace DalroVio.Audio.Models.Ipal.IPAL
                 var binding = new Binding(nameof(Foreground)) { Source = this };
 
                 var generalTab = new TabItem();
-                generalTab.SetBinding(DataContextProperty, (object)vm);
+                generalTab.SetBinding(DataContextProperty, vm);
                 generalTab.SetLocalized<string>(HeaderedContentControl.HeaderProperty,
                        AudioCommonTextKeys.General.LocalizationSource,
                        AudioCommonTextKeys.General.Key);

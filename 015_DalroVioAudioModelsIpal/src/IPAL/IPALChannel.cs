@@ -814,8 +814,8 @@ namespace DalroVio.Audio.Models.Ipal.IPAL
             // SafeMode and Mute are removed by their lower-cased component names, so a saved
             // status never carries them.
             var status = base.GetStatus(operation);
-            status.Registry.Remove(((Component<bool>)SafeMode).Name.ToLower());
-            status.Registry.Remove(((Component<bool>)Mute).Name.ToLower());
+            status.Registry.Remove(SafeMode.Name.ToLower());
+            status.Registry.Remove(Mute.Name.ToLower());
             return status;
         }
 
@@ -890,8 +890,8 @@ namespace DalroVio.Audio.Models.Ipal.IPAL
         {
             // The entries are removed from the caller's status object before the base applies it.
             // That object loses the keys too, and mute and safe mode keep their current values.
-            status.Registry.Remove(((Component<bool>)SafeMode).Name.ToLower());
-            status.Registry.Remove(((Component<bool>)Mute).Name.ToLower());
+            status.Registry.Remove(SafeMode.Name.ToLower());
+            status.Registry.Remove(Mute.Name.ToLower());
             base.SetStatus(status, operation);
         }
 
