@@ -63,7 +63,7 @@ namespace Armonia.UI.ViewModels.MessageBox
 
 		public AdvancedMessageBoxResult DefaultResult { get; private set; }
 
-		public CultureInfo Culture => ((ILocalizationAware) this).GetCurrentCulture();
+		public CultureInfo Culture => this.GetCurrentCulture();
 
 		public AdvancedMessageBox(string message,
 			string title = null,

@@ -418,7 +418,7 @@ namespace Armonia.UI.ViewModels.ProjectVersions
             Guid projectGuid = m_provideProjectInfos.ProjectId;
             // An empty ProjectId means no project is open, so ActiveProject is cleared instead of
             // searched for in the cloud tree.
-            ActiveProject = (projectGuid == Guid.Empty ? null : (CloudProjectsManager.Istance.RootFolder as Folder).Find<Project>(projectGuid));
+            ActiveProject = (projectGuid == Guid.Empty ? null : CloudProjectsManager.Istance.RootFolder.Find<Project>(projectGuid));
 
             // UnSubscribe both events
             if (AvailableVersions != null)

@@ -126,12 +126,12 @@ namespace Armonia.UI.ViewModels.Ribbon
         /// </summary>
         private static void DeactivatePane(IShellPane pane)
         {
-            ((IConductor<IShellPane>)((IChild<IShell>)pane).Parent).DeactivateItem(pane, true);
+            pane.Parent.DeactivateItem(pane, true);
         }
 
         private static void ActivatePane(IShellPane pane)
         {
-            ((IChild<IShell>)pane).Parent.ActivateItem(pane, true);
+            pane.Parent.ActivateItem(pane, true);
         }
 
         #endregion

@@ -244,7 +244,7 @@ public partial class SavingProjectViewModel : LocalizableScreen, ISavingProjectB
 
   // Unlike the duplicate check, this scans every item under the cloud root, so a name used in any
   // folder is skipped. With "Stage" and "Stage (1)" taken, the loop ends at "Stage (2)".
-  for (int i = 0; ((Folder)CloudProjectsManager.Istance.RootFolder).GetAll<BaseItem>().Any(x => x.Name == projectName); i++)
+  for (int i = 0; CloudProjectsManager.Istance.RootFolder.GetAll<BaseItem>().Any(x => x.Name == projectName); i++)
   {
    // append a (number) to the project name
    projectName = $"{originalProjectName} ({i + 1})";

@@ -150,7 +150,7 @@ public class SplashScreen : LocalizableScreen, Armonia.UI.SplashScreen.ISplashSc
 			if (m_showNowSupportingLabel != value)
 			{
 				m_showNowSupportingLabel = value;
-				((Caliburn.Micro.PropertyChangedBase)this).NotifyOfPropertyChange<bool>((System.Linq.Expressions.Expression<System.Func<bool>>)(() => ShowNowSupportingLabel));
+				this.NotifyOfPropertyChange<bool>(() => ShowNowSupportingLabel);
 			}
 		}
 	}
@@ -208,8 +208,8 @@ public class SplashScreen : LocalizableScreen, Armonia.UI.SplashScreen.ISplashSc
 	public SplashScreen(IArmoniaHostApplication host)
 	{
 		m_host = host;
-		ApplicationName = ((DalroVio.MVVM.Interfaces.IHostApplication)host).Info.Name;
-		CompanyName = ((DalroVio.MVVM.Interfaces.IHostApplication)host).Info.CompanyName;
+		ApplicationName = host.Info.Name;
+		CompanyName = host.Info.CompanyName;
 		// Starts unbounded so the view does not constrain the logo until a real image has been
 		// measured.
 		m_oemImageMaxHeight = double.MaxValue;
@@ -344,7 +344,7 @@ public class SplashScreen : LocalizableScreen, Armonia.UI.SplashScreen.ISplashSc
 		if (!string.Equals(m_applicationDescription, value))
 		{
 			m_applicationDescription = value;
-			((Caliburn.Micro.PropertyChangedBase)this).NotifyOfPropertyChange<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => ApplicationDescription));
+			this.NotifyOfPropertyChange<string>(() => ApplicationDescription);
 			return true;
 		}
 		return false;
@@ -355,7 +355,7 @@ public class SplashScreen : LocalizableScreen, Armonia.UI.SplashScreen.ISplashSc
 		if (!string.Equals(m_applicationRevision, value))
 		{
 			m_applicationRevision = value;
-			((Caliburn.Micro.PropertyChangedBase)this).NotifyOfPropertyChange<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => ApplicationRevision));
+			this.NotifyOfPropertyChange<string>(() => ApplicationRevision);
 			return true;
 		}
 		return false;
@@ -366,7 +366,7 @@ public class SplashScreen : LocalizableScreen, Armonia.UI.SplashScreen.ISplashSc
 		if (m_applicationState != value)
 		{
 			m_applicationState = value;
-			((Caliburn.Micro.PropertyChangedBase)this).NotifyOfPropertyChange<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => ApplicationState));
+			this.NotifyOfPropertyChange<string>(() => ApplicationState);
 			return true;
 		}
 		return false;
@@ -377,7 +377,7 @@ public class SplashScreen : LocalizableScreen, Armonia.UI.SplashScreen.ISplashSc
 		if (!string.Equals(m_applicationVersion, value))
 		{
 			m_applicationVersion = value;
-			((Caliburn.Micro.PropertyChangedBase)this).NotifyOfPropertyChange<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => ApplicationVersion));
+			this.NotifyOfPropertyChange<string>(() => ApplicationVersion);
 			return true;
 		}
 		return false;
@@ -388,7 +388,7 @@ public class SplashScreen : LocalizableScreen, Armonia.UI.SplashScreen.ISplashSc
 		if (!string.Equals(m_copyright, value))
 		{
 			m_copyright = value;
-			((Caliburn.Micro.PropertyChangedBase)this).NotifyOfPropertyChange<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => Copyright));
+			this.NotifyOfPropertyChange<string>(() => Copyright);
 			return true;
 		}
 		return false;
@@ -399,7 +399,7 @@ public class SplashScreen : LocalizableScreen, Armonia.UI.SplashScreen.ISplashSc
 		if (!string.Equals(m_disclaimer, value))
 		{
 			m_disclaimer = value;
-			((Caliburn.Micro.PropertyChangedBase)this).NotifyOfPropertyChange<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => Disclaimer));
+			this.NotifyOfPropertyChange<string>(() => Disclaimer);
 			return true;
 		}
 		return false;
@@ -413,7 +413,7 @@ public class SplashScreen : LocalizableScreen, Armonia.UI.SplashScreen.ISplashSc
 			return false;
 		}
 		m_oemImageMaxHeight = value;
-		((Caliburn.Micro.PropertyChangedBase)this).NotifyOfPropertyChange<double>((System.Linq.Expressions.Expression<System.Func<double>>)(() => OemImageMaxHeight));
+		this.NotifyOfPropertyChange<double>(() => OemImageMaxHeight);
 		return true;
 	}
 
@@ -424,7 +424,7 @@ public class SplashScreen : LocalizableScreen, Armonia.UI.SplashScreen.ISplashSc
 			return false;
 		}
 		m_oemImageMaxWidth = value;
-		((Caliburn.Micro.PropertyChangedBase)this).NotifyOfPropertyChange<double>((System.Linq.Expressions.Expression<System.Func<double>>)(() => OemImageMaxWidth));
+		this.NotifyOfPropertyChange<double>(() => OemImageMaxWidth);
 		return true;
 	}
 
@@ -436,7 +436,7 @@ public class SplashScreen : LocalizableScreen, Armonia.UI.SplashScreen.ISplashSc
 		{
 			m_oemImageSource = value;
 			resizeOEMLogo(value);
-			((Caliburn.Micro.PropertyChangedBase)this).NotifyOfPropertyChange<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => OemImageSource));
+			this.NotifyOfPropertyChange<string>(() => OemImageSource);
 			return true;
 		}
 		return false;
@@ -447,7 +447,7 @@ public class SplashScreen : LocalizableScreen, Armonia.UI.SplashScreen.ISplashSc
 		if (!string.Equals(m_primaryMessage, value))
 		{
 			m_primaryMessage = value;
-			((Caliburn.Micro.PropertyChangedBase)this).NotifyOfPropertyChange<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => PrimaryMessage));
+			this.NotifyOfPropertyChange<string>(() => PrimaryMessage);
 			return true;
 		}
 		return false;
@@ -460,7 +460,7 @@ public class SplashScreen : LocalizableScreen, Armonia.UI.SplashScreen.ISplashSc
 			// The current primary message is saved whenever the secondary message changes.
 			m_oldPrimaryMessage = m_primaryMessage;
 			m_secondaryMessage = value;
-			((Caliburn.Micro.PropertyChangedBase)this).NotifyOfPropertyChange<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => SecondaryMessage));
+			this.NotifyOfPropertyChange<string>(() => SecondaryMessage);
 			return true;
 		}
 		// Setting the same secondary message again puts back the primary message saved at the last
@@ -469,7 +469,7 @@ public class SplashScreen : LocalizableScreen, Armonia.UI.SplashScreen.ISplashSc
 		{
 			m_primaryMessage = m_oldPrimaryMessage;
 		}
-		((Caliburn.Micro.PropertyChangedBase)this).NotifyOfPropertyChange<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => PrimaryMessage));
+		this.NotifyOfPropertyChange<string>(() => PrimaryMessage);
 		return false;
 	}
 }

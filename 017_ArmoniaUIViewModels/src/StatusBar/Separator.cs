@@ -49,7 +49,7 @@ public class Separator : Caliburn.Micro.PropertyChangedBase, Armonia.UI.StatusBa
 			if (m_parent != value)
 			{
 				m_parent = value;
-				((Caliburn.Micro.PropertyChangedBase)this).NotifyOfPropertyChange<Armonia.UI.StatusBar.IStatusBarItemGroup>((System.Linq.Expressions.Expression<System.Func<Armonia.UI.StatusBar.IStatusBarItemGroup>>)(() => Parent));
+				this.NotifyOfPropertyChange<Armonia.UI.StatusBar.IStatusBarItemGroup>(() => Parent);
 			}
 		}
 	}
@@ -81,7 +81,7 @@ public class Separator : Caliburn.Micro.PropertyChangedBase, Armonia.UI.StatusBa
 			if (m_priority != value)
 			{
 				m_priority = value;
-				((Caliburn.Micro.PropertyChangedBase)this).NotifyOfPropertyChange<System.IComparable>((System.Linq.Expressions.Expression<System.Func<System.IComparable>>)(() => Priority));
+				this.NotifyOfPropertyChange<System.IComparable>(() => Priority);
 			}
 		}
 	}
@@ -97,7 +97,7 @@ public class Separator : Caliburn.Micro.PropertyChangedBase, Armonia.UI.StatusBa
 			if (m_dockSide != value)
 			{
 				m_dockSide = value;
-				((Caliburn.Micro.PropertyChangedBase)this).NotifyOfPropertyChange<DalroVio.MVVM.Enums.DockSide>((System.Linq.Expressions.Expression<System.Func<DalroVio.MVVM.Enums.DockSide>>)(() => DockSide));
+				this.NotifyOfPropertyChange<DalroVio.MVVM.Enums.DockSide>(() => DockSide);
 			}
 		}
 	}

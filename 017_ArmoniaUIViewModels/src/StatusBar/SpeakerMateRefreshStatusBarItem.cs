@@ -45,7 +45,7 @@ public class SpeakerMateRefreshStatusBarItem : StatusBarItem
 		}
 		private set
 		{
-			((Caliburn.Micro.PropertyChangedBase)this).SetPropertyValueWithPropertyEvents(value, ref m_isRefreshing, "IsRefreshing");
+			this.SetPropertyValueWithPropertyEvents(value, ref m_isRefreshing, "IsRefreshing");
 		}
 	}
 
@@ -57,7 +57,7 @@ public class SpeakerMateRefreshStatusBarItem : StatusBarItem
 		}
 		private set
 		{
-			((Caliburn.Micro.PropertyChangedBase)this).SetPropertyValueWithPropertyEvents(value, ref m_minutesToNextRefresh, "MinutesToNextRefresh");
+			this.SetPropertyValueWithPropertyEvents(value, ref m_minutesToNextRefresh, "MinutesToNextRefresh");
 		}
 	}
 
@@ -69,7 +69,7 @@ public class SpeakerMateRefreshStatusBarItem : StatusBarItem
 		}
 		set
 		{
-			if (((Caliburn.Micro.PropertyChangedBase)this).SetPropertyValueWithPropertyEvents(value, ref m_refreshInterval, "RefreshInterval"))
+			if (this.SetPropertyValueWithPropertyEvents(value, ref m_refreshInterval, "RefreshInterval"))
 			{
 				Caliburn.Micro.IoC.Get<IArmoniaHostApplication>().SpeakerMateRefreshInterval = value;
 				// Changing the interval restarts the countdown from now. With an interval of 5 the
@@ -87,7 +87,7 @@ public class SpeakerMateRefreshStatusBarItem : StatusBarItem
 		}
 		set
 		{
-			if (((Caliburn.Micro.PropertyChangedBase)this).SetPropertyValueWithPropertyEvents(value, ref m_selectedRefreshMode, "SelectedRefreshMode"))
+			if (this.SetPropertyValueWithPropertyEvents(value, ref m_selectedRefreshMode, "SelectedRefreshMode"))
 			{
 				Caliburn.Micro.IoC.Get<IArmoniaHostApplication>().SpeakerMateRefreshMode = value;
 				// Only Static mode runs the minute timer. It is armed after planning the next

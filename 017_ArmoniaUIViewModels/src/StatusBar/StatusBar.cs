@@ -19,7 +19,7 @@ public class StatusBar : LocalizableActivableChild, Armonia.UI.StatusBar.IStatus
 
 	public StatusBar(System.Guid? guid = null)
 	{
-		Guid = (System.Guid)(guid ?? System.Guid.NewGuid());
+		Guid = guid ?? System.Guid.NewGuid();
 		Groups = new BindableCollection<Armonia.UI.StatusBar.IStatusBarItemGroup>();
 		// Keeps each group's Parent in step with the collection as groups are added or removed.
 		this.SyncParent(Groups);
@@ -31,7 +31,7 @@ public class StatusBar : LocalizableActivableChild, Armonia.UI.StatusBar.IStatus
 	/// </summary>
 	System.Collections.IEnumerable Caliburn.Micro.IParent.GetChildren()
 	{
-		System.Collections.Generic.IEnumerator<Armonia.UI.StatusBar.IStatusBarItemGroup> enumerator = ((System.Collections.ObjectModel.Collection<Armonia.UI.StatusBar.IStatusBarItemGroup>)Groups).GetEnumerator();
+		System.Collections.Generic.IEnumerator<Armonia.UI.StatusBar.IStatusBarItemGroup> enumerator = Groups.GetEnumerator();
 		try
 		{
 			while (enumerator.MoveNext())
@@ -47,7 +47,7 @@ public class StatusBar : LocalizableActivableChild, Armonia.UI.StatusBar.IStatus
 
 	System.Collections.Generic.IEnumerable<Armonia.UI.StatusBar.IStatusBarItemGroup> Caliburn.Micro.IParent<Armonia.UI.StatusBar.IStatusBarItemGroup>.GetChildren()
 	{
-		System.Collections.Generic.IEnumerator<Armonia.UI.StatusBar.IStatusBarItemGroup> enumerator = ((System.Collections.ObjectModel.Collection<Armonia.UI.StatusBar.IStatusBarItemGroup>)Groups).GetEnumerator();
+		System.Collections.Generic.IEnumerator<Armonia.UI.StatusBar.IStatusBarItemGroup> enumerator = Groups.GetEnumerator();
 		try
 		{
 			while (enumerator.MoveNext())
@@ -69,7 +69,7 @@ public class StatusBar : LocalizableActivableChild, Armonia.UI.StatusBar.IStatus
 		base.OnActivate();
 		foreach (Armonia.UI.StatusBar.IStatusBarItemGroup item in (System.Collections.ObjectModel.Collection<Armonia.UI.StatusBar.IStatusBarItemGroup>)Groups)
 		{
-			((Caliburn.Micro.IActivate)item).Activate();
+			item.Activate();
 		}
 	}
 }

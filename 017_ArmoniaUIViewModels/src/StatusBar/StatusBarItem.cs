@@ -17,7 +17,7 @@ public class StatusBarItem : DalroVio.MVVM.Windows.LocalizableActivableChild, Ar
 		get
 		{
 			// Cast fails only if the stored parent is not a group. SetParent rules that out.
-			return (Armonia.UI.StatusBar.IStatusBarItemGroup)(object)GetParent();
+			return (Armonia.UI.StatusBar.IStatusBarItemGroup)GetParent();
 		}
 		set
 		{
@@ -38,7 +38,7 @@ public class StatusBarItem : DalroVio.MVVM.Windows.LocalizableActivableChild, Ar
 			if (m_priority != value)
 			{
 				m_priority = value;
-				((Caliburn.Micro.PropertyChangedBase)this).NotifyOfPropertyChange<System.IComparable>((System.Linq.Expressions.Expression<System.Func<System.IComparable>>)(() => Priority));
+				this.NotifyOfPropertyChange<System.IComparable>(() => Priority);
 			}
 		}
 	}
@@ -54,7 +54,7 @@ public class StatusBarItem : DalroVio.MVVM.Windows.LocalizableActivableChild, Ar
 			if (m_dockSide != value)
 			{
 				m_dockSide = value;
-				((Caliburn.Micro.PropertyChangedBase)this).NotifyOfPropertyChange<DalroVio.MVVM.Enums.DockSide>((System.Linq.Expressions.Expression<System.Func<DalroVio.MVVM.Enums.DockSide>>)(() => DockSide));
+				this.NotifyOfPropertyChange<DalroVio.MVVM.Enums.DockSide>(() => DockSide);
 			}
 		}
 	}
@@ -63,7 +63,7 @@ public class StatusBarItem : DalroVio.MVVM.Windows.LocalizableActivableChild, Ar
 
 	public StatusBarItem(System.Guid? guid = null)
 	{
-		Guid = (System.Guid)(guid ?? System.Guid.NewGuid());
+		Guid = guid ?? System.Guid.NewGuid();
 	}
 
 	/// <summary>

@@ -24,7 +24,7 @@ public class StatusBarItemGroup : LocalizableActivableChild, Armonia.UI.StatusBa
 	{
 		get
 		{
-			return (Armonia.UI.StatusBar.IStatusBar)(object)GetParent();
+			return (Armonia.UI.StatusBar.IStatusBar)GetParent();
 		}
 		set
 		{
@@ -45,7 +45,7 @@ public class StatusBarItemGroup : LocalizableActivableChild, Armonia.UI.StatusBa
 			if (m_priority != value)
 			{
 				m_priority = value;
-				((Caliburn.Micro.PropertyChangedBase)this).NotifyOfPropertyChange<System.IComparable>((System.Linq.Expressions.Expression<System.Func<System.IComparable>>)(() => Priority));
+				this.NotifyOfPropertyChange<System.IComparable>(() => Priority);
 			}
 		}
 	}
@@ -67,7 +67,7 @@ public class StatusBarItemGroup : LocalizableActivableChild, Armonia.UI.StatusBa
 			if (m_dockSide != value)
 			{
 				m_dockSide = value;
-				((Caliburn.Micro.PropertyChangedBase)this).NotifyOfPropertyChange<DockSide>((System.Linq.Expressions.Expression<System.Func<DockSide>>)(() => DockSide));
+				this.NotifyOfPropertyChange<DockSide>(() => DockSide);
 			}
 		}
 	}
@@ -76,7 +76,7 @@ public class StatusBarItemGroup : LocalizableActivableChild, Armonia.UI.StatusBa
 
 	public StatusBarItemGroup(System.Guid? guid = null)
 	{
-		Guid = (System.Guid)(guid ?? System.Guid.NewGuid());
+		Guid = guid ?? System.Guid.NewGuid();
 		m_items = new BindableCollection<Armonia.UI.StatusBar.IStatusBarItem>();
 		// Items added here get this group as their Parent, and removed items are detached.
 		this.SyncParent(m_items);
@@ -88,7 +88,7 @@ public class StatusBarItemGroup : LocalizableActivableChild, Armonia.UI.StatusBa
 	/// </summary>
 	System.Collections.IEnumerable Caliburn.Micro.IParent.GetChildren()
 	{
-		System.Collections.Generic.IEnumerator<Armonia.UI.StatusBar.IStatusBarItem> enumerator = ((System.Collections.ObjectModel.Collection<Armonia.UI.StatusBar.IStatusBarItem>)m_items).GetEnumerator();
+		System.Collections.Generic.IEnumerator<Armonia.UI.StatusBar.IStatusBarItem> enumerator = m_items.GetEnumerator();
 		try
 		{
 			while (enumerator.MoveNext())
@@ -104,7 +104,7 @@ public class StatusBarItemGroup : LocalizableActivableChild, Armonia.UI.StatusBa
 
 	System.Collections.Generic.IEnumerable<Armonia.UI.StatusBar.IStatusBarItem> Caliburn.Micro.IParent<Armonia.UI.StatusBar.IStatusBarItem>.GetChildren()
 	{
-		System.Collections.Generic.IEnumerator<Armonia.UI.StatusBar.IStatusBarItem> enumerator = ((System.Collections.ObjectModel.Collection<Armonia.UI.StatusBar.IStatusBarItem>)m_items).GetEnumerator();
+		System.Collections.Generic.IEnumerator<Armonia.UI.StatusBar.IStatusBarItem> enumerator = m_items.GetEnumerator();
 		try
 		{
 			while (enumerator.MoveNext())
@@ -125,7 +125,7 @@ public class StatusBarItemGroup : LocalizableActivableChild, Armonia.UI.StatusBa
 		// activation themselves.
 		foreach (Armonia.UI.StatusBar.IStatusBarItem item in (System.Collections.ObjectModel.Collection<Armonia.UI.StatusBar.IStatusBarItem>)Items)
 		{
-			((Caliburn.Micro.IActivate)item).Activate();
+			item.Activate();
 		}
 	}
 

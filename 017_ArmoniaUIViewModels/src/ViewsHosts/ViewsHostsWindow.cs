@@ -128,12 +128,12 @@ namespace Armonia.UI.ViewModels.ViewsHosts
         {
             // Only entities that are views hosts are shown; every other entity added to the audio
             // system is ignored.
-            if (!(((EntityEventArgs)e).Entity is IViewsHost entity)) return;
+            if (!(e.Entity is IViewsHost entity)) return;
             m_viewsHosts.Add(new ViewsHostWrapper(entity, getRoomName(entity)));
         }
         private void audioSystemOnEntityRemoved(object sender, EntityRemovedEventArgs e)
         {
-            IEntity entity = ((EntityEventArgs)e).Entity;
+            IEntity entity = e.Entity;
             if (!(entity is IViewsHost viewsHost)) return;
 
             // Removal matches wrappers by host reference. The this-PC entry has a null host, so it
