@@ -1250,7 +1250,7 @@ namespace Armonia.Framework
                 var menu = (ContextMenu)popupable;
                 if(activable != null)
                 {
-                    menu.Opened += (param0, param1) 
+                    menu.Opened += (sender, e) 
                         => 
                         {
                         activable.Activate();
@@ -1260,7 +1260,7 @@ namespace Armonia.Framework
                 {
                     // Closing the menu or popup deactivates the view model with close set, so each
                     // popup lives only once.
-                    menu.Closed += (param0, param1) 
+                    menu.Closed += (sender, e) 
                         => 
                     {
                         deactivable.Deactivate(true);
@@ -1273,7 +1273,7 @@ namespace Armonia.Framework
                 var popup = (Popup)popupable;
                 if(activable != null)
                 {
-                    popup.Opened += (param0, param1) 
+                    popup.Opened += (sender, e) 
                         =>
                     {
                         activable.Activate();
@@ -1281,7 +1281,7 @@ namespace Armonia.Framework
                 }
                 if(deactivable != null)
                 {
-                    popup.Closed += (param0, param1) 
+                    popup.Closed += (sender, e) 
                         =>
                     {
                         deactivable.Deactivate(true);
