@@ -34,10 +34,10 @@ namespace DalroVio.Audio.Extensions.OperatorView
             var types = Assembly.GetExecutingAssembly().GetTypes();
             // Every subclass of GenericTool in this assembly gets an entry; a tool type from
             // another assembly would fail the dictionary lookup later.
-            var types1 = types.Where(t => t != typeof(GenericTool) && typeof(GenericTool).IsAssignableFrom(t));
+            var toolTypes = types.Where(t => t != typeof(GenericTool) && typeof(GenericTool).IsAssignableFrom(t));
             var allProps = types.Where(t =>
                 t.IsInterface && t != typeof(IAmToolProperty) && typeof(IAmToolProperty).IsAssignableFrom(t));
-            foreach (var tool in types1)
+            foreach (var tool in toolTypes)
             {
                 // The result depends only on the tool's type, so the genericTool argument is not
                 // used.

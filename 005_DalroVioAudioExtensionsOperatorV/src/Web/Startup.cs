@@ -65,13 +65,13 @@ namespace DalroVio.Audio.Extensions.OperatorView.Web
             {
                 if (OperatingSystem.IsMacOS())
                 {
-                    var app2 = IoC.Get<IApplicationInfo>();
-                    var bundleInfo = app2.MacOSBundleInfo;
+                    var appInfo = IoC.Get<IApplicationInfo>();
+                    var bundleInfo = appInfo.MacOSBundleInfo;
                     // If the bundle check fails, webFolder keeps the missing content-root path.
                     // The file provider below is then built on a folder that does not exist.
                     if (bundleInfo.IsBundled())
                     {
-                        bundleInfo = app2.MacOSBundleInfo;
+                        bundleInfo = appInfo.MacOSBundleInfo;
                         webFolder = Path.Combine(bundleInfo.ResourcesDirectory, "Web", "WebApp");
                     }
                 }
