@@ -16,8 +16,8 @@ namespace Armonia.UI.Views.Converters
         {
             // This is an unboxing cast, so null or a non-DockSide value throws here instead of
             // returning DoNothing.
-            DockSide dock1 = (DockSide)value;
-            switch (dock1)
+            DockSide dockSide = (DockSide)value;
+            switch (dockSide)
             {
                 case DockSide.Bottom:
                     return Dock.Bottom;
@@ -30,15 +30,15 @@ namespace Armonia.UI.Views.Converters
                 default:
                     // Any value outside the four named sides throws, such as an undefined number
                     // cast to DockSide.
-                    throw new InvalidOperationException(string.Format("Unable to convert {0} into a valid {1}", dock1, typeof(System.Windows.Controls.Dock)));
+                    throw new InvalidOperationException(string.Format("Unable to convert {0} into a valid {1}", dockSide, typeof(System.Windows.Controls.Dock)));
             }
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // Same contract in reverse: null, a non-Dock value or an undefined Dock number throws.
-            Dock dock1 = (Dock)value;
-            switch (dock1)
+            Dock dock = (Dock)value;
+            switch (dock)
             {
                 case Dock.Bottom:
                     return DockSide.Bottom;
@@ -49,7 +49,7 @@ namespace Armonia.UI.Views.Converters
                 case Dock.Top:
                     return DockSide.Top;
                 default:
-                    throw new InvalidOperationException(string.Format("Unable to convert {0} into a valid {1}", dock1, typeof(DockSide)));
+                    throw new InvalidOperationException(string.Format("Unable to convert {0} into a valid {1}", dock, typeof(DockSide)));
             }
         }
         #endregion
