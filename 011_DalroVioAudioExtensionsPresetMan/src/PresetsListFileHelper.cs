@@ -137,9 +137,9 @@ namespace DalroVio.Audio.Extensions.PresetManager
                             // the entry gets a null status.
                             if (!entryFile.EndsWith(".pam2", System.StringComparison.OrdinalIgnoreCase))
                             {
-                                AudioSystemStatusEntity entity2;
-                                if (EntityStatusUpgradeHelper.TryUpgrade(IoC.Get<IAudioPluginHost>().AudioSystem, entity, out entity2))
-                                    entity = entity2;
+                                AudioSystemStatusEntity upgradedEntity;
+                                if (EntityStatusUpgradeHelper.TryUpgrade(IoC.Get<IAudioPluginHost>().AudioSystem, entity, out upgradedEntity))
+                                    entity = upgradedEntity;
                                 else
                                     entity = null;
                             }

@@ -30,14 +30,14 @@ namespace DalroVio.Audio.Extensions.PresetManager.Converters
                 // Binding.DoNothing.
                 if (sourceToken.MemorySlot.MemoryType != destinationToken.MemorySlot.MemoryType)
                 {
-                    TimeSpan out1;
+                    TimeSpan estimate;
                     // File sources: 30 minutes to a preset slot, 1.5 hours to any other non file
                     // memory.
                     if (sourceToken.MemorySlot.MemoryType == MemoryTypeEnum.File)
                     {
                         if (destinationToken.MemorySlot.MemoryType == MemoryTypeEnum.Preset)
                         {
-                            out1 = TimeSpan.FromMinutes(30);
+                            estimate = TimeSpan.FromMinutes(30);
                         }
                         else if (destinationToken.MemorySlot.MemoryType == MemoryTypeEnum.File)
                         {
@@ -47,7 +47,7 @@ namespace DalroVio.Audio.Extensions.PresetManager.Converters
                         }
                         else
                         {
-                            out1 = TimeSpan.FromHours(1.5);
+                            estimate = TimeSpan.FromHours(1.5);
                         }
                     }
                     else if (sourceToken.MemorySlot.MemoryType == MemoryTypeEnum.Preset)
@@ -60,11 +60,11 @@ namespace DalroVio.Audio.Extensions.PresetManager.Converters
                         }
                         else if (destinationToken.MemorySlot.MemoryType == MemoryTypeEnum.File)
                         {
-                            out1 = TimeSpan.FromMinutes(25);
+                            estimate = TimeSpan.FromMinutes(25);
                         }
                         else
                         {
-                            out1 = TimeSpan.FromHours(2.25);
+                            estimate = TimeSpan.FromHours(2.25);
                         }
                     }
                     else
@@ -73,18 +73,18 @@ namespace DalroVio.Audio.Extensions.PresetManager.Converters
                         // anything else of a different type.
                         if (destinationToken.MemorySlot.MemoryType == MemoryTypeEnum.Preset)
                         {
-                            out1 = TimeSpan.FromHours(2.25);
+                            estimate = TimeSpan.FromHours(2.25);
                         }
                         else if (destinationToken.MemorySlot.MemoryType == MemoryTypeEnum.File)
                         {
-                            out1 = TimeSpan.FromHours(1);
+                            estimate = TimeSpan.FromHours(1);
                         }
                         else
                         {
-                            out1 = TimeSpan.FromHours(3);
+                            estimate = TimeSpan.FromHours(3);
                         }
                     }
-                    return out1;
+                    return estimate;
                 }
             }
             return Binding.DoNothing;
