@@ -505,9 +505,9 @@ namespace DalroVio.Audio.Models.Ipal.IPAL
                     return AlarmSeverity.Normal;
 
                 bool expectedState = (bool)Stats[0];
-                bool state2 = (bool)Stats[1];
+                bool actualState = (bool)Stats[1];
 
-                if (!expectedState && !state2)
+                if (!expectedState && !actualState)
                     return AlarmSeverity.Alarm;
 
                 return AlarmSeverity.Normal;
