@@ -204,8 +204,8 @@ namespace Armonia.UI.ViewModels.ShareProject
 				// new one.
 				if (String.IsNullOrWhiteSpace(link.Url))
 				{
-					var link2 = await CloudProjectsManager.Istance.CreateShareLink(newValue);
-					link.Url = link2.Link;
+					var createdLink = await CloudProjectsManager.Istance.CreateShareLink(newValue);
+					link.Url = createdLink.Link;
 				}
 				else
 				{
@@ -223,8 +223,8 @@ namespace Armonia.UI.ViewModels.ShareProject
 						return;
 					}
 
-					var link2 = await CloudProjectsManager.Istance.CreateShareLink(newValue);
-					link.Url = link2 == null ? oldUrl : link2.Link;
+					var createdLink = await CloudProjectsManager.Istance.CreateShareLink(newValue);
+					link.Url = createdLink == null ? oldUrl : createdLink.Link;
 				}
 
 				SharedLinks.Refresh();
