@@ -284,7 +284,7 @@ namespace ArmoniaProManager.Framework {
                                                                             defaultResult: defaultResult,
                                                                             context: null);
             });
-            return (AdvancedMessageBoxResult)result;
+            return result;
         }
 
         [Export(typeof(ShowLocalizedDownloadStatusMessage))]
@@ -404,7 +404,7 @@ namespace ArmoniaProManager.Framework {
             {
                 // Keeps the dispatcher's culture in step with the culture host, so localized
                 // resources follow culture changes.
-                DalroVio.MVVM.ICultureHostExtensions.SyncWithCultureHost(Dispatcher.CurrentDispatcher, (ICultureHost)CultureHost.Instance);
+                DalroVio.MVVM.ICultureHostExtensions.SyncWithCultureHost(Dispatcher.CurrentDispatcher, CultureHost.Instance);
             });
             ((App)System.Windows.Application.Current).StartupNextInstance += new EventHandler<StartupNextInstanceEventArgs>(OnStartupNextInstance);
 
