@@ -98,9 +98,9 @@ namespace Armonia.UI.ViewModels.Notifications
 				case NotificationType.Info:
 					return 5000;
 				case NotificationType.Warning:
-					return 20000;
+					return ALERT_NOTIFICATION_TIME;
 				case NotificationType.Error:
-					return 20000;
+					return ALERT_NOTIFICATION_TIME;
 				default:
 					return 15000;
 			}
