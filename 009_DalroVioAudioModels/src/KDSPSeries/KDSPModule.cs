@@ -337,7 +337,7 @@ public class KDSPModule : KModule, IProvideId
 			var amplifier = (KDSPAmplifier)base.Amplifier;
 			var status = (AdvancedAudioDeviceStatus)operation.Status;
 			ushort value;
-			ushort? counter = (status.Counters.TryGetValue(1, out value)) ? new ushort?(value) : null;
+			ushort? counter = (status.Counters.TryGetValue((byte)StatusCounters.KDSPModificationsCounter, out value)) ? new ushort?(value) : null;
 			var maximumRefreshDelay = GetMaximumRefreshDelay();
 			// Refreshes when either the optional maximum delay since the last refresh has passed
 			// or the amplifier reports, through counter slot 1, that the module may be modified.
