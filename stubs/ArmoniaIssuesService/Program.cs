@@ -1,4 +1,4 @@
-// Stand-in for the issues web service that 118's ArmoniaIssuesClients reports exceptions to: a host
+// Stand-in for the issues web service that DalroVio.WebSDK's ArmoniaIssuesClients reports exceptions to: a host
 // whose API the sources do not give. It listens on 127.0.0.1 at the address of the same setting the
 // client reads (ARMONIA_ISSUES_URL, else http://127.0.0.1:5180/api/issues/, or the first argument)
 // and serves, from its own memory, the client's route:

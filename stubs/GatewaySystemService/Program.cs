@@ -1,4 +1,4 @@
-// Stand-in for the gateway's local system service, the host that 101's SystemManager is the client
+// Stand-in for the gateway's local system service, the host that CloudMonitorGateway's SystemManager is the client
 // of: a host whose API the sources do not give. Its routes are named after SystemManager's methods.
 // It listens on 127.0.0.1 at the SystemManager settings' URIs, given as arguments in this order:
 //   SystemHttpUri (default http://127.0.0.1:5055/), UpdateServerUri (http://127.0.0.1:7065/),

@@ -18,7 +18,7 @@ namespace LicenseServer
 
         /// <summary>
         /// Whether the licence server grants this installation a product licence (the IPAL
-        /// locking of 015's IPAL locking manager)
+        /// locking of DalroVio.Audio.Models.Ipal's IPAL locking manager)
         /// </summary>
         /// <returns>Whether the licence is granted: never, here</returns>
         public static bool HasLicence(string product)

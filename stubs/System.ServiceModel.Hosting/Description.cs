@@ -1,4 +1,4 @@
-// Stand-in for the service-side description types of System.ServiceModel.Description that 004's WCFServicePlugin
+// Stand-in for the service-side description types of System.ServiceModel.Description that Armonia.WCFService's WCFServicePlugin
 // sets up before opening its host (server-side WCF, not served for .NET 10): plain holders of what is set.
 using System.Collections.Generic;
 using System.ServiceModel.Channels;

@@ -1,5 +1,5 @@
 // Stand-in for System.ServiceModel.NetNamedPipeBinding (no registry serves the named-pipe transport for .NET 10):
-// the settings 004's WCFServicePlugin gives its pipe endpoint.
+// the settings Armonia.WCFService's WCFServicePlugin gives its pipe endpoint.
 using System.ServiceModel.Channels;
 
 namespace System.ServiceModel

@@ -1,4 +1,4 @@
-// Stand-in for System.ServiceModel.ServiceHost and the service-side description types 004's WCFServicePlugin uses
+// Stand-in for System.ServiceModel.ServiceHost and the service-side description types Armonia.WCFService's WCFServicePlugin uses
 // (server-side WCF, not served for .NET 10). A host: it records its endpoints and behaviours and follows
 // Open/Close through its State, and serves no request (the service class's operations are called directly).
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the vendor data service that 053's VendorDataServiceClient calls (a licence host whose
+// Stand-in for the vendor data service that DalroVio.ArmoniaProMan.Common's VendorDataServiceClient calls (a licence host whose
 // service is not reachable here). It listens on 127.0.0.1 at the address of the same setting the client
 // reads (ARMONIA_VENDOR_DATA_URL, else http://127.0.0.1:5181/WebVendorManager/VendorDataService.svc, or
 // the first argument) and answers the client's three SOAP 1.1 operations, always refusing:
