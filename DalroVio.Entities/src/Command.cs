@@ -58,9 +58,9 @@ namespace DalroVio.Entities
       Parameters = null;
     }
 
-    protected Command(params object[] oo)
+    protected Command(params object[] parameters)
     {
-      Parameters = oo;
+      Parameters = parameters;
     }
 
     protected virtual bool GetIgnoreDesynchronizationAfterCommandExecution()
@@ -87,13 +87,13 @@ namespace DalroVio.Entities
     {
     }
 
-    protected Command(params object[] oo)
-      : base(oo)
+    protected Command(params object[] parameters)
+      : base(parameters)
     {
     }
 
-    protected Command(T value, params object[] oo)
-      : base(oo)
+    protected Command(T value, params object[] parameters)
+      : base(parameters)
     {
       Value = value;
     }

@@ -13,9 +13,9 @@ namespace DalroVio.Audio.Common.Commands
         /// Constractor of a generic base get command
         /// </summary>
         /// <param name="path">The command path</param>
-        /// <param name="oo">list </param>
-        public BaseGetCommand(string path, params object[] oo)
-            : base(oo)
+        /// <param name="parameters">list </param>
+        public BaseGetCommand(string path, params object[] parameters)
+            : base(parameters)
         {
             // This follows the same fallback rule as BaseSetCommand. A blank path keeps the base
             // id, and a non-blank path becomes the whole id.

@@ -25,9 +25,9 @@ namespace DalroVio.Audio.Common.Commands
         /// </summary>
         /// <param name="value">Value to set</param>
         /// <param name="path">The command path</param>
-        /// <param name="oo">list </param>
-        public BaseSetCommand(T value, string path, params object[] oo)
-            : base(value, oo)
+        /// <param name="parameters">list </param>
+        public BaseSetCommand(T value, string path, params object[] parameters)
+            : base(value, parameters)
         {
             // The base id is the fallback. A path that is null, empty or whitespace keeps it, and
             // any other path replaces the id entirely rather than being appended.

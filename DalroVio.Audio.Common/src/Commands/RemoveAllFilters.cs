@@ -9,9 +9,9 @@ namespace DalroVio.Audio.Common.Commands
         /// Constructor of RemoveAllFilters
         /// </summary>
         /// <param name="o">out</param>
-        /// <param name="oo">list</param>
+        /// <param name="parameters">list</param>
         /// <param name="path">Remove All Filters Path</param>
-        public RemoveAllFilters(object o, string path, params object[] oo) : base(o, path, oo)
+        public RemoveAllFilters(object o, string path, params object[] parameters) : base(o, path, parameters)
         {
         }
     }

@@ -9,9 +9,9 @@ namespace DalroVio.Audio.Common.Commands
         /// Constructor of RemoveFilter
         /// </summary>
         /// <param name="o">out</param>
-        /// <param name="oo">list</param>
+        /// <param name="parameters">list</param>
         /// <param name="path">Remove Filter Path</param>
-        public RemoveFilter(object o, string path, params object[] oo) : base(o, path, oo)
+        public RemoveFilter(object o, string path, params object[] parameters) : base(o, path, parameters)
         {
         }
     }

@@ -9,9 +9,9 @@ namespace DalroVio.Audio.Common.Commands
         /// Constructor of SetDelay
         /// </summary>
         /// <param name="value">Value to set</param>
-        /// <param name="oo">list</param>
+        /// <param name="parameters">list</param>
         /// <param name="path">Set Delay of the Dpp Level Path</param>
-        public SetDelay(double value, string path, params object[] oo) : base(value, path, oo)
+        public SetDelay(double value, string path, params object[] parameters) : base(value, path, parameters)
         {
             
         }

@@ -14,9 +14,9 @@ namespace DalroVio.Audio.Common.Commands
         /// Constructor of SetDoubleArrayRawValue
         /// </summary>
         /// <param name="value">Value to set</param>
-        /// <param name="oo">list</param>
+        /// <param name="parameters">list</param>
         /// <param name="path"> Set Double Array Value path</param>
-        public SetDoubleArrayRawValue(IEnumerable<double> value, string path, params object[] oo) : base(value, path, oo)
+        public SetDoubleArrayRawValue(IEnumerable<double> value, string path, params object[] parameters) : base(value, path, parameters)
         {
             
         }

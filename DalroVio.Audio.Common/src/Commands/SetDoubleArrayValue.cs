@@ -11,9 +11,9 @@ namespace DalroVio.Audio.Common.Commands
         /// Constructor of SetDoubleArrayValue
         /// </summary>
         /// <param name="value">Value to set</param>
-        /// <param name="oo">list</param>
+        /// <param name="parameters">list</param>
         /// <param name="path"> Set Double Array Value path</param>
-        public SetDoubleArrayValue(IEnumerable<double> value, string path, params object[] oo) : base(value, path, oo)
+        public SetDoubleArrayValue(IEnumerable<double> value, string path, params object[] parameters) : base(value, path, parameters)
         {
             
         }

@@ -9,9 +9,9 @@ namespace DalroVio.Audio.Common.Commands
         /// Constructor of SetEnable
         /// </summary>
         /// <param name="value">Value to set</param>
-        /// <param name="oo">list</param>
+        /// <param name="parameters">list</param>
         /// <param name="path"> Set to Enable or Disable path</param>
-        public SetEnable(bool value, string path, params object[] oo) : base(value, path, oo)
+        public SetEnable(bool value, string path, params object[] parameters) : base(value, path, parameters)
         {
         }
     }

@@ -12,7 +12,7 @@ namespace DalroVio.Audio.Common.Commands
         /// </summary>
         /// <param name="value">The value.</param>
         /// <param name="path"> Set Enum Value path </param>
-        /// <param name="oo">list</param>
-        public SetEnumValue(Enum value, string path, params object[] oo) : base(Convert.ToInt32(value), path, oo) { }
+        /// <param name="parameters">list</param>
+        public SetEnumValue(Enum value, string path, params object[] parameters) : base(Convert.ToInt32(value), path, parameters) { }
     }
 }

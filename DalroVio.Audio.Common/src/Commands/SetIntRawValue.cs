@@ -13,9 +13,9 @@ namespace DalroVio.Audio.Common.Commands
         /// Constructor of SetIntRawValue
         /// </summary>
         /// <param name="value">Value to set</param>
-        /// <param name="oo">list</param>
+        /// <param name="parameters">list</param>
         /// <param name="path"> Set int Raw Value path</param>
-        public SetIntRawValue(int value, string path, params object[] oo) : base(value, path, oo)
+        public SetIntRawValue(int value, string path, params object[] parameters) : base(value, path, parameters)
         {
         }
     }

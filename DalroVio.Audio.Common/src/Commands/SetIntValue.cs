@@ -10,8 +10,8 @@ namespace DalroVio.Audio.Common.Commands
         /// </summary>
         /// <param name="value">The value.</param>
         /// <param name="path"> Set int value path </param>
-        /// <param name="oo">list</param>
-        public SetIntValue(int value, string path, params object[] oo) : base(value, path, oo) { }
+        /// <param name="parameters">list</param>
+        public SetIntValue(int value, string path, params object[] parameters) : base(value, path, parameters) { }
     }
     
     /// <summary>
@@ -24,7 +24,7 @@ namespace DalroVio.Audio.Common.Commands
         /// </summary>
         /// <param name="value">The value.</param>
         /// <param name="path"> Set unsigned int value path </param>
-        /// <param name="oo">list</param>
-        public SetUIntValue(uint value, string path, params object[] oo) : base(value, path, oo) { }
+        /// <param name="parameters">list</param>
+        public SetUIntValue(uint value, string path, params object[] parameters) : base(value, path, parameters) { }
     }
 }

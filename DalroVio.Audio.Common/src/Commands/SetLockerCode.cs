@@ -9,9 +9,9 @@ namespace DalroVio.Audio.Common.Commands
         /// Constractor of SetLocker
         /// </summary>
         /// <param name="value">Value to set</param>
-        /// <param name="oo">list</param>
+        /// <param name="parameters">list</param>
         /// <param name="path">Set Locker to path</param>
-        public SetLockerCode(T value, string path, params object[] oo) : base(value, path + "Code", oo)
+        public SetLockerCode(T value, string path, params object[] parameters) : base(value, path + "Code", parameters)
         {
         }
     }

@@ -11,9 +11,9 @@ namespace DalroVio.Audio.Common.Commands
         /// Constractor of SetLocking
         /// </summary>
         /// <param name="value">Value to set</param>
-        /// <param name="oo">list</param>
+        /// <param name="parameters">list</param>
         /// <param name="path">Locking Path</param>
-        public SetLocking(LockingType value, string path, params object[] oo) : base(value, path, oo)
+        public SetLocking(LockingType value, string path, params object[] parameters) : base(value, path, parameters)
         {
             
         }

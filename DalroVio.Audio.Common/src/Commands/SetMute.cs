@@ -9,9 +9,9 @@ namespace DalroVio.Audio.Common.Commands
         /// Constructor of SetMute
         /// </summary>
         /// <param name="value">Value to set</param>
-        /// <param name="oo">list</param>
+        /// <param name="parameters">list</param>
         /// <param name="path">Set Mute path</param>
-        public SetMute(bool value, string path,params object[] oo) : base(value, path, oo)
+        public SetMute(bool value, string path,params object[] parameters) : base(value, path, parameters)
         {
         }
     }

@@ -9,8 +9,8 @@ namespace DalroVio.Audio.Common.Commands
         /// Constructor of SetOnOff
         /// </summary>
         /// <param name="setOn">setOn or setOff?</param>
-        /// <param name="oo">list</param>
-        public SetOnOff(bool setOn, params object[] oo):this(setOn, "", oo)
+        /// <param name="parameters">list</param>
+        public SetOnOff(bool setOn, params object[] parameters):this(setOn, "", parameters)
         {
         }
 
@@ -18,9 +18,9 @@ namespace DalroVio.Audio.Common.Commands
         /// Constructor of SetOnOff
         /// </summary>
         /// <param name="setOn">setOn or setOff?</param>
-        /// <param name="oo">list</param>
+        /// <param name="parameters">list</param>
         /// <param name="path">Set DSP path</param>
-        public SetOnOff(bool setOn, string path, params object[] oo) : base(setOn, path, oo)
+        public SetOnOff(bool setOn, string path, params object[] parameters) : base(setOn, path, parameters)
         {
         }
 

@@ -13,9 +13,9 @@ namespace DalroVio.Audio.Common.Commands
         /// Constructor of SetRawEnable
         /// </summary>
         /// <param name="value">Value to set</param>
-        /// <param name="oo">list</param>
+        /// <param name="parameters">list</param>
         /// <param name="path"> Set Raw Enable to path</param>
-        public SetRawEnable(bool value, string path, params object[] oo) : base(value, path, oo)
+        public SetRawEnable(bool value, string path, params object[] parameters) : base(value, path, parameters)
         {
         }
     }

@@ -11,8 +11,8 @@ namespace DalroVio.Audio.Common.Commands
         /// </summary>
         /// <param name="value">The value.</param>
         /// <param name="path"> Set String value path</param>
-        /// <param name="oo">list</param>
-        public SetStringValue(string value, string path, params object[] oo) : base(value, path, oo)
+        /// <param name="parameters">list</param>
+        public SetStringValue(string value, string path, params object[] parameters) : base(value, path, parameters)
         {
         }
     }

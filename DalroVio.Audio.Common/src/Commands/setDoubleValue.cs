@@ -9,9 +9,9 @@ namespace DalroVio.Audio.Common.Commands
         /// Constructor of SetDoubleValue
         /// </summary>
         /// <param name="value">Value to set</param>
-        /// <param name="oo">list</param>
+        /// <param name="parameters">list</param>
         /// <param name="path"> Set Double Value path Path</param>
-        public SetDoubleValue(double value, string path, params object[] oo) : base(value, path, oo)
+        public SetDoubleValue(double value, string path, params object[] parameters) : base(value, path, parameters)
         {
         }
     }

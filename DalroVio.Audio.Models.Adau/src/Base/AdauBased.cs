@@ -829,9 +829,9 @@ namespace DalroVio.Audio.Models.Adau.Base
             return result;
         }
 
-        public void ManageUpdatePresetDataOperation(Operation[] oo)
+        public void ManageUpdatePresetDataOperation(Operation[] operations)
         {
-            var casted = oo.FirstOrDefault() as UpdatePresetDataOperation;
+            var casted = operations.FirstOrDefault() as UpdatePresetDataOperation;
 
             if (casted == null)
             {
@@ -842,7 +842,7 @@ namespace DalroVio.Audio.Models.Adau.Base
             lock (Modules[moduleIndex].ActivePresetData)
             {
                 var resultingPresetEntry = new List<byte>();
-                foreach (var subOperation in oo)
+                foreach (var subOperation in operations)
                 {
                     if (subOperation is not UpdatePresetDataOperation updateOperation)
                     {

@@ -328,11 +328,11 @@ namespace DalroVio.Controls.Designer
 		protected virtual void OnParentRackChanged(DependencyPropertyChangedEventArgs e)
 		{
 			var nr = e.NewValue as RackControl;
-			var oo = e.OldValue as RackControl;
+			var oldRack = e.OldValue as RackControl;
 
-			if (oo != null)
+			if (oldRack != null)
 			{
-				var parent = VisualTreeHelper.FindParent<DesignerBoxItem>(oo);
+				var parent = VisualTreeHelper.FindParent<DesignerBoxItem>(oldRack);
 
 				if (parent != null)
 				{

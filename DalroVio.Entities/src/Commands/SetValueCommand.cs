@@ -10,8 +10,8 @@ namespace DalroVio.Entities.Commands
     {
     }
 
-    protected SetValueCommand(params object[] oo)
-      : base(oo)
+    protected SetValueCommand(params object[] parameters)
+      : base(parameters)
     {
     }
 

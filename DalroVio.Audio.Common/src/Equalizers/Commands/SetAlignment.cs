@@ -8,7 +8,7 @@ namespace DalroVio.Audio.Common.Equalizers.Commands
     /// </summary>
     public class SetAlignment : SetEnumValue
     {
-        public SetAlignment(CrossoverFilterAlignment value, string path, params object[] oo) : base(value, path, oo)
+        public SetAlignment(CrossoverFilterAlignment value, string path, params object[] parameters) : base(value, path, parameters)
         { }
     }
 }

@@ -7,7 +7,7 @@ namespace DalroVio.Audio.Common.Equalizers.Commands
     /// </summary>
     public class SetFlags : BaseSetCommand<int>
     {
-        public SetFlags(int value, string path, params object[] oo) : base(value, path, oo)
+        public SetFlags(int value, string path, params object[] parameters) : base(value, path, parameters)
         { }
     }
 }

@@ -7,7 +7,7 @@ namespace DalroVio.Audio.Common.Equalizers.Commands
     /// </summary>
     public class SetFrequency : BaseSetCommand<double>
     {
-        public SetFrequency(double value, string path, params object[] oo) : base(value, path, oo)
+        public SetFrequency(double value, string path, params object[] parameters) : base(value, path, parameters)
         { }
     }
 }

@@ -7,7 +7,7 @@ namespace DalroVio.Audio.Common.Equalizers.Commands
     /// </summary>
     public class SetQ : BaseSetCommand<double>
     {
-        public SetQ(double value, string path, params object[] oo) : base(value, path, oo)
+        public SetQ(double value, string path, params object[] parameters) : base(value, path, parameters)
         { }
     }
 }

@@ -8,7 +8,7 @@ namespace DalroVio.Audio.Common.Equalizers.Commands
     /// </summary>
     public class SetSampleRate : BaseSetCommand<SamplingRate>
     {
-        public SetSampleRate(SamplingRate value, string path, params object[] oo) : base(value, path, oo)
+        public SetSampleRate(SamplingRate value, string path, params object[] parameters) : base(value, path, parameters)
         { }
     }
 }

@@ -7,7 +7,7 @@ namespace DalroVio.Audio.Common.Equalizers.Commands
     /// </summary>
     public class SetSlope : BaseSetCommand<double>
     {
-        public SetSlope(double value, string path, params object[] oo) : base(value, path, oo)
+        public SetSlope(double value, string path, params object[] parameters) : base(value, path, parameters)
         { }
     }
 }

@@ -7,7 +7,7 @@ namespace DalroVio.Audio.Common.Equalizers.Commands
     /// </summary>
     public class SetSlopeInt: BaseSetCommand<int>
     {
-        public SetSlopeInt(int value, string path, params object[] oo) : base(value, path, oo)
+        public SetSlopeInt(int value, string path, params object[] parameters) : base(value, path, parameters)
         { }
     }
 }

@@ -7,7 +7,7 @@ namespace DalroVio.Audio.Common.Equalizers.Commands
     /// </summary>
     public class SetSlopeUInt : BaseSetCommand<uint>
     {
-        public SetSlopeUInt(uint value, string path, params object[] oo) : base(value, path, oo)
+        public SetSlopeUInt(uint value, string path, params object[] parameters) : base(value, path, parameters)
         { }
     }
 }

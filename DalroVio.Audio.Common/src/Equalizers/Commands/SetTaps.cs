@@ -8,7 +8,7 @@ namespace DalroVio.Audio.Common.Equalizers.Commands
     /// </summary>
     public class SetTaps : BaseSetCommand<IEnumerable<double>>
     {
-        public SetTaps(IEnumerable<double> value, string path, params object[] oo) : base(value, path, oo)
+        public SetTaps(IEnumerable<double> value, string path, params object[] parameters) : base(value, path, parameters)
         { }
     }
 }

@@ -7,7 +7,7 @@ namespace DalroVio.Audio.Common.Equalizers.Commands
     /// </summary>
     public class SetType : BaseSetCommand<int>
     {
-        public SetType(int value, string path, params object[] oo) : base(value, path, oo)
+        public SetType(int value, string path, params object[] parameters) : base(value, path, parameters)
         { }
     }
 }

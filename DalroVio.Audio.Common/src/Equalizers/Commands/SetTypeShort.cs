@@ -7,7 +7,7 @@ namespace DalroVio.Audio.Common.Equalizers.Commands
     /// </summary>
     public class SetTypeShort: BaseSetCommand<short>
     {
-        public SetTypeShort(short value, string path, params object[] oo) : base(value, path, oo)
+        public SetTypeShort(short value, string path, params object[] parameters) : base(value, path, parameters)
         { }
     }
 }

@@ -7,7 +7,7 @@ namespace DalroVio.Audio.Common.Equalizers.Commands
     /// </summary>
     public class SetTypeUint : BaseSetCommand<uint>
     {
-        public SetTypeUint(uint value, string path, params object[] oo) : base(value, path, oo)
+        public SetTypeUint(uint value, string path, params object[] parameters) : base(value, path, parameters)
         { }
     }
 }
