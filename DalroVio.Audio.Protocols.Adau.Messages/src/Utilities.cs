@@ -96,13 +96,13 @@ namespace DalroVio.Audio.Protocols.Adau
         }
 
         /// <summary>
-        /// XOR of the first lenght bytes; results of 0, 2 or 3 are raised by 10 so the checksum
+        /// XOR of the first length bytes; results of 0, 2 or 3 are raised by 10 so the checksum
         /// never equals zero or a frame marker. For example an XOR of 2 gives 12.
         /// </summary>
-        public static byte ComputeChecksum(byte[] buffer, int lenght)
+        public static byte ComputeChecksum(byte[] buffer, int length)
         {
             byte checksum = 0;
-            for (int i = 0; i < lenght; i++)
+            for (int i = 0; i < length; i++)
                 checksum ^= buffer[i];
             if (checksum == 0 || checksum == 2 || checksum == 3)
                 checksum += 10;

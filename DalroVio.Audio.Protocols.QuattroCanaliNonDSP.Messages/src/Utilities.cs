@@ -100,13 +100,13 @@ namespace DalroVio.Audio.Protocols.QuattroCanaliNonDSP
         }
 
         /// <summary>
-        /// Checksum is the XOR of the first lenght bytes. Results 0x00, 0x02 and 0x03 get 10 added
+        /// Checksum is the XOR of the first length bytes. Results 0x00, 0x02 and 0x03 get 10 added
         /// (0x02 becomes 0x0C) so the checksum never equals a delimiter byte.
         /// </summary>
-        public static byte ComputeChecksum(byte[] buffer, int lenght)
+        public static byte ComputeChecksum(byte[] buffer, int length)
         {
             byte checksum = 0x00;
-            for (var j = 0; j < lenght; j++)
+            for (var j = 0; j < length; j++)
             {
                 checksum ^= buffer[j];
             }

@@ -95,13 +95,13 @@ namespace DalroVio.Audio.Protocols.Flexa
         }
 
         /// <summary>
-        /// XOR of the first lenght bytes. A result of 0, 0x40 or 0x21 is raised by 10 (to 0x0a,
+        /// XOR of the first length bytes. A result of 0, 0x40 or 0x21 is raised by 10 (to 0x0a,
         /// 0x4a or 0x2b), so the checksum never equals these values.
         /// </summary>
-        public static byte ComputeChecksum(byte[] buffer, int lenght)
+        public static byte ComputeChecksum(byte[] buffer, int length)
         {
             byte checksum = 0;
-            for (int i = 0; i < lenght; i++)
+            for (int i = 0; i < length; i++)
             {
                 checksum ^= buffer[i];
             }
