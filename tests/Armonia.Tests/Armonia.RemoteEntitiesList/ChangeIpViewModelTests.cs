@@ -21,7 +21,7 @@ namespace Armonia.Tests.RemoteEntitiesList
 
         private static RemoteEntityWrapper Device(IEntityModel model) => new RemoteEntityWrapper("A", "udp", "p", null, model, "1.0", true, true, null, null);
 
-        // Job 045-changeip: the dialog opens only for a model with the quick IP change; a static address is sent only
+        // The dialog opens only for a model with the quick IP change; a static address is sent only
         // once address and subnet are valid, the gateway valid or left empty, while automatic addressing always is.
         [Fact]
         public void QuickIpChange_OpensForItsModelsOnly_AndConfirmsAStaticAddressOnlyWhenValid()

@@ -16,7 +16,7 @@ namespace Armonia.Tests.RemoteEntitiesList
             public AudioSystem AudioSystem { get; } = new AudioSystem(TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(1));
         }
 
-        // Job 045-plugin/045-list: the plug-in registers the device list as the workspace's match plugin; the workspace
+        // The plug-in registers the device list as the workspace's match plugin; the workspace
         // matches the listed devices one after the other, from the first again for a device the list does not hold.
         [Fact]
         public void DeviceList_AsMatchPlugin_HandsTheWorkspaceTheNextListedDevice()

@@ -5,7 +5,7 @@ namespace Armonia.Tests.UIViewModels
 {
     public class ArmoniaMenuTests
     {
-        // 017-blocks menu: items added under a menu or item get it as parent, removed ones lose it,
+        // Menu: items added under a menu or item get it as parent, removed ones lose it,
         // and a parent that is neither a menu nor an item is refused.
         [Fact]
         public void MenuTree_KeepsParentsInStep()

@@ -5,7 +5,7 @@ namespace Armonia.Tests.UIViewModels
 {
     public class DesyncTests
     {
-        // 017-dialogs desync window: each out-of-sync entity gets one action; ticking read or send
+        // Desync window: each out-of-sync entity gets one action; ticking read or send
         // replaces the other, unticking either leaves none.
         [Fact]
         public void DesyncEntity_ReadAndSendExclusive()

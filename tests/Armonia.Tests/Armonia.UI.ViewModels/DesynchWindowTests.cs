@@ -6,7 +6,7 @@ namespace Armonia.Tests.UIViewModels
 {
     public class DesynchWindowTests
     {
-        // 017-dialogs desync window: one row per entity; Apply only once every row has a choice;
+        // Desync window: one row per entity; Apply only once every row has a choice;
         // the window refuses to close before Apply.
         [Fact]
         public void DesynchWindow_ApplyNeedsEveryRowChosen_CloseRefusedBeforeApply()

@@ -18,7 +18,7 @@ namespace Armonia.Tests.UIViewModels
             finally { ArmoniaIssuesClients.ServiceUrl = old; }
         }
 
-        // 017-exception: the report (title, the user's text, the log attached) reaches the issues
+        // The report (title, the user's text, the log attached) reaches the issues
         // service set by the setting, on the client's route.
         [Fact]
         public async Task Report_IsPostedWithItsAttachment()

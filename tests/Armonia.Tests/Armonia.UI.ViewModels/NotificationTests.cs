@@ -6,7 +6,7 @@ namespace Armonia.Tests.UIViewModels
 {
     public class NotificationTests
     {
-        // 017-blocks notifications: a notice that stays open starts no countdown; Close dismisses it.
+        // Notifications: a notice that stays open starts no countdown; Close dismisses it.
         [Fact]
         public async Task Notification_StaysOpenUntilClosed()
         {
@@ -38,7 +38,7 @@ namespace Armonia.Tests.UIViewModels
             Assert.True(condition());
         }
 
-        // 017-blocks notification center: notices wait while the center is inactive; then one is
+        // Notification center: notices wait while the center is inactive; then one is
         // shown at a time, and dismissing it deactivates it and shows the next one queued.
         [Fact]
         public async Task Center_ShowsQueuedNoticesOneAtATime()

@@ -7,7 +7,7 @@ namespace Armonia.Tests.UIViewModels
 {
     public class OptionsAndShareTests
     {
-        // 017-options: the NIC option edits a copy; Apply writes it to the adapter, Read discards it.
+        // The NIC option edits a copy; Apply writes it to the adapter, Read discards it.
         [Fact]
         public void NicWrapper_EditAppliesOnlyOnApply_ReadDiscards()
         {
@@ -31,7 +31,7 @@ namespace Armonia.Tests.UIViewModels
             Assert.False(w.IsDanteInterface);
         }
 
-        // 017-cloud: a new collaborator's badge letters from name and surname.
+        // A new collaborator's badge letters from name and surname.
         [Theory]
         [InlineData("ann", "lee", "AL")]
         [InlineData("", "lee", "L")]

@@ -6,7 +6,7 @@ namespace Armonia.Tests.UIViewModels
     [Collection("Caliburn IoC")]
     public class OptionsPaneTests
     {
-        // 017-options pane: a group shown by its guid becomes the active page; an unknown guid
+        // Options pane: a group shown by its guid becomes the active page; an unknown guid
         // leaves the page as it was.
         [Fact]
         public void ShowItemsGroup_ActivatesGroupByGuid()

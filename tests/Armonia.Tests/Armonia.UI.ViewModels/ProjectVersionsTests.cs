@@ -32,7 +32,7 @@ namespace Armonia.Tests.UIViewModels
             };
         }
 
-        // 017-cloud versions box of a local project: its auto-saves (paw4 files written by the
+        // Versions box of a local project: its auto-saves (paw4 files written by the
         // program's writer) are listed as unnamed versions; a file that is not a project is skipped.
         [Fact]
         public void VersionsBox_ListsReadableAutoSavesOfLocalProject()

@@ -5,7 +5,7 @@ namespace Armonia.Tests.UIViewModels
 {
     public class RibbonTests
     {
-        // 017-blocks ribbon: groups added to a section, and items to a group or container, get it
+        // Ribbon: groups added to a section, and items to a group or container, get it
         // as parent; removed ones lose it; a parent of the wrong kind is refused.
         [Fact]
         public void RibbonTree_KeepsParentsInStep()

@@ -11,7 +11,7 @@ namespace Armonia.Tests.UIViewModels
     [Collection("Caliburn IoC")]
     public class ShellPaneAndOptionTests
     {
-        // 017-blocks dockable pane: it starts in the first mode its rules allow, pinned; a mode the
+        // Dockable pane: it starts in the first mode its rules allow, pinned; a mode the
         // rules refuse is coerced and, when that is the current one, raises no change.
         [Fact]
         public void DockablePane_KeepsModeWithinRules()
@@ -38,7 +38,7 @@ namespace Armonia.Tests.UIViewModels
         sealed class F : Feature { public F(FeatureFactory f) : base(f) { } }
         sealed class Vm : BaseFeatureViewModel { public Vm() : base(null) { } }
 
-        // 017-blocks feature view model: its model is set once and names the pane after its factory.
+        // Feature view model: its model is set once and names the pane after its factory.
         [Fact]
         public void FeatureViewModel_ModelSetOnceNamesPane()
         {
@@ -72,7 +72,7 @@ namespace Armonia.Tests.UIViewModels
             }
         }
 
-        // 017-options autosave delay: read from the host; Apply stores it there and restarts the timer.
+        // Autosave delay: read from the host; Apply stores it there and restarts the timer.
         [Fact]
         public void AutoSavesDelay_ApplyStoresAndResetsTimer()
         {

@@ -14,7 +14,7 @@ namespace Armonia.Tests.UIViewModels
             public double SpeakerMateMinMeasuredVoltage { get; set; } = 4;
         }
 
-        // 017-options SpeakerMate voltages: shown in RMS, stored as peak values.
+        // SpeakerMate voltages: shown in RMS, stored as peak values.
         [Fact]
         public void SpeakerMateVoltages_ReadAsRmsApplyAsPeak()
         {

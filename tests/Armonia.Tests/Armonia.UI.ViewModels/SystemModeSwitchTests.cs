@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Armonia.Tests.UIViewModels
 {
-    // 017-sysmode: the shell's synchronization switch asks the system-mode provider for the mode it stands for (off,
+    // The shell's synchronization switch asks the system-mode provider for the mode it stands for (off,
     // then emulation when the controls are not deployed) and follows the mode the provider reports.
     [Collection("Caliburn IoC")]
     public class SystemModeSwitchTests

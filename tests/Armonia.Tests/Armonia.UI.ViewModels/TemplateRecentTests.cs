@@ -19,7 +19,7 @@ namespace Armonia.Tests.UIViewModels
             }
         }
 
-        // 017-cloud start screen: opening a recent project loads it through the audio-system service,
+        // Start screen: opening a recent project loads it through the audio-system service,
         // either resetting the system or merging into it without a prompt.
         [Fact]
         public void RecentProject_OpenLoadsThroughService()

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Armonia.Tests.UIViewModels
 {
-    // 017-universo: the enable/disable entry of the cloud monitoring menu follows the cloud's list of the project's
+    // The enable/disable entry of the cloud monitoring menu follows the cloud's list of the project's
     // monitored devices; with none listed it offers enabling only, the unmonitored count unknown (-1), and enabling
     // with no linked device that supports monitoring opens no dialog.
     [Collection("Caliburn IoC")]

@@ -8,7 +8,7 @@ namespace Armonia.Tests.UIViewModels
 {
     public class UpgradeBoxTests
     {
-        // 017-dialogs upgrade box: offers the newest version (compared as versions, not text); Close is recorded.
+        // Upgrade box: offers the newest version (compared as versions, not text); Close is recorded.
         [Fact]
         public void UpgradeBox_OffersNewestAndRecordsClose()
         {

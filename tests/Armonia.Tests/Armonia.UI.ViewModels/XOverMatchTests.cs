@@ -28,7 +28,7 @@ namespace Armonia.Tests.UIViewModels
 
         public XOverMatchTests() => new PIoCServiceProvider(new[] { new TypeCatalog(typeof(CultureHost)) });
 
-        // 017-finder crossover match (a SpeakerConfiguration holds WPF images, so a known top cannot
+        // Crossover match (a SpeakerConfiguration holds WPF images, so a known top cannot
         // be made here): with no matching top only the custom frequency is offered, rounded and kept
         // within 40..280.
         [Theory]

@@ -48,7 +48,7 @@ namespace Armonia.Tests.UI
             public bool RemoveChild(IModelComponent component) => false;
         }
 
-        // 014-findertree: details come out depth first in container order, categories replaced by their details.
+        // Details come out depth first in container order, categories replaced by their details.
         [Fact]
         public void EnumeratesDetailsDepthFirst()
         {

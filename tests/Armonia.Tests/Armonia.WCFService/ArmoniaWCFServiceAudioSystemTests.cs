@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Armonia.Tests.WCFService
 {
-    // 004-host/setcfg/query: the service's requests answered by the audio system's handlers, wired as WCFServicePlugin.OnActivate wires them.
+    // The service's requests answered by the audio system's handlers, wired as WCFServicePlugin.OnActivate wires them.
     [Collection("Caliburn IoC")]
     public class ArmoniaWCFServiceAudioSystemTests
     {

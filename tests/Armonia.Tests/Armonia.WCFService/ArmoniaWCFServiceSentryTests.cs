@@ -43,7 +43,7 @@ namespace Armonia.Tests.WCFService
             }
         }
 
-        // 004-sentry: a sentry of an initialized entity is reset when it fails; once the entity is removed it is not.
+        // A sentry of an initialized entity is reset when it fails; once the entity is removed it is not.
         [Fact]
         public void FailedSentryIsResetUntilEntityRemoved()
         {

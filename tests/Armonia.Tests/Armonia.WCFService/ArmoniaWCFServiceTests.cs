@@ -13,7 +13,7 @@ namespace Armonia.Tests.WCFService
         private static LogicalProcessingGroup[] ValidGroups() =>
             new[] { new LogicalProcessingGroup { DSPs = new[] { new DSP { Inputs = new[] { new InputChannel { OutputChannels = new OutputChannel[0] } } } } } };
 
-        // 004-setcfg: the request reaches the audio system's handler; Set asks for advanced groups, Update does not.
+        // The request reaches the audio system's handler; Set asks for advanced groups, Update does not.
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
@@ -62,7 +62,7 @@ namespace Armonia.Tests.WCFService
             Assert.Equal(ErrorCode.InvalidArgument, service.UpdateProcessingConfiguration(groups)[0].Code);
         }
 
-        // 004-query: version, supported types, schema and the current configuration come from the handlers.
+        // Version, supported types, schema and the current configuration come from the handlers.
         [Fact]
         public void QueriesReturnHandlerData()
         {

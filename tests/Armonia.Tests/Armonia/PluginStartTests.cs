@@ -74,7 +74,7 @@ DispatchProxy.Create<ILogService, Nothing>(), DalroVio.IO.FileTypeManager.Defaul
         }
     }
 
-    // The model plug-ins that 001 now deploys pass the finder's rules for the kind Host.OnStartup searches (marked
+    // The model plug-ins that Armonia now deploys pass the finder's rules for the kind Host.OnStartup searches (marked
     // assembly, plug-in information, one non-public constructor taking the host). Those whose assemblies hold WPF types
     // (T series, preset management, speakers library) cannot be loaded here, so the two without WPF stand for them.
     [Fact]

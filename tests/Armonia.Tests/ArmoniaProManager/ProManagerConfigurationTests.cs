@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Armonia.Tests.ProManager
 {
-    // 002-vendor: the licence manager takes its vendor data service client from the service client cache that
+    // The licence manager takes its vendor data service client from the service client cache that
     // the program's configuration file names (ServiceClientCacheProvider reads it from the running program's
     // own file; the test host has none, so the test opens the program's file, deployed beside it). A new vendor
     // asked of that client is refused by the licence service's stand-in.

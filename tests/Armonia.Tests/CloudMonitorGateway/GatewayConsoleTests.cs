@@ -79,7 +79,7 @@ namespace Armonia.Tests.CloudMonitorGateway
             Assert.False((bool)reset["Console"]["Enabled"]);
         }
 
-        // Job 101-console (entities discovery, blink): the active interface "Nota@127.0.0.1" gives the gateway the Nota
+        // Entities discovery, blink: the active interface "Nota@127.0.0.1" gives the gateway the Nota
         // handler on an HTTP link manager of 127.0.0.1, so `entities discovery` broadcasts the Nota discovery request to
         // the devices' port (8082, fixed by the protocol); a device that has not answered is not found for a blink.
         [Fact]
@@ -99,7 +99,7 @@ namespace Armonia.Tests.CloudMonitorGateway
         }
     
 
-        // Job 101-console with the Mezzo interface: "Mezzo@127.0.0.1" gives the gateway the Mezzo handler on a UDP link
+        // The console with the Mezzo interface: "Mezzo@127.0.0.1" gives the gateway the Mezzo handler on a UDP link
         // manager of 127.0.0.1, so `entities discovery` reaches a Mezzo device on the devices' port (8002) and its answer
         // registers it (`entities list`); its model is known to the cloud API (a peer on 127.0.0.1) and it is deployed,
         // so it gets a collector and `blink` writes the blink area of the device.

@@ -13,7 +13,7 @@ namespace Armonia.Tests.ProManCommon
 
         string Folder(DspType dspType) => Directory.CreateDirectory(Path.Combine(m_root, dspType.ToString())).FullName;
 
-        // 053-models: a Loto model is stored in its DSP type's folder and read back as a Loto model with
+        // A Loto model is stored in its DSP type's folder and read back as a Loto model with
         // its banks and slots (the slot's file name, not its local path); a model with no unique id takes
         // its name.
         [Fact]

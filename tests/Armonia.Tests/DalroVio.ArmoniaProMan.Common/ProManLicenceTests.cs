@@ -45,7 +45,7 @@ namespace Armonia.Tests.ProManCommon
             Directory.Delete(m_licences, true);
         }
 
-        // 053-licence: a new vendor from code, user and password goes to the vendor data service, which
+        // A new vendor from code, user and password goes to the vendor data service, which
         // refuses it: no licence is made or saved.
         [Fact]
         public void NewVendor_FromCodeAndCredentials_IsRefusedByTheService()
@@ -58,7 +58,7 @@ namespace Armonia.Tests.ProManCommon
             Assert.Empty(Directory.GetFiles(m_licences));
         }
 
-        // 053-licence: a licence file is imported only when the service confirms it is active; the
+        // A licence file is imported only when the service confirms it is active; the
         // refusing service keeps it out, and a damaged file is refused before any call.
         [Fact]
         public void NewVendor_FromImportedLicenceFile_IsRefusedByTheService()

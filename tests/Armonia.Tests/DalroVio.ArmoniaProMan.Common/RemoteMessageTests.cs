@@ -7,7 +7,7 @@ namespace Armonia.Tests.ProManCommon
 {
     public class RemoteMessageTests
     {
-        // 053-remote: a request read from the remote control's JSON keeps its tag; the response sent back
+        // A request read from the remote control's JSON keeps its tag; the response sent back
         // carries the tag and stays invalid (-1, empty message) until a handler sets a result of zero or more.
         [Fact]
         public void RequestTagTravelsBackAndResponseIsInvalidUntilAResultIsSet()

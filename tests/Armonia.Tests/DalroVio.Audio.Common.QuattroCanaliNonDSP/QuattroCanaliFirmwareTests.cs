@@ -7,7 +7,7 @@ namespace Armonia.Tests.QuattroCanali
 {
     public class QuattroCanaliFirmwareTests
     {
-        // Job 085-quattrovocab: a firmware image becomes init, 1024-byte writes, a padded tail and the final CRC command.
+        // A firmware image becomes init, 1024-byte writes, a padded tail and the final CRC command.
         [Fact]
         public void UpdateFirmware_SplitsPadsAndChecksumsTheImage()
         {

@@ -38,7 +38,7 @@ public class CurvesManagerTests
         public void DeselectAllCustomCurves() { }
     }
 
-    // Job 027-curves (import): a measured curve file is read into the library the EQ views show; an unknown
+    // Import: a measured curve file is read into the library the EQ views show; an unknown
     // format or a file without points is refused and the library stays as it was.
     [Fact]
     public void ImportCurve_AddsAReadableCurveToTheLibrary_AndRefusesOthers()

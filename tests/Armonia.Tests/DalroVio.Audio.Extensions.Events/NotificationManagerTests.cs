@@ -14,7 +14,7 @@ public class NotificationHolder
 
 public class NotificationManagerTests
 {
-    // Job 156-events (notification settings): the events pane saves and loads its notification manager
+    // Notification settings: the events pane saves and loads its notification manager
     // (per-group settings and recipients) through the settings serializer.
     [Fact]
     public void SettingsAndRecipients_RoundTripThroughTheSettingsFile()

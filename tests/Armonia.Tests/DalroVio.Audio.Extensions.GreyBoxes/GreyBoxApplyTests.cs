@@ -17,7 +17,7 @@ using Xunit;
 
 namespace Armonia.Tests.GreyBoxes
 {
-    // 157-apply: the helper writes each used leg into the K-DSP channel of the same position.
+    // The helper writes each used leg into the K-DSP channel of the same position.
     [Collection("Caliburn IoC")]
     public class GreyBoxApplyTests
     {

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Armonia.Tests.GreyBoxes
 {
-    // 157-apply: a row of the grey-box tool offers its amplifier (and the free ones) and holds one leg choice
+    // A row of the grey-box tool offers its amplifier (and the free ones) and holds one leg choice
     // for each channel of the amplifier's first module, in channel order (what FillAmplifierWithGreyBox takes).
     [Collection("Caliburn IoC")]
     public class GreyBoxEntityWrapperTests

@@ -60,7 +60,7 @@ namespace Armonia.Tests.GreyBoxes
             Assert.ThrowsAny<IOException>(() => new GreyBox().Parse(new BinaryReader(ms)));
         }
 
-        // 054-gyx/157: the tool loads a .gyx through the helper: used legs get a readable label, a damaged file gives null.
+        // The tool loads a .gyx through the helper: used legs get a readable label, a damaged file gives null.
         [Fact]
         public void GetPELLARASettings_LabelsTheUsedLegs_AndGivesNullForADamagedFile()
         {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Armonia.Tests.HealthPlus
 {
-    // 077-opts: diagnosis thresholds saved into the plug-in configuration and read back.
+    // Diagnosis thresholds saved into the plug-in configuration and read back.
     public class DiagnosisConfigurationTests
     {
         [Fact]

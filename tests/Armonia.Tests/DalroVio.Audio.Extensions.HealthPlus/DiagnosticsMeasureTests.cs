@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Armonia.Tests.HealthPlus
 {
-    // 077-diag: a stored impedance measure with its reference, and the graph pan/zoom rules.
+    // A stored impedance measure with its reference, and the graph pan/zoom rules.
     public class DiagnosticsMeasureTests
     {
         [Fact]

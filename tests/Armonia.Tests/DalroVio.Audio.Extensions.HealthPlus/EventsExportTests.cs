@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Armonia.Tests.HealthPlus
 {
-    // 077-events: the event history written to an .xlsx sheet.
+    // The event history written to an .xlsx sheet.
     public class EventsExportTests
     {
         [Fact]

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Armonia.Tests.HealthPlus
 {
-    // 077-dash: the rows of the health pages. The page view models (and the health shell that opens them) carry
+    // The rows of the health pages. The page view models (and the health shell that opens them) carry
     // WPF brushes and are followed through the code: the shell's menu opens Amplifiers and Measurements, the
     // amplifiers page builds an AmplifierWrapper a system amplifier and its "toggle measurement" button adds a
     // MeasurementItem to the measurements page, which samples it once a second.

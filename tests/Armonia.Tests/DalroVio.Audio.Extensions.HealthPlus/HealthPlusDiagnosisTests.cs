@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Armonia.Tests.HealthPlus
 {
-    // 077-diag: the verdict on a measured impedance curve, the tube split of the drawn curve and the
+    // The verdict on a measured impedance curve, the tube split of the drawn curve and the
     // graph bounds the auto-scale writes; the time axis of the health graphs.
     public class HealthPlusDiagnosisTests
     {

@@ -30,7 +30,7 @@ namespace Armonia.Tests.InstallationViews
             SubZones = new List<AppSubZoneJson>(), Scenes = new List<AppSceneJson>(), Sources = new List<AppSourceJson>()
         };
 
-        // 010-wssync: the server's full app views are fetched from /iv/views/app/full (answer in "Result"),
+        // The server's full app views are fetched from /iv/views/app/full (answer in "Result"),
         // with the project's id in the request, and then compared as the desync check does.
         [Fact]
         public async Task ServerAppViews_AreReadAndCompared()

@@ -10,7 +10,7 @@ namespace Armonia.Tests.InstallationViews
 {
     public class InstallationViewsJsonTests
     {
-        // 010-json: a widget is exported with its page background; the view hash leaves its live on/off state out.
+        // A widget is exported with its page background; the view hash leaves its live on/off state out.
         [Fact]
         public void WidgetJson_HashTextDropsLiveStateAndKeepsLayout()
         {

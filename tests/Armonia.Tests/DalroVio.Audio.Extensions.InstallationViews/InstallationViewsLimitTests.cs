@@ -9,7 +9,7 @@ namespace Armonia.Tests.InstallationViews
     {
         static async Task<JObject> Json(Task<IActionResult> call) => JObject.Parse(Assert.IsType<ContentResult>(await call).Content);
 
-        // 010-rest: GET limit/source/all/gain gives the web client a 0..+15 dB (linear) default and no per-source list.
+        // GET limit/source/all/gain gives the web client a 0..+15 dB (linear) default and no per-source list.
         [Fact]
         public async Task AllSourcesLimit_DefaultsToFifteenDbBoost()
         {

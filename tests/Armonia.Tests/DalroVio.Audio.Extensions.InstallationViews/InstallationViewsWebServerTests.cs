@@ -63,7 +63,7 @@ namespace Armonia.Tests.InstallationViews
             return port;
         }
 
-        // 010-rest: the web client reads its settings, the project and the zone limits, and the client's own
+        // The web client reads its settings, the project and the zone limits, and the client's own
         // files (any path below webapp/views is the client's start page).
         [Fact]
         public async Task WebClientIsServedWithItsApi()

@@ -16,7 +16,7 @@ public class GreyBoxOptionItemTests
         protected override object Invoke(MethodInfo method, object[] args) => method.Name == "get_CommonDocsDirectory" ? "/docs" : null;
     }
 
-    // Job 123 (library paths option): the speakers-library folders are read from the plug-in's configuration,
+    // Library paths option: the speakers-library folders are read from the plug-in's configuration,
     // the default one falling back to the shared documents folder; applying stores them, and an extra path
     // left empty stores its subfolder search as off.
     [Fact]

@@ -44,7 +44,7 @@ public class SpeakerMateRowTests
         return (mate, state);
     }
 
-    // Job 105-list (speaker-mate rows): a SpeakerMate row reads its name, connection, firmware text and serial
+    // Speaker-mate rows: a SpeakerMate row reads its name, connection, firmware text and serial
     // from the mate; a lost or updating mate cannot be selected for a firmware update.
     [Fact]
     public void MateRow_ShowsTheMatesState_AndALostMateIsNotUpdatable()

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Armonia.Tests.XSeriesFwUpdater
 {
-    // 135-xfw: the updater loads the feed and downloads each model's firmware, accepted only when its MD5 matches the feed's checksum.
+    // The updater loads the feed and downloads each model's firmware, accepted only when its MD5 matches the feed's checksum.
     public class FwDownloadHelperTests : IDisposable
     {
         private readonly string m_Dir = Directory.CreateTempSubdirectory("xfw").FullName;

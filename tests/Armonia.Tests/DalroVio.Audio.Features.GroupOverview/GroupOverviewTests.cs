@@ -32,7 +32,7 @@ public class GroupOverviewTests
         public FeatureCollection Features { get; }
     }
 
-    // 040-groups: the plug-in's factory gives the audio system (and nothing else) the overview feature,
+    // The plug-in's factory gives the audio system (and nothing else) the overview feature,
     // whose Target is the system the overview control reads the advanced groups from.
     [Fact]
     public void Factory_AttachesTheOverviewToTheAudioSystemOnly()

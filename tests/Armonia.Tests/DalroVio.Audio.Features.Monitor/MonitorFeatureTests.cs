@@ -37,7 +37,7 @@ public class MonitorFeatureTests
         public double TemperatureAlarmThreshold => 85;
     }
 
-    // Job 058-monitor: the monitor (whose factory's CanExtend asks this) takes a device that measures a
+    // The monitor (whose factory's CanExtend asks this) takes a device that measures a
     // monitored value, here the module temperature, and no other. The factory and plug-in themselves hold
     // WPF resources and are followed through the code: the plug-in hands the factory to the feature machinery.
     [Fact]

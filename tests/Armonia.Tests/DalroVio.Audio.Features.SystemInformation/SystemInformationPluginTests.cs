@@ -14,7 +14,7 @@ public class SystemInformationPluginTests
         protected override object Invoke(MethodInfo method, object[] args) => null;
     }
 
-    // Job 160-sysinfo: the program's plug-in finder picks the system-information plug-in out of its assembly,
+    // The program's plug-in finder picks the system-information plug-in out of its assembly,
     // and its factory names that plug-in as its own.
     [Fact]
     public void PluginFinder_FindsTheSystemInformationPlugin_WhoseGuidItsFactoryCarries()

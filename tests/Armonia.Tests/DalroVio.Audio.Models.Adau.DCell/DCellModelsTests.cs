@@ -84,7 +84,7 @@ namespace Armonia.Tests.ModelsAdauDCell
 
         public void Dispose() => ProviderField.SetValue(null, m_previousProvider);
 
-        // Job 132-dcell: the program's plug-in finder picks the D-Cell plug-in out of its assembly, and its
+        // The program's plug-in finder picks the D-Cell plug-in out of its assembly, and its
         // activation hands the host's model manager the two D-Cell 504 models, each with the default presets of
         // its own layout (IS: 1 in / 3 out, IS 2CH: 1 in / 2 out), each creating the D-Cell entity of the D-Cell
         // family, whose preset slots are the list file and the EEPROM. The 504 limits come before the Adau ones.

@@ -64,7 +64,7 @@ namespace Armonia.Tests.ModelsAdau
         private static EntityModelPlugin CreateMSeriesPlugin()
             => (EntityModelPlugin)Activator.CreateInstance(typeof(MSeriesPlugin), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { new Host() }, null)!;
 
-        // Job 147-m: the M-series plug-in offers a model for each of its ids (its default presets read from
+        // The M-series plug-in offers a model for each of its ids (its default presets read from
         // the presets directory), each creating the Adau entity type. The models' state details chain: the
         // model's own limits first (M14D's RMS threshold), then the Adau register shared by every model, which
         // the entity's modules, channels and equalizers read; a descriptor no register holds is refused.
@@ -87,7 +87,7 @@ namespace Armonia.Tests.ModelsAdau
             Assert.Throws<KeyNotFoundException>(() => m14d.GetStateDetails<BooleanStateDetails>(PowerLimiterSoftKneeEnableStateDescriptor.Instance));
         }
 
-        // Job 147-events: the alarm catalogue grows with the largest device seen, one protection event per
+        // The alarm catalogue grows with the largest device seen, one protection event per
         // channel and three temperature levels per module, and never shrinks for a smaller one.
         [Fact]
         public void EventCatalogue_GrowsWithTheLargestDevice()

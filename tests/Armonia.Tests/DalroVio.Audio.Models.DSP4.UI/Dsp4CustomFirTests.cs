@@ -21,7 +21,7 @@ namespace Armonia.Tests.Dsp4UI
 
         public void Dispose() => ProviderField.SetValue(null, m_previousProvider);
 
-        // Job 049-ui (DSP4 custom FIR panel): "apply" puts a library entry's rate and taps on the channel's output FIR
+        // DSP4 custom FIR panel: "apply" puts a library entry's rate and taps on the channel's output FIR
         // filter through CustomFirHelper.TryApplyTaps, which takes the DSP4 filter as the ICustomFirFilter it is. The
         // entry holds the filter's 512 taps, as the import pads them (the tap-file reading shows message boxes, which
         // this host cannot load).

@@ -20,7 +20,7 @@ namespace Armonia.Tests.Dsp4UI
 
         public void Dispose() => ProviderField.SetValue(null, m_previousProvider);
 
-        // Job 049-ui (preset locking panel): the Lock button puts the typed password's code into that area's locker
+        // Preset locking panel: the Lock button puts the typed password's code into that area's locker
         // (SetLockCode: locker.Lock(password.ExtractCodeFromPassword())); the unlock prompt opens the area only for
         // the same password, and an area locked alone leaves the other areas' checks on their own (unlocked) codes.
         [Fact]

@@ -35,7 +35,7 @@ namespace Armonia.Tests.Dsp4Model
             protected override IComponentContainer GetParent() => null;
         }
 
-        // Job 094-dsp4 (accelerometer): a device reading sets the three axes, and pitch/roll follow as atan2(Y, Z) / atan2(X, Z).
+        // Accelerometer: a device reading sets the three axes, and pitch/roll follow as atan2(Y, Z) / atan2(X, Z).
         [Fact]
         public void DeviceReading_SetsAxesAndTilt()
         {

@@ -91,7 +91,7 @@ namespace Armonia.Tests.Dsp4Model
             throw new TimeoutException(typeof(T).Name + " not sent");
         }
 
-        // Job 094-dsp4 (inputs): the device's system parameters set the input selection; an edit of it sends the
+        // Inputs: the device's system parameters set the input selection; an edit of it sends the
         // whole system parameter set, which the DSP4 protocol writes to the current preset's system parameters:
         // both routing modes, the new input, digital mode and backup as 32-bit numbers, then the linear gain trim.
         [Fact]
@@ -112,7 +112,7 @@ namespace Armonia.Tests.Dsp4Model
             Assert.Equal(1f, BitConverter.ToSingle(body, 11 + 20));
         }
 
-        // Job 094-dsp4 (locking): locking a channel's phase reverse writes the output EQ locking to the device.
+        // Locking: locking a channel's phase reverse writes the output EQ locking to the device.
         [Fact]
         public void OutputPhaseReverseLocking_IsWrittenToTheDevice()
         {
@@ -121,7 +121,7 @@ namespace Armonia.Tests.Dsp4Model
             Assert.Equal(DalroVio.Entities.Components.LockingType.Locked, WaitSent<DalroVio.Audio.Common.DSP4.Commands.PresetLocking.SetOutputEqLocking>().Parameters.Channel1PhaseReverse);
         }
 
-        // Job 094-dsp4 (presets): loading preset n copies device slot n + 2 (slots 0 and 1 are the device's own)
+        // Presets: loading preset n copies device slot n + 2 (slots 0 and 1 are the device's own)
         // into the running slot 0.
         [Fact]
         public void PresetLoad_CopiesTheSlotTwoAboveThePresetIntoTheRunningOne()
@@ -134,7 +134,7 @@ namespace Armonia.Tests.Dsp4Model
             Assert.Equal(0, copy.DestinationPreset);
         }
 
-        // Job 094-dsp4 (presets): the device's preset area, read by the DSP4 protocol, gives the ten user presets
+        // Presets: the device's preset area, read by the DSP4 protocol, gives the ten user presets
         // (43-byte records: name, password, lock flag; a blank name shows the flat name and its number); a reply
         // shorter than the area asked for is refused before it reaches the list.
         [Fact]
@@ -159,7 +159,7 @@ namespace Armonia.Tests.Dsp4Model
             Assert.Equal("Invalid size", reject.Reason);
         }
 
-        // Job 094-dsp4 (presets): an import writes the slot's lock flag as a save does, so an editable preset
+        // Presets: an import writes the slot's lock flag as a save does, so an editable preset
         // stays editable.
         [Fact]
         public void PresetImport_WritesTheLockFlagAsASaveDoes()

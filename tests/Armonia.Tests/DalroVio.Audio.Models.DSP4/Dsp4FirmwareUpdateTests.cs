@@ -10,7 +10,7 @@ namespace Armonia.Tests.Dsp4Model
     [Collection("Network")]
     public class Dsp4FirmwareUpdateTests
     {
-        // Job 094-dsp4 (fw update): the image goes to the device as block writes; a block the device's
+        // Fw update: the image goes to the device as block writes; a block the device's
         // link cannot carry ends the update with an error naming the device's address, and no progress.
         [Fact]
         public void Upload_BlockTheLinkCannotCarry_EndsInErrorForTheDevice()

@@ -29,7 +29,7 @@ namespace Armonia.Tests.Dsp4Model
             public string PluginsDirectory => AppContext.BaseDirectory;
         }
 
-        // Job 094-dsp4: the plug-in finder takes the DSP4 plug-in out of its plug-in assembly by its information (the
+        // The plug-in finder takes the DSP4 plug-in out of its plug-in assembly by its information (the
         // finder itself rejects the assembly here, where its WPF references do not resolve); activated as the plug-in
         // manager does, it hands the DSP4 model to the host, whose model creates the DSP4 with two modules of two
         // output channels, numbered 0 to 3 across the board.

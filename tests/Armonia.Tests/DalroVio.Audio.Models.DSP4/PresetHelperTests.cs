@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Armonia.Tests.Dsp4Model
 {
-    // Job 094-dsp4 (presets): the model's default.pam is looked up per model unique id in each presets directory.
+    // Presets: the model's default.pam is looked up per model unique id in each presets directory.
     [Collection("Caliburn IoC")]
     public class PresetHelperTests : IDisposable, IProvidePresetsDirectory
     {

@@ -29,7 +29,7 @@ public class DSeriesModelTests
         return manager;
     }
 
-    // Job 099-d: each id the plug-in registers creates its amplifier: the remoteable "R" ones a DAmplifier of one
+    // Each id the plug-in registers creates its amplifier: the remoteable "R" ones a DAmplifier of one
     // module with two channels, identified through the KFRONT identify command; the others an entity without remote state.
     [Fact]
     public void PluginModels_CreateTheAmplifierOfEachId()
@@ -109,7 +109,7 @@ public class DSeriesModelTests
         return (amplifier, dev, device);
     }
 
-    // Job 099-d over 055: the amplifier's reads go out as the QD frames, and the replies reach its module (bus voltages)
+    // Over DalroVio.Audio.Network.Protocols.RCP.Messages: the amplifier's reads go out as the QD frames, and the replies reach its module (bus voltages)
     // and channels (input levels from the other meters, output levels from the voltage meters).
     [Fact]
     public void FoundDAmplifier_ReadsThroughTheQdHandler_AndTheRepliesReachItsParts()

@@ -36,7 +36,7 @@ namespace Armonia.Tests.ModelsFlexaCanali
 
         public void Dispose() => ProviderField.SetValue(null, m_previousProvider);
 
-        // Job 064-canali: the plug-in, created as its activation creates it, offers the 30 Canali models under 30 ids,
+        // The plug-in, created as its activation creates it, offers the 30 Canali models under 30 ids,
         // and each creates the Flexa rack amplifier with its family's layout (Otto 8, Quattro 4, Due 2 ways).
         [Fact]
         public void Plugin_OffersTheThirtyModels_EachCreatingItsFamilyLayout()

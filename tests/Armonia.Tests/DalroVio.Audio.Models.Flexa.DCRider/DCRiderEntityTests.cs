@@ -22,7 +22,7 @@ namespace Armonia.Tests.DCRiderModels
 
         public void Dispose() => ProviderField.SetValue(null, m_previousProvider);
 
-        // Job 043-dcrider: a model the plug-in lists creates its DC Rider entity with the model's channels; the entity
+        // A model the plug-in lists creates its DC Rider entity with the model's channels; the entity
         // takes the values the DC Rider protocol reads by key (GetValueOperation, registered on top of the Flexa
         // handlers): a value lands in the component at its path, a key of no component and a value that does not
         // convert are skipped.

@@ -6,7 +6,7 @@ namespace Armonia.Tests.DCRiderModels
 {
     public class DCRiderFirmwareUpdateTests
     {
-        // Job 043-dcrider (HTTP firmware update): the handler uploads to the device's update-all path, naming only the
+        // HTTP firmware update: the handler uploads to the device's update-all path, naming only the
         // firmware file, not its folders.
         [Fact]
         public void UploadUrl_TargetsTheUpdateAllPath_WithTheFileNameOnly()

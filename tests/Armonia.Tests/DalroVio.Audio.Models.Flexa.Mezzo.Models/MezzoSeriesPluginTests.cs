@@ -35,7 +35,7 @@ namespace Armonia.Tests.ModelsFlexaMezzo
 
         public void Dispose() => ProviderField.SetValue(null, m_previousProvider);
 
-        // Job 057-mezzo: the plug-in, created as its activation creates it, offers the twelve Mezzo models under
+        // The plug-in, created as its activation creates it, offers the twelve Mezzo models under
         // twelve ids, each creating the Mezzo amplifier whose amplifier block carries the checksum block.
         [Fact]
         public void Plugin_OffersTheTwelveModels_EachCreatingTheMezzoAmplifier()

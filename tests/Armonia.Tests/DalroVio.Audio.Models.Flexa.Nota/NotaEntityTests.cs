@@ -23,7 +23,7 @@ namespace Armonia.Tests.NotaModels
 
         public void Dispose() => ProviderField.SetValue(null, m_previousProvider);
 
-        // Job 069-nota: the plug-in's Nota 142 creates its Nota entity; the entity made for a speaker preset's
+        // The plug-in's Nota 142 creates its Nota entity; the entity made for a speaker preset's
         // defaults stands on the inclusive Flexa model (16 ways): the Nota entity writes each way's peak and voltage
         // limiter defaults, and the Flexa base puts its own values on the keys its first speaker gives, leaving the
         // other keys as they were.
@@ -49,7 +49,7 @@ namespace Armonia.Tests.NotaModels
             Assert.Equal("7", preset["speaker.0.unknown"]);
         }
 
-        // Job 069-nota: the entity's snapshot is the Nota protobuf preset, built from the components the Nota map
+        // The entity's snapshot is the Nota protobuf preset, built from the components the Nota map
         // addresses by their keys (a fresh entity's defaults fit the map's integer areas), and it reads back.
         [Fact]
         public void EntitySnapshotIsTheProtobufPresetAndReadsBack()

@@ -34,7 +34,7 @@ namespace Armonia.Tests.ModelsFlexaNova
             public string PluginsDirectory => AppContext.BaseDirectory;
         }
 
-        // Job 120-nova: the plug-in, created and activated as the host's finder does, registers the 13 Nova models
+        // The plug-in, created and activated as the host's finder does, registers the 13 Nova models
         // (4XL and 8L, Dante and AES67) on the host, each under its own id.
         [Fact]
         public void Plugin_RegistersTheNovaModelsOnTheHost()
@@ -47,7 +47,7 @@ namespace Armonia.Tests.ModelsFlexaNova
             Assert.All(NovaSeriesPlugin.NovaSeriesModels, m => Assert.True(host.ModelManager.ContainsModel(m.UniqueId)));
         }
 
-        // Job 120-nova: each series' model creates the Flexa rack amplifier with the series' layout (8L: 8 ways, 4XL: 4),
+        // Each series' model creates the Flexa rack amplifier with the series' layout (8L: 8 ways, 4XL: 4),
         // and its Dante and AES67 variants answer under their own ids.
         [Fact]
         public void Models_CreateTheirSeriesLayout()

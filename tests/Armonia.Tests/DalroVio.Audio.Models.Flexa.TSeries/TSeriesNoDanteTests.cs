@@ -29,7 +29,7 @@ namespace Armonia.Tests.ModelsFlexaTSeries
             public string PluginsDirectory => AppContext.BaseDirectory;
         }
 
-        // Job 109-t: the plug-in, created and activated as the host's finder does, registers the six T models on the host.
+        // The plug-in, created and activated as the host's finder does, registers the six T models on the host.
         [Fact]
         public void Plugin_RegistersTheSixModelsOnTheHost()
         {
@@ -41,7 +41,7 @@ namespace Armonia.Tests.ModelsFlexaTSeries
             Assert.All(TSeriesPlugin.TSeriesModels, m => Assert.True(host.ModelManager.ContainsModel(m.UniqueId)));
         }
 
-        // Job 109-t: a T model without Dante is named from its suffix, belongs to the T family and creates the Flexa
+        // A T model without Dante is named from its suffix, belongs to the T family and creates the Flexa
         // rack amplifier with its own channel count (two ways on the T602).
         [Fact]
         public void NoDanteModel_CreatesItsRackAmplifier()

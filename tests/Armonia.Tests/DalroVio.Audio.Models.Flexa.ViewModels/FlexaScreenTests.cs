@@ -65,7 +65,7 @@ namespace Armonia.Tests.FlexaViewModels
             Caliburn.Micro.IoC.GetInstance = m_previousGet;
         }
 
-        // Job 134-sysinfo: the system-info page's K-style latency option follows the device's latency compensation type,
+        // The system-info page's K-style latency option follows the device's latency compensation type,
         // both when the page opens and when the type changes elsewhere (the handler reacts to the component's EditableState).
         [Fact]
         public void LatencyKStyleFollowsTheDevicesLatencyType()
@@ -79,7 +79,7 @@ namespace Armonia.Tests.FlexaViewModels
             Assert.False(vm.LatencyKStyle);
         }
 
-        // Job 134-speakers: the internal-routing screen (here the active-speaker one) edits a copy of the device's routing,
+        // The internal-routing screen (here the active-speaker one) edits a copy of the device's routing,
         // one speaker per way, and offers saving an official preset only to a workspace whose OEM company makes this
         // model and holds a manufacturer edit option.
         [Fact]
@@ -100,7 +100,7 @@ namespace Armonia.Tests.FlexaViewModels
             Assert.False(vm.CanSaveOfficial);
         }
 
-        // Job 134-output: a way's screen shows the way's output equalizer (the block the device paths name "eq") with
+        // A way's screen shows the way's output equalizer (the block the device paths name "eq") with
         // the way's mute on it.
         [Fact]
         public void WayScreenShowsTheWaysOutputEqualizer()
@@ -112,7 +112,7 @@ namespace Armonia.Tests.FlexaViewModels
             Assert.Same(m_flexa.Ways[1].Mute.Mute, vm.Equalizer.Mute.Model);
         }
 
-        // Job 134-input: a backup-strategy source placed at another priority takes that slot and shifts the sources in
+        // A backup-strategy source placed at another priority takes that slot and shifts the sources in
         // between by one, keeping their order.
         [Fact]
         public void BackupSourcePlacedAtAPriorityShiftsTheOthers()
@@ -130,7 +130,7 @@ namespace Armonia.Tests.FlexaViewModels
             Assert.Equal(new[] { order[0], order[3], order[1], order[2] }, selector.Priorities.Take(4).Select(p => p.SourceIndex.EditableState));
         }
 
-        // Job 134-speakers (grey-box preset inputs): resetting the inputs for an amplifier model applies that model's
+        // Grey-box preset inputs: resetting the inputs for an amplifier model applies that model's
         // preset power every time, also when its preset is already the selected one (T-Series: 1200 W, not the 1600 W
         // of the reset).
         [Fact]

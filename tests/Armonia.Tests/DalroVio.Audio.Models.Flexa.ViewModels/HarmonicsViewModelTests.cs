@@ -26,7 +26,7 @@ namespace Armonia.Tests.FlexaViewModels
             Directory.Delete(m_docs, true);
         }
 
-        // Job 134-output (harmonics presets): the preset library lists the ".hrm" files of the harmonics preset folder
+        // Harmonics presets: the preset library lists the ".hrm" files of the harmonics preset folder
         // under the host's common documents (created when missing), each read through the "Harmonics" file type.
         [Fact]
         public void PresetLibraryListsTheHrmFilesOfThePresetFolder()

@@ -32,7 +32,7 @@ namespace Armonia.Tests.ModelsFlexaXSeries
 
         public void Dispose() => ProviderField.SetValue(null, m_previousProvider);
 
-        // Job 052-x: the plug-in, created as its activation creates it, offers the six X models, each named from the
+        // The plug-in, created as its activation creates it, offers the six X models, each named from the
         // channel digit of its version (Plus: "L", Dante: " Dante"/"D", no Dante: " Eth"), and each creates the Flexa
         // rack amplifier with one way per output channel.
         [Fact]

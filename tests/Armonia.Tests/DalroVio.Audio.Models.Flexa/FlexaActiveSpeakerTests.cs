@@ -31,7 +31,7 @@ namespace Armonia.Tests.ModelsFlexa
 
         public void Dispose() => ProviderField.SetValue(null, m_previousProvider);
 
-        // Job 025-entity (active speaker): an active-speaker Flexa model creates the active-speaker entity, whose preset
+        // Active speaker: an active-speaker Flexa model creates the active-speaker entity, whose preset
         // name, application and revision stand for every driver's brand, application and family; a driver edited on its
         // own is put back to the speaker-level value.
         [Fact]

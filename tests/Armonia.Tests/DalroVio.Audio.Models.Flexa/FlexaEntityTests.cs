@@ -53,7 +53,7 @@ namespace Armonia.Tests.ModelsFlexa
 
         public void Dispose() => ProviderField.SetValue(null, m_previousProvider);
 
-        // Job 025-entity: a Flexa model creates the rack amplifier with one way and one speaker per output channel;
+        // A Flexa model creates the rack amplifier with one way and one speaker per output channel;
         // the probe predicate the plug-in registers skips a device whose link is forced down until it is put back.
         [Fact]
         public void ModelCreatesItsEntity_ProbeSkipsAForcedDownDevice()
@@ -71,7 +71,7 @@ namespace Armonia.Tests.ModelsFlexa
             Assert.True(FlexaEntity.CanProbe(flexa, true));
         }
 
-        // Job 025-entity: the block tree's paths are the keys the protocol's translation table and the memory maps
+        // The block tree's paths are the keys the protocol's translation table and the memory maps
         // address ("flexa.ways.1.gain.gain"), so a component's path translates to its device path and a key read
         // from the device finds its component.
         [Fact]
@@ -111,7 +111,7 @@ namespace Armonia.Tests.ModelsFlexa
             Assert.False(flexa.Ways[1].IsBridgeSlave);
         }
 
-        // Job 025-entity: a model with the speaker raised-cosine equalizer creates its entity, each speaker with its
+        // A model with the speaker raised-cosine equalizer creates its entity, each speaker with its
         // own equalizer.
         [Fact]
         public void RaisedCosineModelCreatesItsEntity()
@@ -121,7 +121,7 @@ namespace Armonia.Tests.ModelsFlexa
             Assert.All(flexa.Speakers, s => Assert.NotNull(s.RaisedCosineEqualizer));
         }
 
-        // Job 025-entity: a way's live-impedance reference curves survive their own status tree applied back (a
+        // A way's live-impedance reference curves survive their own status tree applied back (a
         // restore or an undo).
         [Fact]
         public void LiveImpedanceReferenceCurvesSurviveTheirOwnStatus()
@@ -148,7 +148,7 @@ namespace Armonia.Tests.ModelsFlexa
             public string PluginsDirectory => AppContext.BaseDirectory;
         }
 
-        // Job 025-events: the events plug-in, activated and given its configuration as the plug-in manager does,
+        // The events plug-in, activated and given its configuration as the plug-in manager does,
         // watches a Flexa's temperatures: a way's safe-operating-area thermal alarm alone warns, its thermal
         // protection is an error, and the warning comes back when the protection clears.
         [Fact]
@@ -177,7 +177,7 @@ namespace Armonia.Tests.ModelsFlexa
             Assert.Equal(Severity.Warning, token.SeverityRaw);
         }
 
-        // Job 025-events: a stored configuration holding a user's multi-observable declaration loads; the plug-in keeps
+        // A stored configuration holding a user's multi-observable declaration loads; the plug-in keeps
         // its built-in definitions.
         [Fact]
         public void StoredConfigurationWithAMultiObservableDeclarationLoads()
@@ -191,7 +191,7 @@ namespace Armonia.Tests.ModelsFlexa
             Assert.Equal(7 + 16 * 7, FlexaModelsEventsPlugin.GetEventDefinitions().Count());
         }
 
-        // Job 025-files: a speaker preset (the key=value dictionary of a .spk2) loads into a way of a device whose
+        // A speaker preset (the key=value dictionary of a .spk2) loads into a way of a device whose
         // command sending is paused; that way takes the preset's way settings and its speaker the names, a preset of another maker is
         // refused, and loading while commands flow is an error.
         [Fact]
@@ -218,7 +218,7 @@ namespace Armonia.Tests.ModelsFlexa
             Assert.Equal(string.Empty, flexa.Ways[2].Speaker.BrandName.EditableState);
         }
 
-        // Job 025-files: the PTE set-values file holds one "path";"value";"type" line per editable setting of the
+        // The PTE set-values file holds one "path";"value";"type" line per editable setting of the
         // entity's blocks: paths lower-cased, numbers in the invariant culture whatever the user's, enums as their
         // number, arrays space-joined.
         [Fact]

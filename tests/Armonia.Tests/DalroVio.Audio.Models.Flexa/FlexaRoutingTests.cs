@@ -35,7 +35,7 @@ namespace Armonia.Tests.ModelsFlexa
 
         private static FlexaEntity NewFlexa() => (FlexaEntity)new Model().CreateEntity(Guid.NewGuid());
 
-        // Job 025-entity (internal routing): joining ways 1 and 2 of a four-way Flexa gives them one speaker on the
+        // Internal routing: joining ways 1 and 2 of a four-way Flexa gives them one speaker on the
         // device; splitting them gives each its own speaker again.
         [Fact]
         public void JoinAndSplitWaysApplyToTheDevice()
@@ -80,7 +80,7 @@ namespace Armonia.Tests.ModelsFlexa
             Assert.Equal("0 0 1 1", SpeakersConfigurationHelper.GetRoutingString(layout, 4));
         }
 
-        // Job 025-entity (internal routing): a configuration written one digit per way, or one naming fewer ways
+        // Internal routing: a configuration written one digit per way, or one naming fewer ways
         // than the next, is still the previous configuration the next one moves the ways from; each way ends on
         // one speaker only.
         [Fact]
@@ -102,7 +102,7 @@ namespace Armonia.Tests.ModelsFlexa
             Assert.Empty(flexa.Speakers[3].Ways);
         }
 
-        // Job 025-torvaza (internal-routing view): a speaker-library row dropped on way 2 is read for the device and
+        // Internal-routing view: a speaker-library row dropped on way 2 is read for the device and
         // its two ways (from way 2 on) become one speaker on the device, with the preset's names.
         [Fact]
         public void LibraryPresetDroppedOnAWayIsAppliedToTheDevice()

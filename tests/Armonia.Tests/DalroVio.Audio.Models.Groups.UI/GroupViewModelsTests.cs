@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Armonia.Tests.GroupsUI;
 
-// 041-ui: the group panel routes the workspace's sub-page requests to its tabs, and the members tab's
+// The group panel routes the workspace's sub-page requests to its tabs, and the members tab's
 // array-group rows follow their group. (The members tab itself builds WPF-bound collections, so its
 // sorting of members into racks and array groups is followed through the code, not run here.)
 public class GroupViewModelsTests

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Armonia.Tests.Groups;
 
-// 023-plugin: the basic group model makes a basic group whose one mute serves every mute interface.
+// The basic group model makes a basic group whose one mute serves every mute interface.
 public class BasicGroupTests
 {
     [Fact]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Armonia.Tests.Groups;
 
-// 023-plugin: the group entity sums up its members' alarms and keeps its index in its status.
+// The group entity sums up its members' alarms and keeps its index in its status.
 public class GroupEntityTests
 {
     private sealed class Model : IEntityModel

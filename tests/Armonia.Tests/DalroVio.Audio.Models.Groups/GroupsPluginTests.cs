@@ -16,7 +16,7 @@ using Xunit;
 
 namespace Armonia.Tests.Groups;
 
-// 023-plugin: the groups plug-in's models create the group entities, and an advanced group's
+// The groups plug-in's models create the group entities, and an advanced group's
 // equalizer and members follow the group's rules.
 [Collection("Caliburn IoC")]
 public class GroupsPluginTests

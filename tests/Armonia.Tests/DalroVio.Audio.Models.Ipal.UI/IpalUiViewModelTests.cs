@@ -45,7 +45,7 @@ namespace Armonia.Tests.IpalUI
             => (IpalEntity)((EntityModelPlugin)Activator.CreateInstance(typeof(IPALSeriesPlugin), BindingFlags.NonPublic | BindingFlags.Instance,
                 null, new object[] { new Host() }, null)!).Models.Single(m => m.UniqueId == "IPAL MOD 1.0").CreateEntity(null);
 
-        // Job 006-options: the options window's advanced page (the channel's view model, as OptionsWindowViewModel
+        // The options window's advanced page (the channel's view model, as OptionsWindowViewModel
         // takes it): an edit stays pending (ShouldApply) and leaves the channel as it is until Apply writes it;
         // Reset takes the channel's values back and drops the edit.
         [Fact]
@@ -71,7 +71,7 @@ namespace Armonia.Tests.IpalUI
             Assert.False(options.ShouldApply());
         }
 
-        // Job 006-options: the advanced page's efficiency protection is checked, reset and applied with the rest.
+        // The advanced page's efficiency protection is checked, reset and applied with the rest.
         [Fact]
         public void AdvancedEfficiencyProtectionEdit_IsPending_ResetAndApplied()
         {
@@ -91,7 +91,7 @@ namespace Armonia.Tests.IpalUI
             Assert.False(options.ShouldApply());
         }
 
-        // Job 006-options (limiters): the RMS voltage limiter's spare flag switched to input mode gives its threshold
+        // Limiters: the RMS voltage limiter's spare flag switched to input mode gives its threshold
         // and attack time the input-mode ranges; switched back, the limiter's own ranges (looked up by their ids) return.
         [Fact]
         public void RmsLimiterInputMode_SwapsTheRanges_AndBack()
@@ -110,7 +110,7 @@ namespace Armonia.Tests.IpalUI
             Assert.Same(ownAttack, limiter.AttackTime.StateDetails);
         }
 
-        // Job 006-panel: without the IPAL licence (the licence server refuses) the advanced view is not offered,
+        // Without the IPAL licence (the licence server refuses) the advanced view is not offered,
         // and asking for it on a unit locked with a password leaves it shut.
         [Fact]
         public void WithoutTheLicence_AdvancedViewStaysShut()

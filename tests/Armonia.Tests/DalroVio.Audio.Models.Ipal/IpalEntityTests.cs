@@ -45,7 +45,7 @@ namespace Armonia.Tests.Ipal
 
         private static IpalEntity NewIpal() => (IpalEntity)PluginModels()["IPAL MOD 1.0"].CreateEntity(null);
 
-        // Job 015-ipal / 015-mdrive: the plug-in offers the IPAL and M-Drive models; each creates its entity, the
+        // The plug-in offers the IPAL and M-Drive models; each creates its entity, the
         // M-Drive one with the M-Drive channel (its limiters, speaker and gate).
         [Fact]
         public void Plugin_OffersIpalAndMDrive_EachCreatingItsEntity()
@@ -99,7 +99,7 @@ namespace Armonia.Tests.Ipal
             return (ipal, dev);
         }
 
-        // Job 015-ipal over 121: an edit of the channel goes out as the IPAL frame the handler builds; the device's
+        // Over IPALProtocol.Messages: an edit of the channel goes out as the IPAL frame the handler builds; the device's
         // name read back through the handler sets the unit's name; a reply shorter than it declares is refused and
         // leaves the name as it was.
         [Fact]
@@ -131,7 +131,7 @@ namespace Armonia.Tests.Ipal
             Assert.Equal("Stage left", ipal.Name);
         }
 
-        // Job 015-ipal (lock): a password stored on the unit locks it; without the IPAL licence (the licence
+        // Lock: a password stored on the unit locks it; without the IPAL licence (the licence
         // server refuses) the right password does not unlock it and no access level is granted.
         [Fact]
         public void LockedIpal_WithoutTheLicence_StaysLockedForTheRightPassword()

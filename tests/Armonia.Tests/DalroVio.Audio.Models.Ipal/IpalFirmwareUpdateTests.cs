@@ -10,7 +10,7 @@ namespace Armonia.Tests.Ipal
     [Collection("Network")]
     public class IpalFirmwareUpdateTests
     {
-        // Job 015-fw: the image goes out as the IPAL block transfer to the device's address; a block
+        // The image goes out as the IPAL block transfer to the device's address; a block
         // the device's link cannot carry ends the update with an error naming that address.
         [Fact]
         public void Upload_BlockTheLinkCannotCarry_EndsInErrorForTheDevice()

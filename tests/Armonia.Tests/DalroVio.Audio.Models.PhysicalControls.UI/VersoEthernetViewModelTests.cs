@@ -56,7 +56,7 @@ namespace Armonia.Tests.PhysicalControlsUI
             public void Link(RemoteableEntity entity, bool active) => SignalLinked(entity, "VRS|42", "comm-1", "proto", active, CommunicationAddress.Empty, "", "1.0", Guid.Empty);
         }
 
-        // The Verso made from the model the physical-controls plug-in registers (its activation as in the 050 tests),
+        // The Verso made from the model the physical-controls plug-in registers (its activation as in the DalroVio.Audio.Models.PhysicalControls tests),
         // linked to its device; the test is the link and collects the commands the Verso sends.
         private static (AudioSystem, VersoEntity, BlockingCollection<Command>) LinkedVerso(bool active)
         {
@@ -127,7 +127,7 @@ namespace Armonia.Tests.PhysicalControlsUI
         private const string LINKS = "{\"slowMeter\":{\"netmanager.interfacesMeter.0.link\":{\"type\":\"sint\",\"value\":1}," +
             "\"devicedata.#data#.cloudConnectionStatus\":{\"type\":\"sint\",\"value\":1}}}";
 
-        // Job 082 (Verso network settings): the plain and the cloud Ethernet card mirror what the device reports (the
+        // Verso network settings: the plain and the cloud Ethernet card mirror what the device reports (the
         // cable from its meters web socket); an applied edit reaches the device: a static address with its mask and
         // gateway; on DHCP no address but the cloud card's DNS servers and time server. Once the device accepts, the
         // Verso is busy until its device, dropped for the restart, is found again; the cards realign to the device.

@@ -98,7 +98,7 @@ namespace Armonia.Tests.PhysicalControls
             return system;
         }
 
-        // Job 050-plugin: the plug-in registers its models; each creates its entity, and the Verso model joins the
+        // The plug-in registers its models; each creates its entity, and the Verso model joins the
         // program's firmware update and events.
 
         [Fact]

@@ -25,7 +25,7 @@ public class QSeriesModelTests
         return manager;
     }
 
-    // Job 108-q: each id the plug-in registers creates its amplifier: the remoteable "R" ones a Q (or QTU) amplifier
+    // Each id the plug-in registers creates its amplifier: the remoteable "R" ones a Q (or QTU) amplifier
     // of two modules with two channels each, identified through the KFRONT identify command; the others an entity
     // without remote state.
     [Fact]

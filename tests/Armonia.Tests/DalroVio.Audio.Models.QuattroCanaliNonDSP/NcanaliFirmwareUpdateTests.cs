@@ -10,7 +10,7 @@ namespace Armonia.Tests.Ncanali
     [Collection("Network")]
     public class NcanaliFirmwareUpdateTests
     {
-        // Job 016-plugin (firmware): the image goes out as the init/write/CRC steps to the device's address; a block
+        // Firmware: the image goes out as the init/write/CRC steps to the device's address; a block
         // the device's link cannot carry ends the update with an error naming that address.
         [Fact]
         public void Upload_BlockTheLinkCannotCarry_EndsInErrorForTheDevice()

@@ -23,7 +23,7 @@ namespace Armonia.Tests.Ncanali
             public string PluginsDirectory => AppContext.BaseDirectory;
         }
 
-        // Job 016-plugin: the plug-in (as its activation creates it, through its one non-public constructor; the
+        // The plug-in (as its activation creates it, through its one non-public constructor; the
         // finder's metadata scan cannot read this WPF assembly here) offers the six non-DSP models, and each creates
         // the non-DSP amplifier entity with its own number of channels.
         [Fact]
@@ -48,7 +48,7 @@ namespace Armonia.Tests.Ncanali
             public void Link(RemoteableEntity entity) => SignalLinked(entity, "QN|7", "comm-1", "proto", true, CommunicationAddress.Empty, "", "1.0", Guid.Empty);
         }
 
-        // Job 016-plugin (device -> entity): once linked the amplifier sends its initialization; the device's aggregated
+        // Device -> entity: once linked the amplifier sends its initialization; the device's aggregated
         // answer is applied part by part through the amplifier's handlers, and once it is settled its polls may run.
         [Fact]
         public void InitializationAnswer_IsAppliedPartByPart_AndOpensThePolls()

@@ -124,7 +124,7 @@ namespace Armonia.Tests.SourceEntities
             return source;
         }
 
-        // Job 130-sources: channels follow the quantity; a name is cleaned, a name another channel has is refused; the channels
+        // Channels follow the quantity; a name is cleaned, a name another channel has is refused; the channels
         // and their names come back on another source from the saved status; each source takes the next source id.
         [Fact]
         public void Channels_FollowQuantity_AndComeBackFromStatus()
@@ -196,7 +196,7 @@ namespace Armonia.Tests.SourceEntities
             });
         }
 
-        // Job 130-sources, priority input: the priority source takes one GPI of a device, saves it as "<device id>_<GPI global
+        // Priority input: the priority source takes one GPI of a device, saves it as "<device id>_<GPI global
         // index>" and takes the same GPI back on another priority source; a second source gets the next control id; the
         // source is hidden in the installation system, and taking the GPI frees it for others when the source is reset.
         [Fact]

@@ -13,7 +13,7 @@ namespace Armonia.Tests.SpeakerModels;
 [Collection("Caliburn IoC")]
 public class SpeakerEntityTests
 {
-    // Job 115-speakers / 017-finder: a speaker added to the audio system by its model, as the finder's
+    // A speaker added to the audio system by its model, as the finder's
     // AddSpeakerEntities adds it, is the system's ISpeaker (the speakers the SpeakerMate chain reads), and takes a
     // SpeakerMate once. (A preset cannot be made here: SpeakerConfiguration carries a WPF type.)
     [Fact]

@@ -8,7 +8,7 @@ namespace Armonia.Tests.SpeakerModels;
 
 public class SpeakerModelsTests
 {
-    // Job 115-speakers: the ten passive speaker models SpeakersPlugin lists, added to the host's model manager as its
+    // The ten passive speaker models SpeakersPlugin lists, added to the host's model manager as its
     // activation does (the plug-in's type cannot load here: it carries a WPF resource dictionary), each take their own
     // id and put a passive speaker of their own type in the project.
     [Fact]

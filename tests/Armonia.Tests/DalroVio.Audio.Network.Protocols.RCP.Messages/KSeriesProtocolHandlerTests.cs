@@ -63,7 +63,7 @@ namespace Armonia.Tests.RcpProtocol
 
     public class KSeriesProtocolHandlerTests
     {
-        // Job 055-kseries: on a UDP link the amplifiers are asked for their information at the all-devices address "FF";
+        // On a UDP link the amplifiers are asked for their information at the all-devices address "FF";
         // a K reply (firmware per board, model, serial) finds a DSP model, the KDSP board's version marking it so.
         [Fact]
         public void UdpDiscovery_AsksEveryAmplifier_AndTheReplyGivesModelAndSerial()
@@ -77,7 +77,7 @@ namespace Armonia.Tests.RcpProtocol
             Assert.Equal(("K20 DSP", "4321"), (found.ModelId, found.Serial));
         }
 
-        // Job 055-kseries: a KDSP channel gain edit is forwarded to the KDSP board as the gain parameter in tenths
+        // A KDSP channel gain edit is forwarded to the KDSP board as the gain parameter in tenths
         // of a dB; the board's result byte is accepted for the code the K handler accepts, any other is rejected with it.
         [Fact]
         public void KdspGainEdit_IsForwardedToTheKdspBoard_AndItsResultByteIsAcceptedOrRejected()
@@ -93,7 +93,7 @@ namespace Armonia.Tests.RcpProtocol
             Assert.Equal("7", Assert.IsType<ReportReject>(Assert.Single(KDevice.Answer(request, Result((RequestResult)7)))).Reason);
         }
 
-        // Job 055-kseries: the front panel's base values are read from their memory address with a tagged RCP
+        // The front panel's base values are read from their memory address with a tagged RCP
         // read; the reply with the same tag and size becomes the attenuations and mutes (bit 7 of each byte).
         [Fact]
         public void BaseValuesRead_TaggedReplyBecomesAttenuationsAndMutes()
@@ -151,7 +151,7 @@ namespace Armonia.Tests.RcpProtocol
     [Collection("Network")]
     public class KSeriesNetworkTests
     {
-        // Job 055-kseries: reading a K amplifier's name goes through the communication manager over UDP to the amplifier on
+        // Reading a K amplifier's name goes through the communication manager over UDP to the amplifier on
         // 127.0.0.1 as the KFRONT nickname subcommand; its reply answers the command with the name and whether it is shown.
         [Fact]
         public void NameRead_ReachesTheAmplifierOverUdp_AndItsReplyGivesTheName()
@@ -212,7 +212,7 @@ namespace Armonia.Tests.RcpProtocol
             public string PluginsDirectory => AppContext.BaseDirectory;
         }
 
-        // Job 055-kseries (plug-in): the program's plug-in finder picks the RCP plug-in out of its assembly's folder,
+        // Plug-in: the program's plug-in finder picks the RCP plug-in out of its assembly's folder,
         // and activating it hands the K-series and QD-series handlers to the protocol manager.
         [Fact]
         public void PluginFinder_FindsTheRcpPlugin_AndActivationRegistersBothHandlers()

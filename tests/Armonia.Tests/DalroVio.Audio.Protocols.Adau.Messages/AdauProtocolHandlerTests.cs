@@ -83,7 +83,7 @@ namespace Armonia.Tests.AdauProtocol
     {
         private const uint Module1Mute = 0x05100700;
 
-        // Job 028-adau: a module's mute edit (147 sends SetMuteCommand) becomes a write of the module's mute switch,
+        // A module's mute edit (DalroVio.Audio.Models.Adau sends SetMuteCommand) becomes a write of the module's mute switch,
         // which the device's echo accepts; the entity's mute poll (GetMuteCommand) reads the switch back and the
         // reply sets the module's mute.
         [Fact]
@@ -117,7 +117,7 @@ namespace Armonia.Tests.AdauProtocol
             Assert.Equal(System.Text.Encoding.ASCII.GetBytes("Stage").Concat(new byte[10]), AdauDevice.Body(request)[^15..]);
         }
 
-        // Job 028-adau (alarm poll): the current preset's definition table read from the module gives the context
+        // Alarm poll: the current preset's definition table read from the module gives the context
         // each block's readback key; an alarm poll (DalroVio.Audio.Models.Adau's OttoCanali GetTfAlarmDspParameters) writes the key to the
         // GPIO register and reads it back, and the reply gives the channel's readback. Without a table nothing goes out.
         [Fact]
@@ -143,7 +143,7 @@ namespace Armonia.Tests.AdauProtocol
             Assert.Equal(new byte[] { 0, 0, 1 }, status.DataCaptured);
         }
 
-        // Job 028-adau (locking): locking a preset slot (DalroVio.Audio.Models.Adau's GetPresetLockCommand) writes version 1, the password's
+        // Locking: locking a preset slot (DalroVio.Audio.Models.Adau's GetPresetLockCommand) writes version 1, the password's
         // code (the code the entity's CheckLockingPassword compares) and the slot bits to the shared user area; the
         // slot-locking read's reply gives code and bits back, an unlocked reply none; a preset's locking read gives the
         // locking flags.
@@ -206,7 +206,7 @@ namespace Armonia.Tests.AdauProtocol
     [Collection("Network")]
     public class AdauNetworkTests
     {
-        // Job 028-adau: the entity's mute poll goes through the communication manager over UDP to the module on
+        // The entity's mute poll goes through the communication manager over UDP to the module on
         // 127.0.0.1; the module's reply answers the command with its mute.
         [Fact]
         public void MutePoll_ReachesTheModuleOverUdp_AndItsReplyGivesTheMute()
@@ -265,7 +265,7 @@ namespace Armonia.Tests.AdauProtocol
             public string PluginsDirectory => AppContext.BaseDirectory;
         }
 
-        // Job 028-adau (plug-in): the program's plug-in finder picks the Adau plug-in out of its assembly's folder, and
+        // Plug-in: the program's plug-in finder picks the Adau plug-in out of its assembly's folder, and
         // activating it hands the Adau handler to the protocol manager.
         [Fact]
         public void PluginFinder_FindsTheAdauPlugin_AndActivationRegistersTheHandler()

@@ -85,7 +85,7 @@ namespace Armonia.Tests.DCRider
             Assert.Equal(new[] { (byte)'W' }.Concat(BitConverter.GetBytes(target.StartAddress)).Concat(BitConverter.GetBytes(target.Size)).Concat(expected), bytes.Skip(6));
         }
 
-        // Job 141-dcrider (meters): the slow-meter read goes out as one PBusX meter request (the whole map fits); its
+        // Meters: the slow-meter read goes out as one PBusX meter request (the whole map fits); its
         // reply, routed by the request's areas, gives the alarm rules: any machine bit is a generic fault, the fan and
         // high-temperature bits only their own flag; any input bit is "other"; any output bit is unrecoverable, the
         // low-load bit low load; a non-zero standby word is standby.
@@ -116,7 +116,7 @@ namespace Armonia.Tests.DCRider
             Assert.Equal((false, (bool?)true, false), (second.Other, second.ProtectionUnrecoverable, second.LowLoadProt));
         }
 
-        // Job 141-dcrider (Dante info): the read goes out as the two messages the map needs; their replies, joined in
+        // Dante info: the read goes out as the two messages the map needs; their replies, joined in
         // request order, give the device name and the latency (device unit x1000); one reply that does not answer its
         // message rejects the whole read.
         [Theory]
@@ -151,7 +151,7 @@ namespace Armonia.Tests.DCRider
     [Collection("Network")]
     public class DCRiderNetworkTests
     {
-        // Job 141-dcrider: the network status read goes through the communication manager on the HTTP link manager the
+        // The network status read goes through the communication manager on the HTTP link manager the
         // handler supports, as a PBusX datagram to the device's PBusX port (8082, fixed by the message) on 127.0.0.1;
         // the device's reply becomes the interface with its addressing mode and address.
         [Fact]
@@ -208,7 +208,7 @@ namespace Armonia.Tests.DCRider
             public string PluginsDirectory => AppContext.BaseDirectory;
         }
 
-        // Job 141-dcrider (plug-in): the program's plug-in finder picks the DCRider plug-in out of its assembly's folder
+        // Plug-in: the program's plug-in finder picks the DCRider plug-in out of its assembly's folder
         // and activating it hands the DCRider handler to the protocol manager.
         [Fact]
         public void PluginFinder_FindsTheDCRiderPlugin_AndActivationRegistersItsHandler()

@@ -51,7 +51,7 @@ namespace Armonia.Tests.Dsp4Messages
 
         private static byte[] Floats(params float[] values) => values.SelectMany(BitConverter.GetBytes).ToArray();
 
-        // Job 124-dsp4: a channel gain edit becomes one framed write of the gain to the channel's gain address.
+        // A channel gain edit becomes one framed write of the gain to the channel's gain address.
         [Fact]
         public void ChannelGainCommand_BecomesFramedWriteToTheChannelGain()
         {
@@ -69,7 +69,7 @@ namespace Armonia.Tests.Dsp4Messages
             Assert.Equal(CRC16.Compute(0, body, 0, 15), BitConverter.ToUInt16(body, 15));
         }
 
-        // Job 124-dsp4: the gain read goes out, the device's reply is routed by its memory area and becomes the
+        // The gain read goes out, the device's reply is routed by its memory area and becomes the
         // channel's gain (DSP gain times hardware gain).
         [Fact]
         public void ChannelGainRead_ReplyIsRoutedByItsAreaAndBecomesTheGain()
@@ -113,7 +113,7 @@ namespace Armonia.Tests.Dsp4Messages
             public string PluginsDirectory => AppContext.BaseDirectory;
         }
 
-        // Job 124-dsp4 (plug-in): the program's plug-in finder picks the DSP4 protocol plug-in out of its assembly's
+        // Plug-in: the program's plug-in finder picks the DSP4 protocol plug-in out of its assembly's
         // folder and activating it hands its handler to the protocol manager.
         [Fact]
         public void PluginFinder_FindsTheDsp4Plugin_AndActivationRegistersItsHandler()

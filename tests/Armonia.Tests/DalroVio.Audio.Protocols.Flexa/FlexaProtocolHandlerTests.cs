@@ -66,7 +66,7 @@ namespace Armonia.Tests.Flexa
             action = new Action { type = Action.Type.Write, values = { new KeyValuePair { id = FlexaDevice.GainPath, data = new Value { type = Value.Type.Float, floatValue = value }, result = result } } }
         };
 
-        // Job 142-flexa: a gain edit goes out as one write of the gain's device path; the device's confirmation is
+        // A gain edit goes out as one write of the gain's device path; the device's confirmation is
         // accepted and reports the value, its refusal is rejected and reports the value the device kept.
         [Fact]
         public void GainEdit_IsWrittenByItsDevicePath_AndTheReplyConfirmsOrRollsItBack()
@@ -133,7 +133,7 @@ namespace Armonia.Tests.Flexa
             Assert.Equal("c", entry.Envelope.clientId);
         }
 
-        // Job 142-flexa: the login carries the credentials; a successful reply authenticates and gives the private
+        // The login carries the credentials; a successful reply authenticates and gives the private
         // ports, a failed one does not authenticate; the logout's reply ends the session.
         [Fact]
         public void Login_AuthenticatesOnlyOnSuccessWithItsPorts_AndLogoutEndsTheSession()
@@ -167,7 +167,7 @@ namespace Armonia.Tests.Flexa
     [Collection("Network")]   // one network test at a time
     public class FlexaDiscoveryTests
     {
-        // Job 142-flexa: the discovery request and the keepalive go over the device's command socket to a peer on
+        // The discovery request and the keepalive go over the device's command socket to a peer on
         // 127.0.0.1, whose answers (the discovery special action, a heartbeat reading) are accepted; the device's
         // discovery frame gives its unique id.
         [Fact]
@@ -228,7 +228,7 @@ namespace Armonia.Tests.Flexa
             public string PluginsDirectory => AppContext.BaseDirectory;
         }
 
-        // Job 142-flexa (plug-in): the program's plug-in finder picks the Flexa protocol plug-in out of its assembly
+        // Plug-in: the program's plug-in finder picks the Flexa protocol plug-in out of its assembly
         // and activating it hands the V1 handler to the protocol manager.
         [Fact]
         public void PluginFinder_FindsTheFlexaPlugin_AndActivationRegistersTheHandler()

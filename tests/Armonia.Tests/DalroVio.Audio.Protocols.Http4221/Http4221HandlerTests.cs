@@ -65,7 +65,7 @@ namespace Armonia.Tests.Http4221
 
     public class Http4221HandlerTests
     {
-        // Job 022-viewshost: project info goes in the path of a PUT (blank text deletes it); a 200 answer is an
+        // Project info goes in the path of a PUT (blank text deletes it); a 200 answer is an
         // accept, any other status a reject carrying the device's message.
         [Theory]
         [InlineData("Hall-B", HttpStatusCode.OK, "{}", "PUT /ss/config/projectinfo/Hall-B", null)]
@@ -82,7 +82,7 @@ namespace Armonia.Tests.Http4221
                 Assert.Equal(rejectReason, Assert.IsType<ReportReject>(Assert.Single(operations)).Reason);
         }
 
-        // Job 022-verso: the program keys become the device's parameter names in the GET body, and the device's
+        // The program keys become the device's parameter names in the GET body, and the device's
         // values come back under the program keys; a failed or empty answer is rejected.
         [Theory]
         [InlineData(HttpStatusCode.OK, "{\"params\":{\"name\":{\"type\":\"sstring\",\"value\":\"Lobby\"}}}", null)]
@@ -128,7 +128,7 @@ namespace Armonia.Tests.Http4221
             Assert.Equal(new[] { frame.Length, 2 * frame.Length }, entries.Select(e => e.Offset));
         }
 
-        // Job 022-verso: the NTP servers read from the device come back as one space-separated text; writing that
+        // The NTP servers read from the device come back as one space-separated text; writing that
         // text back sends the servers as separate entries again.
         [Fact]
         public void Verso_NtpServersReadFromTheDevice_AreWrittenBackAsSeparateServers()
@@ -154,7 +154,7 @@ namespace Armonia.Tests.Http4221
             public string PluginsDirectory => AppContext.BaseDirectory;
         }
 
-        // Job 022 (plug-in): the plug-in finder picks the 4221 HTTP plug-in out of its assembly, and activating it
+        // Plug-in: the plug-in finder picks the 4221 HTTP plug-in out of its assembly, and activating it
         // hands the views-host, wall-mount and Verso handlers to the protocol manager.
         [Fact]
         public void PluginFinder_FindsTheHttpPlugin_AndActivationRegistersItsThreeHandlers()

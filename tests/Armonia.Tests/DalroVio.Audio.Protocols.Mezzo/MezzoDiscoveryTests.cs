@@ -79,7 +79,7 @@ namespace Armonia.Tests.Mezzo
     [Collection("Network")]
     public class MezzoDiscoveryTests
     {
-        // Job 116-mezzo (discovery): the communication manager sends the handler's discovery read on the UDP link manager
+        // Discovery: the communication manager sends the handler's discovery read on the UDP link manager
         // the handler supports; the device's reply is sliced, translated to the discovery response and registers the
         // device as a remote entity with the identity it read (model, serial, firmware, project).
         [Fact]
@@ -139,7 +139,7 @@ namespace Armonia.Tests.Mezzo
             public string PluginsDirectory => AppContext.BaseDirectory;
         }
 
-        // Job 116-mezzo (plug-in): the program's plug-in finder picks the Mezzo plug-in out of its assembly's folder and
+        // Plug-in: the program's plug-in finder picks the Mezzo plug-in out of its assembly's folder and
         // activating it hands the Mezzo handler to the protocol manager.
         [Fact]
         public void PluginFinder_FindsTheMezzoPlugin_AndActivationRegistersItsHandler()

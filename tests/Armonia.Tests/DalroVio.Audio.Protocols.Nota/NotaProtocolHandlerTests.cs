@@ -81,7 +81,7 @@ namespace Armonia.Tests.Nota
             Assert.Equal(new[] { (byte)'W' }.Concat(BitConverter.GetBytes(target.StartAddress)).Concat(BitConverter.GetBytes(target.Size)).Concat(expected), bytes.Skip(6));
         }
 
-        // Job 093-nota (meters): the slow-meter read goes out as one PBusX meter request (the whole map fits); its
+        // Meters: the slow-meter read goes out as one PBusX meter request (the whole map fits); its
         // reply, routed by the request's areas, gives each alarm word's listed bits only (machine, first input, first
         // output), an unlisted machine bit setting nothing.
         [Fact]
@@ -111,7 +111,7 @@ namespace Armonia.Tests.Nota
     [Collection("Network")]
     public class NotaNetworkTests
     {
-        // Job 093-nota: the network status read goes through the communication manager on the HTTP link manager the
+        // The network status read goes through the communication manager on the HTTP link manager the
         // handler supports, as a PBusX datagram to the device's PBusX port (8082, fixed by the message) on 127.0.0.1;
         // the device's reply becomes the interface with its addressing mode and address.
         [Fact]
@@ -168,7 +168,7 @@ namespace Armonia.Tests.Nota
             public string PluginsDirectory => AppContext.BaseDirectory;
         }
 
-        // Job 093-nota (plug-in): the program's plug-in finder picks the Nota plug-in out of its assembly's folder and
+        // Plug-in: the program's plug-in finder picks the Nota plug-in out of its assembly's folder and
         // activating it hands the Nota handler to the protocol manager.
         [Fact]
         public void PluginFinder_FindsTheNotaPlugin_AndActivationRegistersItsHandler()

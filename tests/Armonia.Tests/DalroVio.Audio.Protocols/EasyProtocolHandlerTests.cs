@@ -72,7 +72,7 @@ namespace Armonia.Tests.Easy
     [Collection("Network")]
     public class EasyProtocolHandlerTests
     {
-        // Job 024-easy: a blink goes out through the communication manager as a BLINKREQ text frame from the
+        // A blink goes out through the communication manager as a BLINKREQ text frame from the
         // interface's MAC to the device's, carrying the message id as its TAG; the device on 127.0.0.1 echoes
         // the TAG in its BLINKRESP, which pairs the reply with the request and answers the command.
         [Fact]
@@ -115,7 +115,7 @@ namespace Armonia.Tests.Easy
             manager.Stop();
         }
 
-        // Job 024-easy: a static address change is sent as address, mask, gateway and interface lines; the
+        // A static address change is sent as address, mask, gateway and interface lines; the
         // device's confirmation updates that interface. DHCP sends empty lines, and a confirmation with no
         // address is read as DHCP, for the sender's MAC when no request names the interface.
         [Fact]
@@ -139,7 +139,7 @@ namespace Armonia.Tests.Easy
             Assert.Equal((EasyLink.Device, NetworkRouting.Dhcp), (update.InterfaceId, update.AddressingConfiguration));
         }
 
-        // Job 024-easy: the network read asks GETIPREQ; each interface of the reply (six lines each) becomes an
+        // The network read asks GETIPREQ; each interface of the reply (six lines each) becomes an
         // update, an interface without id named by its MAC and one without a mode given the default mode.
         [Fact]
         public void GetIp_ReplyGivesOneUpdatePerInterface()

@@ -37,7 +37,7 @@ namespace Armonia.Tests.Easy
         private List<Operation> Answer(ConversionContext context, Link link, DalroVio.Network.Messages.OutgoingMessage request, byte[] reply) =>
             m_handler.Slice(link, reply, 0, reply.Length).SelectMany(e => m_handler.Convert(context, request, m_handler.Translate(link, e))).ToList();
 
-        // Job 024-pbusx: a gain edit becomes a write of the gain's area; the device's bare write echo is its
+        // A gain edit becomes a write of the gain's area; the device's bare write echo is its
         // acknowledgement. A read of the key comes back as the key's value.
         [Fact]
         public void GainWriteIsAcknowledged_AndGainReadGivesTheValue()

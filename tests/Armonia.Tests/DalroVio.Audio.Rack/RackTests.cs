@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Armonia.Tests.AudioRack
 {
-    // 128-rack. Not run here, for WPF: RackPlugin (its static constructor loads a resource dictionary), BaseRackViewModel
+    // Not run here, for WPF: RackPlugin (its static constructor loads a resource dictionary), BaseRackViewModel
     // (it holds a WPF Size) and BaseRack's constructor, which also builds BindableEntities, a mirror that 081 drains
     // through WPF's Application. So the rack is the plug-in's BaseRack made without that constructor, given the two
     // collections it makes; the rest is BaseRack's own code, and the view's rows are made as BaseRackViewModel makes them.

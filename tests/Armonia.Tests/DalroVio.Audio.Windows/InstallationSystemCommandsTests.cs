@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Armonia.Tests.AudioWindows
 {
-    // Commands to the deployed installation-system server (042-instsys), on a 127.0.0.1 peer: gains wait in a 75 ms queue
+    // Commands to the deployed installation-system server, on a 127.0.0.1 peer: gains wait in a 75 ms queue
     // where a newer value for the same target replaces the older, other commands go at once, all with the session and
     // project headers; a local edit is sent only while the entity is not being synchronized from the server.
     [Collection("Caliburn IoC")]

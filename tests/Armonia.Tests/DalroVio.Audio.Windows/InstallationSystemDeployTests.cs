@@ -23,7 +23,7 @@ using Xunit;
 
 namespace Armonia.Tests.AudioWindows
 {
-    // The deploy (042-instsys): a project with a views host needs a server; its configuration, scenes and active scene are
+    // The deploy: a project with a views host needs a server; its configuration, scenes and active scene are
     // posted to the server last seen running it (a 127.0.0.1 peer), which then is the deployed server until the undeploy;
     // a server that refuses the configuration fails the deploy with its error and leaves nothing deployed, and so does this
     // PC when the user does not accept it as the server.

@@ -20,7 +20,7 @@ using Xunit;
 
 namespace Armonia.Tests.AudioWindows
 {
-    // The installation system's project data (042-instsys), as the project-file managers save and load it: the total
+    // The installation system's project data, as the project-file managers save and load it: the total
     // configuration is taken from the audio system's entities and the scenes, written to the project folder, and read
     // back (the scenes in any mode, the active scene in installation mode).
     [Collection("Caliburn IoC")]

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Armonia.Tests.AudioWindows
 {
-    // The installation system's scenes (042-instsys): the workspace adds, reorders by drag and drop, repairs and removes scenes.
+    // The installation system's scenes: the workspace adds, reorders by drag and drop, repairs and removes scenes.
     [Collection("Caliburn IoC")]
     public class InstallationSystemScenesTests
     {

@@ -18,7 +18,7 @@ using Xunit;
 
 namespace Armonia.Tests.AudioWindows
 {
-    // The serverfull update manager (042-instsys): once the project is deployed to a server, the audio system keeps a web
+    // The serverfull update manager: once the project is deployed to a server, the audio system keeps a web
     // socket to it (subscribed with the session id and each protocol) and applies the "PROTOCOL/json" state frames it
     // pushes: the server's scene list and current scene, and its forced standby. The server is a 127.0.0.1 peer.
     [Collection("Caliburn IoC")]

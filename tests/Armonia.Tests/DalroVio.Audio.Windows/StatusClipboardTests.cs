@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Armonia.Tests.AudioWindows
 {
-    // The status clipboard (042-workspace): the status commands copy entities and their blocks as status trees under the
+    // The status clipboard: the status commands copy entities and their blocks as status trees under the
     // context tag of the kind of data; a paste applies a tree read back under the same tag onto another entity or block.
     [Collection("Caliburn IoC")]
     public class StatusClipboardTests

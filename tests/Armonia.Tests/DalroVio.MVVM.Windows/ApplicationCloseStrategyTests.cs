@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Armonia.Tests.MvvmWindows
 {
-    // The bootstrapper's structured shutdown (081-boot). The bootstrapper class itself derives from
+    // The bootstrapper's structured shutdown. The bootstrapper class itself derives from
     // the WPF application bootstrapper, so its plug-in loading cannot be loaded in this test host.
     public class ApplicationCloseStrategyTests
     {

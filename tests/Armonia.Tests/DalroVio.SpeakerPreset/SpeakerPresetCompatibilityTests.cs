@@ -65,7 +65,7 @@ namespace Armonia.Tests.SpeakerPreset
             Assert.Equal(10, preset.Count);
         }
 
-        // Job 122-io: a reader over the caller's stream leaves it open, for plain text as well.
+        // A reader over the caller's stream leaves it open, for plain text as well.
         [Fact]
         public void MeqReader_LeavesTheCallersStreamOpen()
         {

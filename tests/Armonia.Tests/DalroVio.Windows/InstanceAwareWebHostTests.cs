@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Armonia.Tests.WindowsInfrastructure;
 
-// Needs DalroVio.WebSDK.WebApi (BaseStartup, BaseApiController, WebWorker<T>) in 118, so that
+// Needs DalroVio.WebSDK.WebApi (BaseStartup, BaseApiController, WebWorker<T>) in DalroVio.WebSDK, so that
 // WebServerInstanceAwareHandler and InstanceAwareController join DalroVio.Windows's build.
 public class InstanceAwareWebHostTests
 {

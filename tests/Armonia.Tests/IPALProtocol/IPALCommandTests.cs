@@ -12,7 +12,7 @@ namespace Armonia.Tests.IPALProtocol
     {
         private static string Ascii(byte[] b) => Encoding.ASCII.GetString(b);
 
-        // Job 106-ipalvocab: a crossover frequency write as the channel model sends it, then the read reply parsed back.
+        // A crossover frequency write as the channel model sends it, then the read reply parsed back.
         [Fact]
         public void CrossOverFrequency_WritesCodeAndHexFloat_AndReplyParsesBack()
         {

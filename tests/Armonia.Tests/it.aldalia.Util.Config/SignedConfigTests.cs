@@ -18,7 +18,7 @@ namespace Armonia.Tests.UtilConfig
     [SignedConfigurationSection("22222222-2222-2222-2222-222222222222")] public class TamperedSection : ValueSection { }
     [SignedConfigurationSection("33333333-3333-3333-3333-333333333333")] public class UnlistedSection : ValueSection { }
 
-    [Collection("Caliburn IoC")] // reads the process-wide configuration, as the 002 test does
+    [Collection("Caliburn IoC")] // reads the process-wide configuration, as the ArmoniaProManager test does
     public class SignedConfigTests
     {
         // The exe configuration of the test host, written once before the first read; the main
