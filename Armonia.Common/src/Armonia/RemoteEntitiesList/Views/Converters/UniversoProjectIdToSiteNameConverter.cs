@@ -39,7 +39,7 @@ namespace Armonia.RemoteEntitiesList.Views.Converters
                 CloudProjectsManager manager = CloudProjectsManager.Istance;
                 // The cast assumes the root is always a Folder; a different root type throws
                 // InvalidCastException during binding.
-                Folder rootFolder = (Folder)manager.RootFolder;
+                Folder rootFolder = manager.RootFolder;
                 BaseItem folder = rootFolder.Find(id);
                 if(folder != null)
                 {
