@@ -113,7 +113,7 @@ namespace Armonia.RemoteEntitiesList.Views
         /// </summary>
         private void setSortDescriptors()
         {
-            ICollectionView defaultView = CollectionViewSource.GetDefaultView((object) itemsControlRemoteEntitites.Items);
+            ICollectionView defaultView = CollectionViewSource.GetDefaultView(itemsControlRemoteEntitites.Items);
             if (defaultView == null)
                 return;
             // Old descriptions are cleared first, otherwise the previous mode's keys would stay

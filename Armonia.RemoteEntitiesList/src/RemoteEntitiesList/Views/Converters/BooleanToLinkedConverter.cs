@@ -12,7 +12,7 @@ namespace Armonia.RemoteEntitiesList.Views.Converters
     {
       // Null and false both show "Available"; only true shows "Monitoring". A non-bool value
       // throws on the cast.
-      return value == null ? (object) "Available" : (!(bool) value ? (object) "Available" : (object) "Monitoring");
+      return value == null ? "Available" : (!(bool) value ? "Available" : (object) "Monitoring");
     }
 
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

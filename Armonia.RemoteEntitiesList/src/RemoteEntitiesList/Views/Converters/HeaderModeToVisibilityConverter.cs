@@ -12,7 +12,7 @@ namespace Armonia.RemoteEntitiesList.Views.Converters
     {
       // Visible only for ShowMode.ModelAndIp; any other value, including null or a non-ShowMode,
       // collapses.
-      return !(value is ShowMode) ? (object) Visibility.Collapsed : ((ShowMode) value != ShowMode.ModelAndIp ? (object) Visibility.Collapsed : (object) Visibility.Visible);
+      return !(value is ShowMode) ? Visibility.Collapsed : ((ShowMode) value != ShowMode.ModelAndIp ? Visibility.Collapsed : (object) Visibility.Visible);
     }
 
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

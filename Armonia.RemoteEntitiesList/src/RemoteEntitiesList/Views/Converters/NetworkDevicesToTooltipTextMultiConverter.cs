@@ -25,8 +25,8 @@ namespace Armonia.RemoteEntitiesList.Views.Converters
         return Binding.DoNothing;
       string text = "Devices:\n";
       foreach (INetworkDevice networkDevice in networkDeviceList)
-        text += string.Format("- IP: {0}  (MAC: {1})\n", (object) networkDevice.IpAddress, (object) networkDevice.MacAddress);
-      return (object) text.Trim();
+        text += string.Format("- IP: {0}  (MAC: {1})\n", networkDevice.IpAddress, networkDevice.MacAddress);
+      return text.Trim();
     }
 
     public object[] ConvertBack(object value, Type[] targetType, object parameter, CultureInfo culture)
