@@ -82,7 +82,7 @@ namespace Armonia.UI.Views.Converters
                 }
                 // ToList materialises the query into a new list for the view, while Count runs the
                 // query without keeping the results.
-                result = m_resultType == ResultType.Count ? (object)collaboratorsList.Count() : (object)collaboratorsList.ToList();
+                result = m_resultType == ResultType.Count ? collaboratorsList.Count() : collaboratorsList.ToList();
             }
             catch
             {
