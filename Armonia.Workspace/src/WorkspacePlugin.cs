@@ -297,7 +297,7 @@ namespace Armonia.Workspace
         {
             var shell = IoC.Get<IShell>();
             var workspace = shell.Panes.OfType<WorkspaceViewModel>().FirstOrDefault();
-            ((IConductor<IShellPane>)shell).DeactivateItem(workspace, true);
+            shell.DeactivateItem(workspace, true);
             shell.Panes.Remove(workspace);
             var statusBar = IoC.Get<IStatusBar>();
             var statusBarItemGroup = statusBar.Groups.FirstOrDefault();

@@ -406,7 +406,7 @@ namespace Armonia.Workspace.Designer
         /* #PT-5392 #MAINTENANCE */
         protected override void OnItemDragBringToFront(DesignerBoxItem item) {
             // overriding default behaviour to put device on front but keeping image behind
-            var innerContent = ((ContentControl)item).Content as ContentControl;
+            var innerContent = item.Content as ContentControl;
             // Images are never brought to front when dragged, so they stay under devices.
             if (innerContent != null && innerContent.Content is IImageEntity) {
                 return;

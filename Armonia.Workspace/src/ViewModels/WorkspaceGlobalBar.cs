@@ -146,7 +146,7 @@ namespace Armonia.Workspace.ViewModels
         {
             // The scene list is exposed as a bindable view of the manager's collection, so
             // AddScene and RemoveScene here show up through it without further work.
-            Scenes = ((IReadOnlyObservableCollection<Scene>)InstallationSystemManager.Instance.Scenes).AsBindable();
+            Scenes = InstallationSystemManager.Instance.Scenes.AsBindable();
 
             Parent = parent;
             m_globalGroups = new ThreadSafeObservableCollection<IEntity>();

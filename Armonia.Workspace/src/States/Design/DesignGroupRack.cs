@@ -231,7 +231,7 @@ namespace Armonia.Workspace.States.Design
 		public override bool CanMove(DesignerBoxItem item)
 		{
 			var isGroupSelected = SelectedItems.Any(i => (i is IGroup));
-			var designerBoxItem = ((ContentControl)item).Content as ContentControl;
+			var designerBoxItem = item.Content as ContentControl;
 			
 			return isGroupSelected && designerBoxItem != null ? designerBoxItem.Content is IGroup : base.CanMove(item);
 		}

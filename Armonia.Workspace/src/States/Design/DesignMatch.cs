@@ -100,7 +100,7 @@ public sealed class DesignMatch : BaseWorkspaceState
         {
             return;
         }
-        ((IApplicationBusyManager)shell).DoAsyncBusyOperation(delegate
+        shell.DoAsyncBusyOperation(delegate
         {
             if (shell.TryLink(selectedVirtual, remoteEntity))
             {
@@ -179,7 +179,7 @@ public sealed class DesignMatch : BaseWorkspaceState
             {
                 return;
             }
-            ((IApplicationBusyManager)CurrentWorkspace.Parent).DoAsyncBusyOperation(delegate
+            CurrentWorkspace.Parent.DoAsyncBusyOperation(delegate
             {
                 if (CurrentWorkspace.Parent.TryLink(selectedVirtual, remoteEntity))
                 {
@@ -337,7 +337,7 @@ public sealed class DesignMatch : BaseWorkspaceState
 
     public void UnMatch()
     {
-        IApplicationBusyManager busyManager = (IApplicationBusyManager)CurrentWorkspace.Parent;
+        IApplicationBusyManager busyManager = CurrentWorkspace.Parent;
         busyManager.DoAsyncBusyOperation(delegate()
         {
             // Unmatch the selected remote entities

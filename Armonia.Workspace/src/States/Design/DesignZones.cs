@@ -249,7 +249,7 @@ namespace Armonia.Workspace.States.Design
             bool isAssigning = !SelectionMode.Equals(AssignMode.None);
             // Throws InvalidCastException if the item is not a ContentControl; the cast with 'as'
             // only guards the inner content.
-            ContentControl contentControl = ((ContentControl)item).Content as ContentControl;
+            ContentControl contentControl = item.Content as ContentControl;
             if (!isAssigning || contentControl == null)
             {
                 return base.CanMove(item);

@@ -98,7 +98,7 @@ namespace Armonia.Workspace.Views.DragDrop
 			Armonia.Workspace.ViewModels.Workspace workspace = IoC.Get<Armonia.Workspace.ViewModels.Workspace>();
 			// Looks up the first AdornerDecorator in the workspace view, the layer the drag
 			// preview is drawn in.
-			return DalroVio.Windows.VisualTreeHelper.FindChild<AdornerDecorator>((UIElement)workspace.GetView(null), (Predicate<AdornerDecorator>)null, -1);
+			return DalroVio.Windows.VisualTreeHelper.FindChild<AdornerDecorator>((UIElement)workspace.GetView(null), null, -1);
 		}
 	}
 }

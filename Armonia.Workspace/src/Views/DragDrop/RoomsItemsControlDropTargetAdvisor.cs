@@ -66,7 +66,7 @@ namespace Armonia.Workspace.Views.DragDrop
         /// <param name="e">Event args.</param>
         public void OnDragEnter(UIElement dropTarget, DragEventArgs e)
         {
-            if (((RoutedEventArgs)e).OriginalSource is not FrameworkElement frameworkElement) return;
+            if (e.OriginalSource is not FrameworkElement frameworkElement) return;
 
             // Any previously accepted target is replaced, so a drop on a rejected item does nothing.
             e.Data.SetData("TargetItem", string.Empty);
@@ -146,7 +146,7 @@ namespace Armonia.Workspace.Views.DragDrop
         {
             // Leaving an item clears both flags so no insertion marker stays behind after the
             // cursor moves on.
-            if (((RoutedEventArgs)e).OriginalSource is not FrameworkElement frameworkElement) return;
+            if (e.OriginalSource is not FrameworkElement frameworkElement) return;
 
             if (frameworkElement.DataContext is not BaseRoom targetItem) return;
             targetItem.IsDraggingOverFromAbove = false;

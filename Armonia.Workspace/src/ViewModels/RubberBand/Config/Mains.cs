@@ -396,7 +396,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config
             // One value is written to every device, which makes the selection uniform, so the
             // mismatch is cleared afterwards.
             foreach (var item in m_ecoModes)
-                ((RemoteableComponent<bool>)item).EditableState = EcoMode;
+                item.EditableState = EcoMode;
 
             IsEcoModeMismatch = false;
         }
@@ -437,7 +437,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config
                 return;
 
             foreach (var item in m_silentModes)
-                ((RemoteableComponent<bool>)item).EditableState = SilentMode;
+                item.EditableState = SilentMode;
 
             IsSilentModeMismatch = false;
         }
@@ -547,12 +547,12 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config
             {
                 IsEcoModeEnabled = true;
 
-                var sampleValue = ((RemoteableComponent<bool>)m_ecoModes[0]).EditableState;
+                var sampleValue = m_ecoModes[0].EditableState;
 
-                IsEcoModeMismatch = m_ecoModes.Any(x => ((RemoteableComponent<bool>)x).EditableState != sampleValue);
+                IsEcoModeMismatch = m_ecoModes.Any(x => x.EditableState != sampleValue);
                 // The toggle shows on only when all devices are on. A mixed selection shows off
                 // with IsEcoModeMismatch raised.
-                EcoMode = m_ecoModes.All(x => ((RemoteableComponent<bool>)x).EditableState);
+                EcoMode = m_ecoModes.All(x => x.EditableState);
             }
 
             m_isSelectionUpdating = false;
@@ -699,7 +699,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config
                 // Devices that cannot standby are skipped, including those that changed state
                 // while the dialog was open.
                 if (selectedEntity.CanStandby)
-                    ((IEditableComponent<bool>)selectedEntity.DesiredStandby).EditableState = sendPowerOn;
+                    selectedEntity.DesiredStandby.EditableState = sendPowerOn;
             }
         }
 

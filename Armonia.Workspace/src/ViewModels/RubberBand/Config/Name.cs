@@ -511,7 +511,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config
                 var controls = new List<ContentControl>();
                 // Only controls hosted in designerBoxEntitiesRight are considered; entities of the
                 // room without a control there are skipped.
-                controls.AddRange(((System.Windows.Controls.ItemsControl)workspaceView.designerBoxEntitiesRight).Items.OfType<ContentControl>());
+                controls.AddRange(workspaceView.designerBoxEntitiesRight.Items.OfType<ContentControl>());
                 foreach (var entity in CurrentWorkspace.SpeakerRooms.SelectedRoom.GetItems().OfType(type).Cast<object>().ToList())
                 {
                     var matchingControl = controls.FirstOrDefault(c => c.Content == entity);

@@ -160,7 +160,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Design
             if (m_notes.Count == 0)
                 return null;
             var first = component(m_notes[0]).EditableState;
-            return m_notes.All(x => EqualityComparer<T>.Default.Equals(component(x).EditableState, first)) ? first : (T?)null;
+            return m_notes.All(x => EqualityComparer<T>.Default.Equals(component(x).EditableState, first)) ? first : null;
         }
 
         private void apply<T>(Func<INoteEntity, IEditableComponent<T>> component, T? value, string propertyName) where T : struct

@@ -366,7 +366,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Tune
         {
             // This collects the members of speaker ways among the selected outputs. Outputs whose
             // parent is such a member are skipped below, so they do not appear twice.
-            var containedSpeakerables = (from x in sel select x.OutputMutes).SelectMany(x => x).Select(x => (object)x.ComponentParent).OfType<ISpeakerWay>().Select(x => x.Member).Where(x => x != null).ToList();
+            var containedSpeakerables = (from x in sel select x.OutputMutes).SelectMany(x => x).Select(x => x.ComponentParent).OfType<ISpeakerWay>().Select(x => x.Member).Where(x => x != null).ToList();
             foreach (var item in sel)
             {
                 // The index counts only visible ways of each line. Outputs are grouped by it, so
@@ -378,7 +378,7 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Tune
                         continue;
                     // The index still advances for skipped outputs, so way positions stay aligned
                     // across lines.
-                    if (!((IEnumerable<object>)containedSpeakerables).Contains((object)way.ComponentParent))
+                    if (!containedSpeakerables.Contains(way.ComponentParent))
                         yield return new KeyValuePair<int, LineMutesComponentsWrapper.LineMuteWrapper>(i, way);
                     i++;
                 }

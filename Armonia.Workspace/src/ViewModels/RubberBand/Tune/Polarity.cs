@@ -267,14 +267,14 @@ using Armonia.Workspace.States.Tune;
            {
            foreach (DalroVio.Audio.Windows.Speakers.ISpeaker wrapper in this.Parent.SelectedItems.OfType<DalroVio.Audio.Windows.Speakers.ISpeaker>())
            {
-             ((IProvidePolarity)wrapper).Polarity.EditableState = this.Value;
+                    wrapper.Polarity.EditableState = this.Value;
            }
         }
         else
         {
            foreach (DalroVio.Audio.Common.Interfaces.IProvideRbPolarity wrapper in this.Parent.SelectedItems.OfType<DalroVio.Audio.Common.Interfaces.IProvideRbPolarity>())
         {
-        ((IProvidePolarity)wrapper).Polarity.EditableState = this.Value;
+                    wrapper.Polarity.EditableState = this.Value;
         }
     }    
     m_updating = false;
