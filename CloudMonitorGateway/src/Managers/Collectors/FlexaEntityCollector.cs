@@ -291,7 +291,7 @@ namespace CloudMonitorGateway.Managers.Collectors
 					// result is 232. The first sample seeds the mean, so for each channel the
 					// value equals the plain average of the samples taken. Every channel below
 					// OutChannels stores the same mains reading.
-					slowMetricsData.VMainsRms[i] = ((!vMainsRms.HasValue) ? new double?(slowMeter.Ali.VMainsRms) : new double?(vMainsRms.GetValueOrDefault() + (slowMeter.Ali.VMainsRms - slowMetricsData.VMainsRms[i].GetValueOrDefault()) / (double)slowMetricsData.Counter));
+					slowMetricsData.VMainsRms[i] = ((!vMainsRms.HasValue) ? new double?(slowMeter.Ali.VMainsRms) : new double?(vMainsRms.GetValueOrDefault() + (slowMeter.Ali.VMainsRms - slowMetricsData.VMainsRms[i].GetValueOrDefault()) / slowMetricsData.Counter));
 				}
 			}
 		}
