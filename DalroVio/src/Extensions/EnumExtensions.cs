@@ -67,7 +67,7 @@ namespace DalroVio.Extensions
             for (var i = 0; i < totalBits; i++)
             {
                 // Bits that cannot be converted to the enum type are skipped instead of throwing.
-                if (!((object)Math.Pow(2, i)).TryConvertTo(enumType, out var flagValue) || !(flagValue is Enum flag)) continue;
+                if (!Math.Pow(2, i).TryConvertTo(enumType, out var flagValue) || !(flagValue is Enum flag)) continue;
                 // HasFlag is true for a zero-valued flag, but 2^i is never zero.
                 if (value.HasFlag(flag))
                 {

@@ -27,7 +27,7 @@ public static class ICollectionExtensions
     {
         // Rounds up so a partial tail forms its own group: 10 items with size 4 give 3 groups of
         // 4, 4 and 2.
-        double groups = Math.Ceiling((double)me.Count / (double)size);
+        double groups = Math.Ceiling(me.Count / (double)size);
 
         for (int ii = 0; ii < groups; ii++)
             yield return me.Skip(ii * size).Take(size);

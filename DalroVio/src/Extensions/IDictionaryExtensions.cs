@@ -44,7 +44,7 @@ public static class IDictionaryExtensions
 	/// cannot be converted, so the caller's starting value stands.
 	/// </summary>
 	public static bool TryGetValueAndConvert<TValue, T>(this IDictionary<string, TValue> current, string key, ref T value) {
-		if (current.TryGetValue(key, out var stored) && ((object)stored).TryConvertTo(out T converted)) {
+		if (current.TryGetValue(key, out var stored) && stored.TryConvertTo(out T converted)) {
 			value = converted;
 			return true;
 		}

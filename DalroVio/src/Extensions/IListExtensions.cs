@@ -123,7 +123,7 @@ public static class IListExtensions
 		if (source.Count <= 1) {
 			return new List<T>(source);
 		} else {
-			return source.AsSortedList((IComparer<T>)Comparer<T>.Default, distinct);
+			return source.AsSortedList(Comparer<T>.Default, distinct);
 		}
 	}
 
@@ -179,7 +179,7 @@ public static class IListExtensions
 	}
 
 	public static IList<T> AsSortedList<T>(this IList<T> source, bool distinct) {
-		return source.AsSortedList((IComparer<T>)Comparer<T>.Default, distinct);
+		return source.AsSortedList(Comparer<T>.Default, distinct);
 	}
 
 	public static T[] ToArray<T>(this IList<T> source, int offset) {

@@ -51,7 +51,7 @@ public static class UInt16Extensions {
     public static ushort Wrap(this ushort value, ushort min, ushort max, bool inclusiveMaximum) {
         // Every ushort converts to double exactly, so only the double routine's result decides
         // rounding.
-        return (ushort)DoubleExtensions.Wrap((double)value, (double)min, (double)max, inclusiveMaximum);
+        return (ushort)DoubleExtensions.Wrap(value, min, max, inclusiveMaximum);
     }
 
     public static ushort WraparoundAdd(this ushort current, ushort value) {

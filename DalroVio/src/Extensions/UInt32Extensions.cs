@@ -44,6 +44,6 @@ public static class UInt32Extensions {
     public static uint Wrap(this uint value, uint min, uint max, bool inclusiveMaximum) {
         // Each uint converts to double exactly, since doubles hold 53-bit integers. The cast back
         // truncates any fractional result.
-        return (uint)DoubleExtensions.Wrap((double)value, (double)min, (double)max, inclusiveMaximum);
+        return (uint)DoubleExtensions.Wrap(value, min, max, inclusiveMaximum);
     }
 }

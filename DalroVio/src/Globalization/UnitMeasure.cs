@@ -638,7 +638,7 @@ namespace DalroVio.Globalization
             // The cast to object forces a reference comparison, so any equality operator defined
             // on a subtype is bypassed. The same instance returns the value untouched, with no
             // round trip through SI.
-            if (fromUnit != (object)toUnit)
+            if (fromUnit != toUnit)
             {
                 // Any rejection of a cross-group pair is left to ConvertTo, which throws
                 // InvalidOperationException.
@@ -785,7 +785,7 @@ namespace DalroVio.Globalization
             // When both ends are the same instance, the value is returned unchanged. This keeps a
             // conversion to itself from picking up rounding, for example 0.1 ft passing through
             // 0.3048.
-            if (toUnitMeasure == (object)this)
+            if (toUnitMeasure == this)
             {
                 return value;  // No conversion needed
             }
@@ -813,7 +813,7 @@ namespace DalroVio.Globalization
         public double ConvertFrom(double value, UnitMeasure fromUnitMeasure)
         {
             // This mirrors ConvertTo. An identical instance skips the SI round trip.
-            if (fromUnitMeasure == (object)this)
+            if (fromUnitMeasure == this)
             {
                 return value;  // No conversion needed
             }

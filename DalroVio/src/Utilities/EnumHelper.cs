@@ -8,7 +8,7 @@ namespace DalroVio.Utilities
 	{
 		public static TEnum FindValueFromAttribute<TEnum, TAttribute>() where TEnum : struct, Enum where TAttribute : Attribute
 		{
-			return FindValueFromAttribute<TEnum, TAttribute>((Func<TAttribute, bool>)null);
+			return FindValueFromAttribute<TEnum, TAttribute>(null);
 		}
 
 		public static TEnum FindValueFromAttribute<TEnum, TAttribute>(Func<TAttribute, bool> validate) where TEnum : struct, Enum where TAttribute : Attribute

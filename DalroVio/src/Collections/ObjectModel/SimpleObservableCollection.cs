@@ -96,7 +96,7 @@ public class SimpleObservableCollection<T> : SimpleCollection<T>,
     protected override void AfterSetItem(int index, T oldItem, T newItem)
     {
         // The cast selects the single-item Replace overload.
-        RiseCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, (object?)newItem, oldItem, index), false);
+        RiseCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, newItem, oldItem, index), false);
     }
 
     protected override void AfterSortItems()

@@ -336,7 +336,7 @@ namespace DalroVio.Collections.Threading
         /// </summary>
         public ThreadSafeReadOnlyDictionary<TKey, TValue> AsReadOnly()
         {
-            return new ThreadSafeReadOnlyDictionary<TKey, TValue>((IThreadSafeDictionary<TKey, TValue>)this);
+            return new ThreadSafeReadOnlyDictionary<TKey, TValue>(this);
         }
 
         /// <summary>A thread-safe collection of either the keys or values from the dictionary.</summary>

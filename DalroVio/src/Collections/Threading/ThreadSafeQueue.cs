@@ -206,6 +206,6 @@ public class ThreadSafeQueue<T>
     /// </summary>
     public IEnumerator<T> GetUnsafeEnumerator()
     {
-        return (IEnumerator<T>)Queue.GetEnumerator();
+        return Queue.GetEnumerator();
     }
 }

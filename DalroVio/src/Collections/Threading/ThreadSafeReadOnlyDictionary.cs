@@ -25,7 +25,7 @@ public class ThreadSafeReadOnlyDictionary<TKey, TValue> : SimpleDictionary<TKey,
     /// are not reflected.
     /// </summary>
     public ThreadSafeReadOnlyDictionary(IDictionary<TKey, TValue> dictionary)
-        : this((IThreadSafeDictionary<TKey, TValue>)new ThreadSafeDictionary<TKey, TValue>(dictionary))
+        : this(new ThreadSafeDictionary<TKey, TValue>(dictionary))
     { }
 
     /// <summary>
@@ -33,7 +33,7 @@ public class ThreadSafeReadOnlyDictionary<TKey, TValue> : SimpleDictionary<TKey,
     /// GetUnsafeEnumerator later cast back.
     /// </summary>
     public ThreadSafeReadOnlyDictionary(IThreadSafeDictionary<TKey, TValue> dictionary)
-        : base((IDictionary<TKey, TValue>)dictionary, false)
+        : base(dictionary, false)
     { }
 
     #region Dictionary Members

@@ -25,7 +25,7 @@ namespace DalroVio.Collections.Threading
         /// </summary>
         internal ThreadUnsafeReadOnlyObservableCollection(
             IList<T> unsafeSource, IObservableEnumerable<T> observable)
-            : base(unsafeSource, (INotifyCollectionChanged)observable, (INotifyPropertyChanged)observable)
+            : base(unsafeSource, observable, observable)
         {
         }
     }
