@@ -33,7 +33,7 @@ namespace DalroVio.ArmoniaProMan.Common.Model
         }
 
         [XmlIgnore]
-        public string Label => "Bank " + NumberToAlphabetConverter.Default.Convert(Index, null, null, (System.Globalization.CultureInfo)null)?.ToString();
+        public string Label => "Bank " + NumberToAlphabetConverter.Default.Convert(Index, null, null, null)?.ToString();
 
         [XmlIgnore]
         public int Index { get; set; }
