@@ -36,7 +36,7 @@ namespace DalroVio.Audio.Common
         public AnalogSourceGroup(string blockId, IComponentContainer parent, int numberOfSources, int sourcesGap, int absoluteIndex, int offset = 0)
             : base(blockId, parent, numberOfSources, sourcesGap, absoluteIndex, offset)
         {
-			((Entities.Components.Base.Component<double>)Gain.Gain).LocalizationId = "gain_analog_input_match";
+            Gain.Gain.LocalizationId = "gain_analog_input_match";
         }
 
         #endregion

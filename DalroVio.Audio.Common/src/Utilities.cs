@@ -284,7 +284,7 @@ namespace DalroVio.Audio.Common
 
         public static long SetBitFlag(long source, int position, bool value = true)
         {
-            return SetBitFlag(source, position, 1, (long)(value ? 1 : 0));
+            return SetBitFlag(source, position, 1, value ? 1 : 0);
         }
 
         public static ulong GetBitFlag(ulong source, int position, int length)

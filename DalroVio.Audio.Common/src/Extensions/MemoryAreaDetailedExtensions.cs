@@ -175,7 +175,7 @@ namespace DalroVio.Audio.Common.Extensions
         /// </summary>
         public static RCPAdvWriteParametersCollection GetWriteCollection(this MemoryAreaDetailed me, object value)
         {
-            return new RCPAdvWriteParametersCollection((MemoryAreaAdv)me, me.GetBytes(value));
+            return new RCPAdvWriteParametersCollection(me, me.GetBytes(value));
         }
 
     }

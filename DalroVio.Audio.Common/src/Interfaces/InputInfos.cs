@@ -40,7 +40,7 @@ namespace DalroVio.Audio.Common.Interfaces
         /// </summary>
         public bool AreSourcesCoherentWithChannelIndex()
         {
-            return Sources.Select(x => ((RemoteableComponent<ISignalSource>)x.Source).EditableState).Where(x => x != null).All(x => x.AbsoluteId / 4 == ChannelIndex);
+            return Sources.Select(x => x.Source.EditableState).Where(x => x != null).All(x => x.AbsoluteId / 4 == ChannelIndex);
         }
     }
 }

@@ -45,7 +45,7 @@ namespace DalroVio.Audio.Common.ViewModels
                 // RemoteState changes.
                 String tip = String.Format("{0}: {1}", Model.ControlText, Model.RemoteState);
 
-                IMeasurableStateDetails measurable = ((Component<double>)Model).StateDetails as IMeasurableStateDetails;
+                IMeasurableStateDetails measurable = Model.StateDetails as IMeasurableStateDetails;
                 
                 if (measurable != null)
                     tip += measurable.UnitMeasure;
@@ -86,7 +86,7 @@ namespace DalroVio.Audio.Common.ViewModels
 
             Description = Model.ControlText;
 
-            StateDetails = ((Component<double>)Model).StateDetails;
+            StateDetails = Model.StateDetails;
         }
 
         protected override void OnModelPropertyChanged(object sender, PropertyChangedEventArgs e)
