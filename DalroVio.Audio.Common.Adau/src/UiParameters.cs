@@ -50,7 +50,7 @@ namespace DalroVio.Audio.Common.Adau
 					default:
 						// In this case channelId selects a GPIO channel. The inner switch then
 						// adds the field position within that channel.
-						offset += (Int32)channelId * GpioChannelParameters.BinarySize;
+						offset += channelId * GpioChannelParameters.BinarySize;
 
 						switch (block)
 						{

@@ -6,7 +6,7 @@ namespace DalroVio.Audio.Common.Adau.Commands
         /// <summary>
         /// Module id 0 is used because the name applies to the whole device, not to one module.
         /// </summary>
-        public SetDeviceNameCommand(string name) : base((uint)0)
+        public SetDeviceNameCommand(string name) : base(0)
         {
             Name = name;
         }
