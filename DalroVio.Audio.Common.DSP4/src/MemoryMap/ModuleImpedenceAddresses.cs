@@ -23,7 +23,7 @@ namespace DalroVio.Audio.Common.DSP4.MemoryMap
         public ModuleImpedenceAddresses(byte channel, uint samples)
         {
             CalculateStart();
-            AddressOffset = (uint)channel * 4096u + MODULE_IMPEDANCE_OFFSET;
+            AddressOffset = channel * 4096u + MODULE_IMPEDANCE_OFFSET;
             // Size is a ushort, so more than 16383 samples wraps, e.g. 100 samples gives 400
             // bytes.
             Size = (ushort)(4 * samples);         

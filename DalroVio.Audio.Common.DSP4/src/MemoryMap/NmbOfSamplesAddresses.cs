@@ -26,7 +26,7 @@ namespace DalroVio.Audio.Common.DSP4.MemoryMap
         public NmbOfSamplesAddresses(byte channel)
         {
             CalculateStart();
-            AddressOffset = (uint)channel * 4096u;
+            AddressOffset = channel * 4096u;
 
             // The per-channel form reads 16 bytes (four 4-byte words), while the default form
             // reads one word.

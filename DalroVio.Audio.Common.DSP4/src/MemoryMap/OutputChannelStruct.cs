@@ -277,7 +277,7 @@ namespace DalroVio.Audio.Common.DSP4.MemoryMap
 		{
 			StartAddress = MAINBASE_START;
 			AddressOffset = 0x0;
-			Size = (ushort)128;
+			Size = 128;
 		}
 	}
 }

@@ -14,7 +14,7 @@ namespace DalroVio.Audio.Common.DSP4.MemoryMap
         {
             CalculateStart();
             AddressOffset = PRESET_MANAGEMENT_OFFSET * presetId;
-            Size = (ushort)PRESET_MANAGEMENT_OFFSET;
+            Size = PRESET_MANAGEMENT_OFFSET;
         }
     }
 }

@@ -15,7 +15,7 @@ namespace DalroVio.Audio.Common.DSP4.MemoryMap
         {
             CalculateStart();
             AddressOffset = SPARE_DEBUG_OFFSET;
-            Size = (ushort)0x40;
+            Size = 0x40;
         }
 
 
