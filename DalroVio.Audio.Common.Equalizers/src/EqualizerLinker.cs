@@ -229,13 +229,13 @@ namespace DalroVio.Audio.Common.Equalizers
 				foreach (var eqOfInt in Equalizers)
 				{
 					var provideGain = eqOfInt as IProvideGain;
-					if (provideGain != null && (object)provideGain.ProvideGain == comp)
+					if (provideGain != null && provideGain.ProvideGain == comp)
 					{
 						return eqOfInt;
 					}
 
 					var provideDelay = eqOfInt as IProvideDelay;
-					if (provideDelay != null && (object)provideDelay.ProvideDelay == comp)
+					if (provideDelay != null && provideDelay.ProvideDelay == comp)
 					{
 						return eqOfInt;
 					}

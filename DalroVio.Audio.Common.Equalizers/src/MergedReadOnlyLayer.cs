@@ -61,7 +61,7 @@ namespace DalroVio.Audio.Common.Equalizers
 
                 foreach (var filter in layer.Filters.OfType<Filter>())
                 {
-                    Add((Filter)filter.AsReadOnly(this));
+                    Add(filter.AsReadOnly(this));
                 }
             }
         }
@@ -77,7 +77,7 @@ namespace DalroVio.Audio.Common.Equalizers
                     {
                         foreach (Filter filter in e.NewItems.OfType<Filter>())
                         {
-                            this.Add((Filter)filter.AsReadOnly(this));
+                            this.Add(filter.AsReadOnly(this));
                         }
                     }
 
@@ -119,7 +119,7 @@ namespace DalroVio.Audio.Common.Equalizers
                     {
                         foreach (Filter filter in e.NewItems.OfType<Filter>())
                         {
-                            Add((Filter)filter.AsReadOnly(this));
+                            Add(filter.AsReadOnly(this));
                         }
                     }
 
@@ -137,7 +137,7 @@ namespace DalroVio.Audio.Common.Equalizers
                     {
                         foreach (var filter in layer.Filters.OfType<Filter>())
                         {
-                            this.Add((Filter)filter.AsReadOnly(this));
+                            this.Add(filter.AsReadOnly(this));
                         }
                     }
                     

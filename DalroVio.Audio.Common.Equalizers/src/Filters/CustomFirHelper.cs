@@ -128,7 +128,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 					SelectTapsSamplingRate,
 					((EnumerableStateDetails<SamplingRate>)filter.SampleRate.StateDetails).AllowedValues.Aggregate(string.Empty, (previous, current) =>
 					{
-						string label = DalroVio.Globalization.LocalizationManager.GetResource<string>(Helper.LocalizationSource, DalroVio.Globalization.LocalizationManager.GetEnumLocalizationKey((Enum)current, "label"));
+						string label = DalroVio.Globalization.LocalizationManager.GetResource<string>(Helper.LocalizationSource, DalroVio.Globalization.LocalizationManager.GetEnumLocalizationKey(current, "label"));
 						if (!string.IsNullOrEmpty(previous)) return $"{previous}|{label}";
 						return label;
 					}),
@@ -373,7 +373,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
 				if (customFirLimitations.ForceSampleRate)
 					message += "\r\n" + string.Format(
 						ImportTapsSampleRate,
-						DalroVio.Globalization.LocalizationManager.GetResource<string>(Helper.LocalizationSource, DalroVio.Globalization.LocalizationManager.GetEnumLocalizationKey((Enum)customFirLimitations.ForcedSampleRate, "label"))
+						DalroVio.Globalization.LocalizationManager.GetResource<string>(Helper.LocalizationSource, DalroVio.Globalization.LocalizationManager.GetEnumLocalizationKey(customFirLimitations.ForcedSampleRate, "label"))
 					);
 				if (MessageBox.Show(
 					message,

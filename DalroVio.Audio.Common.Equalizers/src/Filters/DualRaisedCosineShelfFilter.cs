@@ -66,7 +66,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
             IStateDetails<int> sdFlags,
             IStateDetails<double> sdFrequencyA, IStateDetails<double> sdGainA, IStateDetails<double> sdSlopeA, 
             IStateDetails<double> sdFrequencyB, IStateDetails<double> sdGainB, IStateDetails<double> sdSlopeB, 
-            IStateDetails<DualRaisedCosineShelfType> sdType) : this(blockId, components, (IComponentContainer)null)
+            IStateDetails<DualRaisedCosineShelfType> sdType) : this(blockId, components, null)
         {
             m_sdFlags = sdFlags;
             m_sdFrequencyA = sdFrequencyA;
@@ -337,14 +337,14 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
         protected override bool InnerIsProcessingEqual(IFilter otherFilter)
         {
             IDualRaisedCosineShelfFilter filter = (IDualRaisedCosineShelfFilter)otherFilter;
-            return (((RemoteableComponent<bool>)Enable).EditableState == filter.Enable.EditableState)
-                   && (((RemoteableComponent<double>)FrequencyA).EditableState == filter.FrequencyA.EditableState)
-                   && (((RemoteableComponent<double>)FrequencyB).EditableState == filter.FrequencyB.EditableState)
-                   && (((RemoteableComponent<double>)SlopeA).EditableState == filter.SlopeA.EditableState)
-                   && (((RemoteableComponent<double>)SlopeB).EditableState == filter.SlopeB.EditableState)
-                   && (((RemoteableComponent<double>)GainA).EditableState == filter.GainA.EditableState)
-                   && (((RemoteableComponent<double>)GainB).EditableState == filter.GainB.EditableState)
-                   && (((RemoteableComponent<DualRaisedCosineShelfType>)Type).EditableState ==
+            return (Enable.EditableState == filter.Enable.EditableState)
+                   && (FrequencyA.EditableState == filter.FrequencyA.EditableState)
+                   && (FrequencyB.EditableState == filter.FrequencyB.EditableState)
+                   && (SlopeA.EditableState == filter.SlopeA.EditableState)
+                   && (SlopeB.EditableState == filter.SlopeB.EditableState)
+                   && (GainA.EditableState == filter.GainA.EditableState)
+                   && (GainB.EditableState == filter.GainB.EditableState)
+                   && (Type.EditableState ==
                        filter.Type.EditableState);
         }
         /// <summary>
@@ -355,14 +355,14 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
         {
             IDualRaisedCosineShelfFilter filter = (IDualRaisedCosineShelfFilter)basedOn;
 
-            ((RemoteableComponent<bool>)Enable).EditableState = filter.Enable.EditableState;
-            ((RemoteableComponent<double>)FrequencyA).EditableState = filter.FrequencyA.EditableState;
-            ((RemoteableComponent<double>)FrequencyB).EditableState = filter.FrequencyB.EditableState;
-            ((RemoteableComponent<double>)SlopeA).EditableState = filter.SlopeA.EditableState;
-            ((RemoteableComponent<double>)SlopeB).EditableState = filter.SlopeB.EditableState;
-            ((RemoteableComponent<double>)GainA).EditableState = filter.GainA.EditableState;
-            ((RemoteableComponent<double>)GainB).EditableState = filter.GainB.EditableState;
-            ((RemoteableComponent<DualRaisedCosineShelfType>)Type).EditableState = filter.Type.EditableState;
+            Enable.EditableState = filter.Enable.EditableState;
+            FrequencyA.EditableState = filter.FrequencyA.EditableState;
+            FrequencyB.EditableState = filter.FrequencyB.EditableState;
+            SlopeA.EditableState = filter.SlopeA.EditableState;
+            SlopeB.EditableState = filter.SlopeB.EditableState;
+            GainA.EditableState = filter.GainA.EditableState;
+            GainB.EditableState = filter.GainB.EditableState;
+            Type.EditableState = filter.Type.EditableState;
         }
         /// <summary>
         /// The filter's block is looked up once and reused for both guards.
@@ -435,7 +435,7 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
                 StreamExtensions.Write(stream, (float)GainB.EditableState);
                 StreamExtensions.Write(stream, (float)SlopeB.EditableState);
                 // Enable is encoded as 3 when on and 1 when off, not as a bool.
-                StreamExtensions.Write(stream, ((RemoteableComponent<bool>)Enable).EditableState ? 3 : 1);
+                StreamExtensions.Write(stream, Enable.EditableState ? 3 : 1);
                 // CRC16 is seeded with 0 over the whole buffer.
                 return CRC16.Compute(0, stream.ToArray());
             }
@@ -554,13 +554,13 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
         {
             return new CacheKey(new object[]
             {
-                ((RemoteableComponent<DualRaisedCosineShelfType>)Type).EditableState,
-                ((RemoteableComponent<double>)FrequencyA).EditableState,
-                ((RemoteableComponent<double>)FrequencyB).EditableState,
-                ((RemoteableComponent<double>)GainA).EditableState,
-                ((RemoteableComponent<double>)GainB).EditableState,
-                ((RemoteableComponent<double>)SlopeA).EditableState,
-                ((RemoteableComponent<double>)SlopeB).EditableState
+                Type.EditableState,
+                FrequencyA.EditableState,
+                FrequencyB.EditableState,
+                GainA.EditableState,
+                GainB.EditableState,
+                SlopeA.EditableState,
+                SlopeB.EditableState
             });
         }
         /// <summary>

@@ -320,9 +320,9 @@ public abstract partial class IIRFilter : EditableFilter
     {
         // The cast succeeds because CanCheckProcessingFrom admits only IParametricFilter.
         IParametricFilter other = (IParametricFilter)otherFilter;
-        return (Frequency.EditableState == ((IEqualizerFilter)other).Frequency.EditableState)
-                && (Slope.EditableState == ((IEqualizerFilter)other).Slope.EditableState)
-                && (Enable.EditableState == ((IEqualizerFilter)other).Enable.EditableState)
+        return (Frequency.EditableState == other.Frequency.EditableState)
+                && (Slope.EditableState == other.Slope.EditableState)
+                && (Enable.EditableState == other.Enable.EditableState)
                 && (Gain.EditableState == other.Gain.EditableState)
                 && (Q.EditableState == other.Q.EditableState)
                 && (Type.EditableState == other.Type.EditableState);

@@ -29,7 +29,7 @@ public class ParametricReadOnlyFilter : ReadOnlyFilter, IParametricFilter
     int IEqualizerFilter.Id
     {
         // Setting Id and IsAvailable has no effect, and their values track the reference filter.
-        get { return ((IEqualizerFilter)ReferenceFilter).Id; }
+        get { return ReferenceFilter.Id; }
         set
         {
         }
@@ -37,7 +37,7 @@ public class ParametricReadOnlyFilter : ReadOnlyFilter, IParametricFilter
 
     bool IEqualizerFilter.IsAvailable
     {
-        get { return ((IEqualizerFilter)ReferenceFilter).IsAvailable; }
+        get { return ReferenceFilter.IsAvailable; }
         set
         {
         }
@@ -150,11 +150,11 @@ public class ParametricReadOnlyFilter : ReadOnlyFilter, IParametricFilter
         base.InitializeComponents();
         // The casts to IEqualizerFilter are needed because Enable, Frequency and Slope are
         // declared on that interface rather than on IParametricFilter.
-        Enable = new ReadOnlyComponent<bool>(this, ((IEqualizerFilter)ReferenceFilter).Enable);
-        Frequency = new ReadOnlyComponent<double>(this, ((IEqualizerFilter)ReferenceFilter).Frequency);
+        Enable = new ReadOnlyComponent<bool>(this, ReferenceFilter.Enable);
+        Frequency = new ReadOnlyComponent<double>(this, ReferenceFilter.Frequency);
         Gain = new ReadOnlyComponent<double>(this, ReferenceFilter.Gain);
         Type = new ReadOnlyComponent<ParametricFilterType>(this, ReferenceFilter.Type);
-        Slope = new ReadOnlyComponent<double>(this, ((IEqualizerFilter)ReferenceFilter).Slope);
+        Slope = new ReadOnlyComponent<double>(this, ReferenceFilter.Slope);
         Q = new ReadOnlyComponent<double>(this, ReferenceFilter.Q);
     }
 

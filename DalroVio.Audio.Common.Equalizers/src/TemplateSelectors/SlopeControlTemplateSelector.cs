@@ -28,7 +28,7 @@ namespace DalroVio.Audio.Common.TemplateSelectors
                     var templateType = "Common";
                     // Exactly one cast succeeded. The editable filter's Type is read through
                     // RemoteableComponent to get its EditableState.
-                    var type = drcsFilter != null ? ((RemoteableComponent<DualRaisedCosineShelfType>)drcsFilter.Type).EditableState : drcsReadOnlyFilter.Type.EditableState;
+                    var type = drcsFilter != null ? drcsFilter.Type.EditableState : drcsReadOnlyFilter.Type.EditableState;
                     if (type == DualRaisedCosineShelfType.HighBoundaryShelfFilter ||
                         type == DualRaisedCosineShelfType.LowBoundaryShelfFilter)
                     {
