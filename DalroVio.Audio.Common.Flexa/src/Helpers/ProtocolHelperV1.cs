@@ -2138,7 +2138,7 @@ namespace DalroVio.Audio.Common.Flexa.Helpers
             /// </summary>
             private string getCategoryLetter(int layerIndex)
             {
-                return ((char)((int)'A' + layerIndex)).ToString();
+                return ((char)('A' + layerIndex)).ToString();
             }
 
             /// <summary>
