@@ -14,7 +14,7 @@ public class MuteProcessingBlockViewModel : GenericProcessingBlockViewModel<Mute
 
     public MuteViewModel Mute {
         get {
-            return ViewModelManager.GetViewModel<MuteViewModel>(((MuteProcessingBlock)Model).Mute);
+            return ViewModelManager.GetViewModel<MuteViewModel>(Model.Mute);
         }
     }
 

@@ -25,7 +25,7 @@ namespace DalroVio.Audio.Common.Windows.ViewModels.Sources
         /// <summary>
         /// Null when the root entity provides no Dante info.
         /// </summary>
-        public string AoipName => ((BlockBase)Model.Source).RootEntity is IProvideDanteInfo provide ? provide.DanteName.RemoteState : null;
+        public string AoipName => Model.Source.RootEntity is IProvideDanteInfo provide ? provide.DanteName.RemoteState : null;
         public AoipType AoipType { get; private set; }
 
         public PatchingData CurrentPatchingData { get => m_currentPatchingData; set { if (m_currentPatchingData == value) return; m_currentPatchingData = value; OnPropertyChanged(nameof(CurrentPatchingData)); } }
@@ -53,7 +53,7 @@ namespace DalroVio.Audio.Common.Windows.ViewModels.Sources
         {
             Model = wrapper;
 
-            if (((BlockBase)wrapper.Source).RootEntity is IProvideDanteInfo danteProvide)
+            if (wrapper.Source.RootEntity is IProvideDanteInfo danteProvide)
             {
                 if (danteProvide.DanteName is INotifyPropertyChanged danteName)
                     danteName.PropertyChanged += Name_PropertyChanged;
@@ -122,12 +122,12 @@ namespace DalroVio.Audio.Common.Windows.ViewModels.Sources
             bool allow;
             string warning;
 
-            if (((BlockBase)Model.Source).RootEntity is IProvideDanteInfo danteProvide && danteProvide.DanteAes67Enable?.RemoteState == true
-                && ((BlockBase)Model.Source).RootEntity.Model is ISupportAes67RawPatchingOverDante raw)
+            if (Model.Source.RootEntity is IProvideDanteInfo danteProvide && danteProvide.DanteAes67Enable?.RemoteState == true
+                && Model.Source.RootEntity.Model is ISupportAes67RawPatchingOverDante raw)
             {
                 if (raw.MinFwVersionForAes67RawPatchingOverDante != FirmwareVersion.Empty)
                 {
-                    if (((BlockBase)Model.Source).RootEntity is IFirmwareVersionsAwareComponentContainer firmwareProvide && firmwareProvide.FirmwareVersion > raw.MinFwVersionForAes67RawPatchingOverDante)
+                    if (Model.Source.RootEntity is IFirmwareVersionsAwareComponentContainer firmwareProvide && firmwareProvide.FirmwareVersion > raw.MinFwVersionForAes67RawPatchingOverDante)
                     {
                         allow = true;
                         warning = null;
@@ -166,7 +166,7 @@ namespace DalroVio.Audio.Common.Windows.ViewModels.Sources
         /// </summary>
         protected override void DisposeComponents()
         {
-            if (((BlockBase)Model.Source).RootEntity is IProvideDanteInfo danteProvide)
+            if (Model.Source.RootEntity is IProvideDanteInfo danteProvide)
             {
                 if (danteProvide.DanteName is INotifyPropertyChanged danteName)
                     danteName.PropertyChanged -= Name_PropertyChanged;
