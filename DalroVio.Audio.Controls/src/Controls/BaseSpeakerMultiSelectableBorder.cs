@@ -165,7 +165,7 @@ namespace DalroVio.Audio.Controls
                 return;
             }
 
-            m_adorner = new DropPreviewAdorner((UIElement)adornerGrid, this);
+            m_adorner = new DropPreviewAdorner(adornerGrid, this);
             layer.Add(m_adorner);
             // Removing the handler before adding it keeps repeated calls from attaching it twice.
             w.MouseMove -= m_mouseMoveHandler;

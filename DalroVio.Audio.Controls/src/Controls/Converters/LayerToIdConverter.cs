@@ -59,7 +59,7 @@ namespace DalroVio.Audio.Controls.Converters
 					{ 
 						// Without an equalizer, the reference layer must be a BlockBase or this
 						// cast throws.
-						layerId = ((BlockBase)readOnlyLayer.ReferenceLayer).Index;
+						layerId = readOnlyLayer.ReferenceLayer.Index;
 					}
 				}
 				else
