@@ -239,11 +239,11 @@ namespace DalroVio.Audio.Extensions.Events
                     // BeginInvoke queues the update without blocking the worker. The Test button
                     // stays disabled until this callback runs, so only one test is started from
                     // the button at a time.
-                    this.Dispatcher.BeginInvoke((Action)(() =>
+                    this.Dispatcher.BeginInvoke(() =>
                         {
                             this.TestState = result ? TestState.Succeeded : TestState.Failed;
                             this.buttonTest.IsEnabled = true;
-                        }));
+                        });
                 };
             ThreadPool.QueueUserWorkItem(action, model);
             e.Handled = true;

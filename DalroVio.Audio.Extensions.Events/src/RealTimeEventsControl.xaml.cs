@@ -229,7 +229,7 @@ namespace DalroVio.Audio.Extensions.Events
         /// </summary>
         private static void OnListViewItemDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            var item = DalroVio.Windows.VisualTreeHelper.FindParent<Xceed.Wpf.DataGrid.DataRow>((DependencyObject)e.OriginalSource, (Predicate<Xceed.Wpf.DataGrid.DataRow>)null, -1);
+            var item = DalroVio.Windows.VisualTreeHelper.FindParent<Xceed.Wpf.DataGrid.DataRow>((DependencyObject)e.OriginalSource, null, -1);
             if (item != null)
             {
                 var data = item.DataContext as ActivatedEventData;
