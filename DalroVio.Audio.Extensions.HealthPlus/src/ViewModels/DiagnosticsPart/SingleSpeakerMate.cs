@@ -33,14 +33,14 @@ namespace DalroVio.Audio.Extensions.HealthPlus.ViewModels.DiagnosticsPart
             Line = line;
             Speaker = speaker;
 
-            ((INotifyPropertyChanged)speaker.SpeakerMates).PropertyChanged += speakerMates_PropertyChanged;
+            speaker.SpeakerMates.PropertyChanged += speakerMates_PropertyChanged;
 
             // Only the first speaker mate is tracked; others do not affect Position.
             ReferenceSpeakerMate = speaker.SpeakerMates.FirstOrDefault();
 
             if (ReferenceSpeakerMate != null)
             {
-                ((INotifyPropertyChanged)ReferenceSpeakerMate).PropertyChanged += ReferenceSpeakerMate_PropertyChanged;
+                ReferenceSpeakerMate.PropertyChanged += ReferenceSpeakerMate_PropertyChanged;
             }
 
             updatePosition();
@@ -118,14 +118,14 @@ namespace DalroVio.Audio.Extensions.HealthPlus.ViewModels.DiagnosticsPart
             // Position.
             if (prevSpeakerMate != null)
             {
-                ((INotifyPropertyChanged)prevSpeakerMate).PropertyChanged -= ReferenceSpeakerMate_PropertyChanged;
+                prevSpeakerMate.PropertyChanged -= ReferenceSpeakerMate_PropertyChanged;
             }
 
             ReferenceSpeakerMate = curSpeakerMate;
 
             if (curSpeakerMate != null)
             {
-                ((INotifyPropertyChanged)curSpeakerMate).PropertyChanged += ReferenceSpeakerMate_PropertyChanged;
+                curSpeakerMate.PropertyChanged += ReferenceSpeakerMate_PropertyChanged;
             }
 
             updatePosition();
@@ -136,17 +136,17 @@ namespace DalroVio.Audio.Extensions.HealthPlus.ViewModels.DiagnosticsPart
             var speakerMate = ReferenceSpeakerMate;
 
             // Position 0 stands for no speaker mate on this speaker.
-            Position = (uint)(speakerMate?.Position ?? 0);
+            Position = speakerMate?.Position ?? 0;
         }
 
         /// <inheritdoc />
         protected override void DisposeManagedResources()
         {
-            ((INotifyPropertyChanged)Speaker.SpeakerMates).PropertyChanged -= speakerMates_PropertyChanged;
+            Speaker.SpeakerMates.PropertyChanged -= speakerMates_PropertyChanged;
 
             if (ReferenceSpeakerMate != null)
             {
-                ((INotifyPropertyChanged)ReferenceSpeakerMate).PropertyChanged -= ReferenceSpeakerMate_PropertyChanged;
+                ReferenceSpeakerMate.PropertyChanged -= ReferenceSpeakerMate_PropertyChanged;
             }
 
             base.DisposeManagedResources();

@@ -64,10 +64,10 @@ namespace DalroVio.Audio.Extensions.HealthPlus.ViewModels.DiagnosticsPart
             m_selectedMeasurementOutOfTubePoints = new List<Point>();
             m_selectedMeasurementInTubePoints = new List<Point>();
 
-            ((INotifyPropertyChanged)speakerableEntity).PropertyChanged += speakerableEntity_PropertyChanged;
-            ((INotifyCollectionChanged)diagnostics.ImpedanceComparer.Compared).CollectionChanged += compared_CollectionChanged;
-            ((INotifyCollectionChanged)speakerable.LinkedSpeakerWays).CollectionChanged += linkedSpeakerWays_CollectionChanged;
-            ((INotifyPropertyChanged)speakerable).PropertyChanged += speakerable_PropertyChanged;
+            speakerableEntity.PropertyChanged += speakerableEntity_PropertyChanged;
+            diagnostics.ImpedanceComparer.Compared.CollectionChanged += compared_CollectionChanged;
+            speakerable.LinkedSpeakerWays.CollectionChanged += linkedSpeakerWays_CollectionChanged;
+            speakerable.PropertyChanged += speakerable_PropertyChanged;
 
             // Speakerables that do not provide impedance diagnosis keep SupportsImpedance false,
             // so Impedance stays "-" for them.
@@ -82,11 +82,11 @@ namespace DalroVio.Audio.Extensions.HealthPlus.ViewModels.DiagnosticsPart
 
             if (ReferenceWay != null)
             {
-                ((INotifyPropertyChanged)ReferenceWay).PropertyChanged += referenceWay_PropertyChanged;
-                ((INotifyPropertyChanged)ReferenceWay.Parent).PropertyChanged += referenceSpeaker_PropertyChanged;
+                ReferenceWay.PropertyChanged += referenceWay_PropertyChanged;
+                ReferenceWay.Parent.PropertyChanged += referenceSpeaker_PropertyChanged;
             }
 
-            ((INotifyCollectionChanged)Measurements).CollectionChanged += measurements_CollectionChanged;
+            Measurements.CollectionChanged += measurements_CollectionChanged;
 
             // Fields are set directly here because nothing is bound yet, so no change events are
             // needed.
@@ -388,16 +388,16 @@ namespace DalroVio.Audio.Extensions.HealthPlus.ViewModels.DiagnosticsPart
             // no longer rename this item.
             if (prevWay != null)
             {
-                ((INotifyPropertyChanged)prevWay).PropertyChanged -= referenceWay_PropertyChanged;
-                ((INotifyPropertyChanged)prevWay.Parent).PropertyChanged -= referenceSpeaker_PropertyChanged;
+                prevWay.PropertyChanged -= referenceWay_PropertyChanged;
+                prevWay.Parent.PropertyChanged -= referenceSpeaker_PropertyChanged;
             }
 
             ReferenceWay = curWay;
 
             if (curWay != null)
             {
-                ((INotifyPropertyChanged)curWay).PropertyChanged += referenceWay_PropertyChanged;
-                ((INotifyPropertyChanged)curWay.Parent).PropertyChanged += referenceSpeaker_PropertyChanged;
+                curWay.PropertyChanged += referenceWay_PropertyChanged;
+                curWay.Parent.PropertyChanged += referenceSpeaker_PropertyChanged;
             }
 
             updateWayName();
@@ -631,12 +631,12 @@ namespace DalroVio.Audio.Extensions.HealthPlus.ViewModels.DiagnosticsPart
         /// <inheritdoc />
         protected override void DisposeManagedResources()
         {
-            ((INotifyPropertyChanged)SpeakerableEntity).PropertyChanged -= speakerableEntity_PropertyChanged;
+            SpeakerableEntity.PropertyChanged -= speakerableEntity_PropertyChanged;
 
-            ((INotifyCollectionChanged)Diagnostics.ImpedanceComparer.Compared).CollectionChanged -= compared_CollectionChanged;
+            Diagnostics.ImpedanceComparer.Compared.CollectionChanged -= compared_CollectionChanged;
 
-            ((INotifyPropertyChanged)Speakerable).PropertyChanged -= speakerable_PropertyChanged;
-            ((INotifyCollectionChanged)Speakerable.LinkedSpeakerWays).CollectionChanged -= linkedSpeakerWays_CollectionChanged;
+            Speakerable.PropertyChanged -= speakerable_PropertyChanged;
+            Speakerable.LinkedSpeakerWays.CollectionChanged -= linkedSpeakerWays_CollectionChanged;
 
             // The current reference way is unsubscribed here because the collection handler keeps
             // exactly one way subscribed at a time.
@@ -644,11 +644,11 @@ namespace DalroVio.Audio.Extensions.HealthPlus.ViewModels.DiagnosticsPart
 
             if (refWay != null)
             {
-                ((INotifyPropertyChanged)refWay).PropertyChanged -= referenceWay_PropertyChanged;
-                ((INotifyPropertyChanged)refWay.Parent).PropertyChanged -= referenceSpeaker_PropertyChanged;
+                refWay.PropertyChanged -= referenceWay_PropertyChanged;
+                refWay.Parent.PropertyChanged -= referenceSpeaker_PropertyChanged;
             }
 
-            ((INotifyCollectionChanged)Measurements).CollectionChanged -= measurements_CollectionChanged;
+            Measurements.CollectionChanged -= measurements_CollectionChanged;
 
             base.DisposeManagedResources();
         }
