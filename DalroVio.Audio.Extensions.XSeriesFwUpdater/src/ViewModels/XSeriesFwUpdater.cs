@@ -320,7 +320,7 @@ namespace DalroVio.Audio.Extensions.XSeriesFwUpdater.ViewModels
             }
             else
             {
-                m_UploadingDevices[sender.IpConnected].UpdateStatus = string.Format(LocalizationManager.GetResource<string>(Helper.LocalizationSource, TextKeys.Uploading), (int)Math.Round(((double)e.Uploaded / (double)e.Size) * 100));
+                m_UploadingDevices[sender.IpConnected].UpdateStatus = string.Format(LocalizationManager.GetResource<string>(Helper.LocalizationSource, TextKeys.Uploading), (int)Math.Round((e.Uploaded / (double)e.Size) * 100));
             }
         }
 
