@@ -147,7 +147,7 @@ namespace DalroVio.Audio.Features.Events
         {
             // The host is cast to IPluginHost to reach LogManager; a host that does not implement
             // it throws here.
-            m_CurrentLogManager = ((IPluginHost)host).LogManager;
+            m_CurrentLogManager = host.LogManager;
         }
         #endregion
         #region Internal Methods
