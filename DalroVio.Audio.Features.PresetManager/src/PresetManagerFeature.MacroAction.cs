@@ -463,7 +463,7 @@ namespace DalroVio.Audio.Features.PresetManager
                 }
                 else
                 {
-                    RaiseOnWrongUnlockingPasswordEvent((IFeatureable)adau);
+                    RaiseOnWrongUnlockingPasswordEvent(adau);
                 }
 
                 // A single list refresh covers every module written. The array may hold the same
@@ -537,7 +537,7 @@ namespace DalroVio.Audio.Features.PresetManager
                     }
 
                     presetManageableDevice.PresetList(MemoryTypeEnum.LockedViewerAccess);
-                    var isLocked = ((ISupportPresetLock)presetManageableDevice).PresetIsLocked(0, entry.Id);
+                    var isLocked = presetManageableDevice.PresetIsLocked(0, entry.Id);
                     // Unlocked slots, and locked slots whose password is accepted, get their
                     // actions. Any other slot raises the wrong-password event with its 1-based
                     // number.

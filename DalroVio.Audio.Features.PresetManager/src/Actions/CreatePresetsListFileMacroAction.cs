@@ -120,7 +120,7 @@ namespace DalroVio.Audio.Features.PresetManager.Actions
                                     // With several modules, the 30 characters are shared after
                                     // leaving room for separators. For example, 3 modules give
                                     // floor((30-3-1)/3) = 8 characters per name.
-                                    nums = (int)Math.Floor((decimal)(30 - adauBased.Modules.Length - 1) / (decimal)adauBased.Modules.Length);
+                                    nums = (int)Math.Floor((30 - adauBased.Modules.Length - 1) / (decimal)adauBased.Modules.Length);
                                 }
                                 foreach (var module in adauBased.Modules)
                                 {

@@ -38,7 +38,7 @@ namespace DalroVio.Audio.Features.PresetManager.Actions
         /// <param name="canExecute">The <see cref="MacroActionCanExecuteCallback"/>. Optional.</param>
         /// <param name="hasSucceded">The <see cref="InvokeCommandMacroActionHasSuccededCallback"/>. Optional.</param>
         public GenericMacroAction(Command command, string name, string description, MacroActionIsSupportedByCallback isSupportedBy, MacroActionCanExecuteCallback canExecute, InvokeCommandMacroActionHasSuccededCallback hasSucceded, bool requiresCommunicationPause, bool ignoreDesynchronization, int maxRetries = -1)
-            : base(command, (TimeSpan?)null, requiresCommunicationPause, ignoreDesynchronization, isSupportedBy, canExecute, hasSucceded, maxRetries)
+            : base(command, null, requiresCommunicationPause, ignoreDesynchronization, isSupportedBy, canExecute, hasSucceded, maxRetries)
         {
             // Name and description are stored as given and returned unchanged by the Name and
             // Description overrides; neither is checked for null.

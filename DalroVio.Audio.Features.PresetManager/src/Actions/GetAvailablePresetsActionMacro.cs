@@ -25,7 +25,7 @@ namespace DalroVio.Audio.Features.PresetManager.Actions
         /// failure.
         /// </summary>
         public GetAvailablePresetsActionMacro(Command command, MemoryTypeEnum storage, MacroActionIsSupportedByCallback isSupportedBy)
-            : base(command, (TimeSpan?)null, false, false, isSupportedBy, null, _Helper.HasSucceededIfNotRejected)
+            : base(command, null, false, false, isSupportedBy, null, _Helper.HasSucceededIfNotRejected)
         {
             m_Description = "Get the list of available presets on " + storage;
         }

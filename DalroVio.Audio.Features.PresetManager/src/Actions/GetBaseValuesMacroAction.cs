@@ -22,7 +22,7 @@ namespace DalroVio.Audio.Features.PresetManager.Actions
         /// means no ReportReject was received.
         /// </summary>
         public GetBaseValuesMacroAction(Command command, MacroActionIsSupportedByCallback isSupportedBy, MacroActionCanExecuteCallback canExecute)
-            : base(command, (TimeSpan?)null, true, true, isSupportedBy, canExecute, _Helper.HasSucceededIfNotRejected)
+            : base(command, null, true, true, isSupportedBy, canExecute, _Helper.HasSucceededIfNotRejected)
         {
         }
     }

@@ -28,7 +28,7 @@ namespace DalroVio.Audio.Features.PresetManager.Actions
         /// one-based slot, for example presetId 0 becomes slot 1.
         /// </summary>
         public GetPresetNameMacroAction(Command command, MemoryTypeEnum storage, byte presetId, MacroActionIsSupportedByCallback isSupportedBy, MacroActionCanExecuteCallback canExecute)
-            : base(command, (TimeSpan?)null, false, false, isSupportedBy, canExecute, null)
+            : base(command, null, false, false, isSupportedBy, canExecute, null)
         {
             m_Description = "Get preset name from " + storage + " @ slot " + (presetId + 1);
         }
