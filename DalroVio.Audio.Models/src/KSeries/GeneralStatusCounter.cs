@@ -6,6 +6,6 @@ namespace DalroVio.Audio.Models.KSeries
 	/// </summary>
 	public enum GeneralStatusCounter : byte
 	{
-		ConfigurationCounter = (byte)StatusCounters.ModificationsCounter
-	}
+		ConfigurationCounter = StatusCounters.ModificationsCounter
+    }
 }
