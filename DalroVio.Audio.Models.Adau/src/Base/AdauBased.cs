@@ -356,7 +356,7 @@ namespace DalroVio.Audio.Models.Adau.Base
                     yield return
                         new AlarmSentry(channelMeter.Protection,
                                         f =>
-                                            (byte)(ChannelProtection)f == 0 ? AlarmSeverity.None : AlarmSeverity.Alarm,
+                                            (ChannelProtection)f == 0 ? AlarmSeverity.None : AlarmSeverity.Alarm,
                                         LocalizationManager.GetResource<string>(AudioCommonTextKeys.Protection));
                 }
             }
@@ -432,7 +432,7 @@ namespace DalroVio.Audio.Models.Adau.Base
         {
             if (operation is UpdateCurrentPresetIdOperation updateLoadOperation)
             {
-                Modules[updateLoadOperation.ModuleId].ActivePreset.UpdateRemoteState((int)updateLoadOperation.CurrentPreset);
+                Modules[updateLoadOperation.ModuleId].ActivePreset.UpdateRemoteState(updateLoadOperation.CurrentPreset);
                 if (Modules[updateLoadOperation.ModuleId].AreChannelsLinked)
                 {
                     Modules[updateLoadOperation.ModuleId].SetChannelsLinkedState(false);
@@ -1782,7 +1782,7 @@ namespace DalroVio.Audio.Models.Adau.Base
                 module.SaveLatestGroupsInfo();
                 module.DisconnectGroupAssignments();
 
-                cmds[moduleIndex] = new SetActivePresetAndReadPresetDataCommand((UInt32)module.Index, (UInt16)(byte)presetNumber, true);
+                cmds[moduleIndex] = new SetActivePresetAndReadPresetDataCommand((UInt32)module.Index, (byte)presetNumber, true);
                 moduleIndex++;
             }
 
@@ -1796,7 +1796,7 @@ namespace DalroVio.Audio.Models.Adau.Base
                 module.DisconnectGroupAssignments();
             }
 
-            InvokeCommand(new SetActivePresetAndReadPresetDataCommand(preset.ModuleId, (UInt16)preset.Id, true), true);
+            InvokeCommand(new SetActivePresetAndReadPresetDataCommand(preset.ModuleId, preset.Id, true), true);
         }
         public bool CanPresetSave(int presetNumber, int moduleId)
         {

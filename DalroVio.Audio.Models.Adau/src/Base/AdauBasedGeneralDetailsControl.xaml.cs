@@ -175,7 +175,7 @@ namespace DalroVio.Audio.Models.Adau.Base
             }
             else
             {
-                Dispatcher.BeginInvoke((Action)work, DispatcherPriority.Background);
+                Dispatcher.BeginInvoke(work, DispatcherPriority.Background);
             }
         }
 
@@ -202,7 +202,7 @@ namespace DalroVio.Audio.Models.Adau.Base
             }
             else
             {
-                Dispatcher.BeginInvoke((Action)work, DispatcherPriority.Background);
+                Dispatcher.BeginInvoke(work, DispatcherPriority.Background);
             }
         }
 
@@ -218,7 +218,7 @@ namespace DalroVio.Audio.Models.Adau.Base
             }
             else
             {
-                Dispatcher.BeginInvoke((Action)work, DispatcherPriority.Background);
+                Dispatcher.BeginInvoke(work, DispatcherPriority.Background);
             }
         }
 

@@ -405,10 +405,10 @@ namespace DalroVio.Audio.Models.Adau.Base
                 return;
             }
 
-            Temperature.UpdateRemoteState((double)parameters.Temp);
+            Temperature.UpdateRemoteState(parameters.Temp);
             TempValue.UpdateRemoteState(parameters.Temp);
             VExtState.UpdateRemoteState(parameters.VExtState);
-            ActivePreset.UpdateRemoteState((int)parameters.ActivePreset);
+            ActivePreset.UpdateRemoteState(parameters.ActivePreset);
 
             // The status carries the readings of the first two output channels.
             var impedances = new[] { parameters.Imp1, parameters.Imp2 };

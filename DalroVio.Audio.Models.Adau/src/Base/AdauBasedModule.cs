@@ -309,7 +309,7 @@ namespace DalroVio.Audio.Models.Adau.Base {
                     definitionTable[DSPProcessingBlocks.HPF_ControlBlock][chanId].Parameters) SafeAdd(availabilityTable,
                                                                                                           ProcessingBlocks.FSHPF,
                                                                                                           chanId,
-                                                                                                          new AvailabilityTableParameter<int>((int)definitionTable[DSPProcessingBlocks.HPF_FractionalDelayFilters][chanId].Parameters));
+                                                                                                          new AvailabilityTableParameter<int>(definitionTable[DSPProcessingBlocks.HPF_FractionalDelayFilters][chanId].Parameters));
 
                 // The peak limiter needs the gain, peak and attack coefficient blocks together.
                 if (IsBlockAvailable(DSPProcessingBlocks.GainsControls,
@@ -331,7 +331,7 @@ namespace DalroVio.Audio.Models.Adau.Base {
                                      definitionTable)) SafeAdd(availabilityTable,
                                                               ProcessingBlocks.Output_EQ,
                                                               chanId,
-                                                              new AvailabilityTableParameter<int>((int)definitionTable[DSPProcessingBlocks.PEQ_ControlBlock][chanId].Parameters));
+                                                              new AvailabilityTableParameter<int>(definitionTable[DSPProcessingBlocks.PEQ_ControlBlock][chanId].Parameters));
 
                 // Define RL Adv Damping Table entities
                 if (IsBlockAvailable(DSPProcessingBlocks.FSMainMixingVolume,
@@ -365,7 +365,7 @@ namespace DalroVio.Audio.Models.Adau.Base {
                                      definitionTable)) SafeAdd(availabilityTable,
                                                               ProcessingBlocks.InputEQ_DSP3,
                                                               chanId,
-                                                              new AvailabilityTableParameter<int>((int)definitionTable[DSPProcessingBlocks.DSP3_IEQFilters][chanId].Parameters));
+                                                              new AvailabilityTableParameter<int>(definitionTable[DSPProcessingBlocks.DSP3_IEQFilters][chanId].Parameters));
 
                 // MuteSwitch marks an input channel. It supplies both the PresetInfo channel count
                 // and the input mute.
