@@ -410,7 +410,7 @@ public partial class AdauBasedDetailsControl : RemoteableEntityDetailsControl
             OutChannels.Clear();
             foreach (var item in sortedChannels)
             {
-                OutChannels.AddSorted((object)item, ChannelComparer.Default);
+                OutChannels.AddSorted(item, ChannelComparer.Default);
             }
 
             outputEqualizersTabs.SelectedIndex = 0;
@@ -442,7 +442,7 @@ public partial class AdauBasedDetailsControl : RemoteableEntityDetailsControl
     /// </summary>
     private void AddMeterChannel(AdauBasedChannelMeter item)
     {
-        Action action = () => MetersChannels.AddSorted((object)item, ChannelComparer.Default);
+        Action action = () => MetersChannels.AddSorted(item, ChannelComparer.Default);
 
         // Se il deviceManager e' nello stesso thread, evito di accodare l'azione e resto in attesa del completamento della stessa
         if (Dispatcher!.Thread == Thread.CurrentThread)

@@ -56,7 +56,7 @@ namespace DalroVio.Audio.Models.Adau.UI.Base
                 {
                     // The entry is retargeted to the current preset slot of this module before the
                     // import, which changes the selected entry object itself.
-                    entry.Id = (byte)Constants.CURRENT_PRESET;
+                    entry.Id = Constants.CURRENT_PRESET;
                     entry.ModuleId = (uint)module.Index;
                     // The password is passed even for an unlocked slot, where it may be empty.
                     module.Device.PresetImport(entry, txtPassword.Password);

@@ -28,7 +28,7 @@ namespace DalroVio.Audio.Models.Adau.UI.Base.Components.Converters
       {
         var output = (EQModels.AdauBasedInputEqualizer)value;
         // The cast reads GlobalIndex through the Equalizer base type. An index of 0 shows "1".
-        return (((DalroVio.Audio.Models.Equalizers.Equalizer)output).GlobalIndex + 1).ToString();
+        return (output.GlobalIndex + 1).ToString();
       }
       return Binding.DoNothing;
     }
