@@ -293,7 +293,7 @@ public partial class DSP4 : SynchronizableEntity, IFeatureable, IPresetManageabl
 
                 // The true argument starts a generation even though an entry exists for this id.
                 // When a new one is created, an alias maps the device id to the new entity's id.
-                if (generator.TryStartGeneration(data.ModelId, data.Id, true, out entry, out bool newGeneration, (Func<IEntity, bool>)null))
+                if (generator.TryStartGeneration(data.ModelId, data.Id, true, out entry, out bool newGeneration, null))
                 {
                     if (newGeneration)
                     {
@@ -538,7 +538,7 @@ public partial class DSP4 : SynchronizableEntity, IFeatureable, IPresetManageabl
 
         var name = new StringBuilder(entry.Name, 30);
         InvokeCommand(new SavePresetData(0, (byte)(entry.Id + 2),
-            (int)entry.Id, true, name.ToString(), internalLocking, SlotLockingCode.RemoteState), true);
+            entry.Id, true, name.ToString(), internalLocking, SlotLockingCode.RemoteState), true);
     }
 
     #endregion
@@ -583,7 +583,7 @@ public partial class DSP4 : SynchronizableEntity, IFeatureable, IPresetManageabl
         bool internalLocking = !entry.IsEditable;
 
         var name = new StringBuilder(entry.Name, 30);
-        InvokeCommand(new SavePresetData(255, (byte)(entry.Id + 2), (int)entry.Id, true,
+        InvokeCommand(new SavePresetData(255, (byte)(entry.Id + 2), entry.Id, true,
             name.ToString(), internalLocking, SlotLockingCode.RemoteState), true);
     }
 
@@ -679,14 +679,14 @@ public partial class DSP4 : SynchronizableEntity, IFeatureable, IPresetManageabl
 
         if (m_PresetEntryList != null)
         {
-            password = m_PresetEntryList[(int)entry.Id].Password;
+            password = m_PresetEntryList[entry.Id].Password;
         }
 
         var name = new StringBuilder(entry.Name, 30);
 
         SavePresetData presetDataCommand;
 
-        SetUserAreaLock userAreaLockCommand = new SetUserAreaLock(password, (int)entry.Id);
+        SetUserAreaLock userAreaLockCommand = new SetUserAreaLock(password, entry.Id);
 
         // Preset Data is empty if is null or IsEmpty == true
         if (entry.IsEmpty || entry.Status is null)
@@ -695,7 +695,7 @@ public partial class DSP4 : SynchronizableEntity, IFeatureable, IPresetManageabl
             name = new StringBuilder(string.Format("{0}{1}", flatPresetName, (entry.Id + 1)), 30);
 
             presetDataCommand = new SavePresetData(255, (byte)(entry.Id + 2),
-                (int)entry.Id, true, name.ToString(), internalLocking, password);
+                entry.Id, true, name.ToString(), internalLocking, password);
             commands.Add(presetDataCommand);
 
             commands.Add(userAreaLockCommand);
@@ -705,7 +705,7 @@ public partial class DSP4 : SynchronizableEntity, IFeatureable, IPresetManageabl
 
         // Non-empty presets use first argument 1 and keep their own name.
         presetDataCommand = new SavePresetData(1, (byte)(entry.Id + 2),
-            (int)entry.Id, true, name.ToString(), internalLocking, password);
+            entry.Id, true, name.ToString(), internalLocking, password);
 
         commands.Add(presetDataCommand);
 

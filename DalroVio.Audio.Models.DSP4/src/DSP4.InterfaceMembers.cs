@@ -559,7 +559,7 @@ namespace DalroVio.Audio.Models.DSP4
 
                     // LayerId picks the layer by position. An index past the end gives null and
                     // the reply is skipped, but a layer of another type makes the cast throw.
-                    var layer = (DynamicLayer)((DalroVio.Audio.Common.Equalizers.Interfaces.IEqualizer)group.Equalizer).Layers.ElementAtOrDefault((int)filter.LayerId);
+                    var layer = (DynamicLayer)group.Equalizer.Layers.ElementAtOrDefault(filter.LayerId);
                     if (layer is null)
                         continue;
 

@@ -293,7 +293,7 @@ namespace DalroVio.Audio.Models.DSP4
         /// </summary>
         public void PresetImport(PresetEntry preset, string presetUnlockingPassword)
         {
-            if (PresetIsLocked(0, (int)preset.Id) && !CheckSlotLockingPassword(presetUnlockingPassword, m_PresetEntryList[(int)preset.Id]))
+            if (PresetIsLocked(0, preset.Id) && !CheckSlotLockingPassword(presetUnlockingPassword, m_PresetEntryList[preset.Id]))
             {
                 return;
             }
@@ -324,7 +324,7 @@ namespace DalroVio.Audio.Models.DSP4
         /// </summary>
         public BaseAggregatedCommand GetPresetLockCommand(string password, PresetEntry entry)
         {
-            return new SetUserAreaLock(Audio.Common.Utilities.ExtractCodeFromPassword(password), (int)entry.Id);
+            return new SetUserAreaLock(Audio.Common.Utilities.ExtractCodeFromPassword(password), entry.Id);
         }
 
         /// <summary>

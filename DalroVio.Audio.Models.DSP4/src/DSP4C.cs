@@ -221,7 +221,7 @@ namespace DalroVio.Audio.Models.DSP4
             {
                 // Each filter is rebuilt with channel identifier 0. Numeric fields are narrowed to
                 // float.
-                var ope = new UpdateGetDSP4GroupFilter((DSPChannelIdentifier) 0, value.Id[i],
+                var ope = new UpdateGetDSP4GroupFilter(0, value.Id[i],
                     value.Type[i], value.Layer[i], value.IsActive[i], value.Enable[i],
                     (float) value.FrequencyA[i], (float) value.SlopeA[i], (float) value.GainA[i],
                     (float) value.FrequencyB[i], (float) value.SlopeB[i], (float) value.GainB[i]);

@@ -137,42 +137,42 @@ namespace DalroVio.Audio.Models.DSP4
             }
 
 
-            this.MaxVoltage = new RemoteableComponent.WithCommand<double>(this, (IStateDetails<double>)feature.GetStateDetails<NumericalChangeableStateDetails>(PeakLimiterThresholdStateDescriptor.Instance), value =>
+            this.MaxVoltage = new RemoteableComponent.WithCommand<double>(this, feature.GetStateDetails<NumericalChangeableStateDetails>(PeakLimiterThresholdStateDescriptor.Instance), value =>
             {
                 // Every component sends one complete SetPeakLimiter command. The new value takes
                 // its own slot and the current editable values of the other four fill the rest.
                 // Times are turned from seconds into milliseconds, so 0.01 s is sent as 10. The
                 // channel index is cut down to a byte before the cast, so indices above 255 wrap
                 // around.
-                DSP4Board.InvokeCommand(new SetPeakLimiter((PresetNumberEnum)0, (DSPChannelIdentifier)(ushort)(byte)this.Channel.Index, this.Enable.EditableState, this.AttackTime.EditableState * 1000, this.ReleaseTime.EditableState * 1000, value, this.Mode.EditableState), m_InvokeDelay, false);
+                DSP4Board.InvokeCommand(new SetPeakLimiter(0, (DSPChannelIdentifier)(ushort)(byte)this.Channel.Index, this.Enable.EditableState, this.AttackTime.EditableState * 1000, this.ReleaseTime.EditableState * 1000, value, this.Mode.EditableState), m_InvokeDelay, false);
             }, new Func<bool>(IsNotInitializing), "maxVoltage");
             // Same full command as above, with the new release time in milliseconds in the decay
             // slot.
-            this.ReleaseTime = new RemoteableComponent.WithCommand<double>(this, (IStateDetails<double>)feature.GetStateDetails<NumericalChangeableStateDetails>(PeakLimiterDecayTimeStateDescriptor.Instance), value =>
+            this.ReleaseTime = new RemoteableComponent.WithCommand<double>(this, feature.GetStateDetails<NumericalChangeableStateDetails>(PeakLimiterDecayTimeStateDescriptor.Instance), value =>
             {
-                DSP4Board.InvokeCommand(new SetPeakLimiter((PresetNumberEnum)0, (DSPChannelIdentifier)(ushort)(byte)this.Channel.Index, this.Enable.EditableState, this.AttackTime.EditableState * 1000, value * 1000, this.MaxVoltage.EditableState, this.Mode.EditableState), m_InvokeDelay, false);
+                DSP4Board.InvokeCommand(new SetPeakLimiter(0, (DSPChannelIdentifier)(ushort)(byte)this.Channel.Index, this.Enable.EditableState, this.AttackTime.EditableState * 1000, value * 1000, this.MaxVoltage.EditableState, this.Mode.EditableState), m_InvokeDelay, false);
             }, new Func<bool>(IsNotInitializing), "releaseTime");
             // Same full command, with the new enable flag.
-            this.Enable = new RemoteableComponent.WithCommand<bool>(this, (IStateDetails<bool>)feature.GetStateDetails<BooleanStateDetails>(PeakLimiterEnableStateDescriptor.Instance), value =>
+            this.Enable = new RemoteableComponent.WithCommand<bool>(this, feature.GetStateDetails<BooleanStateDetails>(PeakLimiterEnableStateDescriptor.Instance), value =>
             {
-                DSP4Board.InvokeCommand(new SetPeakLimiter((PresetNumberEnum)0, (DSPChannelIdentifier)(ushort)(byte)this.Channel.Index, value, this.AttackTime.EditableState * 1000, this.ReleaseTime.EditableState * 1000, this.MaxVoltage.EditableState, this.Mode.EditableState), m_InvokeDelay, false);
+                DSP4Board.InvokeCommand(new SetPeakLimiter(0, (DSPChannelIdentifier)(ushort)(byte)this.Channel.Index, value, this.AttackTime.EditableState * 1000, this.ReleaseTime.EditableState * 1000, this.MaxVoltage.EditableState, this.Mode.EditableState), m_InvokeDelay, false);
             }, new Func<bool>(IsNotInitializing), "enable");
             // Same full command, with the new attack time in milliseconds.
-            this.AttackTime = new RemoteableComponent.WithCommand<double>(this, (IStateDetails<double>)feature.GetStateDetails<NumericalChangeableStateDetails>(PeakLimiterAttackTimeStateDescriptor.Instance), value =>
+            this.AttackTime = new RemoteableComponent.WithCommand<double>(this, feature.GetStateDetails<NumericalChangeableStateDetails>(PeakLimiterAttackTimeStateDescriptor.Instance), value =>
             {
-                DSP4Board.InvokeCommand(new SetPeakLimiter((PresetNumberEnum)0, (DSPChannelIdentifier)(ushort)(byte)this.Channel.Index, this.Enable.EditableState, value * 1000, this.ReleaseTime.EditableState * 1000, this.MaxVoltage.EditableState, this.Mode.EditableState), m_InvokeDelay, false);
+                DSP4Board.InvokeCommand(new SetPeakLimiter(0, (DSPChannelIdentifier)(ushort)(byte)this.Channel.Index, this.Enable.EditableState, value * 1000, this.ReleaseTime.EditableState * 1000, this.MaxVoltage.EditableState, this.Mode.EditableState), m_InvokeDelay, false);
             }, new Func<bool>(IsNotInitializing), "attackTime");
             // Same full command, with the new mode.
-            this.Mode = new RemoteableComponent.WithCommand<Dsp4PeakLimiterMode>(this, (IStateDetails<Dsp4PeakLimiterMode>)feature.GetStateDetails<EnumerableStateDetails<Dsp4PeakLimiterMode>>(Dsp4PeakLimiterModeStateDescriptor.Instance), value =>
+            this.Mode = new RemoteableComponent.WithCommand<Dsp4PeakLimiterMode>(this, feature.GetStateDetails<EnumerableStateDetails<Dsp4PeakLimiterMode>>(Dsp4PeakLimiterModeStateDescriptor.Instance), value =>
             {
-                DSP4Board.InvokeCommand(new SetPeakLimiter((PresetNumberEnum)0, (DSPChannelIdentifier)(ushort)(byte)this.Channel.Index, this.Enable.EditableState, this.AttackTime.EditableState * 1000, this.ReleaseTime.EditableState * 1000, this.MaxVoltage.EditableState, value), m_InvokeDelay, false);
+                DSP4Board.InvokeCommand(new SetPeakLimiter(0, (DSPChannelIdentifier)(ushort)(byte)this.Channel.Index, this.Enable.EditableState, this.AttackTime.EditableState * 1000, this.ReleaseTime.EditableState * 1000, this.MaxVoltage.EditableState, value), m_InvokeDelay, false);
             }, new Func<bool>(IsNotInitializing), "mode");
             // Changes to the lock are never sent to the device, because both callbacks do nothing.
             // The lock code comes from the board's output EQ lock code.
             this.PeakLimiterLocking = new LockableRemoteableComponent.WithCommand<LockingType>(
                     DSP4Board.OutputEqLockCode, 
                     this,
-                    (IStateDetails<LockingType>)feature.GetStateDetails<EnumerableStateDetails<LockingType>>(PeakLimiterLockingStateDescriptor.Instance),
+                    feature.GetStateDetails<EnumerableStateDetails<LockingType>>(PeakLimiterLockingStateDescriptor.Instance),
                     value => { },
                     value => { });
 

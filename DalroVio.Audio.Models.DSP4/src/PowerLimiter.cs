@@ -125,7 +125,7 @@ namespace DalroVio.Audio.Models.DSP4
                 new RemoteableComponent.WithCommand<double>(this,
                                                             model.GetStateDetails<NumericalChangeableStateDetails>(PowerLimiterAttackTimeStateDescriptor.Instance),
                                                             value => DSP4Board.InvokeCommand(
-                                                                new SetAttackTime((PresetNumberEnum)0,
+                                                                new SetAttackTime(0,
                                                                                         (DSPChannelIdentifier)(byte)Channel.Index,
                                                                                         value * 1000),
                                                                     m_InvokeDelay,
@@ -138,7 +138,7 @@ namespace DalroVio.Audio.Models.DSP4
                 new RemoteableComponent.WithCommand<bool>(this,
                                                           model.GetStateDetails<BooleanStateDetails>(LimitersLinkingStateDescriptor.Instance),
                                                           value => DSP4Board.InvokeCommand(
-                                                              new SetPowerLimiter((PresetNumberEnum)0,
+                                                              new SetPowerLimiter(0,
                                                                                   (DSPChannelIdentifier)(byte)Channel.Index,
                                                                                   Enable.EditableState,
                                                                                   AttackTime.EditableState * 1000,
@@ -154,7 +154,7 @@ namespace DalroVio.Audio.Models.DSP4
                 new RemoteableComponent.WithCommand<bool>(this,
                                                           model.GetStateDetails<BooleanStateDetails>(PowerLimiterEnableStateDescriptor.Instance),
                                                           value => DSP4Board.InvokeCommand(
-                                                              new SetPowerLimiter((PresetNumberEnum)0,
+                                                              new SetPowerLimiter(0,
                                                                                   (DSPChannelIdentifier)(byte)Channel.Index,
                                                                                   value,
                                                                                   AttackTime.EditableState * 1000,
@@ -171,7 +171,7 @@ namespace DalroVio.Audio.Models.DSP4
                 new RemoteableComponent.WithCommand<double>(this,
                                                             model.GetStateDetails<NumericalChangeableStateDetails>(PowerLimiterThresholdStateDescriptor.Instance),
                                                             value => DSP4Board.InvokeCommand(
-                                                                new SetPowerLimiter((PresetNumberEnum)0,
+                                                                new SetPowerLimiter(0,
                                                                                 (DSPChannelIdentifier)(byte)Channel.Index,
                                                                                 Enable.EditableState,
                                                                                 AttackTime.EditableState * 1000,
@@ -187,7 +187,7 @@ namespace DalroVio.Audio.Models.DSP4
                 new RemoteableComponent.WithCommand<double>(this,
                                                             model.GetStateDetails<NumericalChangeableStateDetails>(PowerLimiterDecayTimeStateDescriptor.Instance),
                                                             value => DSP4Board.InvokeCommand(
-                                                                new SetPowerLimiter((PresetNumberEnum)0,
+                                                                new SetPowerLimiter(0,
                                                                                         (DSPChannelIdentifier)(byte)Channel.Index,
                                                                                         Enable.EditableState,
                                                                                         AttackTime.EditableState * 1000,
@@ -204,7 +204,7 @@ namespace DalroVio.Audio.Models.DSP4
                 new RemoteableComponent.WithCommand<bool>(this,
                                                           model.GetStateDetails<BooleanStateDetails>(PowerLimiterSoftKneeEnableStateDescriptor.Instance),
                                                           value => DSP4Board.InvokeCommand(
-                                                              new SetPowerLimiter((PresetNumberEnum)0,
+                                                              new SetPowerLimiter(0,
                                                                                   (DSPChannelIdentifier)(byte)Channel.Index,
                                                                                   Enable.EditableState,
                                                                                   AttackTime.EditableState * 1000,
@@ -220,7 +220,7 @@ namespace DalroVio.Audio.Models.DSP4
                 new RemoteableComponent.WithCommand<Dsp4PowerLimiterMode>(this,
                                                                           model.GetStateDetails<EnumerableStateDetails<Dsp4PowerLimiterMode>>(Dsp4PowerLimiterModeStateDescriptor.Instance),
                                                                           value => DSP4Board.InvokeCommand(
-                                                                              new SetPowerLimiter((PresetNumberEnum)0,
+                                                                              new SetPowerLimiter(0,
                                                                                                     (DSPChannelIdentifier)(byte)Channel.Index,
                                                                                                     Enable.EditableState,
                                                                                                     AttackTime.EditableState * 1000,

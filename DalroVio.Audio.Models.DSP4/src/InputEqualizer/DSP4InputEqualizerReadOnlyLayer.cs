@@ -59,7 +59,7 @@ namespace DalroVio.Audio.Models.DSP4.InputEqualizer
 
             SetFilterLayerId(group, filter);
 
-            return new DSP4DualRaisedCosineShelfReadOnlyFilter(id, (Common.Equalizers.Filters.DualRaisedCosineShelfFilter)filter, groupLayerCode: GetFilterGroupLayerCode((int)slot));
+            return new DSP4DualRaisedCosineShelfReadOnlyFilter(id, (Common.Equalizers.Filters.DualRaisedCosineShelfFilter)filter, groupLayerCode: GetFilterGroupLayerCode(slot));
         }
 
         /// <summary>
@@ -105,7 +105,7 @@ namespace DalroVio.Audio.Models.DSP4.InputEqualizer
                 parentAmplifier.InvokeCommand(new SetFilter(DSPChannelIdentifier.Main,
                     filterTyped.Id,
                     (uint)filterTyped.Type.EditableState,
-                    GetFilterGroupLayerCode((int)slot),
+                    GetFilterGroupLayerCode(slot),
                     (float)filterTyped.FrequencyA.EditableState,
                     (float)filterTyped.GainA.EditableState,
                     (float)filterTyped.SlopeA.EditableState,

@@ -137,18 +137,18 @@ namespace DalroVio.Audio.Models.DSP4.OutputEqualizer
             // switched only when the alignment moves into or out of Linkwitz-Riley, and then the
             // current value is checked again against the new range.
             if (newValue == CrossoverFilterAlignment.LINKWITZ_RILEY)
-                Slope.UpdateStateDetails((IStateDetails<double>)Layer.Equalizer.GetStateDetails<NumericalChangeableStateDetails>(CrossoverLinkwitzRileySlopeStateDescriptor.Instance));
+                Slope.UpdateStateDetails(Layer.Equalizer.GetStateDetails<NumericalChangeableStateDetails>(CrossoverLinkwitzRileySlopeStateDescriptor.Instance));
             else if (oldValue == CrossoverFilterAlignment.LINKWITZ_RILEY)
-                Slope.UpdateStateDetails((IStateDetails<double>)Layer.Equalizer.GetStateDetails<NumericalChangeableStateDetails>(CrossoverSlopeStateDescriptor.Instance));
+                Slope.UpdateStateDetails(Layer.Equalizer.GetStateDetails<NumericalChangeableStateDetails>(CrossoverSlopeStateDescriptor.Instance));
             Slope.ReEvaluateEditableState();
 
             // FIR alignments use a separate frequency range. The frequency details are swapped
             // only when the alignment moves between FIR and non-FIR, because moving between the
             // two FIR kinds keeps the same range.
             if (IsFIR(newValue) && !IsFIR(oldValue))
-                Frequency.UpdateStateDetails((IStateDetails<double>)Layer.Equalizer.GetStateDetails<NumericalChangeableStateDetails>(CrossoverFIRFrequencyStateDescriptor.Instance));
+                Frequency.UpdateStateDetails(Layer.Equalizer.GetStateDetails<NumericalChangeableStateDetails>(CrossoverFIRFrequencyStateDescriptor.Instance));
             else if (IsFIR(oldValue) && !IsFIR(newValue))
-                Frequency.UpdateStateDetails((IStateDetails<double>)Layer.Equalizer.GetStateDetails<NumericalChangeableStateDetails>(CrossoverFrequencyStateDescriptor.Instance));
+                Frequency.UpdateStateDetails(Layer.Equalizer.GetStateDetails<NumericalChangeableStateDetails>(CrossoverFrequencyStateDescriptor.Instance));
             Frequency.ReEvaluateEditableState();
 
             // A different alignment changes the filter's shape, so the cached coefficients must be
@@ -372,8 +372,8 @@ namespace DalroVio.Audio.Models.DSP4.OutputEqualizer
             // Slope and frequency are cut to whole numbers through a short before they go into the
             // preset. For example, 1234.7 Hz is stored as 1234, and a value above 32767 wraps
             // around to a negative number.
-            filter.Slope = (double)(short)Slope.EditableState;
-            filter.Frequency = (double)(short)Frequency.EditableState;
+            filter.Slope = (short)Slope.EditableState;
+            filter.Frequency = (short)Frequency.EditableState;
 
             _PopulateLockingParameters(collection.Locking);
         }

@@ -215,7 +215,7 @@ namespace DalroVio.Audio.Models.DSP4.PreOutputEqualizer
 
 			foreach (IFilter flt in this.Filters)
 			{
-				BaseStatus bsChild = ((IStatusAware)flt).GetStatus(operation);
+				BaseStatus bsChild = flt.GetStatus(operation);
 				// Keys are positional: pre_id0 is the FIR, and pre_id1 through pre_id16 are the
 				// parametric filters.
 				bs.Registry.Add($"pre_id{i}", bsChild);
@@ -259,7 +259,7 @@ namespace DalroVio.Audio.Models.DSP4.PreOutputEqualizer
 					{
 						BaseStatus bsFileter = ExtractChildStatus(status, i);
 
-						((IStatusAware)flt).SetStatus(bsFileter, operation);
+                        flt.SetStatus(bsFileter, operation);
 
 						++i;
 					}
@@ -273,7 +273,7 @@ namespace DalroVio.Audio.Models.DSP4.PreOutputEqualizer
 				{
 					BaseStatus bsFileter = ExtractChildStatus(status, i);
 
-					((IStatusAware)flt).SetStatus(bsFileter, operation);
+                    flt.SetStatus(bsFileter, operation);
 
 					++i;
 				}
