@@ -131,7 +131,7 @@ namespace DalroVio.Audio.Models.DSP4.UI
 			// the drop does nothing.
 			if (element.DataContext != null && element.DataContext is DualRaisedCosineShelfType && m_Container is FrameworkElement)
 			{
-				InputEqualizerLayerControl layerControl = DalroVio.Windows.VisualTreeHelper.FindParent<InputEqualizerLayerControl>((DependencyObject)m_Container);
+				InputEqualizerLayerControl layerControl = DalroVio.Windows.VisualTreeHelper.FindParent<InputEqualizerLayerControl>(m_Container);
 				if (layerControl != null)
 				{
 					Plot2DPanel panel = DalroVio.Windows.VisualTreeHelper.FindChild<Plot2DPanel>(layerControl);

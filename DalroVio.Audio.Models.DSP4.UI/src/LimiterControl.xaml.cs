@@ -92,7 +92,7 @@ namespace DalroVio.Audio.Models.DSP4.UI
 				// Example: attack 10 × multiplier 4 gives 40. With a release range of 1 to 30, it
 				// is written as 30.
 				var releaseTime = (value * multiplier).Clamp(numericEditorPowerReleaseTime.Minimum, numericEditorPowerReleaseTime.Maximum);
-				((RemoteableComponent<double>)dsp4Channel.PowerLimiter.ReleaseTime).EditableState = releaseTime;
+                dsp4Channel.PowerLimiter.ReleaseTime.EditableState = releaseTime;
 			}
 		}
 

@@ -78,7 +78,7 @@ public partial class PreOutputEqualizerControl : BaseEqualizerControl, IComponen
             var otherEqualizersCollection = new SimpleObservableCollection<EqualizerWrapper>();
             // The casts throw InvalidCastException if the layer or any of its filters is of
             // another type.
-            foreach (var item in ((Layer)newValue.Layer).Filters)
+            foreach (var item in newValue.Layer.Filters)
             {
                 var dsp4PreOutputEqualizerFilter = (DSP4PreOutputEqualizerFilter)item;
                 list.Add(dsp4PreOutputEqualizerFilter);
