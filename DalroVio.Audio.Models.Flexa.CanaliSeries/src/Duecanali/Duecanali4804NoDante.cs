@@ -33,7 +33,7 @@ namespace DalroVio.Audio.Models.Flexa.CanaliSeries.Duecanali
         {
             m_stateDetailsDescriptorRegister = new Dictionary<StateDescriptor, IStateDetails>
             {
-                { MaxMainsCurrentStateDescriptor.Instance, new NumericalChangeableStateDetails((NumericalStateDescriptor)MaxMainsCurrentStateDescriptor.Instance, 15, 5, 15, 1, 3, UnitMeasure.Ampere) }
+                { MaxMainsCurrentStateDescriptor.Instance, new NumericalChangeableStateDetails(MaxMainsCurrentStateDescriptor.Instance, 15, 5, 15, 1, 3, UnitMeasure.Ampere) }
             };
             m_stateDetailsRegister = new Dictionary<Enum, IStateDetails>
             {
