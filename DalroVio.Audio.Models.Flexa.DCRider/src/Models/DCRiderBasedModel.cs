@@ -187,7 +187,7 @@ namespace DalroVio.Audio.Models.Flexa.DCRider.Models
         {
             // Built from the shared inclusive model instance rather than from this model, with a
             // fresh id on every call.
-            var baseRiderModel = (FlexaBasedModel)FlexaInclusiveModel.GetModelIstance();
+            var baseRiderModel = FlexaInclusiveModel.GetModelIstance();
             return new DCRiderEntity(baseRiderModel, Guid.NewGuid(), 8, 16);
         }
 
