@@ -10,7 +10,7 @@ namespace DalroVio.Audio.Models.Flexa.Nota
 		/// <summary>
 		/// Passes no slots to the base constructor; the slot list comes from GetSlots instead.
 		/// </summary>
-		public NotaModelFamily() : base("{0E35C7BF-B19C-4DFC-912E-758E31C0078B}", (DeviceFamilyMemorySlot[])null) { this.Description = "Opera Series"; }
+		public NotaModelFamily() : base("{0E35C7BF-B19C-4DFC-912E-758E31C0078B}", null) { this.Description = "Opera Series"; }
 
 
 		/// <summary>
