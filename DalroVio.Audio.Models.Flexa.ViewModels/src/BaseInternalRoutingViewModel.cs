@@ -499,7 +499,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                 // change notifications raised by the actualize do not rebuild TempConfiguration in
                 // the middle of the apply.
                 m_isAppling = true;
-                ok = SpeakersConfigurationHelper.ActualizeRoutingConfig(Model, (RoutingConfiguration)TempConfiguration);
+                ok = SpeakersConfigurationHelper.ActualizeRoutingConfig(Model, TempConfiguration);
             }
             catch (Exception ex)
             {
@@ -714,7 +714,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             ApplyStatus = LocalizationManager.GetResource<string>(AudioCommonTextKeys.Applying);
             ShowApplyStatus = true;
 
-            ((IApplicationBusyManager)IoC.Get<IShell>()).DoAsyncBusyOperation(InnerApplyConfiguration);
+            IoC.Get<IShell>().DoAsyncBusyOperation(InnerApplyConfiguration);
         }
 
         public void JoinWays()
@@ -738,7 +738,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                 return;
             }
 
-            SpeakersConfigurationHelper.JoinConfiguration((RoutingConfiguration)TempConfiguration, Model, minWayToJoin, maxWayToJoin);
+            SpeakersConfigurationHelper.JoinConfiguration(TempConfiguration, Model, minWayToJoin, maxWayToJoin);
 
             CanApply = true;
         }
@@ -760,7 +760,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
                 return;
             }
 
-            SpeakersConfigurationHelper.SplitConfiguration((RoutingConfiguration)TempConfiguration, Model, minWayToSplit, maxWayToSplit);
+            SpeakersConfigurationHelper.SplitConfiguration(TempConfiguration, Model, minWayToSplit, maxWayToSplit);
 
             CanApply = true;
         }

@@ -144,8 +144,8 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
         {
             // Input mode defaults to VCA, and any other mode leaves no input action. For example,
             // switching to Output gives InputAction null and OutputAction DeviceFault.
-            InputAction = PinMode == GPXInputModeEnum.Input ? GPXInputActionEnum.VCA : (GPXInputActionEnum?)null;
-            OutputAction = PinMode == GPXInputModeEnum.Output ? GPXOutputActionEnum.DeviceFault : (GPXOutputActionEnum?)null;
+            InputAction = PinMode == GPXInputModeEnum.Input ? GPXInputActionEnum.VCA : null;
+            OutputAction = PinMode == GPXInputModeEnum.Output ? GPXOutputActionEnum.DeviceFault : null;
         }
 
         /// <summary>

@@ -44,7 +44,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
 		public GainReductionMeterViewModel TotalGainReduction
 		{
 			// Requires the model to be both a Way and an OutputProcessingLine.
-			get { return ViewModelManager.GetViewModel<GainReductionMeterViewModel>(((OutputProcessingLine) (Way) Model).TotalGainReduction); }
+			get { return ViewModelManager.GetViewModel<GainReductionMeterViewModel>(((Way)Model).TotalGainReduction); }
 		}
 
 		#endregion Public Properties

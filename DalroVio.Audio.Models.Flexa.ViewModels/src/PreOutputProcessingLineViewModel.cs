@@ -53,8 +53,8 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
         /// </summary>
         public SpeakerViewModel Speaker => Ways.Count > 0 ? Ways[0].Speaker : null;
 
-        public MeterViewModel VMeterPeak => ViewModelManager.GetViewModel<MeterViewModel>(((SignalProcessingLine)Model).Output.VPeak);
-        public MeterViewModel VMeterRms => ViewModelManager.GetViewModel<MeterViewModel>(((SignalProcessingLine)Model).Output.VRms);
+        public MeterViewModel VMeterPeak => ViewModelManager.GetViewModel<MeterViewModel>(Model.Output.VPeak);
+        public MeterViewModel VMeterRms => ViewModelManager.GetViewModel<MeterViewModel>(Model.Output.VRms);
 
         public ObservableCollection<WayViewModel> Ways
         {

@@ -79,31 +79,31 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels
             var flexaBasedModel = Model.Model;
 
             //General
-            AddItem(new Item<SystemInfoGeneralViewModel>() { Description = AudioCommonTextKeys.General.GetString(), Model = (IViewModelable)flexa });
-            AddItem(new Item<SystemInfoNetworkConfigViewModel>() { Description = LocalizationManager.GetResource<string>(TextKeysFlexa.Network), Model = (IViewModelable)flexa, Image = ImagesLibrary.NetworkIcon });
+            AddItem(new Item<SystemInfoGeneralViewModel>() { Description = AudioCommonTextKeys.General.GetString(), Model = flexa });
+            AddItem(new Item<SystemInfoNetworkConfigViewModel>() { Description = LocalizationManager.GetResource<string>(TextKeysFlexa.Network), Model = flexa, Image = ImagesLibrary.NetworkIcon });
 
             // Either capability is enough to show the card, so a device that only supports routing
             // still gets it.
             if (flexaBasedModel is ISupportDanteSettings || flexaBasedModel is ISupportDanteRoute)
             {
-                AddItem(new Item<SystemInfoDanteSettingsViewModel>() { Description = LocalizationManager.GetResource<string>(TextKeysFlexa.DanteSettings), Image = ImagesLibrary.BRUSH_Dante, Model = (IViewModelable)flexa });
+                AddItem(new Item<SystemInfoDanteSettingsViewModel>() { Description = LocalizationManager.GetResource<string>(TextKeysFlexa.DanteSettings), Image = ImagesLibrary.BRUSH_Dante, Model = flexa });
             }
 
             if (flexaBasedModel is ISupportAES67Settings||flexaBasedModel is ISupportAes67Route)
             {
                 // AES67 reuses the Dante settings view model with its own caption and icon, so a
                 // device that supports both gets two cards of the same view model type.
-                AddItem(new Item<SystemInfoDanteSettingsViewModel>() { Description = LocalizationManager.GetResource<string>(TextKeysFlexa.AES67Settings), Image = ImagesLibrary.Aes67, Model = (IViewModelable)flexa });
+                AddItem(new Item<SystemInfoDanteSettingsViewModel>() { Description = LocalizationManager.GetResource<string>(TextKeysFlexa.AES67Settings), Image = ImagesLibrary.Aes67, Model = flexa });
             }
 
             if (flexaBasedModel is ISupportAudioFileManagement)
             {
-                AddItem(new Item<SystemInfoAudioFileViewModel>() { Description = LocalizationManager.GetResource<string>(TextKeysFlexa.GUIManagement), Image = ImagesLibrary.Folder, Model = (IViewModelable)flexa });
+                AddItem(new Item<SystemInfoAudioFileViewModel>() { Description = LocalizationManager.GetResource<string>(TextKeysFlexa.GUIManagement), Image = ImagesLibrary.Folder, Model = flexa });
             }
 
             if (flexaBasedModel is ISupportAdvancedGpi)
             {
-                AddItem(new Item<SystemInfoGPXViewModel>() { Description = LocalizationManager.GetResource<string>(TextKeysFlexa.GPIO_Pins), Image = ImagesLibrary.GPIO_Pins, Model = (IViewModelable)flexa });
+                AddItem(new Item<SystemInfoGPXViewModel>() { Description = LocalizationManager.GetResource<string>(TextKeysFlexa.GPIO_Pins), Image = ImagesLibrary.GPIO_Pins, Model = flexa });
             }
             // Raises the change by name so bindings reread the rebuilt list once, after all cards
             // are added.

@@ -104,7 +104,7 @@ namespace DalroVio.Audio.Models.Flexa.ViewModels.InternalRoutingModels
             base.OnWaysRemoved(way);
 
             foreach (var item in way)
-                ((DisposablePropertyChangedBase)item).PropertyChanged -= wayConfiguration_PropertyChanged;
+                item.PropertyChanged -= wayConfiguration_PropertyChanged;
 
             EvaluateWaysRoles();
         }
