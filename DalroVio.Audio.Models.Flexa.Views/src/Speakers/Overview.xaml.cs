@@ -29,7 +29,7 @@ namespace DalroVio.Audio.Models.Flexa.Views.Speakers
 			if (!(senderFrameworkElement.DataContext is SpeakerViewModel { Parent: SpeakersViewModel parent }))
 				return;
 
-			((GenericProcessingBlockWithLinesViewModel<InputProcessing>)parent.WholeInputProcessing).SelectedLine = parent.SelectedLine;
+            parent.WholeInputProcessing.SelectedLine = parent.SelectedLine;
 			// The selected line is copied before the tab is selected, so the tab opens already on
 			// that line.
 			FlexaGraphicsUtilities.SelectFlexaTab(senderFrameworkElement, parent.WholeInputProcessing);
