@@ -34,7 +34,7 @@ public class X4PlusNoDanteModel : XSeriesPlusNoDanteModel
 		{
 			{
 				MaxMainsCurrentStateDescriptor.Instance,
-				new NumericalChangeableStateDetails((MaxMainsCurrentStateDescriptor)MaxMainsCurrentStateDescriptor.Instance, 30.0, 10.0, 30.0, 1.0, 5.0, UnitMeasure.Ampere)
+				new NumericalChangeableStateDetails(MaxMainsCurrentStateDescriptor.Instance, 30.0, 10.0, 30.0, 1.0, 5.0, UnitMeasure.Ampere)
 			}
 		};
 		// Per-threshold limits keyed by enum value; each has a minimum of zero, a maximum in the
