@@ -150,8 +150,8 @@ namespace DalroVio.Audio.Models.Groups.UI.Views
             if (!(entity is ISupportOrientation supportOrientation))
                 return;
 
-            ((INotifyPropertyChanged)supportOrientation.Orientation).PropertyChanged -= Orientation_PropertyChanged;
-            ((INotifyPropertyChanged)supportOrientation.Orientation).PropertyChanged += Orientation_PropertyChanged;
+            supportOrientation.Orientation.PropertyChanged -= Orientation_PropertyChanged;
+            supportOrientation.Orientation.PropertyChanged += Orientation_PropertyChanged;
         }
 
         private void detachEvents(IEntityContainer container)
@@ -168,7 +168,7 @@ namespace DalroVio.Audio.Models.Groups.UI.Views
         private void detachOrientation(IEntity entity)
         {
             if (entity is ISupportOrientation supportOrientation)
-                ((INotifyPropertyChanged)supportOrientation.Orientation).PropertyChanged -= Orientation_PropertyChanged;
+                supportOrientation.Orientation.PropertyChanged -= Orientation_PropertyChanged;
         }
 
         private static void onOrientationChanged(System.Windows.DependencyObject d, System.Windows.DependencyPropertyChangedEventArgs e)
