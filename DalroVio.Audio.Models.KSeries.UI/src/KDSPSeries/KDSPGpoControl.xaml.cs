@@ -87,7 +87,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
                         {
                             // TransformToAncestor throws while the visual tree is being rebuilt;
                             // the whole pass is abandoned and retried on the next layout update.
-                            transformAToC = ((Visual)x.First).TransformToAncestor(this);
+                            transformAToC = x.First.TransformToAncestor(this);
                         }
                         catch (Exception)
                         {

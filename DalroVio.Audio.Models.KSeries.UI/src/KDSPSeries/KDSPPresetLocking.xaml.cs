@@ -507,7 +507,7 @@ namespace DalroVio.Audio.Models.KDSPSeries
             {
                 if (string.IsNullOrEmpty(password))
                 {
-                    ((ILocker<T>)locker).Unlock(((IEditableComponent<T>)locker).EditableState);
+                    locker.Unlock(((IEditableComponent<T>)locker).EditableState);
                 }
                 else
                 {

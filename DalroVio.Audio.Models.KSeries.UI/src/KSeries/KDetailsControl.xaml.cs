@@ -80,7 +80,7 @@ namespace DalroVio.Audio.Models.KSeries
 
 				// Features with no details template get no tab, so the tab count can be fewer than
 				// the feature count.
-				foreach (Feature feature in ((DalroVio.Audio.Models.Amplifier)new_).Features)
+				foreach (Feature feature in new_.Features)
 				{
 					if (FeatureDetailsTemplateSelector.HasDataTemplate(feature))
 					{

@@ -175,10 +175,10 @@ namespace DalroVio.Audio.Models.KSeries
 				{
 					// The device call runs off the UI thread so the dialog stays responsive while
 					// the address is applied.
-					Task.Factory.StartNew((Action)delegate
-					{
-						amplifier.KAESOP.SetStaticAddressingMode(address, subnet, gateway);
-					});
+					Task.Factory.StartNew(delegate
+                    {
+                        amplifier.KAESOP.SetStaticAddressingMode(address, subnet, gateway);
+                    });
 				}
 				else
 				{
@@ -189,7 +189,7 @@ namespace DalroVio.Audio.Models.KSeries
 			}
 			else
 			{
-				Task.Factory.StartNew((Action)amplifier.KAESOP.SetAutoAddressingMode);
+				Task.Factory.StartNew(amplifier.KAESOP.SetAutoAddressingMode);
 			}
 
 			// Discovery is delayed by 15 seconds, presumably leaving the device time to come up on
