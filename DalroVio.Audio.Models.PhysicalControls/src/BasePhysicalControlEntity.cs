@@ -59,7 +59,7 @@ namespace DalroVio.Audio.Models.PhysicalControls
       var allPids = PIoC.Get<IAudioPluginHost>().AudioSystem.Entities.OfType<IProvidePhysicalEntityId>().Select(x => x.PhysicalEntityId).ToList();
       // Picks one more than the highest id any entity holds, or 1 when none exist, e.g. ids {3, 7}
       // give a candidate of 8. The helper may then move it further to keep it unique.
-      PhysicalEntityId = InstSysUniqueIdHelper.EnsureUniquePhysicalControlId((uint)(allPids.Count > 0 ? allPids.Max() + 1 : 1));
+      PhysicalEntityId = InstSysUniqueIdHelper.EnsureUniquePhysicalControlId(allPids.Count > 0 ? allPids.Max() + 1 : 1);
 
         PIoC.Get<IAudioPluginHost>().AudioSystem.EntityRemoved += audioSystemOnEntityRemoved;
     }

@@ -78,7 +78,7 @@ namespace DalroVio.Audio.Models.PhysicalControls
             // Positions are exposed as child containers after the base children, so each position
             // must also implement IComponentContainer or the cast throws.
             foreach (var pos in Positions)
-                yield return (IComponentContainer)pos;
+                yield return pos;
         }
 
         protected abstract EventHandlerStatus.EventActionStatus.ActionType GetEventHandlerActionType();
@@ -141,7 +141,7 @@ namespace DalroVio.Audio.Models.PhysicalControls
             if (gpi == null)
                 return eventTrigger;
 
-            if (((IHaveRootEntity)gpi).RootEntity is not IInstSysDeployableDevice dev)
+            if (gpi.RootEntity is not IInstSysDeployableDevice dev)
                 return eventTrigger;
 
             eventTrigger.Device = dev.DeviceId;
@@ -171,7 +171,7 @@ namespace DalroVio.Audio.Models.PhysicalControls
 
             var eventTriggerParam = new EventTriggerStatus.EventParamStatus
             {
-                HwInputIds = { (uint)((ISupportGlobalIndex)gpi).GlobalIndex },
+                HwInputIds = { (uint)gpi.GlobalIndex },
                 Formula = EventTriggerStatus.EventParamStatus.FormulaType.LeverLabel,
                 ResendThreshold = resendThreshold,
                 FormulaParams =

@@ -287,7 +287,7 @@ public class VersoEntity : BaseInstSysSyncEntity.ServerPortProvider,
                                                     .Select(x => x.PhysicalEntityId).ToList();
         // The cast to uint does nothing, because Max already returns a uint. The + 1 wraps to 0 if
         // the highest id is uint.MaxValue.
-        uint nextConjugator = currentIds.Count > 0 ? (uint)currentIds.Max() + 1 : 1;
+        uint nextConjugator = currentIds.Count > 0 ? currentIds.Max() + 1 : 1;
         PhysicalEntityId = InstSysUniqueIdHelper.EnsureUniquePhysicalControlId(nextConjugator);
 
         Preferred = new EditableComponent<bool>(this, new StateDetails<bool>())
