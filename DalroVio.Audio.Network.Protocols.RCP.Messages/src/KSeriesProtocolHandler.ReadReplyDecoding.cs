@@ -126,7 +126,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP
                     for (int i = 0; i < 8; i++)
                     {
                         // Filter enabled.
-                        if ((((int)b & (byte)Math.Pow(2, i)) / Math.Pow(2, i)) == 1)
+                        if (((b & (byte)Math.Pow(2, i)) / Math.Pow(2, i)) == 1)
                         {
                             enabledFiltersIds.Add(fflterId);
                         }
@@ -282,8 +282,8 @@ namespace DalroVio.Audio.Network.Protocols.RCP
                 var sec = 0.000001 * microseconds;
                 yield return new UpdateDelay(kDspChannelId, sec);
             }
-            else if ((responseCollection.Address >= 54526464 && responseCollection.Address <= 54526479 && responseCollection.Address + responseCollection.Size - (uint)1 <= 54526479) ||
-                (responseCollection.Address >= 54530560 && responseCollection.Address <= 54530575 && responseCollection.Address + responseCollection.Size - (uint)1 <= 54530575))  // Input equalizer custom filter parameters
+            else if ((responseCollection.Address >= 54526464 && responseCollection.Address <= 54526479 && responseCollection.Address + responseCollection.Size - 1 <= 54526479) ||
+                (responseCollection.Address >= 54530560 && responseCollection.Address <= 54530575 && responseCollection.Address + responseCollection.Size - 1 <= 54530575))  // Input equalizer custom filter parameters
             {
                 DSPChannelIdentifier kDspChannelId;
                 // The dividing value lies below the Channel2 window. Any address that passed the
@@ -301,7 +301,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP
                 int destinationIndex = BitConverter.ToInt32(responseCollection.Data, 4);
                 // Only the low byte of the 32-bit word becomes the locking type.
                 LockingType lockingType = (LockingType)(byte)BitConverter.ToInt32(responseCollection.Data, 8);
-                SamplingRate samplingRate = (SamplingRate)0;
+                SamplingRate samplingRate = 0;
                 // The sampling rate is optional. Shorter replies report the enum's zero value.
                 if (responseCollection.Data.Length > 12)
                 {
@@ -348,10 +348,10 @@ namespace DalroVio.Audio.Network.Protocols.RCP
             {
                 // Bit 7 of each byte is split out as a flag, and the remaining seven bits form the
                 // value. For example, 0x85 gives value 5 with the flag set.
-                short outputAttenuationCh1 = (short)((int)responseCollection.Data[0] & -129);
-                bool muteCh1 = ((int)responseCollection.Data[0] & 0x80) == 128;
-                short outputAttenuationCh2 = (short)((int)responseCollection.Data[1] & -129);
-                bool muteCh2 = ((int)responseCollection.Data[1] & 0x80) == 128;
+                short outputAttenuationCh1 = (short)(responseCollection.Data[0] & -129);
+                bool muteCh1 = (responseCollection.Data[0] & 0x80) == 128;
+                short outputAttenuationCh2 = (short)(responseCollection.Data[1] & -129);
+                bool muteCh2 = (responseCollection.Data[1] & 0x80) == 128;
                 yield return new UpdateBaseValues(outputAttenuationCh1, muteCh1, outputAttenuationCh2, muteCh2);
             }
             else if (responseCollection.Address >= 65536 && responseCollection.Address <= 68659) // KFRONT Control Groups

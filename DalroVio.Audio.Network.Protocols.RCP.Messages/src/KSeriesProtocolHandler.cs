@@ -435,7 +435,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP
             address += param_size * request.FilterId;
             // Nine 4-byte words (36 bytes) span +0x00 through +0x23, so the read includes the
             // enable word at +0x20.
-            var pars = new RCPReadParametersCollection(address, (ushort)(4 * 9));
+            var pars = new RCPReadParametersCollection(address, 4 * 9);
             yield return new GenericRCPRequest(entity.ProtocolId, pars);
         }
 
@@ -452,7 +452,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP
                 address = 0x03010560;
             }
             // Eight 4-byte words are read from the channel's enabled-filters area.
-            var pars = new RCPReadParametersCollection(address, (ushort)(4 * 8));
+            var pars = new RCPReadParametersCollection(address, 4 * 8);
             yield return new GenericRCPRequest(entity.ProtocolId, pars);
         }
 
@@ -465,7 +465,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP
             // requests at +0x000, +0x080, +0x100 and +0x180.
             for (uint i = 0; i < (array_size * 4) / (32 * 4); i++)
             {
-                var pars = new RCPReadParametersCollection(startAddress + (i * 4 * 32), (ushort)(4 * 32));
+                var pars = new RCPReadParametersCollection(startAddress + (i * 4 * 32), 4 * 32);
                 yield return new GenericRCPRequest(entity.ProtocolId, pars);
             }
         }

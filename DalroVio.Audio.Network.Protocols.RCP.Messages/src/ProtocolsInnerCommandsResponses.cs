@@ -248,13 +248,13 @@ namespace DalroVio.Audio.Network.Protocols.RCP.Messages.Incoming.KSeries
         /// <summary>
         /// The status flags below are single bits of the status byte, tested by mask.
         /// </summary>
-        public bool IsClockOk => Utilities.ConvertToBoolean(m_Status, (byte)0x01);
+        public bool IsClockOk => Utilities.ConvertToBoolean(m_Status, 0x01);
 
-        public bool IsVAuxOk => Utilities.ConvertToBoolean(m_Status, (byte)0x02);
+        public bool IsVAuxOk => Utilities.ConvertToBoolean(m_Status, 0x02);
 
-        public bool IsIGBTOk => Utilities.ConvertToBoolean(m_Status, (byte)0x04);
+        public bool IsIGBTOk => Utilities.ConvertToBoolean(m_Status, 0x04);
 
-        public bool IsBoostOk => Utilities.ConvertToBoolean(m_Status, (byte)0x08);
+        public bool IsBoostOk => Utilities.ConvertToBoolean(m_Status, 0x08);
 
         public LedStatus TemperatureLed => (LedStatus)m_TemperatureLed;
         #endregion
@@ -1130,7 +1130,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP.Messages.Incoming.KSeries.KAESOP
 
                 // The collection decodes the rest of the payload and reports how much it used;
                 // that count is added even when decoding fails.
-                ok = ((ParametersCollection)Parameters).Decode(buffer, offset, count, out int cc);
+                ok = Parameters.Decode(buffer, offset, count, out int cc);
                 decodedCount += cc;
             }
 
@@ -1141,7 +1141,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP.Messages.Incoming.KSeries.KAESOP
         {
             if(Parameters != null)
             {
-                return base.GetPayloadString() + ((ParametersCollection)Parameters).Encode().ToSequenceString(string.Empty, string.Empty, string.Empty, x => x.ToHexString());
+                return base.GetPayloadString() + Parameters.Encode().ToSequenceString(string.Empty, string.Empty, string.Empty, x => x.ToHexString());
             }
 
             return base.GetPayloadString() + Constants.UNKNOWN;
