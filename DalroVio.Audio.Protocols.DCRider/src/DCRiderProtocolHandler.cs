@@ -35,7 +35,7 @@ namespace DalroVio.Audio.Protocols.DCRider
         /// Commands are registered before data and message handlers; the helper singleton is cast
         /// to the base helper type the parent constructor expects.
         /// </summary>
-        public DCRiderProtocolHandler() : base((PBusXProtocolHelper)DCRiderProtocolHelper.Instance)
+        public DCRiderProtocolHandler() : base(DCRiderProtocolHelper.Instance)
         {
             initializeCommandsRegistry();
 

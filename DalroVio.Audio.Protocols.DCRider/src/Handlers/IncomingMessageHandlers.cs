@@ -117,12 +117,12 @@ namespace DalroVio.Audio.Protocols.DCRider.Handlers
             }
 
             // Network
-            newState.CurrentPort = (int?)aes67Area.NetworkBasic.VLANConfig.GetByte(allCollections[idx++]);
+            newState.CurrentPort = aes67Area.NetworkBasic.VLANConfig.GetByte(allCollections[idx++]);
 
             // PTP
-            newState.PtpDomain = (int?)aes67Area.DevicePTPInfo.Domain.GetByte(allCollections[idx++]);
-            newState.PtpPriority1 = (int?)aes67Area.DevicePTPInfo.Priority1.GetByte(allCollections[idx++]);
-            newState.PtpPriority2 = (int?)aes67Area.DevicePTPInfo.Priority2.GetByte(allCollections[idx++]);
+            newState.PtpDomain = aes67Area.DevicePTPInfo.Domain.GetByte(allCollections[idx++]);
+            newState.PtpPriority1 = aes67Area.DevicePTPInfo.Priority1.GetByte(allCollections[idx++]);
+            newState.PtpPriority2 = aes67Area.DevicePTPInfo.Priority2.GetByte(allCollections[idx++]);
 
             yield return newState;
         }
@@ -288,7 +288,7 @@ namespace DalroVio.Audio.Protocols.DCRider.Handlers
             idx++;
 
             var readings = DCRiderMemoryMap.Map.Readings;
-            newState.ArmInfoSlow.TemperatureCombined = (double?)allCollections[idx].GetSingle(readings.FindOffset(readings.CombinedTemperature));
+            newState.ArmInfoSlow.TemperatureCombined = allCollections[idx].GetSingle(readings.FindOffset(readings.CombinedTemperature));
             // The percentage arrives as a float and is truncated by the cast, so 87.9 becomes 87.
             newState.ArmInfoSlow.TemperaturePercenage = (int?)allCollections[idx].GetSingle(readings.FindOffset(readings.PercentageTemperature));
             idx++;
