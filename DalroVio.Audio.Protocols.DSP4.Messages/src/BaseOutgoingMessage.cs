@@ -130,11 +130,11 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages
 		{
 			if (index == 0)
 			{
-				return (uint)0x200;
+				return 0x200;
 			}
 			else if (index == 1)
 			{
-				return (uint)0x220;
+				return 0x220;
 			}
 			throw new Exception("XOver Index Out of Range");
 		}

@@ -59,13 +59,13 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read
             // Four collections are required, since index 3 is read below.
             if (Collections.Count >= 4 && Collections[0] is RCPReadParametersCollection && Collections[1] is RCPReadParametersCollection && Collections[2] is RCPReadParametersCollection)
             {
-                DiscoveryString = ((IRCPParametersCollection)Collections[0]).GetString(50, 0).Trim('\0');
-                VendorString = ((IRCPParametersCollection)Collections[2]).GetString(50, 0).Trim('\0');
+                DiscoveryString = Collections[0].GetString(50, 0).Trim('\0');
+                VendorString = Collections[2].GetString(50, 0).Trim('\0');
 
                 var commerical = DecodeProductString(VendorString);
                 var noncommercial = DecodeProductString(DiscoveryString);
 
-                FirmwareVersionString = ((IRCPParametersCollection)Collections[3]).GetString(160, 0).Trim('\0');
+                FirmwareVersionString = Collections[3].GetString(160, 0).Trim('\0');
 
                 string[] product;
                 // When vendor strings are ignored, only discovery fields count. Otherwise vendor

@@ -46,7 +46,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read
 
                 // Assumes the collection is a GenericRCPParametersCollection<UInt16>, to get its
                 // address.
-                Id = GetIdFromAddress(((GenericRCPParametersCollection<UInt16>)parameters).Address);
+                Id = GetIdFromAddress(parameters.Address);
                 var t = BitConverter.ToInt16(parameters.Data, 0);
                 // Bit 1 of the first word means enabled and bit 0 means active, so 3 sets both and
                 // 0 sets neither.

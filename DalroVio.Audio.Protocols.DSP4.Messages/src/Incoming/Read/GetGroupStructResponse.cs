@@ -35,7 +35,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read
                 // Layout by byte offset: enable at 0, linear gains at 8 and 12, delay at 16, mute
                 // at 20, GUID at 24 to 39, name at 40 to 59, and advanced flag at 60.
                 Enable = BitConverter.ToBoolean(parameters.Data, 0);
-                GroupId = (int)((((GenericRCPParametersCollection<UInt16>)parameters).Address - m_StartAddress) / m_StructSize);
+                GroupId = (int)((parameters.Address - m_StartAddress) / m_StructSize);
                 // Linear gain is converted to dB: 1.0 gives 0 dB and 0.5 gives about -6.02. Zero
                 // gives negative infinity and a negative value gives NaN.
                 Gain1 = 20 * Math.Log10(BitConverter.ToSingle(parameters.Data, 8));

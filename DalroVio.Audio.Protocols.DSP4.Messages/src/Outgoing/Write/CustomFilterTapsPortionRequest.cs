@@ -23,7 +23,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
     public CustomFilterTapsPortionRequest(int tag32, PresetNumberEnum presetnumber, DSPChannelIdentifier dspchannelidentifier, int portionNumber, double[] tapsPortion)
       : base(new int?(tag32), new BaseRCPParametersCollection[]
       {
-                (BaseRCPParametersCollection) new RCPWriteParametersCollection(((MemoryArea) new ChannelTapsPortionAddresses((uint) dspchannelidentifier, presetnumber, (uint) portionNumber, insertSize)).AbsoluteAddress,  ComputeValue(tapsPortion))
+                 new RCPWriteParametersCollection( new ChannelTapsPortionAddresses((uint) dspchannelidentifier, presetnumber, (uint) portionNumber, insertSize).AbsoluteAddress,  ComputeValue(tapsPortion))
       })
     {
       PresetNumber = presetnumber;
@@ -39,7 +39,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
       List<byte> byteList = new List<byte>();
       // Precision beyond float is lost here, and an empty array yields an empty payload.
       foreach (float tap in tapsPortion)
-        byteList.AddRange((IEnumerable<byte>) BitConverter.GetBytes(tap));
+        byteList.AddRange(BitConverter.GetBytes(tap));
       return byteList.ToArray();
     }
   }

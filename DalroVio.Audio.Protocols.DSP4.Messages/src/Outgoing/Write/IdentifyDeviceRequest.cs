@@ -26,7 +26,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
 		public IdentifyDeviceRequest(int tag32, bool stop)
 			: base(tag32,
 				new RCPWriteParametersCollection(new SettingsAddresses(),
-					new byte[] { (byte)1 }))
+					new byte[] { 1 }))
 		{
 			StopBlink = stop;
 		}

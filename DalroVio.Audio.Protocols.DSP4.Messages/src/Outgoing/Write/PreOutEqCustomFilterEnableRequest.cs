@@ -19,7 +19,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
     public PreOutEqCustomFilterEnableRequest(int tag32, PresetNumberEnum presetnumber, bool enable)
       : base(new int?(tag32), new BaseRCPParametersCollection[]
       {
-                (BaseRCPParametersCollection) new RCPWriteParametersCollection(((MemoryArea) new FirStruct(presetnumber)).AbsoluteAddress,  ComputeValue(enable))
+                 new RCPWriteParametersCollection( new FirStruct(presetnumber).AbsoluteAddress,  ComputeValue(enable))
       })
     {
       PresetNumber = presetnumber;

@@ -19,7 +19,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
     public PreOutEqCustomFilterTapsLengthRequest(int tag32, PresetNumberEnum presetnumber, int tapsLength)
       : base(new int?(tag32), new BaseRCPParametersCollection[]
       {
-                (BaseRCPParametersCollection) new RCPWriteParametersCollection(((MemoryArea) new PresetFirLen(presetnumber)).AbsoluteAddress, ComputeValue(tapsLength))
+                 new RCPWriteParametersCollection( new PresetFirLen(presetnumber).AbsoluteAddress, ComputeValue(tapsLength))
       })
     {
       PresetNumber = presetnumber;

@@ -20,7 +20,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
     public PreOutEqCustomFilterTapsPortionRequest(int tag32, PresetNumberEnum presetnumber, int portionNumber, double[] tapsPortion)
       : base(new int?(tag32), new BaseRCPParametersCollection[]
       {
-                (BaseRCPParametersCollection) new RCPWriteParametersCollection(((MemoryArea) new PresetTapsVectorAddresses(presetnumber, (uint) portionNumber)).AbsoluteAddress,  ComputeValue(tapsPortion))
+                 new RCPWriteParametersCollection( new PresetTapsVectorAddresses(presetnumber, (uint) portionNumber).AbsoluteAddress,  ComputeValue(tapsPortion))
       })
     {
       PresetNumber = presetnumber;
@@ -34,7 +34,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
     {
       List<byte> byteList = new List<byte>();
       foreach (float tap in tapsPortion)
-        byteList.AddRange((IEnumerable<byte>) BitConverter.GetBytes(tap));
+        byteList.AddRange(BitConverter.GetBytes(tap));
       return byteList.ToArray();
     }
   }

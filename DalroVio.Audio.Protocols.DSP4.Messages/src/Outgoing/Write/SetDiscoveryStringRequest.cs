@@ -19,7 +19,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
       string discoveryString)
       : base(new int?(tag32), new BaseRCPParametersCollection[1]
       {
-                (BaseRCPParametersCollection) new RCPWriteParametersCollection(((MemoryArea) new DiscoveryStringAddresses()).AbsoluteAddress, ComputeValue(discoveryString))
+                 new RCPWriteParametersCollection( new DiscoveryStringAddresses().AbsoluteAddress, ComputeValue(discoveryString))
       })
     {
     }
@@ -32,10 +32,10 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
     {
       if (value.Length > 40)
         value = value.Substring(0, 40);
-      byte[] destinationArray = ((IEnumerable<byte>) Enumerable.Repeat<byte>((byte) 0, 40)).ToArray<byte>();
+      byte[] destinationArray = Enumerable.Repeat<byte>(0, 40).ToArray<byte>();
       // Copies value.Length bytes, which matches the ASCII byte count because ASCII gives one byte
       // per character.
-      Array.Copy((Array) Encoding.ASCII.GetBytes(value), (Array) destinationArray, value.Length);
+      Array.Copy(Encoding.ASCII.GetBytes(value), destinationArray, value.Length);
       return destinationArray;
     }
   }

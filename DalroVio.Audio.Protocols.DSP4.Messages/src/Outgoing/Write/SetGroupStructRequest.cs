@@ -10,7 +10,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
     public SetGroupStructRequest(int tag32)
       : base(new int?(tag32), new BaseRCPParametersCollection[]
       {
-                (BaseRCPParametersCollection) new RCPWriteParametersCollection()
+                 new RCPWriteParametersCollection()
       })
     {
     }

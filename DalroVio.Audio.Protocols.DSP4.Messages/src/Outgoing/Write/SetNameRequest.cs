@@ -15,7 +15,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
         public SetNameRequest(int tag32, string name)
       : base(new int?(tag32), new BaseRCPParametersCollection[]
       {
-                (BaseRCPParametersCollection) new RCPWriteParametersCollection(((MemoryArea) new DeviceName()).AbsoluteAddress, ComputeValue(name))
+                 new RCPWriteParametersCollection( new DeviceName().AbsoluteAddress, ComputeValue(name))
       })
     {
       Name = name;
@@ -30,8 +30,8 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
       // Zero padding brings the total to exactly 20 bytes.
       byte[] padding = new byte[20 - s.Length];
       byte[] nameBytes = Encoding.ASCII.GetBytes(s);
-      byteList.AddRange((IEnumerable<byte>) nameBytes);
-      byteList.AddRange((IEnumerable<byte>) padding);
+      byteList.AddRange(nameBytes);
+      byteList.AddRange(padding);
       return byteList.ToArray();
     }
   }

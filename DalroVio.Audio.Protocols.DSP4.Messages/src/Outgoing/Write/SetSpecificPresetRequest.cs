@@ -28,7 +28,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
             bool isEditable)
             : base(new int?(tag32), new BaseRCPParametersCollection[]
             {
-                (BaseRCPParametersCollection) new RCPWriteParametersCollection(((MemoryArea) new PresetManagementSinglePresetAddresses(PresetNumberEnum.NOT_LOADED, (uint) presetId)).AbsoluteAddress, ComputeValue(used, presetName, isEditable))
+                 new RCPWriteParametersCollection( new PresetManagementSinglePresetAddresses(PresetNumberEnum.NOT_LOADED, (uint) presetId).AbsoluteAddress, ComputeValue(used, presetName, isEditable))
             })
         {
             Used = used;
@@ -49,10 +49,10 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
                 presetName = presetName.Substring(0, 40);
             // For example, a 10-character name gives 31 padding bytes, and 10 plus 31 is 41.
             byte[] bytes = new byte[41 - presetName.Length];
-            byteList.AddRange((IEnumerable<byte>) BitConverter.GetBytes(used));
-            byteList.AddRange((IEnumerable<byte>) Encoding.ASCII.GetBytes(presetName));
-            byteList.AddRange((IEnumerable<byte>) bytes);
-            byteList.AddRange((IEnumerable<byte>) BitConverter.GetBytes(isEditable));
+            byteList.AddRange(BitConverter.GetBytes(used));
+            byteList.AddRange(Encoding.ASCII.GetBytes(presetName));
+            byteList.AddRange(bytes);
+            byteList.AddRange(BitConverter.GetBytes(isEditable));
             return byteList.ToArray();
         }
   }

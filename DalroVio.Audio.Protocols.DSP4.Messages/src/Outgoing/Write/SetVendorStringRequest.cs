@@ -19,7 +19,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
       string vendorString)
       : base(new int?(tag32), new BaseRCPParametersCollection[1]
       {
-                (BaseRCPParametersCollection) new RCPWriteParametersCollection(((MemoryArea) new VendorStringAddresses()).AbsoluteAddress, ComputeValue(vendorString))
+                 new RCPWriteParametersCollection( new VendorStringAddresses().AbsoluteAddress, ComputeValue(vendorString))
       })
     {
     }
@@ -32,8 +32,8 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
     {
       if (value.Length > 30)
         value = value.Substring(0, 30);
-      byte[] destinationArray = ((IEnumerable<byte>) Enumerable.Repeat<byte>((byte) 0, 30)).ToArray<byte>();
-      Array.Copy((Array) Encoding.ASCII.GetBytes(value), (Array) destinationArray, value.Length);
+      byte[] destinationArray = Enumerable.Repeat<byte>(0, 30).ToArray<byte>();
+      Array.Copy(Encoding.ASCII.GetBytes(value), destinationArray, value.Length);
       return destinationArray;
     }
   }

@@ -13,7 +13,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
         public SettingsRequest(int tag32, bool powerledon)
       : base(new int?(tag32), new BaseRCPParametersCollection[]
       {
-                (BaseRCPParametersCollection) new RCPWriteParametersCollection((MemoryArea) new SettingsAddresses(), ComputeValue(powerledon))
+                 new RCPWriteParametersCollection( new SettingsAddresses(), ComputeValue(powerledon))
       })
     {
       PowerLedOn = powerledon;
@@ -22,7 +22,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
     private static byte[] ComputeValue(bool powerledon)
     {
       // The LED on state is sent as 0 and the off state as 2.
-      byte[] numArray = new byte[1]{ (byte) 2 };
+      byte[] numArray = new byte[1]{ 2 };
       if (powerledon)
         numArray = new byte[1];
       return numArray;

@@ -28,7 +28,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
     public SystemParametersDataRequest(int tag32, RoutingModeEnum aroutingmode, RoutingModeEnum broutingmode, InputChannelSelectionEnum inputsel, ReproductionModeEnum digitalmode, DigitalBackupEnum digitalbackup, double digitalgaintrim, PresetNumberEnum presetNumber)
       : base(new int?(tag32), new BaseRCPParametersCollection[]
       {
-                (BaseRCPParametersCollection) new RCPWriteParametersCollection(((MemoryArea) new SystemParametersAddresses(presetNumber)).AbsoluteAddress, ComputeValue(aroutingmode, broutingmode, inputsel, digitalmode, digitalbackup, digitalgaintrim))
+                 new RCPWriteParametersCollection( new SystemParametersAddresses(presetNumber).AbsoluteAddress, ComputeValue(aroutingmode, broutingmode, inputsel, digitalmode, digitalbackup, digitalgaintrim))
       })
     {
       ARoutingMode = aroutingmode;
@@ -48,13 +48,13 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
       // The field order must match the device's block layout, so reordering these lines moves
       // values to the wrong fields.
       List<byte> byteList = new List<byte>();
-      byteList.AddRange((IEnumerable<byte>) BitConverter.GetBytes((int) aroutingmode));
-      byteList.AddRange((IEnumerable<byte>) BitConverter.GetBytes((int) broutingmode));
-      byteList.AddRange((IEnumerable<byte>) BitConverter.GetBytes((int) inputsel));
-      byteList.AddRange((IEnumerable<byte>) BitConverter.GetBytes((int) digitalmode));
-      byteList.AddRange((IEnumerable<byte>) BitConverter.GetBytes((int) digitalbackup));
+      byteList.AddRange(BitConverter.GetBytes((int)aroutingmode));
+      byteList.AddRange(BitConverter.GetBytes((int)broutingmode));
+      byteList.AddRange(BitConverter.GetBytes((int)inputsel));
+      byteList.AddRange(BitConverter.GetBytes((int)digitalmode));
+      byteList.AddRange(BitConverter.GetBytes((int)digitalbackup));
       // The gain trim is narrowed from double to float here.
-      byteList.AddRange((IEnumerable<byte>) BitConverter.GetBytes((float) digitalgaintrim));
+      byteList.AddRange(BitConverter.GetBytes((float)digitalgaintrim));
       return byteList.ToArray();
     }
   }

@@ -20,7 +20,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
       byte[] firmwaredata)
       : base(new int?(tag32), new BaseRCPParametersCollection[]
       {
-                (BaseRCPParametersCollection) new RCPWriteParametersCollection(((MemoryArea) new FirmwareAreaAddresses()).AbsoluteAddress + (uint) memoryAddressOffset, firmwaredata)
+                 new RCPWriteParametersCollection( new FirmwareAreaAddresses().AbsoluteAddress + (uint) memoryAddressOffset, firmwaredata)
       })
     {
       FirmwareData = firmwaredata;

@@ -19,7 +19,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
         public WriteUserAreaPresetHeaderRequest(int tag32, ushort checksum, ushort lockCode, byte[] spare)
       : base(new int?(tag32), new BaseRCPParametersCollection[]
       {
-                (BaseRCPParametersCollection) new RCPWriteParametersCollection((MemoryArea) new UserSpareAreaHeader(), ComputeValue(checksum, lockCode, spare))
+                 new RCPWriteParametersCollection( new UserSpareAreaHeader(), ComputeValue(checksum, lockCode, spare))
       })
     {
       Checksum = checksum;
@@ -34,9 +34,9 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write
     private static byte[] ComputeValue(ushort checksum, ushort lockCode, byte[] spare)
     {
       List<byte> byteList = new List<byte>();
-      byteList.AddRange((IEnumerable<byte>) BitConverter.GetBytes(checksum));
-      byteList.AddRange((IEnumerable<byte>) BitConverter.GetBytes(lockCode));
-      byteList.AddRange((IEnumerable<byte>) spare);
+      byteList.AddRange(BitConverter.GetBytes(checksum));
+      byteList.AddRange(BitConverter.GetBytes(lockCode));
+      byteList.AddRange(spare);
       return byteList.ToArray();
     }
   }

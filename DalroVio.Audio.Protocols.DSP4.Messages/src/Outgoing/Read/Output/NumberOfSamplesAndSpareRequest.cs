@@ -25,7 +25,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Output
         /// <param name="channel">Canale di uscita.</param>
         public NumberOfSamplesAndSpareRequest(int tag32, DSPChannelIdentifier channel) :
             base(tag32, new RCPReadParametersCollection(AddressUtil.CalcAddress(new OutputImpedanceArea().StartAddress + 0x1000 * (UInt32)channel),
-            (ushort)(0x10)))
+            0x10))
         {
             this.Channel = channel;
         }

@@ -35,7 +35,7 @@ public class PresetUserAreaDataRequest : BaseOutgoingMessage
     /// <param name="offset">The offset, in bytes, from which to read the data.</param>
     /// <param name="length">The length, in bytes, of the data to read.</param>
     public PresetUserAreaDataRequest(int tag32, PresetNumberEnum presetnumber, int offset, int length) : base(tag32,
-        new RCPReadParametersCollection(AddressUtil.CalcAddress(new OutputImpedanceArea().StartAddress + 163840u * (uint)presetnumber + 81920u), (ushort)16384))
+        new RCPReadParametersCollection(AddressUtil.CalcAddress(new OutputImpedanceArea().StartAddress + 163840u * (uint)presetnumber + 81920u), 16384))
     {
         // The read window is fixed at 16384 bytes, starting 163840 × preset + 81920 bytes past the
         // impedance area start. For example, preset value 2 starts 409600 bytes past it. Offset

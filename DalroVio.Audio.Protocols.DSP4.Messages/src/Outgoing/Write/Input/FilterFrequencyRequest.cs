@@ -33,7 +33,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Input
         }
 
         public FilterFrequencyRequest(int tag32, uint id, byte shelfId, double value) : base(tag32, 
-            new RCPWriteParametersCollection(new FcShelving((uint)shelfId, id).AbsoluteAddress,
+            new RCPWriteParametersCollection(new FcShelving(shelfId, id).AbsoluteAddress,
                 ComputeValue(value)
             )
         ) 

@@ -33,7 +33,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Input
         }
 
         public FilterGainRequest(int tag32, uint id, byte shelfId, double value) : base(tag32, 
-            new RCPWriteParametersCollection(new GainShelving((uint)shelfId, id).AbsoluteAddress,
+            new RCPWriteParametersCollection(new GainShelving(shelfId, id).AbsoluteAddress,
                 ComputeValue(value)
             )
         )

@@ -33,7 +33,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Input
         }
 
         public FilterSlopeRequest(int tag32, uint id, byte shelfId, double value) : base(tag32, 
-            new RCPWriteParametersCollection(new SloveShelving((uint)shelfId, id).AbsoluteAddress,
+            new RCPWriteParametersCollection(new SloveShelving(shelfId, id).AbsoluteAddress,
                 ComputeValue(value)
             )
         )

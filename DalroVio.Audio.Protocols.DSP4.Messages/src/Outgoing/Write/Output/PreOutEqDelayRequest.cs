@@ -19,7 +19,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Output
     public PreOutEqDelayRequest(int tag32, PresetNumberEnum presetnumber, double delay)
       : base(new int?(tag32), new BaseRCPParametersCollection[]
       {
-                (BaseRCPParametersCollection) new RCPWriteParametersCollection(((MemoryArea) new AuxDelayAddresses()).AbsoluteAddress, ComputeValue(delay))
+                 new RCPWriteParametersCollection( new AuxDelayAddresses().AbsoluteAddress, ComputeValue(delay))
       })
     {
       PresetNumber = presetnumber;

@@ -19,7 +19,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Output
     public PreOutEqGainRequest(int tag32, PresetNumberEnum presetnumber, double gain)
       : base(new int?(tag32), new BaseRCPParametersCollection[]
       {
-                (BaseRCPParametersCollection) new RCPWriteParametersCollection(((MemoryArea) new OutputAttenuation(presetnumber)).AbsoluteAddress, ComputeValue(gain))
+                 new RCPWriteParametersCollection( new OutputAttenuation(presetnumber).AbsoluteAddress, ComputeValue(gain))
       })
     {
       PresetNumber = presetnumber;

@@ -20,7 +20,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Output
         public PreOutEqMuteAndPolarityRequest(int tag32, PresetNumberEnum presetnumber, bool mute, bool polarity)
       : base(new int?(tag32), new BaseRCPParametersCollection[]
       {
-                (BaseRCPParametersCollection) new RCPWriteParametersCollection(((MemoryArea) new PreOutputMuteAndPolarity(presetnumber)).AbsoluteAddress, ComputeValue(mute, polarity))
+                 new RCPWriteParametersCollection( new PreOutputMuteAndPolarity(presetnumber).AbsoluteAddress, ComputeValue(mute, polarity))
       })
     {
       PresetNumber = presetnumber;
@@ -41,17 +41,17 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Output
         case false:
           if (mute)
           {
-            numArray[0] = (byte) 1;
+            numArray[0] = 1;
             break;
           }
           if (polarity)
           {
-            numArray[0] = (byte) 2;
+            numArray[0] = 2;
             break;
           }
           break;
         default:
-          numArray[0] = (byte) 3;
+          numArray[0] = 3;
           break;
       }
       return numArray;

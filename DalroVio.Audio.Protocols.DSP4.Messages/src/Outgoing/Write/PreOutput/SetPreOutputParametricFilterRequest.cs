@@ -29,7 +29,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.PreOutput
     public SetPreOutputParametricFilterRequest(int tag32, byte index, double frequency, double gain, double q, double slope, ParametricFilterType type, bool isEnabled)
       : base(new int?(tag32), new BaseRCPParametersCollection[]
       {
-                (BaseRCPParametersCollection) new RCPWriteParametersCollection((MemoryArea) new PreOutputEqualizerFilter(PresetNumberEnum.NOT_LOADED, (uint) index), ComputeValue(frequency, gain, q, slope, type, isEnabled))
+                 new RCPWriteParametersCollection( new PreOutputEqualizerFilter(PresetNumberEnum.NOT_LOADED,  index), ComputeValue(frequency, gain, q, slope, type, isEnabled))
       })
     {
       IsEnabled = isEnabled;
@@ -49,13 +49,13 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.PreOutput
     {
       List<byte> byteList = new List<byte>();
       // The enable flag is widened to a short so that it fills the 2-byte slot.
-      byteList.AddRange((IEnumerable<byte>) BitConverter.GetBytes(isEnabled ? (short) 1 : (short) 0));
-      byteList.AddRange((IEnumerable<byte>) BitConverter.GetBytes((short) type));
-      byteList.AddRange((IEnumerable<byte>) BitConverter.GetBytes((float) gain));
+      byteList.AddRange(BitConverter.GetBytes(isEnabled ? (short)1 : (short)0));
+      byteList.AddRange(BitConverter.GetBytes((short)type));
+      byteList.AddRange(BitConverter.GetBytes((float)gain));
       // Frequency is sent as a fraction of 48 kHz. For example, 1000 Hz becomes about 0.0208.
-      byteList.AddRange((IEnumerable<byte>) BitConverter.GetBytes((float) frequency / 48000f));
-      byteList.AddRange((IEnumerable<byte>) BitConverter.GetBytes((float) q));
-      byteList.AddRange((IEnumerable<byte>) BitConverter.GetBytes((float) slope));
+      byteList.AddRange(BitConverter.GetBytes((float)frequency / 48000f));
+      byteList.AddRange(BitConverter.GetBytes((float)q));
+      byteList.AddRange(BitConverter.GetBytes((float)slope));
       return byteList.ToArray();
     }
   }

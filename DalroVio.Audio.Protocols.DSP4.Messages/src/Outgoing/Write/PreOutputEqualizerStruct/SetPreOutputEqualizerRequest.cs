@@ -19,7 +19,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.PreOutputEqualiz
         public SetPreOutputEqualizerRequest(int tag32, PresetNumberEnum preset, byte[] data)
       : base(new int?(tag32), new BaseRCPParametersCollection[]
       {
-                (BaseRCPParametersCollection) new RCPWriteParametersCollection((MemoryArea) new PreOutputEqualizerFiltersStruct(preset),  data)
+                 new RCPWriteParametersCollection( new PreOutputEqualizerFiltersStruct(preset),  data)
       })
     {
       Preset = preset;

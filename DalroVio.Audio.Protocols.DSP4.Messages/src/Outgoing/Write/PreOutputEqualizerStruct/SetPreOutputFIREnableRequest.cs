@@ -22,7 +22,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.PreOutputEqualiz
         public SetPreOutputFIREnableRequest(int tag32, PresetNumberEnum preset, byte[] data)
       : base(new int?(tag32), new BaseRCPParametersCollection[]
       {
-                (BaseRCPParametersCollection) new RCPWriteParametersCollection((MemoryArea) new PreOutputFIRStruct(preset), data)
+                 new RCPWriteParametersCollection( new PreOutputFIRStruct(preset), data)
       })
     {
       Preset = preset;

@@ -18,7 +18,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.PreOutputEqualiz
         public SetPreOutputTapsRequest(int tag32, PresetNumberEnum presetnumber, int portionNumber, double[] tapsPortion)
       : base(new int?(tag32), new BaseRCPParametersCollection[]
       {
-                (BaseRCPParametersCollection) new RCPWriteParametersCollection(((MemoryArea) new PreOutputTapsPortionAddresses(presetnumber, (uint) portionNumber, 0)).AbsoluteAddress, ComputeValue(tapsPortion))
+                 new RCPWriteParametersCollection( new PreOutputTapsPortionAddresses(presetnumber, (uint) portionNumber, 0).AbsoluteAddress, ComputeValue(tapsPortion))
       })
     {
       PresetNumber = presetnumber;
@@ -31,7 +31,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.PreOutputEqualiz
     {
       List<byte> byteList = new List<byte>();
       foreach (float tap in tapsPortion)
-        byteList.AddRange((IEnumerable<byte>) BitConverter.GetBytes(tap));
+        byteList.AddRange(BitConverter.GetBytes(tap));
       return byteList.ToArray();
     }
   }

@@ -16,7 +16,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Preset
     public SetPresetSlotPasswordRequest(int tag32, int presetId, ushort lockCode)
       : base(new int?(tag32), new BaseRCPParametersCollection[]
       {
-                (BaseRCPParametersCollection) new RCPWriteParametersCollection(((MemoryArea) new PreseSlotPassword((uint) presetId)).AbsoluteAddress,  ComputeValue(lockCode))
+                 new RCPWriteParametersCollection( new PreseSlotPassword((uint) presetId).AbsoluteAddress,  ComputeValue(lockCode))
       })
     {
       PresetId = presetId;

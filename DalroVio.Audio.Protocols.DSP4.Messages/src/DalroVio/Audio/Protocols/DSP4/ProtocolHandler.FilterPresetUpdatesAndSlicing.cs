@@ -319,7 +319,7 @@ namespace DalroVio.Audio.Protocols.DSP4
             var theMessage = (UserSpareAreaPresetCrcResponse)incomingMessage;
             // The reply is passed through as its checksum interface, not copied field by field.
             yield return new Common.DSP4.Operations.UpdateUserSpareAreaPresetCrc(
-                (ICrc)theMessage
+                theMessage
             );
         }
 
@@ -336,7 +336,7 @@ namespace DalroVio.Audio.Protocols.DSP4
             var theMessage = (GetSourceLockingResponse)incomingMessage;
             // The reply object itself is handed over through its parameter interface.
             yield return new Common.DSP4.Operations.Locking.UpdateSourceLocking(
-                (ISourceLockingParameters)theMessage
+                theMessage
             );
         }
 
@@ -347,7 +347,7 @@ namespace DalroVio.Audio.Protocols.DSP4
             // An explicit cast to OutputEqLockingParameters. It has to succeed for the reply type,
             // or enumeration throws.
             yield return new Common.DSP4.Operations.Locking.UpdateOutputEqLocking(
-                (OutputEqLockingParameters)theMessage
+                theMessage
             );
         }
 

@@ -139,7 +139,7 @@ namespace DalroVio.Audio.Protocols.DSP4
                 var setCollections = responseMessage.Collections;
                 // When every collection has ID 69 or 87, the reply is accepted without consulting
                 // the registry. An empty collection list also passes this test and is accepted.
-                if (setCollections.All(x => ((GenericRCPParametersCollection<ushort>)x).ID == 69 || ((GenericRCPParametersCollection<ushort>)x).ID == 87))
+                if (setCollections.All(x => x.ID == 69 || x.ID == 87))
                 {
                     yield return new ReportAccept();
                     yield break;

@@ -55,13 +55,13 @@ namespace DalroVio.Audio.Protocols.DSP4
             // Channel and Value are read through the KDSP base types, so the DSP4 command must
             // also derive from KdspChannelParameter and KdspPeakLimiter.SetAttackTime. Otherwise
             // the cast throws when the sequence is enumerated.
-            yield return new PeakLimiterMessages.AttackTimeRequest(context.GetUniqueMessageId(), pCommand.Preset, ((KdspChannelParameter)pCommand).Channel, ((KdspPeakLimiter.SetAttackTime)pCommand).Value);
+            yield return new PeakLimiterMessages.AttackTimeRequest(context.GetUniqueMessageId(), pCommand.Preset, pCommand.Channel, pCommand.Value);
         }
 
         private static IEnumerable<OutgoingMessage> HandleOutputChannelPeakLimiterSetDecayTime(ConversionContext context, Command command)
         {
             var pCommand = (PeakLimiterCommands.SetDecayTime)command;
-            yield return new PeakLimiterMessages.DecayTimeRequest(context.GetUniqueMessageId(), pCommand.Preset, ((KdspChannelParameter)pCommand).Channel, ((KdspPeakLimiter.SetDecayTime)pCommand).Value);
+            yield return new PeakLimiterMessages.DecayTimeRequest(context.GetUniqueMessageId(), pCommand.Preset, pCommand.Channel, pCommand.Value);
         }
 
         private static IEnumerable<OutgoingMessage> HandleOutputChannelPeakLimiterSetEnable(ConversionContext context, Command command)
@@ -69,13 +69,13 @@ namespace DalroVio.Audio.Protocols.DSP4
             var pCommand = (PeakLimiterCommands.SetEnable)command;
             // Unlike the power limiter enable, the peak limiter enable request also carries the
             // command's Mode alongside IsEnabled.
-            yield return new PeakLimiterMessages.EnableRequest(context.GetUniqueMessageId(), pCommand.Preset, ((KdspChannelParameter)pCommand).Channel, ((KdspPeakLimiter.SetEnable)pCommand).IsEnabled, pCommand.Mode);
+            yield return new PeakLimiterMessages.EnableRequest(context.GetUniqueMessageId(), pCommand.Preset, pCommand.Channel, pCommand.IsEnabled, pCommand.Mode);
         }
 
         private static IEnumerable<OutgoingMessage> HandleOutputChannelPeakLimiterSetThreshold(ConversionContext context, Command command)
         {
             var pCommand = (PeakLimiterCommands.SetThreshold)command;
-            yield return new PeakLimiterMessages.ThresholdRequest(context.GetUniqueMessageId(), pCommand.Preset, ((KdspChannelParameter)pCommand).Channel, ((KdspPeakLimiter.SetThreshold)pCommand).Value);
+            yield return new PeakLimiterMessages.ThresholdRequest(context.GetUniqueMessageId(), pCommand.Preset, pCommand.Channel, pCommand.Value);
         }
 
         private static IEnumerable<OutgoingMessage> HandleOutputChannelPowerLimiterGetPowerLimiter(ConversionContext context, Command command)
@@ -87,7 +87,7 @@ namespace DalroVio.Audio.Protocols.DSP4
         private static IEnumerable<OutgoingMessage> HandleOutputChannelPowerLimiterSetAttackTime(ConversionContext context, Command command)
         {
             var pCommand = (PowerLimiterCommands.SetAttackTime)command;
-            yield return new PowerLimiterMessages.AttackTimeRequest(context.GetUniqueMessageId(), pCommand.Preset, ((KdspChannelParameter)pCommand).Channel, ((KdspPowerLimiter.SetAttackTime)pCommand).Value);
+            yield return new PowerLimiterMessages.AttackTimeRequest(context.GetUniqueMessageId(), pCommand.Preset, pCommand.Channel, pCommand.Value);
         }
 
         private static IEnumerable<OutgoingMessage> HandleOutputChannelPowerLimiterSetMode(ConversionContext context, Command command)
@@ -109,13 +109,13 @@ namespace DalroVio.Audio.Protocols.DSP4
             var pCommand = (PowerLimiterCommands.SetDecayTime)command;
             // Channel and Value come from the KDSP base types, so the command must derive from
             // KdspChannelParameter and KdspPowerLimiter.SetDecayTime.
-            yield return new PowerLimiterMessages.DecayTimeRequest(context.GetUniqueMessageId(), pCommand.Preset, ((KdspChannelParameter)pCommand).Channel, ((KdspPowerLimiter.SetDecayTime)pCommand).Value);
+            yield return new PowerLimiterMessages.DecayTimeRequest(context.GetUniqueMessageId(), pCommand.Preset, pCommand.Channel, pCommand.Value);
         }
 
         private static IEnumerable<OutgoingMessage> HandleOutputChannelPowerLimiterSetEnable(ConversionContext context, Command command)
         {
             var pCommand = (PowerLimiterCommands.SetEnable)command;
-            yield return new PowerLimiterMessages.EnableRequest(context.GetUniqueMessageId(), pCommand.Preset, ((KdspChannelParameter)pCommand).Channel, ((KdspPowerLimiter.SetEnable)pCommand).IsEnabled);
+            yield return new PowerLimiterMessages.EnableRequest(context.GetUniqueMessageId(), pCommand.Preset, pCommand.Channel, pCommand.IsEnabled);
         }
 
         private static IEnumerable<OutgoingMessage> HandleOutputChannelPowerLimiterSetSoftEnable(ConversionContext context, Command command)
@@ -127,7 +127,7 @@ namespace DalroVio.Audio.Protocols.DSP4
         private static IEnumerable<OutgoingMessage> HandleOutputChannelPowerLimiterSetThreshold(ConversionContext context, Command command)
         {
             var pCommand = (PowerLimiterCommands.SetThreshold)command;
-            yield return new PowerLimiterMessages.ThresholdRequest(context.GetUniqueMessageId(), pCommand.Preset, ((KdspChannelParameter)pCommand).Channel, ((KdspPowerLimiter.SetThreshold)pCommand).Value);
+            yield return new PowerLimiterMessages.ThresholdRequest(context.GetUniqueMessageId(), pCommand.Preset, pCommand.Channel, pCommand.Value);
         }
 
 

@@ -70,7 +70,7 @@ namespace DalroVio.Audio.Protocols.DSP4
                 // The request carries the absolute address, so the offset is already folded into
                 // start. Messages are produced lazily, so message ids are drawn only as the caller
                 // enumerates.
-                yield return new BaseOutgoingMessage(context.GetUniqueMessageId(), new RCPReadParametersCollection(start + (uint)cursor, (ushort)512));
+                yield return new BaseOutgoingMessage(context.GetUniqueMessageId(), new RCPReadParametersCollection(start + (uint)cursor, 512));
                 cursor += 512;
             }
 

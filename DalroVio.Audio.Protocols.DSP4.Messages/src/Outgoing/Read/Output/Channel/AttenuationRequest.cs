@@ -24,7 +24,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Output.Channel
         /// <param name="presetnumber">Enum for DSP4 preset [A, B, C, D] </param>
         /// <param name="dspchannelidentifier">Enum for DSP4 DSPChannel LF, HF, AMP1, AMP2</param>
         public AttenuationRequest(int tag32, PresetNumberEnum presetnumber, DSPChannelIdentifier dspchannelidentifier)
-            : base(tag32, new RCPReadParametersCollection(AddressUtil.CalcAddress(GetChannelBaseAddress(presetnumber, dspchannelidentifier) + 0x400), (UInt16)sizeof(Int32)))
+            : base(tag32, new RCPReadParametersCollection(AddressUtil.CalcAddress(GetChannelBaseAddress(presetnumber, dspchannelidentifier) + 0x400), sizeof(Int32)))
         {
             this.PresetNumber = presetnumber;
             this.DSPChannelIdentifier = dspchannelidentifier;

@@ -37,7 +37,7 @@ public class ChannelGainRequest : BaseOutgoingMessage
             new RCPReadParametersCollection(
                 AddressUtil.CalcAddress(
                     GetChannelBaseAddress(presetnumber, dspchannelidentifier) + 1024u),
-                    (ushort)8)
+                    8)
                 )
     {
         // The read covers 8 bytes, 1024 bytes past the channel base for this preset. The damping

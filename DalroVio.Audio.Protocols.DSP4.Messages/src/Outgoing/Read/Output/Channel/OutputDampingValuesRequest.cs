@@ -38,7 +38,7 @@ public class OutputDampingValuesRequest : BaseOutgoingMessage
             AddressUtil.CalcAddress(
                 GetChannelBaseAddress(presetnumber,
                     dspchannelidentifier) + 1040u),
-            (ushort)8)
+            8)
     )
     {
         // The read covers 8 bytes, 1040 bytes past the channel base. This is just after the 8-byte

@@ -22,7 +22,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Output.Channel
     public AttenuationRequest(int tag32, PresetNumberEnum presetnumber, DSPChannelIdentifier dspchannelidentifier, double value)
       : base(new int?(tag32), new BaseRCPParametersCollection[]
       {
-                (BaseRCPParametersCollection) new RCPWriteParametersCollection(AddressUtil.CalcAddress(GetChannelBaseAddress(presetnumber, dspchannelidentifier) + 1024U), BitConverter.GetBytes((float) value))
+                 new RCPWriteParametersCollection(AddressUtil.CalcAddress(GetChannelBaseAddress(presetnumber, dspchannelidentifier) + 1024U), BitConverter.GetBytes((float) value))
       })
     {
       PresetNumber = presetnumber;

@@ -22,7 +22,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Output.Channel
     public ChannelDelayRequest(int tag32, PresetNumberEnum preset, DSPChannelIdentifier channel, double value)
       : base(new int?(tag32), new BaseRCPParametersCollection[]
       {
-                (BaseRCPParametersCollection) new RCPWriteParametersCollection(AddressUtil.CalcAddress(GetChannelBaseAddress(preset, channel) + 1032U), BitConverter.GetBytes((float) value))
+                 new RCPWriteParametersCollection(AddressUtil.CalcAddress(GetChannelBaseAddress(preset, channel) + 1032U), BitConverter.GetBytes((float) value))
       })
     {
       Preset = preset;

@@ -22,7 +22,7 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write.Output.Channel
     public ChannelGain2Request(int tag32, PresetNumberEnum preset, DSPChannelIdentifier channel, double value)
       : base(new int?(tag32), new BaseRCPParametersCollection[]
       {
-                (BaseRCPParametersCollection) new RCPWriteParametersCollection(((MemoryArea) new ChannelGain2Addresses((uint) channel, preset)).AbsoluteAddress, BitConverter.GetBytes((float) value))
+                 new RCPWriteParametersCollection( new ChannelGain2Addresses((uint) channel, preset).AbsoluteAddress, BitConverter.GetBytes((float) value))
       })
     {
       Preset = preset;

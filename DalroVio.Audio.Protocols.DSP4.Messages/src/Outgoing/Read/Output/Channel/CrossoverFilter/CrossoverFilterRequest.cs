@@ -42,7 +42,7 @@ public class CrossoverFilterRequest : BaseOutgoingMessage
         XOverFilterEnum xoverfilter) : base(tag32,
         new RCPReadParametersCollection(AddressUtil.CalcAddress(
             GetChannelBaseAddress(presetnumber, channel) + XOver1Or2Offset((byte)xoverfilter)),
-            (ushort)12)
+            12)
     )
     {
         // The read covers 12 bytes at the channel base plus XOver1Or2Offset, with the filter enum

@@ -37,7 +37,7 @@ public class PeakLimiterRequest : BaseOutgoingMessage
         base(tag32,
             new RCPReadParametersCollection(
                 AddressUtil.CalcAddress(GetChannelBaseAddress(presetnumber, dspchannelidentifier) +
-                                        768u), (ushort)16)
+                                        768u), 16)
         )
     {
         // The read covers 16 bytes, 768 bytes past the channel base, and ends exactly where the

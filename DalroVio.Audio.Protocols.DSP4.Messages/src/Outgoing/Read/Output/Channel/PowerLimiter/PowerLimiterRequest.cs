@@ -38,7 +38,7 @@ public class PowerLimiterRequest : BaseOutgoingMessage
             new RCPReadParametersCollection(AddressUtil.CalcAddress(
                 GetChannelBaseAddress(presetnumber, dspchannelidentifier) +
                 784u),
-                (ushort)24)
+                24)
         )
     {
         // The read covers 24 bytes, 784 bytes past the channel base. This follows directly after
