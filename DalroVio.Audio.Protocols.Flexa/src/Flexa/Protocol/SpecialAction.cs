@@ -2993,7 +2993,7 @@ namespace Flexa.Protocol
 				public int i
 				{
 					// Reading i while s, f or u is active gives 0, not a converted value.
-					get { return __pbn__value.Is(20) ? (int)__pbn__value.Int32 : default; }
+					get { return __pbn__value.Is(20) ? __pbn__value.Int32 : default; }
 					set { __pbn__value = new ProtoBuf.DiscriminatedUnion32Object(20, value); }
 				}
 				public bool ShouldSerializei() => __pbn__value.Is(20);
@@ -3011,7 +3011,7 @@ namespace Flexa.Protocol
 				[global::ProtoBuf.ProtoMember(40)]
 				public uint u
 				{
-					get { return __pbn__value.Is(40) ? (uint)__pbn__value.UInt32 : default; }
+					get { return __pbn__value.Is(40) ? __pbn__value.UInt32 : default; }
 					set { __pbn__value = new ProtoBuf.DiscriminatedUnion32Object(40, value); }
 				}
 				public bool ShouldSerializeu() => __pbn__value.Is(40);
