@@ -76,7 +76,7 @@ namespace DalroVio.Audio.Protocols.Mezzo.Handlers
 				StateResult = (AutoSetupState)response.Collections[0].GetInt32(offset, out offset),
 				Gain = (double)response.Collections[0].GetSingle(offset, out offset),
 				HiPassFreq = (double)response.Collections[0].GetSingle(offset, out offset),
-				HiPassSlope = (double)response.Collections[0].GetInt32(offset, out offset),
+				HiPassSlope = response.Collections[0].GetInt32(offset, out offset),
 				HiPassAlignment = (CrossoverFilterAlignment)response.Collections[0].GetInt32(offset, out offset),
 				NominalImpedance = (double)response.Collections[0].GetSingle(offset, out offset),
 				PeakLimiterThr = (double)response.Collections[0].GetSingle(offset, out offset),
@@ -281,7 +281,7 @@ namespace DalroVio.Audio.Protocols.Mezzo.Handlers
 			operation.External.TempAmbPeak = (double)response.Collections[1].GetSingle();
 
 			operation.AlarmStatus.Fan = response.Collections[5].GetBoolean(getOffset(alarmStatusArea, alarmStatusArea.Fan));
-			operation.AlarmStatus.FaultCode = (int)response.Collections[5].GetByte(getOffset(alarmStatusArea, alarmStatusArea.FaultCode));
+			operation.AlarmStatus.FaultCode = response.Collections[5].GetByte(getOffset(alarmStatusArea, alarmStatusArea.FaultCode));
 			// Any non-zero fault code is reported as a generic hardware fault.
 			operation.AlarmStatus.GenericHwFault = operation.AlarmStatus.FaultCode != 0;
 			operation.Ali.VMainsRms = (double)response.Collections[6].GetSingle(getOffset(aliArea, aliArea.VMainsRms));

@@ -323,7 +323,7 @@ namespace DalroVio.Audio.Protocols.Mezzo.Handlers
                     // this slot already holds from the Rx pass. This depends on the Rx pass above
                     // running first.
                     var data = operation.Tapping[count];
-                    data.RawData = new RawPatchingData((uint) flowIndex, sampleRate, ipAddress.ToString(), port, offset, encoding);
+                    data.RawData = new RawPatchingData(flowIndex, sampleRate, ipAddress.ToString(), port, offset, encoding);
                     operation.Tapping[count] = data;
                 }
                 else
