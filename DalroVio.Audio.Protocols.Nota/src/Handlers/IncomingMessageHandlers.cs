@@ -80,7 +80,7 @@ namespace DalroVio.Audio.Protocols.Nota.Handlers
                         _ => EncodingType.L24
                     };
 
-                    patchingRule = new RawPatchingData((uint)txFlowChannelNumber, sampleRate, address.ToString(), port, mediaClockOffset, encType);
+                    patchingRule = new RawPatchingData(txFlowChannelNumber, sampleRate, address.ToString(), port, mediaClockOffset, encType);
                 }
                 else
                 {
@@ -112,9 +112,9 @@ namespace DalroVio.Audio.Protocols.Nota.Handlers
             // channel count in the memory map.
             danteInfoOperation.CurrentPort = danteReadings.NetworkBasic.VLANConfig.GetByte(allCollections[iCount++]);
 
-            danteInfoOperation.PtpDomain = (int)danteReadings.DevicePTPInfo.Domain.GetByte(allCollections[iCount++]);
-            danteInfoOperation.PtpPriority1 = (int)danteReadings.DevicePTPInfo.Priority1.GetByte(allCollections[iCount++]);
-            danteInfoOperation.PtpPriority2 = (int)danteReadings.DevicePTPInfo.Priority2.GetByte(allCollections[iCount++]);
+            danteInfoOperation.PtpDomain = danteReadings.DevicePTPInfo.Domain.GetByte(allCollections[iCount++]);
+            danteInfoOperation.PtpPriority1 = danteReadings.DevicePTPInfo.Priority1.GetByte(allCollections[iCount++]);
+            danteInfoOperation.PtpPriority2 = danteReadings.DevicePTPInfo.Priority2.GetByte(allCollections[iCount++]);
 
             yield return danteInfoOperation;
         }
