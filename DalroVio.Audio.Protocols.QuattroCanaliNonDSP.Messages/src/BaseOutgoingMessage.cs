@@ -43,7 +43,7 @@ namespace DalroVio.Audio.Protocols.QuattroCanaliNonDSP
                 // Every collection must be a GenericRCPParametersCollection<uint>, or the cast
                 // throws.
                 return this.Collections.ToSequenceString(string.Empty, string.Empty, "|",
-                                                         x => $"{(char)((GenericRCPParametersCollection<uint>)x).ID}*0{((GenericRCPParametersCollection<uint>)x).Address:X4}");
+                                                         x => $"{(char)x.ID}*0{x.Address:X4}");
             }
         }
 
@@ -67,7 +67,7 @@ namespace DalroVio.Audio.Protocols.QuattroCanaliNonDSP
         /// collections.
         /// </summary>
         public BaseOutgoingMessage(Int32? tag, params BaseRCPAdvParametersCollection[] collection)
-          : this(string.Empty, (Byte)0x00, ComputePriority(collection), 1)
+          : this(string.Empty, 0x00, ComputePriority(collection), 1)
         {
             if (tag.HasValue == false)
             {
@@ -129,7 +129,7 @@ namespace DalroVio.Audio.Protocols.QuattroCanaliNonDSP
                 byte[] payloadBuffer = temporaryStream.ToArray();
 
                 // The CRC covers the raw payload, before escaping.
-                ushort crc = CRC16.Compute((ushort)0x00, payloadBuffer);
+                ushort crc = CRC16.Compute(0x00, payloadBuffer);
                 byte[] escapedPayloadBuffer = Utilities.GetEscapedBuffer(payloadBuffer);
 
                 //Encode STX-PAYLOAD-CRC-ETX
