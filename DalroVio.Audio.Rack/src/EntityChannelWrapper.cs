@@ -71,13 +71,13 @@ namespace DalroVio.Audio.Rack
                     // channel gain's side.
                     if (componentGain.GetType().GetProperty("BaseEditableState") != null)
                     {
-                        ((IComponent)Gain).LinkComponent(componentGain, "BaseEditableState", "EditableState");
-                        ((IComponent)componentGain).LinkComponent(Gain, "EditableState", "BaseEditableState");
+                        Gain.LinkComponent(componentGain, "BaseEditableState", "EditableState");
+                        componentGain.LinkComponent(Gain, "EditableState", "BaseEditableState");
                     }
                     else
                     {
-                        ((IComponent)Gain).LinkComponent(componentGain, "EditableState");
-                        ((IComponent)componentGain).LinkComponent(Gain, "EditableState");
+                        Gain.LinkComponent(componentGain, "EditableState");
+                        componentGain.LinkComponent(Gain, "EditableState");
                     }
                 }
             }
@@ -142,8 +142,8 @@ namespace DalroVio.Audio.Rack
             // Unlinks only when a gain link could have been made in the constructor.
             if (Gain != null && gainable != null && gainable.ProvideGain != null)
             {
-                ((IComponent)Gain).UnLinkComponent();
-                ((IComponent)gainable.ProvideGain).UnLinkComponent();
+                Gain.UnLinkComponent();
+                gainable.ProvideGain.UnLinkComponent();
             }
 
             var assignable = Channel as IGroupable;

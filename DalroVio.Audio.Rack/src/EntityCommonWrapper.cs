@@ -59,7 +59,7 @@ namespace DalroVio.Audio.Rack
         public AlarmSeverity GlobalAlarm { get { return Entity.GlobalAlarm; } }
         public string GlobalAlarmDescription { get { return Entity.GlobalAlarmDescription; } }
         public IRemoteableComponent<string> Name { get { return Entity.RemoteableName; } }
-        public string Model { get { return ((Entity)Entity).Model.Name; } }
+        public string Model { get { return Entity.Model.Name; } }
         /// <summary>
         /// A null id or serial reads as an empty string, so bindings never see null.
         /// </summary>
