@@ -126,15 +126,15 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
     {
         private TcpClient tcpSocket;
 
-        const Byte EOF = (Byte)0x00; // Null terminator
+        const Byte EOF = 0x00; // Null terminator
 
-        const Byte ESC = (Byte)0x1B; // Esc char
+        const Byte ESC = 0x1B; // Esc char
 
-        const Byte CSI = (Byte)0x9B; // Command Sequence Introducer
+        const Byte CSI = 0x9B; // Command Sequence Introducer
 
-        const Byte SO = (Byte)0x0E;  // Shift Out
+        const Byte SO = 0x0E;  // Shift Out
 
-        const Byte SI = (Byte)0x0F;  // Shift In
+        const Byte SI = 0x0F;  // Shift In
 
 
         private string OldString = "";
@@ -764,7 +764,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
             m_serverSocket.Bind(endpoint);
 
             IPEndPoint Sender = new IPEndPoint(IPAddress.Any, 0);
-            EndPoint epSender = (EndPoint)Sender;
+            EndPoint epSender = Sender;
 
           
             // Only one receive is ever pending at a time, and OnReceive starts the next one after

@@ -815,7 +815,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                                             // rounds to 67%.
                                             s =
                                                 "Mezzo Firmware Update command: " +
-                                                Convert.ToInt16((double)(i + 1) / (double)BlockTransferCmds.Count() * 100).ToString()
+                                                Convert.ToInt16((i + 1) / (double)BlockTransferCmds.Count() * 100).ToString()
                                                 + "% completed";
 
                                             m_ActiveSession.ActionDetail = s;
@@ -866,7 +866,7 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                         {
                             connectionRetry++;
                             s = "Mezzo Firmware Update retry send at " +
-                                Convert.ToInt16((double)(i + 1) / (double)BlockTransferCmds.Count() * 100).ToString() + "% ...";
+                                Convert.ToInt16((i + 1) / (double)BlockTransferCmds.Count() * 100).ToString() + "% ...";
                             m_ActiveSession.ActionDetail = s;
                             DisplayMessage(s);
                             Thread.Sleep(100);
