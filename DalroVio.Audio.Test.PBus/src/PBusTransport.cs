@@ -130,7 +130,7 @@ namespace DalroVio.Audio.Test.PBus
 
             // Sends go to this endpoint; processPendingData overwrites it with the sender of each
             // received datagram.
-            Remote = (EndPoint)sender;
+            Remote = sender;
         }
 
         public void initializeConnectionBroadcast(string IP_address, int port,string localIPInterface = "192.168.10.1")
@@ -141,8 +141,8 @@ namespace DalroVio.Audio.Test.PBus
             // The listening endpoint is port + 1 on the local interface, matching the broadcast
             // receiver bind.
             listner = new IPEndPoint(IPAddress.Parse(localIPInterface), port + 1);
-            Remote = (EndPoint)sender;
-            Remote2 = (EndPoint)listner;
+            Remote = sender;
+            Remote2 = listner;
         }
 
         /// <summary>
@@ -155,8 +155,8 @@ namespace DalroVio.Audio.Test.PBus
             sender = new IPEndPoint(IPAddress.Parse(IP_address), port);
 
             listner = new IPEndPoint(IPAddress.Parse(IP_address), port + 1);
-            Remote = (EndPoint)sender;
-            Remote2 = (EndPoint)listner;
+            Remote = sender;
+            Remote2 = listner;
         }
 
         /// <summary>

@@ -30,7 +30,7 @@ namespace DalroVio.Audio.Test.PBus
             // ProcessDataToUnpack.
             outputData.Add(0x90);
             outputData.Add(0x02);
-            outputData.Add((byte)0x00);
+            outputData.Add(0x00);
             outputData.Add((byte)(data.Count & 0xFF));
             // Length is 16 bits, so a payload over 65535 bytes would be encoded with a wrong
             // length.
@@ -49,20 +49,20 @@ namespace DalroVio.Audio.Test.PBus
             //check the crc here
             UInt16 crc1 = CalcCRC16(data.ToArray(), data.Count - 2);
             byte b1 = data[data.Count - 2];
-            UInt16 b2 = (UInt16)data[data.Count - 1];
+            UInt16 b2 = data[data.Count - 1];
             UInt16 crc2 = (UInt16)(b1 + (b2 << 8));
             if (crc1 != crc2)
                 return outputData;
             //check the address here
             byte a0 = data[1];
-            UInt32 a1 = (UInt32)data[2];
-            UInt32 a2 = (UInt32)data[3];
+            UInt32 a1 = data[2];
+            UInt32 a2 = data[3];
             UInt32 addr = a0 + (a1 << 8) + (a2 << 16);
             if(DEF_UNIT_ADDRESS!=addr)
                 return outputData;
             //appears that we have valid data, collect the payload now
             byte l1 = data[5]; ;
-            UInt16 l2 = (UInt16)data[6];
+            UInt16 l2 = data[6];
             UInt16 psize = (UInt16)(l1 + (l2 << 8));
             // The total must be exactly 7 header bytes + payload + 2 CRC bytes; any extra or
             // missing bytes reject the frame.
