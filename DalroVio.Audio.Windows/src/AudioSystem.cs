@@ -2817,7 +2817,7 @@ namespace DalroVio.Audio.Windows
                     {
                         // The root element of any speaker should be a device->instance
                         First = $"{way.Index}",
-                        Second = $"{((IEntity)((IComponentContainer)way.Member).RootElement()).Id}_{way.Member.GlobalIndex}"
+                        Second = $"{((IEntity)way.Member.RootElement()).Id}_{way.Member.GlobalIndex}"
                     };
 
                     entry.Speakers.Add(pair);
@@ -2926,7 +2926,7 @@ namespace DalroVio.Audio.Windows
         {
             // Names are compared ignoring case under the current culture, so "Zone A" and "zone a"
             // clash. The entity being checked is skipped, so keeping its own name is allowed.
-            var source = (IEnumerable<IEntity>)Entities;
+            var source = Entities;
 
             // With checkType, only entities of type T are compared.
             if (checkType)

@@ -292,7 +292,7 @@ namespace DalroVio.Audio.Windows.InstallSys
                 Zones = zones.Select(x => x.GetInstallSysStatus()).Where(x => x != null).ToList(),
                 SubZones = subZones.Select(x => x.GetInstallSysStatus()).Where(x => x != null).ToList(),
                 Devices = entities.OfType<IInstSysDeployableDevice>().Where(x => x.ShouldBeDeployed())
-                    .Select(x => ((IInstSysStatusAware<DeviceStatus>)x).GetInstallSysStatus()).Where(x => x != null).ToList(),
+                    .Select(x => x.GetInstallSysStatus()).Where(x => x != null).ToList(),
                 Triggers = getStatuses<EventTriggerStatus>(entities),
                 Handlers = getStatuses<EventHandlerStatus>(entities),
                 Knobs = getStatuses<KnobStatus>(entities),

@@ -124,7 +124,7 @@
                             return await getResult(null);
                         }
 
-                        uint port = (uint)(server is IProvideInstSysServerPort instAmpli ? instAmpli.InstSysServerPort : 80);
+                        uint port = server is IProvideInstSysServerPort instAmpli ? instAmpli.InstSysServerPort : 80;
                         return await sendCommand(server.CommunicationAddress, port, action, getResult);
                     }
 
