@@ -314,7 +314,7 @@ namespace DalroVio.Controls
             // Each non-clip LED covers an equal slice of Maximum - Minimum, for example a range of
             // 0 to 1 over 10 LEDs gives 0.1 per LED. With the clip LED shown it takes index 0 and
             // is left out of the divisor.
-            double step = (this.Maximum - this.Minimum) / (double)(this.LedsList.Items.Count - i);
+            double step = (this.Maximum - this.Minimum) / (this.LedsList.Items.Count - i);
             double threshold = this.Maximum;
             for (int j = i; j < this.LedsList.Items.Count; j++)
             {
@@ -367,7 +367,7 @@ namespace DalroVio.Controls
             // This must stay the same as the slicing in rebuildLedsSoft, because that method
             // re-thresholds the LEDs made here in place. If totalLeds falls to zero after the clip
             // LED is taken out, the step is infinite and the loop adds no LEDs.
-            double step = (this.Maximum - this.Minimum) / (double)totalLeds;
+            double step = (this.Maximum - this.Minimum) / totalLeds;
             double threshold = this.Maximum;
             for (int i = 0; i < totalLeds; i++)
             {

@@ -61,7 +61,7 @@ namespace DalroVio.Controls
         /// <summary>Converter to apply to views bound to the control. (bound, dependency property)</summary>
         public static readonly DependencyProperty ConverterProperty =
             DependencyProperty.Register("Converter", typeof(IValueConverter), typeof(NumericConverter),
-                new FrameworkPropertyMetadata((IValueConverter)null,
+                new FrameworkPropertyMetadata(null,
                     FrameworkPropertyMetadataOptions.AffectsRender, 
                     new PropertyChangedCallback(OnConverterPropertyChanged)));
         /// <summary>Converter to apply to views bound to the control. (dependency property)</summary>
@@ -77,7 +77,7 @@ namespace DalroVio.Controls
         /// <summary>Converter Parameter to apply to views bound to the control. (bound, dependency property)</summary>
         public static readonly DependencyProperty ConverterParameterProperty =
             DependencyProperty.Register("ConverterParameter", typeof(object), typeof(NumericConverter),
-                new FrameworkPropertyMetadata((object)null, 
+                new FrameworkPropertyMetadata(null, 
                     FrameworkPropertyMetadataOptions.AffectsRender, 
                     new PropertyChangedCallback(OnConverterParameterPropertyChanged)));
         /// <summary>Converter Parameter to apply to views bound to the control. (dependency property)</summary>

@@ -343,7 +343,7 @@ namespace DalroVio.Controls
 				double nextLabelStart = double.MaxValue;
 				// Align gives 0.5 (centred), Subscript gives 0.2 and any other value gives 0.8.
 				// This is used only as the vertical anchor of labels on a Left or Right ruler.
-				var alignment = (int) LabelingPosition == 0 ? 0.5 : LabelingPosition == LabelPosition.Subscript ? 0.2 : 0.8;
+				var alignment = LabelingPosition == 0 ? 0.5 : LabelingPosition == LabelPosition.Subscript ? 0.2 : 0.8;
 				// The anchor is the fraction of label size subtracted from the draw point. A Top
 				// ruler anchors the bottom edge (1) so labels sit above the point; Left anchors
 				// the right edge.

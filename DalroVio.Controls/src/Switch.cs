@@ -25,7 +25,7 @@ public class Switch : ToggleButton
     /// <summary>
     /// The <see cref="P:DalroVio.Controls.Switch.KnobBorderBrush" /> dependency property
     /// </summary>
-    public static readonly DependencyProperty KnobBorderBrushProperty = DependencyProperty.Register("KnobBorderBrush", typeof(Brush), typeof(Switch), new FrameworkPropertyMetadata((object)null, FrameworkPropertyMetadataOptions.AffectsRender));
+    public static readonly DependencyProperty KnobBorderBrushProperty = DependencyProperty.Register("KnobBorderBrush", typeof(Brush), typeof(Switch), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
 
     /// <summary>
     /// The <see cref="P:DalroVio.Controls.Switch.KnobBorderThickness" /> dependency property

@@ -18,7 +18,7 @@ public class TextBoxSuggested : BaseTextBoxSuggested
     /// The  <see cref="P:DalroVio.Controls.TextBoxSuggested.SuggestionsSource" />  dependency property.
     /// </summary>
     public static readonly DependencyProperty SuggestionsSourceProperty = DependencyProperty.Register("SuggestionsSource", typeof(IEnumerable), typeof(TextBoxSuggested),
-        new PropertyMetadata((object)null, new PropertyChangedCallback(OnSuggestionsSourceChanged)));
+        new PropertyMetadata(null, new PropertyChangedCallback(OnSuggestionsSourceChanged)));
 
     /// <summary>
     /// Gets or sets the <see cref="T:System.Collections.IEnumerable" /> to be used as suggestions in

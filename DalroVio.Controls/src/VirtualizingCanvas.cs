@@ -473,7 +473,7 @@ namespace DalroVio.Controls
             DependencyProperty.Register("StartingSizeProvider",
                 typeof(ISizeProvider),
                 typeof(VirtualizingCanvas),
-                new FrameworkPropertyMetadata((ISizeProvider)null,
+                new FrameworkPropertyMetadata(null,
                     FrameworkPropertyMetadataOptions.AffectsMeasure,
                     OnStartingSizeProviderChanged));
 
@@ -493,7 +493,7 @@ namespace DalroVio.Controls
             DependencyProperty.Register("StartingLocationProvider",
                 typeof(ILocationProvider),
                 typeof(VirtualizingCanvas),
-                new FrameworkPropertyMetadata((ILocationProvider)null,
+                new FrameworkPropertyMetadata(null,
                     FrameworkPropertyMetadataOptions.AffectsMeasure,
                     OnStartingLocationProviderChanged));
 

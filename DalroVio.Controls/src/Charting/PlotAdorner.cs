@@ -19,7 +19,7 @@ namespace DalroVio.Controls.Charting
         /// </summary>
         private static readonly DependencyPropertyKey PlotAdornerKey = DependencyProperty.RegisterAttachedReadOnly("PlotAdorner", typeof(PlotAdorner), typeof(PlotAdorner), new UIPropertyMetadata(null));
         protected static readonly DependencyProperty PlotAdornerProperty = PlotAdornerKey.DependencyProperty;
-        public static readonly DependencyProperty PlotControllerStyleProperty = DependencyProperty.RegisterAttached("PlotControllerStyle", typeof(Style), typeof(PlotAdorner), new UIPropertyMetadata((Style)null, new PropertyChangedCallback(OnPlotControllerStylePropertyChanged)));
+        public static readonly DependencyProperty PlotControllerStyleProperty = DependencyProperty.RegisterAttached("PlotControllerStyle", typeof(Style), typeof(PlotAdorner), new UIPropertyMetadata(null, new PropertyChangedCallback(OnPlotControllerStylePropertyChanged)));
 
         /// <summary>
         /// The new style is only applied when an adorner already exists; otherwise the constructor

@@ -38,7 +38,7 @@ namespace DalroVio.Controls.Converters
 
             // Any value other than the false number converts back to true, so with "0_1" the value
             // 5 becomes true.
-            return ((value == null ? (double?)null : System.Convert.ToDouble(value, CultureInfo.InvariantCulture)) != values[0]);
+            return ((value == null ? null : System.Convert.ToDouble(value, CultureInfo.InvariantCulture)) != values[0]);
         }
 
         /// <summary>

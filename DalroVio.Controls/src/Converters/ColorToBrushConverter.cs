@@ -28,7 +28,7 @@ namespace DalroVio.Controls.Converters
         {
             // Only a SolidColorBrush can convert back; its colour is converted to the binding's
             // target type.
-            if (value is SolidColorBrush brush && ((object)brush.Color).TryConvertTo(targetType, out object result))
+            if (value is SolidColorBrush brush && brush.Color.TryConvertTo(targetType, out object result))
                 return result;
             else
                 return Binding.DoNothing;

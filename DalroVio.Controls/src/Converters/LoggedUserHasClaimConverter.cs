@@ -69,7 +69,7 @@ namespace DalroVio.Controls.Converters
             if (user is null)
             {
                 // With no logged-in user the element is denied: false or Collapsed, never Hidden.
-                return m_returnType == returnType.Visibility ? Visibility.Collapsed : (object)false;
+                return m_returnType == returnType.Visibility ? Visibility.Collapsed : false;
             }
             // "|" separates claims that must all hold and "_" splits each into a primary part and
             // the rest; "a_b|c_d" gives Requires("a", ["b"]) and Requires("c", ["d"]).

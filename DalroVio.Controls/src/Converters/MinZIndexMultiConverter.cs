@@ -41,7 +41,7 @@ namespace DalroVio.Controls.Converters
                 }
             }
 
-            return result.HasValue ? (object)result.Value : Binding.DoNothing;
+            return result.HasValue ? result.Value : Binding.DoNothing;
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)

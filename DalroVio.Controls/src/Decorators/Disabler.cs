@@ -167,8 +167,8 @@ namespace DalroVio.Controls.Decorators
 		{
 			// Read-only keys stay private, so only this class can set Groups and Group. The public
 			// properties expose only their read side.
-			GroupsPropertyKey = System.Windows.DependencyProperty.RegisterReadOnly("Groups", typeof(DisablerGroupCollection), typeof(Disabler), new System.Windows.UIPropertyMetadata((System.Windows.PropertyChangedCallback)null));
-			GroupPropertyKey = System.Windows.DependencyProperty.RegisterAttachedReadOnly("Group", typeof(DisablerGroup), typeof(Disabler), new System.Windows.UIPropertyMetadata((System.Windows.PropertyChangedCallback)null));
+			GroupsPropertyKey = System.Windows.DependencyProperty.RegisterReadOnly("Groups", typeof(DisablerGroupCollection), typeof(Disabler), new System.Windows.UIPropertyMetadata(null));
+			GroupPropertyKey = System.Windows.DependencyProperty.RegisterAttachedReadOnly("Group", typeof(DisablerGroup), typeof(Disabler), new System.Windows.UIPropertyMetadata(null));
 			GroupNameProperty = System.Windows.DependencyProperty.RegisterAttached("GroupName", typeof(string), typeof(Disabler), new System.Windows.UIPropertyMetadata(null, OnGroupNamePropertyChanged));
 
 			GroupsProperty = GroupsPropertyKey.DependencyProperty;

@@ -64,7 +64,7 @@ namespace DalroVio.Controls.Helpers
             string contentHash = MD5.Create().ComputeHash(imageBytes).ToHexString();
 
             string path;
-            if (((SimpleDictionary<string, string>)m_imageFilesCache).TryGetValue(contentHash, out path))
+            if (m_imageFilesCache.TryGetValue(contentHash, out path))
             {
                 return path;
             }
@@ -74,14 +74,14 @@ namespace DalroVio.Controls.Helpers
             using (var token = m_imageFilesCache.Lock.CreateWriteToken())
             {
                 token.Acquire();
-                if (((SimpleDictionary<string, string>)m_imageFilesCache).TryGetValue(contentHash, out path))
+                if (m_imageFilesCache.TryGetValue(contentHash, out path))
                 {
                     return path;
                 }
                 var fileName = TempManager.GetUniqueTempFileName(".tmp");
                 File.WriteAllBytes(fileName, imageBytes);
                 path = fileName;
-                ((SimpleDictionary<string, string>)m_imageFilesCache).Add(contentHash, path);
+                m_imageFilesCache.Add(contentHash, path);
             }
 
 

@@ -175,7 +175,7 @@ namespace DalroVio.Controls.Events.MouseTilt
                 raiseMouseTilt(windowHwnd, wParam, lParam);
                 // A nonzero result is returned for every tilt message, whether or not a window or
                 // listener was found.
-                return (IntPtr) 1;
+                return 1;
             }
             return IntPtr.Zero;
         }
