@@ -433,7 +433,7 @@ namespace DalroVio.Entities
         {
             var args = new OperationUnhandledEventArgs(this, operation);
             OperationUnhandled?.Invoke(this, args);
-            return args.Handled ? args.Result : (bool?)null;
+            return args.Handled ? args.Result : null;
         }
 
         /// <summary>

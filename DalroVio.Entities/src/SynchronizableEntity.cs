@@ -185,7 +185,7 @@ namespace DalroVio.Entities
             if (components != null)
             {
                 // Detaching first stops a component from getting the Desynchronized handler twice.
-                DetachSynchronizationEvents((IEnumerable<IRemoteableComponent>)components);
+                DetachSynchronizationEvents(components);
                 AttachEventsToSynchronizeFromEditable(components);
             }
             IgnoreNextDesynchronization = false;
@@ -288,7 +288,7 @@ namespace DalroVio.Entities
             // After a realign every component, IStatusAgnostic ones included, follows later local
             // edits.
             List<IRemoteableComponent> components = ((IComponentContainer)this).FindComponents<IRemoteableComponent>().ToList();
-            DetachSynchronizationEvents((IEnumerable<IRemoteableComponent>)components);
+            DetachSynchronizationEvents(components);
             AttachEventsToSynchronizeFromEditable(components);
         }
 
@@ -613,7 +613,7 @@ namespace DalroVio.Entities
 
         private void OnComponentDesynchronized(ILockableRemoteableComponent component)
         {
-            m_desynchronizationEntries.Add(new DesynchronizationEntry(component.GetComponentPath(), component.EditableLocking, component.RemoteLocking, (IRemoteableComponent)component));
+            m_desynchronizationEntries.Add(new DesynchronizationEntry(component.GetComponentPath(), component.EditableLocking, component.RemoteLocking, component));
         }
 
         protected void ReportDesynchronization(string description, object localValue, object remoteValue)

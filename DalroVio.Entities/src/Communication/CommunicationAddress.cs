@@ -13,7 +13,7 @@ namespace DalroVio.Entities.Communication
         /// <summary>
         /// Null address of type Unknown; ToString gives an empty string.
         /// </summary>
-        public static CommunicationAddress Empty = new CommunicationAddress((object) null);
+        public static CommunicationAddress Empty = new CommunicationAddress(null);
         public object Address { get; }
         public CommunicationAddressType AddressType { get; }
 

@@ -35,14 +35,14 @@ namespace DalroVio.Entities.Extensions
       component.IsPaused = false;
     }
 
-    public static void ExecuteOnEditableStateChange<T>(this IEditableComponent<T> component, PropertyChangingEventHandler changing, PropertyChangedEventHandler changed) { ExecuteOnPropertyChange<T>((IComponent<T>)component, "EditableState", changing, changed); }
+    public static void ExecuteOnEditableStateChange<T>(this IEditableComponent<T> component, PropertyChangingEventHandler changing, PropertyChangedEventHandler changed) { ExecuteOnPropertyChange<T>(component, "EditableState", changing, changed); }
 
     /// <summary>
     /// The condition is evaluated on each change, not once at subscription.
     /// </summary>
     public static void RequestSynchronizeLockingOnEditableLockingStateChanging<TCode, T>(this ILockableRemoteableComponent<TCode, T> component, Func<bool>? condition = null)
     {
-      ExecuteOnPropertyChange<T>((IComponent<T>)component, "EditableLocking", (s, e) =>
+      ExecuteOnPropertyChange<T>(component, "EditableLocking", (s, e) =>
       {
         var component = (ILockableRemoteableComponent<TCode, T>)s;
         // The event args are cast through object to the generic changing args to reach NewValue;
@@ -69,12 +69,12 @@ namespace DalroVio.Entities.Extensions
       });
     }
 
-    public static void ExecuteOnEditableStateChanged<T>(this IEditableComponent<T> component, PropertyChangedEventHandler action) { ExecuteOnPropertyChange<T>((IComponent<T>)component, "EditableState", null, action); }
-    public static void ExecuteOnEditableStateChanging<T>(this IEditableComponent<T> component, PropertyChangingEventHandler action) { ExecuteOnPropertyChange<T>((IComponent<T>)component, "EditableState", action, null); }
+    public static void ExecuteOnEditableStateChanged<T>(this IEditableComponent<T> component, PropertyChangedEventHandler action) { ExecuteOnPropertyChange<T>(component, "EditableState", null, action); }
+    public static void ExecuteOnEditableStateChanging<T>(this IEditableComponent<T> component, PropertyChangingEventHandler action) { ExecuteOnPropertyChange<T>(component, "EditableState", action, null); }
 
-    public static void ExecuteOnRemoteStateChange<T>(this IRemoteComponent<T> component, PropertyChangingEventHandler changing, PropertyChangedEventHandler changed) { ExecuteOnPropertyChange<T>((IComponent<T>)component, "RemoteState", changing, changed); }
-    public static void ExecuteOnRemoteStateChanged<T>(this IRemoteComponent<T> component, PropertyChangedEventHandler action) { ExecuteOnPropertyChange<T>((IComponent<T>)component, "RemoteState", null, action); }
-    public static void ExecuteOnRemoteStateChanging<T>(this IRemoteComponent<T> component, PropertyChangingEventHandler action) { ExecuteOnPropertyChange<T>((IComponent<T>)component, "RemoteState", action, null); }
+    public static void ExecuteOnRemoteStateChange<T>(this IRemoteComponent<T> component, PropertyChangingEventHandler changing, PropertyChangedEventHandler changed) { ExecuteOnPropertyChange<T>(component, "RemoteState", changing, changed); }
+    public static void ExecuteOnRemoteStateChanged<T>(this IRemoteComponent<T> component, PropertyChangedEventHandler action) { ExecuteOnPropertyChange<T>(component, "RemoteState", null, action); }
+    public static void ExecuteOnRemoteStateChanging<T>(this IRemoteComponent<T> component, PropertyChangingEventHandler action) { ExecuteOnPropertyChange<T>(component, "RemoteState", action, null); }
 
     /// <summary>
     /// Handlers are added and never removed, so each call adds another subscription; calling twice

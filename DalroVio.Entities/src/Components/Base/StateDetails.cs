@@ -17,12 +17,12 @@ namespace DalroVio.Entities.Components.Base
         public static StateDetails<T> Unbound { get; } = new StateDetails<T>();
 
         public StateDetails()
-            : this(null, default(T), (IValueCoercer<T>)null)
+            : this(null, default(T), null)
         {
         }
 
         public StateDetails(T defaultValue)
-            : this(null, defaultValue, (IValueCoercer<T>)null)
+            : this(null, defaultValue, null)
         {
         }
 
@@ -37,7 +37,7 @@ namespace DalroVio.Entities.Components.Base
         }
 
         public StateDetails(StateDescriptor descriptor, T defaultValue)
-            : this(descriptor, defaultValue, (IValueCoercer<T>)null)
+            : this(descriptor, defaultValue, null)
         {
         }
 
