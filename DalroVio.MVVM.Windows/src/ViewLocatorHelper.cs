@@ -74,7 +74,7 @@ public static class ViewLocatorHelper
         m_viewTypesInstances = new Dictionary<string, Type>();
         addViewDefaultTypes();
 
-        ((INotifyCollectionChanged)AssemblySource.Instance).CollectionChanged += Instance_CollectionChanged;
+        AssemblySource.Instance.CollectionChanged += Instance_CollectionChanged;
         ViewLocator.LocateTypeForModelType = (modelType, displayLocation, context) => {
             Type viewType;
 

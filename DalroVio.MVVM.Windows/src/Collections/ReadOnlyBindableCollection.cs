@@ -75,7 +75,7 @@ namespace DalroVio.MVVM.Windows.Collections
 		{
 			// The cast throws InvalidCastException if the collection does not also implement
 			// IObservableCollection.
-			return new ReadOnlyBindableCollection<T>((IObservableCollection<T>)list);
+			return new ReadOnlyBindableCollection<T>(list);
 		}
 
         public static ReadOnlyBindableCollection<T> AsReadOnly<T>(this Caliburn.Micro.BindableCollection<T> list)
