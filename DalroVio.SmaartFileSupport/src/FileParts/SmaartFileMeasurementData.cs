@@ -45,7 +45,7 @@ namespace DalroVio.SmaartFileSupport.FileParts
             {
                 // Spectrum curves are resampled to a uniform grid of SR/FFT spacing, e.g.
                 // 48000/16384 is about 2.93 Hz per bin, with Bins points.
-                magnitudePoints = CurvesMath.Uniform((float)referenceHeader.SR / (float)referenceHeader.FFT, magnitudePoints, referenceHeader.Bins, false);
+                magnitudePoints = CurvesMath.Uniform(referenceHeader.SR / (float)referenceHeader.FFT, magnitudePoints, referenceHeader.Bins, false);
             }
             List<Point> coherencePoints = curve.Coherence.Points.ToList();
             // NaN gaps are filled with the last valid value, and leading NaNs with the first valid
@@ -241,7 +241,7 @@ namespace DalroVio.SmaartFileSupport.FileParts
                 {
                     this.Frequency = new List<float>();
 
-                    float df = (float)referenceHeader.SR / (float)referenceHeader.FFT;
+                    float df = referenceHeader.SR / (float)referenceHeader.FFT;
 
                     for (int i = 0; i < referenceHeader.Bins; i++)
                     {
