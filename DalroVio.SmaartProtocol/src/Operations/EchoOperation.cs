@@ -83,15 +83,15 @@ namespace DalroVio.SmaartProtocol.Operations
 
             if (FLOAT_PARAMS.Contains(key))
             {
-                return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : (object)null;
+                return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : null;
             }
 
             if (key == SAPIConstants.SAPI_PARAM_TIMESTAMP)
             {
-                return long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out long l) ? l : (object)null;
+                return long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out long l) ? l : null;
             }
 
-            return int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i) ? i : (object)null;
+            return int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i) ? i : null;
         }
     }
 }
