@@ -178,25 +178,25 @@ namespace DalroVio.Windows.Data
         public Type ComparandsType
         {
             get { return (Type)GetValue(ComparandsTypeProperty); }
-            set { SetValue(ComparandsTypeProperty, (object)value); }
+            set { SetValue(ComparandsTypeProperty, value); }
         }
 
         public ListSortDirection Direction
         {
             get { return (ListSortDirection)GetValue(DirectionProperty); }
-            set { SetValue(DirectionProperty, (object)value); }
+            set { SetValue(DirectionProperty, value); }
         }
 
         public IComparer CustomComparer
         {
             get { return (IComparer)GetValue(CustomComparerProperty); }
-            set { SetValue(CustomComparerProperty, (object)value); }
+            set { SetValue(CustomComparerProperty, value); }
         }
 
         public string PropertyName
         {
             get { return (string)GetValue(PropertyNameProperty); }
-            set { SetValue(PropertyNameProperty, (object)value); }
+            set { SetValue(PropertyNameProperty, value); }
         }
 
         public PropertySortDescription()

@@ -16,7 +16,7 @@ namespace DalroVio.Windows.Data
         public string PropertyName
         {
             get { return (string)GetValue(PropertyNameProperty); }
-            set { SetValue(PropertyNameProperty, (object)value); }
+            set { SetValue(PropertyNameProperty, value); }
         }
 
         public override ISortTrigger CreateTrigger(ISortDescription description, CollectionViewSource source)

@@ -267,7 +267,7 @@ public class TextPropertyFilterDescription : FilterDescriptionBase
     {
     // Without ItemsType the reflection-based filter is used; with it, the compiled expression is
     // used.
-    if (comparandsType == (Type)null)
+    if (comparandsType == null)
       return item => Filter(item, propertyName, value, ignoreCase);
     return CreateFunctionFromExpression(propertyName, comparandsType, value, ignoreCase);
     }

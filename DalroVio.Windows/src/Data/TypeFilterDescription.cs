@@ -65,7 +65,7 @@ namespace DalroVio.Windows.Data
     public override Func<object, bool> GetFilterFunction(CollectionViewSource source)
       {
       // A null Type keeps every item. The default, typeof(object), keeps every non-null item.
-      if (Type == (Type)null)
+      if (Type == null)
         return x => true;
       // Type is read each time the predicate runs, not captured. IsAssignableFrom keeps derived
       // types and implementers, e.g. Type = Shape keeps a Rectangle.

@@ -71,7 +71,7 @@ namespace DalroVio.Windows.Markup
 
             // The cast requires the wrapped ConvertBack to return an object array or null; any
             // other return type throws InvalidCastException.
-            results = (object[])converter.ConvertBack(mergedResult, targetTypes, converterParameter, culture);
+            results = converter.ConvertBack(mergedResult, targetTypes, converterParameter, culture);
             return true;
         }
 
