@@ -28,17 +28,17 @@ namespace IPALCommon.ProtocolData
                 case (byte)'8':
                 case (byte)'9': return (byte)(b - (byte)'0');
                 case (byte)'A':
-                case (byte)'a': return (byte)10;
+                case (byte)'a': return 10;
                 case (byte)'B':
-                case (byte)'b': return (byte)11;
+                case (byte)'b': return 11;
                 case (byte)'C':
-                case (byte)'c': return (byte)12;
+                case (byte)'c': return 12;
                 case (byte)'D':
-                case (byte)'d': return (byte)13;
+                case (byte)'d': return 13;
                 case (byte)'E':
-                case (byte)'e': return (byte)14;
+                case (byte)'e': return 14;
                 case (byte)'F':
-                case (byte)'f': return (byte)15;
+                case (byte)'f': return 15;
             }
             return 0xFF;
         }
