@@ -9,9 +9,9 @@ namespace IPALProtocol
     /// </summary>
     enum IPALMessageKind : byte
     {
-        GetParamsChannel = (byte)IPALParameters.AllParametersType.Channel,
-        GetParamsLimiters = (byte)IPALParameters.AllParametersType.Limiter,
-        GetParamsEqualizer = (byte)IPALParameters.AllParametersType.Equalizer,
+        GetParamsChannel = IPALParameters.AllParametersType.Channel,
+        GetParamsLimiters = IPALParameters.AllParametersType.Limiter,
+        GetParamsEqualizer = IPALParameters.AllParametersType.Equalizer,
         GetParamsGlobal = IPALDspMsgID.GET_DSPPARMS,
         SetParamsGlobal = IPALDspMsgID.SET_DSPPARMS,
         SetParamsAll = IPALDspMsgID.SET_ALLDSPPARMS
