@@ -67,7 +67,7 @@ namespace Syncfusion.XlsIO
             {
                 double number;
                 object stored = double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out number)
-                    ? (object)number
+                    ? number
                     : value;
                 ForEachCell(cell => cell.Value = stored);
             }

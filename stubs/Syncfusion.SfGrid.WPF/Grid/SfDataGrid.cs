@@ -133,7 +133,7 @@ namespace Syncfusion.UI.Xaml.Grid
         {
             var accessor = new PropertyAccessProvider();
             var filtered = m_Columns.Where(column => column.FilterPredicates.Count > 0).ToList();
-            Items.Filter = filtered.Count == 0 ? null : (System.Predicate<object>)(record => filtered.All(column =>
+            Items.Filter = filtered.Count == 0 ? null : (record => filtered.All(column =>
                 column.FilterPredicates.All(predicate => predicate.Matches(accessor.GetValue(record, column.MappingName)))));
         }
 

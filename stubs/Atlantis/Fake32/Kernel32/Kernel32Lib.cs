@@ -40,7 +40,7 @@ namespace Atlantis.Fake32.Kernel32
                 }
 
                 var offset = ((long)dwFileOffsetHigh << 32) | dwFileOffsetLow;
-                var view = mapping.CreateViewAccessor(offset, (long)dwNumberOfBytesToMap);
+                var view = mapping.CreateViewAccessor(offset, dwNumberOfBytesToMap);
                 byte* pointer = null;
                 view.SafeMemoryMappedViewHandle.AcquirePointer(ref pointer);
                 var address = new IntPtr(pointer + view.PointerOffset);
