@@ -21,7 +21,7 @@ public class TuneChStripTests
         protected override object Invoke(MethodInfo method, object[] args)
         {
             if (method.Name == nameof(IEqualizer.IsProcessingEqual))
-                return ProcessesLikeOthers && ((Eq)(object)args[0]).ProcessesLikeOthers;
+                return ProcessesLikeOthers && ((Eq)args[0]).ProcessesLikeOthers;
             if (method.Name == "get_Layers") // the linker walks the layers: none here
                 return new SimpleReadOnlyObservableCollection<ILayer>(new System.Collections.ObjectModel.ObservableCollection<ILayer>());
             var type = method.ReturnType;

@@ -31,7 +31,7 @@ namespace Armonia.Tests.InstallationViews
                 Assert.Equal("Views", plugin.InstSysId);
                 var (protocol, handle) = Assert.Single(plugin.GetWsProtocols());
                 Assert.Equal(WebSocketProtocol.IvAppViews, protocol);
-                Assert.Equal((Action<string>)IvWebSocketHandler.ManageAppViewsJson, handle);
+                Assert.Equal(IvWebSocketHandler.ManageAppViewsJson, handle);
                 handle("null");
             }
             finally

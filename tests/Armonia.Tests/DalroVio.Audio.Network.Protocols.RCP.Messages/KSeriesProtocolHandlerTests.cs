@@ -120,7 +120,7 @@ namespace Armonia.Tests.RcpProtocol
         {
             var requests = KDevice.Handler.Convert(KDevice.Handler.CreateConversionContext(KDevice.Entity()),
                 new DalroVio.Audio.Common.Commands.CustomFilter.GetCustomFilterTaps(DSPChannelIdentifier.Analog, 4096));
-            Assert.Equal(0x4000, requests.Sum(r => (int)BitConverter.ToUInt16(KDevice.Body(r)[^2..])));
+            Assert.Equal(0x4000, requests.Sum(r => BitConverter.ToUInt16(KDevice.Body(r)[^2..])));
         }
 
         // A 74-character status reply carries the groups CRC in its last byte.

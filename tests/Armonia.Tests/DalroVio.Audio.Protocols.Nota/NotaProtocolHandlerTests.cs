@@ -104,7 +104,7 @@ namespace Armonia.Tests.Nota
 
             Assert.Equal((false, false, true), (slow.AlarmStatus.GenericHwFault, slow.AlarmStatus.ModerateOverTemperature, slow.AlarmStatus.HighOverTemperature));
             var first = slow.ChannelAlarmStatuses[0];
-            Assert.Equal((true, (bool?)false, false, true, (bool?)false), (first.Clip, first.PilotToneDetect, first.ProtectionUnrecoverable, first.LowLoadProt, first.LoadMonitor));
+            Assert.Equal((true, false, false, true, false), (first.Clip, first.PilotToneDetect, first.ProtectionUnrecoverable, first.LowLoadProt, first.LoadMonitor));
         }
     }
 

@@ -33,7 +33,7 @@ namespace Armonia.Tests.AudioRack
         private static List<EntityCommonWrapper> RackView(BaseRack rack)
         {
             var rows = new List<EntityCommonWrapper>();
-            rack.EntityAdded += (_, e) => ((System.Collections.IList)rows).AddSorted(Activator.CreateInstance(typeof(EntityCommonWrapper),
+            rack.EntityAdded += (_, e) => rows.AddSorted(Activator.CreateInstance(typeof(EntityCommonWrapper),
                 BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { e.Entity }, null), EntityCommonWrapper.EntityCommonWrapperRackPositionComparer.Instance);
             return rows;
         }
@@ -49,9 +49,9 @@ namespace Armonia.Tests.AudioRack
             var due = Amplifier(new DuecanaliNoDsp1604());
             var last = Amplifier(new QuattrocanaliNoDsp1204());
 
-            Assert.True(rack.AddEntity((IRackableEntity)quattro, 5));
-            Assert.True(rack.AddEntity((IRackableEntity)due, 1));
-            Assert.True(rack.AddEntity((IEntity)last));
+            Assert.True(rack.AddEntity(quattro, 5));
+            Assert.True(rack.AddEntity(due, 1));
+            Assert.True(rack.AddEntity(last));
 
             Assert.Equal(new IEntity[] { due, quattro, last }, rack.Entities);
             Assert.Equal(new[] { 1, 5, 6 }, new[] { due.RackPosition, quattro.RackPosition, last.RackPosition });
@@ -82,14 +82,14 @@ namespace Armonia.Tests.AudioRack
             var other = Rack();
             var amplifiers = Enumerable.Range(0, BaseRack.MAX_RACK_ITEMS + 1).Select(_ => Amplifier(new DuecanaliNoDsp0804())).ToList();
 
-            Assert.True(other.AddEntity((IEntity)amplifiers[0]));
-            Assert.False(rack.AddEntity((IEntity)amplifiers[0]));
+            Assert.True(other.AddEntity(amplifiers[0]));
+            Assert.False(rack.AddEntity(amplifiers[0]));
             Assert.False(rack.RemoveEntity((IEntity)amplifiers[0]));
             Assert.Same(other, amplifiers[0].LinkedRack);
 
-            Assert.All(amplifiers.Skip(1), a => Assert.True(rack.AddEntity((IEntity)a)));
+            Assert.All(amplifiers.Skip(1), a => Assert.True(rack.AddEntity(a)));
             other.Reset();
-            Assert.False(rack.AddEntity((IEntity)amplifiers[0]));
+            Assert.False(rack.AddEntity(amplifiers[0]));
             Assert.Equal(BaseRack.MAX_RACK_ITEMS, rack.Entities.Count());
         }
     }

@@ -97,7 +97,7 @@ namespace Armonia.Tests.AudioWindows
             var tree = ((IComponentContainer)source).GetStatusTree(true, StatusOperation.Undefined);
             Assert.Equal("A.Ch", Assert.Single(tree.ChildrenStatus).Id);
 
-            Assert.Equal(forceReplace, ((IComponentContainer)target).SetStatusTree(tree, true, forceReplace, string.Empty, StatusOperation.Undefined));
+            Assert.Equal(forceReplace, target.SetStatusTree(tree, true, forceReplace, string.Empty, StatusOperation.Undefined));
             Assert.Equal(forceReplace ? (-10.0, 4.0) : (0.0, 0.0), (target.Level.EditableState, target.Ch.Gain.EditableState));
         }
     }

@@ -27,15 +27,15 @@ namespace Armonia.Tests.AudioWindows
             var outside = Path.Combine(m_Folder, "b.spk2");
             File.WriteAllText(outside, "FILE_VERSION;7;");
 
-            Assert.False(library.CanRemoveStatus((object)outside));
-            library.RemoveStatus((object)outside);
+            Assert.False(library.CanRemoveStatus(outside));
+            library.RemoveStatus(outside);
             Assert.True(File.Exists(outside));
-            Assert.True(library.CanRemoveStatus((object)preset));
-            library.RemoveStatus((object)preset);
+            Assert.True(library.CanRemoveStatus(preset));
+            library.RemoveStatus(preset);
             Assert.False(File.Exists(preset));
 
             Assert.False(library.GetDefaultStatus(2, out SpeakerConfiguration _));
-            Assert.False(library.AddStatus((object)"not a preset", false, out string path));
+            Assert.False(library.AddStatus("not a preset", false, out string path));
             Assert.Equal(string.Empty, path);
         }
     }

@@ -13,7 +13,7 @@ namespace Armonia.Tests.WebSDK
             try
             {
                 Assert.Equal("?q=a+b%26c&gain=1.5", HttpHelper.CreateQueryString(("q", "a b&c"), ("skip", null), ("gain", 1.5)));
-                Assert.Null(HttpHelper.CreateQueryString(("skip", (object)null)));
+                Assert.Null(HttpHelper.CreateQueryString(("skip", null)));
                 Assert.Null(HttpHelper.CreateQueryString());
             }
             finally { Thread.CurrentThread.CurrentCulture = culture; }

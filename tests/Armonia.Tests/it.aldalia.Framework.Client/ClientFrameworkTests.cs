@@ -72,7 +72,7 @@ namespace Armonia.Tests.ItAldaliaFrameworkClient
             dtos.Elements.AddRange(new[] { new OrderDto { Code = "A" }, new OrderDto { Code = "B" } });
             var list = new ListDCO<IDco<OrderDto>, OrderDco, OrderDto>(null) { WrappedEntity = dtos };
 
-            var found = list.FindAll(d => ((IEntityWrapper<OrderDto>)d).WrappedEntity.Code == "B");
+            var found = list.FindAll(d => d.WrappedEntity.Code == "B");
 
             Assert.Equal("B", Assert.Single(found.WrappedEntity.Elements).Code);
             Assert.Equal(2, dtos.Elements.Count);
