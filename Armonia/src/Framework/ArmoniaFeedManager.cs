@@ -19,11 +19,11 @@ namespace Armonia.Framework
         private const string LAST_SKIP_VERSION = "skipVersion.txt";
 
         private const string UPDATE_FEED_URL = "http://www.updates-host.example/0/armoniaupdate/ArmoniaPlusFeed_{platform}.xml";
-        private const string UPDATE_FEED_URL_BETA = "http://lab.builds-host.example/lab/ArmoniaDailyBuild/ArmoniaPlusBetaFeed_{version:1}_{platform}.xml";
+        private const string UPDATE_FEED_URL_BETA = "https://lab.builds-host.example/lab/ArmoniaDailyBuild/ArmoniaPlusBetaFeed_{version:1}_{platform}.xml";
         private const string UPDATE_FEED_URL_RC = "http://files.builds-host.example/ArmoniaRCBuild/ArmoniaPlusRCFeed_{version:2}_{platform}.xml";
         private const string UPDATE_FEED_URL_ALPHA = "http://lab.builds-host.example/lab/ArmoniaDailyBuild/ArmoniaPlusAlphaFeed_{platform}.xml";
 
-        private const string UPDATE_FEED_URL_PUBLIC_BETA = "http://files.builds-host.example/beta/aplus/feed.php?platform={platform}";
+        private const string UPDATE_FEED_URL_PUBLIC_BETA = "https://files.builds-host.example/beta/aplus/feed.php?platform={platform}";
 
         #endregion
 

@@ -31,4 +31,17 @@ public class ArmoniaFeedManagerTests
         Assert.Equal("2.5.1", File.ReadAllText(Path.Combine(dir, "skipVersion.txt")).Trim());
         Assert.Equal("2.5.1", feed.GetSkippedVersion().Trim());
     }
+
+    private sealed class BetaFeeds : ArmoniaFeedManager
+    {
+        public string[] Formats => new[] { GetBetaFeedUrlFormat(), GetPublicBetaFeedUrlFormat() };
+    }
+
+    // A beta build sends its bearer token with the feed request, to the beta feed or, when that is
+    // not reachable, to the public beta feed.
+    [Fact]
+    public void BetaFeeds_ThatGetTheBearerToken_AreAskedOverHttps()
+    {
+        Assert.All(new BetaFeeds().Formats, url => Assert.StartsWith("https://", url));
+    }
 }
