@@ -206,21 +206,26 @@ namespace Armonia.UI.Views
                         {
                             // The item is moved first, then the duplicates are deleted, all off
                             // the UI thread. OperationInProgress is set and reset through the UI
-                            // thread around the work.
+                            // thread around the work, also when the work throws.
                             _ = Task.Factory.StartNew(async () =>
                             {
                                 Execute.OnUIThread(() => this.ProjectBrowser.OperationInProgress = true);
 
-                                // Moving the project/folder in the target folder instead of the original one
-                                await CloudProjectsManager.Istance.MoveItemInsideFolder(source.GetModel(), target.GetModel());
-
-                                // Deleting every duplicated cloud item found in the target folder
-                                foreach (var item in duplicates)
+                                try
                                 {
-                                    await CloudProjectsManager.Istance.Delete(item.GetModel());
-                                }
+                                    // Moving the project/folder in the target folder instead of the original one
+                                    await CloudProjectsManager.Istance.MoveItemInsideFolder(source.GetModel(), target.GetModel());
 
-                                Execute.OnUIThread(() => this.ProjectBrowser.OperationInProgress = false);
+                                    // Deleting every duplicated cloud item found in the target folder
+                                    foreach (var item in duplicates)
+                                    {
+                                        await CloudProjectsManager.Istance.Delete(item.GetModel());
+                                    }
+                                }
+                                finally
+                                {
+                                    Execute.OnUIThread(() => this.ProjectBrowser.OperationInProgress = false);
+                                }
                             });
                         }
                     });
