@@ -163,6 +163,10 @@ namespace Armonia.UI.ViewModels.ProjectProperties
                 return;
 
             var result = await GarsalinIdentityTokenManager.Istance.CheckRegisteredEmail(Email);
+            // A failed lookup (null) also keeps both flags as they were.
+            if (result == null)
+                return;
+
             // The invitation flag is set first, so Registered listeners already see the new
             // invitation state.
             InvitationInPending = result.InvitationInPending;
