@@ -279,10 +279,6 @@ namespace Armonia.UI.ViewModels.SysMode
             // The callback runs on a thread-pool thread, so refreshControlStatus and the property
             // notifications it raises run off the UI thread.
             m_controlAndUiRefreshTimer = new Timer(refreshControlStatus);
-            if (CanManageControlsAndUi)
-            {
-                m_controlAndUiRefreshTimer.Change(0, CONTROLS_STATUS_REFRESH_INTERVAL);
-            }
 
             //We are listening devices of our audio system and not of InstSysManager because we want to listen
             //devices when are added by this client and not from other clients.
@@ -296,6 +292,12 @@ namespace Armonia.UI.ViewModels.SysMode
             // discovered; it is compared by reference in getActuallyServerName.
             UnknownServer = new InstSysRemoteDevice(null, Guid.Empty, DeviceType.Vehicle, "UNKNOWN", "UNKNOWN", "UNKNOWN", "UNKNOWN", "UNKNOWN", "UNKNOWN",
                 false, 0, 0, null, true);
+
+            // Started last, as the callback reads the audio system and the placeholder above.
+            if (CanManageControlsAndUi)
+            {
+                m_controlAndUiRefreshTimer.Change(0, CONTROLS_STATUS_REFRESH_INTERVAL);
+            }
         }
 
         private void ProjectInfosProvider_ProjectIdChanged(object sender, ValueChangedEventArgs<Guid> e)

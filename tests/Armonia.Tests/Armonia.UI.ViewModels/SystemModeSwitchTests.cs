@@ -1,9 +1,11 @@
 using System.Reflection;
 using Armonia.UI.ViewModels.SysMode;
 using Caliburn.Micro;
+using DalroVio.Audio.Common.InstallSys.Discovery;
 using DalroVio.Audio.Entities.Enums;
 using DalroVio.Audio.Entities.Interfaces;
 using DalroVio.Audio.Windows;
+using DalroVio.Audio.Windows.InstallSys;
 using DalroVio.ComponentModel;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Entities;
@@ -30,12 +32,18 @@ namespace Armonia.Tests.UIViewModels
         {
             public readonly List<SystemMode> Asked = new();
             public event EventHandler<EventArgsWrapper<SystemMode>> SystemModeChanged;
-            public event EventHandler<EventArgsWrapper<ProjectMode>> ProjectModeChanged { add { } remove { } }
+            public event EventHandler<EventArgsWrapper<ProjectMode>> ProjectModeChanged;
             public event EventHandler<CancellableEventArgsWrapper<ProjectMode>> ProjectModeChanging { add { } remove { } }
             public SystemMode SystemMode { get; private set; } = SystemMode.Emulation;
             public ProjectMode ProjectMode { get; set; } = ProjectMode.Touring;
             public bool SyncOnStartup { get; set; }
             public SystemMode? WhatIsChangingTo() => null;
+
+            public void SwitchProjectMode(ProjectMode mode)
+            {
+                ProjectMode = mode;
+                ProjectModeChanged?.Invoke(this, new EventArgsWrapper<ProjectMode>(mode));
+            }
 
             public Task<bool> TrySetSystemMode(SystemMode mode)
             {
@@ -44,6 +52,15 @@ namespace Armonia.Tests.UIViewModels
                 SystemModeChanged?.Invoke(this, new EventArgsWrapper<SystemMode>(mode));
                 return Task.FromResult(true);
             }
+        }
+
+        // Hands the audio system out only when asked, after the given wait.
+        private sealed class WaitingHost : IAudioPluginHost
+        {
+            public Func<AudioSystem> Hand { get; init; }
+            public AudioSystem AudioSystem => Hand();
+            public ILogWriterManager LogManager => null;
+            public string PluginsDirectory => null;
         }
 
         public class ProjectInfos : DispatchProxy
@@ -80,6 +97,55 @@ namespace Armonia.Tests.UIViewModels
             }
             finally
             {
+                IoC.GetInstance = previous;
+            }
+        }
+
+        // In configuration mode the server status refresh starts with the view model, on a pool
+        // thread, and reads the audio system the constructor asks the host for.
+        [Fact]
+        public void StatusRefresh_InConfigurationMode_StartsOnceTheAudioSystemIsKnown()
+        {
+            var previous = IoC.GetInstance;
+            var modes = new Modes { ProjectMode = ProjectMode.Configuration };
+            var infos = DispatchProxy.Create<IProvideProjectInfos, ProjectInfos>();
+            IoC.GetInstance = (type, key) => type == typeof(IEventManager) ? EventManager.Istance : null;
+            using var system = new AudioSystem(TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(1));
+            var refreshed = new ManualResetEventSlim();
+            var constructed = new ManualResetEventSlim();
+            var handedOut = false;
+            bool? refreshedBeforeHandOut = null;
+            var host = new WaitingHost { Hand = () => { refreshed.Wait(TimeSpan.FromSeconds(2)); handedOut = true; return system; } };
+            var installation = InstallationSystemManager.Instance;
+            System.ComponentModel.PropertyChangedEventHandler onRefresh = (s, e) =>
+            {
+                if (e.PropertyName != nameof(InstallationSystemManager.LastKnownServer) || refreshed.IsSet)
+                    return;
+                refreshedBeforeHandOut = !handedOut;
+                refreshed.Set();
+                constructed.Wait(TimeSpan.FromSeconds(5));
+            };
+            IoC.GetInstance = (type, key) => type == typeof(IProvideSystemMode) || type == typeof(IProvideProjectMode) ? modes
+                : type == typeof(IProvideProjectInfos) ? infos : type == typeof(IAudioPluginHost) ? host
+                : type == typeof(IEventManager) ? EventManager.Istance : null;
+            installation.DeployedServer = new InstSysRemoteDevice(null, Guid.Empty, DeviceType.Server, "S1", "SRV", "", "", "1.0", "", true, 0, 0, null, true);
+            installation.PropertyChanged += onRefresh;
+            try
+            {
+                var vm = new SystemModeManagerViewModel();
+                constructed.Set();
+
+                Assert.True(refreshed.Wait(TimeSpan.FromSeconds(10)));
+                Assert.False(refreshedBeforeHandOut);
+                modes.SwitchProjectMode(ProjectMode.Touring);
+                Assert.False(vm.CanManageControlsAndUi);
+            }
+            finally
+            {
+                constructed.Set();
+                installation.PropertyChanged -= onRefresh;
+                installation.DeployedServer = null;
+                installation.LastKnownServer = null;
                 IoC.GetInstance = previous;
             }
         }
