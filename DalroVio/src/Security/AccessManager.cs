@@ -275,7 +275,7 @@ namespace DalroVio.Security
 			string subjectIdQuery = "(1=0 ";
 			foreach (string token in accessControlTokens)
 			{
-				subjectIdQuery += "OR subjectId LIKE '" + token + "' ";
+				subjectIdQuery += "OR subjectId LIKE '" + token.Replace("'", "''") + "' ";
 			}
 			subjectIdQuery += ")";
 
@@ -324,14 +324,14 @@ namespace DalroVio.Security
 				userId = user["id"].ToString();
 				tockens.Add(user["id"].ToString());
 
-				foreach (DataRow userGroup in Data.Tables["users_groups"].Select("iduser = '" + user["id"] + "'"))
+				foreach (DataRow userGroup in Data.Tables["users_groups"].Select("iduser = '" + user["id"].ToString().Replace("'", "''") + "'"))
 				{
 					tockens.Add(userGroup["idgroup"].ToString());
 					foreach (DataRow groupRole in Data.Tables["subjects_roles"].Select("subjectId = '" + userGroup["idgroup"] + "'"))
 						tockens.Add(groupRole["roleid"].ToString());
 				}
 
-				foreach (DataRow userRoles in Data.Tables["subjects_roles"].Select("subjectId = '" + userId + "'"))
+				foreach (DataRow userRoles in Data.Tables["subjects_roles"].Select("subjectId = '" + userId.Replace("'", "''") + "'"))
 				{
 					tockens.Add(userRoles["roleid"].ToString());
 				}
@@ -744,7 +744,7 @@ namespace DalroVio.Security
 		public string GenerateUserId(string username)
 		{
 			string userId = username + "UserId";
-			var Users = Data.Tables["users"].Select("id = '" + userId + "'");
+			var Users = Data.Tables["users"].Select("id = '" + userId.Replace("'", "''") + "'");
 
 			if (Users.Length != 0)
 			{
@@ -756,7 +756,7 @@ namespace DalroVio.Security
 
 		public bool AddUser(string username, string password, string role)
 		{
-			var Users = Data.Tables["users"].Select("name = '" + username + "'");
+			var Users = Data.Tables["users"].Select("name = '" + username.Replace("'", "''") + "'");
 
 			if (Users.Length != 0)
 			{
@@ -789,12 +789,12 @@ namespace DalroVio.Security
 				return false;
 
 			string username = string.Empty;
-			var selectedRow = Data.Tables["users"].Select("id = '" + userId + "'").FirstOrDefault();
+			var selectedRow = Data.Tables["users"].Select("id = '" + userId?.Replace("'", "''") + "'").FirstOrDefault();
 			if (selectedRow != null)
 			{
 				username = selectedRow["name"].ToString();
 				// delete user groups
-				foreach (DataRow userGroupRow in Data.Tables["users_groups"].Select("iduser = '" + userId + "'"))
+				foreach (DataRow userGroupRow in Data.Tables["users_groups"].Select("iduser = '" + userId?.Replace("'", "''") + "'"))
 				{
 					userGroupRow.Delete();
 				}
@@ -815,11 +815,11 @@ namespace DalroVio.Security
 		{
 			bool result = false;
 
-			var selectedUserRow = Data.Tables["users"].Select("id = '" + id + "'");
+			var selectedUserRow = Data.Tables["users"].Select("id = '" + id.Replace("'", "''") + "'");
 			if (selectedUserRow.Length != 0)
 			{
 				var row = selectedUserRow.FirstOrDefault();
-				if (Data.Tables["users"].Select("name = '" + newUsername + "'").Length != 0 && row["name"].ToString() != newUsername)
+				if (Data.Tables["users"].Select("name = '" + newUsername.Replace("'", "''") + "'").Length != 0 && row["name"].ToString() != newUsername)
 					return false;
 				if (row["name"].ToString() != newUsername)
 					row["name"] = newUsername;
@@ -828,7 +828,7 @@ namespace DalroVio.Security
 					row["password"] = newPassword;
 				}
 
-				var selectedUserGroup = Data.Tables["users_groups"].Select("iduser = '" + row["id"] + "'");
+				var selectedUserGroup = Data.Tables["users_groups"].Select("iduser = '" + row["id"].ToString().Replace("'", "''") + "'");
 
 				if (selectedUserGroup.Length != 0)
 				{
@@ -852,7 +852,7 @@ namespace DalroVio.Security
 				throw new Exception("No user logged in");
 			}
 
-			var selectedUserRow = Data.Tables["users"].Select("id = '" + m_userId + "'").FirstOrDefault();
+			var selectedUserRow = Data.Tables["users"].Select("id = '" + m_userId.Replace("'", "''") + "'").FirstOrDefault();
 			if (selectedUserRow == null)
 				throw new Exception("Logged user doesn't exist");
 
