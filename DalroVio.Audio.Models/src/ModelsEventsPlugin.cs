@@ -361,7 +361,7 @@ namespace DalroVio.Audio.Models
 
     /// <summary>
     /// The list is static, so it is shared by all plugin instances. Every configuration load
-    /// appends to it, and repeated loads add the definition again.
+    /// empties it before adding the definition, so repeated loads keep one copy.
     /// </summary>
     private static readonly List<EventDefinition> m_EventDefinitions = new List<EventDefinition>();
 
@@ -437,6 +437,7 @@ namespace DalroVio.Audio.Models
     protected override void OnConfigurationLoaded()
     {
       // high temperature event
+      m_EventDefinitions.Clear();
       m_EventDefinitions.Add(new EventDefinition("{4E19620D-6072-4ac2-9F5C-7880B2305B5C}", EventGroupIdentifiers.HighTemperature,
         new HighTemperature(TimeSpan.FromSeconds(10), TimeSpan.FromSeconds(5))));
     }

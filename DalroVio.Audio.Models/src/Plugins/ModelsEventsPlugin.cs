@@ -23,7 +23,7 @@ namespace DalroVio.Audio.Models.Plugins {
     public class ModelsEventsPlugin : EntityModelPlugin {
         /// <summary>
         /// Shared by every instance of the plugin. It is filled in OnConfigurationLoaded. Each call
-        /// to that method appends another six definitions, and nothing here clears the list.
+        /// to that method empties it first, then adds the six definitions.
         /// </summary>
         private static readonly List<EventDefinition> m_EventDefinitions = new();
 
@@ -109,6 +109,7 @@ namespace DalroVio.Audio.Models.Plugins {
         /// for its name to show.
         /// </summary>
         protected override void OnConfigurationLoaded() {
+            m_EventDefinitions.Clear();
             m_EventDefinitions.Add(new EventDefinition("{DEF59820-56E9-446E-A7DB-27C49C34DF79}",
                 EventGroupIdentifiers.AES3Lost,
                 new AES3EventCondition(TimeSpan.FromSeconds(10.0), TimeSpan.FromSeconds(5.0))));

@@ -60,6 +60,17 @@ namespace Armonia.Tests.AudioModels
             Assert.Equal("EVENT_ID_HighTemperature", LocalizationRegister.Events.ExtractKey(definition.EventId));
         }
 
+        // A second configuration load, by the same or another plug-in instance, keeps one
+        // high-temperature definition.
+        [Fact]
+        public void ConfigurationLoadedAgain_KeepsOneHighTemperatureEvent()
+        {
+            LoadHighTemperature();
+            LoadHighTemperature();
+
+            Assert.Single(ModelsEventsPlugin.GetEventDefinitions(), d => d.EventId == "{4E19620D-6072-4ac2-9F5C-7880B2305B5C}");
+        }
+
         // The token's raw state is the condition's own verdict; the plug-in's 10 s warm-up delays
         // only when that verdict is published.
         [Theory]
