@@ -41,8 +41,8 @@ namespace DalroVio.Audio.Models.QuattroCanaliNonDSP.Models
 		}
 		
 		/// <summary>
-		/// Base periodic invokes are added first so the four-channel meter, status and rail polls
-		/// are added on top of the shared set.
+		/// Base periodic invokes are added first so the four-channel meter, status, attenuation and
+		/// rail polls are added on top of the shared set.
 		/// </summary>
 		protected override void InitializePeriodicInvokes()
 		{
@@ -53,6 +53,7 @@ namespace DalroVio.Audio.Models.QuattroCanaliNonDSP.Models
 			// Meters and status use separate intervals, so meter refresh rate can change without
 			// changing status polling.
 			AddPeriodicInvoke(new PeriodicInvokeCommandData(new Get4ChStatusCommand(), RemoteableEntity.DefaultCanInvokePredicate, GETSTATUS_TIMESPAN));
+			AddPeriodicInvoke(new PeriodicInvokeCommandData(new Get4ChAttenuationCommand(), RemoteableEntity.DefaultCanInvokePredicate, GETRAILS_TIMESPAN));
 
 			// Rails values
 			AddPeriodicInvoke(new PeriodicInvokeCommandData(new Get12ChRailsValuesCommand(), RemoteableEntity.DefaultCanInvokePredicate, GETRAILS_TIMESPAN));

@@ -1,5 +1,6 @@
 using System.Reflection;
 using DalroVio.Audio.Common.QuattroCanaliNonDSP;
+using DalroVio.Audio.Common.QuattroCanaliNonDSP.Commands;
 using DalroVio.Audio.Common.QuattroCanaliNonDSP.Commands.Read;
 using DalroVio.Audio.Common.QuattroCanaliNonDSP.Operations;
 using DalroVio.Audio.Models.QuattroCanaliNonDSP;
@@ -70,6 +71,14 @@ namespace Armonia.Tests.Ncanali
             // here to keep the device's values.
             amplifier.ForceSynchronization(false);
             Assert.True(BaseNcanaliNoDspModel.CanInvokeCommand(new GetGenericStatusCommand(), amplifier));
+        }
+
+        // A four-channel model polls the channels' attenuation with its meters and status, as a
+        // two-channel one does.
+        [Fact]
+        public void FourChannelModel_PollsTheAttenuation()
+        {
+            Assert.True(new QuattrocanaliNoDsp2404().AutoInvokeRegister.ContainsKey(new Get4ChAttenuationCommand().CommandId));
         }
 
         // The 2404's output voltage limit by load: the two-ohm mode lowers the 8 ohm limit, the clip mode sets the
