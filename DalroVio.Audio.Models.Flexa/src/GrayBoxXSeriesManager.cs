@@ -109,7 +109,7 @@ namespace DalroVio.Audio.Models.Flexa
 						throw new Exception("lowpassFilter is Null!");
 					}
 
-					lowpassFilter.Type.EditableState = ParametricFilterType.LowShelf;
+					lowpassFilter.Type.EditableState = ParametricFilterType.LowPass;
 
 					//PreOutput
 					peakingFilter.Type.EditableState = ParametricFilterType.PeakingEQ;

@@ -2,6 +2,9 @@ using System.ComponentModel.Composition.Hosting;
 using System.Reflection;
 using Armonia.Tests.AudioCommonWindows;
 using Armonia.Tests.Equalizers;
+using DalroVio.Audio.Common.Equalizers.Filters;
+using DalroVio.Audio.Common.Filters.Enums;
+using DalroVio.Audio.GreyBoxes;
 using DalroVio.Audio.Models.Flexa;
 using DalroVio.Audio.Models.Flexa.Helpers;
 using DalroVio.Audio.Models.Torvaza.ViewModels;
@@ -128,6 +131,31 @@ namespace Armonia.Tests.ModelsFlexa
             Assert.Equal("Acme", flexa.Speakers[2].BrandName.EditableState);
             Assert.Equal(-1, vm.SnapToWay);
             Assert.Equal(new[] { 0, 1, 2, 3 }, vm.Ways.Select(w => w.Index));
+        }
+
+        // A grey box applied to a way sets the pre-output equalizer's fourth filter, its low-pass,
+        // to the low-pass type.
+        [Fact]
+        public void GreyBoxApplySetsThePreoutLowPassFilter()
+        {
+            var flexa = NewFlexa();
+            var way = flexa.Ways[0];
+            var preOutEq = ((PreOutputProcessingLine)flexa.PreOutputProcessing.ProcessingLines[way.Speaker.Index]).Blocks.OfType<PreoutEQ>().First();
+            // The device's status fills the equalizers' slots as their paths are read: 0 to 10 on
+            // the pre-output equalizer, 0 to 18 on the way's output equalizer.
+            for (int i = 0; i <= 18; i++)
+            {
+                if (i <= 10)
+                {
+                    ((DalroVio.Audio.Common.Equalizers.Layer)preOutEq.Layers[0]).GetDefaultSubItem("Filters." + i);
+                }
+                ((DalroVio.Audio.Common.Equalizers.Layer)way.Blocks.OfType<OutputEQ>().First().Layers[0]).GetDefaultSubItem("Filters." + i);
+            }
+            var manager = new GrayBoxXSeriesManager(new GreyBox(), 0, 5, 0, 0, 0, 0);
+            manager.AddWayLeg(way, new Leg());
+            manager.Apply();
+
+            Assert.Equal(ParametricFilterType.LowPass, ((ParametricFilter)preOutEq.Layers[0].Filters[3]).Type.EditableState);
         }
     }
 }
