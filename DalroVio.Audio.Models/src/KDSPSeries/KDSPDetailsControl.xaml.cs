@@ -26,7 +26,7 @@ namespace DalroVio.Audio.Models.KDSPSeries {
 
     /// <summary>
     /// Selects the outer Output EQ tab, and also the inner channel tab when the parameter parses as
-    /// an index below the inner tab count.
+    /// a non-negative index below the inner tab count.
     /// </summary>
     public static readonly RoutedUICommand ShowOutputEq = new RoutedUICommand("Show output EQ", "ShowOutputEQ", typeof(UserControl));
 
@@ -43,9 +43,9 @@ namespace DalroVio.Audio.Models.KDSPSeries {
       var instance = obj as KDSPDetailsControl;
       if (instance != null) {
         var tabControl = instance.m_TabItemOutputEq.Content as TabControl;
-        // The parameter is read as a channel index; a null parameter leaves the channel as it is.
-        // A negative index passes the upper-bound check and throws on the indexer.
-        if (tabControl != null && int.TryParse(e.Parameter?.ToString(), out int idx) && idx < tabControl.Items.Count) {
+        // The parameter is read as a channel index; a null or out-of-range parameter leaves the
+        // channel as it is.
+        if (tabControl != null && int.TryParse(e.Parameter?.ToString(), out int idx) && idx >= 0 && idx < tabControl.Items.Count) {
           tabControl.SelectedItem = tabControl.Items[idx];
         }
         // The outer tab is selected even when the index is missing or out of range, so the command
@@ -73,7 +73,7 @@ namespace DalroVio.Audio.Models.KDSPSeries {
       var instance = obj as KDSPDetailsControl;
       if (instance != null) {
         var tabControl = instance.m_TabItemInputEq.Content as TabControl;
-        if (tabControl != null && int.TryParse(e.Parameter?.ToString(), out int idx) && idx < tabControl.Items.Count) {
+        if (tabControl != null && int.TryParse(e.Parameter?.ToString(), out int idx) && idx >= 0 && idx < tabControl.Items.Count) {
           tabControl.SelectedItem = tabControl.Items[idx];
         }
         instance.tabControlMain.SelectedItem = instance.m_TabItemInputEq;
