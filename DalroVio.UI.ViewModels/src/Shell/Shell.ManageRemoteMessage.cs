@@ -32,15 +32,14 @@ namespace DalroVio.UI.ViewModels.Shell
                 return false;
             }
 
-            // The completion handler is subscribed before processing starts, so a synchronous
-            // completion still finds it. If that happens, the fields assigned below are still null
-            // at that point.
+            // The fields are set and the completion handler is subscribed before processing
+            // starts, so a synchronous completion still finds them and clears them.
+            m_currentRootRemotlyControlled = root;
+            m_manager = manager;
             root.ProcessRemoteMessageCompleted += root_ProcessRemoteMessageCompleted;
             root.ProcessRemoteMessage(remoteRequest);
             // The cast requires every remote-capable root to be a RootShellPane.
             Browser.SelectedRoot = (RootShellPane)root;
-            m_currentRootRemotlyControlled = root;
-            m_manager = manager;
 
             JumpToItem(Browser.SelectedRoot);
             return true;

@@ -105,6 +105,7 @@ namespace Armonia.Tests.DalroVioUIViewModels
         private sealed class RemoteRoot : RootShellPane, ISupportRemoteControl
         {
             public BaseRequest Processing;
+            public BaseResponse CompleteAtOnce;
 
             public IEnumerable<RequestResponseID> RequestsManaged => new[] { Managed };
 
@@ -116,7 +117,12 @@ namespace Armonia.Tests.DalroVioUIViewModels
                 return json != "{bad}";
             }
 
-            public void ProcessRemoteMessage(BaseRequest request) => Processing = request;
+            public void ProcessRemoteMessage(BaseRequest request)
+            {
+                Processing = request;
+                if (CompleteAtOnce != null)
+                    Complete(CompleteAtOnce);
+            }
 
             public void Complete(BaseResponse response) => ProcessRemoteMessageCompleted?.Invoke(this, new EventArgsWrapper<BaseResponse>(response));
         }
@@ -155,6 +161,22 @@ namespace Armonia.Tests.DalroVioUIViewModels
 
             Assert.True(shell.ManageRemoteMessage(link, new BaseRequest { ID = Managed }, "{c}"));
             Assert.Equal("{c}", remote.Processing.Tag);
+        }
+
+        [Fact]
+        public void RemoteRequest_CompletedWhileProcessing_IsSentAndFreesTheShell()
+        {
+            var shell = ActiveShell();
+            var response = new BaseResponse { ID = Managed, Result = 0 };
+            var remote = new RemoteRoot { CompleteAtOnce = response };
+            shell.Browser.Roots.Add(remote);
+            var link = new Link();
+
+            Assert.True(shell.ManageRemoteMessage(link, new BaseRequest { ID = Managed }, "{a}"));
+            Assert.Equal(new[] { response }, link.Sent);
+
+            Assert.True(shell.ManageRemoteMessage(link, new BaseRequest { ID = Managed }, "{b}"));
+            Assert.Equal(new[] { response, response }, link.Sent);
         }
     }
 }
