@@ -219,16 +219,16 @@ namespace DalroVio.Audio.Windows.RoutingLayout
         }
 
         /// <summary>
-        /// Properties are restored in this order, so IsBridgeSlave runs after CustomIndex and can
-        /// reset it through the parent.
+        /// Properties are restored in this order, so IsBridgeSlave runs before CustomIndex and its
+        /// reset through the parent does not undo the restored CustomIndex.
         /// </summary>
         public void SetStatus(BaseStatus status, StatusOperation operation = default(StatusOperation))
         {
             status.RestoreProperty<string>("Name", (v) => Name = v);
+            status.RestoreProperty<bool>("IsBridgeSlave", (v) => IsBridgeSlave = v);
             status.RestoreProperty<int>("CustomIndex", (v) => CustomIndex = v);
             status.RestoreProperty<BaseStatus>("Status", (v) => Status = v);
             status.RestoreProperty<bool>("IsBridged", (v) => IsBridged = v);
-            status.RestoreProperty<bool>("IsBridgeSlave", (v) => IsBridgeSlave = v);
             status.RestoreProperty<int>("State", (v) => State = (WayState) v);
             status.RestoreProperty<BaseStatus>("RatedPower", (v) => RatedPower.SetStatus(v, operation));
         }
