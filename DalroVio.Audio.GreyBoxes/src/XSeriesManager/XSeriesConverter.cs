@@ -16,7 +16,7 @@ namespace DalroVio.Audio.GreyBoxes.XSeriesManager
         public const int REFERENCE_AMP_MAX_VOLT = 113;
 
         /// <summary>
-        /// Below this distance (m) the near-field high-frequency excess is cut with a shelf.
+        /// Below this distance (m) the near-field high-frequency excess is cut with a low-pass.
         /// </summary>
         public const int NEAR_FIELD_DISTANCE = 10;
 
@@ -113,7 +113,7 @@ namespace DalroVio.Audio.GreyBoxes.XSeriesManager
         }
 
         /// <summary>
-        /// The near-field shelf applies closer than <see cref="NEAR_FIELD_DISTANCE"/>.
+        /// The near-field low-pass applies closer than <see cref="NEAR_FIELD_DISTANCE"/>.
         /// </summary>
         public static bool LowPassIsEnable(int listenerDistance)
         {

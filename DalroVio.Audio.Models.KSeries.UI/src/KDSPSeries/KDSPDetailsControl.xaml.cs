@@ -73,9 +73,8 @@ public partial class KDSPDetailsControl : RemoteableEntityDetailsControl {
         }
 
         if (control.m_TabItemInputEq.Content is TabControl tabControl) {
-            // Only the upper bound is checked, so a negative parameter such as "-1" would index
-            // the items collection directly.
-            if (int.TryParse(e.Parameter?.ToString(), out var index) && tabControl.Items.Count > index) {
+            // A parameter that is no index in range leaves the channel tab as it is.
+            if (int.TryParse(e.Parameter?.ToString(), out var index) && index >= 0 && tabControl.Items.Count > index) {
                 tabControl.SelectedItem = tabControl.Items[index];
             }
         }
@@ -101,7 +100,7 @@ public partial class KDSPDetailsControl : RemoteableEntityDetailsControl {
         }
 
         if (control.m_TabItemOutputEq.Content is TabControl tabControl) {
-            if (int.TryParse(e.Parameter?.ToString(), out var index) && tabControl.Items.Count > index) {
+            if (int.TryParse(e.Parameter?.ToString(), out var index) && index >= 0 && tabControl.Items.Count > index) {
                 tabControl.SelectedItem = tabControl.Items[index];
             }
         }

@@ -70,9 +70,9 @@ namespace DalroVio.Audio.Windows.Extensions
                 destination.Name = source.Name;
             }
 
-            destination.CustomIndex = source.CustomIndex;
             destination.IsBridged = source.IsBridged;
             destination.IsBridgeSlave = source.IsBridgeSlave;
+            destination.CustomIndex = source.CustomIndex;
             destination.State = source.State;
 
             // Rated power values are copied field by field into the destination's own object,
