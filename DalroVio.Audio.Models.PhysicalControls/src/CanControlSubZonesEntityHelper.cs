@@ -145,8 +145,8 @@ public class CanControlSubZonesEntityHelper : DisposableBase, ICanControlSubZone
 
 	private void restoreControlledZones(BaseStatus status, IReadOnlyDictionary<string, string>? newGuidsMap = null)
 	{
-		// With no saved entry, the current list is left untouched. FillStatus writes no entry when
-		// the list is empty.
+		// With no saved entry, the current list is left untouched. FillStatus writes the entry even
+		// when the list is empty.
 		if (!status.Registry.TryGetValue("ControlledSubZones", out IList<string>? controlledZonesGuids))
 		{
 			return;
@@ -281,10 +281,8 @@ public class CanControlSubZonesEntityHelper : DisposableBase, ICanControlSubZone
 		// Guid's default text has hyphens, not underscores, so splitting on '_' yields two parts.
 		var controlledSubZones = m_controlledSubZones.Select(sz => $"{sz.SubZoneNumber}_{sz.RootEntity.Id}").ToList();
 
-		if (controlledSubZones.Count > 0)
-		{
-			status.Registry.Add("ControlledSubZones", controlledSubZones);
-		}
+		// Written even when empty, so a restore then clears the current list.
+		status.Registry.Add("ControlledSubZones", controlledSubZones);
 	}
 
 	public void HandleTemplatePostOperation(BaseStatus status, IReadOnlyDictionary<string, string>? newGuidsMap)

@@ -162,12 +162,9 @@ namespace DalroVio.Audio.Models.PhysicalControls
 		public void FillStatus(BaseStatus status)
 		{
 			List<Guid> zoneGuids = m_controlledZones.Select(z => z.Id).ToList();
-			// No entry is written when nothing is controlled, so a restore then returns early and
-			// keeps the current zones.
-			if (zoneGuids.Count > 0)
-			{
-				status.Registry.Add("ControlledZones", zoneGuids);
-			}
+			// The entry is written even when nothing is controlled, so a restore then clears the
+			// current zones.
+			status.Registry.Add("ControlledZones", zoneGuids);
 		}
 
 		public void HandleTemplatePostOperation(BaseStatus status, IReadOnlyDictionary<string, string> newGuidsMap)

@@ -8,6 +8,8 @@ using DalroVio.Audio.Common.PhysicalEntities;
 using DalroVio.Audio.Common.Verso.Operations;
 using DalroVio.Audio.Common.InstallSys;
 using DalroVio.Audio.Common.InstallSys.Statuses;
+using DalroVio.Audio.Common.Windows.Zones;
+using DalroVio.Audio.Common.Windows.Zones.SubZones;
 using DalroVio.Audio.Models.PhysicalControls;
 using DalroVio.Audio.Models.PhysicalControls.Models;
 using DalroVio.Collections.Threading;
@@ -182,5 +184,44 @@ namespace Armonia.Tests.PhysicalControls
             var standbyHandler = ((IInstSysStatusAware<EventHandlerStatus>)standby).GetInstallSysStatus();
             Assert.Equal(EventHandlerStatus.EventActionStatus.ActionType.SetEcnManual, Assert.Single(standbyHandler.Actions).Type);
         }
-    }
+    
+        // A zone or sub-zone stand-in: its id, number and parent zone with its own sub-zone list.
+        public class ZoneProxy : DispatchProxy
+        {
+            public readonly Guid Id = Guid.NewGuid();
+            public object Root;
+            public readonly ThreadSafeReadOnlyObservableCollection<ISubZone> SubZones = new(new ThreadSafeObservableCollection<ISubZone>());
+            protected override object Invoke(MethodInfo m, object[] args) => m.Name switch
+            {
+                "get_Id" => Id,
+                "get_RootEntity" => Root,
+                "get_SubZones" => SubZones,
+                "get_SubZoneNumber" => 3u,
+                _ => m.ReturnType.IsValueType && m.ReturnType != typeof(void) ? Activator.CreateInstance(m.ReturnType) : null,
+            };
+        }
+
+        // A status saved while nothing is controlled, restored after zones and sub-zones were added, clears them again.
+        [Fact]
+        public void StatusSavedWithNoControlledZones_ClearsZonesAddedLater_WhenRestored()
+        {
+            using var system = NewSystem();
+            using var zones = new CanControlZonesEntityHelper();
+            using var subZones = new CanControlSubZonesEntityHelper();
+            var status = new BaseStatus();
+            zones.FillStatus(status);
+            subZones.FillStatus(status);
+
+            var zone = DispatchProxy.Create<IZone, ZoneProxy>();
+            var subZone = DispatchProxy.Create<ISubZone, ZoneProxy>();
+            ((ZoneProxy)(object)subZone).Root = zone;
+            Assert.True(zones.AddControlledZone(zone));
+            Assert.True(subZones.AddControlledSubZone(subZone));
+
+            zones.SetStatus(status);
+            subZones.SetStatus(status);
+            Assert.Empty(zones.ControlledZones);
+            Assert.Empty(subZones.ControlledSubZones);
+        }
+}
 }
