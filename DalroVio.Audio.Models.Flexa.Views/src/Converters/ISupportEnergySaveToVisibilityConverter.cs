@@ -30,12 +30,11 @@ namespace DalroVio.Audio.Models.Flexa.Views.Converters
 
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // The hard cast throws if the value is not an EntityViewModelBase; a null value throws
-            // when RootEntity is read.
-            EntityViewModelBase viewModel = (EntityViewModelBase)value;
-            FlexaBasedModel model = viewModel.RootEntity.Model;
+            EntityViewModelBase viewModel = value as EntityViewModelBase;
+            FlexaBasedModel model = viewModel?.RootEntity?.Model;
 
-            // Models without energy-save support leave visibility unchanged.
+            // A value that is no view model, one without a root entity or model, and models
+            // without energy-save support leave visibility unchanged.
             if(!(model is ISupportEnergySave))
                 return Binding.DoNothing;
 
