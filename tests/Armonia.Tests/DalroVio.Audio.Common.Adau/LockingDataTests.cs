@@ -55,6 +55,7 @@ namespace Armonia.Tests.Adau
         [InlineData("threshold")]
         [InlineData("tone")]
         [InlineData("gpio")]
+        [InlineData("input")]
         public void BlockDecodesItsOwnExactEncoding(string kind)
         {
             ParametersCollection p = kind switch
@@ -66,6 +67,7 @@ namespace Armonia.Tests.Adau
                 "damping" => new DampingControlParameters(),
                 "threshold" => new GpioThresholdParameters(),
                 "tone" => new GpioToneGeneratorParameters(),
+                "input" => new InputChannelParameters(),
                 _ => new GpioChannelParameters(),
             };
             var ms = new MemoryStream();
