@@ -98,7 +98,7 @@ public partial class DSP4
 
             if (basicGroup.Mute != null)
             {
-                PreOutputEqualizer.GroupMute.EditableState = false;
+                PreOutputEqualizer.GroupMute.EditableState = m_GroupsAssociationTable.Keys.OfType<IBasicGroup>().Any(g => g != basicGroup && g.Mute.EditableState);
             }
 
             m_GroupsAssociationTable.Remove(group);

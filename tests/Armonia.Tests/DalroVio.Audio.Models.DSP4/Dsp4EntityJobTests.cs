@@ -10,6 +10,8 @@ using DalroVio.Audio.Common.DSP4.MemoryMap;
 using DalroVio.Audio.Common.DSP4.Operations;
 using DalroVio.Audio.Common.Operations;
 using DalroVio.Audio.Models.DSP4;
+using DalroVio.Audio.Models.Groups;
+using DalroVio.Audio.Models.Groups.Models;
 using DalroVio.Audio.Protocols.DSP4;
 using DalroVio.Audio.Protocols.DSP4.Messages;
 using DalroVio.Entities;
@@ -170,6 +172,26 @@ namespace Armonia.Tests.Dsp4Model
             m_dsp4.PresetSave(entry);
 
             Assert.Equal(Assert.IsType<SavePresetData>(m_device.Sent.Last()).IsEditable, import.IsEditable);
+        }
+
+        // Groups: the amplifier's group mute stays on while a muted group is still assigned when
+        // another group leaves, and goes off when the last muted group leaves.
+        [Fact]
+        public void GroupMute_StaysOnWhileAMutedGroupRemains()
+        {
+            var muted = (BasicGroup)new BasicGroupModel().CreateEntity(Guid.NewGuid());
+            var open = (BasicGroup)new BasicGroupModel().CreateEntity(Guid.NewGuid());
+            muted.Mute.EditableState = true;
+            m_dsp4.Groups.Add(muted);
+            m_dsp4.Groups.Add(open);
+            Assert.True(m_dsp4.PreOutputEqualizer.GroupMute.EditableState);
+
+            m_dsp4.Groups.Remove(open);
+            Assert.True(m_dsp4.PreOutputEqualizer.GroupMute.EditableState);
+            Assert.True(m_dsp4.OverallGroupMute);
+
+            m_dsp4.Groups.Remove(muted);
+            Assert.False(m_dsp4.PreOutputEqualizer.GroupMute.EditableState);
         }
     }
 }
