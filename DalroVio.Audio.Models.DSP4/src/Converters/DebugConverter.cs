@@ -19,12 +19,9 @@ namespace DalroVio.Audio.Models.DSP4.Converters
 
 		public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
 		{
-			// ConvertBack inverts booleans; null leaves the source unchanged and any non-bool
-			// value returns true.
-			bool? b = value as bool?;
+			// ConvertBack passes values back unchanged; null leaves the source unchanged.
 			if (value == null) return Binding.DoNothing;
-			else if (b == true) return false;
-			return true;
+			return value;
 		}
 
 		private static class Instancer
