@@ -21,10 +21,10 @@ namespace DalroVio.Audio.Models.DSP4.InputEqualizer
         #region Properties
 
         /// <summary>
-        /// Static, so the value is shared across all instances and holds whatever the last
-        /// SetFilterLayerId call found.
+        /// The index, in the group's equalizer, of the layer this layer mirrors, as the last
+        /// SetFilterLayerId call of this layer found it.
         /// </summary>
-        public static int LayerId
+        public int LayerId
         {
             get => m_LayerId;
         }
@@ -180,7 +180,7 @@ namespace DalroVio.Audio.Models.DSP4.InputEqualizer
 
         #region Fields
 
-        private static int m_LayerId;
+        private int m_LayerId;
 
         private static readonly TimeSpan m_InvokeDelay = TimeSpan.FromMilliseconds(500d);
 
