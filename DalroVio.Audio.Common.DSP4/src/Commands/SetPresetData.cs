@@ -16,7 +16,7 @@ namespace DalroVio.Audio.Common.DSP4.Commands
         public UInt16 HeaderCrc { get; set; }
 
         public SetPresetData(int presetId, bool used, string presetname, bool isLocked, ushort lockPassword) :
-            base(new SetSpecificPreset(presetId, used, presetname, isLocked))
+            base(new SetSpecificPreset(presetId, used, presetname, !isLocked))
         {
             LockPassword = lockPassword;
         }
