@@ -14,7 +14,7 @@ namespace DalroVio.Audio.Common.DSP4.MemoryMap
             // fields drift apart.
             uint metricId = SLOVE_OFFSET + sloveId * 12;
             CalculateStart(metricId);
-            AddressOffset = SLOVE_OFFSET + sloveId * 12;
+            AddressOffset = 0x0;
             Size = 4;
         }
     }

@@ -13,7 +13,7 @@ namespace DalroVio.Audio.Common.DSP4.MemoryMap
             // one record.
             uint metricId = SLOVE_OFFSET + sloveId * 12;
             CalculateStart(metricId);
-            AddressOffset = SLOVE_OFFSET + sloveId * 12;
+            AddressOffset = 0x0;
             Size = 4;
         }
     }

@@ -10,11 +10,11 @@ namespace DalroVio.Audio.Common.DSP4.MemoryMap
         public SloveShelving(uint sloveId, uint eqId)
             : base(eqId)
         {
-            // The record stride is 12 bytes. The same value goes to CalculateStart and to
-            // AddressOffset, so keep the two in step.
+            // The record stride is 12 bytes. The field's place is folded into the start, so the
+            // offset stays 0.
             uint metricId = SLOVE_OFFSET + sloveId * 12;
             CalculateStart(metricId);
-            AddressOffset = SLOVE_OFFSET + sloveId * 12;
+            AddressOffset = 0x0;
             Size = 4;
         }
     }

@@ -97,6 +97,29 @@ public class Dsp4CommonTests
         Assert.Equal(0x80000, next);
     }
 
+    // A locked slot is written as not editable.
+    [Fact]
+    public void SetPresetData_WritesALockedSlotAsNotEditable()
+    {
+        var write = new SetPresetData(2, true, "Main", true, 1234);
+
+        Assert.False(write.Commands.OfType<SetSpecificPreset>().Single().IsEditable);
+    }
+
+    // The shelving fields lie at 8 (frequency), 12 (gain) and 16 (slope) of each 12-byte record
+    // in the equalizer's block.
+    [Theory]
+    [InlineData(0u, 8u, 12u, 16u)]
+    [InlineData(1u, 20u, 24u, 28u)]
+    public void ShelvingFields_LieInsideTheirEqualizerBlock(uint slove, uint fc, uint gain, uint slope)
+    {
+        uint block = new InputEqualizerStruct(3).AbsoluteAddress;
+
+        Assert.Equal(block + fc, new FcShelving(slove, 3).AbsoluteAddress);
+        Assert.Equal(block + gain, new GainShelving(slove, 3).AbsoluteAddress);
+        Assert.Equal(block + slope, new SloveShelving(slove, 3).AbsoluteAddress);
+    }
+
     private class ProbedPreset : GetPreset
     {
         public ProbedPreset() : base(PresetNumberEnum.User1) { }
