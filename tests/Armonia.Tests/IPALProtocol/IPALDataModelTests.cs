@@ -28,5 +28,13 @@ namespace Armonia.Tests.IPALProtocol
             var text = DataToByteArrayMap.Convert(0x12A5C30Fu);
             Assert.Equal(0x12A5C30Fu, ByteArrayToDataMap.CastTo(0u, Decoder.Decode(text)));
         }
+
+        // A text longer than four bytes gives the 8-character form of its first four bytes.
+        [Fact]
+        public void StringLongerThanFourBytes_GivesEightCharacters()
+        {
+            var text = DataToByteArrayMap.Convert("Hello", System.Text.Encoding.ASCII);
+            Assert.Equal("6C6C6548", System.Text.Encoding.ASCII.GetString(text));
+        }
     }
 }

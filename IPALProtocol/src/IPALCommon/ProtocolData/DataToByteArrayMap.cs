@@ -21,7 +21,8 @@ namespace IPALCommon.ProtocolData
         {
             byte[] converted = new byte[8];
             int i;
-            for (i = 0; i < data.Length; i++)
+            // Only the first four bytes fit the 8 characters.
+            for (i = 0; i < data.Length && i < 4; i++)
             {
                 converted[7 - (2 * i + 0)] = hexmap[(data[i] & 0x0f) >> 0];
                 converted[7 - (2 * i + 1)] = hexmap[(data[i] & 0xf0) >> 4];
