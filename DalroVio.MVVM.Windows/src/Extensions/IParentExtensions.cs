@@ -31,7 +31,8 @@ namespace DalroVio.MVVM.Windows.Extensions
 								newChild.Parent = parent;
 							}
 				}
-				else
+				// A Move lists the moved item as both new and old; it stays a child of this parent.
+				else if (e.Action != NotifyCollectionChangedAction.Move)
 				{
 					if (e.NewItems != null)
 						foreach (var child in e.NewItems)

@@ -41,5 +41,23 @@ namespace Armonia.Tests.MvvmWindows
             Assert.Equal("b1 b root", string.Join(" ", Leaf.FindUp<Node>()));
             Assert.Equal("b", string.Join(" ", Leaf.FindParents<Node>(n => n.Name.Length == 1)));
         }
+
+        [Fact]
+        public void SyncParent_KeepsTheParentOfAMovedChild_AndClearsARemovedOne()
+        {
+            var parent = new Node("p");
+            var items = new BindableCollection<Node>();
+            parent.SyncParent(items);
+            Node first = new("x"), second = new("y");
+            items.Add(first);
+            items.Add(second);
+
+            items.Move(0, 1);
+            Assert.Same(parent, first.Parent);
+            Assert.Same(parent, second.Parent);
+
+            items.Remove(first);
+            Assert.Null(first.Parent);
+        }
     }
 }
