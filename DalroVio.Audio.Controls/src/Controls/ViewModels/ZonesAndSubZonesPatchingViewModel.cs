@@ -89,9 +89,11 @@ namespace DalroVio.Audio.Controls.ViewModels
             SelectedSubZones = m_selectedSubZones.AsReadOnlyBindable();
             m_selectedZones = new ThreadSafeObservableCollection<IZone>();
             SelectedZones = m_selectedZones.AsReadOnlyBindable();
-            // Only zones added after construction get wrappers; Zones starts empty until
-            // EntityAdded fires.
+            // The zones already in the audio system get their wrappers here; EntityAdded brings the
+            // later ones.
             m_audioSystem = Caliburn.Micro.IoC.Get<IAudioPluginHost>().AudioSystem;
+            foreach (var zone in m_audioSystem.Entities.OfType<IZone>())
+                AudioSystem_EntityAdded(m_audioSystem, new DalroVio.Entities.EntityAddedEventArgs(zone));
             m_audioSystem.EntityAdded += AudioSystem_EntityAdded;
             m_audioSystem.EntityRemoved += AudioSystem_EntityRemoved;
         }
