@@ -25,15 +25,10 @@ namespace DalroVio.Audio.Features.PresetManagement.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // A null value leaves the source untouched instead of writing true.
+            // Values pass back unchanged; a null value leaves the source untouched.
             if (value != null)
             {
-                // Only a boxed true gives false; false or any non-bool value gives true.
-                if ((value as bool?).GetValueOrDefault() == true)
-                {
-                    return false;
-                }
-                return true;
+                return value;
             }
             return Binding.DoNothing;
         }

@@ -31,9 +31,9 @@ namespace DalroVio.Audio.Models.Flexa.Converters
 
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // The value is cast directly, so a non EntityViewModelBase or null value throws here
-            // instead of returning DoNothing.
-            var _model = ((EntityViewModelBase)value).RootEntity.Model;
+            // A value that is no view model, or one without a root entity or model, leaves
+            // visibility unchanged.
+            var _model = (value as EntityViewModelBase)?.RootEntity?.Model;
            
             if (_model is ISupportEnergySave)
             {
