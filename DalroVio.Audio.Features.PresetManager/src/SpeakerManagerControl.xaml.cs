@@ -52,17 +52,17 @@ namespace DalroVio.Audio.Features.PresetManager
             // Running a timer to avoid lagging when selected
             m_Timer.Change(100, System.Threading.Timeout.Infinite);
 
+            // Commits the cell and its row right away so the bound DataRow holds the new value
+            // before the count.
+            dataCell.EndEdit();
+            dataCell.ParentRow.EndEdit();
+
             // Only call UpdateSelectedCount the speakers are
             // being selected one by one.
             // Otherwise the selection count is handled
             // in the title checkbox ValueChanged handler
             if (!m_isSelectingAll)
                 UpdateSelectedCount();
-
-            // Commits the cell and its row right away so the bound DataRow holds the new value
-            // before the next count.
-            dataCell.EndEdit();
-            dataCell.ParentRow.EndEdit();
         }
 
         private void SpTitleUploadCheckBox_ValueChanged(object sender, RoutedEventArgs e)
