@@ -147,14 +147,18 @@ namespace DalroVio.XceedEx
             Dictionary<string, string> propertyTextValue;
             if (m_GridPropertyTextFilter.TryGetValue(m_CurrentGrid, out propertyTextValue))
             {
-                // Every registered column must match for the row to stay, so the filters combine
-                // with AND; an empty text matches any non-null string.
+                // Every registered column that names an item property must match for the row to
+                // stay, so the filters combine with AND; an empty text matches any non-null value.
                 foreach(string propertyName in propertyTextValue.Keys)
                 {
                     PropertyInfo prop = collectionViewType.GetProperty(propertyName); // get the property on the item e.g. .NetworkName
-                    // The property must exist on the item and be a string, or this line throws; a
-                    // null value hides the row even when the filter text is empty.
-                    string propvalue = (string)prop.GetValue(sender, null); // get the string value from the item property
+                    // A field that is no property of the item does not narrow the rows.
+                    if (prop == null)
+                        continue;
+                    // A value that is no string is matched by its text; a null value hides the row
+                    // even when the filter text is empty.
+                    object value = prop.GetValue(sender, null);
+                    string propvalue = value == null ? null : value.ToString(); // get the string value from the item property
                     // search the string value for the Text
                     if (propvalue == null || propvalue.IndexOf(propertyTextValue[propertyName], StringComparison.OrdinalIgnoreCase) < 0)
                     {
