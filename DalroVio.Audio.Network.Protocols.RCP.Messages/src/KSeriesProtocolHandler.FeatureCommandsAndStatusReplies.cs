@@ -366,12 +366,12 @@ namespace DalroVio.Audio.Network.Protocols.RCP
 
 		static IEnumerable<Operation> GenericReportOperationHandler(RemoteEntity entity, OutgoingMessage outgoingMessage, IncomingMessage message)
 		{
-			// Each known reply type maps the same way. Only SHUTDOWN_RUNNING is reported as an
-			// accept, and every other result is rejected with its description. A message of any
-			// other type yields no operation at all.
+			// Each known reply type maps the same way. Only Ok is reported as an accept, and every
+			// other result is rejected with its description. A message of any other type yields no
+			// operation at all.
 			if (message is GenericResponse rcpResponse)
 			{
-				if (rcpResponse.Result == RequestResult.SHUTDOWN_RUNNING)
+				if (rcpResponse.Result == RequestResult.Ok)
 				{
 					yield return new ReportAccept();
 				}
@@ -382,7 +382,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP
 			}
 			else if (message is DalroVio.Audio.Network.Protocols.RCP.Messages.Incoming.KSeries.KDSP.GenericCommandResponse kdspCommandResponse)
 			{
-				if (kdspCommandResponse.Result == RequestResult.SHUTDOWN_RUNNING)
+				if (kdspCommandResponse.Result == RequestResult.Ok)
 				{
 					yield return new ReportAccept();
 				}
@@ -393,7 +393,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP
 			}
 			else if (message is Messages.Incoming.KSeries.KFRONT.GenericCommandResponse kfrontCommandResponse)
 			{
-				if (kfrontCommandResponse.Result == RequestResult.SHUTDOWN_RUNNING)
+				if (kfrontCommandResponse.Result == RequestResult.Ok)
 				{
 					yield return new ReportAccept();
 				}
@@ -404,7 +404,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP
 			}
 			else if (message is Messages.Incoming.KSeries.KFRONT.GenericSubcommandResponse kfrontSubcommandResponse)
 			{
-				if (kfrontSubcommandResponse.Result == RequestResult.SHUTDOWN_RUNNING)
+				if (kfrontSubcommandResponse.Result == RequestResult.Ok)
 				{
 					yield return new ReportAccept();
 				}
@@ -415,7 +415,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP
 			}
 			else if (message is Messages.Incoming.KSeries.KAESOP.GenericCommandResponse kaesopCommandResponse)
 			{
-				if (kaesopCommandResponse.Result == RequestResult.SHUTDOWN_RUNNING)
+				if (kaesopCommandResponse.Result == RequestResult.Ok)
 				{
 					yield return new ReportAccept();
 				}
@@ -426,7 +426,7 @@ namespace DalroVio.Audio.Network.Protocols.RCP
 			}
 			else if (message is Messages.Incoming.KSeries.KAESOP.GenericSubcommandResponse kaesopSubcommandResponse)
 			{
-				if (kaesopSubcommandResponse.Result == RequestResult.SHUTDOWN_RUNNING)
+				if (kaesopSubcommandResponse.Result == RequestResult.Ok)
 				{
 					yield return new ReportAccept();
 				}

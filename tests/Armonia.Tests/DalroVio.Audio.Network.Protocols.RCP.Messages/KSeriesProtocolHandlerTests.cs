@@ -78,7 +78,7 @@ namespace Armonia.Tests.RcpProtocol
         }
 
         // A KDSP channel gain edit is forwarded to the KDSP board as the gain parameter in tenths
-        // of a dB; the board's result byte is accepted for the code the K handler accepts, any other is rejected with it.
+        // of a dB; the board's result byte is accepted when it is Ok, any other (a shutdown running too) is rejected with it.
         [Fact]
         public void KdspGainEdit_IsForwardedToTheKdspBoard_AndItsResultByteIsAcceptedOrRejected()
         {
@@ -89,7 +89,8 @@ namespace Armonia.Tests.RcpProtocol
             Assert.Equal(expected, Encoding.ASCII.GetString(KDevice.Body(request)));
 
             byte[] Result(RequestResult result) => KDevice.Reply('x', Encoding.ASCII.GetBytes("03H").Append((byte)result).ToArray());
-            Assert.IsType<ReportAccept>(Assert.Single(KDevice.Answer(request, Result(RequestResult.SHUTDOWN_RUNNING))));
+            Assert.IsType<ReportAccept>(Assert.Single(KDevice.Answer(request, Result(RequestResult.Ok))));
+            Assert.IsType<ReportReject>(Assert.Single(KDevice.Answer(request, Result(RequestResult.SHUTDOWN_RUNNING))));
             Assert.Equal("7", Assert.IsType<ReportReject>(Assert.Single(KDevice.Answer(request, Result((RequestResult)7)))).Reason);
         }
 
