@@ -10,7 +10,7 @@ namespace DalroVio.SmaartProtocol.Sapi.Operations;
 /// </summary>
 public class MeasurementOperation : EchoOperation
 {
-    public SAPI_GROUP_TYPE GroupType { get; private set; }
+    public SAPI_MEAS_TYPE MeasurementType { get; private set; }
     public string MeasurementName { get; private set; }
 
     public MeasurementOperation(SAPI_MESSAGE message, bool isValid, BaseSmaartCommand command) : base(message,
@@ -24,7 +24,7 @@ public class MeasurementOperation : EchoOperation
             IsValid = false;
             return;
         }
-        GroupType = (SAPI_GROUP_TYPE)ParmetersDictionary["Type"];
+        MeasurementType = (SAPI_MEAS_TYPE)ParmetersDictionary["Type"];
         MeasurementName = ParmetersDictionary["Meas"].ToString();
     }
 }

@@ -6,7 +6,10 @@ using DalroVio.SmaartProtocol.Enums;
 using DalroVio.SmaartProtocol.MessageParts;
 using DalroVio.SmaartProtocol.Messages;
 using DalroVio.SmaartProtocol.Sapi;
+using DalroVio.SmaartProtocol.Sapi.Commands;
+using DalroVio.SmaartProtocol.Sapi.Operations;
 using Xunit;
+using SapiEnums = DalroVio.SmaartProtocol.Sapi.Enums;
 
 namespace Armonia.Tests.SmaartProtocolSapi
 {
@@ -77,6 +80,18 @@ namespace Armonia.Tests.SmaartProtocolSapi
 
             Assert.Equal(new float[] { 20, 40 }, data.Frequencies);
             Assert.Equal(new float[] { -3, -6 }, data.Magnitude);
+        }
+
+        // A measurement start is answered with the measurement and its type, which is a measurement type (live transfer).
+        [Fact]
+        public void MeasurementStartReplyGivesTheMeasurementType()
+        {
+            using var analyzer = Connect(request => Reply(request, ("Meas", "A"), ("Type", 4)));
+
+            var operation = analyzer.ExecuteCommand<MeasurementOperation>(new MeasurementStartCommand(SapiEnums.SAPI_GROUP_TYPE.SapiGroupXfer, "A"));
+
+            Assert.True(operation.IsValid);
+            Assert.Equal(SapiEnums.SAPI_MEAS_TYPE.SapiMeasXfer, operation.MeasurementType);
         }
 
         [Theory]
