@@ -90,5 +90,39 @@ namespace Armonia.Tests.CloudMonitorGateway
             communication.Stop();
             models.Dispose();
         }
+
+        // A collector that notes, when the apply reads the bridged ways after the download, whether a second apply is still refused.
+        private sealed class PresetCollector : ViewsHostEntityCollector
+        {
+            public bool? InProgressAfterDownload;
+
+            public PresetCollector(RemoteEntity entity, CommunicationManager communication, ModelInfo modelInfo)
+                : base(null!, null!, entity, communication, modelInfo)
+            {
+            }
+
+            public override bool[]? GetBridgeInformation()
+            {
+                InProgressAfterDownload = ApplySpeakerPresetInProgress;
+                return null;
+            }
+        }
+
+        // A speaker preset apply stays in progress after its file is downloaded, while the preset is applied, so a second
+        // apply request is refused until the first ends.
+        [Fact]
+        public async Task ASpeakerPresetApply_StaysInProgress_UntilItEnds()
+        {
+            var apiRoot = startApi("preset");
+            var communication = new CommunicationManager("TEST", 11, 4096);
+            Assert.True(communication.TryAddRemoteEntity("UDP_127.0.0.1", "M1|S1", "Flexa", "M1", null, "S1"));
+            Assert.True(communication.GetRemoteEntity("M1|S1", out var entity));
+            var collector = new PresetCollector(entity, communication, new ModelInfo("M1", 0, 4, "M1", "Flexa", ModelOsType.Flexa));
+
+            Assert.False(await collector.ApplySpeakerPreset(apiRoot + "cloudplatform/families", 0, null, null));   // no bridge information
+
+            Assert.True(collector.InProgressAfterDownload);
+            Assert.False(collector.ApplySpeakerPresetInProgress);
+        }
     }
 }

@@ -584,11 +584,8 @@ public abstract class BaseEntityCollector : DisposableBase
         {
             e.LogAsError($"Exception while downloading speaker preset for {Entity.GetLogDetails()} from {requestPreset}");
             DalroVio.IO.File.TryDelete(tempPresetPath);
-            return false;
-        }
-        finally
-        {
             ApplySpeakerPresetInProgress = false;
+            return false;
         }
 
         LogManager.WriteInformation($"File {requestPreset} downloaded in {tempPresetPath} for entity {Entity.GetLogDetails()}");
