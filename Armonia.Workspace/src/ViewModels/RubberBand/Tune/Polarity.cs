@@ -103,15 +103,16 @@ using Armonia.Workspace.States.Tune;
     /// <param name="e">The <see cref="System.Collections.Specialized.NotifyCollectionChangedEventArgs" /> instance containing the event data.</param>
     protected void AmplifiersEntities_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
     {
-      // A Replace action fills both NewItems and OldItems, so both branches can run for one event.
-      if (e.NewItems != null)
-      {
-         this.manageEventsPolarity(true, e.NewItems); 
-      }
-
+      // A Replace or Move action fills both NewItems and OldItems, so both branches can run for one
+      // event; old items go first, so an item in both lists keeps its handler.
       if (e.OldItems != null)
       {
          this.manageEventsPolarity(false, e.OldItems); 
+      }
+
+      if (e.NewItems != null)
+      {
+         this.manageEventsPolarity(true, e.NewItems); 
       }
     }
 

@@ -77,13 +77,14 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Tune.Controllers
 
         protected void AmplifiersEntities_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // New items are handled before old ones; manageEventsPolarity always unsubscribes
-            // before subscribing, so an item added twice still holds one handler.
-            if (e.NewItems != null)
-                manageEventsPolarity(true, e.NewItems);
-
+            // Old items are handled before new ones, so an item in both lists (moved or replaced by
+            // itself) keeps its handler; manageEventsPolarity always unsubscribes before subscribing,
+            // so an item added twice still holds one handler.
             if (e.OldItems != null)
                 manageEventsPolarity(false, e.OldItems);
+
+            if (e.NewItems != null)
+                manageEventsPolarity(true, e.NewItems);
         }
 
         private void Polarity_PropertyChanged(object sender, PropertyChangedEventArgs e)
