@@ -103,20 +103,19 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config.AutoSetupSub.ImpedanceS
 
             if (magnitudePoints.Count > 0)
             {
-                // Integer division gives the stride: 300 points give 300/128 = 2, keeping every
-                // second point; up to 128 points give 1.
-                var factorM = Convert.ToInt32(magnitudePoints.Count / Math.Min(128, magnitudePoints.Count));
+                // The stride may be fractional: 300 points give 300/128 = 2.34, so the 128 points
+                // kept span the whole curve; up to 128 points give 1.
+                var factorM = (double)magnitudePoints.Count / Math.Min(128, magnitudePoints.Count);
                 foreach (var point in magnitudePoints)
                 {
                     //Applica un decimation
-                    if (forIndex % factorM == 0)
+                    if (forIndex >= index * factorM)
                     {
                         Magnitude.Yvalues[index] = point.Y;
                         Magnitude.Xvalues[index] = point.X;
                         index++;
 
-                        // Stops at 128 entries, the number of slots filled; with 300 points the
-                        // tail past 256 is dropped.
+                        // Stops at 128 entries, the number of slots filled.
                         if (index >= 128) break;
                     }
                     forIndex++;
@@ -130,11 +129,11 @@ namespace Armonia.Workspace.ViewModels.RubberBand.Config.AutoSetupSub.ImpedanceS
             // An empty input leaves the previous phase values in place.
             if (phasePoints.Count > 0)
             {
-                var factorP = Convert.ToInt32(phasePoints.Count / Math.Min(128, phasePoints.Count));
+                var factorP = (double)phasePoints.Count / Math.Min(128, phasePoints.Count);
                 foreach (var point in phasePoints)
                 {
                     //Applica un decimation
-                    if (forIndex % factorP == 0)
+                    if (forIndex >= index * factorP)
                     {
                         Phase.Yvalues[index] = point.Y;
                         Phase.Xvalues[index] = point.X;
