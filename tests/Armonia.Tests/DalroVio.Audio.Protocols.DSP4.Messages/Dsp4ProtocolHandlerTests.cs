@@ -84,6 +84,18 @@ namespace Armonia.Tests.Dsp4Messages
             Assert.Equal(1.5, operation.Value);
         }
 
+        // Disabling all groups becomes one message that writes a zero enable word to each of the eight groups.
+        [Fact]
+        public void DisableAllGroups_WritesAZeroEnableWordToEveryGroup()
+        {
+            var request = (BaseOutgoingMessage)Assert.Single(m_handler.Convert(Context(), new DalroVio.Audio.Common.DSP4.Commands.Group.DisableAllGroups()));
+
+            Assert.Equal(8, request.Collections.Count);
+            var last = Assert.IsType<DalroVio.Audio.Common.RCPWriteParametersCollection>(request.Collections[7]);
+            Assert.Equal(new EnableGroupAddresses(7).AbsoluteAddress, last.Address);
+            Assert.Equal(new byte[4], last.Data);
+        }
+
         // A frame with a bad checksum, or too short to hold one, never reaches the reply check; a reply about
         // another address is rejected.
         [Fact]

@@ -502,9 +502,7 @@ namespace DalroVio.Audio.Protocols.DSP4
 
         private static IEnumerable<OutgoingMessage> HandleResetAllGroup(ConversionContext context, Command command)
         {
-            var response = context.WaitNextUnsubscribed() as Messages.Incoming.Read.Group.GroupFiltersResponse;
-            command.OnResponse(response);
-            yield return new Messages.Outgoing.Read.GetNameRequest(context.GetUniqueMessageId());
+            yield return new Messages.Outgoing.Write.Group.DisableAllGroupRequest(context.GetUniqueMessageId());
         }
 
         private static IEnumerable<OutgoingMessage> HandlePreOutEqGetDelay(ConversionContext context, Command command)
