@@ -99,6 +99,20 @@ public class Dsp4MessageTests
         Assert.Equal(new[] { (byte)InputChannelSelectionEnum.DigitalStreamA }, write.Data);
     }
 
+    // The meters block holds one float per meter; the power-limiter gain reductions sit at 0x54 to 0x60.
+    [Fact]
+    public void MetersReply_ReadsThePowerLimiterGainReductions()
+    {
+        var data = new byte[0xA4];
+        BitConverter.GetBytes(0.5f).CopyTo(data, 0x54);
+        BitConverter.GetBytes(0.25f).CopyTo(data, 0x60);
+        var frame = Reply(0x04802000, data, data.Length);
+        var reply = new DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.MetersResponse(frame, 0, frame.Length);
+
+        Assert.Equal(0.5, reply.PW_GR0);
+        Assert.Equal(0.25, reply.PW_GR3);
+    }
+
     [Fact]
     public void ReplyOutsideThePresetBlocks_IsInvalid()
     {

@@ -136,6 +136,10 @@ public class MetersResponse : BaseIncomingMessage, IDspMetersParameters
             PK_GR1 = BitConverter.ToSingle(parameters.Data, (int)new Pkgr1().AddressOffset);
             PK_GR2 = BitConverter.ToSingle(parameters.Data, (int)new Pkgr2().AddressOffset);
             PK_GR3 = BitConverter.ToSingle(parameters.Data, (int)new Pkgr3().AddressOffset);
+            PW_GR0 = BitConverter.ToSingle(parameters.Data, (int)new Pwgr0().AddressOffset);
+            PW_GR1 = BitConverter.ToSingle(parameters.Data, (int)new Pwgr1().AddressOffset);
+            PW_GR2 = BitConverter.ToSingle(parameters.Data, (int)new Pwgr2().AddressOffset);
+            PW_GR3 = BitConverter.ToSingle(parameters.Data, (int)new Pwgr3().AddressOffset);
             LIM_GR0 = BitConverter.ToSingle(parameters.Data, (int)new Limgr0().AddressOffset);
             LIM_GR1 = BitConverter.ToSingle(parameters.Data, (int)new Limgr1().AddressOffset);
             LIM_GR2 = BitConverter.ToSingle(parameters.Data, (int)new Limgr2().AddressOffset);
