@@ -1,6 +1,7 @@
 using DalroVio.Audio.Common.DSP4;
 using DalroVio.Audio.Common.DSP4.Enum;
 using DalroVio.Audio.Common.KDSP;
+using DalroVio.Audio.Common.DSP4.MemoryMap;
 using DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.Output.Channel;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Output.Channel.CrossoverFilter;
@@ -112,6 +113,34 @@ public class Dsp4MessageTests
         Assert.Equal(0.5, reply.PW_GR0);
         Assert.Equal(0.25, reply.PW_GR3);
     }
+
+    // The limiter block: peak limiter in the first 16 bytes, then the power limiter's mode word, enable word,
+    // max output, attack, release and two flags, as the power limiter writes address them.
+    [Theory]
+    [InlineData(2, 0, Dsp4PowerLimiterMode.Watts)]
+    [InlineData(4, 1, Dsp4PowerLimiterMode.Volts)]
+    public void LimiterReply_ReadsThePowerLimiterAfterItsModeAndEnableWords(ushort code, ushort enable, Dsp4PowerLimiterMode mode)
+    {
+        var data = new List<byte>();
+        data.AddRange(new byte[] { 1, 0, 0, 0 });
+        data.AddRange(Floats(1.5f, 2f, 3f));
+        data.AddRange(BitConverter.GetBytes(code));
+        data.AddRange(BitConverter.GetBytes(enable));
+        data.AddRange(Floats(20.5f, 10f, 100f));
+        data.AddRange(new byte[] { 0, 0, 0, 0, 1, 0, 0, 0 });
+        var frame = Reply(new LimiterStruct(1).AbsoluteAddress, data.ToArray(), data.Count);
+        var reply = new DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.Output.Channel.Limiter.GetLimiterResponse(frame, 0, frame.Length);
+
+        Assert.Equal(mode, reply.Mode);
+        Assert.Equal(enable == 1, reply.PowerIsEnabled);
+        Assert.Equal(20.5, reply.PowerMaxOut);
+        Assert.Equal(10, reply.PowerAttackTime);
+        Assert.Equal(100, reply.PowerReleaseTime);
+        Assert.False(reply.GarsaLinEnable);
+        Assert.True(reply.PowerCrossLimiterEnable);
+    }
+
+    private static byte[] Floats(params float[] values) => values.SelectMany(BitConverter.GetBytes).ToArray();
 
     [Fact]
     public void ReplyOutsideThePresetBlocks_IsInvalid()

@@ -44,13 +44,12 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.Output.Channel.Li
                 PeakAttackTime = BitConverter.ToSingle(rcpParameters.Data, sizeof(int) + sizeof(float));
                 PeakDecayTime = BitConverter.ToSingle(rcpParameters.Data, sizeof(int) + sizeof(float) + sizeof(float));
 
-                // The word at 16 both sets the power enable flag and selects the mode, so any mode
-                // code also counts as enabled.
-                PowerIsEnabled = BitConverter.ToUInt16(rcpParameters.Data, 16) > 0;
+                // Power layout: mode word at 16, enable word at 18.
+                PowerIsEnabled = BitConverter.ToUInt16(rcpParameters.Data, 18) > 0;
 
                 var result = BitConverter.ToUInt16(rcpParameters.Data, 16);
 
-                // Only codes 1 to 3 are mapped; any other value leaves Mode unchanged.
+                // Only codes 1 to 4 are mapped; any other value leaves Mode unchanged.
                 switch (result)
                 {
                     case 1:
@@ -63,17 +62,19 @@ namespace DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.Output.Channel.Li
                     case 3:
                         Mode = PowerLimiterMode.dBV;
                         break;
+                    case 4:
+                        Mode = PowerLimiterMode.Volts;
+                        break;
                 }
 
-                // Power floats sit at 16, 20 and 24, so max output shares its offset with the mode
-                // word at 16.
-                PowerMaxOut = BitConverter.ToSingle(rcpParameters.Data, sizeof(int) + sizeof(float) + sizeof(float) + sizeof(float));
-                PowerAttackTime = BitConverter.ToSingle(rcpParameters.Data, sizeof(int) + sizeof(float) + sizeof(float) + sizeof(float) + sizeof(float));
-                PowerReleaseTime = BitConverter.ToSingle(rcpParameters.Data, sizeof(int) + sizeof(float) + sizeof(float) + sizeof(float) + sizeof(float) + sizeof(float));
-                // The two trailing flags are at 28 and 32, and only the first byte of each is
+                // Power floats sit at 20, 24 and 28, after the mode and enable words.
+                PowerMaxOut = BitConverter.ToSingle(rcpParameters.Data, sizeof(int) + sizeof(float) + sizeof(float) + sizeof(float) + sizeof(int));
+                PowerAttackTime = BitConverter.ToSingle(rcpParameters.Data, sizeof(int) + sizeof(float) + sizeof(float) + sizeof(float) + sizeof(int) + sizeof(float));
+                PowerReleaseTime = BitConverter.ToSingle(rcpParameters.Data, sizeof(int) + sizeof(float) + sizeof(float) + sizeof(float) + sizeof(int) + sizeof(float) + sizeof(float));
+                // The two trailing flags are at 32 and 36, and only the first byte of each is
                 // read.
-                GarsaLinEnable = BitConverter.ToBoolean(rcpParameters.Data, sizeof(int) + sizeof(float) + sizeof(float) + sizeof(float) + sizeof(float) + sizeof(float) + sizeof(float));
-                PowerCrossLimiterEnable = BitConverter.ToBoolean(rcpParameters.Data, sizeof(int) + sizeof(float) + sizeof(float) + sizeof(float) + sizeof(float) + sizeof(float) + sizeof(float) + sizeof(float));
+                GarsaLinEnable = BitConverter.ToBoolean(rcpParameters.Data, sizeof(int) + sizeof(float) + sizeof(float) + sizeof(float) + sizeof(int) + sizeof(float) + sizeof(float) + sizeof(float));
+                PowerCrossLimiterEnable = BitConverter.ToBoolean(rcpParameters.Data, sizeof(int) + sizeof(float) + sizeof(float) + sizeof(float) + sizeof(int) + sizeof(float) + sizeof(float) + sizeof(float) + sizeof(float));
                 return true;
             }
 
