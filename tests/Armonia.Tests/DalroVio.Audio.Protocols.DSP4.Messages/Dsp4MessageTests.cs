@@ -2,6 +2,7 @@ using DalroVio.Audio.Common.DSP4;
 using DalroVio.Audio.Common.DSP4.Enum;
 using DalroVio.Audio.Common.KDSP;
 using DalroVio.Audio.Common.DSP4.MemoryMap;
+using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Output;
 using DalroVio.Audio.Protocols.DSP4.Messages.Incoming.Read.Output.Channel;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Write;
 using DalroVio.Audio.Protocols.DSP4.Messages.Outgoing.Read.Output.Channel.CrossoverFilter;
@@ -141,6 +142,17 @@ public class Dsp4MessageTests
     }
 
     private static byte[] Floats(params float[] values) => values.SelectMany(BitConverter.GetBytes).ToArray();
+
+    // A user-area chunk reads the requested length from the requested offset.
+    [Fact]
+    public void PresetUserAreaRead_CoversTheRequestedRange()
+    {
+        var first = (DalroVio.Audio.Common.GenericRCPParametersCollection<ushort>)new PresetUserAreaDataRequest(1, PresetNumberEnum.Current, 0, 1000).Collections[0];
+        var second = (DalroVio.Audio.Common.GenericRCPParametersCollection<ushort>)new PresetUserAreaDataRequest(2, PresetNumberEnum.Current, 1000, 1000).Collections[0];
+
+        Assert.Equal(1000, second.Size);
+        Assert.Equal(first.Address + 1000, second.Address);
+    }
 
     [Fact]
     public void ReplyOutsideThePresetBlocks_IsInvalid()

@@ -35,11 +35,10 @@ public class PresetUserAreaDataRequest : BaseOutgoingMessage
     /// <param name="offset">The offset, in bytes, from which to read the data.</param>
     /// <param name="length">The length, in bytes, of the data to read.</param>
     public PresetUserAreaDataRequest(int tag32, PresetNumberEnum presetnumber, int offset, int length) : base(tag32,
-        new RCPReadParametersCollection(AddressUtil.CalcAddress(new OutputImpedanceArea().StartAddress + 163840u * (uint)presetnumber + 81920u), 16384))
+        new RCPReadParametersCollection(AddressUtil.CalcAddress(new OutputImpedanceArea().StartAddress + 163840u * (uint)presetnumber + 81920u + (uint)offset), (ushort)length))
     {
-        // The read window is fixed at 16384 bytes, starting 163840 × preset + 81920 bytes past the
-        // impedance area start. For example, preset value 2 starts 409600 bytes past it. Offset
-        // and Length are only recorded on the request.
+        // The read window is Length bytes, starting 163840 × preset + 81920 + Offset bytes past
+        // the impedance area start. For example, preset value 2 starts 409600 bytes past it.
         Offset = offset;
         Length = length;
     }
