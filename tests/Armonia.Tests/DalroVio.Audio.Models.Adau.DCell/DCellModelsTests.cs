@@ -118,7 +118,7 @@ namespace Armonia.Tests.ModelsAdauDCell
 
                 var family = Assert.IsType<DCellModelFamily>(model.DeviceFamily);
                 Assert.True(family.HandlesSinglePresetLocking);
-                Assert.Equal(new[] { MemoryTypeEnum.Lut, MemoryTypeEnum.VOLATILE }, family.GetSlots().Select(s => s.MemoryType));
+                Assert.Equal(new[] { MemoryTypeEnum.Lut, MemoryTypeEnum.Eeprom }, family.GetSlots().Select(s => s.MemoryType));
                 Assert.All(family.GetSlots(), s => Assert.Equal(4, s.NumberOfPresets));
 
                 var rms = model.GetStateDetails<NumericalChangeableStateDetails>(RMSLimiterThresholdStateDescriptor.Instance);

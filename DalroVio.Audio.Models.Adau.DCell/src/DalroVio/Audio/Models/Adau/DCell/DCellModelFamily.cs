@@ -32,7 +32,7 @@ namespace DalroVio.Audio.Models.Adau.DCell
         public override DeviceFamilyMemorySlot[] GetSlots() => new DeviceFamilyMemorySlot[]
         {
             new() { Description = "ListFile", MemoryAccess = MemoryAccessEnum.ReadWrite, MemoryType = MemoryTypeEnum.Lut, NumberOfPresets = 4 },
-            new() { Description = "EEPROM", MemoryAccess = MemoryAccessEnum.ReadWrite, MemoryType = MemoryTypeEnum.Volatile, NumberOfPresets = 4},
+            new() { Description = "EEPROM", MemoryAccess = MemoryAccessEnum.ReadWrite, MemoryType = MemoryTypeEnum.Eeprom, NumberOfPresets = 4},
         };
 
         public override string OfficialProductFamily
