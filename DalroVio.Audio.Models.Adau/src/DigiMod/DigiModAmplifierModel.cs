@@ -202,8 +202,7 @@ namespace DalroVio.Audio.Models.Adau.DigiMod
     }
 
     /// <summary>
-    /// Its current and voltage ranges match the other 3004 variants, but no bridge entry is
-    /// registered.
+    /// Its current, voltage and bridge ranges match the other 3004 variants.
     /// </summary>
     public class DigiMod3004DspDModel : BaseDigiModDspDModel
     {
@@ -217,16 +216,13 @@ namespace DalroVio.Audio.Models.Adau.DigiMod
             }
         }
 
-        /// <summary>
-        /// The bridge peak limiter threshold is deliberately not listed here, unlike the sibling
-        /// models.
-        /// </summary>
         static DigiMod3004DspDModel()
         {
             m_StateDetailsRegister.Add(OutputCurrentStateDescriptor.Instance, new NumericalStateDetails(OutputCurrentStateDescriptor.Instance, 3d, 3d, 99d, UnitMeasure.Ampere));
             m_StateDetailsRegister.Add(OutputVoltageStateDescriptor.Instance, new NumericalStateDetails(OutputVoltageStateDescriptor.Instance, 3d, 3d, 140d, UnitMeasure.Volt));
             m_StateDetailsRegister.Add(RMSLimiterThresholdStateDescriptor.Instance, new NumericalChangeableStateDetails(RMSLimiterThresholdStateDescriptor.Instance, 13, 13d, 1700d, 1d, 20d, UnitMeasure.Watt));
             m_StateDetailsRegister.Add(PeakLimiterThresholdStateDescriptor.Instance, new NumericalChangeableStateDetails(PeakLimiterThresholdStateDescriptor.Instance, 40d, 20d, 140d, 1d, 5d, UnitMeasure.Volt));
+            m_StateDetailsRegister.Add(PeakLimiterBridgeThresholdStateDescriptor.Instance, new NumericalChangeableStateDetails(PeakLimiterBridgeThresholdStateDescriptor.Instance, 40d, 13d, 280d, 1d, 20d, UnitMeasure.Volt));
         }
 
         public DigiMod3004DspDModel(params PresetEntry[] defaultPresets)
@@ -249,8 +245,8 @@ namespace DalroVio.Audio.Models.Adau.DigiMod
 
         protected override bool TryExtractStateDetails(StateDescriptor descriptor, out IStateDetails details)
         {
-            // This model registers no bridge peak limiter threshold. A request for that descriptor
-            // falls through to whatever the base class supplies.
+            // Local entries win over the base class, and anything not registered here is delegated
+            // to the base lookup.
             return m_StateDetailsRegister.TryGetValue(descriptor, out details) ||
                    base.TryExtractStateDetails(descriptor, out details);
         }

@@ -87,6 +87,15 @@ namespace Armonia.Tests.ModelsAdau
             Assert.Throws<KeyNotFoundException>(() => m14d.GetStateDetails<BooleanStateDetails>(PowerLimiterSoftKneeEnableStateDescriptor.Instance));
         }
 
+        // The DigiMod 3004 DSP-D has the bridge peak limiter range of the other 3004 models (up to twice its 140 V).
+        [Fact]
+        public void DigiMod3004DspD_HasTheBridgePeakLimiterRange()
+        {
+            var model = new DalroVio.Audio.Models.Adau.DigiMod.DigiMod3004DspDModel(new DalroVio.Audio.Entities.Presets.PresetEntry { Data = new byte[] { 1, 2, 3 } });
+            var bridge = model.GetStateDetails<NumericalChangeableStateDetails>(PeakLimiterBridgeThresholdStateDescriptor.Instance);
+            Assert.Equal((13d, 280d), (bridge.Minimum, bridge.Maximum));
+        }
+
         // The alarm catalogue grows with the largest device seen, one protection event per
         // channel and three temperature levels per module, and never shrinks for a smaller one.
         [Fact]
