@@ -35,10 +35,7 @@ namespace DalroVio.Audio.Protocols.Mezzo.Helpers
 
         protected override BaseOutgoingMessage CreateCrcRequest(int messageId, IEnumerable<RCPAdvReadCRCParametersCollection> collections) => new ReadCrcRequest(messageId, collections.ToArray<BaseRCPAdvParametersCollection>());
 
-        /// <summary>
-        /// Generic outgoing messages are also built as ReadCrcRequest.
-        /// </summary>
-        protected override BaseOutgoingMessage CreateOutgoingMessage(int messageId, BaseRCPAdvParametersCollection[] collections) => new ReadCrcRequest(messageId, collections);
+        protected override BaseOutgoingMessage CreateOutgoingMessage(int messageId, BaseRCPAdvParametersCollection[] collections) => new BaseOutgoingMessage(messageId, collections);
 
         protected override BaseOutgoingMessage CreateReadRawAreaMessage(int messageId, IEnumerable<RCPAdvReadParametersCollection> collections) => new ReadRawAreaMessage(messageId, collections.ToArray<BaseRCPAdvParametersCollection>());
 

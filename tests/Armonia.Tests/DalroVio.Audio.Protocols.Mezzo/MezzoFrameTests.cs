@@ -1,7 +1,13 @@
 using System;
+using System.Reflection;
 using DalroVio.Audio.Common;
+using DalroVio.Audio.Common.Commands;
+using DalroVio.Audio.Protocols.Mezzo;
 using DalroVio.Audio.Protocols.Mezzo.Requests;
 using DalroVio.Audio.Protocols.Mezzo.Responses;
+using DalroVio.Entities;
+using DalroVio.Network;
+using DalroVio.Network.Interfaces;
 using Xunit;
 
 namespace Armonia.Tests.Mezzo
@@ -21,6 +27,16 @@ namespace Armonia.Tests.Mezzo
             var response = new BaseIncomingMessage(reply, 0, reply.Length);
             Assert.True(response.IsValid);
             Assert.Equal(request.ReferenceId, response.ReferenceId);
+        }
+
+        // A value write goes out as a plain request, not as a meter (CRC read) request that the connection leaves out of its trace.
+        [Fact]
+        public void ValueWriteIsNoMeterMessage()
+        {
+            var entity = (RemoteEntity)Activator.CreateInstance(typeof(RemoteEntity), BindingFlags.Instance | BindingFlags.NonPublic,
+                null, new object[] { new CommunicationManager("TEST", 11, 4096), "MZ4|0042", "MZ4", "0042" }, null);
+            var message = Assert.Single(new MezzoProtocolHanlder().Convert(new ConversionContext(entity), new SetIntValue(1, "flexa.general.lineoutmode")));
+            Assert.False(message is IMeterMessage);
         }
 
         [Fact]
