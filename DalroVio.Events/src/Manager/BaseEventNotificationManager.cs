@@ -200,10 +200,22 @@ namespace DalroVio.Events.Manager
             }
 
             // An empty batch is not sent; a failed batch goes back into the queue, where the size
-            // cap still applies together with any entries added since.
+            // cap still applies together with any entries added since. In an async void method an
+            // exception would not be caught by any caller, so a send that throws counts as failed.
             if (events.Count > 0)
-                if (!await NotifyEvents(events)) //if send failed, put back event into queue
+            {
+                bool sent;
+                try
+                {
+                    sent = await NotifyEvents(events);
+                }
+                catch (Exception)
+                {
+                    sent = false;
+                }
+                if (!sent) //if send failed, put back event into queue
                     m_eventQueue.AddRange(events);
+            }
 
             // Re-arming here, after the await, keeps the interval measured from the end of the
             // previous send rather than its start.

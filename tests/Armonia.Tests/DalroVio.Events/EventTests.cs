@@ -249,5 +249,36 @@ namespace Armonia.Tests.Events
                 sent["Targets"].Select(t => $"{t["Name"]}:{string.Join(",", t["Events"])}"));
             Assert.Empty(queue);
         }
+
+        // A notifier whose first send fails with an exception, as a network or mail failure does.
+        class ThrowingOnceNotifier : BaseEventNotificationManager
+        {
+            public readonly List<int> Batches = new();
+            public ThrowingOnceNotifier() : base(100, 10) { }
+            protected override Task<bool> NotifyEvents(List<EventLogEntry> events)
+            {
+                Batches.Add(events.Count);
+                return Batches.Count == 1 ? throw new IOException("mail server unreachable") : Task.FromResult(true);
+            }
+        }
+
+        [Fact]
+        public void NotifierKeepsABatchWhoseSendThrows_AndSendsItAtTheNextTick()
+        {
+            var level = new Level { Value = 120 };
+            var definition = OutOfRange("E-throw");
+            var unsent = new EventLog();
+            unsent.Add(definition.GetLogEntry(new Sentry(level, definition).Evaluate(definition)));
+            var path = Path.GetTempFileName();
+            Serializer<EventLog>.SaveXml(unsent, path);
+            var notifier = new ThrowingOnceNotifier();
+            notifier.SetUnsentEventsStorePath(path);
+
+            var tick = typeof(BaseEventNotificationManager).GetMethod("sendTimerCallback", BindingFlags.NonPublic | BindingFlags.Instance)!;
+            tick.Invoke(notifier, new object[] { null });
+            tick.Invoke(notifier, new object[] { null });
+
+            Assert.Equal(new[] { 1, 1 }, notifier.Batches);
+        }
     }
 }
