@@ -64,6 +64,16 @@ namespace Armonia.Tests.CoreLibrary
         }
 
         [Fact]
+        public void LogMessage_KeepsANetworkTraceTypeThroughBinarySerialization()
+        {
+            using var stream = new MemoryStream();
+            new LogMessage(DateTime.Now, LogMessageType.NetworkTrace, "rx 12 bytes").WriteBinary(new BinaryWriter(stream));
+            stream.Position = 0;
+
+            Assert.Equal(LogMessageType.NetworkTrace, new LogMessage(new BinaryReader(stream)).Type);
+        }
+
+        [Fact]
         public void ZipHelper_CompressesFilesAndExtractsOneBack()
         {
             var folder = Directory.CreateTempSubdirectory().FullName;

@@ -143,7 +143,7 @@ public class LogMessage : IXmlSerializable, IBinarySerializable
 		if (dataVersion == 0) {
 			// Only ticks are stored, so the restored DateTime has Kind Unspecified.
 			Timestamp = new(reader.ReadInt64());
-			Type = (LogMessageType)reader.ReadByte();
+			Type = (LogMessageType)reader.ReadUInt16();
 			Text = reader.ReadString();
 		}
 	}
@@ -152,13 +152,12 @@ public class LogMessage : IXmlSerializable, IBinarySerializable
 	/// <inheritdoc />
 	public void WriteBinary(BinaryWriter writer)
 	{
-		// Field order must match ReadBinary: Int32 version, Int64 ticks, one byte of type,
+		// Field order must match ReadBinary: Int32 version, Int64 ticks, two bytes of type,
 		// length-prefixed string.
 		writer.Write(CURRENT_VERSION);
 
 		writer.Write(Timestamp.Ticks);
-		// The cast keeps only the low 8 bits of the enum value.
-		writer.Write((byte)Type);
+		writer.Write((ushort)Type);
 		writer.Write(Text);
 	}
 
