@@ -74,6 +74,22 @@ namespace Armonia.Tests.CoreLibrary
         }
 
         [Fact]
+        public void TextFileLog_FlushWritesMessagesQueuedAfterTheLastWrite()
+        {
+            var path = Path.Combine(Directory.CreateTempSubdirectory().FullName, "log.txt");
+            var writer = new TextFileLogWriter(path);
+            writer.Write(new LogMessage(DateTime.Now, LogMessageType.Information, "started"));
+            for (var i = 0; i < 100 && (!File.Exists(path) || new FileInfo(path).Length == 0); i++)
+                Thread.Sleep(50);
+            Thread.Sleep(200);
+
+            writer.Write(new LogMessage(DateTime.Now, LogMessageType.Error, "stopped"));
+            writer.Flush();
+
+            Assert.EndsWith("stopped", File.ReadAllLines(path).Last());
+        }
+
+        [Fact]
         public void ZipHelper_CompressesFilesAndExtractsOneBack()
         {
             var folder = Directory.CreateTempSubdirectory().FullName;

@@ -89,6 +89,24 @@ namespace DalroVio.Diagnostics.Logging.Writers
             }
         }
 
+        /// <summary>
+        /// Writes the queued messages on the calling thread, so they reach the file before the
+        /// process exits. A worker thread already running writes them itself before it stops.
+        /// </summary>
+        public override void Flush()
+        {
+            bool write;
+            lock (this)
+            {
+                write = m_isWaitingForWrite == false && m_waitingQueue.Count > 0;
+                m_isWaitingForWrite |= write;
+            }
+
+            if (write)
+                DoWork();
+            base.Flush();
+        }
+
         protected abstract void OnDoWrite(IEnumerable<LogMessage> messages);
 
         /// <summary>
