@@ -13,7 +13,7 @@ namespace DalroVio.Audio.Projects.Cloud.Models.Serializable.Converters
     {
         protected override JsonConverter ResolveContractConverter(Type objectType)
         {
-            if (typeof(BaseItemJsonConverter).IsAssignableFrom(objectType)
+            if (typeof(BaseItemJson).IsAssignableFrom(objectType)
               && !objectType.IsAbstract)
                 return null;
             return base.ResolveContractConverter(objectType);
