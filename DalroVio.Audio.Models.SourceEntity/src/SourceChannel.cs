@@ -83,8 +83,8 @@ namespace DalroVio.Audio.Models.SourceEntity
         }
         public int AssociatedSignalSourceIndex { get; set; }
         /// <summary>
-        /// The value changes only when every linked amplifier has a free output; otherwise the
-        /// setter returns without raising a change.
+        /// Turning sharing on takes effect only when every linked amplifier has a free output;
+        /// otherwise the setter returns without raising a change. Turning it off always does.
         /// </summary>
         public bool Sharing
         {
@@ -93,7 +93,7 @@ namespace DalroVio.Audio.Models.SourceEntity
             {
                 if (m_sharing == value)
                     return;
-                if (!canShare(out var danteRoutes))
+                if (!canShare(out var danteRoutes) && value)
                     return;
                 m_sharing = value;
                 manageShare(danteRoutes);

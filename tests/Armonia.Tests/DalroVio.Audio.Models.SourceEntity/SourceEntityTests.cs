@@ -6,6 +6,9 @@ using DalroVio.Collections.Threading;
 using DalroVio.CurvesOperations.Interfaces;
 using DalroVio.MVVM.Windows.Collections;
 using DalroVio.Audio.Common;
+using DalroVio.Audio.Common._Amplifier.Interfaces;
+using DalroVio.Audio.Common.Components;
+using DalroVio.Audio.Common.Enums;
 using DalroVio.Audio.Common.InstallSys;
 using DalroVio.Audio.Common.InstallSys.Statuses;
 using DalroVio.Audio.Common.Wrappers;
@@ -17,6 +20,7 @@ using DalroVio.Audio.Models.SourceEntity.Models;
 using DalroVio.Audio.Windows;
 using DalroVio.Diagnostics.Logging;
 using DalroVio.Entities;
+using DalroVio.Entities.Components.Base;
 using DalroVio.Entities.Enums;
 using DalroVio.Events;
 using DalroVio.Events.Manager;
@@ -51,16 +55,39 @@ namespace Armonia.Tests.SourceEntities
             bool DalroVio.Audio.Common.GPI.IGpi.TryAssign(DalroVio.Audio.Common.PhysicalEntities.IPhysicalEntity control) => false;
         }
 
-        private sealed class Device : NotRemoteableEntity, IProvideGpiWrappers
+        // A device's Dante output: a sharing source channel sets its tap, gain and channel.
+        private sealed class DanteOut : BlockBase, IDanteRoute
         {
-            public readonly List<Gpi> Gpis;
-            public Device(IEntityModel model, Guid? id) : base(model, id) { Gpis = new() { new Gpi(this, 3), new Gpi(this, 7) }; }
-            public int GpiCount => Gpis.Count;
-            public IEnumerable<GpiComponentWrapper> GpiWrappers => Gpis.Select(x => new GpiComponentWrapper(x));
+            public DanteOut(IComponentContainer parent, int index) : base("DanteOut" + index, parent)
+            {
+                GlobalIndex = index;
+                Gain = new Gain(this, new DalroVio.Audio.Components.Details.NumericalChangeableStateDetails(-60.0, 0.0, 0.1, 1.0), x => { });
+                Channel = new RemoteableComponent.WithCommand<int>(this, new StateDetails<int>(0), x => { });
+                DspTap = new RemoteableComponent.WithCommand<DspTapType>(this, new StateDetails<DspTapType>(DspTapType.DspInputToOutDisabled), x => { });
+            }
+            public Gain Gain { get; }
+            public RemoteableComponent.WithCommand<int> Channel { get; }
+            public RestrictedRemoteableComponent.WithCommand<int> MonoMixSecondSource => null;
+            public RemoteableComponent.WithCommand<DspTapType> DspTap { get; }
+            public RemoteComponent<string> Label => null;
+            public EditableComponent<bool> IsAutomatic => null;
+            public bool IsShared { get; set; }
+            public RemoteComponent<bool> IsAvailable => null;
+            public void SetLabel(string label) { }
         }
 
-        private sealed class DeviceModel : BaseEntityModel
+        private sealed class Device : NotRemoteableEntity, IProvideGpiWrappers, IProvideDanteOuts
         {
+            public readonly List<Gpi> Gpis;
+            public Device(IEntityModel model, Guid? id) : base(model, id) { Gpis = new() { new Gpi(this, 3), new Gpi(this, 7) }; DanteOuts = new[] { new DanteOut(this, 0) }; }
+            public int GpiCount => Gpis.Count;
+            public IEnumerable<GpiComponentWrapper> GpiWrappers => Gpis.Select(x => new GpiComponentWrapper(x));
+            public IReadOnlyList<IDanteRoute> DanteOuts { get; }
+        }
+
+        private sealed class DeviceModel : BaseEntityModel, ISupportDanteRoute
+        {
+            public int NumberOfDanteOuts => 1;
             public override string Name => "test.gpidevice";
             public override string ShortName => Name;
             public override string Description => Name;
@@ -192,6 +219,28 @@ namespace Armonia.Tests.SourceEntities
                 Assert.Equal(SourceChannelStatus.Update, channel.Status);
                 channel.UpdateStatus(SourceChannelStatus.Undefined);
                 Assert.Equal(SourceChannelStatus.Update, channel.Status);
+                system.RemoveEntity(source);
+            });
+        }
+
+        // A channel shares its linked amplifier's one free Dante output, and turning sharing off frees that output
+        // again.
+        [Fact]
+        public void ChannelSharing_TakesTheFreeOutput_AndGivesItBack()
+        {
+            WithSystem(system =>
+            {
+                Assert.True(system.AddEntity("test.gpidevice", Guid.NewGuid(), out var added, StatusOperation.Undefined));
+                var output = ((Device)added).DanteOuts[0];
+                var source = AddSource(system, "Shared");
+                source.ChannelQuantity.EditableState = 1;
+                var channel = source.Channels[0];
+                channel.UpdateLinkedAmplifiers(new[] { added.Id });
+                channel.Sharing = true;
+                Assert.Equal(DspTapType.DirectDanteInput06ToOut, output.DspTap.EditableState);
+                channel.Sharing = false;
+                Assert.False(channel.Sharing);
+                Assert.Equal(DspTapType.DspInputToOutDisabled, output.DspTap.EditableState);
                 system.RemoveEntity(source);
             });
         }
