@@ -228,9 +228,13 @@ namespace DalroVio.Audio.Models.SourceEntity
                 }
                 else
                 {
-                    // Iterates a copy because removeLink removes entries from the map.
+                    // Iterates a copy because entries are removed from the map; the amplifiers
+                    // stay linked, only their shared outputs are set back to disabled.
                     foreach (var link in m_matchedAmpliIdsDanteOuts.ToList())
-                        removeLink(link.Key);
+                    {
+                        link.Value.DspTap.EditableState = DspTapType.DspInputToOutDisabled;
+                        m_matchedAmpliIdsDanteOuts.Remove(link.Key);
+                    }
                 }
             }
         }

@@ -224,7 +224,7 @@ namespace Armonia.Tests.SourceEntities
         }
 
         // A channel shares its linked amplifier's one free Dante output, and turning sharing off frees that output
-        // again.
+        // again and keeps the amplifier linked.
         [Fact]
         public void ChannelSharing_TakesTheFreeOutput_AndGivesItBack()
         {
@@ -241,6 +241,7 @@ namespace Armonia.Tests.SourceEntities
                 channel.Sharing = false;
                 Assert.False(channel.Sharing);
                 Assert.Equal(DspTapType.DspInputToOutDisabled, output.DspTap.EditableState);
+                Assert.Equal(new[] { added.Id }, channel.AssociatedAmplifiersId);
                 system.RemoveEntity(source);
             });
         }
