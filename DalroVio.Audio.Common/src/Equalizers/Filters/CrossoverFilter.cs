@@ -229,13 +229,13 @@ namespace DalroVio.Audio.Common.Equalizers.Filters {
 
         public override void Reset() {
             base.Reset();
-            if (Frequency != null && Frequency.StateDetails != null) {
-                Frequency.EditableState = Frequency.StateDetails.Default;
-            }
             if (Alignment != null && Alignment.StateDetails != null) {
-                // Alignment is reset after Frequency, so its change handler then swaps in the
+                // Alignment is reset before Frequency, so its change handler first swaps in the
                 // state details that match the default alignment.
                 Alignment.EditableState = Alignment.StateDetails.Default;
+            }
+            if (Frequency != null && Frequency.StateDetails != null) {
+                Frequency.EditableState = Frequency.StateDetails.Default;
             }
             if (Slope != null && Slope.StateDetails != null) {
                 Slope.EditableState = Slope.StateDetails.Default;
