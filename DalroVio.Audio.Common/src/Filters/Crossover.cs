@@ -92,16 +92,16 @@ namespace DalroVio.Audio.Common.Filters
             // Slope is turned into a step in 6 dB/oct units, rounding up, where the native library
             // takes 0 for 6 dB/oct: 18 gives step 2 and 20 gives step 3.
             var step = (int)Math.Ceiling(slope / 6) - 1;   // 06, 12, 18, ... dB/oct -> 0, 1, 2, ...
-            // The count query is made before any HybridFIR remap, so the array is sized for the
-            // alignment the caller passed.
-            var count = GetCoefficientsCount(step, (int)alignment, frequency, (int)kind);
-
-            var coefficients = new double[count];
-
             // A HybridFIR low-pass is computed as plain FIR; ComputeOutputSamples applies the same
             // remap, so both calls must stay in step.
             if (alignment == CrossoverFilterAlignment.HybridFIR && kind == CrossoverFilterKind.LowPass)
                 alignment = CrossoverFilterAlignment.FIR;
+
+            // The count query is made after the HybridFIR remap, so the array is sized for the
+            // alignment that fills it.
+            var count = GetCoefficientsCount(step, (int)alignment, frequency, (int)kind);
+
+            var coefficients = new double[count];
 
             GetCoefficients(step, (int)alignment, frequency, (int)kind, coefficients);
 

@@ -182,14 +182,14 @@ namespace DalroVio.Audio.Common.Equalizers.Filters
         {
             // Non-multiples of 6 round up. For example, 20 dB/oct gives the same step as 24.
             int step = (int)Math.Ceiling(slope / 6) - 1; // step equals 0 for 6dB, 1 for 12dB ...
-            // The buffer is sized with the alignment as passed, before the HybridFIR lowpass swap
-            // below. The native call writes into it, so it must not be smaller than the count.
-            var coefficients = new Double[GetCoefficientsCount(step, (int)alignment, frequency, (int)kind)];
-
             // this has to be done for non-FIR filters because of a problem at the DSP where we don't apply bit-shifting of 16 bits for the input samples when HybridFIR has been chosen
             //hence instead of switching between FIR and something else like it happens with all other filters I'm placing in the code:
             if (alignment == CrossoverFilterAlignment.HybridFIR && kind == CrossoverFilterKind.LowPass)
                 alignment = CrossoverFilterAlignment.FIR;
+
+            // The buffer is sized with the alignment after the HybridFIR lowpass swap above, the
+            // one the native call fills it for.
+            var coefficients = new Double[GetCoefficientsCount(step, (int)alignment, frequency, (int)kind)];
 
             GetCoefficients(step, (int)alignment, frequency, (int)kind, coefficients);
             return coefficients;
