@@ -766,8 +766,8 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
 
         /// <summary>
         /// Programs a board through the J-Link command-line tool. Fields are [1] device type (also
-        /// the script name), [2] SOA image file, [3] primer image file. The device's .jdebug script
-        /// is rewritten in place with those file names, then run.
+        /// the script name), [2] SOA image file, [3] primer image file. A copy of the device's .jdebug
+        /// script with those file names is written beside it, then run.
         /// </summary>
         public bool DoMEZZO_SOAJLinkProgram(BurnInSession S)
         {
@@ -834,13 +834,14 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                     }
                     i++;
                 }
-                // The script on disk is overwritten for good, so the next run starts from these
-                // file names.
-                File.WriteAllLines(CMDScriptPath, allLines);
+                // The script on disk keeps its marker lines for the next run: J-Link runs a copy
+                // beside it that holds these file names.
+                string RunScriptPath = appJdebugPath + "devices\\" + deviceType + "_run.jdebug";
+                File.WriteAllLines(RunScriptPath, allLines);
 
                 string Arguments;
 
-                Arguments = CMDScriptPath;
+                Arguments = RunScriptPath;
 
                 ProcessStartInfo myProc = new ProcessStartInfo(appPath);
 

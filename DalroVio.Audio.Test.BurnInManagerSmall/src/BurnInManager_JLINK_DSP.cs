@@ -84,11 +84,12 @@ namespace DalroVio.Audio.Test.BurnInManagerSmall
                     rig++;
                 }
 
-                // The script file is overwritten in place, so the paths from this step persist and
-                // become the starting content for the next run.
-                System.IO.File.WriteAllLines(ComamndScript, content);
+                // The script keeps its marker lines for the next run: J-Link runs a copy beside it
+                // that holds the paths of this step.
+                string RunScript = JLINKWorkingPath + "devices\\" + CPU + "_run.jdebug";
+                System.IO.File.WriteAllLines(RunScript, content);
 
-                string arguments = ComamndScript;
+                string arguments = RunScript;
                 var JLINKProcessStartInfo = new System.Diagnostics.ProcessStartInfo(JLINKPath);
                 JLINKProcessStartInfo.WorkingDirectory = JLINKWorkingPath;
                 JLINKProcessStartInfo.Arguments = arguments;
