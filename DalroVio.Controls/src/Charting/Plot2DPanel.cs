@@ -297,7 +297,7 @@ namespace DalroVio.Controls.Charting
         /// <returns>The point in view space.</returns>
         public Point TransformFromPlotSpace(Point point)
         {
-            return ScaleHelper.Transform(m_PlotTransform.Transform(point), HorizontalScaleProvider, VerticalScaleProvider);
+            return m_PlotTransform.Transform(ScaleHelper.Transform(point, HorizontalScaleProvider, VerticalScaleProvider));
         }
         /// <summary>
         /// Try to transform the specified point from plot space to visual space.
