@@ -49,8 +49,8 @@ namespace DalroVio.Controls.Converters
                 case ReturnType.StartAngle:
                     return minAngle + angleToMove;
                 case ReturnType.EndAngle:
-                    // Offsets from the maximum angle, not the minimum. Example: 135 + 135 = 270.
-                    return maxAngle + angleToMove;
+                    // The arc ends at the maximum angle whatever the value. Example: 135.
+                    return maxAngle;
                 default:
                     // Reached only if a new ReturnType member is added without a case here.
                     throw new ArgumentOutOfRangeException();
