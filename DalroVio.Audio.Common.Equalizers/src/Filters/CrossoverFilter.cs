@@ -244,15 +244,16 @@ public partial class CrossoverFilter : EditableFilter, ICrossoverFilter
 		base.Reset();
 
 		// Reset runs after base.Reset; components or state details that are not set are skipped
-		// instead of throwing.
-		if (Frequency != null && Frequency.StateDetails != null)
-		{
-			Frequency.EditableState = Frequency.StateDetails.Default;
-		}
-
+		// instead of throwing. Alignment goes first, so Frequency takes the default of the range
+		// that the default alignment selects.
 		if (Alignment != null && Alignment.StateDetails != null)
 		{
 			Alignment.EditableState = Alignment.StateDetails.Default;
+		}
+
+		if (Frequency != null && Frequency.StateDetails != null)
+		{
+			Frequency.EditableState = Frequency.StateDetails.Default;
 		}
 
 		if (Slope != null && Slope.StateDetails != null)

@@ -37,7 +37,7 @@ namespace Armonia.Tests.Equalizers
                 [IIR.Frequency] = Range(1000, 20, 20000), [IIR.Gain] = Range(0, -15, 15), [IIR.Q] = Range(1.4, 0.1, 30), [IIR.Slope] = Range(1, 0.1, 12),
                 [IIR.Type] = new EnumerableStateDetails<ParametricFilterType>(ParametricFilterType.Peaking),
                 [XO.Alignment] = new EnumerableStateDetails<CrossoverFilterAlignment>(CrossoverFilterAlignment.Butterworth),
-                [XO.Frequency] = Range(1000, 20, 20000), [XO.Slope] = Range(12, 6, 48), [XO.LinkwitzRileySlope] = Range(24, 12, 48),
+                [XO.Frequency] = Range(1000, 20, 20000), [XO.Frequency400] = Range(400, 20, 400), [XO.Slope] = Range(12, 6, 48), [XO.LinkwitzRileySlope] = Range(24, 12, 48),
                 [FIR.SampleRate] = new EnumerableStateDetails<SamplingRate>(SamplingRate.KHz48),
                 [FIR.Taps] = new StateDetails<IEnumerable<double>>(new double[8]), [FIR.TapsNumber] = new StateDetails<int>(8),
                 [DRC.Type] = new EnumerableStateDetails<DualRaisedCosineShelfType>(DualRaisedCosineShelfType.RaisedCosineFilter),
@@ -122,6 +122,21 @@ namespace Armonia.Tests.Equalizers
         {
             ((IEditableFilter)filter).GetCoefficients().GetOutputSamples(frequency, out var magnitude, out _);
             return magnitude;
+        }
+
+        // A reset from the ClassD alignment gives the frequency the default of the default
+        // alignment's range, not that of the ClassD one.
+        [Fact]
+        public void CrossoverResetTakesTheFrequencyDefaultOfTheDefaultAlignment()
+        {
+            var eq = new OutEq(new Host());
+            eq.Initialize();
+            var lowPass = (CrossoverFilter)eq[1];
+            lowPass.Alignment.EditableState = CrossoverFilterAlignment.ClassD;
+
+            lowPass.Reset();
+
+            Assert.Equal((CrossoverFilterAlignment.Butterworth, 1000d), (lowPass.Alignment.EditableState, lowPass.Frequency.EditableState));
         }
 
         // The equalizer job: an XML equalizer file sets the biquads, the crossover of its pass band,
