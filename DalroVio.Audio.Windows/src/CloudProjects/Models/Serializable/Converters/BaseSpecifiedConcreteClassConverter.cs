@@ -12,7 +12,7 @@ namespace DalroVio.Audio.Windows.CloudProjects.Models.Serializable.Converters
     {
         protected override JsonConverter ResolveContractConverter(Type objectType)
         {
-            if (typeof(BaseItemJsonConverter).IsAssignableFrom(objectType) && !objectType.IsAbstract)
+            if (typeof(BaseItemJson).IsAssignableFrom(objectType) && !objectType.IsAbstract)
                 return null;
             return base.ResolveContractConverter(objectType);
         }
