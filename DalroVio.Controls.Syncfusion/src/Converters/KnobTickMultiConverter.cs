@@ -38,7 +38,7 @@ namespace DalroVio.Controls.Syncfusion.Converters
 
             // Value is capped at 100 and its distance above Min is read as a percentage. With
             // Value 40, Min 0 and angles -140..140, this gives 0.4, a change of 112, and results
-            // -28 and 252.
+            // -28 and 140.
             var percentageInAngle = (Math.Min(valueValue, 100.0D) - minValue)
                                     / 100.0D;
 
@@ -51,7 +51,7 @@ namespace DalroVio.Controls.Syncfusion.Converters
                 case ReturnType.StartAngle:
                     return startAngleValue + angleChange;
                 case ReturnType.EndAngle:
-                    return endAngleValue + angleChange;
+                    return endAngleValue;
                 default:
                     throw new ArgumentOutOfRangeException();
             }
