@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Windows;
 using System.Windows.Data;
 
 using DalroVio.Entities;
@@ -28,7 +30,7 @@ namespace DalroVio.Audio.Models.Adau.UI.Base.Components.Converters
 
     public virtual object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
     {
-      if (values != null)
+      if (values != null && !values.Any((v) => v == DependencyProperty.UnsetValue))
       {
         string toRet = String.Empty;
         if (((LinkState)values[0]) != LinkState.Active)
