@@ -530,11 +530,20 @@ public class PackageManager
         UpgradeableReadLockToken ulockTkn = m_installedPackages.Lock.CreateUpgradeableReadToken();
         ulockTkn.Acquire();
         InstallationResult result = InstallationResult.Success;
+        PackageManifest? oldManifest = FindPackage(manifest.Id, true);
+        string? oldCopy = manifest.Type != PackageType.AutomationsPack && File.Exists(oldManifest?.SourceFilePath)
+            ? Path.GetTempFileName()
+            : null;
         try
         {
-            // Any installed copy with the same id is removed first. Passing the new manifest
-            // selects the version check against dependants instead of refusing outright whenever
-            // something depends on it.
+            // Any installed copy with the same id is removed first, kept aside so that a failed
+            // update can put it back. Passing the new manifest selects the version check against
+            // dependants instead of refusing outright whenever something depends on it.
+            if (oldCopy != null)
+            {
+                File.Copy(oldManifest!.SourceFilePath!, oldCopy, true);
+            }
+
             result += UninstallPackage(manifest.Id, manifest);
             if (!result.Result)
             {
@@ -677,6 +686,17 @@ public class PackageManager
         }
         finally
         {
+            // An update that failed after the old copy was removed installs the old copy again.
+            if (oldCopy != null && FindPackage(manifest.Id, true) == null)
+            {
+                InstallPackage(oldCopy, Path.GetDirectoryName(Path.GetDirectoryName(oldManifest!.SourceFilePath)));
+            }
+
+            if (oldCopy != null)
+            {
+                DalroVio.IO.File.TryDelete(oldCopy);
+            }
+
             ulockTkn.Dispose();
         }
 

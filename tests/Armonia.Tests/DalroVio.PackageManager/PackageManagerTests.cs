@@ -86,6 +86,25 @@ namespace Armonia.Tests.PackageManagement
             Assert.Equal(new Version(2, 0), Manager.FindPackage("pkg.upd.lib", false).Version);
         }
 
+        // An update whose install step fails puts the installed version back, files included.
+        [Fact]
+        public void InstallPackage_FailedUpdate_RestoresTheInstalledVersion()
+        {
+            var (root, workingDir, apkg) = MakePackage("pkg.upd.restore", new Version(0, 1), null, ("data/e.txt", "e.txt"));
+            Assert.True(Manager.InstallPackage(apkg, workingDir).Result);
+
+            var content = Directory.CreateTempSubdirectory().FullName;
+            var manifest = new PackageManifest("pkg.upd.restore", new Version(2, 0), PackageType.Package, "Test", "Tester", Guid.NewGuid(), new Version(0, 1));
+            manifest.InstallActions.Add(new CopyAction("missing.txt", "f.txt"));
+            Assert.True(PackageManifest.Export(manifest, Path.Combine(content, "manifest.json")));
+            var update = Path.Combine(root, "update.apkg");
+            ZipFile.CreateFromDirectory(content, update);
+
+            Assert.False(Manager.InstallPackage(update, workingDir).Result);
+            Assert.Equal(new Version(1, 0), Manager.FindPackage("pkg.upd.restore", false).Version);
+            Assert.True(File.Exists(Path.Combine(root, "e.txt")));
+        }
+
         [Fact]
         public void InstallPackage_FailingAction_RevertsTheEarlierOnes()
         {
