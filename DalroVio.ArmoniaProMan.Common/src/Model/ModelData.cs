@@ -453,7 +453,7 @@ namespace DalroVio.ArmoniaProMan.Common.Model
             if (dspType == DspType.Loto)
                 return typeof(LotoModelData);
 
-            if (dspType == DspType.PantherQSys)
+            if (dspType == DspType.PantherTTM)
                 return typeof(TTMModelData);
 
             if (dspType == DspType.Mezzo)

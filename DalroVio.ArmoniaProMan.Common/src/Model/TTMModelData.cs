@@ -1,7 +1,7 @@
 namespace DalroVio.ArmoniaProMan.Common.Model
 {
     /// <summary>
-    /// Model data of the PantherQSys (TTM) amplifiers; the sources give it no members beyond ModelData.
+    /// Model data of the PantherTTM amplifiers; the sources give it no members beyond ModelData.
     /// </summary>
     public class TTMModelData : ModelData
     {

@@ -32,6 +32,18 @@ namespace Armonia.Tests.ProManCommon
             Assert.Equal((2, "voice.pam", null), (slot.MemoryPosition, slot.FileName, slot.FilePath));
         }
 
+        // A TTM model reads back from its folder as a TTM model, and a QSys model as a plain model.
+        [Fact]
+        public void TtmAndQSysModels_ReadBackWithTheirOwnTypes()
+        {
+            ModelDataProvider.StoreModelData(new TTMModelData { Name = "T1", DSPType = DspType.PantherTTM }, Path.Combine(Folder(DspType.PantherTTM), "t1.xml"));
+            ModelDataProvider.StoreModelData(new ModelData { Name = "Q1", DSPType = DspType.PantherQSys }, Path.Combine(Folder(DspType.PantherQSys), "q1.xml"));
+
+            var read = ModelDataProvider.LoadModelsDataFromDir(m_root);
+            Assert.IsType<TTMModelData>(Assert.Single(read, m => m.Name == "T1"));
+            Assert.IsType<ModelData>(Assert.Single(read, m => m.Name == "Q1"));
+        }
+
         // A damaged model file is refused: the folder it is in yields nothing, other folders still read;
         // the file library reads an unreadable file as no list at all, and a missing one as a new empty list.
         [Fact]
