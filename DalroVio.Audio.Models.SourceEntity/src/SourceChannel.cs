@@ -405,14 +405,14 @@ namespace DalroVio.Audio.Models.SourceEntity
         }
 
         /// <summary>
-        /// Amplifiers that already have a route are left alone.
+        /// Amplifiers that already have a route, or had none saved, are left alone.
         /// </summary>
         private void rematch(IProvideDanteOuts amplifier)
         {
             using (var token = m_matchedAmpliIdsDanteOuts.Lock.CreateUpgradeableReadToken())
             {
                 token.Acquire();
-                if (m_matchedAmpliIdsDanteOuts.ContainsKey(amplifier.Id))
+                if (m_matchedAmpliIdsDanteOuts.ContainsKey(amplifier.Id) || !m_restoredPreviousLinkedDanteOuts.ContainsKey(amplifier.Id))
                     return;
                 m_matchedAmpliIdsDanteOuts.Add(amplifier.Id,
                     amplifier.DanteOuts.ElementAt(m_restoredPreviousLinkedDanteOuts[amplifier.Id]));

@@ -246,6 +246,27 @@ namespace Armonia.Tests.SourceEntities
             });
         }
 
+        // A channel linked to an amplifier with sharing off (no output saved) comes back from its saved status,
+        // the amplifier still linked.
+        [Fact]
+        public void ChannelLinkedWithoutSharing_ComesBackFromStatus()
+        {
+            WithSystem(system =>
+            {
+                Assert.True(system.AddEntity("test.gpidevice", Guid.NewGuid(), out var added, StatusOperation.Undefined));
+                var source = AddSource(system, "Linked");
+                source.ChannelQuantity.EditableState = 1;
+                var channel = source.Channels[0];
+                channel.UpdateLinkedAmplifiers(new[] { added.Id });
+
+                channel.SetStatus(channel.GetStatus(StatusOperation.System), StatusOperation.System);
+
+                Assert.Equal(new[] { added.Id }, channel.AssociatedAmplifiersId);
+                Assert.False(channel.Sharing);
+                system.RemoveEntity(source);
+            });
+        }
+
         // Priority input: the priority source takes one GPI of a device, saves it as "<device id>_<GPI global
         // index>" and takes the same GPI back on another priority source; a second source gets the next control id; the
         // source is hidden in the installation system, and taking the GPI frees it for others when the source is reset.
