@@ -418,9 +418,9 @@ namespace DalroVio.Audio.Extensions.InstallationViews.ViewModels.Controls
                 return;
             }
 
-            // A–Z indices start at 0, unlike AddItem, which numbers from 1. Nested folders are
-            // sorted too, so one call orders the whole subtree.
-            uint i = 0;
+            // A–Z indices start at 1, as AddItem numbers them, since 0 means "unplaced". Nested
+            // folders are sorted too, so one call orders the whole subtree.
+            uint i = 1;
             foreach (ICanBeInFolder item in folder.Items.OrderBy(i => i.Name))
             {
                 item.Index = i;
