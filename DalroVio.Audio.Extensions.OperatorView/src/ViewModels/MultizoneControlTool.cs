@@ -202,12 +202,13 @@ namespace DalroVio.Audio.Extensions.OperatorView.ViewModels
                 if (SelectedSource == s)
                     SelectedSource = null;
 
-                // Notify
+                // Notify: the remaining sources and the zones, cleared of the removed source
                 OwWebHubWrapper.UpdateElement(Id, new
                 {
                     Properties = new
                     {
-                        Sources = getSourceForDto(s)
+                        Sources = getSourcesForDto(Sources),
+                        Zones = getZonesForDto(Zones)
                     }
                 });
             }
