@@ -85,5 +85,14 @@ namespace Armonia.Tests.ItAldaliaFrameworkClient
             Assert.Single(found);
             Assert.Same(OrderProxy.Instance, ServiceProviderFactory.Instance.GetServiceFromServiceType(typeof(OrderProxy)));
         }
+
+        [Fact]
+        public void Proxy_allows_get_and_create_but_not_modify()
+        {
+            var proxy = (IServiceProviderObj)new OrderProxy();
+            Assert.True(proxy.IsAllowed(DCOAllowedOperation.Get));
+            Assert.True(proxy.IsAllowed(DCOAllowedOperation.Create));
+            Assert.False(proxy.IsAllowed(DCOAllowedOperation.Modify));
+        }
     }
 }

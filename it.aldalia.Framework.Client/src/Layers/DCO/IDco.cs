@@ -49,10 +49,6 @@ namespace it.aldalia.Framework.Client.Layers.ServiceProxy
 
         Create = 0x2,
 
-        /// <summary>
-        /// Modify is 0x3, equal to Get combined with Create, so testing the Modify flag also
-        /// matches an operation holding both.
-        /// </summary>
-        Modify = 0x3
+        Modify = 0x4
     }
 }
