@@ -155,8 +155,8 @@ namespace DalroVio.Audio.Models.GraphicComponents
             // FontFamily is stored by its Source name and rebuilt from that string on restore, so
             // any family must round-trip through its name.
             FontFamily = new EditableComponent<FontFamily>(this, new StateDetails<FontFamily>(new FontFamily(DEUFALT_FONT_FAMILY))) { Name = "FontFamily" };
-            // The default weight is written out via ToString; on restore only "Regular", "Bold"
-            // and "Thin" are recognised, and any other name leaves the current weight unchanged.
+            // The default weight is written out via ToString; on restore only "Normal", "Regular",
+            // "Bold" and "Thin" are recognised, and any other name leaves the current weight unchanged.
             FontWeight = new EditableComponent<FontWeight>(this, new StateDetails<FontWeight>(default(System.Windows.FontWeight))) { Name = "FontWeight" };
             FontSize = new EditableComponent<int>(this, new StateDetails<int>(DEFAULT_FONT_SIZE)) { Name = "FontSize" };
             Bold = new EditableComponent<bool>(this, new BooleanStateDetails()) { Name = "Bold" };
@@ -300,6 +300,7 @@ namespace DalroVio.Audio.Models.GraphicComponents
             {
                 switch (status.Registry["FontWeight"].ToString())
                 {
+                    case "Normal":
                     case "Regular":
                         FontWeight.EditableState = System.Windows.FontWeights.Regular;
                         break;
