@@ -73,8 +73,8 @@ namespace DalroVio.Audio.Common.Windows.Converters
 
         /// <summary>
         /// Splits the name on space, slash, backslash and hyphen, then capitalises the first letter
-        /// of each part and joins the parts together. An empty part, as from two separators in a
-        /// row, makes Substring(0, 1) throw.
+        /// of each part and joins the parts together. Empty parts, as from two separators in a row,
+        /// are skipped.
         /// </summary>
         private string CreateKey(string str)
         {
@@ -83,7 +83,7 @@ namespace DalroVio.Audio.Common.Windows.Converters
                 return str;
             }
 
-            string[] parts = str.Split(new char[] { ' ', '/', '\\', '-' });
+            string[] parts = str.Split(new char[] { ' ', '/', '\\', '-' }, StringSplitOptions.RemoveEmptyEntries);
             string result = string.Empty;
 
             foreach (string part in parts)
