@@ -145,12 +145,12 @@ public class SyncronizedReadOnlyBindableCollection<T>
                 m_queuedOperations.Enqueue(new KeyValuePair<QueueableOperation, object>(QueueableOperation.Move, new Tuple<int, int>(e.OldStartingIndex, e.NewStartingIndex)));
                 break;
             case NotifyCollectionChangedAction.Reset:
-                // The snapshot is taken before locking. Queued operations are dropped because the
+                // The snapshot is taken under the lock. Queued operations are dropped because the
                 // Reset replaces the whole contents.
-                list = m_sourceList.ToList();
                 using (var lt = m_queuedOperations.Lock.CreateWriteToken())
                 {
                     lt.Acquire();
+                    list = m_sourceList.ToList();
                     m_queuedOperations.Clear();
                     m_queuedOperations.Enqueue(new KeyValuePair<QueueableOperation, object>(QueueableOperation.Reset, list));
                     break;

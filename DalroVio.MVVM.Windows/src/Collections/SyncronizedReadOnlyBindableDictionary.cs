@@ -105,10 +105,10 @@ public class SyncronizedReadOnlyBindableDictionary<TK, TV>
             // of the source.
             case NotifyCollectionChangedAction.Move:
             case NotifyCollectionChangedAction.Reset:
-                list = m_sourceDict.ToList();
                 using (var lt = m_queuedOperations.Lock.CreateWriteToken())
                 {
                     lt.Acquire();
+                    list = m_sourceDict.ToList();
                     // Pending operations are dropped because the snapshot already includes their
                     // effect.
                     m_queuedOperations.Clear();
