@@ -311,7 +311,7 @@ namespace DalroVio.Controls.Charting
 
             if (inverse != null)
             {
-                transformedPoint = inverse.Transform(point);
+                transformedPoint = m_PlotTransform.Transform(ScaleHelper.Transform(point, HorizontalScaleProvider, VerticalScaleProvider));
                 return true;
             }
 
