@@ -320,7 +320,7 @@ namespace Syncfusion.UI.Xaml.TreeGrid.Converter
             pdfGridCell.Style.Font = new PdfTrueTypeFont(font);
 
            
-                pdfGridCell.Value = exportCellValue != null ? exportCellValue.ToString() : string.Empty;
+                pdfGridCell.Value = link;
         }
 
         /// <summary>
