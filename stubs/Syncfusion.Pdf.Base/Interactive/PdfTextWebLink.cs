@@ -6,5 +6,8 @@ namespace Syncfusion.Pdf.Interactive
         public string Text { get; set; }
 
         public string Url { get; set; }
+
+        // the plain-text document shows a link cell by its text
+        public override string ToString() => Text;
     }
 }
