@@ -161,8 +161,8 @@ namespace DalroVio.Audio.Models.Torvaza.Views
             var wayIndex = wayInfo.Index;
 
             // A way right after a bridged way snaps to the bridged one. For example, entering way
-            // 3 when Ways[2].IsBridged sets SnapToWay to 2. Index 1 is never adjusted.
-            if (wayIndex > 1 && dataContext.Ways[wayIndex - 1].IsBridged)
+            // 3 when Ways[2].IsBridged sets SnapToWay to 2.
+            if (wayIndex > 0 && dataContext.Ways[wayIndex - 1].IsBridged)
             {
                 wayIndex--;
             }
