@@ -804,7 +804,6 @@ namespace DalroVio.Audio.Models.Flexa
                                 }
                                 else
                                 {
-                                    hasFailures = false;
                                     succeededMates++;
                                     discovered.Add(speakerMate);
                                     onProgress?.Invoke(SpeakerMateDiscoveryPhase.Identified,
