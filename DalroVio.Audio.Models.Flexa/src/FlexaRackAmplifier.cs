@@ -804,8 +804,13 @@ namespace DalroVio.Audio.Models.Flexa
                                 }
                                 else
                                 {
-                                    succeededMates++;
-                                    discovered.Add(speakerMate);
+                                    // Channels run in parallel, so the count and the list are
+                                    // updated under a lock.
+                                    lock (discovered)
+                                    {
+                                        succeededMates++;
+                                        discovered.Add(speakerMate);
+                                    }
                                     onProgress?.Invoke(SpeakerMateDiscoveryPhase.Identified,
                                         (int)discoveryResultChannel.Channel,
                                         discoveryItem.Id,
